@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace App.Views
+{
+    public sealed partial class AngleEditor : AngleInputBase
+    {
+        public AngleEditor()
+        {
+            this.InitializeComponent();
+            this.AngleBox.Style = StyleProvider.aaus(this, CacheDecoder.LookupString(1405759179));
+        }
+
+        public void ShowAngle(Zalsatra.Core.BaseTypes.GAngle angle) {
+            // The formatted text is passed on before SetAngle stores the angle itself.
+            this.__nc2d922bec46dd1d97fbe0024(GeometryFactory.xkl().Format(angle));
+            this.SetAngle(angle);
+        }
+    }
+}

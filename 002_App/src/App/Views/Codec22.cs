@@ -1,0 +1,187 @@
+using System.Collections.Generic;
+
+namespace App.Views
+{
+  public sealed class Codec22 : ViewBase2, System.Windows.Markup.IComponentConnector
+  {
+    private readonly List<string> titleLines = new List<string>() { CacheDecoder.LookupString(1405733060) };
+    private readonly string description = CacheDecoder.LookupString(1405733079);
+    private readonly PointProjection projection = new PointProjection();
+    private bool contentLoaded;
+
+    public Codec22()
+    {
+      this.InitializeComponent();
+
+      SetCalculation(projection);
+
+      SetPageState(DragDropHelper.PageState.Point2);
+
+      SetHostFlags(HostRouter.HostFlags.ELBUTTONUP);
+
+      AddDragDrop(new DragDropInfo(PointBindings.XSource, BindingMode.Null));
+      AddDragDrop(new DragDropInfo(PointBindings.YSource, BindingMode.Null));
+      AddDragDrop(new DragDropInfo(PointBindings.ZSource, BindingMode.Null));
+
+      SetResultSource(PointBindings.DistSource);
+
+      SetIdControls(new ControlBinding[] { new ControlBinding(PointBindings.ZSource, ControlIds.Num),
+        new ControlBinding(PointBindings.ZSource, ControlIds.Prefix) });
+    }
+
+    private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[] { new CommandDescriptor(PointBindings.DistBinding, ResourceStrings6.DistanceToolTip(), ToolTipHelper.BindingMode.No) });
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public override List<string> GetTitleLines()
+    {
+      return titleLines;
+    }
+    
+    [System.Runtime.CompilerServices.SpecialName]
+    public override IValidatable.PageKind GetPanelKind()
+    {
+      return IValidatable.PageKind.SetPositionUcs;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public override string GetDescription()
+    {
+      return description;
+    }
+
+    public override bool ApplyDefaults(int mode)
+    {
+      AppHelpers.TestPointById(this, 1L, PointBindings.XSource);
+      AppHelpers.TestPointById(this, 6L, PointBindings.YSource);
+      AppHelpers.TestPointById(this, 3L, PointBindings.ZSource);
+      Recalculate(null);
+      return true;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public override BindingSet GetBindings()
+    {
+      return bindings;
+    }
+
+    internal override bool ValidateFields(BuildNode node)
+    {
+      if (!ReadPoint(PointBindings.XSource, projection.Input.LineStart, node, ValueFormatter.ParseOptions.All))
+      {
+        return false;
+      }
+
+      if (!ReadPoint(PointBindings.YSource, projection.Input.LineEnd, node, ValueFormatter.ParseOptions.All))
+      {
+        return false;
+      }
+
+      if (!ReadPoint(PointBindings.ZSource, projection.Input.Point, node, ValueFormatter.ParseOptions.All))
+      {
+        return false;
+      }
+
+      return true;
+    }
+
+    private Zalsatra.Core.BaseTypes.GPoint lastLineStart;
+
+    private Zalsatra.Core.BaseTypes.GPoint lastLineEnd;
+
+    public override void ResetInputs(BuildNode node)
+    {
+      ClearControl(PointBindings.XSource);
+      ClearControl(PointBindings.YSource);
+      ClearControl(PointBindings.ZSource);
+
+      lastLineStart = null;
+      lastLineEnd = null;
+    }
+
+    internal override void ClearPreview(BuildNode node)
+    {
+      ClearControl(PointBindings.DistSource);
+    }
+
+    internal override bool RefreshPointState(BuildNode node)
+    {
+      if (!(GeometryOps.IsWithinDistance(projection.Input.LineStart, lastLineStart, 0.0001) &&
+          GeometryOps.IsWithinDistance(projection.Input.LineEnd, lastLineEnd, 0.0001)))
+      {
+        projection.SetFlags(projection.GetFlags() | ElementFlags.LineChanged);
+      }
+      else
+      {
+        projection.SetFlags(projection.GetFlags() & ~ElementFlags.LineChanged);
+      }
+    
+      if (projection.Compute(node))
+      {
+        lastLineStart = projection.Input.LineStart.GetTypedItem();
+        lastLineEnd = projection.Input.LineEnd.GetTypedItem();
+
+        return true;
+      }
+
+      return false;
+    }
+
+    internal override void DrawPreview(BuildNode node)
+    {
+      ShowPoint(PointBindings.DistSource, projection.Result.Foot);
+      ShowDistance(PointBindings.DistSource, projection.Result.Distance);
+
+      ViewerCommands.BeginSelection();
+      {
+        if ((projection.GetFlags() & ElementFlags.LineChanged) != 0)
+        {
+          ViewerCommands.AddPoint(projection.Input.LineStart, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
+          ViewerCommands.AddPoint(projection.Input.LineEnd, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
+          ViewerCommands.AddLine((IFullPointRecord)projection.Input.LineStart, (IFullPointRecord)projection.Input.LineEnd, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
+        }
+
+        ViewerCommands.AddPoint(projection.Input.Point, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
+        ViewerCommands.AddPoint(projection.Result.Foot, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.None);
+        ViewerCommands.AddLine((IFullPointRecord)projection.Input.Point, (IFullPointRecord)projection.Result.Foot, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Dashed);
+      }
+      ViewerCommands.EndSelection();
+    }
+
+	[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+	[System.Diagnostics.DebuggerNonUserCode]
+	public void InitializeComponent()
+	{
+		if (contentLoaded)
+		{
+			return;
+		}
+		contentLoaded = true;
+		System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405732920), System.UriKind.Relative);
+		System.Windows.Application.LoadComponent(this, resourceLocater);
+	}
+
+	[System.Diagnostics.DebuggerNonUserCode]
+	[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+	internal System.Delegate CreateHandler(System.Type delegateType, string handler)
+	{
+		return System.Delegate.CreateDelegate(delegateType, this, handler);
+	}
+
+	[System.Diagnostics.DebuggerNonUserCode]
+	[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+	[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+	void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
+	{
+		contentLoaded = true;
+	}
+
+	internal sealed class PointBindings : KeyHolderBase
+	{
+		internal static readonly ControlGroup XSource = new ControlGroup(0);
+		internal static readonly ControlGroup YSource = new ControlGroup(1);
+		internal static readonly ControlGroup ZSource = new ControlGroup(2);
+		internal static readonly ControlGroup DistSource = new ControlGroup(3);
+		internal static ControlBinding DistBinding = new ControlBinding(DistSource, ControlIds.Dist);
+	}
+}
+}

@@ -1,0 +1,200 @@
+using System.Linq;
+using System.Windows;
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Data.DataSource;
+
+namespace App.Views {
+
+public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponentConnector {
+    private readonly ItemCollectionView lheaders;
+    private readonly ItemCollectionView lhdatum;
+    private readonly ItemCollectionView lhdgdg;
+    private readonly ItemCollectionView lhheights;
+    private readonly ItemCollectionView lhcolors;
+    private bool _contentLoaded;
+    private readonly string helpstring = CacheDecoder.LookupString(1405752963);
+    private readonly string descriptionstring = CacheDecoder.LookupString(1405753067);
+    private FilterLayerWork _laywork = new FilterLayerWork();
+    ///<SummaryMetadata>Конструктор класса</SummaryMetadata>
+    public ColumnFilterPage() {
+      InitializeComponent();
+      SetLayerWork(_laywork);
+      BindDataSource(ControlIds.RootGroup, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.Undefined);
+      ItemCollectionView headers = new ItemCollectionView();
+      headers.SetType(_laywork.GetPickers().HeaderSettings());
+      headers.SetPickerData((ColumnDescriptor)LocalizedStrings5.HeaderColumns());
+      lheaders = headers;
+      lheaders.GetHeaders().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      lheaders.GetHeaders().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      lheaders.GetHeaders().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      lheaders.GetHeaders().Add(new GridColumn(ColumnKind.Custom3, null, -1, GridColumn.BindingMode.Default));
+      AddWProp(ControlIds.ColumnGroupA, lheaders);
+      ItemCollectionView HeadDatum = new ItemCollectionView();
+      HeadDatum.SetType(_laywork.GetPickers().DatumSettings());
+      HeadDatum.SetPickerData((ColumnDescriptor)LocalizedStrings5.DatumColumns());
+      lhdatum = HeadDatum;
+      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom3, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom4, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom5, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom6, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom7, null, -1, GridColumn.BindingMode.Default));
+      AddWProp(ControlIds.ColumnGroupB, lhdatum);
+      ItemCollectionView HeadDgdg = new ItemCollectionView();
+      HeadDgdg.SetType(_laywork.GetPickers().GroupSettings());
+      HeadDgdg.SetPickerData((ColumnDescriptor)LocalizedStrings5.GroupColumns());
+      lhdgdg = HeadDgdg;
+      lhdgdg.GetHeaders().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      lhdgdg.GetHeaders().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      lhdgdg.GetHeaders().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      AddWProp(ControlIds.ColumnGroupC, lhdgdg);
+      ItemCollectionView HeadDate = new ItemCollectionView();
+      HeadDate.SetType(_laywork.GetPickers().PrecisionSettings());
+      HeadDate.SetPickerData((ColumnDescriptor)LocalizedStrings5.PrecisionColumns());
+      lhheights = HeadDate;
+      lhheights.GetHeaders().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      lhheights.GetHeaders().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      lhheights.GetHeaders().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      AddWProp(ControlIds.ColumnGroupD, lhheights);
+      ItemCollectionView HeadColor = new ItemCollectionView();
+      HeadColor.SetType(_laywork.GetPickers().TypeSettings());
+      HeadColor.SetPickerData((ColumnDescriptor)LocalizedStrings5.TypeColumns());
+      lhcolors = HeadColor;
+      lhcolors.GetHeaders().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      lhcolors.GetHeaders().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      lhcolors.GetHeaders().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      AddWProp(ControlIds.ColumnGroupE, lhcolors); }
+    private static readonly BindingSet LayerParams = new BindingSet(new CommandDescriptor[] {
+        new CommandDescriptor(ControlIds.ContentBinding, ResourceStrings6.ContentTitle(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlIds.DetailBinding, ResourceStrings6.DetailTitle(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlIds.OrderBinding, ResourceStrings6.OrderTitle(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlIds.SummaryBinding, ResourceStrings6.SummaryTitle(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlIds.NoteBinding, ResourceStrings6.NoteTitle(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlIds.ProcessBinding, ResourceStrings6.ProcessTitle(), ToolTipHelper.BindingMode.Default)})
+        .AddGroup(ControlIds.RootGroup, ResourceStrings6.RootTitle());
+    public override string GetPageName() => helpstring;
+    public override string GetDescription() => descriptionstring;
+    public override bool OnActivated(int viewposition) {
+      AppHelpers.SetLayerPriorityForViews((FieldFormWindow)this, AppHelpers.LayerPriority.High);
+      GetSources().SetAt(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405751550)));
+      return true; }
+    public override void OnDeactivated() {
+      AppHost.GetActiveDocument().ReleaseSource(GetSources()[0]); }
+    public override BindingSet GetColumns() => LayerParams;
+    internal override void OnInitialize(BuildNode message) { }
+    private void SelectMatching() {
+      GDataSourceCursor datasource;
+      IFullPointRecord item2;
+      bool ItemIsVisible;
+      GDataSource source = GetSources()[0];
+      if (source == null) {
+        return; }
+      source.SelectAll(GDataObject.SelectionState.None);
+      datasource = new GDataSourceCursor(source, GDataSourceCursor.CursorMode.Default, null);
+      while (datasource.Read()) {
+        IPointData item1 = null;
+        item2 = null;
+        IKeyedItem item3 = datasource.GetKeyedItem();
+        ItemIsVisible = false;
+
+        foreach (PointRecord5 PPItem in
+          lheaders.GetVisibilityProps().GetItems().Where(l => l.AllVisible)) {
+          if ((int)item3.GetCadastreNo() == (int)(PPItem as CadastreRecord).CadastreNo()) {
+            ItemIsVisible = true; }; }
+
+        foreach (PointRecord5 PPItem in
+          lhdatum.GetVisibilityProps().GetItems().Where(l => l.AllVisible)) {
+          if (item3.GetNumberPrefix() == (PPItem as NumberRecord).GetPrefix()) {
+            ItemIsVisible = true; }; }
+
+        foreach (PointRecord5 PPItem in
+          lhdgdg.GetVisibilityProps().GetItems().Where(l => l.AllVisible)) {
+          if (item1 == null) {
+            item1 = datasource.GetPointData(); }
+          if (CodeTableRegistry.GetCodeTable().CodesEqual(item1.GetCode(), (PPItem as SortableCode).GetCode().GetCode())) {
+            ItemIsVisible = true; }; }
+
+        foreach (PointRecord5 PPItem in
+          lhheights.GetVisibilityProps().GetItems().Where(l => l.AllVisible)) {
+          if (item2 == null) {
+            item2 = datasource.GetFullRecord(); }
+          if (item2.GetPrecisionAlt() == (PPItem as SortKey).GetPrecision()) {
+            ItemIsVisible = true; }; }
+
+        foreach (PointRecord5 PPItem in
+          lhcolors.GetVisibilityProps().GetItems().Where(l => l.AllVisible)) {
+          if (item2 == null) {
+            item2 = datasource.GetFullRecord(); }
+          if (item2.GetType() == (PPItem as IndexedPntType).GetPntType()) {
+            ItemIsVisible = true; }; }
+
+        if (ItemIsVisible) {
+          datasource.SetSelection(GDataObject.SelectionState.Selected, ObjectFlags.Modified); }; }
+      source.NotifyContentsChanged();
+    }
+
+    internal override void OnMessage(BuildNode message) {
+      if (message.GetKey() == EventKind.DataSourceChanged) {
+        RaiseEvent(EventKind.Update); }
+      if (message.GetKey() == EventKind.ButtonClick && message.GetSource() == ControlIds.ProcessButtonBinding) {
+        SelectMatching(); } }
+    public void RegisterEvents() {
+      EnableControl(ControlIds.ProcessBinding);
+      EnableControl(ControlIds.ProcessButtonBinding);
+      if (GetGroupSource(ControlIds.RootGroup) == null) {
+        DisableControl(ControlIds.ProcessBinding, Strings.NoDataSourceText());
+        DisableControl(ControlIds.ProcessButtonBinding, Strings.NoDataSourceText()); } }
+    internal override bool Validate(BuildNode message) {
+      return true; }
+    internal override ResultCode Apply(BuildNode message) {
+      _laywork = new FilterLayerWork();
+      _laywork.LoadFrom(GetSources()[0]);
+      RefreshLists(message);
+      RegisterEvents();
+      return ResultCode.KeepOpen; }
+    internal override void RefreshLists(BuildNode message) {
+      lheaders.SetType(_laywork.GetPickers().HeaderSettings());
+      lhdatum.SetType(_laywork.GetPickers().DatumSettings());
+      lhdgdg.SetType(_laywork.GetPickers().GroupSettings());
+      lhheights.SetType(_laywork.GetPickers().PrecisionSettings());
+      lhcolors.SetType(_laywork.GetPickers().TypeSettings());
+      ComponentBase.ReloadResFilters(lheaders, -3);
+      ComponentBase.ReloadResFilters(lhdatum, -3);
+      ComponentBase.ReloadResFilters(lhdgdg, -3);
+      ComponentBase.ReloadResFilters(lhheights, -3);
+      ComponentBase.ReloadResFilters(lhcolors, -3); }
+    [System.Diagnostics.DebuggerNonUserCode()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
+    public void InitializeComponent() {
+      if (_contentLoaded) { return; }
+      _contentLoaded = true;
+      System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405753073), System.UriKind.Relative);
+      Application.LoadComponent(this, resourceLocater); }
+    internal sealed class ControlIds : KeyHolderBase {
+      public ControlIds() { }
+      internal static readonly ControlGroup RootGroup = new ControlGroup(0);
+      internal static readonly ControlGroup ColumnGroupA = new ControlGroup(1);
+      internal static readonly ControlGroup ColumnGroupB = new ControlGroup(2);
+      internal static readonly ControlGroup ColumnGroupC = new ControlGroup(3);
+      internal static readonly ControlGroup ColumnGroupD = new ControlGroup(4);
+      internal static readonly ControlGroup ColumnGroupE = new ControlGroup(5);
+      internal static readonly ControlGroup ButtonGroup = new ControlGroup(10);
+      internal static readonly ControlBinding ContentBinding = new ControlBinding(ColumnGroupA, ControlNames.Control1);
+      internal static readonly ControlBinding DetailBinding = new ControlBinding(ColumnGroupB, ControlNames.Control1);
+      internal static readonly ControlBinding OrderBinding = new ControlBinding(ColumnGroupC, ControlNames.Control1);
+      internal static readonly ControlBinding SummaryBinding = new ControlBinding(ColumnGroupD, ControlNames.Control1);
+      internal static readonly ControlBinding NoteBinding = new ControlBinding(ColumnGroupE, ControlNames.Control1);
+      internal static readonly ControlBinding ProcessButtonBinding = new ControlBinding(ButtonGroup, ControlNames.Button1);
+      internal static readonly ControlBinding ProcessBinding = new ControlBinding(RootGroup, ControlNames.BtnProcess);
+    }
+
+    [System.Diagnostics.DebuggerNonUserCode()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+    void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+      this._contentLoaded = true;
+    }
+  }
+}

@@ -1,0 +1,298 @@
+using System.Collections.Generic;
+
+namespace App.Views
+{
+    public sealed partial class ConnectedView : SettingsPageBase
+    {
+        private void RefreshProfiles()
+        {
+            ClearItems(ControlIds.SelectedProfileKey);
+            List<string> names = ToleranceFactory.GetProfileNames();
+            // Stays -1 when no stored name equals TolSet, which is passed to SelectItem as the "no
+            // match" index.
+            int selected = -1;
+            for (int index = 0; index < names.Count; index = index + 1)
+            {
+                string name = names[index];
+                if (name == AppHost.GetUserSettings().GetCadastreSettings().TolSet)
+                {
+                    selected = index;
+                }
+                AddItem(ControlIds.SelectedProfileKey, name);
+            }
+            SelectItem(ControlIds.SelectedProfileKey, selected);
+            // Passing null reloads the name box and the field texts from whatever is now selected,
+            // instead of forcing a selection.
+            UpdateProfileState(null);
+        }
+        private bool SaveProfile()
+        {
+            string profileName = ReadText(ControlIds.PageGroup1102Edit1, ValueFormatter.ParseOptions.Any, null);
+            if (!string.IsNullOrEmpty(profileName))
+            {
+                SettingsProfile profile = new SettingsProfile();
+                profile.SetName(profileName);
+                foreach (SettingPair pair in Entries)
+                {
+                    FieldBinding field = new FieldBinding(pair.Key);
+                    field.SetLabel(ReadText(pair.Value, ValueFormatter.ParseOptions.Any, null));
+                    profile.AddField(field);
+                }
+                ToleranceFactory.SaveProfile(profile);
+                // The list is rebuilt before the new name is selected, so the freshly saved
+                // profile is already an item when UpdateProfileState selects it.
+                RefreshProfiles();
+                UpdateProfileState(profileName);
+            }
+            // Always reports success, including when the name is empty and nothing is saved.
+            return true;
+        }
+        private bool DeleteProfile()
+        {
+            string profileName = GetSelectedItem(ControlIds.SelectedProfileKey) as string;
+            if (!string.IsNullOrEmpty(profileName))
+            {
+                ToleranceFactory.DeleteProfile(profileName);
+                LoadStartupOptions();
+                UpdateProfileState(null);
+            }
+            return true;
+        }
+        private void ApplyProfile()
+        {
+            string profileName = GetSelectedItem(ControlIds.SelectedProfileKey) as string;
+            if (!string.IsNullOrEmpty(profileName))
+            {
+                SettingsProfile profile = ToleranceFactory.GetProfile(profileName);
+                if (profile != null)
+                {
+                    profile.Apply();
+                }
+            }
+        }
+        private bool ActivateProfile()
+        {
+            // Saving first stores the name typed in the edit box as a profile and selects it, so
+            // the selection read below normally names the profile just saved. If the edit box is
+            // empty, nothing is saved and the previous selection is used.
+            SaveProfile();
+            CadastreSettings settings = AppHost.GetUserSettings().GetCadastreSettings();
+            settings.SetModified(true);
+            settings.TestCadastreTols = ReadChoice(ControlIds.PageGroup1101Control1);
+            string profileName = GetSelectedItem(ControlIds.SelectedProfileKey) as string;
+            AppHost.GetUserSettings().ApplyToleranceProfile(ToleranceFactory.GetProfile(profileName));
+            // TolSet is what RefreshProfiles matches against to preselect the active profile on
+            // the next refresh.
+            settings.TolSet = profileName;
+            return true;
+        }
+        [Marker(2)]
+        private void UpdateProfileState(string profileName)
+        {
+            // A non-empty name only moves the selection; the fields are then filled from that
+            // profile when the SelectionChanged message arrives.
+            if (!string.IsNullOrEmpty(profileName))
+            {
+                SelectItem(ControlIds.SelectedProfileKey, profileName);
+                return;
+            }
+            // The four reset targets are cleared before reloading, so fields the profile has no
+            // entry for stay reset instead of keeping the previous profile's text.
+            ResetControl(ControlIds.ResetTargetOne);
+            ResetControl(ControlIds.ResetTargetTwo);
+            ResetControl(ControlIds.ResetTargetThree);
+            ResetControl(ControlIds.ResetTargetFour);
+            profileName = GetSelectedItem(ControlIds.SelectedProfileKey) as string;
+            SetText(ControlIds.PageGroup1102Edit1, profileName);
+            // The profile name comes from the current selection and may be null when nothing is
+            // selected; the loop below calls FindField on the returned profile without a null
+            // check.
+            SettingsProfile profile = ToleranceFactory.GetProfile(profileName);
+            foreach (SettingPair pair in Entries)
+            {
+                FieldBinding field = profile.FindField(pair.Key);
+                if (field != null)
+                {
+                    SetText(pair.Value, field.GetLabel());
+                }
+            }
+        }
+        public void HandleCommand2(BuildNode command)
+        {
+            if (command.GetKey() == EventKind.SelectionChanged && command.GetSource() == ControlIds.SelectedProfileKey)
+            {
+                UpdateProfileState(null);
+            }
+            if (command.GetKey() == EventKind.Click)
+            {
+                if (command.GetSource() == ControlIds.SaveCommandKey)
+                {
+                    SaveProfile();
+                }
+                if (command.GetSource() == ControlIds.DeleteCommandKey)
+                {
+                    DeleteProfile();
+                }
+                if (command.GetSource() == ControlIds.ApplyCommandKey)
+                {
+                    ApplyProfile();
+                }
+                if (command.GetSource() == ControlIds.OpenDialogCommandKey)
+                {
+                    new ConfigDialog().ShowDialog();
+                }
+            }
+        }
+        private bool LoadDxfSettings()
+        {
+            Zalsatra.Core.Settings.DxfSettings dxf = AppHost.GetUserSettings().GetDxfSettings();
+            // Both settings objects are marked modified before reading, so they stay flagged even
+            // when a read throws partway and the method returns false with only some values
+            // assigned.
+            dxf.SetModified(true);
+            AppHost.GetUserSettings().GetDxfLayerSettings().SetModified(true);
+            // Any failed read, such as a value that ReadNumber cannot parse, aborts the remaining
+            // assignments and is reported only through the false result.
+            try
+            {
+                dxf.Version = ReadChoice(ControlIds.PageGroup1301Control1);
+                dxf.Units = ReadChoice(ControlIds.PageGroup1301Control2);
+                dxf.Scale = ReadChoice(ControlIds.PageGroup1301Control3);
+                dxf.Precision = ReadChoice(ControlIds.PageGroup1301Control4);
+                dxf.OffsetX = ReadNumber(ControlIds.PageGroup1301Edit1, ValueFormatter.ParseOptions.Any);
+                dxf.OffsetY = ReadNumber(ControlIds.PageGroup1301Edit2, ValueFormatter.ParseOptions.Any);
+                dxf.OffsetZ = ReadNumber(ControlIds.PageGroup1301Edit3, ValueFormatter.ParseOptions.Any);
+                AppHost.GetUserSettings().GetDxfLayerSettings().LayerOne = ReadValue(ControlIds.DxfLayerKeyOne);
+                AppHost.GetUserSettings().GetDxfLayerSettings().LayerTwo = ReadValue(ControlIds.PageGroup1302Edit2);
+                AppHost.GetUserSettings().GetDxfLayerSettings().LayerThree = ReadValue(ControlIds.PageGroup1302Edit3);
+                AppHost.GetUserSettings().GetDxfLayerSettings().LayerFour = ReadValue(ControlIds.PageGroup1302Edit4);
+                dxf.Tolerance = ReadNumber(ControlIds.PageGroup1303Edit10, ValueFormatter.ParseOptions.Any);
+                dxf.FlagOne = ReadValue(ControlIds.PageGroup1303Edit1);
+                dxf.FlagTwo = ReadValue(ControlIds.PageGroup1303Edit2);
+                dxf.FlagThree = ReadValue(ControlIds.PageGroup1303Edit3);
+            }
+            catch
+            {
+                return false;
+            }
+            return true;
+        }
+        public void OnRefresh(BuildNode command)
+        {
+        }
+        private void SetTimestampText()
+        {
+            System.Nullable<System.DateTime> firstDate = DataIndexCache.GetFirstDate();
+            // Without an indexed record the default text is shown instead of an empty box.
+            if (firstDate.HasValue)
+            {
+                // The date is formatted with the current culture's default date-time format.
+                SetText(ControlIds.PageGroup1201Edit1, firstDate.ToString());
+            }
+            else
+            {
+                SetText(ControlIds.PageGroup1201Edit1, Strings.DefaultTimestampText);
+            }
+        }
+        private void RefreshTimestamp()
+        {
+            SetTimestampText();
+        }
+        public override bool CaptureSelectedIndex(BuildNode command)
+        {
+            lastSelectedIndex = ProfileTabs.SelectedIndex;
+            return true;
+        }
+        internal override void OnMessage(BuildNode command)
+        {
+            if (command.GetKey() == EventKind.Commit)
+            {
+                // Commit runs the completion of every handler, whether or not it is enabled.
+                OperationRequest[] handlers = Handlers;
+                for (int index = 0; index < handlers.Length; index = index + 1)
+                {
+                    OperationRequest handler = handlers[index];
+                    handler.GetCompletion().Invoke();
+                }
+            }
+            if (command.GetKey() == EventKind.ValueChanged)
+            {
+                OperationRequest[] changedHandlers = Handlers;
+                for (int index = 0; index < changedHandlers.Length; index = index + 1)
+                {
+                    OperationRequest handler = changedHandlers[index];
+                    if (handler.GetTarget() == command.GetSource())
+                    {
+                        // Only handlers bound to the changed control are enabled, which makes them
+                        // subject to the CanContinue check in ConfirmClose.
+                        handler.SetEnabled(true);
+                    }
+                }
+            }
+            if (command.GetKey() == EventKind.Click && command.GetSource() >= ControlIds.FormatFirstKey && command.GetSource() <= ControlIds.FormatLastKey)
+            {
+                // The clicked key's offset from FormatFirstKey indexes ItemNames, so the keys
+                // FormatFirstKey..FormatLastKey must map one-to-one, in order, onto ItemNames
+                // entries.
+                SetText(ControlIds.PageGroup505Edit1, ItemNames[(int)command.GetSource().GetIndex() - (int)ControlIds.FormatFirstKey.GetIndex()]);
+            }
+            if (ControlBinding.IsGrouped(command.GetSource()))
+            {
+                OperationRequest[] groupHandlers = Handlers;
+                for (int index = 0; index < groupHandlers.Length; index = index + 1)
+                {
+                    OperationRequest handler = groupHandlers[index];
+                    // A handler owns a block of 100 group ids starting at its target's group id;
+                    // only the first handler whose block contains the source group and that has a
+                    // ProgressReporter receives the command, and the method returns so later
+                    // handlers never see it.
+                    if (handler.GetTarget().GetGroup().GetId() <= command.GetSource().GetGroup().GetId() && command.GetSource().GetGroup().GetId() < handler.GetTarget().GetGroup().GetId() + 100 && handler.ProgressReporter != null)
+                    {
+                        handler.ProgressReporter(command);
+                        return;
+                    }
+                }
+            }
+        }
+        internal override bool CanHandle(BuildNode command)
+        {
+            return true;
+        }
+        internal override ResultCode ConfirmClose(BuildNode command)
+        {
+            OperationRequest[] handlers = Handlers;
+            for (int index = 0; index < handlers.Length; index = index + 1)
+            {
+                OperationRequest handler = handlers[index];
+                // Handlers that were never enabled by a ValueChanged message are not asked whether
+                // closing may continue.
+                if (handler.IsEnabled())
+                {
+                    if (handler.CanContinue != null && !handler.CanContinue())
+                    {
+                        return ResultCode.Cancel;
+                    }
+                }
+            }
+            // Runs only after every enabled handler has agreed to continue; a single refusal
+            // returns Cancel before any settings are reset or notifications published.
+            SettingsManager.ResetProfile();
+            EventBus.Publish(NotificationKind.ConfigurationChanged, null);
+            EventBus.Publish(NotificationKind.DisplayFormatsChanged, null);
+            return ResultCode.Ok;
+        }
+        private sealed class SettingPair
+        {
+            public SettingPair(ToleranceKind key, ControlBinding value)
+            {
+                Key = key;
+                Value = value;
+            }
+            public ToleranceKind Key;
+            public ControlBinding Value;
+        }
+        internal sealed partial class ControlIds : KeyHolderBase
+        {
+        }
+    }
+}

@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Settings;
+
+namespace App.Views
+{
+	public sealed partial class ConnectedView : OptionsPageBase
+	{
+		public ConnectedView()
+		{
+			// Thirteen tabs, one handler each. A handler pairs a tab id and caption with an apply
+			// callback, a refresh callback and an optional command callback; a null callback means
+			// the tab has no such step.
+			this.Handlers = new CommandHandler[13];
+			this.Handlers[0] = new CommandHandler(ConnectedView.ControlIds.PageGroup100Tab1, ResourceLookup.LookupString(1405754951), new CommandHandler.ApplyHandler(this.SaveToSettings), new CommandHandler.RefreshHandler(this.LoadFromSettings), new CommandHandler.ChangedHandler(this.HandleCommand));
+			this.Handlers[1] = new CommandHandler(ConnectedView.ControlIds.PageGroup200Tab2, ResourceLookup.LookupString(1405754799), new CommandHandler.ApplyHandler(this.ApplyInstrumentSettings), new CommandHandler.RefreshHandler(this.LoadDisplayValues), null);
+			this.Handlers[2] = new CommandHandler(ConnectedView.ControlIds.PageGroup300Tab3, ResourceLookup.LookupString(1405754814), new CommandHandler.ApplyHandler(this.ReadInstrumentPanel), new CommandHandler.RefreshHandler(this.FillInstrumentPanel), new CommandHandler.ChangedHandler(this.HandleDataChanged));
+			this.Handlers[3] = new CommandHandler(ConnectedView.ControlIds.PageGroup1100Tab11, ResourceLookup.LookupString(1405754767), new CommandHandler.ApplyHandler(this.ActivateProfile), new CommandHandler.RefreshHandler(this.LoadStartupOptions), new CommandHandler.ChangedHandler(this.HandleCommand2));
+			this.Handlers[4] = new CommandHandler(ConnectedView.ControlIds.PageGroup400Tab4, ResourceLookup.LookupString(1405754775), new CommandHandler.ApplyHandler(delegate()
+			{
+				// The session object is fetched once and marked modified before any field is read.
+				// A parse failure further down still leaves it flagged as modified and keeps any
+				// fields already written.
+				ReductionSettings reductions = AppContext.GetSession().GetReductionSettings();
+				reductions.SetModified(true);
+				MeasureKind formatter = GeometryFactory.GetMeasureKind();
+				bool result;
+				try
+				{
+					string prefixText = this.GetValue(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.Prefix), MeasureFlags.PrefixText, (CommandArgs)null);
+					// The extend-prefix checkbox is stored before the prefix text is parsed, so it
+					// is kept even when the prefix turns out to be invalid and apply returns
+					// false.
+					AppContext.GetSession().GetReductionSettings().ExtendPrefixOnReduction = this.GetChecked(ConnectedView.ControlIds.PageGroup401Control1);
+					GNumPrefix gnumPrefix;
+					// An unparseable prefix stops the apply here. The X, Y and Z reductions and
+					// the defaults below are then left as they were.
+					if (!formatter.TryParsePrefix2(prefixText, out gnumPrefix, MeasureFlags.Plain))
+					{
+						result = false;
+					}
+					else
+					{
+						reductions.SetNumberPrefix(gnumPrefix);
+						reductions.XCoordReduction = this.GetDouble(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.X), MeasureFlags.Plain);
+						reductions.YCoordReduction = this.GetDouble(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.Y), MeasureFlags.Plain);
+						reductions.ZCoordReduction = this.GetDouble(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.Z), MeasureFlags.Plain);
+						GPntPrec preciseness;
+						// Precision, point type and origin are read in this order, and each is
+						// stored as soon as it parses. A failure on a later one returns false but
+						// keeps the earlier values.
+						if (!this.TryGetPrecision(ConnectedView.ControlIds.PageGroup401, out preciseness, null, MeasureFlags.Silent))
+						{
+							result = false;
+						}
+						else
+						{
+							reductions.DefaultPrecision = preciseness;
+							GPntType type;
+							if (!this.TryGetPointType(ConnectedView.ControlIds.PageGroup401, out type, null, MeasureFlags.Silent))
+							{
+								result = false;
+							}
+							else
+							{
+								reductions.DefaultType = type;
+								GPntOrigin origin;
+								if (!this.TryGetOrigin(ConnectedView.ControlIds.PageGroup401, out origin, null, MeasureFlags.Silent))
+								{
+									result = false;
+								}
+								else
+								{
+									reductions.DefaultOrigin = origin;
+									// The two radio buttons are tested in order, so CW wins if
+									// both report checked. If neither is checked the mode falls
+									// back to Other.
+									if (this.GetChecked(ConnectedView.ControlIds.PageGroup402Control1))
+									{
+										reductions.Reduction = ReductionSettings.ReductionMode.CW;
+									}
+									else if (this.GetChecked(ConnectedView.ControlIds.PageGroup402Control2))
+									{
+										reductions.Reduction = ReductionSettings.ReductionMode.CCW;
+									}
+									else
+									{
+										reductions.Reduction = ReductionSettings.ReductionMode.Other;
+									}
+									// Listeners are notified only after every field has been
+									// written, and only on the success path.
+									Messenger.Send(NotificationKind.ReductionsChanged, null);
+									result = true;
+								}
+							}
+						}
+					}
+				}
+				catch
+				{
+					result = false;
+				}
+				return result;
+			}), new CommandHandler.RefreshHandler(this.FillPointPanel), null);
+			this.Handlers[5] = new CommandHandler(ConnectedView.ControlIds.PageGroup500Tab5, ResourceLookup.LookupString(1405754878), new CommandHandler.ApplyHandler(this.ReadMeasurementPanel), new CommandHandler.RefreshHandler(this.FillMeasurementPanel), null);
+			this.Handlers[6] = new CommandHandler(ConnectedView.ControlIds.PageGroup600Tab6, ResourceLookup.LookupString(1405754827), new CommandHandler.ApplyHandler(this.ApplySelectedPointCode), new CommandHandler.RefreshHandler(this.FillPointCodeList), new CommandHandler.ChangedHandler(this.HandleFileCommand));
+			this.Handlers[7] = new CommandHandler(ConnectedView.ControlIds.PageGroup700Tab7, ResourceLookup.LookupString(1405754834), new CommandHandler.ApplyHandler(this.ApplyGeneralOptions), new CommandHandler.RefreshHandler(this.LoadGeneralOptions), new CommandHandler.ChangedHandler(this.HandleGeneralCommand));
+			this.Handlers[8] = new CommandHandler(ConnectedView.ControlIds.PageGroup800Tab8, ResourceLookup.LookupString(1405754685), new CommandHandler.ApplyHandler(this.ApplyReportSettings), new CommandHandler.RefreshHandler(delegate()
+			{
+				ReportSettings reports = AppContext.GetSession().GetReportSettings();
+				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control1, new bool?(reports.DimensionEq));
+				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control2, new bool?(reports.DimDist));
+				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control3, new bool?(reports.DimX));
+				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control4, new bool?(reports.DimY));
+				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control5, new bool?(reports.DimZ));
+				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control6, new bool?(reports.DimRelative));
+				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control7, new bool?(reports.DimAbsolute));
+			}), new CommandHandler.ChangedHandler(this.HandleFontCommand));
+			this.Handlers[9] = new CommandHandler(ConnectedView.ControlIds.PageGroup900Tab9, ResourceLookup.LookupString(1405754632), new CommandHandler.ApplyHandler(this.ReloadLayoutSelection), new CommandHandler.RefreshHandler(this.RefreshLayoutList), new CommandHandler.ChangedHandler(delegate(CommandArgs command)
+			{
+				// A change of selection in the layout list reloads the details panel. The three
+				// buttons are matched independently, each by its own source id.
+				if (command.GetKey() == CommandId.SelectionChanged && command.GetSource() == ConnectedView.ControlIds.PageGroup901Control1)
+				{
+					this.ShowLayoutDetails(null);
+				}
+				if (command.GetKey() == CommandId.ButtonClick)
+				{
+					if (command.GetSource() == ConnectedView.ControlIds.PageGroup902Button1)
+					{
+						this.SaveLayout();
+					}
+					if (command.GetSource() == ConnectedView.ControlIds.PageGroup902Button2)
+					{
+						this.DeleteLayout();
+					}
+					if (command.GetSource() == ConnectedView.ControlIds.PageGroup902Button3)
+					{
+						this.NewLayout();
+					}
+				}
+			}));
+			this.Handlers[10] = new CommandHandler(ConnectedView.ControlIds.PageGroup1000Tab10, ResourceLookup.LookupString(1405754647), new CommandHandler.ApplyHandler(delegate()
+			{
+				// The report is saved before the drawing file is touched, so it is stored even if
+				// the label below fails to compile.
+				this.SaveReport();
+				DisplaySettings display = AppContext.GetSession().GetDisplaySettings();
+				display.SetModified(true);
+				// The drawing file is cleared first. An empty selection, a compile failure or an
+				// exception therefore leaves it empty rather than pointing at the previous file.
+				display.DrawingFile = string.Empty;
+				string fileName = this.GetSelectedValue(ConnectedView.ControlIds.PageGroup1001Edit1) as string;
+				if (string.IsNullOrEmpty(fileName))
+				{
+					// No file selected counts as a successful apply, with the drawing file
+					// cleared.
+					return true;
+				}
+				try
+				{
+					RecordFormatter result = LabelStorage.LoadLabel(fileName, RecordFormatter.FormatHost.Report);
+					if (!result.Compile())
+					{
+						// Only a compile failure blocks the apply. A load exception is logged and
+						// still returns true.
+						return false;
+					}
+					display.DrawingFile = result.GetHeader();
+					ClipboardHelper.Refresh();
+				}
+				catch
+				{
+					DialogLog.Log(ResourceLookup.LookupString(1405754408));
+				}
+				return true;
+			}), new CommandHandler.RefreshHandler(this.RefreshReportList), new CommandHandler.ChangedHandler(this.HandleReportCommand));
+			this.Handlers[11] = new CommandHandler(ConnectedView.ControlIds.PageGroup1300Tab13, ResourceLookup.LookupString(1405754750), new CommandHandler.ApplyHandler(this.LoadDxfSettings), new CommandHandler.RefreshHandler(delegate()
+			{
+				DxfSettings dxfsettings = AppContext.GetSession().GetDxfSettings();
+				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control1, new bool?(dxfsettings.CheckAddModelProperties));
+				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control2, new bool?(dxfsettings.RemoveExtDXF));
+				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control3, new bool?(dxfsettings.SetDimLinetype));
+				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control4, new bool?(dxfsettings.SetProperLinetype));
+				// The stored pattern is inserted into the resource format, and the result is then
+				// formatted again with no arguments. Any braces left in the first result must
+				// therefore be valid escaped format syntax, or the second format call throws.
+				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit1, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLTypePattern), Array.Empty<object>()));
+				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit2, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLtypeSpecExpr), Array.Empty<object>()));
+				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit3, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLtypeTxtExpr), Array.Empty<object>()));
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit1, AppContext.GetSession().GetLinetypeSettings().LtNameCenter);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit2, AppContext.GetSession().GetLinetypeSettings().LtNameHidden);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit3, AppContext.GetSession().GetLinetypeSettings().LtNamePhantom);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit4, AppContext.GetSession().GetLinetypeSettings().LtNameDashdot);
+				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit10, string.Format(string.Format(ResourceLookup.LookupString(1405754387), dxfsettings.LinetypeTableSystemPattern), Array.Empty<object>()));
+				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit1, dxfsettings.LinetypeTableSystemCenterRelLengths);
+				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit2, dxfsettings.LinetypeTableSystemPhantomRelLengths);
+				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit3, dxfsettings.LinetypeTableSystemDashdotRelLengths);
+			}), new CommandHandler.ChangedHandler(this.OnRefresh));
+			// Apply is null, so this tab saves nothing. It only refreshes and answers its button.
+			this.Handlers[12] = new CommandHandler(ConnectedView.ControlIds.PageGroup1200Tab12, ResourceLookup.LookupString(1405754702), null, new CommandHandler.RefreshHandler(this.RefreshTimestamp), new CommandHandler.ChangedHandler(delegate(CommandArgs command)
+			{
+				if (command.GetKey() == CommandId.ButtonClick && command.GetSource() == ConnectedView.ControlIds.PageGroup1201Button1)
+				{
+					// The timestamp text is refreshed whether or not the import reports a change.
+					// The information message appears only when it returns true.
+					bool flag = DictionaryImporter.EnsureDictionaries();
+					this.SetTimestampText();
+					if (flag)
+					{
+						AppContext.ShowErrorMessage(MessageKind.Information, ErrorMessages2.GetMessage45(), null, null, UpdateFlags.None);
+					}
+				}
+			}));
+			// Handlers are built before InitializeComponent, so they already exist when the
+			// controls are created.
+			this.InitializeComponent();
+			// Restores the tab last shown, which is kept in a static field across dialog
+			// instances. It is ignored when it is out of range, for example when the dialog has
+			// fewer tabs.
+			if (ConnectedView.lastSelectedIndex >= 0 && ConnectedView.lastSelectedIndex < this.ProfileTabs.Items.Count)
+			{
+				this.ProfileTabs.SelectedIndex = ConnectedView.lastSelectedIndex;
+			}
+			// The editors are attached after InitializeComponent because FindControl needs the
+			// controls to exist.
+			this.layoutEditor = new TextEditorHost(this, this.FindControl(ConnectedView.ControlIds.PageGroup902Edit1), EditorSetup.Mode.Layout);
+			this.advancedCommand = new TextEditorHost(this, this.FindControl(ConnectedView.ControlIds.PageGroup1002Edit1), EditorSetup.Mode.Report);
+		}
+
+		
+
+		private CommandHandler[] Handlers;
+
+		
+
+		private bool isInitialized;
+
+		
+
+		internal TabControl ProfileTabs;
+
+		
+
+		private readonly string title = ResourceLookup.LookupString(1405771204);
+
+		
+
+		private readonly BindingHandle layoutEditor;
+
+		
+
+		private readonly BindingHandle advancedCommand;
+
+		
+
+		/// <summary>
+		/// Each tolerance setting key is bound to the edit control that shows it on the tolerances
+		/// tab.
+		/// </summary>
+		private List<ConnectedView.SettingPair> Entries = new List<ConnectedView.SettingPair>
+		{
+			new ConnectedView.SettingPair(SettingKey.TOL_INTERSECTANGLE, ConnectedView.ControlIds.PageGroup1101Edit1),
+			new ConnectedView.SettingPair(SettingKey.TOL_OR, ConnectedView.ControlIds.PageGroup1102Edit1),
+			new ConnectedView.SettingPair(SettingKey.TOL_OR_RAD, ConnectedView.ControlIds.PageGroup1102Edit2),
+			new ConnectedView.SettingPair(SettingKey.TOL_OR_HEIGHT, ConnectedView.ControlIds.PageGroup1103Edit1),
+			new ConnectedView.SettingPair(SettingKey.TOL_2DIST, ConnectedView.ControlIds.PageGroup1105Edit1),
+			new ConnectedView.SettingPair(SettingKey.TOL_TR_ANGLE, ConnectedView.ControlIds.PageGroup1105Edit2),
+			new ConnectedView.SettingPair(SettingKey.TOL_TR_POS, ConnectedView.ControlIds.PageGroup1105Edit3),
+			new ConnectedView.SettingPair(SettingKey.TOL_XFORM, ConnectedView.ControlIds.PageGroup1106Edit1),
+			new ConnectedView.SettingPair(SettingKey.TOL_SCALEFACTOR, ConnectedView.ControlIds.PageGroup1106Edit2)
+		};
+
+		
+
+		/// <summary>
+		/// This is static, so the selected tab is shared by every instance for the life of the
+		/// process. It starts at 0, which selects the first tab.
+		/// </summary>
+		private static int lastSelectedIndex;
+
+		
+
+		private List<ListEntry> layoutItems = new List<ListEntry>();
+
+		
+
+		/// <summary>
+		/// Layout entries queued for removal are held here, separately from the displayed list.
+		/// </summary>
+		private List<ListEntry> pendingRemovals = new List<ListEntry>();
+	}
+}

@@ -1,0 +1,170 @@
+using Zalsatra.Core.Data.DataSource;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace App.Views
+{
+    public sealed class DataSourceListPage : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd, System.Windows.Markup.IComponentConnector
+    {
+        #region XTOR
+
+        public DataSourceListPage()
+        {
+            // Определение формы диалога
+            InitializeComponent();
+        }
+
+        #endregion XTOR
+
+        #region Properties
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public override string GetPageKey()
+        {
+            return pageKey;
+        }
+        private readonly String pageKey = ResourceLookup.Lookup(1405724392);
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public override BindingSet GetDataBindings()
+        {
+            return bindings;
+        }
+        private static readonly BindingSet bindings = new BindingSet(new BindingEntry(ListBindings.GetListBoxBinding(), Catalog.vvs(), AttachedProperties.AttachMode.ekr), new BindingEntry(ListBindings.OkButtonBinding, Catalog.vvt(), AttachedProperties.AttachMode.ekr));
+
+        public ContentMode GetContext()
+        {
+            return context;
+        }
+        public void SetContext(ContentMode l)
+        {
+            context = l;
+        }
+        private ContentMode context;
+
+        // Список выбранных файлов
+        public List<GDataSource> GetDataSources()
+        {
+            return dataSources;
+        }
+
+        public void SetDataSources(List<GDataSource> l)
+        {
+            dataSources = l;
+        }
+        private List<GDataSource> dataSources = new List<GDataSource>();
+
+        #endregion Properties
+
+        #region Methods
+
+        internal override void LoadDataSources(CommandArgs l)
+        {
+            DataSourceAdapter s = AppContext.GetMessageHub().mwk();
+            if (s != null)
+            {
+                foreach (GDataSource ds in AppContext.GetMessageHub().mvx().Where(source => source.GetContentsType() != GDataSource.DataContentsTypes.Project && !source.IsValid()))
+                {
+                    if (s.FindEntry(ds.GetPath()) == null)
+                    {
+                        DataSourceHolder holder = new DataSourceHolder();
+                        holder.SetDataSource(ds);
+                        iix(ListBindings.GetListBoxBinding(), holder);
+                    }
+                }
+            }
+        }
+
+        internal override Boolean CanProceed(CommandArgs l)
+        {
+            return true;
+        }
+
+        internal override void OnStepChanged(CommandArgs l)
+        {
+        }
+
+        internal override ResultCode CollectSelected(CommandArgs l)
+        {
+            foreach (DataSourceHolder ls in ijb(ListBindings.GetListBoxBinding()))
+            {
+                if (ls == null) continue;
+                if (ls.GetDataSource() != null) GetDataSources().Add(ls.GetDataSource());
+            }
+            return ResultCode.SaveAndClose;
+        }
+
+        #endregion Methods
+
+        /// <summary>
+        /// Локальные константы имён идентификаторов элементов диалога
+        /// </summary>
+        internal sealed class ListBindings : ControlBindingBase
+        {
+            public ListBindings() { }
+
+            internal static readonly ColumnSlot ListKey = new ColumnSlot(0);
+
+            private static readonly ControlBinding listBoxBinding = new ControlBinding(ListKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
+
+            internal static readonly ControlBinding OkButtonBinding = new ControlBinding(ColumnSlot.GetNone(), dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk);
+
+            internal static ControlBinding GetListBoxBinding() => listBoxBinding;
+
+        }
+
+        #region IComponentConnector
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCode()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
+        public void InitializeComponent()
+        {
+            if (contentLoaded)
+            {
+                return;
+            }
+            contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri(ResourceLookup.Lookup(1405724400), System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+
+
+        /// <summary>
+        /// XamlLoadHelper Helper
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCode()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
+        internal System.Delegate CreateEventHandler(System.Type delegateType, System.String handler)
+        {
+            return System.Delegate.CreateDelegate(delegateType, this, handler);
+        }
+
+            /// <summary>
+            /// IComponentConnector.Connect
+            /// </summary>
+            [System.Diagnostics.DebuggerNonUserCode()]
+            [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
+            [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+            void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
+        {
+            if (connectionId == 1)
+            {
+                ((System.Windows.Controls.ListBox)(target)).MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(this.ihc);
+            }
+            else
+            {
+                this.contentLoaded = true;
+            }
+        }
+
+        #endregion IComponentConnector
+
+        private bool contentLoaded;
+    }
+}

@@ -1,0 +1,220 @@
+using Zalsatra.Core.Io;
+
+namespace App.Views
+{
+    public sealed partial class EntryEditorPage : ExportPageBase
+    {
+        private DocumentNode document;
+        private AdjustmentDocument adjustment;
+        private readonly string title = "";
+        private readonly string subDescription = "";
+
+        public EntryEditorPage()
+        {
+            InitializeComponent();
+            TextParser parser = new TextParser();
+            parser.SetWhitespace("");
+            parser.SplitFields(LocalizedStrings3.GetText02());
+            for (int i = 0; i < parser.FieldCount(); i++)
+            {
+                AddListItem(EntryEditorKeys.IndexBinding, parser.GetField(i));
+            }
+            SetSelectedIndex(EntryEditorKeys.IndexBinding, 0);
+        }
+
+        public EntryEditorPage(DocumentNode document, IExportOperations operations) : this()
+        {
+            this.document = document;
+            adjustment = operations as AdjustmentDocument;
+        }
+
+        private static readonly BindingSet bindings = new BindingSet(new BindingEntry[]
+        {
+            new BindingEntry(EntryEditorKeys.EditBinding, Catalog.ExportPathText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.AddButton, Catalog.ExportText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.RemoveButton, Catalog.SaveText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.EntryListBinding, Catalog.EntryListText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.IndexBinding, Catalog.EntryIndexText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.NameBinding, Catalog.EntryNameText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.PathBinding, Catalog.EntryPathText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.AddBinding, Catalog.AddText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.RemoveBinding, Catalog.RemoveText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.EntryNameField, Catalog.CodeNameText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.EntryPathField, Catalog.CodePathText(), AttachedProperties.AttachMode.None),
+            new BindingEntry(EntryEditorKeys.EntryOffsetField, Catalog.CodeOffsetText(), AttachedProperties.AttachMode.None)
+        });
+
+        public override string GetTitle()
+        {
+            return title;
+        }
+
+        public override string GetSubDescription()
+        {
+            return subDescription;
+        }
+
+        public override bool OnStepChanged(int step)
+        {
+            AdjustmentDocument newAdjustment = new AdjustmentDocument();
+
+            DocumentNode node = AppContext.GetTreeState().GetDocuments()[0];
+            if (!newAdjustment.ExportTo(node, ComponentHost.GetSecondaryKey().Combine(new PathSegment(""))))
+            {
+                DialogLog.Log("");
+                return false;
+            }
+
+            document = node;
+            adjustment = newAdjustment;
+            HandleResetCommand((CommandArgs)CommandId.Refresh);
+            return true;
+        }
+
+        public override BindingSet GetBindings()
+        {
+            return bindings;
+        }
+
+        public void SelectEntry(int index)
+        {
+            if (index >= 0 && index < GetItemCount(EntryEditorKeys.EntryListBinding))
+            {
+                AdjustmentDocument.SurveyPoint point = adjustment.GetPoint(index);
+                SetSelectedIndex(EntryEditorKeys.IndexBinding, (int)point.GetPointKind() - 1);
+                SetText(EntryEditorKeys.NameBinding, point.GetPointName());
+                SetText(EntryEditorKeys.PathBinding, point.GetRemark());
+            }
+        }
+
+        public void AddEntry()
+        {
+            AdjustmentDocument.SurveyPoint point = new AdjustmentDocument.SurveyPoint();
+            point.SetPointKind((AdjustmentDocument.EntryIndex)(GetSelectedIndex(EntryEditorKeys.IndexBinding) + 1));
+            point.SetPointName(GetText(EntryEditorKeys.NameBinding, MeasureKind.MeasureFlags.All, null));
+            point.SetRemark(GetText(EntryEditorKeys.PathBinding, MeasureKind.MeasureFlags.All, null));
+            if (!string.IsNullOrWhiteSpace(point.GetPointName()))
+            {
+                adjustment.ReplacePoint(point);
+                RefreshEntries();
+            }
+        }
+
+        public void RemoveEntry()
+        {
+            int index = GetSelectedIndex(EntryEditorKeys.EntryListBinding);
+            adjustment.RemovePoint(index);
+            RefreshEntries();
+        }
+
+        private bool ExportEntries()
+        {
+            adjustment.ExportTo(document, null);
+            HandleResetCommand((CommandArgs)CommandId.Refresh);
+            return true;
+        }
+
+        public void RefreshEntries()
+        {
+            if (adjustment != null)
+            {
+                ClearItems(EntryEditorKeys.EntryListBinding);
+                for (int i = 0; i < adjustment.GetPointCount(); i++)
+                {
+                    AdjustmentDocument.SurveyPoint point = adjustment.GetPoint(i);
+                    AddListItem(EntryEditorKeys.EntryListBinding, point.GetPointName());
+                }
+                if (adjustment.GetPointCount() > 0)
+                    SetSelectedIndex(EntryEditorKeys.EntryListBinding, 0);
+            }
+        }
+
+        public override void HandleResetCommand(CommandArgs args)
+        {
+            if (adjustment != null)
+            {
+                SetText(EntryEditorKeys.EditBinding, adjustment.GetExportPath()?.GetFullPath());
+                SetText(EntryEditorKeys.EntryNameField, adjustment.GetCodeValue(AdjustmentDocument.EntryField.Name));
+                SetText(EntryEditorKeys.EntryPathField, adjustment.GetCodeValue(AdjustmentDocument.EntryField.Path));
+                SetText(EntryEditorKeys.EntryOffsetField, adjustment.GetCodeValue(AdjustmentDocument.EntryField.Offset));
+                ClearItems(EntryEditorKeys.EntryListBinding);
+                for (int i = 0; i < adjustment.GetPointCount(); i++)
+                {
+                    AdjustmentDocument.SurveyPoint point = adjustment.GetPoint(i);
+                    AddListItem(EntryEditorKeys.EntryListBinding, point.GetPointName());
+                }
+                if (adjustment.GetPointCount() > 0)
+                    SetSelectedIndex(EntryEditorKeys.EntryListBinding, 0);
+            }
+        }
+
+        internal override void OnMessage(CommandArgs args)
+        {
+            if (args.GetKey() == CommandId.SelectionChanged)
+            {
+                SelectEntry(args.GetIndex());
+                return;
+            }
+            if (args.GetKey() == CommandId.ButtonClick)
+            {
+                if (args.GetSource() == EntryEditorKeys.AddButton)
+                {
+                    ExportEntries();
+                    return;
+                }
+                if (args.GetSource() == EntryEditorKeys.RemoveButton)
+                {
+                    CanCommit((CommandArgs)CommandId.Apply);
+                    if (adjustment != null)
+                        adjustment.ExportToWithOptions(document, null, ContentBox.None);
+                }
+                else if (args.GetSource() == EntryEditorKeys.AddBinding)
+                {
+                    AddEntry();
+                }
+                else if (args.GetSource() == EntryEditorKeys.RemoveBinding)
+                {
+                    RemoveEntry();
+                }
+            }
+        }
+
+        internal override bool CanCommit(CommandArgs args)
+        {
+            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Name, GetText(EntryEditorKeys.EntryNameField, MeasureKind.MeasureFlags.All, null));
+            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Path, GetText(EntryEditorKeys.EntryPathField, MeasureKind.MeasureFlags.All, null));
+            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Offset, GetText(EntryEditorKeys.EntryOffsetField, MeasureKind.MeasureFlags.All, null));
+            return true;
+        }
+
+        internal override ResultCode OpenSelected(CommandArgs args)
+        {
+            if (adjustment != null && GPathCommonBase.IsValid(adjustment.GetExportPath()))
+            {
+                adjustment.ExportToWithOptions(document, adjustment.GetExportPath(), ContentBox.OpenAfterExport);
+                AppContext.GetSession().GetSettings().LastExportPath = adjustment.GetExportPath();
+                FontRegistry.GetChangeTracker().Save(AppContext.GetSession().GetSettings(), null);
+            }
+            return ResultCode.Done;
+        }
+
+        internal sealed class EntryEditorKeys : ControlBindingBase
+        {
+            internal static readonly ColumnSlot EditorKey = new ColumnSlot(0);
+            internal static readonly ColumnSlot ControlsKey = new ColumnSlot(1);
+            internal static readonly ColumnSlot FieldsKey = new ColumnSlot(2);
+            internal static ControlBinding EditBinding = new ControlBinding(EditorKey, ControlNames.Edit1);
+            internal static ControlBinding AddButton = new ControlBinding(EditorKey, ControlNames.Button1);
+            internal static ControlBinding RemoveButton = new ControlBinding(EditorKey, ControlNames.Button2);
+            internal static ControlBinding EntryListBinding = new ControlBinding(ControlsKey, ControlNames.Control1);
+            internal static ControlBinding IndexBinding = new ControlBinding(ControlsKey, ControlNames.Control2);
+            internal static ControlBinding NameBinding = new ControlBinding(ControlsKey, ControlNames.Edit1);
+            internal static ControlBinding PathBinding = new ControlBinding(ControlsKey, ControlNames.Edit2);
+            internal static ControlBinding AddBinding = new ControlBinding(ControlsKey, ControlNames.BtnAdd);
+            internal static ControlBinding RemoveBinding = new ControlBinding(ControlsKey, ControlNames.BtnRemove);
+            internal static ControlBinding EntryNameField = new ControlBinding(FieldsKey, ControlNames.Edit1);
+            internal static ControlBinding EntryPathField = new ControlBinding(FieldsKey, ControlNames.Edit2);
+            internal static ControlBinding EntryOffsetField = new ControlBinding(FieldsKey, ControlNames.Edit3);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace App.Views
+{
+  public sealed partial class HostWindow : DialogWindowBase
+  {
+    public HostWindow()
+    {
+      this.InitializeComponent();
+      // InitializeDialog runs after InitializeComponent so the dialog setup sees the hosted panel
+      // already created.
+      this.InitializeDialog();
+    }
+  }
+}

@@ -1,0 +1,255 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+
+namespace App.Views
+{
+    public sealed partial class ConfigPage : PageBase, IComponentConnector
+    {
+        private bool contentLoaded;
+        private readonly string pageSource = ResourceLookup.LookupString(1405736374);
+        private readonly string helpTopic = ResourceLookup.LookupString(1405736321);
+
+        public ConfigPage()
+        {
+            InitializeComponent();
+        }
+
+        internal ConfigPage(ProjectManager projects) : this()
+        {
+            projectManager = projects;
+        }
+
+        private static readonly ColumnSlot mainGroup = new ColumnSlot(0);
+        private static readonly ColumnSlot projectGroup = new ColumnSlot(1);
+        private static readonly ControlBinding firstField = new ControlBinding(mainGroup, ControlNames.Edit1);
+        private static readonly ControlBinding secondField = new ControlBinding(mainGroup, ControlNames.Edit2);
+        private static readonly ControlBinding projectField = new ControlBinding(mainGroup, ControlNames.Edit3);
+        private static readonly ControlBinding thirdField = new ControlBinding(mainGroup, ControlNames.Edit4);
+        private static readonly ControlBinding fourthField = new ControlBinding(mainGroup, ControlNames.Edit5);
+        private static readonly ControlBinding optionCheck = new ControlBinding(mainGroup, ControlNames.Button1);
+        private static readonly ControlBinding projectPathField = new ControlBinding(projectGroup, ControlNames.Edit1);
+        private static readonly BindingSet commandBindings = new BindingSet(new BindingEntry[] { new BindingEntry(firstField, Catalog.FirstValueHint(), AttachedProperties.AttachMode.Self), new BindingEntry(secondField, Catalog.SecondValueHint(), AttachedProperties.AttachMode.Self), new BindingEntry(projectField, Catalog.ProjectHint(), AttachedProperties.AttachMode.Self), new BindingEntry(projectPathField, Catalog.ProjectPathHint(), AttachedProperties.AttachMode.Self), new BindingEntry(thirdField, Catalog.ThirdValueHint(), AttachedProperties.AttachMode.Self), new BindingEntry(fourthField, Catalog.FourthValueHint(), AttachedProperties.AttachMode.Self), new BindingEntry(optionCheck, Catalog.OptionHint(), AttachedProperties.AttachMode.Self) });
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public override string GetPageSource()
+        {
+            return pageSource;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public override string GetHelpTopic()
+        {
+            return helpTopic;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public override BindingSet GetCommandBindings()
+        {
+            return commandBindings;
+        }
+
+        internal override void LoadSettings(CommandArgs args)
+        {
+            SetText(firstField, AppContext.GetSession().GetPageSettings().FirstValue);
+            SetText(secondField, AppContext.GetSession().GetPageSettings().SecondValue);
+            SetText(thirdField, AppContext.GetSession().GetPageSettings().ThirdValue);
+            SetText(fourthField, AppContext.GetSession().GetPageSettings().FourthValue);
+            SetChecked(optionCheck, new bool?(AppContext.GetSession().GetPageSettings().OptionEnabled));
+            if (projectManager != null)
+            {
+                foreach (ProjectReference project in projectManager.GetProjects())
+                {
+                    if (project.IsEnabled())
+                    {
+                        AddItem(projectField, project.GetName());
+                    }
+                }
+                SelectItem(projectField, AppContext.GetSession().GetPageSettings().ProjectName);
+            }
+        }
+
+        internal override void UpdateLookupField(CommandArgs args)
+        {
+            if (args.GetCommand() == CommandId.SelectionChanged && args.GetSource() == projectField)
+            {
+                string name = GetText(projectField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
+                ProjectReference project = projectManager.FindProjectByName(name);
+                if (project != null)
+                {
+                    SetText(projectPathField, project.GetPath());
+                    return;
+                }
+                SetText(projectPathField, string.Empty);
+            }
+        }
+
+        public override void ResetState()
+        {
+        }
+
+        internal override bool SaveSettings(CommandArgs args)
+        {
+            AppContext.GetSession().GetPageSettings().FirstValue = GetText(firstField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
+            AppContext.GetSession().GetPageSettings().SecondValue = GetText(secondField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
+            AppContext.GetSession().GetPageSettings().ThirdValue = GetText(thirdField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
+            AppContext.GetSession().GetPageSettings().FourthValue = GetText(fourthField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
+            AppContext.GetSession().GetPageSettings().OptionEnabled = IsChecked(optionCheck);
+            AppContext.GetSession().GetPageSettings().ProjectName = GetText(projectField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
+            return true;
+        }
+
+        internal override ResultCode PersistSettings(CommandArgs args)
+        {
+            FontRegistry.GetChangeTracker().Save(AppContext.GetSession().GetPageSettings(), null);
+            return ResultCode.Success;
+        }
+
+        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        [System.Diagnostics.DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (contentLoaded)
+            {
+                return;
+            }
+            contentLoaded = true;
+            Uri resourceLocater = new Uri(ResourceLookup.LookupString(1405736343), UriKind.Relative);
+            Application.LoadComponent(this, resourceLocater);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        internal Delegate BindHandler(Type delegateType, string handler)
+        {
+            return Delegate.CreateDelegate(delegateType, this, handler);
+        }
+
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        [System.Diagnostics.DebuggerNonUserCode]
+        void IComponentConnector.Connect(int connectionId, object target)
+        {
+            contentLoaded = true;
+        }
+    }
+
+    public sealed class NoteView : DefaultPlaceholder, IComponentConnector
+    {
+        internal TextBox textBox;
+        private bool contentLoaded;
+
+        public NoteView()
+        {
+            InitializeComponent();
+            SetCaption(ResourceLookup.LookupString(1405758550));
+            textBox.Style = StyleResolver.TryFindStyle(this, ResourceLookup.LookupString(1405756503));
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        public void InitializeComponent()
+        {
+            if (contentLoaded)
+            {
+                return;
+            }
+            contentLoaded = true;
+            Uri resourceLocater = new Uri(ResourceLookup.LookupString(1405762038), UriKind.Relative);
+            Application.LoadComponent(this, resourceLocater);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        internal Delegate BindDelegate(Type delegateType, string handler)
+        {
+            return Delegate.CreateDelegate(delegateType, this, handler);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        void IComponentConnector.Connect(int connectionId, object target)
+        {
+            if (connectionId == 1)
+            {
+                textBox = (TextBox)target;
+                return;
+            }
+            contentLoaded = true;
+        }
+    }
+
+    public sealed class InputPage : ViewBase, IComponentConnector
+    {
+        internal TextBox InputBox;
+        internal Button BrowseButton;
+        private bool contentLoaded;
+
+        public InputPage()
+        {
+            InitializeComponent();
+            InputBox.Style = StyleResolver.TryFindStyle(this, ResourceLookup.LookupString(1405763493));
+            BrowseButton.Style = StyleResolver.TryFindStyle(this, ResourceLookup.LookupString(1405757499));
+            AttachedProperties.Attach(this, Catalog.InputPageHint(), AttachedProperties.AttachMode.Children);
+        }
+
+        private void OnBrowseClick(object sender, RoutedEventArgs e)
+        {
+            bool accepted = true;
+            SelectionDialog dialog = new SelectionDialog();
+            dialog.SetSelectedKey(InputBox.Text);
+            dialog.SetCatalog(SessionState.GetCodeTable());
+            SelectionDialog shown = dialog;
+            bool? result = shown.ShowDialog();
+            if (result.GetValueOrDefault() == accepted & result.HasValue)
+            {
+                if (shown.GetSelectedKey() != null)
+                {
+                    InputBox.Text = shown.GetSelectedKey().ToString();
+                }
+            }
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        public void InitializeComponent()
+        {
+            if (contentLoaded)
+            {
+                return;
+            }
+            contentLoaded = true;
+            Uri resourceLocater = new Uri(ResourceLookup.LookupString(1405763464), UriKind.Relative);
+            Application.LoadComponent(this, resourceLocater);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        internal Delegate BindClickDelegate(Type delegateType, string handler)
+        {
+            return Delegate.CreateDelegate(delegateType, this, handler);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        void IComponentConnector.Connect(int connectionId, object target)
+        {
+            switch (connectionId)
+            {
+            case 1:
+            InputBox = (TextBox)target;
+            return;
+            case 2:
+            BrowseButton = (Button)target;
+            BrowseButton.Click += new RoutedEventHandler(OnBrowseClick);
+            return;
+            default:
+            contentLoaded = true;
+            return;
+            }
+        }
+    }
+}

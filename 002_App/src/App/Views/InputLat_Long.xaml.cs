@@ -1,0 +1,97 @@
+using System;
+using System.Drawing;
+using System.Windows;
+using System.Windows.Interop;
+using System.Windows.Media.Effects;
+using Application = System.Windows.Application;
+using Point = System.Windows.Point;
+using App.Views;
+using Zalsatra.Core;
+
+	namespace App.Views {
+
+	public sealed class Codec28 : ViewBase2, System.Windows.Markup.IComponentConnector {
+	    private bool contentLoaded = false;
+		private readonly string captionText = CacheDecoder.LookupString(1405731169);
+		private readonly string descriptionText = CacheDecoder.LookupString(1405731185);
+		private readonly ProjectionTask task = new ProjectionTask();
+
+	        public Codec28() {
+	            InitializeComponent();
+
+	            this.ige(task);
+
+	            this.SetDocument(HostRouter.HostFlags.InputDialog);
+	
+				this.AttachHotspot(new DragDropInfo(Keys.Latitude, BindingMode.ReadOnly));
+				this.AttachHotspot(new DragDropInfo(Keys.Longitude, BindingMode.ReadOnly));
+			
+				this.iml(Keys.FirstSource, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+				this.iml(Keys.SecondSource, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+			}
+
+	        private static readonly BindingSet bindings = new BindingSet(Array.Empty<CommandDescriptor>()).jvj(Keys.FirstSource, ResourceStrings6.vbj()).jvj(Keys.SecondSource, ResourceStrings6.vbk());
+		    [System.Runtime.CompilerServices.SpecialName]
+		    public override string __na3339e1f2535ab41795c1fde() { return captionText; }
+		    [System.Runtime.CompilerServices.SpecialName]
+		    public override string __nc459aa0903cb1a7dedaddd76() { return descriptionText; }
+        public override bool __naac4d8d659131de32eed2266(int l) {
+			AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Advance);
+			AppHelpers.TestPointById(this, 5001L, Keys.Latitude);
+			AppHelpers.TestPointById(this, 5002L, Keys.Longitude);
+			this.igp().dlu(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731364)));
+			this.igp().dlu(1, AppHelpers.CreateSourceOfType(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords));
+			return true;
+		}
+		public override void __nf806c9b34160fc0e24958815() {
+			AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(this.igp()[0]);
+			AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(this.igp()[1]);
+			AppHelpers.InitializeCoordsSource();
+		}
+	    [System.Runtime.CompilerServices.SpecialName]
+	    public override BindingSet GetHost() { return bindings; }
+	    internal override bool __n7ce91c43b3107b22fdc0ce79(BuildNode l) {
+			if (!this.ili(Keys.Latitude, task.endpoints.eof, l, ValueFormatter.ParseOptions.Default)) return false;
+			if (!this.ili(Keys.Longitude, task.endpoints.eog, l, ValueFormatter.ParseOptions.Default)) return false;
+			task.SetFirstSource(this.igp()[0]);
+			task.SetSecondSource(this.igp()[1]);
+			return task.GetFirstSource() != null && task.GetSecondSource() != null;
+		}
+		public override void __n59b5bcea6b0f68812d6cb72d(BuildNode l) {
+			this.cva(Keys.Latitude);
+			this.cva(Keys.Longitude);
+		}
+		internal override bool __n9555491d2d80de5023f3b3b7(BuildNode l) {
+			return l.xsj() == Modifiers2.Alt && task.zgh(l);
+		}
+
+		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+		[System.Diagnostics.DebuggerNonUserCode]
+		public void InitializeComponent() {
+            if (contentLoaded) return;
+            contentLoaded = true;
+            System.Uri l = new System.Uri(CacheDecoder.LookupString(1405731139), System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, l);
+        }
+
+		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+		[System.Diagnostics.DebuggerNonUserCode]
+		internal System.Delegate CreateHandler(System.Type l, string m) {
+	        return System.Delegate.CreateDelegate(l, this, m);
+	    }
+
+		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+		[System.Diagnostics.DebuggerNonUserCode]
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+		void System.Windows.Markup.IComponentConnector.Connect(int l, object m) {
+            contentLoaded = true;
+        }
+
+	    internal sealed class Keys : KeyHolderBase {
+            internal static readonly ControlGroup Latitude = new ControlGroup(0);
+            internal static readonly ControlGroup Longitude = new ControlGroup(1);
+            internal static readonly ControlGroup FirstSource = new ControlGroup(4);
+            internal static readonly ControlGroup SecondSource = new ControlGroup(5);
+        }
+	}
+}

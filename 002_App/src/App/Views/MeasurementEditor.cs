@@ -1,0 +1,416 @@
+using System;
+using System.Windows;
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Data.DataSource;
+
+namespace App.Views
+{
+    /// <summary>
+    /// Interaction logic for MeasurementEditor.xaml
+    /// </summary>
+    public sealed partial class MeasurementEditor : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd
+    {
+        /// <summary>
+        /// This field is static, so a target captured by one editor is shared by all later
+        /// instances.
+        /// </summary>
+        private static ControlBinding targetBinding;     // Binding captured as target
+
+        private EditMode editMode;
+
+        private GMeasData measurement;
+
+        public PolarPoint CurrentPoint;
+
+        private readonly String title = null;
+
+        private readonly String subtitle = null;
+
+        private static bool orientationControl1 = false;
+
+        private static bool orientationControl2 = false;
+
+        // Store binding information for each field
+        private static readonly BindingSet bindings = new BindingSet(new BindingEntry[]
+            {
+                new BindingEntry(MeasurementProperties.DistBinding, Catalog.Distance(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.OffsetPerpBinding, Catalog.OffsetPerpendicular(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.OffsetRadBinding, Catalog.OffsetRadial(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.DateObservedBinding, Catalog.DateObserved(), AttachedProperties.AttachMode.Date),
+                new BindingEntry(MeasurementProperties.Control1Binding, Catalog.HorizontalDistance(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.Control2Binding, Catalog.ScaleCorrected(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.StationBinding, Catalog.Station(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.OrientationBinding, Catalog.Orientation(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.MeasuredPointBinding, Catalog.MeasuredPoint(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.AuxiliaryBinding, Catalog.Auxiliary(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.IndexCorrectedBinding, Catalog.IndexCorrected(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.AuxControl3Binding, Catalog.RefractionCorrected(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.OrientationControl1Binding, Catalog.CheckDistance(), AttachedProperties.AttachMode.Standard),
+                new BindingEntry(MeasurementProperties.OrientationControl2Binding, Catalog.ApplyScale(), AttachedProperties.AttachMode.Standard)
+            }).With(MeasurementProperties.HotspotGroup, Catalog.Hotspot());
+
+        /// <summary>
+        /// Constructor of the measurement editor.
+        /// </summary>
+        public MeasurementEditor()
+        {
+            InitializeComponent();
+
+            // The content type must be set before the captured target is attached, so that the
+            // hotspot group is already marked as polar data.
+            SetContentType(MeasurementProperties.HotspotGroup, GDataSource.DataContentsTypes.Polar, ContentMode.DataMode.Default);
+
+            // If a target binding has been captured, attach to it
+            if (targetBinding != null)
+                Attach(targetBinding, true);
+        }
+
+        public override string GetTitle()
+        {
+            return title;
+        }
+
+        public override String GetSubtitle()
+        {
+            return subtitle;
+        }
+
+        public override BindingSet GetBindings()
+        {
+            return bindings;
+        }
+
+        /// <summary>
+        /// Set the edit mode of this dialog
+        /// </summary>
+        /// <param name="mode">New edit mode</param>
+        public void SetEditMode(EditMode mode)
+        {
+            // Visibility is updated only when the mode changes. The field starts as Standard, so a
+            // first call with Standard does not touch the visibility of any field.
+            if (mode != editMode)
+                UpdateVisibility(mode);
+
+            editMode = mode;
+        }
+
+        /// <summary>
+        /// Return the measurement data object of this dialog
+        /// </summary>
+        /// <returns>Measurement data object</returns>
+        public GMeasData GetMeasurement()
+        {
+            return measurement;
+        }
+
+        /// <summary>
+        /// Set the measurement data object for this dialog
+        /// </summary>
+        /// <param name="measData">Measurement data object</param>
+        public void SetMeasurement(GMeasData measData)
+        {
+            measurement = measData;
+            // The fields are refreshed with CommandId.None, so they are reloaded as soon as a new
+            // measurement is assigned.
+            RefreshFields((CommandArgs)CommandId.None);
+        }
+
+        /// <summary>
+        /// Update the visibility of the fields for the given edit mode
+        /// </summary>
+        /// <param name="mode">Edit mode</param>
+        public void UpdateVisibility(EditMode mode)
+        {
+            Visibility visible;
+
+            // Polar mode collapses the point, code, measured-value and hotspot fields, and every
+            // other mode shows them.
+            if (mode == EditMode.Polar)
+                visible = Visibility.Collapsed;
+            else
+                visible = Visibility.Visible;
+
+            // Set visibility of point number, code and measured values
+            SetVisibility(MeasurementProperties.HotspotGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Hotspot, visible);
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, visible);
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, visible);
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code, visible);
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngle, visible);
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, visible);
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngle, visible);
+            // This repeats the Prefix call made above with the same value and has no further
+            // effect.
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, visible);
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, visible);
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.SignalHeight, visible);
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetPerp, visible);
+            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad, visible);
+        }
+
+        #region Methods
+
+        //--------------------------------------------------------------------------
+        // Refresh the check boxes with the measurement data
+        //--------------------------------------------------------------------------
+        internal override void UpdateControlStates(CommandArgs args)
+        {
+            // With no measurement set, the check boxes keep their previous state.
+            if (measurement != null)
+            {
+                // The box is checked when there is no slope distance, which means checked stands
+                // for a horizontal distance; TryApply writes None for checked and Slope for
+                // unchecked.
+                SetChecked(MeasurementProperties.Control1Binding, !measurement.HasSlopeDistance);
+                // Checked means the scale is corrected, which is the inverse of the stored
+                // ScaleNotCorrected flag.
+                SetChecked(MeasurementProperties.Control2Binding, !measurement.IsAttributeSet(DataObjectAttributes.ScaleNotCorrected));
+
+                // Station takes precedence over Orientation, and MeasuredPoint is checked only
+                // when neither flag is set, so exactly one of the three boxes is set here.
+                if (measurement.IsAttributeSet(DataObjectAttributes.Station))
+                    SetChecked(MeasurementProperties.StationBinding, true);
+                else if (measurement.IsAttributeSet(DataObjectAttributes.Orientation))
+                    SetChecked(MeasurementProperties.OrientationBinding, true);
+                else
+                    SetChecked(MeasurementProperties.MeasuredPointBinding, true);
+
+                SetChecked(MeasurementProperties.AuxiliaryBinding, measurement.IsAttributeSet(DataObjectAttributes.Auxiliary));
+
+                SetChecked(MeasurementProperties.IndexCorrectedBinding, measurement.IsAttributeSet(DataObjectAttributes.IndexCorrected));
+
+                SetChecked(MeasurementProperties.AuxControl3Binding, measurement.IsAttributeSet(DataObjectAttributes.RefractionCorrected));
+
+                SetChecked(MeasurementProperties.OrientationControl1Binding, orientationControl1);
+                SetChecked(MeasurementProperties.OrientationControl2Binding, orientationControl2);
+            }
+        }
+
+        public override bool CaptureTarget(CommandArgs args)
+        {
+            // The captured binding is stored in a static field, so every MeasurementEditor created
+            // afterwards attaches to it in its constructor.
+            targetBinding = CreateTarget();
+            return true;
+        }
+
+        //--------------------------------------------------------------------------
+        // Called to load the fields from the measurement
+        //--------------------------------------------------------------------------
+        internal override void LoadFromMeasurement(CommandArgs args)
+        {
+            // Fields are loaded only for the default key and when a measurement is set; with any
+            // other key, or with no measurement, the fields keep their current contents.
+            if (args.GetKey() == default && GetMeasurement() != null)
+            {
+                GDataSource dataSource = GetMeasurement().DataSource as GDataSource;
+
+                // Show date of observation
+                ShowField(MeasurementProperties.DateObservedBinding);
+
+                // If no date has been set, use the current date
+                if (dataSource != null && !dataSource.HasDefinition(ItemKind.DateObserved))
+                    SetText(MeasurementProperties.DateObservedBinding, Strings.GetCurrentDate());
+
+                // Show observation notes
+                ShowField(MeasurementProperties.NoteBinding);
+                // When no note is defined, the note field is filled with the current date in the
+                // same way as the observation date.
+                if (dataSource != null && !dataSource.HasDefinition(ItemKind.Note))
+                    SetText(MeasurementProperties.NoteBinding, Strings.GetCurrentDate());
+
+                // Refresh the data binding used for all controls
+                RefreshGroup(MeasurementProperties.DistanceGroup, GetMeasurement());
+
+                // Set accuracy factors
+                SetWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngleWeight, GetMeasurement().HzAngleWeight);
+                SetWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DistWeight, GetMeasurement().DistWeight);
+                SetWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngleWeight, GetMeasurement().ZAngleWeight);
+                SetWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifferenceWeight, GetMeasurement().HeightDifferenceWeight);
+
+                // Set "Deactivated" checkbox
+                SetCheckState(MeasurementProperties.DeactivatedButtonBinding, GetMeasurement().IsAttributeSet(DataObjectAttributes.Deactivated));
+            }
+        }
+
+        //-------------------------------------------------------------------------
+        // Called to write the fields back to the measurement
+        //-------------------------------------------------------------------------
+        internal override bool TryApply(CommandArgs args)
+        {
+            // The number must be valid
+            if (!ValidatePointNumber(GetMeasurement(), MeasurementProperties.DistanceGroup, ObjectStore.ValidationOption.None, MeasureKind.MeasureFlags.PointNumber, args))
+                return false;
+
+            if (!ValidateCode(MeasurementProperties.DistanceGroup, GetMeasurement(), args, MeasureKind.MeasureFlags.None))
+                return false;
+
+            // Read offsets
+            if (!TryReadDistance(MeasurementProperties.DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad, out GDistance offsetRad, args, MeasureKind.MeasureFlags.Required))
+                return false;
+
+            if (!TryReadDistance(MeasurementProperties.DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetPerp, out GDistance offsetPerp, args, MeasureKind.MeasureFlags.Required))
+                return false;
+
+            // CurrentPoint is built from the two offsets before the weights are read, so it is
+            // already replaced even when a later read fails and the method returns false.
+            CurrentPoint = new PolarPoint(offsetRad, offsetPerp, null);
+
+            // Read weights
+            if (TryReadWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngleWeight, out GWeight hzAngleWeight, args, MeasureKind.MeasureFlags.Required))
+                GetMeasurement().HzAngleWeight = hzAngleWeight;
+            else
+                return false;
+
+            if (TryReadWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DistWeight, out GWeight distWeight, args, MeasureKind.MeasureFlags.Required))
+                GetMeasurement().DistWeight = distWeight;
+            else
+                return false;
+
+            if (TryReadWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngleWeight, out GWeight zAngleWeight, args, MeasureKind.MeasureFlags.Required))
+                GetMeasurement().ZAngleWeight = zAngleWeight;
+            else
+                return false;
+
+            if (TryReadWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifferenceWeight, out GWeight heightDifferenceWeight, args, MeasureKind.MeasureFlags.Required))
+                GetMeasurement().HeightDifferenceWeight = heightDifferenceWeight;
+            else
+                return false;
+
+            GetMeasurement().SetAttributes(DataObjectAttributes.Deactivated, IsChecked(MeasurementProperties.DeactivatedButtonBinding));
+
+            // All point-type flags are cleared before Station and Orientation are set again;
+            // without this, a measurement that changes from station to orientation would keep both
+            // flags. When neither box is checked the measurement is left as a plain measured
+            // point.
+            GetMeasurement().ResetAttributes(DataObjectAttributes.Combined_PointType);
+
+            if (IsChecked(MeasurementProperties.StationBinding))
+                GetMeasurement().SetAttributes(DataObjectAttributes.Station);
+
+            if (IsChecked(MeasurementProperties.OrientationBinding))
+                GetMeasurement().SetAttributes(DataObjectAttributes.Orientation);
+
+            // Horizontal distance or slope distance
+            if (IsChecked(MeasurementProperties.Control1Binding))
+                GetMeasurement().Distance = new GDistance(GetMeasurement().Distance, GDistance.DistAttributes.None);
+            else
+                GetMeasurement().Distance = new GDistance(GetMeasurement().Distance, GDistance.DistAttributes.Slope);
+
+            // Check for non-corrected scale factor
+            if (IsChecked(MeasurementProperties.Control2Binding))
+                GetMeasurement().ResetAttributes(DataObjectAttributes.ScaleNotCorrected);
+            else
+                GetMeasurement().SetAttributes(DataObjectAttributes.ScaleNotCorrected);
+
+            if (IsChecked(MeasurementProperties.AuxiliaryBinding))
+                GetMeasurement().SetAttributes(DataObjectAttributes.Auxiliary);
+            else
+                GetMeasurement().ResetAttributes(DataObjectAttributes.Auxiliary);
+
+            if (IsChecked(MeasurementProperties.IndexCorrectedBinding))
+                GetMeasurement().SetAttributes(DataObjectAttributes.IndexCorrected);
+            else
+                GetMeasurement().ResetAttributes(DataObjectAttributes.IndexCorrected);
+
+            if (IsChecked(MeasurementProperties.AuxControl3Binding))
+                GetMeasurement().SetAttributes(DataObjectAttributes.RefractionCorrected);
+            else
+                GetMeasurement().ResetAttributes(DataObjectAttributes.RefractionCorrected);
+
+            // orientationControl1 and orientationControl2 are static, so the last applied choice
+            // is shared by every editor instance and is shown again by UpdateControlStates in the
+            // next dialog.
+            orientationControl1 = IsChecked(MeasurementProperties.OrientationControl1Binding);
+
+            // This runs after the Control1Binding step has already chosen slope or horizontal, so
+            // HasSlopeDistance here reflects the new choice. A failed resolve returns false after
+            // the weights and flags have already been written to the measurement.
+            if (orientationControl1 && GetMeasurement().HasSlopeDistance && !GeometryOps.TryResolveDistance(GetMeasurement()))
+                return false;
+
+            orientationControl2 = IsChecked(MeasurementProperties.OrientationControl2Binding);
+
+            // This check reads ScaleNotCorrected after the Control2Binding step above has set or
+            // cleared it, so this block runs only when that box is unchecked and the scale box is
+            // checked; moving the block earlier would test the value stored before the edit.
+            if (orientationControl2 && GetMeasurement().HasDistance && GetMeasurement().IsAttributeSet(DataObjectAttributes.ScaleNotCorrected))
+            {
+                // Correct the distance with the current scale factor
+                GMeasData scaled = GetMeasurement();
+                // The scale factor is applied only while ScaleNotCorrected is set, and that flag
+                // is cleared right after, so applying again on a later edit does not multiply the
+                // distance twice. Example: with a distance of 100.000 and a factor of 0.9996, the
+                // stored distance becomes 99.960.
+                scaled.Distance = (GDistance)((double)scaled.Distance * AppContext.GetSession().GetProjection().GetScaleFactor());
+
+                GetMeasurement().ResetAttributes(DataObjectAttributes.ScaleNotCorrected);
+            }
+
+            if (!PointLookup.UpdatePoint(CurrentPoint, GetMeasurement(), null, null))
+                return false;
+
+            return true;
+        }
+
+        internal override ResultCode GetLayoutMode(CommandArgs args)
+        {
+            return ResultCode.Polar;
+        }
+
+        #endregion
+        //End of 'Methods'
+
+        /// <summary>
+        /// Edit modes of the dialog
+        /// </summary>
+        public enum EditMode
+        {
+            Standard,
+            Polar
+        }
+
+        // Store binding information for each field
+        internal sealed class MeasurementProperties : ControlBindingBase
+        {
+            public MeasurementProperties()
+            {
+            }
+
+            internal static ColumnSlot HotspotGroup = new ColumnSlot(6);
+            internal static ColumnSlot DistanceGroup = new ColumnSlot(0);
+            internal static ColumnSlot ConstraintGroup = new ColumnSlot(1);
+            internal static ColumnSlot PointTypeGroup = new ColumnSlot(2);
+            internal static ColumnSlot OrientationGroup = new ColumnSlot(3);
+            internal static ColumnSlot AuxiliaryGroup = new ColumnSlot(4);
+            internal static ColumnSlot DeactivatedGroup = new ColumnSlot(5);
+            internal static ColumnSlot PointGroup = new ColumnSlot(10);
+            internal static ColumnSlot WeightGroup = new ColumnSlot(11);
+            /// <summary>
+            /// ZWeightGroup uses the same slot, 11, as WeightGroup, so both groups of weights
+            /// address the same column.
+            /// </summary>
+            internal static ColumnSlot ZWeightGroup = new ColumnSlot(11);
+
+            internal static readonly ControlBinding DistBinding = new ControlBinding(DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist);
+            internal static readonly ControlBinding OffsetPerpBinding = new ControlBinding(DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetPerp);
+            internal static readonly ControlBinding OffsetRadBinding = new ControlBinding(DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad);
+            internal static readonly ControlBinding Control1Binding = new ControlBinding(ConstraintGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
+            internal static readonly ControlBinding Control2Binding = new ControlBinding(ConstraintGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
+            internal static readonly ControlBinding NoteBinding = new ControlBinding(DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Note);
+            internal static readonly ControlBinding DateObservedBinding = new ControlBinding(DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DateObserved);
+            /// <summary>
+            /// Station, Orientation and MeasuredPoint use the same control names as the other
+            /// groups; they are told apart only by PointTypeGroup.
+            /// </summary>
+            internal static readonly ControlBinding StationBinding = new ControlBinding(PointTypeGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
+            internal static readonly ControlBinding OrientationBinding = new ControlBinding(PointTypeGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
+            internal static readonly ControlBinding MeasuredPointBinding = new ControlBinding(PointTypeGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control3);
+            internal static readonly ControlBinding AuxiliaryBinding = new ControlBinding(OrientationGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
+            internal static readonly ControlBinding IndexCorrectedBinding = new ControlBinding(OrientationGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
+            internal static readonly ControlBinding AuxControl3Binding = new ControlBinding(OrientationGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control3);
+            internal static readonly ControlBinding OrientationControl1Binding = new ControlBinding(AuxiliaryGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
+            internal static readonly ControlBinding OrientationControl2Binding = new ControlBinding(AuxiliaryGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
+            internal static readonly ControlBinding DeactivatedButtonBinding = new ControlBinding(DeactivatedGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button1);
+        }
+    }
+}

@@ -1,0 +1,624 @@
+using System.Collections.Generic;
+using System.Windows;
+
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Io;
+using Zalsatra.Core.Data.DataSource;
+
+namespace App.Views
+{
+    /// <summary>
+    /// Interaction logic for ConnectedView.xaml
+    /// </summary>
+    public sealed partial class ConnectedView : WindowBase
+    {
+        #region WindowBase
+
+        /// <summary>
+        /// Page names come from Handlers in order, so index i here is also tab index i in
+        /// ProfileTabs.
+        /// </summary>
+        public override List<string> GetPageNames()
+        {
+            List<string> result = new List<string>();
+            foreach (CommandHandler handler in Handlers) 
+            {
+                result.Add(handler.GetName());
+            }
+            return result;
+        }
+
+        public override string Title()
+        {
+            return title;
+        }
+
+        /// <summary>
+        /// An index outside 0..Count-1 leaves the current tab unchanged, yet the method still
+        /// returns true.
+        /// </summary>
+        public override bool SelectPageIndex(int index)
+        {
+            // GetPageNames builds a new list on each call, so this bound always matches the
+            // current Handlers length.
+            if ((index >= 0) && (index < GetPageNames().Count))
+            {
+                ProfileTabs.SelectedIndex = index;
+            }
+            return true;
+        }
+
+        public override BindingSet GetTemplate()
+        {
+            return connectionTable;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Opens the dialog modally on the page whose handler targets the given binding. The page
+        /// is chosen before ShowDialog because ShowDialog does not return until the window closes.
+        /// </summary>
+        public static void ShowForPage(ControlBinding binding)
+        {
+            ConnectedView view = new ConnectedView();
+            view.SelectPage(binding);
+            view.ShowDialog();
+        }
+
+        /// <summary>
+        /// Shows the page that belongs to the given binding.
+        /// </summary>
+        public void SelectPage(ControlBinding binding)
+        {
+            // Picks the first handler whose target equals the binding. If none matches, the
+            // selected tab stays as it is.
+            for (int i = 0; i < Handlers.Length; i++) 
+            {
+                if (Handlers[i].GetTarget() == binding) 
+                {
+                    ProfileTabs.SelectedIndex = i;
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads from the general and input preference settings to populate fields in the view.
+        /// </summary>
+        private void LoadFromSettings()
+        {
+            // Each radio group below checks exactly one button. The else branches give any value
+            // not tested explicitly a defined button, and SaveToSettings reads that button back.
+            GeneralSettings settings = AppContext.GetUserSettings().GetGeneral();
+            if (settings.Units == GeneralSettings.CoordinateMode.Metric)
+            {
+                CheckItem(ConnectedView.ControlIds.MetricUnits, true);
+            }
+            else if (settings.Units == GeneralSettings.CoordinateMode.Imperial)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup102Control3, true);
+            }
+            else
+            {
+                // In SaveToSettings this button is the fallback that maps to Cadastral. Any Units
+                // value other than Metric or Imperial shows here.
+                CheckItem(ConnectedView.ControlIds.PageGroup102Control2, true);
+
+            }
+
+            if (settings.UseProjections)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup102Control4, true);
+            }
+
+            if (settings.ShowPointNumbers)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup101Control2, true);
+            } 
+            else
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup101Control1, true);
+            }
+
+            if (settings.StationDisplay == ProjectionMode.Visible)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup103Control1, true);
+            }
+            else
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup103Control2, true);
+            }
+
+            // Plain checkboxes mirror their flags one to one, so true and false values both reach
+            // the control.
+            CheckItem(ConnectedView.ControlIds.PageGroup104Control1, settings.AddEastOffset);
+            CheckItem(ConnectedView.ControlIds.PageGroup104Control2, settings.SubtractOffsets);
+            CheckItem(ConnectedView.ControlIds.PageGroup104Control3, settings.HeightAsZ);
+            CheckItem(ConnectedView.ControlIds.PageGroup104Control4, settings.HeightAsH);
+            CheckItem(ConnectedView.ControlIds.PageGroup104Control5, settings.SwapEastNorth);
+            CheckItem(ConnectedView.ControlIds.PageGroup104Control6, settings.DecimalComma);
+
+            // Input preferences are a separate settings object from GeneralSettings, so they are
+            // read from it directly.
+            CheckItem(ConnectedView.ControlIds.PageGroup105Control1, AppContext.GetUserSettings().GetInputPreferences().AutomaticProcessing);
+            CheckItem(ConnectedView.ControlIds.PageGroup105Control2, AppContext.GetUserSettings().GetInputPreferences().LongClick);
+
+            // Control4 maps to MinuteStation and Control3 to MinutePoint, the reverse of their
+            // numbering. SaveToSettings tests them in the same order, so a round trip keeps the
+            // value.
+            if (settings.Levelling == GeneralSettings.LevelMode.MinuteStation)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup105Control4, true);
+            }
+            else if (settings.Levelling == GeneralSettings.LevelMode.MinutePoint)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup105Control3, true);
+            }
+            else
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup105Control5, true);
+            }
+
+            SetStringItem(ConnectedView.ControlIds.PageGroup105Edit1, settings.WorkerName);
+            CheckItem(ConnectedView.ControlIds.PageGroup106Control1, settings.EditAfterStart);
+            CheckItem(ConnectedView.ControlIds.PageGroup106Control2, settings.EditAfterEachObservation);
+            CheckItem(ConnectedView.ControlIds.PageGroup107Control1, settings.KeepAddingSites);
+            CheckItem(ConnectedView.ControlIds.PageGroup107Control2, settings.OpenAll);
+
+            // Each overtype pair is written with complementary values, so exactly one button of
+            // the pair is checked.
+            CheckItem(ConnectedView.ControlIds.PageGroup121Button1, !settings.OvertypePoints);
+            CheckItem(ConnectedView.ControlIds.PageGroup121Button2, settings.OvertypePoints);
+            CheckItem(ConnectedView.ControlIds.PageGroup122Button1, !settings.OvertypeLines);
+            CheckItem(ConnectedView.ControlIds.PageGroup122Button2, settings.OvertypeLines);
+            CheckItem(ConnectedView.ControlIds.PageGroup123Button1, settings.AddStations);
+            CheckItem(ConnectedView.ControlIds.PageGroup124Button1, !settings.OvertypeStations);
+            CheckItem(ConnectedView.ControlIds.PageGroup124Button2, settings.OvertypeStations);
+
+            // Colours and path button captions are filled here, before the editor field.
+            RefreshDataSources();
+            SetStringItem(ConnectedView.ControlIds.PageGroup120Edit1, settings.Editor);
+        }
+        /// <summary>
+        /// Copies the view back into settings. It always returns true.
+        /// </summary>
+        private bool SaveToSettings()
+        {
+            GeneralSettings settings = AppContext.GetUserSettings().GetGeneral();
+
+            // Both settings objects are marked modified before any value is written.
+            settings.SetModified(true);
+
+            AppContext.GetUserSettings().GetInputPreferences().SetModified(true);
+
+            //first pass
+            if (IsItemChecked(ConnectedView.ControlIds.MetricUnits))
+            {
+                // This chain mirrors the one in LoadFromSettings. If neither Metric nor Imperial
+                // is checked, the result is Cadastral.
+                settings.Units = GeneralSettings.CoordinateMode.Metric;
+            }
+            else if (IsItemChecked(ConnectedView.ControlIds.PageGroup102Control3))
+            {
+                settings.Units = GeneralSettings.CoordinateMode.Imperial;
+            }
+            else
+            {
+                settings.Units = GeneralSettings.CoordinateMode.Cadastral;
+            }
+
+            settings.UseProjections = IsItemChecked(ConnectedView.ControlIds.PageGroup102Control4);
+            // The comparer is created after Units and UseProjections are assigned, so it reflects
+            // the new values.
+            AppContext.ApplyDefaultComparer(settings.CreateComparer());
+
+            // This holds the previous value, captured before the assignment below. The notice
+            // appears only when the user toggled numbering.
+            bool pointNumberChanged = settings.ShowPointNumbers;
+            settings.ShowPointNumbers = IsItemChecked(ConnectedView.ControlIds.PageGroup101Control2);
+            if (pointNumberChanged != settings.ShowPointNumbers)
+            {
+                AppContext.ShowErrorMessage(MessageKind.ApplyToDataSource, MessageResources2.NumberingChangedText(), null, null, UpdateFlags.NotSet);
+            }
+
+            if (IsItemChecked(ConnectedView.ControlIds.PageGroup103Control1))
+            {
+                settings.StationDisplay = ProjectionMode.Visible;
+            }
+            else
+            {
+                settings.StationDisplay = ProjectionMode.Hidden;
+            }
+
+            // Unchecking the east offset only takes effect when the licence check passes. Without
+            // a licence, a currently enabled offset is forced back on.
+            bool addEast = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control1);
+            if ((!addEast) && (settings.AddEastOffset))
+            {
+                if (!new LicenseChecker().IsLicensed())
+                {
+                    addEast = true;
+                }
+            }
+            // ApplyOffsets runs only on an actual change, and only after the new flag is assigned,
+            // so it works from the new value. Example: stored true, box unchecked, licensed gives
+            // addEast false, so the flag is set to false and ApplyOffsets runs once.
+            if (addEast != settings.AddEastOffset)
+            {
+                settings.AddEastOffset = addEast;
+                AppContext.GetUserSettings().GetGeneral().ApplyOffsets();
+            }
+            // This repeats the assignment so the flag matches addEast on both paths, whether it
+            // changed or not.
+            settings.AddEastOffset = addEast;
+
+            settings.SubtractOffsets = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control2);
+            settings.HeightAsZ = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control3);
+            settings.HeightAsH = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control4);
+            settings.SwapEastNorth = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control5);
+            settings.DecimalComma = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control6);
+
+            //end first pass
+
+            //gui preference settings
+            AppContext.GetUserSettings().GetInputPreferences().AutomaticProcessing = IsItemChecked(ConnectedView.ControlIds.PageGroup105Control1);
+            // These are written to the input preferences object, not to GeneralSettings.
+            AppContext.GetUserSettings().GetInputPreferences().LongClick = IsItemChecked(ConnectedView.ControlIds.PageGroup105Control2);
+
+            // The order matches LoadFromSettings. When neither button is checked, the result is
+            // NoMinuteStationPoint.
+            if (IsItemChecked(ConnectedView.ControlIds.PageGroup105Control4))
+            {
+                settings.Levelling = GeneralSettings.LevelMode.MinuteStation;
+            }
+            else if (IsItemChecked(ConnectedView.ControlIds.PageGroup105Control3))
+            {
+                settings.Levelling = GeneralSettings.LevelMode.MinutePoint;
+            }
+            else
+            {
+                settings.Levelling = GeneralSettings.LevelMode.NoMinuteStationPoint;
+            }
+            // A ColorValue is rebuilt from each colour field's text on every save, whether or not
+            // the text changed.
+            settings.WorkerName = GetStringItem(ConnectedView.ControlIds.PageGroup105Edit1, MeasureKind.MeasureFlags.Unspecified, null);
+            settings.EditAfterStart = IsItemChecked(ConnectedView.ControlIds.PageGroup106Control1);
+            settings.EditAfterEachObservation = IsItemChecked(ConnectedView.ControlIds.PageGroup106Control2);
+            settings.KeepAddingSites = IsItemChecked(ConnectedView.ControlIds.PageGroup107Control1);
+            settings.OpenAll = IsItemChecked(ConnectedView.ControlIds.PageGroup107Control2);
+
+            //end gui preference settings
+
+            settings.ProjectCoordsColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup108Edit1, MeasureKind.MeasureFlags.Unspecified, null));
+            // Each colour edit is paired with its data source: 108 project coordinates, 109 active
+            // coordinates, 110 polar, 111 orthogonal, 112 levelling.
+            settings.ActiveCoordsColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup109Edit1, MeasureKind.MeasureFlags.Unspecified, null));
+            settings.PolarColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup110Edit1, MeasureKind.MeasureFlags.Unspecified, null));
+            settings.OrthogonalColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup111Edit1, MeasureKind.MeasureFlags.Unspecified, null));
+            settings.LevellingColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup112Edit1, MeasureKind.MeasureFlags.Unspecified, null));
+            settings.Editor = GetStringItem(ConnectedView.ControlIds.PageGroup120Edit1, MeasureKind.MeasureFlags.Unspecified, null);
+
+            // Second pass
+            settings.OvertypePoints = IsItemChecked(ConnectedView.ControlIds.PageGroup121Button2);
+            // The view's edit mode is switched right away, so the point overtype choice applies
+            // without a reload.
+            AppContext.GetViewState().SetEditMode(settings.OvertypePoints ? DisplayState.DisplayStateFlag.Overtype : DisplayState.DisplayStateFlag.Add);
+
+            settings.OvertypeLines = IsItemChecked(ConnectedView.ControlIds.PageGroup122Button2);
+
+            // Only the first button of each pair is read. Load sets the second to its complement,
+            // so the pair stays consistent.
+            settings.AddStations = IsItemChecked(ConnectedView.ControlIds.PageGroup123Button1);
+            settings.OvertypeStations = IsItemChecked(ConnectedView.ControlIds.PageGroup124Button2);
+
+            return true;
+        }
+
+        /// <summary>
+        /// Shows an open-file dialog for the given content type, starting in the configured data
+        /// directory.
+        /// </summary>
+        [Threading(2)]
+        private static GPathName PickDataFile(GDataSource.DataContentsTypes contentsType)
+        {
+            FileDialogHelper dialog = new FileDialogHelper(AppFiles.DialogKind.DataFile);
+
+            dialog.SetInitialDirectory(AppContext.GetUserSettings().GetFolders().DataDirectory);
+            dialog.SetTitle(CurrentUser2.ResourceText066());
+
+            // A cancelled dialog returns null. The pick handlers pass that result straight on, and
+            // null is the same value the clear buttons pass.
+            if (dialog.ShowOpenDialog(new DataSourceRequest(contentsType, ResultKind.ResultKindFlags.AllFiles), null))
+            {
+                return dialog.GetPath();
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Each pair of buttons is first reset to its own caption, then relabelled only when its
+        /// path is non-empty. Resetting first keeps a cleared path from keeping the assigned
+        /// caption.
+        /// </summary>
+        private void RefreshPathStates()
+        {
+            SetTxtToButton(ConnectedView.ControlIds.PageGroup108Button2);
+            SetTxtToButton(ConnectedView.ControlIds.CoordsClear);
+            // Project coordinates use CurrentProjectCoordDirectoryGPath. The groups below use the
+            // Active paths: plain, polar, orthogonal and height.
+            if (GPathCommonBase.IsNullOrEmpty(AppContext.GetUserSettings().GetGeneral().CurrentProjectCoordDirectoryGPath()) == false)
+            {
+                SetItem(ConnectedView.ControlIds.PageGroup108Button2, Strings.PathAssigned());
+                SetItem(ConnectedView.ControlIds.CoordsClear, Strings.PathAssigned());
+            }
+
+            SetTxtToButton(ConnectedView.ControlIds.PageGroup109Button2);
+            SetTxtToButton(ConnectedView.ControlIds.PageGroup109Button3);
+            if (GPathCommonBase.IsNullOrEmpty(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryGPath()) == false)
+            {
+                SetItem(ConnectedView.ControlIds.PageGroup109Button2, Strings.PathAssigned());
+                SetItem(ConnectedView.ControlIds.PageGroup109Button3, Strings.PathAssigned());
+            }
+
+            SetTxtToButton(ConnectedView.ControlIds.PageGroup110Button2);
+            SetTxtToButton(ConnectedView.ControlIds.PageGroup110Button3);
+            if (GPathCommonBase.IsNullOrEmpty(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryPolarGPath()) == false)
+            {
+                SetItem(ConnectedView.ControlIds.PageGroup110Button2, Strings.PathAssigned());
+                SetItem(ConnectedView.ControlIds.PageGroup110Button3, Strings.PathAssigned());
+            }
+
+            SetTxtToButton(ConnectedView.ControlIds.PageGroup111Button2);
+            SetTxtToButton(ConnectedView.ControlIds.PageGroup111Button3);
+            if (GPathCommonBase.IsNullOrEmpty(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryOrthoGPath()) == false)
+            {
+                SetItem(ConnectedView.ControlIds.PageGroup111Button2, Strings.PathAssigned());
+                SetItem(ConnectedView.ControlIds.PageGroup111Button3, Strings.PathAssigned());
+            }
+
+            SetTxtToButton(ConnectedView.ControlIds.PageGroup112Button2);
+            SetTxtToButton(ConnectedView.ControlIds.PageGroup112Button3);
+            if (GPathCommonBase.IsNullOrEmpty(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryHeightGPath()) == false)
+            {
+                SetItem(ConnectedView.ControlIds.PageGroup112Button2, Strings.PathAssigned());
+                SetItem(ConnectedView.ControlIds.PageGroup112Button3, Strings.PathAssigned());
+            }
+        }
+
+        /// <summary>
+        /// Refreshes the colour fields and path captions from the current settings. Every pick and
+        /// clear handler calls this so the view follows the stored paths.
+        /// </summary>
+        private void RefreshDataSources()
+        {
+            SetColorItem(ConnectedView.ControlIds.PageGroup108Edit1, AppContext.GetUserSettings().GetGeneral().ProjectCoordsColor);
+            SetColorItem(ConnectedView.ControlIds.PageGroup109Edit1, AppContext.GetUserSettings().GetGeneral().ActiveCoordsColor);
+            SetColorItem(ConnectedView.ControlIds.PageGroup110Edit1, AppContext.GetUserSettings().GetGeneral().PolarColor);
+            SetColorItem(ConnectedView.ControlIds.PageGroup111Edit1, AppContext.GetUserSettings().GetGeneral().OrthogonalColor);
+            SetColorItem(ConnectedView.ControlIds.PageGroup112Edit1, AppContext.GetUserSettings().GetGeneral().LevellingColor);
+            RefreshPathStates();
+        }
+
+        /// <summary>
+        /// Handles clicks only. Each branch acts on one button and returns, so at most one action
+        /// runs per click.
+        /// </summary>
+        public void HandleCommand(CommandArgs args)
+        {
+            if (args.GetKey() == CommandId.Click)
+            {
+                if (args.GetSource() == ConnectedView.ControlIds.PageGroup104Button1)
+                {
+                    // The catalog starts from the currently stored font name.
+                    FontCatalog fonts = new FontCatalog(AppContext.GetUserSettings().GetFontSettings().FontName);
+                    // Storing and the notification happen only when the font dialog is confirmed.
+                    // A cancelled dialog falls through and does nothing.
+                    if (fonts.ShowFontDialog())
+                    {
+                        // The fonts are stored before FontsChanged is sent, so listeners read the
+                        // updated settings.
+                        FontRegistry.GetChangeTracker().Store(AppContext.GetUserSettings().GetFontSettings(), null);
+                        Messenger.Send(NotificationKind.FontsChanged, null);
+                        return;
+                    }
+                }
+                else
+                {
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup108Button1)
+                    {
+                        // Pick, clear and open follow the same pattern for each data source. Pick
+                        // and clear then refresh the captions. Open leaves the view unchanged.
+                        AppContext.GetUserSettings().GetGeneral().AcceptCurrentProjectCoordDirectoryGPath(PickDataFile(GDataSource.DataContentsTypes.Coords));
+                        RefreshDataSources();
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.CoordsClear)
+                    {
+                        AppContext.GetUserSettings().GetGeneral().AcceptCurrentProjectCoordDirectoryGPath(null);
+                        RefreshDataSources();
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup108Button2)
+                    {
+                        // The stored path is passed as it is, including when none is assigned.
+                        AppContext.GetMessageHub().OpenFile(AppContext.GetUserSettings().GetGeneral().CurrentProjectCoordDirectoryGPath(), null, null, null);
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button1)
+                    {
+                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryGPath(PickDataFile(GDataSource.DataContentsTypes.Coords));
+                        RefreshDataSources();
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button3)
+                    {
+                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryGPath(null);
+                        RefreshDataSources();
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button2)
+                    {
+                        AppContext.GetMessageHub().OpenFile(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryGPath(), null, null, null);
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button1)
+                    {
+                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryPolarGPath(PickDataFile(GDataSource.DataContentsTypes.Polar));
+                        RefreshDataSources();
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button3)
+                    {
+                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryPolarGPath(null);
+                        RefreshDataSources();
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button2)
+                    {
+                        AppContext.GetMessageHub().OpenFile(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryPolarGPath(), null, null, null);
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button1)
+                    {
+                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryOrthoGPath(PickDataFile(GDataSource.DataContentsTypes.Orthogonal));
+                        RefreshDataSources();
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button3)
+                    {
+                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryOrthoGPath(null);
+                        RefreshDataSources();
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button2)
+                    {
+                        AppContext.GetMessageHub().OpenFile(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryOrthoGPath(), null, null, null);
+                        return;
+                    }
+                    // LevellingLoad is the pick button of the levelling group, paired with
+                    // PageGroup112Button2 and PageGroup112Button3.
+                    if (args.GetSource() == ConnectedView.ControlIds.LevellingLoad)
+                    {
+                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryHeightGPath(PickDataFile(GDataSource.DataContentsTypes.Levelling));
+                        RefreshDataSources();
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup112Button3)
+                    {
+                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryHeightGPath(null);
+                        RefreshDataSources();
+                        return;
+                    }
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup112Button2)
+                    {
+                        AppContext.GetMessageHub().OpenFile(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryHeightGPath(), null, null, null);
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Fills the display page from DisplaySettings and ProjectOptions.
+        /// </summary>
+        private void LoadDisplayValues() 
+        {
+            // When the environment check is disabled, this control is collapsed, so it takes no
+            // layout space.
+            if (!EnvironmentCheck.GetIsEnabled())
+            {
+                ((UIElement)FindItem(ConnectedView.ControlIds.PageGroup211Control1)).Visibility = Visibility.Collapsed;
+            }
+
+            DisplaySettings display = AppContext.GetUserSettings().GetDisplay();
+
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit1, display.PlotThreshold);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit2, display.LabelThreshold);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit3, display.TitleThreshold);
+            // OffsetY shows CaptionThreshold and sits between Edit3 and Edit5 of group 201.
+            SetNumberItem(ConnectedView.ControlIds.OffsetY, display.CaptionThreshold);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit5, display.VectorThreshold);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit6, display.StationThreshold);
+
+            // These two fields show the current global precision digit counts, not values from
+            // DisplaySettings.
+            SetNumberItem(ConnectedView.ControlIds.PageGroup211Edit1, GNumPrefix.PrecisionDigits());
+            SetNumberItem(ConnectedView.ControlIds.PageGroup211Edit2, GNum.RealPrecisionDigits());
+
+            CheckItem(ConnectedView.ControlIds.PageGroup202Control1, display.RoundAsRead);
+
+            CheckItem(ConnectedView.ControlIds.PageGroup202Control2, display.ShowTriviality);
+            CheckItem(ConnectedView.ControlIds.PageGroup202Control3, display.ShowFeet);
+            CheckItem(ConnectedView.ControlIds.PageGroup202Control4, display.ShowNorthY);
+            CheckItem(ConnectedView.ControlIds.PageGroup202Control5, display.ShowSurveyOffice);
+            CheckItem(ConnectedView.ControlIds.PageGroup202Control6, display.ShowSurveyExecutor);
+            CheckItem(ConnectedView.ControlIds.PageGroup202Control7, display.ShowSurveyDate);
+            CheckItem(ConnectedView.ControlIds.PageGroup202Control8, display.ShowSurveyMemo);
+
+            // The uncertainty is shown with 14 as the extra argument. This is the only number
+            // field here given one.
+            SetNumberItem(ConnectedView.ControlIds.PageGroup203Edit1, display.ObservationUncertainty(), 14);
+
+            // Any unit other than Feet shows as the first button.
+            if (display.DistanceUnit == LengthUnit.Feet)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup204Control2, true);
+            }
+            else
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup204Control1, true);
+            }
+
+            // Angle formats that are not tested explicitly fall back to Control1.
+            if (display.AngleUnits == AngleFormat.Dms)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup205Control2, true);
+            }
+            else if (display.AngleUnits == AngleFormat.DegDecimal)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup205Control3, true);
+            }
+            else if (display.AngleUnits == AngleFormat.Rad)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup205Control5, true);
+            }
+            else
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup205Control1, true);
+            }
+
+            // The azimuth group has no Dms or Rad branch. Every value except DegDecimal and
+            // DmsSpaced shows as Control2.
+            if (display.AzimuthUnits == AngleFormat.DegDecimal)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup206Control3, true);
+            }
+            else if (display.AzimuthUnits == AngleFormat.DmsSpaced)
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup206Control4, true);
+            }
+            else
+            {
+                CheckItem(ConnectedView.ControlIds.PageGroup206Control2, true);
+            }
+
+            SetNumberItem(ConnectedView.ControlIds.PageGroup206Edit1, display.MarkerPoints);
+            CheckItem(ConnectedView.ControlIds.PageGroup207Control1, display.AutoZoom);
+            CheckItem(ConnectedView.ControlIds.PageGroup207Control2, display.CapturedPointsAdmin);
+            CheckItem(ConnectedView.ControlIds.PageGroup207Control3, display.AutoConnect);
+
+            ProjectOptions options = AppContext.GetUserSettings().GetProjectOptions();
+            CheckItem(ConnectedView.ControlIds.PageGroup208Control1, options.ExportCheckCoords);
+            CheckItem(ConnectedView.ControlIds.PageGroup208Control2, options.ExportCheckNums);
+            CheckItem(ConnectedView.ControlIds.PageGroup208Control3, options.ExportAddMerNums);
+
+            CheckItem(ConnectedView.ControlIds.PageGroup209Control1, display.ShowMarkerLabels);
+
+            // The box is checked only for MetresOnly. Every other length mode shows it unchecked.
+            CheckItem(ConnectedView.ControlIds.PageGroup209Control2, display.LengthMode == DisplaySettings.LengthDisplayMode.MetresOnly);
+
+            CheckItem(ConnectedView.ControlIds.PageGroup209Control3, display.UseCapitalization);
+            CheckItem(ConnectedView.ControlIds.PageGroup209Control4, display.VisualizeSignificance);
+            CheckItem(ConnectedView.ControlIds.PageGroup210Control1, display.ShowVectorTriangle);
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Zalsatra.Core.Io;
+
+namespace App.Views
+{
+    /// <summary>
+    /// Окно просмотра расположения
+    /// </summary>
+    public sealed partial class PathDialog : ViewWindowBase
+    {
+        public PathDialog()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Moves the embedded shell view to the given path.
+        /// </summary>
+        public void OpenPath(GPathName path)
+        {
+            Shell.GetShellModel().SetPath(path);
+        }
+    }
+}

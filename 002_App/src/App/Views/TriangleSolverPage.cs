@@ -1,0 +1,333 @@
+namespace App.Views
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Markup;
+    using Zalsatra.Core.BaseTypes;
+
+    public sealed class TriangleSolverPage : ViewBase2, IComponentConnector
+    {
+        private bool isUpdating;
+        private bool contentLoaded;
+        private readonly string pageKey = CacheDecoder.LookupString(1405727859);
+        private readonly string pageTitle = CacheDecoder.LookupString(1405727837);
+        private readonly TriangleSolverCommand command = new TriangleSolverCommand();
+
+        public TriangleSolverPage()
+        {
+            this.InitializeComponent();
+            this.SetCommand(this.command);
+            this.SetPageState(DragDropHelper.PageState.Active);
+        }
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [DebuggerNonUserCode()]
+        [GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        public void InitializeComponent()
+        {
+
+            if (contentLoaded)
+            {
+                return;
+            }
+            contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405729706), System.UriKind.Relative);
+
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+private static readonly BindingSet fieldBindings = new BindingSet(new CommandDescriptor[] {
+                new CommandDescriptor(FieldRegistry.Control1Property, ResourceStrings6.GetLabel06(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Control2Property, ResourceStrings6.GetLabel06(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Control3Property, ResourceStrings6.GetLabel06(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Control4Property, ResourceStrings6.GetLabel05(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Control5Property, ResourceStrings6.GetLabel05(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Control6Property, ResourceStrings6.GetLabel05(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Edit1Property, ResourceStrings6.GetLabel07(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Edit2Property, ResourceStrings6.GetLabel08(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Edit3Property, ResourceStrings6.GetLabel09(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Edit4Property, ResourceStrings6.GetLabel02(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Edit5Property, ResourceStrings6.GetLabel03(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Edit6Property, ResourceStrings6.GetLabel04(), ToolTipHelper.BindingMode.Default),
+                new CommandDescriptor(FieldRegistry.Button1Property, ResourceStrings6.GetLabel01(), ToolTipHelper.BindingMode.Default)});
+        [System.Runtime.CompilerServices.SpecialName]
+        public override string GetPageKey()
+        {
+            return pageKey;
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override string GetPageTitle()
+        {
+            return pageTitle;
+        }
+        public override bool SetInitialValues(int mode)
+        {
+            this.EnableProperty(FieldRegistry.Control4Property, true);
+            this.EnableProperty(FieldRegistry.Control6Property, true);
+            this.EnableProperty(FieldRegistry.Control2Property, true);
+            this.UpdateFieldStates();
+            this.SetPropertyValue(FieldRegistry.Edit4Property, new GAngle((double)GAngle.FromValue(15.3642)));
+            this.SetPropertyValue(FieldRegistry.Edit6Property, new GAngle((double)GAngle.FromValue(94.2781)));
+            this.SetPropertyValue(FieldRegistry.Edit2Property, new GDistance(36.548));
+            this.Recalculate();
+            return true;
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override BindingSet GetFieldBindings()
+        {
+            return fieldBindings;
+        }
+
+        public override void UpdateFieldStates()
+        {
+            this.SetPropertyVisibility(FieldRegistry.Button1Property, this.command.GetState().IsOptionAvailable() ? Visibility.Visible : Visibility.Collapsed);
+            this.LinkProperty(FieldRegistry.Control1Property, new ControlBinding[] { FieldRegistry.Edit1Property });
+            this.LinkProperty(FieldRegistry.Control2Property, new ControlBinding[] { FieldRegistry.Edit2Property });
+            this.LinkProperty(FieldRegistry.Control3Property, new ControlBinding[] { FieldRegistry.Edit3Property });
+            this.LinkProperty(FieldRegistry.Control4Property, new ControlBinding[] { FieldRegistry.Edit4Property });
+            this.LinkProperty(FieldRegistry.Control5Property, new ControlBinding[] { FieldRegistry.Edit5Property });
+            this.LinkProperty(FieldRegistry.Control6Property, new ControlBinding[] { FieldRegistry.Edit6Property });
+        }
+
+        private bool HasTooManyKnownValues()
+        {
+            this.TryApplyValues(new BuildNode(EventKind.ValueChanged, Modifiers2.None));
+            int sides = this.command.CountKnownSides();
+            int angles = this.command.CountKnownAngles();
+            if (sides + angles > 3)
+            {
+                return true;
+            }
+            return false;
+        }
+
+        public void Recalculate()
+        {
+            this.RefreshResults(null);
+        }
+
+        private void OnValueTextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (!this.isUpdating)
+            {
+                this.Recalculate();
+            }
+        }
+
+        public override void ResetFields(BuildNode args)
+        {
+
+            this.isUpdating = true;
+            for (int i = 0; i < 3; i++)
+            {
+
+                this.SetPropertyChecked(FieldRegistry.Control1Property.GetGroup(), (DataBlockDescription)((int)FieldRegistry.Control1Property.GetIndex() + i), false);
+
+                this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1 + i), string.Empty);
+
+                this.SetPropertyChecked(FieldRegistry.Control4Property.GetGroup(), (DataBlockDescription)((int)FieldRegistry.Control4Property.GetIndex() + i), false);
+                this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1 + i), string.Empty);
+            }
+
+            this.isUpdating = false;
+        }
+
+        internal override void HandleCommand(BuildNode args)
+        {
+
+            if (args.GetKind() == EventKind.ValueChanged)
+            {
+
+                if (this.HasTooManyKnownValues())
+                {
+
+                    this.SetPropertyChecked(args.GetSource(), false);
+                }
+
+                this.UpdateFieldStates();
+
+                if (args.GetSource() == FieldRegistry.Button1Property)
+                {
+
+                    this.Recalculate();
+                    return;
+                }
+
+                if ((args.GetSource().GetGroup() == FieldRegistry.Control1Property.GetGroup()) && ((int)args.GetSource().GetIndex() >= (int)FieldRegistry.Control1Property.GetIndex()) && ((int)args.GetSource().GetIndex() <= (int)FieldRegistry.Control6Property.GetIndex()) && this.IsPropertyChecked(args.GetSource()))
+                {
+
+                    this.FocusProperty(args.GetSource().GetGroup(), (DataBlockDescription)((int)args.GetSource().GetIndex() - (int)FieldRegistry.Control1Property.GetIndex() + (int)FieldRegistry.Edit1Property.GetIndex()), true);
+                }
+            }
+        }
+        
+        internal override void ClearEmptyFields(BuildNode args)
+        {
+
+            this.isUpdating = true;
+            for(var i = 0;i < 3;i++)
+            {
+
+                if (!this.command.GetState().GetItems()[i].HasSide())
+                {
+
+                    this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), string.Empty);
+                }
+                if (!this.command.GetState().GetItems()[i].HasAngle())
+                {
+
+                    this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), string.Empty);
+            }
+            }
+
+            this.isUpdating = false;
+        }
+        
+        internal override bool TryApplyValues(BuildNode args)
+        {
+            if (this.command.GetState().IsOptionAvailable())
+            {
+                this.command.GetState().SetOptionEnabled(this.IsPropertyChecked(FieldRegistry.Button1Property));
+            }
+            else
+            {
+
+                this.command.GetState().SetOptionEnabled(false);
+            }
+            for(var i = 0;i < 3;i++)
+            {
+                this.command.GetState().GetItems()[i].SetHasSide(this.IsPropertyChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideKnown1+i)));
+                this.command.GetState().GetItems()[i].SetHasAngle(this.IsPropertyChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleKnown1+i)));
+            }
+            for(var i = 0;i < 3;i++)
+            {
+                if (this.command.GetState().GetItems()[i].HasSide())
+                {
+
+                    this.command.GetState().GetItems()[i].SetSide(this.ReadDistance(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), args, ValueFormatter.ParseOptions.AllReferences));
+
+                    if (!this.command.GetState().GetItems()[i].GetSide().IsReady())
+                    {
+
+                        return false;
+            }
+                }
+                if (this.command.GetState().GetItems()[i].HasAngle())
+                {
+
+                    this.command.GetState().GetItems()[i].SetAngle(this.ReadAngle(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), args, ValueFormatter.ParseOptions.AllReferences));
+
+                    if (!this.command.GetState().GetItems()[i].GetAngle().IsValid())
+                    {
+
+                        return false;
+            }
+                }
+            }
+
+            return true;
+        }
+        
+        internal override bool CanHandle(BuildNode args)
+        {
+            if (!this.command.IsSolvable() && args.GetCode() == 0)
+            {
+
+                return false;
+            }
+
+            return this.command.TryProcess(args);
+        }
+        internal override void UpdateEmptyStates(BuildNode args)
+        {
+
+            this.SetPropertyVisibility(FieldRegistry.Button1Property, this.command.GetState().IsOptionAvailable() ? Visibility.Visible : Visibility.Collapsed);
+
+            this.isUpdating = true;
+            for(var i = 0;i < 3;i++)
+            {
+
+                if (!this.command.GetState().GetItems()[i].HasSide())
+                {
+
+                    this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), string.Empty);
+
+                    if (this.command.GetState().GetItems()[i].GetSide().IsReady())
+                    {
+
+                        this.SetPropertyValue(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), this.command.GetState().GetItems()[i].GetSide());
+            }
+                }
+                if (!this.command.GetState().GetItems()[i].HasAngle())
+                {
+
+                    this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), string.Empty);
+
+                    if (this.command.GetState().GetItems()[i].GetAngle().IsValid())
+                    {
+
+                        this.SetPropertyValue(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), this.command.GetState().GetItems()[i].GetAngle());
+            }
+                }
+            }
+
+            this.isUpdating = false;
+        }
+
+        [GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        [DebuggerNonUserCode()]
+        internal Delegate CreateHandler(Type delegateType, string handler)
+        {
+            return Delegate.CreateDelegate(delegateType, this, handler);
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [DebuggerNonUserCode()]
+        [GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        void IComponentConnector.Connect(int connectionId, object target)
+        {
+            switch (connectionId)
+            {
+                case 1:
+                case 2:
+                case 3:
+                case 4:
+                case 5:
+                case 6:
+                    ((TextBox)target).TextChanged += new TextChangedEventHandler(this.OnValueTextChanged);
+                    return;
+                default:
+                    this.contentLoaded = true;
+                    return;
+            }
+        }
+
+        internal sealed class FieldRegistry : KeyHolderBase
+        {
+            public FieldRegistry()
+            {
+            }
+
+            internal static readonly ControlGroup PrimaryGroup = new ControlGroup(0);
+            internal static readonly ControlGroup SecondaryGroup = new ControlGroup(20);
+            internal static readonly ControlBinding Control1Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Control1);
+            internal static readonly ControlBinding Control2Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Control2);
+            internal static readonly ControlBinding Control3Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Control3);
+            internal static readonly ControlBinding Control4Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Control4);
+            internal static readonly ControlBinding Control5Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Control5);
+            internal static readonly ControlBinding Control6Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Control6);
+            internal static readonly ControlBinding Button1Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Button1);
+            internal static readonly ControlBinding Edit1Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Edit1);
+            internal static readonly ControlBinding Edit2Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Edit2);
+            internal static readonly ControlBinding Edit3Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Edit3);
+            internal static readonly ControlBinding Edit4Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Edit4);
+            internal static readonly ControlBinding Edit5Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Edit5);
+            internal static readonly ControlBinding Edit6Property = new ControlBinding(PrimaryGroup, DataBlockDescription.Edit6);
+        }
+    }
+}

@@ -1,0 +1,358 @@
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Io;
+using System.Windows;
+using System.Windows.Media;
+using System.Collections.Generic;
+
+#pragma warning disable 1591
+
+namespace App.Views {
+    
+    
+    /// <summary>
+    /// VolumeCalculatorPage
+    /// </summary>
+    public sealed class VolumeCalculatorPage : ViewBase2, System.Windows.Markup.IComponentConnector {
+
+        private readonly List<string> resourceNames = new List<string> {
+            CacheDecoder.LookupString(1405734575),
+            CacheDecoder.LookupString(1405734591)
+        };
+
+        private readonly DocumentModel document = new DocumentModel();
+
+        private ItemCollectionView pointsView;
+
+        private ItemCollectionView trianglesView;
+
+        private bool contentLoaded;
+
+        public VolumeCalculatorPage() {
+            this.InitializeComponent();
+            this.ige(this.document);
+            this.igg(DragDropHelper.ahn.adwo);
+            this.SetDocument(HostRouter.HostFlags.aec);
+            this.pointsView = new ItemCollectionView();
+            this.pointsView.kvj(this.document.fdn);
+            this.pointsView.kvg(LocalizedStrings4.LocalizedText263());
+            this.pointsView.kvq(false);
+            this.pointsView.kvh().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.xwt));
+            this.ijg(ControlKeys.PointPanel, this.pointsView);
+            this.trianglesView = new ItemCollectionView();
+            this.trianglesView.kvj(this.document.fdo);
+            this.trianglesView.kvg(LocalizedStrings4.LocalizedText264());
+            this.trianglesView.kvq(false);
+            this.trianglesView.kvh().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.xwt));
+            this.trianglesView.kvh().Add(new GridColumn(ColumnKind.PntId2, null, -1, GridColumn.BindingMode.xwt));
+            this.trianglesView.kvh().Add(new GridColumn(ColumnKind.PntId3, null, -1, GridColumn.BindingMode.xwt));
+            this.ijg(ControlKeys.ButtonPanel, this.trianglesView);
+            this.AttachHotspot(new DragDropInfo(ControlKeys.PointPanel, BindingMode.bnq));
+            this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint1Panel, BindingMode.bnq));
+            this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint2Panel, BindingMode.bnq));
+            this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint3Panel, BindingMode.bnq));
+            this.SetMeasure(ControlKeys.DistanceEditBinding, (GNumericItem)AppHost.GetUserSettings().snm().apdf, 1);
+        }
+
+        private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[] {
+            new CommandDescriptor(ControlKeys.EditDistanceBinding, ResourceStrings6.wfc(), ToolTipHelper.BindingMode.akk),
+            new CommandDescriptor(ControlKeys.ZValueBinding, ResourceStrings6.wfd(), ToolTipHelper.BindingMode.akk),
+            new CommandDescriptor(ControlKeys.TriangleListBinding, ResourceStrings6.wfe(), ToolTipHelper.BindingMode.akk)
+        });
+
+        public override List<string> GetResourceNames() {
+            return this.resourceNames;
+        }
+
+        public override IValidatable.PageKind GetDocumentType() {
+            return IValidatable.PageKind.awe;
+        }
+
+        public override string __nc459aa0903cb1a7dedaddd76() {
+            return CacheDecoder.LookupString(1405734535);
+        }
+
+        public override bool ProcessStep(int l) {
+            if (l == 0) {
+                AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.akb);
+                this.ikl(AppHelpers.GetSecondaryKey().tqq(new PathSegment(CacheDecoder.LookupString(1405734545))));
+            }
+            if (l == 1) {
+                this.SetMeasure(ControlKeys.DistanceEditBinding, new GDistance(10));
+                this.EraseTriangles();
+            }
+            this.pointsView.SetCurrentIndex(0);
+            this.trianglesView.SetCurrentIndex(0);
+            this.__nc417bfd3f633f9a5e50ea176(true);
+            return true;
+        }
+
+        public override BindingSet GetBindings() {
+            return bindings;
+        }
+
+        private bool AddPoint(Zalsatra.Core.BaseTypes.GPoint l) {
+            if (!l.HasAngle()) {
+                AppHost.ShowErrorMessage(LogLevel3.xhv, LocalizedStrings.ResourceString184(), null, null, MessageOptions.ype);
+                this.FocusElement(ControlKeys.PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, true);
+                return false;
+            }
+            PointRecord5 l2 = new PointRecord5();
+            l2.SetPoint(l);
+            this.document.fdn.deu(l2, -1);
+            return true;
+        }
+
+        private bool PickPoint(BuildNode l) {
+            Zalsatra.Core.BaseTypes.GPoint l2 = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.xqt);
+            if (!this.ili(ControlKeys.PointPanel, l2, l, ValueFormatter.ParseOptions.curCROSS)) {
+                return false;
+            }
+            this.AddPoint(l2);
+            ComponentBase.ijh(this.pointsView, -1);
+            this.dyv(ControlKeys.PointPanel, l2.PntId());
+            return true;
+        }
+
+        private bool AddTriangle(BuildNode l) {
+            DocumentModel.TriangleRecord l2 = new DocumentModel.TriangleRecord();
+            int i;
+            for (i = 0; i < 3; i++) {
+                Zalsatra.Core.BaseTypes.GPoint l3 = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.xqt);
+                if (!this.ili(new ControlGroup(ControlKeys.TrianglePoint1Panel.ekm() + i), l3, l, ValueFormatter.ParseOptions.curCROSS)) {
+                    return false;
+                }
+                if (!l3.HasAngle()) {
+                    return false;
+                }
+                l2.fep[i] = l3;
+            }
+            this.document.fdv(l2);
+            ComponentBase.ijh(this.trianglesView, -2);
+            this.UpdateCalculateState();
+            return true;
+        }
+
+        private void RemoveSelectedTriangle() {
+            int l = this.trianglesView.GetCurrentIndex();
+            if (this.trianglesView.RemoveItemAt(l)) {
+                this.__nc417bfd3f633f9a5e50ea176(false);
+                ComponentBase.ijh(this.trianglesView, -1);
+            }
+            this.UpdateCalculateState();
+        }
+
+        private void EraseTriangles() {
+            if (!this.TryReadDistance(CommandId.ClearTriangles)) {
+                return;
+            }
+            this.document.fdz();
+            this.__nc417bfd3f633f9a5e50ea176(false);
+            ComponentBase.ijh(this.trianglesView, -1);
+            this.UpdateCalculateState();
+            ikq(CommandId.ClearTriangles);
+        }
+
+        public override void UpdateCalculateState() {
+            iif(ControlKeys.CalculateButtonBinding);
+            if (this.document.fdo.del() == 0) {
+                iie(ControlKeys.CalculateButtonBinding, LocalizedStrings.ResourceString059());
+            }
+        }
+
+        internal override void HandleCommand(BuildNode l) {
+            if (l.GetKey() == CommandId.FillControls) {
+                this.SetFieldValue(ControlKeys.EditDistanceBinding, document.fdl.fez());
+                this.SetMeasure(ControlKeys.ZValueBinding, document.fdl.ffb());
+            }
+            if (l.GetKey() == CommandId.SelectionChanged) {
+                if (l.GetSource() == ControlKeys.PointListBinding && l.GetIndex() >= 0 && l.GetIndex() < document.fdn.del()) {
+                    SetPointRecord(ControlKeys.PointPanel, document.fdn[l.GetIndex()].Point());
+                }
+                if (l.GetSource() == ControlKeys.TriangleListBinding && l.GetIndex() >= 0 && l.GetIndex() < document.fdo.del()) {
+                    DocumentModel.TriangleRecord l2 = document.fdo[l.GetIndex()] as DocumentModel.TriangleRecord;
+                    SetPointRecord(ControlKeys.TrianglePoint1Panel, l2.fep[0]);
+                    SetPointRecord(ControlKeys.TrianglePoint2Panel, l2.fep[1]);
+                    SetPointRecord(ControlKeys.TrianglePoint3Panel, l2.fep[2]);
+                }
+            }
+            if (l.GetKey() == CommandId.AddPoint) {
+                PickPoint(l);
+                this.FocusElement(ControlKeys.PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, true);
+            }
+            if (l.GetKey() == CommandId.Click) {
+                if (l.GetSource() == ControlKeys.AddPointButtonBinding) {
+                    ikh(CommandId.AddPoint);
+                }
+                if (l.GetSource() == ControlKeys.RemovePointButtonBinding) {
+                    int l2 = this.pointsView.GetCurrentIndex();
+                    if (this.pointsView.RemoveItemAt(l2)) {
+                        this.__nc417bfd3f633f9a5e50ea176(false);
+                        ComponentBase.ijh(this.pointsView, -1);
+                    }
+                }
+                if (l.GetSource() == ControlKeys.AddTriangleButtonBinding) {
+                    AddTriangle(l);
+                }
+                if (l.GetSource() == ControlKeys.RemoveTriangleButtonBinding) {
+                    RemoveSelectedTriangle();
+                }
+                if (l.GetSource() == ControlKeys.PointButton1Binding) {
+                    using (new ExecutionScope()) {
+                        this.document.fec();
+                        ComponentBase.ijh(this.trianglesView, -1);
+                        this.UpdateCalculateState();
+                    }
+                }
+                if (l.GetSource() == ControlKeys.EraseTrianglesButtonBinding) {
+                    this.EraseTriangles();
+                }
+            }
+        }
+
+        internal override bool TryReadDistance(BuildNode l) {
+            document.fdl.ffa(ikz(ControlKeys.EditDistanceBinding, ValueFormatter.ParseOptions.curCROSS));
+            document.fdl.ffc(ilw(ControlKeys.ZValueBinding, l, ValueFormatter.ParseOptions.curCROSS));
+            if (!document.fdl.ffb().IsReady()) {
+                return false;
+            }
+            {
+                GNumericItem l2 = ilx(ControlKeys.DistanceEditBinding, ValueFormatter.ParseOptions.curREAL);
+                if (!l2.IsReady()) {
+                    return false;
+                }
+                AppHost.GetUserSettings().snm().apdf = (double)l2;
+                return true;
+            }
+        }
+
+        public override void __n59b5bcea6b0f68812d6cb72d(BuildNode l) {
+            ComponentBase.ijh(this.pointsView, -1);
+            ComponentBase.ijh(this.trianglesView, -1);
+            this.cva(ControlKeys.PointPanel);
+            this.FocusElement(ControlKeys.EditDistanceBinding, false);
+        }
+
+        internal override void OnActivated(BuildNode l) {
+            this.cva(ControlKeys.ResultPanel);
+        }
+
+        internal override bool OnLoadRequest(BuildNode l) {
+            ComponentBase.ijh(this.pointsView, -1);
+            ComponentBase.ijh(this.trianglesView, -1);
+            return this.document.zgh(l);
+        }
+
+        internal override void RefreshResults(BuildNode l) {
+            this.document.fdw();
+            this.SetMeasure(ControlKeys.VolumeBinding, this.document.fdm.fen());
+            this.SetMeasure(ControlKeys.AreaBinding, this.document.fdm.fej());
+        }
+
+        internal override bool OnPointClicked(IPointData l, ControlGroup m, SessionState r) {
+            Zalsatra.Core.BaseTypes.GPoint l2 = l as Zalsatra.Core.BaseTypes.GPoint;
+            if ((object)l2 == null) {
+                return false;
+            }
+            if (m == ControlKeys.PointPanel) {
+                if (AppHost.GetUserSettings().snm().apcq) {
+                    AppHost.GetMeasurementConverter().xcd(l2);
+                }
+                if (!AddPoint(l2)) {
+                    r.SetIsVisible(true);
+                }
+                if ((r.GetFlags() & (DragDropHelper.ModeFlags.adwr | DragDropHelper.ModeFlags.adwq | DragDropHelper.ModeFlags.adwp)) != 0) {
+                    ComponentBase.ijh(this.pointsView, -1);
+                    dyv(ControlKeys.PointPanel, l2.PntId());
+                }
+            }
+            return false;
+        }
+
+        internal override bool TryOpenFile(GPathName l, BuildNode m = null) {
+            return this.document.fed(l);
+        }
+        internal override bool TrySaveFile(GPathName l, BuildNode m = null) {
+            this.TryReadDistance(m);
+            return this.document.fee(l, ContentBox.akb);
+        }
+
+        public override void OnPointsImported(CommandArgs2 l) {
+            document.fef(l);
+            ikq(CommandId.ImportPoints);
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
+        public void InitializeComponent() {
+            if (this.contentLoaded) {
+                return;
+            }
+            this.contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405734625), System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
+        internal System.Delegate CreateEventHandler(System.Type delegateType, string handler) {
+            return System.Delegate.CreateDelegate(delegateType, this, handler);
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            this.contentLoaded = true;
+        }
+
+        internal sealed class ControlKeys : KeyHolderBase {
+            internal static readonly ControlGroup InputPanel = new ControlGroup(0);
+
+            internal static readonly ControlGroup PointPanel = new ControlGroup(1);
+
+            internal static readonly ControlGroup ButtonPanel = new ControlGroup(2);
+
+            internal static readonly ControlGroup TrianglePoint1Panel = new ControlGroup(3);
+
+            internal static readonly ControlGroup TrianglePoint2Panel = new ControlGroup(4);
+
+            internal static readonly ControlGroup TrianglePoint3Panel = new ControlGroup(5);
+
+            internal static readonly ControlGroup ResultPanel = new ControlGroup(6);
+
+            internal static readonly ControlGroup CommandPanel = new ControlGroup(20);
+
+            internal static readonly ControlBinding PointListBinding = new ControlBinding(PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList);
+
+            internal static readonly ControlBinding AddPointButtonBinding = new ControlBinding(PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnAdd);
+
+            internal static readonly ControlBinding RemovePointButtonBinding = new ControlBinding(PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnRemove);
+
+            internal static readonly ControlBinding PointButton1Binding = new ControlBinding(PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button1);
+
+            internal static readonly ControlBinding TriangleListBinding = new ControlBinding(ButtonPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList);
+
+            internal static readonly ControlBinding AddTriangleButtonBinding = new ControlBinding(ButtonPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnAdd);
+
+            internal static readonly ControlBinding RemoveTriangleButtonBinding = new ControlBinding(ButtonPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnRemove);
+
+            internal static readonly ControlBinding EraseTrianglesButtonBinding = new ControlBinding(ButtonPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnErase);
+
+            internal static readonly ControlBinding DistanceEditBinding = new ControlBinding(ButtonPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
+
+            internal static readonly ControlBinding EditDistanceBinding = new ControlBinding(InputPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
+
+            internal static readonly ControlBinding ZValueBinding = new ControlBinding(InputPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z);
+
+            internal static readonly ControlBinding VolumeBinding = new ControlBinding(ResultPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Volume);
+
+            internal static readonly ControlBinding AreaBinding = new ControlBinding(ResultPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Area);
+
+            internal static readonly ControlBinding CalculateButtonBinding = new ControlBinding(CommandPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCalculate);
+
+            public ControlKeys() {
+            }
+        }
+    }
+}
+#pragma warning restore 1591

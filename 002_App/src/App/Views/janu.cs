@@ -1,0 +1,566 @@
+using System;
+using System.Collections.Generic;
+namespace App.Views
+{
+    public sealed partial class DatabaseSettingsView : PageBase, System.Windows.Markup.IComponentConnector
+    {
+        private bool contentLoaded;
+
+        private readonly string titleKey = CacheDecoder.LookupString(1405738862);
+        private readonly string viewName = CacheDecoder.LookupString(1405738878);
+        public DatabaseSettingsView()
+        {
+            InitializeComponent();
+            // The data source group is set up for coordinate contents before the radio states are
+            // read from the user settings.
+            iml(
+            ControlMap.DataSourceGroup, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+            // Manual and Automatic are loaded as opposite states of the same flag aozm, so exactly
+            // one of them starts checked. ThirdButton and FourthButton pair on jlo() in the same
+            // way.
+            iis(ControlMap.ManualButton, AppHost.GetUserSettings().snt().aozm);
+            iis(ControlMap.AutomaticButton, !AppHost.GetUserSettings().snt().aozm);
+            iis(ControlMap.ThirdButton, !AppHost.GetUserSettings().snt().jlo());
+            iis(ControlMap.FourthButton, AppHost.GetUserSettings().snt().jlo());
+            iis(ControlMap.TenthButton, AppHost.GetUserSettings().snt().aozo);
+            // The edit shows the stored value aozn as an X coordinate. It is written back only in
+            // automatic mode and only when parsing succeeds, as in ApplyChanges.
+            SetCoordinateField(
+            ControlMap.ValueEdit.msh(), new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, AppHost.GetUserSettings().snt().aozn), 
+            ControlMap.ValueEdit.msi());
+            // All three database notifications share one handler. Each one re-reads the controller
+            // and refreshes the enabled states.
+            EventBus.ablv(NotificationKind.DatabaseConnected, this, this.OnDatabaseStateChanged );
+
+            EventBus.ablv(NotificationKind.DatabaseDisconnected, this, this.OnDatabaseStateChanged );
+
+            EventBus.ablv(
+            NotificationKind.DatabaseProjectConnected, this,  this.OnDatabaseStateChanged);
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override string GetTitleKey()
+        {
+            return titleKey;
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override string __nc459aa0903cb1a7dedaddd76()
+        {
+            return viewName;
+        }
+        public override bool HandleCommand(int command)
+        {
+
+            // The source created here is held in slot 0. OnDetach removes it and HandleCommand
+            // passes it to ValidatePoints.
+            igp().dlu(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731772)));
+            iif(ControlMap.CancelButton);
+            iif(ControlMap.ConfirmButton);
+            return true;
+        }
+        public override void OnDetach()
+        {
+            AppHelpers.RemoveSource(igp()[0]);
+
+        }
+
+
+        internal ProjectManager GetController()
+        {
+            return aeeh;
+        }
+        internal void SetController(ProjectManager controller)
+        {
+            aeeh = controller;
+        }
+        public void OnDatabaseStateChanged(object sender, ChangeArgs e)
+        {
+            SetController(DatabaseManager.nga);
+            UpdateControlStates();
+        }
+        internal override bool ApplyChanges(BuildNode node)
+        {
+            // The settings are written before any export flags are built. The click handler reads
+            // the flags back from the settings, not from the controls.
+            AppHost.GetUserSettings().snt().aozm = iiq(ControlMap.ManualButton);
+            AppHost.GetUserSettings().snt().jlp(iiq(ControlMap.FourthButton));
+            double value;
+            // In manual mode the value edit is ignored. When parsing fails, the old stored value
+            // stays and ApplyChanges still returns true.
+            if (!AppHost.GetUserSettings().snt().aozm && iik(
+
+             ControlMap.ValueEdit, out  value, ValueFormatter.ParseOptions.AllUnits))
+            {
+                  AppHost.GetUserSettings().snt().aozn = value;
+            }
+            AppHost.GetUserSettings().snt().aozo = iiq(ControlMap.TenthButton);
+            // Once all fields are set, the change tracker is told that the settings object
+            // changed.
+            SettingsManager.GetChangeTracker().eui(AppHost.GetUserSettings().snt(), null);
+            return true;
+        }
+        /// <summary>
+        /// The option and value controls are enabled only while Manual is unchecked, that is in
+        /// automatic mode.
+        /// </summary>
+        public override void UpdateControlStates()
+        {
+            bool enabled = false;
+            if (!iiq(ControlMap.ManualButton))
+            {
+                enabled = true;
+            }
+
+
+            ijl(ControlMap.ThirdButton, enabled);
+            ijl(ControlMap.FourthButton, enabled);
+
+
+            ijl(ControlMap.StatusLabel, enabled);
+
+            ijl(ControlMap.ValueEdit, enabled);
+            iif(ControlMap.CancelButton);
+            iif(ControlMap.ConfirmButton);
+            // Both checks below can apply. When both do, the controller message is set second, so
+            // it is the one that remains.
+            if (imk(ControlMap.DataSourceGroup) == null)
+            {
+                iie(ControlMap.CancelButton, Strings.ahhj());
+                iie(ControlMap.ConfirmButton, Strings.ahhj());
+            }
+            // The two action buttons get the same message here, either when there is no controller
+            // or when the controller check fails.
+            if ((GetController() == null) || (!GetController().__nd48bcbd550126194b836cbe5()))
+            {
+                iie(ControlMap.CancelButton, Strings.ahhg());
+                iie(ControlMap.ConfirmButton, Strings.ahhg());
+            }
+        }
+        internal override void HandleMessage(BuildNode node)
+        {
+            // Manual and Automatic clicks only refresh the enabled states, since the stored
+            // settings change only on apply.
+            if ((node.GetKey() == EventKind.Click))
+            {
+                if (node.GetSource() == ControlMap.ManualButton)
+                {
+                    UpdateControlStates();
+                }
+                else if (node.GetSource() == ControlMap.AutomaticButton)
+                {
+                    UpdateControlStates();
+
+                }
+        else if ((node.GetSource() == ControlMap.ConfirmButton) || (node.GetSource() == ControlMap.CancelButton))
+                {
+                    // Confirm and Cancel both save the settings first. They stop if ApplyChanges
+                    // returns false.
+                    if (!ApplyChanges((BuildNode)EventKind.Apply))
+                    {
+                        return;
+                    }
+                    // The base flag is Manual or FixedValue, and Confirm or Cancel is then added
+                    // to it. Secondary and Extended are added only when their settings are set.
+                    ProjectManager.ExportFlags flags;
+                    if (AppHost.GetUserSettings().snt().aozm)
+                    {
+                        flags = ProjectManager.ExportFlags.Manual;
+                    }
+                    else
+                    {
+                        flags = ProjectManager.ExportFlags.FixedValue;
+                    }
+                    if (node.GetSource() == ControlMap.ConfirmButton)
+                    {
+
+                        flags = flags | ProjectManager.ExportFlags.Confirm;
+                    }
+                    else
+                    {
+          flags = flags | ProjectManager.ExportFlags.Cancel;
+
+                    }
+                    if (AppHost.GetUserSettings().snt().jlo())
+                    {
+                        flags = flags | ProjectManager.ExportFlags.Secondary;
+                    }
+                    if (AppHost.GetUserSettings().snt().aozo)
+                    {
+                        flags = flags | ProjectManager.ExportFlags.Extended;
+                    }
+
+
+        // GetController() can be null here because the click path does not check it.
+        // UpdateControlStates only changes the button texts in that case.
+        GetController().ValidatePoints(igp()[0], flags);
+                }
+            }
+        }
+
+        internal override ResultCode GetViewKind(BuildNode node)
+        {
+            return ResultCode.Dialog;
+        }
+        [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        public void InitializeComponent()
+        {
+            if (contentLoaded)
+            {
+                return;
+            }
+            contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405738831), System.UriKind.Relative);
+
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        internal System.Delegate CreateEventDelegate(System.Type delegateType, string handler)
+        {
+            return System.Delegate.CreateDelegate(delegateType, this, handler);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0"), System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
+        {
+            this.contentLoaded = true;
+        }
+        internal sealed class ControlMap : KeyHolderBase
+        {
+            public ControlMap() :  base()
+            {
+                
+            }
+
+            internal static readonly ControlGroup DataSourceGroup = new ControlGroup(0);
+            internal static readonly ControlGroup PanelGroup = new ControlGroup(1);
+            internal static readonly ControlGroup ActionGroup = new ControlGroup(20);
+            internal static readonly ControlBinding ManualButton = new ControlBinding(PanelGroup, ControlId.Button1);
+            internal static readonly ControlBinding AutomaticButton = new ControlBinding(PanelGroup, ControlId.Button2);
+            internal static readonly ControlBinding ThirdButton = new ControlBinding(PanelGroup, ControlId.Button3);
+            internal static readonly ControlBinding FourthButton = new ControlBinding(PanelGroup, ControlId.Button4);
+            internal static readonly ControlBinding TenthButton = new ControlBinding(PanelGroup, ControlId.Button10);
+            internal static readonly ControlBinding StatusLabel = new ControlBinding(PanelGroup, ControlId.Label1);
+            internal static readonly ControlBinding ValueEdit = new ControlBinding(PanelGroup, ControlId.Edit1);
+            internal static readonly ControlBinding ConfirmButton = new ControlBinding(ActionGroup, ControlId.Button1);
+            internal static readonly ControlBinding CancelButton = new ControlBinding(ActionGroup, ControlId.Button2);
+        }
+    }
+}
+namespace App.Views
+{
+    public sealed class PointListView : ViewBase2, System.Windows.Markup.IComponentConnector
+    {
+        private bool contentLoaded;
+
+        private readonly System.Collections.Generic.List<string> columnHeaders = new System.Collections.Generic.List<string>() {CacheDecoder.LookupString(1405731832), CacheDecoder.LookupString(1405731791) };
+
+        private static readonly BindingSet commandBindings = new BindingSet(new CommandDescriptor[] { new CommandDescriptor(ListControlMap.GridControl, ResourceStrings6.uwq(), ToolTipHelper.BindingMode.Default), new CommandDescriptor(ListControlMap.AppendButton, ResourceStrings6.uwu(), ToolTipHelper.BindingMode.Default) });
+
+        private readonly string viewName = CacheDecoder.LookupString(1405731798);
+
+        internal readonly DistanceCheck pointStore = new DistanceCheck();
+
+        private readonly ItemCollectionView grid = new ItemCollectionView();
+        public PointListView()
+        {
+            InitializeComponent();
+            ige(pointStore);
+            grid.kvj(pointStore.Rows);
+            grid.kvg(LocalizedStrings4.LocalizedText068());
+            // The order in which columns are added is relied on by index elsewhere: HandleCommand
+            // takes grid.kvh()[4] as the error column.
+            grid.kvh().Add(new GridColumn(ColumnKind.CompletePntId));
+            grid.kvh().Add(new GridColumn(ColumnKind.CompletePntId2));
+            grid.kvh().Add(new GridColumn(ColumnKind.Distance));
+            grid.kvh().Add(new GridColumn(ColumnKind.Distance2));
+            grid.kvh().Add(new GridColumn(ColumnKind.DistanceError));
+            grid.kvh().Add(new GridColumn(ColumnKind.DistanceTol));
+            ijg(ListControlMap.PointGroup, grid);
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override System.Collections.Generic.List<string> GetColumnHeaders()
+        {
+            return columnHeaders;
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override string __nc459aa0903cb1a7dedaddd76()
+        {
+            return viewName;
+        }
+        public override bool HandleCommand(int command)
+        {
+            switch (command)
+            {
+                // Command 0 resets the view: normal layer priority, a fresh secondary key, and the
+                // cursor placed on the first row.
+                case 0:
+                    {
+                        AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Normal);
+                        ikl(AppHelpers.GetSecondaryKey().tqq(new PathSegment(CacheDecoder.LookupString(1405731619))), null);
+                        ikq(null);
+                        grid.SetCurrentIndex(0);
+                    }
+                    break;
+                // Command 1 sorts by the fifth grid column, index 4. In the constructor's order
+                // that is DistanceError, sorted descending so the largest errors come first.
+                // Adding or reordering columns in the constructor changes which column this
+                // selects.
+                case 1:
+                    {
+                        ColumnBinding binding = new ColumnBinding();
+                        binding.SetSource(ListControlMap.PointListControl);
+                        GridColumn column = grid.kvh()[4];
+                        binding.Column = column;
+                        column.jua(ColumnDataType.Descending);
+                        ApplySort(binding);
+                    }
+                    break;
+            }
+            return true;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public override BindingSet GetCommandBindings()
+        {
+            return commandBindings;
+        }
+        internal void ReloadPoints(DistanceCheck.DistanceRowList rows)
+        {
+            System.Collections.Generic.List<DistanceCheck.DistanceRow> segments = rows.GetSegments();
+            for (var i = 0; i < segments.Count; ++i)
+            {
+                // Each segment is inserted with -1 as its position. The rows are added to the
+                // existing rows, which are not cleared first.
+                pointStore.Rows.InsertEntry(segments[i], -1);
+            }
+            ikq(null);
+            __nc417bfd3f633f9a5e50ea176(false);
+        }
+
+        private bool ShowDistanceReport()
+        {
+            // With no rows nothing is recorded and no report is shown. The false result tells the
+            // caller that nothing was shown.
+            if (pointStore.Rows.GetCount() <= 0) return false;
+            PointRecorder recorder = new PointRecorder( new ElementHost());
+            recorder.BeginRecord(Messages.Message061());
+            recorder.TryWriteRow(Messages.Message062(), null);
+
+            recorder.SetFieldKind(ListColumn.PntId, ColumnKind.PntId);
+            recorder.SetFieldKind(ListColumn.Distance, ColumnKind.Distance);
+            recorder.WriteRecords(ActionMode.Report);
+            bool newChain = true;
+            // Starts true so the first row opens a chain; after every row it is reset to false.
+            for (int row = 0; row < pointStore.Rows.GetCount(); ++row)
+            {
+                recorder.SetValue(ListColumn.PntId, pointStore.Rows.GetRow(row).Point().ancu());
+                // A row whose start point differs from the previous row's end point begins a new
+                // chain. For example, rows A→B, B→C, D→E print as one chain A, B, C, then a blank
+                // line and a second chain D, E.
+                if (row > 0)
+                    if (!Zalsatra.Core.BaseTypes.GPntId.annp(pointStore.Rows.GetRow(row).Point().ancu(), pointStore.Rows.GetRow(row - 1).EndPoint.ancu()))
+                    {
+                        newChain = true;
+                        recorder.WriteBlankLines(1);
+                    }
+                // At the start of a chain the start point is flushed on its own line, before the
+                // row's end point and distance are set.
+                if (newChain)
+                {
+                    recorder.FlushRecords(null);
+                }
+
+                recorder.SetValue(ListColumn.PntId, pointStore.Rows.GetRow(row).EndPoint.ancu());
+
+                // When the measured distance fails this check, the distance column switches to
+                // text and shows a message instead of a number. The field kind is set back to
+                // Distance on the next row that passes, because the column kind carries over
+                // between rows.
+                if (pointStore.Rows.GetRow(row).MeasuredDistance.__nbdc62f64b434ad1281e73419())
+                {
+                    recorder.SetFieldKind(ListColumn.Distance, ColumnKind.Distance);
+                    recorder.SetValue(ListColumn.Distance, pointStore.Rows.GetRow(row).MeasuredDistance);
+                }
+                else
+                {
+                    recorder.SetFieldKind(ListColumn.Distance, ColumnKind.Text);
+                    recorder.SetFieldInt(ListColumn.Distance, 2);
+                    recorder.SetValue(ListColumn.Distance, Messages.Message045());
+                }
+                recorder.FlushRecords(null);
+                newChain = false;
+            }
+            recorder.WriteTrailer(ActionMode.Report);
+
+            ReportManager.ShowReportManagerForItem(recorder.GetStatus());
+            return true;
+        }
+
+        internal override bool LoadFile(Zalsatra.Core.Io.GPathName path, BuildNode node = null)
+        {
+            return pointStore.LoadFile(path);
+        }
+        internal override void HandleMessage(BuildNode node)
+        {
+            if ((node.GetKey() == EventKind.Click))
+            {
+                // Calls with the same true argument only follow a successful save. Removing or
+                // reloading rows calls it with false.
+                if ((node.GetSource().msi() == ControlId.BtnSaveToFile) && (pointStore.SaveFile(null)))
+                {
+                    __nc417bfd3f633f9a5e50ea176(true);
+                }
+                if (node.GetSource().msi() == ControlId.BtnRemove)
+                {
+                    // The index is read before removal and passed back to ijh afterwards. The view
+                    // refreshes only when removal succeeds, so a failed removal leaves the grid as
+                    // it was.
+                    int index = grid.GetCurrentIndex();
+                    if (grid.RemoveItemAt(index))
+                    {
+                        __nc417bfd3f633f9a5e50ea176(false);
+                        ikq(null);
+                        ComponentBase.ijh(grid, index);
+                    }
+                }
+
+
+                if ((node.GetSource() == ListControlMap.AppendButton))
+                {
+                    ShowDistanceReport();
+                }
+            }
+        }
+
+        public override void ApplySort(ColumnBinding binding)
+        {
+            CompareOptions proSortArgs = CompareOptions.Default;
+            GridColumn uiCol = binding?.Column;
+            if (uiCol == null) return;
+            if (uiCol.jtz() == ColumnDataType.Descending)
+            {
+                proSortArgs = proSortArgs | CompareOptions.Descending;
+            }
+            ColumnKind kind = binding.Column.jtx();
+            // A column with no sort direction falls back to sorting by start point id. Any
+            // direction flags already set are kept.
+            if (uiCol.jtz() == ColumnDataType.None) kind = ColumnKind.PntId;
+            switch (kind)
+            {
+                case ColumnKind.PntId:
+                    {
+                        // Every row is cast to DistanceRow. This assumes the grid holds only
+                        // distance rows, so any other PointRecord5 in the list would throw during
+                        // the sort.
+                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).Point().ancu().anoe(((DistanceCheck.DistanceRow)proB).Point().ancu(), proSortArgs); });
+                        break;
+                    }
+                case ColumnKind.PntId2:
+                    {
+                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).EndPoint.ancu().anoe(((DistanceCheck.DistanceRow)proB).EndPoint.ancu(), proSortArgs); });
+                        break;
+                    }
+                case ColumnKind.Distance:
+                    {
+                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).CalculatedDistance.aney(((DistanceCheck.DistanceRow)proB).CalculatedDistance, proSortArgs); });
+                        break;
+                    }
+                case ColumnKind.Distance2:
+                    {
+                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).MeasuredDistance.aney(((DistanceCheck.DistanceRow)proB).MeasuredDistance, proSortArgs); });
+                        break;
+                    }
+                case ColumnKind.DistanceError:
+                    {
+                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).DistanceError2.aney(((DistanceCheck.DistanceRow)proB).DistanceError2, proSortArgs); });
+                        break;
+                    }
+                case ColumnKind.DistanceTol:
+                    {
+                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).Tolerance.aney(((DistanceCheck.DistanceRow)proB).Tolerance, proSortArgs); });
+                        break;
+                    }
+            }
+            // Passing -1 here differs from the index values used elsewhere in this view. Sorting
+            // reorders the entries in place, so the grid is refreshed after the sort.
+            ComponentBase.ijh(grid, -1);
+        }
+        internal override bool ApplyChanges(BuildNode node)
+        {
+            pointStore.Settings.xuu(iiq(ListControlMap.GridControl));
+            return true;
+        }
+        public override void __n59b5bcea6b0f68812d6cb72d(BuildNode node)
+        {
+            ComponentBase.ijh(grid, 0);
+            __nc417bfd3f633f9a5e50ea176(true);
+        }
+
+        /// <summary>
+        /// The mode is set to Append before TryProcess, so the new input is taken as appended rows.
+        /// The grid then goes to the entry count, which is the position just past the last row.
+        /// </summary>
+        internal override bool HandleAppend(BuildNode node)
+        {
+            pointStore.Mode = DistanceCheck.CheckMode.Append;
+            pointStore.TryProcess(node);
+            ComponentBase.ijh(grid, pointStore.Rows.GetEntries().Count);
+            return true;
+        }
+
+
+        /// <summary>
+        /// Snapping points can change row values, so the view refreshes afterwards.
+        /// </summary>
+        public override void OnPointUpdated(PointRecorder2 recorder)
+        {
+            pointStore.SnapPoints(recorder);
+            ikq(null);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        public void InitializeComponent()
+        {
+            if (contentLoaded)
+            {
+                return;
+            }
+            contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405731589), System.UriKind.Relative);
+
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
+        internal System.Delegate CreateEventDelegate(System.Type delegateType, string handler)
+        {
+            return System.Delegate.CreateDelegate(delegateType, this, handler);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0"), System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
+        {
+            this.contentLoaded = true;
+        }
+
+        internal sealed class ListControlMap : KeyHolderBase
+        {
+            public ListControlMap() :  base()
+            {
+                
+            }
+
+            internal static readonly ControlGroup PointGroup = new ControlGroup(0);
+            internal static readonly ControlGroup ActionGroup = new ControlGroup(20);
+            internal static readonly ControlBinding PointListControl = new ControlBinding(PointGroup, ControlId.PointList);
+            internal static readonly ControlBinding GridControl = new ControlBinding(PointGroup, ControlId.Control10);
+            internal static readonly ControlBinding AppendButton = new ControlBinding(ActionGroup, ControlId.BtnAppend);
+        }
+
+        private enum ListColumn : int
+        {
+            PntId = 0,
+            Distance = 1,
+        }
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Carries only the new value, with no sender.
+/// </summary>
+public delegate void BoolChangedHandler(bool value);

@@ -1,0 +1,48 @@
+/// <summary>
+/// Saved under the "Cadastre" section. Both properties below go under "Preferences".
+/// </summary>
+[Setting(apal = "Cadastre")]
+public sealed class CadastreSettings : ConfigurableItem
+{
+    private bool testCadastreTols;
+    private string tolSet;
+    private bool initialized;
+    public CadastreSettings()
+    {
+        // Tolerance testing is on by default. TolSet starts as null.
+        TestCadastreTols = true;
+        SetInitialized(true);
+    }
+    [Setting(apan = "TestCadastreTols", apal = "Preferences")]
+    public bool TestCadastreTols
+    {
+        get
+        {
+            return testCadastreTols;
+        }
+        set
+        {
+            testCadastreTols = value;
+        }
+    }
+    [Setting(apan = "TolSet", apal = "Preferences")]
+    public string TolSet
+    {
+        get
+        {
+            return tolSet;
+        }
+        set
+        {
+            tolSet = value;
+        }
+    }
+    public bool IsInitialized()
+    {
+        return initialized;
+    }
+    public void SetInitialized(bool value)
+    {
+        initialized = value;
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Zero means no change.
+/// </summary>
+public enum ChangeKind {
+    None,
+    SelectionChanged,
+    ContentsChanged
+}

@@ -1,0 +1,17 @@
+using Zalsatra.Core.BaseTypes;
+
+/// <summary>
+/// Result provider for clothoid elements; it only reports its element kind.
+/// </summary>
+public sealed class ClothoidElementProvider : GeometryResultBase
+{
+    public ClothoidElementProvider()
+    {
+
+    }
+
+    internal override ElementKind GetElementType()
+    {
+        return ElementKind.ELEM_CLOTHOID;
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Data.DataSource;
+
+public static partial class DataSourceUtils
+{
+	public static bool AreSourcesEqual(GDataSource first, GDataSource second)
+	{
+		if (first.CountItems(DataScope.All) != second.CountItems(DataScope.All)) {
+			return false;
+		}
+		GDataSourceCursor firstCursor = new GDataSourceCursor(first, GDataSourceCursor.CursorMode.Forward, null);
+		GDataSourceCursor secondCursor = new GDataSourceCursor(second, GDataSourceCursor.CursorMode.Forward, null);
+		while (firstCursor.MoveNext()) {
+			secondCursor.MoveNext();
+			IPointData firstPoint = firstCursor.GetCurrentPoint();
+			IPointData secondPoint = secondCursor.GetCurrentPoint();
+			if (!ObjectComparer.IsSameObject(firstPoint, secondPoint)) {
+				return false;
+			}
+		}
+		return true;
+	}
+
+	public static bool ProcessMatchingRecords(GDataSource source, Func<GMeasData, RecordAction> action, GDataSourceCursor.SearchFlags flags, string progressTitle)
+	{
+		GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorMode.Forward, null);
+		cursor.SetSearchFlags(flags);
+		bool modified = false;
+		ProgressDialog progress = null;
+		if (progressTitle != null) {
+			progress = new ProgressDialog(progressTitle, source.GetPathString());
+			progress.SetSource(cursor);
+			progress.SetStatusKind(StatusTypes.StatusKind.Generic);
+		}
+		try {
+			using (IScope scope = source.BeginTransaction(null)) {
+				while (cursor.MoveNext()) {
+					if (progress != null) {
+						progress.Step(cursor);
+					}
+					GMeasData record = cursor.GetCurrentRecord().GetTypedItem();
+					RecordAction result = action(record);
+					if ((result & RecordAction.Write) != 0) {
+						if (!cursor.WriteRecord(record, scope, GDataSource.StoreMode.Replace, GDataSource.StoreTarget.Current)) {
+							break;
+						}
+						modified = true;
+					}
+					if ((result & RecordAction.Stop) != 0) {
+						break;
+					}
+				}
+				scope.IsDisposed();
+			}
+			if (modified) {
+				cursor.Commit();
+			}
+		} catch (Exception ex) {
+			Logger.Log(CacheDecoder.LookupString(1405694647), action, ex, Logger.LogOptions.None);
+			return false;
+		} finally {
+			if (progress != null) {
+				progress.Dispose();
+			}
+		}
+		return true;
+	}
+}

@@ -1,0 +1,6 @@
+public class DefaultPlaceholder : StatefulControl
+{
+    public DefaultPlaceholder()
+    {
+    }
+}

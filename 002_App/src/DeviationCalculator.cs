@@ -1,0 +1,52 @@
+using Zalsatra.Core.BaseTypes;
+
+public static class DeviationCalculator
+{
+    internal static bool RecalculateDerivedValues(SurveyDataSet data)
+    {
+        // Bearings of directions are recomputed from the primary point geometry; pairs where
+        // either point is missing keep their old value.
+        foreach (StationAngles direction in data.GetDirections().GetItems())
+        {
+            PointRecord4 from = data.FindObservation(direction.GetAnchorPoint(), LookupFlags.Position);
+            PointRecord4 to = data.FindObservation(direction.Point().PntId(), LookupFlags.Position);
+            if (from != null && to != null)
+            {
+                // The success of the calculation is not checked, so the bearing output is stored
+                // even when it could not be computed.
+                GeometryOps.TryBearingAndDistance(
+                    (IPointGeometryView)from.Point().GetPrimaryGeometry(),
+                    (IPointGeometryView)to.Point().GetPrimaryGeometry(),
+                    out GAngle bearing, out GDistance distance, CalcOptions.None);
+                direction.SetAngleB(bearing);
+            }
+        }
+
+        foreach (DistancePair pair in data.GetTargets().GetItems())
+        {
+            PointRecord4 from = data.FindObservation(pair.GetAnchorPoint(), LookupFlags.Position);
+            PointRecord4 to = data.FindObservation(pair.Point().PntId(), LookupFlags.Position);
+            if (from != null && to != null)
+            {
+                pair.SetSecondDistance(GeometryOps.Distance(
+                    (IPointGeometryView)from.Point().GetPrimaryGeometry(),
+                    (IPointGeometryView)to.Point().GetPrimaryGeometry()));
+            }
+        }
+
+        foreach (AuxiliaryObservation observation in data.GetCodes().GetItems())
+        {
+            PointRecord4 from = data.FindObservation(observation.GetAnchorPoint(), LookupFlags.Height);
+            PointRecord4 to = data.FindObservation(observation.Point().PntId(), LookupFlags.Height);
+            if (from != null && to != null)
+            {
+                // Height difference runs from the anchor to the target point: target height minus
+                // anchor height.
+                observation.SetHeightDifference((GHeight)(
+                    (double)to.Point().GetCoordinateC() - (double)from.Point().GetCoordinateC()));
+            }
+        }
+
+        return true;
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Base type with no members.
+/// </summary>
+public class EmptyBase
+{
+    public EmptyBase()
+    {
+    }
+}

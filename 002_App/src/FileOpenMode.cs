@@ -1,0 +1,8 @@
+/// <summary>
+/// The members are numbered from zero, starting with OpenCancel.
+/// </summary>
+public enum FileOpenMode {
+    OpenCancel,
+    OpenCreate,
+    OpenAppend
+}

@@ -1,0 +1,947 @@
+using System;
+using System.Collections.Generic;
+
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Data.DataSource;
+using Zalsatra.Core.Data.Index;
+using Zalsatra.Core.Io;
+using Zalsatra.Core.Settings;
+
+public sealed class ProjectSettings
+{
+	private GPathName filePath;
+	private bto activeSettings;
+	private readonly ProxyTypes dataOptions = new ProxyTypes();
+	private readonly PrintOptions mapOptions = new PrintOptions();
+	private readonly CalculationSettings pointOptions = new CalculationSettings();
+	private readonly InstrumentSettings lineOptions = new InstrumentSettings();
+	private readonly ReductionSettings coordinateOptions = new ReductionSettings();
+	private readonly TheodoliteConfig measureOptions = new TheodoliteConfig();
+	private readonly CompareSettings pointListOptions = new CompareSettings();
+	private readonly CadastreSettings exportOptions = new CadastreSettings();
+	private readonly LiveUpdateSettings liveUpdateOptions = new LiveUpdateSettings();
+	private readonly OdbcSettings importOptions = new OdbcSettings();
+	private readonly RecDeviceSettings printOptions = new RecDeviceSettings();
+	private readonly kk viewOptions = new kk();
+	private readonly ReportSettings reportSettings = new ReportSettings();
+	private readonly bwy adjustOptions = new bwy();
+	private readonly ala stationOptions = new ala();
+	private readonly RecentFilesSettings gridOptions = new RecentFilesSettings();
+	private readonly abc statisticsOptions = new abc();
+	private readonly avc symbolOptions = new avc();
+	private readonly MeasDataSettings textOptions = new MeasDataSettings();
+	private readonly ati transformOptions = new ati();
+	private readonly DxfSettings dxfSettings = new DxfSettings();
+	private readonly GraphSettings graphSettings = new GraphSettings();
+
+	public GPathName GetFilePath()
+	{
+		return filePath;
+	}
+
+	public void SetFilePath(GPathName value)
+	{
+		filePath = value;
+	}
+
+	public ProxyTypes GetDataOptions()
+	{
+		return dataOptions;
+	}
+
+	public PrintOptions GetMapOptions()
+	{
+		return mapOptions;
+	}
+
+	public CalculationSettings GetPointOptions()
+	{
+		return pointOptions;
+	}
+
+	public InstrumentSettings GetLineOptions()
+	{
+		return lineOptions;
+	}
+
+	public ReductionSettings GetCoordinateOptions()
+	{
+		return coordinateOptions;
+	}
+
+	public TheodoliteConfig GetMeasureOptions()
+	{
+		return measureOptions;
+	}
+
+	public CompareSettings GetPointListOptions()
+	{
+		return pointListOptions;
+	}
+
+	public CadastreSettings GetExportOptions()
+	{
+		return exportOptions;
+	}
+
+	public LiveUpdateSettings GetLiveUpdateOptions()
+	{
+		return liveUpdateOptions;
+	}
+
+	public OdbcSettings GetImportOptions()
+	{
+		return importOptions;
+	}
+
+	public RecDeviceSettings GetPrintOptions()
+	{
+		return printOptions;
+	}
+
+	public kk GetViewOptions()
+	{
+		return viewOptions;
+	}
+
+	public ReportSettings GetReportSettings()
+	{
+		return reportSettings;
+	}
+
+	public bwy GetAdjustOptions()
+	{
+		return adjustOptions;
+	}
+
+	public ala GetStationOptions()
+	{
+		return stationOptions;
+	}
+
+	public bto GetActiveSettings()
+	{
+		return activeSettings;
+	}
+
+	public void SetActiveSettings(bto value)
+	{
+		activeSettings = value;
+	}
+
+	public RecentFilesSettings GetGridOptions()
+	{
+		return gridOptions;
+	}
+
+	public abc GetStatisticsOptions()
+	{
+		return statisticsOptions;
+	}
+
+	public avc GetSymbolOptions()
+	{
+		return symbolOptions;
+	}
+
+	public MeasDataSettings GetTextOptions()
+	{
+		return textOptions;
+	}
+
+	public ati GetTransformOptions()
+	{
+		return transformOptions;
+	}
+
+	public DxfSettings GetDxfSettings()
+	{
+		return dxfSettings;
+	}
+
+	public GraphSettings GetGraphSettings()
+	{
+		return graphSettings;
+	}
+}
+
+
+public sealed class ReportContext
+{
+	private PointChangeKind currentProject;
+	private EntryFlags currentSurvey;
+	private GDataObject firstObject;
+	private GDataObject secondObject;
+
+	public PointChangeKind GetCurrentProject()
+	{
+		return currentProject;
+	}
+
+	public void SetCurrentProject(PointChangeKind value)
+	{
+		currentProject = value;
+	}
+
+	public EntryFlags GetCurrentSurvey()
+	{
+		return currentSurvey;
+	}
+
+	public void SetCurrentSurvey(EntryFlags value)
+	{
+		currentSurvey = value;
+	}
+
+	public GDataObject GetFirstObject()
+	{
+		return firstObject;
+	}
+
+	public void SetFirstObject(GDataObject value)
+	{
+		firstObject = value;
+	}
+
+	public GDataObject GetSecondObject()
+	{
+		return secondObject;
+	}
+
+	public void SetSecondObject(GDataObject value)
+	{
+		secondObject = value;
+	}
+
+	public string FormatTitle()
+	{
+		// firstObject and secondObject must be set before this is called, because both are
+		// dereferenced.
+		return String.Format(CacheDecoder.LookupString(1405743421), new object[] { currentProject, firstObject.PntId().anob(), firstObject.__n345c4b23d8ae10cbcadeee79(), secondObject.__n345c4b23d8ae10cbcadeee79() });
+	}
+}
+
+
+[SettingAttribute(apal = "LiveUpdate")]
+public sealed class LiveUpdateSettings : ConfigurableItem
+{
+	private bool useInfoChannel = true;
+	private bool useLiveUpdate = true;
+
+	[SettingAttribute(apan = "UseInfoChannel")]
+	public bool UseInfoChannel
+	{
+		get
+		{
+			return useInfoChannel;
+		}
+		set
+		{
+			useInfoChannel = value;
+		}
+	}
+
+	[SettingAttribute(apan = "UseLiveUpdate")]
+	public bool UseLiveUpdate
+	{
+		get
+		{
+			return useLiveUpdate;
+		}
+		set
+		{
+			useLiveUpdate = value;
+		}
+	}
+
+	private static string GetRegistryKey()
+	{
+		// The key has a per-instance suffix taken from the global state, so each instance reads
+		// and writes its own entry.
+		return CacheDecoder.LookupString(1405767762) + GlobalState.Instance.rho.ToString();
+	}
+
+	internal string GetRegistryValue()
+	{
+		return SettingsManager.ReadValue(GetRegistryKey(), GetName());
+	}
+
+	/// <summary>
+	/// One leading and one trailing occurrence of the marker string is removed before the value is
+	/// written; null or blank values are written unchanged.
+	/// </summary>
+	public bool SetRegistryValue(string value)
+	{
+		if (!String.IsNullOrWhiteSpace(value))
+		{
+			if (value.StartsWith(CacheDecoder.LookupString(1405707037), StringComparison.Ordinal))
+			{
+				value = value.Substring(1);
+			}
+
+			if (value.EndsWith(CacheDecoder.LookupString(1405707037), StringComparison.Ordinal))
+			{
+				value = value.Substring(0, value.Length - 1);
+			}
+		}
+
+		return SettingsManager.WriteValue(GetRegistryKey(), GetName(), value);
+	}
+
+	/// <summary>
+	/// Resetting also writes null to the stored registry value, so the saved entry no longer holds
+	/// an earlier value.
+	/// </summary>
+	public void ResetDefaults()
+	{
+		AppHost.GetUserSettings().GetLiveUpdateOptions().UseInfoChannel = true;
+		this.SetRegistryValue(null);
+	}
+}
+
+
+public sealed class CoordinateFormHandler : FieldParserBase, IRepository
+{
+	private static readonly UniqueId bindingId = new UniqueId();
+	private static List<ArchiveEntry> items;
+	private PointRecorder formContext;
+	private bool isCompiled;
+	private RecordFormatter formatter;
+	private GPntId nextPntId = new GPntId(1);
+
+	/// <summary>
+	/// The entry list is built once and cached in a static field shared by every instance.
+	/// </summary>
+	public List<ArchiveEntry> GetItems()
+	{
+		if (items == null)
+		{
+			List<ArchiveEntry> list = new List<ArchiveEntry>();
+			ArchiveEntry entry = new ArchiveEntry();
+			entry.SetContentsType(GDataSource.DataContentsTypes.Coords);
+			entry.SetFlags(FieldDescriptor.ColumnFlags.ascending);
+			entry.SetDataKind(MeasurementImporter2.ImportMode.right);
+			entry.SetSegments(new FileExtension[] { (FileExtension)CacheDecoder.LookupString(1405721510) });
+			entry.SetPrefix(ResourceStrings.ResourceText049());
+			entry.SetBinding(bindingId);
+			entry.SetContent(CacheDecoder.LookupString(1405647810));
+			entry.SetIndex(3010);
+			entry.plr(true);
+			list.Add(entry);
+			items = list;
+		}
+
+		return items;
+	}
+
+	public PointRecorder GetFormContext()
+	{
+		return formContext;
+	}
+
+	public void SetFormContext(PointRecorder value)
+	{
+		formContext = value;
+	}
+
+	private RecordFormatter GetFormatter()
+	{
+		if (formatter == null)
+		{
+			// The formatter is loaded lazily and compiled once; the compile result is kept in
+			// isCompiled and checked on each parse.
+			formatter = LabelStorage.LoadLabel(AppHost.GetUserSettings().GetLineOptions().aoxc, RecordFormatter.FormatHost.key_in);
+			isCompiled = formatter.Compile();
+		}
+
+		return formatter;
+	}
+
+	public override MeasurementImporter2.ImportStatus __n49f18839ebe5c958feaf6c94(System.String response, DocumentState m)
+	{
+		// Without a loaded and compiled formatter no record can be parsed, so input stops without
+		// moving to the next record.
+		if (GetFormatter() == null)
+		{
+			return MeasurementImporter2.ImportStatus.not_show_next;
+		}
+
+		if (!isCompiled)
+		{
+			return MeasurementImporter2.ImportStatus.not_show_next;
+		}
+
+		if (response == null)
+		{
+			return MeasurementImporter2.ImportStatus.no_next;
+		}
+
+		long flags = 0;
+		// Start from 256 and OR in 512 so both option bits reach TryParseInput; assigning either
+		// value alone would drop the other.
+		flags = 256L;
+		flags |= 512L;
+
+		if (!GetFormatter().TryParseInput(GetFormatter().GetFields(), response, m, m.GetSettings().ejn(), null, flags))
+		{
+			return m.GetSettings().eiz();
+		}
+
+		GPoint point = new GPoint(default(GDataObject.CreationOptions));
+		double latitude;
+		double longitude;
+		int index;
+
+		// Point id is chosen in priority order: an explicit id field, then prefix plus number,
+		// then the running counter when neither was typed.
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_PNTID))
+		{
+			point.SetPntId(GetFormatter().GetFields()[FormCardField.FORMCRD_PNTID].jfq());
+		}
+		else if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_NUM))
+		{
+			GNumPrefix prefix = new GNumPrefix((ulong)GetFormatter().GetFields()[FormCardField.FORMCRD_NUMPREFIX].jfm());
+			GNum number = new GNum((int)(GetFormatter().GetFields()[FormCardField.FORMCRD_NUM].jfm()));
+			point.SetPntId(new GPntId(prefix, number));
+		}
+		else
+		{
+			point.SetPntId(nextPntId.__n3e57622bf8d4fc48f9a7833c());
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_FSU_MER))
+		{
+			// Adding 0.5 before the int cast rounds a non-negative typed value to the nearest
+			// whole number, e.g. 12.6 becomes 13 and 12.4 becomes 12.
+			point.SetCadastreNo(new GCadastreNo((int)(GetFormatter().GetFields()[FormCardField.FORMCRD_FSU_MER].jfm() + 0.5)));
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_ZPMZ_MER))
+		{
+			point.SetZoneNumber(new GZoneNumber((int)(GetFormatter().GetFields()[FormCardField.FORMCRD_ZPMZ_MER].jfm() + 0.5)));
+		}
+
+		if (GetFormatter().GetFields()[FormCardField.FORMCRD_X].jfk())
+		{
+			point.SetXValue(GetFormatter().GetFields()[FormCardField.FORMCRD_X].jfm());
+			if (AppHost.GetUserSettings().GetCoordinateOptions().Reduction == ReductionSettings.ReductionMode.update)
+			{
+				// With reduction set to update, the configured X offset is added to the typed
+				// value after it is stored, so the point keeps the shifted coordinate.
+				point.SetXValue((double)point.GetCoordinateA() + AppHost.GetUserSettings().GetCoordinateOptions().XCoordReduction);
+			}
+		}
+
+		if (GetFormatter().GetFields()[FormCardField.FORMCRD_Y].jfk())
+		{
+			point.SetYValue(GetFormatter().GetFields()[FormCardField.FORMCRD_Y].jfm());
+			if (AppHost.GetUserSettings().GetCoordinateOptions().Reduction == ReductionSettings.ReductionMode.update)
+			{
+				point.SetYValue((double)point.GetCoordinateB() + AppHost.GetUserSettings().GetCoordinateOptions().YCoordReduction);
+			}
+		}
+
+		// The next automatic id is taken from the id just assigned, so after an explicit or
+		// numbered id the following record continues from it rather than from the old counter.
+		nextPntId = point.PntId().annv();
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_Z))
+		{
+			point.SetZValue(GetFormatter().GetFields()[FormCardField.FORMCRD_Z].jfm());
+			if (AppHost.GetUserSettings().GetCoordinateOptions().Reduction == ReductionSettings.ReductionMode.update)
+			{
+				point.SetZValue(point.GetZValue() + AppHost.GetUserSettings().GetCoordinateOptions().ZCoordReduction);
+			}
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_CODE))
+		{
+			point.SetPntCode((GPntCode)GetFormatter().GetFields()[FormCardField.FORMCRD_CODE].jfo());
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_NOTE))
+		{
+			point.SetNote(GetFormatter().GetFields()[FormCardField.FORMCRD_NOTE].jfo());
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_TYPE))
+		{
+			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_TYPE].jfo()))
+			{
+				// Only the first character of the typed text is used as the type; a blank entry
+				// clears the type instead of setting it.
+				point.SetPntType((GPntType)GetFormatter().GetFields()[FormCardField.FORMCRD_TYPE].jfo()[0]);
+			}
+			else
+			{
+				point.ClearType();
+			}
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_ORIGIN))
+		{
+			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_ORIGIN].jfo()))
+			{
+				point.SetOrigin((GPntOrigin)GetFormatter().GetFields()[FormCardField.FORMCRD_ORIGIN].jfo()[0]);
+			}
+			else
+			{
+				point.ClearOrigin();
+			}
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_X2))
+		{
+			point.GetSecondaryGeometry().anlj(GetFormatter().GetFields()[FormCardField.FORMCRD_X2].jfm());
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_Y2))
+		{
+			point.GetSecondaryGeometry().anlk(GetFormatter().GetFields()[FormCardField.FORMCRD_Y2].jfm());
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_Z2))
+		{
+			point.GetSecondaryGeometry().anll(GetFormatter().GetFields()[FormCardField.FORMCRD_Z2].jfm());
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_B))
+		{
+			point.GetGeographicGeometry().anlm(GetFormatter().GetFields()[FormCardField.FORMCRD_B].jfm());
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_L))
+		{
+			point.GetGeographicGeometry().anln(GetFormatter().GetFields()[FormCardField.FORMCRD_L].jfm());
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_H))
+		{
+			point.GetGeographicGeometry().anlo(GetFormatter().GetFields()[FormCardField.FORMCRD_H].jfm());
+		}
+
+		// Degrees, minutes and seconds are summed into decimal degrees; any part left empty counts
+		// as zero. Example: 47° 30' 36" gives 47 + 30/60 + 36/3600 = 47.51.
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_BD) || GetFormatter().IsFieldFilled(FormCardField.FORMCRD_BM) || GetFormatter().IsFieldFilled(FormCardField.FORMCRD_BS))
+		{
+			latitude = 0.0;
+
+			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_BD))
+			{
+				latitude = GetFormatter().GetFields()[FormCardField.FORMCRD_BD].jfm();
+			}
+
+			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_BM))
+			{
+				latitude += GetFormatter().GetFields()[FormCardField.FORMCRD_BM].jfm() / 60.0;
+			}
+
+			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_BS))
+			{
+				latitude += GetFormatter().GetFields()[FormCardField.FORMCRD_BS].jfm() / 60.0 / 60.0;
+			}
+
+			// This replaces any latitude set from the decimal B field above, because the
+			// degree-minute-second parts are applied later.
+			point.GetGeographicGeometry().anlm((double)GAngle.anbf(latitude));
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LD) || GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LM) || GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LS))
+		{
+			longitude = 0.0;
+
+			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LD))
+			{
+				longitude = GetFormatter().GetFields()[FormCardField.FORMCRD_LD].jfm();
+			}
+
+			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LM))
+			{
+				longitude += GetFormatter().GetFields()[FormCardField.FORMCRD_LM].jfm() / 60.0;
+			}
+
+			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LS))
+			{
+				longitude += GetFormatter().GetFields()[FormCardField.FORMCRD_LS].jfm() / 60.0 / 60.0;
+			}
+
+			// Likewise replaces any longitude set from the decimal L field above.
+			point.GetGeographicGeometry().anln((double)GAngle.anbf(longitude));
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_PREC1))
+		{
+			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC1].jfo()))
+			{
+				point.GetPrimaryGeometry().ankx((GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC1].jfo()[0]);
+			}
+			else
+			{
+				point.GetPrimaryGeometry().anlz();
+			}
+		}
+
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_PREC2))
+		{
+			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC2].jfo()))
+			{
+				point.GetSecondaryGeometry().ankx((GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC2].jfo()[0]);
+			}
+			else
+			{
+				point.GetSecondaryGeometry().anlz();
+			}
+		}
+
+		// The combined precision field is applied after the primary and secondary ones, so a
+		// filled value here takes effect over them.
+		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_PREC))
+		{
+			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC].jfo()))
+			{
+				ValidationRules.ApplyPrecision(point, (GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC].jfo()[0]);
+			}
+			else
+			{
+				point.ClearPrecision();
+			}
+		}
+
+		// Extended info fields are laid out one after another starting at field number 11, so slot
+		// index maps to field 11 + index.
+		for (index = 0; index < GPoint.anph; index++)
+		{
+			if (GetFormatter().IsFieldFilled((FormCardField)(11 + index)))
+			{
+				point.SetExtendedInfoAt(index, GetFormatter().GetFields()[(FormCardField)(11 + index)].jfm());
+			}
+		}
+
+		// A point that is not fixed but satisfies this check is marked as having a geographic
+		// position before it is handed on.
+		if (point.__n5a9ade2ecde839508d410fd2() && !point.IsFixed())
+		{
+			point.SetGeographicPosition(true);
+		}
+
+		m.GetSettings().ejd().xvt(point);
+
+		// Points that are fixed, geographic or free are passed to the settings callback, which may
+		// cancel the import; any other point brings up the option popup.
+		if (point.IsFixed() || point.__n5a9ade2ecde839508d410fd2() || point.IsFree())
+		{
+			if (!m.GetSettings().ejl()(m, null))
+			{
+				return MeasurementImporter2.ImportStatus.cancel;
+			}
+		}
+		else
+		{
+			return MeasurementImporter2.ImportStatus.show_option_popup;
+		}
+
+		return MeasurementImporter2.ImportStatus.no_next;
+	}
+}
+
+
+internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
+{
+	public OrthoResult results = new OrthoResult();
+	public OrthoPoints points = new OrthoPoints();
+	private bool initialized;
+	private GDataSource sourceDataSource, targetDataSource;
+	private GPoint lastStartPoint, lastEndPoint;
+	private GDistance baseLength;
+
+	public bool GetInitialized()
+	{
+		return initialized;
+	}
+
+	public void SetInitialized(bool value)
+	{
+		initialized = value;
+	}
+
+	public GDataSource GetSourceDataSource()
+	{
+		return sourceDataSource;
+	}
+
+	public void SetSourceDataSource(GDataSource value)
+	{
+		sourceDataSource = value;
+	}
+
+	public GDataSource GetTargetDataSource()
+	{
+		return targetDataSource;
+	}
+
+	public void SetTargetDataSource(GDataSource value)
+	{
+		targetDataSource = value;
+	}
+
+	public override void __ndeed4161fd9f86056f92bd15()
+	{ }
+
+	/// <summary>
+	/// When licensed, the baseline table shows the start point at 0 and the end point at the
+	/// baseline length, both with zero offset, ahead of the measured points table.
+	/// </summary>
+	public void InitializeFormFields()
+	{
+		GetReference().BeginRecord(Messages.Message154());
+		GetReference().WriteLicenseNotice();
+
+		if (GetReference().IsLicensed())
+		{
+			GetReference().WriteRaw(Messages.Message156(), default(ActionMode));
+			GetReference().TryWriteRow((ColumnDescriptor)Messages.Message155(), null);
+			GetReference().SetFieldKind(Column.PntId, ColumnKind.PntId, null);
+			GetReference().SetFieldKind(Column.X, ColumnKind.Coord_X, null);
+			GetReference().SetFieldKind(Column.Y, ColumnKind.Coord_Y, null);
+			GetReference().SetFieldKind(Column.OrthoRad, ColumnKind.Distance, null);
+			GetReference().SetFieldKind(Column.OrthoPerp, ColumnKind.Distance, null);
+			GetReference().SetFieldFlag(Column.OrthoRadReverse, true, null);
+			GetReference().WriteRecords(ActionMode.Table);
+
+			GetReference().SetValue(Column.OrthoRad, new GDistance(0.0));
+			GetReference().SetValue(Column.OrthoPerp, new GDistance(0.0));
+			GetReference().WritePointData(points.startPoint);
+
+			GetReference().SetValue(Column.OrthoRad, new GDistance(baseLength));
+			GetReference().SetValue(Column.OrthoPerp, new GDistance(0.0));
+			GetReference().WritePointData(points.endPoint);
+
+			GetReference().WriteTrailer(ActionMode.Table);
+		}
+
+		GetReference().WriteRaw(Messages.Message157(), default(ActionMode));
+		GetReference().TryWriteRow((ColumnDescriptor)Messages.Message155(), null);
+		GetReference().SetFieldKind(Column.PntId, ColumnKind.PntId, null);
+		GetReference().SetFieldKind(Column.X, ColumnKind.Coord_X, null);
+		GetReference().SetFieldKind(Column.Y, ColumnKind.Coord_Y, null);
+		GetReference().SetFieldKind(Column.OrthoRad, ColumnKind.Distance, null);
+		GetReference().SetFieldKind(Column.OrthoPerp, ColumnKind.Distance, null);
+		GetReference().SetFieldKind(Column.OrthoRadReverse, ColumnKind.Distance, null);
+		GetReference().WriteRecords(ActionMode.Table);
+	}
+
+	private void WriteMeasurement(IFullPointRecord point, GMeasData measData, GDistance reverseDistance)
+	{
+		GetReference().SetValue(Column.OrthoRad, measData.anhc());
+		GetReference().SetValue(Column.OrthoPerp, measData.anhf());
+		GetReference().SetValue(Column.OrthoRadReverse, reverseDistance);
+		measData.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
+		GetReference().WritePointData(point);
+	}
+
+	public void ShowPreview()
+	{
+		ViewerCommands.BeginSelection();
+		ViewerCommands.AddPoint(points.startPoint, ViewerCommands.LabelAlignment.green, default(ViewerCommands.LabelPlacement));
+		ViewerCommands.AddPoint(points.endPoint, ViewerCommands.LabelAlignment.green, default(ViewerCommands.LabelPlacement));
+		ViewerCommands.AddLine((IFullPointRecord)points.startPoint, (IFullPointRecord)points.endPoint, ViewerCommands.LabelAlignment.blue, default(ViewerCommands.LabelPlacement));
+		ViewerCommands.EndSelection();
+	}
+
+	public void ShowPoint(IFullPointRecord point)
+	{
+		ViewerCommands.BeginSelection();
+		ViewerCommands.AddPoint(point, ViewerCommands.LabelAlignment.red, default(ViewerCommands.LabelPlacement));
+		ViewerCommands.EndSelection();
+	}
+
+	private bool ComputeOrtho(IFullPointRecord point, GMeasData measData, out GDistance reverseDistance)
+	{
+		GPoint projected = fcw.ucl(point, CalcOptions.orthoNav);
+		// Local coordinates are divided by the line scale factor from the instrument settings
+		// before they are stored as measured values.
+		measData.anhd((GDistance)((double)projected.GetCoordinateA() / AppHost.GetUserSettings().GetLineOptions().fyy()));
+		measData.anhg((GDistance)((double)projected.GetCoordinateB() / AppHost.GetUserSettings().GetLineOptions().fyy()));
+
+		// The reverse distance is measured back from the end point: with a baseline of 50 and a
+		// projected abscissa of 20 it is 30, before scale division.
+		reverseDistance = (GDistance)(((double)baseLength - (double)projected.GetCoordinateA()) / AppHost.GetUserSettings().GetLineOptions().fyy());
+		measData.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
+		this.WriteMeasurement(point, measData, reverseDistance);
+		this.ShowPoint(point);
+		return true;
+	}
+
+	/// <summary>
+	/// Both baseline points must be fully populated; either failure reports the same point-one
+	/// error phase.
+	/// </summary>
+	protected override bool ExecuteMeasurement(KeyBinding2 key)
+	{
+		if (!points.startPoint.IsFullyPopulated())
+		{
+			SetPhase(DrawingElement.CalcResult.ortho_error_point1);
+			return false;
+		}
+
+		if (!points.endPoint.IsFullyPopulated())
+		{
+			SetPhase(DrawingElement.CalcResult.ortho_error_point1);
+			return false;
+		}
+
+		// The local baseline frame is rebuilt only when the start or end point has changed since
+		// the last run, which keeps repeated measurements on the same baseline cheap.
+		if (!GPoint.AreEqual(points.startPoint, lastStartPoint) || !GPoint.AreEqual(points.endPoint, lastEndPoint))
+		{
+			SetReference(new PointRecorder((IDocumentHost)this));
+			fcw.uan |= CalcOptions.forceFinish;
+			fcw.uad.der();
+			PositionErrorInfo info = new PositionErrorInfo();
+			info.ReferencePoint = points.startPoint.GetTypedItem();
+			info.SetPoint(points.startPoint.GetTypedItem());
+			// The start point is fixed at local (0, 0) and the end point at (baseLength, 0), so
+			// the transformation puts the baseline on the local X axis.
+			info.Point().SetXValue(0.0);
+			info.Point().SetYValue(0.0);
+			fcw.uad.des(info, -1);
+			info = new PositionErrorInfo();
+			info.ReferencePoint = points.endPoint.GetTypedItem();
+			info.SetPoint(points.endPoint.GetTypedItem());
+			// Example: start at (100, 200) and end at (130, 240) give a baseline of 50, so the end
+			// point maps to local (50, 0).
+			baseLength = GeometryOps.Distance((IFullPointRecord)points.startPoint, (IFullPointRecord)points.endPoint);
+			info.Point().SetXValue((double)baseLength);
+			info.Point().SetYValue(0.0);
+			fcw.uad.des(info, -1);
+			fcw.uaj = TransformKind.XF_IDENT;
+			this.fde();
+			// The copies are stored only after the frame is built, so a failure earlier in this
+			// block forces a rebuild on the next call.
+			lastStartPoint = points.startPoint.GetTypedItem();
+			lastEndPoint = points.endPoint.GetTypedItem();
+			this.InitializeFormFields();
+			this.ShowPreview();
+		}
+
+		if (!fcw.uba())
+		{
+			SetPhase(DrawingElement.CalcResult.store_record_error);
+			if (key != null && key.GetModifier() == Modifiers2.Enter)
+			{
+				AppHost.ShowErrorMessage(LogLevel3.not_saved_data, LocalizedStrings.ResourceString252(), null, null, default(MessageOptions));
+			}
+
+			return false;
+		}
+
+		// In initialized mode one Enter writes the station, orientation and every selected source
+		// point except the two baseline points to the target source.
+		if (this.GetInitialized())
+		{
+			if ((key != null) && (key.GetModifier() != Modifiers2.Enter))
+			{
+				SetPhase(DrawingElement.CalcResult.numPoints_error);
+				return false;
+			}
+
+			GMeasData station = new GMeasData();
+			AppHost.GetMeasurementConverter().xby(station, (IFullPointRecord)points.startPoint);
+			station.AddAttribute(DataObjectAttributes.Station);
+			station.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
+			station.anhd(new GDistance((double)fcw.uad[0].Point().GetCoordinateA()));
+			station.anhg(new GDistance((double)fcw.uad[0].Point().GetCoordinateB()));
+			// If the station or orientation record cannot be added, the run stops before any point
+			// is written.
+			if (!this.GetTargetDataSource().AddObject(station, null, default(GDataSource.SourceKind), null))
+			{
+				return false;
+			}
+
+			GMeasData orientation = new GMeasData();
+			AppHost.GetMeasurementConverter().xby(orientation, (IFullPointRecord)points.endPoint);
+			orientation.AddAttribute(DataObjectAttributes.Orientation);
+			orientation.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
+			orientation.anhd(new GDistance((double)fcw.uad[1].Point().GetCoordinateA()));
+			orientation.anhg(new GDistance((double)fcw.uad[1].Point().GetCoordinateB()));
+			if (!this.GetTargetDataSource().AddObject(orientation, null, default(GDataSource.SourceKind), null))
+			{
+				return false;
+			}
+
+			GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetSourceDataSource(), default(GDataSourceCursor.cgj), (DataSourceIndex)null);
+			// A source kind above zero restricts the walk to selected records.
+			if (GetSourceDataSource().GetKind() > 0)
+			{
+				cursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+			}
+
+			while (cursor.aofd())
+			{
+				IFullPointRecord record = cursor.aofz();
+				if (record == null)
+				{
+					break;
+				}
+
+				if (GPntId.annp(record.GetId(), (IKeyedItem)points.startPoint.PntId()) || GPntId.annp(record.GetId(), (IKeyedItem)points.endPoint.PntId()))
+				{
+					continue;
+				}
+
+				GMeasData measData = new GMeasData();
+				AppHost.GetMeasurementConverter().xby(measData, record);
+				if (this.ComputeOrtho(record, measData, out results.perpendicularDistance))
+				{
+					// The first failed add ends the loop; points already written stay in the
+					// target.
+					if (!this.GetTargetDataSource().AddObject(measData, null, default(GDataSource.SourceKind), null))
+					{
+						break;
+					}
+				}
+			}
+
+			SetPhase(DrawingElement.CalcResult.mouse_second_point);
+			return true;
+		}
+
+		results.measureData = new GMeasData();
+		if (this.ComputeOrtho(points.offsetPoint, results.measureData, out results.perpendicularDistance))
+		{
+			SetPhase(DrawingElement.CalcResult.mouse_second_point);
+			return true;
+		}
+
+		SetPhase(DrawingElement.CalcResult.going_backwards);
+		return false;
+	}
+
+	public sealed class OrthoPoints
+	{
+		public GPoint startPoint = new GPoint(default(GDataObject.CreationOptions));
+		public GPoint endPoint = new GPoint(default(GDataObject.CreationOptions));
+		public GPoint offsetPoint = new GPoint(default(GDataObject.CreationOptions));
+	}
+
+	public sealed class OrthoResult
+	{
+		public GDistance perpendicularDistance;
+		public GMeasData measureData = new GMeasData();
+		private bool isValid;
+
+		public bool GetIsValid()
+		{
+			return this.isValid;
+		}
+
+		public void SetIsValid(bool value)
+		{
+			this.isValid = value;
+		}
+	}
+
+	private enum Column {
+		PntId, X, Y, OrthoRad, OrthoPerp, OrthoRadReverse
+	}
+}

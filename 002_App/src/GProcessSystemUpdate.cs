@@ -1,0 +1,674 @@
+using System;
+using System.Collections.Generic;
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Io;
+
+public sealed class NameValuePair
+{
+	private string key;
+
+	private string value;
+
+	public NameValuePair()
+	{
+	}
+
+	public string GetKey()
+	{
+		return key;
+	}
+
+	public void SetKey(string newKey)
+	{
+		key = newKey;
+	}
+
+	public string GetValue()
+	{
+		return value;
+	}
+
+	public void SetValue(string newValue)
+	{
+		value = newValue;
+	}
+
+	public static NameValuePair FromXml(System.Xml.Linq.XElement element)
+	{
+		NameValuePair pair = new NameValuePair();
+		// A missing attribute gives a null key or value and does not throw.
+		pair.SetKey(System.Linq.Enumerable.FirstOrDefault<System.Xml.Linq.XAttribute>(element.Attributes(CacheDecoder.LookupString(1405685378)))?.Value);
+		pair.SetValue(System.Linq.Enumerable.FirstOrDefault<System.Xml.Linq.XAttribute>(element.Attributes(CacheDecoder.LookupString(1405685395)))?.Value);
+		return pair;
+	}
+
+	public string Describe()
+	{
+		return GetKey() + CacheDecoder.LookupString(1405704080) + GetValue();
+	}
+}
+
+public abstract class BackgroundTask
+{
+	private int currentStep;
+
+	private int totalSteps;
+
+	private System.ComponentModel.BackgroundWorker worker;
+
+	private string title;
+
+	private string subtitle;
+
+	protected BackgroundTask()
+	{
+	}
+
+	public abstract void Execute();
+
+	public string GetTitle()
+	{
+		return title;
+	}
+
+	public void SetTitle(string text)
+	{
+		title = text;
+	}
+
+	public string GetSubtitle()
+	{
+		return subtitle;
+	}
+
+	public void SetSubtitle(string text)
+	{
+		subtitle = text;
+	}
+
+	public void SetTotalSteps(int count)
+	{
+		totalSteps = count;
+	}
+
+	/// <summary>
+	/// This always returns false, even though the worker is created with cancellation enabled.
+	/// </summary>
+	public bool SupportsCancel()
+	{
+		return false;
+	}
+
+	/// <summary>
+	/// Each call creates a new worker. ReportStep uses the latest one, so it must only be called
+	/// after this method has run.
+	/// </summary>
+	public bool RunInBackground()
+	{
+		worker = new System.ComponentModel.BackgroundWorker();
+		ConfigureWorker(worker);
+		worker.WorkerReportsProgress = true;
+		worker.WorkerSupportsCancellation = true;
+		worker.DoWork += new System.ComponentModel.DoWorkEventHandler(OnDoWork);
+		worker.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(OnProgressChanged);
+		worker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(OnWorkCompleted);
+		worker.RunWorkerAsync();
+		return true;
+	}
+
+	public void OnDoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+	{
+		Execute();
+	}
+
+	/// <summary>
+	/// The progress value sent is the raw step count and is not scaled by totalSteps.
+	/// </summary>
+	public void ReportStep()
+	{
+		currentStep++;
+		worker.ReportProgress(currentStep);
+	}
+
+	public void OnProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
+	{
+	}
+
+	public void OnWorkCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+	{
+		OnFinished();
+	}
+
+	public void ConfigureWorker(System.ComponentModel.BackgroundWorker backgroundWorker)
+	{
+	}
+
+	public void OnFinished()
+	{
+	}
+}
+
+internal static class ProjectFileIo
+{
+	public static List<FieldDescriptor> DefaultItems;
+
+	private static ValueFormatter formatter;
+
+	/// <summary>
+	/// The list is built lazily and then reused. Callers share the same instance, so changes they
+	/// make to it are seen by every dialog.
+	/// </summary>
+	public static List<FieldDescriptor> CreateDefaultItems()
+	{
+		if (DefaultItems == null)
+		{
+			List<FieldDescriptor> items = new List<FieldDescriptor>();
+			FieldDescriptor descriptor = new FieldDescriptor();
+			descriptor.SetSegments(new FileExtension[] { (FileExtension)CacheDecoder.LookupString(1405701239) });
+			descriptor.SetPrefix(ResourceStrings.ResourceText086());
+			items.Add(descriptor);
+			DefaultItems = items;
+		}
+
+		return DefaultItems;
+	}
+
+	/// <summary>
+	/// The formatter is built once and cached. It uses gon and metres with fixed precisions, so
+	/// reading and writing share one number format. It is not thread-safe if two threads call it on
+	/// first use.
+	/// </summary>
+	private static ValueFormatter GetFormatter()
+	{
+		if (formatter == null)
+		{
+			formatter = GeometryFactory.xke().Clone();
+			formatter.GetDisplaySettings().ybx(AngleUnit.Gon);
+			formatter.GetDisplaySettings().ycb(DistanceUnit.Metres);
+			formatter.GetDisplaySettings().ycm(6);
+			formatter.GetDisplaySettings().yco(6);
+			formatter.GetDisplaySettings().ycr(6);
+			formatter.GetDisplaySettings().ycq(7);
+		}
+
+		return formatter;
+	}
+
+	private static bool TryParseInt(string text, out int number)
+	{
+		if (int.TryParse(text, out number))
+			return true;
+
+		// The parse failure is shown to the user before returning false, and every caller then
+		// drops the whole line. The out value is 0 when parsing fails.
+		AppHost.ShowErrorMessage(LogLevel3.Error, string.Format(LocalizedStrings.ResourceString239(), text), null, null, MessageOptions.None);
+		return false;
+	}
+
+	internal static PointRecord4 ParsePointRecord(string line, TextParser parser)
+	{
+		if (!parser.Parse(line))
+			return null;
+
+		PointRecord4 gpoint3dat_Result = new PointRecord4();
+		for (int t = 0; t < parser.GetPairs().Count; t++)
+		{
+			DisplayName item = parser.GetPairs()[t];
+			if (item.GetBaseName() == CacheDecoder.LookupString(1405699596))
+				gpoint3dat_Result.Point().ancv(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405707203))
+				gpoint3dat_Result.Point().anqp(GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405699590))
+				gpoint3dat_Result.Point().anqq(GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405701194))
+				gpoint3dat_Result.Point().anqr(GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeZ, item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405701186))
+			{
+				int num;
+				if (!TryParseInt(item.GetDetail(), out num))
+					return null;
+
+				// Any nonzero integer counts as visible. Only 0 hides the record.
+				gpoint3dat_Result.AllVisible = num != 0;
+			}
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405699504))
+			{
+				int num2;
+				if (!TryParseInt(item.GetDetail(), out num2))
+					return null;
+
+				// The integer is cast straight to the enum, so values outside its defined members
+				// pass through unchecked.
+				gpoint3dat_Result.yvt((PointType)num2);
+			}
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405701206))
+			{
+				int num3;
+				if (!TryParseInt(item.GetDetail(), out num3))
+					return null;
+
+				gpoint3dat_Result.yvu((HeightType)num3);
+			}
+		}
+
+		// A record is accepted or rejected according to this check on the point identifier.
+		if (!gpoint3dat_Result.Point().ancu().IsEmpty())
+			return null;
+
+		return gpoint3dat_Result;
+	}
+
+	private static StationAngles ParseAngleRecord(string line, TextParser parser)
+	{
+		if (!parser.Parse(line))
+			return null;
+
+		StationAngles gangleat_Result = new StationAngles();
+		for (int t = 0; t < parser.GetPairs().Count; t++)
+		{
+			DisplayName item = parser.GetPairs()[t];
+			if (item.GetBaseName() == CacheDecoder.LookupString(1405699106))
+				gangleat_Result.SetAnchorPoint(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+
+			if (item.GetBaseName() == CacheDecoder.LookupString(1405699099))
+				gangleat_Result.Point().ancv(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405703082))
+				gangleat_Result.SetAngleA(GetFormatter().ParseAngle(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405703102))
+				gangleat_Result.SetValueA(GetFormatter().ParseDouble(item.GetDetail(), ValueFormatter.ParseOptions.Default) * Math.PI / 200.0);
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405701186))
+			{
+				int num;
+				if (!TryParseInt(item.GetDetail(), out num))
+					return null;
+
+				gangleat_Result.AllVisible = num != 0;
+			}
+		}
+
+		if (!gangleat_Result.GetAngleA().anaz())
+			return null;
+
+		return gangleat_Result;
+	}
+
+	private static DistancePair ParseDistanceRecord(string line, TextParser parser)
+	{
+		if (!parser.Parse(line))
+			return null;
+
+		DistancePair gdistanceat_Result = new DistancePair();
+		for (int t = 0; t < parser.GetPairs().Count; t++)
+		{
+			DisplayName item = parser.GetPairs()[t];
+			if (item.GetBaseName() == CacheDecoder.LookupString(1405699106))
+				gdistanceat_Result.SetAnchorPoint(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+
+			if (item.GetBaseName() == CacheDecoder.LookupString(1405699099))
+				gdistanceat_Result.Point().ancv(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405699601))
+				gdistanceat_Result.SetFirstDistance(GetFormatter().ParseDistance(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405703102))
+				gdistanceat_Result.SetPrimaryValue((double)GetFormatter().ParseDistance(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405701186))
+			{
+				int num;
+				if (!TryParseInt(item.GetDetail(), out num))
+					return null;
+
+				gdistanceat_Result.AllVisible = num != 0;
+			}
+		}
+
+		if (!gdistanceat_Result.GetFirstDistance().IsEmpty())
+			return null;
+
+		return gdistanceat_Result;
+	}
+
+	private static AuxiliaryObservation ParseHeightRecord(string line, TextParser parser)
+	{
+		if (!parser.Parse(line))
+			return null;
+
+		AuxiliaryObservation gheightat_Result = new AuxiliaryObservation();
+		for (int t = 0; t < parser.GetPairs().Count; t++)
+		{
+			DisplayName item = parser.GetPairs()[t];
+			if (item.GetBaseName() == CacheDecoder.LookupString(1405699106))
+				gheightat_Result.SetAnchorPoint(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+
+			if (item.GetBaseName() == CacheDecoder.LookupString(1405699099))
+				gheightat_Result.Point().ancv(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405703094))
+				gheightat_Result.fga(GetFormatter().ParseHeight(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405699601))
+				gheightat_Result.fge(GetFormatter().ParseDistance(item.GetDetail(), ValueFormatter.ParseOptions.AllowEmpty));
+			else if (item.GetBaseName() == CacheDecoder.LookupString(1405701186))
+			{
+				int num;
+				if (!TryParseInt(item.GetDetail(), out num))
+					return null;
+
+				gheightat_Result.AllVisible = num != 0;
+			}
+		}
+
+		if (!gheightat_Result.ffz().IsEmpty())
+			return null;
+
+		return gheightat_Result;
+	}
+
+	internal static GPathName ChooseCalculationFile()
+	{
+		FileOpenTool dialog = new FileOpenTool(DialogBase.DialogKind.CalculationFile);
+		dialog.kms(ErrorMessages.npq());
+		if (!dialog.ShowOpenDialog(new CodeGroup(CreateDefaultItems()), null))
+			return null;
+
+		return dialog.kmt();
+	}
+
+	internal static bool SaveProject(AdjustmentRunner2 runner, GPathName path)
+	{
+		// Results are cleared and auto-apply is switched off before anything is read.
+		runner.ResetFlagsAndResults();
+		runner.GetProject().dvr().SetAutoApply(false);
+		// If the path is not usable, the user picks a file instead. Cancelling the dialog returns
+		// false before the runner is reset.
+		if (!GPathCommonBase.aokc(path))
+		{
+			FileOpenTool dialog = new FileOpenTool(DialogBase.DialogKind.CalculationFile);
+			dialog.kms(ErrorMessages.npp());
+			if (!dialog.ShowOpenDialog(new CodeGroup(CreateDefaultItems()), null))
+				return false;
+
+			path = dialog.kmt();
+		}
+
+		// The network is cleared only after a path has been settled on, so cancelling leaves the
+		// current data in place.
+		runner.Reset();
+		using (ExecutionScope scope = new ExecutionScope())
+		{
+			using (FileHandle pristinefile_Read = new FileHandle(path))
+			{
+				// The project is bound to the open handle before the sections are read. The
+				// sections are then read in a fixed order: points, angles, distances, heights.
+				runner.GetProject().dvy(pristinefile_Read);
+				TextParser parmshelper = new TextParser();
+				using (IniFile pristinefileutility = new IniFile(pristinefile_Read))
+				{
+					// A section that is missing is skipped. The reader then moves on to the next
+					// section in the same file.
+					if (pristinefileutility.HasSection(CacheDecoder.LookupString(1405703055)))
+					{
+						string text;
+						while ((text = pristinefileutility.ReadNextLine()) != null)
+						{
+							PointRecord4 g = ParsePointRecord(text, parmshelper);
+							// A negative result from adding a point aborts the whole load with
+							// false. Lines that fail to parse return null and are skipped, so one
+							// bad line does not stop the rest.
+							if (g != null && runner.GetNetwork().ebg().deu(g, -3) < 0)
+								return false;
+						}
+					}
+
+					if (pristinefileutility.HasSection(CacheDecoder.LookupString(1405703056)))
+					{
+						string text;
+						while ((text = pristinefileutility.ReadNextLine()) != null)
+						{
+							StationAngles h = ParseAngleRecord(text, parmshelper);
+							if (h != null && runner.GetNetwork().ebh().pij(runner, h) < 0)
+								return false;
+						}
+					}
+
+					if (pristinefileutility.HasSection(CacheDecoder.LookupString(1405703147)))
+					{
+						string text;
+						while ((text = pristinefileutility.ReadNextLine()) != null)
+						{
+							DistancePair g = ParseDistanceRecord(text, parmshelper);
+							if (g != null && runner.GetNetwork().ebi().eqp(runner, g) < 0)
+								return false;
+						}
+					}
+
+					if (pristinefileutility.HasSection(CacheDecoder.LookupString(1405703163)))
+					{
+						string text;
+						while ((text = pristinefileutility.ReadNextLine()) != null)
+						{
+							AuxiliaryObservation h = ParseHeightRecord(text, parmshelper);
+							if (h != null && runner.GetNetwork().ebj().mro(runner, h) < 0)
+								return false;
+						}
+					}
+				}
+			}
+
+			// The source path is recorded only after every section has loaded. An early return
+			// leaves the previous path in place.
+			runner.SetSourcePath(path);
+			runner.GetProject().dvr().outputOptions = OutputOptions.None;
+		}
+
+		return true;
+	}
+
+	internal static double GetNumericValue(GNumericItem item)
+	{
+		if (item.IsEmpty())
+			return item.__na19cdbfd678ebbb5a0387fea();
+
+		return 0.0;
+	}
+
+	internal static bool ExportReport(AdjustmentRunner2 runner, GPathName path)
+	{
+		// With no usable path, the user chooses a target. The method gives up if the dialog is
+		// cancelled or the file cannot be created for writing.
+		if (!GPathCommonBase.aokc(path))
+		{
+			SaveDialogHandler popek = new SaveDialogHandler(DialogBase.DialogKind.CalculationFile);
+			popek.kms(ErrorMessages.npr());
+			if (!popek.SaveFile(new ContentDocument(CreateDefaultItems())))
+				return false;
+
+			path = popek.kmt();
+			if (!PathUtil.CanCreateFile(path, FileHandle.AccessKind.Write))
+				return false;
+		}
+
+		using (FileHandle pristinefile_Write = new FileHandle(path))
+		{
+			pristinefile_Write.xhl();
+			// This builds the same unit and precision setup as GetFormatter, plus one extra
+			// display flag. It uses a fresh clone, so the cached reader formatter is not changed.
+			ValueFormatter parmshelper = GeometryFactory.xke().Clone();
+			parmshelper.GetDisplaySettings().ybx(AngleUnit.Gon);
+			parmshelper.GetDisplaySettings().ycb(DistanceUnit.Metres);
+			parmshelper.GetDisplaySettings().ycm(6);
+			parmshelper.GetDisplaySettings().yco(6);
+			parmshelper.GetDisplaySettings().ycr(6);
+			parmshelper.GetDisplaySettings().ycq(7);
+			parmshelper.GetDisplaySettings().ybp(false);
+			AdjustmentSettings drawParameters = runner.GetProject().dvr();
+			using (ExecutionScope scope = new ExecutionScope())
+			{
+				using (IniFile pristinefileutility = new IniFile(path))
+				{
+					// If the file cannot be opened for writing, the method returns false before
+					// any content is written.
+					if (!pristinefileutility.Open(System.IO.FileAccess.Write))
+						return false;
+
+					FileHeader pristinefileheaderitem_Station = new FileHeader();
+					pristinefileheaderitem_Station.acaj(CacheDecoder.LookupString(1405703113));
+					pristinefileheaderitem_Station.acal(CacheDecoder.LookupString(1405703134));
+					// The header value written here depends on whether any height observations
+					// exist.
+					if (runner.GetNetwork().ebj().del() > 0)
+						pristinefileheaderitem_Station.acan(CacheDecoder.LookupString(1405702956));
+					else
+						pristinefileheaderitem_Station.acan(CacheDecoder.LookupString(1405702949));
+					pristinefileheaderitem_Station.acap(1);
+					if (!pristinefileutility.WriteSettings(pristinefileheaderitem_Station))
+						return false;
+
+					// Blank lines separate the sections. The settings section comes first, then
+					// points, then the optional result, angle, distance and height sections.
+					pristinefileutility.WriteLine(string.Empty);
+					pristinefileutility.WriteSection(CacheDecoder.LookupString(1405699652));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405699675), drawParameters.headerTitle);
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702974), drawParameters.headerAuthor);
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702961), drawParameters.pdf);
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702917), drawParameters.StdErr.ToString(CacheDecoder.LookupString(1405701953)));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702938), drawParameters.StdDirErr.ToString(CacheDecoder.LookupString(1405707371)));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405703018), drawParameters.DirMeasCount.ToString());
+					// The additive and multiplicative distance errors share one entry and are each
+					// scaled by 1000 before formatting. For example, 0.003 and 0.000002 are
+					// written as 3 and 0.002.
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405703029), (drawParameters.GetDistErrAdd() * 1000.0).ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405707037) + (drawParameters.GetDistErrMult() * 1000.0).ToString(CacheDecoder.LookupString(1405707371)));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702982), drawParameters.StdErrHeight.ToString(CacheDecoder.LookupString(1405701953)));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702997), ((int)drawParameters.WeightType).ToString());
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702816), drawParameters.Alpha.ToString(CacheDecoder.LookupString(1405702836)));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702797), drawParameters.Beta.ToString(CacheDecoder.LookupString(1405702836)));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702784), parmshelper.Format(drawParameters.dirErrFrameRad));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702802), parmshelper.Format(drawParameters.DstErrFrame));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702908), parmshelper.Format(drawParameters.HeightErrFrame));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702857), drawParameters.useDirectionError ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702872), drawParameters.useDistanceError ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702702), drawParameters.UseDetailPoints ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702708), drawParameters.UseWeightsFromObservation ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
+					pristinefileutility.WriteLine(string.Empty);
+					pristinefileutility.WriteSection(CacheDecoder.LookupString(1405703055));
+					for (int i = 0; i < runner.GetNetwork().ebg().del(); i++)
+					{
+						PointRecord4 gpoint3dat = runner.GetNetwork().ebg()[i];
+						string text;
+						string text2;
+						// The position and height parts are each written only when the point has
+						// them. Otherwise they are left out, not written as zero.
+						if (gpoint3dat.Point().__n59578dc8e708e1e27f0534c5())
+							text = CacheDecoder.LookupString(1405702676) + parmshelper.Format(gpoint3dat.Point().__n0cbc3ad129294b83d5807dd8()) + CacheDecoder.LookupString(1405702766) + parmshelper.Format(gpoint3dat.Point().__naa98eaf197b768d72203b484());
+						else
+							text = string.Empty;
+
+						if (gpoint3dat.Point().__nc885b190fa3a69f7de694b27())
+							text2 = CacheDecoder.LookupString(1405702752) + parmshelper.Format(gpoint3dat.Point().__n54389ac363eda879b4a8f3fb());
+						else
+							text2 = string.Empty;
+
+						string text17 = CacheDecoder.LookupString(1405702778) + parmshelper.Format(gpoint3dat.Point().ancu(), ValueFormatter.FormatOptions.Plain) + text + text2 + CacheDecoder.LookupString(1405702733);
+
+						pristinefileutility.WriteLine(text17 + ((int)gpoint3dat.__n458e1195caee0c9dc8578be9()).ToString() + CacheDecoder.LookupString(1405702722) + ((int)gpoint3dat.PointState()).ToString() + CacheDecoder.LookupString(1405702736) + (gpoint3dat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109)));
+					}
+
+					pristinefileutility.WriteLine(string.Empty);
+					// The adjusted-points section is written only when the project flag is set.
+					// Points that are not visible are omitted from it.
+					if (runner.GetProject().dvl())
+					{
+						pristinefileutility.WriteSection(CacheDecoder.LookupString(1405702566));
+						foreach (PointRecord4 gpoint3dat2 in runner.GetNetwork().ebg().dej())
+						{
+							if (gpoint3dat2.AllVisible)
+							{
+								string text3 = string.Empty;
+								if (gpoint3dat2.Geometry() != null && gpoint3dat2.Geometry().__n59578dc8e708e1e27f0534c5())
+								{
+									// Missing position values are written as 0 through
+									// ValueOrZero.
+									string text20 = CacheDecoder.LookupString(1405702537) + gpoint3dat2.RawPosition().ValueOrZero().ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405702556) + gpoint3dat2.AdjustedPosition().ValueOrZero().ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405702551) + gpoint3dat2.PreviousPosition().ValueOrZero().ToString(CacheDecoder.LookupString(1405707371));
+									text3 = CacheDecoder.LookupString(1405702676) + parmshelper.Format(gpoint3dat2.Geometry().__n0cbc3ad129294b83d5807dd8()) + CacheDecoder.LookupString(1405702766) + parmshelper.Format(gpoint3dat2.Geometry().__naa98eaf197b768d72203b484()) + text20;
+								}
+
+								string text4 = string.Empty;
+								if (gpoint3dat2.Geometry() != null && gpoint3dat2.Geometry().__nc885b190fa3a69f7de694b27())
+								{
+									string text22 = CacheDecoder.LookupString(1405702635) + gpoint3dat2.NextPosition().ValueOrZero().ToString(CacheDecoder.LookupString(1405707371));
+									text4 = CacheDecoder.LookupString(1405702752) + parmshelper.Format(gpoint3dat2.Geometry().__n54389ac363eda879b4a8f3fb()) + text22;
+								}
+
+								string text23 = CacheDecoder.LookupString(1405702778) + parmshelper.Format(gpoint3dat2.Point().ancu(), ValueFormatter.FormatOptions.Plain) + text3 + text4 + CacheDecoder.LookupString(1405702733);
+								pristinefileutility.WriteLine(text23 + ((int)gpoint3dat2.__n458e1195caee0c9dc8578be9()).ToString() + CacheDecoder.LookupString(1405702722) + ((int)gpoint3dat2.PointState()).ToString());
+							}
+						}
+
+						pristinefileutility.WriteLine(string.Empty);
+					}
+
+					// Observation sections are written only when they have entries. The reader
+					// skips sections that are missing.
+					if (runner.GetNetwork().ebh().del() > 0)
+					{
+						pristinefileutility.WriteSection(CacheDecoder.LookupString(1405703056));
+						for (int i = 0; i < runner.GetNetwork().ebh().del(); i++)
+						{
+							StationAngles gangleat = runner.GetNetwork().ebh()[i];
+							string text5;
+							// When auto-apply is on, the first angle is left out of the line. The
+							// reader then finds no angle, so the line's acceptance depends on the
+							// check at the end of ParseAngleRecord.
+							if (runner.GetProject().dvr().GetAutoApply())
+								text5 = string.Empty;
+							else
+								text5 = CacheDecoder.LookupString(1405702654) + parmshelper.Format(gangleat.GetAngleA());
+
+							string text = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gangleat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gangleat.Point().ancu(), ValueFormatter.FormatOptions.Plain) + text5 + CacheDecoder.LookupString(1405702613);
+							// The stored value is in radians and is written in gon, the reverse of
+							// the reader's conversion. For example, π/2 rad is written as 100.
+							pristinefileutility.WriteLine(text + (gangleat.GetValueA() / Math.PI * 200.0).ToString(CacheDecoder.LookupString(1405699406)) + CacheDecoder.LookupString(1405702736) + (gangleat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109)));
+						}
+
+						pristinefileutility.WriteLine(string.Empty);
+					}
+
+					if (runner.GetNetwork().ebi().del() > 0)
+					{
+						pristinefileutility.WriteSection(CacheDecoder.LookupString(1405703147));
+						for (int i = 0; i < runner.GetNetwork().ebi().del(); i++)
+						{
+							DistancePair gdistanceat = runner.GetNetwork().ebi()[i];
+							string text6;
+							if (runner.GetProject().dvr().GetAutoApply())
+								text6 = string.Empty;
+							else
+								text6 = CacheDecoder.LookupString(1405702447) + parmshelper.Format(gdistanceat.GetFirstDistance());
+
+							string text = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gdistanceat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gdistanceat.Point().ancu(), ValueFormatter.FormatOptions.Plain) + text6 + CacheDecoder.LookupString(1405702613);
+							pristinefileutility.WriteLine(text + gdistanceat.GetPrimaryValue().ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405702736) + (gdistanceat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109)));
+						}
+					}
+
+					if (runner.GetNetwork().ebj().del() > 0)
+					{
+						pristinefileutility.WriteSection(CacheDecoder.LookupString(1405703163));
+						foreach (AuxiliaryObservation gheightat in runner.GetNetwork().ebj().dej())
+						{
+							string text7;
+							if (runner.GetProject().dvr().GetAutoApply())
+								text7 = string.Empty;
+							else
+								text7 = CacheDecoder.LookupString(1405702460) + parmshelper.Format(gheightat.ffz());
+
+							string text24 = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gheightat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gheightat.Point().ancu(), ValueFormatter.FormatOptions.Plain) + text7 + CacheDecoder.LookupString(1405702447) + parmshelper.Format(gheightat.fgd()) + CacheDecoder.LookupString(1405702736) + (gheightat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
+							pristinefileutility.WriteLine(text24);
+						}
+					}
+				}
+
+				// The file becomes the project's source path only after writing succeeds.
+				runner.SetSourcePath(path);
+				runner.GetProject().dvr().outputOptions = OutputOptions.None;
+			}
+
+			return true;
+		}
+	}
+}

@@ -1,0 +1,214 @@
+using Zalsatra.Core.Data.DataSource;
+using Zalsatra.Core.Data.Index;
+using Zalsatra.Core.BaseTypes;
+
+/// <summary>
+/// A read-only, temporary data source that works out the Hidden flags for reference points and
+/// other records grouped after each main point.
+/// </summary>
+public abstract class HiddenFilterDataSource : GDataSource
+{
+    public abstract bool CanSelect(GDataSourceCursor cursor, GStorageEngineId engineId);
+    protected HiddenFilterDataSource()
+    {
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public override bool IsReadOnly()
+    {
+        return true;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public override bool IsTemporary()
+    {
+        return true;
+    }
+    /// <summary>
+    /// Recounts the selection by walking the cursor with unselected records skipped.
+    /// </summary>
+    public void RenumberAll()
+    {
+        SetSelectionCount(0);
+        GDataSourceCursor cursor = new GDataSourceCursor(this, GDataSourceCursor.cgj.Pointer, null);
+        cursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+        while (cursor.aofd())
+        {
+            int count = GetSelectionCount();
+            SetSelectionCount(count + 1);
+        }
+    }
+    /// <summary>
+    /// Refuses while frozen, and also while IsValid is true. The decision is passed to the engine
+    /// only otherwise.
+    /// </summary>
+    public bool Accepts(IDataSourceAccessor accessor)
+    {
+        if (IsFrozen())
+        {
+            return false;
+        }
+        if (IsValid())
+        {
+            return false;
+        }
+        return GetEngine().__nf0c41c51528637fe4fd4cd1a(this, accessor);
+    }
+    public override bool IsAvailable()
+    {
+        if (GetOwner() != null && GetOwner().jhw())
+        {
+            return true;
+        }
+        return false;
+    }
+    public override bool IsReady()
+    {
+        if (GetOwner() != null && GetOwner().jhx())
+        {
+            return true;
+        }
+        return false;
+    }
+    /// <summary>
+    /// Looks at the records after the main point under the cursor, up to the next main point.
+    /// Returns the state for the other records and sets referenceState for the reference points. A
+    /// cursor not on a main point gives Unchanged for both.
+    /// </summary>
+    public GDataSource.cga ResolveVisibility(GDataSourceCursor cursor, out GDataSource.cga referenceState)
+    {
+        GDataSourceCursor current = cursor.aoeu();
+        referenceState = GDataSource.cga.Unchanged;
+        if (!current.aoel().MatchesFilter(AttributeFilter.MainPoint))
+        {
+            return GDataSource.cga.Unchanged;
+        }
+        bool referenceHidden = false;
+        bool otherHidden = false;
+        bool hasReference = false;
+        bool hasOther = false;
+        while (current.aofd())
+        {
+            if (current.aoel().MatchesFilter(AttributeFilter.MainPoint))
+            {
+                break;
+            }
+            if (current.aoel().MatchesFilter(AttributeFilter.ReferencePoint))
+            {
+                hasReference = true;
+                if (current.aoel().HasAttribute(DataObjectAttributes.Hidden))
+                {
+                    referenceHidden = true;
+                }
+            }
+            else
+            {
+                hasOther = true;
+                if (current.aoel().HasAttribute(DataObjectAttributes.Hidden))
+                {
+                    otherHidden = true;
+                }
+            }
+        }
+        // If both groups have something hidden, everything is shown again.
+        if (otherHidden & referenceHidden)
+        {
+            referenceState = GDataSource.cga.Unchanged;
+            return GDataSource.cga.ShowAll;
+        }
+        // Only other records are hidden: if there are reference points, swap so that references
+        // show and others hide.
+        if (otherHidden)
+        {
+            if (hasReference)
+            {
+                referenceState = GDataSource.cga.ShowAll;
+                return GDataSource.cga.Hidden;
+            }
+            referenceState = GDataSource.cga.Unchanged;
+            return GDataSource.cga.ShowAll;
+        }
+        // Only reference points are hidden, so the reference state is marked Hidden.
+        if (referenceHidden)
+        {
+            referenceState = GDataSource.cga.Hidden;
+            return GDataSource.cga.ShowAll;
+        }
+        // Nothing is hidden. A group with only reference points is marked ShowAll, and any other
+        // group is marked Hidden.
+        if (hasReference && !hasOther)
+        {
+            referenceState = GDataSource.cga.ShowAll;
+        }
+        else
+        {
+            referenceState = GDataSource.cga.Hidden;
+        }
+        return GDataSource.cga.Unchanged;
+    }
+    /// <summary>
+    /// Rewrites the Hidden flag on every record in the group, inside one transaction. Returns false
+    /// when the cursor check fails or the cursor is not on a main point.
+    /// </summary>
+    public bool ApplyHiddenFlags(GDataSourceCursor cursor)
+    {
+        if (!cursor.aofk())
+        {
+            return false;
+        }
+        GDataSourceCursor current = cursor.aoeu();
+        if (!current.aoel().MatchesFilter(AttributeFilter.MainPoint))
+        {
+            return false;
+        }
+        GDataSource.cga referenceState;
+        ResolveVisibility(current, out referenceState);
+        using (IScope scope = current.aoem().BeginTransaction(null))
+        {
+            while (current.aofd())
+            {
+                GDataObject item = current.aofx().GetTypedItem();
+                if (item.MatchesFilter(AttributeFilter.MainPoint))
+                {
+                    break;
+                }
+                if (current.aoel().MatchesFilter(AttributeFilter.ReferencePoint))
+                {
+                    // A reference point ends up hidden when referenceState is ShowAll and visible
+                    // otherwise. Calling this again on the same group flips the visibility.
+                    if (referenceState == GDataSource.cga.ShowAll)
+                    {
+                        item.SetAttribute(DataObjectAttributes.Hidden, new bool?(true));
+                    }
+                    else
+                    {
+                        item.SetAttribute(DataObjectAttributes.Hidden, new bool?(false));
+                    }
+                }
+                else
+                {
+                    // Other records are visible only when referenceState is Unchanged.
+                    if (referenceState == GDataSource.cga.Unchanged)
+                    {
+                        item.SetAttribute(DataObjectAttributes.Hidden, new bool?(false));
+                    }
+                    else
+                    {
+                        item.SetAttribute(DataObjectAttributes.Hidden, new bool?(true));
+                    }
+                }
+                // A failed write-back stops the loop. Records already changed keep their new
+                // flags.
+                if (!current.aofv(item, scope, GDataSource.cgb.Before, GDataSource.cgc.Always))
+                {
+                    break;
+                }
+            }
+            scope.IsDisposed();
+        }
+        current.aoex();
+        return true;
+    }
+    public override int GetKind()
+    {
+        return GetSelectionCount();
+    }
+}

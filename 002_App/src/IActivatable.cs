@@ -1,0 +1,6 @@
+internal interface IActivatable {
+    /// <summary>
+    /// Reports whether the item is active.
+    /// </summary>
+    bool IsActive();
+}

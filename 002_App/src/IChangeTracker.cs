@@ -1,0 +1,6 @@
+public interface IChangeTracker {
+    /// <summary>
+    /// Reports whether there are changes.
+    /// </summary>
+    bool HasChanges();
+}

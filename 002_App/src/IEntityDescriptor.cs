@@ -1,0 +1,9 @@
+public interface IEntityDescriptor {
+    /// <summary>
+    /// Describes an entity by its bindings, name and parent.
+    /// </summary>
+    Binding2[] GetBindings();
+    bool IsEmpty();
+    string GetName();
+    EntityInfo GetParent();
+}

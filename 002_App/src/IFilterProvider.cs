@@ -1,0 +1,6 @@
+public interface IFilterProvider {
+    /// <summary>
+    /// Returns the filter used for matching.
+    /// </summary>
+    IFilterable GetFilter();
+}

@@ -1,0 +1,6 @@
+public interface IFilterable {
+    /// <summary>
+    /// Tests whether the given text matches this filter.
+    /// </summary>
+    bool IsMatch(string text);
+}

@@ -1,0 +1,6 @@
+public interface IFormatter {
+    /// <summary>
+    /// Formats an integer as text.
+    /// </summary>
+    string Format(int value);
+}

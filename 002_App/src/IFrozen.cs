@@ -1,0 +1,6 @@
+public interface IFrozen {
+    /// <summary>
+    /// Reports whether the object is frozen.
+    /// </summary>
+    bool IsFrozen();
+}

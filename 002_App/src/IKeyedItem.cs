@@ -1,0 +1,29 @@
+using System;
+using Zalsatra.Core.BaseTypes;
+
+/// <summary>
+/// The typed CompareTo sits next to the untyped one from IComparable.
+/// </summary>
+public interface IKeyedItem : IComparable {
+    GNumPrefix GetNumPrefix();
+    GNum GetNumber();
+    GCadastreNo GetCadastreNo();
+    bool IsEmpty();
+    bool HasSuffix();
+    string GetText();
+    GPntId GetPointId();
+    /// <summary>
+    /// CompareTo2 and CompareNumbers are further comparisons declared next to CompareTo.
+    /// </summary>
+    int CompareTo2(IKeyedItem other);
+    int CompareTo(IKeyedItem other);
+    int CompareNumbers(IKeyedItem other);
+    /// <summary>
+    /// Matching is done by point id, with match options.
+    /// </summary>
+    bool Matches(IKeyedItem other, GPntId.MatchOptions options);
+    bool IsSpecial();
+    int GetRank();
+    GPntId.PointStatus GetStatus();
+    GZoneNumber GetZpmzNo();
+}

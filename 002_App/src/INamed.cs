@@ -1,0 +1,6 @@
+/// <summary>
+/// Returns the name.
+/// </summary>
+public interface INamed {
+    string GetName();
+}

@@ -1,0 +1,12 @@
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Io;
+
+/// <summary>
+/// Reads and writes can be checked either by file handle or by path.
+/// </summary>
+public interface IPathChecker {
+    bool CanRead(FileHandle file);
+    bool CanRead(GPathName path);
+    bool CanWrite(FileHandle file);
+    bool CanWrite(GPathName path);
+}

@@ -1,0 +1,6 @@
+public interface IRefreshable {
+    /// <summary>
+    /// Refreshes the implementing object.
+    /// </summary>
+    void Refresh();
+}

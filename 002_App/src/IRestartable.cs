@@ -1,0 +1,6 @@
+internal interface IRestartable {
+    /// <summary>
+    /// Restarts the implementing object.
+    /// </summary>
+    void Restart();
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Display and unit settings are read-only here; there are no setters.
+/// </summary>
+public interface IUnitSettings {
+    bool IsEnabled();
+    AngleUnit AngleUnit();
+    AngleUnit DirectionUnit();
+    DistanceUnit DistanceUnit();
+    double Scale();
+    bool ShowGrid();
+    bool ShowLabels();
+    bool ShowAxes();
+    bool AutoUpdate();
+    bool UseDefault();
+}

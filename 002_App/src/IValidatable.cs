@@ -1,0 +1,6 @@
+public interface IValidatable {
+    /// <summary>
+    /// Reports whether the object is valid.
+    /// </summary>
+    bool IsValid();
+}

@@ -1,0 +1,194 @@
+/// <summary>
+/// Обертка елемента управления ListView, в котором
+/// отображаются непосредственно памяти ЭП.
+/// </summary>
+public sealed class ItemCollectionView : SimpleTask
+{
+    private CalcOptions itemSource;
+
+    /// <summary>
+    /// Обертка элемента управления ListView, отображающая список
+    /// памятей ЭП.
+    /// </summary>
+    public ItemCollectionView()
+    {
+    }
+
+    public CalcOptions GetItemSource()
+    {
+        return this.itemSource;
+    }
+
+    public void SetItemSource(CalcOptions source)
+    {
+        this.itemSource = source;
+    }
+
+    /// <summary>
+    /// Общая длина памятей в ЭП.
+    /// </summary>
+    public int GetItemCount()
+    {
+        return kvi().del();
+    }
+
+    /// <summary>
+    /// Получает номер выбранной памяти ЭП.
+    /// </summary>
+    public int GetCurrentIndex()
+    {
+        return ServiceHolder2.GetDefaultService().__n54568f2e6378235da1dea16d(this.kvl());
+    }
+
+    /// <summary>
+    /// Устанавливает выбранную память ЭП.
+    /// </summary>
+    public void SetCurrentIndex(int index)
+    {
+        ServiceHolder2.GetDefaultService().__n2241ae4a3ab4f40f2e03bf28(this.kvl(), index);
+    }
+
+    /// <summary>
+    /// Получает выбранную память ЭП.
+    /// </summary>
+    public object CurrentItem
+    {
+        get
+        {
+            int index = ServiceHolder2.GetDefaultService().__n54568f2e6378235da1dea16d(this.kvl());
+
+            // Returns null when nothing is selected or the index is out of range.
+            if (index >= 0 && index < this.kvi().deq())
+            {
+                return this[index];
+            }
+
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Возвращает количество выделенных памятей в элементе управления.
+    /// </summary>
+    public int CountSelected()
+    {
+        int count = 0;
+
+        foreach (PointRecord5 record in kvi().dej())
+        {
+            if (record.AllVisible)
+            {
+                count++;
+            }
+        }
+
+        return count;
+    }
+
+    public int GetTotalCount()
+    {
+        return this.kvi().dew();
+    }
+
+    /// <summary>
+    /// Возвращает  true, если есть выделенные памяти ЭП.
+    /// </summary>
+    public bool HasSelected()
+    {
+        foreach (PointRecord5 record in this.kvi().dej())
+        {
+            if (record.AllVisible)
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// Вставляет память ЭП в список.
+    /// </summary>
+    /// <param name="item">
+    /// Вставляемая память
+    /// </param>
+    /// <param name="position">
+    /// Порядковый номер вставляемой памяти
+    /// </param>
+    public void InsertItem(PointRecord5 item, int position)
+    {
+        // Out-of-range positions are clamped, so -5 inserts first and a too-large position
+        // appends.
+        if (position < 0)
+        {
+            position = 0;
+        }
+
+        if (position > this.GetItemCount())
+        {
+            position = this.GetItemCount();
+        }
+
+        this.kvi().dej().Insert(position, item);
+    }
+
+    /// <summary>
+    /// Удаляет память из ЭП, если порядковый номер верный.
+    /// </summary>
+    /// <param name="index">
+    /// Номер удаляемой памяти.
+    /// </param>
+    public bool RemoveItemAt(int index)
+    {
+        if (index < 0 || index >= this.GetItemCount())
+        {
+            return false;
+        }
+
+        this.kvi().dej().RemoveAt(index);
+
+        // When the last item was removed, the selection moves to the new last item, or to -1 when
+        // the list is now empty.
+        if (index >= this.GetItemCount())
+        {
+            this.kvl().SetCurrentIndex(index - 1);
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// Выбор памяти из списка; если номер памяти не меньше размера
+    /// списка, передается особое значение номера.
+    /// </summary>
+    /// <param name="index">
+    /// Выделяемая память.
+    /// </param>
+    public void SetFlagsAndIndex(int index)
+    {
+        ListPanel.ListInsertMode mode = 0;
+
+        int count = this.kvi().del();
+
+        // An activated list counts one extra slot, so an index equal to the item count is still
+        // passed on as it is.
+        if (this.kvp())
+        {
+            mode |= ListPanel.ListInsertMode.ACTIVATED;
+            count++;
+        }
+
+        if (this.kvr())
+        {
+            mode |= ListPanel.ListInsertMode.FAMILIARIZED;
+        }
+
+        // An index past the end is replaced by -2.
+        if (index >= count)
+        {
+            index = -2;
+        }
+
+        this.kvl().InsertItem(mode, index);
+    }
+}

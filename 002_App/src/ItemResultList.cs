@@ -1,0 +1,28 @@
+using System.Runtime.CompilerServices;
+
+#nullable enable
+/// <summary>
+/// Collection of result items.
+/// </summary>
+public sealed class ItemResultList : EntryCollection
+{
+    /// <summary>
+    /// Default constructor.
+    /// </summary>
+    public ItemResultList()
+    {
+    }
+
+    /// <summary>
+    /// Access to items by index.
+    /// </summary>
+    /// <param name="index">The <b>Index</b>-th item.</param>
+    /// <returns>Item as <see cref="ChainageSample"/> or null.</returns>
+    [IndexerName("apid")]
+    public ChainageSample? this[int index]
+    {
+        // Returns null, rather than throwing, for entries that are not ChainageSample; an index
+        // out of range still throws.
+        get { return GetEntries()[index] as ChainageSample; }
+    }
+}

@@ -1,0 +1,100 @@
+using System.Windows;
+
+/// <summary>
+/// Converts between millimetres and WPF device-independent units (1/96 inch) for print layout.
+/// </summary>
+public sealed class LayoutOutput
+{
+    private readonly PageMargins margins = new PageMargins();
+
+    public LayoutOutput()
+    {
+    }
+
+    public PageMargins GetMargins()
+    {
+        return this.margins;
+    }
+
+    /// <summary>
+    /// 25.4 mm is one inch, which is 96 units. For example, 210 mm gives about 793.7.
+    /// </summary>
+    public static double MmToDip(double value)
+    {
+        return value / 25.4 * 96;
+    }
+
+    public static double DipToMm(double value)
+    {
+        return value * 25.4 / 96;
+    }
+
+    /// <summary>
+    /// Printer paper sizes are in hundredths of an inch. For example, 827 becomes 793.92 units.
+    /// </summary>
+    public static double ScaleDpi96To100(double value)
+    {
+        return value * 96 / 100;
+    }
+
+    public double ToDipWithLeftMargin(double millimeters)
+    {
+        return LayoutOutput.MmToDip(millimeters + this.GetMargins().GetBottom());
+    }
+
+    public double Top(double millimeters)
+    {
+        return LayoutOutput.MmToDip(millimeters + this.GetMargins().GetLeft());
+    }
+
+    public double ToDipWidth(double millimeters)
+    {
+        return LayoutOutput.MmToDip(millimeters);
+    }
+
+    public double ToDipHeight(double millimeters)
+    {
+        return LayoutOutput.MmToDip(millimeters);
+    }
+
+    /// <summary>
+    /// Starts from the default printer paper size. A print ticket that gives both media dimensions,
+    /// already in 1/96 inch, replaces it. Landscape swaps width and height whichever source was
+    /// used.
+    /// </summary>
+    public static Size GetPageSizeDip(System.Drawing.Printing.PrinterSettings printerSettings, System.Printing.PrintTicket printTicket)
+    {
+        Size size = new Size(LayoutOutput.ScaleDpi96To100(printerSettings.DefaultPageSettings.PaperSize.Width), LayoutOutput.ScaleDpi96To100(printerSettings.DefaultPageSettings.PaperSize.Height));
+        if (printTicket.PageMediaSize != null &&
+            printTicket.PageMediaSize.Width.HasValue &&
+            printTicket.PageMediaSize.Height.HasValue)
+        {
+            size = new Size((double)printTicket.PageMediaSize.Width.Value, (double)printTicket.PageMediaSize.Height.Value);
+        }
+        if (printTicket.PageOrientation == System.Printing.PageOrientation.Landscape)
+        {
+            size = new Size(size.Height, size.Width);
+        }
+        return size;
+
+    }
+
+    public static Size GetPageSizeMm(System.Drawing.Printing.PrinterSettings printerSettings, System.Printing.PrintTicket printTicket)
+    {
+        Size size = LayoutOutput.GetPageSizeDip(printerSettings, printTicket);
+        return new Size(LayoutOutput.DipToMm(size.Width), LayoutOutput.DipToMm(size.Height));
+    }
+
+    /// <summary>
+    /// Uses only the horizontal scale. Returns 1 when the window has no presentation source yet.
+    /// </summary>
+    public double GetDpiScale(System.Windows.Media.Visual visual)
+    {
+        PresentationSource source = PresentationSource.FromVisual((System.Windows.Media.Visual)Window.GetWindow(visual));
+        if (source != null)
+        {
+            return source.CompositionTarget.TransformToDevice.M11;
+        }
+        return 1;
+    }
+}

@@ -1,0 +1,32 @@
+using System.Windows;
+using App.Views;
+
+public abstract class LoadableView : ViewBase
+{
+    /// <summary>
+    /// The control connection is initialised on each Loaded event, and Loaded can fire more than
+    /// once.
+    /// </summary>
+    public LoadableView()
+    {
+        Loaded += OnLoaded;
+    }
+
+    protected void OnLoaded(object sender, RoutedEventArgs e)
+    {
+        InitControlConntection(sender, e);
+    }
+
+    public override bool CanExportReport()
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// Reports success without writing anything to reportFilePath.
+    /// </summary>
+    public override bool ExportIfPossible(string reportFilePath)
+    {
+        return true;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of number mask.
+/// </summary>
+public enum MaskKind {
+    MaskNumPrefix,
+    MaskNum
+}

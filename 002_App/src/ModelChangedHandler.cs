@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised with the location of the changed model cell.
+/// </summary>
+public delegate void ModelChangedHandler(object sender, CellLocator location);

@@ -1,0 +1,201 @@
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Data.DataSource;
+
+public abstract partial class PointDataFlags : SourceSearchBase
+{
+	private long id;
+
+	private string label;
+
+	private int width;
+
+	private int height;
+
+	private string comment;
+
+	private PointAction kind;
+
+	private BaseFlags flags;
+
+	private string tag;
+
+	private mz primaryRecord;
+
+	private mz secondaryRecord;
+
+	private GPntId originPoint;
+
+	private GPntId pointId = new GPntId();
+
+	private PointSetDocument attributes = new PointSetDocument();
+
+	protected PointDataFlags()
+	{
+	}
+
+	public GPntId GetPointId()
+	{
+		return pointId;
+	}
+
+	public void SetPointId(GPntId value)
+	{
+		pointId = value;
+	}
+
+	public long GetId()
+	{
+		return id;
+	}
+
+	public void SetId(long value)
+	{
+		id = value;
+	}
+
+	public string GetLabel()
+	{
+		return label;
+	}
+
+	public void SetLabel(string value)
+	{
+		label = value;
+	}
+
+	public int GetWidth()
+	{
+		return width;
+	}
+
+	public void SetWidth(int value)
+	{
+		width = value;
+	}
+
+	public int GetHeight()
+	{
+		return height;
+	}
+
+	public void SetHeight(int value)
+	{
+		height = value;
+	}
+
+	public string GetComment()
+	{
+		return comment;
+	}
+
+	public void SetComment(string value)
+	{
+		comment = value;
+	}
+
+	public PointSetDocument GetAttributes()
+	{
+		return attributes;
+	}
+
+	public void SetAttributes(PointSetDocument value)
+	{
+		attributes = value;
+	}
+
+	public PointAction GetKind()
+	{
+		return kind;
+	}
+
+	public void SetKind(PointAction value)
+	{
+		kind = value;
+	}
+
+	public BaseFlags GetFlags()
+	{
+		return flags;
+	}
+
+	public void SetFlags(BaseFlags value)
+	{
+		flags = value;
+	}
+
+	public string GetTag()
+	{
+		return tag;
+	}
+
+	public void SetTag(string value)
+	{
+		tag = value;
+	}
+
+	protected mz GetPrimaryRecord()
+	{
+		return primaryRecord;
+	}
+
+	protected void SetPrimaryRecord(mz value)
+	{
+		primaryRecord = value;
+	}
+
+	protected mz GetSecondaryRecord()
+	{
+		return secondaryRecord;
+	}
+
+	protected void SetSecondaryRecord(mz value)
+	{
+		secondaryRecord = value;
+	}
+
+	protected GPntId GetOriginPoint()
+	{
+		return originPoint;
+	}
+
+	protected void SetOriginPoint(GPntId value)
+	{
+		originPoint = value;
+	}
+
+	/// <summary>
+	/// Walks the primary source, covering only selected items when SelectedOnly is set. Returns
+	/// false on a null item, or when the user answers anything but Yes after territory codes
+	/// differ. The first nonzero code becomes the reference, and items with code 0 are never
+	/// compared. The question is asked again for each mismatching item.
+	/// </summary>
+	public bool AreCountsConsistent()
+	{
+		GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorMode.Default, null);
+		if ((GetFlags() & BaseFlags.SelectedOnly) == BaseFlags.SelectedOnly)
+		{
+			cursor.SetSearchFlags(cursor.GetSearchFlags() | GDataSourceCursor.SearchFlags.SkipUnselected);
+		}
+		int territoryCode = 0;
+		while (cursor.MoveNext())
+		{
+			IKeyedItem item;
+			if ((item = cursor.GetCurrentItem()) == null)
+			{
+				return false;
+			}
+			if (territoryCode == 0)
+			{
+				territoryCode = item.GetCadastreNo().GetTerritoryCode();
+			}
+			if (item.GetCadastreNo().GetTerritoryCode() != 0)
+			{
+				if (item.GetCadastreNo().GetTerritoryCode() != territoryCode && AppHost.ShowErrorMessage(LogLevel3.Question, LocalizedStrings.ResourceString173(), null, null, MessageOptions.YesNo) != DialogResult.Yes)
+				{
+					return false;
+				}
+			}
+		}
+		return true;
+	}
+}

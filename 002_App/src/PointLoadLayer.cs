@@ -1,0 +1,185 @@
+using System;
+
+public sealed class PointLoadLayer : SourceSearchBase
+{
+    private LoadFlags fmmCoord;
+    private ImportSettings fmmProjectRoot;
+    private PathName fmmExportFolder;
+
+    private ItemList fmmFlowModel = new ItemList();
+
+    public LoadFlags GetFlags3() { return fmmCoord; }
+    public void SetFlags(LoadFlags c) { fmmCoord = c; }
+    public ImportSettings GetSettings() { return fmmProjectRoot; }
+    public void SetSettings(ImportSettings r) { fmmProjectRoot = r; }
+    public PathName GetPathBase() { return fmmExportFolder; }
+    public void SetPathBase(PathName f) { fmmExportFolder = f; }
+    public ItemList GetItems() { return fmmFlowModel; }
+    public void SetItems(ItemList m) { fmmFlowModel = m; }
+
+    public bool RefreshFromSource()
+    {
+        LoadFlags coord = GetFlags3();
+        GetItems().der();
+
+        if (GetPrimarySource() == null)
+        {
+            return false;
+        }
+
+        var cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor(
+            GetPrimarySource(),
+            default(Zalsatra.Core.Data.DataSource.GDataSourceCursor.cgj),
+            (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+
+        bool ok = true;
+        // Each point is added to its group here; a null result from ResolvePoint is not checked,
+        // so ok stays true.
+        while (cursor.aofd())
+        {
+            var point = cursor.aofz().GetTypedItem();
+            ResolvePoint(point, coord);
+        }
+
+        // Flag bit 3 turns on the per-group export; bit 1 chooses whether each written file is
+        // handed to the active document or registered through the message hub.
+        if ((coord & (LoadFlags)(1 << 3)) != 0)
+        {
+            foreach (var item in GetItems().dej())
+            {
+                var station = item as CustomColumnProvider;
+                if (station.GetSource() != null)
+                {
+                    if ((coord & (LoadFlags)(1 << 1)) != 0)
+                    {
+                        AppHost.GetActiveDocument().__n0b6b398af7a1d18a0432a2e6(station.GetSource(), null);
+                    }
+                    else
+                    {
+                        AppHost.GetMessageHub().mxc(station.GetSource());
+                    }
+                }
+            }
+        }
+
+        return ok;
+    }
+
+    private CustomColumnProvider FindStationByPoint_(Zalsatra.Core.BaseTypes.GPoint pt)
+    {
+        foreach (var item in GetItems().dej())
+        {
+            var st = item as CustomColumnProvider;
+            if (st.GetTarget().ipt(pt))
+            {
+                return st;
+            }
+        }
+        return null;
+    }
+
+    public bool IsUnresolved(IFullPointRecord s)
+    {
+        return MapTiles.FindGridCell(s, MapTiles.GetGrid()) == null;
+    }
+
+    // 설명: 지점을 찾을 수 없으면 새로 생성한다.
+    public CustomColumnProvider ResolvePoint(Zalsatra.Core.BaseTypes.GPoint pt, LoadFlags coord)
+    {
+        CustomColumnProvider station = FindStationByPoint_(pt);
+        if (station == null)
+        {
+            station = new CustomColumnProvider();
+            station.SetTarget(MapTiles.CreateTileLabel(pt, GetSettings(), GetFlags3()));
+
+            if (station.GetTarget() == null)
+            {
+                return null;
+            }
+
+            // A new label that answers true to ipr is not added as its own group: it is replaced
+            // by the last existing group whose label also answers true, so all such points share
+            // one group.
+            bool isNew = true;
+            if (station.GetTarget().ipr())
+            {
+                foreach (var key in GetItems().dej())
+                {
+                    var st = key as CustomColumnProvider;
+                    if (st.GetTarget().ipr())
+                    {
+                        station = st;
+                        isNew = false;
+                    }
+                }
+            }
+
+            if (station.GetTarget() == null)
+            {
+                return null;
+            }
+
+            if (isNew)
+            {
+                // The group is added before any file work, so a later failure leaves it in the
+                // list with a zero count and no source.
+                GetItems().des(station, -1);
+
+                if ((coord & (LoadFlags)(1 << 3)) != 0)
+                {
+                    if (!Zalsatra.Core.Io.GPathCommonBase.aokc(GetPathBase()))
+                    {
+                        SetPathBase(GetPrimarySource().GetPath().aoke());
+                    }
+
+                    var subUrl = GetPathBase().Combine(station.GetTarget().ipp());
+                    // If the target file is already open, an error is shown and this point is
+                    // dropped.
+                    if (AppHost.GetMessageHub().mwa(subUrl) != null)
+                    {
+                        AppHost.ShowErrorMessage((LogLevel3)1, LocalizedStrings.ResourceString093(), subUrl.aojy(), null, (MessageOptions)16);
+                        return null;
+                    }
+
+                    using (var dirHelper = new FileHandle(subUrl))
+                    {
+                        // Flag bit 2 adds the xhh step before xhg; either failing drops the point.
+                        if ((coord & (LoadFlags)(1 << 2)) != 0)
+                        {
+                            if (!dirHelper.xhh())
+                            {
+                                return null;
+                            }
+                        }
+
+                        if (!dirHelper.xhg())
+                        {
+                            return null;
+                        }
+
+                        station.SetSource(AppHost.GetMessageHub().mxd(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, subUrl, default(Zalsatra.Core.Data.DataSource.GDataSource.cgf)));
+                    }
+
+                    if (station.GetSource() == null)
+                    {
+                        return null;
+                    }
+                }
+            }
+        }
+
+        // The count is raised before the point is written, so a failed write still counts it yet
+        // returns null.
+        station.SetIndex(station.GetIndex() + 1);
+
+        if ((coord & (LoadFlags)(1 << 3)) != 0 && station.GetSource() != null)
+        {
+            if (!station.GetSource().AddObject(pt, null, default(Zalsatra.Core.Data.DataSource.GDataSource.SourceKind), null))
+            {
+                return null;
+            }
+        }
+
+        return station;
+    }
+}

@@ -1,0 +1,109 @@
+using System.Text;
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Data.DataSource;
+
+public sealed class PointTextFormatter : PromptObject, IPointValidator
+{
+    static private FilterBuilder mv_PromptTypeInfoObject;
+
+    public PointTextFormatter()
+    {
+    }
+
+    public static readonly UniqueId PointFormat = new UniqueId();
+
+    /// <summary>
+    /// Method to return object containing information about the command
+    /// </summary>
+    public FilterBuilder GetMessage()
+    {
+        if (mv_PromptTypeInfoObject == null)
+        {
+            // Create and configure a new instance of the FilterBuilder class
+            mv_PromptTypeInfoObject = new FilterBuilder();
+            mv_PromptTypeInfoObject.SetOwner(ExportService.ExportGranularity.PerObject);
+            // Create and configure a new instance of the BindingDescriptor class
+            FilterBuilder t_PromptType = mv_PromptTypeInfoObject;
+            BindingDescriptor t_XmlData = new BindingDescriptor();
+            t_XmlData.SetContentsType(GDataSource.DataContentsTypes.Coords);
+            t_XmlData.SetStyle(FieldDescriptor.ColumnStyle.Delimited);
+            t_XmlData.SetSource(FileCategory.Coordinates);
+            t_XmlData.SetKind(PluginLoader.LoadMode.Ignore);
+            t_XmlData.SetSegments(new FileExtension[] { (FileExtension)CacheDecoder.LookupString(1405722434) });
+            t_XmlData.SetPrefix(ResourceStrings.ResourceText050());
+            t_XmlData.SetBinding(PointFormat);
+            t_XmlData.SetContent(CacheDecoder.LookupString(1405722453));
+            t_XmlData.SetIndex(41010);
+            t_XmlData.SetMode(Marker.ExportFormat.Ignore);
+            t_PromptType.AddFilter(t_XmlData);
+        }
+        return mv_PromptTypeInfoObject;
+    }
+
+    public override bool IsValid(ViewContext p_MenuData)
+    {
+        GetRule().GetDisplaySettings().SetCoordinatePrecision(2);
+        GetRule().GetDisplaySettings().SetCompactMode(true);
+        return true;
+    }
+
+    /// <summary>
+    /// A separator is put in front of every piece except the first.
+    /// </summary>
+    private void AppendNotEmpty(System.Text.StringBuilder p_SB, string p_Text)
+    {
+        if (p_SB.Length > 0)
+            p_SB.Append(CacheDecoder.LookupString(1405721312));
+        p_SB.Append(p_Text);
+    }
+
+    /// <summary>
+    /// Method to build the prompt text for the current stage.
+    /// </summary>
+    public override bool TryValidate(ViewContext p_MenuData, IPointData p_Data, out string p_Comment)
+    {
+        p_Comment = null;
+        if (p_MenuData.GetFormat() == Format.Begin)
+        {
+            if (p_MenuData.GetPalette() == CursorPhase.First)
+            {
+                string t_NameOfFirstElement = p_MenuData.GetLayout().GetTypeId().GetJobName().GetText().ToUpper();
+                p_Comment = string.Format(CacheDecoder.LookupString(1405722283), t_NameOfFirstElement);
+
+                return true;
+            }
+            if (p_MenuData.GetPalette() == CursorPhase.Cursor)
+            {
+                p_Comment = CacheDecoder.LookupString(1405722298);
+                return true;
+            }
+        }
+        else if (p_MenuData.GetFormat() == Format.Processing)
+        {
+            System.Text.StringBuilder t_SB = new System.Text.StringBuilder();
+
+            GPoint t_PtObj = p_Data as GPoint;
+            // Missing X, Y and Z are written back into the point as 0, and a missing precision
+            // digit as '3'. This changes the passed point, not just the text.
+            AppendNotEmpty(t_SB, GetRule().Format((IKeyedItem)t_PtObj.PntId(), ValueFormatter.FormatOptions.Full));
+            if (!t_PtObj.HasX())
+                t_PtObj.SetXValue(0d);
+            if (!t_PtObj.HasY())
+                t_PtObj.SetYValue(0d);
+            if (!t_PtObj.HasAngle())
+                t_PtObj.SetZValue(0d);
+            if (!t_PtObj.GetPrecision().IsPrecisionDigit())
+                t_PtObj.SetPrecision((GPntPrec)'3');
+
+            AppendNotEmpty(t_SB, GetRule().Format(t_PtObj.GetCoordinateB()));
+            AppendNotEmpty(t_SB, GetRule().Format(t_PtObj.GetCoordinateA()));
+            AppendNotEmpty(t_SB, GetRule().Format(t_PtObj.GetPrimaryGeometry().GetCoordinateC()));
+            AppendNotEmpty(t_SB, GetRule().Format(t_PtObj.GetPrimaryGeometry().GetPrecision()));
+            t_SB.Append(CacheDecoder.LookupString(1405699715));
+
+            p_Comment = t_SB.ToString();
+            return true;
+        }
+        return true;
+    }
+}

@@ -1,0 +1,182 @@
+using System.Linq;
+using ICSharpCode.AvalonEdit.Document;
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Data.DataSource;
+
+internal sealed class ProjectionTask : ProjectionTaskBase
+{
+	private GDataSource firstSource=null;
+	private GDataSource secondSource=null;
+	public EndpointPair endpoints=new EndpointPair();
+	public ProjectionOptions options=new ProjectionOptions();
+	public ProjectionTask()
+	{}
+	public GDataSource GetFirstSource()
+		{return firstSource;}
+	public void SetFirstSource(GDataSource value)
+	{
+		firstSource=value;
+	}
+	public GDataSource GetSecondSource()
+		{return secondSource;}
+	public void SetSecondSource(GDataSource value)
+	{
+		secondSource=value;
+	}
+	private void WriteMeasuredRow(GPoint point,GMeasData measurement)
+	{
+		GetReference().AddMeasurement(point,SurveyTable.UpdateMode.Default);
+		GetReference().SetValue(3,measurement.anhc());
+		GetReference().SetValue(4,measurement.anhf());
+		GetReference().FlushRecords(null);
+	}
+	public void WriteHeaders()
+	{
+		GetReference().TryWriteRow(Messages.Message080());
+		GetReference().SetFieldKind(ProjectionColumn.PntId,ColumnKind.PntId);
+		GetReference().SetFieldKind(ProjectionColumn.X,ColumnKind.Coord_X);
+		GetReference().SetFieldKind(ProjectionColumn.Y,ColumnKind.Coord_Y);
+		GetReference().SetFieldKind(ProjectionColumn.Z,ColumnKind.Coord_Z);
+		GetReference().SetFieldKind(ProjectionColumn.XProjected,ColumnKind.Coord_X2);
+		GetReference().SetFieldKind(ProjectionColumn.YProjected,ColumnKind.Coord_Y2);
+		GetReference().SetFieldKind(ProjectionColumn.ZProjected,ColumnKind.Coord_Z2);
+		GetReference().SetFieldKind(ProjectionColumn.Code,ColumnKind.Code);
+		GetReference().WriteRecords(ActionMode.Append);
+	}
+	public void WriteProjection()
+	{
+		GetReference().BeginRecord(Messages.Message079());
+		if(GetReference().IsLicensed())
+		{
+			GetReference().WriteRaw(Messages.Message082(),ActionMode.None);
+			WriteHeaders();
+			WriteProjectedRow(fcw.uad[0].ReferencePoint,fcw.uad[0].Point());
+			WriteProjectedRow(fcw.uad[1].ReferencePoint,fcw.uad[1].Point());
+			GetReference().WriteTrailer(ActionMode.Append);
+			GetReference().WriteBlankLines(1);
+		}
+		GetReference().WriteRaw(Messages.Message081(),ActionMode.None);
+		WriteHeaders();
+	}
+	public void WriteProjectedRow(IFullPointRecord source,GPoint projected)
+	{
+		GetReference().AddMeasurement(source,SurveyTable.UpdateMode.Default);
+		GetReference().SetValue(ProjectionColumn.XProjected,projected.GetCoordinateA());
+		GetReference().SetValue(ProjectionColumn.YProjected,projected.GetCoordinateB());
+		GetReference().SetValue(ProjectionColumn.ZProjected,projected.GetCoordinateC());
+		GetReference().FlushRecords(null);
+	}
+	protected override bool RunTask(KeyBinding2 key)
+	{
+		// Both plane points need full coordinates, because their distance sets the plane's local
+		// axis.
+		if(!endpoints.startPoint.IsFullyPopulated())
+		{
+			SetPhase(CalcResult.InputIncomplete);
+			return false;
+		}
+		if(!endpoints.endPoint.IsFullyPopulated())
+		{
+			SetPhase(CalcResult.InputIncomplete);
+			return false;
+		}
+		if(GetFirstSource()==null||GetSecondSource()==null)
+		{
+			SetPhase(CalcResult.NoDataSource);
+			return false;
+		}
+		CoordinateContext coordinateContext=new CoordinateContext(this,key);
+		coordinateContext.gbt(true);
+		SetContext(coordinateContext);
+		SetReference(new PointRecorder(this));
+		// Identity kind on the transformation, fitted from the two reference pairs added below.
+		fcw.uaj=TransformKind.XF_IDENT;
+		fcw.uan|=CalcOptions.NoProtocol;
+		fcw.uad.der();
+		PositionErrorInfo reference=new PositionErrorInfo();
+		reference.ReferencePoint=endpoints.startPoint.GetTypedItem(); //2 predchozi body projektovat do roviny
+		reference.SetPoint(endpoints.startPoint.GetTypedItem());
+		// The start point maps to local (0, 1000) and the end point to (0, 1000 - d). For example,
+		// with d = 25.0 the end point maps to (0, 975.0), so the line between them becomes the
+		// local Y axis.
+		reference.Point().SetXValue(0.0);
+		reference.Point().SetYValue(1000.0);
+		fcw.uad.des(reference);
+		reference=new PositionErrorInfo();
+		reference.ReferencePoint=endpoints.endPoint.GetTypedItem();
+		reference.SetPoint(endpoints.endPoint.GetTypedItem());
+		GDistance distance=GeometryOps.Distance((IFullPointRecord)endpoints.startPoint,(IFullPointRecord)endpoints.endPoint);
+		reference.Point().SetXValue(0.0);
+		reference.Point().SetYValue((double)((GDistance)1000.0-distance));
+		fcw.uad.des(reference);
+		fde();
+		WriteProjection();
+		if(!fcw.uba())
+		{
+			SetPhase(CalcResult.TransformFailed);
+			return false;
+		}
+		GetFirstSource().ResetTemporaryAttributes();
+		// When source and target are the same dataset, only selected points are read, so the loop
+		// does not also project the points it has just added.
+		GDataSourceCursor.cgj scope=(GetFirstSource()==GetSecondSource())?GDataSourceCursor.cgj.Selected:GDataSourceCursor.cgj.All;
+		GDataSourceCursor cursor=new GDataSourceCursor((GDataSource)GetFirstSource(),scope);
+		if(GetFirstSource().GetKind()>0)
+			cursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+		IScope transaction=GetSecondSource().BeginTransaction(GetSecondSource());
+		try
+		{
+			for(;cursor.aofd();)
+			{
+				IFullPointRecord record=cursor.aofz();
+				if(record==null)
+					break;
+				// Points with no height are reported and skipped, because their height is needed
+				// to place them in the plane.
+				if(!record.HasAngle())
+				{
+					ItemUpdater.acbl(ErrorIds.lem(),record.GetId());
+					continue;
+				}
+				GPoint projected=fcw.ucl(record);
+				// The negated height becomes the local X value, so the point lies in the vertical
+				// plane with Y along the line and X taken from height.
+				projected.SetXValue(-(double)record.GetCoordinateC());
+				WriteProjectedRow(record,projected);
+				// Writing stops at the first failed add, but the run is still reported as Ok.
+				if(!GetSecondSource().AddObject(projected,transaction,GDataSource.SourceKind.Computed,GetContext()))
+					break;
+			}
+		}
+		finally
+		{
+			if(transaction!=null)
+				transaction.Dispose();
+		}
+		SetPhase(CalcResult.Ok);
+		return true;
+	}
+	public sealed class ProjectionOptions
+	{
+		public ProjectionOptions()
+		{}
+	}
+	public sealed class EndpointPair
+	{
+		public GPoint startPoint=new GPoint(GDataObject.CreationOptions.Default);
+		public GPoint endPoint=new GPoint(GDataObject.CreationOptions.Default);
+		public EndpointPair()
+		{}
+	}
+	private enum ProjectionColumn
+	{
+		PntId,
+		X,
+		Y,
+		Z,
+		XProjected,
+		YProjected,
+		ZProjected,
+		Code
+	}
+}

@@ -1,0 +1,193 @@
+[global::SettingAttribute(Category = "Reductions", Kind = global::SettingAttribute.AttributeKind.Section)]
+public sealed partial class ReductionSettings : global::ConfigurableItem
+{
+	private global::Zalsatra.Core.BaseTypes.GNumPrefix numberPrefix;
+
+	private double xReduction;
+
+	private double yReduction;
+
+	private double zReduction;
+
+	private ReductionMode reduction;
+
+	private global::Zalsatra.Core.BaseTypes.GPntType defaultType;
+
+	private global::Zalsatra.Core.BaseTypes.GPntPrec defaultPrecision;
+
+	private global::Zalsatra.Core.BaseTypes.GPntOrigin defaultOrigin;
+
+	private bool extendPrefix;
+
+	/// <summary>
+	/// Starts with a non-null prefix so that callers of GetNumberPrefix get an object.
+	/// </summary>
+	public ReductionSettings()
+	{
+		DefaultNumberPrefix = new global::Zalsatra.Core.BaseTypes.GNumPrefix();
+	}
+
+	[global::SettingAttribute(DisplayName = "NumberPrefixDefault", Category = "Formats")]
+	public global::Zalsatra.Core.BaseTypes.GNumPrefix DefaultNumberPrefix
+	{
+		get
+		{
+			return numberPrefix;
+		}
+		set
+		{
+			numberPrefix = value;
+		}
+	}
+
+	[global::SettingAttribute(DisplayName = "X_CoordReduction", Category = "Formats")]
+	public double XCoordReduction
+	{
+		get
+		{
+			return xReduction;
+		}
+		set
+		{
+			xReduction = value;
+		}
+	}
+
+	[global::SettingAttribute(DisplayName = "Y_CoordReduction", Category = "Formats")]
+	public double YCoordReduction
+	{
+		get
+		{
+			return yReduction;
+		}
+		set
+		{
+			yReduction = value;
+		}
+	}
+
+	[global::SettingAttribute(DisplayName = "Z_CoordReduction", Category = "Formats")]
+	public double ZCoordReduction
+	{
+		get
+		{
+			return zReduction;
+		}
+		set
+		{
+			zReduction = value;
+		}
+	}
+
+	[global::SettingAttribute(DisplayName = "ReductionMode", Category = "Formats")]
+	public ReductionMode Reduction
+	{
+		get
+		{
+			return reduction;
+		}
+		set
+		{
+			reduction = value;
+		}
+	}
+
+	[global::SettingAttribute(DisplayName = "DefaulType", Category = "Formats")]
+	public global::Zalsatra.Core.BaseTypes.GPntType DefaultType
+	{
+		get
+		{
+			return defaultType;
+		}
+		set
+		{
+			defaultType = value;
+		}
+	}
+
+	[global::SettingAttribute(DisplayName = "DefaultPrec", Category = "Formats")]
+	public global::Zalsatra.Core.BaseTypes.GPntPrec DefaultPrecision
+	{
+		get
+		{
+			return defaultPrecision;
+		}
+		set
+		{
+			defaultPrecision = value;
+		}
+	}
+
+	[global::SettingAttribute(DisplayName = "DefaultOrigin", Category = "Formats")]
+	public global::Zalsatra.Core.BaseTypes.GPntOrigin DefaultOrigin
+	{
+		get
+		{
+			return defaultOrigin;
+		}
+		set
+		{
+			defaultOrigin = value;
+		}
+	}
+
+	[global::SettingAttribute(DisplayName = "ReductionExtendPrefix", Category = "Formats")]
+	public bool ExtendPrefixOnReduction
+	{
+		get
+		{
+			return extendPrefix;
+		}
+		set
+		{
+			extendPrefix = value;
+		}
+	}
+
+	public global::Zalsatra.Core.BaseTypes.GNumPrefix GetNumberPrefix()
+	{
+		return DefaultNumberPrefix;
+	}
+
+	public void SetNumberPrefix(global::Zalsatra.Core.BaseTypes.GNumPrefix prefix)
+	{
+		DefaultNumberPrefix = prefix;
+	}
+
+	public override void OnBeforeSave()
+	{
+		// Publishes before the save completes, so listeners are notified of the new reduction
+		// values.
+		global::EventBus.Publish(global::NotificationKind.ReductionsChanged, this);
+	}
+
+	/// <summary>
+	/// Subtracts the offset for the coordinate's axis. The offsets are read from the application's
+	/// current user settings, not from this instance. Example: X 5432100.00 with XCoordReduction
+	/// 5400000 gives 32100.00.
+	/// </summary>
+	public global::Zalsatra.Core.BaseTypes.GCoordinate ReduceCoordinate(global::Zalsatra.Core.BaseTypes.GCoordinate coordinate)
+	{
+		// An empty coordinate is logged and returned unchanged.
+		if (!coordinate.HasValue())
+		{
+			global::Logger.Log(global::CacheDecoder.LookupString(1405769726));
+			return coordinate;
+		}
+		global::Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType kind = coordinate.CoordinateKind();
+		switch (kind)
+		{
+		case global::Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX:
+			// The result keeps the input's coordinate kind, so only the value changes.
+			return new global::Zalsatra.Core.BaseTypes.GCoordinate(coordinate.CoordinateKind(), coordinate.RequireValue() - global::AppHost.GetUserSettings().GetReductions().XCoordReduction);
+		case global::Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeY:
+			return new global::Zalsatra.Core.BaseTypes.GCoordinate(coordinate.CoordinateKind(), coordinate.RequireValue() - global::AppHost.GetUserSettings().GetReductions().YCoordReduction);
+		case global::Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeZ:
+			return new global::Zalsatra.Core.BaseTypes.GCoordinate(coordinate.CoordinateKind(), coordinate.RequireValue() - global::AppHost.GetUserSettings().GetReductions().ZCoordReduction);
+		// Axis kinds other than X, Y and Z are logged and returned unreduced.
+		default:
+			global::Logger.Log(global::CacheDecoder.LookupString(1405769517));
+			return coordinate;
+		}
+	}
+}

@@ -1,0 +1,122 @@
+using System.Text;
+using System.Windows.Forms;
+
+/// <summary>
+/// Диалоговое окно для сохранения файла.
+/// </summary>
+public sealed class SaveDialogHandler : DialogBase
+{
+    private ContentDocument exportData;
+
+    private FieldDescriptor selectedFormat;
+
+    /// <summary>
+    /// Инициализация.
+    /// </summary>
+    public SaveDialogHandler(DialogBase.DialogKind kind) : base(kind)
+    {
+    }
+
+    /// <summary>
+    /// Объект функции и отчета, файл которого будет сохраняться.
+    /// </summary>
+    public ContentDocument GetExportData()
+    {
+        return this.exportData;
+    }
+
+    public void SetExportData(ContentDocument data)
+    {
+        this.exportData = data;
+    }
+
+    public FieldDescriptor GetSelectedFormat()
+    {
+        return this.selectedFormat;
+    }
+
+    /// <summary>
+    /// Отображает диалоговое окно сохранения и при нажатии на кнопку ОК
+    /// записывает в файл создаваемый объект.
+    /// </summary>
+    /// <param name="document">
+    /// Объект функции или отчета.
+    /// </param>
+    public bool SaveFile(ContentDocument document)
+    {
+        if (document != null)
+        {
+            this.SetExportData(document);
+        }
+
+        using (SaveFileDialog dialog = new SaveFileDialog())
+        {
+            // The file name comes from the current file data; it is null when there is none.
+            dialog.FileName = this.kmt()?.aojy();
+            // The overwrite prompt is turned off, so an existing file is chosen without asking.
+            dialog.OverwritePrompt = false;
+
+            this.knd(dialog);
+
+            StringBuilder filter = new StringBuilder();
+
+            int selectedIndex = -1;
+
+            // The filter is built from the export data's entries, and their order sets the filter
+            // index. document must not be null here, because document.kyb() is called.
+            for (int index = 0; index < this.GetExportData().kxu().GetEntries().Count; index++)
+            {
+                FieldDescriptor format = this.GetExportData().kxu().GetEntries()[index];
+
+                if (filter.Length > 0)
+                {
+                    filter.Append('|');
+                }
+
+                filter.Append(format.GetSignature());
+
+                // Preselects the format whose content matches the document's current one. Empty
+                // contents never match.
+                if (!string.IsNullOrWhiteSpace(format.GetContent()) && format.GetContent() == document.kyb())
+                {
+                    selectedIndex = index;
+                }
+            }
+
+            dialog.Filter = filter.ToString();
+
+            if (selectedIndex >= 0)
+            {
+                // FilterIndex is 1-based, so entry 0 becomes index 1.
+                dialog.FilterIndex = selectedIndex + 1;
+            }
+
+            bool result = this.kne(dialog);
+
+            // The file and format index are written back only on OK. selectedFormat is set only
+            // when the index is within the entries.
+            if (result && document != null)
+            {
+                document.kye(this.kmt());
+                document.kxz(this.kmz());
+
+                if (this.kmz() >= 0 && this.kmz() < document.kxu().GetEntries().Count)
+                {
+                    this.selectedFormat = document.kxu().GetEntries()[this.kmz()];
+                }
+            }
+
+            return result;
+        }
+    }
+
+    public bool SaveFileFromSource(CodeGroup source)
+    {
+        // Wraps the group's entries in a new document, named after the group.
+        ContentDocument document = new ContentDocument(source.GetEntries());
+
+        document.kyc(source.GetGroupName());
+
+        return this.SaveFile(document);
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Sides used for alignment and borders.
+/// </summary>
+public enum Side {
+    Left,
+    Top,
+    Right,
+    Bottom
+}

@@ -1,0 +1,159 @@
+using System.Windows;
+using System.Windows.Input;
+using App.Views;
+using Zalsatra.Core.BaseTypes;
+
+public abstract partial class ViewBase2 : PageBase
+{
+	/// <summary>
+	/// Holds the binding and flags that decide how OnPreviewKeyDown reacts to Enter.
+	/// </summary>
+	public sealed class NavigationState
+	{
+		private ControlBinding selectedItem;
+
+		private LayoutFlags navigationFlags;
+
+		public ControlBinding GetSelectedItem()
+		{
+			return selectedItem;
+		}
+
+		public void SetSelectedItem(ControlBinding l)
+		{
+			selectedItem = l;
+		}
+
+		public LayoutFlags GetNavigationFlags()
+		{
+			return navigationFlags;
+		}
+
+		public void SetNavigationFlags(LayoutFlags l)
+		{
+			navigationFlags = l;
+		}
+	}
+
+	private NavigationState navigationState = new NavigationState();
+
+	private NavigationState GetNavigationState()
+	{
+		return navigationState;
+	}
+
+	private void SetNavigationState(NavigationState l)
+	{
+		navigationState = l;
+	}
+
+	protected ViewBase2()
+	{
+		xtg(false);
+		ign(false);
+		base.PreviewKeyDown += OnPreviewKeyDown;
+		igk(FocusMode.Content);
+	}
+
+	public void SetNavigationTarget(ControlBinding l, LayoutFlags m)
+	{
+		GetNavigationState().SetSelectedItem(l);
+		GetNavigationState().SetNavigationFlags(m);
+	}
+
+	public override void ApplyDefaultBehavior(BuildNode l)
+	{
+		l.xsf();
+	}
+
+	/// <summary>
+	/// Only Enter is handled, and only when focus sits inside a dialog element whose binding equals
+	/// the selected item. EnterConfirms wins over EnterMovesNext. With neither flag set, the key is
+	/// not marked handled.
+	/// </summary>
+	private void OnPreviewKeyDown(object l, KeyEventArgs m)
+	{
+		if (m.Key != Key.Enter)
+		{
+			return;
+		}
+		DependencyObject focusedElement = FocusManager.GetFocusedElement(this) as DependencyObject;
+		if (focusedElement != null)
+		{
+			DependencyObject dialogElement = dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd.FindDialogAncestor(focusedElement);
+			if (dialogElement == null)
+			{
+				return;
+			}
+			ControlBinding binding = new ControlBinding(dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd.FindDialogGroup(dialogElement), dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd.GetDialogDataType(dialogElement));
+			if (binding != GetNavigationState().GetSelectedItem())
+			{
+				return;
+			}
+			// For Num-scoped bindings, cur runs before the confirm or move.
+			if (binding.Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num)
+			{
+				cur(binding.Key());
+			}
+			if ((GetNavigationState().GetNavigationFlags() & LayoutFlags.EnterConfirms) != 0)
+			{
+				ikr(new BuildNode(EventKind.Confirm));
+				m.Handled = true;
+			}
+			else if ((GetNavigationState().GetNavigationFlags() & LayoutFlags.EnterMovesNext) != 0)
+			{
+				ikh((BuildNode)EventKind.MoveNext);
+				m.Handled = true;
+			}
+		}
+	}
+
+	/// <summary>
+	/// With no item, a point is parsed from the group, and the method returns if parsing fails. The
+	/// stored id is always the one after the source id.
+	/// </summary>
+	[MarkerAttribute(2)]
+	internal void ApplyPointSelection(ControlGroup l, IKeyedItem m)
+	{
+		cvc(l);
+		PointId pointId;
+		if (m == null)
+		{
+			if (!cuy(l, out pointId, null, ValueFormatter.ParseOptions.AnyPoint))
+			{
+				return;
+			}
+		}
+		else
+		{
+			pointId = m.GetPointId();
+		}
+		pointId = pointId.Next();
+		cvh(l, pointId);
+		iio(l, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, true);
+		cuk(l, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, true);
+	}
+
+	/// <summary>
+	/// Success gives true. NeedsConfirmation gives true only if the user answers Yes. Every other
+	/// result gives false.
+	/// </summary>
+	protected bool IsAcceptableKey(DrawingElement.CalcResult result)
+	{
+		if (result != DrawingElement.CalcResult.Success)
+		{
+			if (result == DrawingElement.CalcResult.NeedsConfirmation)
+			{
+				if (AppHost.ShowErrorMessage(LogLevel3.Warning, LocalizedStrings4.LocalizedText205(), null, null, MessageOptions.YesNoCancel) != DialogResult.Yes)
+				{
+					return false;
+				}
+			}
+			else
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+}

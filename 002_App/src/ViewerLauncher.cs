@@ -1,0 +1,90 @@
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Io;
+using System.Text;
+
+public static partial class ViewerLauncher
+{
+    /// <summary>
+    /// Opens the viewer for a record without a mode, extra text or flags.
+    /// </summary>
+    internal static bool LaunchViewer(ColumnLabels labels, string id)
+    {
+        return RunViewerCommand(labels, (GDbId)id, ViewerMode.None, string.Empty, ViewerFlags.None);
+    }
+
+    /// <summary>
+    /// Builds a quoted command line for the external viewer and waits for it to exit. It returns
+    /// true only when the process returns 1.
+    /// </summary>
+    internal static bool RunViewerCommand(ColumnLabels labels, GDbId id, ViewerMode mode, string text, ViewerFlags flags)
+    {
+        using (new ExecutionScope())
+        {
+            GPathName viewerPath = AppHost.GetCommands().GetProgramFolder().Combine(new PathSegment(CacheDecoder.LookupString(1405684701)));
+            StringBuilder arguments = new StringBuilder(CacheDecoder.LookupString(1405684520));
+            // Each value is appended directly after its option text and then closed with a quote.
+            // A value that contains a quote breaks the argument list.
+            arguments.Append(labels.GetPlaceholder()).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684542)).Append(labels.GetCaption()).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684492)).Append(labels.GetFooter()).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684509)).Append(labels.GetLegend()).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684498)).Append(labels.GetPrefix()).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684579)).Append(labels.GetSource()).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684555)).Append(labels.GetFormat().GetCode()).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684564)).Append((string)id).Append('"');
+            // Only one mode argument is added. File mode formats the text as a path argument
+            // instead of wrapping it in quotes, and an unknown mode is logged and skipped.
+            if (mode != ViewerMode.None)
+            {
+                switch (mode)
+                {
+                    case ViewerMode.Owner:
+                        arguments.Append(CacheDecoder.LookupString(1405684390)).Append(text).Append('"');
+                        break;
+                    case ViewerMode.Building:
+                        arguments.Append(CacheDecoder.LookupString(1405684403)).Append(text).Append('"');
+                        break;
+                    case ViewerMode.Point:
+                        arguments.Append(CacheDecoder.LookupString(1405684376)).Append(text).Append('"');
+                        break;
+                    case ViewerMode.Parcel:
+                        arguments.Append(CacheDecoder.LookupString(1405684449)).Append(text).Append('"');
+                        break;
+                    case ViewerMode.Sheet:
+                        arguments.Append(CacheDecoder.LookupString(1405684426)).Append(text).Append('"');
+                        break;
+                    case ViewerMode.Area:
+                        arguments.Append(CacheDecoder.LookupString(1405684435)).Append(text).Append('"');
+                        break;
+                    case ViewerMode.Layer:
+                        arguments.Append(CacheDecoder.LookupString(1405684283)).Append(text).Append('"');
+                        break;
+                    case ViewerMode.File:
+                        arguments.Append(CacheDecoder.LookupString(1405684225)).Append(new PathName(text).ToArgument());
+                        break;
+                    default:
+                        Logger.Log(CacheDecoder.LookupString(1405684333));
+                        break;
+                }
+            }
+            // Flag options are appended without values, and several flags can be combined.
+            if ((flags & ViewerFlags.ReadOnly) != 0)
+            {
+                arguments.Append(CacheDecoder.LookupString(1405684292));
+            }
+            if ((flags & ViewerFlags.Modal) != 0)
+            {
+                arguments.Append(CacheDecoder.LookupString(1405684315));
+            }
+            if ((flags & ViewerFlags.Minimized) != 0)
+            {
+                arguments.Append(CacheDecoder.LookupString(1405684133));
+            }
+            if ((flags & ViewerFlags.Silent) != 0)
+            {
+                arguments.Append(CacheDecoder.LookupString(1405684150));
+            }
+            return ProcessLauncher.RunProcess(viewerPath, arguments.ToString(), ProcessLauncher.LaunchFlags.Wait) == 1;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+#pragma warning disable CS1591
+
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Effects;
+
+namespace Views
+{
+    public sealed partial class CodeEditorWindow : ViewBase
+    {
+        public CodeEditorWindow()
+        {
+            // InitializeComponent must run first so EditorTextBox exists before its Style is
+            // assigned below.
+            InitializeComponent();
+
+            ewa();
+
+            // Overrides any style set in XAML, since it is assigned after the layout loads.
+            EditorTextBox.Style = StyleProvider.scz(this, StringLookup.lih(-1417872175));
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Views
+{
+    public sealed partial class ComponentHost : ViewBase
+	{
+		/// <summary>
+		/// Loads the XAML, which declares no named elements or handlers.
+		/// </summary>
+		public ComponentHost()//
+		{
+			InitializeComponent();
+		}
+	}
+}

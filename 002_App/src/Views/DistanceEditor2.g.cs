@@ -1,0 +1,23 @@
+using System.Windows.Controls;
+using Zalsatra.Core.BaseTypes;
+
+namespace Views {
+
+    public sealed partial class DistanceEditor2 : ViewBase {
+
+        private GDistance distance;
+
+        private FormatStyle format = FormatterRegistry.GetFormatStyle();
+
+        public DistanceEditor2() {
+            InitializeComponent();
+            SetCaption(ResourceStrings.GetString(-1417873364));
+            ValueBox.Style = StyleProvider.FindStyle(this, ResourceStrings.GetString(-1417873324));
+        }
+
+        public void SetDistance(GDistance value) {
+            ShowMessage(format.Format(value));
+            distance = value;
+        }
+    }
+}

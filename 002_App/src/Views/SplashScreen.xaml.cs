@@ -1,0 +1,14 @@
+namespace Views
+{
+    public sealed partial class MainWindow6 : ViewBase
+    {
+        /// <summary>
+        /// Sealed, so no view can derive from this window.
+        /// </summary>
+        public MainWindow6()
+        {
+            // Loads the XAML layout; without it the window has no content.
+            InitializeComponent();
+        }
+    }
+}

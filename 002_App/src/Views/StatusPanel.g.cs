@@ -1,0 +1,10 @@
+namespace Views {
+
+    public sealed partial class StatusPanel : DialogBase {
+
+        public StatusPanel() {
+            InitializeComponent();
+            InitializeDialog();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Zalsatra.Core.BaseTypes;
+
+namespace Views;
+
+public sealed partial class UC_SectionForm2 : ViewBase
+{
+  private GDistance currentDistance;
+  private FormatStyle distanceFormat = FormatterRegistry.GetDistanceStyle();
+
+  public UC_SectionForm2()
+  {
+    InitializeComponent();
+    SetCaption(StringLookup.Get(-1417873364));
+    EditBox.Style = StyleProvider.FindStyle(this, StringLookup.Get(-1417873324));
+  }
+
+  /// <summary>
+  /// The shown text comes from the distance format style that was fetched once, when the view was
+  /// created.
+  /// </summary>
+  public void SetDistance(GDistance distance)
+  {
+    SetDisplayText(distanceFormat.Format(distance));
+    currentDistance = distance;
+  }
+}
