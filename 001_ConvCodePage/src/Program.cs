@@ -12,6 +12,7 @@ namespace ConvCodePage
         static int Main(string[] args)
         {
             int errCode = 0;
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             try
             {
                 if (args.Length == 4)
