@@ -1388,4 +1388,16 @@ public partial class AdjustmentTool : DrawingElement
         Xform_Similarity = 2,
         LSAdjustment = 3,
     }
+
+    /// <summary>
+    /// How many station positions the measurements allow: one, or two, where the window shows the
+    /// choice between them (ShowOption).
+    /// </summary>
+    [Flags]
+    public enum AdjustmentOutcome
+    {
+        Unique = 1,
+        ShowOption = 2,
+        Ambiguous = 4 | ShowOption,
+    }
 }

@@ -53,7 +53,7 @@ internal sealed partial class AppBootstrap
     private void ParseCommandLine(string commandLine)
     {
         AppHost.GetKeyBindings().Parse(commandLine);
-        foreach (LabelInfo option in AppHost.GetKeyBindings().GetOptions())
+        foreach (LabelInfo option in AppHost.GetKeyBindings().GetItems())
         {
             if (option.GetVisible())
             {
@@ -114,7 +114,7 @@ internal sealed partial class AppBootstrap
 
     private void Shutdown()
     {
-        AppHost.SetRunState(AppHost.ApplicationMode.Shutdown);
+        AppHost.SetRunState(AppHost.ApplicationMode.Closing);
         Application.Current?.Shutdown();
     }
 

@@ -14,6 +14,21 @@ using System.Windows.Threading;
 
 public static partial class AppHost
 {
+    /// <summary>
+    /// The run state of the program: Closing from the first shutdown check on (rolled back when a
+    /// check refuses), Closed once it has ended.
+    /// </summary>
+    public enum ApplicationMode
+    {
+        Idle,
+        Starting,
+        Running,
+        Batch,
+        ChangePass,
+        Closing,
+        Closed,
+    }
+
     private static IResolverFactory session = null;
 
     private static ICommandSink viewState = null; 
@@ -712,10 +727,10 @@ public static partial class AppHost
         // description.
         ChangeJournal.MarkBoundary(null);
 
-        var j = (m as ExecutedRoutedEventArgs)?.Command as DescribedCommand;
+        var j = (m as ExecutedRoutedEventArgs)?.Command as App.Views.Descriptor;
         if (j != null)
         {
-            var v = j.GetDescription();
+            var v = j.Text;
             if (!string.IsNullOrWhiteSpace(v))
                 Logger.AddMessage(v);
         }

@@ -9,7 +9,7 @@ public sealed class ArcElement : CircularElement
     /// <summary>
     /// Reports ELEM_ARC as the kind of this element type.
     /// </summary>
-    internal override ElementKind GetElementKind()
+    internal override ElementKind GetDataKind()
     {
         return ElementKind.ELEM_ARC;
     }

@@ -14,7 +14,7 @@ public sealed class BlossElement : GeometryResultBase
     /// Gets the element type.
     /// </summary>
     /// <returns>The element type.</returns>
-    internal override ElementKind GetElementType()
+    internal override ElementKind GetDataKind()
     {
         // Fixes the kind reported for this element; code that switches on the kind depends on it.
         return ElementKind.ELEM_BLOSS;

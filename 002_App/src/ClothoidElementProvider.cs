@@ -10,7 +10,7 @@ public sealed class ClothoidElementProvider : GeometryResultBase
 
     }
 
-    internal override ElementKind GetElementType()
+    internal override ElementKind GetDataKind()
     {
         return ElementKind.ELEM_CLOTHOID;
     }

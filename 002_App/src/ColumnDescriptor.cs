@@ -672,4 +672,18 @@ public sealed partial class ColumnDescriptor
             SetCharAt (index, value);
         }
     }
+
+    [Flags]
+    public enum MatchMode
+    {
+        None = 0,
+        IgnoreCase = 1,
+        Contains = 2
+    }
+
+    public enum SearchDirection
+    {
+        Forward,
+        Back
+    }
 }

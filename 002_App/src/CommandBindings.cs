@@ -626,7 +626,7 @@ internal sealed class CommandBindings
     private void DatabaseSettings_Executed(object s, RoutedEventArgs e)
     {
         AppHost.OnExecutedCommand(s, e);
-        MainWindow6 window = new MainWindow6();
+        Views.MainWindow6 window = new Views.MainWindow6();
         window.ShowDialog();
     }
     private void Synchronize_Executed(object s, RoutedEventArgs e)
@@ -675,7 +675,7 @@ internal sealed class CommandBindings
         {
             AppHost.OnExecutedCommand(s, e);
             FileOpenTool tool = new FileOpenTool(DialogBase.DialogKind.DataFile);
-            tool.SetInitialFolder(AppHost.GetUserSettings().GetFileSettings().LastOpenFolder);
+            tool.SetInitialDirectory(AppHost.GetUserSettings().GetFileSettings().LastOpenFolder);
             tool.SetTitle(ResourceStrings.ResourceText066());
             tool.SetMultiselect(true);
             tool.SetShowReadOnly(true);
@@ -789,7 +789,7 @@ internal sealed class CommandBindings
             else
             { dialog.SetFileName(source.GetPath().GetFileName()); }
             if (!source.IsValid())
-            { dialog.SetInitialFolder(source.GetPath().GetDirectory()); }
+            { dialog.SetInitialDirectory(source.GetPath().GetDirectory()); }
             ContentDocument document = accessor.GetDataSource().CreateContext(PluginLoader.LoadMode.Export);
             document.SetSource(source);
             document.SetAccessor(AppHost.GetDataSourceHost());
@@ -1064,7 +1064,7 @@ internal sealed class CommandBindings
     {
         AppHost.OnExecutedCommand(s, e);
         // Tool commands carry the window type to instantiate; any other command type is ignored.
-        ToolCommand command = e.Command as ToolCommand;
+        Descriptor command = e.Command as Descriptor;
         if (command == null) { return; }
         try
         {
@@ -1078,7 +1078,7 @@ internal sealed class CommandBindings
     private void OpenViewer_Executed(object s, ExecutedRoutedEventArgs e)
     {
         AppHost.OnExecutedCommand(s, e);
-        ToolCommand command = e.Command as ToolCommand;
+        Descriptor command = e.Command as Descriptor;
         if (command == null) { return; }
         // The viewer command toggles a single shared viewer instead of creating a window; the
         // other viewer commands create a new window each time.
@@ -1195,7 +1195,7 @@ internal sealed class CommandBindings
     }
     private void OpenToolWindow_Executed(object s, ExecutedRoutedEventArgs e)
     {
-        // This forwards the routed args unchanged, so the Probe commands must also be ToolCommand
+        // This forwards the routed args unchanged, so the Probe commands must also be tool Descriptor
         // instances, or they are ignored.
         OpenTool_Executed(s, e);
     }

@@ -3,22 +3,22 @@ using App.Views;
 
 public sealed class ControlBinding : IEquatable<ControlBinding>, IComparable {
     readonly ControlGroup key;
-    readonly BindingScope scope;
-    public ControlBinding(ControlGroup key, BindingScope scope) {
+    readonly dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd scope;
+    public ControlBinding(ControlGroup key, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd scope) {
         this.key = key;
         this.scope = scope;
     }
-    public static readonly ControlBinding Unset = new ControlBinding((ControlGroup)(-1), BindingScope.Any);
+    public static readonly ControlBinding Unset = new ControlBinding((ControlGroup)(-1), dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Any);
     public ControlGroup Key() {
         return key;
     }
-    public BindingScope Scope() {
+    public dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd Scope() {
         return scope;
     }
     public string Describe() {
         return Key().ToString() + CacheDecoder.LookupString(1405701916) + Scope().ToString();
     }
-    public bool IsNeutral() => Key().IsEmpty() || Scope() == BindingScope.Neutral;
+    public bool IsNeutral() => Key().IsEmpty() || Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Neutral;
     /// <summary>
     /// A null binding counts as invalid.
     /// </summary>

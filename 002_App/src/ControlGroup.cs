@@ -12,6 +12,10 @@ public struct ControlGroup
     /// </summary>
     public Boolean HasValue() { return _value > -1; }
     public Boolean IsEmpty() { return !HasValue(); }
+    /// <summary>
+    /// A control outside any group takes no part in the flag exchange, so it is always required.
+    /// </summary>
+    public Boolean IsRequired() { return IsEmpty(); }
     public static ControlGroup GetNone() { return _NULL; }
     public override int GetHashCode()
     {

@@ -552,12 +552,12 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
         SetCellText(column, row, GetContext().Format(value));
     }
 
-    public void SetAnnotation(CellRange2 range, CellAnnotation annotation)
+    public void SetAnnotation(CellRange2 range, CellBinding annotation)
     {
         engine.Bind(range, annotation);
     }
 
-    public void SetAnnotation(IntValue column, RowIndex row, CellAnnotation annotation)
+    public void SetAnnotation(IntValue column, RowIndex row, CellBinding annotation)
     {
         CellRange2 range = new CellRange2(column, row);
         SetAnnotation(range, annotation);

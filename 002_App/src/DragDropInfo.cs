@@ -3,7 +3,7 @@ using System.Windows;
 #pragma warning disable CS1591
 public sealed partial class DragDropInfo : ElementHolder
 {
-    private DropTarget myTarget;
+    private IDragDropHandler myTarget;
     private ControlGroup myHost;
     private BindingMode myEffects;
 
@@ -14,12 +14,12 @@ public sealed partial class DragDropInfo : ElementHolder
     }
 
     #region Setter/Getter funkce
-    public DropTarget GetTarget()
+    public IDragDropHandler GetTarget()
     {
         return myTarget;
     }
 
-    public void SetTarget(DropTarget target)
+    public void SetTarget(IDragDropHandler target)
     {
         myTarget = target;
     }

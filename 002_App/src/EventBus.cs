@@ -133,6 +133,30 @@ internal static class EventBus
     }
 
     /// <summary>
+    /// Drops every subscription of every channel at shutdown; pending debounce timers are stopped
+    /// so that no delivery comes after it.
+    /// </summary>
+    public static void Clear()
+    {
+        foreach (EventChannel channel in s_channels)
+        {
+            if (channel != null)
+            {
+                foreach (DataChangeNotifier notifier in channel.GetSubscribers())
+                {
+                    if (notifier.GetTimer() != null)
+                    {
+                        notifier.GetTimer().Enabled = false;
+                        notifier.GetTimer().Dispose();
+                        notifier.SetTimer(null);
+                    }
+                }
+                channel.GetSubscribers().Clear();
+            }
+        }
+    }
+
+    /// <summary>
     /// Returns true when no subscription is left. Tag and state are counted separately, so one
     /// subscription can count twice. Only the last owner found is logged.
     /// </summary>

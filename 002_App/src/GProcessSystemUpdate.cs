@@ -363,11 +363,11 @@ internal static class ProjectFileIo
 	internal static GPathName ChooseCalculationFile()
 	{
 		FileOpenTool dialog = new FileOpenTool(DialogBase.DialogKind.CalculationFile);
-		dialog.kms(ErrorMessages.npq());
+		dialog.SetTitle(ErrorMessages.npq());
 		if (!dialog.ShowOpenDialog(new CodeGroup(CreateDefaultItems()), null))
 			return null;
 
-		return dialog.kmt();
+		return dialog.GetFileName();
 	}
 
 	internal static bool SaveProject(AdjustmentRunner2 runner, GPathName path)
@@ -380,11 +380,11 @@ internal static class ProjectFileIo
 		if (!GPathCommonBase.aokc(path))
 		{
 			FileOpenTool dialog = new FileOpenTool(DialogBase.DialogKind.CalculationFile);
-			dialog.kms(ErrorMessages.npp());
+			dialog.SetTitle(ErrorMessages.npp());
 			if (!dialog.ShowOpenDialog(new CodeGroup(CreateDefaultItems()), null))
 				return false;
 
-			path = dialog.kmt();
+			path = dialog.GetFileName();
 		}
 
 		// The network is cleared only after a path has been settled on, so cancelling leaves the
@@ -475,11 +475,11 @@ internal static class ProjectFileIo
 		if (!GPathCommonBase.aokc(path))
 		{
 			SaveDialogHandler popek = new SaveDialogHandler(DialogBase.DialogKind.CalculationFile);
-			popek.kms(ErrorMessages.npr());
+			popek.SetTitle(ErrorMessages.npr());
 			if (!popek.SaveFile(new ContentDocument(CreateDefaultItems())))
 				return false;
 
-			path = popek.kmt();
+			path = popek.GetFileName();
 			if (!PathUtil.CanCreateFile(path, FileHandle.AccessKind.Write))
 				return false;
 		}

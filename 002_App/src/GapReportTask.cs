@@ -149,4 +149,24 @@ public sealed partial class GapReportTask : SourceSearchBase
         GapEnd = 4,
         GapSize = 5,
     }
+
+    /// <summary>
+    /// Parts of the report: ranges of consecutive numbers and gaps between them. The options window
+    /// sets them under the names of its two check boxes, Control1 and Control2.
+    /// </summary>
+    [System.Flags]
+    public enum ReportMode
+    {
+        None = 0,
+        Ranges = 1,
+        Gaps = 2,
+        Control1 = Ranges,
+        Control2 = Gaps,
+    }
+
+    private enum RangeKind
+    {
+        Points,
+        Gap,
+    }
 }

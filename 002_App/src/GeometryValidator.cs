@@ -366,7 +366,7 @@ public static class GeometryValidator
 
         bool changed = false;
 
-        if (state.GetCurrent() == WeightRange.Priority.Second)
+        if (state.GetCurrent() == WeightRange.RangeKind.Second)
         {
             primary = second;
             secondary = first;

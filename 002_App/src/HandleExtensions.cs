@@ -10,7 +10,7 @@ public static class HandleExtensions
     /// </summary>
     /// <param name="window">The window.</param>
     /// <returns>True, if it is.</returns>
-    public static bool IsAvailable(this WindowRef window)
+    public static bool IsAvailable(this IWindowHandleHolder window)
     {
         return FileOps.IsValidHandle(window.GetHandle());
     }
@@ -20,7 +20,7 @@ public static class HandleExtensions
     /// </summary>
     /// <param name="window">The window.</param>
     /// <returns>The text.</returns>
-    public static string ReadFullText(this WindowRef window)
+    public static string ReadFullText(this IWindowHandleHolder window)
     {
         // The buffer doubles each pass, giving 255, 510, 1020 and so on until the text fits.
         int capacity = 255;
@@ -42,7 +42,7 @@ public static class HandleExtensions
     /// </summary>
     /// <param name="window">The window.</param>
     /// <returns>The text, or empty string.</returns>
-    public static string ReadText(this WindowRef window)
+    public static string ReadText(this IWindowHandleHolder window)
     {
         int length = FileOps.GetTextLength(window.GetHandle());
         if (length > 0)

@@ -3,7 +3,7 @@ using System.Text;
 using Zalsatra.Core.Data.DataSource;
 using Zalsatra.Core.BaseTypes;
 
-internal sealed class HeightPointFormatter : PromptObject, IPointValidator
+internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
 {
     public HeightPointFormatter()
        : base() { }

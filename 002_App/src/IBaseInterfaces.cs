@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Io;
 using Zalsatra.Core.Data.DataSource;
-using Zalsatra.Core.Daemons.Watchdog;
+using static Zalsatra.Core.Daemons.Watchdog;
 
 /// <summary>
 /// Exposes its items through IValueProvider rather than IEnumerator.

@@ -21,9 +21,9 @@ public interface IKeyedItem : IComparable {
     /// <summary>
     /// Matching is done by point id, with match options.
     /// </summary>
-    bool Matches(IKeyedItem other, GPntId.MatchOptions options);
+    bool Matches(IKeyedItem other, GPntId.PointMatcher options);
     bool IsSpecial();
     int GetRank();
-    GPntId.PointStatus GetStatus();
+    GPntId.IdStatus GetStatus();
     GZoneNumber GetZpmzNo();
 }

@@ -1,4 +1,4 @@
-public interface IValidatable {
+public partial interface IValidatable {
     /// <summary>
     /// Reports whether the object is valid.
     /// </summary>

@@ -241,9 +241,9 @@ public sealed class SurveyTable
                 if (!string.IsNullOrEmpty(name))
                     returnItem.SetText(name);
 
-                // Sets the loop position past the group. The for-loop's own increment then applies
-                // on top of this.
-                i = last + 1;
+                // Sets the loop position to the group's last cell; the for-loop's own increment then
+                // moves on to the cell after the group.
+                i = last;
             }
             // Resets Deep on the visited cell, so a second call does not merge the same group
             // again.

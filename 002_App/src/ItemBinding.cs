@@ -64,4 +64,14 @@ public partial class ItemBinding
     {
         m_isActive = value;
     }
+
+    /// <summary>
+    /// Kind of point that an item is bound to.
+    /// </summary>
+    public enum PointKind
+    {
+        Default = 0,
+        Point,
+        Calculated
+    }
 }

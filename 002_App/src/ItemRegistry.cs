@@ -57,7 +57,7 @@ internal static class ItemRegistry
     {
         GetItems().RemoveAll(x => x.GetStatus() == candidate.GetStatus());
         GetItems().Add(candidate);
-        EventBus.Publish(NotificationKind.ReportListChanged, null);
+        EventBus.Raise(NotificationKind.ReportListChanged, null);
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ internal static class ItemRegistry
             }
             // Publishes even after Upsert has published, so the upsert path sends the notification
             // twice.
-            EventBus.Publish(NotificationKind.ReportListChanged, null);
+            EventBus.Raise(NotificationKind.ReportListChanged, null);
         }
     }
 
@@ -96,7 +96,7 @@ internal static class ItemRegistry
         if (item != null)
         {
             GetItems().Remove(item);
-            EventBus.Publish(NotificationKind.ReportListChanged, null);
+            EventBus.Raise(NotificationKind.ReportListChanged, null);
         }
     }
 

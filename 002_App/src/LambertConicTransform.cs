@@ -280,4 +280,22 @@ public sealed partial class LambertConicTransform : DrawingElement
       _flags = flags;
     }
   }
+
+  /// <summary>
+  /// Steps of the computation and parts of a transform that a caller asks for.
+  /// </summary>
+  [Flags]
+  public enum ProjectionFlags
+  {
+    None = 0,
+    Origin = 1,
+    Delta = 2,
+    All = Origin | Delta,
+    Rotation = 4,
+    Scale = 8,
+    BaseCurve = 16,
+    ReductionCurve = 32,
+    Height = 64,
+    Position = 128,
+  }
 }

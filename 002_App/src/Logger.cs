@@ -242,7 +242,7 @@ internal static class Logger
 		dmcm.SetWarnings(AppLogs());
 		dmcm.SetNotes(LogUs());
 		var n = dmcm;
-		ServiceLocator2.GetProvider().Submit(n, GlobalState.Instance);
+		ServiceLocator2.GetProvider().HandleRecord(n, GlobalState.Instance);
 		TraceCaller(LogLevel2.VeryHigh, text2, r, t);
 		if ((x & LogOptions.Silent) == LogOptions.None)
 		{

@@ -551,7 +551,7 @@ public abstract partial class SelectionFilter : SourceSearchBase
 
     // Selects within the loops use NoNotify, so this single notification is sent after every path,
     // even when the path returned false.
-    EventBus.Publish(NotificationKind.DataSourceSelectionChanged, GetPrimarySource());
+    EventBus.Raise(NotificationKind.DataSourceSelectionChanged, GetPrimarySource());
     return result;
   }
 }

@@ -8,11 +8,11 @@ using System.Windows.Input;
 /// </summary>
 public static class ParameterUtils
 {
-    static void SetEnable(ColumnDefinition3[] cols, FieldType type, bool enable)
+    static void SetEnable(ColumnDefinition3[] cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd type, bool enable)
     {
         // Only the first column bound to the field is touched; if no column has that field, the
         // call does nothing.
-        var col = cols.FirstOrDefault(l => l.GetBinding().GetField() == type);
+        var col = cols.FirstOrDefault(l => l.GetBinding().Scope() == type);
         if (col != null)
         {
             // A column whose group is required stays enabled even when its flag is clear, so flags
@@ -29,45 +29,45 @@ public static class ParameterUtils
     {
         var cols = items.GetItems();
 
-        SetEnable(cols, FieldType.Prefix, (colCode & ParameterFlags.Prefix) != 0);
-        SetEnable(cols, FieldType.Num, (colCode & ParameterFlags.Num) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, (colCode & ParameterFlags.Prefix) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, (colCode & ParameterFlags.Num) != 0);
 
-        SetEnable(cols, FieldType.X, (colCode & ParameterFlags.X) != 0);
-        SetEnable(cols, FieldType.Y, (colCode & ParameterFlags.Y) != 0);
-        SetEnable(cols, FieldType.Z, (colCode & ParameterFlags.Z) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X, (colCode & ParameterFlags.X) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y, (colCode & ParameterFlags.Y) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, (colCode & ParameterFlags.Z) != 0);
 
-        SetEnable(cols, FieldType.Code, (colCode & ParameterFlags.Code) != 0);
-        SetEnable(cols, FieldType.Type, (colCode & ParameterFlags.Type) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code, (colCode & ParameterFlags.Code) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Type, (colCode & ParameterFlags.Type) != 0);
 
-        SetEnable(cols, FieldType.Prec, (colCode & ParameterFlags.Prec) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec, (colCode & ParameterFlags.Prec) != 0);
 
-        SetEnable(cols, FieldType.Origin, (colCode & ParameterFlags.Origin) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Origin, (colCode & ParameterFlags.Origin) != 0);
 
-        SetEnable(cols, FieldType.HzAngle, (colCode & ParameterFlags.HzAngle) != 0);
-        SetEnable(cols, FieldType.ZAngle, (colCode & ParameterFlags.ZAngle) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngle, (colCode & ParameterFlags.HzAngle) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngle, (colCode & ParameterFlags.ZAngle) != 0);
 
-        SetEnable(cols, FieldType.Dist, (colCode & ParameterFlags.Dist) != 0);
-        SetEnable(cols, FieldType.HeightDifference, (colCode & ParameterFlags.HeighDiff) != 0);
-        SetEnable(cols, FieldType.SignalHeight, (colCode & ParameterFlags.SignalHeight) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, (colCode & ParameterFlags.Dist) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, (colCode & ParameterFlags.HeighDiff) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.SignalHeight, (colCode & ParameterFlags.SignalHeight) != 0);
 
         // OffsetRad follows the Y flag and OffsetPerp follows the X flag, so these offset columns
         // switch together with the coordinate columns.
-        SetEnable(cols, FieldType.OffsetRad, (colCode & ParameterFlags.Y) != 0);
-        SetEnable(cols, FieldType.OffsetPerp, (colCode & ParameterFlags.X) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad, (colCode & ParameterFlags.Y) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetPerp, (colCode & ParameterFlags.X) != 0);
 
         //livellazione
-        SetEnable(cols, FieldType.LevellingBack, (colCode & ParameterFlags.LevellingBack) != 0);
-        SetEnable(cols, FieldType.LevellingFwd, (colCode & ParameterFlags.LevellingFwd) != 0);
-        SetEnable(cols, FieldType.LevellingSide, (colCode & ParameterFlags.LevellingSide) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingBack, (colCode & ParameterFlags.LevellingBack) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingFwd, (colCode & ParameterFlags.LevellingFwd) != 0);
+        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingSide, (colCode & ParameterFlags.LevellingSide) != 0);
     }
 
     /// <summary>
     /// Sets or clears the flag from the column's Enabled bit. A missing column leaves the flag as
     /// it already is, so it stays clear when starting from Null.
     /// </summary>
-    static void GetEnabled(ColumnDefinition3[] cols, FieldType type, ParameterFlags flag, ref ParameterFlags colCode)
+    static void GetEnabled(ColumnDefinition3[] cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd type, ParameterFlags flag, ref ParameterFlags colCode)
     {
-        var col = cols.FirstOrDefault(l => l.GetBinding().GetField() == type);
+        var col = cols.FirstOrDefault(l => l.GetBinding().Scope() == type);
         if (col != null)
         {
             if ((col.GetKind() & ColumnDefinition3.ColumnKind.Enabled) != 0)
@@ -86,35 +86,35 @@ public static class ParameterUtils
         var colCode = ParameterFlags.Null;
         var cols = items.GetItems();
 
-        GetEnabled(cols, FieldType.Prefix, ParameterFlags.Prefix, ref colCode);
-        GetEnabled(cols, FieldType.Num, ParameterFlags.Num, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, ParameterFlags.Prefix, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, ParameterFlags.Num, ref colCode);
 
-        GetEnabled(cols, FieldType.X, ParameterFlags.X, ref colCode);
-        GetEnabled(cols, FieldType.Y, ParameterFlags.Y, ref colCode);
-        GetEnabled(cols, FieldType.Z, ParameterFlags.Z, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X, ParameterFlags.X, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y, ParameterFlags.Y, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, ParameterFlags.Z, ref colCode);
 
-        GetEnabled(cols, FieldType.Code, ParameterFlags.Code, ref colCode);
-        GetEnabled(cols, FieldType.Type, ParameterFlags.Type, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code, ParameterFlags.Code, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Type, ParameterFlags.Type, ref colCode);
 
-        GetEnabled(cols, FieldType.Prec, ParameterFlags.Prec, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec, ParameterFlags.Prec, ref colCode);
 
-        GetEnabled(cols, FieldType.Origin, ParameterFlags.Origin, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Origin, ParameterFlags.Origin, ref colCode);
 
-        GetEnabled(cols, FieldType.HzAngle, ParameterFlags.HzAngle, ref colCode);
-        GetEnabled(cols, FieldType.ZAngle, ParameterFlags.ZAngle, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngle, ParameterFlags.HzAngle, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngle, ParameterFlags.ZAngle, ref colCode);
 
-        GetEnabled(cols, FieldType.Dist, ParameterFlags.Dist, ref colCode);
-        GetEnabled(cols, FieldType.HeightDifference, ParameterFlags.HeighDiff, ref colCode);
-        GetEnabled(cols, FieldType.SignalHeight, ParameterFlags.SignalHeight, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, ParameterFlags.Dist, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, ParameterFlags.HeighDiff, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.SignalHeight, ParameterFlags.SignalHeight, ref colCode);
 
         // OffsetRad writes into the Y flag after the Y column was read, so its state overrides
         // Y's. OffsetPerp is not read back, so X depends on the X column alone.
-        GetEnabled(cols, FieldType.OffsetRad, ParameterFlags.Y, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad, ParameterFlags.Y, ref colCode);
 
         //livellazione
-        GetEnabled(cols, FieldType.LevellingBack, ParameterFlags.LevellingBack, ref colCode);
-        GetEnabled(cols, FieldType.LevellingFwd, ParameterFlags.LevellingFwd, ref colCode);
-        GetEnabled(cols, FieldType.LevellingSide, ParameterFlags.LevellingSide, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingBack, ParameterFlags.LevellingBack, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingFwd, ParameterFlags.LevellingFwd, ref colCode);
+        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingSide, ParameterFlags.LevellingSide, ref colCode);
 
         return colCode;
     }
@@ -202,7 +202,7 @@ public static class ParameterUtils
         {
             // Columns in the None group take no part in flag exchange.
             if (col.Group == ControlGroup.GetNone()) continue;
-            toAsk.SetFlag(col.Group, col.GetBinding().GetField(), (col.GetKind() & ColumnDefinition3.ColumnKind.Enabled) != 0);
+            toAsk.SetFlag(col.Group, col.GetBinding().Scope(), (col.GetKind() & ColumnDefinition3.ColumnKind.Enabled) != 0);
         }
     }
 
@@ -211,7 +211,7 @@ public static class ParameterUtils
         foreach (var col in items.GetItems())
         {
             if (col.Group == ControlGroup.GetNone()) continue;
-            if (toAsk.GetFlag(col.Group, col.GetBinding().GetField()))
+            if (toAsk.GetFlag(col.Group, col.GetBinding().Scope()))
             {
                 col.SetKind(col.GetKind() | ColumnDefinition3.ColumnKind.Enabled);
             }

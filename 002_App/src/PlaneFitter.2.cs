@@ -110,4 +110,58 @@ internal sealed partial class PlaneFitter
         Distance = 5,
         Comments = 6,
     }
+
+    /// <summary>
+    /// Result of a fit or of a projection step.
+    /// </summary>
+    internal enum FitStatus
+    {
+        Success,
+        NotEnoughPoints,
+        InvalidInput,
+        NoSolution,
+        DegeneratePlane,
+        CalculationError,
+    }
+
+    /// <summary>
+    /// Kind of plane sought: a general plane, a horizontal one or a vertical one.
+    /// </summary>
+    internal enum FitMethod
+    {
+        Standard,
+        Horizontal,
+        Vertical,
+        Weighted,
+        Robust,
+    }
+
+    /// <summary>
+    /// How the points are carried onto the plane.
+    /// </summary>
+    internal enum ProjectionMode
+    {
+        None,
+        Perpendicular,
+        Vertical,
+        InPlane,
+        InPlaneWithDistance,
+        Default,
+        Horizontal,
+        Inclined,
+        VerticalX,
+        VerticalY,
+    }
+
+    /// <summary>
+    /// Shift of the distances to the plane: none, or by their minimum or maximum.
+    /// </summary>
+    internal enum ShiftMode
+    {
+        None,
+        Minimum,
+        Maximum,
+        ToCentroid,
+        ToOrigin,
+    }
 }

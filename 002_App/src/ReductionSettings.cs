@@ -190,4 +190,19 @@ public sealed partial class ReductionSettings : global::ConfigurableItem
 			return coordinate;
 		}
 	}
+
+	/// <summary>
+	/// How coordinates are reduced: not at all, by constants, by turning clockwise or
+	/// counter-clockwise, or otherwise.
+	/// </summary>
+	public enum ReductionMode
+	{
+		None,
+		Constant,
+		CW,
+		CCW,
+		Other,
+		Unlimited,
+		update,
+	}
 }

@@ -34,14 +34,14 @@ public static class ReportManager
 				// existing one.
 				window = new ReportManagerWindow();
 				window.Show();
-				EventBus.Publish(NotificationKind.ReportManagerWindowChanged, null);
+				EventBus.Raise(NotificationKind.ReportManagerWindowChanged, null);
 			}
 		}
 		else
 		{
 			window?.Close();
 			// The change notification is published even when no window was open to close.
-			EventBus.Publish(NotificationKind.ReportManagerWindowChanged, null);
+			EventBus.Raise(NotificationKind.ReportManagerWindowChanged, null);
 		}
 
 		// Returns null when closing, or when opening found no window and creation failed.

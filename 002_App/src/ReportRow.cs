@@ -13,7 +13,7 @@ internal sealed class ReportRow
     /// cadastre and parcel numbers instead. In both branches the suffix and prefix share one
     /// looked-up string, and the kind uses the other.
     /// </summary>
-    public ReportRow(ProjectScope scope, IKeyedItem item, ProjectManager manager, PointRecorder recorder)
+    public ReportRow(PointContext scope, IKeyedItem item, ProjectManager manager, PointRecorder recorder)
     {
         Identifier = manager.Formatter.FormatNumber(item.GetNumber());
         if (item.IsSpecial())

@@ -52,11 +52,11 @@ public sealed class SaveDialogHandler : DialogBase
         using (SaveFileDialog dialog = new SaveFileDialog())
         {
             // The file name comes from the current file data; it is null when there is none.
-            dialog.FileName = this.kmt()?.aojy();
+            dialog.FileName = this.GetFileName()?.aojy();
             // The overwrite prompt is turned off, so an existing file is chosen without asking.
             dialog.OverwritePrompt = false;
 
-            this.knd(dialog);
+            this.PrepareDialog(dialog);
 
             StringBuilder filter = new StringBuilder();
 
@@ -91,18 +91,18 @@ public sealed class SaveDialogHandler : DialogBase
                 dialog.FilterIndex = selectedIndex + 1;
             }
 
-            bool result = this.kne(dialog);
+            bool result = this.RunDialog(dialog);
 
             // The file and format index are written back only on OK. selectedFormat is set only
             // when the index is within the entries.
             if (result && document != null)
             {
-                document.kye(this.kmt());
-                document.kxz(this.kmz());
+                document.kye(this.GetFileName());
+                document.kxz(this.GetFilterIndex());
 
-                if (this.kmz() >= 0 && this.kmz() < document.kxu().GetEntries().Count)
+                if (this.GetFilterIndex() >= 0 && this.GetFilterIndex() < document.kxu().GetEntries().Count)
                 {
-                    this.selectedFormat = document.kxu().GetEntries()[this.kmz()];
+                    this.selectedFormat = document.kxu().GetEntries()[this.GetFilterIndex()];
                 }
             }
 

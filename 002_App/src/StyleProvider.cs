@@ -1,19 +1,40 @@
 using System.Windows;
 
+/// <summary>
+/// Looks up a named style in the resources that an element sees (its own, its parents', the
+/// application's).
+/// </summary>
 public static class StyleProvider
 {
-	/// <summary>
-	/// Returns null instead of throwing when the key is missing or the resource is not a Style.
-	/// </summary>
-	public static Style TryFindStyle(FrameworkElement element, string key)
-	{
-		try
-		{
-			return (Style)element.FindResource(key);
-		}
-		catch
-		{
-			return null;
-		}
-	}
+    /// <summary>
+    /// The style under the key; a missing key throws (ResourceReferenceKeyNotFoundException).
+    /// </summary>
+    public static Style FindStyle(FrameworkElement element, string key)
+    {
+        return (Style)element.FindResource(key);
+    }
+
+    /// <summary>
+    /// The style under the key, or null when no resource has that key.
+    /// </summary>
+    public static Style TryFindStyle(FrameworkElement element, string key)
+    {
+        return element.TryFindResource(key) as Style;
+    }
+
+    // Names the views of other versions give to FindStyle.
+    public static Style GetStyle(FrameworkElement element, string key)
+    {
+        return FindStyle(element, key);
+    }
+
+    public static Style scz(FrameworkElement element, string key)
+    {
+        return FindStyle(element, key);
+    }
+
+    public static Style aaus(FrameworkElement element, string key)
+    {
+        return FindStyle(element, key);
+    }
 }

@@ -1033,4 +1033,17 @@ public static partial class ValidationRules
 		}
 		return true;
 	}
+
+	/// <summary>
+	/// Which checks an angle check at a point adds besides the angle itself.
+	/// </summary>
+	[Flags]
+	public enum CheckOptions
+	{
+		None = 0,
+		Distance = 1,
+		Line = 2,
+		NewSuccesive = 4,
+		Standard = Distance | Line
+	}
 }

@@ -101,4 +101,26 @@ public sealed partial class WeightRange
 		SetMaxIndex(-1);
 		SetMaxBound(BoundKind.None);
 	}
+
+	/// <summary>
+	/// How a bound of the range treats the weight: none, a lower or upper limit, a replaced or a
+	/// weighted value.
+	/// </summary>
+	public enum BoundKind
+	{
+		None,
+		Lower,
+		Upper,
+		Replace,
+		Weighted,
+	}
+
+	/// <summary>
+	/// Which of the two ranges of a point group is current.
+	/// </summary>
+	public enum RangeKind
+	{
+		First,
+		Second,
+	}
 }

@@ -616,7 +616,7 @@ internal sealed class InvalidInputException : ArgumentException
   }
 }
 
-public sealed class PathName : PathBase
+public sealed class PathName : Zalsatra.Core.Io.GPathCommonBase
 {
   public PathName()
   {

@@ -1208,6 +1208,29 @@ public sealed class ResourceStrings8
 
 public partial class BuildNode : KeyBinding2
 {
+    /// <summary>
+    /// The kind of control event a node stands for.
+    /// </summary>
+    public enum NodeKind
+    {
+        None,
+        Accept,
+        Activated,
+        Button,
+        ButtonClick,
+        CheckChanged,
+        Cleared,
+        ComboBox,
+        DataSource,
+        DoubleClick,
+        ItemChecked,
+        List,
+        Number,
+        Updated,
+        Validate,
+        ValueChanged,
+    }
+
     private object tag;
     private ControlBinding source;
     private ControlGroup target;

@@ -6,7 +6,7 @@ using System.Printing;
 using System.Windows.Xps;
 
 namespace Views { 
-    public sealed partial class MainWindow5 : ViewBase
+    public sealed partial class MainWindow5 : App.Views.ViewBase
     {
         /// <summary>
         /// Sealed and adds no members; all behaviour comes from the shared ViewBase.

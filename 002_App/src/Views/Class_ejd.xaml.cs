@@ -6,7 +6,7 @@ using System.Windows.Media.Effects;
 
 namespace Views
 {
-    public sealed partial class CodeEditorWindow : ViewBase
+    public sealed partial class CodeEditorWindow : App.Views.ViewBase
     {
         public CodeEditorWindow()
         {

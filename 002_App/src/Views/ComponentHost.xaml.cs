@@ -1,6 +1,6 @@
 namespace Views
 {
-    public sealed partial class ComponentHost : ViewBase
+    public sealed partial class ComponentHost : App.Views.ViewBase
 	{
 		/// <summary>
 		/// Loads the XAML, which declares no named elements or handlers.

@@ -6,7 +6,7 @@ namespace Views
     /// <summary>
     /// Interaction logic for ContentView.xaml
     /// </summary>
-    public sealed partial class ContentView : ViewBase
+    public sealed partial class ContentView : App.Views.ViewBase
     {
         public ContentView()
         {

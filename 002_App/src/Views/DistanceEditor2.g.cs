@@ -3,7 +3,7 @@ using Zalsatra.Core.BaseTypes;
 
 namespace Views {
 
-    public sealed partial class DistanceEditor2 : ViewBase {
+    public sealed partial class DistanceEditor2 : App.Views.ViewBase {
 
         private GDistance distance;
 

@@ -3,7 +3,7 @@ namespace Views;
 /// <summary>
 /// Interakční logika pro InputBoxView.xaml
 /// </summary>
-public sealed partial class InputBoxView : ViewBase {
+public sealed partial class InputBoxView : App.Views.ViewBase {
     public InputBoxView() {
         // The style key is resolved at runtime, so a key that is not found leaves the box with
         // whatever style FindStyle returns for a miss.
@@ -11,7 +11,7 @@ public sealed partial class InputBoxView : ViewBase {
         InputBox.Style = StyleProvider.FindStyle(this, StringLookup.Get(-1417873204));
     }
 
-    public override void SetDisplayText(string text) {
+    public override void SetText(string text) {
         InputBox.Text = text;
     }
 }

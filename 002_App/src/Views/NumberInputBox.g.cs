@@ -4,7 +4,7 @@ using Zalsatra.Core.BaseTypes;
 
 namespace Views {
 
-    public sealed partial class NumberInputBox : ViewBase {
+    public sealed partial class NumberInputBox : App.Views.ViewBase {
 
         internal DialogFocusCallback FocusCallback;
 

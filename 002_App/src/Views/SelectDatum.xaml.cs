@@ -1,6 +1,6 @@
 namespace Views
 	{
-	public sealed partial class TextEntryPage : ViewBase
+	public sealed partial class TextEntryPage : App.Views.ViewBase
 		{
 		public TextEntryPage
 			()

@@ -1,6 +1,6 @@
 namespace Views
 {
-    public sealed partial class MainWindow6 : ViewBase
+    public sealed partial class MainWindow6 : App.Views.DialogWindowBase
     {
         /// <summary>
         /// Sealed, so no view can derive from this window.

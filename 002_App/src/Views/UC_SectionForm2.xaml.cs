@@ -2,7 +2,7 @@ using Zalsatra.Core.BaseTypes;
 
 namespace Views;
 
-public sealed partial class UC_SectionForm2 : ViewBase
+public sealed partial class UC_SectionForm2 : App.Views.ViewBase
 {
   private GDistance currentDistance;
   private FormatStyle distanceFormat = FormatterRegistry.GetDistanceStyle();

@@ -2,7 +2,7 @@ using System.Windows;
 
 namespace Views
 {
-    public sealed partial class HelpPage : ViewBase
+    public sealed partial class HelpPage : App.Views.ViewBase
     {
         /// <summary>
         /// This page has no logic of its own; everything comes from its markup.

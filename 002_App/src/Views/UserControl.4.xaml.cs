@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 namespace Views
 {
-    public sealed partial class ImageTogglePage : ViewBase
+    public sealed partial class ImageTogglePage : App.Views.ViewBase
     {
         private bool? toggleState;
 

@@ -15,7 +15,7 @@ namespace Views
     /// <summary>
     /// Interaction logic for XamlPage.xaml
     /// </summary>
-    public sealed partial class XamlPage : ViewBase
+    public sealed partial class XamlPage : App.Views.ViewBase
     {
         /// <summary>
         /// Sealed, so no subclass can extend this page; all behaviour comes from ViewBase and the

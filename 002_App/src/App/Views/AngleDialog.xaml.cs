@@ -220,7 +220,7 @@ namespace App.Views
                 // same section handed to the change tracker, so listeners see the new reduction
                 // before it is recorded.
                 AppHost.GetUserSettings().GetSection().SetReduction(calculator.Output.GetReductionLength(), calculator.Output.GetPreTopLength());
-                EventBus.Publish(NotificationKind.ReductionsChanged, null);
+                EventBus.Raise(NotificationKind.ReductionsChanged, null);
                 SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetSection(), null);
             }
 

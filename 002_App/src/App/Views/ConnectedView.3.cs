@@ -277,8 +277,8 @@ namespace App.Views
             // Runs only after every enabled handler has agreed to continue; a single refusal
             // returns Cancel before any settings are reset or notifications published.
             SettingsManager.ResetProfile();
-            EventBus.Publish(NotificationKind.ConfigurationChanged, null);
-            EventBus.Publish(NotificationKind.DisplayFormatsChanged, null);
+            EventBus.Raise(NotificationKind.ConfigurationChanged, null);
+            EventBus.Raise(NotificationKind.DisplayFormatsChanged, null);
             return ResultCode.Ok;
         }
         private sealed class SettingPair

@@ -8,7 +8,7 @@ using Zalsatra.Core.Settings;
 
 namespace App.Views
 {
-	public sealed partial class ConnectedView : OptionsPageBase
+	public sealed partial class ConnectedView
 	{
 		public ConnectedView()
 		{

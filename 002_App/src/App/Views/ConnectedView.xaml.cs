@@ -60,7 +60,7 @@ namespace App.Views
                 if (PrefixLength != GNumPrefix.GetLength() || NumberLength != GNum.GetLength()) {
                     GNumPrefix.SetLength(PrefixLength);
                     GNum.SetLength(NumberLength);
-                    EventBus.Publish(NotificationKind.MetadataChanged, null);
+                    EventBus.Raise(NotificationKind.MetadataChanged, null);
                 }
 
                 Stg.DisplayFlag1 = IsChecked(ControlIds.PageGroup202Control1);
@@ -130,7 +130,7 @@ namespace App.Views
 
                 // ReductionsChanged is published on every successful save, whether or not a
                 // reduction value changed.
-                EventBus.Publish(NotificationKind.ReductionsChanged, null);
+                EventBus.Raise(NotificationKind.ReductionsChanged, null);
                 // The settings are fetched again from the user settings here rather than reusing
                 // Stg.
                 SettingsManager.GetChangeTracker().Apply(AppHost.GetUserSettings().GetInstrumentSettings(), null);

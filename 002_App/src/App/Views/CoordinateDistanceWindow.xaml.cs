@@ -16,7 +16,7 @@ namespace App.Views
 
             #region ОПРЕДЕЛЕНИЕ ФОРМЫ ДИАЛОГА
 
-            iml(DistanceBindings.CoordsKey, GDataSource.DataContentsTypes.Coords, ContentMode.DataMode.Default);
+            iml(DistanceBindings.CoordsKey, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
 
             ige(jitterTool);
 

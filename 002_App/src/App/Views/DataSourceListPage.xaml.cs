@@ -33,7 +33,7 @@ namespace App.Views
         {
             return bindings;
         }
-        private static readonly BindingSet bindings = new BindingSet(new BindingEntry(ListBindings.GetListBoxBinding(), Catalog.vvs(), AttachedProperties.AttachMode.ekr), new BindingEntry(ListBindings.OkButtonBinding, Catalog.vvt(), AttachedProperties.AttachMode.ekr));
+        private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor(ListBindings.GetListBoxBinding(), Catalog.vvs(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(ListBindings.OkButtonBinding, Catalog.vvt(), ToolTipHelper.BindingMode.ekr));
 
         public ContentMode GetContext()
         {

@@ -97,7 +97,7 @@ namespace App.Views
 
             // Publishing the notice runs OnDataChanged on this view and every other subscriber.
             // That applies precision and code display before the first paint.
-            EventBus.Publish(NotificationKind.DisplayFormatsChanged, null);
+            EventBus.Raise(NotificationKind.DisplayFormatsChanged, null);
         }
 
         public GridViewer GetController()
@@ -416,7 +416,7 @@ namespace App.Views
                         }
                         transaction.IsDisposed();
 
-                        EventBus.Publish(NotificationKind.DataSourceContentsChanged, this.GetController().GetDataSource());
+                        EventBus.Raise(NotificationKind.DataSourceContentsChanged, this.GetController().GetDataSource());
                     }
                     finally
                     {
@@ -449,7 +449,7 @@ namespace App.Views
                         }
                         transaction.IsDisposed();
 
-                        EventBus.Publish(NotificationKind.DataSourceContentsChanged, this.GetController().GetDataSource());
+                        EventBus.Raise(NotificationKind.DataSourceContentsChanged, this.GetController().GetDataSource());
                     }
                     finally
                     {

@@ -12,7 +12,7 @@ namespace App.Views
             InitializeComponent();
 
             // Определение формы диалога
-            iml(FieldBindings.MeasClassKey, GDataSource.DataContentsTypes.MeasClass, ContentMode.DataMode.Default);
+            iml(FieldBindings.MeasClassKey, GDataSource.DataContentsTypes.MeasClass, ExportSourceInfo.BindingMode.Default);
         }
 
         #endregion XTOR
@@ -42,7 +42,7 @@ namespace App.Views
         }
 
         private static readonly BindingSet bindings = new BindingSet(
-            new BindingEntry(FieldBindings.Control1Binding, Catalog.vgk(), AttachedProperties.AttachMode.ekr), new BindingEntry(FieldBindings.Control2Binding, Catalog.vfz(), AttachedProperties.AttachMode.ekr), new BindingEntry(FieldBindings.Control3Binding, Catalog.vge(), AttachedProperties.AttachMode.ekr), new BindingEntry(FieldBindings.Control4Binding, Catalog.vgd(), AttachedProperties.AttachMode.ekr), new BindingEntry(FieldBindings.Control5Binding, Catalog.vgf(), AttachedProperties.AttachMode.ekr), new BindingEntry(FieldBindings.Control6Binding, Catalog.vgg(), AttachedProperties.AttachMode.ekr), new BindingEntry(FieldBindings.Button1Binding, Catalog.vga(), AttachedProperties.AttachMode.ekr), new BindingEntry(FieldBindings.Control1FlagBinding, Catalog.vfx(), AttachedProperties.AttachMode.ekr), new BindingEntry(FieldBindings.Control2FlagBinding, Catalog.vgc(), AttachedProperties.AttachMode.ekr), new BindingEntry(FieldBindings.OkButtonBinding, Catalog.vfy(), AttachedProperties.AttachMode.ekr))
+            new CommandDescriptor(FieldBindings.Control1Binding, Catalog.vgk(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control2Binding, Catalog.vfz(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control3Binding, Catalog.vge(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control4Binding, Catalog.vgd(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control5Binding, Catalog.vgf(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control6Binding, Catalog.vgg(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Button1Binding, Catalog.vga(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control1FlagBinding, Catalog.vfx(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control2FlagBinding, Catalog.vgc(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.OkButtonBinding, Catalog.vfy(), ToolTipHelper.BindingMode.ekr))
             .jvj(FieldBindings.MeasClassKey, Catalog.vgb());
 
         #endregion Properties

@@ -102,10 +102,10 @@ namespace App.Views {
             if (l == null)
                 return null;
 
-            // A binding is returned only when the group differs from ekp() and the type is not
+            // A binding is returned only when the group differs from GetNone() and the type is not
             // Any. Otherwise, or for null, the result is null.
             ControlGroup r = GetDialogGroup(l);
-            if (r != ControlGroup.ekp()) {
+            if (r != ControlGroup.GetNone()) {
                 DialogElementType n = GetDialogDataType(l);
                 if (n != DialogElementType.Any)
                     return new ControlBinding(r, n);
@@ -131,17 +131,17 @@ namespace App.Views {
         }
 
         internal static ControlGroup FindDialogGroup(object l) {
-            // If the argument is not a DependencyObject, ekp() is returned unchanged.
-            ControlGroup n = ControlGroup.ekp();
+            // If the argument is not a DependencyObject, GetNone() is returned unchanged.
+            ControlGroup n = ControlGroup.GetNone();
 
             DependencyObject o = l as DependencyObject;
 
             if (o != null) {
                 do {
                     n = GetDialogGroup(o);
-                    // The walk stops at the first group for which ekn() holds. If no visual
+                    // The walk stops at the first group for which HasValue() holds. If no visual
                     // ancestor has one, the group read from the last visited element is returned.
-                    if (n.ekn())
+                    if (n.HasValue())
                         return n;
 
                     o = VisualTreeHelper.GetParent(o);
@@ -162,9 +162,9 @@ namespace App.Views {
                 if (GetDialogDataType(n as T) != r)
                     continue;
 
-                // When eko() holds for the requested group, it acts as a wildcard and the group
+                // When IsEmpty() holds for the requested group, it acts as a wildcard and the group
                 // test is skipped.
-                if (GetDialogGroup(n as T) != m && !m.eko())
+                if (GetDialogGroup(n as T) != m && !m.IsEmpty())
                     continue;
 
                 yield return (T)n;
@@ -213,7 +213,7 @@ namespace App.Views {
         }
 
         /// <summary>
-        /// t carries the group of the nearest ancestor for which ekn() held, so an element without
+        /// t carries the group of the nearest ancestor for which HasValue() held, so an element without
         /// its own group can match through its container. The search is depth-first over the
         /// logical tree, and the first match wins.
         /// </summary>
@@ -226,7 +226,7 @@ namespace App.Views {
                 if (o != null) {
                     DialogElementType s = GetDialogDataType(o);
                     ControlGroup p = GetDialogGroup(o);
-                    if (p.ekn())
+                    if (p.HasValue())
                         t = p;
 
                     if (s == m) {
@@ -282,8 +282,8 @@ namespace App.Views {
                 DependencyObject o = n as DependencyObject;
                 if (o != null) {
                     if (GetDialogDataType(o) == r) {
-                        // As in FindDescendants, eko() on the requested group matches any group.
-                        if (GetDialogGroup(o) == m || m.eko())
+                        // As in FindDescendants, IsEmpty() on the requested group matches any group.
+                        if (GetDialogGroup(o) == m || m.IsEmpty())
                             return (FrameworkElement)n;
                     }
 

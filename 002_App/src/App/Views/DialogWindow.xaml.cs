@@ -9,7 +9,7 @@ namespace App.Views {
             lyd();
 
             // Make the inner button the default one so that it responds to the Return key
-            Button r = DialogHelper.FindDialogElement(this, DialogElementType.InnerControl, ControlGroup.ekp(), ControlGroup.ekp()) as Button;
+            Button r = DialogHelper.FindDialogElement(this, DialogElementType.InnerControl, ControlGroup.GetNone(), ControlGroup.GetNone()) as Button;
             // If no matching Button exists, no default button is set.
             if (r != null)
                 r.IsDefault = true;

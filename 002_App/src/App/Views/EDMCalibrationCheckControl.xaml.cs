@@ -12,7 +12,7 @@ namespace App.Views
         readonly string subDescription = "Description2";
         private readonly int pageCount = 2;
         private OrthogonalMeasureTask task = new OrthogonalMeasureTask();
-        private static readonly BindingSet bindings = new BindingSet(new BindingEntry[] { new BindingEntry(PageKeys.OptionControl, Catalog.OptionText(), AttachedProperties.AttachMode.None) }).Add(PageKeys.SourceKey, Catalog.SourceText()).Add(PageKeys.TargetKey, Catalog.TargetText());
+        private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[] { new CommandDescriptor(PageKeys.OptionControl, Catalog.OptionText(), ToolTipHelper.BindingMode.None) }).Add(PageKeys.SourceKey, Catalog.SourceText()).Add(PageKeys.TargetKey, Catalog.TargetText());
 
         public EDMCalibrationCheckControl()
         {
@@ -22,8 +22,8 @@ namespace App.Views
             this.AddChildControl(new ColumnLink(PageKeys.FirstPointKey, BindingMode.Entity));
             this.AddChildControl(new ColumnLink(PageKeys.SecondPointKey, BindingMode.Entity));
             this.AddChildControl(new ColumnLink(PageKeys.ResultPointKey, BindingMode.Entity));
-            AddParameterControl(PageKeys.SourceKey, GDataSource.DataContentsTypes.Coords, ContentMode.DataMode.Default);
-            AddParameterControl(PageKeys.TargetKey, GDataSource.DataContentsTypes.Orthogonal, ContentMode.DataMode.Default);
+            AddParameterControl(PageKeys.SourceKey, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+            AddParameterControl(PageKeys.TargetKey, GDataSource.DataContentsTypes.Orthogonal, ExportSourceInfo.BindingMode.Default);
         }
 
         public override string GetTitle()

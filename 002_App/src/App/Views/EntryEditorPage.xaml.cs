@@ -28,20 +28,20 @@ namespace App.Views
             adjustment = operations as AdjustmentDocument;
         }
 
-        private static readonly BindingSet bindings = new BindingSet(new BindingEntry[]
+        private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[]
         {
-            new BindingEntry(EntryEditorKeys.EditBinding, Catalog.ExportPathText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.AddButton, Catalog.ExportText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.RemoveButton, Catalog.SaveText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.EntryListBinding, Catalog.EntryListText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.IndexBinding, Catalog.EntryIndexText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.NameBinding, Catalog.EntryNameText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.PathBinding, Catalog.EntryPathText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.AddBinding, Catalog.AddText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.RemoveBinding, Catalog.RemoveText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.EntryNameField, Catalog.CodeNameText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.EntryPathField, Catalog.CodePathText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(EntryEditorKeys.EntryOffsetField, Catalog.CodeOffsetText(), AttachedProperties.AttachMode.None)
+            new CommandDescriptor(EntryEditorKeys.EditBinding, Catalog.ExportPathText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.AddButton, Catalog.ExportText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.RemoveButton, Catalog.SaveText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.EntryListBinding, Catalog.EntryListText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.IndexBinding, Catalog.EntryIndexText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.NameBinding, Catalog.EntryNameText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.PathBinding, Catalog.EntryPathText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.AddBinding, Catalog.AddText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.RemoveBinding, Catalog.RemoveText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.EntryNameField, Catalog.CodeNameText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.EntryPathField, Catalog.CodePathText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(EntryEditorKeys.EntryOffsetField, Catalog.CodeOffsetText(), ToolTipHelper.BindingMode.None)
         });
 
         public override string GetTitle()

@@ -17,7 +17,7 @@ namespace App.Views {
         public CoordinatesPage2()
         {
             InitializeComponent();
-            setSourceType(Controls2.CoordsSlot, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ContentMode.DataMode.DEFAULT);
+            setSourceType(Controls2.CoordsSlot, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
             setChecked(Controls2.Control1Flag, true);
             setChecked(Controls2.Control2Flag, true);
             setContentText(Controls2.Edit1Value, AppContext.GetSession().getCoordsSettings().value1.ToString());
@@ -62,12 +62,12 @@ namespace App.Views {
         }
 
         private static readonly BindingSet dependencyKeysHost_ = new BindingSet(
-            new BindingEntry[] {
-                new BindingEntry(Controls2.Control1Flag,   Catalog.checkBoxKind(),   AttachedProperties.AttachMode.USE_NONE),
-                new BindingEntry(Controls2.Edit1Value,     Catalog.editKind(),       AttachedProperties.AttachMode.USE_NONE),
-                new BindingEntry(Controls2.Control2Flag,   Catalog.checkBoxKind(),   AttachedProperties.AttachMode.USE_NONE),
-                new BindingEntry(Controls2.Edit2Value,     Catalog.editKind(),       AttachedProperties.AttachMode.USE_NONE),
-                new BindingEntry(Controls2.ProcessButton,  Catalog.buttonKind(),     AttachedProperties.AttachMode.USE_NONE),
+            new CommandDescriptor[] {
+                new CommandDescriptor(Controls2.Control1Flag,   Catalog.checkBoxKind(),   ToolTipHelper.BindingMode.USE_NONE),
+                new CommandDescriptor(Controls2.Edit1Value,     Catalog.editKind(),       ToolTipHelper.BindingMode.USE_NONE),
+                new CommandDescriptor(Controls2.Control2Flag,   Catalog.checkBoxKind(),   ToolTipHelper.BindingMode.USE_NONE),
+                new CommandDescriptor(Controls2.Edit2Value,     Catalog.editKind(),       ToolTipHelper.BindingMode.USE_NONE),
+                new CommandDescriptor(Controls2.ProcessButton,  Catalog.buttonKind(),     ToolTipHelper.BindingMode.USE_NONE),
             }
         ).withDefault(Controls2.CoordsSlot, Catalog.coordsKind());
 

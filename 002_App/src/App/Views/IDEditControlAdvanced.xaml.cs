@@ -30,7 +30,7 @@ namespace App.Views
         private static readonly ControlBinding fourthField = new ControlBinding(mainGroup, ControlNames.Edit5);
         private static readonly ControlBinding optionCheck = new ControlBinding(mainGroup, ControlNames.Button1);
         private static readonly ControlBinding projectPathField = new ControlBinding(projectGroup, ControlNames.Edit1);
-        private static readonly BindingSet commandBindings = new BindingSet(new BindingEntry[] { new BindingEntry(firstField, Catalog.FirstValueHint(), AttachedProperties.AttachMode.Self), new BindingEntry(secondField, Catalog.SecondValueHint(), AttachedProperties.AttachMode.Self), new BindingEntry(projectField, Catalog.ProjectHint(), AttachedProperties.AttachMode.Self), new BindingEntry(projectPathField, Catalog.ProjectPathHint(), AttachedProperties.AttachMode.Self), new BindingEntry(thirdField, Catalog.ThirdValueHint(), AttachedProperties.AttachMode.Self), new BindingEntry(fourthField, Catalog.FourthValueHint(), AttachedProperties.AttachMode.Self), new BindingEntry(optionCheck, Catalog.OptionHint(), AttachedProperties.AttachMode.Self) });
+        private static readonly BindingSet commandBindings = new BindingSet(new CommandDescriptor[] { new CommandDescriptor(firstField, Catalog.FirstValueHint(), ToolTipHelper.BindingMode.Self), new CommandDescriptor(secondField, Catalog.SecondValueHint(), ToolTipHelper.BindingMode.Self), new CommandDescriptor(projectField, Catalog.ProjectHint(), ToolTipHelper.BindingMode.Self), new CommandDescriptor(projectPathField, Catalog.ProjectPathHint(), ToolTipHelper.BindingMode.Self), new CommandDescriptor(thirdField, Catalog.ThirdValueHint(), ToolTipHelper.BindingMode.Self), new CommandDescriptor(fourthField, Catalog.FourthValueHint(), ToolTipHelper.BindingMode.Self), new CommandDescriptor(optionCheck, Catalog.OptionHint(), ToolTipHelper.BindingMode.Self) });
 
         [System.Runtime.CompilerServices.SpecialName]
         public override string GetPageSource()
@@ -192,7 +192,7 @@ namespace App.Views
             InitializeComponent();
             InputBox.Style = StyleResolver.TryFindStyle(this, ResourceLookup.LookupString(1405763493));
             BrowseButton.Style = StyleResolver.TryFindStyle(this, ResourceLookup.LookupString(1405757499));
-            AttachedProperties.Attach(this, Catalog.InputPageHint(), AttachedProperties.AttachMode.Children);
+            ToolTipHelper.SetToolTip(this, Catalog.InputPageHint(), ToolTipHelper.BindingMode.Children);
         }
 
         private void OnBrowseClick(object sender, RoutedEventArgs e)

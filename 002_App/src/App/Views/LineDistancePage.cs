@@ -39,11 +39,11 @@ namespace App.Views {
 			this.SetChecked(Keys.ConfirmBinding, new System.Nullable<bool>(true));
 		}
 		
-		private static readonly BindingSet bindings = new BindingSet(new BindingEntry[] {
-					new BindingEntry(Keys.PointListBinding, Catalog.PointListHint(), AttachedProperties.AttachMode.Default),
-					new BindingEntry(Keys.AutoSaveBinding, Catalog.AutoSaveHint(), AttachedProperties.AttachMode.Default),
-					new BindingEntry(Keys.ConfirmBinding, Catalog.ConfirmHint(), AttachedProperties.AttachMode.Default),
-					new BindingEntry(Keys.DistanceTextBinding, Catalog.DistanceHint(), AttachedProperties.AttachMode.Default)});
+		private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[] {
+					new CommandDescriptor(Keys.PointListBinding, Catalog.PointListHint(), ToolTipHelper.BindingMode.Default),
+					new CommandDescriptor(Keys.AutoSaveBinding, Catalog.AutoSaveHint(), ToolTipHelper.BindingMode.Default),
+					new CommandDescriptor(Keys.ConfirmBinding, Catalog.ConfirmHint(), ToolTipHelper.BindingMode.Default),
+					new CommandDescriptor(Keys.DistanceTextBinding, Catalog.DistanceHint(), ToolTipHelper.BindingMode.Default)});
 		
 		public override string PageName() {
 			return this.pageName;

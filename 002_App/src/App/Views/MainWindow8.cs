@@ -86,7 +86,7 @@ namespace App.Views
 			AppHost.SetActiveTool(new MessageCommand());
 			ItemUpdater.Initialize();
 			ClipboardHelper.Register();
-			EventBus.Publish(NotificationKind.MetadataChanged, null);
+			EventBus.Raise(NotificationKind.MetadataChanged, null);
 			ToleranceFactory.LoadDefaults();
 			Logger.WriteLog(CacheDecoder.LookupString(1405972575), null);
 

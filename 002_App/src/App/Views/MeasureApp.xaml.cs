@@ -8,18 +8,18 @@ namespace App.Views
 		{
 			// The language is fixed before any handler is attached, so startup and any error
 			// logging use the chosen language.
-			AppBootstrapper.Initialize(LanguageCode.Russian, this);
+			AppBootstrap.Initialize(StartupContext.Russian, this);
 			System.AppDomain.CurrentDomain.UnhandledException += new System.UnhandledExceptionEventHandler(OnUnhandledException);
 		}
 		
 		public void OnStartup(object sender, System.Windows.StartupEventArgs e)
 		{
-			AppBootstrapper.GetCurrent().HandleStartup(sender, e);
+			AppBootstrap.GetInstance().OnStartup(sender, e);
 		}
 		
 		private void OnAppExit(object sender, System.Windows.ExitEventArgs e)
 		{
-			AppBootstrapper.GetCurrent().HandleExit(sender, e);
+			AppBootstrap.GetInstance().OnExit(sender, e);
 		}
 		
 		/// <summary>

@@ -31,22 +31,22 @@ namespace App.Views
         private static bool orientationControl2 = false;
 
         // Store binding information for each field
-        private static readonly BindingSet bindings = new BindingSet(new BindingEntry[]
+        private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[]
             {
-                new BindingEntry(MeasurementProperties.DistBinding, Catalog.Distance(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.OffsetPerpBinding, Catalog.OffsetPerpendicular(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.OffsetRadBinding, Catalog.OffsetRadial(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.DateObservedBinding, Catalog.DateObserved(), AttachedProperties.AttachMode.Date),
-                new BindingEntry(MeasurementProperties.Control1Binding, Catalog.HorizontalDistance(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.Control2Binding, Catalog.ScaleCorrected(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.StationBinding, Catalog.Station(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.OrientationBinding, Catalog.Orientation(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.MeasuredPointBinding, Catalog.MeasuredPoint(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.AuxiliaryBinding, Catalog.Auxiliary(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.IndexCorrectedBinding, Catalog.IndexCorrected(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.AuxControl3Binding, Catalog.RefractionCorrected(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.OrientationControl1Binding, Catalog.CheckDistance(), AttachedProperties.AttachMode.Standard),
-                new BindingEntry(MeasurementProperties.OrientationControl2Binding, Catalog.ApplyScale(), AttachedProperties.AttachMode.Standard)
+                new CommandDescriptor(MeasurementProperties.DistBinding, Catalog.Distance(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.OffsetPerpBinding, Catalog.OffsetPerpendicular(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.OffsetRadBinding, Catalog.OffsetRadial(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.DateObservedBinding, Catalog.DateObserved(), ToolTipHelper.BindingMode.Date),
+                new CommandDescriptor(MeasurementProperties.Control1Binding, Catalog.HorizontalDistance(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.Control2Binding, Catalog.ScaleCorrected(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.StationBinding, Catalog.Station(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.OrientationBinding, Catalog.Orientation(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.MeasuredPointBinding, Catalog.MeasuredPoint(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.AuxiliaryBinding, Catalog.Auxiliary(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.IndexCorrectedBinding, Catalog.IndexCorrected(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.AuxControl3Binding, Catalog.RefractionCorrected(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.OrientationControl1Binding, Catalog.CheckDistance(), ToolTipHelper.BindingMode.Standard),
+                new CommandDescriptor(MeasurementProperties.OrientationControl2Binding, Catalog.ApplyScale(), ToolTipHelper.BindingMode.Standard)
             }).With(MeasurementProperties.HotspotGroup, Catalog.Hotspot());
 
         /// <summary>

@@ -167,7 +167,7 @@ namespace App.Views
                         }
                     }
                     // One notification after the loop, not one per point, so views redraw once.
-                    EventBus.Publish(NotificationKind.DataSourceContentsChanged, gdm.GetPrimarySource());
+                    EventBus.Raise(NotificationKind.DataSourceContentsChanged, gdm.GetPrimarySource());
                 }
             }
         }

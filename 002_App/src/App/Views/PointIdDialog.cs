@@ -29,28 +29,28 @@ public sealed partial class PointIdDialog : DialogBase {
         BindDataSource(ControlBindings.MeasClassGroup, GDataSource.DataContentsTypes.MeasClass, ContentMode.DataMode.Default);
     }
 
-    private static readonly BindingSet bindings = new BindingSet(new BindingEntry[] {
-        new BindingEntry(ControlBindings.PrefixPanel, Catalog.PrefixPanelText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.PrefixValue, Catalog.PrefixValueText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.PrefixEdit, Catalog.PrefixEditText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.PrefixPanelSecond, Catalog.PrefixPanelSecondText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.PrefixEditSecond, Catalog.PrefixEditSecondText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.NumPanel, Catalog.NumPanelText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.NumValue, Catalog.NumValueText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.NumEdit, Catalog.NumEditText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.NumPanelSecond, Catalog.NumPanelSecondText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.NumEditSecond, Catalog.NumEditSecondText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.ExtraPanel, Catalog.ExtraPanelText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.ExtraPanelSecond, Catalog.ExtraPanelSecondText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.FirstButton, Catalog.FirstButtonText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.SecondButton, Catalog.SecondButtonText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.ThirdButton, Catalog.ThirdButtonText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.ExtraPanelTen, Catalog.ExtraPanelTenText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.ExtraPanelEleven, Catalog.ExtraPanelElevenText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.ExtraPanelTwelve, Catalog.ExtraPanelTwelveText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.MainPanel, Catalog.MainPanelText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.MainButton, Catalog.MainButtonText(), AttachedProperties.AttachMode.Default),
-        new BindingEntry(ControlBindings.OkButton, Catalog.OkButtonText(), AttachedProperties.AttachMode.Default)
+    private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[] {
+        new CommandDescriptor(ControlBindings.PrefixPanel, Catalog.PrefixPanelText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.PrefixValue, Catalog.PrefixValueText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.PrefixEdit, Catalog.PrefixEditText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.PrefixPanelSecond, Catalog.PrefixPanelSecondText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.PrefixEditSecond, Catalog.PrefixEditSecondText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.NumPanel, Catalog.NumPanelText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.NumValue, Catalog.NumValueText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.NumEdit, Catalog.NumEditText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.NumPanelSecond, Catalog.NumPanelSecondText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.NumEditSecond, Catalog.NumEditSecondText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.ExtraPanel, Catalog.ExtraPanelText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.ExtraPanelSecond, Catalog.ExtraPanelSecondText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.FirstButton, Catalog.FirstButtonText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.SecondButton, Catalog.SecondButtonText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.ThirdButton, Catalog.ThirdButtonText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.ExtraPanelTen, Catalog.ExtraPanelTenText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.ExtraPanelEleven, Catalog.ExtraPanelElevenText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.ExtraPanelTwelve, Catalog.ExtraPanelTwelveText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.MainPanel, Catalog.MainPanelText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.MainButton, Catalog.MainButtonText(), ToolTipHelper.BindingMode.Default),
+        new CommandDescriptor(ControlBindings.OkButton, Catalog.OkButtonText(), ToolTipHelper.BindingMode.Default)
     }).WithGroupTitle(ControlBindings.MeasClassGroup, Catalog.MeasClassGroupText())
       .WithGroupTitle(ControlBindings.GeneralGroup, Catalog.GeneralGroupText());
 
@@ -370,7 +370,7 @@ public sealed partial class PointIdDialog : DialogBase {
         /// <summary>
         /// The OK button takes the next free column slot instead of a fixed number.
         /// </summary>
-        internal static ControlBinding OkButton = new ControlBinding(ColumnSlot.Next(), ControlRole.BtnOk);
+        internal static ControlBinding OkButton = new ControlBinding(ColumnSlot.GetNone(), ControlRole.BtnOk);
     }
 }
 }

@@ -62,23 +62,23 @@ namespace App.Views
       {
         // These map control bindings to catalog entries, with the hotspot slot appended last.
         // DateObserved alone uses the Alternate attach mode.
-        FieldBindings = new BindingSet(new BindingEntry[]
+        FieldBindings = new BindingSet(new CommandDescriptor[]
                                        {
-                                         new BindingEntry(ControlNames.DistBinding, Catalog.Distance(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.OffsetPerpBinding, Catalog.OffsetPerpendicular(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.OffsetRadBinding, Catalog.OffsetRadial(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.DateObservedBinding, Catalog.DateObserved(), AttachedProperties.AttachMode.Alternate),
-                                         new BindingEntry(ControlNames.HorizontalDistanceBinding, Catalog.HorizontalDistance(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.DistanceScaleBinding, Catalog.DistanceScale(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.StationBinding, Catalog.Station(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.OrientationBinding, Catalog.Orientation(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.DetailPointBinding, Catalog.DetailPoint(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.AuxiliaryCheckBinding, Catalog.Auxiliary(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.IndexCorrectedBinding, Catalog.IndexCorrected(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.RefractionCorrectedBinding, Catalog.RefractionCorrected(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.ExtraOption1Binding, Catalog.ExtraOption1(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.ExtraOption2Binding, Catalog.ExtraOption2(), AttachedProperties.AttachMode.Normal),
-                                         new BindingEntry(ControlNames.OkButtonBinding, Catalog.Confirm(), AttachedProperties.AttachMode.Normal)
+                                         new CommandDescriptor(ControlNames.DistBinding, Catalog.Distance(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.OffsetPerpBinding, Catalog.OffsetPerpendicular(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.OffsetRadBinding, Catalog.OffsetRadial(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.DateObservedBinding, Catalog.DateObserved(), ToolTipHelper.BindingMode.Alternate),
+                                         new CommandDescriptor(ControlNames.HorizontalDistanceBinding, Catalog.HorizontalDistance(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.DistanceScaleBinding, Catalog.DistanceScale(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.StationBinding, Catalog.Station(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.OrientationBinding, Catalog.Orientation(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.DetailPointBinding, Catalog.DetailPoint(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.AuxiliaryCheckBinding, Catalog.Auxiliary(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.IndexCorrectedBinding, Catalog.IndexCorrected(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.RefractionCorrectedBinding, Catalog.RefractionCorrected(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.ExtraOption1Binding, Catalog.ExtraOption1(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.ExtraOption2Binding, Catalog.ExtraOption2(), ToolTipHelper.BindingMode.Normal),
+                                         new CommandDescriptor(ControlNames.OkButtonBinding, Catalog.Confirm(), ToolTipHelper.BindingMode.Normal)
                                        }).Append(ControlNames.HotspotKey, Catalog.Hotspot());
 
         ItemArrayHolder columns = new ItemArrayHolder();
@@ -383,7 +383,7 @@ namespace App.Views
         internal static readonly ControlBinding RefractionCorrectedBinding = new ControlBinding(CorrectionModeKey, Fields.Control3);
         internal static readonly ControlBinding ExtraOption1Binding = new ControlBinding(ExtraKey, Fields.Control1);
         internal static readonly ControlBinding ExtraOption2Binding = new ControlBinding(ExtraKey, Fields.Control2);
-        internal static readonly ControlBinding OkButtonBinding = new ControlBinding(ColumnSlot.Empty(), Fields.BtnOk);
+        internal static readonly ControlBinding OkButtonBinding = new ControlBinding(ColumnSlot.GetNone(), Fields.BtnOk);
       }
     }
 }

@@ -170,7 +170,7 @@ namespace App.Views
         /// </summary>
         public void OpenFile()
         {
-            FileOpenTool Dialog = new FileOpenTool(DialogBase.DialogKind.Unknown);
+            FileOpenTool Dialog = new FileOpenTool(global::DialogBase.DialogKind.Unknown);
             Dialog.SetTitle(ResourceStrings.ResourceText066());
 
             // Cancelling the dialog leaves the active settings and the list unchanged.

@@ -83,10 +83,10 @@ namespace App.Views
                 if (AppHost.GetUserSettings().GetSurveySettings().GetCadastrePrefix() != value)
                 {
                     AppHost.GetUserSettings().GetSurveySettings().SetCadastrePrefix(value);
-                    AppHost.GetUserSettings().GetHistory().CadastreHistory().Add(GeometryFactory.GetFormatter().Format(value));
+                    AppHost.GetUserSettings().GetHistory().GetPrefixItems().AddRecent(GeometryFactory.GetFormatter().Format(value));
                     // Published with this toolbar as sender, so its own OnSettingsChanged ignores
                     // it and does not refresh over the user's text.
-                    EventBus.Publish(NotificationKind.ReductionsChanged, this);
+                    EventBus.Raise(NotificationKind.ReductionsChanged, this);
                     // The change tracker is notified only in project mode, unlike the reduction
                     // and report handlers, which always notify.
                     if (AppHost.GetRunState() == AppHost.ApplicationMode.Project)
@@ -103,10 +103,10 @@ namespace App.Views
                 // The typed text is stored first so it appears in the rebuilt list; clearing Items
                 // would otherwise also wipe the editable text, hence it is saved in tmp and
                 // restored afterwards.
-                AppHost.GetUserSettings().GetHistory().ReductionHistory().Add(MainReduction_ComboBox.Text);
+                AppHost.GetUserSettings().GetHistory().GetScaleItems().AddRecent(MainReduction_ComboBox.Text);
                 string tmp = MainReduction_ComboBox.Text;
                 MainReduction_ComboBox.Items.Clear();
-                List<string> mreductions = AppHost.GetUserSettings().GetHistory().ReductionHistory().GetItems();
+                List<string> mreductions = AppHost.GetUserSettings().GetHistory().GetScaleItems().ToList();
                 if (mreductions != null)
                 {
                     foreach (string s in mreductions)
@@ -119,7 +119,7 @@ namespace App.Views
 
             MainReduction_ComboBox.PreviewLostKeyboardFocus += OnLayerPreviewFocusLost;
             MainReduction_ComboBox.LostKeyboardFocus += OnLayerFocusLost;
-            FillComboBox(MainReduction_ComboBox, AppHost.GetUserSettings().GetHistory().ReductionHistory());
+            FillComboBox(MainReduction_ComboBox, AppHost.GetUserSettings().GetHistory().GetScaleItems());
 
             // Point precision
             PrecisionBox.DropDownClosed += OnPrecisionChanged;
@@ -239,7 +239,7 @@ namespace App.Views
             ApplyCadastreNumber(AppHost.GetUserSettings().GetSurveySettings().GetCadastrePrefix());
             string reduction = AppHost.GetUserSettings().GetReductionSettings().ReductionText;
             MainReduction_ComboBox.Text = reduction;
-            AppHost.GetUserSettings().GetHistory().ReductionHistory().Add(reduction);
+            AppHost.GetUserSettings().GetHistory().GetScaleItems().AddRecent(reduction);
             GPntPrec precision = AppHost.GetUserSettings().GetSurveySettings().PointPrecision;
             PrecisionBox.SelectedItem = precision.ToString();
             // Note the mapping: the totals box shows AppState.IsRestricted(), while Block23_Setter
@@ -270,12 +270,12 @@ namespace App.Views
         /// <summary>
         /// Rebuilds the combo box from the history; a null item list leaves it empty.
         /// </summary>
-        public static void FillComboBox(ComboBox comboBox, HistoryList<string> history)
+        public static void FillComboBox(ComboBox comboBox, RecentItems<string> history)
         {
             comboBox.Items.Clear();
-            if (history.GetItems() != null)
+            if (history.ToList() != null)
             {
-                foreach (string item in history.GetItems())
+                foreach (string item in history.ToList())
                 {
                     ServiceHolder2.GetDefaultService().Compare(comboBox, item);
                 }

@@ -23,10 +23,10 @@ namespace App.Views
             if (_nPrefixConverter.TryParsePrefix2(comboBox.Text, out typed,
                 ValueFormatter.ParseOptions.ValidateNumber | ValueFormatter.ParseOptions.CompleteSuffix | ValueFormatter.ParseOptions.NormalizePrefix))
             {
-                AppHost.GetUserSettings().GetHistory().CadastreHistory().Add(GeometryFactory.GetFormatter().Format(typed));
+                AppHost.GetUserSettings().GetHistory().GetPrefixItems().AddRecent(GeometryFactory.GetFormatter().Format(typed));
             }
             string text = comboBox.Text;
-            List<string> kPmPrefNumber = AppHost.GetUserSettings().GetHistory().CadastreHistory().GetItems();
+            List<string> kPmPrefNumber = AppHost.GetUserSettings().GetHistory().GetPrefixItems().ToList();
             if (kPmPrefNumber != null)
             {
                 // The list is rebuilt only when the history has items; otherwise the previous
@@ -159,7 +159,7 @@ namespace App.Views
         {
             ApplyCadastreText(_nPrefixConverter.Format(prefPrefNum), false);
             AppHost.GetUserSettings().GetSurveySettings().SetCadastrePrefix(prefPrefNum);
-            AppHost.GetUserSettings().GetHistory().CadastreHistory().Add(GeometryFactory.GetFormatter().Format(prefPrefNum));
+            AppHost.GetUserSettings().GetHistory().GetPrefixItems().AddRecent(GeometryFactory.GetFormatter().Format(prefPrefNum));
         }
         #endregion
         #region Reductions Combobox
@@ -183,8 +183,8 @@ namespace App.Views
             if (AppHost.GetUserSettings().GetReductionSettings().TryParseReduction(MainReduction_ComboBox.Text, out slopeMod, out str))
             {
                 AppHost.GetUserSettings().GetReductionSettings().SetReduction(slopeMod, str);
-                AppHost.GetUserSettings().GetHistory().ReductionHistory().Add(MainReduction_ComboBox.Text);
-                EventBus.Publish(NotificationKind.ReductionsChanged, this);
+                AppHost.GetUserSettings().GetHistory().GetScaleItems().AddRecent(MainReduction_ComboBox.Text);
+                EventBus.Raise(NotificationKind.ReductionsChanged, this);
                 SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetReductionSettings(), null);
             }
         }

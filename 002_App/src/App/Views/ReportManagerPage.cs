@@ -355,7 +355,7 @@ namespace App.Views
 
         public override void NotifyManagerWindowChanged(BuildNode l)
         {
-            EventBus.Publish(NotificationKind.ReportManagerWindowChanged, null);
+            EventBus.Raise(NotificationKind.ReportManagerWindowChanged, null);
         }
 
         internal override void OnCommandExecuted(BuildNode l)

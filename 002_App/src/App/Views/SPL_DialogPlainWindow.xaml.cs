@@ -9,10 +9,10 @@ namespace App.Views
         /// <summary>
         /// Shared by all instances; both options are bound in the same slot.
         /// </summary>
-        private static readonly BindingSet Bindings = new BindingSet(new BindingEntry[]
+        private static readonly BindingSet Bindings = new BindingSet(new CommandDescriptor[]
         {
-            new BindingEntry(OptionKeys.FirstOptionKey, Catalog.FirstOptionText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(OptionKeys.SecondOptionKey, Catalog.SecondOptionText(), AttachedProperties.AttachMode.None)
+            new CommandDescriptor(OptionKeys.FirstOptionKey, Catalog.FirstOptionText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(OptionKeys.SecondOptionKey, Catalog.SecondOptionText(), ToolTipHelper.BindingMode.None)
         });
 
         /// <summary>

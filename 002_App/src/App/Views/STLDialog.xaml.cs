@@ -12,11 +12,11 @@ namespace App.Views
         /// Shared by all instances; both option checkboxes sit in OptionSlot and the polar source
         /// in slot 0.
         /// </summary>
-        private static readonly BindingSet Bindings = new BindingSet(new BindingEntry[]
+        private static readonly BindingSet Bindings = new BindingSet(new CommandDescriptor[]
         {
-            new BindingEntry(SettingKeys.Control1Key, Catalog.ScaleOptionText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(SettingKeys.Control2Key, Catalog.RotationOptionText(), AttachedProperties.AttachMode.None),
-            new BindingEntry(SettingKeys.OkKey, Catalog.OkButtonText(), AttachedProperties.AttachMode.None)
+            new CommandDescriptor(SettingKeys.Control1Key, Catalog.ScaleOptionText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(SettingKeys.Control2Key, Catalog.RotationOptionText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(SettingKeys.OkKey, Catalog.OkButtonText(), ToolTipHelper.BindingMode.None)
         }).AddSource(SettingKeys.PolarKey, Catalog.PolarSourceText());
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace App.Views
         public DataSourceSettingsPanel()
         {
             InitializeComponent();
-            BindDataSource(SettingKeys.PolarKey, GDataSource.DataContentsTypes.Polar, ContentMode.DataMode.Default);
+            BindDataSource(SettingKeys.PolarKey, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
             SetChecked(SettingKeys.Control1Key, true);
             SetChecked(SettingKeys.Control2Key, true);
         }
@@ -117,7 +117,7 @@ namespace App.Views
             internal static readonly ColumnSlot OptionSlot = new ColumnSlot(2);
             internal static readonly ControlBinding Control1Key = new ControlBinding(OptionSlot, ElementId.Control1);
             internal static readonly ControlBinding Control2Key = new ControlBinding(OptionSlot, ElementId.Control2);
-            internal static readonly ControlBinding OkKey = new ControlBinding(ColumnSlot.Any(), ElementId.BtnOk);
+            internal static readonly ControlBinding OkKey = new ControlBinding(ColumnSlot.GetNone(), ElementId.BtnOk);
         }
     }
 }

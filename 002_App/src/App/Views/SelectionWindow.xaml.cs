@@ -68,7 +68,7 @@ namespace App.Views {
             ijg(ElementIds.RootId, grid);
             grid.SetFlagsAndIndex(-1);
         }
-        private static readonly BindingSet bindings = new BindingSet(new BindingEntry(ElementIds.ButtonId, Catalog.wdp()), new BindingEntry(ElementIds.OkButtonId, Catalog.wdx()));
+        private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor(ElementIds.ButtonId, Catalog.wdp()), new CommandDescriptor(ElementIds.OkButtonId, Catalog.wdx()));
         public override System.String GetComponentKey() {
             return componentKey;
         }

@@ -10,7 +10,7 @@ namespace App.Views
 
             lyd();
 
-            AttachedProperties.efy(this, Catalog.uiu(), AttachedProperties.AttachMode.ekr);
+            ToolTipHelper.SetToolTip(this, Catalog.uiu(), ToolTipHelper.BindingMode.ekr);
         }
 
         #endregion XTOR

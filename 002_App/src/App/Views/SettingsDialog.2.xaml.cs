@@ -230,7 +230,7 @@ namespace App.Views
                 // afterwards from the button that raised the event.
                 if (args.GetSource() == ControlIds.PageGroup701Button1 || args.GetSource() == ControlIds.PageGroup702Button1)
                 {
-                    FileOpenTool dialog = new FileOpenTool(DialogBase.DialogKind.CodeTable);
+                    FileOpenTool dialog = new FileOpenTool(global::DialogBase.DialogKind.CodeTable);
                     dialog.SetTitle(ResourceStrings.ResourceText068());
                     if (dialog.ShowOpenDialog(new CodeGroup(CodeTableRegistry.GetDefinitions()), null))
                     {
@@ -344,7 +344,7 @@ namespace App.Views
             settings.InsertPrintCheckbox4 = IsChecked(ControlIds.PageGroup801Control7);
 
             // Listeners are told of the change before OnReset runs on the settings.
-            EventBus.Publish(NotificationKind.ReportSettingsChanged, null);
+            EventBus.Raise(NotificationKind.ReportSettingsChanged, null);
             settings.OnReset();
             return true;
         }
@@ -370,7 +370,7 @@ namespace App.Views
                         SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetFontSettings(), null);
                         // Only the normal font publishes FontsChanged. The subscript font just
                         // notifies the change tracker.
-                        EventBus.Publish(NotificationKind.FontsChanged, null);
+                        EventBus.Raise(NotificationKind.FontsChanged, null);
                     }
                 }
                 if (args.GetSource() == ControlIds.PageGroup803Button2)

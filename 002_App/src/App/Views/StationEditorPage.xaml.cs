@@ -58,11 +58,11 @@ namespace App.Views
     /// <summary>
     /// One tooltip entry per control; shared by every instance because it is static.
     /// </summary>
-    private static readonly BindingSet bindings = new BindingSet(new BindingEntry[3]
+    private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[3]
     {
-      new BindingEntry(ElementKeys.TransformModeControl, Catalog.TransformModeTooltip(), AttachedProperties.AttachMode.Default),
-      new BindingEntry(ElementKeys.PanelControl, Catalog.OptionTooltip(), AttachedProperties.AttachMode.Default),
-      new BindingEntry(ElementKeys.ApplyButton, Catalog.ApplyTooltip(), AttachedProperties.AttachMode.Default)
+      new CommandDescriptor(ElementKeys.TransformModeControl, Catalog.TransformModeTooltip(), ToolTipHelper.BindingMode.Default),
+      new CommandDescriptor(ElementKeys.PanelControl, Catalog.OptionTooltip(), ToolTipHelper.BindingMode.Default),
+      new CommandDescriptor(ElementKeys.ApplyButton, Catalog.ApplyTooltip(), ToolTipHelper.BindingMode.Default)
     });
 
     public override string GetTitle()

@@ -112,13 +112,13 @@ namespace App.Views
 
 		private bool ExportSpreadsheet()
 		{
-			SaveDialogHandler dialog = new SaveDialogHandler(DialogBase.DialogKind.CalculationFile);
+			SaveDialogHandler dialog = new SaveDialogHandler(global::DialogBase.DialogKind.CalculationFile);
 			dialog.SetTitle(ResourceStrings.ResourceText077());
 			if (!dialog.SaveFile(ServiceHolder.GetInstance()))
 			{
 				return false;
 			}
-			Zalsatra.Core.Io.GPathName path = dialog.GetPathName();
+			Zalsatra.Core.Io.GPathName path = dialog.GetFileName();
 			if (!PathUtil.CanCreateFile(path, FileHandle.AccessKind.SaveAs))
 			{
 				return false;

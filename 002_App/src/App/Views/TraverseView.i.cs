@@ -27,9 +27,9 @@ namespace App.Views
 			this.SetPrefix(TraverseView.ElementIds.SecondId, new Zalsatra.Core.BaseTypes.GNumPrefix(2));
 		}
 
-		private static readonly BindingSet bindings = new BindingSet(new BindingEntry[]
+		private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[]
 		{
-			new BindingEntry(TraverseView.ElementIds.ForwardDistance, Catalog.ForwardDistanceText(), 0), new BindingEntry(TraverseView.ElementIds.BackwardDistance, Catalog.BackwardDistanceText(), 0), new BindingEntry(TraverseView.ElementIds.AutoNumber, Catalog.AutoNumberText(), 0), new BindingEntry(TraverseView.ElementIds.Option2, Catalog.Option2Text(), 0), new BindingEntry(TraverseView.ElementIds.Option3, Catalog.Option3Text(), 0), new BindingEntry(TraverseView.ElementIds.Option4, Catalog.Option4Text(), 0), new BindingEntry(TraverseView.ElementIds.Option5, Catalog.Option5Text(), 0), new BindingEntry(TraverseView.ElementIds.FirstPrefix, Catalog.FirstPrefixText(), 0), new BindingEntry(TraverseView.ElementIds.SecondPrefix, Catalog.SecondPrefixText(), 0), new BindingEntry(TraverseView.ElementIds.FirstNumber, Catalog.FirstNumberText(), 0), new BindingEntry(TraverseView.ElementIds.SecondNumber, Catalog.SecondNumberText(), 0)
+			new CommandDescriptor(TraverseView.ElementIds.ForwardDistance, Catalog.ForwardDistanceText(), 0), new CommandDescriptor(TraverseView.ElementIds.BackwardDistance, Catalog.BackwardDistanceText(), 0), new CommandDescriptor(TraverseView.ElementIds.AutoNumber, Catalog.AutoNumberText(), 0), new CommandDescriptor(TraverseView.ElementIds.Option2, Catalog.Option2Text(), 0), new CommandDescriptor(TraverseView.ElementIds.Option3, Catalog.Option3Text(), 0), new CommandDescriptor(TraverseView.ElementIds.Option4, Catalog.Option4Text(), 0), new CommandDescriptor(TraverseView.ElementIds.Option5, Catalog.Option5Text(), 0), new CommandDescriptor(TraverseView.ElementIds.FirstPrefix, Catalog.FirstPrefixText(), 0), new CommandDescriptor(TraverseView.ElementIds.SecondPrefix, Catalog.SecondPrefixText(), 0), new CommandDescriptor(TraverseView.ElementIds.FirstNumber, Catalog.FirstNumberText(), 0), new CommandDescriptor(TraverseView.ElementIds.SecondNumber, Catalog.SecondNumberText(), 0)
 		});
 
 		[System.Runtime.CompilerServices.SpecialName]

@@ -16,7 +16,7 @@ namespace App.Views
             InitializeComponent();
         }
 
-        private static readonly BindingSet commandBindings = new BindingSet(new BindingEntry[] { new BindingEntry(DetailFieldKeys.OperatorName, Catalog.OperatorNameHint(), AttachedProperties.AttachMode.Self), new BindingEntry(DetailFieldKeys.OperatorCode, Catalog.OperatorCodeHint(), AttachedProperties.AttachMode.Self), new BindingEntry(DetailFieldKeys.OperatorNote, Catalog.OperatorNoteHint(), AttachedProperties.AttachMode.Self), new BindingEntry(DetailFieldKeys.OkButton, Catalog.OkHint(), AttachedProperties.AttachMode.Self) });
+        private static readonly BindingSet commandBindings = new BindingSet(new CommandDescriptor[] { new CommandDescriptor(DetailFieldKeys.OperatorName, Catalog.OperatorNameHint(), ToolTipHelper.BindingMode.Self), new CommandDescriptor(DetailFieldKeys.OperatorCode, Catalog.OperatorCodeHint(), ToolTipHelper.BindingMode.Self), new CommandDescriptor(DetailFieldKeys.OperatorNote, Catalog.OperatorNoteHint(), ToolTipHelper.BindingMode.Self), new CommandDescriptor(DetailFieldKeys.OkButton, Catalog.OkHint(), ToolTipHelper.BindingMode.Self) });
 
         [System.Runtime.CompilerServices.SpecialName]
         public override string GetPageSource()

@@ -24,18 +24,18 @@ namespace App.Views
             iis(ControlMap.FourthButton, AppHost.GetUserSettings().snt().jlo());
             iis(ControlMap.TenthButton, AppHost.GetUserSettings().snt().aozo);
             // The edit shows the stored value aozn as an X coordinate. It is written back only in
-            // automatic mode and only when parsing succeeds, as in ApplyChanges.
+            // automatic mode and only when parsing succeeds, as in SaveValues.
             SetCoordinateField(
             ControlMap.ValueEdit.msh(), new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, AppHost.GetUserSettings().snt().aozn), 
             ControlMap.ValueEdit.msi());
             // All three database notifications share one handler. Each one re-reads the controller
             // and refreshes the enabled states.
-            EventBus.ablv(NotificationKind.DatabaseConnected, this, this.OnDatabaseStateChanged );
+            EventBus.Subscribe(NotificationKind.DatabaseConnected, this, this.OnDatabaseStateChanged, 0);
 
-            EventBus.ablv(NotificationKind.DatabaseDisconnected, this, this.OnDatabaseStateChanged );
+            EventBus.Subscribe(NotificationKind.DatabaseDisconnected, this, this.OnDatabaseStateChanged, 0);
 
-            EventBus.ablv(
-            NotificationKind.DatabaseProjectConnected, this,  this.OnDatabaseStateChanged);
+            EventBus.Subscribe(
+            NotificationKind.DatabaseProjectConnected, this,  this.OnDatabaseStateChanged, 0);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public override string GetTitleKey()
@@ -77,7 +77,7 @@ namespace App.Views
             SetController(DatabaseManager.nga);
             UpdateControlStates();
         }
-        internal override bool ApplyChanges(BuildNode node)
+        internal override bool SaveValues(BuildNode node)
         {
             // The settings are written before any export flags are built. The click handler reads
             // the flags back from the settings, not from the controls.
@@ -85,7 +85,7 @@ namespace App.Views
             AppHost.GetUserSettings().snt().jlp(iiq(ControlMap.FourthButton));
             double value;
             // In manual mode the value edit is ignored. When parsing fails, the old stored value
-            // stays and ApplyChanges still returns true.
+            // stays and SaveValues still returns true.
             if (!AppHost.GetUserSettings().snt().aozm && iik(
 
              ControlMap.ValueEdit, out  value, ValueFormatter.ParseOptions.AllUnits))
@@ -152,9 +152,9 @@ namespace App.Views
                 }
         else if ((node.GetSource() == ControlMap.ConfirmButton) || (node.GetSource() == ControlMap.CancelButton))
                 {
-                    // Confirm and Cancel both save the settings first. They stop if ApplyChanges
+                    // Confirm and Cancel both save the settings first. They stop if SaveValues
                     // returns false.
-                    if (!ApplyChanges((BuildNode)EventKind.Apply))
+                    if (!SaveValues((BuildNode)EventKind.Apply))
                     {
                         return;
                     }
@@ -485,7 +485,7 @@ namespace App.Views
             // reorders the entries in place, so the grid is refreshed after the sort.
             ComponentBase.ijh(grid, -1);
         }
-        internal override bool ApplyChanges(BuildNode node)
+        internal override bool SaveValues(BuildNode node)
         {
             pointStore.Settings.xuu(iiq(ListControlMap.GridControl));
             return true;

@@ -11,7 +11,7 @@ namespace App.Views
             InitializeElements();
             // Marks the inner button as default so pressing Enter triggers it; any other kind of
             // element is left alone.
-            FrameworkElement element = ElementFinder.FindDialogElement(this, ElementId.InnerControl, ColumnSlot.Any(), ColumnSlot.Any());
+            FrameworkElement element = ElementFinder.FindDialogElement(this, ElementId.InnerControl, ColumnSlot.GetNone(), ColumnSlot.GetNone());
             if (element is Button button)
             {
                 button.IsDefault = true;

@@ -11,7 +11,7 @@ namespace App.Views
         {
             InitializeComponent();
             SetLabel(CacheDecoder.LookupString(1405756495));
-            distanceTextBox.Style = StyleResolver.FindStyle(this, CacheDecoder.LookupString(1405756503));
+            distanceTextBox.Style = StyleProvider.FindStyle(this, CacheDecoder.LookupString(1405756503));
         }
 
         /// <summary>

@@ -451,7 +451,7 @@ namespace App.Views {
 		internal override void HandleCommand(BuildNode args) {
 			if (args.GetKind() == EventKind.Click) {
 				if (args.GetSource() == PathControlIds.BrowseButton) {
-					FileOpenTool tool = new FileOpenTool(DialogBase.DialogKind.Unknown);
+					FileOpenTool tool = new FileOpenTool(global::DialogBase.DialogKind.Unknown);
 					tool.SetTitle(ResourceStrings.ResourceText081());
 					tool.SetMultiselect(false);
 					if (tool.ShowOpenDialog(ServiceHolder.GetInstance(), GetSelectedPath())) {

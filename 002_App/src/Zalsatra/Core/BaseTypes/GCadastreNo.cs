@@ -76,6 +76,16 @@ namespace Zalsatra.Core.BaseTypes
             return value.ToString();
         }
 
+        public int ToInt()
+        {
+            return value;
+        }
+
+        public int GetIntValue()
+        {
+            return value;
+        }
+
         public int GetValue()
         {
             return value;

@@ -101,6 +101,11 @@ namespace Zalsatra.Core.BaseTypes
         /// Liefert die Art der Koordinate.
         /// </summary>
         /// <returns>die Koordinaten-Art.</returns>
+        public GNumericItem AsNumericItem()
+        {
+            return this._numeric;
+        }
+
         public CoordinateType CoordinateKind()
         {
             return this._type;

@@ -1024,7 +1024,7 @@ namespace Zalsatra.Core.BaseTypes
             if (_getExtendedInfo() == null)
                 return false;
             // Checks against the stored info's own count and not ExtendedInfoCount.
-            if (index < 0 || index >= _getExtendedInfo().getCount())
+            if (index < 0 || index >= _getExtendedInfo().Count())
                 return false;
             return _getExtendedInfo()[index].isWValuePresent();
         }
@@ -1118,7 +1118,7 @@ namespace Zalsatra.Core.BaseTypes
 
         public void CopyFrom(IFullPointRecord gmeas)
         {
-            SetPntId(gmeas.GetId().GetTypedItem());
+            SetPntId(gmeas.GetId().GetPointId());
             SetPntType(gmeas.GetType());
             SetPrecision(gmeas.GetPrecision());
             SetPntCode(gmeas.GetCode().GetTypedItem());

@@ -56,6 +56,24 @@ namespace Zalsatra.Core.BaseTypes
             return _value.ToString();
         }
 
+        /// <summary>
+        /// Sequence number of the zone; 0 when there is none.
+        /// </summary>
+        public int SeqNo
+        {
+            get { return _value; }
+        }
+
+        public int GetNumberValue()
+        {
+            return _value;
+        }
+
+        public int ToInt()
+        {
+            return _value;
+        }
+
         public string _getValueAsString()
         {
             return _value.ToString();

@@ -12,26 +12,26 @@ namespace Zalsatra.Core.BaseTypes
     /// Point ID. A point identifier is a combination of a numeric prefix (GNumPrefix) and a number (GNum),
     /// or a text value.
     /// </summary>
-    public sealed partial class PointId : IKeyedItem, IComparable, IValueHolder<PointId>
+    public sealed partial class GPntId : IKeyedItem, IComparable, IValueHolder<GPntId>
     {
         private readonly GNumPrefix m_prefix;
         private readonly GNum m_number;
         private static IDataComparer s_pIdComparerOrderNum;
 
         /// <summary>
-        /// Creates an empty PointId instance.
+        /// Creates an empty GPntId instance.
         /// </summary>
-        public PointId()
+        public GPntId()
         {
             m_prefix = new GNumPrefix();
             m_number = new GNum();
         }
 
         /// <summary>
-        /// Creates a PointId instance from a long value.
+        /// Creates a GPntId instance from a long value.
         /// </summary>
         /// <param name="l">Long value</param>
-        public PointId(long l)
+        public GPntId(long l)
         {
             // The long is split into prefix and number. With R = GNum.IntegerRange(), l = 3R + 7
             // gives prefix 3 and number 7. A quotient of zero leaves the prefix unassigned.
@@ -49,11 +49,11 @@ namespace Zalsatra.Core.BaseTypes
         }
 
         /// <summary>
-        /// Creates a PointId instance from an existing PointId instance with a specific GNumPrefix.
+        /// Creates a GPntId instance from an existing GPntId instance with a specific GNumPrefix.
         /// </summary>
         /// <param name="l">Point ID</param>
         /// <param name="m">Numeric prefix</param>
-        public PointId(PointId l, GNumPrefix m)
+        public GPntId(GPntId l, GNumPrefix m)
         {
             // A text ID never carries a prefix, so the given prefix is used only for numeric IDs.
             if(l.HasSuffix())
@@ -68,11 +68,11 @@ namespace Zalsatra.Core.BaseTypes
         }
 
         /// <summary>
-        /// Creates a PointId instance from an existing PointId instance with a specific GNum.
+        /// Creates a GPntId instance from an existing GPntId instance with a specific GNum.
         /// </summary>
         /// <param name="l">Point ID</param>
         /// <param name="m">Number</param>
-        public PointId(PointId l, GNum m)
+        public GPntId(GPntId l, GNum m)
         {
             // A counting (text) number always gets an empty prefix. Every constructor keeps this
             // rule, and comparison and formatting depend on it.
@@ -91,7 +91,7 @@ namespace Zalsatra.Core.BaseTypes
         /// For a text ID the cadastre number is discarded and the prefix stays empty. Otherwise it
         /// is combined with the existing prefix.
         /// </summary>
-        public PointId(PointId l, GCadastreNo m)
+        public GPntId(GPntId l, GCadastreNo m)
         {
             if (l.HasSuffix())
             {
@@ -107,7 +107,7 @@ namespace Zalsatra.Core.BaseTypes
         /// <summary>
         /// Same rule as the cadastre constructor: the zone number applies only to numeric IDs.
         /// </summary>
-        public PointId(PointId l, GZoneNumber m)
+        public GPntId(GPntId l, GZoneNumber m)
         {
             if (l.HasSuffix())
             {
@@ -121,11 +121,11 @@ namespace Zalsatra.Core.BaseTypes
         }
 
         /// <summary>
-        /// Create a PointId instance from a GNumPrefix and a GNum instance.
+        /// Create a GPntId instance from a GNumPrefix and a GNum instance.
         /// </summary>
         /// <param name="l">Numeric prefix</param>
         /// <param name="m">Number</param>
-        public PointId(GNumPrefix l, GNum m)
+        public GPntId(GNumPrefix l, GNum m)
         {
             // Only the Numeric part of m is stored here, as in the other prefix-building
             // constructors.
@@ -141,20 +141,20 @@ namespace Zalsatra.Core.BaseTypes
         }
 
         /// <summary>
-        /// Create a PointId instance from a GNum instance. The numeric prefix is uninitialized.
+        /// Create a GPntId instance from a GNum instance. The numeric prefix is uninitialized.
         /// </summary>
         /// <param name="l">Number</param>
-        public PointId(GNum l)
+        public GPntId(GNum l)
         {
             m_prefix = new GNumPrefix();
             m_number = l.Numeric;
         }
 
         /// <summary>
-        /// Create a PointId instance from a string value. The numeric prefix is uninitialized.
+        /// Create a GPntId instance from a string value. The numeric prefix is uninitialized.
         /// </summary>
         /// <param name="l">Point ID string value</param>
-        public PointId(string l)
+        public GPntId(string l)
         {
             m_prefix = new GNumPrefix();
             m_number = new GNum(l);
@@ -164,7 +164,7 @@ namespace Zalsatra.Core.BaseTypes
         /// Goes through the long constructor, so large ints are split into prefix and number the
         /// same way.
         /// </summary>
-        public PointId(int l) : this((long) l)
+        public GPntId(int l) : this((long) l)
         {
         }
 
@@ -199,7 +199,7 @@ namespace Zalsatra.Core.BaseTypes
             return m_prefix;
         }
 
-        GNumPrefix IKeyedItem.GetPrefix()
+        public GNumPrefix GetNumPrefix()
         {
             return GetPrefix();
         }
@@ -213,7 +213,7 @@ namespace Zalsatra.Core.BaseTypes
             return m_number;
         }
 
-        GNum IKeyedItem.GetNumber()
+        public GNum GetNumber()
         {
             return GetNumber2();
         }
@@ -233,7 +233,7 @@ namespace Zalsatra.Core.BaseTypes
         }
 
         /// <summary>
-        /// Check if the PointId instance is assigned.
+        /// Check if the GPntId instance is assigned.
         /// </summary>
         /// <returns>True if it is assigned otherwise false.</returns>
         public bool IsEmpty()
@@ -258,13 +258,13 @@ namespace Zalsatra.Core.BaseTypes
         /// Returns the actual value stored in the object.<br />
         /// This method is useful when multiple data provider types are used.
         /// </summary>
-        /// <returns>PointId instance</returns>
-        public PointId GetTypedItem()
+        /// <returns>GPntId instance</returns>
+        public GPntId GetTypedItem()
         {
             return this;
         }
 
-        PointId IKeyedItem.GetPointId()
+        public GPntId GetPointId()
         {
             return GetTypedItem();
         }
@@ -322,11 +322,11 @@ namespace Zalsatra.Core.BaseTypes
                 return -1;
             }
 
-            if (GetNumber2().GNum > l.GetNumber().GNum)
+            if (GetNumber2().Value > l.GetNumber().Value)
             {
                 return 1;
             }
-            if (GetNumber2().GNum < l.GetNumber().GNum)
+            if (GetNumber2().Value < l.GetNumber().Value)
             {
                 return -1;
             }
@@ -354,11 +354,11 @@ namespace Zalsatra.Core.BaseTypes
                 return -1;
             }
 
-            if (GetNumber2().GNum > l.GetNumber().GNum)
+            if (GetNumber2().Value > l.GetNumber().Value)
             {
                 return 1;
             }
-            if (GetNumber2().GNum < l.GetNumber().GNum)
+            if (GetNumber2().Value < l.GetNumber().Value)
             {
                 return -1;
             }
@@ -394,11 +394,11 @@ namespace Zalsatra.Core.BaseTypes
                 return -1;
             }
 
-            if (GetNumber2().GNum > l.GetNumber().GNum)
+            if (GetNumber2().Value > l.GetNumber().Value)
             {
                 return 1;
             }
-            if (GetNumber2().GNum < l.GetNumber().GNum)
+            if (GetNumber2().Value < l.GetNumber().Value)
             {
                 return -1;
             }
@@ -407,7 +407,7 @@ namespace Zalsatra.Core.BaseTypes
 
         /// <summary>
         /// Created on first use. Every Equals call goes through this comparer, so replacing it
-        /// changes equality for all PointId instances.
+        /// changes equality for all GPntId instances.
         /// </summary>
         public static IDataComparer DefaultComparer()
         {
@@ -433,9 +433,9 @@ namespace Zalsatra.Core.BaseTypes
         /// <returns>True means that the object is the same otherwise false.</returns>
         public override bool Equals(object l)
         {
-            // Any non-PointId, including null, is logged and treated as unequal. Equality here is
+            // Any non-GPntId, including null, is logged and treated as unequal. Equality here is
             // decided by DefaultComparer, not by AreEqual, which is what the == operator uses.
-            PointId point = l as PointId;
+            GPntId point = l as GPntId;
             if (point == null)
             {
                 Logger.Log(Zalsatra.Shared.Localization.CAPTION000008, l, null, Logger.LogOptions.None);
@@ -485,7 +485,7 @@ namespace Zalsatra.Core.BaseTypes
         /// <param name="l">Left operand value.</param>
         /// <param name="m">Right operand value.</param>
         /// <returns>True means that both values are the same otherwise false.</returns>
-        static public bool operator ==(PointId l, IKeyedItem m)
+        static public bool operator ==(GPntId l, IKeyedItem m)
         {
             return AreEqual(l, m);
         }
@@ -496,7 +496,7 @@ namespace Zalsatra.Core.BaseTypes
         /// <param name="l">Left operand value.</param>
         /// <param name="m">Right operand value.</param>
         /// <returns>False means that both values are the same otherwise true.</returns>
-        static public bool operator !=(PointId l, IKeyedItem m)
+        static public bool operator !=(GPntId l, IKeyedItem m)
         {
             return !(l == m);
         }
@@ -553,40 +553,40 @@ namespace Zalsatra.Core.BaseTypes
             return HasSuffix() && GetNumber2().GNumAlpha.Equals(l);
         }
         
-        public PointId AbsoluteValue()
+        public GPntId AbsoluteValue()
         {
             // Only assigned numeric values below zero are changed. Any other value returns this
             // same instance.
-            if (GetNumber2().IsAssigned() && !GetNumber2().IsCounting() && GetNumber2().GNum < 0)
+            if (GetNumber2().IsAssigned() && !GetNumber2().IsCounting() && GetNumber2().Value < 0)
             {
-                return new PointId(GetPrefix(), new GNum(Math.Abs(GetNumber2().GNum)));
+                return new GPntId(GetPrefix(), new GNum(Math.Abs(GetNumber2().Value)));
             }
             return this;
         }
 
-        public PointId WithPrefix(GNumPrefix l)
+        public GPntId WithPrefix(GNumPrefix l)
         {
             // Only SurveyingIndex is taken from l. The zone number is kept from this ID.
-            return new PointId(new GNumPrefix(l.SurveyingIndex, GetZpmzNo()), GetNumber2());
+            return new GPntId(new GNumPrefix(l.SurveyingIndex, GetZpmzNo()), GetNumber2());
         }
 
-        public PointId Next()
+        public GPntId Next()
         {
             return Offset(1, ShiftMode.Relative);
         }
 
-        public PointId Previous()
+        public GPntId Previous()
         {
             return Offset(-1, ShiftMode.Relative);
         }
 
-        public PointId Offset(long num, ShiftMode inter)
+        public GPntId Offset(long num, ShiftMode inter)
         {
             if (HasSuffix())
             {
                 if (GetNumber2().GNumAlpha.IsEmpty())
                 {
-                    return new PointId();
+                    return new GPntId();
                 }
 
                 // A text ID is scanned from its end, so the last run of digits in the name is the
@@ -683,7 +683,7 @@ namespace Zalsatra.Core.BaseTypes
                 // The width comes from the original digit count, so leading zeros are kept: "P009"
                 // steps to "P010". A result with more digits simply widens, so "9" steps to "10".
                 string resultId = string.Format("{0:D" + numLength + "}", numId);
-                return new PointId(prefix + resultId + postfix);
+                return new GPntId(prefix + resultId + postfix);
             }
 
             long numval;
@@ -693,7 +693,7 @@ namespace Zalsatra.Core.BaseTypes
             }
             else if (GetNumber2().IsAssigned())
             {
-                numval = GetNumber2().GNum + num;
+                numval = GetNumber2().Value + num;
             } 
             else
             {
@@ -704,7 +704,7 @@ namespace Zalsatra.Core.BaseTypes
             // prefix is dropped.
             if (numval <= 0)
             {
-                return new PointId(1);
+                return new GPntId(1);
             }
 
             // A number above MaxRange() carries into the prefix: i whole IntegerRange() blocks are
@@ -719,10 +719,10 @@ namespace Zalsatra.Core.BaseTypes
                 {
                     numval = 1;
                 }
-                return new PointId(new GNumPrefix(GetPrefixValue().GPref + (ulong)i), new GNum((int)numval));
+                return new GPntId(new GNumPrefix(GetPrefixValue().GPref + (ulong)i), new GNum((int)numval));
             }
 
-            return new PointId(GetPrefix(), new GNum((int)numval));
+            return new GPntId(GetPrefix(), new GNum((int)numval));
         }
 
         public bool HasSuffix()
@@ -730,11 +730,11 @@ namespace Zalsatra.Core.BaseTypes
             return GetNumber2().IsCounting();
         }
 
-        public PointLevel GetStatus()
+        public IdStatus GetStatus()
         {
             if (HasSuffix())
             {
-                return PointLevel.Counting;
+                return IdStatus.Counting;
             }
             return GetPrefix().PntIdType;
         }
@@ -840,8 +840,8 @@ namespace Zalsatra.Core.BaseTypes
         /// 1 means that the passed value is less than this instance.</returns>
         public int CompareWithOptions(object l, CompareOptions m)
         {
-            PointId other = l as PointId;
-            // A non-PointId is logged and reported as equal (0) instead of throwing.
+            GPntId other = l as GPntId;
+            // A non-GPntId is logged and reported as equal (0) instead of throwing.
             if (other == null)
             {
                 Logger.Log(Zalsatra.Shared.Localization.CAPTION000017, l, null, Logger.LogOptions.None);
@@ -901,7 +901,7 @@ namespace Zalsatra.Core.BaseTypes
         /// </summary>
         public static bool AreEqualByNumber(IKeyedItem l, IKeyedItem m)
         {
-            return l.PrefixlessComparing(m) == 0;
+            return l.CompareNumbers(m) == 0;
         }
 
         bool IKeyedItem.Matches(IKeyedItem l, PointMatcher order)

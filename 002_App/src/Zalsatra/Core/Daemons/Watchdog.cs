@@ -98,8 +98,8 @@ namespace Zalsatra.Core.Daemons
         private void ShutdownIfTooLongRunning()
         {
             // The run state is set before the UI shutdown is queued, so code that reads the state
-            // sees ShuttingDown first.
-            AppHost.SetRunState(AppHost.ApplicationMode.ShuttingDown);
+            // sees Closing first.
+            AppHost.SetRunState(AppHost.ApplicationMode.Closing);
             // Shutdown must run on the UI thread, so it is marshalled through the dispatcher; the
             // null-conditional covers an Application already gone.
             Application.Current.Dispatcher.Invoke(() => Application.Current?.Shutdown());

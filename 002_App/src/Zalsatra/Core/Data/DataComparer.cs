@@ -167,7 +167,7 @@ namespace Zalsatra.Core.Data
 
         #region Private Class Members
 
-        private delegate int ComparisonFunc(IDataObject2 leftOperand, IDataObject2 rightOperand);
+        private delegate int ComparisonFunc(IFullPointRecord leftOperand, IFullPointRecord rightOperand);
 
         /// <summary>
         /// Data types that IsOrderable accepts; it should agree with the switch in the constructor.
@@ -280,7 +280,7 @@ namespace Zalsatra.Core.Data
                     return 0;
                 }
 
-                return CompareObjects((IDataObject2)pt1, (IDataObject2)pt2);
+                return CompareObjects((IFullPointRecord)pt1, (IFullPointRecord)pt2);
             }
 
             GPntId text1 = leftOperand as GPntId;
@@ -294,19 +294,19 @@ namespace Zalsatra.Core.Data
                     return 0;
                 }
 
-                return CompareObjects((IDataNode)text1, (IDataNode)text2);
+                return CompareObjects((IKeyedItem)text1, (IKeyedItem)text2);
             }
 
             Logger.Log("Failed to analyze a text from the text list.");
             return 0;
         }
 
-        public int Compare(IDataNode leftOperand, IDataNode rightOperand)
+        public int Compare(IKeyedItem leftOperand, IKeyedItem rightOperand)
         {
             return CompareObjects(leftOperand, rightOperand);
         }
 
-        public int Compare(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        public int Compare(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             return CompareObjects(leftOperand, rightOperand);
         }
@@ -320,8 +320,8 @@ namespace Zalsatra.Core.Data
         /// left-null ends up after in both directions. A null right gives -1, which the caller's
         /// inversion flips.
         /// </summary>
-        private bool IsComparingTextsAlreadyByPassedArguments(IDataNode leftOperand,
-                                            IDataNode rightOperand,
+        private bool IsComparingTextsAlreadyByPassedArguments(IKeyedItem leftOperand,
+                                            IKeyedItem rightOperand,
                                             out int compared)
         {
             if (leftOperand == null)
@@ -344,8 +344,8 @@ namespace Zalsatra.Core.Data
         /// <summary>
         /// Orders by the NumPrefix value; equal prefixes fall through to the next criterion.
         /// </summary>
-        private bool IsComparingTextsAlreadyByPassedPriority(IDataNode leftOperand,
-                                           IDataNode rightOperand,
+        private bool IsComparingTextsAlreadyByPassedPriority(IKeyedItem leftOperand,
+                                           IKeyedItem rightOperand,
                                            out int compared)
         {
             if (leftOperand.GetNumPrefix().GetValue() > rightOperand.GetNumPrefix().GetValue())
@@ -367,8 +367,8 @@ namespace Zalsatra.Core.Data
         /// <summary>
         /// Orders by the number value; equal numbers fall through to the next criterion.
         /// </summary>
-        private bool IsComparingTextsAlreadyByPassedNumbers(IDataNode leftOperand,
-                                           IDataNode rightOperand,
+        private bool IsComparingTextsAlreadyByPassedNumbers(IKeyedItem leftOperand,
+                                           IKeyedItem rightOperand,
                                            out int compared)
         {
             if (leftOperand.GetNumber().GetValue() > rightOperand.GetNumber().GetValue())
@@ -391,8 +391,8 @@ namespace Zalsatra.Core.Data
         /// A suffix counts before value order: a suffixed operand sorts after an unsuffixed one,
         /// and two suffixed operands compare by suffix alone, ending the comparison there.
         /// </summary>
-        private bool IsComparingTextsAlreadyByPassedGCodes(IDataNode leftOperand,
-                                             IDataNode rightOperand,
+        private bool IsComparingTextsAlreadyByPassedGCodes(IKeyedItem leftOperand,
+                                             IKeyedItem rightOperand,
                                              out int compared)
         {
             if (leftOperand.HasSuffix())
@@ -414,22 +414,22 @@ namespace Zalsatra.Core.Data
         /// <summary>
         /// With the highlighted-first flag, a highlighted object always precedes an unhighlighted
         /// one, whatever the descending flag, since this result is not inverted. It casts both
-        /// operands to DataObjectBase, so other IDataObject2 implementations throw here when the
+        /// operands to GDataObject, so other IFullPointRecord implementations throw here when the
         /// flag is set.
         /// </summary>
         private bool IsGObjectSortedAlreadyByPassedArguments(
-            IDataObject2 leftOperand,
-            IDataObject2 rightOperand,
+            IFullPointRecord leftOperand,
+            IFullPointRecord rightOperand,
             out int compared)
         {
             if (mHighlightedFirst)
             {
-                if (((DataObjectBase)leftOperand).HasAttribute(DataObjectAttributes.Highlighted) && !((DataObjectBase)rightOperand).HasAttribute(DataObjectAttributes.Highlighted))
+                if (((GDataObject)leftOperand).HasAttribute(DataObjectAttributes.Highlighted) && !((GDataObject)rightOperand).HasAttribute(DataObjectAttributes.Highlighted))
                 {
                     compared = -1;
                     return true;
                 }
-                if (!((DataObjectBase)leftOperand).HasAttribute(DataObjectAttributes.Highlighted) && ((DataObjectBase)rightOperand).HasAttribute(DataObjectAttributes.Highlighted))
+                if (!((GDataObject)leftOperand).HasAttribute(DataObjectAttributes.Highlighted) && ((GDataObject)rightOperand).HasAttribute(DataObjectAttributes.Highlighted))
                 {
                     compared = 1;
                     return true;
@@ -443,7 +443,7 @@ namespace Zalsatra.Core.Data
         /// Criteria order is nulls, suffix, prefix, number. The first one that decides wins, and if
         /// none does the items count as equal.
         /// </summary>
-        private int mySortByNum_NumPrefix_Num(IDataNode leftOperand, IDataNode rightOperand)
+        private int mySortByNum_NumPrefix_Num(IKeyedItem leftOperand, IKeyedItem rightOperand)
         {
             int result;
 
@@ -470,7 +470,7 @@ namespace Zalsatra.Core.Data
         /// Same criteria as the prefix ordering but with number before prefix. For example, 5 with
         /// prefix 2 sorts before 7 with prefix 1.
         /// </summary>
-        public int CompareByNumber(IDataNode leftOperand, IDataNode rightOperand)
+        public int CompareByNumber(IKeyedItem leftOperand, IKeyedItem rightOperand)
         {
             int result;
 
@@ -492,7 +492,7 @@ namespace Zalsatra.Core.Data
             return -result;
         }
 
-        public int CompareByOrder(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        public int CompareByOrder(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -501,7 +501,7 @@ namespace Zalsatra.Core.Data
             return mySortByNum_NumPrefix_Num(leftOperand.GetId(), rightOperand.GetId());
         }
 
-        private int mySortByNum_Num(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByNum_Num(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -513,7 +513,7 @@ namespace Zalsatra.Core.Data
         /// <summary>
         /// Compares by engine id, which stands for the position in the file.
         /// </summary>
-        private int mySortByFilePosition(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByFilePosition(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -593,7 +593,7 @@ namespace Zalsatra.Core.Data
             return -result;
         }
 
-        private int mySortByY(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByY(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
 {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -602,7 +602,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareNumeric(leftOperand.GetCoordinateB().AsNumericItem(), rightOperand.GetCoordinateB().AsNumericItem());
         }
 
-        private int mySortByZ(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByZ(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -611,7 +611,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareNumeric(leftOperand.GetCoordinateC().AsNumericItem(), rightOperand.GetCoordinateC().AsNumericItem());
         }
 
-        private int mySortByY2(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByY2(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -620,7 +620,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareNumeric(leftOperand.GetExtendedB().GetCoordinateB().AsNumericItem(), rightOperand.GetExtendedB().GetCoordinateB().AsNumericItem());
         }
 
-        private int mySortByZ2(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByZ2(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -629,7 +629,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareNumeric(leftOperand.GetExtendedB().GetCoordinateC().AsNumericItem(), rightOperand.GetExtendedB().GetCoordinateC().AsNumericItem());
         }
 
-        private int mySortByType(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByType(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -639,7 +639,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareInt((char)leftOperand.GetType(), (char)rightOperand.GetType());
         }
 
-        private int mySortByPrec(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByPrec(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
 {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -648,7 +648,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareInt((int)leftOperand.GetPrecision(), (int)rightOperand.GetPrecision());
         }
 
-        private int mySortByPrec2(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByPrec2(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -657,7 +657,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareInt((int)leftOperand.GetExtendedB().GetPrecision(), (int)rightOperand.GetExtendedB().GetPrecision());
         }
 
-        private int mySortByOrigin(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByOrigin(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -666,7 +666,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareInt((char)leftOperand.GetOrigin(), (char)rightOperand.GetOrigin());
         }
 
-        private int mySortByDateModified(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByDateModified(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -677,7 +677,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareDateTime(leftOperand.GetObserved(), rightOperand.GetObserved());
         }
 
-        private int mySortByDateObserved(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByDateObserved(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -686,7 +686,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareDateTime(leftOperand.GetCreatedAt(), rightOperand.GetCreatedAt());
         }
 
-        private int mySortByCadastreMNo(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByCadastreMNo(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -697,7 +697,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareInt(leftOperand.GetCadastreNo().GetIntValue(), rightOperand.GetCadastreNo().GetIntValue());
         }
 
-        private int mySortByZpmz(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByZpmz(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -706,7 +706,7 @@ namespace Zalsatra.Core.Data
             return mySortCompareInt(leftOperand.GetId().GetZpmzNo().GetNumberValue(), rightOperand.GetId().GetZpmzNo().GetNumberValue());
         }
 
-        private int mySortByZpmzM(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        private int mySortByZpmzM(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             int compared;
             if (IsGObjectSortedAlreadyByPassedArguments(leftOperand, rightOperand, out compared))
@@ -725,7 +725,7 @@ namespace Zalsatra.Core.Data
         /// </summary>
         /// <param name="leftOperand">A point.</param>
         /// <param name="rightOperand">Another point.</param>
-        public int CompareObjects(IDataObject2 leftOperand, IDataObject2 rightOperand)
+        public int CompareObjects(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             // The highlight check is done here and again inside each comparer, giving the same
             // result twice.
@@ -742,7 +742,7 @@ namespace Zalsatra.Core.Data
             return mComparer(leftOperand, rightOperand);
         }
 
-        public int CompareObjects(IDataNode leftOperand, IDataNode rightOperand)
+        public int CompareObjects(IKeyedItem leftOperand, IKeyedItem rightOperand)
         {
             switch (GetComparedDataType())
             {
@@ -770,7 +770,7 @@ namespace Zalsatra.Core.Data
         /// <param name="leftOperand">The point to be compared.</param>
         /// <param name="rightOperand">The point to be compared.</param>
         /// <returns>A negative integer if leftOperand is before rightOperand, 1 if vice versa and 0 if equal.</returns>
-        public int CompareWithSettings(IDataNode leftOperand, IDataNode rightOperand)
+        public int CompareWithSettings(IKeyedItem leftOperand, IKeyedItem rightOperand)
         {
             // Unlike CompareObjects, any type other than Num uses prefix ordering with no logging.
             if (GetComparedDataType() == DataType.Num)

@@ -47,6 +47,165 @@ namespace Zalsatra.Core.Io
             return !string.IsNullOrEmpty(root);
         }
 
+        /// <summary>
+        /// Internally set the path string (the name the derived path classes call).
+        /// </summary>
+        protected void Set(string path)
+        {
+            SetPath(path);
+        }
+
+        protected void aojz(string path)
+        {
+            SetPath(path);
+        }
+
+        /// <summary>
+        /// Gets the path string; the derived path classes and their callers read it under these names.
+        /// </summary>
+        public string AsPath()
+        {
+            return GetPath();
+        }
+
+        public string aojy()
+        {
+            return GetPath();
+        }
+
+        public string aoka()
+        {
+            return GetPath();
+        }
+
+        public string aojx()
+        {
+            return GetPath();
+        }
+
+        public string getPath()
+        {
+            return GetPath();
+        }
+
+        public string GetPathString()
+        {
+            return GetPath();
+        }
+
+        public string GetText()
+        {
+            return GetPath();
+        }
+
+        /// <summary>
+        /// Gets the path without its leading drive or root, so that it can be joined to another path.
+        /// </summary>
+        public string AsRelativePath()
+        {
+            PathUtil.SplitDrivePrefix(GetPath(), out _, out var dir);
+            return (dir ?? string.Empty).TrimStart('\\', '/');
+        }
+
+        /// <summary>
+        /// Gets the absolute form of the path; an invalid path stays as it is.
+        /// </summary>
+        public string GetFullPath()
+        {
+            if (!IsValid(this))
+                return GetPath();
+            try
+            {
+                return System.IO.Path.GetFullPath(GetPath());
+            }
+            catch (Exception)
+            {
+                return GetPath();
+            }
+        }
+
+        public string FullPath()
+        {
+            return GetFullPath();
+        }
+
+        public string GetAsFullPath()
+        {
+            return GetFullPath();
+        }
+
+        public string aokd()
+        {
+            return GetFullPath();
+        }
+
+        /// <summary>
+        /// Checks that the path is set (not null, not empty, not whitespace); the callers ask under these names.
+        /// </summary>
+        public static bool aokc(GPathCommonBase obj)
+        {
+            return IsValid(obj);
+        }
+
+        public static bool IsSpecified(GPathCommonBase obj)
+        {
+            return IsValid(obj);
+        }
+
+        public static bool IsDefined(GPathCommonBase obj)
+        {
+            return IsValid(obj);
+        }
+
+        public static bool IsSet(GPathCommonBase obj)
+        {
+            return IsValid(obj);
+        }
+
+        public static bool IsValidPath(GPathCommonBase obj)
+        {
+            return IsValid(obj);
+        }
+
+        public static bool IsNullOrEmpty(GPathCommonBase obj)
+        {
+            return !IsValid(obj);
+        }
+
+        /// <summary>
+        /// Checks that the path names an existing file or folder.
+        /// </summary>
+        public static bool Exists(GPathCommonBase obj)
+        {
+            return IsValid(obj) && (System.IO.File.Exists(obj.GetPath()) || System.IO.Directory.Exists(obj.GetPath()));
+        }
+
+        /// <summary>
+        /// Checks that the path names an existing file.
+        /// </summary>
+        public static bool FileExists(GPathCommonBase obj)
+        {
+            return IsValid(obj) && System.IO.File.Exists(obj.GetPath());
+        }
+
+        public static bool IsFile(GPathCommonBase obj)
+        {
+            return FileExists(obj);
+        }
+
+        /// <summary>
+        /// Makes sure the folder of the path exists, creating it when missing.
+        /// </summary>
+        public static bool CommonUpdatePath(GPathCommonBase obj)
+        {
+            if (!IsValid(obj))
+                return false;
+            string dir = System.IO.Path.GetDirectoryName(obj.GetPath());
+            if (string.IsNullOrEmpty(dir) || System.IO.Directory.Exists(dir))
+                return true;
+            return PathUtil.CreateDirectory(dir);
+        }
+
         public static bool IsValid(GPathCommonBase obj)
         {
             // The cast to object skips the overloaded == operator, which would otherwise call back

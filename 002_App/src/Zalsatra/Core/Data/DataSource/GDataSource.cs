@@ -5,7 +5,7 @@ using System.Linq;
 using App.Views;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.Index;
-using Zalsatra.Core.Daemons.Watchdog;
+using static Zalsatra.Core.Daemons.Watchdog;
 using Zalsatra.Core.Io;
 
 namespace Zalsatra.Core.Data.DataSource
@@ -983,7 +983,7 @@ namespace Zalsatra.Core.Data.DataSource
 			}
 		}
 
-		public virtual void RefreshItems(DataObjectBase item)
+		public virtual void RefreshItems(GDataObject item)
 		{
 			RefreshItems(item.GetStorageIndex());
 		}
@@ -1209,7 +1209,7 @@ namespace Zalsatra.Core.Data.DataSource
 			return StorageIndex.Invalid;
 		}
 
-		protected virtual bool UpdateCore(GDataObject item, DataObjectBase previous, IScope scope, StoreOptions options)
+		protected virtual bool UpdateCore(GDataObject item, GDataObject previous, IScope scope, StoreOptions options)
 		{
 			Logger.LogObject(this);
 			return false;
@@ -1261,13 +1261,13 @@ namespace Zalsatra.Core.Data.DataSource
 			return false;
 		}
 
-		public virtual DataObjectBase CreateCursorObject(StorageIndex index, GDataSourceCursor cursor)
+		public virtual GDataObject CreateCursorObject(StorageIndex index, GDataSourceCursor cursor)
 		{
 			Logger.LogObject(this);
 			return null;
 		}
 
-		public virtual IDataNode GetBlob(StorageIndex index)
+		public virtual IKeyedItem GetBlob(StorageIndex index)
 		{
 			Logger.LogObject(this);
 			return null;
@@ -1290,7 +1290,7 @@ namespace Zalsatra.Core.Data.DataSource
 				Logger.Log(CacheDecoder.LookupString(1405692171), this, null, Logger.LogOptions.None);
 				return false;
 			}
-			DataObjectBase previous = null;
+			GDataObject previous = null;
 			// Only records already known to the engine can be updated. The previous state is read
 			// through a cursor so the journal can store both the before and after versions.
 			if (item.GetEngineId().IsAssigned())
@@ -2429,7 +2429,7 @@ namespace Zalsatra.Core.Data.DataSource
 				steps = total >> 1;
 				int midIndex = firstElem + steps;
 				cur.SetPosition(new CursorIndex(midIndex));
-				IDataNode pnt = cur.GetPointKey();
+				IKeyedItem pnt = cur.GetPointKey();
 				int result = GetObjectComparer().Compare(pnt, searchParams.GetKey());
 				if (result < 0)
 				{
@@ -2488,20 +2488,20 @@ namespace Zalsatra.Core.Data.DataSource
 				int result;
 				if (searchParams.GetRecord() != null)
 				{
-					IDataObject2 record = cur.GetFullRecord();
+					IFullPointRecord record = cur.GetFullRecord();
 					result = GetObjectComparer().Compare(record, searchParams.GetRecord());
 				}
 				else
 				{
-					IDataNode pnt = cur.GetPointKey();
+					IKeyedItem pnt = cur.GetPointKey();
 					result = GetObjectComparer().Compare(pnt, searchParams.GetKey());
 				}
 				if (result == 0)
 				{
-					IDataObject2 found = cur.GetFullRecord();
+					IFullPointRecord found = cur.GetFullRecord();
 					// With SkipUsed set, a matching record already carrying the Used temporary
 					// attribute is passed over, and the scan continues to a later equal record.
-					if ((searchParams.GetFlags() & DrawFlags.SkipUsed) == 0 || !((DataObjectBase)found).HasTemporaryAttribute(DataObjectTemporaryAttributes.Used))
+					if ((searchParams.GetFlags() & DrawFlags.SkipUsed) == 0 || !((GDataObject)found).HasTemporaryAttribute(DataObjectTemporaryAttributes.Used))
 					{
 						searchParams.AddResult(cur);
 						searchParams.SetAnchor(cur.GetStorageIndex());
@@ -2572,7 +2572,7 @@ namespace Zalsatra.Core.Data.DataSource
 				// The range only narrows the scan to candidates for the number. Each candidate is
 				// still tested with the chosen comparer below.
 				if (!range.IsWithinRange(iterator)) break;
-				IDataNode pnt = iterator.GetPointKey();
+				IKeyedItem pnt = iterator.GetPointKey();
 
 				if (stationComparer(pnt, searchParams.GetKey()) && searchParams.AddResult(iterator)
 					&& searchParams.GetResultCount() > 1 && (searchParams.GetFlags() & DrawFlags.StopAtFirst) != 0)
@@ -2632,7 +2632,7 @@ namespace Zalsatra.Core.Data.DataSource
 		/// </summary>
 		/// <param name="dataToFind">The station to search for.</param>
 		/// <returns>A cursor at the station, or null.</returns>
-		public GDataSourceCursor FindStation(IDataNode dataToFind)
+		public GDataSourceCursor FindStation(IKeyedItem dataToFind)
 		{
 			DataRequest searchData = new DataRequest();
 			searchData.SetKey(dataToFind);
@@ -2650,7 +2650,7 @@ namespace Zalsatra.Core.Data.DataSource
 		/// <param name="dataToFind">The point to search for.</param>
 		/// <param name="queryFlags">Search flags.</param>
 		/// <returns>The point, or null.</returns>
-		public GPoint FindPoint(IDataNode dataToFind, DrawFlags queryFlags)
+		public GPoint FindPoint(IKeyedItem dataToFind, DrawFlags queryFlags)
 		{
 			DataRequest searchData = new DataRequest();
 			searchData.SetKey(dataToFind);
@@ -2689,7 +2689,7 @@ namespace Zalsatra.Core.Data.DataSource
 			GDataSourceCursor cur = new GDataSourceCursor(sourceTable, GDataSourceCursor.CursorTypes.SearchCursor, null);
 			ColumnDescriptor pattern, candidate, mask;
 			int width;
-			IDataNode id;
+			IKeyedItem id;
 			string text;
 
 			int count = sourceTable.CountItems(DataScope.All);
@@ -3069,7 +3069,7 @@ namespace Zalsatra.Core.Data.DataSource
 								// publish, so views see the new contents before they are told
 								// about the added item.
 								System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => EventBus.Publish(NotificationKind.DataObjectAdded, _item)));
-								System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => _source.RefreshItems((DataObjectBase)_item)));
+								System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => _source.RefreshItems((GDataObject)_item)));
 							}
 						}
 					}));

@@ -1,5 +1,5 @@
 using Zalsatra.Core.BaseTypes;
-using Zalsatra.Core.Daemons.Watchdog;
+using static Zalsatra.Core.Daemons.Watchdog;
 using Zalsatra.Core.Data.Index;
 using Zalsatra.Core.Io;
 using System;

@@ -1,0 +1,89 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace App.Views
+{
+    /// <summary>
+    /// Base of the small views (input boxes, panels, pages) that are placed inside windows and
+    /// dialogs. The text of a view is the text of its text box: the first TextBox of its content,
+    /// unless the view says otherwise by overriding GetText and SetText.
+    /// </summary>
+    public class ViewBase : UserControl
+    {
+        public ViewBase()
+        {
+        }
+
+        /// <summary>
+        /// The first TextBox in the view's logical tree, depth first, or null.
+        /// </summary>
+        protected TextBox FindTextBox()
+        {
+            return FindTextBox(this);
+        }
+
+        private static TextBox FindTextBox(DependencyObject parent)
+        {
+            foreach (object child in LogicalTreeHelper.GetChildren(parent))
+            {
+                if (child is TextBox box)
+                {
+                    return box;
+                }
+                if (child is DependencyObject element)
+                {
+                    TextBox found = FindTextBox(element);
+                    if (found != null)
+                    {
+                        return found;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The text the view holds; null when it has no text box.
+        /// </summary>
+        public virtual string GetText()
+        {
+            TextBox box = FindTextBox();
+            return box == null ? null : box.Text;
+        }
+
+        public virtual void SetText(string text)
+        {
+            TextBox box = FindTextBox();
+            if (box != null)
+            {
+                box.Text = text;
+            }
+        }
+
+        /// <summary>
+        /// Shows a text (a formatted value) in the view's text box, whatever the view keeps as its
+        /// own text.
+        /// </summary>
+        public void ShowText(string text)
+        {
+            TextBox box = FindTextBox();
+            if (box != null)
+            {
+                box.Text = text;
+            }
+        }
+
+        /// <summary>
+        /// The text of the view as the field forms read it.
+        /// </summary>
+        public string GetTextboxContext()
+        {
+            return GetText();
+        }
+
+        public void SetTextboxContext(string text)
+        {
+            SetText(text);
+        }
+    }
+}

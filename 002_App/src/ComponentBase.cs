@@ -1,0 +1,34 @@
+using System.Windows;
+
+/// <summary>
+/// Base of the program's tool windows. ComponentBase.Layout.cs joins each window to AppHost's
+/// window list and its saved layout.
+/// </summary>
+public partial class ComponentBase : Window
+{
+    /// <summary>
+    /// How strictly a measurement read from the window's controls is checked.
+    /// </summary>
+    public enum ValidationOption
+    {
+        None,
+        Required,
+        PointId,
+    }
+
+    /// <summary>
+    /// The name the window's layout is stored under: one layout per window class.
+    /// </summary>
+    public virtual string GetLayoutName()
+    {
+        return GetType().FullName;
+    }
+
+    /// <summary>
+    /// Asked before the program closes the window; a window with unsaved work refuses.
+    /// </summary>
+    public virtual bool CanClose()
+    {
+        return true;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of content written into a diagram cell.
+/// </summary>
+public enum ContentKind
+{
+    Default = 0
+}

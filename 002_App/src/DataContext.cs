@@ -1,0 +1,8 @@
+/// <summary>
+/// Size of a status text.
+/// </summary>
+public enum DataContext
+{
+    Normal = 0,
+    Big
+}

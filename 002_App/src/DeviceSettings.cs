@@ -1,0 +1,74 @@
+/// <summary>
+/// The static fields below are shared by all instances and are read and written only through the
+/// static accessors. The instance fields hold per-object version values.
+/// </summary>
+public class DeviceSettings
+{
+    public string PrimaryText;
+    public string SecondaryText;
+    public string Prefix = CacheDecoder.LookupString(1405714656);
+    public short Major = 13;
+    public short Minor = 1;
+    public short Revision = 2;
+    public int Timeout = 432;
+    public int Retries = 25;
+    public string Header = CacheDecoder.LookupString(1405714672);
+    public string Footer = CacheDecoder.LookupString(1405714634);
+
+    public DeviceSettings()
+    {
+    }
+
+    private static bool IsOpenCascade = false;
+    private static readonly int EKeyCloneEntity = 12;
+    private static readonly int EKeyCloneEntityMenu = 41050;
+    private static readonly string EBarOperationTextPropertyClone = CacheDecoder.LookupString(1405714627);
+    private static readonly string EBarOperationTextPropertyClone2 = CacheDecoder.LookupString(1405714478);
+    private static readonly int BarEmphasis = 32;
+    private static readonly int BarEmphasisMail = 3;
+    private static bool IsOpenRightBarListClassCloneSingleComponent = false;
+    private static bool IsOpenRightBarListClassCloneSingleComponentAddHeader = true;
+    private static int StoraFlashbackTextDayClone = 1;
+    private static int PohTextMonthClone = 8;
+    private static int StoreyFlashbackTextYearClone = 2024;
+
+    public static int GetMaxLength() { return EKeyCloneEntity; }
+    public static int GetPort() { return EKeyCloneEntityMenu; }
+    public static string GetHost() { return EBarOperationTextPropertyClone; }
+    public static string GetPath() { return EBarOperationTextPropertyClone2; }
+    public static int GetBufferSize() { return BarEmphasis; }
+    public static int GetLevelCount() { return BarEmphasisMail; }
+    public static bool GetIsEnabled() { return IsOpenCascade; }
+    public static void SetIsEnabled(bool value) { IsOpenCascade = value; }
+    public static bool GetIsVerbose() { return IsOpenRightBarListClassCloneSingleComponent; }
+    public static void SetIsVerbose(bool value) { IsOpenRightBarListClassCloneSingleComponent = value; }
+    public static bool GetIsStrict() { return IsOpenRightBarListClassCloneSingleComponentAddHeader; }
+    public static void SetIsStrict(bool value) { IsOpenRightBarListClassCloneSingleComponentAddHeader = value; }
+    public static int GetMode()
+    {
+        return StoraFlashbackTextDayClone;
+    }
+    public static void SetMode(int value)
+    {
+        StoraFlashbackTextDayClone = value;
+    }
+    public static int GetDepth() { return PohTextMonthClone; }
+    public static void SetDepth(int value)
+    {
+        PohTextMonthClone = value;
+    }
+    public static int GetYear() { return StoreyFlashbackTextYearClone; }
+    public static void SetYear(int value)
+    {
+        StoreyFlashbackTextYearClone = value;
+    }
+
+    /// <summary>
+    /// Major and Minor are concatenated with no separator between them, so the defaults 13 and 1
+    /// appear as "131". Retries is formatted with the looked-up format string.
+    /// </summary>
+    public string BuildSummary()
+    {
+        return CacheDecoder.LookupString(1405714467) + Major.ToString() + Minor.ToString() + CacheDecoder.LookupString(1405707029) + Retries.ToString(CacheDecoder.LookupString(1405714485));
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Owner of an item binding.
+/// </summary>
+public enum OwnerKind
+{
+    None = 0
+}

@@ -1,0 +1,37 @@
+/// <summary>
+/// One-based row number of a sheet or grid cell, the row counterpart of IntValue (the column).
+/// </summary>
+public struct RowIndex
+{
+	private int value;
+
+	public RowIndex(int value)
+	{
+		this.value = value;
+	}
+
+	public static implicit operator RowIndex(int value)
+	{
+		return new RowIndex(value);
+	}
+
+	public static implicit operator int(RowIndex item)
+	{
+		return item.value;
+	}
+
+	public static RowIndex operator +(RowIndex left, int right)
+	{
+		return new RowIndex(left.value + right);
+	}
+
+	public static RowIndex operator -(RowIndex left, int right)
+	{
+		return new RowIndex(left.value - right);
+	}
+
+	public override string ToString()
+	{
+		return this.value.ToString();
+	}
+}
