@@ -453,7 +453,7 @@ public sealed class AdjustmentRunner2 : DrawingElement {
             record.AdjustedPosition = new GCoordinate(GCoordinate.CoordinateType.TypeY);
             record.NextPosition = new GCoordinate(GCoordinate.CoordinateType.TypeZ);
             record.PreviousPosition = new GCoordinate(GCoordinate.CoordinateType.TypeX);
-            record.Geometry = new GPntGeometry(GPntGeometry.GeometryMode.None);
+            record.Geometry = new GPntGeometry(GPntGeometry.CreationFlags.None);
             if (record.AllVisible) {
                 data.GetObservations().InsertEntry(record, -1);
             }

@@ -324,12 +324,12 @@ public partial class AdjustmentTool : DrawingElement
         // above reject 0 and π, where the sine would be zero.
         firstCotangent = Math.Cos((double)firstAngle) / Math.Sin((double)firstAngle);
         secondCotangent = Math.Cos((double)secondAngle) / Math.Sin((double)secondAngle);
-        firstHelper = new GPntGeometry(GPntGeometry.CreateMode.None);
+        firstHelper = new GPntGeometry(GPntGeometry.CreationFlags.None);
         // Helper points are built on the first and third known points, so that the station is the
         // foot of the perpendicular from the second point onto the line joining the helpers.
         firstHelper.SetX((double)first.GetCoordinateA() - dyFirst * firstCotangent);
         firstHelper.SetY((double)first.GetCoordinateB() + dxFirst * firstCotangent);
-        secondHelper = new GPntGeometry(GPntGeometry.CreateMode.None);
+        secondHelper = new GPntGeometry(GPntGeometry.CreationFlags.None);
         secondHelper.SetX((double)third.GetCoordinateA() - dySecond * secondCotangent);
         secondHelper.SetY((double)third.GetCoordinateB() + dxSecond * secondCotangent);
         lengthSquared = MathUtil.Square((double)secondHelper.GetCoordinateB() - (double)firstHelper.GetCoordinateB()) + MathUtil.Square((double)secondHelper.GetCoordinateA() - (double)firstHelper.GetCoordinateA());

@@ -238,7 +238,7 @@ public static partial class AppHost
     {
         if (tableOrdering == null)
         {
-            var dt = GetUserSettings().GetDataOptions().GetOrderingKey().GetDataType();
+            var dt = GetUserSettings().GetDataOptions().GetOrderingKey().GetOrderedBy();
             var flags = Zalsatra.Core.Data.ComparerSettings.None;
             if (GetUserSettings().GetDataOptions().HighlightedFirst)
                 flags |= Zalsatra.Core.Data.ComparerSettings.SortHighlightedFirst;
@@ -303,7 +303,7 @@ public static partial class AppHost
     /// Replaces the comparer only when the current one does not already match the key, so repeated
     /// calls with the same key publish nothing.
     /// </summary>
-    public static void ApplyDefaultComparer(OrderingKey l)
+    public static void ApplyDefaultComparer(Zalsatra.Core.Data.Index.OrderingKey l)
     {
         bool logMessage = true;
 
@@ -312,7 +312,7 @@ public static partial class AppHost
 
         if (logMessage)
         {
-            SetDefaultComparer(ComparerFactory.Create(l.GetDataType(), l.GetSettings()));
+            SetDefaultComparer(new Zalsatra.Core.Data.DataComparer(l));
 
             // Cleared so the next GetTableOrdering rebuilds from settings under the new comparer.
             SetTableOrdering(null);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using App.Views;
 using Zalsatra.Core.BaseTypes;
-using Zalsatra.Core.Daemons.Watchdog;
+using static Zalsatra.Core.Daemons.Watchdog;
 using Zalsatra.Core.Data;
 using Zalsatra.Core.Data.DataSource;
 using Zalsatra.Core.Data.Index;

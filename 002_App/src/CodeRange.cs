@@ -70,14 +70,14 @@ public sealed class CodeRange
 
     private long? Maximum => maximum;
 
-    private bool MatchesNumeric(IPointRecord2 code, PointCodeTable table)
+    private bool MatchesNumeric(GPntCode code, PointCodeTable table)
     {
         if (!GPntCode.IsDefined(code))
             return false;
 
         // A code matches if any one of its separator-split parts lies within the bounds. Parts
         // that are not numbers are skipped; a missing bound is open.
-        foreach (string part in code.GetDisplayText().Split(table.GetSeparatorChars(), StringSplitOptions.RemoveEmptyEntries))
+        foreach (string part in code.GetText().Split(table.GetSeparatorChars(), StringSplitOptions.RemoveEmptyEntries))
         {
             long value;
             if (!long.TryParse(part, out value))
@@ -91,12 +91,12 @@ public sealed class CodeRange
         return false;
     }
 
-    private bool MatchesText(IPointRecord2 code, PointCodeTable table)
+    private bool MatchesText(GPntCode code, PointCodeTable table)
     {
         if (!GPntCode.IsDefined(code))
             return false;
 
-        foreach (string part in code.GetDisplayText().Split(table.GetSeparatorChars(), StringSplitOptions.RemoveEmptyEntries))
+        foreach (string part in code.GetText().Split(table.GetSeparatorChars(), StringSplitOptions.RemoveEmptyEntries))
         {
             // Uses culture-aware ordinal-free comparison, so results follow the current culture's
             // ordering.

@@ -72,7 +72,7 @@ public sealed class CodeTableRegistry : ICodeResolver
 	public static void RegisterEvents()
 	{
 		//全局消息处理句柄
-		EventBus.Register(NotificationKind.DataSourceSaved, null, new EventHandler<ChangeArgs>(OnDataSourceSaved), 0);
+		EventBus.Subscribe(NotificationKind.DataSourceSaved, null, new EventHandler<ChangeArgs>(OnDataSourceSaved), 0);
 	}
 
 	private static void OnDataSourceSaved(object sender, ChangeArgs e)

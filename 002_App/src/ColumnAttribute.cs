@@ -8,6 +8,7 @@ public sealed class ColumnAttribute : Attribute
 {
     private string label;
     private bool enabled = true;
+    private bool quoted;
 
     public ColumnAttribute()
     {
@@ -24,4 +25,27 @@ public sealed class ColumnAttribute : Attribute
         get => this.enabled;
         set => this.enabled = value;
     }
+
+    /// <summary>
+    /// The column's name in the file, its header text: the label under the name that the record
+    /// classes give it.
+    /// </summary>
+    public string Name
+    {
+        get => this.label;
+        set => this.label = value;
+    }
+
+    /// <summary>
+    /// The column's values are written in quotes.
+    /// </summary>
+    public bool Quoted
+    {
+        get => this.quoted;
+        set => this.quoted = value;
+    }
+
+    public string apew => this.label;
+
+    public bool apex => this.quoted;
 }

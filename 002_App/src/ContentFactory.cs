@@ -1,5 +1,5 @@
 using Zalsatra.Core.BaseTypes;
-using Zalsatra.Core.Data.DataSource.GDataSource;
+using static Zalsatra.Core.Data.DataSource.GDataSource;
 using static Zalsatra.Core.BaseTypes.GDataObject;
 
 internal static class ContentFactory

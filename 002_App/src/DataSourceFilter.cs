@@ -214,7 +214,7 @@ public sealed class DataSourceFilter : SelectionFilter
         }
 
         // Published once after the whole pass, not per record.
-        EventBus.Publish(NotificationKind.DataSourceSelectionChanged, GetPrimarySource());
+        EventBus.Raise(NotificationKind.DataSourceSelectionChanged, GetPrimarySource());
         return true;
     }
 

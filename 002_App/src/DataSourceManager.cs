@@ -54,7 +54,7 @@ public sealed partial class DataSourceManager
         // source see the new value.
         string m = string.Format(LocalizedStrings3.GetText37(), (m_GActiveCoordDtatSource == null) ? CacheDecoder.LookupString(1405709008) : m_GActiveCoordDtatSource.GetDisplayName());
         AppHost.GetReportWriter().LogRecord(StatusTypes.StatusKind.Generic, m);
-        EventBus.Publish(NotificationKind.ActiveDataSourceChanged, l);
+        EventBus.Raise(NotificationKind.ActiveDataSourceChanged, l);
     }
 
     /// <summary>
@@ -1050,7 +1050,7 @@ public sealed partial class DataSourceManager
             // Runs on success, on the early false return and after a caught exception. Subscribers
             // therefore always receive the closed source, and it is disposed here. Callers must
             // not use the source after this call, whatever it returns.
-            EventBus.Publish(NotificationKind.DataSourceClosed, l);
+            EventBus.Raise(NotificationKind.DataSourceClosed, l);
             l.Dispose();
         }
         return true;

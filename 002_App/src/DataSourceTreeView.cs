@@ -27,12 +27,12 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
     public DataSourceTreeView(GDataSource theSource) : base(theSource)
     {
         // Update this document whenever DataSource changed.
-        EventBus.AddHandler(NotificationKind.DataSourceChanged
+        EventBus.Subscribe(NotificationKind.DataSourceChanged
             , this, GetDataSource(), new EventHandler<ChangeArgs>(OnContentsChanged), 0);
 
         // Both notifications lead to the same handler, so either kind of change rebuilds the whole
         // tree rather than patching single nodes.
-        EventBus.AddHandler(NotificationKind.DataSourceContentsChanged
+        EventBus.Subscribe(NotificationKind.DataSourceContentsChanged
             , this, GetDataSource(), new EventHandler<ChangeArgs>(OnContentsChanged), 0);
     }
 
@@ -146,7 +146,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
     /// </summary>
     private void ZalsatraPublish()
     {
-        EventBus.Publish(NotificationKind.DataSourceContentsChanged, GetDataSource());
+        EventBus.Raise(NotificationKind.DataSourceContentsChanged, GetDataSource());
     }
 
     /// <summary>

@@ -40,14 +40,14 @@ public abstract class DataSourceView : IDataViewHost, IDataSourceAccessor
         // The data source is set first, because both registrations are keyed on it.
         SetDataSource(ds);
 
-        EventBus.Register(
+        EventBus.Subscribe(
             NotificationKind.DataSourceChanged,
             this,
             GetDataSource(),
             new EventHandler<ChangeArgs>(OnDataSourceChanged),
             0);
 
-        EventBus.Register(
+        EventBus.Subscribe(
             NotificationKind.DataSourceContentsChanged,
             this,
             GetDataSource(),
@@ -92,7 +92,7 @@ public abstract class DataSourceView : IDataViewHost, IDataSourceAccessor
     /// </summary>
     public void Subscribe()
     {
-        EventBus.Unregister(this);
+        EventBus.Unsubscribe(this);
     }
 
     /// <summary>

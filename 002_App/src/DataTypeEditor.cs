@@ -260,7 +260,7 @@ public abstract class DataTypeEditor : SettingsPage
             this.GetHost()!.GetDataSource().SetContentsDescriptorIfIdle((this.GetHost() as DataSourceViewModel)!.GetSelectionModel());
             // Listeners are told only after the new descriptor is stored, so they see the updated
             // selection.
-            EventBus.Publish(NotificationKind.DisplayFormatsChanged, null);
+            EventBus.Raise(NotificationKind.DisplayFormatsChanged, null);
             this.GetHost()!.RefreshStatus();
         }
 

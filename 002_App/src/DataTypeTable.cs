@@ -253,7 +253,7 @@ public sealed class DataTypeTable : IFlagSet
             ? this[DataType.Distance].GetOptionalCount() + 3
             : this[DataType.Distance].GetOptionalCount());
         // The event is sent with a null payload, so every listener has to refresh itself.
-        EventBus.Dispatch(NotificationKind.MetadataChanged, null); // refresh everything
+        EventBus.Raise(NotificationKind.MetadataChanged, null); // refresh everything
     }
 
     /// <summary>

@@ -64,4 +64,18 @@ public sealed class ExportSourceInfo
 	{
 		return (GetContentsTypes() & _ContentsType) != 0;
 	}
+
+	/// <summary>
+	/// How a page's source slot is bound to its data source.
+	/// </summary>
+	public enum BindingMode
+	{
+		None,
+		Undefined = None,
+		Default,
+		Normal,
+		Optional,
+		Selected,
+		Attributes
+	}
 }

@@ -186,10 +186,21 @@ public class FieldDescriptor {
 	public enum ColumnType {
 		Any,
 		All,
+		Native,
+		Viewer,
 	}
 	public enum ColumnStyle {
 		StringList,
 		XmlFile,
+		Standard,
+		Text,
+		File,
+		Delimited,
+		Fixed,
+		Free,
+		Export,
+		X,
+		YX,
 	}
 	[System.Flags()]public enum ColumnFlags {
 		None,
@@ -203,5 +214,24 @@ public class FieldDescriptor {
 		DrawingProjectNameSpecified = 256,
 		DrawingStartAndEndDateNegationMask = 512,
 		ModelStartDateNegationMask = 1024,
+		Enabled = 2048,
+		Default = Enabled,
+		Combined = 4096,
+		Generic = 8192,
+		Visible = 16384,
+		Import = 32768,
+		Measurement = 65536,
+		Measurements = Measurement,
+		Polar = 131072,
+		Custom = 262144,
+		PPK = 524288,
+		Text = 1048576,
+		Input = 2097152,
+		Output = 4194304,
+		Required = 8388608,
+		RequiresSetup = 16777216,
+		Ignored = 33554432,
+		DEFERRED = 67108864,
+		ascending = 134217728,
 	}
 }

@@ -1054,12 +1054,12 @@ public partial class FieldFormWindow : Window
         SetNumericField(binding.GetGroup(), binding.GetColumn(), value, digits);
     }
 
-    internal void SetCodeField(ControlGroup group, IPointRecord2 code)
+    internal void SetCodeField(ControlGroup group, GPntCode code)
     {
         string text = null;
         if (code != null)
         {
-            text = code.GetDisplayText();
+            text = code.GetText();
         }
 
         SetFieldValue(group, GColumn.Code, text);

@@ -300,13 +300,13 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
         return result;
     }
 
-    public bool TryWriteObject(GDataObject dataObject, IScope scope, GDataSource.WriteMode writeMode = GDataSource.WriteMode.None)
+    public bool TryWriteObject(GDataObject dataObject, IScope scope, GDataSource.StoreOptions writeMode = GDataSource.StoreOptions.None)
     {
         Logger.LogObject(this);
         return false;
     }
 
-    public bool TryWriteObjects(GDataSource dataSrc, List<GDataObject> dataObjects, StorageIndex storageIndex, GDataSource.WriteMode writeMode = GDataSource.WriteMode.None)
+    public bool TryWriteObjects(GDataSource dataSrc, List<GDataObject> dataObjects, StorageIndex storageIndex, GDataSource.StoreOptions writeMode = GDataSource.StoreOptions.None)
     {
         Logger.LogObject(this);
         return false;

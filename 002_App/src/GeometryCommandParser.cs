@@ -271,7 +271,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 						// announced on the event bus.
 						reductions = (GPntPrec)name[0];
 						AppHost.GetUserSettings().sno().aphz = reductions;
-						EventBus.ablx(NotificationKind.ReductionsChanged, this);
+						EventBus.Raise(NotificationKind.ReductionsChanged, this);
 						break;
 					}
 				case 6:
@@ -1713,7 +1713,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		public GPoint AdjustedPoint;
 		public GDistance Distance;
 		public GPoint OriginalPoint = new GPoint(GDataObject.CreationOptions.None);
-		public GPntGeometry Geometry = new GPntGeometry(default(GPntGeometry.cfp));
+		public GPntGeometry Geometry = new GPntGeometry(GPntGeometry.CreationFlags.Empty);
 
 		public RoofVertex()
 		{

@@ -44,12 +44,12 @@ public static class HandleExtensions
     /// <returns>The text, or empty string.</returns>
     public static string ReadText(this IWindowHandleHolder window)
     {
-        int length = FileOps.GetTextLength(window.GetHandle());
+        int length = FileOps.GetWindowTextLength(window.GetHandle());
         if (length > 0)
         {
             // One extra place leaves room for the terminating null character.
             StringBuilder buffer = new StringBuilder(length + 1);
-            FileOps.GetText(window.GetHandle(), buffer, buffer.Capacity);
+            FileOps.GetWindowText(window.GetHandle(), buffer, buffer.Capacity);
             return buffer.ToString();
         }
 

@@ -21,7 +21,7 @@ public interface IKeyedItem : IComparable {
     /// <summary>
     /// Matching is done by point id, with match options.
     /// </summary>
-    bool Matches(IKeyedItem other, GPntId.PointMatcher options);
+    bool Matches(IKeyedItem other, GPntId.IdComparer options);
     bool IsSpecial();
     int GetRank();
     GPntId.IdStatus GetStatus();

@@ -378,4 +378,13 @@ internal sealed partial class IntersectionTool : DrawingElement
 		CoordZ,
 	}
 
+    /// <summary>
+    /// How an intersection is solved.
+    /// </summary>
+    public enum SolveMode
+    {
+        Default,
+        DoubleIntersection,
+        BUILD_NET_OPERATORS_LISTS,
+    }
 }

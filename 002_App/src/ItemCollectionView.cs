@@ -29,7 +29,7 @@ public sealed class ItemCollectionView : SimpleTask
     /// </summary>
     public int GetItemCount()
     {
-        return kvi().del();
+        return GetItems().GetCount();
     }
 
     /// <summary>
@@ -37,7 +37,7 @@ public sealed class ItemCollectionView : SimpleTask
     /// </summary>
     public int GetCurrentIndex()
     {
-        return ServiceHolder2.GetDefaultService().__n54568f2e6378235da1dea16d(this.kvl());
+        return this.GetPanel().GetItemCount();
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public sealed class ItemCollectionView : SimpleTask
     /// </summary>
     public void SetCurrentIndex(int index)
     {
-        ServiceHolder2.GetDefaultService().__n2241ae4a3ab4f40f2e03bf28(this.kvl(), index);
+        this.GetPanel().SetCurrentIndex(index);
     }
 
     /// <summary>
@@ -55,10 +55,10 @@ public sealed class ItemCollectionView : SimpleTask
     {
         get
         {
-            int index = ServiceHolder2.GetDefaultService().__n54568f2e6378235da1dea16d(this.kvl());
+            int index = this.GetPanel().GetItemCount();
 
             // Returns null when nothing is selected or the index is out of range.
-            if (index >= 0 && index < this.kvi().deq())
+            if (index >= 0 && index < this.GetItems().GetCount())
             {
                 return this[index];
             }
@@ -74,7 +74,7 @@ public sealed class ItemCollectionView : SimpleTask
     {
         int count = 0;
 
-        foreach (PointRecord5 record in kvi().dej())
+        foreach (PointRecord5 record in GetItems().GetEntries())
         {
             if (record.AllVisible)
             {
@@ -87,7 +87,7 @@ public sealed class ItemCollectionView : SimpleTask
 
     public int GetTotalCount()
     {
-        return this.kvi().dew();
+        return this.GetItems().GetCount();
     }
 
     /// <summary>
@@ -95,7 +95,7 @@ public sealed class ItemCollectionView : SimpleTask
     /// </summary>
     public bool HasSelected()
     {
-        foreach (PointRecord5 record in this.kvi().dej())
+        foreach (PointRecord5 record in this.GetItems().GetEntries())
         {
             if (record.AllVisible)
             {
@@ -129,7 +129,7 @@ public sealed class ItemCollectionView : SimpleTask
             position = this.GetItemCount();
         }
 
-        this.kvi().dej().Insert(position, item);
+        this.GetItems().GetEntries().Insert(position, item);
     }
 
     /// <summary>
@@ -145,13 +145,13 @@ public sealed class ItemCollectionView : SimpleTask
             return false;
         }
 
-        this.kvi().dej().RemoveAt(index);
+        this.GetItems().GetEntries().RemoveAt(index);
 
         // When the last item was removed, the selection moves to the new last item, or to -1 when
         // the list is now empty.
         if (index >= this.GetItemCount())
         {
-            this.kvl().SetCurrentIndex(index - 1);
+            this.GetPanel().SetCurrentIndex(index - 1);
         }
 
         return true;
@@ -168,17 +168,17 @@ public sealed class ItemCollectionView : SimpleTask
     {
         ListPanel.ListInsertMode mode = 0;
 
-        int count = this.kvi().del();
+        int count = this.GetItems().GetCount();
 
         // An activated list counts one extra slot, so an index equal to the item count is still
         // passed on as it is.
-        if (this.kvp())
+        if (this.IsEditable())
         {
             mode |= ListPanel.ListInsertMode.ACTIVATED;
             count++;
         }
 
-        if (this.kvr())
+        if (this.IsReadOnly())
         {
             mode |= ListPanel.ListInsertMode.FAMILIARIZED;
         }
@@ -189,6 +189,6 @@ public sealed class ItemCollectionView : SimpleTask
             index = -2;
         }
 
-        this.kvl().InsertItem(mode, index);
+        this.GetPanel().InsertItem(mode, index);
     }
 }

@@ -239,7 +239,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             point.Index(0);
         }
 
-        state.SetGeometry(new GPntGeometry(default(GPntGeometry.cfp)));
+        state.SetGeometry(new GPntGeometry(GPntGeometry.CreationFlags.Empty));
         {
             // Each height is divided by Level before it is added, so with heights 10 and 20 the
             // mean comes out as 5 plus 10, which is 15. The Level > 0 check avoids dividing by

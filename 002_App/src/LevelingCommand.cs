@@ -1210,4 +1210,20 @@ public sealed partial class LevelingCommand : DrawingElement
         InstrumentHeight = 4,
         InstrumentLevel = 5
     }
+
+    /// <summary>
+    /// Kind of a levelling line and the state of its closure.
+    /// </summary>
+    public enum LineStyle
+    {
+        None,
+        Observations,
+        Intersection,
+        HeightTransfer,
+        Closed,
+        Connected,
+        NotOk,
+        LNotOk,
+        XNotOk,
+    }
 }

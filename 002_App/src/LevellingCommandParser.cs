@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Zalsatra.Core.BaseTypes;
-using Zalsatra.Core.Data.DataSource.GDataSource;
+using static Zalsatra.Core.Data.DataSource.GDataSource;
 
 /// <summary>
 /// 水準入力の解析

@@ -75,8 +75,8 @@ public sealed class LiveDataProvider : FieldParserBase, IRepository
 			if (pAcc != null)
 			{
 				CoordinateCounters counters = pAcc.GetCoordinateStats();
-				count = counters.GetEmptyCount();
-				counters.SetEmptyCount(count + 1);
+				count = counters.GetEmptyRowCount();
+				counters.SetEmptyRowCount(count + 1);
 			}
 			return null;
 		}

@@ -810,11 +810,11 @@ public sealed class Matrix
     {
         if (Source == null)
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405774830));
+            throw new CalculationException(CacheDecoder.LookupString(1405774830));
         }
         if (Destination == null)
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405774788));
+            throw new CalculationException(CacheDecoder.LookupString(1405774788));
         }
 
         // The destination is resized to the source's used size. If it must grow, its old contents
@@ -871,7 +871,7 @@ public sealed class Matrix
         }
         if (SIZE <= 0)
         {
-            throw new ComputationException(
+            throw new CalculationException(
                 string.Format(CacheDecoder.LookupString(1405774618), SIZE));
         }
 
@@ -908,7 +908,7 @@ public sealed class Matrix
         }
         if (arrayMatrix.GetRows() != arrayMatrix.GetColumns())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405774526));
+            throw new CalculationException(CacheDecoder.LookupString(1405774526));
         }
 
         // not using temporal container
@@ -1079,7 +1079,7 @@ public sealed class Matrix
         }
         if (Next.GetRows() != Second.GetRows() || Next.GetColumns() != Second.GetColumns())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405774405));
+            throw new CalculationException(CacheDecoder.LookupString(1405774405));
         }
 
         // Check the container size and get a new one if necessary.
@@ -1117,7 +1117,7 @@ public sealed class Matrix
         }
         if (Next.GetRows() != Second.GetRows() || Next.GetColumns() != Second.GetColumns())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405774280));
+            throw new CalculationException(CacheDecoder.LookupString(1405774280));
         }
 
         if (Matrix.EnsureSize(arrayMatrix, Next.GetRows(), Next.GetColumns()) == false)
@@ -1168,7 +1168,7 @@ public sealed class Matrix
         }
         if (this.GetColumns() != Right.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405774154));
+            throw new CalculationException(CacheDecoder.LookupString(1405774154));
         }
         // The output cannot be either operand, because EnsureSize may resize it and the loop
         // writes to it while the operands are still being read.
@@ -1253,7 +1253,7 @@ public sealed class Matrix
         }
         if (Row.GetRows() != Right.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405773905));
+            throw new CalculationException(CacheDecoder.LookupString(1405773905));
         }
 
         Result = new Matrix(Row.GetColumns(), Right.GetColumns());
@@ -1294,11 +1294,11 @@ public sealed class Matrix
         }
         if (Left.GetColumns() != Middle.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775673));
+            throw new CalculationException(CacheDecoder.LookupString(1405775673));
         }
         if (Middle.GetColumns() != Middle.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775714));
+            throw new CalculationException(CacheDecoder.LookupString(1405775714));
         }
 
         if (Matrix.EnsureSize(Right, Left.GetRows(), Left.GetRows()) == false)
@@ -1342,11 +1342,11 @@ public sealed class Matrix
         }
         if (Left.GetRows() != Middle.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775557));
+            throw new CalculationException(CacheDecoder.LookupString(1405775557));
         }
         if (Middle.GetColumns() != Middle.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775374));
+            throw new CalculationException(CacheDecoder.LookupString(1405775374));
         }
 
         Right = new Matrix(Left.GetColumns(), Left.GetColumns());
@@ -1405,7 +1405,7 @@ public sealed class Matrix
         }
         else
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775251));
+            throw new CalculationException(CacheDecoder.LookupString(1405775251));
         }
 
         int secondLength;
@@ -1420,12 +1420,12 @@ public sealed class Matrix
         }
         else
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775319));
+            throw new CalculationException(CacheDecoder.LookupString(1405775319));
         }
 
         if (firstLength != secondLength)
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775131));
+            throw new CalculationException(CacheDecoder.LookupString(1405775131));
         }
 
         sum = 0d;
@@ -1449,7 +1449,7 @@ public sealed class Matrix
         // square matrices only. The inversion check depends on an identity giving sqrt(n).
         if (this.GetColumns() != this.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775199));
+            throw new CalculationException(CacheDecoder.LookupString(1405775199));
         }
         double sum = 0.0;
         for (int row = 0; row < this.GetRows(); row++)
@@ -1469,7 +1469,7 @@ public sealed class Matrix
     {
         if (this.GetColumns() != this.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775027));
+            throw new CalculationException(CacheDecoder.LookupString(1405775027));
         }
         double sum = 0.0;
         for (int i = 0; i < this.GetRows(); i++)
@@ -1491,13 +1491,13 @@ public sealed class Matrix
         // 正方行列か.
         if (matrix.GetColumns() != matrix.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775072));
+            throw new CalculationException(CacheDecoder.LookupString(1405775072));
         }
 
         // START、ENDの範囲の大きさが行列のサイズと一致しているか
         if (matrix.GetColumns() != End - Start)
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405775056));
+            throw new CalculationException(CacheDecoder.LookupString(1405775056));
         }
 
         value = 0;
@@ -1513,7 +1513,7 @@ public sealed class Matrix
         }
         else
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405774848));
+            throw new CalculationException(CacheDecoder.LookupString(1405774848));
         }
 
         // 計算
@@ -1652,7 +1652,7 @@ public sealed class Matrix
         }
         if (arrayMatrix.GetColumns() != arrayMatrix.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405776845));
+            throw new CalculationException(CacheDecoder.LookupString(1405776845));
         }
 
         int pivot, pivotRow, row, size;
@@ -1814,7 +1814,7 @@ public sealed class Matrix
         }
         if (arrayMatrix.GetColumns() != arrayMatrix.GetRows())
         {
-            throw new ComputationException(CacheDecoder.LookupString(1405776666));
+            throw new CalculationException(CacheDecoder.LookupString(1405776666));
         }
 
         size = arrayMatrix.GetRows();

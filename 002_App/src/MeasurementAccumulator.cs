@@ -234,7 +234,7 @@ public sealed class MeasurementAccumulator
         // slope or other by the filter's type, not the measurement's.
         if (measurement.HasDistance() && !filter.IsDistanceIgnored())
         {
-            if (filter.GetDistanceType() == GMeasData.DistanceType.DST_SLOPE)
+            if (filter.GetDistanceType() == GMeasData.DistanceKind.DST_SLOPE)
                 stats.SetZColumn(stats.GetZColumn() + 1);
             else
                 stats.SetCodeColumn(stats.GetCodeColumn() + 1);

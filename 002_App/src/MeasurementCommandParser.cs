@@ -501,4 +501,15 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 		return MeasurementImporter2.ImportStatus.Ok;
 	}
 	#endregion Методы FieldParserBase
+
+    /// <summary>
+    /// Layout of the table being read.
+    /// </summary>
+    public enum ParserState
+    {
+        Row_Unknown,
+        Table_Free,
+        Table_Aligned,
+        Table_Hidden,
+    }
 }

@@ -52,7 +52,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             point.Rank(0);
             point.Index(0);
         }
-        State.SetGeometry(new GPntGeometry(GPntGeometry.GeometryOptions.None));
+        State.SetGeometry(new GPntGeometry(GPntGeometry.CreationFlags.None));
         double sumX = 0d;
         double sumY = 0d;
         foreach (PointRecord4 point in document.GetObservations().Items())
@@ -2832,5 +2832,14 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         MisclosureX = 5,
         MisclosureY = 6,
         RelativePrecision = 7,
+    }
+
+    /// <summary>
+    /// Kind of an observation of the network.
+    /// </summary>
+    public enum ObservationKind
+    {
+        Direction,
+        Distance,
     }
 }

@@ -309,7 +309,7 @@ public sealed class ObservationImporter : FieldParserBase, IRepository
                     {
                         return ImportStatus.InvalidValue;
                     }
-                    importState.GetPrimaryMeasData().SetDistanceType( GMeasData.DistanceType.DST_SLOPE );
+                    importState.GetPrimaryMeasData().SetDistanceType( GMeasData.DistanceKind.DST_SLOPE );
                 }
                 else if( keyWord == CacheDecoder.LookupString( 1405645505 ) )
                 {
@@ -403,7 +403,7 @@ public sealed class ObservationImporter : FieldParserBase, IRepository
                     {
                         return ImportStatus.InvalidValue;
                     }
-                    importState.GetPrimaryMeasData().SetDistanceType( GMeasData.DistanceType.DST_SLOPE );
+                    importState.GetPrimaryMeasData().SetDistanceType( GMeasData.DistanceKind.DST_SLOPE );
                 }
                 else if( keyWord == CacheDecoder.LookupString( 1405645330 ) )
                 {
@@ -411,7 +411,7 @@ public sealed class ObservationImporter : FieldParserBase, IRepository
                     {
                         return ImportStatus.InvalidValue;
                     }
-                    importState.GetSecondaryMeasData().SetDistanceType( GMeasData.DistanceType.DST_SLOPE );
+                    importState.GetSecondaryMeasData().SetDistanceType( GMeasData.DistanceKind.DST_SLOPE );
                 }
             }
         }
@@ -454,7 +454,7 @@ public sealed class ObservationImporter : FieldParserBase, IRepository
                     {
                         return ImportStatus.InvalidValue;
                     }
-                    importState.GetPrimaryMeasData().SetDistanceType( GMeasData.DistanceType.DST_SLOPE );
+                    importState.GetPrimaryMeasData().SetDistanceType( GMeasData.DistanceKind.DST_SLOPE );
                 }
                 else if( keyWord == CacheDecoder.LookupString( 1405645393 ) || keyWord == CacheDecoder.LookupString( 1405645226 ) || keyWord == CacheDecoder.LookupString( 1405645219 ) )
                 {
@@ -612,7 +612,7 @@ public sealed class ObservationImporter : FieldParserBase, IRepository
         if( command == CacheDecoder.LookupString( 1405645110 ) )
         {
             // Distance type is set before parsing, so it stays slope even when the value fails.
-            importState.GetPrimaryMeasData().SetDistanceType( GMeasData.DistanceType.DST_SLOPE );
+            importState.GetPrimaryMeasData().SetDistanceType( GMeasData.DistanceKind.DST_SLOPE );
             if( !TryParseDistance( value, importState.GetPrimaryMeasData().GetMeasData(), state, ParseOptions.AllowSign | ParseOptions.AllowDecimal ) )
             {
                 return ImportStatus.InvalidValue;

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Zalsatra.Core.Data.DataSource;
+using Zalsatra.Core.Io;
 
 /// <summary>
 /// Base of the program's dialog pages (a window each). A page names its controls by control
@@ -85,6 +86,8 @@ public abstract class PageBase : ComponentBase
     private readonly List<ExportSourceInfo> sourceGroups = new List<ExportSourceInfo>();
 
     private readonly SourceList sources = new SourceList();
+
+    private GDataSource currentSource;
 
     protected PageBase()
     {
@@ -184,6 +187,16 @@ public abstract class PageBase : ComponentBase
         node.SetSource(binding);
         node.SetValue(value);
         Dispatch(node);
+    }
+
+    public bool IsChecked(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    {
+        return IsChecked(new ControlBinding(group, part));
+    }
+
+    public void SetChecked(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, bool? value)
+    {
+        SetChecked(new ControlBinding(group, part), value);
     }
 
     public void SetCheckedNoNotify(ControlBinding binding, bool? value)
@@ -333,6 +346,11 @@ public abstract class PageBase : ComponentBase
     public bool IsFieldEmpty(ControlBinding binding)
     {
         return string.IsNullOrWhiteSpace(GetText(binding, ValueFormatter.ParseOptions.Default, null));
+    }
+
+    public bool IsFieldEmpty(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    {
+        return IsFieldEmpty(new ControlBinding(group, part));
     }
 
     /// <summary>
@@ -538,6 +556,19 @@ public abstract class PageBase : ComponentBase
     }
 
     /// <summary>
+    /// The source whose record the page's controls show now (one of its slots' sources).
+    /// </summary>
+    public void SetCurrentSource(GDataSource source)
+    {
+        currentSource = source;
+    }
+
+    public GDataSource GetCurrentSource()
+    {
+        return currentSource;
+    }
+
+    /// <summary>
     /// True when the first source has selected records (the page then works on those only).
     /// </summary>
     public bool HasSelection()
@@ -548,11 +579,36 @@ public abstract class PageBase : ComponentBase
     #endregion
 
     // The hooks. A page overrides the ones it needs under its own names; the defaults do nothing,
-    // agree (true), close (ResultCode.Close) or give nothing (null).
+    // agree (true), close (ResultCode.Close) or give nothing.
 
-    #region activate hooks: Activation: called with the start mode when the page is shown. False keeps the page from starting its work.
+    #region activate hooks: Activation, run with the start mode when the page is shown; false stops the page's start.
+
+    public virtual bool Activate(int l)
+    {
+        return true;
+    }
+
+    public virtual bool ActivateEditor(int l)
+    {
+        return true;
+    }
+
+    public virtual bool ActivateTool(int l)
+    {
+        return true;
+    }
 
     public virtual bool AddDefaultItem(int l)
+    {
+        return true;
+    }
+
+    public virtual bool ApplyBindings(int l)
+    {
+        return true;
+    }
+
+    public virtual bool ApplyDefaultSelection(int l)
     {
         return true;
     }
@@ -567,7 +623,27 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
+    public virtual bool EnableAllOptions(int l)
+    {
+        return true;
+    }
+
+    public virtual bool HandleActivate(int l)
+    {
+        return true;
+    }
+
+    public virtual bool Initialize(int l)
+    {
+        return true;
+    }
+
     public virtual bool InitializeData(int l)
+    {
+        return true;
+    }
+
+    public virtual bool InitializeDefaults(int l)
     {
         return true;
     }
@@ -577,7 +653,37 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
+    public virtual bool InitializeOffsets(int l)
+    {
+        return true;
+    }
+
+    public virtual bool InitializeSources(int l)
+    {
+        return true;
+    }
+
     public virtual bool LoadDefaults(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadLinks(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadMeasurements(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadPointsFromSource(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadStationData(int l)
     {
         return true;
     }
@@ -592,12 +698,27 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
+    public virtual bool OnInitialize(int l)
+    {
+        return true;
+    }
+
     public virtual bool OnInitialized(int l)
     {
         return true;
     }
 
     public virtual bool OnNavigate(int l)
+    {
+        return true;
+    }
+
+    public virtual bool OnShowing(int l)
+    {
+        return true;
+    }
+
+    public virtual bool OnStageEntered(int l)
     {
         return true;
     }
@@ -612,7 +733,27 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
+    public virtual bool SelectDefaultItem(int l)
+    {
+        return true;
+    }
+
+    public virtual bool SelectPageIndex(int l)
+    {
+        return true;
+    }
+
     public virtual bool SetDefaultContent(int l)
+    {
+        return true;
+    }
+
+    public virtual bool SetInitialValues(int l)
+    {
+        return true;
+    }
+
+    public virtual bool SetupDefaults(int l)
     {
         return true;
     }
@@ -627,9 +768,39 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
+    public virtual bool TryLoadDefaults(int l)
+    {
+        return true;
+    }
+
     #endregion
 
-    #region command hooks: A menu or tool command by number. True when the page handled it.
+    #region command hooks: A command by number (menu, tool, step); true when the page handled it. The page's own code and its host call them.
+
+    public virtual bool ApplyDefaults(int l)
+    {
+        return false;
+    }
+
+    public virtual bool ApplyPointDefaults(int l)
+    {
+        return false;
+    }
+
+    public virtual bool BindAndRun(int l)
+    {
+        return false;
+    }
+
+    public virtual bool Calculate(int l)
+    {
+        return false;
+    }
+
+    public virtual bool CreateStation(int l)
+    {
+        return false;
+    }
 
     public virtual bool HandleCommand(int l)
     {
@@ -641,7 +812,97 @@ public abstract class PageBase : ComponentBase
         return false;
     }
 
+    public virtual bool HandleRowChanged(int l)
+    {
+        return false;
+    }
+
+    public virtual bool HandleStep(int l)
+    {
+        return false;
+    }
+
+    public virtual bool OnCommand(int l)
+    {
+        return false;
+    }
+
+    public virtual bool OnCommandInvoked(int l)
+    {
+        return false;
+    }
+
+    public virtual bool OnPageAction(int l)
+    {
+        return false;
+    }
+
+    public virtual bool OnStepChanged(int l)
+    {
+        return false;
+    }
+
+    public virtual bool PopulateSampleData(int l)
+    {
+        return false;
+    }
+
+    public virtual bool ProcessCommand(int l)
+    {
+        return false;
+    }
+
+    public virtual bool ProcessStep(int l)
+    {
+        return false;
+    }
+
     public virtual bool RunExport(int l)
+    {
+        return false;
+    }
+
+    public virtual bool RunPointSelection(int l)
+    {
+        return false;
+    }
+
+    public virtual bool SelectFirstGroupItem(int l)
+    {
+        return false;
+    }
+
+    public virtual bool SetupFieldStates(int l)
+    {
+        return false;
+    }
+
+    public virtual bool SetupFields(int l)
+    {
+        return false;
+    }
+
+    public virtual bool Start(int l)
+    {
+        return false;
+    }
+
+    public virtual bool StartCalculation(int l)
+    {
+        return false;
+    }
+
+    public virtual bool TryCreatePoint(int l)
+    {
+        return false;
+    }
+
+    public virtual bool TryHandleCommand(int l)
+    {
+        return false;
+    }
+
+    public virtual bool __naac4d8d659131de32eed2266(int l)
     {
         return false;
     }
@@ -651,6 +912,18 @@ public abstract class PageBase : ComponentBase
     #region load hooks: Loading: the page fills its controls from the settings and its sources.
 
     internal virtual void ApplyDefaults(BuildNode l)
+    {
+    }
+
+    internal virtual void ApplyInitialState(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleInitialized(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleLoad(BuildNode l)
     {
     }
 
@@ -666,6 +939,10 @@ public abstract class PageBase : ComponentBase
     {
     }
 
+    internal virtual void LoadPageData(BuildNode l)
+    {
+    }
+
     internal virtual void LoadSettings(BuildNode l)
     {
     }
@@ -674,15 +951,23 @@ public abstract class PageBase : ComponentBase
     {
     }
 
-    #endregion
-
-    #region message hooks: A message from a control or from the page itself (BuildNode: kind, source binding, index, value).
-
-    public virtual void ApplyDefaultBehavior(BuildNode l)
+    internal virtual void PopulateControls(BuildNode l)
     {
     }
 
-    internal virtual void ClearEditFields(BuildNode l)
+    #endregion
+
+    #region message hooks: A message from a control or from the page itself (kind, source binding, index, value).
+
+    internal virtual void DispatchInput(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleAction(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleButtonMessage(BuildNode l)
     {
     }
 
@@ -694,7 +979,15 @@ public abstract class PageBase : ComponentBase
     {
     }
 
+    internal virtual void HandleInput(BuildNode l)
+    {
+    }
+
     internal virtual void HandleItemChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleKeyAction(BuildNode l)
     {
     }
 
@@ -706,7 +999,19 @@ public abstract class PageBase : ComponentBase
     {
     }
 
+    public virtual void HandleResetCommand(BuildNode l)
+    {
+    }
+
     internal virtual void HandleStateChange(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleUpdate(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleUserAction(BuildNode l)
     {
     }
 
@@ -734,11 +1039,23 @@ public abstract class PageBase : ComponentBase
     {
     }
 
+    internal virtual void OnEvent(BuildNode l)
+    {
+    }
+
     internal virtual void OnInputChanged(BuildNode l)
     {
     }
 
+    internal virtual void OnKeyEvent(BuildNode l)
+    {
+    }
+
     internal virtual void OnMessage(BuildNode l)
+    {
+    }
+
+    internal virtual void OnRowsChanged(BuildNode l)
     {
     }
 
@@ -747,6 +1064,10 @@ public abstract class PageBase : ComponentBase
     }
 
     internal virtual void OnStateChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnStatusChanged(BuildNode l)
     {
     }
 
@@ -762,79 +1083,15 @@ public abstract class PageBase : ComponentBase
     {
     }
 
-    internal virtual void Refresh(BuildNode l)
-    {
-    }
-
-    internal virtual void RefreshLists(BuildNode l)
-    {
-    }
-
-    internal virtual void RefreshStatus(BuildNode l)
-    {
-    }
-
-    public virtual void ResetFields(BuildNode l)
-    {
-    }
-
-    public virtual void ResetInputs(BuildNode l)
-    {
-    }
-
-    internal virtual void ResetSelection(BuildNode l)
-    {
-    }
-
-    internal virtual void ResetViews(BuildNode l)
-    {
-    }
-
-    internal virtual void SaveCoords(BuildNode l)
-    {
-    }
-
-    internal virtual void ShowAngles(BuildNode l)
-    {
-    }
-
-    internal virtual void ShowCoordinates(BuildNode l)
-    {
-    }
-
-    internal virtual void UpdateControls(BuildNode l)
-    {
-    }
-
-    internal virtual void UpdateLookupField(BuildNode l)
-    {
-    }
-
-    internal virtual void UpdateResultView(BuildNode l)
-    {
-    }
-
-    public virtual void __n59b5bcea6b0f68812d6cb72d(BuildNode l)
-    {
-    }
-
     #endregion
 
-    #region update hooks: After each message: the page brings its controls' state up to date.
+    #region update hooks: After each message the page brings its controls' state up to date.
 
-    public virtual void ApplyLayout()
+    public virtual void EnsureDefaultValues()
     {
     }
 
-    public virtual void ClearSecondaryField()
-    {
-    }
-
-    public virtual void EnsureDataSource()
-    {
-    }
-
-    public virtual void Refresh()
+    public virtual void EnsureDefaults()
     {
     }
 
@@ -842,23 +1099,19 @@ public abstract class PageBase : ComponentBase
     {
     }
 
-    public virtual void RefreshView()
+    public virtual void UpdateButtonState()
     {
     }
 
-    public virtual void Render()
-    {
-    }
-
-    public virtual void ResetSelection()
-    {
-    }
-
-    public virtual void ResetState()
+    public virtual void UpdateButtonStates()
     {
     }
 
     public virtual void UpdateButtons()
+    {
+    }
+
+    public virtual void UpdateCalculateState()
     {
     }
 
@@ -870,23 +1123,39 @@ public abstract class PageBase : ComponentBase
     {
     }
 
+    public virtual void UpdateFieldStates()
+    {
+    }
+
     public virtual void UpdateVisibility()
-    {
-    }
-
-    public virtual void ValidateInput()
-    {
-    }
-
-    public virtual void ValidateInputs()
     {
     }
 
     #endregion
 
-    #region save hooks: Confirming, first step: the page reads and checks its controls and stores the values. False keeps the page open.
+    #region save hooks: Confirming, first step: the page reads, checks and stores its values; false keeps the page open.
+
+    internal virtual bool ApplyChanges(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyControlSelection(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyDistanceInput(BuildNode l)
+    {
+        return true;
+    }
 
     internal virtual bool ApplyFilter(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyInputs(BuildNode l)
     {
         return true;
     }
@@ -896,7 +1165,17 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
+    internal virtual bool ApplyOptions(BuildNode l)
+    {
+        return true;
+    }
+
     internal virtual bool ApplyParameters(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplySelection(BuildNode l)
     {
         return true;
     }
@@ -916,12 +1195,27 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
-    internal virtual bool CanHandle(BuildNode l)
+    internal virtual bool CanCommit(BuildNode l)
+    {
+        return true;
+    }
+
+    public virtual bool CaptureSelectedIndex(BuildNode l)
     {
         return true;
     }
 
     public virtual bool CaptureSelection(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CheckInputs(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CollectControls(BuildNode l)
     {
         return true;
     }
@@ -936,22 +1230,22 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
-    internal virtual bool HandleAppend(BuildNode l)
+    internal virtual bool CommitData(BuildNode l)
     {
         return true;
     }
 
-    public virtual bool HandleRequest(BuildNode l)
+    internal virtual bool CommitInputs(BuildNode l)
     {
         return true;
     }
 
-    internal virtual bool LoadState(BuildNode l)
+    internal virtual bool ExecuteSelect(BuildNode l)
     {
         return true;
     }
 
-    internal virtual bool OnSettingToggled(BuildNode l)
+    public virtual bool OnApply(BuildNode l)
     {
         return true;
     }
@@ -966,12 +1260,27 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
+    internal virtual bool SaveObservationFields(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveOptions(BuildNode l)
+    {
+        return true;
+    }
+
     internal virtual bool SaveReportOptions(BuildNode l)
     {
         return true;
     }
 
     internal virtual bool SaveSettings(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveToModel(BuildNode l)
     {
         return true;
     }
@@ -986,7 +1295,37 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
+    internal virtual bool TryApplySettings(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryApplyValues(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryBuildOutput(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryCaptureInputs(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryCommitEdit(BuildNode l)
+    {
+        return true;
+    }
+
     internal virtual bool TryCommitPoint(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryReadDistance(BuildNode l)
     {
         return true;
     }
@@ -996,7 +1335,27 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
+    internal virtual bool TrySaveSettings(BuildNode l)
+    {
+        return true;
+    }
+
     internal virtual bool Validate(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateAndSave(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateBindings(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateFields(BuildNode l)
     {
         return true;
     }
@@ -1006,16 +1365,36 @@ public abstract class PageBase : ComponentBase
         return true;
     }
 
-    #endregion
-
-    #region finish hooks: Confirming, second step: the page runs its job and tells the host what to do next.
-
-    internal virtual ResultCode Apply(BuildNode l)
+    internal virtual bool ValidateOffsetModel(BuildNode l)
     {
-        return ResultCode.Close;
+        return true;
     }
 
-    internal virtual ResultCode ApplyChanges(BuildNode l)
+    internal virtual bool ValidatePage(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidatePointId(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateSignal(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateStationInput(BuildNode l)
+    {
+        return true;
+    }
+
+    #endregion
+
+    #region finish hooks: Confirming, second step: the page runs its job and tells what comes next.
+
+    internal virtual ResultCode Apply(BuildNode l)
     {
         return ResultCode.Close;
     }
@@ -1025,7 +1404,22 @@ public abstract class PageBase : ComponentBase
         return ResultCode.Close;
     }
 
+    internal virtual ResultCode ApplyResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
     internal virtual ResultCode CancelEdit(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode CheckSettings(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode CommitPoint(BuildNode l)
     {
         return ResultCode.Close;
     }
@@ -1040,7 +1434,27 @@ public abstract class PageBase : ComponentBase
         return ResultCode.Close;
     }
 
+    internal virtual ResultCode ConfirmClose(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ConfirmResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
     internal virtual ResultCode Execute(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode Finish(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode FinishEditing(BuildNode l)
     {
         return ResultCode.Close;
     }
@@ -1050,7 +1464,22 @@ public abstract class PageBase : ComponentBase
         return ResultCode.Close;
     }
 
+    internal virtual ResultCode GetNavigationResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode GetNextPage(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
     internal virtual ResultCode OnCloseRequested(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode OnNavigate(BuildNode l)
     {
         return ResultCode.Close;
     }
@@ -1070,6 +1499,11 @@ public abstract class PageBase : ComponentBase
         return ResultCode.Close;
     }
 
+    internal virtual ResultCode ResolveNavigation(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
     internal virtual ResultCode ResolvePointOperation(BuildNode l)
     {
         return ResultCode.Close;
@@ -1081,6 +1515,11 @@ public abstract class PageBase : ComponentBase
     }
 
     internal virtual ResultCode RunCalculation(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode SaveAndClose(BuildNode l)
     {
         return ResultCode.Close;
     }
@@ -1100,6 +1539,16 @@ public abstract class PageBase : ComponentBase
         return ResultCode.Close;
     }
 
+    internal virtual ResultCode ValidateClose(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ValidateSelection(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
     internal virtual ResultCode ValidateState(BuildNode l)
     {
         return ResultCode.Close;
@@ -1113,23 +1562,19 @@ public abstract class PageBase : ComponentBase
     {
     }
 
-    public virtual void OnFinish(BuildNode l)
+    internal virtual void OnFinish(BuildNode l)
     {
     }
 
     #endregion
 
-    #region release hooks: The page is closed: it lets go of its sources and sessions.
+    #region release0 hooks: Closing: the page lets go of its sources, sessions and views.
 
     public virtual void DetachControls()
     {
     }
 
-    public virtual void OnDeactivate(BuildNode l)
-    {
-    }
-
-    public virtual void OnDeactivated()
+    public virtual void DetachSecondItem()
     {
     }
 
@@ -1137,7 +1582,7 @@ public abstract class PageBase : ComponentBase
     {
     }
 
-    internal virtual void ReleaseMap(BuildNode l)
+    public virtual void ReleaseResources()
     {
     }
 
@@ -1159,6 +1604,23 @@ public abstract class PageBase : ComponentBase
 
     #endregion
 
+    #region release1 hooks: Closing, with the closing message.
+
+    internal virtual void ReleaseMap(BuildNode l)
+    {
+    }
+
+    #endregion
+
+    #region releaseb hooks: Closing, with the closing message; the answer is not needed.
+
+    public virtual bool ReleaseTimer(BuildNode l)
+    {
+        return true;
+    }
+
+    #endregion
+
     #region title hooks: The page's title.
 
     public virtual string Caption()
@@ -1171,12 +1633,27 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public virtual string DisplayName()
+    {
+        return null;
+    }
+
     public virtual string GetCaption()
     {
         return null;
     }
 
+    public virtual string GetComponentName()
+    {
+        return null;
+    }
+
     public virtual string GetDisplayName()
+    {
+        return null;
+    }
+
+    public virtual string GetDisplayText()
     {
         return null;
     }
@@ -1196,7 +1673,22 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public virtual string GetPageTitle()
+    {
+        return null;
+    }
+
     public virtual string GetTitle()
+    {
+        return null;
+    }
+
+    public virtual string GetToolName()
+    {
+        return null;
+    }
+
+    public virtual string GetViewName()
     {
         return null;
     }
@@ -1208,7 +1700,7 @@ public abstract class PageBase : ComponentBase
 
     #endregion
 
-    #region bindings hooks: The page's command descriptors: tool tips of its controls and captions of its groups.
+    #region bindings hooks: The page's command descriptors (tool tips of its controls, captions of its groups).
 
     public virtual BindingSet Bindings()
     {
@@ -1225,7 +1717,22 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public new virtual BindingSet CommandBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetBindingSchema()
+    {
+        return null;
+    }
+
     public virtual BindingSet GetBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetColumnDefinitions()
     {
         return null;
     }
@@ -1245,12 +1752,62 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public virtual BindingSet GetCommandTable()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetCommands()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetControlBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetDataBindings()
+    {
+        return null;
+    }
+
     public virtual BindingSet GetFieldBindings()
     {
         return null;
     }
 
+    public virtual BindingSet GetFieldDefinitions()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetFieldMaps()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetHost()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetInputBindings()
+    {
+        return null;
+    }
+
     public virtual BindingSet GetPorts()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetProperties()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetTemplate()
     {
         return null;
     }
@@ -1262,10 +1819,197 @@ public abstract class PageBase : ComponentBase
 
     #endregion
 
-    #region other hooks: Page information the page's own code and its host read.
+    #region other hooks: Page information and actions that the page's own code, its views and its host reach.
+
+    internal virtual void ApplyBindings(BuildNode l)
+    {
+    }
+
+    internal virtual void ApplyCalculation(BuildNode l)
+    {
+    }
+
+    public virtual void ApplyChange(PointRecorder2 l)
+    {
+    }
+
+    public virtual void ApplyChanges(PointRecorder2 l)
+    {
+    }
+
+    public virtual void ApplyCoordinates(PointRecorder2 l)
+    {
+    }
+
+    public virtual void ApplyDefaultBehavior(BuildNode l)
+    {
+    }
+
+    internal virtual void ApplyDefaultVisibility(BuildNode l)
+    {
+    }
+
+    internal virtual void ApplyExtras(BuildNode l)
+    {
+    }
+
+    public virtual void ApplyLayout()
+    {
+    }
+
+    public virtual void ApplyOptions(ColumnBinding l)
+    {
+    }
+
+    internal virtual void ApplyOrthogonalDefaults(BuildNode l)
+    {
+    }
+
+    public virtual void ApplySettings(CommandArgs2 l)
+    {
+    }
 
     public virtual void ApplySort(ColumnBinding l)
     {
+    }
+
+    public virtual void ApplyValue(PointRecorder2 l)
+    {
+    }
+
+    public virtual void AttachTarget()
+    {
+    }
+
+    internal virtual bool BindAndRun(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void BuildFeatures(BuildNode l)
+    {
+    }
+
+    internal virtual bool BuildPointId(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void Calculate(BuildNode l)
+    {
+    }
+
+    internal virtual bool CanAcceptInput(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanConfirm(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanExecute(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanHandle(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanHandleInput(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanLoadPath(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool CanNavigate(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanOpenPath(Zalsatra.Core.Io.GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool CanProcess(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanSavePath(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    public virtual void ClearAll(BuildNode l)
+    {
+    }
+
+    internal virtual void ClearDerivedData(BuildNode l)
+    {
+    }
+
+    internal virtual void ClearEditFields(BuildNode l)
+    {
+    }
+
+    internal virtual void ClearEmptyFields(BuildNode l)
+    {
+    }
+
+    public virtual void ClearFields(BuildNode l)
+    {
+    }
+
+    public virtual void ClearInputs(BuildNode l)
+    {
+    }
+
+    public virtual void ClearPage(BuildNode l)
+    {
+    }
+
+    internal virtual void ClearPreview(BuildNode l)
+    {
+    }
+
+    internal virtual void ClearRows(BuildNode l)
+    {
+    }
+
+    public virtual void ClearSecondaryField()
+    {
+    }
+
+    public virtual string Code()
+    {
+        return null;
+    }
+
+    internal virtual object CollectSelectedPoints(ControlGroup l)
+    {
+        return null;
+    }
+
+    public virtual void Commit(CommandArgs2 l)
+    {
+    }
+
+    internal virtual void CommitOrientation(BuildNode l)
+    {
+    }
+
+    internal virtual bool ConfirmSelection(BuildNode l)
+    {
+        return false;
     }
 
     public virtual string ContentId()
@@ -1278,7 +2022,81 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public virtual void Deactivate()
+    {
+    }
+
+    internal virtual void DrawOrientation(BuildNode l)
+    {
+    }
+
+    internal virtual void DrawPreview(BuildNode l)
+    {
+    }
+
+    public virtual PageOptions.PageFlags ElementKind()
+    {
+        return default(PageOptions.PageFlags);
+    }
+
+    internal virtual void EnableControl1(BuildNode l)
+    {
+    }
+
+    public virtual void EnsureDataSource()
+    {
+    }
+
+    internal virtual void ExportResults(BuildNode l)
+    {
+    }
+
+    internal virtual bool ForwardInput(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual object GetActivePoints(ControlGroup l)
+    {
+        return null;
+    }
+
+    public virtual string GetCaptionKey()
+    {
+        return null;
+    }
+
+    public virtual PageOptions.PageFlags GetCategory()
+    {
+        return default(PageOptions.PageFlags);
+    }
+
+    public virtual string GetCategoryName()
+    {
+        return null;
+    }
+
+    public virtual object GetCellValue(ColumnKind l)
+    {
+        return null;
+    }
+
     public virtual List<string> GetColumnHeaders()
+    {
+        return null;
+    }
+
+    internal virtual CommandResult GetCommandResult(BuildNode l)
+    {
+        return default(CommandResult);
+    }
+
+    public virtual string GetContextName()
+    {
+        return null;
+    }
+
+    public virtual string GetDefaultAlias()
     {
         return null;
     }
@@ -1293,6 +2111,11 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public virtual IValidatable.PageKind GetDocumentType()
+    {
+        return default(IValidatable.PageKind);
+    }
+
     public virtual string GetFileFastKeybordMessages()
     {
         return null;
@@ -1303,7 +2126,17 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public virtual string GetHelpFile()
+    {
+        return null;
+    }
+
     public virtual string GetHelpKey()
+    {
+        return null;
+    }
+
+    public virtual string GetHelpTitle()
     {
         return null;
     }
@@ -1313,7 +2146,22 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    internal virtual ResultCode GetHitTestMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
     public virtual string GetIdentifier()
+    {
+        return null;
+    }
+
+    public virtual object GetItem(int l)
+    {
+        return null;
+    }
+
+    internal virtual object GetItems(ControlGroup l)
     {
         return null;
     }
@@ -1323,7 +2171,62 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public virtual IValidatable.PageKind GetKind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    public virtual List<string> GetLabels()
+    {
+        return null;
+    }
+
+    internal virtual ResultCode GetLayoutKind(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    internal virtual ResultCode GetLayoutMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    public virtual string GetModuleDescription()
+    {
+        return null;
+    }
+
+    public virtual string GetModuleName()
+    {
+        return null;
+    }
+
+    internal virtual ResultCode GetNavigationMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    public virtual int GetOrder()
+    {
+        return 0;
+    }
+
     public virtual string GetPageKey()
+    {
+        return null;
+    }
+
+    public virtual IValidatable.PageKind GetPageKind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    public virtual int GetPageLevel()
+    {
+        return 0;
+    }
+
+    public virtual List<string> GetPageNames()
     {
         return null;
     }
@@ -1331,6 +2234,11 @@ public abstract class PageBase : ComponentBase
     public virtual string GetPageSource()
     {
         return null;
+    }
+
+    public virtual IValidatable.PageKind GetPageType()
+    {
+        return default(IValidatable.PageKind);
     }
 
     public virtual string GetPageTypeName()
@@ -1343,7 +2251,37 @@ public abstract class PageBase : ComponentBase
         return 0;
     }
 
+    public virtual IValidatable.PageKind GetPanelKind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    internal virtual ResultCode GetPanelKind(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    internal virtual object GetPointList(ControlGroup l)
+    {
+        return null;
+    }
+
+    public virtual int GetPointTypeCode()
+    {
+        return 0;
+    }
+
+    public virtual List<string> GetRequiredFieldNames()
+    {
+        return null;
+    }
+
     public virtual List<string> GetRequiredKeys()
+    {
+        return null;
+    }
+
+    public virtual List<string> GetResourceNames()
     {
         return null;
     }
@@ -1353,7 +2291,42 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    internal virtual ResultCode GetResultKind(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    internal virtual ResultCode GetResultMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
     public virtual string GetScriptId()
+    {
+        return null;
+    }
+
+    internal virtual object GetSelectedPoints(ControlGroup l)
+    {
+        return null;
+    }
+
+    public virtual string GetSourceName()
+    {
+        return null;
+    }
+
+    internal virtual ResultCode GetStepAction(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    public virtual List<string> GetStepNames()
+    {
+        return null;
+    }
+
+    public virtual string GetSubDescription()
     {
         return null;
     }
@@ -1368,7 +2341,32 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public virtual List<string> GetTitleLines()
+    {
+        return null;
+    }
+
+    public virtual IValidatable.PageKind GetToolKind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    public virtual int GetTypeCode()
+    {
+        return 0;
+    }
+
     public virtual string GetTypeNameKey()
+    {
+        return null;
+    }
+
+    public virtual int GetVersion()
+    {
+        return 0;
+    }
+
+    public virtual string GetViewKey()
     {
         return null;
     }
@@ -1388,12 +2386,124 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
-    internal virtual bool HandleClick(IPointData l, ControlGroup m1, SessionState m2, RowSelectedArgs m3)
+    internal virtual bool HandleAppend(BuildNode l)
     {
         return false;
     }
 
-    internal virtual bool LoadFile(Zalsatra.Core.Io.GPathName l, BuildNode m1)
+    internal virtual bool HandleApply(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void HandleClear(BuildNode l)
+    {
+    }
+
+    internal virtual bool HandleClick(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    public virtual void HandleCommand(PointRecorder2 l)
+    {
+    }
+
+    internal virtual void HandleControlEvent(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleLabel(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleLabels(BuildNode l)
+    {
+    }
+
+    internal virtual bool HandleMeasurement(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    internal virtual void HandleMouse(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleNoOp(BuildNode l)
+    {
+    }
+
+    internal virtual bool HandleNotification(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    internal virtual void HandleOffsetPerpClick(BuildNode l)
+    {
+    }
+
+    internal virtual bool HandlePointerEvent(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual bool HandleRequest(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool HandleReset(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void HandleSelection(BuildNode l)
+    {
+    }
+
+    public virtual void HandleSort(ColumnBinding l)
+    {
+    }
+
+    internal virtual bool HitTest(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void InitializeSignalHeight(BuildNode l)
+    {
+    }
+
+    internal virtual bool IsValid(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual IValidatable.PageKind Kind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    internal virtual bool LoadFile(Zalsatra.Core.Io.GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual void LoadFromModel(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadPointValue(BuildNode l)
+    {
+    }
+
+    internal virtual bool LoadState(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool LoadValues(BuildNode l)
     {
         return false;
     }
@@ -1403,8 +2513,209 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    internal virtual bool OnActivate(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void OnActivated(BuildNode l)
+    {
+    }
+
+    internal virtual bool OnBegin(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void OnCancel(BuildNode l)
+    {
+    }
+
+    public virtual void OnCellEdited(PointRecorder2 l)
+    {
+    }
+
+    public virtual bool OnClose(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void OnColumnSort(ColumnBinding l)
+    {
+    }
+
+    public virtual void OnCommand(PointRecorder2 l)
+    {
+    }
+
+    public virtual void OnCommitted(BuildNode l)
+    {
+    }
+
+    public virtual void OnDataLoaded(CommandArgs2 l)
+    {
+    }
+
+    internal virtual void OnDeactivate(BuildNode l)
+    {
+    }
+
+    public virtual void OnDeactivated()
+    {
+    }
+
+    internal virtual void OnDeactivated(BuildNode l)
+    {
+    }
+
+    internal virtual bool OnDrop(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    internal virtual void OnEnd(BuildNode l)
+    {
+    }
+
+    internal virtual void OnEnter(BuildNode l)
+    {
+    }
+
+    internal virtual void OnInputEvent(BuildNode l)
+    {
+    }
+
+    internal virtual void OnLeave(BuildNode l)
+    {
+    }
+
+    internal virtual bool OnLoadRequest(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool OnMeasureCompleted(IPointData l, ControlGroup m, SessionState n)
+    {
+        return false;
+    }
+
+    internal virtual bool OnMeasurementChecked(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    internal virtual bool OnMeasurementReceived(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    internal virtual bool OnObjectChanged(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    internal virtual bool OnOpen(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool OnPageEntered(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void OnPointAccepted(BuildNode l)
+    {
+    }
+
+    internal virtual bool OnPointClicked(IPointData l, ControlGroup m, SessionState n)
+    {
+        return false;
+    }
+
+    internal virtual bool OnPointPlaced(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    internal virtual bool OnPointSelected(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
     public virtual void OnPointUpdated(PointRecorder2 l)
     {
+    }
+
+    public virtual void OnPointsImported(CommandArgs2 l)
+    {
+    }
+
+    internal virtual void OnRefresh(BuildNode l)
+    {
+    }
+
+    internal virtual void OnReset(BuildNode l)
+    {
+    }
+
+    public virtual void OnRestart(BuildNode l)
+    {
+    }
+
+    internal virtual bool OnRowChanged(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool OnSave(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    public virtual void OnSelectionChanged(PointRecorder2 l)
+    {
+    }
+
+    public virtual void OnSelectionComplete(PointRecorder2 l)
+    {
+    }
+
+    internal virtual bool OnSettingToggled(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void OnSort(ColumnBinding l)
+    {
+    }
+
+    public virtual void OnSortRequested(ColumnBinding l)
+    {
+    }
+
+    internal virtual void OnViewChanged(BuildNode l)
+    {
+    }
+
+    internal virtual bool OpenPath(Zalsatra.Core.Io.GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    public virtual string PageDescription()
+    {
+        return null;
+    }
+
+    public virtual PageOptions.PageFlags PageKind()
+    {
+        return default(PageOptions.PageFlags);
+    }
+
+    public virtual string PageName()
+    {
+        return null;
     }
 
     public virtual string PopUpResourceName()
@@ -1412,9 +2723,257 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public virtual void PrepareStep(BuildNode l)
+    {
+    }
+
+    public virtual void ProcessCommand(PointRecorder2 l)
+    {
+    }
+
+    internal virtual bool ProcessInput(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void PublishResults(BuildNode l)
+    {
+    }
+
+    internal virtual bool ReadPointData(BuildNode l)
+    {
+        return false;
+    }
+
     public virtual object ReadValue(ColumnKind l)
     {
         return null;
+    }
+
+    public virtual object ReadValue(int l)
+    {
+        return null;
+    }
+
+    internal virtual bool Recalculate(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void Refresh()
+    {
+    }
+
+    internal virtual void Refresh(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshCoordinates(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshDisplay(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshDistance(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshFields(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshGrid(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshList(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshLists(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshOutput(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshOutputs(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshPointColumn(BuildNode l)
+    {
+    }
+
+    internal virtual bool RefreshPointState(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void RefreshPoints(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshResults(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshSelection(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshSignal(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshSources(BuildNode l)
+    {
+    }
+
+    public virtual void RefreshStatus()
+    {
+    }
+
+    internal virtual void RefreshStatus(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshSummary(BuildNode l)
+    {
+    }
+
+    public virtual void RefreshView()
+    {
+    }
+
+    public virtual void RefreshView(BuildNode l)
+    {
+    }
+
+    public virtual void RegisterBindings(BuildNode l)
+    {
+    }
+
+    internal virtual void RegisterDynamicBindings(BuildNode l)
+    {
+    }
+
+    internal virtual void RegisterOutputs(BuildNode l)
+    {
+    }
+
+    public virtual void ReleaseSelection()
+    {
+    }
+
+    public virtual void Reload(BuildNode l)
+    {
+    }
+
+    public virtual void Render()
+    {
+    }
+
+    internal virtual void RenderOutput(BuildNode l)
+    {
+    }
+
+    public virtual void ResetControls(BuildNode l)
+    {
+    }
+
+    internal virtual void ResetData(BuildNode l)
+    {
+    }
+
+    public virtual void ResetFields(BuildNode l)
+    {
+    }
+
+    internal virtual void ResetGeometry(BuildNode l)
+    {
+    }
+
+    internal virtual void ResetGraphic(BuildNode l)
+    {
+    }
+
+    internal virtual void ResetInfoFields(BuildNode l)
+    {
+    }
+
+    public virtual void ResetInput(BuildNode l)
+    {
+    }
+
+    public virtual void ResetInputs(BuildNode l)
+    {
+    }
+
+    public virtual void ResetOrientations(BuildNode l)
+    {
+    }
+
+    public virtual void ResetSelection()
+    {
+    }
+
+    internal virtual void ResetSelection(BuildNode l)
+    {
+    }
+
+    public virtual void ResetState()
+    {
+    }
+
+    public virtual void ResetView(BuildNode l)
+    {
+    }
+
+    internal virtual void ResetViews(BuildNode l)
+    {
+    }
+
+    internal virtual object ResolveData(ControlGroup l)
+    {
+        return null;
+    }
+
+    internal virtual void SaveCoords(BuildNode l)
+    {
+    }
+
+    internal virtual bool SaveFieldValues(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void SetDefaultValue(BuildNode l)
+    {
+    }
+
+    internal virtual bool ShouldRefresh(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    internal virtual void ShowAngles(BuildNode l)
+    {
+    }
+
+    internal virtual void ShowCoordinates(BuildNode l)
+    {
+    }
+
+    public virtual void ShowHelpTopic(BuildNode l)
+    {
+    }
+
+    public virtual void SortColumn(ColumnBinding l)
+    {
     }
 
     public virtual List<string> SourceNames()
@@ -1422,7 +2981,176 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    internal virtual void StoreOffsetResult(BuildNode l)
+    {
+    }
+
+    internal virtual void SyncTransformChecks(BuildNode l)
+    {
+    }
+
+    public virtual string ToolDescription()
+    {
+        return null;
+    }
+
+    public virtual IValidatable.PageKind ToolKind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    public virtual string ToolName()
+    {
+        return null;
+    }
+
+    internal virtual bool TryCommit(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TryHandleCommand(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    internal virtual bool TryHandleEvent(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TryOpenFile(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool TryOpenPath(Zalsatra.Core.Io.GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool TryPickDistance(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TrySaveFile(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool TryUpdateSelection(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TryValidateEdit(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void UpdateCalculatedResult(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateControlStates(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateControls(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateEmptyStates(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateGraph(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateLookupField(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateOutputs(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateResultView(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateResults(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateValues(BuildNode l)
+    {
+    }
+
+    public virtual void Validate()
+    {
+    }
+
+    internal virtual bool Validate(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    internal virtual bool ValidateAndRefresh(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool ValidateElement(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    public virtual void ValidateInput()
+    {
+    }
+
+    internal virtual bool ValidateInput(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
+    public virtual void ValidateInputs()
+    {
+    }
+
+    internal virtual bool ValidateSelection(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
+    {
+        return false;
+    }
+
     public virtual string _GetPresenterId()
+    {
+        return null;
+    }
+
+    internal virtual bool __n1731f0654e1ca2abfe99eeca(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void __n59b5bcea6b0f68812d6cb72d(BuildNode l)
+    {
+    }
+
+    internal virtual bool __n7ce91c43b3107b22fdc0ce79(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool __n9555491d2d80de5023f3b3b7(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual string __na3339e1f2535ab41795c1fde()
     {
         return null;
     }
@@ -1432,10 +3160,34 @@ public abstract class PageBase : ComponentBase
         return null;
     }
 
+    public virtual void __nf806c9b34160fc0e24958815()
+    {
+    }
+
     public virtual string xamlFileNamForCopyInUse()
     {
         return null;
     }
+
+    #endregion
+
+    #region hook properties
+
+    public virtual string Description => null;
+
+    public virtual IValidatable.PageKind GetDocumentKind => default(IValidatable.PageKind);
+
+    public virtual List<string> GetFieldNames => null;
+
+    public virtual BindingSet GetLayout => null;
+
+    public virtual string ModuleName => null;
+
+    public virtual string ResultTableName => null;
+
+    public virtual BindingSet Tools => null;
+
+    public virtual IValidatable.PageKind ViewKind => default(IValidatable.PageKind);
 
     #endregion
 
@@ -1446,12 +3198,12 @@ public abstract class PageBase : ComponentBase
     /// </summary>
     private void OnPageLoaded(object sender, RoutedEventArgs e)
     {
-        string title = GetPageTitle();
+        string title = PageTitle();
         if (title != null)
         {
             base.Title = title;
         }
-        BindingSet bindings = GetPageBindings();
+        BindingSet bindings = PageBindings();
         if (bindings != null)
         {
             bindings.Apply(this);
@@ -1470,17 +3222,17 @@ public abstract class PageBase : ComponentBase
     /// <summary>
     /// The first title a page gives under one of its names.
     /// </summary>
-    public string GetPageTitle()
+    public string PageTitle()
     {
-        return Caption() ?? ContentTitle() ?? GetCaption() ?? GetDisplayName() ?? GetFilterName() ?? GetHeadText() ?? GetPageName() ?? GetTitle() ?? Title();
+        return Caption() ?? ContentTitle() ?? DisplayName() ?? GetCaption() ?? GetComponentName() ?? GetDisplayName() ?? GetDisplayText() ?? GetFilterName() ?? GetHeadText() ?? GetPageName() ?? GetPageTitle() ?? GetTitle() ?? GetToolName() ?? GetViewName() ?? Title() ?? ModuleName;
     }
 
     /// <summary>
     /// The command descriptors a page gives under one of its names.
     /// </summary>
-    public BindingSet GetPageBindings()
+    public BindingSet PageBindings()
     {
-        return Bindings() ?? BuildSchema() ?? Columns() ?? GetBindings() ?? GetColumnLayout() ?? GetColumns() ?? GetCommandBindings() ?? GetFieldBindings() ?? GetPorts() ?? GetToolbarItems();
+        return Bindings() ?? BuildSchema() ?? Columns() ?? CommandBindings() ?? GetBindingSchema() ?? GetBindings() ?? GetColumnDefinitions() ?? GetColumnLayout() ?? GetColumns() ?? GetCommandBindings() ?? GetCommandTable() ?? GetCommands() ?? GetControlBindings() ?? GetDataBindings() ?? GetFieldBindings() ?? GetFieldDefinitions() ?? GetFieldMaps() ?? GetHost() ?? GetInputBindings() ?? GetPorts() ?? GetProperties() ?? GetTemplate() ?? GetToolbarItems() ?? Tools ?? GetLayout;
     }
 
     /// <summary>
@@ -1488,21 +3240,44 @@ public abstract class PageBase : ComponentBase
     /// </summary>
     public bool ActivatePage(int mode)
     {
-        return AddDefaultItem(mode) &&
+        return Activate(mode) &&
+            ActivateEditor(mode) &&
+            ActivateTool(mode) &&
+            AddDefaultItem(mode) &&
+            ApplyBindings(mode) &&
+            ApplyDefaultSelection(mode) &&
             Configure(mode) &&
             CreateSourceAt(mode) &&
+            EnableAllOptions(mode) &&
+            HandleActivate(mode) &&
+            Initialize(mode) &&
             InitializeData(mode) &&
+            InitializeDefaults(mode) &&
             InitializeMeasurement(mode) &&
+            InitializeOffsets(mode) &&
+            InitializeSources(mode) &&
             LoadDefaults(mode) &&
+            LoadLinks(mode) &&
+            LoadMeasurements(mode) &&
+            LoadPointsFromSource(mode) &&
+            LoadStationData(mode) &&
             OnActivate(mode) &&
             OnActivated(mode) &&
+            OnInitialize(mode) &&
             OnInitialized(mode) &&
             OnNavigate(mode) &&
+            OnShowing(mode) &&
+            OnStageEntered(mode) &&
             OnStart(mode) &&
             ResetSelection(mode) &&
+            SelectDefaultItem(mode) &&
+            SelectPageIndex(mode) &&
             SetDefaultContent(mode) &&
+            SetInitialValues(mode) &&
+            SetupDefaults(mode) &&
             TryActivate(mode) &&
-            TryInitialize(mode);
+            TryInitialize(mode) &&
+            TryLoadDefaults(mode);
     }
 
     /// <summary>
@@ -1510,9 +3285,7 @@ public abstract class PageBase : ComponentBase
     /// </summary>
     public bool ExecuteCommand(int command)
     {
-        return HandleCommand(command) ||
-            HandleMenuCommand(command) ||
-            RunExport(command);
+        return HandleCommand(command) || HandleMenuCommand(command) || TryHandleCommand(command);
     }
 
     /// <summary>
@@ -1521,11 +3294,16 @@ public abstract class PageBase : ComponentBase
     internal void LoadPage(BuildNode node)
     {
         ApplyDefaults(node);
+        ApplyInitialState(node);
+        HandleInitialized(node);
+        HandleLoad(node);
         LoadControlStates(node);
         LoadFilterSettings(node);
         LoadFromSettings(node);
+        LoadPageData(node);
         LoadSettings(node);
         OnInitialize(node);
+        PopulateControls(node);
         UpdatePage();
     }
 
@@ -1540,40 +3318,37 @@ public abstract class PageBase : ComponentBase
             ConfirmPage(node);
             return;
         }
-        ClearEditFields(node);
+        DispatchInput(node);
+        HandleAction(node);
+        HandleButtonMessage(node);
         HandleCommand(node);
         HandleEvent(node);
+        HandleInput(node);
         HandleItemChanged(node);
+        HandleKeyAction(node);
         HandleMessage(node);
         HandleNotification(node);
+        HandleResetCommand(node);
         HandleStateChange(node);
+        HandleUpdate(node);
+        HandleUserAction(node);
         NotifyManagerWindowChanged(node);
         OnButtonClick(node);
         OnCommand(node);
         OnCommandExecuted(node);
         OnControlEvent(node);
         OnDataChanged(node);
+        OnEvent(node);
         OnInputChanged(node);
+        OnKeyEvent(node);
         OnMessage(node);
+        OnRowsChanged(node);
         OnSessionEvent(node);
         OnStateChanged(node);
+        OnStatusChanged(node);
         OnUpdateState(node);
         OnValueChanged(node);
         ProcessCommand(node);
-        Refresh(node);
-        RefreshLists(node);
-        RefreshStatus(node);
-        ResetFields(node);
-        ResetInputs(node);
-        ResetSelection(node);
-        ResetViews(node);
-        SaveCoords(node);
-        ShowAngles(node);
-        ShowCoordinates(node);
-        UpdateControls(node);
-        UpdateLookupField(node);
-        UpdateResultView(node);
-        __n59b5bcea6b0f68812d6cb72d(node);
         ApplyDefaultBehavior(node);
         UpdatePage();
     }
@@ -1590,21 +3365,17 @@ public abstract class PageBase : ComponentBase
 
     private void UpdatePage()
     {
-        ApplyLayout();
-        ClearSecondaryField();
-        EnsureDataSource();
-        Refresh();
+        EnsureDefaultValues();
+        EnsureDefaults();
         RefreshState();
-        RefreshView();
-        Render();
-        ResetSelection();
-        ResetState();
+        UpdateButtonState();
+        UpdateButtonStates();
         UpdateButtons();
+        UpdateCalculateState();
         UpdateControlStates();
         UpdateEnabledState();
+        UpdateFieldStates();
         UpdateVisibility();
-        ValidateInput();
-        ValidateInputs();
     }
 
     /// <summary>
@@ -1614,30 +3385,57 @@ public abstract class PageBase : ComponentBase
     /// </summary>
     internal ResultCode ConfirmPage(BuildNode node)
     {
-        if (!(ApplyFilter(node) &&
+        if (!(ApplyChanges(node) &&
+            ApplyControlSelection(node) &&
+            ApplyDistanceInput(node) &&
+            ApplyFilter(node) &&
+            ApplyInputs(node) &&
             ApplyOk(node) &&
+            ApplyOptions(node) &&
             ApplyParameters(node) &&
+            ApplySelection(node) &&
             ApplySettings(node) &&
             ApplyTransformMode(node) &&
             BindInputs(node) &&
-            CanHandle(node) &&
+            CanCommit(node) &&
+            CaptureSelectedIndex(node) &&
             CaptureSelection(node) &&
+            CheckInputs(node) &&
+            CollectControls(node) &&
             CollectInput(node) &&
             CommitCalculation(node) &&
-            HandleAppend(node) &&
-            HandleRequest(node) &&
-            LoadState(node) &&
-            OnSettingToggled(node) &&
+            CommitData(node) &&
+            CommitInputs(node) &&
+            ExecuteSelect(node) &&
+            OnApply(node) &&
             PopulatePointRecord(node) &&
             PrepareSource(node) &&
+            SaveObservationFields(node) &&
+            SaveOptions(node) &&
             SaveReportOptions(node) &&
             SaveSettings(node) &&
+            SaveToModel(node) &&
             SaveToSettings(node) &&
             SaveValues(node) &&
+            TryApplySettings(node) &&
+            TryApplyValues(node) &&
+            TryBuildOutput(node) &&
+            TryCaptureInputs(node) &&
+            TryCommitEdit(node) &&
             TryCommitPoint(node) &&
+            TryReadDistance(node) &&
             TryReadInput(node) &&
+            TrySaveSettings(node) &&
             Validate(node) &&
-            ValidateInput(node)))
+            ValidateAndSave(node) &&
+            ValidateBindings(node) &&
+            ValidateFields(node) &&
+            ValidateInput(node) &&
+            ValidateOffsetModel(node) &&
+            ValidatePage(node) &&
+            ValidatePointId(node) &&
+            ValidateSignal(node) &&
+            ValidateStationInput(node)))
         {
             return ResultCode.NeedMore;
         }
@@ -1658,7 +3456,7 @@ public abstract class PageBase : ComponentBase
         return result;
     }
 
-    private static readonly string[] finishHooks = { "Apply", "ApplyChanges", "ApplyReport", "CancelEdit", "CompleteEdit", "ConfirmAndClose", "Execute", "FinishFilter", "OnCloseRequested", "OnSave", "PersistSettings", "ProcessSelection", "ResolvePointOperation", "ResolveSelection", "RunCalculation", "SaveCoordinates", "SaveMeasurement", "ValidateAndConfirm", "ValidateState" };
+    private static readonly string[] finishHooks = { "Apply", "ApplyReport", "ApplyResult", "CancelEdit", "CheckSettings", "CommitPoint", "CompleteEdit", "ConfirmAndClose", "ConfirmClose", "ConfirmResult", "Execute", "Finish", "FinishEditing", "FinishFilter", "GetNavigationResult", "GetNextPage", "OnCloseRequested", "OnNavigate", "OnSave", "PersistSettings", "ProcessSelection", "ResolveNavigation", "ResolvePointOperation", "ResolveSelection", "RunCalculation", "SaveAndClose", "SaveCoordinates", "SaveMeasurement", "ValidateAndConfirm", "ValidateClose", "ValidateSelection", "ValidateState" };
 
     private const BindingFlags HookFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -1671,14 +3469,15 @@ public abstract class PageBase : ComponentBase
     private void ReleasePage(BuildNode node)
     {
         DetachControls();
-        OnDeactivated();
+        DetachSecondItem();
         OnDetach();
+        ReleaseResources();
         ReleaseSession();
         ReleaseSource();
         ReleaseSources();
         ReleaseViews();
-        OnDeactivate(node);
         ReleaseMap(node);
+        ReleaseTimer(node);
     }
 
     #endregion

@@ -35,7 +35,7 @@ public static class PasteService
             // rows were already added.
             importer.Import(r.xft(), t, (DataSourceManager.SourceFlags)1, (DataSourceManager.SourceOptions)3);
 
-            EventBus.ablx(NotificationKind.DataSourceContentsChanged, ds);
+            EventBus.Raise(NotificationKind.DataSourceContentsChanged, ds);
 
             return true;
         }
@@ -94,7 +94,7 @@ public static class PasteService
             }
 
             m.IsDisposed();
-            EventBus.ablx(NotificationKind.DataSourceContentsChanged, ds);
+            EventBus.Raise(NotificationKind.DataSourceContentsChanged, ds);
         }
 
         return true;
@@ -124,7 +124,7 @@ public static class PasteService
         }
 
         m.IsDisposed();
-        EventBus.ablx(NotificationKind.DataSourceContentsChanged, ds);
+        EventBus.Raise(NotificationKind.DataSourceContentsChanged, ds);
 
         return true;
     }
@@ -187,7 +187,7 @@ public static class PasteService
                         List<GDataObject> es = (List<GDataObject>)s.GetData(CacheDecoder.LookupString(1405699796));
                         ds.InsertObjects(es, t, (GDataSource.SourceKind)4 | (GDataSource.SourceKind)32768);
 
-                        EventBus.ablx(NotificationKind.DataSourceContentsChanged, ds);
+                        EventBus.Raise(NotificationKind.DataSourceContentsChanged, ds);
                     }
                 }
             }

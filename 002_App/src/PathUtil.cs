@@ -9,6 +9,17 @@ using Zalsatra.Core.Io;
 /// </summary>
 public static partial class PathUtil
 {
+    /// <summary>
+    /// How RelativePath makes a file path relative to a base folder: with parent steps where the
+    /// folders part (Relative), or by cutting the base folder off the front (Replace).
+    /// </summary>
+    [Flags]
+    public enum RelativeMode
+    {
+        Relative = 0,
+        Replace = 1
+    }
+
     private static PathName cacheDirectory;
 
     /// <summary>
@@ -199,7 +210,7 @@ public static partial class PathUtil
     public static FilePath RelativePath(
         GPathName file,
         PathName baseFolder,
-        InnerPathName inner)
+        RelativeMode inner)
     {
         // No file gives an empty relative path; no base folder gives the file path unchanged.
         if (file?.aojy() == null)
@@ -213,7 +224,7 @@ public static partial class PathUtil
         }
 
         PathName fileFolder = file.aoke();
-        PathSegment fileName = file.aokh();
+        PathSegment fileName = new PathSegment(file.GetFileName());
 
         string fileDrive, fileDir;
         string baseDrive, baseDir;
@@ -232,7 +243,7 @@ public static partial class PathUtil
 
         // Replace mode only cuts the base folder prefix off when the file lies under it. The
         // prefix check is on characters, not folder names, so base "C:\ab" also matches "C:\abc\".
-        if ((inner & InnerPathName.Replace) != 0)
+        if ((inner & RelativeMode.Replace) != 0)
         {
             if (fileFolderDir.Length >= baseFolderDir.Length
                 && IsSameFileName(fileFolderDir.Substring(0, baseFolderDir.Length), baseFolderDir))
@@ -267,7 +278,7 @@ public static partial class PathUtil
         }
 
         sb.Append(folderDirFix);
-        TextUtil.ghy(sb, fileDir, folderDirPos);
+        TextUtil.AppendTail(sb, fileDir, folderDirPos);
         string ret = sb.ToString();
 
         return new FilePath(ret + fileName?.ToString());

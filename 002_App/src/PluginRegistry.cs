@@ -80,7 +80,7 @@ public static class PluginRegistry
         foreach (TypeBinding afi in actions)
         {
             object obj = Activator.CreateInstance(afi.TargetType()) as IRecordValidator;
-            if (((IRecordValidator)obj).ExecuteAction(activity))
+            if (((IRecordValidator)obj).Validate(activity))
                 return;
         }
     }

@@ -445,4 +445,13 @@ internal sealed partial class PointAdjustTool : DrawingElement
         ViewerCommands.AddPoint(l.Point(), ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.None);
         ViewerCommands.EndSelection();
     }
+
+    /// <summary>
+    /// Direction in which a point is moved: sideways or along the line.
+    /// </summary>
+    public enum AdjustmentKind
+    {
+        Point_side,
+        Point_up,
+    }
 }

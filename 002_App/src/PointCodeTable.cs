@@ -48,7 +48,7 @@ public sealed partial class PointCodeTable
         if (isActive != value)
         {
             isActive = value;
-            EventBus.ablx(NotificationKind.CodeTableChanged, this);
+            EventBus.Raise(NotificationKind.CodeTableChanged, this);
         }
     }
 
@@ -312,8 +312,8 @@ public sealed partial class PointCodeTable
         GetEntries().Clear();
         // Both events are raised even when SetActive already raised CodeTableChanged, so listeners
         // can see it twice.
-        EventBus.ablx(NotificationKind.CodeTableChanged, this);
-        EventBus.ablx(NotificationKind.ConfigurationChanged, null);
+        EventBus.Raise(NotificationKind.CodeTableChanged, this);
+        EventBus.Raise(NotificationKind.ConfigurationChanged, null);
 
         return true;
     }
@@ -514,9 +514,9 @@ public sealed partial class PointCodeTable
     /// <summary>
     /// Decode code to description.
     /// </summary>
-    public string ComposeCode(IPointRecord2 code)
+    public string ComposeCode(GPntCode code)
     {
-        return ComposeCode(code.GetDisplayText());
+        return ComposeCode(code.GetText());
     }
 
     /// <summary>

@@ -57,8 +57,8 @@ public sealed class PointLabelRenderer : ExportProgram, IPointValidator
         if (columns == null)
         {
             columns = new SourceInfo2();
-            columns.GetFormats().Add(new DisplayFormat(ItemKind.Number, 10));
-            columns.GetFormats().Add(new DisplayFormat(ItemKind.Code, 64));
+            columns.GetColumns().Add(new DisplayFormat(ItemKind.Number, 10));
+            columns.GetColumns().Add(new DisplayFormat(ItemKind.Code, 64));
         }
         return columns;
     }

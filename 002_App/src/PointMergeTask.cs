@@ -320,4 +320,20 @@ public sealed partial class PointMergeTask : SourceSearchBase
         dataSource.ResetTemporaryAttributes();
         return true;
     }
+
+    /// <summary>
+    /// Options of a merge of point lists.
+    /// </summary>
+    [System.Flags]
+    public enum MergeOptions
+    {
+        CompareNumberOnly = 1 << 0,
+        IgnoreHeight = 1 << 1,
+        KeepDuplicates = 1 << 2,
+        ReportDifferences = 1 << 3,
+        KeepLast = 1 << 4,
+        Option1 = 1 << 5,
+        Option2 = 1 << 6,
+        Option3 = 1 << 7,
+    }
 }

@@ -439,7 +439,7 @@ public sealed class PointRangeSelector : SelectionFilter
                     MarkCurrentPoint(lCursor, IsSelecting());
             }
             // Listeners are notified once after the whole scan rather than per point.
-            EventBus.Publish(NotificationKind.DataSourceSelectionChanged, GetPrimarySource());
+            EventBus.Raise(NotificationKind.DataSourceSelectionChanged, GetPrimarySource());
             return true;
         }
         finally

@@ -418,7 +418,7 @@ public sealed class PointRecorder : IRecordItem
     public bool SetValue(System.Enum fieldId, DateTime value) { return GetRecords().SetValue(fieldId, value); }
     public bool SetValue(int fieldId, GCoordinate value) { return GetRecords().SetValue(fieldId, value); }
     public bool SetValue(System.Enum fieldId, GCoordinate value) { return GetRecords().SetValue(fieldId, value); }
-    public bool SetValue(int fieldId, IPointRecord2 value) { return GetRecords().SetValue(fieldId, value); }
+    public bool SetValue(int fieldId, GPntCode value) { return GetRecords().SetValue(fieldId, value); }
     public bool SetValue(System.Enum fieldId, GPntCode value) { return GetRecords().SetValue(fieldId, value); }
     public bool SetValue(int fieldId, GPntType value) { return GetRecords().SetValue(fieldId, value); }
     public bool SetValue(System.Enum fieldId, GPntType value) { return GetRecords().SetValue(fieldId, value); }

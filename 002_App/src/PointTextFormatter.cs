@@ -2,7 +2,7 @@ using System.Text;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 
-public sealed class PointTextFormatter : PromptObject, IPointValidator
+public sealed class PointTextFormatter : TextFormatBase, IPointValidator
 {
     static private FilterBuilder mv_PromptTypeInfoObject;
 

@@ -522,4 +522,27 @@ internal sealed partial class PolarPointTask : DrawingElement
 		SignalHeight,
 		Code
 	}
+
+    /// <summary>
+    /// How the station of a polar computation is given.
+    /// </summary>
+    [System.Flags]
+    public enum PolarMode
+    {
+        Standard = 1 << 0,
+        Manual = 1 << 1,
+        Alternative = 1 << 2,
+        FreeStation = 1 << 3,
+        Target = 1 << 4,
+        TargetFixed = 1 << 5,
+    }
+
+    /// <summary>
+    /// Whether heights come from zenith angles or from measured height differences.
+    /// </summary>
+    public enum AngleMode
+    {
+        ZenithAngle,
+        HeightDifference,
+    }
 }

@@ -384,7 +384,7 @@ internal sealed class PolygonAreaTool : DrawingElement
         if (!GPathCommonBase.CommonUpdatePath(p_Name))
         {
             FileOpenTool t_PromptForReadData = new FileOpenTool(DialogBase.DialogKind.CalculationFile);
-            t_PromptForReadData.SetPromptText(ResourceStrings.ResourceText067());
+            t_PromptForReadData.SetTitle(ResourceStrings.ResourceText067());
             CodeGroup t_FileTypes = new CodeGroup(GetDescriptors());
             if (!t_PromptForReadData.ShowOpenDialog(t_FileTypes, null))
                 return false;
@@ -459,7 +459,7 @@ internal sealed class PolygonAreaTool : DrawingElement
             }
 
             SaveDialogHandler t_PromptForWriteData = new SaveDialogHandler(DialogBase.DialogKind.CalculationFile);
-            t_PromptForWriteData.SetPromptText(ResourceStrings.ResourceText074());
+            t_PromptForWriteData.SetTitle(ResourceStrings.ResourceText074());
             t_PromptForWriteData.SetFileName(p_Name);
             if (!t_PromptForWriteData.SaveFile(new ContentDocument(GetDescriptors())))
                 return false;

@@ -358,7 +358,7 @@ public static class PrinterHelper {
     }
     
     private static void MonitorLoop() {
-        while (AppHost.GetRunState() != AppHost.ApplicationMode.bjj) {
+        while (AppHost.GetRunState() != AppHost.ApplicationMode.Closing) {
             if (session != null) {
                 CheckHeartbeat(session);
                 wakeEvent.WaitOne(10000);

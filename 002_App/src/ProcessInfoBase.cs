@@ -15,4 +15,12 @@ public abstract class ProcessInfoBase
     /// Format of the elapsed times in a log header: hours, minutes, seconds and milliseconds.
     /// </summary>
     public static readonly string LookupKey = @"hh\:mm\:ss\.fff";
+
+    /// <summary>
+    /// The time the log headers of the sinks measure from (ILogSink).
+    /// </summary>
+    public DateTime GetStartTime()
+    {
+        return StartTime;
+    }
 }

@@ -782,7 +782,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 SetLockState(dbId, true);
                 ObjectHolder holder = new ObjectHolder();
                 holder.SetValue(this);
-                EventBus.Publish(NotificationKind.DatabaseProjectConnected, (ChangeArgs)holder, (object)null);
+                EventBus.Raise(NotificationKind.DatabaseProjectConnected, (ChangeArgs)holder, (object)null);
             }
         }
         return true;
@@ -795,7 +795,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             ObjectHolder holder = new ObjectHolder();
             holder.SetValue(this);
-            EventBus.Publish(NotificationKind.DatabaseProjectConnected, (ChangeArgs)holder, (object)null);
+            EventBus.Raise(NotificationKind.DatabaseProjectConnected, (ChangeArgs)holder, (object)null);
         }
         return true;
     }
@@ -944,7 +944,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             SetDbId((GDbId)(string)null);
             ObjectHolder holder = new ObjectHolder();
             holder.SetValue(this);
-            EventBus.Publish(NotificationKind.DatabaseProjectDisconnected, (ChangeArgs)holder, (object)null);
+            EventBus.Raise(NotificationKind.DatabaseProjectDisconnected, (ChangeArgs)holder, (object)null);
         }
     }
 
@@ -2363,7 +2363,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         }
         if (CurrentProject().GetSource().PrimarySetup().GetSlot14() != null && stored.GetCode() != point.GetCode())
         {
-            text += string.Format(ReportResources.ResourceText013(), (object)recorder.GetTranslator().Format((IPointRecord2)stored.GetCode()), (object)recorder.GetTranslator().Format((IPointRecord2)point.GetCode()));
+            text += string.Format(ReportResources.ResourceText013(), (object)recorder.GetTranslator().Format((GPntCode)stored.GetCode()), (object)recorder.GetTranslator().Format((GPntCode)point.GetCode()));
             differs = true;
         }
         if (CurrentProject().GetSource().PrimarySetup().GetSlot11() != null && stored.GetType() == (GPntType)'2')

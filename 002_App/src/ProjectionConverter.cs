@@ -574,7 +574,7 @@ public sealed class ProjectionConverter : IGeometryResolver
             m = gPntGeometry;
             return true;
         }
-        GPntGeometry gPntGeometry2 = new GPntGeometry(GPntGeometry.CreateMode.createUndefined);
+        GPntGeometry gPntGeometry2 = new GPntGeometry(GPntGeometry.CreationFlags.Undefined);
         gPntGeometry2.setPhi(gPntGeometry.getPhi());
         gPntGeometry2.setOrigin(gPntGeometry.GetOrigin());
         m = gPntGeometry2;
@@ -638,7 +638,7 @@ public sealed class ProjectionConverter : IGeometryResolver
             m = gPntGeometry;
             return true;
         }
-        m = new GPntGeometry(GPntGeometry.CreateMode.createZeroData);
+        m = new GPntGeometry(GPntGeometry.CreationFlags.ZeroData);
         return false;
     }
     public bool TryGetGeometry(IPointGeometryView l, out GPntGeometry m)

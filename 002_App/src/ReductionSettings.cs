@@ -158,7 +158,7 @@ public sealed partial class ReductionSettings : global::ConfigurableItem
 	{
 		// Publishes before the save completes, so listeners are notified of the new reduction
 		// values.
-		global::EventBus.Publish(global::NotificationKind.ReductionsChanged, this);
+		global::EventBus.Raise(global::NotificationKind.ReductionsChanged, this);
 	}
 
 	/// <summary>

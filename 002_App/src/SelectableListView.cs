@@ -153,7 +153,7 @@ public sealed class SelectableListView : SelectableControlBase, IListControlHost
 		listView.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(OnSelectionChanged);
 	}
 
-	public void SetupColumns(ComponentBase component, ListPanel panel, ItemCollectionView view)
+	public void Attach(ComponentBase component, ListPanel panel, ItemCollectionView view)
 	{
 		SelectableControlBase.ApplyColumnNames(view);
 		int num = 0;

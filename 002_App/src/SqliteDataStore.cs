@@ -1721,7 +1721,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 return CmdUpdatePoint().ExecuteNonQuery() == 1;
         }
 
-        public bool TryWriteObject(GDataObject item, IScope scope, GDataSource.cgc options = default)
+        public bool TryWriteObject(GDataObject item, IScope scope, GDataSource.StoreOptions options = default)
         {
                 if (!Logger.Assert(item != null, CacheDecoder.LookupString(1405742842), this))
                 {
@@ -1783,7 +1783,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 return true;
         }
 
-        public bool TryWriteObjects(GDataSource source, List<GDataObject> items, StorageIndex index, GDataSource.cgc options = default)
+        public bool TryWriteObjects(GDataSource source, List<GDataObject> items, StorageIndex index, GDataSource.StoreOptions options = default)
         {
                 if (items == null)
                 {
@@ -2778,7 +2778,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                         transaction?.Dispose();
                         if (lfx() != null)
                         {
-                                EventBus.ablx(NotificationKind.DataSourceContentsChanged, lfx());
+                                EventBus.Raise(NotificationKind.DataSourceContentsChanged, lfx());
                         }
                 }
         }

@@ -2010,4 +2010,33 @@ public sealed partial class StationCalculator : SourceSearchBase
             return GetEntries()[index] as AngleLink;
         }
     }
+
+    /// <summary>
+    /// Options of the station computation and the items of a station it copies.
+    /// </summary>
+    [System.Flags]
+    public enum CalcFlags
+    {
+        Preview = 1 << 0,
+        Nested = 1 << 1,
+        AverageObservations = 1 << 2,
+        MergeFaces = 1 << 3,
+        ReciprocalObservations = 1 << 4,
+        HorizontalDistances = 1 << 5,
+        HeightsFromZenith = 1 << 6,
+        ReduceHeights = 1 << 7,
+        Refraction = 1 << 8,
+        ZenithIndex = 1 << 9,
+        ZeroOrientation = 1 << 10,
+        Number = 1 << 11,
+        Name = 1 << 12,
+        Code = 1 << 13,
+        Description = 1 << 14,
+        Zone = 1 << 15,
+        EquipmentName = 1 << 16,
+        EquipmentHeight = 1 << 17,
+        HeightFromDescriptions = 1 << 18,
+        ObservationDate = 1 << 19,
+        ObservationTime = 1 << 20,
+    }
 }

@@ -48,7 +48,7 @@ public sealed class TextDataSource : TextEditorDataSource
 		document.SetContainer(box);
 		ViewContext context = new ViewContext();
 		context.SetLayout(document);
-		GetEngine().Execute(this, context, Conversion.TransferMode.Save);
+		GetEngine().TryTransform(this, context, Conversion.TransferMode.Save);
 		return true;
 	}
 

@@ -17,7 +17,7 @@ public class TextEditorDataSource : GDataSource
     public TextEditorDataSource()
         : base()
     {
-        EventBus.ablv(NotificationKind.DataSourceReloadNeeded, this, this, new EventHandler<ChangeArgs>((object l, ChangeArgs m) =>
+        EventBus.Subscribe(NotificationKind.DataSourceReloadNeeded, this, this, new EventHandler<ChangeArgs>((object l, ChangeArgs m) =>
         {
             if (AppHost.ShowErrorForDataSource(LogLevel3.Question, MessageResources2.mzi(), this, null, MessageOptions.YesNo) == DialogResult.Yes)
             {
@@ -78,7 +78,7 @@ public class TextEditorDataSource : GDataSource
     public void SetTextAndNotify(string newText)
     {
         cachedText = newText;
-        EventBus.ablx(NotificationKind.DataSourceContentsChanged, this);
+        EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
     }
 
 
@@ -187,11 +187,11 @@ public class TextEditorDataSource : GDataSource
     public void Reload()
     {
         var state = new DocumentState();
-        GetEngine().__n2af0ad06ec8a7c3fb81ae0e9(this, state, null, null, Conversion.ImportMode.Default);
+        GetEngine().TryImport(this, state, null, null, Conversion.ImportMode.Default);
         // The timestamp is taken after the import, so the reload-needed check compares against the
         // file as it was just read.
         SetLastModified(File.GetLastWriteTime(GetPath().aojy()));
-        EventBus.ablx(NotificationKind.DataSourceContentsChanged, this);
+        EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
     }
 
     public override int GetKind()

@@ -109,16 +109,19 @@ public sealed class ToolbarCombos : ConfigurableItem
     }
 
     /// <summary>
-    /// Each list is rebuilt only from its own combo text, prefix from PrefixCombo and scale from
-    /// ScaleCombo.
+    /// After loading, each list is rebuilt only from its own stored combo text, prefix from
+    /// PrefixCombo and scale from ScaleCombo.
     /// </summary>
-    public override void OnBeforeSave()
+    public override void OnAfterLoad()
     {
         ParseItems(GetPrefixItems(), PrefixCombo);
         ParseItems(GetScaleItems(), ScaleCombo);
     }
 
-    public override void __n9f053c170fd6ce06b1efce88()
+    /// <summary>
+    /// Before saving, the lists are written into the combo texts that are stored.
+    /// </summary>
+    public override void OnBeforeSave()
     {
         PrefixCombo = JoinItems(GetPrefixItems());
         ScaleCombo = JoinItems(GetScaleItems());

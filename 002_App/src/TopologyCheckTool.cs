@@ -1452,4 +1452,28 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
     }
 
     #endregion
+
+    /// <summary>
+    /// Which points a topology check compares.
+    /// </summary>
+    public enum SearchMode
+    {
+        PointId,
+        Code,
+        NamePrefix,
+        ConsecutiveNumbers,
+        SelectedPoints,
+    }
+
+    /// <summary>
+    /// Options of a topology check.
+    /// </summary>
+    [System.Flags]
+    public enum SearchOptions
+    {
+        SelectedOnly = 1 << 0,
+        CheckTime = 1 << 1,
+        RepeatSiderealDay = 1 << 2,
+        RepeatGlonassCycle = 1 << 3,
+    }
 }

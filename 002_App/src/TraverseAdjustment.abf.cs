@@ -600,12 +600,12 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
         if (!(GPathCommonBase.IsValid(path)))
         {
             var dialog = new FileOpenTool(DialogBase.DialogKind.CalculationFile);
-            dialog.SetCaption(ResourceStrings.ResourceText069());
+            dialog.SetTitle(ResourceStrings.ResourceText069());
             if (!(dialog.ShowOpenDialog(new CodeGroup(GetCommands()), null)))
             {
                 return false;
             }
-            path = dialog.GetPathName();
+            path = dialog.GetFileName();
         }
         using (FileHandle file = new FileHandle(path))
         {
@@ -650,12 +650,12 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
         if ((options & ContentBox.Silent) == 0)
         {
             var dialog = new SaveDialogHandler(DialogBase.DialogKind.CalculationFile);
-            dialog.SetCaption(ResourceStrings.ResourceText076());
+            dialog.SetTitle(ResourceStrings.ResourceText076());
             if (!(dialog.SaveFile(new ContentDocument(GetCommands()))))
             {
                 return false;
             }
-            path = dialog.GetPathName();
+            path = dialog.GetFileName();
         }
         using (FileHandle file = new FileHandle(path))
         {

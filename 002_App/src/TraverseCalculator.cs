@@ -669,4 +669,30 @@ internal sealed partial class TraverseCalculator : DrawingElement
         Distance,
         HeightDifference,
     }
+
+    /// <summary>
+    /// Options of the points a traverse computes.
+    /// </summary>
+    [System.Flags]
+    public enum PointFlags
+    {
+        Continue = 1 << 0,
+        Fill = 1 << 1,
+        KeepIds = 1 << 2,
+        AutoNumber = 1 << 3,
+        Option4 = 1 << 4,
+        Option5 = 1 << 5,
+    }
+
+    /// <summary>
+    /// How a traverse end is tied: by a point and a vector, by a bearing at either end, forward or backward.
+    /// </summary>
+    public enum PointSlot
+    {
+        BIO_PntAndVector,
+        BIO_FirstBearing,
+        BIO_SecondBearing,
+        Forward,
+        Backward,
+    }
 }

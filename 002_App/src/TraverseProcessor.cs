@@ -807,4 +807,15 @@ public sealed partial class TraverseProcessor : SourceSearchBase
         Code = 5,
         Note = 6
     }
+
+    /// <summary>
+    /// Result of the check of one leg.
+    /// </summary>
+    public enum LegOutcome
+    {
+        LocateNormal,
+        AboveTolerance,
+        ExcludedPoint,
+        VarianceTooSmall,
+    }
 }

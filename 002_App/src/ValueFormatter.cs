@@ -268,8 +268,8 @@ public sealed partial class ValueFormatter : IDisposable
     {
         if (this.text_parser != null)
         {
-            this.text_parser.SetPair(CacheDecoder.LookupString(1405686092), GetAngleUnitSuffix(this.formatter.AngleFormat()));
-            this.text_parser.SetPair(CacheDecoder.LookupString(1405686085), GetLengthUnitSuffix(this.formatter.LengthUnit(), 1));
+            this.text_parser.SetPair(CacheDecoder.LookupString(1405686092), GetAngleUnitSuffix(this.formatter.AngleFormat));
+            this.text_parser.SetPair(CacheDecoder.LookupString(1405686085), GetLengthUnitSuffix(this.formatter.LengthUnit, 1));
             // The directory of the running assembly is offered as a path substitution.
             if (Assembly.GetExecutingAssembly() != null)
             {
@@ -345,7 +345,7 @@ public sealed partial class ValueFormatter : IDisposable
 
         // The path mode chooses the partial, short or full path text. Invalid paths print as empty
         // text.
-        MeasurementSettings.PathMode mode = this.formatter.PointKind();
+        MeasurementSettings.PathMode mode = this.formatter.PointKind;
         if (mode == MeasurementSettings.PathMode.UsePartialPath)
         {
             return value.GetNamePath().GetText();
@@ -387,12 +387,12 @@ public sealed partial class ValueFormatter : IDisposable
             // Items with a suffix print their integral short text. An extended integral gets a
             // marker prefix when the settings are visible.
             ret = item.GetNumber().GetIntegral().ToShortText();
-            if (settings.IsVisible() && item.GetNumber().GetIntegral().IsExtended())
+            if (settings.IsVisible && item.GetNumber().GetIntegral().IsExtended())
             {
                 ret = CacheDecoder.LookupString(1405706470) + ret;
             }
 
-            if (settings.IsHidden() && ret.Length < settings.GetTotalDigits(DataType.CompleteNum))
+            if (settings.IsHidden && ret.Length < settings.GetTotalDigits(DataType.CompleteNum))
             {
                 ret = ret.PadLeft(settings.GetTotalDigits(DataType.CompleteNum));
             }
@@ -402,7 +402,7 @@ public sealed partial class ValueFormatter : IDisposable
             string number = item.GetNumber().GetNumeral().ToString();
             // The linked setting is the default for hiding the prefix. HidePrefix wins over
             // ShowPrefix when both flags are set.
-            bool hidePrefix = settings.IsLinked();
+            bool hidePrefix = settings.IsLinked;
             if ((options & FormatOptions.HidePrefix) != 0)
             {
                 hidePrefix = true;
@@ -414,7 +414,7 @@ public sealed partial class ValueFormatter : IDisposable
 
             // With auto rounding, the prefix path runs even when there is no prefix. The numeral
             // is then zero-padded to the Num width.
-            if (settings.IsAutoRounded() || (item.GetNumPrefix().HasValue() && hidePrefix == false))
+            if (settings.IsAutoRounded || (item.GetNumPrefix().HasValue() && hidePrefix == false))
             {
                 StringBuilder prefix = new StringBuilder(Format(item.GetNumPrefix(), settings));
                 // A prefix made only of separator characters, for example blank padding, does not
@@ -423,19 +423,19 @@ public sealed partial class ValueFormatter : IDisposable
 
                 // Hidden mode right-aligns the prefix in the NumPrefix width before it is joined
                 // to the numeral.
-                if (settings.IsHidden() && prefix.Length < settings.GetTotalDigits(DataType.NumPrefix))
+                if (settings.IsHidden && prefix.Length < settings.GetTotalDigits(DataType.NumPrefix))
                 {
                     prefix.Insert(0, new string(' ', settings.GetTotalDigits(DataType.NumPrefix) - prefix.Length));
                 }
 
-                if (prefixPresent || settings.IsAutoRounded())
+                if (prefixPresent || settings.IsAutoRounded)
                 {
                     number = number.PadLeft(settings.GetTotalDigits(DataType.Num), '0');
                 }
 
                 // In signed mode one of two joiner strings goes between prefix and numeral, chosen
                 // by whether a real prefix is present.
-                if (settings.IsSigned())
+                if (settings.IsSigned)
                 {
                     if (prefixPresent)
                     {
@@ -459,13 +459,13 @@ public sealed partial class ValueFormatter : IDisposable
 
         // Hidden mode right-aligns the whole text in the CompleteNum width. Padding already done
         // in the suffix branch makes this a no-op there.
-        if (settings.IsHidden())
+        if (settings.IsHidden)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(DataType.CompleteNum));
         }
 
         // Read-only output is wrapped in the same marker on both sides.
-        if (settings.IsReadOnly())
+        if (settings.IsReadOnly)
         {
             return CacheDecoder.LookupString(1405703542) + ret + CacheDecoder.LookupString(1405703542);
         }
@@ -480,12 +480,12 @@ public sealed partial class ValueFormatter : IDisposable
         int initial_format;
         // The provider returns the prefix to show and the width for zero padding through
         // initial_format.
-        GNumPrefix temp = GetPrefixProvider().NextNumPrefix(value, settings.DisplayMode(), out initial_format);
+        GNumPrefix temp = GetPrefixProvider().NextNumPrefix(value, settings.DisplayMode, out initial_format);
 
         // The blank-padding width starts at the prefix text limit. With the extended prefix it is
         // reduced by the postfix character count.
         int padding = GNumPrefix.GetNumeralTextLimit();
-        if (settings.UsesExtendedPrefix() == true)
+        if (settings.UsesExtendedPrefix == true)
         {
             padding -= GNumPrefix.GetPostfixCharsCount();
         }
@@ -501,7 +501,7 @@ public sealed partial class ValueFormatter : IDisposable
             valueStr = string.Format("{0}", temp.GetIntegralPart());
         }
 
-        if (settings.IsAutoRounded() == true)
+        if (settings.IsAutoRounded == true)
         {
             valueStr = valueStr.PadLeft(initial_format, '0');
         }
@@ -509,8 +509,8 @@ public sealed partial class ValueFormatter : IDisposable
         // Sorted mode without the extended prefix inserts one separator, so the padding grows by
         // one to keep the column width. The separator differs for text longer than the limit and
         // for text exactly at the limit. Shorter text gets none.
-        if (settings.IsSorted() == true &&
-            settings.UsesExtendedPrefix() == false)
+        if (settings.IsSorted == true &&
+            settings.UsesExtendedPrefix == false)
         {
             padding++;
             if (valueStr.Length > GNumPrefix.GetNumeralTextLimit() - GNumPrefix.GetPostfixCharsCount())
@@ -525,7 +525,7 @@ public sealed partial class ValueFormatter : IDisposable
             }
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             valueStr = valueStr.PadLeft(padding, ' ');
         }
@@ -542,7 +542,7 @@ public sealed partial class ValueFormatter : IDisposable
         if (value.isLetter() == true)
         {
             numeral = value.GetIntegral().ToText();
-            if (settings.IsVisible() && value.GetIntegral().IsExtended())
+            if (settings.IsVisible && value.GetIntegral().IsExtended())
             {
                 numeral = CacheDecoder.LookupString(1405706470) + numeral;
             }
@@ -560,11 +560,11 @@ public sealed partial class ValueFormatter : IDisposable
         // space-padding test for them is never the deciding part.
         if (value.isNum() == true)
         {
-            if (settings.IsHidden() || settings.IsAutoRounded())
+            if (settings.IsHidden || settings.IsAutoRounded)
             {
                 // Auto rounding pads with zeros and plain hidden mode pads with spaces, both to
                 // the Num width.
-                if (value.isLetter() == true || settings.IsAutoRounded() == false)
+                if (value.isLetter() == true || settings.IsAutoRounded == false)
                 {
                     numeral = numeral.PadLeft(settings.GetTotalDigits(DataType.Num));
                 }
@@ -595,20 +595,20 @@ public sealed partial class ValueFormatter : IDisposable
                 type = DataType.X;
                 format = settings.GetDisplayPrecision(DataType.X);
                 minimum = settings.GetTotalDigits(DataType.X);
-                frmt = settings.XText();
+                frmt = settings.XText;
                 break;
             case GCoordinate.CoordinateType.TypeY:
                 type = DataType.Y;
                 format = settings.GetDisplayPrecision(DataType.Y);
                 minimum = settings.GetTotalDigits(DataType.Y);
-                frmt = settings.YText();
+                frmt = settings.YText;
                 break;
             case GCoordinate.CoordinateType.TypeZ:
             case GCoordinate.CoordinateType.TypeH:
                 type = DataType.Z;
                 format = settings.GetDisplayPrecision(DataType.Z);
                 minimum = settings.GetTotalDigits(DataType.Z);
-                frmt = settings.ZText();
+                frmt = settings.ZText;
                 break;
             case GCoordinate.CoordinateType.TypeB:
             case GCoordinate.CoordinateType.TypeL:
@@ -632,12 +632,12 @@ public sealed partial class ValueFormatter : IDisposable
 
         // Compact mode groups thousands after the string has been formatted. Only text containing
         // '.' is changed.
-        if (settings.IsCompact() == true)
+        if (settings.IsCompact == true)
         {
             return_value = GroupThousands(return_value);
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             return_value = return_value.PadLeft(minimum);
         }
@@ -660,18 +660,18 @@ public sealed partial class ValueFormatter : IDisposable
 
             // Bearings are converted using the DistanceFormat setting as their angle unit, not
             // AngleFormat.
-            double number = temp.GetValue(settings.DistanceFormat());
+            double number = temp.ToUnit(settings.DistanceFormat);
             number = RoundValue(number, settings.GetDisplayPrecision(DataType.B), DataType.B);
-            ret = string.Format(settings.BText(), number);
+            ret = string.Format(settings.BText, number);
             // Degree and minute marks are added only when details are shown. The plain Angle
             // formatter always adds them.
-            if (settings.ShowDetails() == true)
+            if (settings.ShowDetails == true)
             {
-                ret = ApplyAngleFormat(ret, settings.DistanceFormat());
+                ret = ApplyAngleFormat(ret, settings.DistanceFormat);
             }
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(DataType.B));
         }
@@ -683,19 +683,19 @@ public sealed partial class ValueFormatter : IDisposable
     {
         DataType type = DataType.Angle;
         string ret;
-        if (value.isDefined() == true)
+        if (value.IsSet() == true)
         {
-            double number = value.GetValue(settings.AngleFormat());
+            double number = value.ToUnit(settings.AngleFormat);
             number = RoundValue(number, settings.GetDisplayPrecision(type), type);
-            ret = string.Format(settings.AngleText(), number);
-            ret = ApplyAngleFormat(ret, settings.AngleFormat());
+            ret = string.Format(settings.AngleText, number);
+            ret = ApplyAngleFormat(ret, settings.AngleFormat);
         }
         else
         {
             ret = string.Empty;
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(type));
         }
@@ -711,15 +711,15 @@ public sealed partial class ValueFormatter : IDisposable
         string ret;
         if (value.IsReady() == true)
         {
-            double number = RoundValue(value.ConvertTo(settings.LengthUnit()), settings.GetDisplayPrecision(type), type);
-            ret = string.Format(settings.DistanceText(), number);
+            double number = RoundValue(value.ConvertTo(settings.LengthUnit), settings.GetDisplayPrecision(type), type);
+            ret = string.Format(settings.DistanceText, number);
         }
         else
         {
             ret = string.Empty;
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(type));
         }
@@ -735,14 +735,14 @@ public sealed partial class ValueFormatter : IDisposable
         string ret;
         if (value.IsReady() == true)
         {
-            ret = string.Format(settings.PreciseErrorText(), value.GetValue());
+            ret = string.Format(settings.PreciseErrorText, value.GetValue());
         }
         else
         {
             ret = string.Empty;
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(type));
         }
@@ -758,15 +758,15 @@ public sealed partial class ValueFormatter : IDisposable
         string ret;
         if (value.IsReady() == true)
         {
-            double number = RoundValue((double)value.ToLengthUnit(settings.LengthUnit()), settings.GetDisplayPrecision(type), type);
-            ret = string.Format(settings.HeightText(), number);
+            double number = RoundValue((double)value.ToLengthUnit(settings.LengthUnit), settings.GetDisplayPrecision(type), type);
+            ret = string.Format(settings.HeightText, number);
         }
         else
         {
             ret = string.Empty;
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(type));
         }
@@ -778,8 +778,8 @@ public sealed partial class ValueFormatter : IDisposable
 
     public static string Format(double value, MeasurementSettings settings)
     {
-        double number = RoundValue(value, settings.DecimalPlaces(), DataType.Neutral);
-        return string.Format(settings.CountText(), number);
+        double number = RoundValue(value, settings.DecimalPlaces, DataType.Neutral);
+        return string.Format(settings.CountText, number);
     }
 
     public static string Format(GChainage value, MeasurementSettings settings)
@@ -791,14 +791,14 @@ public sealed partial class ValueFormatter : IDisposable
             // The chainage is divided by the configured Chainage factor before rounding. For
             // example, 1250 with a factor of 1000 becomes 1.25.
             double number = RoundValue((double)value / settings.GetDoubleValue(DataType.Chainage), settings.GetDisplayPrecision(type), type);
-            ret = string.Format(settings.ChainageText(), number);
+            ret = string.Format(settings.ChainageText, number);
         }
         else
         {
             ret = string.Empty;
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(type));
         }
@@ -819,14 +819,14 @@ public sealed partial class ValueFormatter : IDisposable
             double number = RoundValue(value.GetWeightValue(), settings.GetDisplayPrecision(type), type);
             // Weights are printed with the AreaText pattern. Zero and negative weights print as
             // empty text.
-            ret = string.Format(settings.AreaText(), number);
+            ret = string.Format(settings.AreaText, number);
         }
         else
         {
             ret = string.Empty;
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(type));
         }
@@ -840,18 +840,18 @@ public sealed partial class ValueFormatter : IDisposable
     {
         DataType type = DataType.Area;
         string ret;
-        if (value.isDefined() == true)
+        if (value.IsSet() == true)
         {
             double number = RoundValue((double)value, settings.GetDisplayPrecision(type), type);
             // Areas use the VolumeText pattern and volumes use the WeightText pattern below.
-            ret = string.Format(settings.VolumeText(), number);
+            ret = string.Format(settings.VolumeText, number);
         }
         else
         {
             ret = string.Empty;
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(type));
         }
@@ -868,14 +868,14 @@ public sealed partial class ValueFormatter : IDisposable
         if (value.HasValue() == true)
         {
             double number = RoundValue((double)value, settings.GetDisplayPrecision(type), type);
-            ret = string.Format(settings.WeightText(), number);
+            ret = string.Format(settings.WeightText, number);
         }
         else
         {
             ret = string.Empty;
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(type));
         }
@@ -894,10 +894,10 @@ public sealed partial class ValueFormatter : IDisposable
             return string.Empty;
         }
 
-        if (settings.IsStrict() == true)
+        if (settings.IsStrict == true)
         {
             // In strict mode the display text is replaced by its code-table entry.
-            return GetCodeTables().GetTableValue(TableKind.CodeTable, value.GetDisplayText().ToString());
+            return GetCodeTables().ResolveCode(TableKind.CodeTable, value.GetDisplayText().ToString());
         }
         else
         {
@@ -916,17 +916,17 @@ public sealed partial class ValueFormatter : IDisposable
         {
             ret = string.Empty;
         }
-        else if (settings.IsMetric() == true)
+        else if (settings.IsMetric == true)
         {
             // In metric mode the type character is looked up in the type table.
-            ret = GetCodeTables().GetTableValue(TableKind.TypeTable, ((char)value).ToString());
+            ret = GetCodeTables().ResolveCode(TableKind.TypeTable, ((char)value).ToString());
         }
         else
         {
             ret = value.ToStringOrEmpty();
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(type));
         }
@@ -949,7 +949,7 @@ public sealed partial class ValueFormatter : IDisposable
             ret = value.ToStringOrEmpty();
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(type));
         }
@@ -973,7 +973,7 @@ public sealed partial class ValueFormatter : IDisposable
             ret = string.Empty;
         }
 
-        if (this.formatter.IsHidden() == true)
+        if (this.formatter.IsHidden == true)
         {
             ret = ret.PadLeft(this.formatter.GetTotalDigits(DataType.DateCreated));
         }
@@ -998,7 +998,7 @@ public sealed partial class ValueFormatter : IDisposable
             ret = value.ToText();
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(DataType.Prec));
         }
@@ -1020,7 +1020,7 @@ public sealed partial class ValueFormatter : IDisposable
             ret = value.ToText();
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(DataType.Zpmz));
         }
@@ -1042,7 +1042,7 @@ public sealed partial class ValueFormatter : IDisposable
             ret = value.ToText();
         }
 
-        if (settings.IsHidden() == true)
+        if (settings.IsHidden == true)
         {
             ret = ret.PadLeft(settings.GetTotalDigits(DataType.CadastreNo));
         }
@@ -1301,9 +1301,9 @@ public sealed partial class ValueFormatter : IDisposable
 
         // The second field is zero-padded to the zone-number width. For example, with a width of
         // 5, "12" followed by a separator and "7" gives "1200007".
-        if(number.Length < GZoneNumber.DigitCount)
+        if(number.Length < GZoneNumber.ZpmzNoCount)
         {
-            number = number.PadLeft(GZoneNumber.DigitCount, '0');
+            number = number.PadLeft(GZoneNumber.ZpmzNoCount, '0');
         }
 
         return parent + number;
@@ -1396,7 +1396,7 @@ public sealed partial class ValueFormatter : IDisposable
     /// </summary>
     private bool evaluateExpression(string value, out double result)
     {
-        return GetParserFactory().GetFilter().TryEvaluate(value, out result);
+        return GetParserFactory().GetFilter().Evaluate(value, out result);
     }
 
     /// <summary>
@@ -1661,7 +1661,7 @@ public sealed partial class ValueFormatter : IDisposable
             // The offset is applied only when it is not suppressed by flag and the display
             // settings are not tracked.
             if (((flags & ParseOptions.DoNotSubtractOffset) == 0) &&
-                (GetDisplaySettings().IsTracked() == false))
+                (GetDisplaySettings().IsTracked == false))
             {
                 result = this.applyNumPrefOffset(result, GetPrefixProvider().GetNumPrefix());
             }
@@ -1842,7 +1842,7 @@ public sealed partial class ValueFormatter : IDisposable
         }
 
         // A leading apostrophe forces the text to be kept as is, whatever the shared setting says.
-        bool simpleParse = MeasurementSettings.GetSharedDefaults().ShouldParserConvert();
+        bool simpleParse = MeasurementSettings.GetSharedDefaults().UseDefault();
         if (cleanValue[0] == '\'')
         {
             simpleParse = true;
@@ -2101,7 +2101,7 @@ public sealed partial class ValueFormatter : IDisposable
         if (relative_to == GCoordinate.CoordinateType.TypeB || relative_to == GCoordinate.CoordinateType.TypeL)
         {
             // B and L coordinates are parsed as angles in the DistanceFormat unit.
-            if (TryParseAngle(value, out angle, this.formatter.DistanceFormat(), flags) == false) { return false; }
+            if (TryParseAngle(value, out angle, this.formatter.DistanceFormat, flags) == false) { return false; }
             result = new GCoordinate(relative_to, (double)angle);
 
             return true;
@@ -2339,7 +2339,7 @@ public sealed partial class ValueFormatter : IDisposable
         {
             // The distance is multiplied by the shared length coefficient only when parsing
             // succeeds.
-            result = (GDistance)((double)result * MeasurementSettings.GetSharedDefaults().GetLengthCoefficient());
+            result = (GDistance)((double)result * MeasurementSettings.GetSharedDefaults().Scale());
             return true;
         }
 
@@ -2525,7 +2525,7 @@ public sealed partial class ValueFormatter : IDisposable
         double decimalValue;
         if (TryParseDouble(value, out decimalValue, flags) == false) { return false; }
         // Plain numbers are taken in the given unit and converted by GAngle.
-        result = GAngle.FromUnits(decimalValue, units);
+        result = GAngle.FromUnit(decimalValue, units);
 
         return true;
     }
@@ -2538,7 +2538,7 @@ public sealed partial class ValueFormatter : IDisposable
     /// <param name="flags">flags</param>
     public bool TryParseAngle(string value, out GAngle result, ParseOptions flags)
     {
-        return this.TryParseAngle(value, out result, this.formatter.AngleFormat(), flags);
+        return this.TryParseAngle(value, out result, this.formatter.AngleFormat, flags);
     }
 
     public GAngle ParseAngle(string value, ParseOptions flags)
@@ -2567,7 +2567,7 @@ public sealed partial class ValueFormatter : IDisposable
         }
 
         GAngle angle;
-        if (TryParseAngle(value, out angle, this.formatter.DistanceFormat(), flags) == false)
+        if (TryParseAngle(value, out angle, this.formatter.DistanceFormat, flags) == false)
         {
             result = default(GCoordinate);
             return false;
@@ -2789,15 +2789,15 @@ public sealed partial class ValueFormatter : IDisposable
             case DataType.Distance:
             case DataType.Height:
             case DataType.HeightDifference:
-                return GetLengthUnitSuffix(this.formatter.LengthUnit(), 1);
+                return GetLengthUnitSuffix(this.formatter.LengthUnit, 1);
             case DataType.Angle:
             case DataType.HzAngle:
             case DataType.ZAngle:
-                return GetAngleUnitSuffix(this.formatter.AngleFormat());
+                return GetAngleUnitSuffix(this.formatter.AngleFormat);
             case DataType.Area:
-                return GetLengthUnitSuffix(this.formatter.LengthUnit(), 2);
+                return GetLengthUnitSuffix(this.formatter.LengthUnit, 2);
             case DataType.Volume:
-                return GetLengthUnitSuffix(this.formatter.LengthUnit(), 3);
+                return GetLengthUnitSuffix(this.formatter.LengthUnit, 3);
             case DataType.B:
             case DataType.L:
                 break;
@@ -2870,7 +2870,7 @@ public sealed partial class ValueFormatter : IDisposable
 
         if (units == AngleUnit.Undefined)
         {
-            units = MeasurementSettings.GetSharedDefaults().GetAngleUnits();
+            units = MeasurementSettings.GetSharedDefaults().AngleUnit();
         }
 
         switch (units)
@@ -2911,7 +2911,7 @@ public sealed partial class ValueFormatter : IDisposable
                         if (i < length)
                         {
                             sb.Append('.');
-                            TextUtil.AppendFrom(sb, value, i);
+                            TextUtil.AppendTail(sb, value, i);
                         }
 
                         if (units == AngleUnit.Dms)
@@ -2931,12 +2931,12 @@ public sealed partial class ValueFormatter : IDisposable
     {
         // The value is rounded in the display unit and then converted back, so it matches what is
         // shown.
-        return new GAngle((double)GAngle.FromUnits(RoundValue(value.GetValue(this.formatter.AngleFormat()), this.formatter.GetDisplayPrecision(DataType.Angle), DataType.Angle), this.formatter.AngleFormat()));
+        return new GAngle((double)GAngle.FromUnit(RoundValue(value.ToUnit(this.formatter.AngleFormat), this.formatter.GetDisplayPrecision(DataType.Angle), DataType.Angle), this.formatter.AngleFormat));
     }
 
     public GDistance RoundDistance(GDistance value)
     {
-        return new GDistance(GDistance.FromLength(RoundValue(value.ConvertTo(this.formatter.LengthUnit()), this.formatter.GetDisplayPrecision(DataType.Distance), DataType.Distance), this.formatter.LengthUnit()));
+        return new GDistance(GDistance.FromLength(RoundValue(value.ConvertTo(this.formatter.LengthUnit), this.formatter.GetDisplayPrecision(DataType.Distance), DataType.Distance), this.formatter.LengthUnit));
     }
 
     /// <summary>
@@ -2990,7 +2990,7 @@ public sealed partial class ValueFormatter : IDisposable
     {
         // The offset suffix is applied only to a prefix whose own suffix is 0, when the shared
         // setting enables offsets and both the global prefix and the value are set.
-        if (MeasurementSettings.GetSharedDefaults().UsesPrefixOffset() && GetPrefixProvider().GetNumPrefix().HasValue() && value.HasValue() && (int)value.GetSuffix() == 0)
+        if (MeasurementSettings.GetSharedDefaults().ShowGrid() && GetPrefixProvider().GetNumPrefix().HasValue() && value.HasValue() && (int)value.GetSuffix() == 0)
         {
             return value.WithSuffix((int)offset.GetSuffix());
         }

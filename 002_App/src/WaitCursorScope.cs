@@ -30,4 +30,13 @@ public partial class WaitCursorScope : IDisposable
     {
         Mouse.OverrideCursor = previousCursor;
     }
+
+    /// <summary>
+    /// Cursor shown while the scope is open.
+    /// </summary>
+    public enum CursorKind
+    {
+        Normal = 0,
+        Wait
+    }
 }

@@ -183,7 +183,7 @@ public sealed partial class MeasurementSettings : IDataViewHost, System.IDisposa
     public MeasurementSettings.PathMode PointKind {
         get {
             if (pointKind == PathMode.Default) {
-                if (!GetSharedDefaults().IsEnabled) {
+                if (!GetSharedDefaults().IsEnabled()) {
                     return PathMode.Simple;
                 }
                 return PathMode.Extended;
@@ -203,7 +203,7 @@ public sealed partial class MeasurementSettings : IDataViewHost, System.IDisposa
     public AngleUnit AngleFormat {
         get {
             if (angleFormat == AngleUnit.Undefined) {
-                return GetSharedDefaults().AngleUnit;
+                return GetSharedDefaults().AngleUnit();
             }
             return angleFormat;
         }
@@ -212,7 +212,7 @@ public sealed partial class MeasurementSettings : IDataViewHost, System.IDisposa
     public AngleUnit DistanceFormat {
         get {
             if (distanceFormat == AngleUnit.Undefined) {
-                return GetSharedDefaults().DirectionUnit;
+                return GetSharedDefaults().DirectionUnit();
             }
             return distanceFormat;
         }
@@ -221,7 +221,7 @@ public sealed partial class MeasurementSettings : IDataViewHost, System.IDisposa
     public DistanceUnit LengthUnit {
         get {
             if (lengthUnit == DistanceUnit.Undefined) {
-                return GetSharedDefaults().DistanceUnit;
+                return GetSharedDefaults().DistanceUnit();
             }
             return lengthUnit;
         }
@@ -731,10 +731,10 @@ public sealed class CoordinateExportFormat : TextFormatBase, IPointValidator {
     /// counter.
     /// </summary>
     private string FormatPoint(ViewContext context, Zalsatra.Core.BaseTypes.GPoint point) {
-        if (!point.IsFixed) {
+        if (!point.IsFixed()) {
             return null;
         }
-        string number = GetRule().Format((IKeyedItem)point.GetNumber(), ValueFormatter.FormatOptions.Raw);
+        string number = GetRule().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Raw);
         // Keeps the rightmost characters, then left-pads with zeros to the full width. For
         // example, width 8 and "123" give "00000123".
         TextFormatBase.Truncate(ref number, numberWidth, TextFormatBase.TruncateMode.Left);
@@ -745,16 +745,16 @@ public sealed class CoordinateExportFormat : TextFormatBase, IPointValidator {
         // the coordinates multiplied by 1000.
         point.SetXValue((double)point.GetCoordinateA() * scale);
         point.SetYValue((double)point.GetCoordinateB() * scale);
-        if (point.HasAngle) {
+        if (point.HasAngle()) {
             point.SetZValue((double)point.GetCoordinateC() * scale);
         }
         pointCounter++;
         System.Text.StringBuilder line = new System.Text.StringBuilder();
         line.Append(string.Format(pointTemplate, new object[]{pointCounter, number, (double)point.GetCoordinateB(), (double)point.GetCoordinateA()}));
-        if (point.HasAngle) {
+        if (point.HasAngle()) {
             line.Append(string.Format(heightTemplate, (double)point.GetCoordinateC()));
         }
-        if (point.HasCode) {
+        if (point.IsPntCodeValid()) {
             string code = point.GetCode().GetCode();
             // The code is cut from the right, so its start is kept, then zero-padded on the left
             // to the same width as the number.

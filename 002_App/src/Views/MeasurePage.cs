@@ -252,7 +252,7 @@ namespace Views
 			ShowField(PageProperties.PointKey, ControlNames.Z);
 		}
 
-		internal override bool Execute(CommandArgs args)
+		internal override bool SaveValues(CommandArgs args)
 		{
 			Highlighter.Show(null);
 			// Turning preview off before Run makes this a real execution rather than a preview

@@ -6,7 +6,7 @@ namespace App.Views
         {
             this.InitializeComponent();
             // Runs after InitializeComponent, once the XAML BtnAndDrive panel exists.
-            InitializePage();
+            InitializeWindow();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace App.Views
     public ButtonHostView()
     {
       this.InitializeComponent();
-      this.InitializePage();
+      this.InitializeWindow();
     }
   }
 }

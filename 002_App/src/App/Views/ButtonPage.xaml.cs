@@ -10,7 +10,7 @@ namespace App.Views
         public ButtonPage()
         {
             InitializeComponent();
-            InitializeTool();
+            InitializeWindow();
         }
 
         /// <summary>

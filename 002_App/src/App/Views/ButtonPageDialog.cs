@@ -10,7 +10,7 @@ namespace App.Views {
         private bool contentLoaded;
         public ButtonPageDialog() {
             this.InitializeComponent();
-            this.InitializePage();
+            this.InitializeWindow();
         }
 
         [System.Diagnostics.DebuggerNonUserCode]

@@ -43,7 +43,7 @@ namespace App.Views{
        this.UpdateView(null);
             return true;
         }
-        internal override bool ShouldRefresh(MeasurementBase pointData, ColumnSlot gbPointCode, RenderContext VirtualPoint, ValueContext bOwnerFormActive = null) {
+        internal override bool ShouldRefresh(IPointData pointData, ColumnSlot gbPointCode, SessionState VirtualPoint, RowSelectedArgs bOwnerFormActive = null) {
             if (pointData is Zalsatra.Core.BaseTypes.GMeasData) {
                 UpdateView(null);
             }

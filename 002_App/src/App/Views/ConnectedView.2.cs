@@ -229,14 +229,6 @@ namespace App.Views {
             new CommandDescriptor(ConnectedView.ControlIds.PageGroup1201Button1, Catalog.PageGroup1201Button1Text(), ToolTipHelper.BindingMode.None)
         });
         /// <summary>
-        /// Index of the last selected item in ItemNames, kept in a static field. The value is
-        /// shared by all instances of the page and lasts for the life of the process, so reopening
-        /// the page can start from the earlier choice. It starts at 0, which points at the empty
-        /// first caption. Nothing here checks its range, so any code that sets it must keep it
-        /// between 0 and ItemNames.Length - 1, which is 0 to 4 with the five entries below.
-        /// </summary>
-        private static int lastSelectedIndex = 0;
-        /// <summary>
         /// Captions of the selectable items, indexed by lastSelectedIndex. Slot 0 is string.Empty,
         /// so the default index of 0 shows no caption. The real captions start at index 1. The
         /// remaining captions are read from resources once, when the type is first used, so they

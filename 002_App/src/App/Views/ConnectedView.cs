@@ -15,12 +15,12 @@ namespace App.Views
 			// Thirteen tabs, one handler each. A handler pairs a tab id and caption with an apply
 			// callback, a refresh callback and an optional command callback; a null callback means
 			// the tab has no such step.
-			this.Handlers = new CommandHandler[13];
-			this.Handlers[0] = new CommandHandler(ConnectedView.ControlIds.PageGroup100Tab1, ResourceLookup.LookupString(1405754951), new CommandHandler.ApplyHandler(this.SaveToSettings), new CommandHandler.RefreshHandler(this.LoadFromSettings), new CommandHandler.ChangedHandler(this.HandleCommand));
-			this.Handlers[1] = new CommandHandler(ConnectedView.ControlIds.PageGroup200Tab2, ResourceLookup.LookupString(1405754799), new CommandHandler.ApplyHandler(this.ApplyInstrumentSettings), new CommandHandler.RefreshHandler(this.LoadDisplayValues), null);
-			this.Handlers[2] = new CommandHandler(ConnectedView.ControlIds.PageGroup300Tab3, ResourceLookup.LookupString(1405754814), new CommandHandler.ApplyHandler(this.ReadInstrumentPanel), new CommandHandler.RefreshHandler(this.FillInstrumentPanel), new CommandHandler.ChangedHandler(this.HandleDataChanged));
-			this.Handlers[3] = new CommandHandler(ConnectedView.ControlIds.PageGroup1100Tab11, ResourceLookup.LookupString(1405754767), new CommandHandler.ApplyHandler(this.ActivateProfile), new CommandHandler.RefreshHandler(this.LoadStartupOptions), new CommandHandler.ChangedHandler(this.HandleCommand2));
-			this.Handlers[4] = new CommandHandler(ConnectedView.ControlIds.PageGroup400Tab4, ResourceLookup.LookupString(1405754775), new CommandHandler.ApplyHandler(delegate()
+			this.Handlers = new OperationRequest[13];
+			this.Handlers[0] = new OperationRequest(ConnectedView.ControlIds.PageGroup100Tab1, ResourceLookup.LookupString(1405754951), new OperationRequest.CancelCheck(this.SaveToSettings), new OperationRequest.CompletionCallback(this.LoadFromSettings), new OperationRequest.ProgressCallback(this.HandleCommand));
+			this.Handlers[1] = new OperationRequest(ConnectedView.ControlIds.PageGroup200Tab2, ResourceLookup.LookupString(1405754799), new OperationRequest.CancelCheck(this.ApplyInstrumentSettings), new OperationRequest.CompletionCallback(this.LoadDisplayValues), null);
+			this.Handlers[2] = new OperationRequest(ConnectedView.ControlIds.PageGroup300Tab3, ResourceLookup.LookupString(1405754814), new OperationRequest.CancelCheck(this.ReadInstrumentPanel), new OperationRequest.CompletionCallback(this.FillInstrumentPanel), new OperationRequest.ProgressCallback(this.HandleDataChanged));
+			this.Handlers[3] = new OperationRequest(ConnectedView.ControlIds.PageGroup1100Tab11, ResourceLookup.LookupString(1405754767), new OperationRequest.CancelCheck(this.ActivateProfile), new OperationRequest.CompletionCallback(this.LoadStartupOptions), new OperationRequest.ProgressCallback(this.HandleCommand2));
+			this.Handlers[4] = new OperationRequest(ConnectedView.ControlIds.PageGroup400Tab4, ResourceLookup.LookupString(1405754775), new OperationRequest.CancelCheck(delegate()
 			{
 				// The session object is fetched once and marked modified before any field is read.
 				// A parse failure further down still leaves it flagged as modified and keeps any
@@ -105,11 +105,11 @@ namespace App.Views
 					result = false;
 				}
 				return result;
-			}), new CommandHandler.RefreshHandler(this.FillPointPanel), null);
-			this.Handlers[5] = new CommandHandler(ConnectedView.ControlIds.PageGroup500Tab5, ResourceLookup.LookupString(1405754878), new CommandHandler.ApplyHandler(this.ReadMeasurementPanel), new CommandHandler.RefreshHandler(this.FillMeasurementPanel), null);
-			this.Handlers[6] = new CommandHandler(ConnectedView.ControlIds.PageGroup600Tab6, ResourceLookup.LookupString(1405754827), new CommandHandler.ApplyHandler(this.ApplySelectedPointCode), new CommandHandler.RefreshHandler(this.FillPointCodeList), new CommandHandler.ChangedHandler(this.HandleFileCommand));
-			this.Handlers[7] = new CommandHandler(ConnectedView.ControlIds.PageGroup700Tab7, ResourceLookup.LookupString(1405754834), new CommandHandler.ApplyHandler(this.ApplyGeneralOptions), new CommandHandler.RefreshHandler(this.LoadGeneralOptions), new CommandHandler.ChangedHandler(this.HandleGeneralCommand));
-			this.Handlers[8] = new CommandHandler(ConnectedView.ControlIds.PageGroup800Tab8, ResourceLookup.LookupString(1405754685), new CommandHandler.ApplyHandler(this.ApplyReportSettings), new CommandHandler.RefreshHandler(delegate()
+			}), new OperationRequest.CompletionCallback(this.FillPointPanel), null);
+			this.Handlers[5] = new OperationRequest(ConnectedView.ControlIds.PageGroup500Tab5, ResourceLookup.LookupString(1405754878), new OperationRequest.CancelCheck(this.ReadMeasurementPanel), new OperationRequest.CompletionCallback(this.FillMeasurementPanel), null);
+			this.Handlers[6] = new OperationRequest(ConnectedView.ControlIds.PageGroup600Tab6, ResourceLookup.LookupString(1405754827), new OperationRequest.CancelCheck(this.ApplySelectedPointCode), new OperationRequest.CompletionCallback(this.FillPointCodeList), new OperationRequest.ProgressCallback(this.HandleFileCommand));
+			this.Handlers[7] = new OperationRequest(ConnectedView.ControlIds.PageGroup700Tab7, ResourceLookup.LookupString(1405754834), new OperationRequest.CancelCheck(this.ApplyGeneralOptions), new OperationRequest.CompletionCallback(this.LoadGeneralOptions), new OperationRequest.ProgressCallback(this.HandleGeneralCommand));
+			this.Handlers[8] = new OperationRequest(ConnectedView.ControlIds.PageGroup800Tab8, ResourceLookup.LookupString(1405754685), new OperationRequest.CancelCheck(this.ApplyReportSettings), new OperationRequest.CompletionCallback(delegate()
 			{
 				ReportSettings reports = AppContext.GetSession().GetReportSettings();
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control1, new bool?(reports.DimensionEq));
@@ -119,8 +119,8 @@ namespace App.Views
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control5, new bool?(reports.DimZ));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control6, new bool?(reports.DimRelative));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control7, new bool?(reports.DimAbsolute));
-			}), new CommandHandler.ChangedHandler(this.HandleFontCommand));
-			this.Handlers[9] = new CommandHandler(ConnectedView.ControlIds.PageGroup900Tab9, ResourceLookup.LookupString(1405754632), new CommandHandler.ApplyHandler(this.ReloadLayoutSelection), new CommandHandler.RefreshHandler(this.RefreshLayoutList), new CommandHandler.ChangedHandler(delegate(CommandArgs command)
+			}), new OperationRequest.ProgressCallback(this.HandleFontCommand));
+			this.Handlers[9] = new OperationRequest(ConnectedView.ControlIds.PageGroup900Tab9, ResourceLookup.LookupString(1405754632), new OperationRequest.CancelCheck(this.ReloadLayoutSelection), new OperationRequest.CompletionCallback(this.RefreshLayoutList), new OperationRequest.ProgressCallback(delegate(CommandArgs command)
 			{
 				// A change of selection in the layout list reloads the details panel. The three
 				// buttons are matched independently, each by its own source id.
@@ -144,7 +144,7 @@ namespace App.Views
 					}
 				}
 			}));
-			this.Handlers[10] = new CommandHandler(ConnectedView.ControlIds.PageGroup1000Tab10, ResourceLookup.LookupString(1405754647), new CommandHandler.ApplyHandler(delegate()
+			this.Handlers[10] = new OperationRequest(ConnectedView.ControlIds.PageGroup1000Tab10, ResourceLookup.LookupString(1405754647), new OperationRequest.CancelCheck(delegate()
 			{
 				// The report is saved before the drawing file is touched, so it is stored even if
 				// the label below fails to compile.
@@ -178,8 +178,8 @@ namespace App.Views
 					DialogLog.Log(ResourceLookup.LookupString(1405754408));
 				}
 				return true;
-			}), new CommandHandler.RefreshHandler(this.RefreshReportList), new CommandHandler.ChangedHandler(this.HandleReportCommand));
-			this.Handlers[11] = new CommandHandler(ConnectedView.ControlIds.PageGroup1300Tab13, ResourceLookup.LookupString(1405754750), new CommandHandler.ApplyHandler(this.LoadDxfSettings), new CommandHandler.RefreshHandler(delegate()
+			}), new OperationRequest.CompletionCallback(this.RefreshReportList), new OperationRequest.ProgressCallback(this.HandleReportCommand));
+			this.Handlers[11] = new OperationRequest(ConnectedView.ControlIds.PageGroup1300Tab13, ResourceLookup.LookupString(1405754750), new OperationRequest.CancelCheck(this.LoadDxfSettings), new OperationRequest.CompletionCallback(delegate()
 			{
 				DxfSettings dxfsettings = AppContext.GetSession().GetDxfSettings();
 				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control1, new bool?(dxfsettings.CheckAddModelProperties));
@@ -200,9 +200,9 @@ namespace App.Views
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit1, dxfsettings.LinetypeTableSystemCenterRelLengths);
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit2, dxfsettings.LinetypeTableSystemPhantomRelLengths);
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit3, dxfsettings.LinetypeTableSystemDashdotRelLengths);
-			}), new CommandHandler.ChangedHandler(this.OnRefresh));
+			}), new OperationRequest.ProgressCallback(this.OnRefresh));
 			// Apply is null, so this tab saves nothing. It only refreshes and answers its button.
-			this.Handlers[12] = new CommandHandler(ConnectedView.ControlIds.PageGroup1200Tab12, ResourceLookup.LookupString(1405754702), null, new CommandHandler.RefreshHandler(this.RefreshTimestamp), new CommandHandler.ChangedHandler(delegate(CommandArgs command)
+			this.Handlers[12] = new OperationRequest(ConnectedView.ControlIds.PageGroup1200Tab12, ResourceLookup.LookupString(1405754702), null, new OperationRequest.CompletionCallback(this.RefreshTimestamp), new OperationRequest.ProgressCallback(delegate(CommandArgs command)
 			{
 				if (command.GetKey() == CommandId.ButtonClick && command.GetSource() == ConnectedView.ControlIds.PageGroup1201Button1)
 				{
@@ -234,7 +234,7 @@ namespace App.Views
 
 		
 
-		private CommandHandler[] Handlers;
+		private OperationRequest[] Handlers;
 
 		
 
@@ -250,11 +250,11 @@ namespace App.Views
 
 		
 
-		private readonly BindingHandle layoutEditor;
+		private readonly TextEditorHost layoutEditor;
 
 		
 
-		private readonly BindingHandle advancedCommand;
+		private readonly TextEditorHost advancedCommand;
 
 		
 
@@ -285,13 +285,13 @@ namespace App.Views
 
 		
 
-		private List<ListEntry> layoutItems = new List<ListEntry>();
+		private List<ListItem> layoutItems = new List<ListItem>();
 
 		
 
 		/// <summary>
 		/// Layout entries queued for removal are held here, separately from the displayed list.
 		/// </summary>
-		private List<ListEntry> pendingRemovals = new List<ListEntry>();
+		private List<ListItem> pendingRemovals = new List<ListItem>();
 	}
 }

@@ -147,7 +147,7 @@ namespace App.Views
                 this.Content = this.GetGrid().BuildContent();
             }
 
-            public override void OnCheckBoxClicked(object sender, System.Windows.RoutedEventArgs e) // CheckBox Clicked
+            public override void OnItemChecked(object sender, System.Windows.RoutedEventArgs e) // CheckBox Clicked
             {
                 if (System.Windows.Window.GetWindow(this) is ComponentBase w)
                 {

@@ -8,7 +8,7 @@ namespace App.Views
         {
             InitializeComponent();
             // Runs after InitializeComponent, so the loaded XAML content is already in place.
-            SetupComponent();
+            InitializeWindow();
         }
     }
 }

@@ -6,7 +6,7 @@ namespace App.Views {
     public sealed partial class DialogWindow : DialogWindowBase {
         public DialogWindow() {
             InitializeComponent();
-            lyd();
+            InitializeWindow();
 
             // Make the inner button the default one so that it responds to the Return key
             Button r = DialogHelper.FindDialogElement(this, DialogElementType.InnerControl, ControlGroup.GetNone(), ControlGroup.GetNone()) as Button;

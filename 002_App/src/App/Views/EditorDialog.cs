@@ -10,7 +10,7 @@ namespace App.Views
             this.InitializeComponent();
             // Runs after InitializeComponent so the named page in the XAML already exists when
             // this call is made.
-            this.lyd();
+            this.InitializeWindow();
         }
     }
 }

@@ -7,7 +7,7 @@ namespace App.Views
 		private BendCalculator.BendParameters bend;
 		private GChainage chainage;
 		private AlignmentCalculator calculator;
-		private AlignmentEditor editor;
+		private ElementFactory editor;
 
 		private readonly string title = CacheDecoder.LookupString(1405806412);
 		private readonly string code = CacheDecoder.LookupString(1405806425);
@@ -25,7 +25,7 @@ namespace App.Views
 			SetRecorder(new PointRecorder());
 		}
 
-		public ChainageTool(AlignmentCalculator calculator, AlignmentEditor editor) : this()
+		public ChainageTool(AlignmentCalculator calculator, ElementFactory editor) : this()
 		{
 			SetCalculator(calculator);
 			SetEditor(editor);
@@ -92,12 +92,12 @@ namespace App.Views
 			calculator = value;
 		}
 
-		private AlignmentEditor GetEditor()
+		private ElementFactory GetEditor()
 		{
 			return editor;
 		}
 
-		private void SetEditor(AlignmentEditor value)
+		private void SetEditor(ElementFactory value)
 		{
 			editor = value;
 		}
@@ -172,7 +172,7 @@ namespace App.Views
 				entry.Chainage = position;
 				entry.SetPoint(parameters.Points[0]);
 				entry.Parameter = parameters.Offset;
-				GetEditor().AddElement(entry, null);
+				GetEditor().AddElement(entry);
 			}
 			ArcElement arc = new ArcElement();
 			// The arc length is added here and again before the end element, so reordering the
@@ -181,7 +181,7 @@ namespace App.Views
 			arc.Chainage = position;
 			arc.SetPoint(parameters.Points[1]);
 			arc.Parameter = parameters.Radius;
-			GetEditor().AddElement(arc, null);
+			GetEditor().AddElement(arc);
 			if (parameters.HasAllowance)
 			{
 				ClothoidElementProvider exit = new ClothoidElementProvider();
@@ -189,14 +189,14 @@ namespace App.Views
 				exit.Chainage = position;
 				exit.SetPoint(parameters.Points[3]);
 				exit.Parameter = parameters.Offset;
-				GetEditor().AddElement(exit, null);
+				GetEditor().AddElement(exit);
 			}
 			EndElement end = new EndElement();
 			position += parameters.ArcLength;
 			end.Chainage = position;
 			end.SetPoint(parameters.Points[4]);
-			GetEditor().AddElement(end, null);
-			GetEditor().Refresh();
+			GetEditor().AddElement(end);
+			GetEditor().GetEditLog().Refresh();
 		}
 
 		internal override bool Finish(BuildNode na)

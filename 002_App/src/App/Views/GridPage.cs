@@ -50,7 +50,7 @@ namespace App.Views
         #region Properties / Свойства
 
         public override string GetPageName() => wname;
-        public override PageKind GetPageKind() => PageKind.Intersection;
+        public override IValidatable.PageKind GetPageKind() => IValidatable.PageKind.Intersection;
         public override string GroupName() => wgroup;
 
         /// <summary>

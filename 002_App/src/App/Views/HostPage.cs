@@ -15,7 +15,7 @@ namespace App.Views {
         
         public HostPage() {
             this.InitializeComponent();
-            lyd();
+            InitializeWindow();
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -13,7 +13,7 @@ namespace App.Views
         public MainView2()
         {
             this.InitializeComponent();
-            lyd();
+            InitializeWindow();
         }
 
         [System.Diagnostics.DebuggerNonUserCode()]

@@ -34,7 +34,7 @@ namespace App.Views
 			// Registered before the exiting check so other code can reach the window even if none
 			// of the services below are started.
 			SetInstance(this);
-			if (AppHost.GetRunState() == AppHost.ApplicationMode.Exiting)
+			if (AppHost.GetRunState() == AppHost.ApplicationMode.Closing)
 			{
 				return;
 			}

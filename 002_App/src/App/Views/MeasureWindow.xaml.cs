@@ -481,7 +481,7 @@ namespace App.Views
 			return true;
 		}
 
-		public override void OnActivated(BuildNode node)
+		internal override void OnActivated(BuildNode node)
 		{
 			ComponentBase.MoveGrid(gridData, 0);
 			

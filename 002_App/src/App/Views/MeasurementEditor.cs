@@ -58,7 +58,7 @@ namespace App.Views
 
             // The content type must be set before the captured target is attached, so that the
             // hotspot group is already marked as polar data.
-            SetContentType(MeasurementProperties.HotspotGroup, GDataSource.DataContentsTypes.Polar, ContentMode.DataMode.Default);
+            SetContentType(MeasurementProperties.HotspotGroup, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
 
             // If a target binding has been captured, attach to it
             if (targetBinding != null)

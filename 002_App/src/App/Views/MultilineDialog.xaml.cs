@@ -13,7 +13,7 @@ namespace App.Views
 		public NoteView()
 		{
 			InitializeComponent();
-			InitializeElements();
+			InitializeWindow();
 			// The style is applied after InitializeComponent, because noteTextBox exists only
 			// after that call.
 			noteTextBox.Style = StyleProvider.FindStyle(this, CacheDecoder.LookupString(1405757484));

@@ -10,7 +10,7 @@ namespace App.Views
     /// <summary>
     /// Interaction logic for ConnectedView.xaml
     /// </summary>
-    public sealed partial class ConnectedView : WindowBase
+    public sealed partial class ConnectedView
     {
         #region WindowBase
 

@@ -41,7 +41,7 @@ namespace App.Views
         public PointEntryPage()
         {
             InitializeComponent();
-            addCommonControls(Keys.MainGroup, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
+            BindSource(Keys.MainGroup, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
         }
         #endregion
 
@@ -53,15 +53,15 @@ namespace App.Views
             AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Top);
             // Data source slot 0 is bound to the default Polar source, which matches the content
             // type passed in the constructor.
-            _setDataSource(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
+            GetSources().SetSource(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
             // On start the coordinate group is enabled, and its Control2 kind option (Measured, as
             // getMeasureKind reads it) is preselected.
-            _setChecked(new ControlBinding(Keys.CoordGroup, ControlTypes.Control1), true);
-            _setChecked(new ControlBinding(Keys.CoordGroup, ControlTypes.Control2), true);
+            SetChecked(new ControlBinding(Keys.CoordGroup, ControlTypes.Control1), true);
+            SetChecked(new ControlBinding(Keys.CoordGroup, ControlTypes.Control2), true);
             SetFieldValue(Keys.FifthCodeEdit, CacheDecoder.LookupString(1405753815));
             // Queues a refresh so that the enabled state of the edit fields matches the check
             // boxes set just above.
-            _setLastCmd(EventKind.Refresh);
+            RaiseEvent(EventKind.Refresh);
             return true;
         }
         public override BindingSet GetColumnLayout()
@@ -125,29 +125,29 @@ namespace App.Views
         internal override void ApplyDefaults(BuildNode args)
         {
             // Loads the first selected item into the controls before the flags are reset.
-            _loadItem(_getItems()[0]);
+            SetCurrentSource(GetSources()[0]);
             // The flags and extras start indeterminate, so a store leaves those attributes of the
             // record unchanged unless the user picks a state. ToggleOne starts checked, which
             // gives session None.
-            _setCheckState(Keys.FlagOne, null);
-            _setCheckState(Keys.FlagTwo, null);
-            _setCheckState(Keys.FlagThree, null);
-            _setCheckState(Keys.ToggleOne, true);
-            _setCheckState(Keys.ExtraOne, null);
-            _setCheckState(Keys.ExtraTwo, null);
-            _setCheckState(Keys.ModeFlag, null);
-            _setLastCmd(EventKind.Refresh);
+            SetChecked(Keys.FlagOne, null);
+            SetChecked(Keys.FlagTwo, null);
+            SetChecked(Keys.FlagThree, null);
+            SetChecked(Keys.ToggleOne, true);
+            SetChecked(Keys.ExtraOne, null);
+            SetChecked(Keys.ExtraTwo, null);
+            SetChecked(Keys.ModeFlag, null);
+            RaiseEvent(EventKind.Refresh);
         }
 
         public override void UpdateButtons()
         {
             // All four action buttons share one condition: item 0 must be ready. When it is not,
             // the same no-point hint is shown on each button.
-            bool enabled = _getItems().IsReady(0);
-            _setButtonState(Keys.OkButton, enabled, Strings.NoPointSelected());
-            _setButtonState(Keys.ButtonOne, enabled, Strings.NoPointSelected());
-            _setButtonState(Keys.ButtonTwo, enabled, Strings.NoPointSelected());
-            _setButtonState(Keys.ButtonThree, enabled, Strings.NoPointSelected());
+            bool enabled = GetSources().IsDefined(0);
+            SetEnabled(Keys.OkButton, enabled, Strings.NoPointSelected());
+            SetEnabled(Keys.ButtonOne, enabled, Strings.NoPointSelected());
+            SetEnabled(Keys.ButtonTwo, enabled, Strings.NoPointSelected());
+            SetEnabled(Keys.ButtonThree, enabled, Strings.NoPointSelected());
         }
 
         internal override void HandleItemChanged(BuildNode args)
@@ -156,12 +156,12 @@ namespace App.Views
             {
                 // Resets the note field on every activation, so a hint from a previously selected
                 // point does not remain.
-                _resetControl(Keys.NoteEdit);
+                ClearField(Keys.NoteEdit);
                 // The note hint is shown only when an item is present and has no note definition.
                 // With no item, the field is only reset.
-                if (_getItems()[0] != null && !_getItems()[0].HasDefinition(ItemKind.Note))
+                if (GetSources()[0] != null && !GetSources()[0].HasDefinition(ItemKind.Note))
                 {
-                    _setControlHint(Keys.NoteEdit, Strings.NoteMissing());
+                    SetReadOnly(Keys.NoteEdit, Strings.NoteMissing());
                 }
             }
 
@@ -189,7 +189,7 @@ namespace App.Views
                 {
                     // The refresh is queued before focusing, so enabling the edit fields follows
                     // the check box that was just clicked.
-                    _setLastCmd(EventKind.Refresh);
+                    RaiseEvent(EventKind.Refresh);
                     // A click on a group check box moves focus to that group's edit field. A
                     // source whose group has no binding, such as a flag, only triggers the
                     // refresh.
@@ -207,8 +207,8 @@ namespace App.Views
                     // enabled state.
                     if (binding.Target.GetControlType() != ControlTypes.Any)
                     {
-                        bool enabled = _isChecked(binding.Trigger);
-                        _setControlEnabled(binding.Target, enabled);
+                        bool enabled = IsChecked(binding.Trigger);
+                        SetEnabled(binding.Target, enabled, null);
                         // Only the five measure groups have kind options. For point id, code and
                         // note only the single target control is toggled.
                         if (Keys.MeasureGroups.Contains(binding.Target.GetGroup()))
@@ -217,7 +217,7 @@ namespace App.Views
                             // LastControl in a measure group are enabled or disabled. This keeps
                             // the kind choice usable exactly when the group's value is taken.
                             for (var type = ControlTypes.Control2; type <= ControlTypes.LastControl; type++)
-                                _setControlEnabled(binding.Target.GetGroup(), type, enabled);
+                                SetEnabled(new ControlBinding(binding.Target.GetGroup(), type), enabled, null);
                         }
                     }
                 }
@@ -240,12 +240,12 @@ namespace App.Views
             // earlier Store, Append or Replace never carry over. The OR-only flag updates below
             // depend on starting from this clean state.
             _corrector = new MeasurementCorrector();
-            _corrector.SetRecord(_getItems()[0]);
+            _corrector.SetRecord(GetSources()[0]);
             _corrector.SetOptions(BuilderOptions.BuilderOption.None);
             var state = _corrector.GetSettings();
             // Overwrite is added only while editing an existing point. Otherwise the options stay
             // None, as set above.
-            if (_isEditing())
+            if (HasSelection())
                 _corrector.SetOptions(_corrector.GetOptions() | BuilderOptions.BuilderOption.Overwrite);
 
             applyFlag(state, Keys.ModeFlag, AttributeFlags.ModeOn, AttributeFlags.ModeOff);
@@ -257,48 +257,48 @@ namespace App.Views
 
             // ToggleTwo takes precedence over ToggleThree. If neither is checked the session is
             // None, so ToggleOne is never read directly and acts as the fallback choice.
-            if (_isChecked(Keys.ToggleTwo))
+            if (IsChecked(Keys.ToggleTwo))
                 state.SetSession(AttributeFilter.Full);
-            else if (_isChecked(Keys.ToggleThree))
+            else if (IsChecked(Keys.ToggleThree))
                 state.SetSession(AttributeFilter.Limited);
             else
                 state.SetSession(AttributeFilter.None);
 
             // Each measure group is copied only when its group check box (Control1) is set.
             // Unchecked groups leave the corresponding value in the record untouched.
-            if (_isChecked(Keys.HorizontalGroup, ControlTypes.Control1))
+            if (IsChecked(Keys.HorizontalGroup, ControlTypes.Control1))
             {
-                state.HorizontalSet().SetValue(_getControlText(Keys.HorizontalGroup, ControlTypes.Edit));
+                state.HorizontalSet().SetValue(GetText(new ControlBinding(Keys.HorizontalGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
                 state.HorizontalSet().SetKind(getMeasureKind(Keys.HorizontalGroup));
             }
-            if (_isChecked(Keys.VerticalGroup, ControlTypes.Control1))
+            if (IsChecked(Keys.VerticalGroup, ControlTypes.Control1))
             {
-                state.VerticalSet().SetValue(_getControlText(Keys.VerticalGroup, ControlTypes.Edit));
+                state.VerticalSet().SetValue(GetText(new ControlBinding(Keys.VerticalGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
                 state.VerticalSet().SetKind(getMeasureKind(Keys.VerticalGroup));
             }
-            if (_isChecked(Keys.DistanceGroup, ControlTypes.Control1))
+            if (IsChecked(Keys.DistanceGroup, ControlTypes.Control1))
             {
-                state.DistanceSet().SetValue(_getControlText(Keys.DistanceGroup, ControlTypes.Edit));
+                state.DistanceSet().SetValue(GetText(new ControlBinding(Keys.DistanceGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
                 state.DistanceSet().SetKind(getMeasureKind(Keys.DistanceGroup));
             }
-            if (_isChecked(Keys.HeightGroup, ControlTypes.Control1))
+            if (IsChecked(Keys.HeightGroup, ControlTypes.Control1))
             {
-                state.HeightSet().SetValue(_getControlText(Keys.HeightGroup, ControlTypes.Edit));
+                state.HeightSet().SetValue(GetText(new ControlBinding(Keys.HeightGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
                 state.HeightSet().SetKind(getMeasureKind(Keys.HeightGroup));
             }
-            if (_isChecked(Keys.CoordGroup, ControlTypes.Control1))
+            if (IsChecked(Keys.CoordGroup, ControlTypes.Control1))
             {
-                state.CoordSet().SetValue(_getControlText(Keys.CoordGroup, ControlTypes.Edit));
+                state.CoordSet().SetValue(GetText(new ControlBinding(Keys.CoordGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
                 state.CoordSet().SetKind(getMeasureKind(Keys.CoordGroup));
             }
 
-            if (_isChecked(Keys.PntId, ControlTypes.Control1))
+            if (IsChecked(Keys.PntId, ControlTypes.Control1))
             {
                 // The PointIdSet bit is added before the prefix is parsed. A parse failure returns
                 // false and leaves it set, but that state is dropped because the next call creates
                 // a new corrector.
                 state.SetCurrentProject(state.CurrentProject() | AttributeFlags.PointIdSet);
-                string prefixText = _getControlText(new ControlBinding(Keys.PntId, ControlTypes.Edit));
+                string prefixText = GetText(new ControlBinding(Keys.PntId, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null);
                 GNumPrefix finalPrefix;
                 if (!GetSecondarySettings().TryParsePrefix2(prefixText, out finalPrefix, ValueFormatter.ParseOptions.AllPrefixes))
                     return false;
@@ -307,16 +307,16 @@ namespace App.Views
                 state.SetPointId(new GPntId(state.PointId(), finalPrefix));
             }
 
-            if (_isChecked(Keys.CodeGroup, ControlTypes.Control1))
+            if (IsChecked(Keys.CodeGroup, ControlTypes.Control1))
             {
                 state.SetCurrentProject(state.CurrentProject() | AttributeFlags.CodeSet);
-                state.SetPoint((GPntCode)_getControlText(Keys.CodeEdit));
+                state.SetPoint((GPntCode)GetText(Keys.CodeEdit, ValueFormatter.ParseOptions.Default, null));
             }
 
-            if (_isChecked(Keys.NoteGroup, ControlTypes.Control1))
+            if (IsChecked(Keys.NoteGroup, ControlTypes.Control1))
             {
                 state.SetCurrentProject(state.CurrentProject() | AttributeFlags.NoteSet);
-                state.SetNotes(_getControlText(Keys.NoteEdit));
+                state.SetNotes(GetText(Keys.NoteEdit, ValueFormatter.ParseOptions.Default, null));
             }
             return true;
         }
@@ -328,7 +328,7 @@ namespace App.Views
         /// </summary>
         private void applyFlag(AdjustmentState state, ControlBinding key, AttributeFlags whenSet, AttributeFlags whenCleared)
         {
-            bool? value = _getCheckState(key);
+            bool? value = GetChecked(key);
             if (value == true)
                 state.SetCurrentProject(state.CurrentProject() | whenSet);
             else if (value == false)
@@ -342,13 +342,13 @@ namespace App.Views
         /// </summary>
         private CategoryCode getMeasureKind(ControlGroup group)
         {
-            if (_isChecked(group, ControlTypes.Control2))
+            if (IsChecked(group, ControlTypes.Control2))
                 return CategoryCode.Measured;
-            if (_isChecked(group, ControlTypes.Control3))
+            if (IsChecked(group, ControlTypes.Control3))
                 return CategoryCode.Calculated;
-            if (_isChecked(group, ControlTypes.Control4))
+            if (IsChecked(group, ControlTypes.Control4))
                 return CategoryCode.Imported;
-            if (_isChecked(group, ControlTypes.Control5))
+            if (IsChecked(group, ControlTypes.Control5))
                 return CategoryCode.Fixed;
             return CategoryCode.None;
         }

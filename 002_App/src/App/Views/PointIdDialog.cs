@@ -26,7 +26,7 @@ public sealed partial class PointIdDialog : DialogBase {
     /// </summary>
     public PointIdDialog() {
         InitializeComponent();
-        BindDataSource(ControlBindings.MeasClassGroup, GDataSource.DataContentsTypes.MeasClass, ContentMode.DataMode.Default);
+        BindDataSource(ControlBindings.MeasClassGroup, GDataSource.DataContentsTypes.MeasClass, ExportSourceInfo.BindingMode.Default);
     }
 
     private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[] {

@@ -155,7 +155,7 @@ namespace App.Views
             ActivateGroup(ControlStates.EditingState);
         }
 
-        public override void OnDeactivated(BuildNode args)
+        internal override void OnDeactivated(BuildNode args)
         {
             base.OnDeactivated(args);
             // Deactivation closes the host, so GetHost must not be null here; OnActivated normally

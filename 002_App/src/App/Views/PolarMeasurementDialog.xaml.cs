@@ -34,7 +34,7 @@ namespace App.Views
         InitializeComponent();
         SetResizable(false);
 
-        RequestConnection(ControlNames.HotspotKey, GDataSource.DataContentsTypes.Polar, ContentMode.DataMode.Default);
+        RequestConnection(ControlNames.HotspotKey, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
 
         // lastFocused is static, so focus comes back to the field that was active when any earlier
         // instance of this dialog captured its selection.

@@ -40,7 +40,7 @@ namespace App.Views
 
         public override string ModuleName => moduleName;
 
-        public override IValidatable.PageKind ElementKind => IValidatable.PageKind.Polar;
+        public override IValidatable.PageKind ViewKind => IValidatable.PageKind.Polar;
 
         public override string Description => description;
 

@@ -9,7 +9,7 @@ namespace App.Views
     public PreviewHostView()
     {
       this.InitializeComponent();
-      this.InitializePage();
+      this.InitializeWindow();
     }
   }
 }

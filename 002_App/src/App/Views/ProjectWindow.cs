@@ -1,7 +1,7 @@
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 using AttachMode = ToolTipHelper.BindingMode;
-using DataMode = App.Views.ContentMode.DataMode;
+using DataMode = ExportSourceInfo.BindingMode;
 using MeasureFlags = App.Views.MeasureKind.MeasureFlags;
 using PointAction = App.Views.PointFlags.PointAction;
 using PointFlag = App.Views.PointFlags.PointFlag;

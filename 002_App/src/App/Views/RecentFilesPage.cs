@@ -9,7 +9,7 @@ namespace App.Views
     /// <summary>
     /// Klasse zur Auswahl, Kopie und Verwaltung der Einstellungsdateien
     /// </summary>
-    public sealed class RecentFilesPage : PopUpForm
+    public sealed class RecentFilesPage : PageBase
     {
         private readonly String _TemplateResourceName;
         private readonly String _PopUpResourceName;

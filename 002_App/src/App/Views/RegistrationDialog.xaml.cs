@@ -9,7 +9,7 @@ namespace App.Views
     /// <summary>   
     /// Interakční logika pro RegistrationDialog.xaml
     /// </summary>
-    public sealed partial class RegistrationDialog : GatewayWindow
+    public sealed partial class RegistrationDialog : PageBase
     {
         private readonly string Description;
 
@@ -62,10 +62,10 @@ namespace App.Views
         /// </summary>
         public override bool SelectDefaultItem(int index)
         {
-            SetData(ControlIds.SearchField, CacheDecoder.LookupString(1405738299));
-            UpdateRegister((ColumnDescriptor)GetData(ControlIds.SearchField, ValueFormatter.ParseOptions.All, null));
+            SetText(ControlIds.SearchField, CacheDecoder.LookupString(1405738299));
+            UpdateRegister((ColumnDescriptor)GetText(ControlIds.SearchField, ValueFormatter.ParseOptions.All, null));
 
-            TreeView treeview = FindControl(ControlIds.TreeControl) as TreeView;
+            TreeView treeview = ResolveElement(ControlIds.TreeControl) as TreeView;
             LookupNode root = (LookupNode)treeview.Items[0];
             (root.Items[9] as LookupNode).IsSelected = true;
             return true;
@@ -136,7 +136,7 @@ namespace App.Views
 
             Dispatcher.Invoke(() =>
             {
-                ColumnDescriptor filter = (ColumnDescriptor)GetData(ControlIds.SearchField, ValueFormatter.ParseOptions.All, null);
+                ColumnDescriptor filter = (ColumnDescriptor)GetText(ControlIds.SearchField, ValueFormatter.ParseOptions.All, null);
                 UpdateRegister(filter);
             });
         }
@@ -218,7 +218,7 @@ namespace App.Views
         /// </summary>
         private bool UpdateRegister(ColumnDescriptor Filtr)
         {
-            TreeView Treeview = FindControl(ControlIds.TreeControl) as TreeView;
+            TreeView Treeview = ResolveElement(ControlIds.TreeControl) as TreeView;
             Treeview.Items.Clear();
 
             // Uses the first header if the register has it; otherwise it falls back to the name
@@ -321,21 +321,21 @@ namespace App.Views
         {
             try
             {
-                TreeView treeview = FindControl(ControlIds.TreeControl) as TreeView;
+                TreeView treeview = ResolveElement(ControlIds.TreeControl) as TreeView;
                 LookupNode item0 = treeview.SelectedItem as LookupNode;
                 if (item0 == null) { return; }
 
                 LabelSet registrationDialogInfo = GetRegistrationDialogInfo(item0.GetRowIndex());
                 if (registrationDialogInfo != null)
                 {
-                    SetControl(ControlIds.DetailField1, registrationDialogInfo.GetTitle());
-                    SetControl(ControlIds.DetailField2, registrationDialogInfo.GetSubtitle());
-                    SetControl(ControlIds.DetailField3, registrationDialogInfo.GetPrefix());
-                    SetControl(ControlIds.DetailField4, registrationDialogInfo.GetCaption());
-                    SetControl(ControlIds.DetailField5, registrationDialogInfo.GetHeader());
-                    SetControl(ControlIds.DetailField6, registrationDialogInfo.GetFooter());
-                    SetControl(ControlIds.DetailField7, registrationDialogInfo.GetSeparator());
-                    SetControl(ControlIds.DetailField8, registrationDialogInfo.GetSummary());
+                    SetText(ControlIds.DetailField1, registrationDialogInfo.GetTitle());
+                    SetText(ControlIds.DetailField2, registrationDialogInfo.GetSubtitle());
+                    SetText(ControlIds.DetailField3, registrationDialogInfo.GetPrefix());
+                    SetText(ControlIds.DetailField4, registrationDialogInfo.GetCaption());
+                    SetText(ControlIds.DetailField5, registrationDialogInfo.GetHeader());
+                    SetText(ControlIds.DetailField6, registrationDialogInfo.GetFooter());
+                    SetText(ControlIds.DetailField7, registrationDialogInfo.GetSeparator());
+                    SetText(ControlIds.DetailField8, registrationDialogInfo.GetSummary());
                 }
             }
             catch
@@ -432,7 +432,7 @@ namespace App.Views
         /// </summary>
         internal override bool ExecuteSelect(BuildNode row)
         {
-            TreeView Treeview = FindControl(ControlIds.TreeControl) as TreeView;
+            TreeView Treeview = ResolveElement(ControlIds.TreeControl) as TreeView;
 
             LookupNode item0 = Treeview.SelectedItem as LookupNode;
             GetDataFromRow(item0);
@@ -445,7 +445,7 @@ namespace App.Views
             {
                 // DetailField7 shows the value set by SetSeparator in ConnectData. That value is
                 // passed to the detail window as its path, and a blank value opens nothing.
-                string path = GetData(ControlIds.DetailField7, ValueFormatter.ParseOptions.All, null);
+                string path = GetText(ControlIds.DetailField7, ValueFormatter.ParseOptions.All, null);
                 if (!string.IsNullOrWhiteSpace(path))
                 {
                     ShowItemDialog(path);

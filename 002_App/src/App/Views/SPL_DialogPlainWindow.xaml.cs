@@ -1,6 +1,6 @@
 namespace App.Views
 {
-    public sealed partial class PlainOptionsDialog : ToolPageBase
+    public sealed partial class PlainOptionsDialog : PageBase
     {
         private bool firstOption;
         private bool secondOption;

@@ -6,7 +6,7 @@ using System.Windows.Media;
 
 namespace App.Views
 {
-    public sealed partial class KeyValueGridView : ToolPageBase
+    public sealed partial class KeyValueGridView : PageBase
     {
         private readonly string title = string.Empty;
         private readonly List<KeyValueItem> items = new List<KeyValueItem>();
@@ -30,7 +30,7 @@ namespace App.Views
             AddItem(CacheDecoder.LookupString(1405736587), CacheDecoder.LookupString(1405736596));
 
             // If the grid control is not found, the items are collected but nothing is shown.
-            Grid grid = FindControl(ControlKeys.GridKey) as Grid;
+            Grid grid = ResolveElement(ControlKeys.GridKey) as Grid;
             if (grid != null)
             {
                 // Starts at 1, so row 0 of the grid stays free, and each item takes the next row.

@@ -14,15 +14,15 @@ namespace App.Views {
         /// </summary>
         public SelectionWindow(DrawingElement element, RuleSet rules) : this() {
             grid = new GridView2();
-            grid.kvg((CellValue) Strings.ahci());
-            grid.kvq(false);
-            grid.kvh().Add(new ColumnSpec(PointField.Custom1, ColumnSpec.ColumnSpecKind.TaPoQ));
-            grid.kvh().Add(new ColumnSpec(PointField.Custom2, ColumnSpec.ColumnSpecKind.TaPoQ));
-            grid.kvh().Add(new ColumnSpec(PointField.Custom3, ColumnSpec.ColumnSpecKind.TaPoNo));
-            grid.kvh().Add(new ColumnSpec(PointField.Custom4, ColumnSpec.ColumnSpecKind.TaPoNo));
-            grid.kvh().Add(new ColumnSpec(PointField.Custom5, ColumnSpec.ColumnSpecKind.TaNo | ColumnSpec.ColumnSpecKind.TaText));
-            grid.kvh().Add(new ColumnSpec(PointField.Custom6, ColumnSpec.ColumnSpecKind.TaNo | ColumnSpec.ColumnSpecKind.TaData));
-            grid.kvj(providers);
+            grid.SetDescriptor((CellValue) Strings.ahci());
+            grid.SetAutoColumns(false);
+            grid.GetColumns().Add(new ColumnSpec(PointField.Custom1, ColumnSpec.ColumnSpecKind.TaPoQ));
+            grid.GetColumns().Add(new ColumnSpec(PointField.Custom2, ColumnSpec.ColumnSpecKind.TaPoQ));
+            grid.GetColumns().Add(new ColumnSpec(PointField.Custom3, ColumnSpec.ColumnSpecKind.TaPoNo));
+            grid.GetColumns().Add(new ColumnSpec(PointField.Custom4, ColumnSpec.ColumnSpecKind.TaPoNo));
+            grid.GetColumns().Add(new ColumnSpec(PointField.Custom5, ColumnSpec.ColumnSpecKind.TaNo | ColumnSpec.ColumnSpecKind.TaText));
+            grid.GetColumns().Add(new ColumnSpec(PointField.Custom6, ColumnSpec.ColumnSpecKind.TaNo | ColumnSpec.ColumnSpecKind.TaData));
+            grid.SetItems(providers);
             if (ProfileStore.ywk() != null) {
                 cvd(ElementIds.LabelId, ProfileStore.ywk().abia());
             }
@@ -55,13 +55,13 @@ namespace App.Views {
             if (hasFirstPoint == false) {
                 // Indexes 0 to 2 rely on the order of the Add calls above: first, second and third
                 // point columns.
-                grid.kvh()[0].juc(true);
+                grid.GetColumns()[0].juc(true);
             }
             if (hasSecondPoint == false) {
-                grid.kvh()[1].juc(true);
+                grid.GetColumns()[1].juc(true);
             }
             if (hasThirdPoint == false) {
-                grid.kvh()[2].juc(true);
+                grid.GetColumns()[2].juc(true);
             }
             // The grid is placed in the root slot only after its columns are final, so the hidden
             // flags are already set when it is attached.

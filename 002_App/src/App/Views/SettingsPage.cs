@@ -6,7 +6,7 @@ namespace App.Views
     /// <summary>
     /// Das Eingabefeld für die Protokoll-Einstellungen
     /// </summary>
-    public sealed partial class SettingsPage : PopUpForm
+    public sealed partial class SettingsPage : PageBase
     {
         private AdjustmentRunner2 _Runner;
         private readonly String _TemplateResourceName = CacheDecoder.LookupString(1405799648);
@@ -14,7 +14,6 @@ namespace App.Views
 
         public SettingsPage()
         {
-            InitializeComponent();
         }
 
         internal SettingsPage(AdjustmentRunner2 ARunner)

@@ -82,10 +82,7 @@ namespace App.Views
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public override string Description()
-		{
-			return descriptionText;
-		}
+		public override string Description => descriptionText;
 
 		public override bool OnInitialize(int flags)
 		{

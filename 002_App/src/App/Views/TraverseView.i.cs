@@ -12,12 +12,12 @@ namespace App.Views
 			InitializeComponent();
 			RegisterCalculator(calculator);
 			this.grid = new GridView2();
-			this.grid.SetItemsSource(this.calculator.points);
-			this.grid.SetCaption(LocalizedStrings4.LocalizedText192());
+			this.grid.SetItems(this.calculator.points);
+			this.grid.SetDescriptor(LocalizedStrings4.LocalizedText192());
 			this.grid.SetReadOnly(true);
-			this.grid.GetColumns().Add(new ColumnSpec(PointField.PntId, null, -1, 0));
-			this.grid.GetColumns().Add(new ColumnSpec(PointField.PntId2, null, -1, 0));
-			this.grid.GetColumns().Add(new ColumnSpec(PointField.PntId3, null, -1, 0));
+			this.grid.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+			this.grid.GetColumns().Add(new GridColumn(ColumnKind.PntId2, null, -1, GridColumn.BindingMode.Default));
+			this.grid.GetColumns().Add(new GridColumn(ColumnKind.PntId3, null, -1, GridColumn.BindingMode.Default));
 			this.AttachGrid(TraverseView.ElementIds.Points, this.grid);
 			this.AddColumnLink(new ColumnLink(TraverseView.ElementIds.Points, BindingMode.OneWay));
 			SetLayout(new ControlBinding(TraverseView.ElementIds.Points, ViewElements.Z), EditorWindowBase.LayoutFlags.Stretch);

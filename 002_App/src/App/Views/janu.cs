@@ -24,7 +24,7 @@ namespace App.Views
             iis(ControlMap.FourthButton, AppHost.GetUserSettings().snt().jlo());
             iis(ControlMap.TenthButton, AppHost.GetUserSettings().snt().aozo);
             // The edit shows the stored value aozn as an X coordinate. It is written back only in
-            // automatic mode and only when parsing succeeds, as in SaveValues.
+            // automatic mode and only when parsing succeeds, as in ApplyChanges.
             SetCoordinateField(
             ControlMap.ValueEdit.msh(), new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, AppHost.GetUserSettings().snt().aozn), 
             ControlMap.ValueEdit.msi());
@@ -77,7 +77,7 @@ namespace App.Views
             SetController(DatabaseManager.nga);
             UpdateControlStates();
         }
-        internal override bool SaveValues(BuildNode node)
+        internal override bool ApplyChanges(BuildNode node)
         {
             // The settings are written before any export flags are built. The click handler reads
             // the flags back from the settings, not from the controls.
@@ -85,7 +85,7 @@ namespace App.Views
             AppHost.GetUserSettings().snt().jlp(iiq(ControlMap.FourthButton));
             double value;
             // In manual mode the value edit is ignored. When parsing fails, the old stored value
-            // stays and SaveValues still returns true.
+            // stays and ApplyChanges still returns true.
             if (!AppHost.GetUserSettings().snt().aozm && iik(
 
              ControlMap.ValueEdit, out  value, ValueFormatter.ParseOptions.AllUnits))
@@ -152,9 +152,9 @@ namespace App.Views
                 }
         else if ((node.GetSource() == ControlMap.ConfirmButton) || (node.GetSource() == ControlMap.CancelButton))
                 {
-                    // Confirm and Cancel both save the settings first. They stop if SaveValues
+                    // Confirm and Cancel both save the settings first. They stop if ApplyChanges
                     // returns false.
-                    if (!SaveValues((BuildNode)EventKind.Apply))
+                    if (!ApplyChanges((BuildNode)EventKind.Apply))
                     {
                         return;
                     }
@@ -485,7 +485,7 @@ namespace App.Views
             // reorders the entries in place, so the grid is refreshed after the sort.
             ComponentBase.ijh(grid, -1);
         }
-        internal override bool SaveValues(BuildNode node)
+        internal override bool ApplyChanges(BuildNode node)
         {
             pointStore.Settings.xuu(iiq(ListControlMap.GridControl));
             return true;

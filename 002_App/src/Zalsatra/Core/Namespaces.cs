@@ -4,7 +4,6 @@
 namespace Zalsatra.Core.Comp { }
 namespace Zalsatra.Core.Data.DataSource.AInOut.Ain.Lis { }
 namespace Zalsatra.Core.Data.DataSource.AllDevices.Gama { }
-namespace Zalsatra.Core.Data.DataType { }
 namespace Zalsatra.Core.GCoordinates { }
 namespace Zalsatra.Core.GObjects { }
 namespace Zalsatra.Core.GeoTools { }

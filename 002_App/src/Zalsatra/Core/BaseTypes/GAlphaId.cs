@@ -110,6 +110,22 @@ namespace Zalsatra.Core.BaseTypes
 
         public override string ToString() => CacheDecoder.LookupString(1405706470) + alpha_value + CacheDecoder.LookupString(1405706470);
 
+        /// <summary>
+        /// The text of the id.
+        /// </summary>
+        public string ToText() => GetText();
+
+        /// <summary>
+        /// The text of the id, cut to MaxLength characters.
+        /// </summary>
+        public string ToShortText() => GetText().Length > MaxLength ? GetText().Substring(0, MaxLength) : GetText();
+
+        /// <summary>
+        /// True for a text id made only of digits, which reads like a numeric id and is marked
+        /// when shown.
+        /// </summary>
+        public bool IsExtended() => IsNumeric();
+
         public string GetText() => alpha_value ?? string.Empty;
     
         public string GetString() => alpha_value ?? string.Empty;

@@ -81,6 +81,11 @@ namespace Zalsatra.Core.BaseTypes
             return value;
         }
 
+        public bool HasValue()
+        {
+            return IsSet();
+        }
+
         public int GetIntValue()
         {
             return value;

@@ -98,7 +98,7 @@ namespace Zalsatra.Core.BaseTypes
             }
 
             // The storage index is not serialized, so it is always given a defined starting value.
-            this.SetStorageLocation(StorageIndex.Default);
+            this.SetStorageLocation(StorageIndex.Invalid);
 
             // Every new object starts with a fresh point id rather than null.
             this.SetPntId(new GPntId());
@@ -324,8 +324,8 @@ namespace Zalsatra.Core.BaseTypes
         /// <returns>true wenn ja.</returns>
         public bool IsTemporary()
         {
-            // Depends on a database id being present. The result comes from GDbId.IsSetupPoint.
-            return this.GetDbId().IsSetupPoint();
+            // Depends on a database id being present. The result comes from GDbId.IsValid.
+            return this.GetDbId().IsValid();
         }
 
         /// <summary>
@@ -350,6 +350,11 @@ namespace Zalsatra.Core.BaseTypes
         /// Liefert den Storage-Index.
         /// </summary>
         /// <returns>der Storage-Index.</returns>
+        public StorageIndex GetStorageIndex()
+        {
+            return GetStorageLocation();
+        }
+
         public StorageIndex GetStorageLocation()
         {
             return this._storageIndex;

@@ -477,11 +477,6 @@ namespace Zalsatra.Core.BaseTypes
             return HasAttribute(DataObjectAttributes.Orientation);
         }
 
-        public StorageIndex GetStorageIndex()
-        {
-            return GetStorageLocation();
-        }
-
         /// <summary>
         /// True when the measurement holds any observed value.
         /// </summary>

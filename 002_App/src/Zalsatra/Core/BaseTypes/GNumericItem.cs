@@ -80,6 +80,41 @@ namespace Zalsatra.Core.BaseTypes
             return Math.BitIncrement(Math.Abs(_value)) - Math.Abs(_value);
         }
 
+        /// <summary>
+        /// Orders two items: unset before set, two unset equal; Absolute compares the magnitudes and
+        /// Descending reverses the result.
+        /// </summary>
+        public int CompareTo(GNumericItem other, CompareOptions options)
+        {
+            int result;
+            if (!_isSet && !other._isSet)
+            {
+                result = 0;
+            }
+            else if (!_isSet)
+            {
+                result = -1;
+            }
+            else if (!other._isSet)
+            {
+                result = 1;
+            }
+            else if ((options & CompareOptions.Absolute) != 0)
+            {
+                result = Math.Abs(_value).CompareTo(Math.Abs(other._value));
+            }
+            else
+            {
+                result = _value.CompareTo(other._value);
+            }
+
+            if ((options & CompareOptions.Descending) != 0)
+            {
+                result *= -1;
+            }
+            return result;
+        }
+
         public static implicit operator GNumericItem(double value)
         {
             return new GNumericItem(value);

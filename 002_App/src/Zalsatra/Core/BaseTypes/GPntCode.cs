@@ -97,6 +97,11 @@ namespace Zalsatra.Core.BaseTypes
             return GetCode();
         }
 
+        public string GetText()
+        {
+            return GetCode();
+        }
+
         public string GetKey()
         {
             return GetCode();

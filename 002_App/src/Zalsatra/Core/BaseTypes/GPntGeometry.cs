@@ -9,7 +9,7 @@ namespace Zalsatra.Core.BaseTypes
     /// which of its parts were changed since the flags were last reset.
     /// </summary>
     [Serializable]
-    public sealed class GPntGeometry
+    public sealed class GPntGeometry : IPointGeometryView
     {
         /// <summary>
         /// How a new geometry starts: empty, or as a geographic geometry.
@@ -32,6 +32,7 @@ namespace Zalsatra.Core.BaseTypes
         private GCoordinate _e = new GCoordinate(GCoordinate.CoordinateType.TypeL);
         private GCoordinate _f = new GCoordinate(GCoordinate.CoordinateType.TypeH);
         private GPntPrec _precision;
+        private GWeight _weight;
         private GPntOrigin _origin;
         private readonly bool _geographic;
         private bool _coordinateChanged;
@@ -75,6 +76,7 @@ namespace Zalsatra.Core.BaseTypes
             _e = other._e;
             _f = other._f;
             _precision = other._precision;
+            _weight = other._weight;
             _origin = other._origin;
             _geographic = other._geographic;
             _coordinateChanged = other._coordinateChanged;
@@ -115,6 +117,12 @@ namespace Zalsatra.Core.BaseTypes
         public bool HasAngle() { return _c.HasValue(); }
 
         public bool HasCoordinateD() { return _d.HasValue(); }
+
+        // The view interface (IPointGeometryView, as IFullPointRecord) names the presence of X, Y and
+        // geographic B under these names.
+        public bool IsPntOriginCode() { return _a.HasValue(); }
+        public bool IsPntOriginMeasurement() { return _b.HasValue(); }
+        public bool IsPntOriginCalculated() { return _d.HasValue(); }
 
         /// <summary>
         /// True when the geographic longitude (coordinate E) is set.
@@ -273,6 +281,12 @@ namespace Zalsatra.Core.BaseTypes
 
         public GPntOrigin GetOrigin() { return _origin; }
 
+        /// <summary>
+        /// Weight of the position in adjustments.
+        /// </summary>
+        public GWeight GetWeight() { return _weight; }
+        public void SetWeight(GWeight weight) { _weight = weight; }
+
         public void SetOrigin(GPntOrigin origin)
         {
             _origin = origin;
@@ -293,6 +307,38 @@ namespace Zalsatra.Core.BaseTypes
         public void ResetGeographicOrigin() { ResetOriginFlag(); }
 
         #endregion
+
+        /// <summary>
+        /// Label of the geometry at an index: its name, or, for an unnamed geometry, the geometry
+        /// prefix followed by the index counted from 1 (the form GDataSource.ParseIndex reads back).
+        /// </summary>
+        public static string FormatGeometryName(string name, int index)
+        {
+            if (!string.IsNullOrEmpty(name))
+            {
+                return name;
+            }
+            return CacheDecoder.LookupString(1405708524) + (index + 1).ToString(CultureInfo.InvariantCulture);
+        }
+
+        public GPntGeometry GetGeometry()
+        {
+            return this;
+        }
+
+        /// <summary>
+        /// True when both views hold the same coordinates, precision and origin.
+        /// </summary>
+        public bool Equals(IPointGeometryView other)
+        {
+            if (other == null)
+            {
+                return false;
+            }
+            return _a.Equals(other.GetCoordinateA()) && _b.Equals(other.GetCoordinateB()) && _c.Equals(other.GetCoordinateC())
+                && _d.Equals(other.GetCoordinateD()) && _e.Equals(other.GetCoordinateE()) && _f.Equals(other.GetCoordinateF())
+                && _precision.Equals(other.GetPrecision()) && _origin.Equals(other.GetOrigin());
+        }
 
         /// <summary>
         /// The coordinates as text, for logs: X Y Z, or B L H for a geographic geometry.

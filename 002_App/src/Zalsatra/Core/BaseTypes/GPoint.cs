@@ -16,6 +16,18 @@ namespace Zalsatra.Core.BaseTypes
         /// is returned unchanged.
         /// </summary>
         public delegate void GeometryIndexChangedHandler(GPoint p, int index);
+
+        /// <summary>
+        /// How the id of a point was given (see GPntId.GetKind): a text id, a reserved (special) id,
+        /// an id without zone number, or a full numeric id.
+        /// </summary>
+        public enum GFillIdMethod
+        {
+            Random = 0,
+            Pph,
+            Gis,
+            Sci
+        }
         /// <summary>
         /// Static and shared by every point; null means GetCount reports nothing.
         /// </summary>
@@ -75,7 +87,7 @@ namespace Zalsatra.Core.BaseTypes
         /// <summary>
         /// Default constructor
         /// </summary>
-        public GPoint(CreationOptions creationFlags = CreationOptions.Default) : base(creationFlags)
+        public GPoint(CreationOptions creationFlags = CreationOptions.None) : base(creationFlags)
         {
         }
         /// <summary>
@@ -88,11 +100,11 @@ namespace Zalsatra.Core.BaseTypes
             SetZoneNumber(gpnt.GetZpmzNo());
             SetCadastreNo(gpnt.GetCadastreNo());
             _activeGeometryIndex = gpnt._activeGeometryIndex;
-            // Extended info is copied through getCopy so edits to the copy's extra heights do not
+            // Extended info is copied through Clone so edits to the copy's extra heights do not
             // reach the source point.
             if (gpnt._getExtendedInfo() != null && gpnt._getExtendedInfo() != null)
             {
-                _setExtendedInfo(gpnt._getExtendedInfo().getCopy());
+                _setExtendedInfo(gpnt._getExtendedInfo().Clone());
             }
 
             // Each present geometry is duplicated with GetTypedItem; absent ones stay null, so
@@ -490,7 +502,7 @@ namespace Zalsatra.Core.BaseTypes
         /// </summary>
         public bool HasCadastreNo()
         {
-            return GetCadastreNo().isDefined();
+            return GetCadastreNo().IsSet();
         }
 
         /// <summary>
@@ -601,7 +613,7 @@ namespace Zalsatra.Core.BaseTypes
             GPntGeometry geom;
             // Replaces the primary geometry with a newly resolved one; on failure the old primary
             // is kept.
-            if (point.HasInfo() && GetGeometryResolver().TryGetProjectedGeometry(point.GetGeographicGeometry(), out geom))
+            if (point.HasInfo() && GetGeometryResolver().TryGetGeometryAlt(point.GetGeographicGeometry(), out geom))
             {
                 point.SetPrimaryGeometry(geom);
             }
@@ -1271,6 +1283,28 @@ namespace Zalsatra.Core.BaseTypes
             }
 
             return false;
+        }
+
+        // IFullPointRecord names the presence of X, Y and geographic B, and a defined geographic
+        // geometry, under these names.
+        bool IFullPointRecord.IsPntOriginCode()
+        {
+            return HasCoordinateA();
+        }
+
+        bool IFullPointRecord.IsPntOriginMeasurement()
+        {
+            return HasCoordinateB();
+        }
+
+        bool IFullPointRecord.IsPntOriginCalculated()
+        {
+            return HasCoordinateD();
+        }
+
+        bool IFullPointRecord.IsMarked()
+        {
+            return IsGeographicDefined();
         }
 
         IPointGeometryView IFullPointRecord.GetExtendedA()

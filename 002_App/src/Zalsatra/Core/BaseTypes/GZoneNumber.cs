@@ -64,6 +64,16 @@ namespace Zalsatra.Core.BaseTypes
             get { return _value; }
         }
 
+        public bool HasValue()
+        {
+            return isValid();
+        }
+
+        public string ToText()
+        {
+            return _value.ToString();
+        }
+
         public int GetNumberValue()
         {
             return _value;

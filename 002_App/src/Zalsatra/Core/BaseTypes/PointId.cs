@@ -82,7 +82,7 @@ namespace Zalsatra.Core.BaseTypes
             } 
             else
             {
-                m_prefix = l.GetPrefix();
+                m_prefix = l.GetNumPrefix();
             }
             m_number = m;
         }
@@ -99,7 +99,7 @@ namespace Zalsatra.Core.BaseTypes
             }
             else
             {
-                m_prefix = new GNumPrefix(l.GetPrefix(), m);
+                m_prefix = new GNumPrefix(l.GetNumPrefix(), m);
             }
             m_number = l.GetNumber2().Numeric;
         }
@@ -115,7 +115,7 @@ namespace Zalsatra.Core.BaseTypes
             }
             else
             {
-                m_prefix = new GNumPrefix(l.GetPrefix(), m);
+                m_prefix = new GNumPrefix(l.GetNumPrefix(), m);
             }
             m_number = l.GetNumber2().Numeric;
         }
@@ -182,7 +182,7 @@ namespace Zalsatra.Core.BaseTypes
         public static int MaxDisplayLength()
         {
             // Uses whichever is longer, the numeric form or the text form.
-            return Math.Max(MaxLength(), GAlphaId.MAX_LENGTH);
+            return Math.Max(MaxLength(), GAlphaId.MaxLength);
         }
 
         public static int MaxDigits()
@@ -313,11 +313,11 @@ namespace Zalsatra.Core.BaseTypes
                 return -1;
             }
 
-            if (GetPrefix().GPref > l.GetPrefix().GPref)
+            if (GetPrefix().GPref > l.GetNumPrefix().GPref)
             {
                 return 1;
             }
-            if (GetPrefix().GPref < l.GetPrefix().GPref)
+            if (GetPrefix().GPref < l.GetNumPrefix().GPref)
             {
                 return -1;
             }
@@ -363,11 +363,11 @@ namespace Zalsatra.Core.BaseTypes
                 return -1;
             }
 
-            if (GetPrefix().GPref > l.GetPrefix().GPref)
+            if (GetPrefix().GPref > l.GetNumPrefix().GPref)
             {
                 return 1;
             }
-            if (GetPrefix().GPref < l.GetPrefix().GPref)
+            if (GetPrefix().GPref < l.GetNumPrefix().GPref)
             {
                 return -1;
             }
@@ -476,7 +476,7 @@ namespace Zalsatra.Core.BaseTypes
                 return object.Equals(l.GetNumber().GNumAlpha, m.GetNumber().GNumAlpha);
             }
 
-            return GNumPrefix.Equals(l.GetPrefix(), m.GetPrefix()) && GNum.Equals(l.GetNumber(), m.GetNumber());
+            return GNumPrefix.Equals(l.GetNumPrefix(), m.GetNumPrefix()) && GNum.Equals(l.GetNumber(), m.GetNumber());
         }
 
         /// <summary>
@@ -904,7 +904,7 @@ namespace Zalsatra.Core.BaseTypes
             return l.CompareNumbers(m) == 0;
         }
 
-        bool IKeyedItem.Matches(IKeyedItem l, PointMatcher order)
+        bool IKeyedItem.Matches(IKeyedItem l, IdComparer order)
         {
             // A null partner is logged and never matches. Otherwise the delegate alone decides.
             if (l == null)
@@ -916,7 +916,7 @@ namespace Zalsatra.Core.BaseTypes
             return order(this, l);
         }
 
-        public bool Matches2(IKeyedItem l, PointMatcher order)
+        public bool Matches2(IKeyedItem l, IdComparer order)
         {
             // Same behaviour as the explicit IKeyedItem.Matches implementation.
             if (l == null)
@@ -928,6 +928,6 @@ namespace Zalsatra.Core.BaseTypes
             return order(this, l);
         }
 
-        public delegate bool PointMatcher(IKeyedItem left, IKeyedItem right);
+        public delegate bool IdComparer(IKeyedItem left, IKeyedItem right);
     }
 }

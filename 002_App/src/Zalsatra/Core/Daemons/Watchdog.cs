@@ -17,7 +17,7 @@ namespace Zalsatra.Core.Daemons
     /// Daemon that runs every second, tracks run time from start, and closes the application under
     /// the tick condition below.
     /// </summary>
-    public sealed class Watchdog : DaemonBase
+    public sealed class Watchdog : CancellableTask
     {
         #region Private Class Members
         /// <summary>
@@ -34,12 +34,12 @@ namespace Zalsatra.Core.Daemons
         /// <summary>
         ///     The name of the daemon (process).
         /// </summary>
-        public override string GetDaemonName()
+        public override string GetName()
         {
             return LanguagesManager.GetInstance().GetString("WatchdogName");
         }
 
-        public override int GetDaemonMilliseconds()
+        public override int GetPollingInterval()
         {
             return 1000;
         }
@@ -73,7 +73,7 @@ namespace Zalsatra.Core.Daemons
                 {
                     // Only sources not yet checked are touched, so each source is classified once
                     // per status reset.
-                    if (ds.GetCheckStatus() != CheckStatus.Unchecked)
+                    if (ds.GetStatus() != CheckStatus.Unchecked)
                         continue;
 
                     // The source passes through CheckInProcess before its final status is set.
@@ -115,7 +115,7 @@ namespace Zalsatra.Core.Daemons
         ///     The function to be called periodically.
         /// </summary>
         [STAThread]
-        public override void OnTick()
+        public override void RunCycle()
         {
             // The TimeSpan constructor takes ticks, so 60000 ticks is 6 ms and the elapsed-time
             // test passes on almost any check. With a check every 600 ticks at 1000 ms each, the

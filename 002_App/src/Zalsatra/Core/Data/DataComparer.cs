@@ -235,12 +235,12 @@ namespace Zalsatra.Core.Data
         /// <returns>
         ///     The value of <see cref="mIsOrderedById" />.
         /// </returns>
-        public bool IsOrderedById()
+        public override bool IsOrderedById()
         {
             return mIsOrderedById;
         }
 
-        public bool IsFilePosition()
+        public override bool IsFilePosition()
         {
             return GetComparedDataType() == DataType.FilePosition;
         }
@@ -301,12 +301,12 @@ namespace Zalsatra.Core.Data
             return 0;
         }
 
-        public int Compare(IKeyedItem leftOperand, IKeyedItem rightOperand)
+        public override int Compare(IKeyedItem leftOperand, IKeyedItem rightOperand)
         {
             return CompareObjects(leftOperand, rightOperand);
         }
 
-        public int Compare(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
+        public override int Compare(IFullPointRecord leftOperand, IFullPointRecord rightOperand)
         {
             return CompareObjects(leftOperand, rightOperand);
         }
@@ -544,7 +544,7 @@ namespace Zalsatra.Core.Data
                 result = rightOperand.HasSimpleValue() ? -1 : 0;
             else if (!rightOperand.HasSimpleValue())
                 result = leftOperand.HasSimpleValue() ? 1 : 0;
-            else if (NumericHelper.IsWithinTolerance(leftOperand.GetValue(), rightOperand.GetValue(), 1e-08))
+            else if (MathUtil.IsWithinTolerance(leftOperand.GetValue(), rightOperand.GetValue(), 1e-08))
                 result = 0;
             else
                 result = leftOperand.GetValue() < rightOperand.GetValue() ? -1 : 1;

@@ -26,34 +26,33 @@ namespace Zalsatra.Core.Io
         /// <summary>
         /// Gets the file name with its extension, without the folder.
         /// </summary>
-        public string GetFileName()
+        public GPathName GetFileName()
+        {
+            return new GPathName(Path.GetFileName(GetPath()));
+        }
+
+        /// <summary>
+        /// Gets the file name with its extension, without the folder, as text.
+        /// </summary>
+        public string GetFileNameOnly()
         {
             return Path.GetFileName(GetPath());
         }
 
         /// <summary>
-        /// Gets the file name without folder and extension.
-        /// </summary>
-        public string GetFileNameOnly()
-        {
-            return Path.GetFileNameWithoutExtension(GetPath());
-        }
-
-        /// <summary>
-        /// Gets the name shown to the user: the file name without folder and extension.
+        /// Gets the path as it is shown to the user.
         /// </summary>
         public string GetPrettyName()
         {
-            return GetFileNameOnly();
+            return GetPath();
         }
 
         /// <summary>
-        /// Gets the same path without its extension.
+        /// Gets the file name without folder and extension.
         /// </summary>
         public GPathName GetBaseName()
         {
-            string ext = Path.GetExtension(GetPath());
-            return new GPathName(GetPath().Substring(0, GetPath().Length - ext.Length));
+            return new GPathName(Path.GetFileNameWithoutExtension(GetPath()));
         }
 
         /// <summary>
@@ -105,7 +104,7 @@ namespace Zalsatra.Core.Io
         /// </summary>
         public GPathName GetNamePath()
         {
-            return new GPathName(GetFileName());
+            return GetFileName();
         }
 
         /// <summary>

@@ -998,7 +998,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return false;
 			}
-			return item.GetDbId().IsAssigned();
+			return item.GetDbId().IsValid();
 		}
 
 		public virtual void OnComparerChanged(object sender, ChangeArgs args)
@@ -1019,7 +1019,7 @@ namespace Zalsatra.Core.Data.DataSource
 			if (!IsFrozen())
 			{
 				SetContentsDescriptor(new DataTypeFilter(filter));
-				GetEngine().ApplyFields(this, filter);
+				GetEngine().TryApplyFilter(this, filter, GetGeometryNames());
 			}
 		}
 
@@ -1293,12 +1293,12 @@ namespace Zalsatra.Core.Data.DataSource
 			GDataObject previous = null;
 			// Only records already known to the engine can be updated. The previous state is read
 			// through a cursor so the journal can store both the before and after versions.
-			if (item.GetEngineId().IsAssigned())
+			if (item.GetEngineId().IsValid())
 			{
 				var cursor = new GDataSourceCursor(this, GDataSourceCursor.CursorTypes.SearchCursor, null);
 				if (cursor.SetPosition(item.GetStorageIndex()))
 				{
-					previous = cursor.GetItem();
+					previous = (GDataObject)cursor.GetItem();
 					if (previous.IsLocked() && (options & StoreOptions.IgnoreLock) == 0)
 					{
 						ItemUpdater.ReportLocked(ErrorIds.PointLocked(), item.PntId());
@@ -1344,7 +1344,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return false;
 			}
-			if (!item.GetEngineId().IsAssigned())
+			if (!item.GetEngineId().IsValid())
 			{
 				Logger.Log(CacheDecoder.LookupString(1405692109));
 				return false;
@@ -1381,7 +1381,7 @@ namespace Zalsatra.Core.Data.DataSource
 			// The typed item is fetched first, so the engine id check and the store work on the
 			// concrete record type.
 			item = item.GetTypedItem();
-			if (!item.GetEngineId().IsAssigned())
+			if (!item.GetEngineId().IsValid())
 			{
 				Logger.Log(CacheDecoder.LookupString(1405691928));
 				return false;
@@ -2253,7 +2253,7 @@ namespace Zalsatra.Core.Data.DataSource
 
 		protected bool Store(GDataObject item, IScope scope, StoreOptions options)
 		{
-			return GetEngine().Store(item, scope, options);
+			return GetEngine().TryWriteObject(item, scope, options);
 		}
 
 		protected bool StoreChecked(GDataObject item, IScope scope, StoreOptions options)
@@ -2737,7 +2737,7 @@ namespace Zalsatra.Core.Data.DataSource
 				// part rather than by the padded wildcard comparison.
 				if (id.HasSuffix())
 				{
-					if (id.GetNumber().GetNumberPart().GetText().StartsWith(nameOfSource, StringComparison.InvariantCultureIgnoreCase))
+					if (id.GetNumber().GNumAlpha.GetText().StartsWith(nameOfSource, StringComparison.InvariantCultureIgnoreCase))
 						return cur.GetStorageIndex();
 				}
 				else
@@ -2924,12 +2924,12 @@ namespace Zalsatra.Core.Data.DataSource
 		public DataKey CreateDescriptor()
 		{
 			DataKey key = new DataKey();
-			key.SetPath(GetPath());
+			key.SetFilePath(GetPath());
 			key.SetContentsType(GetContentsType());
 
 			// A frozen source is described as read-only.
 			if (IsFrozen())
-				key.SetAccess(FileAccessHelper.AccessKind.ReadOnly);
+				key.SetSettings(FileAccessHelper.AccessSettings.ReadOnly);
 
 			return key;
 		}

@@ -35,7 +35,7 @@ namespace Zalsatra.Core.Data.DataSource
         private GDataSourceCursor(eOptions option = 0)
         {
             // The cursor starts unpositioned until a move or TrySetCursor places it.
-            SetCursorIndex(new CursorIndex(CursorIndex.ECursorIndex.einvalid));
+            SetCursorIndex(CursorIndex.Invalid);
             if ((option & eOptions.eOptions_includeDeactivated) != 0)
             {
                 // Deactivated records are skipped by default, and only this option lets them
@@ -173,7 +173,7 @@ namespace Zalsatra.Core.Data.DataSource
             // to check the case datasource is DataSourceIndex	
             if (GetDataSourceIndex() != null)
             {
-                return GetDataSourceIndex().getOutput().getType().isCollection();
+                return GetDataSourceIndex().getLength() == 0;
             }
 
             return GetDataSource().HasSortedComparer();
@@ -198,14 +198,14 @@ namespace Zalsatra.Core.Data.DataSource
             if (obj.Geometry() == null)
                 return null;
 
-            StorageIndex sindex = obj.getMyIndex();
+            StorageIndex sindex = obj.GetStorageLocation();
             if (!sindex.IsValid())
             {
                 return null;
             }
 
             GDataSourceCursor result = new GDataSourceCursor(obj.Geometry());
-            if (result.TrySetCursor(obj.getMyIndex()))
+            if (result.TrySetCursor(obj.GetStorageLocation()))
                 return result;
             return null;
         }
@@ -215,12 +215,12 @@ namespace Zalsatra.Core.Data.DataSource
         static public bool operator > (GDataSourceCursor c1, GDataSourceCursor c2)
         {
             // Ordering looks only at cursor positions and ignores the data source, unlike ==.
-            return c1.GetCursorIndex().asInt() > c2.GetCursorIndex().asInt();
+            return c1.GetCursorIndex().GetIndex() > c2.GetCursorIndex().GetIndex();
         }
 
         static public bool operator < (GDataSourceCursor c1, GDataSourceCursor c2)
         {
-            return c1.GetCursorIndex().asInt() < c2.GetCursorIndex().asInt();
+            return c1.GetCursorIndex().GetIndex() < c2.GetCursorIndex().GetIndex();
         }
         // override object.GetHashCode
         public override int GetHashCode()
@@ -264,7 +264,7 @@ namespace Zalsatra.Core.Data.DataSource
             }
             // Cursor positions are compared, not storage positions. Two cursors on the same source
             // at position 3 are equal even when their indexes map 3 to different records.
-            return lhs.GetCursorIndex().asInt() == rhs.GetCursorIndex().asInt();
+            return lhs.GetCursorIndex().GetIndex() == rhs.GetCursorIndex().GetIndex();
         }
 
         public static bool operator !=(GDataSourceCursor? lhs, GDataSourceCursor? rhs)
@@ -299,7 +299,7 @@ namespace Zalsatra.Core.Data.DataSource
             }
             // Starts at the top and takes that record if it passes the filters. Otherwise it steps
             // forward, and returns false when nothing passes.
-            SetCursorIndex(new CursorIndex(CursorIndex.ECursorIndex.etop));
+            SetCursorIndex(new CursorIndex(0));
             _currentObject = null;
             return ((isConditionSatisfied(GetAttributes(), GetTemporaryAttributes()) || MoveNextFiltered()));
         }
@@ -330,21 +330,21 @@ namespace Zalsatra.Core.Data.DataSource
                 Logger.Log("E_ASSERT");
                 return false;
             }
-            if (!GetCursorIndex().isPositioned())
+            if (!GetCursorIndex().IsValid())
                 return false;
             while (true)
             {
-                this.SetCursorIndex(GetCursorIndex().prev());
+                this.SetCursorIndex(GetCursorIndex().Previous());
                 this._currentObject = null;
                 // Once the cursor steps past the start it stays out of range. The caller has to
                 // reposition it.
-                if (!GetCursorIndex().isInRange(GetCount()))
+                if (!GetCursorIndex().IsInRange(GetCount()))
                     return false;
                 DataObjectAttributes attr = GetAttributes();
                 DataObjectTemporaryAttributes temporaryAttributes = GetTemporaryAttributes();
                 if (isConditionSatisfied(attr, temporaryAttributes))
                     return true;
-                if (!GetCursorIndex().isPositioned())
+                if (!GetCursorIndex().IsValid())
                     break;
             }
             return false;
@@ -356,11 +356,11 @@ namespace Zalsatra.Core.Data.DataSource
                 Logger.Log("E_ASSERT");
                 return false;
             }
-            if (!GetCursorIndex().isPositioned()) 
+            if (!GetCursorIndex().IsValid()) 
                 return false;
-            this.SetCursorIndex(GetCursorIndex().prev());
+            this.SetCursorIndex(GetCursorIndex().Next());
             this._currentObject = null;
-            if (!GetCursorIndex().isInRange(GetCount()))
+            if (!GetCursorIndex().IsInRange(GetCount()))
                 return false;
             return true;
         }
@@ -368,16 +368,16 @@ namespace Zalsatra.Core.Data.DataSource
         {
             while (true)
             {
-                this.SetCursorIndex(GetCursorIndex().next());
+                this.SetCursorIndex(GetCursorIndex().Next());
                 this._currentObject = null;
                 // Walking past the end leaves the cursor out of range and returns false.
-                if (!GetCursorIndex().isInRange(GetCount()))
+                if (!GetCursorIndex().IsInRange(GetCount()))
                     return false;
                 DataObjectAttributes attr = GetAttributes();
                 DataObjectTemporaryAttributes temporaryAttributes = GetTemporaryAttributes();
                 if (isConditionSatisfied(attr, temporaryAttributes))
                     return true;
-                if (!GetCursorIndex().isInRange(GetCount()))
+                if (!GetCursorIndex().IsInRange(GetCount()))
                     break;
             }
             return false;
@@ -385,9 +385,9 @@ namespace Zalsatra.Core.Data.DataSource
 
         public bool TrySetCursor(CursorIndex index)
         {
-            // InvalidIndex is accepted so that the cursor can be unpositioned. Any other index
+            // Invalid is accepted so that the cursor can be unpositioned. Any other index
             // must be valid and below GetCount().
-            if ((index == CursorIndex.InvalidIndex || isValidCursorIndex(index)))
+            if ((index == CursorIndex.Invalid || isValidCursorIndex(index)))
             {
                 this.SetCursorIndex(index);
                 return true;
@@ -398,7 +398,7 @@ namespace Zalsatra.Core.Data.DataSource
         public bool TrySetCursor(StorageIndex index)  //seek StorageIndex
         {
             // An invalid storage index is carried over as is, which unpositions the cursor.
-            if (index == StorageIndex.InvalidIndex)
+            if (index == StorageIndex.Invalid)
             {
                 this.SetCursorIndex((CursorIndex)index.GetValue());
                 return true;
@@ -511,9 +511,9 @@ namespace Zalsatra.Core.Data.DataSource
                 return false;
             }
             // A position is in range only for 0 <= position < GetCount().
-            if (GetCursorIndex().asInt() < 0)
+            if (GetCursorIndex().GetIndex() < 0)
                 return false;
-            if (GetCursorIndex().asInt() >= GetCount())
+            if (GetCursorIndex().GetIndex() >= GetCount())
                 return false;
             return true;
         }
@@ -524,7 +524,7 @@ namespace Zalsatra.Core.Data.DataSource
                 Logger.Log("E_ASSERT");
                 return false;
             }
-            return (index.isValid() && index.asInt() < (int)GetCount());
+            return (index.IsValid() && index.GetIndex() < (int)GetCount());
         }
         private bool isValidStorageIndex(StorageIndex index)
         {
@@ -547,7 +547,7 @@ namespace Zalsatra.Core.Data.DataSource
                 Logger.Log("E_ASSERT");
                 return false;
             }
-            return (GetCursorIndex().asInt() < 0);
+            return (GetCursorIndex().GetIndex() < 0);
         }
         public bool IsAfterEnd()
         {
@@ -556,7 +556,7 @@ namespace Zalsatra.Core.Data.DataSource
                 Logger.Log("E_ASSERT");
                 return false;
             }
-            return ((GetCursorIndex().asInt() < 0) || (GetCursorIndex().asInt() >= GetCount()));
+            return ((GetCursorIndex().GetIndex() < 0) || (GetCursorIndex().GetIndex() >= GetCount()));
         }
         // try to move index to the valid cursor position.
         public bool ClampToRange()
@@ -608,7 +608,7 @@ namespace Zalsatra.Core.Data.DataSource
             // The cache is cleared for the same reason as in SetAttributes.
             _currentObject = null;
         }
-        public void SetField(GDataObject.eMemberInfo field, ObjectFlags flags)
+        public void Select(GDataObject.ElementSelectionStates field, ObjectFlags flags)
         {
             GetDataSource().ToggleSelection(convertFromCursorIndex(GetCursorIndex()), field, flags);
         }
@@ -616,12 +616,12 @@ namespace Zalsatra.Core.Data.DataSource
         {
             return GetDataSource().GetBlob(convertFromCursorIndex(GetCursorIndex()));
         }
-        public bool Validate(GDataObject obj, IScope scope, GDataSource.eBaseCalcMethod method, GDataSource.eChangeRefPolicy policy)
+        public bool Validate(GDataObject obj, IScope scope, NotifyMode method, GDataSource.StoreOptions policy)
         {
             return GetDataSource().Update(obj, scope, method, policy);
         }
 
-        public bool TryReadData(IScope scope, GDataSource.eBaseCalcMethod baseMethod, GDataSource.eDeleteMode mode)
+        public bool TryReadData(IScope scope, NotifyMode baseMethod, DeleteOptions mode)
         {
             if (GetDataSource() == null)
             {
@@ -629,7 +629,7 @@ namespace Zalsatra.Core.Data.DataSource
                 return false;
             }
             // A cursor that is not positioned returns false before the data source is called.
-            if (!Logger.Assert(GetCursorIndex().isValid(), "E_ASSERT", null)) return false;
+            if (!Logger.Assert(GetCursorIndex().IsValid(), "E_ASSERT", null)) return false;
             return GetDataSource().DeleteAt(convertFromCursorIndex(GetCursorIndex()), scope, baseMethod, mode);
         }
 
@@ -709,7 +709,7 @@ namespace Zalsatra.Core.Data.DataSource
                 // one, and otherwise uses it directly.
                 return GetDataSourceIndex().getCurrent(c);
             }
-            return (StorageIndex)c.asInt();
+            return (StorageIndex)c.GetIndex();
         }
 
 
@@ -748,7 +748,7 @@ namespace Zalsatra.Core.Data.DataSource
                             // Only records that report a status change without already being
                             // updated are written back, and only when SaveNewStatus is set. A
                             // failed write stops the loop and makes the method return false.
-                            if (!Validate(o, earlyOut, GDataSource.eBaseCalcMethod.cetLinear, arg.getChangeRefPolicy()))
+                            if (!Validate(o, earlyOut, NotifyMode.Deferred, arg.getChangeRefPolicy()))
                             {
                                 state = false;
                                 break;

@@ -53,7 +53,7 @@ namespace Zalsatra.Core.Data.DataSource
 				Logger.Log(CacheDecoder.LookupString(1405693983), this, null, Logger.LogOptions.None);
 				return false;
 			}
-			if (!l.GetIndex().IsWithin(this.CountItems(DataScope.All)))
+			if (!l.GetStorageIndex().IsBelow(this.CountItems(DataScope.All)))
 			{
 				Logger.Log(CacheDecoder.LookupString(1405694071), this, null, Logger.LogOptions.None);
 				return false;
@@ -63,7 +63,7 @@ namespace Zalsatra.Core.Data.DataSource
 				Logger.Log(CacheDecoder.LookupString(1405695918), this, null, Logger.LogOptions.None);
 				return false;
 			}
-			this.items[(int)l.GetIndex().GetValue()].SetStorageEngineId(m);
+			this.items[(int)l.GetStorageIndex().GetValue()].SetStorageEngineId(m);
 			return true;
 		}
 		/// <summary>
@@ -175,7 +175,7 @@ namespace Zalsatra.Core.Data.DataSource
 			GMeasData gMeasData = l as GMeasData;
 			// The engine id is cleared before Store, and the item is always appended at the end no
 			// matter which index was requested.
-			gMeasData.SetStorageEngineId((GStorageEngineId)GStorageEngineId.Unassigned);
+			gMeasData.SetStorageEngineId((GStorageEngineId)GStorageEngineId.InvalidStorageEngineId);
 			if (this.Store(l, m, GDataSource.StoreOptions.None))
 			{
 				int count = this.items.Count;
@@ -390,11 +390,11 @@ namespace Zalsatra.Core.Data.DataSource
 		/// </summary>
 		public void RecalculatePointIds()
 		{
-			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, GDataSourceCursor.CursorMode.Geometry, null);
+			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, GDataSourceCursor.CursorTypes.SearchCursor, null);
 			GPntId gPntId = new GPntId();
 			using (IScope scope = gDataSourceCursor.GetDataSource().BeginTransaction(null))
 			{
-				while (gDataSourceCursor.MoveNext())
+				while (gDataSourceCursor.SkipForward())
 				{
 					GMeasData gMeasData = gDataSourceCursor.GetMeasData();
 					if (gMeasData == null)
@@ -408,7 +408,7 @@ namespace Zalsatra.Core.Data.DataSource
 					else if (gPntId.IsEmpty() && (!GPntId.IsAssigned(gMeasData.GetReferenceId()) || !GPntId.AreEqual(gMeasData.GetReferenceId(), gPntId)))
 					{
 						gMeasData.SetReferenceId(gPntId);
-						if (!gDataSourceCursor.Write(gMeasData, scope, GDataSource.UpdateMode.None, GDataSource.StoreOptions.None))
+						if (!gDataSourceCursor.Validate(gMeasData, scope, NotifyMode.Deferred, GDataSource.StoreOptions.None))
 						{
 							break;
 						}
@@ -424,18 +424,18 @@ namespace Zalsatra.Core.Data.DataSource
 			// When there are more, an empty GPntId is added as a tenth entry and nothing is added
 			// after it.
 			l = new List<IKeyedItem>();
-			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, GDataSourceCursor.CursorMode.Geometry, null);
-			while (gDataSourceCursor.MoveNext())
+			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, GDataSourceCursor.CursorTypes.SearchCursor, null);
+			while (gDataSourceCursor.SkipForward())
 			{
-				if (gDataSourceCursor.GetCurrent().MatchesFilter(AttributeFilter.Station))
+				if (gDataSourceCursor.GetItem().MatchesFilter(AttributeFilter.Station))
 				{
-					IKeyedItem pointId = gDataSourceCursor.GetPointId();
+					IKeyedItem pointId = gDataSourceCursor.GetPointKey();
 					GDataSourceCursor gDataSourceCursor2 = gDataSourceCursor.Clone();
-					while (gDataSourceCursor2.MoveNext())
+					while (gDataSourceCursor2.SkipForward())
 					{
-						if (gDataSourceCursor2.GetCurrent().MatchesFilter(AttributeFilter.Station))
+						if (gDataSourceCursor2.GetItem().MatchesFilter(AttributeFilter.Station))
 						{
-							IKeyedItem otherPointId = gDataSourceCursor2.GetPointId();
+							IKeyedItem otherPointId = gDataSourceCursor2.GetPointKey();
 							if (GPntId.AreEqual(pointId, otherPointId))
 							{
 								// The duplicate test compares references, not point ids. An equal
@@ -467,11 +467,11 @@ namespace Zalsatra.Core.Data.DataSource
 			IDataSourceAccess writer = new DataSourceFileWriter();
 			writer.TryExport(l, this.GetContentsType(), this);
 			writer.Attach(this);
-			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, GDataSourceCursor.CursorMode.Geometry, null);
-			while (gDataSourceCursor.MoveNext())
+			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, GDataSourceCursor.CursorTypes.SearchCursor, null);
+			while (gDataSourceCursor.SkipForward())
 			{
-				GPoint gPoint = gDataSourceCursor.GetPoint().GetTypedItem();
-				gPoint.SetStorageEngineId((GStorageEngineId)GStorageEngineId.Unassigned);
+				GPoint gPoint = gDataSourceCursor.GetCoordsObject().GetTypedItem();
+				gPoint.SetStorageEngineId((GStorageEngineId)GStorageEngineId.InvalidStorageEngineId);
 				writer.Write(gPoint, null, GDataSource.StoreOptions.None);
 			}
 			this.SetEngine(writer);
@@ -570,7 +570,7 @@ namespace Zalsatra.Core.Data.DataSource
 				l = new CursorIndex(this.CountItems(DataScope.All) - 1);
 			}
 			l = l.Next();
-			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, l, null, GDataSourceCursor.CursorMode.Geometry);
+			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, l, null, GDataSourceCursor.CursorTypes.SearchCursor);
 			GPntId gPntId = null;
 			IScope scope = gDataSourceCursor.GetDataSource().BeginTransaction(null);
 			try
@@ -579,7 +579,7 @@ namespace Zalsatra.Core.Data.DataSource
 				// head becomes its own reference and is written in its own transaction.
 				while (gDataSourceCursor.MovePrevious())
 				{
-					if (gDataSourceCursor.GetCurrent().IsHidden())
+					if (gDataSourceCursor.GetItem().IsHidden())
 					{
 						GMeasData gMeasData = gDataSourceCursor.GetMeasData();
 						if (gMeasData == null)
@@ -592,7 +592,7 @@ namespace Zalsatra.Core.Data.DataSource
 						{
 							gMeasData.SetOrientation(false);
 						}
-						if (gDataSourceCursor.Write(gMeasData, scope, GDataSource.UpdateMode.None, GDataSource.StoreOptions.None))
+						if (gDataSourceCursor.Validate(gMeasData, scope, NotifyMode.Deferred, GDataSource.StoreOptions.None))
 						{
 							break;
 						}
@@ -616,7 +616,7 @@ namespace Zalsatra.Core.Data.DataSource
 					// Gives the head's point id to every following item up to the next hidden one.
 					// A failed write returns false, but the writes in earlier scopes are not
 					// undone.
-					while (gDataSourceCursor.MoveNext() && !gDataSourceCursor.GetCurrent().IsHidden())
+					while (gDataSourceCursor.SkipForward() && !gDataSourceCursor.GetItem().IsHidden())
 					{
 						GMeasData gMeasData2 = gDataSourceCursor.GetMeasData();
 						if (gMeasData2 == null)
@@ -624,7 +624,7 @@ namespace Zalsatra.Core.Data.DataSource
 							return false;
 						}
 						gMeasData2.SetReferenceId(gPntId);
-						if (!gDataSourceCursor.Write(gMeasData2, scope2, GDataSource.UpdateMode.None, GDataSource.StoreOptions.None))
+						if (!gDataSourceCursor.Validate(gMeasData2, scope2, NotifyMode.Deferred, GDataSource.StoreOptions.None))
 						{
 							return false;
 						}

@@ -1,0 +1,21 @@
+/// <summary>
+/// The numeric values have gaps (7-10, 16-64), so keep the explicit numbers when adding or
+/// reordering members.
+/// </summary>
+public enum CellBorderStyle2
+{
+	SS_BORDERSTYLE_NONE = 0,
+	SS_BORDERSTYLE_SOLID = 1,
+	SS_BORDERSTYLE_DASH = 2,
+	SS_BORDERSTYLE_DOT = 3,
+	SS_BORDERSTYLE_DASHDOT = 4,
+	SS_BORDERSTYLE_DASHDOTDOT = 5,
+	SS_BORDERSTYLE_BLANK = 6,
+	SS_BORDERSTYLE_FINE_SOLID = 11,
+	SS_BORDERSTYLE_FINE_DASH = 12,
+	SS_BORDERSTYLE_FINE_DOT = 13,
+	SS_BORDERSTYLE_FINE_DASH_DOT = 14,
+	SS_BORDERSTYLE_FINE_DASH_DOT_DOT = 15,
+	SS_BORDERSTYLE_THICK = 65,
+	SS_BORDERSTYLE_ASIS = 66
+}

@@ -1,0 +1,17 @@
+using Zalsatra.Core.BaseTypes;
+
+internal interface IFlagSet
+{
+	bool? GetFlagA();
+
+	void SetFlagA(bool? l);
+
+	bool? GetFlagB();
+
+	bool? GetFlagC();
+
+	/// <summary>
+	/// Looks up a value provider by DataType.
+	/// </summary>
+	IValueProvider2 this[DataType l] { get; }
+}

@@ -1,0 +1,4 @@
+internal interface INamedItem
+{
+	string GetName2();
+}

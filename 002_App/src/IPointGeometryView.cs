@@ -1,0 +1,51 @@
+using Zalsatra.Core.BaseTypes;
+
+public interface IPointGeometryView
+{
+	GPntPrec GetPrecision();
+
+	GPntOrigin GetOrigin();
+
+	GCoordinate GetCoordinateA();
+
+	GCoordinate GetCoordinateB();
+
+	GCoordinate GetCoordinateC();
+
+	GCoordinate GetCoordinateD();
+
+	GCoordinate GetCoordinateE();
+
+	GCoordinate GetCoordinateF();
+
+	GWeight GetWeight();
+
+	bool IsPntOriginCode();
+
+	bool IsPntOriginMeasurement();
+
+	bool HasAngle();
+
+	bool IsPntOriginCalculated();
+
+	bool HasCode();
+
+	bool HasNote();
+
+	bool HasType();
+
+	bool IsReady();
+
+	bool IsFixed();
+
+	bool IsFree();
+
+	bool IsComplete();
+
+	/// <summary>
+	/// An Equals overload for comparing against another view, separate from object.Equals.
+	/// </summary>
+	bool Equals(IPointGeometryView l);
+
+	GPntGeometry GetGeometry();
+}

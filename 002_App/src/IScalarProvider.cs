@@ -1,0 +1,6 @@
+public interface IScalarProvider
+{
+	bool IsReady();
+
+	double GetValue();
+}

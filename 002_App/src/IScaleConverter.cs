@@ -1,0 +1,7 @@
+public interface IScaleConverter
+{
+	/// <summary>
+	/// Rounds value l using parameter m.
+	/// </summary>
+	double Round(double l, int m);
+}

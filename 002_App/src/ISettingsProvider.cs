@@ -1,0 +1,4 @@
+public interface ISettingsProvider
+{
+	IScaleConverter GetScaleConverter();
+}

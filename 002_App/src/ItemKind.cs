@@ -1,0 +1,14 @@
+/// <summary>
+/// Count is the last member.
+/// </summary>
+public enum ItemKind
+{
+	Number,
+	AlphaId,
+	Code,
+	Note,
+	DateObserved,
+	Coordinate,
+	Height,
+	Count
+}

@@ -1,0 +1,108 @@
+/// <summary>
+/// The result codes and the kinds of an import, kept apart from the importer itself so the parsers,
+/// stores and settings that only pass them on need not wait for it.
+/// </summary>
+public sealed partial class MeasurementImporter2
+{
+    /// <summary>
+    /// Result of reading one line or one file of an import. Names differing only in case are one value.
+    /// </summary>
+    public enum ImportStatus
+    {
+        OK = 0,
+        Aborted,
+        AccessDenied,
+        AddFailed,
+        BACK,
+        Cancel,
+        Cancelled,
+        Completed,
+        ContinueKeep,
+        ContinueSkip,
+        DoNotSave_DuplicateOrAuto,
+        DuplicatePoints,
+        ERROR,
+        Empty,
+        EncodingError,
+        EndMeasurement,
+        Failed,
+        Failure,
+        FileNotFound,
+        FormatNotDefined,
+        GoToCellAndError,
+        GoToFieldAndError,
+        GoToRowAndError,
+        GoToThisRowAndError,
+        Idle,
+        Ignored,
+        ImposibleToComplete,
+        IncompleteLine,
+        InvalidData,
+        InvalidField,
+        InvalidNumber,
+        InvalidSyntax,
+        InvalidValue,
+        LineDone,
+        Location,
+        LongString,
+        Measure_In_Another_Direction_in_Another_Series,
+        Mem,
+        Merged,
+        MissingFields,
+        NOEXEC,
+        NoCoordinates,
+        NoData,
+        NoError,
+        Nothing,
+        OnlyStep,
+        ParseError,
+        PartiallyImported,
+        Pending,
+        RECORD_STATUS_NOT_ADD,
+        ReadError,
+        SUCCESS,
+        SectionEnd,
+        Skipped,
+        SplitError,
+        TooFewFields,
+        TvCoord,
+        UNEXPECTED_ERROR,
+        UNK,
+        UnknownField,
+        UnknownFormat,
+        Unsupported,
+        UnsupportedFormat,
+        VersionMismatch,
+        WRONG,
+        no_next,
+        not_show_next,
+        show_option_popup,
+        Ok = OK,
+        Error = ERROR,
+        cancel = Cancel,
+    }
+
+    /// <summary>
+    /// Kind of data an import reads and how it reads it (a line at a time, the whole file, or
+    /// through a repository).
+    /// </summary>
+    public enum ImportMode
+    {
+        Standard,
+        Repository,
+        LineByLine,
+        WholeFile,
+        Coordinates,
+        Observations,
+        Points,
+        Polar,
+        Slope,
+        Text,
+        PlainText,
+        Xml,
+        Open,
+        Must,
+        PPK,
+        right,
+    }
+}
