@@ -10,7 +10,7 @@ using Zalsatra.Core.Io;
 /// Holds the measurement network, the project options and the last adjustment results, and runs the
 /// planar and height adjustments over the active subset of the network.
 /// </summary>
-public sealed class AdjustmentRunner2 : DrawingElement {
+public sealed partial class AdjustmentRunner2 : DrawingElement {
     private SyncService workspace;
     private PointRecorder document;
     private ConfigLoader project;
@@ -27,11 +27,6 @@ public sealed class AdjustmentRunner2 : DrawingElement {
     public AdjustmentRunner2(ConfigLoader project) {
         SetProject(project);
     }
-
-    internal static string LookupKeyOne = CacheDecoder.LookupString(1405702836);
-    internal static string LookupKeyTwo = CacheDecoder.LookupString(1405706830);
-    internal static string LookupKeyThree = CacheDecoder.LookupString(1405701377);
-    internal static string LookupKeyFour = CacheDecoder.LookupString(1405702455);
 
     /// <summary>
     /// Creates the workspace on first use and then reuses it, so every caller gets the same

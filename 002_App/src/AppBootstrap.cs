@@ -129,7 +129,7 @@ internal sealed partial class AppBootstrap
         {
             string title = null;
             IntPtr handle = IntPtr.Zero;
-            FileOps.EnumWindows(new NativeModuleLoader.EnumWindowsProc((IntPtr window, IntPtr parameter) =>
+            FileOps.EnumWindows(new FileOps.EnumWindowsProc((IntPtr window, IntPtr parameter) =>
             {
                 int length = FileOps.GetWindowTextLength(window);
                 // Windows without a title cannot match, so enumeration moves on.
@@ -216,7 +216,7 @@ internal sealed partial class AppBootstrap
     {
         for (int attempt = 0; attempt < 10; attempt++)
         {
-            GPathName candidate = AppHost.GetCommands().GetInstallDirectory().Combine(new PathSegment(Path.GetRandomFileName()));
+            GPathName candidate = AppHost.GetCommands().GetBaseFolder().Combine(new PathSegment(Path.GetRandomFileName()));
             if (!PathUtil.FileExists(candidate, FileHandle.FileCheckOptions.None))
             {
                 try
@@ -291,7 +291,7 @@ internal sealed partial class AppBootstrap
             progress.SetMaximum(3L);
             progress.SetStatusKind(StatusTypes.StatusKind.Generic);
             progress.SetValue(1L);
-            if (!client.CreateBackup(AppHost.GetCommands().GetInstallDirectory()))
+            if (!client.CreateBackup(AppHost.GetCommands().GetBaseFolder()))
             {
                 AppHost.ShowErrorMessage(LogLevel3.Default, MessageResources2.BackupFailed(), client.GetLogFile().ToString(), null, MessageOptions.None);
                 return UpdateResult.Failed;
@@ -300,7 +300,7 @@ internal sealed partial class AppBootstrap
             // The updater is launched from the backup copy, not from the install directory it
             // updates.
             GPathName updater = client.GetBackupDirectory().Combine(UpdateClient.Paths.ConfigFile);
-            string arguments = CacheDecoder.LookupString(1405706394) + PathUtil.TrimSeparator(AppHost.GetCommands().GetInstallDirectory().ToString()) + CacheDecoder.LookupString(1405706470);
+            string arguments = CacheDecoder.LookupString(1405706394) + PathUtil.TrimSeparator(AppHost.GetCommands().GetBaseFolder().ToString()) + CacheDecoder.LookupString(1405706470);
             ProcessLauncher.LaunchFlags flags = ProcessLauncher.LaunchFlags.WaitForExit;
             // Without write access the updater runs elevated and gets an extra argument.
             if (!CanWriteToInstallFolder())

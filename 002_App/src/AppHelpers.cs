@@ -342,7 +342,7 @@ public static partial class AppHelpers
 	/// Грома - создание формы хода
 	/// </summary>
 	/// <returns></returns>
-	internal static ComponentBase CreateSymbol(ValidatablePageKind itemType)
+	internal static ComponentBase CreateSymbol(IValidatable.PageKind itemType)
 	{
 		// The cast to FrameworkElement below assumes the viewer is a WPF element; otherwise the
 		// as-cast gives null and setting the size throws.
@@ -383,7 +383,7 @@ public static partial class AppHelpers
 	}
 
 
-	internal static void ShowSymbolText(string text_1, ValidatablePageKind itemType)
+	internal static void ShowSymbolText(string text_1, IValidatable.PageKind itemType)
 	{
 		ComponentBase window = AppHelpers.CreateSymbol(itemType);
 		// The window is shown before its text is set.

@@ -316,7 +316,7 @@ public static partial class AppHost
 
             // Cleared so the next GetTableOrdering rebuilds from settings under the new comparer.
             SetTableOrdering(null);
-            EventBus.Publish(NotificationKind.DefaultComparerChanged, GetDefaultComparer());
+            EventBus.Raise(NotificationKind.DefaultComparerChanged, GetDefaultComparer());
         }
     }
 
@@ -369,8 +369,8 @@ public static partial class AppHost
 
         PrinterHelper.Initialize();
 
-        EventBus.Subscribe(NotificationKind.DataSourceClosed, null, null, OnDataSourceClosed);
-        EventBus.Subscribe(NotificationKind.ConfigurationChanged, null, null, OnConfigurationChanged);
+        EventBus.Subscribe(NotificationKind.DataSourceClosed, null, null, OnDataSourceClosed, 0);
+        EventBus.Subscribe(NotificationKind.ConfigurationChanged, null, null, OnConfigurationChanged, 0);
     }
 
     public static bool ConfirmShutdown(System.ComponentModel.CancelEventArgs l)
@@ -718,7 +718,7 @@ public static partial class AppHost
         }
 
         // Published last so listeners only see the table after every entry has been updated.
-        EventBus.Publish(NotificationKind.MetadataChanged, null);
+        EventBus.Raise(NotificationKind.MetadataChanged, null);
     }
 
     public static void OnExecutedCommand(object l, RoutedEventArgs m)

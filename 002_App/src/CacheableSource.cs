@@ -248,14 +248,14 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			insertDirectly = true;
 
 		if (insertDirectly)
-			return InsertAt(point, scope, StorageIndex.Unassigned, mode, context);
+			return InsertAtCore(point, scope, StorageIndex.Unassigned, mode, context);
 
 		DataSourceIndex index = CreateIndex(DataType.CompleteNum);
 		var position = index.Find(point.PntId(), out var found);
 		if (found)
 			return PickPoint(point, index.ToStorageIndex(position), mode, context);
 
-		return InsertAt(point, scope, StorageIndex.Unassigned, mode, context);
+		return InsertAtCore(point, scope, StorageIndex.Unassigned, mode, context);
 	}
 
 	protected override bool RemoveCore(StorageIndex index)
@@ -364,7 +364,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 	/// The point is always appended at the end of the list. Precondition: item is a GPoint. A
 	/// failed Store returns Empty before anything is appended or indexed.
 	/// </summary>
-	public override StorageIndex InsertAt(
+	public override StorageIndex InsertAtCore(
 		GDataObject item,
 		IScope scope,
 		StorageIndex index,
@@ -380,7 +380,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 		// Cleared engine id; CanSelect assigns a real one later.
 		point.SetStorageEngineId((GStorageEngineId)GStorageEngineId.Unavailable);
 
-		if (!Store(point, scope, GDataSource.UpdateModes.None))
+		if (!Store(point, scope, GDataSource.StoreOptions.None))
 		{
 			return StorageIndex.Empty;
 		}
@@ -426,11 +426,11 @@ public sealed class CacheableSource : HiddenFilterDataSource
 	/// Indexes are updated from the previous data before the engine is invalidated and the copy
 	/// replaces the stored entry at the point's storage location. Always returns true.
 	/// </summary>
-	protected override bool UpdateCore(GDataObject item, IPointData previous, IScope scope, GDataSource.UpdateModes mode = GDataSource.UpdateModes.None)
+	protected override bool UpdateCore(GDataObject item, IPointData previous, IScope scope, GDataSource.StoreOptions mode = GDataSource.StoreOptions.None)
 	{
 		GPoint point = (GPoint)item;
 
-		if ((mode & GDataSource.UpdateModes.DontSetDateTime) == 0)
+		if ((mode & GDataSource.StoreOptions.DontSetDateTime) == 0)
 			point.MarkChanged();
 
 		var copy = point.GetTypedItem();
@@ -439,7 +439,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 		GetEngine().Invalidate(copy);
 		points[point.GetStorageLocation().GetValue()] = copy;
 
-		if ((mode & GDataSource.UpdateModes.DontPropagateChange) == 0)
+		if ((mode & GDataSource.StoreOptions.DontPropagateChange) == 0)
 			StoreChecked(point, scope, mode);
 		return true;
 	}
@@ -597,7 +597,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			ItemRegistry.Upsert(editContext.GetViewState());
 			if (editContext.GetRules().RequiresValidation())
 			{
-				if (cursor.Validate(adjusted, null, GDataSource.ValidationModes.None, GDataSource.UpdateModes.None))
+				if (cursor.Validate(adjusted, null, GDataSource.ValidationModes.None, GDataSource.StoreOptions.None))
 					return cursor.GetStorageIndex();
 				else
 					return StorageIndex.Empty;
@@ -633,7 +633,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 	/// <summary>
 	/// Selected uses the maintained counter; any unknown scope is logged and counts zero.
 	/// </summary>
-	public override int CountCore(DataScope scope = DataScope.All)
+	public override int CountItems(DataScope scope = DataScope.All)
 	{
 		if (points == null)
 			return 0;
@@ -728,7 +728,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			}
 
 			current.SetGeometryAt(geometryIndex, copy.GetGeometryAt(0).GetTypedItem());
-			return Update(current, scope, GDataSource.ValidationModes.None, GDataSource.UpdateModes.None);
+			return Update(current, scope, GDataSource.ValidationModes.None, GDataSource.StoreOptions.None);
 		}
 
 

@@ -711,4 +711,16 @@ internal static partial class CalcTaskChecks
         CALCTASK_CHECKBACK_CALCERROR = -2,
         CALCTASK_CHECKBACK_NOTTESTED = -3
     }
+
+    /// <summary>
+    /// Options of a point comparison: SkipHeight compares the position only. The polar task names
+    /// the same option CALCTASK_CHECKBACK_TESTDIST (test the distance, not the height).
+    /// </summary>
+    [Flags]
+    internal enum CheckFlags
+    {
+        None = 0,
+        SkipHeight = 1,
+        CALCTASK_CHECKBACK_TESTDIST = SkipHeight,
+    }
 }

@@ -445,10 +445,10 @@ public sealed class CalibrationTransform
             return 0;
         }
         int count = 0;
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorOptions.None, null);
-        while (cursor.MoveNext())
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
+        while (cursor.SkipForward())
         {
-            GPoint reference = cursor.GetGDataObject() as GPoint;
+            GPoint reference = cursor.GetFullRecord() as GPoint;
             if (reference == null)
             {
                 continue;
@@ -465,7 +465,7 @@ public sealed class CalibrationTransform
         return count;
     }
 
-    public static TransformKind ParseTransformKind(string text)
+    internal static TransformKind ParseTransformKind(string text)
     {
         TransformKind kind;
         if (!string.IsNullOrWhiteSpace(text) && Enum.TryParse(text.Trim(), true, out kind) && Enum.IsDefined(typeof(TransformKind), kind))
@@ -475,7 +475,7 @@ public sealed class CalibrationTransform
         return TransformKind.XF_NONE;
     }
 
-    public static string FormatTransformKind(TransformKind kind)
+    internal static string FormatTransformKind(TransformKind kind)
     {
         return kind.ToString();
     }

@@ -18,8 +18,12 @@ public struct CellRange2
     }
 
     /// <summary>
-    /// The single cell at a row and column.
+    /// The single cell at a column and row.
     /// </summary>
+    public CellRange2(IntValue column, RowIndex row) : this(column, row, column, row)
+    {
+    }
+
     public CellRange2(RowIndex row, IntValue column) : this(column, row, column, row)
     {
     }

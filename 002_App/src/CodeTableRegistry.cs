@@ -92,7 +92,7 @@ public sealed class CodeTableRegistry : ICodeResolver
 	/// <summary>
 	/// 获取编码编,返回编码本中记录的编码名称。
 	/// </summary>
-	public string GetCodeName(TableKind l, string r)
+	public string ResolveCode(TableKind l, string r)
 	{
 		// An unknown table kind is logged and the input code comes back unchanged instead of
 		// throwing.

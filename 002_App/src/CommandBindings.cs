@@ -718,7 +718,7 @@ internal sealed class CommandBindings
                     // Read-only access applies to every file selected in one batch, since the
                     // checkbox is read once per dialog.
                     if (tool.GetReadOnlyChecked())
-                    { key.SetAccess(key.GetAccess() | FileAccessHelper.AccessFlags.ReadOnly); }
+                    { key.SetSettings(key.GetSettings() | FileAccessHelper.AccessSettings.ReadOnly); }
                     GPathName path = new GPathName(fileName);
                     // The last folder is overwritten for each file, so after a batch it holds the
                     // directory of the last file in the list.
@@ -866,7 +866,7 @@ internal sealed class CommandBindings
         // The toggle reads the enabled state twice; the change event is published afterwards so
         // that listeners see the new state.
         CodeTableRegistry.GetCodeTable().SetEnabled(!CodeTableRegistry.GetCodeTable().IsEnabled());
-        EventBus.Publish(NotificationKind.CodeTableChanged, null);
+        EventBus.Raise(NotificationKind.CodeTableChanged, null);
     }
     private void Properties_Executed(object s, RoutedEventArgs e)
     {
@@ -1186,7 +1186,7 @@ internal sealed class CommandBindings
         AppHost.OnExecutedCommand(s, e);
         try
         {
-            ProcessLauncher.RunProcess(AppHost.GetCommands().GetInstallFolder().Combine(new PathSegment(CacheDecoder.LookupString(1405975717))), null, default(ProcessLauncher.LaunchFlags));
+            ProcessLauncher.RunProcess(AppHost.GetCommands().GetBaseFolder().Combine(new PathSegment(CacheDecoder.LookupString(1405975717))), null, default(ProcessLauncher.LaunchFlags));
         }
         catch (Exception ex) when (!AppState.DisabledFeatures.Enabled)
         {

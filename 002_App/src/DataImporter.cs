@@ -473,7 +473,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
     }
 
     //
-    public override ImportStatus ParseRow(string strRow, DocumentState state)
+    public override ImportStatus ParseLine(string strRow, DocumentState state)
     {
         ImportState me = state.GetSettings();
         // At the end of input, a target that has both its point and an angle is committed, and the

@@ -10,7 +10,7 @@ public class DataObjectContext
     private GDataSourceCursor cursor;
     private IScope earlyOut;
     private ModifierOptions options;
-    private GDataSource.eChangeRefPolicy changeRefPolicy;
+    private GDataSource.StoreOptions changeRefPolicy;
 
     public DataObjectContext()
     {
@@ -46,12 +46,12 @@ public class DataObjectContext
         options = value;
     }
 
-    public GDataSource.eChangeRefPolicy getChangeRefPolicy()
+    public GDataSource.StoreOptions getChangeRefPolicy()
     {
         return changeRefPolicy;
     }
 
-    public void setChangeRefPolicy(GDataSource.eChangeRefPolicy value)
+    public void setChangeRefPolicy(GDataSource.StoreOptions value)
     {
         changeRefPolicy = value;
     }

@@ -76,7 +76,7 @@ public sealed class DataSourceAdapter: GDataSource
     {
         EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
     }
-    public override int GetCount(DataScope mode = DataScope.All) { return 0; }
+    public override int CountItems(DataScope mode = DataScope.All) { return 0; }
     protected override DataObjectAttributes GetAttributes(StorageIndex s)
     {
         Logger.LogObject(this);

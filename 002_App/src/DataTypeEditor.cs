@@ -6,7 +6,7 @@ using Zalsatra.Core.Data.DataSource;
 /// <summary>
 /// Base of the pages which select the data types to be shown.
 /// </summary>
-public abstract class DataTypeEditor : SettingsPage
+public abstract class DataTypeEditor : PageBase
 {
     /// <summary>
     /// Shared by all pages; the note and observed labels carry an extra mark because those fields

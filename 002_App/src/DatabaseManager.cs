@@ -155,7 +155,7 @@ public static partial class DatabaseManager
         if (string.IsNullOrWhiteSpace(aSettings.GetName())) {
             return new PathName();
         }
-        return AppHost.GetCommands().GetRootPath().Combine(aSettings.GetName());
+        return AppHost.GetCommands().GetBaseFolder().Combine(aSettings.GetName());
     }
 
     private static bool RunScript(IProjectSession aDatabase, string aFilePath, TextParser aTokenizer, QueryOptions aOptions)

@@ -4,7 +4,7 @@
 /// </summary>
 public sealed class ElementHandlers : global::IStatusReporter
 {
-	public void ReportMessage(global::StatusTypes.StatusKind kind, string message)
+	public void ReportText(global::StatusTypes.StatusKind kind, string message)
 	{
 	}
 

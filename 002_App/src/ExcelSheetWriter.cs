@@ -53,7 +53,7 @@ public sealed class ExcelSheetWriter : IDataWriter, IDisposable
     /// Returns the used range as 1-based column and row numbers. RangeUsed gives no range for an
     /// empty sheet, so this needs at least one used cell.
     /// </summary>
-    public CellRange2 GetUsedRange()
+    public CellRange2 GetRange()
     {
         var used = worksheet.RangeUsed();
         return new CellRange2(
@@ -72,7 +72,7 @@ public sealed class ExcelSheetWriter : IDataWriter, IDisposable
         worksheet.Row((int)beforeRow).InsertRowsAbove(rowsCount);
     }
 
-    public void DeleteRow(RowIndex beforeRow)
+    public void ClearRow(RowIndex beforeRow)
     {
         worksheet.Row((int)beforeRow).Delete();
     }

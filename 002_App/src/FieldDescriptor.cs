@@ -155,12 +155,12 @@ public class FieldDescriptor {
 				pattern.Append(CacheDecoder.LookupString(1405709714));
 			}
 			pattern.Append('*');
-			pattern.Append(extension.GetMask());
+			pattern.Append(extension.GetPath());
 			if (list.Length > 0) {
 				list.Append(';');
 			}
 			list.Append('*');
-			list.Append(extension.GetMask());
+			list.Append(extension.GetPath());
 		}
 		// A non-blank project name is appended as an extra mask. A leading '*' is added only if
 		// the current project name does not already start with one.

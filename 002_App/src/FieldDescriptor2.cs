@@ -42,6 +42,11 @@ public sealed class FieldDescriptor2 : IValueProvider2
 
     public void SetMinimum(int? pValue) { minimum = pValue; }
 
+    /// <summary>
+    /// The minimum, the number of integer digits a value is shown with.
+    /// </summary>
+    public int? GetOptionalIntegerDigits() { return minimum; }
+
     public Func<int> GetIntCallback() { return valueProvider; }
 
     public void SetValueProvider(Func<int> pValue) { valueProvider = pValue; }

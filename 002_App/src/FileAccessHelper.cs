@@ -42,7 +42,7 @@ public static partial class FileAccessHelper
         FileAccess access = FileAccess.ReadWrite;
         FileHandle.LogWriterMode mode = FileHandle.LogWriterMode.Exclusive;
         // Read-only requests open for reading only and take no exclusive log writer.
-        if ((key.GetAccessFlags() & AccessFlags.ReadOnly) != 0)
+        if ((key.GetSettings() & AccessSettings.ReadOnly) != 0)
         {
             access = FileAccess.Read;
             mode = FileHandle.LogWriterMode.None;
@@ -65,7 +65,7 @@ public static partial class FileAccessHelper
                     // the key as read-only, so later code treats the file accordingly.
                     if (AppHost.ShowErrorForDocument(LogLevel3.Question, LocalizedStrings.ResourceString128(), key.GetFile(), null, MessageOptions.YesNo) == DialogResult.Yes)
                     {
-                        key.SetAccessFlags(key.GetAccessFlags() | AccessFlags.ReadOnly);
+                        key.SetSettings(key.GetSettings() | AccessSettings.ReadOnly);
                         return true;
                     }
 

@@ -128,7 +128,7 @@ public sealed class FileHandle : IDisposable
 
 	public string GetDisplayName()
 	{
-		return this.path.GetFileName();
+		return this.path.GetFileNameOnly();
 	}
 
 	public void SetEncoding(Encoding value)

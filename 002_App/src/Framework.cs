@@ -33,6 +33,7 @@ public sealed class ProjectSettings
 	private readonly ati transformOptions = new ati();
 	private readonly DxfSettings dxfSettings = new DxfSettings();
 	private readonly GraphSettings graphSettings = new GraphSettings();
+	private readonly ToolbarCombos history = new ToolbarCombos();
 
 	public GPathName GetFilePath()
 	{
@@ -162,6 +163,11 @@ public sealed class ProjectSettings
 	public GraphSettings GetGraphSettings()
 	{
 		return graphSettings;
+	}
+
+	public ToolbarCombos GetHistory()
+	{
+		return history;
 	}
 }
 

@@ -1294,4 +1294,28 @@ static partial class GeometryOps
 
         return angle;
     }
+
+    /// <summary>
+    /// Where an intersection of two lines lies (ClassifyCoincidence): on the first segment, on the
+    /// second, on both (an Intersection of the two segments) or on neither (None); Failed when the
+    /// lines do not meet. The dimension tool reports its own states in the same type.
+    /// </summary>
+    [Flags]
+    internal enum PointCoincidence
+    {
+        None = 0,
+        OnFirstLine = 1,
+        OnSecondLine = 2,
+        Both = OnFirstLine | OnSecondLine,
+        First = OnFirstLine,
+        Second = OnSecondLine,
+        Intersection = Both,
+        Failed = 4,
+        Error = 8,
+        Unknown = 16,
+        Finite = 32,
+        Infinite = 64,
+        Tangent = 128,
+        Invalid = 256,
+    }
 }

@@ -6,7 +6,7 @@ using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 using Zalsatra.Core.Io;
 
-internal sealed class Importer : ImporterBase, IPointValidator
+internal sealed class Importer : TextFormatBase, IPointValidator
 {
     public GPathName SourcePath;
     private IDataWriter writer;
@@ -377,7 +377,7 @@ internal sealed class Importer : ImporterBase, IPointValidator
             {
                 if (!GPathCommonBase.IsDefined(AppHost.GetUserSettings().GetExportSettings().GetCoordsTemplatePath()))
                 {
-                    AppHost.GetUserSettings().GetExportSettings().SetCoordsTemplatePath(AppHost.GetCommands().GetDataDirectory().Combine(CacheDecoder.LookupString(1405708095)).Combine(CacheDecoder.LookupString(1405725596)).Combine(CacheDecoder.LookupString(1405689037)).Combine(new PathSegment(CacheDecoder.LookupString(1405719150))));
+                    AppHost.GetUserSettings().GetExportSettings().SetCoordsTemplatePath(AppHost.GetCommands().GetDataFolder().Combine(CacheDecoder.LookupString(1405708095)).Combine(CacheDecoder.LookupString(1405725596)).Combine(CacheDecoder.LookupString(1405689037)).Combine(new PathSegment(CacheDecoder.LookupString(1405719150))));
                 }
                 dialog.SetInitialPath(AppHost.GetUserSettings().GetExportSettings().GetCoordsTemplatePath());
             }
@@ -385,7 +385,7 @@ internal sealed class Importer : ImporterBase, IPointValidator
             {
                 if (!GPathCommonBase.IsDefined(AppHost.GetUserSettings().GetExportSettings().GetMeasTemplatePath()))
                 {
-                    AppHost.GetUserSettings().GetExportSettings().SetMeasTemplatePath(AppHost.GetCommands().GetDataDirectory().Combine(CacheDecoder.LookupString(1405708095)).Combine(CacheDecoder.LookupString(1405725596)).Combine(CacheDecoder.LookupString(1405689031)).Combine(new PathSegment(CacheDecoder.LookupString(1405719161))));
+                    AppHost.GetUserSettings().GetExportSettings().SetMeasTemplatePath(AppHost.GetCommands().GetDataFolder().Combine(CacheDecoder.LookupString(1405708095)).Combine(CacheDecoder.LookupString(1405725596)).Combine(CacheDecoder.LookupString(1405689031)).Combine(new PathSegment(CacheDecoder.LookupString(1405719161))));
                 }
                 dialog.SetInitialPath(AppHost.GetUserSettings().GetExportSettings().GetMeasTemplatePath());
             }
@@ -425,7 +425,7 @@ internal sealed class Importer : ImporterBase, IPointValidator
         // The template itself is never edited; all writing goes to this copy. File.Copy without an
         // overwrite flag throws when the target file already exists.
         File.Copy(SourcePath.GetFullPath(), view.GetLayout().GetTargetPath().GetFullPath());
-        this.writer = new TemplateWorkbook(view.GetLayout().GetTargetPath().GetFullPath());
+        this.writer = new ExcelSheetWriter(view.GetLayout().GetTargetPath().GetFullPath());
         this.editor = new EditorCommands(this.writer);
         this.context = this.LocateFields(view);
         if (this.context == null)

@@ -63,8 +63,8 @@ public sealed class CoordsExportPlugin : ExportPluginBase, IPointValidator
         if (_defaultColumns == null)
         {
             SourceInfo2 sourceInfo = new SourceInfo2();
-            sourceInfo.GetItems().Add(new DisplayFormat(ItemKind.Number, 8));
-            sourceInfo.GetItems().Add(new DisplayFormat(ItemKind.Code, 64));
+            sourceInfo.GetColumns().Add(new DisplayFormat(ItemKind.Number, 8));
+            sourceInfo.GetColumns().Add(new DisplayFormat(ItemKind.Code, 64));
             _defaultColumns = sourceInfo;
         }
         return _defaultColumns;

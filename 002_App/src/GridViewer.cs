@@ -872,7 +872,7 @@ public sealed class GridViewer : IDisposable
 
     public bool InvokeColumnHandler(GDataSourceCursor aCursor, double aPixelX)
     {
-        foreach (BrushFilter lPos in GetGridControl().GetLayout().ClickAreas)
+        foreach (BrushFilter lPos in GetGridControl().GetLayout().Sections)
         {
             // MaxScale is used as a width added to MinScale. The first matching area wins, even if
             // it has no handler.
@@ -935,7 +935,7 @@ public sealed class GridViewer : IDisposable
         if (GetDataSource().IsPolarOrOrthogonalOrLevelling())
         {
             (GetDataSource() as GDataSource_MeasData).ApplyHiddenFlags(aCursor);
-            EventBus.Publish(NotificationKind.DataSourceContentsChanged, GetDataSource());
+            EventBus.Raise(NotificationKind.DataSourceContentsChanged, GetDataSource());
         }
         return false;
     }
@@ -1033,7 +1033,7 @@ public sealed class GridViewer : IDisposable
                     return;
 
                 // Does a click happen somewhere in the buttons region?
-                if (lMousePosition.X <= this.GetGridControl().GetLayout().GetButtonsRight())
+                if (lMousePosition.X <= this.GetGridControl().GetLayout().GetWidth())
                 {
                     lSelectedIndex = lCursor.GetCursorIndex();
                     if (lSelectedIndex.IsWithin(lCursor.GetSource().CountItems(DataScope.All))) {

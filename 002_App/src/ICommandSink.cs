@@ -2,5 +2,5 @@ public interface ICommandSink {
     /// <summary>
     /// Receives one command at a time.
     /// </summary>
-    void HandleCommand(CommandSet.Command command);
+    void HandleCommand(DisplayState.DisplayStateFlag command);
 }

@@ -31,7 +31,7 @@ public static class SettingsManager
             return null;
         }
 
-        return GetStore().GetFilePath();
+        return GetStore().GetProjectPath();
     }
 
     public static PathName GetSettingsDirectory()
@@ -173,7 +173,7 @@ public static class SettingsManager
             Logger.WriteLog("Warning: " + resultAppSettingsFileName.FullPath() + " does not exist.", null);
             // When the settings file is missing, the copy installed next to the application is
             // used as a template before falling back to an empty file.
-            GPathName defaultAppSettingsFileName = AppHost.GetCommands().GetInstallDirectory().Combine(DefaultSettingsFile);
+            GPathName defaultAppSettingsFileName = AppHost.GetCommands().GetBaseFolder().Combine(DefaultSettingsFile);
             if (!File.Exists(defaultAppSettingsFileName.FullPath()))
             {
                 Logger.WriteLog("Warning: " + defaultAppSettingsFileName.FullPath() + " does not exist.", null);
@@ -240,11 +240,11 @@ public static class SettingsManager
     {
         // Every change notification is raised together, so any listener refreshes on any settings
         // change.
-        EventBus.Publish(NotificationKind.ConfigurationFileChanged, null);
-        EventBus.Publish(NotificationKind.ConfigurationChanged, null);
-        EventBus.Publish(NotificationKind.MetadataChanged, null);
-        EventBus.Publish(NotificationKind.DisplayFormatsChanged, null);
-        EventBus.Publish(NotificationKind.FontsChanged, null);
+        EventBus.Raise(NotificationKind.ConfigurationFileChanged, null);
+        EventBus.Raise(NotificationKind.ConfigurationChanged, null);
+        EventBus.Raise(NotificationKind.MetadataChanged, null);
+        EventBus.Raise(NotificationKind.DisplayFormatsChanged, null);
+        EventBus.Raise(NotificationKind.FontsChanged, null);
     }
 
     /// <summary>
@@ -305,7 +305,7 @@ public static class SettingsManager
             Logger.Log("Index is out of bounds.", index, null, Logger.LogOptions.None);
             return;
         }
-        ChangeSettingsPath(GetCachedItems()[index].GetPathName());
+        ChangeSettingsPath(GetCachedItems()[index].GetPath());
     }
 
     public static void DeleteSetting(string name)
@@ -326,7 +326,7 @@ public static class SettingsManager
     /// <returns></returns>
     public static string ReadValue(string attribute, string configOption)
     {
-        return GetStore().ReadAttribute(null, attribute, configOption);
+        return GetStore().ResolvePath(null, attribute, configOption);
     }
 
     public static bool WriteValue(string attribute, string configOption, string value)
@@ -350,7 +350,7 @@ public static class SettingsManager
             string tem = string.Format(configOptionPath, index);
             // The value must be read before it is overwritten, because the loop condition tests
             // the old value.
-            data = Services.ReadAttribute(null, tem, configOption);
+            data = Services.ResolvePath(null, tem, configOption);
             Services.TryFindFile(null, tem, configOption, null);
             index += 1;
         } while (!string.IsNullOrEmpty(data));

@@ -1211,19 +1211,4 @@ public sealed partial class LevelingCommand : DrawingElement
         InstrumentLevel = 5
     }
 
-    /// <summary>
-    /// Kind of a levelling line and the state of its closure.
-    /// </summary>
-    public enum LineStyle
-    {
-        None,
-        Observations,
-        Intersection,
-        HeightTransfer,
-        Closed,
-        Connected,
-        NotOk,
-        LNotOk,
-        XNotOk,
-    }
 }

@@ -125,7 +125,7 @@ internal sealed class LineFitCommand : ModelBase {
 		double sum = 0.0;
 		for (int i = 0; i < entries.Count(); i++) {
 			if (entries.GetAt(i).IsSelected) {
-				GPoint point = entries.GetAt(i).GetPoint();
+				GPoint point = entries.GetAt(i).Point();
 				// Perpendicular distance from a point to the line y − cy = m·(x − cx), i.e. |dy −
 				// m·dx| / √(1+m²). Only selected points count.
 				double distance = Math.Abs((double)point.GetCoordinateB() - model.CenterY() - model.Slope() * ((double)point.GetCoordinateA() - model.CenterX())) / Math.Sqrt(1.0 + MathUtil.Square(model.Slope()));
@@ -145,10 +145,10 @@ internal sealed class LineFitCommand : ModelBase {
 			if (entries.GetAt(i).IsSelected) {
 				for (int j = i + 1; j < entries.Count(); j++) {
 					if (entries.GetAt(j).IsSelected) {
-						GDistance distance = GeometryOps.Distance((IFullPointRecord)entries.GetAt(i).GetPoint(), (IFullPointRecord)entries.GetAt(j).GetPoint());
+						GDistance distance = GeometryOps.Distance((IFullPointRecord)entries.GetAt(i).Point(), (IFullPointRecord)entries.GetAt(j).Point());
 						if (!longest.IsReady() || (double)distance > (double)longest) {
-							first = entries.GetAt(i).GetPoint();
-							second = entries.GetAt(j).GetPoint();
+							first = entries.GetAt(i).Point();
+							second = entries.GetAt(j).Point();
 							longest = distance;
 						}
 					}
@@ -178,7 +178,7 @@ internal sealed class LineFitCommand : ModelBase {
 			lineEnd.SetYValue((second.GetXValue() - model.CenterX()) * model.Slope() + model.CenterY());
 			for (int i = 0; i < entries.Count(); i++) {
 				if (entries.GetAt(i).IsSelected) {
-					if (!GeometryOps.ProjectPointOnLine(this, lineStart, lineEnd, entries.GetAt(i).GetPoint(), out GPoint projected, out GDistance distance, CalcOptions.InfiniteLine)) {
+					if (!GeometryOps.ProjectPointOnLine(this, lineStart, lineEnd, entries.GetAt(i).Point(), out GPoint projected, out GDistance distance, CalcOptions.InfiniteLine)) {
 						return false;
 					}
 					// The segment is stretched to the outermost projections along the dominant
@@ -198,7 +198,7 @@ internal sealed class LineFitCommand : ModelBase {
 			lineEnd.SetXValue((second.GetYValue() - model.CenterY()) / model.Slope() + model.CenterX());
 			for (int i = 0; i < entries.Count(); i++) {
 				if (entries.GetAt(i).IsSelected) {
-					if (!GeometryOps.ProjectPointOnLine(this, lineStart, lineEnd, entries.GetAt(i).GetPoint(), out GPoint projected, out GDistance distance, CalcOptions.InfiniteLine)) {
+					if (!GeometryOps.ProjectPointOnLine(this, lineStart, lineEnd, entries.GetAt(i).Point(), out GPoint projected, out GDistance distance, CalcOptions.InfiniteLine)) {
 						return false;
 					}
 					if (segment.Start() == null || projected.GetYValue() < segment.Start().GetYValue()) {
@@ -222,7 +222,7 @@ internal sealed class LineFitCommand : ModelBase {
 		// Every entry is projected, selected or not, so the projected-point table and the drawing
 		// can include unselected entries when IsEnabled2() is true.
 		for (int i = 0; i < entries.Count(); i++) {
-			if (!GeometryOps.ProjectPointOnLine(this, segment.Start(), segment.End(), entries.GetAt(i).GetPoint(), out GPoint projected, out GDistance distance, CalcOptions.InfiniteLine)) {
+			if (!GeometryOps.ProjectPointOnLine(this, segment.Start(), segment.End(), entries.GetAt(i).Point(), out GPoint projected, out GDistance distance, CalcOptions.InfiniteLine)) {
 				return false;
 			}
 			entries.GetAt(i).SetProjectedPoint(projected);
@@ -258,8 +258,8 @@ internal sealed class LineFitCommand : ModelBase {
 			if (entries.GetAt(i).IsSelected) {
 				// The centroid is built incrementally as the sum of x/count. The line passes
 				// through it, so the model offset stays 0.
-				State.Segment.Model().SetCenterX(State.Segment.Model().CenterX() + (entries.GetAt(i).GetPoint().GetXValue() / count));
-				State.Segment.Model().SetCenterY(State.Segment.Model().CenterY() + (entries.GetAt(i).GetPoint().GetYValue() / count));
+				State.Segment.Model().SetCenterX(State.Segment.Model().CenterX() + (entries.GetAt(i).Point().GetXValue() / count));
+				State.Segment.Model().SetCenterY(State.Segment.Model().CenterY() + (entries.GetAt(i).Point().GetYValue() / count));
 			}
 		}
 		double sumXX = 0.0;
@@ -269,8 +269,8 @@ internal sealed class LineFitCommand : ModelBase {
 			if (entries.GetAt(i).IsSelected) {
 				// Deviations are centred on the centroid before the second moments are summed, so
 				// the slope depends only on the point spread.
-				double dx = entries.GetAt(i).GetPoint().GetXValue() - State.Segment.Model().CenterX();
-				double dy = entries.GetAt(i).GetPoint().GetYValue() - State.Segment.Model().CenterY();
+				double dx = entries.GetAt(i).Point().GetXValue() - State.Segment.Model().CenterX();
+				double dy = entries.GetAt(i).Point().GetYValue() - State.Segment.Model().CenterY();
 				sumXX = sumXX + (dx * dx);
 				sumYY = sumYY + (dy * dy);
 				sumXY = sumXY + (dx * dy);
@@ -337,7 +337,7 @@ internal sealed class LineFitCommand : ModelBase {
 		GetReference().WriteRecords(ActionMode.Append);
 		for (int i = 0; i < entries.Count(); i++) {
 			if (entries.GetAt(i).IsSelected) {
-				GetReference().AddMeasurement((IFullPointRecord)entries.GetAt(i).GetPoint(), SurveyTable.UpdateMode.None);
+				GetReference().AddMeasurement((IFullPointRecord)entries.GetAt(i).Point(), SurveyTable.UpdateMode.None);
 				if (segment.Model().IsActive()) {
 					// Column 3 is TableColumn.Distance. It is filled only when a line exists.
 					GetReference().SetValue(3, entries.GetAt(i).GetDeviation());
@@ -399,9 +399,9 @@ internal sealed class LineFitCommand : ModelBase {
 			// BeginSelection is called for every entry, but EndSelection only once after the loop.
 			ViewerCommands.BeginSelection();
 			if (entries.GetAt(i).IsSelected || IsEnabled2()) {
-				ViewerCommands.AddPoint(entries.GetAt(i).GetPoint(), ViewerCommands.LabelAlignment.Pri_Frame, ViewerCommands.LabelPlacement.LineStyle_Solid);
+				ViewerCommands.AddPoint(entries.GetAt(i).Point(), ViewerCommands.LabelAlignment.Pri_Frame, ViewerCommands.LabelPlacement.LineStyle_Solid);
 				ViewerCommands.AddPoint(entries.GetAt(i).GetProjectedPoint(), ViewerCommands.LabelAlignment.Pri_Line, ViewerCommands.LabelPlacement.LineStyle_Solid);
-				ViewerCommands.AddLine((IFullPointRecord)entries.GetAt(i).GetPoint(), (IFullPointRecord)entries.GetAt(i).GetProjectedPoint(), ViewerCommands.LabelAlignment.Pri_Line, ViewerCommands.LabelPlacement.LineStyle_Dash);
+				ViewerCommands.AddLine((IFullPointRecord)entries.GetAt(i).Point(), (IFullPointRecord)entries.GetAt(i).GetProjectedPoint(), ViewerCommands.LabelAlignment.Pri_Line, ViewerCommands.LabelPlacement.LineStyle_Dash);
 			}
 		}
 		ViewerCommands.EndSelection();

@@ -117,4 +117,14 @@ public sealed partial class MeasureErrorState : PointRecord5
         SetBaseDistance(default(GDistance));
         SetSlopeDistance(default(GDistance));
     }
+
+    /// <summary>
+    /// How an observation was obtained: DistanceDerived marks a direction computed from distances.
+    /// </summary>
+    [System.Flags]
+    public enum MeasureMode
+    {
+        None = 0,
+        DistanceDerived = 1,
+    }
 }

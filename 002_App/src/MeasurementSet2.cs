@@ -41,13 +41,13 @@ public sealed class MeasurementSet2
             GetAngleTrack().SetIsValid(true);
         }
 
-        if (measData.IsHzDirectionPresent())
+        if (measData.HasHzAngle())
         {
             GetHeightTrack().SetHeading((double)measData.GetHzDirection());
             GetHeightTrack().SetIsValid(true);
         }
 
-        if (measData.IsVDirectionPresent())
+        if (measData.HasZAngle())
         {
             GetDistanceTrack().SetHeading((double)measData.GetVDirection());
             GetDistanceTrack().SetIsValid(true);
@@ -55,7 +55,7 @@ public sealed class MeasurementSet2
 
         if (measData.IsSlopePresent())
         {
-            GetCoordinateTrack().SetHeading((double)measData.GetSlope());
+            GetCoordinateTrack().SetHeading((double)measData.GetSlopeDistance());
             GetCoordinateTrack().SetIsValid(true);
         }
     }

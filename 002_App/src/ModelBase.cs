@@ -80,19 +80,17 @@ public abstract class ModelBase : DrawingElement
         }
 
         /// <summary>
-        /// The entered point (the same as Point()).
+        /// The point computed for the entry: its projection on the fitted figure (Point() is the
+        /// entered one).
         /// </summary>
         public GPoint GetPoint()
         {
-            return Point();
+            return point2;
         }
 
-        /// <summary>
-        /// The point computed for the entry: its projection on the fitted figure.
-        /// </summary>
         public GPoint GetProjectedPoint()
         {
-            return point2;
+            return GetPoint();
         }
 
         public void SetProjectedPoint(GPoint value)

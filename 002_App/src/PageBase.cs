@@ -18,7 +18,7 @@ using Zalsatra.Core.Io;
 /// overrides under its own names; the region "the page's life" runs them in their order: load,
 /// messages, confirmation (save, then finish), release.
 /// </summary>
-public abstract class PageBase : ComponentBase
+public abstract partial class PageBase : ComponentBase
 {
     /// <summary>
     /// The state of one control.

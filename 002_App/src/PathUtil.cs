@@ -168,7 +168,7 @@ public static partial class PathUtil
     /// </summary>
     public static string ChangeExtension(GPathName file, FileExtension data)
     {
-        return Path.ChangeExtension(file.aojy(), data.plw());
+        return Path.ChangeExtension(file.aojy(), data.GetPath());
     }
 
     /// <summary>
@@ -224,7 +224,7 @@ public static partial class PathUtil
         }
 
         PathName fileFolder = file.aoke();
-        PathSegment fileName = new PathSegment(file.GetFileName());
+        PathSegment fileName = new PathSegment(file.GetFileNameOnly());
 
         string fileDrive, fileDir;
         string baseDrive, baseDir;

@@ -213,7 +213,7 @@ public sealed partial class PointCodeTable
         FileHandle reader = new FileHandle(codeTableFileName);
         try
         {
-            if (!reader.xgs(FileAccess.Read, FileMode.Open, FileHandle.LogWriterMode.Exclusive))
+            if (!reader.Open(FileAccess.Read, FileMode.Open, FileHandle.LogWriterMode.Exclusive))
             {
                 AppHost.ShowErrorForPath(
                     LogLevel3.Critical,
@@ -230,16 +230,16 @@ public sealed partial class PointCodeTable
             int iLine = 0;
             // Line numbers count every line read, including blank and comment lines, so the
             // reported number matches the file.
-            while ((line = (ColumnDescriptor)reader.xgx()) != null)
+            while ((line = (ColumnDescriptor)reader.ReadLine()) != null)
             {
                 iLine++;
-                if (line.zwz() || line.zxd(1) == (ColumnDescriptor)CacheDecoder.LookupString(1405712768))
+                if (line.IsEmpty() || line.Left(1) == (ColumnDescriptor)CacheDecoder.LookupString(1405712768))
                 {
                     // Empty string or comment: continue;
                 }
                 else
                 {
-                    if (!line.zxp('='))
+                    if (!line.Contains('='))
                     {
                         AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString139(), iLine.ToString(), null, MessageOptions.None);
                         // The first line without '=' stops reading; entries read before it stay
@@ -248,10 +248,10 @@ public sealed partial class PointCodeTable
                     }
                     else
                     {
-                        // Only the key is passed through zxx; the text after '=' is stored as it
+                        // Only the key is trimmed; the text after '=' is stored as it
                         // stands.
-                        itemName = line.zxw(0, '=').zxx();
-                        ColumnDescriptor itemText = line.zxw(1, '=');
+                        itemName = line.FieldAt(0, '=').Trim();
+                        ColumnDescriptor itemText = line.FieldAt(1, '=');
 
                         KeyValueItem item = new KeyValueItem();
                         item.SetKey((string)itemName);
@@ -260,18 +260,18 @@ public sealed partial class PointCodeTable
                         // Special keys are taken out of the list: one key is skipped entirely, two
                         // keys give the default entry, others give the prefix and separator
                         // entries. Any other key is added as a normal code, duplicates included.
-                        if (!itemName.zxb((ColumnDescriptor)CacheDecoder.LookupString(1405686222)))
+                        if (!itemName.EqualsIgnoreCase((ColumnDescriptor)CacheDecoder.LookupString(1405686222)))
                         {
-                            if (itemName.zxb((ColumnDescriptor)CacheDecoder.LookupString(1405686211))
-                                | itemName.zxb((ColumnDescriptor)CacheDecoder.LookupString(1405686225)))
+                            if (itemName.EqualsIgnoreCase((ColumnDescriptor)CacheDecoder.LookupString(1405686211))
+                                | itemName.EqualsIgnoreCase((ColumnDescriptor)CacheDecoder.LookupString(1405686225)))
                             {
                                 SetDefaultEntry(entry);
                             }
-                            else if (itemName.zxb((ColumnDescriptor)CacheDecoder.LookupString(1405686048)))
+                            else if (itemName.EqualsIgnoreCase((ColumnDescriptor)CacheDecoder.LookupString(1405686048)))
                             {
                                 SetPrefixEntry(entry);
                             }
-                            else if (itemName.zxb((ColumnDescriptor)CacheDecoder.LookupString(1405686069)))
+                            else if (itemName.EqualsIgnoreCase((ColumnDescriptor)CacheDecoder.LookupString(1405686069)))
                             {
                                 SetSeparatorEntry(entry);
                             }
@@ -284,7 +284,7 @@ public sealed partial class PointCodeTable
                 }
             }
 
-            reader.xgt();
+            reader.Close();
         }
         finally
         {
@@ -395,11 +395,11 @@ public sealed partial class PointCodeTable
         string noLabel = string.Empty;
         // Text after the first '|' is a label kept apart from decoding and appended at the end;
         // only the part before '|' is looked up.
-        int iBarIndex = source.zxr('|', ColumnDescriptor.bqm.First);
+        int iBarIndex = source.IndexOfChar('|', ColumnDescriptor.SearchDirection.Forward);
         if (iBarIndex >= 0)
         {
-            noLabel = string.Format(CacheDecoder.LookupString(1405686022), source.zxl(iBarIndex + 1, -1));
-            source = (ColumnDescriptor)source.zwv().Substring(0, iBarIndex);
+            noLabel = string.Format(CacheDecoder.LookupString(1405686022), source.Substring(iBarIndex + 1, -1));
+            source = (ColumnDescriptor)source.GetValue().Substring(0, iBarIndex);
         }
 
         // With no active table the code is returned unchanged except for the trimming and the
@@ -418,9 +418,9 @@ public sealed partial class PointCodeTable
             return result;
         }
 
-        // This branch handles a source that zwy rejects: the prefix entry with the label is
+        // This branch handles a source that has no value: the prefix entry with the label is
         // returned, or the label alone.
-        if (!source.zwy())
+        if (!source.HasValue())
         {
             if (GetPrefixEntry() != null)
             {
@@ -437,13 +437,13 @@ public sealed partial class PointCodeTable
         result = string.Empty;
 
         // Split all parts from code
-        int len = source.zxv(GetSeparator());
+        int len = source.CountFields(GetSeparator());
         for (int i = 0; i < len; i++)
         {
             string found = null;
             // Each part is read by index, so the separator string is split again for every part,
             // and each part is matched against the table from the start.
-            string code2 = (string)source.zxw(i, GetSeparator());
+            string code2 = (string)source.FieldAt(i, GetSeparator());
             int n;
             for (n = 0; n < GetEntryCount(); n++)
             {

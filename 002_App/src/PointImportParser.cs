@@ -166,7 +166,7 @@ public sealed class PointImportParser : FieldParserBase, IRepository
     private GPntId nextPointId = new GPntId(1);
 
     /// <summary>
-    /// The layout is analysed once per import and stored in state, which AfterInputRow then relies
+    /// The layout is analysed once per import and stored in state, which ParseLine then relies
     /// on. Because analysis reads the file, the reader is rewound so the import starts from the
     /// first row.
     /// </summary>
@@ -194,7 +194,7 @@ public sealed class PointImportParser : FieldParserBase, IRepository
         return MeasurementImporter2.ImportStatus.GoToRowAndError;
     }
 
-    public override MeasurementImporter2.ImportStatus AfterInputRow(string rowContent, DocumentState document)
+    public override MeasurementImporter2.ImportStatus ParseLine(string rowContent, DocumentState document)
     {
         // Blank rows are skipped silently and do not count as errors.
         if (string.IsNullOrWhiteSpace(rowContent))

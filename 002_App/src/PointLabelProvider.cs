@@ -3,7 +3,7 @@ using System.Text;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 
-public sealed class PointLabelProvider : PointExportBase, IPointValidator
+public sealed class PointLabelProvider : TextFormatBase, IPointValidator
 {
 	private static FilterBuilder filterBuilder;
 

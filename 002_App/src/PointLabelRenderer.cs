@@ -2,7 +2,7 @@ using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 using System;
 
-public sealed class PointLabelRenderer : ExportProgram, IPointValidator
+public sealed class PointLabelRenderer : TextFormatBase, IPointValidator
 {
     private static FilterBuilder filterBuilder;
     private static SourceInfo2 columns;
@@ -89,7 +89,7 @@ public sealed class PointLabelRenderer : ExportProgram, IPointValidator
             point.SetZValue(0.0);
         }
         string id = GetRule().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Plain);
-        Pad(ref id, 10, ExportProgram.PadMode.Left);
+        Pad(ref id, 10, TextFormatBase.PadMode.Left);
         string result = string.Format(string.Format(this.lineFormat, new object[]
         {
             this.lineNumber,
@@ -120,7 +120,7 @@ public sealed class PointLabelRenderer : ExportProgram, IPointValidator
                 this.lineNumber = 11;
                 string text = context.GetLayout().GetProject().GetInfo().GetName().ToUpper();
                 // The upper-cased project name is padded to 10 characters on the right.
-                Pad(ref text, 10, ExportProgram.PadMode.Right);
+                Pad(ref text, 10, TextFormatBase.PadMode.Right);
                 line = string.Format(CacheDecoder.LookupString(1405721566), this.lineNumber, text);
                 this.lineNumber = 22;
                 return true;

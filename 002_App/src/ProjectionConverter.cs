@@ -645,7 +645,7 @@ public sealed class ProjectionConverter : IGeometryResolver
     {
         return this.TransformForward(l, out m);
     }
-    public bool TryGetInverseGeometry(IPointGeometryView l, out GPntGeometry m)
+    public bool TryGetGeometryAlt(IPointGeometryView l, out GPntGeometry m)
     {
         return this.TransformInverse(l, out m);
     }

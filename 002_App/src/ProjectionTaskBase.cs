@@ -119,10 +119,10 @@ public class ProjectionTaskBase : DrawingElement
             return false;
         }
         int count = 0;
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorOptions.None, null);
-        while (cursor.MoveNext())
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
+        while (cursor.SkipForward())
         {
-            GPoint point = cursor.GetGDataObject() as GPoint;
+            GPoint point = cursor.GetFullRecord() as GPoint;
             if (point == null)
             {
                 continue;

@@ -83,7 +83,7 @@ public sealed class RegistryStore : IProjectFileService
     /// <summary>
     /// A blank fileName reads the project file itself.
     /// </summary>
-    public string ReadValue(string fileName, string key, string section)
+    public string ResolvePath(string fileName, string key, string section)
     {
         GPathName filePath = this.GetProjectPath();
         if (!string.IsNullOrWhiteSpace(fileName))

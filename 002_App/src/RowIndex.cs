@@ -1,13 +1,21 @@
 /// <summary>
 /// One-based row number of a sheet or grid cell, the row counterpart of IntValue (the column).
+/// The default value is unset (IsValid false): a whole column rather than one cell.
 /// </summary>
 public struct RowIndex
 {
 	private int value;
+	private bool hasValue;
 
 	public RowIndex(int value)
 	{
 		this.value = value;
+		this.hasValue = true;
+	}
+
+	public bool IsValid()
+	{
+		return this.hasValue;
 	}
 
 	public static implicit operator RowIndex(int value)

@@ -20,7 +20,7 @@ public abstract class SelectableControlBase
 
 	public abstract void SetSelectedItem(object item);
 
-	public abstract IList GetItems();
+	public abstract IList GetSelectedItems();
 
 	protected SelectableControlBase()
 	{

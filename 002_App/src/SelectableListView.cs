@@ -52,7 +52,7 @@ public sealed class SelectableListView : SelectableControlBase, IListControlHost
 		listView.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, handler);
 	}
 
-	public override void AddButtonClick(System.Windows.RoutedEventHandler handler)
+	public void AddButtonClick(System.Windows.RoutedEventHandler handler)
 	{
 		listView.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, handler);
 	}

@@ -95,7 +95,7 @@ public class ShellWindow : IDisplayNamed
     public void RequestClose()
     {
         // ablw runs before either branch, for attached and detached shells alike.
-        EventBus.ablw(this);
+        EventBus.Unsubscribe(this);
         if (this.IsAttached())
         {
             PrinterHelper.xxu(this.GetSettings());

@@ -826,4 +826,20 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		M0Reduced = 8,
 		M0Mark = 9,
 	}
+
+	/// <summary>
+	/// Options of a station: which points it takes in, how it is used and whether it is computed now.
+	/// </summary>
+	[System.Flags]
+	public enum FeatureFlag
+	{
+		None = 0,
+		IncludeUnknownPoints = 1 << 0,
+		FixedCoordinates = 1 << 1,
+		HeightOnly = 1 << 2,
+		SplitUsage = 1 << 3,
+		Deferred = 1 << 4,
+		Suspended = 1 << 5,
+		MODIFY = 1 << 6,
+	}
 } // public sealed partial class StationAdjustment

@@ -86,7 +86,7 @@ internal static class StringExtensions
     // single-character text such as "x" with 'x' becomes empty.
     if (text.StartsWith(Sign))
     {
-      TextUtil.ghy(result, text, 1);
+      TextUtil.AppendTail(result, text, 1);
       if (text.EndsWith(Sign))
       {
         result.Remove(result.Length - 1, 1);

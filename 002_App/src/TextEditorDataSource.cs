@@ -85,7 +85,7 @@ public class TextEditorDataSource : GDataSource
     #region GDataSource members
 
 
-    public override int __n8e909fb0589f921eabef796d(DataScope q = DataScope.All)
+    public override int CountItems(DataScope q = DataScope.All)
     {
         try
         {
@@ -196,7 +196,7 @@ public class TextEditorDataSource : GDataSource
 
     public override int GetKind()
     {
-        return __n8e909fb0589f921eabef796d(DataScope.Selected);
+        return CountItems(DataScope.Selected);
     }
 
 

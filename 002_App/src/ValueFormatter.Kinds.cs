@@ -17,6 +17,19 @@ public sealed partial class ValueFormatter
         Number = Signs | Decimal,
         AngleMarks = 1 << 2
     }
+
+    /// <summary>
+    /// What a date text holds (ParseDateTimeText): a date, a time, or both read in the invariant
+    /// way (date and time joined).
+    /// </summary>
+    [Flags]
+    public enum DateTimeOptions
+    {
+        None = 0,
+        Date = 1 << 0,
+        Time = 1 << 1,
+        Invariant = Date | Time
+    }
 }
 
 /// <summary>

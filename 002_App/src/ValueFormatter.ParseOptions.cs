@@ -41,6 +41,7 @@ public sealed partial class ValueFormatter
         AllFields = 1L << 27,
         AllPrefixes = 1L << 28,
         Both = 1L << 29,
+        Scr = 1L << 30,
 
         // combinations
         Silent = DoNotWarn | DoNotWarnEmpty,
@@ -84,6 +85,11 @@ public sealed partial class ValueFormatter
         All = AllowAll,
         Any = AllowAll,
         AnyFormat = AllowAll,
-        AnyPoint = AllowAll
+        AnyPoint = AllowAll,
+        Unspecified = None,
+        NonNegative = Positive,
+        AnyUnit = AllowUnits,
+        PointIdentity = PointId,
+        Prefix = NormalizePrefix
     }
 }

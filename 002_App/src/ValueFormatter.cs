@@ -885,11 +885,11 @@ public sealed partial class ValueFormatter : IDisposable
 
     public string Format(GVolume value) { return Format(value, this.formatter); }
 
-    public static string Format(IPointRecord2 value, MeasurementSettings settings)
+    public static string Format(GPntCode value, MeasurementSettings settings)
     {
         if (value == null) { return string.Empty; }
 
-        if (value.IsValid() == false)
+        if (GPntCode.IsDefined(value) == false)
         {
             return string.Empty;
         }
@@ -897,15 +897,15 @@ public sealed partial class ValueFormatter : IDisposable
         if (settings.IsStrict == true)
         {
             // In strict mode the display text is replaced by its code-table entry.
-            return GetCodeTables().ResolveCode(TableKind.CodeTable, value.GetDisplayText().ToString());
+            return GetCodeTables().ResolveCode(TableKind.CodeTable, value.GetText().ToString());
         }
         else
         {
-            return value.GetDisplayText().ToString();
+            return value.GetText().ToString();
         }
     }
 
-    public string Format(IPointRecord2 value) { return Format(value, this.formatter); }
+    public string Format(GPntCode value) { return Format(value, this.formatter); }
 
     public static string Format(GPntType value, MeasurementSettings settings)
     {

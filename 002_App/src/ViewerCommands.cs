@@ -478,7 +478,7 @@ public static partial class ViewerCommands
             if (!IsViewerOpen())
             {
                 window = new MainWindow2();
-                EventBus.Publish(NotificationKind.CheckGraphicsWindowChanged, null);
+                EventBus.Raise(NotificationKind.CheckGraphicsWindowChanged, null);
             }
             window.SetTitle(GetTitle());
             window.Show();
@@ -486,7 +486,7 @@ public static partial class ViewerCommands
         else if (IsViewerOpen())
         {
             window.Close();
-            EventBus.Publish(NotificationKind.CheckGraphicsWindowChanged, null);
+            EventBus.Raise(NotificationKind.CheckGraphicsWindowChanged, null);
         }
         return true;
     }
@@ -498,7 +498,7 @@ public static partial class ViewerCommands
     public static void ClearViewer()
     {
         window = null;
-        EventBus.Publish(NotificationKind.CheckGraphicsWindowChanged, null);
+        EventBus.Raise(NotificationKind.CheckGraphicsWindowChanged, null);
     }
     #endregion
 

@@ -20,7 +20,7 @@ public static partial class ViewerLauncher
     {
         using (new ExecutionScope())
         {
-            GPathName viewerPath = AppHost.GetCommands().GetProgramFolder().Combine(new PathSegment(CacheDecoder.LookupString(1405684701)));
+            GPathName viewerPath = AppHost.GetCommands().GetBaseFolder().Combine(new PathSegment(CacheDecoder.LookupString(1405684701)));
             StringBuilder arguments = new StringBuilder(CacheDecoder.LookupString(1405684520));
             // Each value is appended directly after its option text and then closed with a quote.
             // A value that contains a quote breaks the argument list.

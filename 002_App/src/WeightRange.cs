@@ -6,10 +6,10 @@ public sealed partial class WeightRange
 	private BoundKind m_start_mode;
 	private int m_end = 0;
 	private BoundKind m_end_mode;
-	private GWeight m_start_weight = null;
-	private GWeight m_start_slidePrec = null;
-	private GWeight m_end_weight = null;
-	private GWeight m_end_slidePrec = null;
+	private GWeight m_start_weight;
+	private GWeight m_start_slidePrec;
+	private GWeight m_end_weight;
+	private GWeight m_end_slidePrec;
 
 	public WeightRange()
 	{

@@ -359,9 +359,9 @@ public sealed class ConfigEntry2
 
   private readonly string label;
 
-  private readonly Severity level;
+  private readonly MessageTypes.Severity level;
 
-  public ConfigEntry2(MeasurementImporter2.ImportStatus kind, string label, Severity level = Severity.Error)
+  public ConfigEntry2(MeasurementImporter2.ImportStatus kind, string label, MessageTypes.Severity level = MessageTypes.Severity.Error)
   {
     this.kind = kind;
     this.label = label;
@@ -378,7 +378,7 @@ public sealed class ConfigEntry2
     return label;
   }
 
-  public Severity GetLevel()
+  public MessageTypes.Severity GetLevel()
   {
     return level;
   }
@@ -613,45 +613,6 @@ internal sealed class InvalidInputException : ArgumentException
   public InvalidInputException(string message)
     : base(message)
   {
-  }
-}
-
-public sealed class PathName : Zalsatra.Core.Io.GPathCommonBase
-{
-  public PathName()
-  {
-  }
-
-  /// <summary>
-  /// A null path leaves the name unset. Any other path is stored with a trailing separator so later
-  /// joins treat it as a directory.
-  /// </summary>
-  public PathName(string path)
-    : this()
-  {
-    if (path != null)
-    {
-      aojz(PathUtil.EnsureTrailingSeparator(path));
-    }
-  }
-
-  public PathName Combine(string path)
-  {
-    // The joined part is also given a trailing separator, so the result stays a directory name.
-    return new PathName(PathUtil.JoinPaths(aojy(), PathUtil.EnsureTrailingSeparator(path)));
-  }
-
-  public PathName Combine(ResourcePath path)
-  {
-    return new PathName(PathUtil.JoinPaths(aojy(), path.aojy()));
-  }
-
-  /// <summary>
-  /// Joining a segment produces a GPathName rather than a PathName.
-  /// </summary>
-  public GPathName Combine(PathSegment segment)
-  {
-    return new GPathName(PathUtil.JoinPaths(aojy(), segment.aojy()));
   }
 }
 

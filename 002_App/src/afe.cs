@@ -140,7 +140,7 @@ internal sealed class PositionSolver : ModelBase
         {
             // Deviation is stored for every entry, including disabled ones, but only enabled
             // points add to the sum of squares.
-            entries.GetEntry(i).SetDistance(GeometryOps.Distance((IFullPointRecord)entries.GetEntry(i).Point(), (IFullPointRecord)entries.GetEntry(i).GetProjectedPoint()));
+            entries.GetEntry(i).SetDistance(GeometryOps.Distance((IFullPointRecord)entries.GetEntry(i).Point(), (IFullPointRecord)entries.GetEntry(i).GetPoint()));
             if (entries.GetEntry(i).AllVisible)
                 state.SetResidualSum(state.GetResidualSum() + MathUtil.Square((double)entries.GetEntry(i).GetDistance()));
         }
@@ -464,7 +464,7 @@ internal sealed class PositionSolver : ModelBase
                 // Projected list also includes disabled points when IsEnabled2 holds.
                 if ((entries.GetEntry(i).AllVisible || IsEnabled2()))
                 {
-                    GetReference().AddMeasurement((IFullPointRecord)entries.GetEntry(i).GetProjectedPoint(), SurveyTable.UpdateMode.None);
+                    GetReference().AddMeasurement((IFullPointRecord)entries.GetEntry(i).GetPoint(), SurveyTable.UpdateMode.None);
                     if (state.GetSolution().IsFlagged())
                         GetReference().SetValue(3, entries.GetEntry(i).GetDistance());
                     GetReference().FlushRecords(null);

@@ -56,13 +56,13 @@ public abstract class DataSourceViewModel : DataSourceView
 		this.SetDataSource( source );
 
 		// Posluchač událostí.
-		EventBus.ablv( bsh.DataSourceContentsChanged, this, this.GetDataSource(), OnContentsChanged );
-		EventBus.ablv( bsh.DataSourceSelectionChanged, this, this.GetDataSource(), ( object sender, ChangeArgs args ) =>
+		EventBus.Subscribe( NotificationKind.DataSourceContentsChanged, this, this.GetDataSource(), OnContentsChanged, 0 );
+		EventBus.Subscribe( NotificationKind.DataSourceSelectionChanged, this, this.GetDataSource(), ( object sender, ChangeArgs args ) =>
 		{
 			this.RefreshStatus();
-		} );
-		EventBus.ablv( bsh.ConfigurationChanged, this, this.GetDataSource(), OnContentsChanged );
-		EventBus.ablv( bsh.CodeTableChanged, this, this.GetDataSource(), OnContentsChanged );
+		}, 0 );
+		EventBus.Subscribe( NotificationKind.ConfigurationChanged, this, this.GetDataSource(), OnContentsChanged, 0 );
+		EventBus.Subscribe( NotificationKind.CodeTableChanged, this, this.GetDataSource(), OnContentsChanged, 0 );
 
 		// The filter is created last; until this line, GetSelectionModel returns null.
 		this.SetSelectionModel( new DataTypeFilter( source.GetContentsDescriptor() ) );

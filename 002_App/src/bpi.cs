@@ -692,8 +692,8 @@ public sealed class FormulaEvaluator : IFilterable
     }
     public double EvaluateWithLocation( string l, LocationInfo  m )
     {	ClearVariables();
-	    m_Evaluator.variables.Add( VariableNames.CoordB2, m.GetName().ToString() );
-	    m_Evaluator.variables.Add( VariableNames.Measure3, FormatValue((double) m.GetValue() ) );
+	    m_Evaluator.variables.Add( VariableNames.CoordB2, m.GetIndex().ToString() );
+	    m_Evaluator.variables.Add( VariableNames.Measure3, FormatValue((double) m.GetDistance() ) );
 	    return m_Evaluator.Evaluate( l, true );
     }
 }

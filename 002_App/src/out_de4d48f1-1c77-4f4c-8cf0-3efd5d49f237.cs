@@ -1348,7 +1348,7 @@ public sealed class ExtensionModuleList : List<LabelBuilder>
         mi.GetBuilder().Add(m);
         ClosureSessionContext e = new ClosureSessionContext();
         e.SetSession(m);
-        EventBus.Publish(NotificationKind.ExtensionModuleOpened, e, null);
+        EventBus.Raise(NotificationKind.ExtensionModuleOpened, e, null);
     }
 
     public void CloseModule(IDisplayNamed m)
@@ -1366,7 +1366,7 @@ public sealed class ExtensionModuleList : List<LabelBuilder>
         mi.GetBuilder().Remove(m);
         ClosureSessionContext e = new ClosureSessionContext();
         e.SetSession(m);
-        EventBus.Publish(NotificationKind.ExtensionModuleClosed, e, null);
+        EventBus.Raise(NotificationKind.ExtensionModuleClosed, e, null);
         if (mi.GetBuilder().Count == 0)
         {
             Remove(mi);

@@ -210,7 +210,7 @@ namespace App.Views
             SetItemEnabled(ControlIds.OkButton, false);
         }
 
-        internal override ResultCode ApplyChanges(BuildNode node)
+        internal override ResultCode ValidateState(BuildNode node)
         {
             // Nothing is stored, announced or recorded unless the calculator is ready, yet the
             // dialog still reports Completed, so it closes in either case.

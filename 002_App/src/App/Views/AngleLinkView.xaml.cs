@@ -63,7 +63,7 @@ namespace App.Views
             return sBindings;
         }
 
-        internal override void OnNavigate(BuildNode args)
+        internal override void HandleEvent(BuildNode args)
         {
             // The event kinds are tested one after another, not with else-if. Every test compares
             // the same GetEventKind value, so at most one branch runs.
@@ -97,7 +97,7 @@ namespace App.Views
             return true;
         }
 
-        internal override bool OnFinish(BuildNode args)
+        internal override bool ApplyOk(BuildNode args)
         {
             // The link set is applied first. The selection is cleared even if applying returns
             // false, and the result of applying is still returned.

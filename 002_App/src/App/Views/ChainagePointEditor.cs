@@ -124,7 +124,7 @@ namespace App.Views
             return true;
         }
 
-        internal override bool RefreshView(BuildNode target)
+        internal override bool ValidateAndRefresh(BuildNode target)
         {
             // Nothing is recorded until an alignment is ready; the warning replaces any table
             // output.

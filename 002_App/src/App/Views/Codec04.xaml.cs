@@ -32,7 +32,7 @@ namespace App.Views
             new CommandDescriptor(Controls2.SecondControlBinding, ResourceStrings6.SecondOptionLabel(), ToolTipHelper.BindingMode.None)
         }).WithSlot(Controls2.PolarSlot, ResourceStrings6.PolarSourceLabel()).WithSlot(Controls2.CoordinatesSlot, ResourceStrings6.CoordinatesSourceLabel());
 
-        public override string DisplayName => displayName;
+        public override string DisplayName() => displayName;
 
         public override string Description => description;
 
@@ -45,7 +45,7 @@ namespace App.Views
             return true;
         }
 
-        public override BindingSet Columns => columns;
+        public override BindingSet Columns() => columns;
 
         public override void EnsureDefaults()
         {

@@ -43,7 +43,7 @@ namespace App.Views
             new CommandDescriptor(Columns2.DistanceColumn, ResourceStrings6.DistanceLabel(), ToolTipHelper.BindingMode.None)
         });
 
-        public override string DisplayName => displayName;
+        public override string DisplayName() => displayName;
 
         public override IValidatable.PageKind ViewKind => IValidatable.PageKind.ProjectPoint;
 
@@ -61,7 +61,7 @@ namespace App.Views
             return true;
         }
 
-        public override BindingSet Columns => columns;
+        public override BindingSet Columns() => columns;
 
         internal override bool ValidateInput(BuildNode node)
         {

@@ -201,7 +201,7 @@ namespace App.Views {
         /// <summary>
         /// Resets the adjustment to zero along with the point inputs, then focuses X.
         /// </summary>
-        public override void OnReset (BuildNode node) {
+        internal override void OnReset (BuildNode node) {
             ComponentBase.SelectIndex (g_listView, 0);
             ClearGroup (PointEditorIds.MainGroup);
             g_cogoPosAreaChange = (GArea) 0d;

@@ -62,14 +62,14 @@ namespace App.Views{
         }
         internal override bool ValidateSignal(CommandArgs InputControl) {
             InitializeSignalHeight(InputControl);
-            if (!ValidatePoint(SignalKeys.SecondaryChannel, chartHost.GetModel().GetAdjustment().GetStation(), null, MeasureKind.MeasureFlags.Quiet)) {
+            if (!ValidatePoint(SignalKeys.SecondaryChannel, chartHost.GetModel().GetAdjustment().GetStation(), null, ValueFormatter.ParseOptions.Quiet)) {
                 return false;
             }
-            chartHost.GetModel().GetAdjustment().SetInstrumentHeight(ReadHeight(SignalKeys.SecondaryChannel, MeasureField.SignalHeight, InputControl, MeasureKind.MeasureFlags.Quiet));
+            chartHost.GetModel().GetAdjustment().SetInstrumentHeight(ReadHeight(SignalKeys.SecondaryChannel, MeasureField.SignalHeight, InputControl, ValueFormatter.ParseOptions.Quiet));
             if (!chartHost.GetModel().GetAdjustment().GetInstrumentHeight().IsEmpty()) {
                 return false;
             }
-            chartHost.GetModel().GetAdjustment().SetInstrumentHeight(ReadHeight(SignalKeys.SecondaryChannel, MeasureField.SignalHeight, (CommandArgs)null, MeasureKind.MeasureFlags.Quiet));
+            chartHost.GetModel().GetAdjustment().SetInstrumentHeight(ReadHeight(SignalKeys.SecondaryChannel, MeasureField.SignalHeight, (CommandArgs)null, ValueFormatter.ParseOptions.Quiet));
             return true;
         }
         public override void ClearFields(CommandArgs InputControl) {

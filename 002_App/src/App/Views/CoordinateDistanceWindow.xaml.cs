@@ -50,8 +50,8 @@ namespace App.Views
         internal override Boolean CollectControls(CommandArgs ofd)
         {
             jitterTool.options.hqe = ijq();
-            jitterTool.options.hqf = ill(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, ofd, MeasureKind.MeasureFlags.AnyUnit);
-            jitterTool.options.hqg = ilw(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, null, MeasureKind.MeasureFlags.AnyUnit);
+            jitterTool.options.hqf = ill(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, ofd, ValueFormatter.ParseOptions.AnyUnit);
+            jitterTool.options.hqg = ilw(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, null, ValueFormatter.ParseOptions.AnyUnit);
             return true;
         }
 

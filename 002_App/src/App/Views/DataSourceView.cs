@@ -1083,7 +1083,7 @@ namespace App.Views
 
             if (column.GetDataType() == DataType.Code)
             {
-                table.DrawCell.Invoke(item, column, GetFormatter().Format((IPointRecord2)item.GetCode()), top, formatType, null);
+                table.DrawCell.Invoke(item, column, GetFormatter().Format(item.GetCode()), top, formatType, null);
                 return;
             }
 
@@ -1328,7 +1328,7 @@ namespace App.Views
                     }
                     else if (column.GetDataType() == DataType.Code)
                     {
-                        table.DrawCell.Invoke(record, column, GetFormatter().Format((IPointRecord2)record.GetCode()), top, formatType, brush);
+                        table.DrawCell.Invoke(record, column, GetFormatter().Format(record.GetCode()), top, formatType, brush);
                     }
                     else if (column.GetDataType() == DataType.Note)
                     {

@@ -147,7 +147,7 @@ namespace App.Views
             if (iiq(FieldBindings.Control4Binding))
             {
                 Zalsatra.Core.BaseTypes.PointId dxdydz1;
-                if (!cux(FieldBindings.NumericValueKey, out dxdydz1, ofd, MeasureKind.MeasureFlags.NonNegative))
+                if (!cux(FieldBindings.NumericValueKey, out dxdydz1, ofd, ValueFormatter.ParseOptions.NonNegative))
                     return false;
 
                 AppContext.GetSession().soe().aovp = true;
@@ -161,7 +161,7 @@ namespace App.Views
             if (iiq(FieldBindings.Control6Binding))
             {
                 Zalsatra.Core.BaseTypes.GNumPrefix num;
-                if (!cuw(FieldBindings.NumericValueKey, out num, MeasureKind.MeasureFlags.NonNegative))
+                if (!cuw(FieldBindings.NumericValueKey, out num, ValueFormatter.ParseOptions.NonNegative))
                     return false;
 
                 AppContext.GetSession().soe().aovr = true;
@@ -176,7 +176,7 @@ namespace App.Views
             {
                 AppContext.GetSession().soe().aovq = true;
                 Zalsatra.Core.BaseTypes.GNumPrefix code;
-                if (!cuw(FieldBindings.DistanceKey, out code, MeasureKind.MeasureFlags.NonNegative))
+                if (!cuw(FieldBindings.DistanceKey, out code, ValueFormatter.ParseOptions.NonNegative))
                     return false;
 
                 AppContext.GetSession().soe().aovv = code;

@@ -49,7 +49,7 @@ namespace App.Views
 			// The result point is computed rather than supplied, so it gets no drop target.
 			DetachHotspot(PropertyKeys.ResultPointKey);
 
-			// Both sides point back to the tool; RefreshSelection repeats this before each solve.
+			// Both sides point back to the tool; TryUpdateSelection repeats this before each solve.
 			m_tool.Sides.First.SetParent(m_tool);
 			m_tool.Sides.Second.SetParent(m_tool);
 		}
@@ -234,7 +234,7 @@ namespace App.Views
 			ClearGeometry(PropertyKeys.ResultPointKey, GPntGeometry.ClearScope.Default);
 		}
 
-		internal override bool RefreshSelection(BuildNode node)
+		internal override bool TryUpdateSelection(BuildNode node)
 		{
 			// Mode and both parent links are set again before every solve, so TryProcess always
 			// runs in default mode with both sides attached to this tool.

@@ -111,11 +111,11 @@ namespace App.Views
         internal override bool CanCommit(CommandArgs args)
         {
             task.SetInitialized(IsControlChecked(PageKeys.OptionControl));
-            if (!ReadValue(PageKeys.FirstPointKey, task.points.FirstPoint, args, MeasureKind.MeasureFlags.All))
+            if (!ReadValue(PageKeys.FirstPointKey, task.points.FirstPoint, args, ValueFormatter.ParseOptions.All))
                 return false;
-            if (!ReadValue(PageKeys.SecondPointKey, task.points.SecondPoint, args, MeasureKind.MeasureFlags.All))
+            if (!ReadValue(PageKeys.SecondPointKey, task.points.SecondPoint, args, ValueFormatter.ParseOptions.All))
                 return false;
-            if (!task.GetInitialized() && !ReadValue(PageKeys.ResultPointKey, task.points.ResultPoint, args, MeasureKind.MeasureFlags.All))
+            if (!task.GetInitialized() && !ReadValue(PageKeys.ResultPointKey, task.points.ResultPoint, args, ValueFormatter.ParseOptions.All))
                 return false;
 
             return true;
@@ -143,7 +143,7 @@ namespace App.Views
             return task.Execute(args);
         }
 
-        internal override void SaveValues(CommandArgs args)
+        internal override void UpdateResultView(CommandArgs args)
         {
             SetFieldValue(PageKeys.ResultPointKey, ControlNames.OrthogonalRad, task.results.Orthogonal.GetRadial());
             SetFieldValue(PageKeys.ResultPointKey, ControlNames.OrthogonalPerp, task.results.Orthogonal.GetPerpendicular());

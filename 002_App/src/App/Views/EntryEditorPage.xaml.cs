@@ -91,8 +91,8 @@ namespace App.Views
         {
             AdjustmentDocument.SurveyPoint point = new AdjustmentDocument.SurveyPoint();
             point.SetPointKind((AdjustmentDocument.EntryIndex)(GetSelectedIndex(EntryEditorKeys.IndexBinding) + 1));
-            point.SetPointName(GetText(EntryEditorKeys.NameBinding, MeasureKind.MeasureFlags.All, null));
-            point.SetRemark(GetText(EntryEditorKeys.PathBinding, MeasureKind.MeasureFlags.All, null));
+            point.SetPointName(GetText(EntryEditorKeys.NameBinding, ValueFormatter.ParseOptions.All, null));
+            point.SetRemark(GetText(EntryEditorKeys.PathBinding, ValueFormatter.ParseOptions.All, null));
             if (!string.IsNullOrWhiteSpace(point.GetPointName()))
             {
                 adjustment.ReplacePoint(point);
@@ -181,9 +181,9 @@ namespace App.Views
 
         internal override bool CanCommit(CommandArgs args)
         {
-            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Name, GetText(EntryEditorKeys.EntryNameField, MeasureKind.MeasureFlags.All, null));
-            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Path, GetText(EntryEditorKeys.EntryPathField, MeasureKind.MeasureFlags.All, null));
-            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Offset, GetText(EntryEditorKeys.EntryOffsetField, MeasureKind.MeasureFlags.All, null));
+            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Name, GetText(EntryEditorKeys.EntryNameField, ValueFormatter.ParseOptions.All, null));
+            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Path, GetText(EntryEditorKeys.EntryPathField, ValueFormatter.ParseOptions.All, null));
+            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Offset, GetText(EntryEditorKeys.EntryOffsetField, ValueFormatter.ParseOptions.All, null));
             return true;
         }
 

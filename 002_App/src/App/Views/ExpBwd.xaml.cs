@@ -199,7 +199,7 @@ namespace App.Views
 			GetEditor().GetEditLog().Refresh();
 		}
 
-		internal override bool Finish(BuildNode na)
+		internal override bool CommitCalculation(BuildNode na)
 		{
 			// The bend is computed on finish, and false is returned so the dialog stays open for
 			// the compute button to place the elements.

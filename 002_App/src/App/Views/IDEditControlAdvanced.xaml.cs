@@ -74,7 +74,7 @@ namespace App.Views
         {
             if (args.GetCommand() == CommandId.SelectionChanged && args.GetSource() == projectField)
             {
-                string name = GetText(projectField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
+                string name = GetText(projectField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
                 ProjectReference project = projectManager.FindProjectByName(name);
                 if (project != null)
                 {
@@ -91,12 +91,12 @@ namespace App.Views
 
         internal override bool SaveSettings(CommandArgs args)
         {
-            AppContext.GetSession().GetPageSettings().FirstValue = GetText(firstField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
-            AppContext.GetSession().GetPageSettings().SecondValue = GetText(secondField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
-            AppContext.GetSession().GetPageSettings().ThirdValue = GetText(thirdField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
-            AppContext.GetSession().GetPageSettings().FourthValue = GetText(fourthField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
+            AppContext.GetSession().GetPageSettings().FirstValue = GetText(firstField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppContext.GetSession().GetPageSettings().SecondValue = GetText(secondField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppContext.GetSession().GetPageSettings().ThirdValue = GetText(thirdField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppContext.GetSession().GetPageSettings().FourthValue = GetText(fourthField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
             AppContext.GetSession().GetPageSettings().OptionEnabled = IsChecked(optionCheck);
-            AppContext.GetSession().GetPageSettings().ProjectName = GetText(projectField, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
+            AppContext.GetSession().GetPageSettings().ProjectName = GetText(projectField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
             return true;
         }
 

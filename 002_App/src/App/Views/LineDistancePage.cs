@@ -23,13 +23,13 @@ namespace App.Views {
 			this.SetCommand(this.command);
 			this.SetDocument(HostRouter.HostFlags.Graphics);
 			this.SetSession(PointSelector.AnchorMode.Single);
-			this.grid.SetItemSource(this.GetEntryList());
-			this.grid.SetCaption(((CellValue)(LocalizedStrings4.LocalizedText045())));
-			this.grid.GetColumns().Add(new ColumnSpec(PointField.CheckBox_Enabled, null, -1, ColumnSpec.ColumnSpecKind.Default));
-			this.grid.GetColumns().Add(new ColumnSpec(PointField.PntId, null, -1, ColumnSpec.ColumnSpecKind.Default));
-			this.grid.GetColumns().Add(new ColumnSpec(PointField.Coord_X, null, -1, ColumnSpec.ColumnSpecKind.Default));
-			this.grid.GetColumns().Add(new ColumnSpec(PointField.Coord_Y, null, -1, ColumnSpec.ColumnSpecKind.Default));
-			this.grid.GetColumns().Add(new ColumnSpec(PointField.Distance, null, -1, ColumnSpec.ColumnSpecKind.Default));
+			this.grid.SetItems(this.GetEntryList());
+			this.grid.SetDescriptor(((ColumnDescriptor)(LocalizedStrings4.LocalizedText045())));
+			this.grid.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+			this.grid.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+			this.grid.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
+			this.grid.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
+			this.grid.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
 			this.BindGrid(Keys.PointsKey, this.grid);
 			this.AttachHotspot(new ColumnLink(Keys.PointsKey, BindingMode.Empty));
 			this.DetachHotspot(Keys.PointsKey);
@@ -108,7 +108,7 @@ namespace App.Views {
 		internal override void HandleMouse(CommandArgs args) {
 			if ((args.GetKey() == CommandId.PointEntered)) {
 				Zalsatra.Core.BaseTypes.GPoint p = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
-				if (this.TryReadPoint(Keys.PointsKey, p, args, MeasureKind.MeasureFlags.All)) {
+				if (this.TryReadPoint(Keys.PointsKey, p, args, ValueFormatter.ParseOptions.All)) {
 					// The selected row is treated as one-based here, so subtracting one gives the
 					// entry index; a selection of zero or none yields a negative index and the
 					// measure is skipped.
@@ -142,11 +142,11 @@ namespace App.Views {
 			if ((args.GetKey() == CommandId.ButtonClicked)) {
 				// Adding is posted as a command rather than done inline, so the AddPoint branch
 				// below performs the insert, recalculation and row refresh in one place.
-				if ((args.GetSource().GetControlId() == ControlId.BtnAdd)) {
+				if ((args.GetSource().Scope() == ControlId.BtnAdd)) {
 					this.PostCommand(((CommandArgs)(CommandId.AddPoint)));
 					this.FocusElement(Keys.PointsKey, ControlId.Prefix, true);
 				}
-				if ((args.GetSource().GetControlId() == ControlId.BtnRemove)) {
+				if ((args.GetSource().Scope() == ControlId.BtnRemove)) {
 					this.RemoveSelectedPoint();
 				}
 				if ((args.GetSource() == Keys.ConfirmBinding)) {
@@ -175,7 +175,7 @@ namespace App.Views {
 		/// </summary>
 		private bool AddPoint(CommandArgs args) {
 			Zalsatra.Core.BaseTypes.GPoint p = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
-			if (!this.TryReadPoint(Keys.PointsKey, p, args, MeasureKind.MeasureFlags.All)) {
+			if (!this.TryReadPoint(Keys.PointsKey, p, args, ValueFormatter.ParseOptions.All)) {
 				return false;
 			}
 			ModelBase.PointDistanceItem v = new ModelBase.PointDistanceItem();
@@ -282,25 +282,25 @@ namespace App.Views {
 			// read as a point, so the list may hold zero, one or two points.
 			if ((slot == Keys.EndpointsKey)) {
 				Zalsatra.Core.BaseTypes.GPoint p = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
-				if (this.TryReadPoint(Keys.StartKey, p, null, MeasureKind.MeasureFlags.All)) {
+				if (this.TryReadPoint(Keys.StartKey, p, null, ValueFormatter.ParseOptions.All)) {
 					r.Add(p);
 				}
 				p = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
-				if (this.TryReadPoint(Keys.EndKey, p, null, MeasureKind.MeasureFlags.All)) {
+				if (this.TryReadPoint(Keys.EndKey, p, null, ValueFormatter.ParseOptions.All)) {
 					r.Add(p);
 				}
 			}
 			else {
 				if ((slot == Keys.StartKey)) {
 					Zalsatra.Core.BaseTypes.GPoint p = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
-					if (this.TryReadPoint(slot, p, null, MeasureKind.MeasureFlags.All)) {
+					if (this.TryReadPoint(slot, p, null, ValueFormatter.ParseOptions.All)) {
 						r.Add(p);
 					}
 				}
 				else {
 					if ((slot == Keys.EndKey)) {
 						Zalsatra.Core.BaseTypes.GPoint p = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
-						if (this.TryReadPoint(slot, p, null, MeasureKind.MeasureFlags.All)) {
+						if (this.TryReadPoint(slot, p, null, ValueFormatter.ParseOptions.All)) {
 							r.Add(p);
 						}
 					}

@@ -130,7 +130,7 @@ namespace App.Views
 			// Loads the sources once and pushes them to the listeners before subscribing, so
 			// changes made from here on reach the listeners through the collection event.
 			RefreshDataSource();
-			DocumentManager.GetHost().Sources.GetItems().CollectionChanged += new NotifyCollectionChangedEventHandler(OnSourcesChanged);
+			DocumentManager.GetHost().layout.GetItems().CollectionChanged += new NotifyCollectionChangedEventHandler(OnSourcesChanged);
 			Logger.WriteLog(CacheDecoder.LookupString(1405974257), null);
 			EventBus.Subscribe(NotificationKind.CodeTableChanged, this, null, new EventHandler<ChangeArgs>(SyncToggleState), 0);
 			EventBus.Subscribe(NotificationKind.ConfigurationFileChanged, this, null, new EventHandler<ChangeArgs>(OnConfigChanged), 0);
@@ -366,7 +366,7 @@ namespace App.Views
 
 		public void RefreshDataSource()
 		{
-			DocumentManager.GetHost().Sources.Load(SettingsManager.GetSettingsPath());
+			DocumentManager.GetHost().layout.Load(SettingsManager.GetSettingsPath());
 			OnSourcesChanged(null, null);
 		}
 
@@ -398,7 +398,7 @@ namespace App.Views
 			SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetWindowSettings(), null);
 			// Unsubscribed before the sources are closed, so closing them does not push changes to
 			// listeners of a window that is shutting down.
-			DocumentManager.GetHost().Sources.GetItems().CollectionChanged -= new NotifyCollectionChangedEventHandler(OnSourcesChanged);
+			DocumentManager.GetHost().layout.GetItems().CollectionChanged -= new NotifyCollectionChangedEventHandler(OnSourcesChanged);
 			AppHost.GetActiveDocument().CloseAllSources();
 			ElementRegistry.ClearAll();
 			PageView.Unsubscribe();
@@ -501,7 +501,7 @@ namespace App.Views
 		{
 			foreach (IViewHost current in dataListeners)
 			{
-				current.SetPresenter(DocumentManager.GetHost().Sources);
+				current.SetPresenter(DocumentManager.GetHost().layout);
 			}
 		}
 

@@ -410,7 +410,7 @@ namespace App.Views
 					RemoveRow(node);
 					return;
 				}
-				if(node.GetSource().GetGroup() == PropertyKeys.OptionsKey)
+				if(node.GetSource().Key() == PropertyKeys.OptionsKey)
 				{
 					ApplyRow(node);
 					return;

@@ -238,17 +238,17 @@ namespace App.Views
         internal override bool TryApply(CommandArgs args)
         {
             // The number must be valid
-            if (!ValidatePointNumber(GetMeasurement(), MeasurementProperties.DistanceGroup, ObjectStore.ValidationOption.None, MeasureKind.MeasureFlags.PointNumber, args))
+            if (!ValidatePointNumber(GetMeasurement(), MeasurementProperties.DistanceGroup, ObjectStore.ValidationOption.None, ValueFormatter.ParseOptions.PointNumber, args))
                 return false;
 
-            if (!ValidateCode(MeasurementProperties.DistanceGroup, GetMeasurement(), args, MeasureKind.MeasureFlags.None))
+            if (!ValidateCode(MeasurementProperties.DistanceGroup, GetMeasurement(), args, ValueFormatter.ParseOptions.None))
                 return false;
 
             // Read offsets
-            if (!TryReadDistance(MeasurementProperties.DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad, out GDistance offsetRad, args, MeasureKind.MeasureFlags.Required))
+            if (!TryReadDistance(MeasurementProperties.DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad, out GDistance offsetRad, args, ValueFormatter.ParseOptions.Required))
                 return false;
 
-            if (!TryReadDistance(MeasurementProperties.DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetPerp, out GDistance offsetPerp, args, MeasureKind.MeasureFlags.Required))
+            if (!TryReadDistance(MeasurementProperties.DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetPerp, out GDistance offsetPerp, args, ValueFormatter.ParseOptions.Required))
                 return false;
 
             // CurrentPoint is built from the two offsets before the weights are read, so it is
@@ -256,22 +256,22 @@ namespace App.Views
             CurrentPoint = new PolarPoint(offsetRad, offsetPerp, null);
 
             // Read weights
-            if (TryReadWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngleWeight, out GWeight hzAngleWeight, args, MeasureKind.MeasureFlags.Required))
+            if (TryReadWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngleWeight, out GWeight hzAngleWeight, args, ValueFormatter.ParseOptions.Required))
                 GetMeasurement().HzAngleWeight = hzAngleWeight;
             else
                 return false;
 
-            if (TryReadWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DistWeight, out GWeight distWeight, args, MeasureKind.MeasureFlags.Required))
+            if (TryReadWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DistWeight, out GWeight distWeight, args, ValueFormatter.ParseOptions.Required))
                 GetMeasurement().DistWeight = distWeight;
             else
                 return false;
 
-            if (TryReadWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngleWeight, out GWeight zAngleWeight, args, MeasureKind.MeasureFlags.Required))
+            if (TryReadWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngleWeight, out GWeight zAngleWeight, args, ValueFormatter.ParseOptions.Required))
                 GetMeasurement().ZAngleWeight = zAngleWeight;
             else
                 return false;
 
-            if (TryReadWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifferenceWeight, out GWeight heightDifferenceWeight, args, MeasureKind.MeasureFlags.Required))
+            if (TryReadWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifferenceWeight, out GWeight heightDifferenceWeight, args, ValueFormatter.ParseOptions.Required))
                 GetMeasurement().HeightDifferenceWeight = heightDifferenceWeight;
             else
                 return false;

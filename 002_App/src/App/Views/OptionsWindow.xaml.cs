@@ -282,7 +282,7 @@ namespace App.Views
             }
             // A ColorValue is rebuilt from each colour field's text on every save, whether or not
             // the text changed.
-            settings.WorkerName = GetStringItem(ConnectedView.ControlIds.PageGroup105Edit1, MeasureKind.MeasureFlags.Unspecified, null);
+            settings.WorkerName = GetStringItem(ConnectedView.ControlIds.PageGroup105Edit1, ValueFormatter.ParseOptions.Unspecified, null);
             settings.EditAfterStart = IsItemChecked(ConnectedView.ControlIds.PageGroup106Control1);
             settings.EditAfterEachObservation = IsItemChecked(ConnectedView.ControlIds.PageGroup106Control2);
             settings.KeepAddingSites = IsItemChecked(ConnectedView.ControlIds.PageGroup107Control1);
@@ -290,14 +290,14 @@ namespace App.Views
 
             //end gui preference settings
 
-            settings.ProjectCoordsColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup108Edit1, MeasureKind.MeasureFlags.Unspecified, null));
+            settings.ProjectCoordsColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup108Edit1, ValueFormatter.ParseOptions.Unspecified, null));
             // Each colour edit is paired with its data source: 108 project coordinates, 109 active
             // coordinates, 110 polar, 111 orthogonal, 112 levelling.
-            settings.ActiveCoordsColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup109Edit1, MeasureKind.MeasureFlags.Unspecified, null));
-            settings.PolarColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup110Edit1, MeasureKind.MeasureFlags.Unspecified, null));
-            settings.OrthogonalColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup111Edit1, MeasureKind.MeasureFlags.Unspecified, null));
-            settings.LevellingColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup112Edit1, MeasureKind.MeasureFlags.Unspecified, null));
-            settings.Editor = GetStringItem(ConnectedView.ControlIds.PageGroup120Edit1, MeasureKind.MeasureFlags.Unspecified, null);
+            settings.ActiveCoordsColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup109Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            settings.PolarColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup110Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            settings.OrthogonalColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup111Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            settings.LevellingColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup112Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            settings.Editor = GetStringItem(ConnectedView.ControlIds.PageGroup120Edit1, ValueFormatter.ParseOptions.Unspecified, null);
 
             // Second pass
             settings.OvertypePoints = IsItemChecked(ConnectedView.ControlIds.PageGroup121Button2);

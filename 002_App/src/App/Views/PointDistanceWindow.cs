@@ -350,7 +350,7 @@ namespace App.Views
                 }
                 // Any click in the mode button group clears the results, since they were built
                 // with the previous search mode.
-                if (e.GetSource().GetGroup() == BindingKeys.ButtonGroupSlot)
+                if (e.GetSource().Key() == BindingKeys.ButtonGroupSlot)
                 {
                     ResetProcessing(e);
                 }

@@ -542,7 +542,7 @@ namespace App.Views
 
             internal bool MatchesEventField(FieldBinding l)
             {
-                return l.FieldKey == this.Command.GetSource().GetGroup();
+                return l.FieldKey == this.Command.GetSource().Key();
             }
         }
         /// <summary>

@@ -193,7 +193,7 @@ namespace App.Views
                     // A click on a group check box moves focus to that group's edit field. A
                     // source whose group has no binding, such as a flag, only triggers the
                     // refresh.
-                    var binding = _bindings.Where(b => b.Trigger.GetGroup() == args.GetSource().GetGroup()).FirstOrDefault();
+                    var binding = _bindings.Where(b => b.Trigger.GetGroup() == args.GetSource().Key()).FirstOrDefault();
                     if (binding != null)
                         FocusElement(binding.Target, false);
                 }
@@ -205,19 +205,19 @@ namespace App.Views
                 {
                     // Bindings whose target type is Any are skipped and left in their current
                     // enabled state.
-                    if (binding.Target.GetControlType() != ControlTypes.Any)
+                    if (binding.Target.Scope() != ControlTypes.Any)
                     {
                         bool enabled = IsChecked(binding.Trigger);
                         SetEnabled(binding.Target, enabled, null);
                         // Only the five measure groups have kind options. For point id, code and
                         // note only the single target control is toggled.
-                        if (Keys.MeasureGroups.Contains(binding.Target.GetGroup()))
+                        if (Keys.MeasureGroups.Contains(binding.Target.Key()))
                         {
                             // Together with the edit field, all kind options from Control2 through
                             // LastControl in a measure group are enabled or disabled. This keeps
                             // the kind choice usable exactly when the group's value is taken.
                             for (var type = ControlTypes.Control2; type <= ControlTypes.LastControl; type++)
-                                SetEnabled(new ControlBinding(binding.Target.GetGroup(), type), enabled, null);
+                                SetEnabled(new ControlBinding(binding.Target.Key(), type), enabled, null);
                         }
                     }
                 }
@@ -424,7 +424,7 @@ namespace App.Views
             internal static ControlBinding ButtonOne = new ControlBinding(ButtonGroupKey, ControlTypes.Button1);
             internal static ControlBinding ButtonTwo = new ControlBinding(ButtonGroupKey, ControlTypes.Button2);
             internal static ControlBinding ButtonThree = new ControlBinding(ButtonGroupKey, ControlTypes.Button3);
-            internal static ControlBinding OkButton = new ControlBinding(ControlGroup.FormGroup(), ControlTypes.BtnOk);
+            internal static ControlBinding OkButton = new ControlBinding(ControlGroup.GetNone(), ControlTypes.BtnOk);
         }
         #endregion
     }

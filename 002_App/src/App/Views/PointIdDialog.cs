@@ -238,7 +238,7 @@ public sealed partial class PointIdDialog : DialogBase {
             } else {
                 GNumPrefix prefix;
                 // Strict parsing, so invalid input stops the build instead of being coerced.
-                if (!TryParsePrefix(ControlBindings.PrefixGroup, out prefix, MeasureKind.MeasureFlags.Strict)) {
+                if (!TryParsePrefix(ControlBindings.PrefixGroup, out prefix, ValueFormatter.ParseOptions.Strict)) {
                     return false;
                 }
                 editor.SetPointId(new GPntId(editor.GetPointId(), prefix));
@@ -248,7 +248,7 @@ public sealed partial class PointIdDialog : DialogBase {
             long offset;
             // The second prefix option carries a 64-bit offset. It is set only when this box is
             // checked, and the reset value of 0 is used otherwise.
-            if (!TryGetValue(ControlBindings.PrefixEditSecond, out offset, MeasureKind.MeasureFlags.Strict)) {
+            if (!TryGetValue(ControlBindings.PrefixEditSecond, out offset, ValueFormatter.ParseOptions.Strict)) {
                 return false;
             }
             editor.SetOffset(offset);
@@ -263,7 +263,7 @@ public sealed partial class PointIdDialog : DialogBase {
             } else {
                 editor.SetNumberText(null);
                 GPntId pointId;
-                if (!TryParsePointId(ControlBindings.NumGroup, out pointId, args, MeasureKind.MeasureFlags.Strict)) {
+                if (!TryParsePointId(ControlBindings.NumGroup, out pointId, args, ValueFormatter.ParseOptions.Strict)) {
                     return false;
                 }
                 editor.SetPointId(pointId);
@@ -273,7 +273,7 @@ public sealed partial class PointIdDialog : DialogBase {
             int increment;
             // The increment is read as an int. It stays at the reset value of 0 unless this box is
             // checked and the field parses.
-            if (!TryGetValue(ControlBindings.NumEditSecond, out increment, MeasureKind.MeasureFlags.Strict)) {
+            if (!TryGetValue(ControlBindings.NumEditSecond, out increment, ValueFormatter.ParseOptions.Strict)) {
                 return false;
             }
             editor.SetIncrement(increment);

@@ -217,12 +217,12 @@ namespace App.Views
             }
             if (args.GetKey() == EventKind.Click)
             {
-                if (args.GetSource().GetControlId() == ControlIds.BtnAdd)
+                if (args.GetSource().Scope() == ControlIds.BtnAdd)
                 {
                     PostEvent((BuildNode)EventKind.AddPoint);
                     FocusElement(ControlStates.NormalState, ControlIds.Prefix, true);
                 }
-                else if (args.GetSource().GetControlId() == ControlIds.BtnRemove)
+                else if (args.GetSource().Scope() == ControlIds.BtnRemove)
                 {
                     RemoveSelectedPoint(args);
                 }

@@ -213,7 +213,7 @@ namespace App.Views
 
             if (clause.GetKey() == EventKind.Click)
             {
-                if (clause.GetSource().GetControlId() == ControlId.BtnAdd)
+                if (clause.GetSource().Scope() == ControlId.BtnAdd)
                 {
                     // Adding starts a pick step; the picked point arrives later as a PointPicked
                     // event and is appended there.
@@ -221,7 +221,7 @@ namespace App.Views
                     FocusElement(ElementKeys.PointsSource, ControlId.Prefix, true);
                 }
 
-                if (clause.GetSource().GetControlId() == ControlId.BtnRemove)
+                if (clause.GetSource().Scope() == ControlId.BtnRemove)
                 {
                     delete_point_from_control_Table();
                 }

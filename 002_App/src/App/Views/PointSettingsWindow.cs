@@ -113,7 +113,7 @@ namespace App.Views
         /// </summary>
         internal override void LoadControlStates(BuildNode node)
         {
-            BindSource(GetSources()[0]);
+            SetCurrentSource(GetSources()[0]);
             SetChecked(PropertyBindings.UseOptionsCheck, AppHost.GetUserSettings().PointSettings.UseOptions);
             // The stored flag is applied only while the enabling box is available. Otherwise the
             // dialog falls back to the disabling choice, whatever is stored.
@@ -130,7 +130,7 @@ namespace App.Views
             SetChecked(PropertyBindings.OptionZeroCheck, AppHost.GetUserSettings().PointSettings.Mode == ProxyTypes.OptionMode.First);
             SetChecked(PropertyBindings.OptionOneCheck, AppHost.GetUserSettings().PointSettings.Mode == ProxyTypes.OptionMode.Second);
             SetChecked(PropertyBindings.OptionTwoCheck, AppHost.GetUserSettings().PointSettings.Mode == ProxyTypes.OptionMode.Third);
-            SetValue(PropertyBindings.OptionValueEdit, AppHost.GetUserSettings().PointSettings.OptionValue);
+            SetFieldValue(PropertyBindings.OptionValueEdit, AppHost.GetUserSettings().PointSettings.OptionValue);
             RaiseEvent((BuildNode)EventKind.StateUpdate);
         }
 
@@ -360,9 +360,9 @@ namespace App.Views
                 editor.SetFlags(editor.GetFlags() | PointDataFlags.BaseFlags.Prefix);
                 // Typed prefix text takes priority. The point id group is read only when the edit
                 // still holds its default value.
-                if (!IsDefaultValue(PropertyBindings.PrefixEdit))
+                if (!IsFieldEmpty(PropertyBindings.PrefixEdit))
                 {
-                    editor.SetPrefixText(GetText(PropertyBindings.PrefixEdit));
+                    editor.SetPrefixText(GetText(PropertyBindings.PrefixEdit, ValueFormatter.ParseOptions.Default, null));
                 }
                 else
                 {
@@ -394,9 +394,9 @@ namespace App.Views
                 editor.SetFlags(editor.GetFlags() | PointDataFlags.BaseFlags.Elevation);
                 // Typed source text takes priority. Otherwise the elevation is read from the point
                 // id in the elevation group and the elevation edit.
-                if (!IsDefaultValue(PropertyBindings.ElevationSourceEdit))
+                if (!IsFieldEmpty(PropertyBindings.ElevationSourceEdit))
                 {
-                    editor.SetElevationSource(GetText(PropertyBindings.ElevationSourceEdit));
+                    editor.SetElevationSource(GetText(PropertyBindings.ElevationSourceEdit, ValueFormatter.ParseOptions.Default, null));
                 }
                 else
                 {

@@ -271,12 +271,12 @@ namespace App.Views
       {
         // The checks run in order and the first failure aborts the save. Point identity comes
         // first, then the view values, then the offsets.
-        if (!CheckIndManItem(GetMeasurement(), ControlNames.PointKey, ComponentBase.ValidationOption.None, MeasureKind.MeasureFlags.PointIdentity, null)) return false;
+        if (!CheckIndManItem(GetMeasurement(), ControlNames.PointKey, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.PointIdentity, null)) return false;
 
-        if (!CheckIndViewItem(ControlNames.PointKey, GetMeasurement(), args, MeasureKind.MeasureFlags.None)) return false;
+        if (!CheckIndViewItem(ControlNames.PointKey, GetMeasurement(), args, ValueFormatter.ParseOptions.None)) return false;
 
-        if (!CheckIndViewItemDist(ControlNames.PointKey, Fields.OffsetRad, out GDistance pof1, args, MeasureKind.MeasureFlags.Optional)) return false;
-        if (!CheckIndViewItemDist(ControlNames.PointKey, Fields.OffsetPerp, out GDistance pof2, args, MeasureKind.MeasureFlags.Optional)) return false;
+        if (!CheckIndViewItemDist(ControlNames.PointKey, Fields.OffsetRad, out GDistance pof1, args, ValueFormatter.ParseOptions.Optional)) return false;
+        if (!CheckIndViewItemDist(ControlNames.PointKey, Fields.OffsetPerp, out GDistance pof2, args, ValueFormatter.ParseOptions.Optional)) return false;
         // Both offsets are optional. The prism offset is built from the radial and perpendicular
         // values and applied to the measurement before any attribute is set. If applying it fails,
         // the save stops there.

@@ -2,7 +2,7 @@ using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 using AttachMode = ToolTipHelper.BindingMode;
 using DataMode = ExportSourceInfo.BindingMode;
-using MeasureFlags = App.Views.MeasureKind.MeasureFlags;
+using MeasureFlags = ValueFormatter.ParseOptions;
 using PointAction = App.Views.PointFlags.PointAction;
 using PointFlag = App.Views.PointFlags.PointFlag;
 

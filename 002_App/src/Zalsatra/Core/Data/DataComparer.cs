@@ -18,7 +18,7 @@ namespace Zalsatra.Core.Data
     /// and highlighted-first flags from ComparerSettings.
     /// </summary>
     [Serializable]
-    public sealed class DataComparer : BaseComparer, IComparer
+    public sealed class DataComparer : BaseComparer, IComparer, IDataComparer
     {
         #region Constructors
 
@@ -225,6 +225,35 @@ namespace Zalsatra.Core.Data
         public DataType GetComparedDataType()
         {
             return myDataType;
+        }
+
+        // IDataComparer names the ordered type, the orders of ids and the direction as follows.
+        public DataType GetDataType()
+        {
+            return GetComparedDataType();
+        }
+
+        public int CompareNatural(IKeyedItem leftOperand, IKeyedItem rightOperand)
+        {
+            return CompareByNumber(leftOperand, rightOperand);
+        }
+
+        public int CompareText(IKeyedItem leftOperand, IKeyedItem rightOperand)
+        {
+            return mySortCompareText(leftOperand.GetText(), rightOperand.GetText());
+        }
+
+        public bool IsAscending()
+        {
+            return !mDescending;
+        }
+
+        /// <summary>
+        /// Texts are compared ignoring case (see mySortCompareText).
+        /// </summary>
+        public bool IsCaseSensitive()
+        {
+            return false;
         }
 
         private static List<DataType> AGetSortableTypesList()

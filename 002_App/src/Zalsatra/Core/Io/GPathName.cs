@@ -26,9 +26,9 @@ namespace Zalsatra.Core.Io
         /// <summary>
         /// Gets the file name with its extension, without the folder.
         /// </summary>
-        public GPathName GetFileName()
+        public string GetFileName()
         {
-            return new GPathName(Path.GetFileName(GetPath()));
+            return Path.GetFileName(GetPath());
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Zalsatra.Core.Io
         /// </summary>
         public GPathName GetNamePath()
         {
-            return GetFileName();
+            return new GPathName(GetFileName());
         }
 
         /// <summary>

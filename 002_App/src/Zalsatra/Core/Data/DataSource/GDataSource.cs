@@ -677,7 +677,7 @@ namespace Zalsatra.Core.Data.DataSource
 		{
 			_pathName = value;
 			// broadcast that we've changed
-			EventBus.Publish(NotificationKind.DataSourceChanged, this);
+			EventBus.Raise(NotificationKind.DataSourceChanged, this);
 		}
 
 		public string GetPathString()
@@ -1005,8 +1005,16 @@ namespace Zalsatra.Core.Data.DataSource
 		{
 			// A sender that is not a DataComparer becomes null here, so the current comparer is
 			// kept.
-			SetObjectComparer(sender as DataComparer);
+			ApplyComparer(sender as DataComparer);
 			OnChanged();
+		}
+
+		/// <summary>
+		/// Takes a new ordering for the source; sources that keep their own order override it.
+		/// </summary>
+		protected virtual void ApplyComparer(IDataComparer comparer)
+		{
+			SetObjectComparer(comparer as BaseComparer);
 		}
 
 		public bool HasContentsFlag(DataContentsTypes test)
@@ -1127,7 +1135,7 @@ namespace Zalsatra.Core.Data.DataSource
 			StorageIndex storageIndex = InsertAtCore(item, scope, index, kind, null);
 
 			// inform views that the Source contents has changed
-			EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
+			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 
 			return storageIndex;
 		}
@@ -1149,7 +1157,7 @@ namespace Zalsatra.Core.Data.DataSource
 			StorageIndex storageIndex = InsertObjectsCore(items, index, kind, null);
 
 			// inform views that the Source contents has changed
-			EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
+			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 
 			return storageIndex;
 		}
@@ -1209,7 +1217,7 @@ namespace Zalsatra.Core.Data.DataSource
 			return StorageIndex.Invalid;
 		}
 
-		protected virtual bool UpdateCore(GDataObject item, GDataObject previous, IScope scope, StoreOptions options)
+		protected virtual bool UpdateCore(GDataObject item, IPointData previous, IScope scope, StoreOptions options)
 		{
 			Logger.LogObject(this);
 			return false;
@@ -1261,7 +1269,7 @@ namespace Zalsatra.Core.Data.DataSource
 			return false;
 		}
 
-		public virtual GDataObject CreateCursorObject(StorageIndex index, GDataSourceCursor cursor)
+		public virtual IPointData CreateCursorObject(StorageIndex index, GDataSourceCursor cursor = null)
 		{
 			Logger.LogObject(this);
 			return null;
@@ -1466,7 +1474,7 @@ namespace Zalsatra.Core.Data.DataSource
 				// publish after the scope ends.
 				scope.IsDisposed();
 			}
-			EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
+			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 			return true;
 		}
 
@@ -1494,7 +1502,7 @@ namespace Zalsatra.Core.Data.DataSource
 				}
 				scope.IsDisposed();
 			}
-			EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
+			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 			return true;
 		}
 
@@ -1657,7 +1665,7 @@ namespace Zalsatra.Core.Data.DataSource
 			}
 			SetChecker(null);
 			// broadcast a final update
-			EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
+			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 			return true;
 		}
 
@@ -1872,7 +1880,7 @@ namespace Zalsatra.Core.Data.DataSource
 			if (!((flags & ObjectFlags.Quiet) == ObjectFlags.Quiet))
 			{
 				StorageIndexArgs anEvent = new StorageIndexArgs(index);
-				EventBus.Publish(NotificationKind.DataSourceSelectionChanged, anEvent, this);
+				EventBus.Raise(NotificationKind.DataSourceSelectionChanged, anEvent, this);
 			}
 
 			return requestFlags;
@@ -1955,7 +1963,7 @@ namespace Zalsatra.Core.Data.DataSource
 				SetSelectionCount(0);
 			}
 			// notify all our views that the data has changed.
-			EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
+			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 		}
 
 		/// <summary>
@@ -2135,7 +2143,7 @@ namespace Zalsatra.Core.Data.DataSource
 					GetItems()[i].SetCount(i + 1);
 				}
 			}
-			EventBus.Publish(NotificationKind.DataSourceChanged, this);
+			EventBus.Raise(NotificationKind.DataSourceChanged, this);
 		}
 
 		public virtual void OnObjectAttached(GDataObject data)
@@ -2147,7 +2155,7 @@ namespace Zalsatra.Core.Data.DataSource
 		/// </summary>
 		public void NotifyContentsChanged()
 		{
-			EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
+			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 		}
 
 		protected void NotifyByMode(NotifyMode mode)
@@ -2205,9 +2213,9 @@ namespace Zalsatra.Core.Data.DataSource
 				Execute(new FileHandle(document.GetPath()), null);
 				SetUnnamed(false);
 				SetDirty(false);
-				EventBus.Publish(NotificationKind.DataSourceChanged, this);
-				EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
-				EventBus.Publish(NotificationKind.DataSourceSaved, this);
+				EventBus.Raise(NotificationKind.DataSourceChanged, this);
+				EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
+				EventBus.Raise(NotificationKind.DataSourceSaved, this);
 				if (document.GetOptions().IsShowRequested())
 				{
 					document.GetOptions().ShowResult(context.GetOwnerWindow());
@@ -2821,8 +2829,8 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return false;
 			}
-			EventBus.Publish(NotificationKind.MetadataChanged, this);
-			EventBus.Publish(NotificationKind.GeometryDefinitionChanged, this);
+			EventBus.Raise(NotificationKind.MetadataChanged, this);
+			EventBus.Raise(NotificationKind.GeometryDefinitionChanged, this);
 			return GetEngine().TryApplyFilter(this, null, GetGeometryNames());
 		}
 
@@ -2863,7 +2871,7 @@ namespace Zalsatra.Core.Data.DataSource
 				if ((identFlags & IdentFlags.FileNameOnly) != 0)
 				{
 					if ((identFlags & IdentFlags.WithExtension) != 0)
-						sourceName = GetPath().GetFileName().GetPrettyName();
+						sourceName = GetPath().GetFileName();
 					else
 						sourceName = GetPath().GetBaseName().GetPrettyName();
 				}
@@ -3062,13 +3070,13 @@ namespace Zalsatra.Core.Data.DataSource
 							// Timer callbacks run on a thread-pool thread, so the publish is
 							// marshalled to the WPF dispatcher thread where views listen. When no
 							// application is running, nothing is published.
-							System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => EventBus.Publish(NotificationKind.DataSourceContentsChanged, _source)));
+							System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => EventBus.Raise(NotificationKind.DataSourceContentsChanged, _source)));
 							if (_item != null)
 							{
 								// The item-level notifications follow the contents-changed
 								// publish, so views see the new contents before they are told
 								// about the added item.
-								System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => EventBus.Publish(NotificationKind.DataObjectAdded, _item)));
+								System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => EventBus.Raise(NotificationKind.DataObjectAdded, _item)));
 								System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => _source.RefreshItems((GDataObject)_item)));
 							}
 						}

@@ -100,10 +100,10 @@ namespace Zalsatra.Core.Data.DataSource
 				gMeasData.SetTemporaryAttributes(gMeasData.TemporaryAttributes() & ~m);
 			}
 		}
-		protected override void SetComparer(IDataComparer l)
+		protected override void ApplyComparer(IDataComparer l)
 		{
 		}
-		public override StorageIndex InsertObject(GDataObject l, IScope m, StorageIndex r, GDataSource.SourceKind t = GDataSource.SourceKind.Default, CoordinateContext x = null)
+		public override StorageIndex InsertAtCore(GDataObject l, IScope m, StorageIndex r, GDataSource.SourceKind t = GDataSource.SourceKind.Default, CoordinateContext x = null)
 		{
 			GMeasData gMeasData = l as GMeasData;
 			if (gMeasData == null)
@@ -131,8 +131,8 @@ namespace Zalsatra.Core.Data.DataSource
 				// Renumbering runs after the insert, so the items behind the insert point pick up
 				// their shifted positions.
 				this.RenumberAll();
-				EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
-				EventBus.Publish(NotificationKind.DataObjectAdded, gMeasData);
+				EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
+				EventBus.Raise(NotificationKind.DataObjectAdded, gMeasData);
 				this.SetStatus(CheckStatus.Unchecked);
 				return r;
 			}
@@ -164,7 +164,7 @@ namespace Zalsatra.Core.Data.DataSource
 					storageIndex = storageIndex.Next();
 				}
 				this.RenumberAll();
-				EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
+				EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 				this.SetStatus(CheckStatus.Unchecked);
 				return m;
 			}
@@ -183,7 +183,7 @@ namespace Zalsatra.Core.Data.DataSource
 				gMeasData.SetStorageLocation(new StorageIndex((int)count));
 				base.GetOwner().RecordChange(PointChangeKind.MeasInsert, gMeasData, gMeasData);
 				this.RenumberAll();
-				EventBus.Publish(NotificationKind.DataSourceContentsChanged, this);
+				EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 				this.SetStatus(CheckStatus.Unchecked);
 				return gMeasData.GetStorageIndex();
 			}
@@ -244,7 +244,7 @@ namespace Zalsatra.Core.Data.DataSource
 		/// <summary>
 		/// Visible counts every item, so it is the same as All.
 		/// </summary>
-		public override int CountItemsCore(DataScope l = DataScope.All)
+		public override int CountItems(DataScope l = DataScope.All)
 		{
 			if (this.items == null)
 			{
@@ -322,7 +322,7 @@ namespace Zalsatra.Core.Data.DataSource
 			gMeasData.SetStorageLocation(l);
 			return gMeasData;
 		}
-		public override bool SetObjectAt(GDataObject l, StorageIndex m)
+		public bool SetObjectAt(GDataObject l, StorageIndex m)
 		{
 			if (!m.IsBelow(this.items.Count()))
 			{
@@ -466,13 +466,13 @@ namespace Zalsatra.Core.Data.DataSource
 			this.SetFrozen(false);
 			IDataSourceAccess writer = new DataSourceFileWriter();
 			writer.TryExport(l, this.GetContentsType(), this);
-			writer.Attach(this);
+			writer.TryAttach(this, null);
 			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, GDataSourceCursor.CursorTypes.SearchCursor, null);
 			while (gDataSourceCursor.SkipForward())
 			{
 				GPoint gPoint = gDataSourceCursor.GetCoordsObject().GetTypedItem();
 				gPoint.SetStorageEngineId((GStorageEngineId)GStorageEngineId.InvalidStorageEngineId);
-				writer.Write(gPoint, null, GDataSource.StoreOptions.None);
+				writer.TryWriteObject(gPoint, null, GDataSource.StoreOptions.None);
 			}
 			this.SetEngine(writer);
 			this.SetPathName(l);
@@ -570,7 +570,7 @@ namespace Zalsatra.Core.Data.DataSource
 				l = new CursorIndex(this.CountItems(DataScope.All) - 1);
 			}
 			l = l.Next();
-			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, l, null, GDataSourceCursor.CursorTypes.SearchCursor);
+			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, l, null, GDataSourceCursor.eOptions.eOptions_none);
 			GPntId gPntId = null;
 			IScope scope = gDataSourceCursor.GetDataSource().BeginTransaction(null);
 			try

@@ -153,7 +153,7 @@ namespace Zalsatra.Core.Data.Index
             int count = _source.CountItems(DataScope.All);
             for (int i = 0; i < count; i++)
             {
-                GDataObject item = _source.CreateCursorObject(new StorageIndex(i), null);
+                GDataObject item = _source.CreateCursorObject(new StorageIndex(i), null) as GDataObject;
                 if (item != null)
                 {
                     entries.Add(new Entry { Position = new StorageIndex(i), Item = item });
