@@ -90,4 +90,57 @@ public sealed partial class AttributeCatalog
         ObservationTime, ScaleFactor, Temperature, Pressure, PrismConstant,
         Observer, PrimaryGeometryName, SecondaryGeometryName
     }
+
+    /// <summary>
+    /// What a printed list shows, one bit a part: the header, colour fill, page footer, group
+    /// summaries and border, then the related parcel and, from there up to Last, each attribute of
+    /// the header block (AttributeDefinitions links each attribute kind to its bit). Option1 to
+    /// Option13 are the first thirteen bits under the names of the older print settings window.
+    /// </summary>
+    [System.Flags]
+    public enum CurveSpec
+    {
+        None = 0,
+        Header = 1 << 0,
+        ColorFill = 1 << 1,
+        FooterPages = 1 << 2,
+        GroupSummary = 1 << 3,
+        PrintBorder = 1 << 4,
+        RelatedParcel = 1 << 5,
+        Description = 1 << 6,
+        Job = 1 << 7,
+        Locality = 1 << 8,
+        Project = 1 << 9,
+        ObservedObject = 1 << 10,
+        Observer = 1 << 11,
+        Comment = 1 << 12,
+        Creator = 1 << 13,
+        Company = 1 << 14,
+        Instrument = 1 << 15,
+        CoordinateSystem = 1 << 16,
+        HeightSystem = 1 << 17,
+        CreateDate = 1 << 18,
+        ObservationDate = 1 << 19,
+        ObservationTime = 1 << 20,
+        ScaleFactor = 1 << 21,
+        Temperature = 1 << 22,
+        Pressure = 1 << 23,
+        PrismConstant = 1 << 24,
+        PrimaryGeometryName = 1 << 25,
+        SecondaryGeometryName = 1 << 26,
+        Last = SecondaryGeometryName,
+        Option1 = 1 << 0,
+        Option2 = 1 << 1,
+        Option3 = 1 << 2,
+        Option4 = 1 << 3,
+        Option5 = 1 << 4,
+        Option6 = 1 << 5,
+        Option7 = 1 << 6,
+        Option8 = 1 << 7,
+        Option9 = 1 << 8,
+        Option10 = 1 << 9,
+        Option11 = 1 << 10,
+        Option12 = 1 << 11,
+        Option13 = 1 << 12
+    }
 }

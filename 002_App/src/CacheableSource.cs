@@ -597,7 +597,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			ItemRegistry.Upsert(editContext.GetViewState());
 			if (editContext.GetRules().RequiresValidation())
 			{
-				if (cursor.Validate(adjusted, null, GDataSource.ValidationModes.None, GDataSource.StoreOptions.None))
+				if (cursor.Validate(adjusted, null, NotifyMode.Immediate, GDataSource.StoreOptions.None))
 					return cursor.GetStorageIndex();
 				else
 					return StorageIndex.Empty;
@@ -728,7 +728,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			}
 
 			current.SetGeometryAt(geometryIndex, copy.GetGeometryAt(0).GetTypedItem());
-			return Update(current, scope, GDataSource.ValidationModes.None, GDataSource.StoreOptions.None);
+			return Update(current, scope, NotifyMode.Immediate, GDataSource.StoreOptions.None);
 		}
 
 

@@ -1044,7 +1044,7 @@ internal sealed class CommandBindings
     }
     private void ReloadStore_Executed(object s, RoutedEventArgs e)
     {
-        AppHost.GetDataStore().Reload(Refresh.RefreshMode.Full);
+        AppHost.GetDataStore().Reload(GDataSource.RefreshMode.Full);
     }
     private void GeometryCommand_Executed(object s, ExecutedRoutedEventArgs e)
     {
@@ -1108,7 +1108,7 @@ internal sealed class CommandBindings
             }
             // The task type is registered before the report is built, so it has to be in place
             // before Prepare runs.
-            Registrar.Register(typeof(DeviceQueryTask));
+            Registrar.GetOrCreate(typeof(DeviceQueryTask));
             ReportData report = new ReportData(DatabaseManager.Database);
             if (report.Prepare())
             { ElementRegistry.Register(report); }

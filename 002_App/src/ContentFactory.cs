@@ -16,15 +16,15 @@ internal static class ContentFactory
     }
 
     [Marker(2)]
-    public static IDataSourceAccess CreateForContents(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes vt, Zalsatra.Core.Data.DataSource.GDataSource.cgf ver161Window)
+    public static IDataSourceAccess CreateForContents(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes vt, Zalsatra.Core.Data.DataSource.GDataSource.StorageFormat ver161Window)
     {
         // List contents check the version flags in order, so LowArrayVer1 wins when both it and
         // HighMutableVer2 are set.
         if ((vt & Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.ListClass) != 0)
         {
-            if ((ver161Window & cgf.LowArrayVer1) != 0)
+            if ((ver161Window & StorageFormat.LowArrayVer1) != 0)
                 return new DataSourceFileWriter();
-            else if ((ver161Window & cgf.HighMutableVer2) != 0)
+            else if ((ver161Window & StorageFormat.HighMutableVer2) != 0)
                 return new SqliteDataStore();
             else return CreateDefault();
         }

@@ -95,7 +95,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
     {
         // Returns false at end of input, or when the line is empty once its framing is removed, or
         // when 4 or fewer characters remain. An empty raw line returns true and appends nothing.
-        string strLine = state.GetInputReader().ReadLine();
+        string strLine = state.GetFile().ReadLine();
         if (strLine == null)
             return false;
         // The raw line is recorded before any framing characters are removed.
@@ -294,7 +294,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
         // station. Otherwise it is a target id, followed by a tagged measurement field, an
         // optional code field and a signal height field.
         ImportState me = state.GetSettings();
-        me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceMode.DST_HORIZONTAL);
+        me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceKind.DST_HORIZONTAL);
 
         LineBuffer flowData = new LineBuffer();
         int indx = 0;
@@ -358,13 +358,13 @@ public sealed class DataImporter : FieldParserBase, IRepository
                             {
                                 if (TryParseDistanceToJob(fieldValues[0], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
                                 me.GetPrimaryMeasData().GetMeasData().SetDistance((GDistance)((double)me.GetPrimaryMeasData().GetMeasData().GetDistance() / 1000));
-                                me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceMode.DST_SLOPE);
+                                me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceKind.DST_SLOPE);
                             }
                             else
                             {
                                 if (TryParseDistanceToJob(fieldValues[3], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
                                 me.GetPrimaryMeasData().GetMeasData().SetDistance((GDistance)((double)me.GetPrimaryMeasData().GetMeasData().GetDistance() / 1000));
-                                me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceMode.DST_HORIZONTAL);
+                                me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceKind.DST_HORIZONTAL);
                             }
                             if (TryParseZAngleToJob(fieldValues[1], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
                             me.GetPrimaryMeasData().GetMeasData().SetZenithAngle((GAngle)((double)me.GetPrimaryMeasData().GetMeasData().GetZenithAngle() / 10000));
@@ -377,7 +377,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
                             //
                             if (TryParseDistanceToJob(fieldValues[0], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
                             me.GetPrimaryMeasData().GetMeasData().SetDistance((GDistance)((double)me.GetPrimaryMeasData().GetMeasData().GetDistance() / 1000));
-                            me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceMode.DST_HORIZONTAL);
+                            me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceKind.DST_HORIZONTAL);
                             if (TryParseZAngleToJob(fieldValues[1], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
                             me.GetPrimaryMeasData().GetMeasData().SetZenithAngle((GAngle)((double)me.GetPrimaryMeasData().GetMeasData().GetZenithAngle() / 10000));
                             if (TryParseHzAngleToJob(fieldValues[2], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
@@ -494,7 +494,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
         string pkString = null;
         // Polar rows carry a key before the first separator. Rows without one are ignored, and the
         // rest of the row is upper-cased before it is split.
-        if (state.GetSourceOptions().GetContentsType() == GDataSource.DataContentsTypes.Polar)
+        if (state.GetSelection().GetContentsType() == GDataSource.DataContentsTypes.Polar)
         {
             /// Polar
             int i = strRow.IndexOf(CacheDecoder.LookupString(1405707080), StringComparison.Ordinal);
@@ -510,7 +510,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
         parser.SetKeepEmptyFields(true);
         parser.SplitFields(strRow);
         //
-        if (state.GetSourceOptions().GetContentsType() == GDataSource.DataContentsTypes.Coords)
+        if (state.GetSelection().GetContentsType() == GDataSource.DataContentsTypes.Coords)
         {
             // Coordinate rows hold id, Y, X, optional Z and optional code, in that order. Y comes
             // before X here, unlike the field stream.
@@ -572,7 +572,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
             if (parser.GetFields().Count > 1 && !string.IsNullOrEmpty(parser.GetFields()[1]) && TryParseSignalHeightToJob(parser.GetFields()[1], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
             if(parser.GetFields().Count>2 && !string.IsNullOrEmpty(parser.GetFields()[2]) && SetPointCode(parser.GetFields()[2], state)==false) return ImportStatus.WRONG;
             me.GetPrimaryMeasData().GetMeasData().SetStation(true);
-            me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceMode.DST_HORIZONTAL);
+            me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceKind.DST_HORIZONTAL);
 
             if (me.GetPointMode().Invoke(state, null) == false)
                 return ImportStatus.NOEXEC;
@@ -635,7 +635,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
             hasAngle = true;
             if (parser.GetFields().Count > 1 && !string.IsNullOrEmpty(parser.GetFields()[1]) && TryParseZAngleToJob(parser.GetFields()[1], state, ParseOptions.Measurement)==false) return ImportStatus.WRONG;
             if (parser.GetFields().Count > 2 && !string.IsNullOrEmpty(parser.GetFields()[2]) && TryParseDistanceToJob(parser.GetFields()[2], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
-            me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceMode.DST_SLOPE);
+            me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceKind.DST_SLOPE);
             return ImportStatus.OK;
         }
         if (pkString == CacheDecoder.LookupString(1405645505))
@@ -648,7 +648,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
                 return ImportStatus.OK;
             hasAngle = true;
             if (parser.GetFields().Count > 1 && !string.IsNullOrEmpty(parser.GetFields()[1]) && TryParseDistanceToJob(parser.GetFields()[1], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
-            me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceMode.DST_HORIZONTAL);
+            me.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceKind.DST_HORIZONTAL);
             if (parser.GetFields().Count > 2 && !string.IsNullOrEmpty(parser.GetFields()[2]) && TryParseHeightDifferenceToJob(parser.GetFields()[2], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
             return ImportStatus.OK;
         }

@@ -5,7 +5,7 @@ public sealed class DataSourceContext
 {
     private GDataSource.DataContentsTypes m_contentsType;
     private ArchiveEntry m_descriptor;
-    private GDataSource.DataFormat m_format;
+    private GDataSource.StorageFormat m_format;
     private IDataSourceAccess m_processor;
 
     public DataSourceContext()
@@ -32,12 +32,12 @@ public sealed class DataSourceContext
         m_descriptor = descriptor;
     }
 
-    public GDataSource.DataFormat GetFormat()
+    public GDataSource.StorageFormat GetFormat()
     {
         return m_format;
     }
 
-    public void SetFormat(GDataSource.DataFormat format)
+    public void SetFormat(GDataSource.StorageFormat format)
     {
         m_format = format;
     }

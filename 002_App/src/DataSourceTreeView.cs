@@ -275,7 +275,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
     /// TreeView focus function. It also displays current
     /// item status.
     /// </summary>
-    public override void FocusSet()
+    public void FocusSet()
     {
         DocumentsTreeView!.Focus();
 
@@ -365,7 +365,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
     {
     }
 
-    public override void ApplyChange(object l, ChangeArgs2 m = default)
+    public override void HandleChange(object l, ChangeArgs2 m = default)
     {
     }
 
@@ -380,7 +380,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
         RefreshTree();
     }
 
-    public override int GetCaretPosition()
+    public override int GetItemCount()
     {
         return 0;
     }

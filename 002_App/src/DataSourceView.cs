@@ -127,14 +127,14 @@ public abstract class DataSourceView : IDataViewHost, IDataSourceAccessor
     /// <summary>
     /// Base versions log and return neutral values, and subclasses override the ones they support.
     /// </summary>
-    public virtual long CountRecords(DataScope scope)
+    public virtual long CountItems(DataScope scope)
     {
         Logger.Log(CacheDecoder.LookupString(1405749220), scope, null, Logger.LogOptions.None);
 
         return (0);
     }
 
-    public virtual bool Import(ImportOptions3 __)
+    public virtual bool CanImport(ImportOptions3 __)
     {
         Logger.LogObject(this);
 
@@ -230,7 +230,7 @@ public abstract class DataSourceView : IDataViewHost, IDataSourceAccessor
         return null;
     }
 
-    public virtual void ShowDialog(object what, ChangeArgs2 windowType = ChangeArgs2.ChildDialog)
+    public virtual void HandleChange(object what, ChangeArgs2 windowType = ChangeArgs2.ChildDialog)
     {
         Logger.LogObject(this);
     }

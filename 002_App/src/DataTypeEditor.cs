@@ -250,8 +250,8 @@ public abstract class DataTypeEditor : PageBase
     /// Applies the selection to the data source of the host.
     /// </summary>
     /// <param name="node">The build node.</param>
-    /// <returns>The result code.</returns>
-    internal override ResultCode ApplyChanges(BuildNode node)
+    /// <returns>True: the page may close.</returns>
+    internal override bool ApplyChanges(BuildNode node)
     {
         if (this.GetHost() != null)
         {
@@ -264,8 +264,8 @@ public abstract class DataTypeEditor : PageBase
             this.GetHost()!.RefreshStatus();
         }
 
-        // Without a host nothing is applied, yet the result is still Ok.
-        return ResultCode.Ok;
+        // Without a host nothing is applied, yet the page may still close.
+        return true;
     }
 
     /// <summary>

@@ -136,4 +136,78 @@ public sealed class DocumentState : ViewBase3
     {
         this.dirty = value;
     }
+
+    /// <summary>
+    /// The open input file that an import reads.
+    /// </summary>
+    private FileHandle file;
+    /// <summary>
+    /// Key of the data file the import fills (its path and contents type).
+    /// </summary>
+    private DataKey dataKey;
+    private MeasurementImporter2 importer;
+    private IScope scope;
+    private DataSourceManager.SourceOptions options;
+    private DataSourceManager.SourceFlags flags;
+
+    public FileHandle GetFile()
+    {
+        return this.file;
+    }
+
+    public void SetFile(FileHandle value)
+    {
+        this.file = value;
+    }
+
+    public DataKey GetDataKey()
+    {
+        return this.dataKey;
+    }
+
+    public void SetDataKey(DataKey value)
+    {
+        this.dataKey = value;
+    }
+
+    /// <summary>
+    /// The importer that runs this document's import.
+    /// </summary>
+    public void SetImporter(MeasurementImporter2 value)
+    {
+        this.importer = value;
+    }
+
+    /// <summary>
+    /// The transaction scope the imported objects are stored in.
+    /// </summary>
+    public IScope GetScope()
+    {
+        return this.scope;
+    }
+
+    public void SetScope(IScope value)
+    {
+        this.scope = value;
+    }
+
+    public DataSourceManager.SourceOptions GetOptions()
+    {
+        return this.options;
+    }
+
+    public void SetOptions(DataSourceManager.SourceOptions value)
+    {
+        this.options = value;
+    }
+
+    public DataSourceManager.SourceFlags GetFlags()
+    {
+        return this.flags;
+    }
+
+    public void SetFlags(DataSourceManager.SourceFlags value)
+    {
+        this.flags = value;
+    }
 }

@@ -636,9 +636,9 @@ public partial class FieldFormWindow : Window
         }
     }
 
-    internal void ClearGeometry(ControlGroup group, GPntGeometry.Options kind)
+    internal void ClearGeometry(ControlGroup group, GPntGeometry.CreationFlags kind)
     {
-        if (kind == GPntGeometry.Options.Geographic)
+        if (kind == GPntGeometry.CreationFlags.Geographic)
         {
             ClearField(group, GColumn.Latitude);
             ClearField(group, GColumn.Longitude);
@@ -876,14 +876,14 @@ public partial class FieldFormWindow : Window
             // The matching set of fields is cleared first. A coordinate whose kind maps to none of
             // them therefore leaves those fields empty, not stale. The result is true if at least
             // one of the three writes succeeded.
-            ClearGeometry(group, GPntGeometry.Options.Geographic);
+            ClearGeometry(group, GPntGeometry.CreationFlags.Geographic);
             result = SetCoordinateField(group, geometry.GetCoordinateD());
             result |= SetCoordinateField(group, geometry.GetCoordinateE());
             result |= SetCoordinateField(group, geometry.GetCoordinateF());
         }
         else
         {
-            ClearGeometry(group, GPntGeometry.Options.Cartesian);
+            ClearGeometry(group, GPntGeometry.CreationFlags.Cartesian);
             result = SetCoordinateField(group, geometry.GetCoordinateA());
             result |= SetCoordinateField(group, geometry.GetCoordinateB());
             result |= SetCoordinateField(group, geometry.GetCoordinateC());
@@ -902,7 +902,7 @@ public partial class FieldFormWindow : Window
 
         // A null point clears only the Cartesian fields. Geographic fields and precision keep
         // their text.
-        ClearGeometry(group, GPntGeometry.Options.Cartesian);
+        ClearGeometry(group, GPntGeometry.CreationFlags.Cartesian);
     }
 
     internal void SetPointSecondary(ControlGroup group, GPoint point)
@@ -1141,7 +1141,7 @@ public partial class FieldFormWindow : Window
         {
             // With no record, only the Cartesian coordinates are cleared. Identifier and attribute
             // fields keep their content, and the result stays false.
-            ClearGeometry(group, GPntGeometry.Options.Cartesian);
+            ClearGeometry(group, GPntGeometry.CreationFlags.Cartesian);
         }
 
         return result;

@@ -50,7 +50,7 @@ public class FieldParserBase
         var message = string.Format(format,
             state.GetSettings().GetPointCount(),
             state.GetSettings().GetCurrentLine());
-        state.jwu().WriteRaw(message, ActionMode.Error);
+        state.GetRecorder().WriteRaw(message, ActionMode.Error);
     }
     public static void ReportDataTypeError(DocumentState state, DataType dataType, string text)
     {
@@ -58,7 +58,7 @@ public class FieldParserBase
             state.GetSettings().GetPointCount(),
             PointRecorder.GetDescription(dataType),
             text);
-        state.jwu().WriteRaw(message, ActionMode.Error);
+        state.GetRecorder().WriteRaw(message, ActionMode.Error);
     }
     public static void ReportCoordinateTypeError(DocumentState state, GCoordinate.CoordinateType coordinateType, string text)
     {
@@ -66,7 +66,7 @@ public class FieldParserBase
             state.GetSettings().GetPointCount(),
             PointRecorder.GetDescription(GCoordinate.ToDataType(coordinateType)),
             text);
-        state.jwu().WriteRaw(message, ActionMode.Error);
+        state.GetRecorder().WriteRaw(message, ActionMode.Error);
     }
     /// <summary>
     /// Only the import result changes; text and options are not used here.

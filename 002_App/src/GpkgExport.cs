@@ -1054,7 +1054,7 @@ public sealed class CadastreRecord : RecordBase2, System.IComparable
         return this.CadastreNo().CompareTo((object)gCadastreNo);
     }
 
-    public override object GetValue(ColumnKind column)
+    public override object GetCellValue(ColumnKind column)
     {
         switch (column)
         {
@@ -1065,7 +1065,7 @@ public sealed class CadastreRecord : RecordBase2, System.IComparable
             case ColumnKind.Custom3:
                 return this.Label();
             default:
-                return base.GetValue(column);
+                return base.GetCellValue(column);
         }
     }
 }

@@ -223,7 +223,7 @@ public abstract class WindowManagerBase : IFieldValidator, IDisposable
     {
         if (p == null) { p = SettingsManager.GetStore(); }
         string strKey = String.Format(RecentFilesSettings.SettingsKey, strCode);
-        string strPath = p.GetFilePath(null, strKey, strName);
+        string strPath = p.ResolvePath(null, strKey, strName);
         // A missing or blank saved path yields null rather than empty options.
         if (string.IsNullOrWhiteSpace(strPath))
         {

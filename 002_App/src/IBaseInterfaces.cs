@@ -6,22 +6,7 @@ using Zalsatra.Core.Io;
 using Zalsatra.Core.Data.DataSource;
 using static Zalsatra.Core.Daemons.Watchdog;
 
-/// <summary>
-/// Exposes its items through IValueProvider rather than IEnumerator.
-/// </summary>
-internal interface IItemSequence<T0> : IBoxedProvider
-{
-	IValueProvider<T0> GetEnumerator();
-}
-
 public delegate void ObjectEventHandler(object l, CellLocator m);
-
-internal interface IValueHolder2
-{
-	IResolverFactory GetValue();
-
-	void SetValue(IResolverFactory l);
-}
 
 public interface IPointValidator
 {
@@ -37,11 +22,6 @@ public interface IPointValidator
 	bool TryValidate(ViewContext l, IPointData m, out string n);
 
 	bool CanValidate(ViewContext l);
-}
-
-public interface IObjectReceiver
-{
-	void Receive(ClearMode l);
 }
 
 public interface IDataSourceAccessor
@@ -111,79 +91,6 @@ public interface IRecordValidator
 
 public delegate void NotifyEventHandler(object l, CellLocator m);
 
-public interface IDisplayNamed
-{
-	string GetDisplayName();
-
-	ModuleInfo GetSettings();
-
-	void SetSettings(ModuleInfo l);
-
-	bool IsEnabled();
-
-	bool Matches(string l);
-}
-
-internal interface IReadinessCheck
-{
-	bool IsReady();
-}
-
-/// <summary>
-/// Disposable, so callers must dispose the session to release it.
-/// </summary>
-public interface IStorageSession : IDisposable
-{
-	long GetPosition();
-
-	void SetPosition(long l);
-
-	void SetTitle(string l);
-
-	void SetFileName(string l);
-
-	bool IsOpen();
-
-	void SetReadOnly(bool l);
-
-	bool IsUpgraded();
-
-	/// <summary>
-	/// Sets a range given by two long values.
-	/// </summary>
-	void SetRange(long l, long m);
-
-	void SetKey(string l);
-
-	void SetStatusKind(StatusTypes.StatusKind l);
-
-	void Flush();
-}
-
-public interface IWindowHandleHolder
-{
-	string GetTitle();
-
-	/// <summary>
-	/// Native window handle, stored as a pointer-sized integer.
-	/// </summary>
-	nint GetHandle();
-
-	void SetHandle(nint l);
-
-	bool HitTest(BindingMode l, System.Drawing.Point m);
-
-	IStateHost GetOwner();
-
-	/// <summary>
-	/// SetOwner and ReleaseOwner report through their bool result whether the ownership change took
-	/// effect.
-	/// </summary>
-	bool SetOwner(IFullPointRecord l, IStateHost m);
-
-	bool ReleaseOwner(IStateHost l);
-}
-
 public interface IDataSourceFactory
 {
 	/// <summary>
@@ -213,13 +120,6 @@ public interface IDocumentLink
 
 	void SetTarget(PointRecorder l);
 }
-
-public interface IRefreshable2
-{
-	void Refresh();
-}
-
-internal delegate void ItemEventHandler(object l, ChangeArgs m);
 
 public interface IListControlHost
 {
@@ -258,26 +158,6 @@ public interface IListControlHost
 	System.Windows.FrameworkElement GetView();
 }
 
-public interface IProjectFileService
-{
-	GPathName GetProjectPath();
-
-	void SetProjectPath(GPathName l);
-
-	/// <summary>
-	/// Lists project entries under the given path.
-	/// </summary>
-	List<ProjectEntry> ListEntries(PathName l);
-
-	string ResolvePath(string l, string m, string n);
-
-	bool TryFindFile(string l, string m, string n, string o);
-
-	List<string> ListNames(string l);
-
-	void DeleteFile(string l);
-}
-
 public interface IObjectFactory
 {
 	GDbId GetDbId();
@@ -291,40 +171,9 @@ public interface IObjectFactory
 	IDataReader CreateReader(IObjectFactory l0, PointImportBatch l1, GDbId l2, DateValue l3, DateValue l4, string l5, IFrozen l6);
 }
 
-public interface IStatusSource
-{
-	DocumentHandle GetStatus();
-
-	string GetStatusText();
-}
-
-public delegate void DataEventHandler(object l, DefaultView m);
-
 public interface IFilterCheck
 {
 	bool Accepts(DrawingElement l, RuleSet m);
 }
 
 public delegate void ProjectEventHandler(App.Views.ProjectView l, object m);
-
-public interface IRecordItem
-{
-	DocumentHandle GetStatus();
-
-	bool IsReady();
-
-	string GetName();
-
-	DateTime GetDate();
-
-	void SetParent(IRecordItem l);
-
-	string GetVersion();
-
-	void SetLabel(string l);
-}
-
-public interface IMessageSink
-{
-	void Write(string l);
-}

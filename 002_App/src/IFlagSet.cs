@@ -6,9 +6,9 @@ internal interface IFlagSet
 
 	void SetFlagA(bool? l);
 
-	bool? GetFlagB();
+	bool? GetIsLocked();
 
-	bool? GetFlagC();
+	bool? GetIsVisible();
 
 	/// <summary>
 	/// Looks up a value provider by DataType.

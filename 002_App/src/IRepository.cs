@@ -8,7 +8,7 @@ public interface IRepository {
     void SetDefaults(ValueFormatter defaults);
     System.Collections.Generic.List<ArchiveEntry> GetItems();
     bool Contains2(DocumentState state);
-    MeasurementImporter2.ImportStatus ImportItem(string path, DocumentState state);
+    MeasurementImporter2.ImportStatus ParseLine(string line, DocumentState state);
     MeasurementImporter2.ImportStatus FindItemByRef(DocumentState state);
     /// <summary>
     /// May return null.

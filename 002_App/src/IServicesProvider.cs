@@ -224,7 +224,7 @@ public static class SettingsManager
         // valid appSettingsFileName given by the caller then overrides both.
         if (!GPathCommonBase.IsValid(currentAppSetting.GetPath()) && currentAppSetting.GetProjection() != null)
         {
-            currentAppSetting.SetPath(currentAppSetting.GetProjection().GetFilePath());
+            currentAppSetting.SetPath(currentAppSetting.GetProjection().GetProjectPath());
         }
         if (GPathCommonBase.IsValid(appSettingsFileName))
         {
@@ -264,7 +264,7 @@ public static class SettingsManager
         WriteRegistryPath(pathName);
 
         // A full reload makes open data pick up the new settings file.
-        AppHost.GetDataStore().Reload(Refresh.RefreshMode.Full);
+        AppHost.GetDataStore().Reload(Zalsatra.Core.Data.DataSource.GDataSource.RefreshMode.Full);
     }
 
     /// <summary>
@@ -383,58 +383,6 @@ public sealed class BoundElement
     public string GetLabel()
     {
         return label;
-    }
-}
-
-public sealed class StyleSet
-{
-    private RunningStatistics primary = new RunningStatistics();
-    private RunningStatistics secondary = new RunningStatistics();
-    private RunningStatistics tertiary = new RunningStatistics();
-    private RunningStatistics quaternary = new RunningStatistics();
-
-    public StyleSet()
-    {
-    }
-
-    public RunningStatistics GetPrimary()
-    {
-        return primary;
-    }
-
-    public void SetPrimary(RunningStatistics msg)
-    {
-        primary = msg;
-    }
-
-    public RunningStatistics GetSecondary()
-    {
-        return secondary;
-    }
-
-    public void SetSecondary(RunningStatistics msg)
-    {
-        secondary = msg;
-    }
-
-    public RunningStatistics GetTertiary()
-    {
-        return tertiary;
-    }
-
-    public void SetTertiary(RunningStatistics msg)
-    {
-        tertiary = msg;
-    }
-
-    public RunningStatistics GetQuaternary()
-    {
-        return quaternary;
-    }
-
-    public void SetQuaternary(RunningStatistics msg)
-    {
-        quaternary = msg;
     }
 }
 

@@ -932,4 +932,17 @@ public sealed class SurveyTable
         if (index >= 0)
             SetValue(index, (GDataObject)data);
     }
+
+    /// <summary>
+    /// How a measured point is added to the table: as it is (None, Default), appended after the
+    /// rows already there, replacing them, or as a logical point.
+    /// </summary>
+    public enum UpdateMode
+    {
+        None = 0,
+        Default,
+        Append,
+        Replace,
+        Logical
+    }
 }

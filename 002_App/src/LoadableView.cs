@@ -17,7 +17,7 @@ public abstract class LoadableView : ViewBase
         InitControlConntection(sender, e);
     }
 
-    public override bool CanExportReport()
+    public bool CanExportReport()
     {
         return true;
     }
@@ -25,7 +25,7 @@ public abstract class LoadableView : ViewBase
     /// <summary>
     /// Reports success without writing anything to reportFilePath.
     /// </summary>
-    public override bool ExportIfPossible(string reportFilePath)
+    public bool ExportIfPossible(string reportFilePath)
     {
         return true;
     }

@@ -1174,7 +1174,7 @@ public sealed class Matrix
         // writes to it while the operands are still being read.
         if (mat == this || mat == Right)
         {
-            throw new CalcFailureException(CacheDecoder.LookupString(1405774010));
+            throw new CalculationException(CacheDecoder.LookupString(1405774010));
         }
         if (Matrix.EnsureSize(
                 mat, this.GetRows(), Right.GetColumns()) == false)

@@ -179,43 +179,43 @@ public sealed class MeasurementImporter : FieldParserBase, IRepository
             if (sNote.IndexOf(CacheDecoder.LookupString(1405643788), StringComparison.InvariantCultureIgnoreCase) >= 0)
             {
                 var ifd = sNote.IndexOf(':') + 1;
-                document.GetTargetSource().SetGeometryNameInternal(AttributeKind.Description, sNote.Substring(ifd).Trim());
+                document.GetDataSource().SetGeometryNameInternal(AttributeKind.Description, sNote.Substring(ifd).Trim());
             }
 
             if (sNote.IndexOf(CacheDecoder.LookupString(1405643807), StringComparison.InvariantCultureIgnoreCase) >= 0)
             {
                 var ifd = sNote.IndexOf(':') + 1;
-                document.GetTargetSource().SetGeometryNameInternal(AttributeKind.Observer, sNote.Substring(ifd).Trim());
+                document.GetDataSource().SetGeometryNameInternal(AttributeKind.Observer, sNote.Substring(ifd).Trim());
             }
 
             if (sNote.IndexOf(CacheDecoder.LookupString(1405643885), StringComparison.InvariantCultureIgnoreCase) >= 0)
             {
                 var ifd = sNote.IndexOf(':') + 1;
-                document.GetTargetSource().SetGeometryNameInternal(AttributeKind.Instrument, sNote.Substring(ifd).Trim());
+                document.GetDataSource().SetGeometryNameInternal(AttributeKind.Instrument, sNote.Substring(ifd).Trim());
             }
 
             if (sNote.IndexOf(CacheDecoder.LookupString(1405643903), StringComparison.InvariantCultureIgnoreCase) >= 0)
             {
                 var ifd = sNote.IndexOf(':') + 1;
-                document.GetTargetSource().SetGeometryNameInternal(AttributeKind.Project, sNote.Substring(ifd).Trim());
+                document.GetDataSource().SetGeometryNameInternal(AttributeKind.Project, sNote.Substring(ifd).Trim());
             }
 
             if (sNote.IndexOf(CacheDecoder.LookupString(1405643855), StringComparison.InvariantCultureIgnoreCase) >= 0)
             {
                 var ifd = sNote.IndexOf(':') + 1;
-                document.GetTargetSource().SetGeometryNameInternal(AttributeKind.Temperature, sNote.Substring(ifd).Trim());
+                document.GetDataSource().SetGeometryNameInternal(AttributeKind.Temperature, sNote.Substring(ifd).Trim());
             }
 
             if (sNote.IndexOf(CacheDecoder.LookupString(1405643843), StringComparison.InvariantCultureIgnoreCase) >= 0)
             {
                 var ifd = sNote.IndexOf(':') + 1;
-                document.GetTargetSource().SetGeometryNameInternal(AttributeKind.Pressure, sNote.Substring(ifd).Trim());
+                document.GetDataSource().SetGeometryNameInternal(AttributeKind.Pressure, sNote.Substring(ifd).Trim());
             }
 
             if (sNote.IndexOf(CacheDecoder.LookupString(1405643856), StringComparison.InvariantCultureIgnoreCase) >= 0)
             {
                 var ifd = sNote.IndexOf(':') + 1;
-                document.GetTargetSource().SetGeometryNameInternal(AttributeKind.PrismConstant, sNote.Substring(ifd).Trim());
+                document.GetDataSource().SetGeometryNameInternal(AttributeKind.PrismConstant, sNote.Substring(ifd).Trim());
             }
 
             // A second keyword writes to the same PrismConstant attribute, so when both match,
@@ -223,7 +223,7 @@ public sealed class MeasurementImporter : FieldParserBase, IRepository
             if (sNote.IndexOf(CacheDecoder.LookupString(1405645733), StringComparison.InvariantCultureIgnoreCase) >= 0)
             {
                 var ifd = sNote.IndexOf(':') + 1;
-                document.GetTargetSource().SetGeometryNameInternal(AttributeKind.PrismConstant, sNote.Substring(ifd).Trim());
+                document.GetDataSource().SetGeometryNameInternal(AttributeKind.PrismConstant, sNote.Substring(ifd).Trim());
             }
 
             if (sNote.IndexOf(CacheDecoder.LookupString(1405645747), StringComparison.InvariantCultureIgnoreCase) >= 0)
@@ -241,12 +241,12 @@ public sealed class MeasurementImporter : FieldParserBase, IRepository
 
                     if (x.Length > 0)
                     {
-                        document.GetTargetSource().SetGeometryNameInternal(AttributeKind.ObservationDate, x[0]);
+                        document.GetDataSource().SetGeometryNameInternal(AttributeKind.ObservationDate, x[0]);
                     }
 
                     if (x.Length > 1)
                     {
-                        document.GetTargetSource().SetGeometryNameInternal(AttributeKind.ObservationTime, x[1]);
+                        document.GetDataSource().SetGeometryNameInternal(AttributeKind.ObservationTime, x[1]);
                     }
                 }
             }

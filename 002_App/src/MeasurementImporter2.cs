@@ -116,7 +116,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 _mIDataImport.GetDefaults().GetDisplaySettings().SetMaxFileLines(AppHost.GetUserSettings().GetImportSettings().MaximumNumberOfFileLines);
                 _mIDataImport.GetDefaults().GetDisplaySettings().SetContinueOnErrorCount(AppHost.GetUserSettings().GetImportSettings().ContinueOnErrorCount);
 
-                _mImportData.SetProgressDialog(impStatus);
+                _mImportData.SetProgress(impStatus);
                 _mImportData.SetDataKey(fileData);
 
                 // A contents type of 0 means the caller gave none, so the type of the import entry
@@ -156,7 +156,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                     }
                 }
 
-                _mImportData.SetProgressDialog(null);
+                _mImportData.SetProgress(null);
             }
             catch (Exception e) when (!AppState.DisabledFeatures.Enabled)
             {
@@ -289,9 +289,9 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 long fileLength = _gInputStream.GetLength();
                 SetTotalSteps(fileLength);
 
-                if (_mImportData.GetProgressDialog() != null)
+                if (_mImportData.GetProgress() != null)
                 {
-                    _mImportData.GetProgressDialog().SetRange(fileLength);
+                    _mImportData.GetProgress().SetRange(fileLength);
                 }
 
                 _mImportData.SetFile(_gInputStream);
@@ -306,7 +306,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 {
                     if (GetDataSource() == null)
                     {
-                        SetDataSource(AppHost.GetMessageHub().GetOrOpenDataSource(_mImportData.GetDataKey().GetContentsType(), _mImportData.GetFile().GetPathName(), GDataSource.OpenFlags.None));
+                        SetDataSource(AppHost.GetMessageHub().GetOrOpenDataSource(_mImportData.GetDataKey().GetContentsType(), _mImportData.GetFile().GetPathName(), GDataSource.StorageFormat.None));
                         // Only a source opened here is closed again on failure. A source given by
                         // the caller stays open.
                         openedHere = true;
@@ -500,7 +500,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
         // The repository is called with a null line once in the Start phase, before any line is
         // read.
-        _mIDataImport.ProcessLine(null, ImportData);
+        _mIDataImport.ParseLine(null, ImportData);
 
         ImportData.GetSettings().SetMode(ImportPhase.Lines);
 
@@ -508,9 +508,9 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
         while ((Inputlinestring = ImportData.GetFile().ReadLine()) != null)
         {
-            if (ImportData.GetProgressDialog() != null)
+            if (ImportData.GetProgress() != null)
             {
-                ImportData.GetProgressDialog().ReportPosition(ImportData.GetFile().GetPosition());
+                ImportData.GetProgress().ReportPosition(ImportData.GetFile().GetPosition());
             }
 
             // Every line read, including skipped ones, is passed to AddPoint before the checks.
@@ -538,7 +538,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             }
 
             ImportData.GetSettings().AddLine(Inputlinestring);
-            ImportData.GetSettings().SetImportResult(_mIDataImport.ProcessLine(Inputlinestring, ImportData));
+            ImportData.GetSettings().SetImportResult(_mIDataImport.ParseLine(Inputlinestring, ImportData));
 
             ShowMessages(_mImportData);
 
@@ -555,7 +555,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         // can flush its last record.
         ImportData.GetSettings().SetMode(ImportPhase.End);
         ImportData.GetSettings().AddPoint(null);
-        _mIDataImport.ProcessLine(null, ImportData);
+        _mIDataImport.ParseLine(null, ImportData);
         ItemRegistry.Upsert(ImportData.GetRecorder());
 
         if (ImportData.GetCache().IsHeightRangeSet())
@@ -1199,7 +1199,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             return false;
         }
 
-        return GeometryValidator.Validate(distanceData, measData, importData.GetRootElement(), recorder);
+        return GeometryValidator.WriteMeasurementReport(distanceData, measData, importData.GetRootElement(), recorder);
     }
 
     #endregion

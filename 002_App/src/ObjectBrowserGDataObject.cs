@@ -602,7 +602,7 @@ public sealed class SortKey : RecordBase2, IComparable
     return GetPrecision().ToCharOrZero().CompareTo(other.GetPrecision().ToCharOrZero());
   }
 
-  public override object GetNameOf(ColumnKind f)
+  public override object GetCellValue(ColumnKind f)
   {
     switch (f)
     {
@@ -611,6 +611,6 @@ public sealed class SortKey : RecordBase2, IComparable
     case (ColumnKind.Custom2):
       return GetPrecision().ToText();
     }
-    return base.GetNameOf(f);
+    return base.GetCellValue(f);
   }
 }

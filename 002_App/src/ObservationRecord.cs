@@ -1,8 +1,8 @@
 using Zalsatra.Core.BaseTypes;
 
 /// <summary>
-/// Holds one observation between two points; the angle, distance and height pairs are kept as
-/// separate start and end values.
+/// Ranges of the measurements read by an import (FieldPositions.GetColumnMap): the lowest and
+/// highest point id, direction, distance and height, each kept as a minimum and a maximum.
 /// </summary>
 public sealed class ObservationRecord
 {
@@ -41,15 +41,15 @@ public sealed class ObservationRecord
     /// <summary>
     /// point ID
     /// </summary>
-    public GPntId GetFromPoint()
+    public GPntId GetMinId()
     {
         return _donRozestavy;
     }
 
     /// <summary>
-    /// See <see cref="GetFromPoint"/>
+    /// See <see cref="GetMinId"/>
     /// </summary>
-    public void SetFromPoint(GPntId value)
+    public void SetMinId(GPntId value)
     {
         _donRozestavy = value;
     }
@@ -57,87 +57,87 @@ public sealed class ObservationRecord
     /// <summary>
     /// point ID
     /// </summary>
-    public GPntId GetToPoint()
+    public GPntId GetMaxId()
     {
         return _dalsiBod;
     }
 
     /// <summary>
-    /// See <see cref="GetToPoint"/>
+    /// See <see cref="GetMaxId"/>
     /// </summary>
-    public void SetToPoint(GPntId value)
+    public void SetMaxId(GPntId value)
     {
         _dalsiBod = value;
     }
 
-    public GAngle GetStartAngle()
+    public GAngle GetMinAngle()
     {
         return _HoriZenit;
     }
 
     /// <summary>
-    /// See <see cref="GetStartAngle"/>
+    /// See <see cref="GetMinAngle"/>
     /// </summary>
-    public void SetStartAngle(GAngle value)
+    public void SetMinAngle(GAngle value)
     {
         _HoriZenit = value;
     }
 
-    public GAngle GetEndAngle()
+    public GAngle GetMaxAngle()
     {
         return _vZenit;
     }
 
     /// <summary>
-    /// See <see cref="GetEndAngle"/>
+    /// See <see cref="GetMaxAngle"/>
     /// </summary>
-    public void SetEndAngle(GAngle value)
+    public void SetMaxAngle(GAngle value)
     {
         _vZenit = value;
     }
 
-    public GDistance GetStartDistance()
+    public GDistance GetMinDistance()
     {
         return _nClona;
     }
 
     /// <summary>
-    /// See <see cref="GetStartDistance"/>
+    /// See <see cref="GetMinDistance"/>
     /// </summary>
-    public void SetStartDistance(GDistance value)
+    public void SetMinDistance(GDistance value)
     {
         _nClona = value;
     }
 
-    public GDistance GetEndDistance()
+    public GDistance GetMaxDistance()
     {
         return mDepth_;
     }
 
     /// <summary>
-    /// See <see cref="GetEndDistance"/>
+    /// See <see cref="GetMaxDistance"/>
     /// </summary>
-    public void SetEndDistance(GDistance value)
+    public void SetMaxDistance(GDistance value)
     {
         mDepth_ = value;
     }
 
-    public GHeight GetStartHeight()
+    public GHeight GetMinHeight()
     {
         return _hProstredku;
     }
 
-    public void SetStartHeight(GHeight value)
+    public void SetMinHeight(GHeight value)
     {
         _hProstredku = value;
     }
 
-    public GHeight GetEndHeight()
+    public GHeight GetMaxHeight()
     {
         return _hPrizmy;
     }
 
-    public void SetEndHeight(GHeight value)
+    public void SetMaxHeight(GHeight value)
     {
         _hPrizmy = value;
     }

@@ -45,6 +45,11 @@ public abstract partial class PageBase
         }
     }
 
+    public void ClearField(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    {
+        ClearField(new ControlBinding(group, part));
+    }
+
     /// <summary>
     /// Shows a point id in the group's number field.
     /// </summary>
@@ -204,5 +209,70 @@ public abstract partial class PageBase
             return true;
         }
         return TryGetDouble(binding, out value, options);
+    }
+
+    /// <summary>
+    /// Reads a value of a group's slot: the value shown there, or the text typed there read by
+    /// parse. A text that does not read marks the field with an error.
+    /// </summary>
+    private delegate bool TextParser<T>(string text, out T value);
+
+    private bool TryReadTyped<T>(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out T value, BuildNode node, TextParser<T> parse)
+    {
+        ControlBinding binding = new ControlBinding(group, part);
+        object shown = GetFieldValue(binding);
+        if (shown is T typed)
+        {
+            value = typed;
+            return true;
+        }
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
+        if (!parse(text, out value))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    public void SetPrecField(ControlGroup group, GPntPrec precision)
+    {
+        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec), precision);
+    }
+
+    public bool TryReadPrecision(ControlGroup group, out GPntPrec precision, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec, out precision, node, (string text, out GPntPrec value) => GetFormatter().TryParsePrecision(text, out value, options));
+    }
+
+    public void SetCadastreField(ControlGroup group, GCadastreNo number)
+    {
+        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.CadastreNo), number);
+    }
+
+    public bool TryReadCadastreNo(ControlGroup group, out GCadastreNo number, BuildNode node)
+    {
+        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.CadastreNo, out number, node, (string text, out GCadastreNo value) => GetFormatter().TryParseCadastre(text, out value));
+    }
+
+    public void SetZpmzField(ControlGroup group, GZoneNumber number)
+    {
+        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZpmzNo), number);
+    }
+
+    public bool TryReadZpmzNo(ControlGroup group, out GZoneNumber number, BuildNode node)
+    {
+        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZpmzNo, out number, node, (string text, out GZoneNumber value) => GetFormatter().TryParseZpmz(text, out value));
+    }
+
+    public bool TryReadType(ControlGroup group, out GPntType type, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Type, out type, node, (string text, out GPntType value) => GetFormatter().TryParseType(text, out value, options));
+    }
+
+    public bool TryReadOrigin(ControlGroup group, out GPntOrigin origin, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Origin, out origin, node, (string text, out GPntOrigin value) => GetFormatter().TryParseOrigin(text, out value, options));
     }
 }

@@ -468,6 +468,23 @@ public abstract partial class PageBase : ComponentBase
         }
     }
 
+    /// <summary>
+    /// The binding of the control that has the keyboard focus, or null when the focus is on none
+    /// of the page's controls.
+    /// </summary>
+    public ControlBinding GetFocusedBinding()
+    {
+        FrameworkElement focused = System.Windows.Input.FocusManager.GetFocusedElement(this) as FrameworkElement;
+        foreach (KeyValuePair<ControlBinding, Field> entry in fields)
+        {
+            if (focused != null && entry.Value.Element == focused)
+            {
+                return entry.Key;
+            }
+        }
+        return null;
+    }
+
     #endregion
 
     #region data sources
@@ -1829,18 +1846,6 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
-    public virtual void ApplyChange(PointRecorder2 l)
-    {
-    }
-
-    public virtual void ApplyChanges(PointRecorder2 l)
-    {
-    }
-
-    public virtual void ApplyCoordinates(PointRecorder2 l)
-    {
-    }
-
     public virtual void ApplyDefaultBehavior(BuildNode l)
     {
     }
@@ -1857,23 +1862,7 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
-    public virtual void ApplyOptions(ColumnBinding l)
-    {
-    }
-
     internal virtual void ApplyOrthogonalDefaults(BuildNode l)
-    {
-    }
-
-    public virtual void ApplySettings(CommandArgs2 l)
-    {
-    }
-
-    public virtual void ApplySort(ColumnBinding l)
-    {
-    }
-
-    public virtual void ApplyValue(PointRecorder2 l)
     {
     }
 
@@ -1999,10 +1988,6 @@ public abstract partial class PageBase : ComponentBase
         return null;
     }
 
-    public virtual void Commit(CommandArgs2 l)
-    {
-    }
-
     internal virtual void CommitOrientation(BuildNode l)
     {
     }
@@ -2084,11 +2069,6 @@ public abstract partial class PageBase : ComponentBase
     public virtual List<string> GetColumnHeaders()
     {
         return null;
-    }
-
-    internal virtual CommandResult GetCommandResult(BuildNode l)
-    {
-        return default(CommandResult);
     }
 
     public virtual string GetContextName()
@@ -2400,15 +2380,6 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
-    internal virtual bool HandleClick(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
-    }
-
-    public virtual void HandleCommand(PointRecorder2 l)
-    {
-    }
-
     internal virtual void HandleControlEvent(BuildNode l)
     {
     }
@@ -2421,22 +2392,12 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
-    internal virtual bool HandleMeasurement(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
-    }
-
     internal virtual void HandleMouse(BuildNode l)
     {
     }
 
     internal virtual void HandleNoOp(BuildNode l)
     {
-    }
-
-    internal virtual bool HandleNotification(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
     }
 
     internal virtual void HandleOffsetPerpClick(BuildNode l)
@@ -2459,10 +2420,6 @@ public abstract partial class PageBase : ComponentBase
     }
 
     internal virtual void HandleSelection(BuildNode l)
-    {
-    }
-
-    public virtual void HandleSort(ColumnBinding l)
     {
     }
 
@@ -2531,28 +2488,12 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
-    public virtual void OnCellEdited(PointRecorder2 l)
-    {
-    }
-
     public virtual bool OnClose(BuildNode l)
     {
         return false;
     }
 
-    public virtual void OnColumnSort(ColumnBinding l)
-    {
-    }
-
-    public virtual void OnCommand(PointRecorder2 l)
-    {
-    }
-
     public virtual void OnCommitted(BuildNode l)
-    {
-    }
-
-    public virtual void OnDataLoaded(CommandArgs2 l)
     {
     }
 
@@ -2566,11 +2507,6 @@ public abstract partial class PageBase : ComponentBase
 
     internal virtual void OnDeactivated(BuildNode l)
     {
-    }
-
-    internal virtual bool OnDrop(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
     }
 
     internal virtual void OnEnd(BuildNode l)
@@ -2594,26 +2530,6 @@ public abstract partial class PageBase : ComponentBase
         return false;
     }
 
-    internal virtual bool OnMeasureCompleted(IPointData l, ControlGroup m, SessionState n)
-    {
-        return false;
-    }
-
-    internal virtual bool OnMeasurementChecked(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
-    }
-
-    internal virtual bool OnMeasurementReceived(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
-    }
-
-    internal virtual bool OnObjectChanged(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
-    }
-
     internal virtual bool OnOpen(GPathName l, BuildNode m)
     {
         return false;
@@ -2625,29 +2541,6 @@ public abstract partial class PageBase : ComponentBase
     }
 
     internal virtual void OnPointAccepted(BuildNode l)
-    {
-    }
-
-    internal virtual bool OnPointClicked(IPointData l, ControlGroup m, SessionState n)
-    {
-        return false;
-    }
-
-    internal virtual bool OnPointPlaced(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
-    }
-
-    internal virtual bool OnPointSelected(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
-    }
-
-    public virtual void OnPointUpdated(PointRecorder2 l)
-    {
-    }
-
-    public virtual void OnPointsImported(CommandArgs2 l)
     {
     }
 
@@ -2673,25 +2566,9 @@ public abstract partial class PageBase : ComponentBase
         return false;
     }
 
-    public virtual void OnSelectionChanged(PointRecorder2 l)
-    {
-    }
-
-    public virtual void OnSelectionComplete(PointRecorder2 l)
-    {
-    }
-
     internal virtual bool OnSettingToggled(BuildNode l)
     {
         return false;
-    }
-
-    public virtual void OnSort(ColumnBinding l)
-    {
-    }
-
-    public virtual void OnSortRequested(ColumnBinding l)
-    {
     }
 
     internal virtual void OnViewChanged(BuildNode l)
@@ -2724,10 +2601,6 @@ public abstract partial class PageBase : ComponentBase
     }
 
     public virtual void PrepareStep(BuildNode l)
-    {
-    }
-
-    public virtual void ProcessCommand(PointRecorder2 l)
     {
     }
 
@@ -2955,11 +2828,6 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
-    internal virtual bool ShouldRefresh(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
-    }
-
     internal virtual void ShowAngles(BuildNode l)
     {
     }
@@ -2969,10 +2837,6 @@ public abstract partial class PageBase : ComponentBase
     }
 
     public virtual void ShowHelpTopic(BuildNode l)
-    {
-    }
-
-    public virtual void SortColumn(ColumnBinding l)
     {
     }
 
@@ -3005,11 +2869,6 @@ public abstract partial class PageBase : ComponentBase
     }
 
     internal virtual bool TryCommit(BuildNode l)
-    {
-        return false;
-    }
-
-    internal virtual bool TryHandleCommand(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
     {
         return false;
     }
@@ -3093,17 +2952,7 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
-    internal virtual bool Validate(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
-    }
-
     internal virtual bool ValidateAndRefresh(BuildNode l)
-    {
-        return false;
-    }
-
-    internal virtual bool ValidateElement(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
     {
         return false;
     }
@@ -3112,18 +2961,8 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
-    internal virtual bool ValidateInput(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
-    }
-
     public virtual void ValidateInputs()
     {
-    }
-
-    internal virtual bool ValidateSelection(IPointData l, ControlGroup m, SessionState n, RowSelectedArgs a3)
-    {
-        return false;
     }
 
     public virtual string _GetPresenterId()

@@ -1008,7 +1008,7 @@ public sealed class PointImportBatch
 
     internal sealed class ImportedPoint
     {
-        private GPntGeometry geometry = new GPntGeometry(GPntGeometry.GeometryKind.Default);
+        private GPntGeometry geometry = new GPntGeometry(GPntGeometry.CreationFlags.Default);
         private GPntId id = new GPntId();
         private GCadastreNo cadastreNo;
         private GZoneNumber zoneNumber;

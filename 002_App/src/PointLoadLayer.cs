@@ -157,7 +157,7 @@ public sealed class PointLoadLayer : SourceSearchBase
                             return null;
                         }
 
-                        station.SetSource(AppHost.GetMessageHub().mxd(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, subUrl, default(Zalsatra.Core.Data.DataSource.GDataSource.cgf)));
+                        station.SetSource(AppHost.GetMessageHub().mxd(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, subUrl, default(Zalsatra.Core.Data.DataSource.GDataSource.StorageFormat)));
                     }
 
                     if (station.GetSource() == null)

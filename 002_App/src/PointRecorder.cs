@@ -108,6 +108,11 @@ public sealed class PointRecorder : IRecordItem
     public void SetEnabled(bool value) { _enabled = value; }
 
     public DateTime GetDate() { return _createdAt; }
+
+    /// <summary>
+    /// Version of the program that writes the record.
+    /// </summary>
+    public string GetVersion() { return typeof(PointRecorder).Assembly.GetName().Version.ToString(); }
     public void SetCreatedAt(DateTime value) { _createdAt = value; }
 
     public ValueFormatter GetTranslator()

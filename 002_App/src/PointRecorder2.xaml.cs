@@ -102,7 +102,7 @@ public sealed partial class PointRecorder2 : SourceSearchBase
             GetReference().SetColumnKind(2, ColumnKind.Coord_Y, (SurveyTable)null);
             if (existPoint != null)
             {
-                GetReference().WritePoint((IFullPointRecord)newPoint, UpdateMode.Default);
+                GetReference().WritePoint((IFullPointRecord)newPoint, SurveyTable.UpdateMode.Default);
                 GetReference().SetCellValue(5, existPoint.GetCoordinateA());
                 GetReference().SetCellValue(6, existPoint.GetCoordinateB());
                 GetReference().SetCellValue(7, existPoint.GetCoordinateC());

@@ -8,7 +8,7 @@ public sealed class PointSample
 {
     private double myDistance;
     private uint myOffset;
-    private GPntGeometry myPoint = new GPntGeometry(GPntGeometry.PositioningMethod.Unspecified);
+    private GPntGeometry myPoint = new GPntGeometry(GPntGeometry.CreationFlags.Undefined);
 
     public PointSample()
     {

@@ -2,6 +2,15 @@ using Zalsatra.Core.BaseTypes;
 
 public static class PointSelector
 {
+    /// <summary>
+    /// How a form takes the points it is given: one point only, or a point per field.
+    /// </summary>
+    public enum AnchorMode
+    {
+        Single,
+        Point
+    }
+
     private static bool TryApplyPoint(FieldFormWindow window, ControlGroup group, GPntId pointId)
     {
         IFullPointRecord record = AppHost.GetMessageHub().FindPoint(pointId, null, DrawFlags.None);
@@ -21,7 +30,7 @@ public static class PointSelector
         if (pointId.IsReady() && TryApplyPoint(window, group, pointId))
         {
             ChangeArgs args = new ChangeArgs();
-            args.SetGroup(group);
+            args.SetState(group);
             window.GetChangeHandler().Invoke(window, args);
         }
     }

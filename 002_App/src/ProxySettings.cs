@@ -67,6 +67,6 @@ public static class ProxySettings
             AppHost.GetUserSettings ().GetStartupSettings ().AutoUpdate = false;
         }
 
-        Registrar.Register (typeof (ContentDownloader));
+        Registrar.GetOrCreate (typeof (ContentDownloader));
     }
 }

@@ -75,7 +75,7 @@ public sealed class RegistryStore : IProjectFileService
         {
             // Any failure is reported, and the entries gathered before it are still returned, so
             // the list may be partial.
-            AppHost.ShowErrorMessage(LogLevel3.run, LocalizedStrings.ResourceString194(), folder.GetFullPath(), ex, MessageOptions.frequent);
+            AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString194(), folder.GetFullPath(), ex, MessageOptions.None);
         }
         return x;
     }

@@ -93,17 +93,17 @@ public sealed class ReportPaginator : ReportPaginator2 {
 		int lineNumber = 1;
 		// A fresh cursor is opened for every page, so pages can be requested in any order at the
 		// cost of re-reading from the start.
-		Zalsatra.Core.Data.DataSource.GDataSourceCursor cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor((IFileLocator)this.dataSource, Zalsatra.Core.Data.DataSource.GDataSourceCursor.CursorOptions.None, (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+		Zalsatra.Core.Data.DataSource.GDataSourceCursor cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor((IFileLocator)this.dataSource, Zalsatra.Core.Data.DataSource.GDataSourceCursor.eOptions.eOptions_none, (Zalsatra.Core.Data.Index.DataSourceIndex)null);
 		if (this.layout.SelectedOnly) {
 			cursor.SetSearchFlags(cursor.GetSearchFlags() | Zalsatra.Core.Data.DataSource.GDataSourceCursor.SearchFlags.SkipUnselected);
 		}
-		// The loop runs skipCount + 1 times: one MoveNext positions the cursor on the first line,
+		// The loop runs skipCount + 1 times: one SkipForward positions the cursor on the first line,
 		// and the rest skip the earlier pages. Example: page 0 moves once, page 1 with 50 rows per
 		// page moves 51 times.
 		int skipCount = pageNumber * this.rowsPerPage;
 		for (int i = 0; i <= skipCount; i++) {
-			cursor.MoveNext();
-			if (cursor.IsAtEnd()) {
+			cursor.SkipForward();
+			if (cursor.IsAfterEnd()) {
 				break;
 			}
 		}
@@ -118,12 +118,12 @@ public sealed class ReportPaginator : ReportPaginator2 {
 		// Body rows start below the header, at the RowBottom position of the layout.
 		double top = this.layout.RowBottom;
 		for (int row = 0; row < this.rowsPerPage; row++) {
-			if (cursor.IsAtEnd()) {
+			if (cursor.IsAfterEnd()) {
 				break;
 			}
 			// lineNumber starts at 1 and only grows, so this branch always runs.
 			if (lineNumber > 0) {
-				string line = cursor.GetCurrentLine();
+				string line = cursor.GetText();
 				if (line == null) {
 					break;
 				}
@@ -132,7 +132,7 @@ public sealed class ReportPaginator : ReportPaginator2 {
 				top += this.layout.RowHeight;
 			}
 			lineNumber++;
-			if (!cursor.MoveNext()) {
+			if (!cursor.SkipForward()) {
 				break;
 			}
 		}

@@ -29,6 +29,8 @@ public sealed class SettingAttribute : Attribute
 	public int apaq;
 	/// <summary>Text a property takes when its key is not stored yet.</summary>
 	public string apar;
+	/// <summary>How the stored text of the property is converted.</summary>
+	public IniTypeConvert IniType;
 
 	public string FileName { get { return apak; } set { apak = value; } }
 	public string File { get { return apak; } set { apak = value; } }

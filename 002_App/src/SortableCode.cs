@@ -41,12 +41,12 @@ public sealed class SortableCode : RecordBase2, IComparable
 
     public void SetLabel(string value) { this.label = value; }
 
-    public override object GetValue(ColumnKind aEntityType)
+    public override object GetCellValue(ColumnKind aEntityType)
     {
         switch (aEntityType) {
  			case ColumnKind.Custom1: { return this.GetOrder().ToString(); }
  			case ColumnKind.Custom2: { return this.GetLabel(); }
         }
-        return base.GetValue(aEntityType);
+        return base.GetCellValue(aEntityType);
     }
 }

@@ -2567,6 +2567,14 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
 
         private sealed partial class GeometryEntry
         {
+                /// <summary>
+                /// Kind of a geometry column; the store keeps one geometry of no special kind.
+                /// </summary>
+                public enum GeometryKind
+                {
+                        None
+                }
+
                 public GeometryKind Kind;
                 public string Name3;
                 public AttributeScope Flags;

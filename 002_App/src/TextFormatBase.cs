@@ -14,6 +14,16 @@ public abstract class TextFormatBase
         Right
     }
 
+    /// <summary>
+    /// Which side of a text Pad fills with blanks: Left pads on the left (right-aligned text),
+    /// Right pads on the right.
+    /// </summary>
+    public enum PadMode
+    {
+        Left = 0,
+        Right
+    }
+
     private ValueFormatter rule;
 
     /// <summary>
@@ -55,5 +65,17 @@ public abstract class TextFormatBase
             return;
         }
         text = mode == TruncateMode.Left ? text.Substring(text.Length - width) : text.Substring(0, width);
+    }
+
+    /// <summary>
+    /// Fills a text with blanks to the given width on one side; a longer text stays as it is.
+    /// </summary>
+    protected static void Pad(ref string text, int width, PadMode mode)
+    {
+        if (text == null)
+        {
+            text = string.Empty;
+        }
+        text = mode == PadMode.Left ? text.PadLeft(width) : text.PadRight(width);
     }
 }

@@ -208,7 +208,7 @@ public sealed class ToleranceConstraint : DimensionEntity
 			case ToleranceKind.TOL_TR_ANGLE:
 			{
 				SetDataType(Zalsatra.Core.BaseTypes.DataType.Angle);
-				EvaluationLocation angleLocation = new EvaluationLocation();
+				LocationInfo angleLocation = new LocationInfo();
 				// The first stored value is truncated to an integer index, and the second is
 				// passed as the distance.
 				angleLocation.SetIndex((int)values[0]);
@@ -220,7 +220,7 @@ public sealed class ToleranceConstraint : DimensionEntity
 			case ToleranceKind.TOL_TR_POS:
 			{
 				SetDataType(Zalsatra.Core.BaseTypes.DataType.Distance);
-				EvaluationLocation positionLocation = new EvaluationLocation();
+				LocationInfo positionLocation = new LocationInfo();
 				positionLocation.SetIndex((int)values[0]);
 				positionLocation.SetDistance(values[1]);
 				SetSecondValue(formulaEvaluator.EvaluateWithLocation(binding.GetLabel(), positionLocation));

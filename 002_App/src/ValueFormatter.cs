@@ -1422,11 +1422,11 @@ public sealed partial class ValueFormatter : IDisposable
             // grouped, because decimalPointCame stays false.
             if (digitCounter >= 3)
             {
-                sb.Add(CacheDecoder.LookupString(1405707080));
+                sb.Append(CacheDecoder.LookupString(1405707080));
                 digitCounter = 0;
             }
 
-            sb.Add(value.Substring(i, 1));
+            sb.Append(value.Substring(i, 1));
             if (decimalPointCame)
             {
                 digitCounter++;

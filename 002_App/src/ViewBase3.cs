@@ -2,13 +2,15 @@ using Zalsatra.Core.Data.DataSource;
 
 /// <summary>
 /// What an import or export works on (DocumentState, ViewContext): the data source, the progress
-/// window that shows how far it got, and the recorder its messages go to.
+/// window that shows how far it got, the recorder its messages go to, and the root element the
+/// elements of the run (cache file, checks) hang under.
 /// </summary>
 public abstract class ViewBase3
 {
     private GDataSource dataSource;
     private ProgressDialog progress;
     private PointRecorder recorder;
+    private readonly DrawingElement rootElement = new DrawingElement();
 
     protected ViewBase3()
     {
@@ -42,5 +44,10 @@ public abstract class ViewBase3
     public void SetRecorder(PointRecorder value)
     {
         recorder = value;
+    }
+
+    public DrawingElement GetRootElement()
+    {
+        return rootElement;
     }
 }

@@ -13,23 +13,6 @@ using Zalsatra.Core.Io;
 
 #pragma warning disable
 
-internal sealed class ArcDefinition
-{
-  internal int StartIndex;
-
-  internal int EndIndex;
-
-  internal int StepIndex;
-
-  internal GPntId StartPoint;
-
-  internal GPntId EndPoint;
-
-  internal GPntId CenterPoint;
-
-  internal LevelingCommand.LineStyle Style;
-}
-
 public sealed class DocumentSelection
 {
   private Item2 selected;
@@ -159,6 +142,14 @@ public sealed class GroupCollection
 
 public sealed class ViewContext : ViewBase3
 {
+  /// <summary>
+  /// An external plug-in that adjusts the data of a view before it is shown
+  /// (DataSourceTreeView.BuildContent takes one); nothing is called on it.
+  /// </summary>
+  public interface Executor
+  {
+  }
+
   private BindingDescriptor data;
 
   private ContentDocument layout;
@@ -320,14 +311,6 @@ internal sealed class VersionNumber
   }
 }
 
-public static class KeyConversions
-{
-  public static ColumnDescriptor ToKey(string value)
-  {
-    return (ColumnDescriptor)value;
-  }
-}
-
 public sealed class NullModelView : DataSourceView
 {
   public NullModelView(GDataSource dataSource, AccessorOptions options = null)
@@ -350,296 +333,6 @@ public sealed class NullModelView : DataSourceView
   public override int __ncfb175f081186ceaab923d06()
   {
     return 0;
-  }
-}
-
-public sealed class ConfigEntry2
-{
-  private readonly MeasurementImporter2.ImportStatus kind;
-
-  private readonly string label;
-
-  private readonly MessageTypes.Severity level;
-
-  public ConfigEntry2(MeasurementImporter2.ImportStatus kind, string label, MessageTypes.Severity level = MessageTypes.Severity.Error)
-  {
-    this.kind = kind;
-    this.label = label;
-    this.level = level;
-  }
-
-  public MeasurementImporter2.ImportStatus GetKind()
-  {
-    return kind;
-  }
-
-  public string GetLabel()
-  {
-    return label;
-  }
-
-  public MessageTypes.Severity GetLevel()
-  {
-    return level;
-  }
-}
-
-public sealed class RunStatistics
-{
-  private MatrixStatus session;
-
-  private bool isRunning;
-
-  private double minValue;
-
-  private double maxValue;
-
-  private long byteCount;
-
-  private long readCount;
-
-  private long writeCount;
-
-  private long elapsedTicks;
-
-  private int errors;
-
-  private int warnings;
-
-  private int retries;
-
-  private int skipped;
-
-  private int passes;
-
-  private Stopwatch timer;
-
-  private double tolerance = 0.0001;
-
-  private string headerText = CacheDecoder.LookupString(1405776723);
-
-  private string footerText = CacheDecoder.LookupString(1405776549);
-
-  private string fileName = CacheDecoder.LookupString(1405776571);
-
-  public double GetTolerance()
-  {
-    return tolerance;
-  }
-
-  public void SetTolerance(double value)
-  {
-    tolerance = value;
-  }
-
-  public string GetHeaderText()
-  {
-    return headerText;
-  }
-
-  public void SetHeaderText(string value)
-  {
-    headerText = value;
-  }
-
-  public string GetFooterText()
-  {
-    return footerText;
-  }
-
-  public void SetFooterText(string value)
-  {
-    footerText = value;
-  }
-
-  public string GetFileName()
-  {
-    return fileName;
-  }
-
-  public void SetFileName(string value)
-  {
-    fileName = value;
-  }
-
-  public MatrixStatus GetSession()
-  {
-    return session;
-  }
-
-  public void SetSession(MatrixStatus value)
-  {
-    session = value;
-  }
-
-  public bool GetIsRunning()
-  {
-    return isRunning;
-  }
-
-  public void SetIsRunning(bool value)
-  {
-    isRunning = value;
-  }
-
-  public double GetMinValue()
-  {
-    return minValue;
-  }
-
-  public void SetMinValue(double value)
-  {
-    minValue = value;
-  }
-
-  public double GetMaxValue()
-  {
-    return maxValue;
-  }
-
-  public void SetMaxValue(double value)
-  {
-    maxValue = value;
-  }
-
-  public long GetByteCount()
-  {
-    return byteCount;
-  }
-
-  public void SetByteCount(long value)
-  {
-    byteCount = value;
-  }
-
-  public long GetReadCount()
-  {
-    return readCount;
-  }
-
-  public void SetReadCount(long value)
-  {
-    readCount = value;
-  }
-
-  public long GetWriteCount()
-  {
-    return writeCount;
-  }
-
-  public void SetWriteCount(long value)
-  {
-    writeCount = value;
-  }
-
-  public long GetElapsedTicks()
-  {
-    return elapsedTicks;
-  }
-
-  public void SetElapsedTicks(long value)
-  {
-    elapsedTicks = value;
-  }
-
-  public int GetErrors()
-  {
-    return errors;
-  }
-
-  public void SetErrors(int value)
-  {
-    errors = value;
-  }
-
-  public int GetWarnings()
-  {
-    return warnings;
-  }
-
-  public void SetWarnings(int value)
-  {
-    warnings = value;
-  }
-
-  public int GetRetries()
-  {
-    return retries;
-  }
-
-  public void SetRetries(int value)
-  {
-    retries = value;
-  }
-
-  public int GetSkipped()
-  {
-    return skipped;
-  }
-
-  public void SetSkipped(int value)
-  {
-    skipped = value;
-  }
-
-  public int GetPasses()
-  {
-    return passes;
-  }
-
-  public void SetPasses(int value)
-  {
-    passes = value;
-  }
-
-  public Stopwatch GetTimer()
-  {
-    return timer;
-  }
-
-  public void SetTimer(Stopwatch value)
-  {
-    timer = value;
-  }
-}
-
-[Serializable]
-internal sealed class InvalidInputException : ArgumentException
-{
-  public InvalidInputException()
-  {
-  }
-
-  public InvalidInputException(string message)
-    : base(message)
-  {
-  }
-}
-
-public sealed class DocumentReference
-{
-  private DocumentHandle document;
-
-  private string title;
-
-  public DocumentHandle GetDocument()
-  {
-    return document;
-  }
-
-  public void SetDocument(DocumentHandle value)
-  {
-    document = value;
-  }
-
-  public string GetTitle()
-  {
-    return title;
-  }
-
-  public void SetTitle(string value)
-  {
-    title = value;
   }
 }
 
@@ -700,173 +393,6 @@ public static class ReportWindowFactory
     window.Show();
     window.Visibility = Visibility.Collapsed;
     return window;
-  }
-}
-
-public static class CoordinateHelpers
-{
-  public static void Initialize()
-  {
-  }
-
-  private sealed class PointRecord
-  {
-    private GPntPrec precision;
-
-    private GPntOrigin origin;
-
-    private GCoordinate coordinateX;
-
-    private GCoordinate coordinateY;
-
-    private GCoordinate coordinateZ;
-
-    public GPntPrec GetPrecision()
-    {
-      return precision;
-    }
-
-    public void SetPrecision(GPntPrec value)
-    {
-      precision = value;
-    }
-
-    public GPntOrigin GetOrigin()
-    {
-      return origin;
-    }
-
-    public void SetOrigin(GPntOrigin value)
-    {
-      origin = value;
-    }
-
-    public GCoordinate GetCoordinateX()
-    {
-      return coordinateX;
-    }
-
-    public void SetCoordinateX(GCoordinate value)
-    {
-      coordinateX = value;
-    }
-
-    public GCoordinate GetCoordinateY()
-    {
-      return coordinateY;
-    }
-
-    public void SetCoordinateY(GCoordinate value)
-    {
-      coordinateY = value;
-    }
-
-    public GCoordinate GetCoordinateZ()
-    {
-      return coordinateZ;
-    }
-
-    public void SetCoordinateZ(GCoordinate value)
-    {
-      coordinateZ = value;
-    }
-  }
-
-  /// <summary>
-  /// Stores bare doubles and rebuilds a typed GCoordinate on every read, so the returned instances
-  /// are new each time and carry the axis type X, Y or Z.
-  /// </summary>
-  private sealed class CoordinateRecord
-  {
-    private double x;
-
-    private double y;
-
-    private double z;
-
-    private GPntPrec precision;
-
-    private GPntOrigin origin;
-
-    public GCoordinate GetCoordinateX()
-    {
-      return new GCoordinate(GCoordinate.CoordinateType.TypeX, x);
-    }
-
-    public void SetValueX(GCoordinate value)
-    {
-      x = (double)value;
-    }
-
-    public GCoordinate GetCoordinateY()
-    {
-      return new GCoordinate(GCoordinate.CoordinateType.TypeY, y);
-    }
-
-    public void SetValueY(GCoordinate value)
-    {
-      y = (double)value;
-    }
-
-    public GCoordinate GetCoordinateZ()
-    {
-      return new GCoordinate(GCoordinate.CoordinateType.TypeZ, z);
-    }
-
-    public void SetValueZ(GCoordinate value)
-    {
-      z = (double)value;
-    }
-
-    public GCoordinate ReadX()
-    {
-      return GetCoordinateX();
-    }
-
-    public void WriteX(GCoordinate value)
-    {
-      SetValueX(value);
-    }
-
-    public GCoordinate ReadY()
-    {
-      return GetCoordinateY();
-    }
-
-    public void WriteY(GCoordinate value)
-    {
-      SetValueY(value);
-    }
-
-    public GCoordinate ReadZ()
-    {
-      return GetCoordinateZ();
-    }
-
-    public void WriteZ(GCoordinate value)
-    {
-      SetValueZ(value);
-    }
-
-    public GPntPrec GetPrecision()
-    {
-      return precision;
-    }
-
-    public void SetPrecision(GPntPrec value)
-    {
-      precision = value;
-    }
-
-    public GPntOrigin GetOrigin()
-    {
-      return origin;
-    }
-
-    public void SetOrigin(GPntOrigin value)
-    {
-      origin = value;
-    }
   }
 }
 
@@ -1014,10 +540,10 @@ public class ElementHost : TextElement, IDocumentHost, IStatusSource
   {
     ClearState();
     CreateDefault();
-    __ndeed4161fd9f86056f92bd15();
+    OnReset();
   }
 
-  public virtual void __ndeed4161fd9f86056f92bd15()
+  public virtual void OnReset()
   {
   }
 
@@ -1140,53 +666,5 @@ public sealed class DebounceLogger
     // A period of zero makes this a single firing 300 ms after the latest call. Each new call
     // restarts the wait.
     timer.Change(300, 0);
-  }
-}
-
-public static class InstructionCatalog
-{
-  private static List<ValueDescriptor> catalog;
-
-  private static ValueDescriptor CreateEntry(OkoRule rule, CategoryVersion version, string label)
-  {
-    ValueDescriptor entry = new ValueDescriptor();
-    entry.SetCategory(rule);
-    entry.SetValueKind(version);
-    entry.SetLabel(label);
-    return entry;
-  }
-
-  /// <summary>
-  /// Builds the rule list lazily on the first call and reuses it afterwards. The check is
-  /// unsynchronized, so two threads arriving first could each build a list.
-  /// </summary>
-  public static List<ValueDescriptor> GetCatalog()
-  {
-    if (catalog == null)
-    {
-      catalog = new List<ValueDescriptor>();
-      catalog.Add(CreateEntry(OkoRule.OKO_2_5_1_1_b, CategoryVersion.CatInstr_2015, CacheDecoder.LookupString(1405714164)));
-      catalog.Add(CreateEntry(OkoRule.OKO_2_5_1_1_c, CategoryVersion.CatInstr_2015, CacheDecoder.LookupString(1405714139)));
-      catalog.Add(CreateEntry(OkoRule.OKO_4_3_2_2_2, CategoryVersion.CatInstr_2015, CacheDecoder.LookupString(1405713978)));
-      catalog.Add(CreateEntry(OkoRule.OKO_4_3_2_3_3, CategoryVersion.CatInstr_2015, CacheDecoder.LookupString(1405713945)));
-      catalog.Add(CreateEntry(OkoRule.OKO_4_3_2_3_4, CategoryVersion.CatInstr_2015, CacheDecoder.LookupString(1405714040)));
-      catalog.Add(CreateEntry(OkoRule.OKO_4_3_2_3_5, CategoryVersion.CatInstr_2015, CacheDecoder.LookupString(1405714015)));
-      catalog.Add(CreateEntry(OkoRule.OKO_4_3_5_1_2_a, CategoryVersion.CatInstr_2015, CacheDecoder.LookupString(1405713854)));
-      catalog.Add(CreateEntry(OkoRule.OKO_4_3_5_1_2_b, CategoryVersion.CatInstr_2015, CacheDecoder.LookupString(1405713823)));
-      catalog.Add(CreateEntry(OkoRule.OKO_4_3_5_1_2_c, CategoryVersion.CatInstr_2015, CacheDecoder.LookupString(1405713912)));
-      catalog.Add(CreateEntry(OkoRule.CatR_Par75_4, CategoryVersion.CatR_2017, CacheDecoder.LookupString(1405713881)));
-    }
-    return catalog;
-  }
-
-  /// <summary>
-  /// Returns the first entry for the rule, or null when the rule is not in the catalog.
-  /// </summary>
-  public static ValueDescriptor FindByCode(OkoRule code)
-  {
-    return GetCatalog().Where((ValueDescriptor entry) =>
-    {
-      return entry.GetCategory() == code;
-    }).FirstOrDefault();
   }
 }

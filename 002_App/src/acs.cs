@@ -99,9 +99,8 @@ public sealed class NumberRecord : RecordBase2, IComparable
             return 1;
         }
 
-        // The prefix is compared with the other record itself, not with the other record's prefix,
-        // and a missing prefix throws.
-        return GetPrefix()!.CompareTo(other);
+        // Records sort by their prefixes; a missing prefix throws.
+        return GetPrefix()!.CompareTo(other.GetPrefix());
     }
 
     /// <summary>

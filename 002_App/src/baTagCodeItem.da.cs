@@ -88,7 +88,7 @@ public sealed class IndexedPntType : RecordBase2, System.IComparable
 	/**
 	 * @{inheritdoc}
 	 */
-	public override object GetCustomValue( ColumnKind type )
+	public override object GetCellValue( ColumnKind type )
 	{
 		// Text pro hlavičku
 		switch (type)
@@ -100,7 +100,7 @@ public sealed class IndexedPntType : RecordBase2, System.IComparable
 			case ColumnKind.Custom2:
 				return this.GetLabel();
 			default:
-				return base.GetCustomValue( type );
+				return base.GetCellValue( type );
 		}
 	}
 	#endregion

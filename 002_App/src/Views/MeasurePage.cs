@@ -234,7 +234,7 @@ namespace Views
 			return true;
 		}
 
-		public override void OnDeactivate(CommandArgs args)
+		internal override void OnDeactivate(CommandArgs args)
 		{
 			// Embedded pages keep their inputs across deactivation; standalone pages clear origin
 			// and point.

@@ -56,7 +56,7 @@ namespace App.Views
 			if (l.GetEventType() == BehEventType.WindowLoaded)
 			{
 				var m = string.Format(CacheDecoder.LookupString(1405755354), AppHost.GetUserSettings().GetQuickMeasureSettings().OffsetValue);
-				this.SetFieldText(FieldKeys.ValueField, m);
+				this.SetFieldValue(FieldKeys.ValueField, m);
 				this.SetChecked(FieldKeys.FirstCheckField, AppHost.GetUserSettings().GetQuickMeasureSettings().ShowFirstOption);
 				this.SetChecked(FieldKeys.SecondCheckField, AppHost.GetUserSettings().GetQuickMeasureSettings().ShowSecondOption);
 			}							

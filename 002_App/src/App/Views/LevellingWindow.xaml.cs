@@ -45,7 +45,7 @@ public sealed partial class LevellingWindow : PageBase
     {
       InitializeComponent();
       initializeLayout( false );
-      setDataSourceAndContentsTypeForCommands( LevellingFieldKeys.CommandGroup, GDataSource.DataContentsTypes.Levelling, ExportSourceInfo.BindingMode.Default );
+      BindSource( LevellingFieldKeys.CommandGroup, GDataSource.DataContentsTypes.Levelling, ExportSourceInfo.BindingMode.Default );
       // Focus is restored only if an earlier window recorded a binding through CaptureSelection.
       if( lastBinding != null ) { FocusElement( lastBinding, true ); }
       SetMode( LevellingMode.View );
@@ -72,7 +72,7 @@ public sealed partial class LevellingWindow : PageBase
         new CommandDescriptor( LevellingFieldKeys.Control1Field, ResourceStrings6.StationLabel(), ToolTipHelper.BindingMode.None ) } )
         .AddGroup( LevellingFieldKeys.CommandGroup, ResourceStrings6.ConfirmLabel() );
       // Column order here is the order the flags and visibility calls refer to; adding a column
-      // means adding a matching setCommandVisibility line in ApplyMode.
+      // means adding a matching SetVisibility line in ApplyMode.
       ItemArrayHolder holder = new ItemArrayHolder();
       holder.SetItems( new ColumnDefinition3[] {
         new ColumnDefinition3( LevellingFieldKeys.PrefixField, LevellingFieldKeys.ColumnGroup, ColumnDefinition3.ColumnKind.Editable ),
@@ -104,7 +104,7 @@ public sealed partial class LevellingWindow : PageBase
             ParameterUtils.WriteFlags( this, columns, null );
             // Slot 0 of the data sources is the one ds0, ReleaseSession and SaveMeasurement work
             // on.
-            getDataSources().replaceAt(0, AppHelpers.CreateSourceFromKey("Working observation"));
+            GetSources().SetSource(0, AppHelpers.CreateSourceFromKey("Working observation"));
             GMeasData gmd = new GMeasData();
             gmd.SetPointId( new GPntId(new GNum(18)) );
             gmd.SetPointCode( new GPntCode("NEW") );
@@ -128,7 +128,7 @@ public sealed partial class LevellingWindow : PageBase
     /// </summary>
     public override void ReleaseSession() 
     {
-      AppHost.GetActiveDocument().CloseSource(getDataSources()[0]);
+      AppHost.GetActiveDocument().CloseSource(GetSources()[0]);
     } 
 
     public override BindingSet GetCommandBindings(){ return commandBindings; }
@@ -147,9 +147,9 @@ public sealed partial class LevellingWindow : PageBase
     /// <summary>
     /// Raising Load makes OnCommand copy the new measurement into the form fields.
     /// </summary>
-    public void SetMeasurement(GMeasData value) { ntt=value; raiseCommand((BuildNode)EventKind.Load); }
+    public void SetMeasurement(GMeasData value) { ntt=value; RaiseEvent((BuildNode)EventKind.Load); }
 
-    private GDataSource ds0(){ return getDataSources()[0];}
+    private GDataSource ds0(){ return GetSources()[0];}
     /// <summary>
     /// Needs SearchDocument to be assigned before a measurement is saved.
     /// </summary>
@@ -162,7 +162,7 @@ public sealed partial class LevellingWindow : PageBase
       // columns and command hotspot are hidden.
       if( newMode == LevellingMode.Plot)
       {
-        foreach( ColumnDefinition3 column in columns.GetItems() ){ if( column.Group != ControlGroup.Default() ){ setComboBoxSelectedItem( column.Group, column.GetBinding().GetField(), true ); } }
+        foreach( ColumnDefinition3 column in columns.GetItems() ){ if( column.Group != ControlGroup.GetNone() ){ SetChecked( column.Group, column.GetBinding().GetField(), true ); } }
         // Written once without and once with the plot flag, around the visibility and title
         // change.
         ParameterUtils.WriteFlags( this, columns, null );
@@ -175,27 +175,27 @@ public sealed partial class LevellingWindow : PageBase
         visible=Visibility.Visible;
         Title = LocalizedStrings5.ViewTitle();
       } 
-      setCommandVisibility(LevellingFieldKeys.CommandGroup, FieldKind.Hotspot, visible);
-      setCommandVisibility(LevellingFieldKeys.ColumnGroup, FieldKind.Prefix, visible);
-      setCommandVisibility(LevellingFieldKeys.ColumnGroup, FieldKind.Num, visible);
-      setCommandVisibility(LevellingFieldKeys.ColumnGroup, FieldKind.Code, visible);
-      setCommandVisibility(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingBack, visible);
-      setCommandVisibility(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingFwd, visible);
-      setCommandVisibility(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingSide, visible);
-      setCommandVisibility(LevellingFieldKeys.ColumnGroup, FieldKind.Dist, visible);
-      setCommandVisibility(LevellingFieldKeys.ColumnGroup, FieldKind.Note, visible);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.CommandGroup, FieldKind.Hotspot), visible ? Visibility.Visible : Visibility.Collapsed);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Prefix), visible ? Visibility.Visible : Visibility.Collapsed);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Num), visible ? Visibility.Visible : Visibility.Collapsed);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Code), visible ? Visibility.Visible : Visibility.Collapsed);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingBack), visible ? Visibility.Visible : Visibility.Collapsed);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingFwd), visible ? Visibility.Visible : Visibility.Collapsed);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingSide), visible ? Visibility.Visible : Visibility.Collapsed);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Dist), visible ? Visibility.Visible : Visibility.Collapsed);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Note), visible ? Visibility.Visible : Visibility.Collapsed);
     }
 
     internal override void OnDataChanged(BuildNode args)
     {
       // Ticks the station box only when the measurement carries the station attribute; it is never
       // cleared here.
-      if (ntt.HasAttribute(DataObjectAttributes.Station)) { setComboBoxSelectedItem( LevellingFieldKeys.Control1Field, true ); }
+      if (ntt.HasAttribute(DataObjectAttributes.Station)) { SetChecked( LevellingFieldKeys.Control1Field, true ); }
     }
 
     public override bool CaptureSelection(BuildNode args)
     {
-      lastBinding=currentBinding();
+      lastBinding=GetFocusedBinding();
       return true;
     }
 
@@ -206,20 +206,20 @@ public sealed partial class LevellingWindow : PageBase
       // Each message is cleared before it is re-checked so a fixed problem stops showing.
       if( args.GetKey() == EventKind.ValueChanged )
       {
-        clearMessage( LevellingFieldKeys.DateObservedField );
+        ClearError( LevellingFieldKeys.DateObservedField );
         if( ds0() != null && !ds0().HasDefinition( ItemKind.DateObserved ) )
         {
-          setMessage( LevellingFieldKeys.DateObservedField, Strings.FieldNotInSource() );
+          SetError( LevellingFieldKeys.DateObservedField, Strings.FieldNotInSource() );
         }
-        clearMessage( LevellingFieldKeys.NoteField );
+        ClearError( LevellingFieldKeys.NoteField );
         if( ds0() != null && !ds0().HasDefinition( ItemKind.Note ) )
         {
-          setMessage( LevellingFieldKeys.NoteField, Strings.FieldNotInSource() );
+          SetError( LevellingFieldKeys.NoteField, Strings.FieldNotInSource() );
         }
-        clearMessage( LevellingFieldKeys.OkButtonField );
+        ClearError( LevellingFieldKeys.OkButtonField );
         if( ds0()==null )
         {
-          setMessage( LevellingFieldKeys.OkButtonField, Strings.NoDataSource() );
+          SetError( LevellingFieldKeys.OkButtonField, Strings.NoDataSource() );
         }
       }
       else if( args.GetKey() == EventKind.LayoutChanged )
@@ -238,7 +238,7 @@ public sealed partial class LevellingWindow : PageBase
       // The combined point type is dropped each time, so only the station box decides whether the
       // station attribute is added.
       GetMeasurement().RemoveAttribute(DataObjectAttributes.Combined_PointType);
-      if ( isChecked( LevellingFieldKeys.Control1Field ) )
+      if ( IsChecked( LevellingFieldKeys.Control1Field ) )
       {
         GetMeasurement().AddAttribute( DataObjectAttributes.Station );
       }
@@ -291,7 +291,7 @@ public sealed partial class LevellingWindow : PageBase
       internal static readonly ControlBinding LevellingFwdField = new ControlBinding( MeasureGroup, FieldKind.LevellingFwd );
       internal static readonly ControlBinding LevellingSideField = new ControlBinding( MeasureGroup, FieldKind.LevellingSide );
       internal static readonly ControlBinding DistField = new ControlBinding( MeasureGroup, FieldKind.Dist );
-      internal static readonly ControlBinding OkButtonField = new ControlBinding( ControlGroup.Default(), FieldKind.BtnOk );
+      internal static readonly ControlBinding OkButtonField = new ControlBinding( ControlGroup.GetNone(), FieldKind.BtnOk );
       internal static readonly ControlBinding Control1Field = new ControlBinding( StationGroup, FieldKind.Control1 );
     }
   }

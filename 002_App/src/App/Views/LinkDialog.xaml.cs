@@ -67,8 +67,8 @@ public sealed partial class LinkDialog : DialogBase
 
 	private void ApplyUrls(UpdateClient client)
 	{
-		SetControlText(Commands.FirstEditCommand, client.GetResourceUrl());
-		SetControlText(Commands.SecondEditCommand, client.GetUpdateUrl());
+		SetText(Commands.FirstEditCommand, client.GetResourceUrl());
+		SetText(Commands.SecondEditCommand, client.GetUpdateUrl());
 		// new Uri throws UriFormatException when the update address is empty or not absolute, so
 		// the dialog cannot open with a malformed update URL.
 		NavigationLink.NavigateUri = new Uri(client.GetUpdateUrl());

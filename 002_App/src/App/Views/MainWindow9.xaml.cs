@@ -28,7 +28,7 @@ namespace App.Views
                 GlobalState.Instance.Label7,
                 GlobalState.Instance.Label5
             });
-            SetControlText(ControlRefs.Edit1Command, text);
+            SetText(ControlRefs.Edit1Command, text);
         }
 
         public override string GetViewName()

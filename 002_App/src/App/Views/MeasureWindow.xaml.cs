@@ -133,7 +133,7 @@ namespace App.Views
 				SetMeasure(PropertyKeys.DistanceValue, new GDistance(10.13));
 				// Control1 marks the row as First; AddRow reads Control2 last, so this only holds
 				// while Control2 stays unchecked.
-				SetCheckedInitial(PropertyKeys.Control1Value, true);
+				SetCheckedNoNotify(PropertyKeys.Control1Value, true);
 				
 				AddRow(node);
 				// GetRow(0) assumes AddRow succeeded; if the read failed the list is still empty.
@@ -195,7 +195,7 @@ namespace App.Views
 				BuildNode node = new BuildNode();
 				UpdateMeasurement(node);
 				SetMeasure(PropertyKeys.DistanceValue, new GDistance(3.84));
-				SetCheckedInitial(PropertyKeys.Control2Value, true);
+				SetCheckedNoNotify(PropertyKeys.Control2Value, true);
 				
 				AddRow(node);
 				adjustTool.Rows.GetRow(0).Precision = GPntPrec.Dbl;

@@ -228,7 +228,7 @@ namespace App.Views
                 SetWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifferenceWeight, GetMeasurement().HeightDifferenceWeight);
 
                 // Set "Deactivated" checkbox
-                SetCheckState(MeasurementProperties.DeactivatedButtonBinding, GetMeasurement().IsAttributeSet(DataObjectAttributes.Deactivated));
+                SetChecked(MeasurementProperties.DeactivatedButtonBinding, GetMeasurement().IsAttributeSet(DataObjectAttributes.Deactivated));
             }
         }
 

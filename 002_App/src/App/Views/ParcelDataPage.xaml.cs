@@ -90,7 +90,7 @@ namespace App.Views
                         {
                             // For example, with the Info1 control number at n, row 2 writes its
                             // name to control n + 2 (Info3).
-                            SetControlText(new ControlBinding(ColumnDefinitions.Info1Key.GetGroup(), ColumnDefinitions.Info1Key.GetControlNumber() + row), text);
+                            SetText(new ControlBinding(ColumnDefinitions.Info1Key.GetGroup(), ColumnDefinitions.Info1Key.GetControlNumber() + row), text);
                         }
                     }
                 }

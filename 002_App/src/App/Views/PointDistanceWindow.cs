@@ -281,7 +281,7 @@ namespace App.Views
                     // Notifications are off while the combo is set, so the SelectionChanged
                     // handler does not write the preset value back into the limit field and loop.
                     this.EnableNotifications(BindingKeys.SelectionBinding, false);
-                    this.SetSelectedItem(BindingKeys.SelectionBinding, item);
+                    this.SelectItem(BindingKeys.SelectionBinding, item);
                     this.EnableNotifications(BindingKeys.SelectionBinding, true);
                 }
             }

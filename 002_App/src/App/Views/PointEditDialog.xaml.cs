@@ -181,11 +181,11 @@ namespace App.Views
 
             if (ar.Command.GetKey() == EventKind.Initialized)
             {
-                ClearHint(FieldKeys.NoteHint);
+                ClearError(FieldKeys.NoteHint);
                 // The note hint is shown only when a first item exists and it has no note
                 // definition.
                 if (GetStudioDialog()[0] != null && !GetStudioDialog()[0].HasDefinition(ItemKind.Note))
-                    SetHint(FieldKeys.NoteHint, Strings.NoteMissingHint());
+                    SetError(FieldKeys.NoteHint, Strings.NoteMissingHint());
             }
 
 
@@ -595,7 +595,7 @@ namespace App.Views
 
             public static ControlBinding NoteHint = new ControlBinding(NoteKey, ControlPart.Note);
 
-            public static ControlBinding OkButton = new ControlBinding(ControlGroup.GetDefault(), ControlPart.BtnOk);
+            public static ControlBinding OkButton = new ControlBinding(ControlGroup.GetNone(), ControlPart.BtnOk);
         }
 
         private sealed class FieldBinding

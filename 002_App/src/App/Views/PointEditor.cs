@@ -80,9 +80,9 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
     public override bool LoadDefaults(System.Int32 pInitLevel)
     {
         GetDataSources().SetAt(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords));
-        InitPntId(PointEditor.Fields.PointRow, new GPntId(new global::Zalsatra.Core.BaseTypes.GNumPrefix(68076100148L), new GNum(125)));
+        SetPrefixAndNum(PointEditor.Fields.PointRow, new GPntId(new global::Zalsatra.Core.BaseTypes.GNumPrefix(68076100148L), new GNum(125)));
         InitCode(PointEditor.Fields.PointRow, new GPntCode(CacheDecoder.LookupString(1405752319)));
-        InitPrecision(PointEditor.Fields.PointRow, new GPntPrec(3));
+        SetPrecField(PointEditor.Fields.PointRow, new GPntPrec(3));
         return true;
     }
     
@@ -102,9 +102,9 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
         if (pt.HasPoint())
         {
             InitCoordinates(PointEditor.Fields.CoordinateGroup, pt.GetSecondaryGeometry());
-            InitPrecision(PointEditor.Fields.CoordinateGroup, pt.GetSecondaryGeometry().GetPrecision());
-            InitCadastreNo(PointEditor.Fields.CoordinateGroup, pt.GetCadastreNo());
-            InitZoneNumber(PointEditor.Fields.CoordinateGroup, pt.GetZpmzNo());
+            SetPrecField(PointEditor.Fields.CoordinateGroup, pt.GetSecondaryGeometry().GetPrecision());
+            SetCadastreField(PointEditor.Fields.CoordinateGroup, pt.GetCadastreNo());
+            SetZpmzField(PointEditor.Fields.CoordinateGroup, pt.GetZpmzNo());
         }
     }
     
@@ -112,12 +112,12 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
     {
         if (node.GetKey() == EventKind.Loaded)
         {
-            ResetControl(PointEditor.Fields.DateObservedBinding);
+            ClearField(PointEditor.Fields.DateObservedBinding);
             if (GetCurrentPointDataSource() != null && !GetCurrentPointDataSource().HasDefinition(ItemKind.DateObserved)) { SetReadOnly(PointEditor.Fields.DateObservedBinding, Strings.NotStoredInSource()); };
-            ResetControl(PointEditor.Fields.NoteBinding);
+            ClearField(PointEditor.Fields.NoteBinding);
             if (GetCurrentPointDataSource() != null && !GetCurrentPointDataSource().HasDefinition(ItemKind.Note)) { SetColumnVisibility(PointEditor.Fields.PointDetails, PointEditor.Fields.NoteBinding.GetConfigKey(), false); SetReadOnly(PointEditor.Fields.NoteBinding, Strings.NotStoredInSource()); SetReceptionEnabled(PointEditor.Fields.NoteBinding, false); };
-            ResetControl(PointEditor.Fields.OkButtonBinding);
-            if (GetCurrentPointDataSource() == null) { SetControlEnabled(PointEditor.Fields.OkButtonBinding, false, Strings.NoTargetSource()); };
+            ClearField(PointEditor.Fields.OkButtonBinding);
+            if (GetCurrentPointDataSource() == null) { SetEnabled(PointEditor.Fields.OkButtonBinding, false, Strings.NoTargetSource()); };
         }
         if (node.GetKey() == EventKind.ButtonClicked)
         {
@@ -177,7 +177,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
         currentPoint = new GPoint(GDataObject.CreationOptions.None);
         if (IsFieldEmpty(PointEditor.Fields.PointRow, FieldNames.Num))
         {
-            SetFieldText(PointEditor.Fields.PointRow, FieldNames.Num, CacheDecoder.LookupString(1405699136));
+            SetText(new ControlBinding(PointEditor.Fields.PointRow, FieldNames.Num), CacheDecoder.LookupString(1405699136));
         }
         if (!ReadPntId(PointEditor.Fields.PointRow, currentPoint, setupForm, ValueFormatter.ParseOptions.Required))
         {
@@ -189,7 +189,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
         }
         GCoordinate coordinate;
         GPntPrec pointPrecision;
-        ReadPrecision(PointEditor.Fields.PointRow, out pointPrecision, setupForm, ValueFormatter.ParseOptions.Precision);
+        TryReadPrecision(PointEditor.Fields.PointRow, out pointPrecision, setupForm, ValueFormatter.ParseOptions.Precision);
         currentPoint.GetPrimaryGeometry().SetPrecision(pointPrecision);
         if (!ReadControlFlags(PointEditor.Fields.ControlGroup, currentPoint, setupForm, ValueFormatter.ParseOptions.None))
         {
@@ -201,7 +201,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
         currentPoint.SetAttribute(DataObjectAttributes.Auxiliary, IsChecked(PointEditor.Fields.Control3Binding));
         currentPoint.SetAttribute(DataObjectAttributes.Deactivated, IsChecked(PointEditor.Fields.Control4Binding));
         GPntPrec precision;
-        if (ReadPrecision(PointEditor.Fields.CoordinateGroup, out precision, setupForm, ValueFormatter.ParseOptions.Precision))
+        if (TryReadPrecision(PointEditor.Fields.CoordinateGroup, out precision, setupForm, ValueFormatter.ParseOptions.Precision))
         {
             currentPoint.GetSecondaryGeometry().SetPrecision(precision);
         }
@@ -210,7 +210,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
             return false;
         }
         GZoneNumber zoneNumber;
-        if (ReadZoneNumber(PointEditor.Fields.CoordinateGroup, out zoneNumber, setupForm))
+        if (TryReadZpmzNo(PointEditor.Fields.CoordinateGroup, out zoneNumber, setupForm))
         {
             currentPoint.SetZoneNumber(zoneNumber);
         }
@@ -219,7 +219,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
             return false;
         }
         GCadastreNo cadastreNo;
-        if (ReadCadastreNo(PointEditor.Fields.CoordinateGroup, out cadastreNo, setupForm))
+        if (TryReadCadastreNo(PointEditor.Fields.CoordinateGroup, out cadastreNo, setupForm))
         {
             currentPoint.SetCadastreNo(cadastreNo);
         }
@@ -279,7 +279,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
             if (ok)
             {
                 currentPoint.SetPntId(currentPoint.PntId().GetNext());
-                InitPntId(PointEditor.Fields.PointRow, currentPoint.PntId());
+                SetPrefixAndNum(PointEditor.Fields.PointRow, currentPoint.PntId());
                 ClearField(PointEditor.Fields.PointRow, FieldNames.X);
                 ClearField(PointEditor.Fields.PointRow, FieldNames.Y);
                 if (HasControl(new ControlBinding(PointEditor.Fields.PointRow, FieldNames.Z)))
@@ -394,7 +394,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
         
         internal static readonly ControlBinding Button1Binding = new ControlBinding(ButtonGroup, FieldNames.Button1);
         
-        internal static readonly ControlBinding OkButtonBinding = new ControlBinding(ControlGroup.ButtonRow(), FieldNames.BtnOk);
+        internal static readonly ControlBinding OkButtonBinding = new ControlBinding(ControlGroup.GetNone(), FieldNames.BtnOk);
     }
 }
 }

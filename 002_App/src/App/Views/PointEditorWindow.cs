@@ -46,7 +46,7 @@ namespace App.Views {
                 pointList.SetCurrentIndex(1);
             }
             else {
-                SelectRow(ControlGroup.GetDefault(), row);
+                SelectRow(ControlGroup.GetNone(), row);
             }
             return true;
         }
@@ -152,7 +152,7 @@ namespace App.Views {
         internal override bool CommitData(BuildNode args) {
             traverse.CurrentLeg.State = Traverse.LegState.Computed;
             bool result = traverse.TryProcess(args);
-            SelectRow(ControlGroup.GetDefault(), 3);
+            SelectRow(ControlGroup.GetNone(), 3);
             return result;
         }
         internal override void ResetData(BuildNode args) {

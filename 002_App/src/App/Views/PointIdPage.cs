@@ -21,7 +21,7 @@ namespace App.Views
 
 			if (initialId != (IKeyedItem)null)
 			{
-				SetPointId(PointIdBindings.PointIdBinding, initialId);
+				SetPrefixAndNum(PointIdBindings.PointIdBinding, initialId);
 			}
 		}
 
@@ -39,7 +39,7 @@ namespace App.Views
 
 		public override bool RunPointSelection(int mode)
 		{
-			SetPointId(PointIdBindings.PointIdBinding, new PointId(5001));
+			SetPrefixAndNum(PointIdBindings.PointIdBinding, new PointId(5001));
 
 			return true;
 		}
@@ -56,7 +56,7 @@ namespace App.Views
 
 		internal override bool ValidatePointId(BuildNode node)
 		{
-			if (!ReadPointId(PointIdBindings.PointIdBinding,
+			if (!TryGetPointId(PointIdBindings.PointIdBinding,
 				out pointId, (BuildNode)null, ValueFormatter.ParseOptions.All))
 			{
 				return false;

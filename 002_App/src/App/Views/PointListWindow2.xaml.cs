@@ -60,8 +60,8 @@ namespace App.Views
             DetachHotspot(ElementKeys.PointsSource);
             DetachHotspot(ElementKeys.DistanceSource);
             AddControl(new ControlBinding(ElementKeys.PointsSource, ControlId.Num), ViewBase2.LayoutFlags.Numeric);
-            SetCheckState(ElementKeys.AddButtonRef, true);
-            SetCheckState(ElementKeys.RemoveButtonRef, true);
+            SetChecked(ElementKeys.AddButtonRef, true);
+            SetChecked(ElementKeys.RemoveButtonRef, true);
         }
 
         public override List<string> GetFieldNames => captions;
@@ -208,7 +208,7 @@ namespace App.Views
                 SetPointRecord(ElementKeys.PointsSource, data.entries.GetEntry(clause.GetIndex()).Point());
                 // The add button mirrors the chosen entry's AllVisible flag, and new points copy
                 // that state in add_point_to_control_Table.
-                SetCheckState(ElementKeys.AddButtonRef, data.entries.GetEntry(clause.GetIndex()).AllVisible);
+                SetChecked(ElementKeys.AddButtonRef, data.entries.GetEntry(clause.GetIndex()).AllVisible);
             }
 
             if (clause.GetKey() == EventKind.Click)

@@ -570,7 +570,7 @@ namespace App.Views
             internal static ControlBinding EnableFlagCheck = new ControlBinding(OptionsGroup, ControlSlots.Control8);
             internal static ControlBinding OptionValueEdit = new ControlBinding(OptionsGroup, ControlSlots.Edit1);
             internal static ControlBinding EnableNoteCheck = new ControlBinding(NoteGroup, ControlSlots.Control1);
-            internal static ControlBinding OkButton = new ControlBinding(ControlGroup.GetDefault(), ControlSlots.BtnOk);
+            internal static ControlBinding OkButton = new ControlBinding(ControlGroup.GetNone(), ControlSlots.BtnOk);
             internal static ControlBinding EditButton = new ControlBinding(ButtonGroup, ControlSlots.Button1);
             internal static ControlBinding CopyButton = new ControlBinding(ButtonGroup, ControlSlots.Button2);
             internal static ControlBinding RenumberButton = new ControlBinding(ButtonGroup, ControlSlots.Button3);

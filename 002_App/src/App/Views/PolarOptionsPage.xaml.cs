@@ -139,7 +139,7 @@ namespace App.Views
             /// The OK button lives in the shared button group, not in one of the numbered groups
             /// above.
             /// </summary>
-            internal static ControlBinding OkButton = new ControlBinding(ControlGroup.GetButtonGroup(), ControlIds.BtnOk);
+            internal static ControlBinding OkButton = new ControlBinding(ControlGroup.GetNone(), ControlIds.BtnOk);
         }
     }
 }

@@ -246,7 +246,7 @@ namespace App.Views
             internal static readonly ControlGroup SecondBlock = new ControlGroup(6);
             internal static readonly ControlBinding FirstBlockItem = new ControlBinding(FirstBlock, ViewKeys.Block1);
             internal static readonly ControlBinding SecondBlockItem = new ControlBinding(SecondBlock, ViewKeys.Block1);
-            internal static readonly ControlBinding CalculateButtonItem = new ControlBinding(ControlGroup.Empty(), ViewKeys.BtnCalculate);
+            internal static readonly ControlBinding CalculateButtonItem = new ControlBinding(ControlGroup.GetNone(), ViewKeys.BtnCalculate);
         }
     }
 }

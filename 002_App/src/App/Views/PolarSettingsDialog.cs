@@ -55,7 +55,7 @@ namespace App.Views
             /// <summary>
             /// 确定
             /// </summary>
-            internal static ControlBinding OkKey = new ControlBinding(ControlGroup.GetButtonGroup(), ControlNames.BtnOk);
+            internal static ControlBinding OkKey = new ControlBinding(ControlGroup.GetNone(), ControlNames.BtnOk);
         }
 
         private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[]
@@ -136,7 +136,7 @@ namespace App.Views
             // The option's check state comes from the stored settings here, and ValidateAndConfirm
             // reads the stored value rather than this box, so an edit only counts after
             // ApplySettings has run.
-            SetCheckState(PolarKeys.Button1Key, AppHost.GetUserSettings().GetPolarSettings().OptionEnabled);
+            SetChecked(PolarKeys.Button1Key, AppHost.GetUserSettings().GetPolarSettings().OptionEnabled);
 
             #endregion
         }

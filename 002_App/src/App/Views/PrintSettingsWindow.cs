@@ -113,7 +113,7 @@ namespace App.Views
           this.AddItem(PrintSettingsWindow.BindingMap.PrinterNameItem, (object) installedPrinter);
         // Runs after the list is filled, so a stored printer name that is no longer installed
         // matches no entry.
-        this.SetSelectedItem(PrintSettingsWindow.BindingMap.PrinterNameItem, options.PrinterName);
+        this.SelectItem(PrintSettingsWindow.BindingMap.PrinterNameItem, options.PrinterName);
         // Margins are shown with one decimal place, so a stored 12.34 appears as 12.3.
         this.SetNumericValue(PrintSettingsWindow.BindingMap.LeftMarginItem, (GNumericItem) options.LeftMargin, 1);
         this.SetNumericValue(PrintSettingsWindow.BindingMap.TopMarginItem, (GNumericItem) options.TopMargin, 1);

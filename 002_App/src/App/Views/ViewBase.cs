@@ -61,6 +61,24 @@ namespace App.Views
         }
 
         /// <summary>
+        /// Puts the focus into the view's editor (its text box), selecting its text when asked;
+        /// false when the view has no editor or it cannot take the focus.
+        /// </summary>
+        public virtual bool TryFocusEditor(bool selectText)
+        {
+            TextBox box = FindTextBox();
+            if (box == null || !box.Focus())
+            {
+                return false;
+            }
+            if (selectText)
+            {
+                box.SelectAll();
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Shows a text (a formatted value) in the view's text box, whatever the view keeps as its
         /// own text.
         /// </summary>

@@ -345,7 +345,7 @@ namespace App.Views
 				SelectComboItem(binding, value);
 				return;
 			}
-			SetItemValue(binding, value);
+			SetFieldValue(binding, value);
 		}
 
 		private void SetFieldValue(string name, string value)
@@ -364,7 +364,7 @@ namespace App.Views
 				var item = GetSelectedComboItem(binding) as KeyValueItem2;
 				return item != null ? item.GetKey() : string.Empty;
 			}
-			return GetControlText(binding, ValueFormatter.ParseOptions.Unformatted, null);
+			return GetText(binding, ValueFormatter.ParseOptions.Unformatted, null);
 		}
 
 		private string GetFieldValue(string name)
@@ -486,7 +486,7 @@ namespace App.Views
 			{
 				var condition = _mContentsDefinition.GetFields()[i].GetTarget();
 				if (!string.IsNullOrWhiteSpace(condition))
-					SetControlEnabled(GetFieldBinding(i), IsConditionMet(condition));
+					SetEnabled(GetFieldBinding(i), IsConditionMet(condition), null);
 			}
 		}
 
@@ -498,7 +498,7 @@ namespace App.Views
 				var field = _mContentsDefinition.GetFields()[i];
 				if (field.IsHidden())
 					continue;
-				SetControlEnabled(GetFieldBinding(i), enable && !field.IsPrivate());
+				SetEnabled(GetFieldBinding(i), enable && !field.IsPrivate(), null);
 			}
 			if (enabled != false)
 				UpdateDependentFields();
@@ -853,7 +853,7 @@ namespace App.Views
 				GPathName toolPath = AppHost.GetCommands().GetToolsFolder().Combine(CacheDecoder.LookupString(1405737292)).Combine(new PathSegment(CacheDecoder.LookupString(1405737287)));
 				if (!CheckToolVersion(toolPath))
 					return false;
-				Registrar.Register(typeof(AdjustmentRunner));
+				Registrar.GetOrCreate(typeof(AdjustmentRunner));
 				var exitCode = ProcessLauncher.RunProcess(toolPath, arguments.ToString(), ProcessLauncher.LaunchFlags.WaitForExit);
 				if (GetCurrentRowIndex() >= 0 && GetCurrentRowIndex() < _mGrid.GetItemCount())
 					RefreshProtectedFields(GetCurrentRowIndex());
@@ -877,14 +877,14 @@ namespace App.Views
 		{
 			if (_mGrid.HasSelected())
 			{
-				SetItemValue(CiIdDeleteRecord, Strings.DeleteSelectedText());
-				SetItemValue(CiIdLoadFromWb, Strings.MoveSelectedText());
-				SetItemValue(CiIdLoadFromMetaList, Strings.CopySelectedText());
+				SetFieldValue(CiIdDeleteRecord, Strings.DeleteSelectedText());
+				SetFieldValue(CiIdLoadFromWb, Strings.MoveSelectedText());
+				SetFieldValue(CiIdLoadFromMetaList, Strings.CopySelectedText());
 				return;
 			}
-			SetItemValue(CiIdDeleteRecord, Strings.DeleteText);
-			SetItemValue(CiIdLoadFromWb, Strings.MoveText);
-			SetItemValue(CiIdLoadFromMetaList, Strings.CopyText);
+			SetFieldValue(CiIdDeleteRecord, Strings.DeleteText);
+			SetFieldValue(CiIdLoadFromWb, Strings.MoveText);
+			SetFieldValue(CiIdLoadFromMetaList, Strings.CopyText);
 		}
 
 		private bool WriteRecord(ElementSet values)
@@ -910,8 +910,8 @@ namespace App.Views
 				var values = CollectValues();
 				if (values == null)
 					return false;
-				SetControlEnabled(CiIdComposeAutoList, false);
-				SetControlEnabled(CiIdSaveCurrentIndex, false);
+				SetEnabled(CiIdComposeAutoList, false, null);
+				SetEnabled(CiIdSaveCurrentIndex, false, null);
 				var key = GetKeyValue();
 				bool saved;
 				if (string.IsNullOrWhiteSpace(key))
@@ -939,8 +939,8 @@ namespace App.Views
 					if (_mProject.GetDbId() == (GDbId) key)
 						_mProject.NotifyConnected((GDbId) key);
 				}
-				SetControlEnabled(CiIdComposeAutoList, true);
-				SetControlEnabled(CiIdSaveCurrentIndex, true);
+				SetEnabled(CiIdComposeAutoList, true, null);
+				SetEnabled(CiIdSaveCurrentIndex, true, null);
 				return saved;
 			}
 		}

@@ -9,7 +9,7 @@ namespace Zalsatra.Core.BaseTypes
     /// Angles are in radians, lengths in metres.
     /// </summary>
     [Serializable]
-    public sealed class GMeasData : GDataObject
+    public sealed class GMeasData : GDataObject, IMeasurementSource
     {
         /// <summary>
         /// Face (telescope position) the angles were read in.
@@ -18,6 +18,14 @@ namespace Zalsatra.Core.BaseTypes
         {
             Face1 = 0,
             Face2
+        }
+
+        /// <summary>
+        /// Form of the coordinates a measurement is read with (MeasurementFilter keeps it).
+        /// </summary>
+        public enum CoordFormat
+        {
+            None = 0
         }
 
         /// <summary>

@@ -5,6 +5,70 @@ namespace Zalsatra.Core.Data.DataSource
     public abstract partial class GDataSource
     {
         /// <summary>
+        ///Type of contents of a DataSource.
+        /// </summary>
+        [Flags]
+        public enum DataContentsTypes
+        {
+            /// <summary>
+            /// Unknown contents type.
+            /// </summary>
+            Unknown = 0,
+            /// <summary>
+            /// The source contains cartesian coordinates.
+            /// </summary>
+            Coords = 1,
+            /// <summary>
+            /// The source contains polar measurements.
+            /// </summary>
+            Polar = 2,
+            /// <summary>
+            /// The source contains orthogonal measurements.
+            /// </summary>
+            Orthogonal = 4,
+            /// <summary>
+            /// The source contains levelling measurements.
+            /// </summary>
+            Levelling = 8,
+            /// <summary>
+            /// The source is a report.
+            /// </summary>
+            Report=16,
+            /// <summary>
+            /// The source contains arbitrary text.
+            /// </summary>
+            Text=32,
+            /// <summary>
+            /// The source contains a map in Mapa2 format.
+            /// </summary>
+            Mapa2=64,
+            /// <summary>
+            /// The source contains a project.
+            /// </summary>
+            Project=256,
+            /// <summary>
+            /// The source is a graphics database.
+            /// </summary>
+            GraphicsDatabase=512,
+            /// <summary>
+            /// The source is a dummy one.
+            /// </summary>
+            Dummy=0x1000,
+            /// <summary>
+            /// The source contains only measurements.
+            /// </summary>
+            MeasClass = Polar | Orthogonal | Levelling,
+            /// <summary>
+            /// The source manipulates data in a list.
+            /// </summary>
+            ListClass = Coords | Polar | Orthogonal | Levelling,
+            /// <summary>
+            /// The source manipulates text.
+            /// </summary>
+            TextClass = Report | Text,
+        }
+
+        /// <summary>
         /// Direction of a search through the records.
         /// </summary>
         public enum SearchDirection
@@ -53,7 +117,23 @@ namespace Zalsatra.Core.Data.DataSource
             Quiet = 1 << 2,
             SkipApplyTransformation = 1 << 3,
             SkipRecomputeBounds = 1 << 4,
-            SkipStore = 1 << 5
+            SkipStore = 1 << 5,
+            DontSetDateTime = 1 << 6,
+            DontPropagateChange = 1 << 7
+        }
+
+        /// <summary>
+        /// How much a reload or refresh renews: nothing, everything (Full, All), the items, the
+        /// focus, the key input.
+        /// </summary>
+        public enum RefreshMode
+        {
+            None = 0,
+            Full,
+            All = Full,
+            Items,
+            Focus,
+            KeyInput
         }
 
         /// <summary>

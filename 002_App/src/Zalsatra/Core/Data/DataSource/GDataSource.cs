@@ -18,69 +18,6 @@ namespace Zalsatra.Core.Data.DataSource
 	{
 		#region Own data classes -----------------------------------------
 
-		/// <summary>
-		///Type of contents of a DataSource.
-		/// </summary>
-		[Flags]
-		public enum DataContentsTypes
-		{
-			/// <summary>
-			/// Unknown contents type.
-			/// </summary>
-			Unknown = 0,
-			/// <summary>
-			/// The source contains cartesian coordinates.
-			/// </summary>
-			Coords = 1,
-			/// <summary>
-			/// The source contains polar measurements.
-			/// </summary>
-			Polar = 2,
-			/// <summary>
-			/// The source contains orthogonal measurements.
-			/// </summary>
-			Orthogonal = 4,
-			/// <summary>
-			/// The source contains levelling measurements.
-			/// </summary>
-			Levelling = 8,
-			/// <summary>
-			/// The source is a report.
-			/// </summary>
-			Report=16,
-			/// <summary>
-			/// The source contains arbitrary text.
-			/// </summary>
-			Text=32,
-			/// <summary>
-			/// The source contains a map in Mapa2 format.
-			/// </summary>
-			Mapa2=64,
-			/// <summary>
-			/// The source contains a project.
-			/// </summary>
-			Project=256,
-			/// <summary>
-			/// The source is a graphics database.
-			/// </summary>
-			GraphicsDatabase=512,
-			/// <summary>
-			/// The source is a dummy one.
-			/// </summary>
-			Dummy=0x1000,
-			/// <summary>
-			/// The source contains only measurements.
-			/// </summary>
-			MeasClass = Polar | Orthogonal | Levelling,
-			/// <summary>
-			/// The source manipulates data in a list.
-			/// </summary>
-			ListClass = Coords | Polar | Orthogonal | Levelling,
-			/// <summary>
-			/// The source manipulates text.
-			/// </summary>
-			TextClass = Report | Text,
-		}
 		#endregion
 		#region Class data members ----------------------------------------
 		/// <summary>

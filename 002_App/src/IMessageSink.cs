@@ -1,0 +1,4 @@
+public interface IMessageSink
+{
+	void Write(string l);
+}

@@ -1,0 +1,4 @@
+public interface IObjectReceiver
+{
+	void Receive(ClearMode l);
+}

@@ -1,0 +1,4 @@
+public interface IRefreshable2
+{
+	void Refresh();
+}

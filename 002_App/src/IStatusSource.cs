@@ -1,0 +1,6 @@
+public interface IStatusSource
+{
+	DocumentHandle GetStatus();
+
+	string GetStatusText();
+}

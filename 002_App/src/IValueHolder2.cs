@@ -1,0 +1,6 @@
+internal interface IValueHolder2
+{
+	IResolverFactory GetValue();
+
+	void SetValue(IResolverFactory l);
+}

@@ -1,0 +1,14 @@
+using System;
+
+[Serializable]
+internal sealed class InvalidInputException : ArgumentException
+{
+  public InvalidInputException()
+  {
+  }
+
+  public InvalidInputException(string message)
+    : base(message)
+  {
+  }
+}
