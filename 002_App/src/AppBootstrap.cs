@@ -98,7 +98,7 @@ internal sealed partial class AppBootstrap
                 }
                 if (option.GetTitle() == CacheDecoder.LookupString(1405706822))
                 {
-                    AppHost.GetUserSettings().SetDataPath(new GPathName(option.GetSubtitle()));
+                    AppHost.GetUserSettings().SetFilePath(new GPathName(option.GetSubtitle()));
                 }
                 if (option.GetTitle() == CacheDecoder.LookupString(1405706846))
                 {

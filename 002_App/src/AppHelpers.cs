@@ -448,7 +448,7 @@ public static partial class AppHelpers
 	/// <summary>
 	/// Грома - добавить рамку вокруг элемента
 	/// </summary>
-	public static IAdornerHandle AddAdornerForModel(ViewBase innerForm, ControlBinding centring, AdornerStyle type, SolidColorBrush color)
+	public static IAdornerHandle AddAdornerForModel(App.Views.ViewBase innerForm, ControlBinding centring, AdornerStyle type, SolidColorBrush color)
 	{
 		// The as-cast gives null when the found object is not a FrameworkElement, and the adorner
 		// constructor and layer lookup then fail.
@@ -483,7 +483,7 @@ public static partial class AppHelpers
 	/// <summary>
 	/// Грома - удалить рамку вокруг элемента
 	/// </summary>
-	public static void RemoveAdornerForModel(ViewBase innerForm, ControlBinding centring, IAdornerHandle foregroundAdorner)
+	public static void RemoveAdornerForModel(App.Views.ViewBase innerForm, ControlBinding centring, IAdornerHandle foregroundAdorner)
 	{
 		FrameworkElement element = ServiceHolder2.GetDefaultService().FindElement(innerForm, centring.GetHorzInFrame(), centring.GetVertInFrame()) as FrameworkElement;
 

@@ -407,7 +407,7 @@ public static partial class AppHost
         // checks.
         ReportManager.CanEditReport();
 
-        Logger.WriteLog(CacheDecoder.LookupString(1405730071));
+        Logger.WriteLog(CacheDecoder.LookupString(1405730071), null);
         if (GetLogger().AreAllWindowsClosable() == false)
         {
             SetRunState(prevState);
@@ -416,7 +416,7 @@ public static partial class AppHost
             return false;
         }
 
-        Logger.WriteLog(CacheDecoder.LookupString(1405730174));
+        Logger.WriteLog(CacheDecoder.LookupString(1405730174), null);
         if (GetMessageHub().AllSourcesSaved() == false)
         {
             SetRunState(prevState);
@@ -425,9 +425,9 @@ public static partial class AppHost
             return false;
         }
 
-        Logger.WriteLog(CacheDecoder.LookupString(1405730141));  
+        Logger.WriteLog(CacheDecoder.LookupString(1405730141), null);  
         
-        Logger.WriteLog(CacheDecoder.LookupString(1405729953));
+        Logger.WriteLog(CacheDecoder.LookupString(1405729953), null);
         // CloseAll is the last step, so if it refuses, earlier checks have already run but nothing
         // has been closed by this method.
         if (GetLogger().CloseAll() == false)
@@ -438,7 +438,7 @@ public static partial class AppHost
             return false;
         }
 
-        Logger.WriteLog(CacheDecoder.LookupString(1405729931));
+        Logger.WriteLog(CacheDecoder.LookupString(1405729931), null);
         return true;
     }
 
@@ -448,7 +448,7 @@ public static partial class AppHost
         // tasks are cancelled and the event bus is cleared.
         SetRunState(ApplicationMode.Closing);
 
-        Logger.WriteLog(CacheDecoder.LookupString(1405729938));
+        Logger.WriteLog(CacheDecoder.LookupString(1405729938), null);
         BackgroundTasks.CancelAll();
         GeometryFactory.ReleaseAll();
         // Clears subscriptions only after background tasks are cancelled, so a task finishing now
@@ -457,7 +457,7 @@ public static partial class AppHost
 
         Logger.LogMemoryUsage(CacheDecoder.LookupString(1405729999));
 
-        Logger.WriteLog(CacheDecoder.LookupString(1405730005));
+        Logger.WriteLog(CacheDecoder.LookupString(1405730005), null);
         PrinterHelper.Shutdown();
     }
 

@@ -8,11 +8,18 @@ using System;
 public class ArchiveEntry : FieldDescriptor
 {
 	private bool showInBatchInterfaces;
+	private bool asterisk;
 
 	/// <summary>The format is offered also where files are imported in a batch.</summary>
 	public void SetShowInBatchInterfaces(bool value)
 	{
 		this.showInBatchInterfaces = value;
+	}
+
+	/// <summary>The format's masks are offered with the all-files mask (*) too.</summary>
+	public void SetAsterisk(bool value)
+	{
+		this.asterisk = value;
 	}
 
 	/// <summary>

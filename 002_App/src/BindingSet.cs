@@ -115,6 +115,15 @@ public sealed class BindingSet
     public BindingSet jvj(ControlGroup group, string text) => AddGroup(group, text);
 
     /// <summary>
+    /// A form (FieldFormWindow) registers itself once it is initialised: its controls get their
+    /// tool tips and captions.
+    /// </summary>
+    public void RegisterForm(System.Windows.FrameworkElement form)
+    {
+        Apply(form);
+    }
+
+    /// <summary>
     /// Gives each control under root that is tagged with a binding of this set (Tag holds the
     /// ControlBinding) its text as tool tip, and each control tagged with a group its caption.
     /// </summary>

@@ -49,27 +49,27 @@ public static class CalcWorkflow
         AppHost.ApplyDefaultComparer(AppHost.GetUserSettings().GetTableSettings().GetComparer());
 
         GDataSource source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976471));
-        source.GetItems()[0].SetStorageIndex(StorageIndex.None);
+        source.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         ConfigureColumn(source, CacheDecoder.LookupString(1405976562), IValidatable.WindowFlags.None);
         AppHost.GetActiveDocument().AddDataSource(source);
 
         source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976534));
-        source.GetItems()[0].SetStorageIndex(StorageIndex.None);
+        source.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         ConfigureColumn(source, CacheDecoder.LookupString(1405976379), IValidatable.WindowFlags.None);
         AppHost.GetActiveDocument().AddDataSource(source);
 
         source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976323));
-        source.GetItems()[0].SetStorageIndex(StorageIndex.None);
+        source.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         ConfigureColumn(source, CacheDecoder.LookupString(1405976426), IValidatable.WindowFlags.None);
         AppHost.GetActiveDocument().AddDataSource(source);
 
         source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976399));
-        source.GetItems()[0].SetStorageIndex(StorageIndex.None);
+        source.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         ConfigureColumn(source, CacheDecoder.LookupString(1405976409), IValidatable.WindowFlags.None);
         AppHost.GetActiveDocument().AddDataSource(source);
 
         source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976252));
-        source.GetItems()[0].SetStorageIndex(StorageIndex.None);
+        source.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         ConfigureColumn(source, CacheDecoder.LookupString(1405976243), IValidatable.WindowFlags.None);
         AppHost.GetActiveDocument().AddDataSource(source);
     }
@@ -79,7 +79,7 @@ public static class CalcWorkflow
         // The cast result is used without a null check, so a source of any other type fails on the
         // next line.
         var measData = ds as GDataSource_MeasData;
-        measData.GetItems()[0].SetStorageIndex(StorageIndex.None);
+        measData.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         // Each view mode is set just before its column configuration, because ConfigureColumn
         // records settings for the current view. The last call puts the source back to the polar
         // view.

@@ -54,6 +54,11 @@ public sealed class CalibrationTransform
     internal FitResult fitResult = new FitResult();
 
     /// <summary>
+    /// NoProtocol keeps the fit out of the report (the write methods then write nothing).
+    /// </summary>
+    internal CalcOptions options;
+
+    /// <summary>
     /// Centroid of the target points of the last fit and the largest distance of a used target
     /// point from it: points farther out are extrapolated (ValidationRules.ValidateDistanceRule).
     /// </summary>
@@ -535,7 +540,7 @@ public sealed class CalibrationTransform
     /// </summary>
     public void WritePointTable(PointRecorder recorder)
     {
-        if ((fitResult.Flags & ElementFlags.ShowResiduals) == 0 || !IsTransformValid())
+        if ((options & CalcOptions.NoProtocol) != 0 || (fitResult.Flags & ElementFlags.ShowResiduals) == 0 || !IsTransformValid())
         {
             return;
         }
@@ -565,7 +570,7 @@ public sealed class CalibrationTransform
     /// </summary>
     public void WriteLabels(PointRecorder recorder)
     {
-        if ((fitResult.Flags & ElementFlags.ShowParameters) == 0 || !IsTransformValid())
+        if ((options & CalcOptions.NoProtocol) != 0 || (fitResult.Flags & ElementFlags.ShowParameters) == 0 || !IsTransformValid())
         {
             return;
         }
@@ -585,8 +590,9 @@ public sealed class CalibrationTransform
     }
 
     /// <summary>
-    /// Writes the standard error and the number of used pairs, and checks every used pair against
-    /// the tolerance of its point's precision. False when a residual is out of tolerance.
+    /// Writes the standard error and the number of used pairs (unless NoProtocol), and checks every
+    /// used pair against the tolerance of its point's precision. False when a residual is out of
+    /// tolerance.
     /// </summary>
     public bool WriteResultsAndValidate(PointRecorder recorder)
     {
@@ -594,14 +600,17 @@ public sealed class CalibrationTransform
         {
             return false;
         }
-        recorder.SetFieldKind(ParameterField.StandardError, ColumnKind.Distance, null);
-        recorder.SetFieldKind(ParameterField.Count, ColumnKind.Integer, null);
-        recorder.WriteRecords(ActionMode.Report);
-        recorder.SetValue(ParameterField.StandardError, (GDistance)fitResult.StandardError);
-        recorder.SetValue(ParameterField.Count, fitResult.Count);
-        recorder.FlushRecords(null);
-        recorder.WriteTrailer(ActionMode.Report);
         bool valid = true;
+        if ((options & CalcOptions.NoProtocol) == 0)
+        {
+            recorder.SetFieldKind(ParameterField.StandardError, ColumnKind.Distance, null);
+            recorder.SetFieldKind(ParameterField.Count, ColumnKind.Integer, null);
+            recorder.WriteRecords(ActionMode.Report);
+            recorder.SetValue(ParameterField.StandardError, (GDistance)fitResult.StandardError);
+            recorder.SetValue(ParameterField.Count, fitResult.Count);
+            recorder.FlushRecords(null);
+            recorder.WriteTrailer(ActionMode.Report);
+        }
         for (int i = 0; i < points.GetCount(); i++)
         {
             PositionErrorInfo pair = points[i];

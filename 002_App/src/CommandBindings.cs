@@ -1252,7 +1252,7 @@ internal sealed class CommandBindings
     }
     public void ShowAbout(object s, ExecutedRoutedEventArgs e)
     {
-        new AboutDialog().ShowDialog();
+        new AboutWindow().ShowDialog();
     }
     public void ShowHelp(object s, ExecutedRoutedEventArgs e)
     {

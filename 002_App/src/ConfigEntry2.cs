@@ -17,9 +17,9 @@ public sealed class ConfigEntry2
 
   private readonly string label;
 
-  private readonly MessageTypes.Severity level;
+  private readonly Severity level;
 
-  public ConfigEntry2(MeasurementImporter2.ImportStatus kind, string label, MessageTypes.Severity level = MessageTypes.Severity.Error)
+  public ConfigEntry2(MeasurementImporter2.ImportStatus kind, string label, Severity level = Severity.Error)
   {
     this.kind = kind;
     this.label = label;
@@ -36,7 +36,7 @@ public sealed class ConfigEntry2
     return label;
   }
 
-  public MessageTypes.Severity GetLevel()
+  public Severity GetLevel()
   {
     return level;
   }

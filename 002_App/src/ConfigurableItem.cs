@@ -204,12 +204,12 @@ public class ConfigurableItem
 
         if (property.PropertyType == typeof(GNum))
         {
-            return ((GNum)property.GetValue(this, null)).anii();
+            return ((GNum)property.GetValue(this, null)).ToString();
         }
 
         if (property.PropertyType == typeof(GNumPrefix))
         {
-            return ((GNumPrefix)property.GetValue(this, null)).anjn().ToString();
+            return ((GNumPrefix)property.GetValue(this, null)).GetValue().ToString();
         }
 
         if (property.PropertyType == typeof(GPntPrec))
@@ -253,7 +253,7 @@ public class ConfigurableItem
         if (property.PropertyType == typeof(GPathName))
         {
             // These two path types may return null when the property is unset, unlike PathName and
-            // yk below, which return an empty string.
+            // ResourcePath below, which return an empty string.
             return ((GPathName)property.GetValue(this, null))?.aojy();
         }
 
@@ -273,9 +273,9 @@ public class ConfigurableItem
             return string.Empty;
         }
 
-        if (property.PropertyType == typeof(yk))
+        if (property.PropertyType == typeof(ResourcePath))
         {
-            var guid = (yk)property.GetValue(this, null);
+            var guid = (ResourcePath)property.GetValue(this, null);
             if (guid != null)
             {
                 return guid.aojy();
@@ -533,8 +533,8 @@ public class ConfigurableItem
                     var sg = new ColumnDescriptor(pom);
                     // The text is split into two parts and both must parse as integers, so
                     // fractional coordinates are rejected and logged.
-                    var px = (string)sg.zxw(0, CacheDecoder.LookupString(1405707037));
-                    var py = (string)sg.zxw(1, CacheDecoder.LookupString(1405707037));
+                    var px = (string)sg.FieldAt(0, CacheDecoder.LookupString(1405707037));
+                    var py = (string)sg.FieldAt(1, CacheDecoder.LookupString(1405707037));
                     int x = RecordFormat.ParseInt(px);
                     int y = RecordFormat.ParseInt(py);
 
@@ -593,9 +593,9 @@ public class ConfigurableItem
             return true;
         }
 
-        if (property.PropertyType == typeof(yk))
+        if (property.PropertyType == typeof(ResourcePath))
         {
-            var result = new yk(pom);
+            var result = new ResourcePath(pom);
             property.SetValue(this, result);
             return true;
         }

@@ -2,7 +2,8 @@ using Zalsatra.Core.BaseTypes;
 
 /// <summary>
 /// Axis-aligned box for containment tests. The first coordinate is checked against X and the second
-/// against Y.
+/// against Y. An import also keeps in it the range of the point ids and heights it read
+/// (CoordinateCounters.GetBounds).
 /// </summary>
 internal sealed class CoordinateBounds
 {
@@ -10,6 +11,10 @@ internal sealed class CoordinateBounds
     private GCoordinate maxX;
     private GCoordinate minY;
     private GCoordinate maxY;
+    private GCoordinate minZ = new GCoordinate(GCoordinate.CoordinateType.TypeZ);
+    private GCoordinate maxZ = new GCoordinate(GCoordinate.CoordinateType.TypeZ);
+    private GPntId minId = new GPntId();
+    private GPntId maxId = new GPntId();
 
     public CoordinateBounds()
     {
@@ -54,6 +59,46 @@ internal sealed class CoordinateBounds
     public void SetMaxY(GCoordinate value)
     {
         maxY = value;
+    }
+
+    public GCoordinate GetMinZ()
+    {
+        return minZ;
+    }
+
+    public void SetMinZ(GCoordinate value)
+    {
+        minZ = value;
+    }
+
+    public GCoordinate GetMaxZ()
+    {
+        return maxZ;
+    }
+
+    public void SetMaxZ(GCoordinate value)
+    {
+        maxZ = value;
+    }
+
+    public GPntId GetMinId()
+    {
+        return minId;
+    }
+
+    public void SetMinId(GPntId value)
+    {
+        minId = value;
+    }
+
+    public GPntId GetMaxId()
+    {
+        return maxId;
+    }
+
+    public void SetMaxId(GPntId value)
+    {
+        maxId = value;
     }
 
     /// <summary>

@@ -10,6 +10,7 @@ public sealed class CoordinateCounters
     private int coded;
     private int uncoded;
     private int emptyRowCount;
+    private readonly CoordinateBounds bounds = new CoordinateBounds();
 
     public int GetTotal()
     {
@@ -69,5 +70,10 @@ public sealed class CoordinateCounters
     public void SetEmptyRowCount(int value)
     {
         emptyRowCount = value;
+    }
+
+    internal CoordinateBounds GetBounds()
+    {
+        return bounds;
     }
 }

@@ -9,6 +9,10 @@ using Zalsatra.Core.Data.DataSource;
 public static partial class DatabaseManager
 {
     private static readonly string defaultFolderName;
+    /// <summary>
+    /// The connected database project; null while no database is connected.
+    /// </summary>
+    private static ProjectManager projectManager;
 
     static DatabaseManager()
     {

@@ -4,5 +4,6 @@
 public enum FileOpenMode {
     OpenCancel,
     OpenCreate,
-    OpenAppend
+    OpenAppend,
+    Cancel = OpenCancel
 }

@@ -85,12 +85,12 @@ public sealed partial class GapReportTask : SourceSearchBase
 
         DataSourceIndex index = GetPrimarySource().CreateIndex(DataType.CompleteNum);
         var cursor = new GDataSourceCursor(
-            (IFileLocator)GetPrimarySource(), GDataSourceCursor.CursorOptions.None, index);
-        while (cursor.MoveNext())
+            (IFileLocator)GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, index);
+        while (cursor.SkipForward())
         {
             // Points are walked in complete-number order, so a range is a run of consecutive
             // numbers with the same prefix.
-            GPntId current = cursor.GetCurrent().GetId() as GPntId;
+            GPntId current = cursor.GetItem().GetId() as GPntId;
             if (isFirst)
             {
                 first = current.GetPointId();

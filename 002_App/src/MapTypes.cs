@@ -5,12 +5,3 @@ using Zalsatra.Core.BaseTypes;
 /// </summary>
 public delegate DataObjectResult DataObjectHandler(Zalsatra.Core.BaseTypes.GDataObject l, DataObjectContext m);
 
-/// <summary>
-/// Supplies three default formatters, one from each getter.
-/// </summary>
-public interface IDefaultsProvider
-{
-    ValueFormatter GetDefaultA();
-    ValueFormatter GetDefaultB();
-    ValueFormatter GetDefaultC();
-}

@@ -1055,18 +1055,18 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         var coordinateStats = stats.GetCoordinateStats();
 
         TextTable declGrid = new TextTable();
-        declGrid.AddEntry(ResourceStrings8.PointCountLabel(), coordinateStats.GetPointCount().ToString(), DataType.Unset, CellFlags.None);
+        declGrid.AddEntry(ResourceStrings8.PointCountLabel(), coordinateStats.GetTotal().ToString(), DataType.Unset, CellFlags.None);
         declGrid.AddEntry(ResourceStrings8.PassLabel(), stats.GetPassIndex().ToString(), DataType.Unset, CellFlags.None);
 
-        if (coordinateStats.GetDuplicateCount() > 0)
+        if (coordinateStats.GetEmptyRowCount() > 0)
         {
-            declGrid.AddEntry(ResourceStrings8.DuplicateCountLabel(), coordinateStats.GetDuplicateCount().ToString(), DataType.Unset, CellFlags.None);
+            declGrid.AddEntry(ResourceStrings8.DuplicateCountLabel(), coordinateStats.GetEmptyRowCount().ToString(), DataType.Unset, CellFlags.None);
         }
 
-        declGrid.AddEntry(ResourceStrings8.FixedPointsLabel(), string.Format(strFormat, coordinateStats.GetFixedCount(), coordinateStats.GetFreeCount()), DataType.Unset, CellFlags.None);
-        declGrid.AddEntry(ResourceStrings8.DetailPointsLabel(), string.Format(strFormat, coordinateStats.GetDetailCount(), coordinateStats.GetOtherCount()), DataType.Unset, CellFlags.None);
+        declGrid.AddEntry(ResourceStrings8.FixedPointsLabel(), string.Format(strFormat, coordinateStats.GetWithHeight(), coordinateStats.GetWithoutHeight()), DataType.Unset, CellFlags.None);
+        declGrid.AddEntry(ResourceStrings8.DetailPointsLabel(), string.Format(strFormat, coordinateStats.GetCoded(), coordinateStats.GetUncoded()), DataType.Unset, CellFlags.None);
 
-        var ranges = coordinateStats.GetRanges();
+        var ranges = coordinateStats.GetBounds();
 
         if (ranges.GetMinId().IsReady())
         {

@@ -17,12 +17,12 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
         Context.TransformKind = transformKind;
     }
 
-    public override int GetTypeId()
+    public override int GetIndex()
     {
         return typeId;
     }
 
-    public override string GetLabel()
+    public override string GetText()
     {
         return label;
     }
@@ -256,7 +256,7 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
     /// Clears the pending flag first so that a failed or rejected computation never leaves an old
     /// point marked as present.
     /// </summary>
-    protected override bool ProcessStep(KeyBinding2 binding)
+    protected override bool ProcessCore(KeyBinding2 binding)
     {
         PendingPoint.SetHasPoint(false);
         if (!Context.HasEnoughPoints())

@@ -212,7 +212,7 @@ internal sealed partial class PlaneFitter : ModelBase
                 PointDistanceItem item = entries.GetItem(index);
                 // The input table reads Point(), the source coordinates, while the output table
                 // below reads GetPoint(), the computed coordinates.
-                GetReference().AddMeasurement((IFullPointRecord)item.Point(), UpdateMode.None);
+                GetReference().AddMeasurement((IFullPointRecord)item.Point(), SurveyTable.UpdateMode.None);
 
                 // Only points used in the fit get the mark in the Definition column; hidden points
                 // are listed unmarked.
@@ -289,7 +289,7 @@ internal sealed partial class PlaneFitter : ModelBase
                 activeCount++;
             }
 
-            GetReference().AddMeasurement((IFullPointRecord)item.GetPoint(), UpdateMode.None);
+            GetReference().AddMeasurement((IFullPointRecord)item.GetPoint(), SurveyTable.UpdateMode.None);
 
             if (item.AllVisible)
             {

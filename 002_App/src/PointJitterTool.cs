@@ -19,7 +19,7 @@ public sealed class PointJitterTool : SourceSearchBase
         }
         // The cursor is created before the null check on source runs. The cast requires source to
         // implement IFileLocator.
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorMode.Default, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.eOptions.eOptions_none, (DataSourceIndex)null);
         if (options.SkipUnselected)
         {
             cursor.SetSearchFlags(cursor.GetSearchFlags() | GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -57,7 +57,7 @@ public sealed class PointJitterTool : SourceSearchBase
             // stay unchanged.
             if (options.MaxOffset.IsSignificant() || options.MaxHeightOffset.IsSignificant())
             {
-                cursor.ForEach(new DataObjectHandler(JitterPoint), options);
+                cursor.ForEachObject(new DataObjectHandler(JitterPoint), options);
             }
         }
         GetReference().WriteTrailer(ActionMode.Table);

@@ -59,8 +59,8 @@ public sealed class PointParser
 		// known when a value is rejected.
 		foreach (FieldSlot slot in m_fieldSlots.Where(s => s != null))
 		{
-			state.GetSettings().SetCurrentText(slot.GetText());
-			state.GetSettings().SetCurrentDataType(slot.GetDataType());
+			state.GetSettings().SetPreviousLine(slot.GetText());
+			state.GetSettings().SetDataType(slot.GetDataType());
 
 			switch (slot.GetDataType())
 			{
@@ -181,7 +181,7 @@ public sealed class PointParser
 				case DataType.Code:
 				{
 					// Several code fields are appended to the existing code, not replaced.
-					point.SetPntCode(CodeTableRegistry.GetCodeTable().JoinCode(point.GetCode(), slot.GetText(), PointCodeTable.JoinMode.Append));
+					point.SetPntCode(CodeTableRegistry.GetCodeTable().JoinCode(point.GetCode(), slot.GetText(), JoinMode.Append));
 					break;
 				}
 				case DataType.Note:

@@ -50,8 +50,8 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 		{
 			GetReference().WriteRaw(Messages.Message082(),ActionMode.None);
 			WriteHeaders();
-			WriteProjectedRow(fcw.uad[0].ReferencePoint,fcw.uad[0].Point());
-			WriteProjectedRow(fcw.uad[1].ReferencePoint,fcw.uad[1].Point());
+			WriteProjectedRow(Calibration.points[0].ReferencePoint,Calibration.points[0].Point());
+			WriteProjectedRow(Calibration.points[1].ReferencePoint,Calibration.points[1].Point());
 			GetReference().WriteTrailer(ActionMode.Append);
 			GetReference().WriteBlankLines(1);
 		}
@@ -66,7 +66,7 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 		GetReference().SetValue(ProjectionColumn.ZProjected,projected.GetCoordinateC());
 		GetReference().FlushRecords(null);
 	}
-	protected override bool RunTask(KeyBinding2 key)
+	protected override bool ProcessCore(KeyBinding2 key)
 	{
 		// Both plane points need full coordinates, because their distance sets the plane's local
 		// axis.
@@ -90,9 +90,9 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 		SetContext(coordinateContext);
 		SetReference(new PointRecorder(this));
 		// Identity kind on the transformation, fitted from the two reference pairs added below.
-		fcw.uaj=TransformKind.XF_IDENT;
-		fcw.uan|=CalcOptions.NoProtocol;
-		fcw.uad.der();
+		Calibration.transformKind=TransformKind.XF_IDENT;
+		Calibration.options|=CalcOptions.NoProtocol;
+		Calibration.ClearPoints();
 		PositionErrorInfo reference=new PositionErrorInfo();
 		reference.ReferencePoint=endpoints.startPoint.GetTypedItem(); //2 predchozi body projektovat do roviny
 		reference.SetPoint(endpoints.startPoint.GetTypedItem());
@@ -101,17 +101,17 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 		// local Y axis.
 		reference.Point().SetXValue(0.0);
 		reference.Point().SetYValue(1000.0);
-		fcw.uad.des(reference);
+		Calibration.points.InsertEntry(reference,-1);
 		reference=new PositionErrorInfo();
 		reference.ReferencePoint=endpoints.endPoint.GetTypedItem();
 		reference.SetPoint(endpoints.endPoint.GetTypedItem());
 		GDistance distance=GeometryOps.Distance((IFullPointRecord)endpoints.startPoint,(IFullPointRecord)endpoints.endPoint);
 		reference.Point().SetXValue(0.0);
 		reference.Point().SetYValue((double)((GDistance)1000.0-distance));
-		fcw.uad.des(reference);
+		Calibration.points.InsertEntry(reference,-1);
 		fde();
 		WriteProjection();
-		if(!fcw.uba())
+		if(!Calibration.Calculate(this))
 		{
 			SetPhase(CalcResult.TransformFailed);
 			return false;
@@ -138,7 +138,7 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 					ItemUpdater.acbl(ErrorIds.lem(),record.GetId());
 					continue;
 				}
-				GPoint projected=fcw.ucl(record);
+				GPoint projected=Calibration.TransformPoint(record,CalcOptions.None);
 				// The negated height becomes the local X value, so the point lies in the vertical
 				// plane with Y along the line and X taken from height.
 				projected.SetXValue(-(double)record.GetCoordinateC());

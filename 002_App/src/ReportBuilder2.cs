@@ -1,4 +1,5 @@
 using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Io;
 using System;
 
 /// <summary>

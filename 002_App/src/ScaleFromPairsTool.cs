@@ -80,12 +80,12 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 
 		// Deactivated records are included so that hidden station records are still seen and reset
 		// the pair start.
-		GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorMode.Default, null);
+		GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
 		cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.IncludeDeactivated);
 
 		using (IScope transaction = cursor.GetDataSource().BeginTransaction(null))
 		{
-			while (cursor.MoveNext())
+			while (cursor.SkipForward())
 			{
 				GMeasData measurement = cursor.GetMeasData();
 				if (measurement.IsHidden())
@@ -206,7 +206,7 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 
 				// A failed update ends the loop; rows already written stay in the report and are
 				// not rolled back here.
-				if (!cursor.Update(measurement, transaction, GDataSource.UpdateMode.Modify, GDataSource.UpdateOptions.None))
+				if (!cursor.Update(measurement, transaction, NotifyMode.Deferred, GDataSource.StoreOptions.None))
 					break;
 
 				report.SetCell(ResultField.Scale, scale);

@@ -1,5 +1,18 @@
 internal sealed partial class SearchToken
 {
+  /// <summary>
+  /// What a token of a point name pattern stands for: a character, a number, a literal text,
+  /// a position, or a wildcard.
+  /// </summary>
+  public enum TokenKind
+  {
+    Character,
+    Number,
+    Literal,
+    Position,
+    Wildcard
+  }
+
   private readonly char _character;
   private readonly int _number;
   private readonly TokenKind _kind;

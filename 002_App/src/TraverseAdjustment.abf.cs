@@ -251,8 +251,8 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
             Points.GetPoint(index).ReferencePoint.SetXValue(Points.GetPoint(index - 1).ReferencePoint.GetXValue() + deltaX + ratioX * Math.Abs(deltaX));
             Points.GetPoint(index).ReferencePoint.SetYValue(Points.GetPoint(index - 1).ReferencePoint.GetYValue() + deltaY + ratioY * Math.Abs(deltaY));
         }
-        Output().WriteMessage(string.Format(Messages.Message070(), Output().Formatter().Format(Result.ErrorTotal).Trim(), Output().Formatter().Format(Result.ErrorX).Trim(), Output().Formatter().Format(Result.ErrorY).Trim()), ActionMode.None);
-        Output().AddBlankLines(1);
+        GetReference().WriteRaw(string.Format(Messages.Message070(), GetReference().GetTranslator().Format(Result.ErrorTotal).Trim(), GetReference().GetTranslator().Format(Result.ErrorX).Trim(), GetReference().GetTranslator().Format(Result.ErrorY).Trim()), ActionMode.None);
+        GetReference().WriteBlankLines(1);
         return true;
     }
 
@@ -284,7 +284,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
             return false;
         }
 
-        Transform.ClearPoints();
+        Calibration.ClearPoints();
         Points.GetPoint(0).ReferencePoint = Points.GetPoint(0).Point().GetTypedItem();
         Points.GetPoint(0).ReferencePoint.SetXValue(0);
         Points.GetPoint(0).ReferencePoint.SetYValue(0);
@@ -350,7 +350,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
                 PositionErrorInfo controlPoint = new PositionErrorInfo();
                 controlPoint.SetPoint(Points.GetPoint(index).Point().GetTypedItem());
                 controlPoint.ReferencePoint = Points.GetPoint(index).ReferencePoint.GetTypedItem();
-                Transform.points.InsertEntry(controlPoint, -1);
+                Calibration.points.InsertEntry(controlPoint, -1);
             }
         }
         return true;
@@ -361,12 +361,12 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
     /// </summary>
     private bool ComputeTransformation()
     {
-        if (BuildLocalCoordinates() && Transform.Calculate(this))
+        if (BuildLocalCoordinates() && Calibration.Calculate(this))
         {
-            Transform.fitResult.Flags |= ElementFlags.ShowResiduals;
-            Transform.WritePointTable(Output());
-            Transform.WriteLabels(Output());
-            Transform.WriteResultsAndValidate(Output());
+            Calibration.fitResult.Flags |= ElementFlags.ShowResiduals;
+            Calibration.WritePointTable(GetReference());
+            Calibration.WriteLabels(GetReference());
+            Calibration.WriteResultsAndValidate(GetReference());
             return true;
         }
         return false;
@@ -398,10 +398,10 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
             }
             if ((isValid) && AppHost.GetUserSettings().GetChecks().ReportSuccess())
             {
-                Output().WriteMessage(ErrorMessages2.GetMessage28(), ActionMode.None);
+                GetReference().WriteRaw(ErrorMessages2.GetMessage28(), ActionMode.None);
             }
         }
-        Output().AddBlankLines(1);
+        GetReference().WriteBlankLines(1);
         // Runs even with the distance check turned off so the rule set is always finished.
         if (!(ValidationRules.FinishCheck(this, rules, ValidationFlags.PairDistances, CalcOptions.None)))
         {
@@ -442,23 +442,23 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
         }
         // Cleared first so a failed computation cannot leave an earlier valid transformation in
         // use.
-        Transform.SetValidity(false);
+        Calibration.SetValidity(false);
         ComputeTransformation();
-        if (!(Transform.IsTransformValid()))
+        if (!(Calibration.IsTransformValid()))
         {
             SetPhase(CalcResult.NotSolvable);
             return false;
         }
         int fixedIndex;
         int index;
-        if (Transform.IsTransformValid())
+        if (Calibration.IsTransformValid())
         {
-            // fixedIndex walks Transform.points in step with fixed stations, relying on them being
+            // fixedIndex walks Calibration.points in step with fixed stations, relying on them being
             // inserted in the same order.
             for (fixedIndex = 0, index = 0; index < Points.GetCount(); index++)
             {
                 Zalsatra.Core.BaseTypes.GPoint transformed;
-                Transform.TransformPoint((IFullPointRecord)Points.GetPoint(index).ReferencePoint, out transformed, CalcOptions.None);
+                Calibration.TransformPoint((IFullPointRecord)Points.GetPoint(index).ReferencePoint, out transformed, CalcOptions.None);
                 Points.GetPoint(index).SetPoint3(transformed);
                 if ((Points.GetPoint(index).Point().IsFixed()))
                 {
@@ -467,15 +467,15 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
                     if (((Result.IsClosed) && index == Points.GetCount() - 1))
                     {
                         Points.GetPoint(index).SetActive(false);
-                        Points.GetPoint(index).DifferencePoint.SetXValue((double)Transform.points[0].DifferencePoint.GetCoordinateA());
-                        Points.GetPoint(index).DifferencePoint.SetYValue((double)Transform.points[0].DifferencePoint.GetCoordinateB());
+                        Points.GetPoint(index).DifferencePoint.SetXValue((double)Calibration.points[0].DifferencePoint.GetCoordinateA());
+                        Points.GetPoint(index).DifferencePoint.SetYValue((double)Calibration.points[0].DifferencePoint.GetCoordinateB());
                         Points.GetPoint(index).DifferencePoint.ResetPrecisionFlag();
                         Points.GetPoint(index).DifferencePoint.ResetOriginFlag();
                     }
                     else
                     {
-                        Points.GetPoint(index).DifferencePoint.SetXValue((double)Transform.points[fixedIndex].DifferencePoint.GetCoordinateA());
-                        Points.GetPoint(index).DifferencePoint.SetYValue((double)Transform.points[fixedIndex].DifferencePoint.GetCoordinateB());
+                        Points.GetPoint(index).DifferencePoint.SetXValue((double)Calibration.points[fixedIndex].DifferencePoint.GetCoordinateA());
+                        Points.GetPoint(index).DifferencePoint.SetYValue((double)Calibration.points[fixedIndex].DifferencePoint.GetCoordinateB());
                         fixedIndex++;
                     }
                 }
@@ -486,21 +486,21 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
                 }
             }
         }
-        Output().WriteMessage(Messages.Message068(), ActionMode.None);
-        Output().BeginTable((ColumnDescriptor)Messages.Message072(), null);
-        Output().AddColumn(PointColumn.PntId, ColumnKind.PntId, (SurveyTable)null);
-        Output().AddColumn(PointColumn.X, ColumnKind.Coord_X, (SurveyTable)null);
-        Output().AddColumn(PointColumn.Y, ColumnKind.Coord_Y, (SurveyTable)null);
-        Output().AddColumn(PointColumn.Distance, ColumnKind.Distance, (SurveyTable)null);
-        Output().BeginBlock(ActionMode.Table);
+        GetReference().WriteRaw(Messages.Message068(), ActionMode.None);
+        GetReference().TryWriteRow((ColumnDescriptor)Messages.Message072(), null);
+        GetReference().SetFieldKind(PointColumn.PntId, ColumnKind.PntId, (SurveyTable)null);
+        GetReference().SetFieldKind(PointColumn.X, ColumnKind.Coord_X, (SurveyTable)null);
+        GetReference().SetFieldKind(PointColumn.Y, ColumnKind.Coord_Y, (SurveyTable)null);
+        GetReference().SetFieldKind(PointColumn.Distance, ColumnKind.Distance, (SurveyTable)null);
+        GetReference().WriteRecords(ActionMode.Table);
         for (index = 0; (index < Points.GetCount()); index++)
         {
             Zalsatra.Core.BaseTypes.GPoint point = Points.GetPoint(index).GetPoint();
-            Output().WritePoint((IFullPointRecord)point, SurveyTable.UpdateMode.None);
-            Output().SetCell(PointColumn.Distance, Points.GetPoint(index).GetDistance());
-            Output().EndRow(null);
+            GetReference().AddMeasurement((IFullPointRecord)point, SurveyTable.UpdateMode.None);
+            GetReference().SetValue(PointColumn.Distance, Points.GetPoint(index).GetDistance());
+            GetReference().FlushRecords(null);
         }
-        Output().EndBlock(ActionMode.Table);
+        GetReference().WriteTrailer(ActionMode.Table);
         // On a failed check the fitted points are blanked so no unchecked coordinates remain.
         if (!(CheckResults()))
         {
@@ -616,7 +616,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
                 using (IniFile ini = new IniFile(path))
                 {
                     string kind = ini.FindValue(CacheDecoder.LookupString(1405700709), CacheDecoder.LookupString(1405700730), CacheDecoder.LookupString(1405707029));
-                    Transform.transformKind = CalibrationTransform.ParseTransformKind(kind);
+                    Calibration.transformKind = CalibrationTransform.ParseTransformKind(kind);
                     if (ini.HasSection(CacheDecoder.LookupString(1405699517)))
                     {
                         string line;
@@ -687,7 +687,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
                 {
                     return false;
                 }
-                ini.WriteLine(CacheDecoder.LookupString(1405700730), CalibrationTransform.FormatTransformKind(Transform.transformKind));
+                ini.WriteLine(CacheDecoder.LookupString(1405700730), CalibrationTransform.FormatTransformKind(Calibration.transformKind));
                 ini.WriteLine(String.Empty);
                 ini.WriteSection(CacheDecoder.LookupString(1405699517));
                 for (int index = 0; index < Points.GetCount(); index++)

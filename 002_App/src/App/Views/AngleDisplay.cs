@@ -13,7 +13,7 @@ namespace App.Views
 
 		public void ShowAngle(GAngle angle)
 		{
-			this.SetDisplayText(GeometryFactory.GetFormatter().Format(angle));
+			this.ShowText(GeometryFactory.GetFormatter().Format(angle));
 			SetAngle(angle);
 		}
 

@@ -13,7 +13,7 @@ namespace App.Views
 
         public void ShowAngle(Zalsatra.Core.BaseTypes.GAngle angle) {
             // The formatted text is passed on before SetAngle stores the angle itself.
-            this.__nc2d922bec46dd1d97fbe0024(GeometryFactory.xkl().Format(angle));
+            this.ShowText(GeometryFactory.xkl().Format(angle));
             this.SetAngle(angle);
         }
     }

@@ -159,7 +159,7 @@ namespace App.Views {
 			if ((args.GetKey() == CommandId.AddPoint)) {
 				this.AddPoint(args);
 				this.Recalculate(null);
-				ObjectStore.RefreshRows(this.grid, this.command.entries.GetEntries().Count);
+				this.grid.SetFlagsAndIndex(this.command.entries.GetEntries().Count);
 				this.ScrollIntoView(Keys.PointsKey, null);
 			}
 		}
@@ -230,7 +230,7 @@ namespace App.Views {
 		
 		internal override bool HandleReset(CommandArgs args) {
 			this.command.TryProcess(args);
-			ObjectStore.RefreshRows(this.grid, -1);
+			this.grid.SetFlagsAndIndex(-1);
 			return true;
 		}
 		
@@ -261,7 +261,7 @@ namespace App.Views {
 					this.grid.GetItemSource().GetEntries().Sort(e.CompareByDistance);
 					break;
 			}
-			ObjectStore.RefreshRows(this.grid, -1);
+			this.grid.SetFlagsAndIndex(-1);
 		}
 		
 		/// <summary>

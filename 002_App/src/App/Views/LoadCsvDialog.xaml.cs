@@ -105,7 +105,7 @@ public sealed partial class RuntimeInfoPage : PageBase, IKeyProvider
       view.GetItems().InsertEntry(t, -1);
     }
 
-    ComponentBase.RefreshView(view, -1);
+    view.SetFlagsAndIndex(-1);
   }
 
   /// <summary>

@@ -60,7 +60,7 @@ namespace App.Views
 
 			// The settings file must exist before its folder is read and before the path is made
 			// current and written to the registry; all later settings reads use this path.
-			GPathName settingsPath = SettingsManager.EnsureFileExists(AppHost.GetUserSettings().GetConfigurationPath());
+			GPathName settingsPath = SettingsManager.EnsureFileExists(AppHost.GetUserSettings().GetFilePath());
 			SettingsManager.LoadItems(settingsPath.GetFolder());
 			SettingsManager.ChangeSettingsPath(settingsPath);
 			SettingsManager.WriteRegistryPath(settingsPath);

@@ -80,8 +80,8 @@ namespace App.Views
 		/// </summary>
 		public override bool HandleStep(int step)
 		{
-			AppHelpers.SetLayerPriorityForViews(this, LayerPriority.Top);
-			AppHelpers.SetLayerPriority(adjustTool.GetReference().GetFormatter(), LayerPriority.Top);
+			AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Top);
+			AppHelpers.SetLayerPriority(adjustTool.GetReference().GetFormatter(), AppHelpers.LayerPriority.Top);
 			
 			// The window is hidden while the table's first item opens and runs its step, then
 			// shown again so it stays on top of the new item.
@@ -311,7 +311,7 @@ namespace App.Views
 				idx++;
 			}
 			RefreshView(null);
-			ComponentBase.MoveGrid(gridData, idx);
+			gridData.SetFlagsAndIndex(idx);
 			ClearFields();
 			return true;
 		}
@@ -433,7 +433,7 @@ namespace App.Views
 			
 			adjustTool.Rows.RemoveRow(idx);
 			RefreshView(null);
-			ComponentBase.MoveGrid(gridData, idx);
+			gridData.SetFlagsAndIndex(idx);
 			
 			return true;
 		}
@@ -483,7 +483,7 @@ namespace App.Views
 
 		internal override void OnActivated(BuildNode node)
 		{
-			ComponentBase.MoveGrid(gridData, 0);
+			gridData.SetFlagsAndIndex(0);
 			
 			ClearFields();
 		}
@@ -506,7 +506,7 @@ namespace App.Views
 		/// </summary>
 		internal override void OnDeactivated(BuildNode node)
 		{
-			ComponentBase.MoveGrid(gridData, -1);
+			gridData.SetFlagsAndIndex(-1);
 		}
 
 		internal sealed class PropertyKeys : KeyHolderBase

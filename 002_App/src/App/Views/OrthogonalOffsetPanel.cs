@@ -94,7 +94,7 @@ namespace App.Views
             E_Select_LineAfter();
             // Scrolls to the last row so a newly added point is visible; with an empty list the
             // index is -1.
-            ComponentBase.ScrollToRow(ofProp_grid_standard, ofProp_grid_standard.GetEntries().GetCount() - 1);
+            ofProp_grid_standard.SetFlagsAndIndex(ofProp_grid_standard.GetEntries().GetCount() - 1);
         }
 
         private void E_Select_LineAfter()
@@ -144,12 +144,12 @@ namespace App.Views
             if (e.GetKey() == EventKind.Recalculate)
             {
                 CommitChanges();
-                ComponentBase.ScrollToRow(ofProp_grid_standard, 0);
+                ofProp_grid_standard.SetFlagsAndIndex(0);
             }
             if (e.GetKey() == EventKind.ItemsChanged)
             {
                 CommitChanges();
-                ComponentBase.ScrollToRow(ofProp_grid_standard, 0);
+                ofProp_grid_standard.SetFlagsAndIndex(0);
             }
             // The index is range-checked so a click on an empty or header row does nothing.
             if (e.GetKey() == EventKind.CellClicked && e.GetSource() == OffsetBindings.PointListColumn && e.GetIndex() >= 0 && e.GetIndex() < GetPoints().GetCount())

@@ -225,7 +225,7 @@ namespace App.Views
         internal override void Refresh(BuildNode l)
         {
             // Redraw the grid so it shows the items reloaded in OnSave.
-            ComponentBase.RefreshView(gridOptions, -3);
+            gridOptions.SetFlagsAndIndex(-3);
         }
 
         /// <summary>

@@ -149,7 +149,7 @@ namespace App.Views {
                     if (pointList.RemoveItemAt(index)) {
                         __nc417bfd3f633f9a5e50ea176(false);
                         this.ikq(null);
-                        ComponentBase.ijh(pointList, index);
+                        pointList.SetFlagsAndIndex(index);
                     }
                 }
                 if (args.GetSource() == ElementKeys.appendKey) {
@@ -175,7 +175,7 @@ namespace App.Views {
                 distanceCheck.Rows.des(chord, index);
                 this.ikq(null);
                 if (index < 0) index = 0;
-                ComponentBase.ijh(pointList, index + 1);
+                pointList.SetFlagsAndIndex(index + 1);
 
                 // Reset distance
                 cva(ElementKeys.pointGroupId);
@@ -212,7 +212,7 @@ namespace App.Views {
 
         public override void __n59b5bcea6b0f68812d6cb72d(BuildNode args) {
             // Reset internal and display.
-            ComponentBase.ijh(pointList, 0);
+            pointList.SetFlagsAndIndex(0);
             cva(ElementKeys.pointGroupId);
         }
 

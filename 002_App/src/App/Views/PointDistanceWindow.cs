@@ -397,7 +397,7 @@ namespace App.Views
                         // The point grid is refilled with the points of the chosen group; the cast
                         // assumes every group list item is a PointGroup.
                         _pl2.SetItemsSource(sel.GetPoints());
-                        ComponentBase.SetViewSelection(_pl2, -3);
+                        _pl2.SetFlagsAndIndex(-3);
                     }
                 }
             }
@@ -406,8 +406,8 @@ namespace App.Views
                 // After processing, both grids lose their selection until the user picks a group
                 // again.
                 m_Arg.ComputeAllGroups();
-                ComponentBase.SetViewSelection(_pl1, -1);
-                ComponentBase.SetViewSelection(_pl2, -1);
+                _pl1.SetFlagsAndIndex(-1);
+                _pl2.SetFlagsAndIndex(-1);
             }
         }
 
@@ -568,8 +568,8 @@ namespace App.Views
 
         internal override void ResetViews(BuildNode e)
         {
-            ComponentBase.SetViewSelection(_pl1, 0);
-            ComponentBase.SetViewSelection(_pl2, -3);
+            _pl1.SetFlagsAndIndex(0);
+            _pl2.SetFlagsAndIndex(-3);
         }
 
         #endregion

@@ -41,7 +41,7 @@ namespace App.Views {
         }
         public override bool HandleRowChanged(int row) {
             if (row < 0) {
-                AppHelpers.SetLayerPriorityForViews(this, LayerPriority.High);
+                AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.High);
                 LoadPath(AppHelpers.GetSecondaryKey().Combine(CacheDecoder.LookupString(1405734886)).Combine(new PathSegment(CacheDecoder.LookupString(1405734901))), null);
                 pointList.SetCurrentIndex(1);
             }
@@ -63,8 +63,8 @@ namespace App.Views {
             ClearGroup(PointEditorKeys.PointInputColumn);
             ClearGroup(PointEditorKeys.FirstCoordColumn);
             ClearGroup(PointEditorKeys.SecondCoordColumn);
-            ComponentBase.SelectIndex(pointList, traverse.CurrentLeg.Points.GetCurrentIndex());
-            ComponentBase.SelectIndex(detailList, traverse.CurrentLeg.Points.GetCurrentIndex());
+            pointList.SetFlagsAndIndex(traverse.CurrentLeg.Points.GetCurrentIndex());
+            detailList.SetFlagsAndIndex(traverse.CurrentLeg.Points.GetCurrentIndex());
         }
         private int InsertPoint(Traverse.TargetRow row, int index) {
             pointList.InsertItem(row, index);
@@ -75,7 +75,7 @@ namespace App.Views {
             foreach (PointRecord5 record in detailList.GetSource().GetItems()) {
                 record.Point().ResetAllFlags();
             }
-            ComponentBase.SelectIndex(detailList, -1);
+            detailList.SetFlagsAndIndex(-1);
         }
         internal override void HandleCommand(BuildNode args) {
             if (args.GetKey() == EventKind.Refresh) {
@@ -114,13 +114,13 @@ namespace App.Views {
                     }
                     int insertAt = GetSelectedIndex(PointEditorKeys.PointListTarget);
                     InsertPoint(newRow, insertAt);
-                    ComponentBase.SelectIndex(pointList, insertAt + 1);
+                    pointList.SetFlagsAndIndex(insertAt + 1);
                     RefreshState(false);
                 }
                 if (args.GetSource() == PointEditorKeys.RemoveButtonTarget) {
                     int removeAt = GetSelectedIndex(PointEditorKeys.PointListTarget);
                     if (pointList.RemoveItemAt(removeAt)) {
-                        ComponentBase.SelectIndex(pointList, removeAt);
+                        pointList.SetFlagsAndIndex(removeAt);
                         RefreshState(false);
                     }
                 }
@@ -158,8 +158,8 @@ namespace App.Views {
         internal override void ResetData(BuildNode args) {
             RaiseEvent((BuildNode)EventKind.Refresh);
             SetMeasure(PointEditorKeys.DetailsEditTarget, traverse.Settings.MeasureCount);
-            ComponentBase.SelectIndex(pointList, traverse.CurrentLeg.Points.GetCurrentIndex());
-            ComponentBase.SelectIndex(detailList, -1);
+            pointList.SetFlagsAndIndex(traverse.CurrentLeg.Points.GetCurrentIndex());
+            detailList.SetFlagsAndIndex(-1);
         }
         internal override object GetSelectedPoints(ControlGroup group) {
             if (traverse.GetPhase() != DrawingElement.CalcResult.Success) {
@@ -180,7 +180,7 @@ namespace App.Views {
         private void ShowStations() {
             SetPointRecord(PointEditorKeys.FirstValueColumn, traverse.CurrentLeg.StartStation.GetRecord());
             SetPointRecord(PointEditorKeys.SecondValueColumn, traverse.CurrentLeg.EndStation.GetRecord());
-            ComponentBase.SelectIndex(pointList, traverse.CurrentLeg.Points.GetCurrentIndex());
+            pointList.SetFlagsAndIndex(traverse.CurrentLeg.Points.GetCurrentIndex());
         }
         [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         [System.Diagnostics.DebuggerNonUserCode]

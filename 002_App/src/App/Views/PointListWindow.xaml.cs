@@ -93,7 +93,7 @@ namespace App.Views
         /// </summary>
         public override bool LoadPointsFromSource(int index)
         {
-            AppHelpers.SetLayerPriorityForViews(this, LayerPriority.Foreground);
+            AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Foreground);
             SetFieldValue(ControlStates.NormalEditBox, CacheDecoder.LookupString(1405804249));
 
             GDataSource ds = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731364));
@@ -255,7 +255,7 @@ namespace App.Views
                 // too.
                 int added = AddPointFromInput(args);
                 Recalculate(null);
-                ComponentBase.RefreshList(pointListView, added);
+                pointListView.SetFlagsAndIndex(added);
             }
         }
 
@@ -443,8 +443,8 @@ namespace App.Views
             }
             // Both lists are refreshed whether or not processing succeeded, so distances and
             // coordinates never lag behind the fitter.
-            ComponentBase.RefreshList(pointListView, -1);
-            ComponentBase.RefreshList(resultListView, -1);
+            pointListView.SetFlagsAndIndex(-1);
+            resultListView.SetFlagsAndIndex(-1);
             if (ret)
             {
                 // The deviation is formatted only after a successful run, because Results is read
@@ -488,8 +488,8 @@ namespace App.Views
                         pointListView.GetItems().GetEntries().Sort(new Comparison<PointRecord5>(comparer.CompareDistances));
                         break;
                 }
-                ComponentBase.RefreshList(pointListView, -1);
-                ComponentBase.RefreshList(resultListView, -1);
+                pointListView.SetFlagsAndIndex(-1);
+                resultListView.SetFlagsAndIndex(-1);
             }
         }
 

@@ -237,7 +237,7 @@ namespace App.Views
                 add_point_to_control_Table(clause);
                 draw(null);
                 // The view is redrawn with the new entry count so the grid shows the appended row.
-                ComponentBase.UpdateView(table, data.entries.GetEntries().Count);
+                table.SetFlagsAndIndex(data.entries.GetEntries().Count);
                 ActivateElement(ElementKeys.PointsSource, null);
             }
         }
@@ -286,7 +286,7 @@ namespace App.Views
         internal override bool OnRowChanged(BuildNode clause)
         {
             data.TryProcess(clause);
-            ComponentBase.UpdateView(table, -1);
+            table.SetFlagsAndIndex(-1);
             return true;
         }
 
@@ -326,7 +326,7 @@ namespace App.Views
                     break;
             }
 
-            ComponentBase.UpdateView(table, -1);
+            table.SetFlagsAndIndex(-1);
         }
 
         private bool add_point_to_control_Table(BuildNode clause)

@@ -396,7 +396,7 @@ namespace App.Views
         private void RefreshLayoutList()
         {
             ClearItems(ControlIds.PageGroup901Control1);
-            layoutItems = LabelStorage.ListStoredItems(FormatHost.Layout);
+            layoutItems = LabelStorage.ListStoredItems(RecordFormatter.FormatHost.Layout);
             int selected = -1;
             for (int i = 0; i < layoutItems.Count; i++)
             {
@@ -432,7 +432,7 @@ namespace App.Views
 
             try
             {
-                RecordFormatter formatter = LabelStorage.LoadLabel(name, FormatHost.Layout);
+                RecordFormatter formatter = LabelStorage.LoadLabel(name, RecordFormatter.FormatHost.Layout);
                 // A layout that does not compile returns false and keeps the active name empty.
                 if (!formatter.Compile())
                 {
@@ -496,7 +496,7 @@ namespace App.Views
                 ListItem item = layoutItems[index];
                 SetText(ControlIds.PageGroup901Edit1, item.GetName());
 
-                RecordFormatter formatter = LabelStorage.LoadLabel(item.GetName(), FormatHost.Layout);
+                RecordFormatter formatter = LabelStorage.LoadLabel(item.GetName(), RecordFormatter.FormatHost.Layout);
                 formatter.ParseFormatFlags();
                 SetText(ControlIds.PageGroup902Edit1, formatter.GetFormatBody());
                 SetChecked(ControlIds.PageGroup902Control1, formatter.GetFixedFlag());
@@ -523,7 +523,7 @@ namespace App.Views
 
                 // The existing label is looked up by the header set just above, so the same name
                 // form is used for both lookup and save.
-                RecordFormatter stored = LabelStorage.LoadLabel(formatter.GetHeader(), FormatHost.Layout);
+                RecordFormatter stored = LabelStorage.LoadLabel(formatter.GetHeader(), RecordFormatter.FormatHost.Layout);
                 if (stored != null && stored.GetPendingFlag())
                 {
                     return true;
@@ -535,7 +535,7 @@ namespace App.Views
                 formatter.SetReverseFlag(IsChecked(ControlIds.PageGroup902Control3));
                 formatter.SetSkipFlag(IsChecked(ControlIds.PageGroup902Control4));
                 formatter.SetDateFlag(IsChecked(ControlIds.PageGroup902Control5));
-                LabelStorage.SaveLabel(formatter, FormatHost.Layout);
+                LabelStorage.SaveLabel(formatter, RecordFormatter.FormatHost.Layout);
                 RefreshLayoutList();
                 ShowLayoutDetails(name);
             }
@@ -548,7 +548,7 @@ namespace App.Views
             string name = GetSelection(ControlIds.PageGroup901Control1) as string;
             if (!string.IsNullOrEmpty(name))
             {
-                LabelStorage.DeleteLabel(name, FormatHost.Layout);
+                LabelStorage.DeleteLabel(name, RecordFormatter.FormatHost.Layout);
                 SetText(ControlIds.PageGroup901Edit1, string.Empty);
                 RefreshLayoutList();
                 ShowLayoutDetails(null);
@@ -573,7 +573,7 @@ namespace App.Views
                 // A separator from the string cache goes between the name and the copy suffix.
                 name = name + CacheDecoder.LookupString(1405730553) + Strings.CopySuffix();
             }
-            name = LabelStorage.GetUniqueName(name, FormatHost.Layout);
+            name = LabelStorage.GetUniqueName(name, RecordFormatter.FormatHost.Layout);
             SetText(ControlIds.PageGroup901Edit1, name);
             // The controls are enabled because the new name has no stored label that could be
             // read-only.
@@ -592,7 +592,7 @@ namespace App.Views
         private void RefreshReportList()
         {
             ClearItems(ControlIds.PageGroup1001Control1);
-            pendingRemovals = LabelStorage.ListStoredItems(FormatHost.Report);
+            pendingRemovals = LabelStorage.ListStoredItems(RecordFormatter.FormatHost.Report);
             int selected = -1;
             for (int i = 0; i < pendingRemovals.Count; i++)
             {
@@ -643,7 +643,7 @@ namespace App.Views
                 ListItem item = pendingRemovals[index];
                 SetText(ControlIds.PageGroup1001Edit1, item.GetName());
 
-                RecordFormatter formatter = LabelStorage.LoadLabel(item.GetName(), FormatHost.Report);
+                RecordFormatter formatter = LabelStorage.LoadLabel(item.GetName(), RecordFormatter.FormatHost.Report);
                 formatter.ParseFormatFlags();
                 SetText(ControlIds.PageGroup1002Edit1, formatter.GetFormatBody());
                 SetChecked(ControlIds.PageGroup1002Control2, formatter.GetZeroFlag());
@@ -687,7 +687,7 @@ namespace App.Views
                 RecordFormatter formatter = new RecordFormatter();
                 formatter.SetHeader(name);
 
-                RecordFormatter stored = LabelStorage.LoadLabel(formatter.GetHeader(), FormatHost.Report);
+                RecordFormatter stored = LabelStorage.LoadLabel(formatter.GetHeader(), RecordFormatter.FormatHost.Report);
                 if (stored != null && stored.GetPendingFlag())
                 {
                     return true;
@@ -695,7 +695,7 @@ namespace App.Views
 
                 formatter.SetFormatBody(GetText(ControlIds.PageGroup1002Edit1, ParseOptions.Default, (BuildNode)null));
                 formatter.SetZeroFlag(IsChecked(ControlIds.PageGroup1002Control2));
-                LabelStorage.SaveLabel(formatter, FormatHost.Report);
+                LabelStorage.SaveLabel(formatter, RecordFormatter.FormatHost.Report);
                 RefreshReportList();
                 ShowReportDetails(name);
             }
@@ -708,7 +708,7 @@ namespace App.Views
             string name = GetSelection(ControlIds.PageGroup1001Control1) as string;
             if (!string.IsNullOrEmpty(name))
             {
-                LabelStorage.DeleteLabel(name, FormatHost.Report);
+                LabelStorage.DeleteLabel(name, RecordFormatter.FormatHost.Report);
                 SetText(ControlIds.PageGroup1001Edit1, string.Empty);
                 RefreshReportList();
                 ShowReportDetails(null);
@@ -731,7 +731,7 @@ namespace App.Views
             {
                 name = name + CacheDecoder.LookupString(1405730553) + Strings.CopySuffix();
             }
-            name = LabelStorage.GetUniqueName(name, FormatHost.Report);
+            name = LabelStorage.GetUniqueName(name, RecordFormatter.FormatHost.Report);
             SetText(ControlIds.PageGroup1001Edit1, name);
             SetReportControlsEnabled(true);
             return true;

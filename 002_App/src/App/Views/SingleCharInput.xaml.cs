@@ -10,7 +10,7 @@ namespace App.Views
 			// MaxLength 1 limits the box to one typed character.
 			InputBox.Style = StyleProvider.FindStyle(this, CacheDecoder.LookupString(1405763256));
 			InputBox.SetValue(TextBox.MaxLengthProperty, 1);
-			ToolTipHelper.Attach(this, ResourceStrings6.InputHint(), ToolTipHelper.BindingMode.OneWay);
+			ToolTipHelper.SetToolTip(this, ResourceStrings6.InputHint(), ToolTipHelper.BindingMode.OneWay);
 		}
 	}
 }

@@ -420,7 +420,7 @@ namespace App.Views
                     {
                         __nc417bfd3f633f9a5e50ea176(false);
                         ikq(null);
-                        ComponentBase.ijh(grid, index);
+                        grid.SetFlagsAndIndex(index);
                     }
                 }
 
@@ -483,7 +483,7 @@ namespace App.Views
             }
             // Passing -1 here differs from the index values used elsewhere in this view. Sorting
             // reorders the entries in place, so the grid is refreshed after the sort.
-            ComponentBase.ijh(grid, -1);
+            grid.SetFlagsAndIndex(-1);
         }
         internal override bool ApplyChanges(BuildNode node)
         {
@@ -492,7 +492,7 @@ namespace App.Views
         }
         public override void __n59b5bcea6b0f68812d6cb72d(BuildNode node)
         {
-            ComponentBase.ijh(grid, 0);
+            grid.SetFlagsAndIndex(0);
             __nc417bfd3f633f9a5e50ea176(true);
         }
 
@@ -504,7 +504,7 @@ namespace App.Views
         {
             pointStore.Mode = DistanceCheck.CheckMode.Append;
             pointStore.TryProcess(node);
-            ComponentBase.ijh(grid, pointStore.Rows.GetEntries().Count);
+            grid.SetFlagsAndIndex(pointStore.Rows.GetEntries().Count);
             return true;
         }
 

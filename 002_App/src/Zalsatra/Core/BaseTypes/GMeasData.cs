@@ -57,6 +57,7 @@ namespace Zalsatra.Core.BaseTypes
         private GPntPrec _precision;
         private FaceOrientation _face;
         private bool _controlPoint;
+        private Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes _measKind;
 
         public GMeasData() : base(CreationOptions.None)
         {
@@ -91,6 +92,7 @@ namespace Zalsatra.Core.BaseTypes
             _precision = other._precision;
             _face = other._face;
             _controlPoint = other._controlPoint;
+            _measKind = other._measKind;
         }
 
         #region copies
@@ -447,6 +449,20 @@ namespace Zalsatra.Core.BaseTypes
         {
             return GetCode().IsDefined();
         }
+
+        /// <summary>
+        /// Kind of the measurement: polar, orthogonal or levelling.
+        /// </summary>
+        public Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes GetMeasKind() { return _measKind; }
+        public void SetMeasKind(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes kind) { _measKind = kind; }
+
+        // The parts of a measurement in the order of its form fields (FormCardField FORMMEAS_HZ,
+        // FORMMEAS_Z, FORMMEAS_D, FORMMEAS_DH, FORMMEAS_SIG).
+        public bool HasPartA() { return HasHzAngle(); }
+        public bool HasPartB() { return HasZAngle(); }
+        public bool HasPartC() { return HasDistance(); }
+        public bool HasPartD() { return HasHeightDifference(); }
+        public bool HasPartE() { return HasTargetHeight(); }
 
         public bool IsControlPoint() { return _controlPoint; }
         public void SetControlPoint(bool value) { _controlPoint = value; }
