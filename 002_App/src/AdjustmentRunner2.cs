@@ -749,8 +749,8 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         CoordinateContext context = new CoordinateContext(command, binding);
         context.SetSilent(true);
         command.SetContext(context);
-        command.GetSourceState().SetDataSource(measurements);
-        command.GetSourceHolder().SetTarget(target);
+        command.GetSourceState().SetSource(measurements);
+        command.GetSourceHolder().SetSource(target);
         // Unless all measurements are used, the leveling command processes only modified ones,
         // matching the filter in LoadMeasurements.
         if (!GetProject().GetOptions().UseAllMeasurements) {

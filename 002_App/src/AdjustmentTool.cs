@@ -629,7 +629,7 @@ public partial class AdjustmentTool : DrawingElement
                 info.ReferencePoint.SetXValue((double)observation.GetMeasData().GetDistance() * Math.Cos((double)observation.GetMeasData().GetDirection()));
                 info.ReferencePoint.SetYValue((double)observation.GetMeasData().GetDistance() * Math.Sin((double)observation.GetMeasData().GetDirection()));
                 info.SetPoint(observation.Point());
-                calibration.points.Add(info, -1);
+                calibration.points.InsertEntry(info, -1);
             }
         }
         if (GetContext2().GetMode() == AdjustmentMode.Xform_Identity)

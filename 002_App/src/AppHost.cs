@@ -102,7 +102,7 @@ public static partial class AppHost
     {
         if (session == null)
         {
-            SetSession(SessionFactory.Create());
+            SetSession(new MessageDialogs());
         }
         return session;
     }
@@ -363,7 +363,7 @@ public static partial class AppHost
 
         StartupHandler.Run(StartupFlags.GetStartupFlag(), StartupFlags.GetStartupMessage());
 
-        SetSession(SessionFactory.Create());
+        SetSession(new MessageDialogs());
 
         RegisterServices();
 

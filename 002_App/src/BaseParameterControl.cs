@@ -8,6 +8,16 @@ using Zalsatra.Core.BaseTypes;
 /// </summary>
 public class BaseParameterControl : EventArgsBase
 {
+    /// <summary>
+    /// What happened to a cell of the table when its handler is asked (ToolContext).
+    /// </summary>
+    public enum EditAction
+    {
+        None,
+        Edited,
+        Selected,
+    }
+
     private ReportEventHandler _parameterChanged;
     private ValueChangedHandler _stateChanged;
     protected ISpreadsheetEditor Engine;

@@ -475,7 +475,7 @@ internal sealed class CommandBindings
         DataSourceViewModel viewModel = AppHost.GetDataSourceHost() as DataSourceViewModel;
         if (viewModel != null)
         {
-            viewModel.viewer.Execute(ClipboardHelper.ClipboardAction.Cut);
+            viewModel.viewer.DeleteOrSelectItem(ClipboardHelper.ClipboardAction.Cut);
             return;
         }
         DataSourceBase dataSource = AppHost.GetDataSourceHost() as DataSourceBase;
@@ -488,10 +488,10 @@ internal sealed class CommandBindings
         DataSourceViewModel viewModel = AppHost.GetDataSourceHost() as DataSourceViewModel;
         if (viewModel != null)
         {
-            // Copy passes the default clipboard operation, while cut goes through viewer.Execute
+            // Copy passes the default clipboard operation, while cut goes through viewer.DeleteOrSelectItem
             // and delete through ApplyChange; each action takes a different entry point on the
             // view model.
-            viewModel.viewer.Copy(default(ClipboardHelper.ClipboardOperation));
+            viewModel.viewer.CopySelection(default(ClipboardHelper.ClipboardOperation));
             return;
         }
         DataSourceBase dataSource = AppHost.GetDataSourceHost() as DataSourceBase;
@@ -518,7 +518,7 @@ internal sealed class CommandBindings
         DataSourceViewModel viewModel = AppHost.GetDataSourceHost() as DataSourceViewModel;
         if (viewModel != null)
         {
-            viewModel.viewer.Paste();
+            viewModel.viewer.PasteSelection();
             return;
         }
         DataSourceBase dataSource = AppHost.GetDataSourceHost() as DataSourceBase;

@@ -10,16 +10,16 @@ public sealed class ContentDocument : DocumentBase {
 	private ProgressDialog handler;
 	private ViewOptions options = new ViewOptions();
 	public ContentDocument(System.Collections.Generic.List<FieldDescriptor> entries) {
-		this.SetGroup(new PluginLoader());
-		this.GetGroup().SetEntries(entries);
+		this.SetCodeGroup(new PluginLoader());
+		this.GetCodeGroup().SetEntries(entries);
 	}
 	public ContentDocument(PluginLoader loader) {
-		this.SetGroup(loader);
+		this.SetCodeGroup(loader);
 		this.SetTitle(loader.GetGroupName());
 		this.SetContentKind(loader.GetMode());
 	}
 	public ContentDocument(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes contentsType, PluginLoader.LoadMode mode) {
-		this.SetGroup(new PluginLoader(contentsType, mode));
+		this.SetCodeGroup(new PluginLoader(contentsType, mode));
 	}
 	/// <summary>
 	/// A null source is logged and the constructor returns, leaving the document without a group or
@@ -30,7 +30,7 @@ public sealed class ContentDocument : DocumentBase {
 			Logger.Log(CacheDecoder.LookupString(1405642326));
 			return;
 		}
-		this.SetGroup(new PluginLoader(source.GetContentsType(), mode));
+		this.SetCodeGroup(new PluginLoader(source.GetContentsType(), mode));
 		this.SetDataSource(source);
 	}
 	/// <summary>

@@ -17,6 +17,10 @@ public struct ControlGroup
     /// </summary>
     public Boolean IsRequired() { return IsEmpty(); }
     public static ControlGroup GetNone() { return _NULL; }
+    /// <summary>
+    /// The default group, zero, as default(ControlGroup) holds it.
+    /// </summary>
+    public static ControlGroup GetDefault() { return new ControlGroup(0); }
     public override int GetHashCode()
     {
         return GetValue().GetHashCode();

@@ -272,13 +272,13 @@ public sealed class DataImporter : FieldParserBase, IRepository
                     case 0:
                         // Each slot rebuilds the whole DistanceData and copies the other two
                         // components, so only one component changes.
-                        state.GetSettings().GetPrimaryMeasData().SetOffsets(new DistanceData((GDistance)val, state.GetSettings().GetPrimaryMeasData().GetOffsets().GetAcross(), state.GetSettings().GetPrimaryMeasData().GetOffsets().GetHeight()));
+                        state.GetSettings().GetPrimaryMeasData().SetOffsets(new DistanceData((GDistance)val, state.GetSettings().GetPrimaryMeasData().GetOffsets().GetSideOffset(), state.GetSettings().GetPrimaryMeasData().GetOffsets().GetHeight()));
                         break;
                     case 1:
-                        state.GetSettings().GetPrimaryMeasData().SetOffsets(new DistanceData(state.GetSettings().GetPrimaryMeasData().GetOffsets().GetAlong(), (GDistance)val, state.GetSettings().GetPrimaryMeasData().GetOffsets().GetHeight()));
+                        state.GetSettings().GetPrimaryMeasData().SetOffsets(new DistanceData(state.GetSettings().GetPrimaryMeasData().GetOffsets().GetLengthOffset(), (GDistance)val, state.GetSettings().GetPrimaryMeasData().GetOffsets().GetHeight()));
                         break;
                     case 2:
-                        state.GetSettings().GetPrimaryMeasData().SetOffsets(new DistanceData(state.GetSettings().GetPrimaryMeasData().GetOffsets().GetAlong(), state.GetSettings().GetPrimaryMeasData().GetOffsets().GetAcross(), (GHeight)val));
+                        state.GetSettings().GetPrimaryMeasData().SetOffsets(new DistanceData(state.GetSettings().GetPrimaryMeasData().GetOffsets().GetLengthOffset(), state.GetSettings().GetPrimaryMeasData().GetOffsets().GetSideOffset(), (GHeight)val));
                         break;
                 }
                 i++;

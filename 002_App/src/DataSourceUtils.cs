@@ -4,6 +4,20 @@ using Zalsatra.Core.Data.DataSource;
 
 public static partial class DataSourceUtils
 {
+	/// <summary>
+	/// What the action of ProcessMatchingRecords did with a record: left it (Skip, Unchanged),
+	/// changed it so that it is written back (Modified, Write), or ends the run (Stop).
+	/// </summary>
+	[Flags]
+	public enum RecordAction
+	{
+		Unchanged = 0,
+		Skip = Unchanged,
+		Write = 1,
+		Modified = Write,
+		Stop = 2
+	}
+
 	public static bool AreSourcesEqual(GDataSource first, GDataSource second)
 	{
 		if (first.CountItems(DataScope.All) != second.CountItems(DataScope.All)) {

@@ -4,7 +4,7 @@
 public sealed class DefaultOptions : WaitCursorScope
 {
     public DefaultOptions()
-        : base(WaitCursorScope.CursorMode.Default)
+        : base(WaitCursorScope.CursorKind.Default)
     {
     }
 }

@@ -329,7 +329,7 @@ public static class DictionaryImporter
         ListingGroup group = new ListingGroup(CacheDecoder.LookupString(1405714322));
         try
         {
-            for (DictionaryKind kind = DictionaryKind.Dictionary_First; kind < DictionaryKind.Count; kind++)
+            for (DictionaryKind kind = DictionaryKind.Dictionary_First; kind < DictionaryKind.Dictionary_End; kind++)
             {
                 PathHolder holder = new PathHolder();
                 holder.SetPath(PathResolver.ResolvePath(kind));
@@ -365,7 +365,7 @@ public static class DictionaryImporter
         ListingGroup group = new ListingGroup(CacheDecoder.LookupString(1405714222));
         try
         {
-            for (DictionaryKind kind = DictionaryKind.Dictionary_First; kind < DictionaryKind.Count; kind++)
+            for (DictionaryKind kind = DictionaryKind.Dictionary_First; kind < DictionaryKind.Dictionary_End; kind++)
             {
                 KnownPath knownPath = PathResolver.KnownPaths.FirstOrDefault(path => path.GetKind() == kind);
                 if (knownPath == null)

@@ -2,8 +2,8 @@ using Zalsatra.Core.BaseTypes;
 
 /// <summary>
 /// Two distances and a height of one measurement, kept together and replaced as a whole: the two
-/// measured distances (first, second) and the height, or the offsets of a point along and across
-/// a line and its height.
+/// measured distances (first, second) and the height, or the eccentric offsets of a target along
+/// and across the line of sight and in height.
 /// </summary>
 public sealed class DistanceData
 {
@@ -38,19 +38,35 @@ public sealed class DistanceData
     }
 
     /// <summary>
-    /// The first distance read as the offset along a line.
+    /// The first distance read as the offset along the line of sight (added to the distance).
     /// </summary>
-    public GDistance GetAlong()
+    public GDistance GetLengthOffset()
     {
         return first;
     }
 
     /// <summary>
-    /// The second distance read as the offset across a line.
+    /// The second distance read as the offset across the line of sight.
     /// </summary>
-    public GDistance GetAcross()
+    public GDistance GetSideOffset()
     {
         return second;
+    }
+
+    /// <summary>
+    /// The height read as a height offset; unset when none was given.
+    /// </summary>
+    public GHeight GetHeightOffset()
+    {
+        return height ?? default(GHeight);
+    }
+
+    /// <summary>
+    /// True when any of the three offsets is set.
+    /// </summary>
+    public bool HasOffsets()
+    {
+        return first.IsReady() || second.IsReady() || GetHeightOffset().IsReady();
     }
 
     public DistanceData ToDistanceData()

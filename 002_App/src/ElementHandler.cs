@@ -84,15 +84,15 @@ internal sealed class ElementHandler : IEditSession
             case 0:
                 return CacheDecoder.LookupString(1405764778);
             case 70:
-                return MessageResources2.GetMessage70();
+                return MessageResources2.GetMessage070();
             case 3:
                 if (!IsPending())
                 {
-                    return MessageResources2.GetMessage3();
+                    return MessageResources2.GetMessage003();
                 }
                 return MessageResources2.GetPendingMessage3();
             case 12:
-                return MessageResources2.GetMessage12();
+                return MessageResources2.GetMessage012();
             default:
                 return MessageResources2.GetDefaultMessage();
         }

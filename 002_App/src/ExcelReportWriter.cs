@@ -44,7 +44,7 @@ public sealed class ExcelReportWriter : IDocumentSink
         }
         // Closing writes all changes to the copied file, so a missed close leaves the copy without
         // the added sheets and values.
-        _document.Close();
+        _document.Dispose();
     }
 
     public override void SetFlag(bool a1)

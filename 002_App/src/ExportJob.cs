@@ -16,12 +16,9 @@ internal sealed class ExportJob : IActivatable
         this.project = project;
     }
 
-    public bool IsActive
+    public bool IsActive()
     {
-        get
-        {
-            return active;
-        }
+        return active;
     }
 
     private void SetActive(bool value)

@@ -239,7 +239,7 @@ public sealed class FormFieldValue
             return DataType.Num;
         }
 
-        if (field == FormCardField.FORMCRD_PREFIX)
+        if (field == FormCardField.FORMCRD_NUMPREFIX)
         {
             return DataType.NumPrefix;
         }

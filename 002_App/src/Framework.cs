@@ -451,7 +451,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 		targetDataSource = value;
 	}
 
-	public override void OnReset()
+	public override void ClearInput()
 	{ }
 
 	/// <summary>

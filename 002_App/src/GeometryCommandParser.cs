@@ -552,13 +552,13 @@ internal sealed class GeometryCommandParser : DrawingElement
 				if (extraPieces.GetFields().Count > 1 && !inputFormatter.TryParseDistance(extraPieces.GetFields()[1], out secondExtra, ValueFormatter.ParseOptions.AllowAll))
 					return ReportWrongSubFieldFormat(extraPieces.GetFields()[1]);
 				DistanceData distanceData = new DistanceData(firstExtra, secondExtra, default(GHeight?));
-				if (!GeometryValidator.ghn(distanceData, measData, this, GetReference()))
+				if (!GeometryValidator.WriteMeasurementReport(distanceData, measData, this, GetReference()))
 					return false;
-				if (distanceData.mna().IsReady() && measData.angk())
+				if (distanceData.GetSideOffset().IsReady() && measData.angk())
 				{
 					// Warns when the extra offset is more than half the measured distance or more
 					// than 30 m.
-					if (Math.Abs((double)distanceData.mna()) > (double)measData.angi() * 0.5 || Math.Abs((double)distanceData.mna()) > 30d)
+					if (Math.Abs((double)distanceData.GetSideOffset()) > (double)measData.angi() * 0.5 || Math.Abs((double)distanceData.GetSideOffset()) > 30d)
 						GetReference().WriteRaw(Messages.Message126(), ActionMode.Warning);
 				}
 			}

@@ -646,7 +646,7 @@ public sealed class GridViewer : IDisposable
             // of the data store.
             if (IsNavigationKey(e.Key))
             {
-                AppHost.GetDataStore().RequestRefresh(Refresh.RefreshMode.KeyInput);
+                AppHost.GetDataStore().RequestRefresh(GDataSource.RefreshMode.KeyInput);
                 return;
             }
             GetDataSource().CountItems(DataScope.All);

@@ -24,32 +24,6 @@ public interface IPointValidator
 	bool CanValidate(ViewContext l);
 }
 
-public interface IDataSourceAccessor
-{
-	GDataSource GetDataSource();
-
-	ContentsDescriptor GetContents();
-
-	/// <summary>
-	/// SetStorageIndex, SetCount and HandleChange update what this accessor points at and react to
-	/// source changes.
-	/// </summary>
-	void SetStorageIndex(StorageIndex l);
-
-	void SetCount(int l);
-
-	void HandleChange(object l, ChangeArgs2 m);
-
-	/// <summary>
-	/// Counts the items that fall within the given DataScope.
-	/// </summary>
-	long CountItems(DataScope l);
-
-	bool CanImport(ImportOptions3 l);
-
-	void Reset();
-}
-
 public interface IExportOperations
 {
 	string GetExportName();
@@ -90,23 +64,6 @@ public interface IRecordValidator
 }
 
 public delegate void NotifyEventHandler(object l, CellLocator m);
-
-public interface IDataSourceFactory
-{
-	/// <summary>
-	/// Creates, opens and closes data sources. The close methods report success through their bool
-	/// result.
-	/// </summary>
-	GDataSource CreateDataSource(GDataSource.DataContentsTypes l, GDataSource.CreationFlags m);
-
-	IDataSourceAccessor OpenAccessor(GDataSource l, AccessorOptions m);
-
-	bool CloseAllSources();
-
-	bool CloseSource(GDataSource l);
-
-	void Unload(GDataSource l);
-}
 
 public delegate void StatusEventHandler(object l, CellLocator m);
 

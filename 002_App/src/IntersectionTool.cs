@@ -27,7 +27,7 @@ internal sealed partial class IntersectionTool : DrawingElement
 	/// <summary>
 	/// List of new points to be created.
 	/// </summary>
-	public zv Output = new zv();
+	public EntryCollection Output = new EntryCollection();
 
 	/// <summary>
 	/// Constructor. Creates an instance of the <see cref="IntersectionTool"/> class.
@@ -145,7 +145,7 @@ internal sealed partial class IntersectionTool : DrawingElement
 
 		// The output list is cleared before the table is rebuilt, so a rerun keeps only the points
 		// from this run.
-		this.Output.dej().Clear();
+		this.Output.ClearEntries();
 
 		this.InitializeView();
 
@@ -203,7 +203,7 @@ internal sealed partial class IntersectionTool : DrawingElement
 					tpB.SetPoint(this.Result.Point);
 					tpB.SetHeight(heightErrorEst);
 					this.Result.Height = heightErrorEst;
-					this.Output.des(tpB, -1);
+					this.Output.InsertEntry(tpB, -1);
 
 					this.PushResults();
 					// The check runs only after the row is pushed, so a point that fails still

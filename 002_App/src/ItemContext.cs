@@ -41,12 +41,12 @@ public sealed class ItemContext
     /// </summary>
     public string GetTitle()
     {
-        return GetInfo().GetPath().GetName();
+        return GetInfo().GetFilePath().GetName();
     }
 
     public string GetTruncatedTitle()
     {
-        return PathUtil.ShortenPath(GetInfo().GetPath(), MaxTitleLength);
+        return PathUtil.ShortenPath(GetInfo().GetFilePath(), MaxTitleLength);
     }
 
     #endregion

@@ -17,12 +17,12 @@ public sealed class ItemResultList : EntryCollection
     /// Access to items by index.
     /// </summary>
     /// <param name="index">The <b>Index</b>-th item.</param>
-    /// <returns>Item as <see cref="PointSample"/> or null.</returns>
+    /// <returns>Item as <see cref="ChainageItem"/> or null.</returns>
     [IndexerName("apid")]
-    public PointSample? this[int index]
+    public ChainageItem? this[int index]
     {
-        // Returns null, rather than throwing, for entries that are not PointSample; an index
+        // Returns null, rather than throwing, for entries that are not ChainageItem; an index
         // out of range still throws.
-        get { return GetEntries()[index] as PointSample; }
+        get { return GetEntries()[index] as ChainageItem; }
     }
 }

@@ -3,7 +3,7 @@ public sealed class ItemSequence : IEntityDescriptor
     private Binding2[] mv_Items;
     private IFrozen mv_Style;
     private BaseProjectController mv_Controller;
-    private readonly EntityParent mv_Parent;
+    private readonly EntityInfo mv_Parent;
 
     public ItemSequence(BaseProjectController p_Controller, int p_Count)
     {
@@ -12,7 +12,7 @@ public sealed class ItemSequence : IEntityDescriptor
         SetItems(new Binding2[p_Count]);
     }
 
-    public Binding2[] GetItems()
+    public Binding2[] GetBindings()
     {
         return mv_Items;
     }
@@ -42,7 +42,7 @@ public sealed class ItemSequence : IEntityDescriptor
         mv_Controller = p_Controller;
     }
 
-    public EntityParent GetParent()
+    public EntityInfo GetParent()
     {
         return mv_Parent;
     }

@@ -2,7 +2,7 @@
 /// The print job of a session as the print job window shows it: the version (major, minor) and
 /// the count read from the session, and the session itself (null when no printer serves it).
 /// </summary>
-public sealed class JobSettings
+internal sealed class JobSettings
 {
     private int major;
     private int minor;

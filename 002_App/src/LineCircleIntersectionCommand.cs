@@ -21,7 +21,7 @@ internal sealed class LineCircleIntersectionCommand : DrawingElement
 
     protected override bool ProcessCore(KeyBinding2 binding)
     {
-        SetRecorder(new PointRecorder((IDocumentHost)this));
+        SetReference(new PointRecorder((IDocumentHost)this));
         State.ActiveIndex = 0;
         DrawInputs();
         State.Points[0].ResetAllFlags();
@@ -122,37 +122,37 @@ internal sealed class LineCircleIntersectionCommand : DrawingElement
     /// </summary>
     public bool DrawInputs()
     {
-        GetRecorder().BeginRecord(Messages.Message103());
+        GetReference().BeginRecord(Messages.Message103());
 
-        GetRecorder().AppendText(Messages.Message104(), ActionMode.Block);
-        GetRecorder().WritePointHeader();
-        GetRecorder().WriteRecords(ActionMode.Block);
+        GetReference().AppendText(Messages.Message104(), ActionMode.Block);
+        GetReference().WritePointHeader();
+        GetReference().WriteRecords(ActionMode.Block);
         if (Input.CirclePoint1.IsFixed())
-            GetRecorder().WritePointData(Input.CirclePoint1);
+            GetReference().WritePointData(Input.CirclePoint1);
         if (Input.CirclePoint2.IsFixed())
-            GetRecorder().WritePointData(Input.CirclePoint2);
+            GetReference().WritePointData(Input.CirclePoint2);
         if (Input.CirclePoint3.IsFixed())
-            GetRecorder().WritePointData(Input.CirclePoint3);
-        GetRecorder().WriteTrailer(ActionMode.Block);
+            GetReference().WritePointData(Input.CirclePoint3);
+        GetReference().WriteTrailer(ActionMode.Block);
 
-        GetRecorder().AppendText(Messages.Message106(), ActionMode.Block);
-        GetRecorder().WritePointHeader();
-        GetRecorder().WriteRecords(ActionMode.Block);
+        GetReference().AppendText(Messages.Message106(), ActionMode.Block);
+        GetReference().WritePointHeader();
+        GetReference().WriteRecords(ActionMode.Block);
         if (Input.LineStart.IsFixed())
-            GetRecorder().WritePointData(Input.LineStart);
+            GetReference().WritePointData(Input.LineStart);
         if (Input.LineEnd.IsFixed())
-            GetRecorder().WritePointData(Input.LineEnd);
-        GetRecorder().WriteTrailer(ActionMode.Block);
+            GetReference().WritePointData(Input.LineEnd);
+        GetReference().WriteTrailer(ActionMode.Block);
         return true;
     }
 
     public bool DrawResult()
     {
-        GetRecorder().AppendText(Messages.Message105(), ActionMode.Block);
-        GetRecorder().WritePointHeader();
-        GetRecorder().WriteRecords(ActionMode.Block);
-        GetRecorder().WritePointData(State.Points[State.ActiveIndex]);
-        GetRecorder().WriteTrailer(ActionMode.Block);
+        GetReference().AppendText(Messages.Message105(), ActionMode.Block);
+        GetReference().WritePointHeader();
+        GetReference().WriteRecords(ActionMode.Block);
+        GetReference().WritePointData(State.Points[State.ActiveIndex]);
+        GetReference().WriteTrailer(ActionMode.Block);
         return true;
     }
 

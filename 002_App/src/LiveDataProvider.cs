@@ -185,7 +185,7 @@ public sealed class LiveDataProvider : FieldParserBase, IRepository
 			return MeasurementImporter2.ImportStatus.Ok;
 		}
 		// Line 1 is a header: it only sets the axis-order flag and never yields a point.
-		if (pArg.GetSettings().GetCurrentLine() == 1)
+		if (pArg.GetSettings().GetLineCount() == 1)
 		{
 			m_font.SplitFields(pLine);
 			if (m_font.FieldCount() >= 2 &&

@@ -16,4 +16,6 @@ public enum LogLevel3
     Error,
     Exception,
     Critical,
+    ApplyToDataSource,
+    ToleranceCheck,
 }

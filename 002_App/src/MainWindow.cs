@@ -429,7 +429,7 @@ public sealed class MainWindow : ShellWindow, IDisplayNamed
         }
 
         saveFileDialog.Filter = CacheDecoder.LookupString(1405812709);
-        if (saveFileDialog.ShowDialog() == DialogResult.OK)
+        if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
         {
             SaveToFile(saveFileDialog.FileName);
         }
@@ -444,7 +444,7 @@ public sealed class MainWindow : ShellWindow, IDisplayNamed
         }
 
         saveFileDialog.Filter = CacheDecoder.LookupString(1405812692);
-        if (saveFileDialog.ShowDialog() == DialogResult.OK)
+        if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
         {
             ExportToFile(saveFileDialog.FileName);
         }

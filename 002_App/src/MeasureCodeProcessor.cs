@@ -525,7 +525,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                     document.GetSettings().GetExtraMeasData().xvx(
                                         new DistanceData(
                                             (GDistance)((double)distance * 0.01),
-                                            document.GetSettings().GetExtraMeasData().xvw().mna(),
+                                            document.GetSettings().GetExtraMeasData().xvw().GetSideOffset(),
                                             null));
 
                                     break;

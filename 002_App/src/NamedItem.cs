@@ -16,7 +16,7 @@ public sealed class NamedItem
     /// </summary>
     public string Quote(string value)
     {
-        if (quoteMode == FieldDataType.Text)
+        if (quoteMode == FieldDataType.TEXT)
         {
             return CacheDecoder.LookupString(1405706470) + value + CacheDecoder.LookupString(1405706470);
         }

@@ -200,7 +200,7 @@ public class NodeViewModel
         // The default formatter is created on first use and kept, so later changes to the default
         // factory do not reach this node until SetModel is called.
         if (!HasModel())
-            _gl = EntryCollection.GetDefaultFactory().CreateFormatter();
+            _gl = EntryCollection.GetDefaultFactory().GetDefaultA();
         return _gl!;
     }
 

@@ -141,7 +141,7 @@ internal sealed class OdbcRecordReader : IDataReader, IDisposable
     }
 
     /// <summary>
-    /// Command and reader are nulled after disposal so a later ReadRow or IsEof opens a fresh
+    /// Command and reader are nulled after disposal so a later GetElements or IsEof opens a fresh
     /// reader instead of reusing a disposed one.
     /// </summary>
     public void Dispose()
@@ -170,9 +170,9 @@ internal sealed class OdbcRecordReader : IDataReader, IDisposable
             this.SetDataSet(new DateValue());
         }
 
-        foreach (ConfigEntry entry in other.GetEntries())
+        foreach (ConfigEntry entry in other.GetFields())
         {
-            this.GetDataSet().GetEntries().Add(entry);
+            this.GetDataSet().GetFields().Add(entry);
         }
     }
 
@@ -180,6 +180,14 @@ internal sealed class OdbcRecordReader : IDataReader, IDisposable
     /// Opens the reader for the current command. This always returns true, even when execution
     /// failed, so callers must check whether a reader exists instead of trusting the result.
     /// </summary>
+    /// <summary>
+    /// Moves the open reader to its next row; false at the end of data or when no reader is open.
+    /// </summary>
+    public bool MoveNext()
+    {
+        return this.GetReader() != null && this.GetReader().Read();
+    }
+
     public bool IsEof()
     {
         // The text is built only when none was set directly. Once built it is stored, so later
@@ -212,7 +220,7 @@ internal sealed class OdbcRecordReader : IDataReader, IDisposable
         }
         catch (Exception exception)
         {
-            this.GetDatabase().ReportError(exception, string.Format(LocalizedStrings.ResourceString081(), this.GetCommandText()));
+            this.GetDatabase().AddLogLineException(exception, string.Format(LocalizedStrings.ResourceString081(), this.GetCommandText()));
         }
 
         return true;
@@ -222,7 +230,7 @@ internal sealed class OdbcRecordReader : IDataReader, IDisposable
     /// Returns the next row as text cells, or null when no reader could be opened, at end of data,
     /// or on any error. Null cannot be told apart from the end of data.
     /// </summary>
-    public ElementSet ReadRow(QueryOptions options = QueryOptions.None)
+    public ElementSet GetElements(QueryOptions options = QueryOptions.None)
     {
         ElementSet result;
         try
@@ -385,7 +393,7 @@ internal sealed class OdbcRecordReader : IDataReader, IDisposable
         }
     }
 
-    public DateTime? GetDateTime(int index)
+    public DateTime? GetDate(int index)
     {
         if (index < 0 || index >= this.GetReader().FieldCount)
         {

@@ -70,6 +70,10 @@ public abstract partial class PageBase
     {
     }
 
+    public virtual void OnCellSelectionChanged(ColumnBinding l)
+    {
+    }
+
     public virtual void OnColumnSort(ColumnBinding l)
     {
     }

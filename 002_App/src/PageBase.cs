@@ -236,7 +236,7 @@ public abstract partial class PageBase : ComponentBase
     /// <summary>
     /// Enables or disables a control; a disabled control shows the hint why.
     /// </summary>
-    public void SetEnabled(ControlBinding binding, bool enabled, string hint)
+    public void SetEnabled(ControlBinding binding, bool enabled, string hint = null)
     {
         Field field = GetField(binding);
         field.Enabled = enabled;
@@ -324,7 +324,7 @@ public abstract partial class PageBase : ComponentBase
     /// The field's text as the user left it (a registered text box is read first); trimmed
     /// unless the options keep it as text.
     /// </summary>
-    public string GetText(ControlBinding binding, ValueFormatter.ParseOptions options, BuildNode node)
+    public string GetText(ControlBinding binding, ValueFormatter.ParseOptions options = ValueFormatter.ParseOptions.Default, BuildNode node = null)
     {
         Field field = GetField(binding);
         if (field.Element is TextBox textBox)
@@ -630,6 +630,11 @@ public abstract partial class PageBase : ComponentBase
         return true;
     }
 
+    public virtual bool ApplyMode(int l)
+    {
+        return true;
+    }
+
     public virtual bool Configure(int l)
     {
         return true;
@@ -700,6 +705,11 @@ public abstract partial class PageBase : ComponentBase
         return true;
     }
 
+    public virtual bool LoadSample(int l)
+    {
+        return true;
+    }
+
     public virtual bool LoadStationData(int l)
     {
         return true;
@@ -745,17 +755,17 @@ public abstract partial class PageBase : ComponentBase
         return true;
     }
 
+    public virtual bool PopulateFields(int l)
+    {
+        return true;
+    }
+
     public virtual bool ResetSelection(int l)
     {
         return true;
     }
 
     public virtual bool SelectDefaultItem(int l)
-    {
-        return true;
-    }
-
-    public virtual bool SelectPageIndex(int l)
     {
         return true;
     }
@@ -790,9 +800,19 @@ public abstract partial class PageBase : ComponentBase
         return true;
     }
 
+    public virtual bool TryLoadSettings(int l)
+    {
+        return true;
+    }
+
     #endregion
 
     #region command hooks: A command by number (menu, tool, step); true when the page handled it. The page's own code and its host call them.
+
+    public virtual bool AcceptsIndex(int l)
+    {
+        return false;
+    }
 
     public virtual bool ApplyDefaults(int l)
     {
@@ -835,6 +855,16 @@ public abstract partial class PageBase : ComponentBase
     }
 
     public virtual bool HandleStep(int l)
+    {
+        return false;
+    }
+
+    public virtual bool IsValidIndex(int l)
+    {
+        return false;
+    }
+
+    public virtual bool IsValidStep(int l)
     {
         return false;
     }
@@ -948,11 +978,19 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
+    internal virtual void LoadDataSources(BuildNode l)
+    {
+    }
+
     internal virtual void LoadFilterSettings(BuildNode l)
     {
     }
 
     internal virtual void LoadFromSettings(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadItems(BuildNode l)
     {
     }
 
@@ -1048,6 +1086,10 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
+    internal virtual void OnContextChanged(BuildNode l)
+    {
+    }
+
     internal virtual void OnControlEvent(BuildNode l)
     {
     }
@@ -1085,6 +1127,10 @@ public abstract partial class PageBase : ComponentBase
     }
 
     internal virtual void OnStatusChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnStepChanged(BuildNode l)
     {
     }
 
@@ -1217,6 +1263,11 @@ public abstract partial class PageBase : ComponentBase
         return true;
     }
 
+    internal virtual bool CanProceed(BuildNode l)
+    {
+        return true;
+    }
+
     public virtual bool CaptureSelectedIndex(BuildNode l)
     {
         return true;
@@ -1257,12 +1308,17 @@ public abstract partial class PageBase : ComponentBase
         return true;
     }
 
-    internal virtual bool ExecuteSelect(BuildNode l)
+    internal virtual bool CommitSelection(BuildNode l)
     {
         return true;
     }
 
-    public virtual bool OnApply(BuildNode l)
+    internal virtual bool CommitValues(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ExecuteSelect(BuildNode l)
     {
         return true;
     }
@@ -1283,6 +1339,11 @@ public abstract partial class PageBase : ComponentBase
     }
 
     internal virtual bool SaveOptions(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveProgram(BuildNode l)
     {
         return true;
     }
@@ -1436,6 +1497,11 @@ public abstract partial class PageBase : ComponentBase
         return ResultCode.Close;
     }
 
+    internal virtual ResultCode CollectSelected(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
     internal virtual ResultCode CommitPoint(BuildNode l)
     {
         return ResultCode.Close;
@@ -1481,12 +1547,32 @@ public abstract partial class PageBase : ComponentBase
         return ResultCode.Close;
     }
 
+    internal virtual ResultCode GetApplyResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode GetDialogResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode GetHandlingResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
     internal virtual ResultCode GetNavigationResult(BuildNode l)
     {
         return ResultCode.Close;
     }
 
     internal virtual ResultCode GetNextPage(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode OnApply(BuildNode l)
     {
         return ResultCode.Close;
     }
@@ -1502,6 +1588,11 @@ public abstract partial class PageBase : ComponentBase
     }
 
     internal virtual ResultCode OnSave(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode OpenSelected(BuildNode l)
     {
         return ResultCode.Close;
     }
@@ -1522,6 +1613,11 @@ public abstract partial class PageBase : ComponentBase
     }
 
     internal virtual ResultCode ResolvePointOperation(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ResolveResult(BuildNode l)
     {
         return ResultCode.Close;
     }
@@ -1551,6 +1647,11 @@ public abstract partial class PageBase : ComponentBase
         return ResultCode.Close;
     }
 
+    internal virtual ResultCode TryClose(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
     internal virtual ResultCode ValidateAndConfirm(BuildNode l)
     {
         return ResultCode.Close;
@@ -1571,6 +1672,11 @@ public abstract partial class PageBase : ComponentBase
         return ResultCode.Close;
     }
 
+    internal virtual ResultCode __na5bc219ef0793034d1f8e6c3(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
     #endregion
 
     #region aftersave hooks: After a finished confirmation.
@@ -1586,6 +1692,10 @@ public abstract partial class PageBase : ComponentBase
     #endregion
 
     #region release0 hooks: Closing: the page lets go of its sources, sessions and views.
+
+    public virtual void CloseSamples()
+    {
+    }
 
     public virtual void DetachControls()
     {
@@ -1710,11 +1820,6 @@ public abstract partial class PageBase : ComponentBase
         return null;
     }
 
-    public new virtual string Title()
-    {
-        return null;
-    }
-
     #endregion
 
     #region bindings hooks: The page's command descriptors (tool tips of its controls, captions of its groups).
@@ -1735,6 +1840,11 @@ public abstract partial class PageBase : ComponentBase
     }
 
     public new virtual BindingSet CommandBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetBindingMap()
     {
         return null;
     }
@@ -1814,17 +1924,17 @@ public abstract partial class PageBase : ComponentBase
         return null;
     }
 
+    public virtual BindingSet GetItemSource()
+    {
+        return null;
+    }
+
     public virtual BindingSet GetPorts()
     {
         return null;
     }
 
     public virtual BindingSet GetProperties()
-    {
-        return null;
-    }
-
-    public virtual BindingSet GetTemplate()
     {
         return null;
     }
@@ -1908,6 +2018,11 @@ public abstract partial class PageBase : ComponentBase
         return false;
     }
 
+    internal virtual bool CanHandleContext(BuildNode l)
+    {
+        return false;
+    }
+
     internal virtual bool CanHandleInput(BuildNode l)
     {
         return false;
@@ -1934,6 +2049,11 @@ public abstract partial class PageBase : ComponentBase
     }
 
     internal virtual bool CanSavePath(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    public virtual bool CaptureTarget(BuildNode l)
     {
         return false;
     }
@@ -2071,6 +2191,11 @@ public abstract partial class PageBase : ComponentBase
         return null;
     }
 
+    public virtual string GetComponentKey()
+    {
+        return null;
+    }
+
     public virtual string GetContextName()
     {
         return null;
@@ -2136,6 +2261,11 @@ public abstract partial class PageBase : ComponentBase
         return null;
     }
 
+    public virtual string GetInfo()
+    {
+        return null;
+    }
+
     public virtual object GetItem(int l)
     {
         return null;
@@ -2169,6 +2299,11 @@ public abstract partial class PageBase : ComponentBase
     internal virtual ResultCode GetLayoutMode(BuildNode l)
     {
         return ResultCode.Default;
+    }
+
+    public virtual int GetMinimumIndex()
+    {
+        return 0;
     }
 
     public virtual string GetModuleDescription()
@@ -2206,11 +2341,6 @@ public abstract partial class PageBase : ComponentBase
         return 0;
     }
 
-    public virtual List<string> GetPageNames()
-    {
-        return null;
-    }
-
     public virtual string GetPageSource()
     {
         return null;
@@ -2241,6 +2371,11 @@ public abstract partial class PageBase : ComponentBase
         return ResultCode.Default;
     }
 
+    internal virtual ResultCode GetPanelType(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
     internal virtual object GetPointList(ControlGroup l)
     {
         return null;
@@ -2251,12 +2386,22 @@ public abstract partial class PageBase : ComponentBase
         return 0;
     }
 
+    internal virtual ResultCode GetPresentationMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
     public virtual List<string> GetRequiredFieldNames()
     {
         return null;
     }
 
     public virtual List<string> GetRequiredKeys()
+    {
+        return null;
+    }
+
+    public virtual string GetResourceKey()
     {
         return null;
     }
@@ -2271,6 +2416,11 @@ public abstract partial class PageBase : ComponentBase
         return null;
     }
 
+    internal virtual ResultCode GetResultCode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
     internal virtual ResultCode GetResultKind(BuildNode l)
     {
         return ResultCode.Default;
@@ -2282,6 +2432,11 @@ public abstract partial class PageBase : ComponentBase
     }
 
     public virtual string GetScriptId()
+    {
+        return null;
+    }
+
+    public virtual string GetSecondaryResourceKey()
     {
         return null;
     }
@@ -2302,6 +2457,11 @@ public abstract partial class PageBase : ComponentBase
     }
 
     public virtual List<string> GetStepNames()
+    {
+        return null;
+    }
+
+    public virtual string GetStorageKey()
     {
         return null;
     }
@@ -2384,6 +2544,10 @@ public abstract partial class PageBase : ComponentBase
     {
     }
 
+    internal virtual void HandleElementAction(BuildNode l)
+    {
+    }
+
     internal virtual void HandleLabel(BuildNode l)
     {
     }
@@ -2445,6 +2609,10 @@ public abstract partial class PageBase : ComponentBase
     internal virtual bool LoadFile(Zalsatra.Core.Io.GPathName l, BuildNode m)
     {
         return false;
+    }
+
+    internal virtual void LoadFromMeasurement(BuildNode l)
+    {
     }
 
     internal virtual void LoadFromModel(BuildNode l)
@@ -2518,6 +2686,10 @@ public abstract partial class PageBase : ComponentBase
     }
 
     internal virtual void OnInputEvent(BuildNode l)
+    {
+    }
+
+    public virtual void OnItemChecked(object l, System.Windows.RoutedEventArgs m)
     {
     }
 
@@ -2868,6 +3040,16 @@ public abstract partial class PageBase : ComponentBase
         return null;
     }
 
+    internal virtual bool TryApply(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TryApplyToModel(BuildNode l)
+    {
+        return false;
+    }
+
     internal virtual bool TryCommit(BuildNode l)
     {
         return false;
@@ -2999,6 +3181,10 @@ public abstract partial class PageBase : ComponentBase
         return null;
     }
 
+    internal virtual void __nf25a33d76d260782e5aef51c(BuildNode l)
+    {
+    }
+
     public virtual void __nf806c9b34160fc0e24958815()
     {
     }
@@ -3063,7 +3249,7 @@ public abstract partial class PageBase : ComponentBase
     /// </summary>
     public string PageTitle()
     {
-        return Caption() ?? ContentTitle() ?? DisplayName() ?? GetCaption() ?? GetComponentName() ?? GetDisplayName() ?? GetDisplayText() ?? GetFilterName() ?? GetHeadText() ?? GetPageName() ?? GetPageTitle() ?? GetTitle() ?? GetToolName() ?? GetViewName() ?? Title() ?? ModuleName;
+        return Caption() ?? ContentTitle() ?? DisplayName() ?? GetCaption() ?? GetComponentName() ?? GetDisplayName() ?? GetDisplayText() ?? GetFilterName() ?? GetHeadText() ?? GetPageName() ?? GetPageTitle() ?? GetTitle() ?? GetToolName() ?? GetViewName() ?? ModuleName;
     }
 
     /// <summary>
@@ -3071,7 +3257,7 @@ public abstract partial class PageBase : ComponentBase
     /// </summary>
     public BindingSet PageBindings()
     {
-        return Bindings() ?? BuildSchema() ?? Columns() ?? CommandBindings() ?? GetBindingSchema() ?? GetBindings() ?? GetColumnDefinitions() ?? GetColumnLayout() ?? GetColumns() ?? GetCommandBindings() ?? GetCommandTable() ?? GetCommands() ?? GetControlBindings() ?? GetDataBindings() ?? GetFieldBindings() ?? GetFieldDefinitions() ?? GetFieldMaps() ?? GetHost() ?? GetInputBindings() ?? GetPorts() ?? GetProperties() ?? GetTemplate() ?? GetToolbarItems() ?? Tools ?? GetLayout;
+        return Bindings() ?? BuildSchema() ?? Columns() ?? CommandBindings() ?? GetBindingMap() ?? GetBindingSchema() ?? GetBindings() ?? GetColumnDefinitions() ?? GetColumnLayout() ?? GetColumns() ?? GetCommandBindings() ?? GetCommandTable() ?? GetCommands() ?? GetControlBindings() ?? GetDataBindings() ?? GetFieldBindings() ?? GetFieldDefinitions() ?? GetFieldMaps() ?? GetHost() ?? GetInputBindings() ?? GetItemSource() ?? GetPorts() ?? GetProperties() ?? GetToolbarItems() ?? Tools ?? GetLayout;
     }
 
     /// <summary>
@@ -3085,6 +3271,7 @@ public abstract partial class PageBase : ComponentBase
             AddDefaultItem(mode) &&
             ApplyBindings(mode) &&
             ApplyDefaultSelection(mode) &&
+            ApplyMode(mode) &&
             Configure(mode) &&
             CreateSourceAt(mode) &&
             EnableAllOptions(mode) &&
@@ -3099,6 +3286,7 @@ public abstract partial class PageBase : ComponentBase
             LoadLinks(mode) &&
             LoadMeasurements(mode) &&
             LoadPointsFromSource(mode) &&
+            LoadSample(mode) &&
             LoadStationData(mode) &&
             OnActivate(mode) &&
             OnActivated(mode) &&
@@ -3108,15 +3296,16 @@ public abstract partial class PageBase : ComponentBase
             OnShowing(mode) &&
             OnStageEntered(mode) &&
             OnStart(mode) &&
+            PopulateFields(mode) &&
             ResetSelection(mode) &&
             SelectDefaultItem(mode) &&
-            SelectPageIndex(mode) &&
             SetDefaultContent(mode) &&
             SetInitialValues(mode) &&
             SetupDefaults(mode) &&
             TryActivate(mode) &&
             TryInitialize(mode) &&
-            TryLoadDefaults(mode);
+            TryLoadDefaults(mode) &&
+            TryLoadSettings(mode);
     }
 
     /// <summary>
@@ -3137,8 +3326,10 @@ public abstract partial class PageBase : ComponentBase
         HandleInitialized(node);
         HandleLoad(node);
         LoadControlStates(node);
+        LoadDataSources(node);
         LoadFilterSettings(node);
         LoadFromSettings(node);
+        LoadItems(node);
         LoadPageData(node);
         LoadSettings(node);
         OnInitialize(node);
@@ -3175,6 +3366,7 @@ public abstract partial class PageBase : ComponentBase
         OnButtonClick(node);
         OnCommand(node);
         OnCommandExecuted(node);
+        OnContextChanged(node);
         OnControlEvent(node);
         OnDataChanged(node);
         OnEvent(node);
@@ -3185,6 +3377,7 @@ public abstract partial class PageBase : ComponentBase
         OnSessionEvent(node);
         OnStateChanged(node);
         OnStatusChanged(node);
+        OnStepChanged(node);
         OnUpdateState(node);
         OnValueChanged(node);
         ProcessCommand(node);
@@ -3237,6 +3430,7 @@ public abstract partial class PageBase : ComponentBase
             ApplyTransformMode(node) &&
             BindInputs(node) &&
             CanCommit(node) &&
+            CanProceed(node) &&
             CaptureSelectedIndex(node) &&
             CaptureSelection(node) &&
             CheckInputs(node) &&
@@ -3245,12 +3439,14 @@ public abstract partial class PageBase : ComponentBase
             CommitCalculation(node) &&
             CommitData(node) &&
             CommitInputs(node) &&
+            CommitSelection(node) &&
+            CommitValues(node) &&
             ExecuteSelect(node) &&
-            OnApply(node) &&
             PopulatePointRecord(node) &&
             PrepareSource(node) &&
             SaveObservationFields(node) &&
             SaveOptions(node) &&
+            SaveProgram(node) &&
             SaveReportOptions(node) &&
             SaveSettings(node) &&
             SaveToModel(node) &&
@@ -3295,7 +3491,7 @@ public abstract partial class PageBase : ComponentBase
         return result;
     }
 
-    private static readonly string[] finishHooks = { "Apply", "ApplyReport", "ApplyResult", "CancelEdit", "CheckSettings", "CommitPoint", "CompleteEdit", "ConfirmAndClose", "ConfirmClose", "ConfirmResult", "Execute", "Finish", "FinishEditing", "FinishFilter", "GetNavigationResult", "GetNextPage", "OnCloseRequested", "OnNavigate", "OnSave", "PersistSettings", "ProcessSelection", "ResolveNavigation", "ResolvePointOperation", "ResolveSelection", "RunCalculation", "SaveAndClose", "SaveCoordinates", "SaveMeasurement", "ValidateAndConfirm", "ValidateClose", "ValidateSelection", "ValidateState" };
+    private static readonly string[] finishHooks = { "Apply", "ApplyReport", "ApplyResult", "CancelEdit", "CheckSettings", "CollectSelected", "CommitPoint", "CompleteEdit", "ConfirmAndClose", "ConfirmClose", "ConfirmResult", "Execute", "Finish", "FinishEditing", "FinishFilter", "GetApplyResult", "GetDialogResult", "GetHandlingResult", "GetNavigationResult", "GetNextPage", "OnApply", "OnCloseRequested", "OnNavigate", "OnSave", "OpenSelected", "PersistSettings", "ProcessSelection", "ResolveNavigation", "ResolvePointOperation", "ResolveResult", "ResolveSelection", "RunCalculation", "SaveAndClose", "SaveCoordinates", "SaveMeasurement", "TryClose", "ValidateAndConfirm", "ValidateClose", "ValidateSelection", "ValidateState", "__na5bc219ef0793034d1f8e6c3" };
 
     private const BindingFlags HookFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -3307,6 +3503,7 @@ public abstract partial class PageBase : ComponentBase
 
     private void ReleasePage(BuildNode node)
     {
+        CloseSamples();
         DetachControls();
         DetachSecondItem();
         OnDetach();

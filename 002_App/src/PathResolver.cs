@@ -10,14 +10,14 @@ using Zalsatra.Core.Io;
  */
 public static class PathResolver
 {
-	public static readonly alw[] KnownPaths = new alw[] {
-		new alw( DictionaryKind.Dictionary_First, CacheDecoder.LookupString( 1405713225 ) ),
-		new alw( DictionaryKind.Ku_SortedById, CacheDecoder.LookupString( 1405713246 ) ),
-		new alw( DictionaryKind.PostalCodes, CacheDecoder.LookupString( 1405713069 ) ),
-		new alw( DictionaryKind.Obce, CacheDecoder.LookupString( 1405713058 ) ),
-		new alw( DictionaryKind.Okresy, CacheDecoder.LookupString( 1405713073 ) ),
-		new alw( DictionaryKind.Regions, CacheDecoder.LookupString( 1405713026 ) ),
-		new alw( DictionaryKind.RegionPostalCodes, CacheDecoder.LookupString( 1405713042 ) )
+	public static readonly KnownPath[] KnownPaths = new KnownPath[] {
+		new KnownPath( DictionaryKind.Dictionary_First, CacheDecoder.LookupString( 1405713225 ) ),
+		new KnownPath( DictionaryKind.Ku_SortedById, CacheDecoder.LookupString( 1405713246 ) ),
+		new KnownPath( DictionaryKind.PostalCodes, CacheDecoder.LookupString( 1405713069 ) ),
+		new KnownPath( DictionaryKind.Obce, CacheDecoder.LookupString( 1405713058 ) ),
+		new KnownPath( DictionaryKind.Okresy, CacheDecoder.LookupString( 1405713073 ) ),
+		new KnownPath( DictionaryKind.Regions, CacheDecoder.LookupString( 1405713026 ) ),
+		new KnownPath( DictionaryKind.RegionPostalCodes, CacheDecoder.LookupString( 1405713042 ) )
 	};
 
 	/**
@@ -42,7 +42,7 @@ public static class PathResolver
 	{
 		// Returns the first entry for the kind, so an earlier entry wins over any duplicate listed
 		// after it.
-		alw found = KnownPaths.Where( l => l.noq() == type ).FirstOrDefault();
+		KnownPath found = KnownPaths.Where( l => l.GetKind() == type ).FirstOrDefault();
 
 		if (found == null)
 		{
@@ -50,6 +50,6 @@ public static class PathResolver
 			return null;
 		}
 
-		return GetPathRoot().Combine( new PathSegment( found.nos() ) );
+		return GetPathRoot().Combine( new PathSegment( found.GetFileName() ) );
 	}
 }

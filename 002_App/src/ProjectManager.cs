@@ -106,6 +106,11 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     private readonly ValueFormatter formatter;
 
+    /// <summary>
+    /// The formatter the project's values are written with (a clone of the program's).
+    /// </summary>
+    internal ValueFormatter Formatter => formatter;
+
     #endregion
 
 
@@ -1403,7 +1408,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             int count = 0;
             using (IScope transaction = source.BeginTransaction(null))
             {
-                while (reader.ReadNext(QueryOptions.None) != null)
+                while (reader.GetElements(QueryOptions.None) != null)
                 {
                     GPoint point = GetSession().ReadPoint(reader);
                     if (point == null)
@@ -1475,7 +1480,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             {
                 return null;
             }
-            return reader.ReadNext(QueryOptions.None);
+            return reader.GetElements(QueryOptions.None);
         }
     }
 
@@ -2481,7 +2486,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                         differs = false;
                         message = string.Empty;
                         stored = null;
-                        while (reader.ReadNext(QueryOptions.None) != null)
+                        while (reader.GetElements(QueryOptions.None) != null)
                         {
                             stored = GetSession().ReadPoint(reader);
                             if (stored == null)

@@ -13,6 +13,17 @@ Jednoduchý enkoder - každý řádek oddělaný odřádkováním, hodnoty - nej
 */
 public sealed class RecordTable<T0>
 {
+	/// <summary>
+	/// How a cell is written: quoted, or as a header cell (always quoted).
+	/// </summary>
+	[Flags]
+	public enum FormatFlags
+	{
+		None = 0,
+		Quoted = 1,
+		Header = 2
+	}
+
 	private System.Text.Encoding encoding;
 
 	private Zalsatra.Core.Io.GPathName outputPath;

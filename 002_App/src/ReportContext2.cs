@@ -8,7 +8,7 @@ using System;
 public sealed class ReportContext2
 {
     private string message;
-    private MessageKind kind;
+    private LogLevel3 kind;
     private string title;
     private DocumentHandle filter;
     private DateTime timestamp;
@@ -25,12 +25,12 @@ public sealed class ReportContext2
         message = value;
     }
 
-    public MessageKind GetKind()
+    public LogLevel3 GetKind()
     {
         return kind;
     }
 
-    public void SetKind(MessageKind value)
+    public void SetKind(LogLevel3 value)
     {
         kind = value;
     }

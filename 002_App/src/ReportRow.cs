@@ -26,8 +26,8 @@ internal sealed class ReportRow
             Kind = CacheDecoder.LookupString(1405705445);
             return;
         }
-        Text = manager.ResolveCadastreNo(scope, item, recorder).ToDisplayString();
-        Description = item.GetZpmzNo().ToDisplayString();
+        Text = manager.ResolveCadastreNo(scope, item, recorder).ToText();
+        Description = item.GetZpmzNo().ToText();
         ValueText = CacheDecoder.LookupString(1405696786);
         Suffix = CacheDecoder.LookupString(1405705445);
         Prefix = CacheDecoder.LookupString(1405705445);

@@ -88,7 +88,7 @@ public abstract class SelectableControlBase
 			// Only empty headers are filled, and only when the view has a column name list; the
 			// i-th part of that list becomes the header of column i.
 			if (string.IsNullOrEmpty(column.GetHeader()) && !string.IsNullOrEmpty((string)view.GetColumnNames()))
-				column.SetHeader((string)view.GetColumnNames().GetPart(i, CacheDecoder.LookupString(1405698156)));
+				column.SetHeader((string)view.GetColumnNames().FieldAt(i, CacheDecoder.LookupString(1405698156)));
 		}
 	}
 

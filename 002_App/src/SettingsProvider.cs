@@ -14,7 +14,7 @@ public sealed class SettingsProvider : Marker, IRecordValidator
         }
         return binding;
     }
-    public bool Process(ExportOptions options)
+    public bool Validate(ExportOptions options)
     {
         // Always returns true, whatever the read does.
         FileAccessHelper.ReadFromDataSource(options);

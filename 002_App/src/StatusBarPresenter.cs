@@ -20,9 +20,9 @@ public sealed class StatusBarPresenter : IStatusReporter
             return;
         }
 
-        // First is checked on its own, outside the chain below. It writes only Message, and none
+        // SystemMessages is checked on its own, outside the chain below. It writes only Message, and none
         // of the later branches match it.
-        if (position == StatusKind.First)
+        if (position == StatusKind.SystemMessages)
         {
             mainWindow.ProgressView.Message.Text = message;
         }
@@ -43,7 +43,7 @@ public sealed class StatusBarPresenter : IStatusReporter
 
     public FrameworkElement GetElement(StatusKind position)
     {
-        if (position == StatusKind.First)
+        if (position == StatusKind.SystemMessages)
         {
             return mainWindow?.ProgressView?.Message;
         }
@@ -149,7 +149,7 @@ public sealed class StatusBarPresenter : IStatusReporter
             frameSmallTitleFontSize = textBlock.FontSize;
         }
 
-        ServiceHolder2.GetDefaultService().SetFont(status, font, newFontSize);
+        ServiceHolder2.GetDefaultService().Populate(status, font, newFontSize);
 
         // Doubling applies only when the bold flag is set and the size is Big. Every other
         // combination puts the captured base size back, so a Big call followed by any other call

@@ -4,16 +4,16 @@
 /// </summary>
 public sealed class ToolContext
 {
-    private BaseParameterControl.ParameterMode mode;
+    private BaseParameterControl.EditAction mode;
     private GridCell tool;
     private EventArgsBase target;
 
-    public BaseParameterControl.ParameterMode GetMode()
+    public BaseParameterControl.EditAction GetMode()
     {
         return mode;
     }
 
-    public void SetMode(BaseParameterControl.ParameterMode mode)
+    public void SetMode(BaseParameterControl.EditAction mode)
     {
         this.mode = mode;
     }

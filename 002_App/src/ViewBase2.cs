@@ -144,7 +144,7 @@ public abstract partial class ViewBase2 : PageBase
 		{
 			if (result == DrawingElement.CalcResult.NeedsConfirmation)
 			{
-				if (AppHost.ShowErrorMessage(LogLevel3.Warning, LocalizedStrings4.LocalizedText205(), null, null, MessageOptions.YesNoCancel) != DialogResult.Yes)
+				if (AppHost.ShowErrorMessage(LogLevel3.Warning, LocalizedStrings4.LocalizedText205(), null, null, MessageOptions.YesNoCancel) != global::DialogResult.Yes)
 				{
 					return false;
 				}

@@ -37,6 +37,7 @@ public partial class WaitCursorScope : IDisposable
     public enum CursorKind
     {
         Normal = 0,
+        Default = Normal,
         Wait
     }
 }

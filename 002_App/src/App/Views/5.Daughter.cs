@@ -151,7 +151,7 @@ namespace App.Views {
    return true;
   }
   internal override void HandleUserAction(BuildNode args) {
-   if (args.GetKind() == EventKind.NewEntry) {
+   if (args.GetKey() == EventKind.NewEntry) {
     ClearField(PageKeys.PointObjects, ControlName.OrthogonalRad);
     ClearField(PageKeys.PointObjects, ControlName.OrthogonalPerp);
     GDistance rad = new GDistance(0d);
@@ -175,7 +175,7 @@ namespace App.Views {
      }
     }
    }
-   if (args.GetKind() == EventKind.FocusEntry) {
+   if (args.GetKey() == EventKind.FocusEntry) {
     ViewBase element = this.ResolveElement(PageKeys.PointObjects, ControlName.OrthogonalRad, (ElementHolder)null) as ViewBase;
     if (element == null) {
      Logger.Log(CacheDecoder.LookupString(1405733794), ControlName.OrthogonalRad, null, Logger.LogOptions.None);
@@ -183,23 +183,23 @@ namespace App.Views {
      element.Activate(true);
     }
    }
-   if (args.GetKind() == EventKind.Loaded) {
+   if (args.GetKey() == EventKind.Loaded) {
     RefreshResults();
     ComponentBase.RefreshGrid(_grid, 0);
    }
-   if (args.GetKind() == EventKind.DataChanged) {
+   if (args.GetKey() == EventKind.DataChanged) {
     RefreshResults();
     ComponentBase.RefreshGrid(_grid, 0);
    }
    // Selections outside the current list are ignored.
-   if (args.GetKind() == EventKind.RowSelected && args.GetSource() == PageKeys.PointListKey && args.GetIndex() >= 0 && args.GetIndex() < Points().GetCount()) {
+   if (args.GetKey() == EventKind.RowSelected && args.GetSource() == PageKeys.PointListKey && args.GetIndex() >= 0 && args.GetIndex() < Points().GetCount()) {
     SetPointRecord(PageKeys.PointObjects, Points()[args.GetIndex()].Point());
     GDistance rad = new GDistance((double)Points()[args.GetIndex()].ReferencePoint.GetCoordinateA());
     GDistance perp = new GDistance((double)Points()[args.GetIndex()].ReferencePoint.GetCoordinateB());
     SetMeasure(PageKeys.PointObjects, ControlName.OrthogonalRad, rad);
     SetMeasure(PageKeys.PointObjects, ControlName.OrthogonalPerp, perp);
    }
-   if (args.GetKind() == EventKind.ButtonClick) {
+   if (args.GetKey() == EventKind.ButtonClick) {
     if (args.GetSource().GetControl() == ControlName.BtnKeyShow) {
      CoordinateDialog dialog = new CoordinateDialog();
      dialog.Fill(_tool.Points);

@@ -39,15 +39,15 @@ namespace App.Views
             // fixed label. This replaces the full path that FillLinks wrote.
             int start = client.GetLogFile().ToString().IndexOf(CacheDecoder.LookupString(1405726609));
             string text = CacheDecoder.LookupString(1405726695) + client.GetLogFile().ToString().Substring(start);
-            SetControlText(LinkDefinitions.LogFileKey, text);
+            SetText(LinkDefinitions.LogFileKey, text);
             return true;
         }
 
         private void FillLinks(UpdateClient client)
         {
-            SetControlText(LinkDefinitions.ResourceUrlKey, client.GetResourceUrl());
-            SetControlText(LinkDefinitions.SourceKey, client.GetUpdateUrl());
-            SetControlText(LinkDefinitions.LogFileKey, client.GetLogFile().ToString());
+            SetText(LinkDefinitions.ResourceUrlKey, client.GetResourceUrl());
+            SetText(LinkDefinitions.SourceKey, client.GetUpdateUrl());
+            SetText(LinkDefinitions.LogFileKey, client.GetLogFile().ToString());
             // If a URL cannot be parsed, the hyperlinks keep no target, but the text fields set
             // above still show the values.
             try

@@ -29,9 +29,9 @@ namespace App.Views
         /// <param name="e">事件参数</param>
         public void OnItemDoubleClick(object sender, RoutedEventArgs e)
         {
-            // Only a host window that is a ComponentBase receives the event; otherwise the
+            // Only a host window that is a dialog page (PageBase) receives the event; otherwise the
             // double-click is dropped.
-            ComponentBase window = Window.GetWindow(this) as ComponentBase;
+            PageBase window = Window.GetWindow(this) as PageBase;
             if (window != null)
             {
                 BuildNode node = new BuildNode(EventKind.ChangedItemSelection, sender);

@@ -25,11 +25,11 @@ namespace App.Views
         {
             mCalculator = calculator;
             mLinkSet = linkSet;
-            mLinks.SetSource(mLinkSet.Links());
+            mLinks.SetItems(mLinkSet.Links());
             mLinks.SetDescriptor(Strings.GetAngleLinkColumns());
-            mLinks.Columns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-            mLinks.Columns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
-            mLinks.Columns().Add(new GridColumn(ColumnKind.AngleError, null, -1, GridColumn.BindingMode.Default));
+            mLinks.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+            mLinks.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+            mLinks.GetColumns().Add(new GridColumn(ColumnKind.AngleError, null, -1, GridColumn.BindingMode.Default));
             AttachView(BindingKeys.SelectedRow, mLinks);
             ShowPoint(BindingKeys.ReferencePoint, linkSet.ReferencePoint());
             // The refresh runs last, after the source, columns, selected-row view and reference
@@ -67,19 +67,19 @@ namespace App.Views
         {
             // The event kinds are tested one after another, not with else-if. Every test compares
             // the same GetEventKind value, so at most one branch runs.
-            if (args.GetEventKind() == EventKind.Refresh)
+            if (args.GetKey() == EventKind.Refresh)
             {
                 RefreshView(null);
             }
             // The bounds check guards the indexer. A negative index, or an index past the end
             // after a removal, is ignored.
-            if (args.GetEventKind() == EventKind.RowChanged && args.GetIndex() >= 0 && args.GetIndex() < mLinks.GetItemCount())
+            if (args.GetKey() == EventKind.RowChanged && args.GetIndex() >= 0 && args.GetIndex() < mLinks.GetItemCount())
             {
                 StationCalculator.AngleLink link = mLinks[args.GetIndex()] as StationCalculator.AngleLink;
                 ShowMeasurement(BindingKeys.SelectedRow, link.FirstMeas());
                 ShowMeasurement(BindingKeys.SecondRow, link.SecondMeas());
             }
-            if (args.GetEventKind() == EventKind.ButtonClicked && args.GetSource().Scope() == ControlId.BtnRemove)
+            if (args.GetKey() == EventKind.ButtonClicked && args.GetSource().Scope() == ControlId.BtnRemove)
             {
                 // The current index of the collection is used here, not the index carried by args.
                 int index = mLinks.GetCurrentIndex();
@@ -102,7 +102,7 @@ namespace App.Views
             // The link set is applied first. The selection is cleared even if applying returns
             // false, and the result of applying is still returned.
             bool result = mCalculator.ApplyLinkSet(mLinkSet);
-            ComponentBase.ResetSelection(mLinks, -1);
+            mLinks.SetFlagsAndIndex(-1);
             return result;
         }
 

@@ -24,7 +24,7 @@ namespace App.Views
         {
             // Only F5 function-key commands open a task; any other command id falls through with
             // nothing done.
-            if (e.GetCommandId() == CommandId.Function5_F5)
+            if (e.GetKey() == CommandId.Function5_F5)
             {
                 // The source is compared against the shared static bindings below, so each button
                 // opens its own task.

@@ -155,7 +155,7 @@ namespace App.Views
     internal override void HandleOffsetPerpClick(BuildNode i_Node)
     {
       // Only clicks on the two side buttons are handled; every other event is ignored.
-      if (i_Node.GetKind() == EventKind.Click)
+      if (i_Node.GetKey() == EventKind.Click)
       {
         if (i_Node.GetSource() == OffsetKeys.LeftButton || i_Node.GetSource() == OffsetKeys.RightButton)
         {

@@ -63,18 +63,18 @@ namespace App.Views
 
         internal override void HandleLoad(BuildNode x)
         {
-            if (x.GetKind() == EventKind.Click)
+            if (x.GetKey() == EventKind.Click)
             {
                 // Buttons are matched only by control id. A click from any other control leaves
                 // the dialog open and the result unchanged.
-                if (x.GetSource().GetControlId() == ControlIds.BtnYes)
+                if (x.GetSource().Scope() == ControlIds.BtnYes)
                 {
                     // Only Yes saves the skip choice. No closes the dialog without storing it.
                     TrySaveSettings(x);
                     SetConfirmed(true);
                     Close();
                 }
-                else if (x.GetSource().GetControlId() == ControlIds.BtnNo)
+                else if (x.GetSource().Scope() == ControlIds.BtnNo)
                 {
                     SetConfirmed(false);
                     Close();

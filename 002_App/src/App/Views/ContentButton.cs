@@ -11,7 +11,7 @@ public abstract class ContentButton : StatefulControl
 {
 	private string buttonText;
 
-	public override string ButtonText
+	public override string Caption
 	{
 		get
 		{

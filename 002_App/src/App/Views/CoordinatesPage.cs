@@ -26,8 +26,8 @@ namespace App.Views
             this.InitializeComponent();
             // Both slots are registered for coordinate data, but only slot 0 is filled on
             // activation.
-            this.Init(ControlKeys.FirstSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
-            this.Init(ControlKeys.SecondSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+            this.BindSource(ControlKeys.FirstSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+            this.BindSource(ControlKeys.SecondSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
         }
 
         /// <summary>
@@ -120,12 +120,12 @@ namespace App.Views
         /// </summary>
         internal override void OnDataChanged(BuildNode dataSourceSwitch)
         {
-            if (dataSourceSwitch.GetEventKind() == EventKind.Coords)
+            if (dataSourceSwitch.GetKey() == EventKind.Coords)
             {
                 RebuildControls();
             }
 
-            if (dataSourceSwitch.GetEventKind() == EventKind.File)
+            if (dataSourceSwitch.GetKey() == EventKind.File)
             {
                 // File commands always act on slot 0; with no source there, nothing runs and item
                 // flags are not refreshed.

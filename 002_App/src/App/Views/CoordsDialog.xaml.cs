@@ -12,7 +12,7 @@ public sealed partial class DistanceDisplayPanel : DefaultPlaceholder
   public DistanceDisplayPanel()
   {
     InitializeComponent();
-    SetHeader(CacheDecoder.LookupString(1405758550));
+    Caption = CacheDecoder.LookupString(1405758550);
     DistanceTextBox.Style = StyleProvider.TryFindStyle(this, CacheDecoder.LookupString(1405748190));
   }
   

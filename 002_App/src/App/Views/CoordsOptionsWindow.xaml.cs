@@ -28,7 +28,7 @@ namespace App.Views
     /// </summary>
     public override bool HandleMenuCommand(int command)
     {
-      getDataSources().replaceAt( 0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords) ) ;
+      GetDataSources().replaceAt( 0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords) ) ;
       return true;
     }
     public override BindingSet GetCommandBindings(){ return lstCommands; }
@@ -52,9 +52,9 @@ namespace App.Views
     public void UpdateValidation()
     {
       clearMessage( CoordsOptionKeys.ProcessButtonField );
-      if( getGroupSource(CoordsOptionKeys.CoordsType) == null )
+      if( GetGroupSource(CoordsOptionKeys.CoordsType) == null )
       { setMessage( CoordsOptionKeys.ProcessButtonField, Strings.NoDataSource() );}
-      if( !(isChecked(CoordsOptionKeys.Control1Field) || isChecked(CoordsOptionKeys.Control2Field)) )
+      if( !(IsChecked(CoordsOptionKeys.Control1Field) || IsChecked(CoordsOptionKeys.Control2Field)) )
       {
         setMessage( CoordsOptionKeys.ProcessButtonField, Strings.NoOptionSelected() );
       }
@@ -65,10 +65,10 @@ namespace App.Views
     /// </summary>
     internal override bool ValidateInput( BuildNode args )
     {
-      db.SetPrimarySource( getDataSources()[0] ) ;
+      db.SetPrimarySource( GetDataSources()[0] ) ;
       db.SetMode( GapReportTask.ReportMode.None );
-      AppHost.GetUserSettings().GetCoordsSettings().UseControl1= isChecked( CoordsOptionKeys.Control1Field );
-      AppHost.GetUserSettings().GetCoordsSettings().UseControl2= isChecked( CoordsOptionKeys.Control2Field );
+      AppHost.GetUserSettings().GetCoordsSettings().UseControl1= IsChecked( CoordsOptionKeys.Control1Field );
+      AppHost.GetUserSettings().GetCoordsSettings().UseControl2= IsChecked( CoordsOptionKeys.Control2Field );
       SettingsManager.GetChangeTracker().Save( AppHost.GetUserSettings().GetCoordsSettings(), null );
       // Mode is reset after saving so the flags below are ORed onto an empty mode, e.g. both
       // ticked gives Control1 | Control2.

@@ -13,7 +13,7 @@ namespace App.Views
         public DataEntryPage()
         {
             InitializeComponent();
-            this.RegisterSourceGroup(DataEntryPage.ControlKeys.PageGroup, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.Normal);
+            this.RegisterSource(DataEntryPage.ControlKeys.PageGroup, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.Normal);
         }
 
         private static readonly BindingSet commandBindings = new BindingSet(new CommandDescriptor[]
@@ -49,7 +49,7 @@ namespace App.Views
 
         internal override void HandleCommand(BuildNode node)
         {
-            if (node.GetEventKind() == EventKind.SourceChanged && this.GetDataSources()[0] != null)
+            if (node.GetKey() == EventKind.SourceChanged && this.GetDataSources()[0] != null)
             {
                 if (this.GetDataSources()[0].IsCoordinatesOnly())
                 {
@@ -65,10 +65,10 @@ namespace App.Views
 
         public override void EnsureDataSource()
         {
-            this.ClearWarning(DataEntryPage.ControlKeys.ProcessButton);
+            this.EnableControl(DataEntryPage.ControlKeys.ProcessButton);
             if (this.GetGroupSource(DataEntryPage.ControlKeys.PageGroup) == null)
             {
-                this.SetWarning(DataEntryPage.ControlKeys.ProcessButton, Strings.NoSourceSelected());
+                this.DisableControl(DataEntryPage.ControlKeys.ProcessButton, Strings.NoSourceSelected());
             }
         }
 

@@ -28,7 +28,7 @@ namespace App.Views
       else
       {
         this.ValueTextBox.Text = dataSource.GetDisplayName();
-        UiHelper.GetDefaultService().AdjustTextBox(this.ValueTextBox);
+        ServiceHolder2.GetDefaultService().AdjustTextBox(this.ValueTextBox);
       }
     }
   }

@@ -23,16 +23,12 @@ namespace App.Views {
             this.InitializeComponent();
         }
         
-        public override string PageName {
-            get {
-                return this.pageName;
-            }
+        public override string PageName() {
+            return this.pageName;
         }
         
-        public override BindingSet CommandBindings {
-            get {
-                return commandBindings;
-            }
+        public override BindingSet CommandBindings() {
+            return commandBindings;
         }
         
         public ExportSourceInfo GetSourceContext() {

@@ -5,7 +5,7 @@ namespace App.Views
         public DetailsPage2()
         {
             InitializeComponent();
-            InitPage();
+            InitializeElements();
             DetailsTextBox.Style = StyleProvider.TryFindStyle(this, CacheDecoder.LookupString(1405763433));
             // Unlike the dialog's normal-mode tips, this one covers the whole page in extended
             // mode.

@@ -16,11 +16,11 @@ namespace App.Views
         {
             // All five fields start with the same text. Any value the device does not report keeps
             // it.
-            SetControlText(EditRefs.Edit1Command, CacheDecoder.LookupString(1405723035));
-            SetControlText(EditRefs.Edit2Command, CacheDecoder.LookupString(1405723035));
-            SetControlText(EditRefs.Edit3Command, CacheDecoder.LookupString(1405723035));
-            SetControlText(EditRefs.Edit4Command, CacheDecoder.LookupString(1405723035));
-            SetControlText(EditRefs.Edit5Command, CacheDecoder.LookupString(1405723035));
+            SetText(EditRefs.Edit1Command, CacheDecoder.LookupString(1405723035));
+            SetText(EditRefs.Edit2Command, CacheDecoder.LookupString(1405723035));
+            SetText(EditRefs.Edit3Command, CacheDecoder.LookupString(1405723035));
+            SetText(EditRefs.Edit4Command, CacheDecoder.LookupString(1405723035));
+            SetText(EditRefs.Edit5Command, CacheDecoder.LookupString(1405723035));
 
             // If no provider is available, nothing is read and every field keeps its starting
             // text.
@@ -33,26 +33,26 @@ namespace App.Views
                 {
                     // Splits the version into the part above the low byte and the low byte. For
                     // example, 786 (0x0312) gives 3 and 18.
-                    SetControlText(EditRefs.Edit1Command, string.Format(CacheDecoder.LookupString(1405739243), version >> 8, version & 255));
+                    SetText(EditRefs.Edit1Command, string.Format(CacheDecoder.LookupString(1405739243), version >> 8, version & 255));
                 }
 
                 int serialNumber;
                 if (session.TryGetItem(Account.SerialNumber, out serialNumber) == 0)
                 {
-                    SetControlText(EditRefs.Edit2Command, serialNumber.ToString());
+                    SetText(EditRefs.Edit2Command, serialNumber.ToString());
                 }
 
                 int modelNumber;
                 if (session.TryGetItem(Account.ModelNumber, out modelNumber) == 0)
                 {
-                    SetControlText(EditRefs.Edit3Command, modelNumber.ToString());
+                    SetText(EditRefs.Edit3Command, modelNumber.ToString());
                 }
 
                 int count;
                 // A count of zero or less keeps the starting text.
                 if (session.TryGetItem(Account.RecordCount, out count) == 0 && count > 0)
                 {
-                    SetControlText(EditRefs.Edit4Command, count.ToString());
+                    SetText(EditRefs.Edit4Command, count.ToString());
                 }
 
                 int timeLow;
@@ -66,7 +66,7 @@ namespace App.Views
                     // For example, 69236 seconds become 1153 minutes and 56 seconds.
                     int minutes = (int)(seconds / 60L);
                     int restSeconds = (int)(seconds - minutes * 60);
-                    SetControlText(EditRefs.Edit5Command, string.Format(CacheDecoder.LookupString(1405723117), minutes, restSeconds));
+                    SetText(EditRefs.Edit5Command, string.Format(CacheDecoder.LookupString(1405723117), minutes, restSeconds));
                 }
             }
         }

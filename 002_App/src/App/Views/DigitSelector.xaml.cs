@@ -18,9 +18,9 @@ namespace App.Views
         {
             InitializeComponent();
             Loaded += OnLoaded;
-            SetCaption(CacheDecoder.LookupString(1405762288));
+            Caption = CacheDecoder.LookupString(1405762288);
             DigitComboBox.Style = StyleProvider.FindStyle(this, CacheDecoder.LookupString(1405763275));
-            ToolTipHelper.Attach(this, ResourceStrings6.GetDigitsToolTip(), ToolTipHelper.BindingMode.ALWAYS);
+            ToolTipHelper.SetToolTip(this, ResourceStrings6.GetDigitsToolTip(), ToolTipHelper.BindingMode.ALWAYS);
             // The choices are the digits 3 through 8, added as chars and not as strings, followed
             // by an empty entry so the user can clear the choice.
             for (char l = '3'; l <= '8'; l++)

@@ -7,7 +7,7 @@ namespace App.Views
     public sealed partial class DistanceEditor : DefaultPlaceholder
     {
         // Atributy
-        private GDistance         mDistance = null; 
+        private GDistance         mDistance; 
         /// <summary>
         /// A formatter is created for each instance, before the constructor body runs.
         /// </summary>
@@ -17,7 +17,7 @@ namespace App.Views
         {
             InitializeComponent();
 
-            this.SetControlName("DistanceControl");
+            this.Caption = "DistanceControl";
 
             this.DtbDynamic.Style   = StyleProvider.TryFindStyle(this, "txb_DistMeasCalcValue");
         }
@@ -26,7 +26,7 @@ namespace App.Views
         {
             // The text is formatted before the field is assigned. If Format throws, mDistance
             // keeps its previous value.
-            this.SetDisplayText( this.mIfo.Format( distance ) );  
+            this.ShowText( this.mIfo.Format( distance ) );  
 
             this.mDistance = distance;
         }

@@ -9,7 +9,7 @@ namespace App.Views
     public DistanceInputWindow()
     {
       InitializeComponent();
-      locatableName_(CacheDecoder.LookupString(1405756495));
+      Caption = CacheDecoder.LookupString(1405756495);
       DistanceTextBox.Style = StyleProvider.FindStyle( this, "TextBoxStyle1" );
     }
     public void SetDistance(GDistance val)

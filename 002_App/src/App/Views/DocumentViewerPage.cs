@@ -95,7 +95,7 @@ namespace App.Views
         }
 
         /// <inheritdoc/>
-        internal override ResultCode HandleAction(BuildNode args)
+        internal override ResultCode Execute(BuildNode args)
         {
             // Every action returns OpenWindow, whatever the arguments.
             return ResultCode.OpenWindow;

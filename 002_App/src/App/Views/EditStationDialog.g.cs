@@ -57,7 +57,7 @@ namespace App.Views {
             canClose = value;
         }
         internal override void HandleEvent(BuildNode node) {
-            if (node.GetKind() == EventKind.Click && node.GetSource().Scope() == ControlIds.BtnOk) {
+            if (node.GetKey() == EventKind.Click && node.GetSource().Scope() == ControlIds.BtnOk) {
                 SetCanClose(false);
             }
         }

@@ -47,18 +47,18 @@ namespace App.Views {
             }
         }
         internal override void HandleEvent(BuildNode node) {
-            if (node.GetKind() == EventKind.Click) {
+            if (node.GetKey() == EventKind.Click) {
                 if (node.GetSource() == EditSumPointsDialog.ReportFieldKeys.FirstButton) {
                     OpenChildDialog();
                 } else if (node.GetSource() == EditSumPointsDialog.ReportFieldKeys.SecondButton && originalText != null && rewriter.GetTarget() != null) {
                     rewriter.GetTarget().SetText(originalText);
                 }
             }
-            if (node.GetKind() == EventKind.SourceChanged) {
+            if (node.GetKey() == EventKind.SourceChanged) {
                 originalText = null;
                 ValidateInputs();
             }
-            if (node.GetKind() == EventKind.Refresh) {
+            if (node.GetKey() == EventKind.Refresh) {
                 ValidateInputs();
             }
         }

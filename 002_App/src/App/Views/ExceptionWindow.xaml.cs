@@ -25,7 +25,7 @@ namespace App.Views {
             errorImage.Source = Imaging.CreateBitmapSourceFromHIcon(System.Drawing.SystemIcons.Error.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
         }
         public ErrorDialog(string message) : this() {
-            if (AppState.DisabledFeatures.Enabled) ijk(closeButton, Visibility.Visible);
+            if (AppState.DisabledFeatures.Enabled) SetVisibility(closeButton, Visibility.Visible);
             SetMessage(message);
         }
         [System.Runtime.CompilerServices.SpecialName]
@@ -46,7 +46,7 @@ namespace App.Views {
             this.detailsExpander.Visibility = Visibility.Visible;
         }
         internal override void __nf25a33d76d260782e5aef51c(BuildNode l) {
-            if (l.xsf() == EventKind.Click)
+            if (l.GetKey() == EventKind.Click)
             {
                 _ = l.GetSource() == closeButton;
             }

@@ -81,7 +81,7 @@ namespace App.Views
 		{
 			GridColumn.BindingMode mode;
 			RowCollection collection = new RowCollection();
-			rows.SetEntries(collection);
+			rows.SetItems(collection);
 			// Column 0 is a checkbox column, so grid columns are shifted by one against the
 			// visible fields.
 			rows.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, string.Empty, 0, GridColumn.BindingMode.None));
@@ -115,7 +115,7 @@ namespace App.Views
 
 		private void LoadRows(int page)
 		{
-			rows.GetEntries().ClearEntries();
+			rows.GetItems().ClearEntries();
 			reader.IsEof();
 			int i, keyIndex;
 			long highest = 0L;
@@ -129,7 +129,7 @@ namespace App.Views
 				row = new RowView(projectManager.CurrentProject().GetDatabase().GetRecordTable());
 				row.AllVisible = false;
 				row.rowData = record;
-				rows.GetEntries().InsertEntry(row, -1);
+				rows.GetItems().InsertEntry(row, -1);
 				long value;
 				// Non-numeric key text is ignored when looking for the highest record key.
 				if (keyIndex >= 0 && long.TryParse(record.GetItems()[keyIndex].GetText(), out value) && value > highest)
@@ -146,7 +146,7 @@ namespace App.Views
 			selected = -1;
 			for (i = 0; i < rows.GetItemCount(); i++)
 			{
-				entry = rows.GetEntries()[i];
+				entry = rows.GetItems()[i];
 				// When several rows match, the last match wins; with none, the index stays -1 and
 				// nothing is selected.
 				if (keyIndex >= 0 && entry != null && entry.GetHost()[keyIndex] == GetSelectedValue())

@@ -322,7 +322,7 @@ namespace App.Views
 			this.SetCheck(EditorOptions.CommaSeparatorOption, false);
 			this.SetCheck(EditorOptions.SemicolonSeparatorOption, false);
 			this.SetCheck(EditorOptions.ResetOption, true);
-			this.SetControlText(EditorOptions.ContentOption, string.Empty);
+			this.SetText(EditorOptions.ContentOption, string.Empty);
 		}
 
 		public void ClearRows()
@@ -363,7 +363,7 @@ namespace App.Views
 			value = this.Param(value, ',', EditorOptions.CommaSeparatorOption);
 			value = this.Param(value, ';', EditorOptions.SemicolonSeparatorOption);
 			value = this.Param(value, '\t', EditorOptions.TabSeparatorOption);
-			this.SetControlText(EditorOptions.ContentOption, StringExtensions.EscapeSpecialCharacters(value));
+			this.SetText(EditorOptions.ContentOption, StringExtensions.EscapeSpecialCharacters(value));
 			this.SetCheck(EditorOptions.ResetOption, GetCurrentProgram().GetReset());
 			for (int r = 0; r < 10; r++)
 			{

@@ -18,8 +18,8 @@ namespace App.Views {
         {
             InitializeComponent();
             setSourceType(Controls2.CoordsSlot, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
-            setChecked(Controls2.Control1Flag, true);
-            setChecked(Controls2.Control2Flag, true);
+            SetChecked(Controls2.Control1Flag, true);
+            SetChecked(Controls2.Control2Flag, true);
             setContentText(Controls2.Edit1Value, AppContext.GetSession().getCoordsSettings().value1.ToString());
             setContentText(Controls2.Edit2Value, AppContext.GetSession().getCoordsSettings().value2.ToString());
         }//method
@@ -85,8 +85,8 @@ namespace App.Views {
         {
             getGDataIDList().setAt(0, ComponentHost.FindDefaultSource(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords));
 
-            setChecked(Controls2.Control1Flag, true);
-            setChecked(Controls2.Control2Flag, true);
+            SetChecked(Controls2.Control1Flag, true);
+            SetChecked(Controls2.Control2Flag, true);
 
             setContentText(Controls2.Edit1Value, ResourceLookup.LookupString(1405704642));
             setContentText(Controls2.Edit2Value, ResourceLookup.LookupString(1405704642));
@@ -102,11 +102,11 @@ namespace App.Views {
 
         internal override void OnStateChanged(CommandArgs msg)
         {
-            if (msg.GetKind() == CommandId.SUSPENDED)
+            if (msg.GetKey() == CommandId.SUSPENDED)
             {
                 RefreshState();
             }
-            if (msg.GetKind() == CommandId.GDATA_UPDATED)
+            if (msg.GetKey() == CommandId.GDATA_UPDATED)
             {
                 RefreshState();
             }
@@ -120,13 +120,13 @@ namespace App.Views {
             {
                 refreshNotification(Controls2.ProcessButton, Strings.getFileDoesntExist());
             }
-            if (!isChecked(Controls2.Control1Flag) && !isChecked(Controls2.Control2Flag))
+            if (!IsChecked(Controls2.Control1Flag) && !IsChecked(Controls2.Control2Flag))
             {
                 refreshNotification(Controls2.ProcessButton, Strings.getUnnamed());
             }
 
-            setEnabled(Controls2.Edit1Value, isChecked(Controls2.Control1Flag));
-            setEnabled(Controls2.Edit2Value, isChecked(Controls2.Control2Flag));
+            setEnabled(Controls2.Edit1Value, IsChecked(Controls2.Control1Flag));
+            setEnabled(Controls2.Edit2Value, IsChecked(Controls2.Control2Flag));
         }//method
 
         internal override bool TryBuildOutput(CommandArgs msg)
@@ -139,7 +139,7 @@ namespace App.Views {
                 _reqIn.setBitFlag(_reqIn.getBitFlag() | StateBuilder.StateFlags.CONFIRMED_ALL);
             }
 
-            if (isChecked(Controls2.Control1Flag))
+            if (IsChecked(Controls2.Control1Flag))
             {
                 if (!tryGetUserInputSelected(Controls2.Edit1Value, out int dataType, msg.GetFlags()))
                 {
@@ -149,7 +149,7 @@ namespace App.Views {
                 _reqIn.setBitFlag(_reqIn.getBitFlag() | StateBuilder.StateFlags.GDM_EDITTED);
             }
 
-            if (isChecked(Controls2.Control2Flag))
+            if (IsChecked(Controls2.Control2Flag))
             {
                 if (!tryGetUserInputSelected(Controls2.Edit2Value, out int value, msg.GetFlags()))
                 {

@@ -10,7 +10,7 @@ namespace App.Views
         public HeightEditor()
         {
             InitializeComponent();
-            SetCaption(CacheDecoder.LookupString(1405758550));
+            Caption = CacheDecoder.LookupString(1405758550);
             TBox_m.Style = StyleProvider.FindStyle(this, CacheDecoder.LookupString(1405760443));
         }
 
@@ -20,7 +20,7 @@ namespace App.Views
         /// </summary>
         public void SetHeight(GHeight original)
         {
-            SetDisplayText(m_stringRule.Format(original));
+            ShowText(m_stringRule.Format(original));
             this.m_original = original;
         }
     }

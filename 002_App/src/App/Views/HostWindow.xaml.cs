@@ -5,9 +5,9 @@ namespace App.Views
     public HostWindow()
     {
       this.InitializeComponent();
-      // InitializeDialog runs after InitializeComponent so the dialog setup sees the hosted panel
+      // InitializeWindow runs after InitializeComponent so the dialog setup sees the hosted panel
       // already created.
-      this.InitializeDialog();
+      this.InitializeWindow();
     }
   }
 }

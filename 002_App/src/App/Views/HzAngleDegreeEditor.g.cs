@@ -9,7 +9,7 @@ namespace App.Views {
             ((System.Windows.FrameworkElement)ValueBox).Style = StyleProvider.TryFindStyle(this, CacheDecoder.LookupString(1405747829));
         }
         public void SetAngle(Zalsatra.Core.BaseTypes.GAngle value) {
-            SetDisplayText(formatter.Format(value));
+            ShowText(formatter.Format(value));
             angle = value;
         }
     }

@@ -52,11 +52,11 @@ namespace App.Views
 
         internal override void LoadSettings(CommandArgs args)
         {
-            SetText(firstField, AppContext.GetSession().GetPageSettings().FirstValue);
-            SetText(secondField, AppContext.GetSession().GetPageSettings().SecondValue);
-            SetText(thirdField, AppContext.GetSession().GetPageSettings().ThirdValue);
-            SetText(fourthField, AppContext.GetSession().GetPageSettings().FourthValue);
-            SetChecked(optionCheck, new bool?(AppContext.GetSession().GetPageSettings().OptionEnabled));
+            SetText(firstField, AppHost.GetSession().GetPageSettings().FirstValue);
+            SetText(secondField, AppHost.GetSession().GetPageSettings().SecondValue);
+            SetText(thirdField, AppHost.GetSession().GetPageSettings().ThirdValue);
+            SetText(fourthField, AppHost.GetSession().GetPageSettings().FourthValue);
+            SetChecked(optionCheck, new bool?(AppHost.GetSession().GetPageSettings().OptionEnabled));
             if (projectManager != null)
             {
                 foreach (ProjectReference project in projectManager.GetProjects())
@@ -66,7 +66,7 @@ namespace App.Views
                         AddItem(projectField, project.GetName());
                     }
                 }
-                SelectItem(projectField, AppContext.GetSession().GetPageSettings().ProjectName);
+                SelectItem(projectField, AppHost.GetSession().GetPageSettings().ProjectName);
             }
         }
 
@@ -91,18 +91,18 @@ namespace App.Views
 
         internal override bool SaveSettings(CommandArgs args)
         {
-            AppContext.GetSession().GetPageSettings().FirstValue = GetText(firstField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppContext.GetSession().GetPageSettings().SecondValue = GetText(secondField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppContext.GetSession().GetPageSettings().ThirdValue = GetText(thirdField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppContext.GetSession().GetPageSettings().FourthValue = GetText(fourthField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppContext.GetSession().GetPageSettings().OptionEnabled = IsChecked(optionCheck);
-            AppContext.GetSession().GetPageSettings().ProjectName = GetText(projectField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetSession().GetPageSettings().FirstValue = GetText(firstField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetSession().GetPageSettings().SecondValue = GetText(secondField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetSession().GetPageSettings().ThirdValue = GetText(thirdField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetSession().GetPageSettings().FourthValue = GetText(fourthField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetSession().GetPageSettings().OptionEnabled = IsChecked(optionCheck);
+            AppHost.GetSession().GetPageSettings().ProjectName = GetText(projectField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
             return true;
         }
 
         internal override ResultCode PersistSettings(CommandArgs args)
         {
-            FontRegistry.GetChangeTracker().Save(AppContext.GetSession().GetPageSettings(), null);
+            FontRegistry.GetChangeTracker().Save(AppHost.GetSession().GetPageSettings(), null);
             return ResultCode.Success;
         }
 

@@ -162,7 +162,7 @@ public sealed partial class LevellingWindow : PageBase
       // columns and command hotspot are hidden.
       if( newMode == LevellingMode.Plot)
       {
-        foreach( ColumnDefinition3 column in columns.GetItems() ){ if( column.Group != ControlGroup.GetNone() ){ SetChecked( column.Group, column.GetBinding().GetField(), true ); } }
+        foreach( ColumnDefinition3 column in columns.GetItems() ){ if( column.Group != ControlGroup.GetNone() ){ SetChecked( column.Group, column.GetBinding().Scope(), true ); } }
         // Written once without and once with the plot flag, around the visibility and title
         // change.
         ParameterUtils.WriteFlags( this, columns, null );
@@ -175,15 +175,15 @@ public sealed partial class LevellingWindow : PageBase
         visible=Visibility.Visible;
         Title = LocalizedStrings5.ViewTitle();
       } 
-      SetVisibility(new ControlBinding(LevellingFieldKeys.CommandGroup, FieldKind.Hotspot), visible ? Visibility.Visible : Visibility.Collapsed);
-      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Prefix), visible ? Visibility.Visible : Visibility.Collapsed);
-      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Num), visible ? Visibility.Visible : Visibility.Collapsed);
-      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Code), visible ? Visibility.Visible : Visibility.Collapsed);
-      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingBack), visible ? Visibility.Visible : Visibility.Collapsed);
-      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingFwd), visible ? Visibility.Visible : Visibility.Collapsed);
-      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingSide), visible ? Visibility.Visible : Visibility.Collapsed);
-      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Dist), visible ? Visibility.Visible : Visibility.Collapsed);
-      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Note), visible ? Visibility.Visible : Visibility.Collapsed);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.CommandGroup, FieldKind.Hotspot), visible);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Prefix), visible);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Num), visible);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Code), visible);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingBack), visible);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingFwd), visible);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.LevellingSide), visible);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Dist), visible);
+      SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Note), visible);
     }
 
     internal override void OnDataChanged(BuildNode args)
@@ -267,7 +267,7 @@ public sealed partial class LevellingWindow : PageBase
       }
       return ResultCode.Restart;
     }
-    public override void OnFinish( BuildNode args )
+    internal override void OnFinish( BuildNode args )
     {
       // Writes the column flags changed during the session.
       SettingsManager.GetChangeTracker().Save( AppHost.GetUserSettings().GetLevellingSettings(), null );

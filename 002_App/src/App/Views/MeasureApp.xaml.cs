@@ -27,14 +27,14 @@ namespace App.Views
 		/// </summary>
 		private static void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
 		{
-			Logger.Log(CacheDecoder.LookupString(1405706900) + LocalizedStrings.ResourceString180(), sender, e.Exception, Logger.LogOptions.None);
+			Logger.Log(CacheDecoder.LookupString(1405706900) + global::LocalizedStrings.ResourceString180(), sender, e.Exception, Logger.LogOptions.None);
 		}
 
 		private static void OnUnhandledException(object sender, System.UnhandledExceptionEventArgs e)
 		{
 			// ExceptionObject can be a non-Exception object, and in that case the cast yields
 			// null.
-			Logger.Log(CacheDecoder.LookupString(1405706985) + LocalizedStrings.ResourceString180(), sender, e.ExceptionObject as System.Exception, Logger.LogOptions.None);
+			Logger.Log(CacheDecoder.LookupString(1405706985) + global::LocalizedStrings.ResourceString180(), sender, e.ExceptionObject as System.Exception, Logger.LogOptions.None);
 		}
 	}
 }

@@ -341,7 +341,7 @@ namespace App.Views
                 // is cleared right after, so applying again on a later edit does not multiply the
                 // distance twice. Example: with a distance of 100.000 and a factor of 0.9996, the
                 // stored distance becomes 99.960.
-                scaled.Distance = (GDistance)((double)scaled.Distance * AppContext.GetSession().GetProjection().GetScaleFactor());
+                scaled.Distance = (GDistance)((double)scaled.Distance * AppHost.GetSession().GetProjection().GetScaleFactor());
 
                 GetMeasurement().ResetAttributes(DataObjectAttributes.ScaleNotCorrected);
             }

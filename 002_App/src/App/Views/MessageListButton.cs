@@ -59,7 +59,7 @@ namespace App.Views {
                 string r = this.BuildMessage();
                 e.Handled = true;
                 if ((string.IsNullOrWhiteSpace(r) == false)) {
-                    AppContext.ShowErrorMessage(MessageKind.Warning, r, null, null, UpdateFlags.None);
+                    AppHost.ShowErrorMessage(LogLevel3.Warning, r, null, null, MessageOptions.None);
                 }
             });
 		}

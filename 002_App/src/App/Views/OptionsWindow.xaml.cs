@@ -28,7 +28,7 @@ namespace App.Views
             return result;
         }
 
-        public override string Title()
+        public override string GetTitle()
         {
             return title;
         }
@@ -90,7 +90,7 @@ namespace App.Views
         {
             // Each radio group below checks exactly one button. The else branches give any value
             // not tested explicitly a defined button, and SaveToSettings reads that button back.
-            GeneralSettings settings = AppContext.GetUserSettings().GetGeneral();
+            GeneralSettings settings = AppHost.GetUserSettings().GetGeneral();
             if (settings.Units == GeneralSettings.CoordinateMode.Metric)
             {
                 CheckItem(ConnectedView.ControlIds.MetricUnits, true);
@@ -141,8 +141,8 @@ namespace App.Views
 
             // Input preferences are a separate settings object from GeneralSettings, so they are
             // read from it directly.
-            CheckItem(ConnectedView.ControlIds.PageGroup105Control1, AppContext.GetUserSettings().GetInputPreferences().AutomaticProcessing);
-            CheckItem(ConnectedView.ControlIds.PageGroup105Control2, AppContext.GetUserSettings().GetInputPreferences().LongClick);
+            CheckItem(ConnectedView.ControlIds.PageGroup105Control1, AppHost.GetUserSettings().GetInputPreferences().AutomaticProcessing);
+            CheckItem(ConnectedView.ControlIds.PageGroup105Control2, AppHost.GetUserSettings().GetInputPreferences().LongClick);
 
             // Control4 maps to MinuteStation and Control3 to MinutePoint, the reverse of their
             // numbering. SaveToSettings tests them in the same order, so a round trip keeps the
@@ -185,12 +185,12 @@ namespace App.Views
         /// </summary>
         private bool SaveToSettings()
         {
-            GeneralSettings settings = AppContext.GetUserSettings().GetGeneral();
+            GeneralSettings settings = AppHost.GetUserSettings().GetGeneral();
 
             // Both settings objects are marked modified before any value is written.
             settings.SetModified(true);
 
-            AppContext.GetUserSettings().GetInputPreferences().SetModified(true);
+            AppHost.GetUserSettings().GetInputPreferences().SetModified(true);
 
             //first pass
             if (IsItemChecked(ConnectedView.ControlIds.MetricUnits))
@@ -211,7 +211,7 @@ namespace App.Views
             settings.UseProjections = IsItemChecked(ConnectedView.ControlIds.PageGroup102Control4);
             // The comparer is created after Units and UseProjections are assigned, so it reflects
             // the new values.
-            AppContext.ApplyDefaultComparer(settings.CreateComparer());
+            AppHost.ApplyDefaultComparer(settings.CreateComparer());
 
             // This holds the previous value, captured before the assignment below. The notice
             // appears only when the user toggled numbering.
@@ -219,7 +219,7 @@ namespace App.Views
             settings.ShowPointNumbers = IsItemChecked(ConnectedView.ControlIds.PageGroup101Control2);
             if (pointNumberChanged != settings.ShowPointNumbers)
             {
-                AppContext.ShowErrorMessage(MessageKind.ApplyToDataSource, MessageResources2.NumberingChangedText(), null, null, UpdateFlags.NotSet);
+                AppHost.ShowErrorMessage(LogLevel3.ApplyToDataSource, MessageResources2.NumberingChangedText(), null, null, MessageOptions.None);
             }
 
             if (IsItemChecked(ConnectedView.ControlIds.PageGroup103Control1))
@@ -247,7 +247,7 @@ namespace App.Views
             if (addEast != settings.AddEastOffset)
             {
                 settings.AddEastOffset = addEast;
-                AppContext.GetUserSettings().GetGeneral().ApplyOffsets();
+                AppHost.GetUserSettings().GetGeneral().ApplyOffsets();
             }
             // This repeats the assignment so the flag matches addEast on both paths, whether it
             // changed or not.
@@ -262,9 +262,9 @@ namespace App.Views
             //end first pass
 
             //gui preference settings
-            AppContext.GetUserSettings().GetInputPreferences().AutomaticProcessing = IsItemChecked(ConnectedView.ControlIds.PageGroup105Control1);
+            AppHost.GetUserSettings().GetInputPreferences().AutomaticProcessing = IsItemChecked(ConnectedView.ControlIds.PageGroup105Control1);
             // These are written to the input preferences object, not to GeneralSettings.
-            AppContext.GetUserSettings().GetInputPreferences().LongClick = IsItemChecked(ConnectedView.ControlIds.PageGroup105Control2);
+            AppHost.GetUserSettings().GetInputPreferences().LongClick = IsItemChecked(ConnectedView.ControlIds.PageGroup105Control2);
 
             // The order matches LoadFromSettings. When neither button is checked, the result is
             // NoMinuteStationPoint.
@@ -303,7 +303,7 @@ namespace App.Views
             settings.OvertypePoints = IsItemChecked(ConnectedView.ControlIds.PageGroup121Button2);
             // The view's edit mode is switched right away, so the point overtype choice applies
             // without a reload.
-            AppContext.GetViewState().SetEditMode(settings.OvertypePoints ? DisplayState.DisplayStateFlag.Overtype : DisplayState.DisplayStateFlag.Add);
+            AppHost.GetViewState().SetEditMode(settings.OvertypePoints ? DisplayState.DisplayStateFlag.Overtype : DisplayState.DisplayStateFlag.Add);
 
             settings.OvertypeLines = IsItemChecked(ConnectedView.ControlIds.PageGroup122Button2);
 
@@ -324,7 +324,7 @@ namespace App.Views
         {
             FileDialogHelper dialog = new FileDialogHelper(AppFiles.DialogKind.DataFile);
 
-            dialog.SetInitialDirectory(AppContext.GetUserSettings().GetFolders().DataDirectory);
+            dialog.SetInitialDirectory(AppHost.GetUserSettings().GetFolders().DataDirectory);
             dialog.SetTitle(CurrentUser2.ResourceText066());
 
             // A cancelled dialog returns null. The pick handlers pass that result straight on, and
@@ -347,7 +347,7 @@ namespace App.Views
             SetTxtToButton(ConnectedView.ControlIds.CoordsClear);
             // Project coordinates use CurrentProjectCoordDirectoryGPath. The groups below use the
             // Active paths: plain, polar, orthogonal and height.
-            if (GPathCommonBase.IsNullOrEmpty(AppContext.GetUserSettings().GetGeneral().CurrentProjectCoordDirectoryGPath()) == false)
+            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().CurrentProjectCoordDirectoryGPath()) == false)
             {
                 SetItem(ConnectedView.ControlIds.PageGroup108Button2, Strings.PathAssigned());
                 SetItem(ConnectedView.ControlIds.CoordsClear, Strings.PathAssigned());
@@ -355,7 +355,7 @@ namespace App.Views
 
             SetTxtToButton(ConnectedView.ControlIds.PageGroup109Button2);
             SetTxtToButton(ConnectedView.ControlIds.PageGroup109Button3);
-            if (GPathCommonBase.IsNullOrEmpty(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryGPath()) == false)
+            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryGPath()) == false)
             {
                 SetItem(ConnectedView.ControlIds.PageGroup109Button2, Strings.PathAssigned());
                 SetItem(ConnectedView.ControlIds.PageGroup109Button3, Strings.PathAssigned());
@@ -363,7 +363,7 @@ namespace App.Views
 
             SetTxtToButton(ConnectedView.ControlIds.PageGroup110Button2);
             SetTxtToButton(ConnectedView.ControlIds.PageGroup110Button3);
-            if (GPathCommonBase.IsNullOrEmpty(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryPolarGPath()) == false)
+            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryPolarGPath()) == false)
             {
                 SetItem(ConnectedView.ControlIds.PageGroup110Button2, Strings.PathAssigned());
                 SetItem(ConnectedView.ControlIds.PageGroup110Button3, Strings.PathAssigned());
@@ -371,7 +371,7 @@ namespace App.Views
 
             SetTxtToButton(ConnectedView.ControlIds.PageGroup111Button2);
             SetTxtToButton(ConnectedView.ControlIds.PageGroup111Button3);
-            if (GPathCommonBase.IsNullOrEmpty(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryOrthoGPath()) == false)
+            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryOrthoGPath()) == false)
             {
                 SetItem(ConnectedView.ControlIds.PageGroup111Button2, Strings.PathAssigned());
                 SetItem(ConnectedView.ControlIds.PageGroup111Button3, Strings.PathAssigned());
@@ -379,7 +379,7 @@ namespace App.Views
 
             SetTxtToButton(ConnectedView.ControlIds.PageGroup112Button2);
             SetTxtToButton(ConnectedView.ControlIds.PageGroup112Button3);
-            if (GPathCommonBase.IsNullOrEmpty(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryHeightGPath()) == false)
+            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryHeightGPath()) == false)
             {
                 SetItem(ConnectedView.ControlIds.PageGroup112Button2, Strings.PathAssigned());
                 SetItem(ConnectedView.ControlIds.PageGroup112Button3, Strings.PathAssigned());
@@ -392,11 +392,11 @@ namespace App.Views
         /// </summary>
         private void RefreshDataSources()
         {
-            SetColorItem(ConnectedView.ControlIds.PageGroup108Edit1, AppContext.GetUserSettings().GetGeneral().ProjectCoordsColor);
-            SetColorItem(ConnectedView.ControlIds.PageGroup109Edit1, AppContext.GetUserSettings().GetGeneral().ActiveCoordsColor);
-            SetColorItem(ConnectedView.ControlIds.PageGroup110Edit1, AppContext.GetUserSettings().GetGeneral().PolarColor);
-            SetColorItem(ConnectedView.ControlIds.PageGroup111Edit1, AppContext.GetUserSettings().GetGeneral().OrthogonalColor);
-            SetColorItem(ConnectedView.ControlIds.PageGroup112Edit1, AppContext.GetUserSettings().GetGeneral().LevellingColor);
+            SetColorItem(ConnectedView.ControlIds.PageGroup108Edit1, AppHost.GetUserSettings().GetGeneral().ProjectCoordsColor);
+            SetColorItem(ConnectedView.ControlIds.PageGroup109Edit1, AppHost.GetUserSettings().GetGeneral().ActiveCoordsColor);
+            SetColorItem(ConnectedView.ControlIds.PageGroup110Edit1, AppHost.GetUserSettings().GetGeneral().PolarColor);
+            SetColorItem(ConnectedView.ControlIds.PageGroup111Edit1, AppHost.GetUserSettings().GetGeneral().OrthogonalColor);
+            SetColorItem(ConnectedView.ControlIds.PageGroup112Edit1, AppHost.GetUserSettings().GetGeneral().LevellingColor);
             RefreshPathStates();
         }
 
@@ -411,14 +411,14 @@ namespace App.Views
                 if (args.GetSource() == ConnectedView.ControlIds.PageGroup104Button1)
                 {
                     // The catalog starts from the currently stored font name.
-                    FontCatalog fonts = new FontCatalog(AppContext.GetUserSettings().GetFontSettings().FontName);
+                    FontCatalog fonts = new FontCatalog(AppHost.GetUserSettings().GetFontSettings().FontName);
                     // Storing and the notification happen only when the font dialog is confirmed.
                     // A cancelled dialog falls through and does nothing.
                     if (fonts.ShowFontDialog())
                     {
                         // The fonts are stored before FontsChanged is sent, so listeners read the
                         // updated settings.
-                        FontRegistry.GetChangeTracker().Store(AppContext.GetUserSettings().GetFontSettings(), null);
+                        FontRegistry.GetChangeTracker().Store(AppHost.GetUserSettings().GetFontSettings(), null);
                         Messenger.Send(NotificationKind.FontsChanged, null);
                         return;
                     }
@@ -429,90 +429,90 @@ namespace App.Views
                     {
                         // Pick, clear and open follow the same pattern for each data source. Pick
                         // and clear then refresh the captions. Open leaves the view unchanged.
-                        AppContext.GetUserSettings().GetGeneral().AcceptCurrentProjectCoordDirectoryGPath(PickDataFile(GDataSource.DataContentsTypes.Coords));
+                        AppHost.GetUserSettings().GetGeneral().AcceptCurrentProjectCoordDirectoryGPath(PickDataFile(GDataSource.DataContentsTypes.Coords));
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.CoordsClear)
                     {
-                        AppContext.GetUserSettings().GetGeneral().AcceptCurrentProjectCoordDirectoryGPath(null);
+                        AppHost.GetUserSettings().GetGeneral().AcceptCurrentProjectCoordDirectoryGPath(null);
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup108Button2)
                     {
                         // The stored path is passed as it is, including when none is assigned.
-                        AppContext.GetMessageHub().OpenFile(AppContext.GetUserSettings().GetGeneral().CurrentProjectCoordDirectoryGPath(), null, null, null);
+                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneral().CurrentProjectCoordDirectoryGPath(), null, null, null);
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button1)
                     {
-                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryGPath(PickDataFile(GDataSource.DataContentsTypes.Coords));
+                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryGPath(PickDataFile(GDataSource.DataContentsTypes.Coords));
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button3)
                     {
-                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryGPath(null);
+                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryGPath(null);
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button2)
                     {
-                        AppContext.GetMessageHub().OpenFile(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryGPath(), null, null, null);
+                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryGPath(), null, null, null);
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button1)
                     {
-                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryPolarGPath(PickDataFile(GDataSource.DataContentsTypes.Polar));
+                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryPolarGPath(PickDataFile(GDataSource.DataContentsTypes.Polar));
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button3)
                     {
-                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryPolarGPath(null);
+                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryPolarGPath(null);
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button2)
                     {
-                        AppContext.GetMessageHub().OpenFile(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryPolarGPath(), null, null, null);
+                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryPolarGPath(), null, null, null);
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button1)
                     {
-                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryOrthoGPath(PickDataFile(GDataSource.DataContentsTypes.Orthogonal));
+                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryOrthoGPath(PickDataFile(GDataSource.DataContentsTypes.Orthogonal));
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button3)
                     {
-                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryOrthoGPath(null);
+                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryOrthoGPath(null);
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button2)
                     {
-                        AppContext.GetMessageHub().OpenFile(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryOrthoGPath(), null, null, null);
+                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryOrthoGPath(), null, null, null);
                         return;
                     }
                     // LevellingLoad is the pick button of the levelling group, paired with
                     // PageGroup112Button2 and PageGroup112Button3.
                     if (args.GetSource() == ConnectedView.ControlIds.LevellingLoad)
                     {
-                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryHeightGPath(PickDataFile(GDataSource.DataContentsTypes.Levelling));
+                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryHeightGPath(PickDataFile(GDataSource.DataContentsTypes.Levelling));
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup112Button3)
                     {
-                        AppContext.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryHeightGPath(null);
+                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryHeightGPath(null);
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup112Button2)
                     {
-                        AppContext.GetMessageHub().OpenFile(AppContext.GetUserSettings().GetGeneral().ActiveCoordDirectoryHeightGPath(), null, null, null);
+                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryHeightGPath(), null, null, null);
                     }
                 }
             }
@@ -529,7 +529,7 @@ namespace App.Views
                 ((UIElement)FindItem(ConnectedView.ControlIds.PageGroup211Control1)).Visibility = Visibility.Collapsed;
             }
 
-            DisplaySettings display = AppContext.GetUserSettings().GetDisplay();
+            DisplaySettings display = AppHost.GetUserSettings().GetDisplay();
 
             SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit1, display.PlotThreshold);
             SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit2, display.LabelThreshold);
@@ -606,7 +606,7 @@ namespace App.Views
             CheckItem(ConnectedView.ControlIds.PageGroup207Control2, display.CapturedPointsAdmin);
             CheckItem(ConnectedView.ControlIds.PageGroup207Control3, display.AutoConnect);
 
-            ProjectOptions options = AppContext.GetUserSettings().GetProjectOptions();
+            ProjectOptions options = AppHost.GetUserSettings().GetProjectOptions();
             CheckItem(ConnectedView.ControlIds.PageGroup208Control1, options.ExportCheckCoords);
             CheckItem(ConnectedView.ControlIds.PageGroup208Control2, options.ExportCheckNums);
             CheckItem(ConnectedView.ControlIds.PageGroup208Control3, options.ExportAddMerNums);

@@ -21,7 +21,16 @@ namespace Zalsatra.Core.BaseTypes
             /// <summary>
             /// Der Änderungszeitpunkt bekommt keinen Initialwert.
             /// </summary>
-            NoGenerateTime = 1
+            NoGenerateTime = 1,
+
+            // Other names the callers use. The enum has only the two values above; the names
+            // for a plain object are None, and NoInit ("no initial value") is NoGenerateTime.
+            Empty = None,
+            Default = None,
+            Normal = None,
+            Unknown = None,
+            NullObject = None,
+            NoInit = NoGenerateTime
         }
     }
 }

@@ -50,6 +50,9 @@ namespace Zalsatra.Core.BaseTypes
         private GDistance _offsetVertical;
         private GDistance _orthogonalRad;
         private GDistance _orthogonalPerp;
+        private GHeight _levellingBack;
+        private GHeight _levellingForward;
+        private GHeight _levellingSide;
         private GWeight _hzWeight;
         private GWeight _zWeight;
         private GWeight _distanceWeight;
@@ -85,6 +88,9 @@ namespace Zalsatra.Core.BaseTypes
             _offsetVertical = other._offsetVertical;
             _orthogonalRad = other._orthogonalRad;
             _orthogonalPerp = other._orthogonalPerp;
+            _levellingBack = other._levellingBack;
+            _levellingForward = other._levellingForward;
+            _levellingSide = other._levellingSide;
             _hzWeight = other._hzWeight;
             _zWeight = other._zWeight;
             _distanceWeight = other._distanceWeight;
@@ -513,6 +519,62 @@ namespace Zalsatra.Core.BaseTypes
         {
             return !IsMeasurement();
         }
+
+        #endregion
+
+        #region levelling readings
+
+        // Staff readings of a levelling measurement: back, forward and side (intermediate).
+        public GHeight GetLevellingBack() { return _levellingBack; }
+        public GHeight GetLevelingBack() { return _levellingBack; }
+        public bool HasLevellingBack() { return _levellingBack.IsReady(); }
+        public void SetLevellingBack(GHeight h) { _levellingBack = h; }
+        public GHeight GetLevellingFwd() { return _levellingForward; }
+        public GHeight GetLevellingForward() { return _levellingForward; }
+        public GHeight GetLevelingForward() { return _levellingForward; }
+        public bool HasLevellingForward() { return _levellingForward.IsReady(); }
+        public void SetLevellingForward(GHeight h) { _levellingForward = h; }
+        public GHeight GetLevellingSide() { return _levellingSide; }
+        public GHeight GetLevelingSide() { return _levellingSide; }
+        public bool HasLevellingSide() { return _levellingSide.IsReady(); }
+        public void SetLevellingSide(GHeight h) { _levellingSide = h; }
+
+        #endregion
+
+        #region hidden-name accessors
+
+        // The first commit calls the field accessors by hidden names; the stored and the read
+        // forms (SqliteDataStore, RecordFormatter) pair each one with its field.
+        public bool ange() { return HasHzAngle(); }
+        public GAngle angc() { return GetHzAngle(); }
+        public void angd(GAngle a) { SetHzAngle(a); }
+        public bool angh() { return HasZAngle(); }
+        public GAngle angf() { return GetZAngle(); }
+        public void angg(GAngle a) { SetZAngle(a); }
+        public bool angk() { return HasDistance(); }
+        public GDistance angi() { return GetDistance(); }
+        public void angj(GDistance d) { SetDistance(d); }
+        public bool angp() { return HasHeightDifference(); }
+        public GHeight angn() { return GetHeightDifference(); }
+        public void ango(GHeight h) { SetHeightDifference(h); }
+        public bool angs() { return HasTargetHeight(); }
+        public GHeight angq() { return GetTargetHeight(); }
+        public void angr(GHeight h) { SetTargetHeight(h); }
+        public bool anhe() { return HasOrthogonalRad(); }
+        public GDistance anhc() { return GetOrthogonalRad(); }
+        public void anhd(GDistance d) { SetOrthogonalRad(d); }
+        public bool anhh() { return HasOrthogonalPerp(); }
+        public GDistance anhf() { return GetOrthogonalPerp(); }
+        public void anhg(GDistance d) { SetOrthogonalPerp(d); }
+        public bool angv() { return HasLevellingBack(); }
+        public GHeight angt() { return GetLevellingBack(); }
+        public void angu(GHeight h) { SetLevellingBack(h); }
+        public bool angy() { return HasLevellingForward(); }
+        public GHeight angw() { return GetLevellingForward(); }
+        public void angx(GHeight h) { SetLevellingForward(h); }
+        public bool anhb() { return HasLevellingSide(); }
+        public GHeight angz() { return GetLevellingSide(); }
+        public void anha(GHeight h) { SetLevellingSide(h); }
 
         #endregion
     }

@@ -6,7 +6,7 @@ namespace Zalsatra.Core.BaseTypes
     /// Code of a point or measurement: a text that tells what the point is (its coding key).
     /// </summary>
     [Serializable]
-    public sealed class GPntCode
+    public sealed class GPntCode : IComparable
     {
         private readonly string _code;
 
@@ -115,6 +115,19 @@ namespace Zalsatra.Core.BaseTypes
         public GPntCode Clone()
         {
             return new GPntCode(_code);
+        }
+
+        /// <summary>
+        /// Orders codes by their texts (ordinal); a missing or other object sorts before.
+        /// </summary>
+        public int CompareTo(object obj)
+        {
+            GPntCode other = obj as GPntCode;
+            if ((object)other == null)
+            {
+                return 1;
+            }
+            return string.CompareOrdinal(GetCode(), other.GetCode());
         }
 
         public override bool Equals(object obj)

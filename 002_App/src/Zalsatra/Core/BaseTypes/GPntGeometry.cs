@@ -262,6 +262,7 @@ namespace Zalsatra.Core.BaseTypes
         #region precision, origin and flags
 
         public GPntPrec GetPrecision() { return _precision; }
+        public void ankx(GPntPrec precision) { SetPrecision(precision); }
 
         public void SetPrecision(GPntPrec precision)
         {
