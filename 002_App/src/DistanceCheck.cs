@@ -250,7 +250,7 @@ internal sealed class DistanceCheck : DrawingElement
             this.Rows.GetRow(0).CalculatedDistance = new GDistance();
             if (!AppHost.GetUserSettings().snr().apfc)
             {
-                ItemUpdater.acbl(ErrorIds.lfv());
+                ItemUpdater.ReportError(ErrorIds.lfv());
             }
             RuleSet rules = new RuleSet();
             // Every row gets the element-wide custom precision choice copied into it, so per-row
@@ -483,7 +483,7 @@ internal sealed class DistanceCheck : DrawingElement
             this.GetReference().WriteRecords((ActionMode)1);
             if (!AppHost.GetUserSettings().snr().apfc)
             {
-                ItemUpdater.acbl(ErrorIds.lfv());
+                ItemUpdater.ReportError(ErrorIds.lfv());
             }
             foreach (DistanceCheck.DistanceRow row in this.Rows.GetEntries())
             {

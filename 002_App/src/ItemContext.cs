@@ -41,7 +41,7 @@ public sealed class ItemContext
     /// </summary>
     public string GetTitle()
     {
-        return GetInfo().GetFilePath().GetName();
+        return GetInfo().GetFilePath().GetFileName();
     }
 
     public string GetTruncatedTitle()

@@ -135,7 +135,7 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 				// to place them in the plane.
 				if(!record.HasAngle())
 				{
-					ItemUpdater.acbl(ErrorIds.lem(),record.GetId());
+					ItemUpdater.ReportError(ErrorIds.lem(),record.GetId());
 					continue;
 				}
 				GPoint projected=Calibration.TransformPoint(record,CalcOptions.None);

@@ -15,7 +15,7 @@ internal sealed class ReportRow
     /// </summary>
     public ReportRow(PointContext scope, IKeyedItem item, ProjectManager manager, PointRecorder recorder)
     {
-        Identifier = manager.Formatter.FormatNumber(item.GetNumber());
+        Identifier = manager.Formatter.Format(item.GetNumber());
         if (item.IsSpecial())
         {
             Text = CacheDecoder.LookupString(1405696786);

@@ -358,7 +358,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		if (!GPoint.IsPopulatedPoint(this.GetStation()))
 		{
 			string message = string.Format(Messages.Message067(), this.GetReference().tvr().Format((IKeyedItem)this.GetStation().PntId(), ValueFormatter.FormatOptions.Short));
-			ItemUpdater.acbk(this.GetParent()?.GetStatusText(), message, bsy.Error, adl.Single, di.Report);
+			ItemUpdater.AddEntry(this.GetParent()?.GetStatusText(), message, LogLevel3.Error);
 			if (this.IsActive())
 			{
 				this.GetReference().twx(message, ActionMode.Message);
@@ -400,7 +400,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				if (!evaluator.EvaluateTime((ColumnDescriptor)AppHost.GetUserSettings().snm().apcz, (double)distance, out scale))
 				{
 					AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString010(), null, null, MessageOptions.None);
-					ItemUpdater.acbl(ErrorIds.lfd());
+					ItemUpdater.ReportError(ErrorIds.lfd());
 					return false;
 				}
 				observation.SetScale(scale);

@@ -288,7 +288,7 @@ public sealed class ToleranceConstraint : DimensionEntity
 		}
 		ReportContext2 context = new ReportContext2();
 		context.SetMessage(GetFirstCaption() + CacheDecoder.LookupString(1405707080) + GetPrimaryText() + CacheDecoder.LookupString(1405707080) + GetUnitCaption() + CacheDecoder.LookupString(1405709714) + GetSecondCaption() + CacheDecoder.LookupString(1405707080) + GetSecondaryText() + CacheDecoder.LookupString(1405707080) + GetUnitCaption());
-		context.SetKind(MessageKind.ToleranceCheck);
+		context.SetKind(LogLevel3.ToleranceCheck);
 		if (GetStyle() != null)
 		{
 			context.SetTitle(GetStyle().GetStatusText());

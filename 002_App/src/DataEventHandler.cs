@@ -1,1 +1,0 @@
-public delegate void DataEventHandler(object l, DefaultView m);
