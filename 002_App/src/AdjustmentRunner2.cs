@@ -210,7 +210,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     /// Empties all four observation collections, forgets the source path and marks the options
     /// clean. Results and flags are then reset.
     /// </summary>
-    public override void Clear() {
+    public override void ClearInput() {
         GetNetwork().GetObservations().ClearEntries();
         GetNetwork().GetDirections().ClearEntries();
         GetNetwork().GetTargets().ClearEntries();

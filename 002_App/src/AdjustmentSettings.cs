@@ -35,7 +35,7 @@ public sealed class AdjustmentSettings : ConfigurableItem
 
     internal bool isLoaded;
 
-    private double stdErr = (double)GAngle.FromValue(0.001);
+    private double stdErr = (double)GAngle.FromGon(0.001);
 
     private double stdErrHeight = 0.01;
 

@@ -1200,7 +1200,7 @@ public partial class AdjustmentTool : DrawingElement
                 runner.GetProject().GetOptions().SetDistancePpm(AppHost.GetUserSettings().GetAccuracySettings().GetInstrument().GetDistancePpm() / 1000d);
             }
         }
-        runner.GetProject().GetOptions().AngleTolerance = GAngle.FromUserUnits(10d);
+        runner.GetProject().GetOptions().AngleTolerance = GAngle.FromUnit(10d, AppHost.GetUserSettings().GetLineOptions().AngleUnit);
         runner.GetProject().GetOptions().DistanceTolerance = (GDistance)0.5;
         runner.GetProject().GetOptions().HeightTolerance = (GHeight)0.5;
         runner.GetProject().GetContext().ComputePosition = true;

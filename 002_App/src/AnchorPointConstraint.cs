@@ -22,12 +22,12 @@ public class AnchorPointConstraint : PointRecord5
 	/// </summary>
 	internal Zalsatra.Core.BaseTypes.GPntId GetSourceAnchorPoint()
 	{
-		return Point().GetPointId();
+		return Point().PntId();
 	}
 
 	internal void SetSourceAnchorPoint(Zalsatra.Core.BaseTypes.GPntId l)
 	{
-		Point().SetPointId(l);
+		Point().SetPntId(l);
 	}
 
 	public override object ReadValue(ColumnKind l)

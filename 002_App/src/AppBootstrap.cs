@@ -301,11 +301,11 @@ internal sealed partial class AppBootstrap
             // updates.
             GPathName updater = client.GetBackupDirectory().Combine(UpdateClient.Paths.ConfigFile);
             string arguments = CacheDecoder.LookupString(1405706394) + PathUtil.TrimSeparator(AppHost.GetCommands().GetBaseFolder().ToString()) + CacheDecoder.LookupString(1405706470);
-            ProcessLauncher.LaunchFlags flags = ProcessLauncher.LaunchFlags.WaitForExit;
+            LaunchFlags flags = LaunchFlags.WaitForExit;
             // Without write access the updater runs elevated and gets an extra argument.
             if (!CanWriteToInstallFolder())
             {
-                flags |= ProcessLauncher.LaunchFlags.RunElevated;
+                flags |= LaunchFlags.Elevated;
                 arguments += CacheDecoder.LookupString(1405706494);
             }
             // WaitForExit makes the updater's exit code available. Exit code 1 counts as Started;
@@ -348,7 +348,7 @@ internal sealed partial class AppBootstrap
             else if (AppHost.ShowErrorMessage(LogLevel3.Default, MessageResources2.ConfirmRestart(), null, null, MessageOptions.YesNo) == DialogResult.Yes)
             {
                 // Starts the new instance without waiting for it; this instance then shuts down.
-                ProcessLauncher.RunProcess(AppHost.ProfileState.GetActiveProfile().Combine(UpdateClient.Paths.ConfigFile), string.Empty, ProcessLauncher.LaunchFlags.None);
+                ProcessLauncher.RunProcess(AppHost.ProfileState.GetActiveProfile().Combine(UpdateClient.Paths.ConfigFile), string.Empty, LaunchFlags.None);
             }
         }
         else

@@ -349,7 +349,7 @@ public static partial class AppHost
 
     public static void HandleSessionEnd(ModuleInfo l)
     {
-        if (PrinterHelper.CanContinue(l) == false)
+        if (PrinterHelper.TryUnlock(l) == false)
             CloseMainWindow();
     }
 

@@ -86,7 +86,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 		points.Clear();
 		SetSelectionCount(0);
 		GetIndexes().Clear();
-		GetOwner().ResetChanges();
+		GetOwner().Reset();
 	}
 
 	public override DataSourceIndex CreateIndex(TableOrderingInfo ordering)
@@ -196,7 +196,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 	{
 		var point = item as GPoint;
 		if (point != null && AppHost.GetUserSettings().GetCoordinateSettings().AutoConvertPoints)
-			AppHost.GetMeasurementConverter().Convert(point, GetX(), GetY());
+			AppHost.GetMeasurementConverter().ConvertPointAngles(point, GetX(), GetY());
 	}
 
 	public void NotifyPointAdded(GPoint point)
@@ -868,7 +868,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 					return false;
 			}
 
-			SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetContentSettings(), null);
+			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetContentSettings(), null);
 			return true;
 		}
 

@@ -14,7 +14,7 @@ internal static partial class CalcTaskChecks
     /// </summary>
     public static bool IsCheckEnabled()
     {
-        return (AppHost.GetUserSettings().GetCalcCheckSettings().CheckBackEnabled);
+        return (AppHost.GetUserSettings().GetCalculationSettings().CheckBack);
     }
 
     /// <summary>
@@ -460,7 +460,7 @@ internal static partial class CalcTaskChecks
         CalibrationTransform transform;
         transform = (new CalibrationTransform());
         Zalsatra.Core.BaseTypes.GPoint local;
-        local = (new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.OMITSETGUID));
+        local = (new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None));
         local.SetXValue(0d);
         local.SetYValue(0d);
         Zalsatra.Core.BaseTypes.GPoint source = first.GetTypedItem();
@@ -653,19 +653,19 @@ internal static partial class CalcTaskChecks
         }
         for (int index = 0; (index < adjustment.GetObservationCount()); ++index)
         {
-            if ((adjustment.Observations[index].IsTested))
+            if ((adjustment.Observations[index].AllVisible))
             {
-                Zalsatra.Core.BaseTypes.GMeasData measurement = adjustment.Observations[index].GetMeasurement().GetTypedItem();
+                Zalsatra.Core.BaseTypes.GMeasData measurement = adjustment.Observations[index].GetMeasData().GetTypedItem();
                 // The orientation correction is added before the face conversion, so the corrected
                 // face-1 angle is what the point calculation sees.
-                measurement.SetHorizontalAngle(measurement.GetHorizontalAngle() + adjustment.Observations[index].GetOrientationCorrection());
+                measurement.SetHorizontalAngle(measurement.GetHorizontalAngle() + adjustment.Observations[index].GetAngleError());
                 if ((measurement.GetFace() == Zalsatra.Core.BaseTypes.GMeasData.FaceOrientation.Face2))
                 {
-                    AppHost.GetMeasurementConverter().ConvertToFace1(measurement);
+                    AppHost.GetMeasurementConverter().NormalizeFace2Angles(measurement);
                 }
                 // The reading's slope distance is replaced by the station-to-point distance, so
                 // the check tests direction and height rather than the measured distance.
-                Zalsatra.Core.BaseTypes.GDistance distance = GeometryOps.Distance((IFullPointRecord)adjustment.GetStation(), (IFullPointRecord)adjustment.Observations[index].GetPoint());
+                Zalsatra.Core.BaseTypes.GDistance distance = GeometryOps.Distance((IFullPointRecord)adjustment.GetStation(), (IFullPointRecord)adjustment.Observations[index].Point());
                 if ((!distance.IsSignificant()))
                 {
                     return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR);
@@ -683,18 +683,18 @@ internal static partial class CalcTaskChecks
                 }
                 // The height correction is applied only when it is ready and the computed point
                 // has a Z. Without a ready correction, heights are skipped entirely.
-                if ((adjustment.Observations[index].GetHeightCorrection().IsReady()))
+                if ((adjustment.Observations[index].GetHeightError().IsReady()))
                 {
                     if ((computed.HasAngle()))
                     {
-                        computed.SetZValue((double)((Zalsatra.Core.BaseTypes.GHeight)computed.GetZValue() + adjustment.Observations[index].GetHeightCorrection()));
+                        computed.SetZValue((double)((Zalsatra.Core.BaseTypes.GHeight)computed.GetZValue() + adjustment.Observations[index].GetHeightError()));
                     }
                 }
                 else
                 {
                     flags |= CalcTaskChecks.CheckFlags.SkipHeight;
                 }
-                if ((!CalcTaskChecks.CheckPointPair(adjustment.GetParent() as IDocumentHost, computed, adjustment.Observations[index].GetPoint(), flags)))
+                if ((!CalcTaskChecks.CheckPointPair(adjustment.GetParent() as IDocumentHost, computed, adjustment.Observations[index].Point(), flags)))
                 {
                     adjustment.SetIsComputed(false);
                     return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_FAILED);

@@ -149,6 +149,19 @@ public sealed class CalculationSettings : ConfigurableItem
         set => m_NoHeightCode = value;
     }
 
+    private string m_DistanceFormula;
+
+    /// <summary>
+    /// Formula that reduces a slope distance to the horizontal one (GeometryOps.ResolveDistance);
+    /// empty means the reduction with the sine of the zenith angle.
+    /// </summary>
+    [Setting(Name = "DistanceFormula")]
+    public string DistanceFormula
+    {
+        get => m_DistanceFormula;
+        set => m_DistanceFormula = value;
+    }
+
     private string m_DirWeight;
 
     [Setting(Name = "DirWeight")]

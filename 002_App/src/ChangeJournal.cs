@@ -210,7 +210,7 @@ public sealed class ChangeJournal
     {
         try
         {
-            return source.Update(item.GetTypedItem(), scope, GDataSource.LockMode.WithoutDependencyLock, GDataSource.UpdateSource.PointUndoRedo);
+            return source.Update(item.GetTypedItem(), scope, NotifyMode.Deferred, GDataSource.StoreOptions.NoJournal);
         }
         catch (Exception ex)
         {
@@ -239,7 +239,7 @@ public sealed class ChangeJournal
     {
         try
         {
-            return source.Update(item.GetTypedItem(), scope, GDataSource.LockMode.WithoutDependencyLock, GDataSource.UpdateSource.MeasurementUndoRedo);
+            return source.Update(item.GetTypedItem(), scope, NotifyMode.Deferred, GDataSource.StoreOptions.NoJournal);
         }
         catch (Exception ex)
         {

@@ -318,6 +318,15 @@ public sealed partial class ColumnDescriptor
         return this;
     }
 
+    /// <summary>
+    /// Appends the character count times (used to pad a text on the left before the rest is appended).
+    /// </summary>
+    public ColumnDescriptor Append (char value, int count)
+    {
+        text += new string (value, count);
+        return this;
+    }
+
     public ColumnDescriptor Append (string value)
     {
         // For null or empty input the return is what the argument converts to, not this instance:

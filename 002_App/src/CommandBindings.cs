@@ -1186,7 +1186,7 @@ internal sealed class CommandBindings
         AppHost.OnExecutedCommand(s, e);
         try
         {
-            ProcessLauncher.RunProcess(AppHost.GetCommands().GetBaseFolder().Combine(new PathSegment(CacheDecoder.LookupString(1405975717))), null, default(ProcessLauncher.LaunchFlags));
+            ProcessLauncher.RunProcess(AppHost.GetCommands().GetBaseFolder().Combine(new PathSegment(CacheDecoder.LookupString(1405975717))), null, default(LaunchFlags));
         }
         catch (Exception ex) when (!AppState.DisabledFeatures.Enabled)
         {

@@ -66,12 +66,12 @@ public static class FileOpenDialogs
     {
         using (IniFile ini = new IniFile(pathname.GetPathName()))
         {
-            FileHeader header = ini.ReadSettings();
+            FileHeader header = RecordFormat.ReadRecord(ini);
             // A file without readable settings is never a match.
             if (header == null)
                 return false;
 
-            ini.SetSection(CacheDecoder.LookupString(1405700709));
+            ini.HasSection(CacheDecoder.LookupString(1405700709));
             if (header.GetKind() == CacheDecoder.LookupString(1405706637) && header.GetExtension() == extension)
             {
                 // A null format matches any format as long as the kind and extension match.

@@ -239,8 +239,8 @@ public sealed class CoordinateLineParser : FieldParserBase, IRepository
 				if(this.assignmentParser.Parse(this.fieldParser.GetField(i)) && this.assignmentParser.GetPairs().Count > 0)
 				{
 					// Only the first pair of each field is used; keys compare in upper case.
-					string key = this.assignmentParser.GetPairs()[0].GetKey().ToUpper();
-					string value = this.assignmentParser.GetPairs()[0].GetValue();
+					string key = this.assignmentParser.GetPairs()[0].GetBaseName().ToUpper();
+					string value = this.assignmentParser.GetPairs()[0].GetDetail();
 
 					if(key == CacheDecoder.LookupString(1405699377))
 					{

@@ -249,7 +249,7 @@ public sealed class CsvDocument
         catch (Exception ex)
         {
             Logger.Log(CacheDecoder.LookupString(1405691214), ex, Logger.LogOptions.None);
-            AppHost.ShowErrorForPath(LogLevel3.End, LocalizedStrings.ResourceString169(), path, ex, MessageOptions.Exclamation);
+            AppHost.ShowErrorForPath(LogLevel3.Error, LocalizedStrings.ResourceString169(), path, ex, MessageOptions.Exclamation);
             return false;
         }
         SetRowCount(0);

@@ -272,13 +272,13 @@ public sealed class DataImporter : FieldParserBase, IRepository
                     case 0:
                         // Each slot rebuilds the whole DistanceData and copies the other two
                         // components, so only one component changes.
-                        state.GetSettings().GetPrimaryMeasData().SetOffsets(new DistanceData((GDistance)val, state.GetSettings().GetPrimaryMeasData().GetOffsets().GetSideOffset(), state.GetSettings().GetPrimaryMeasData().GetOffsets().GetHeight()));
+                        state.GetSettings().GetPrimaryMeasData().SetDistances(new DistanceData((GDistance)val, state.GetSettings().GetPrimaryMeasData().GetDistances().GetSideOffset(), state.GetSettings().GetPrimaryMeasData().GetDistances().GetHeight()));
                         break;
                     case 1:
-                        state.GetSettings().GetPrimaryMeasData().SetOffsets(new DistanceData(state.GetSettings().GetPrimaryMeasData().GetOffsets().GetLengthOffset(), (GDistance)val, state.GetSettings().GetPrimaryMeasData().GetOffsets().GetHeight()));
+                        state.GetSettings().GetPrimaryMeasData().SetDistances(new DistanceData(state.GetSettings().GetPrimaryMeasData().GetDistances().GetLengthOffset(), (GDistance)val, state.GetSettings().GetPrimaryMeasData().GetDistances().GetHeight()));
                         break;
                     case 2:
-                        state.GetSettings().GetPrimaryMeasData().SetOffsets(new DistanceData(state.GetSettings().GetPrimaryMeasData().GetOffsets().GetLengthOffset(), state.GetSettings().GetPrimaryMeasData().GetOffsets().GetSideOffset(), (GHeight)val));
+                        state.GetSettings().GetPrimaryMeasData().SetDistances(new DistanceData(state.GetSettings().GetPrimaryMeasData().GetDistances().GetLengthOffset(), state.GetSettings().GetPrimaryMeasData().GetDistances().GetSideOffset(), (GHeight)val));
                         break;
                 }
                 i++;
@@ -677,7 +677,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
             if (parser.GetFields().Count > 2 && !string.IsNullOrEmpty(parser.GetFields()[2]) && TryParseHeightDifferenceOut(parser.GetFields()[2], out ohi, state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
             // All three offsets are replaced, and any missing field resets its component to the
             // default.
-            me.GetPrimaryMeasData().SetOffsets(new DistanceData(ms, os, ohi));
+            me.GetPrimaryMeasData().SetDistances(new DistanceData(ms, os, ohi));
             return ImportStatus.OK;
         }
         // An unrecognised key is remembered as the previous line and reported as UNK.

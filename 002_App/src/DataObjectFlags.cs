@@ -34,7 +34,7 @@ internal struct DataObjectFlags
             Flags |= 4u;
         if (dataObject.HasAttribute(DataObjectAttributes.ScaleNotCorrected))
             Flags |= 131072u;
-        if (dataObject.HasAttribute(DataObjectAttributes.Face2))
+        if (dataObject.HasAttribute(DataObjectAttributes.Face))
             Flags |= 65536u;
         if (dataObject.HasAttribute(DataObjectAttributes.Auxiliary))
             Flags |= 8192u;

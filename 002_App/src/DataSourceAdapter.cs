@@ -62,7 +62,7 @@ public sealed class DataSourceAdapter: GDataSource
     public override bool IsReady() { return false; }
     public override void Reset()
     {
-        GetOwner().Refresh();
+        GetOwner().Reset();
     }
     public override ContentDocument CreateContext(PluginLoader.LoadMode storageType)
     {

@@ -11,5 +11,5 @@ internal sealed class DataSourceHolder
 	/// <summary>
 	/// A null source shows the localised placeholder for an unspecified model instead of throwing.
 	/// </summary>
-	public override string ToString() => GetDataSource() == null ? App.Views.Strings.UnspecifiedModel() : GetDataSource()!.GetDisplayName();
+	public override string ToString() => GetDataSource() == null ? Strings.UnspecifiedModel() : GetDataSource()!.GetDisplayName();
 }

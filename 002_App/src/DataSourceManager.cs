@@ -124,7 +124,7 @@ public sealed partial class DataSourceManager
     /// 指定した点を探し、候補が複数あって一致しなければ選択ダイアログを表示する
     /// </summary>
     /// <returns>見つからないかキャンセルされたら null</returns>
-    public IFullPointRecord ResolveCandidate(IKeyedItem item, KeyBinding2 cancel, DrawFlags flags)
+    public IFullPointRecord FindPoint(IKeyedItem item, KeyBinding2 cancel, DrawFlags flags)
     {
         DataRequest request = new DataRequest();
         request.SetKey(item);
@@ -216,7 +216,7 @@ public sealed partial class DataSourceManager
     /// <returns>見つからなければ null</returns>
     public GPoint ResolvePoint(IKeyedItem item, KeyBinding2 cancel, DrawFlags flags)
     {
-        IFullPointRecord record = ResolveCandidate(item, cancel, flags);
+        IFullPointRecord record = FindPoint(item, cancel, flags);
         if (record != null)
         {
             return record.GetTypedItem();
@@ -488,7 +488,7 @@ public sealed partial class DataSourceManager
             {
                 DocumentContext documentContext = new DocumentContext();
                 documentContext.SetOptions(SettingAttribute.AttributeKind.Project);
-                SettingsManager.GetChangeTracker().Apply(documentContext);
+                SettingsManager.GetChangeTracker().Synchronize(documentContext);
                 if (!AppHost.GetSelection().TryClear(null))
                 {
                     gdatasource.Dispose();
@@ -755,7 +755,7 @@ public sealed partial class DataSourceManager
             }
             ImportFiles(descriptor as ArchiveEntry, dialog.GetFileNames(), target);
             AppHost.GetUserSettings().GetPaths().LastCoordinatesFormat = descriptor.GetContent();
-            SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetPaths(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPaths(), null);
         }
     }
 
@@ -778,7 +778,7 @@ public sealed partial class DataSourceManager
             }
             ImportFiles(descriptor as ArchiveEntry, dialog.GetFileNames(), target);
             AppHost.GetUserSettings().GetPaths().LastPolarFormat = descriptor.GetContent();
-            SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetPaths(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPaths(), null);
         }
     }
 
@@ -801,7 +801,7 @@ public sealed partial class DataSourceManager
             }
             ImportFiles(descriptor as ArchiveEntry, dialog.GetFileNames(), target);
             AppHost.GetUserSettings().GetPaths().LastLevellingFormat = descriptor.GetContent();
-            SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetPaths(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPaths(), null);
         }
     }
 

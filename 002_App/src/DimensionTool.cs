@@ -23,7 +23,7 @@ internal sealed class DimensionTool : DrawingElement {
 	protected override void OnRefreshed() {
 		this.Input.Points = new Zalsatra.Core.BaseTypes.GPoint[(int)(4)];
 		for (int i = 0; i < 4; i++) {
-			this.Input.Points[i] = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.Append);
+			this.Input.Points[i] = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
 		}
 		this.Input.FirstDistance = new Zalsatra.Core.BaseTypes.GDistance();
 		this.Input.SecondDistance = new Zalsatra.Core.BaseTypes.GDistance();
@@ -32,7 +32,7 @@ internal sealed class DimensionTool : DrawingElement {
 		// The origin object is reused between runs and only its flags are reset, so callers
 		// holding a reference see the new result.
 		if (this.Output.Origin == null) {
-			this.Output.Origin = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.Append);
+			this.Output.Origin = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
 		}
 		this.Output.Status = GeometryOps.PointCoincidence.Unknown;
 		this.Output.Origin.ResetAllFlags();
@@ -132,7 +132,7 @@ internal sealed class DimensionTool : DrawingElement {
 		return true;
 	}
 	public sealed class DimensionOutput {
-		public Zalsatra.Core.BaseTypes.GPoint Origin = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.Append);
+		public Zalsatra.Core.BaseTypes.GPoint Origin = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
 		public Zalsatra.Core.BaseTypes.GPoint[] Corners;
 		public GeometryOps.PointCoincidence Status;
 		public Zalsatra.Core.BaseTypes.GAngle Angle;

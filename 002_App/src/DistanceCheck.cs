@@ -639,7 +639,7 @@ internal sealed class DistanceCheck : DrawingElement
                 this.GetReference().WriteBlankLines(1);
                 if (this.Settings.UseDefaultPrecision())
                 {
-                    this.GetReference().WriteFormatted(Messages.Message046(), new string[] { (AppHost.GetMeasurementConverter().xcf(AppHost.GetUserSettings().sno().aphz)).ToString() });
+                    this.GetReference().WriteFormatted(Messages.Message046(), new string[] { (AppHost.GetMeasurementConverter().ConvertGeometryCoordinates(AppHost.GetUserSettings().sno().aphz)).ToString() });
                 }
             }
             ViewerCommands.BeginSelection();

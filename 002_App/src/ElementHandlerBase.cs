@@ -81,7 +81,7 @@ public abstract class ElementHandlerBase
     /// <param name="row">The row.</param>
     /// <param name="options">The options.</param>
     /// <param name="lines">The lines.</param>
-    public virtual void Process(IntValue value, RowIndex row, ProcessOptions options, TabSeparatedLines? lines = null)
+    public virtual void Process(IntValue value, RowIndex row, ContentKind options, TabSeparatedLines? lines = null)
     {
         // The base only logs, making any call that a subclass did not override visible in the log.
         Logger.LogObject(this);
@@ -161,7 +161,7 @@ public abstract class ElementHandlerBase
     /// </summary>
     /// <param name="range">The range.</param>
     /// <param name="options">The options.</param>
-    public virtual void Bind(CellRange2 range, BindOptions options)
+    public virtual void Bind(CellRange2 range, CellBinding options)
     {
         // The options are ignored here; only a subclass gives binding any effect.
         Logger.LogObject(this);

@@ -15,7 +15,7 @@ public sealed class ExcelSheetWriter : IDataWriter, IDisposable
     private readonly string heightFormat;
     private readonly string angleFormat;
     private readonly string distanceFormat;
-    private readonly ValueFormatter formatter = GeometryFactory.GetInstance();
+    private readonly ValueFormatter formatter = GeometryFactory.GetFormatter();
 
     public ExcelSheetWriter(string excelPath)
     {
@@ -25,10 +25,10 @@ public sealed class ExcelSheetWriter : IDataWriter, IDisposable
         this.worksheet = this.workbook.Worksheet(1);
         // The X digit count is used for every non-height coordinate, so Y cells share the X
         // format.
-        coordinateFormat = GetGridFormat(formatter.GetDisplaySettings().GetActualDigits(DataType.X));
-        heightFormat = GetGridFormat(formatter.GetDisplaySettings().GetActualDigits(DataType.Z));
-        angleFormat = GetGridFormat(formatter.GetDisplaySettings().GetActualDigits(DataType.HzAngle));
-        distanceFormat = GetGridFormat(formatter.GetDisplaySettings().GetActualDigits(DataType.Distance));
+        coordinateFormat = GetGridFormat(formatter.GetDisplaySettings().GetDisplayPrecision(DataType.X));
+        heightFormat = GetGridFormat(formatter.GetDisplaySettings().GetDisplayPrecision(DataType.Z));
+        angleFormat = GetGridFormat(formatter.GetDisplaySettings().GetDisplayPrecision(DataType.HzAngle));
+        distanceFormat = GetGridFormat(formatter.GetDisplaySettings().GetDisplayPrecision(DataType.Distance));
     }
 
     public void Dispose()
@@ -131,7 +131,7 @@ public sealed class ExcelSheetWriter : IDataWriter, IDisposable
         {
             // The angle is written in the current display angle unit, while its decimal places
             // come from the HzAngle setting read at construction.
-            worksheet.Cell((int)row, (int)col).Value = val.GetAngle(formatter.GetDisplaySettings().GetAngleUnits());
+            worksheet.Cell((int)row, (int)col).Value = val.ToUnit(formatter.GetDisplaySettings().AngleFormat);
         }
     }
 

@@ -143,10 +143,10 @@ public class FieldParserBase
         // parsing failed, so a bad id still overwrites both records with whatever the parser left
         // in pointId.
         bool result = TryParsePointId(text, out GPntId pointId, state, options | ParseOptions.Flag0x30);
-        state.GetSettings().GetPrimaryMeasData().xvu().SetPntId(pointId);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().SetPntId(pointId);
         // The second record copies its id from the first after it is set, so both always hold the
         // same id once this returns.
-        state.GetSettings().GetPrimaryMeasData().xvs().SetPntId(state.GetSettings().GetPrimaryMeasData().xvu().PntId());
+        state.GetSettings().GetPrimaryMeasData().GetPoint().SetPntId(state.GetSettings().GetPrimaryMeasData().GetMeasData().PntId());
         return result;
     }
     protected bool TryParseCoordinate(GCoordinate.CoordinateType coordinateType, string text, GPoint point, DocumentState state, ParseOptions options)
@@ -173,9 +173,9 @@ public class FieldParserBase
         return true;
     }
 
-    protected bool TryParseX(string text, DocumentState state, ParseOptions options) { return TryParseCoordinate(GCoordinate.CoordinateType.TypeX, text, state.GetSettings().GetPrimaryMeasData().xvs(), state, options); }
-    protected bool TryParseY(string text, DocumentState state, ParseOptions options) { return TryParseCoordinate(GCoordinate.CoordinateType.TypeY, text, state.GetSettings().GetPrimaryMeasData().xvs(), state, options); }
-    protected bool TryParseZ(string text, DocumentState state, ParseOptions options) { return TryParseCoordinate(GCoordinate.CoordinateType.TypeZ, text, state.GetSettings().GetPrimaryMeasData().xvs(), state, options); }
+    protected bool TryParseX(string text, DocumentState state, ParseOptions options) { return TryParseCoordinate(GCoordinate.CoordinateType.TypeX, text, state.GetSettings().GetPrimaryMeasData().GetPoint(), state, options); }
+    protected bool TryParseY(string text, DocumentState state, ParseOptions options) { return TryParseCoordinate(GCoordinate.CoordinateType.TypeY, text, state.GetSettings().GetPrimaryMeasData().GetPoint(), state, options); }
+    protected bool TryParseZ(string text, DocumentState state, ParseOptions options) { return TryParseCoordinate(GCoordinate.CoordinateType.TypeZ, text, state.GetSettings().GetPrimaryMeasData().GetPoint(), state, options); }
     protected bool TryParseXToPoint(string text, GPoint point, DocumentState state, ParseOptions options) { return TryParseCoordinate(GCoordinate.CoordinateType.TypeX, text, point, state, options); }
     protected bool TryParseYToPoint(string text, GPoint point, DocumentState state, ParseOptions options) { return TryParseCoordinate(GCoordinate.CoordinateType.TypeY, text, point, state, options); }
     protected bool TryParseZToPoint(string text, GPoint point, DocumentState state, ParseOptions options) { return TryParseCoordinate(GCoordinate.CoordinateType.TypeZ, text, point, state, options); }
@@ -190,7 +190,7 @@ public class FieldParserBase
             return false;
         }
         // Helpers with a GMeasData argument write into the given record; the ToJob versions write
-        // into the primary record's xvu().
+        // into the primary record's GetMeasData().
         measData.angd(angle);
         return true;
     }
@@ -203,7 +203,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        state.GetSettings().GetPrimaryMeasData().xvu().angd(angle);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().angd(angle);
         return true;
     }
     protected bool TryParseZAngle(string text, GMeasData measData, DocumentState state, ParseOptions options)
@@ -227,7 +227,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        state.GetSettings().GetPrimaryMeasData().xvu().angg(angle);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().angg(angle);
         return true;
     }
     protected bool TryParseDistance(string text, GMeasData measData, DocumentState state, ParseOptions options)
@@ -262,7 +262,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        state.GetSettings().GetPrimaryMeasData().xvu().angj(distance);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().angj(distance);
         return true;
     }
     protected bool TryParseHeightDifferenceOut(string text, out GHeight height, DocumentState state, ParseOptions options)
@@ -293,7 +293,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        state.GetSettings().GetPrimaryMeasData().xvu().ango(height);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().ango(height);
         return true;
     }
     protected bool TryParseSignalHeight(string text, DocumentState state, ParseOptions options)
@@ -318,7 +318,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        state.GetSettings().GetPrimaryMeasData().xvu().angr(height);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().angr(height);
         return true;
     }
     protected bool TryParseSignalHeightOut(string text, out GHeight height, DocumentState state, ParseOptions options)
@@ -398,8 +398,8 @@ public class FieldParserBase
         // records.
         string code = text.Trim();
         state.GetSettings().SetPreviousLine(code);
-        state.GetSettings().GetPrimaryMeasData().xvu().SetPntCode((GPntCode)code);
-        state.GetSettings().GetPrimaryMeasData().xvs().SetPntCode((GPntCode)code);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().SetPntCode((GPntCode)code);
+        state.GetSettings().GetPrimaryMeasData().GetPoint().SetPntCode((GPntCode)code);
         return true;
     }
 }

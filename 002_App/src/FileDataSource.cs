@@ -265,9 +265,9 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
                 }
 
                 FileHeader header = new FileHeader();
-                header.SetName(CacheDecoder.LookupString(1405739165));
-                header.SetVersion(CacheDecoder.LookupString(1405688994));
-                if (!file.WriteSettings(header))
+                header.SetFileType(CacheDecoder.LookupString(1405739165));
+                header.SetFileVersion(CacheDecoder.LookupString(1405688994));
+                if (!RecordFormat.WriteRecordHeader(file, header))
                 {
                     return false;
                 }
@@ -282,7 +282,7 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
                 context.SetProjection(projectFile);
                 // Settings are synced and the configuration processed before the items are
                 // written, so the items end up in the same file.
-                SettingsManager.GetChangeTracker().Sync(context);
+                SettingsManager.GetChangeTracker().Synchronize(context);
                 adapter.Synchronizer.ProcessItem(adapter.GetConfiguration(), context);
                 FileDataSource.WriteItems(adapter, context.GetProjection());
                 // Later reads and removals then use the file that was just written.
@@ -335,7 +335,7 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
     {
         IProjectFileService contents = (dataSrc.GetEngine() as FileDataSource).GetContents();
         FileDataSource.WriteItems(dataSrc as DataSourceAdapter, contents);
-        SettingsManager.GetChangeTracker().Schedule(AppHost.GetUserSettings().GetActiveProfile(), null);
+        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetActiveProfile(), null);
         AppHost.GetSelection().Update(contents);
         return true;
     }

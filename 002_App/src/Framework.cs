@@ -613,7 +613,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			}
 
 			GMeasData station = new GMeasData();
-			AppHost.GetMeasurementConverter().xby(station, (IFullPointRecord)points.startPoint);
+			AppHost.GetMeasurementConverter().ApplyMeasurementData(station, (IFullPointRecord)points.startPoint);
 			station.AddAttribute(DataObjectAttributes.Station);
 			station.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
 			station.anhd(new GDistance((double)fcw.uad[0].Point().GetCoordinateA()));
@@ -626,7 +626,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			}
 
 			GMeasData orientation = new GMeasData();
-			AppHost.GetMeasurementConverter().xby(orientation, (IFullPointRecord)points.endPoint);
+			AppHost.GetMeasurementConverter().ApplyMeasurementData(orientation, (IFullPointRecord)points.endPoint);
 			orientation.AddAttribute(DataObjectAttributes.Orientation);
 			orientation.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
 			orientation.anhd(new GDistance((double)fcw.uad[1].Point().GetCoordinateA()));
@@ -657,7 +657,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 				}
 
 				GMeasData measData = new GMeasData();
-				AppHost.GetMeasurementConverter().xby(measData, record);
+				AppHost.GetMeasurementConverter().ApplyMeasurementData(measData, record);
 				if (this.ComputeOrtho(record, measData, out results.perpendicularDistance))
 				{
 					// The first failed add ends the loop; points already written stay in the

@@ -508,8 +508,8 @@ internal static class ProjectFileIo
 						return false;
 
 					FileHeader pristinefileheaderitem_Station = new FileHeader();
-					pristinefileheaderitem_Station.acaj(CacheDecoder.LookupString(1405703113));
-					pristinefileheaderitem_Station.acal(CacheDecoder.LookupString(1405703134));
+					pristinefileheaderitem_Station.SetFileType(CacheDecoder.LookupString(1405703113));
+					pristinefileheaderitem_Station.SetFileVersion(CacheDecoder.LookupString(1405703134));
 					// The header value written here depends on whether any height observations
 					// exist.
 					if (runner.GetNetwork().ebj().del() > 0)

@@ -633,7 +633,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 					}
 					// If the widest angle between any two sight lines is under 20 units, the
 					// geometry is poor and a warning is written.
-					if ((double)maxAngle < (double)GAngle.anbe(20d))
+					if ((double)maxAngle < (double)GAngle.FromUnit(20d, AppHost.GetUserSettings().GetLineOptions().AngleUnit))
 						GetReference().WriteRaw(Messages.Message124(), ActionMode.Warning);
 					if (!SavePoint(station.GetStation()))
 						return false;
@@ -1002,7 +1002,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 				// index 0–3. Without it the point is always saved.
 				if (coincidence < 0 || coincidence == CoincidenceIndex(tool.kpj.kpm))
 					SavePoint(intersection);
-				if ((double)tool.kpj.kpn < (double)GAngle.anbe(20d))
+				if ((double)tool.kpj.kpn < (double)GAngle.FromUnit(20d, AppHost.GetUserSettings().GetLineOptions().AngleUnit))
 					GetReference().WriteRaw(Messages.Message124(), ActionMode.Warning);
 			}
 			if (!GetNextRealInputLine(parameters))

@@ -366,7 +366,7 @@ static partial class GeometryOps
             return false;
         }
 
-        if (!measurement.CanComputeHeight())
+        if (!measurement.HasHeightData())
         {
             ItemUpdater.ReportError(element, ErrorIds.MissingHeightData(), measurement.PntId());
             return false;
@@ -394,7 +394,7 @@ static partial class GeometryOps
         // The measurement's distance is overwritten, which the caller sees, so the height
         // converter works from the chosen horizontal distance.
         measurement.SetDistance(distance);
-        GHeight height = AppHost.GetMeasurementConverter().ComputeHeight(element, measurement, CalcOptions.None);
+        GHeight height = AppHost.GetMeasurementConverter().GetHeightOrReport(element, measurement, CalcOptions.None);
         if (!height.IsReady())
         {
             ItemUpdater.ReportError(element, ErrorIds.HeightNotComputed(), measurement.PntId());

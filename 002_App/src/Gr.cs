@@ -314,13 +314,13 @@ public sealed class TextEditorHost : MessageCatalog, IConfigStore
 {
     private ICSharpCode.AvalonEdit.TextEditor _textEditor;
     private PathName _highlightingFolder;
-    private readonly NamedCommand _undoCommand = new NamedCommand(ResourceStrings6.GetUndoText(), CacheDecoder.LookupString(1405771617));
-    private readonly NamedCommand _redoCommand = new NamedCommand(ResourceStrings6.GetRedoText(), CacheDecoder.LookupString(1405771636));
-    private readonly NamedCommand _cutCommand = new NamedCommand(ResourceStrings6.GetCutText(), CacheDecoder.LookupString(1405771599));
-    private readonly NamedCommand _copySelectionCommand = new NamedCommand(ResourceStrings6.GetCopyText(), CacheDecoder.LookupString(1405771614));
-    private readonly NamedCommand _copyCommand = new NamedCommand(ResourceStrings6.GetCopyText(), CacheDecoder.LookupString(1405771614));
-    private readonly NamedCommand _pasteCommand = new NamedCommand(ResourceStrings6.GetPasteText(), CacheDecoder.LookupString(1405771438));
-    private readonly NamedCommand _deleteCommand = new NamedCommand(ResourceStrings6.GetDeleteText(), CacheDecoder.LookupString(1405771455));
+    private readonly App.Views.Descriptor _undoCommand = new App.Views.Descriptor(ResourceStrings6.GetUndoText(), CacheDecoder.LookupString(1405771617));
+    private readonly App.Views.Descriptor _redoCommand = new App.Views.Descriptor(ResourceStrings6.GetRedoText(), CacheDecoder.LookupString(1405771636));
+    private readonly App.Views.Descriptor _cutCommand = new App.Views.Descriptor(ResourceStrings6.GetCutText(), CacheDecoder.LookupString(1405771599));
+    private readonly App.Views.Descriptor _copySelectionCommand = new App.Views.Descriptor(ResourceStrings6.GetCopyText(), CacheDecoder.LookupString(1405771614));
+    private readonly App.Views.Descriptor _copyCommand = new App.Views.Descriptor(ResourceStrings6.GetCopyText(), CacheDecoder.LookupString(1405771614));
+    private readonly App.Views.Descriptor _pasteCommand = new App.Views.Descriptor(ResourceStrings6.GetPasteText(), CacheDecoder.LookupString(1405771438));
+    private readonly App.Views.Descriptor _deleteCommand = new App.Views.Descriptor(ResourceStrings6.GetDeleteText(), CacheDecoder.LookupString(1405771455));
 
     /// <summary>
     /// The editor is taken from a TextEditorView when one is passed; otherwise the control itself

@@ -26,7 +26,7 @@ public sealed class HostWindow : ShellWindow, IDisplayNamed
         }
         SetHost(view);
 
-        RegisterModule(new ModuleInfo(ModuleId.MODULE_NET, (int)PrecisionSettings.DefaultPrecision, new BoolChangedHandler(OnWindowClosing)));
+        SetSettings(new ModuleInfo(ModuleId.MODULE_NET, (int)PrecisionSettings.DefaultPrecision, new BoolChangedHandler(OnWindowClosing)));
         base.SaveDocument();
         // The runner is set before Show, so the view has it when it appears.
         if (runner != null)

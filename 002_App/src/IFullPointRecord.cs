@@ -86,4 +86,9 @@ public interface IFullPointRecord : IPointData
 	new GPoint GetTypedItem();
 
 	bool HasPoint();
+
+	// Other names the callers use (default bodies, so implementers need not write them).
+	bool HasCoordinateA() => GetCoordinateA().HasValue();
+
+	bool HasCoordinateB() => GetCoordinateB().HasValue();
 }

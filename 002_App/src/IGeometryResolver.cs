@@ -11,4 +11,9 @@ public interface IGeometryResolver
 	bool TryGetGeometry(IPointGeometryView l, out GPntGeometry m);
 
 	bool TryGetGeometryAlt(IPointGeometryView l, out GPntGeometry m);
+
+	/// <summary>
+	/// Another name the callers use for TryGetGeometry.
+	/// </summary>
+	bool Resolve(IPointGeometryView l, out GPntGeometry m) => TryGetGeometry(l, out m);
 }

@@ -48,4 +48,11 @@ public interface IPointGeometryView
 	bool Equals(IPointGeometryView l);
 
 	GPntGeometry GetGeometry();
+
+	// Other names the callers use (default bodies, so implementers need not write them).
+	bool HasCoordinateA() => GetCoordinateA().HasValue();
+
+	bool HasCoordinateB() => GetCoordinateB().HasValue();
+
+	GPntGeometry GetTypedItem() => GetGeometry();
 }

@@ -12,4 +12,6 @@ public interface IUnitSettings {
     bool ShowAxes();
     bool AutoUpdate();
     bool UseDefault();
+    /// <summary>Another name the callers use for IsEnabled (a licence/setting that is active).</summary>
+    bool IsActive() => IsEnabled();
 }

@@ -73,7 +73,7 @@ public sealed class SurveyTable
     /// </summary>
     public bool TryLoadPoint(ColumnDescriptor record)
     {
-        if (!record.IsValid())
+        if (!record.HasValue())
         {
             Logger.Log(CacheDecoder.LookupString(1405767539), this, null, Logger.LogOptions.None);
             return false;

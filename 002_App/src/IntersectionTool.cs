@@ -45,7 +45,7 @@ internal sealed partial class IntersectionTool : DrawingElement
 	/// <summary>
 	/// Resets both stations.
 	/// </summary>
-	public override void __ndeed4161fd9f86056f92bd15()
+	public override void ClearInput()
 	{
 		this.Sides.SideA.Reset2();
 		this.Sides.SideB.Reset2();
@@ -196,8 +196,8 @@ internal sealed partial class IntersectionTool : DrawingElement
 
 					// Both stations' measurements are passed to the converter together with the
 					// point after the height step.
-					AppHost.GetMeasurementConverter().xby(this.Result.Point, pA.GetMeasData());
-					AppHost.GetMeasurementConverter().xbz(this.Result.Point, pB.GetMeasData());
+					AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(this.Result.Point, pA.GetMeasData());
+					AppHost.GetMeasurementConverter().FillMissingPointFields(this.Result.Point, pB.GetMeasData());
 
 					var tpB = new PointHeightInfo();
 					tpB.SetPoint(this.Result.Point);

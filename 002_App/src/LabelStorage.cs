@@ -36,9 +36,9 @@ public static class LabelStorage
         foreach (string key in keys)
         {
             ListItem settingsItem = new ListItem();
-            settingsItem.qtv(false);
-            settingsItem.qtx(key);
-            settingsItem.qtz(SettingsManager.ReadValue(key, GetFileName(format)));
+            settingsItem.SetEnabled(false);
+            settingsItem.SetPrimaryText(key);
+            settingsItem.SetSecondaryText(SettingsManager.ReadValue(key, GetFileName(format)));
             ListItem addedSettingsItem = settingsItem;
             items.Add(addedSettingsItem);
         }
@@ -47,9 +47,9 @@ public static class LabelStorage
         foreach (string name in service.ListNames(GetFileName(format)))
         {
             ListItem fileItem = new ListItem();
-            fileItem.qtv(true);
-            fileItem.qtx(name);
-            fileItem.qtz(service.__need3e7dac8be7370ac01d034(null, name, GetFileName(format)));
+            fileItem.SetEnabled(true);
+            fileItem.SetPrimaryText(name);
+            fileItem.SetSecondaryText(service.ResolvePath(null, name, GetFileName(format)));
             ListItem addedFileItem = fileItem;
             items.Add(addedFileItem);
         }

@@ -39,12 +39,12 @@ public sealed class LayoutOutput
 
     public double ToDipWithLeftMargin(double millimeters)
     {
-        return LayoutOutput.MmToDip(millimeters + this.GetMargins().GetBottom());
+        return LayoutOutput.MmToDip(millimeters + this.GetMargins().GetLeft());
     }
 
     public double Top(double millimeters)
     {
-        return LayoutOutput.MmToDip(millimeters + this.GetMargins().GetLeft());
+        return LayoutOutput.MmToDip(millimeters + this.GetMargins().GetTop());
     }
 
     public double ToDipWidth(double millimeters)

@@ -153,7 +153,7 @@ public sealed partial class LevelingCommand : DrawingElement
             return 0;
         }
 
-        GHeight t = AppHost.GetMeasurementConverter().ComputeHeight(this, m, CalcOptions.None);
+        GHeight t = AppHost.GetMeasurementConverter().GetHeightOrReport(this, m, CalcOptions.None);
 
         if (!t.IsReady())
         {
@@ -475,7 +475,7 @@ public sealed partial class LevelingCommand : DrawingElement
                     currentPoint = tool.GetResult().GetPoint().GetTypedItem();
                     if (AppHost.GetUserSettings().GetCalculationSettings().ApplyCorrections)
                     {
-                        AppHost.GetMeasurementConverter().ApplyCorrections(currentPoint, -1, -1);
+                        AppHost.GetMeasurementConverter().NormalizeFace2Angles(currentPoint, -1, -1);
                     }
 
                     tool.GetContext2().GetStation().SetStation(currentPoint);
@@ -578,7 +578,7 @@ public sealed partial class LevelingCommand : DrawingElement
 
         if (found && AppHost.GetUserSettings().GetCalculationSettings().ApplyCorrections)
         {
-            AppHost.GetMeasurementConverter().ApplyCorrections(currentPoint, -1, -1);
+            AppHost.GetMeasurementConverter().NormalizeFace2Angles(currentPoint, -1, -1);
         }
 
         if (l.GetOptions().IsEnabled())
@@ -738,7 +738,7 @@ public sealed partial class LevelingCommand : DrawingElement
                 if (!GPntId.AreEqual((IKeyedItem)m.GetStationId(), (IKeyedItem)other.GetStationId()))
                 {
                     GPoint point = new GPoint(GDataObject.CreationOptions.None);
-                    AppHost.GetMeasurementConverter().InitializePoint(point, m);
+                    AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(point, m);
                     StationAdjustment first = l.GetGroups()[l.GetGroupIndex() - 1];
                     StationAdjustment second = l.GetGroups()[stationIndex - 1];
 
@@ -917,7 +917,7 @@ public sealed partial class LevelingCommand : DrawingElement
             // corrected values.
             if (AppHost.GetUserSettings().GetCalculationSettings().ApplyCorrections)
             {
-                AppHost.GetMeasurementConverter().ApplyCorrections(m);
+                AppHost.GetMeasurementConverter().NormalizeFace2Angles(m);
             }
 
             if (isStation)

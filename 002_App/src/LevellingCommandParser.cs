@@ -99,7 +99,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 // is parsed.
                 while (value.Length > 0 && value[0] == '#')
                 {
-                    state.GetPrimaryMeasData().xvu().SetOrientation(true);
+                    state.GetPrimaryMeasData().GetMeasData().SetOrientation(true);
                     value = value.Substring(1).Trim();
                 }
 
@@ -112,7 +112,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Hi, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().xvu().angu(Hi);
+                state.GetPrimaryMeasData().GetMeasData().angu(Hi);
             }
             else if (name == CacheDecoder.LookupString(1405647116))
             {
@@ -120,7 +120,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Fs, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().xvu().angx(Fs);
+                state.GetPrimaryMeasData().GetMeasData().angx(Fs);
             }
             else if (name == CacheDecoder.LookupString(1405647109))
             {
@@ -128,23 +128,23 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Bs, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().xvu().anha(Bs);
+                state.GetPrimaryMeasData().GetMeasData().anha(Bs);
             }
             else if (name == CacheDecoder.LookupString(1405707051) || name == CacheDecoder.LookupString(1405645505))
             {
                 if (!TryParseDistanceToJob(value, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().xvz(GMeasData.cfn.DST_HORIZONTAL);
+                state.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceKind.DST_HORIZONTAL);
             }
         }
 
         // Runs after every token, so it uses the last point id read, or the previous one if this
         // line had none.
-        state.GetPrimaryMeasData().xvu().anfs(state.GetPrimaryMeasData().xvu().PntId().GetTypedItem());
+        state.GetPrimaryMeasData().GetMeasData().anfs(state.GetPrimaryMeasData().GetMeasData().PntId().GetTypedItem());
         // A ready point id must pass the point-mode callback; its refusal aborts the import of
         // this line.
-        if (state.GetPrimaryMeasData().xvu().PntId().IsReady() && !state.GetPointMode().Invoke(ammg, null))
+        if (state.GetPrimaryMeasData().GetMeasData().PntId().IsReady() && !state.GetPointMode().Invoke(ammg, null))
             return MeasurementImporter2.ImportStatus.Aborted;
 
         return MeasurementImporter2.ImportStatus.Ok;
@@ -161,7 +161,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
         ImportState state = ammg.GetSettings();
         // Station is cleared first so a line without the station keyword never keeps a previous
         // station flag.
-        state.GetPrimaryMeasData().xvu().SetStation(false);
+        state.GetPrimaryMeasData().GetMeasData().SetStation(false);
 
         strReader.SetWhitespace(CacheDecoder.LookupString(1405707080));
         strReader.SplitFields(aStr);
@@ -183,7 +183,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
             {
                 // The station keyword ends parsing at once, so later pairs are ignored and the
                 // point-mode check is skipped.
-                state.GetPrimaryMeasData().xvu().SetStation(true);
+                state.GetPrimaryMeasData().GetMeasData().SetStation(true);
                 return MeasurementImporter2.ImportStatus.Ok;
             }
             if (StringExtensions.EqualsIgnoreCase(name, CacheDecoder.LookupString(1405647163)))
@@ -192,7 +192,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Hi, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().xvu().angu(Hi);
+                state.GetPrimaryMeasData().GetMeasData().angu(Hi);
             }
             // Separate ifs, not else-if, so one name could match more than one keyword and apply
             // each.
@@ -202,7 +202,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Fs, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().xvu().angx(Fs);
+                state.GetPrimaryMeasData().GetMeasData().angx(Fs);
             }
             if (StringExtensions.EqualsIgnoreCase(name, CacheDecoder.LookupString(1405647109)))
             {
@@ -210,18 +210,18 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Bs, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().xvu().anha(Bs);
+                state.GetPrimaryMeasData().GetMeasData().anha(Bs);
             }
             if (StringExtensions.EqualsIgnoreCase(name, CacheDecoder.LookupString(1405645505)))
             {
                 if (!TryParseDistanceToJob(value, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().xvz(GMeasData.cfn.DST_HORIZONTAL);
+                state.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceKind.DST_HORIZONTAL);
             }
         }
 
-        if (state.GetPrimaryMeasData().xvu().PntId().IsReady() && !state.GetPointMode().Invoke(ammg, null))
+        if (state.GetPrimaryMeasData().GetMeasData().PntId().IsReady() && !state.GetPointMode().Invoke(ammg, null))
             return MeasurementImporter2.ImportStatus.Aborted;
 
         return MeasurementImporter2.ImportStatus.Ok;

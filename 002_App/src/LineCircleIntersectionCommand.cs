@@ -10,10 +10,10 @@ internal sealed class LineCircleIntersectionCommand : DrawingElement
     // ctors
     public LineCircleIntersectionCommand()
     {
-        Initialize();
+        ClearInput();
     }
 
-    public override void Initialize()
+    public override void ClearInput()
     {
         State.Points[0] = new GPoint(GDataObject.CreationOptions.Empty);
         State.Points[1] = new GPoint(GDataObject.CreationOptions.Empty);

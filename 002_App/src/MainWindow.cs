@@ -34,7 +34,7 @@ public sealed class MainWindow : ShellWindow, IDisplayNamed
         }
         SetWindow(l);
         BindCommands(l);
-        RegisterModule(new ModuleInfo(ModuleId.MODULE_GP, (int)NumericOptions.DefaultStep, new BoolChangedHandler(OnModuleLoaded)));
+        SetSettings(new ModuleInfo(ModuleId.MODULE_GP, (int)NumericOptions.DefaultStep, new BoolChangedHandler(OnModuleLoaded)));
         SaveDocument();
         EventBus.Subscribe(NotificationKind.DatabaseProjectConnected, this, this, new EventHandler<ChangeArgs>(OnProjectConnected), 0);
         l.Show();

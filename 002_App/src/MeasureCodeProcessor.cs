@@ -291,18 +291,18 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             {
                                 ch = value[pos];
 
-                                document.GetSettings().GetPrimaryMeasData().xvu().ancw(
+                                document.GetSettings().GetPrimaryMeasData().GetMeasData().ancw(
                                     (GPntCode)ch.ToString());
                             }
                             else
                             {
-                                document.GetSettings().GetPrimaryMeasData().xvu().ancw(
+                                document.GetSettings().GetPrimaryMeasData().GetMeasData().ancw(
                                     new GPntCode());
                             }
 
                             // The station point's code is copied from the measurement's code.
-                            document.GetSettings().GetPrimaryMeasData().xvs().ancw(
-                                document.GetSettings().GetPrimaryMeasData().xvu().__nf53df2d495a843c17fb291ab());
+                            document.GetSettings().GetPrimaryMeasData().GetPoint().ancw(
+                                document.GetSettings().GetPrimaryMeasData().GetMeasData().__nf53df2d495a843c17fb291ab());
 
                             break;
                         }
@@ -359,11 +359,11 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                             // ancv is set from ancu().annt() right after ReadPointId. ReadPointId
                             // apparently fills ancu first, so this order must stay.
-                            document.GetSettings().GetPrimaryMeasData().xvu().ancv(
-                                document.GetSettings().GetPrimaryMeasData().xvu().ancu().annt());
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().ancv(
+                                document.GetSettings().GetPrimaryMeasData().GetMeasData().ancu().annt());
 
-                            document.GetSettings().GetPrimaryMeasData().xvu().andi(true);
-                            document.GetSettings().GetPrimaryMeasData().xvu().angr(primaryHeight);
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().andi(true);
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
                             break;
                         }
 
@@ -408,10 +408,10 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                         return MeasurementImporter2.ImportStatus.BACK;
                                     }
 
-                                    document.GetSettings().GetPrimaryMeasData().xvu().ancv(
-                                        document.GetSettings().GetPrimaryMeasData().xvu().ancu().annt());
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().ancv(
+                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().ancu().annt());
 
-                                    document.GetSettings().GetPrimaryMeasData().xvu().andi(true);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().andi(true);
                                     // A new chainage point drops any earlier code 20 height, so
                                     // its PK_DZ word is used again.
                                     this.secondaryHeightFromCode = false;
@@ -433,7 +433,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                                 if (MathUtil.IsWithinTolerance(codeValue, 15.0, 1E-08))
                                 {
-                                    document.GetSettings().GetExtraMeasData().xvu().andj(true);
+                                    document.GetSettings().GetExtraMeasData().GetMeasData().andj(true);
                                     break;
                                 }
 
@@ -444,13 +444,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                         return MeasurementImporter2.ImportStatus.BACK;
                                     }
 
-                                    document.GetSettings().GetPrimaryMeasData().xvu().andi(true);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().andi(true);
 
                                     // The raw value is in millimetres. For example, 1500 becomes
                                     // 1.5.
                                     secondaryHeight = (GHeight)((double)secondaryHeight * 0.001);
 
-                                    document.GetSettings().GetPrimaryMeasData().xvu().angr(secondaryHeight);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(secondaryHeight);
                                     this.secondaryHeightFromCode = true;
 
                                     break;
@@ -461,26 +461,26 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                     // The job parser writes into the primary height. The height is
                                     // saved first so it can be put back both on failure and after
                                     // the value is moved to the extra data.
-                                    GHeight savedHeight = document.GetSettings().GetPrimaryMeasData().xvu().angq();
+                                    GHeight savedHeight = document.GetSettings().GetPrimaryMeasData().GetMeasData().angq();
 
                                     if (!this.TryParseSignalHeightToJob(value, document, ValueFormatter.ParseOptions.ERR_VALUE))
                                     {
-                                        document.GetSettings().GetPrimaryMeasData().xvu().angr(savedHeight);
+                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(savedHeight);
 
                                         return MeasurementImporter2.ImportStatus.BACK;
                                     }
 
-                                    var measData = document.GetSettings().GetPrimaryMeasData().xvu();
+                                    var measData = document.GetSettings().GetPrimaryMeasData().GetMeasData();
 
                                     // Scales the parsed value from millimetres before it is copied
                                     // to the extra data.
                                     measData.angr(
                                         (GHeight)((double)measData.angq() * 0.001));
 
-                                    document.GetSettings().GetExtraMeasData().xvu().angr(
-                                        document.GetSettings().GetPrimaryMeasData().xvu().angq());
+                                    document.GetSettings().GetExtraMeasData().GetMeasData().angr(
+                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angq());
 
-                                    document.GetSettings().GetPrimaryMeasData().xvu().angr(savedHeight);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(savedHeight);
 
                                     break;
                                 }
@@ -506,8 +506,8 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                         return MeasurementImporter2.ImportStatus.BACK;
                                     }
 
-                                    document.GetSettings().GetExtraMeasData().xvu().ancv(
-                                        new GPntId(document.GetSettings().GetExtraMeasData().xvu().ancu(), extraPrefix));
+                                    document.GetSettings().GetExtraMeasData().GetMeasData().ancv(
+                                        new GPntId(document.GetSettings().GetExtraMeasData().GetMeasData().ancu(), extraPrefix));
 
                                     break;
                                 }
@@ -522,10 +522,10 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                     // The distance is read in hundredths, so 12345 becomes 123.45.
                                     // It replaces the first part of the extra distance and keeps
                                     // the second.
-                                    document.GetSettings().GetExtraMeasData().xvx(
+                                    document.GetSettings().GetExtraMeasData().SetDistances(
                                         new DistanceData(
                                             (GDistance)((double)distance * 0.01),
-                                            document.GetSettings().GetExtraMeasData().xvw().GetSideOffset(),
+                                            document.GetSettings().GetExtraMeasData().GetDistances().GetSideOffset(),
                                             null));
 
                                     break;
@@ -563,7 +563,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                             secondaryHeight = (GHeight)((double)secondaryHeight * 0.001);
                                         }
 
-                                        document.GetSettings().GetPrimaryMeasData().xvu().angr(secondaryHeight);
+                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(secondaryHeight);
                                         break;
                                     }
 
@@ -577,7 +577,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                             return MeasurementImporter2.ImportStatus.BACK;
                                         }
 
-                                        document.GetSettings().GetPrimaryMeasData().xvu().andi(true);
+                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().andi(true);
                                         break;
                                     }
 
@@ -599,7 +599,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                     // later in the same record does not overwrite it.
                                     primaryHeight = (GHeight)((double)primaryHeight * 0.001);
                                     heightFromSeparator = true;
-                                    document.GetSettings().GetPrimaryMeasData().xvu().angr(primaryHeight);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
 
                                     break;
                                 }
@@ -639,7 +639,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                     }
 
                                     primaryHeight = (GHeight)((double)primaryHeight * 0.001);
-                                    document.GetSettings().GetPrimaryMeasData().xvu().angr(primaryHeight);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
 
                                     break;
                                 }
@@ -653,9 +653,9 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                         return MeasurementImporter2.ImportStatus.BACK;
                                     }
 
-                                    document.GetSettings().GetExtraMeasData().xvx(
+                                    document.GetSettings().GetExtraMeasData().SetDistances(
                                         new DistanceData(
-                                            document.GetSettings().GetExtraMeasData().xvw().mmz(),
+                                            document.GetSettings().GetExtraMeasData().GetDistances().GetLengthOffset(),
                                             (GDistance)((double)distance * 0.01),
                                             null));
 
@@ -674,7 +674,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                         return MeasurementImporter2.ImportStatus.BACK;
                                     }
 
-                                    document.GetSettings().GetPrimaryMeasData().xvu().angr(primaryHeight);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
                                 }
 
                                 break;
@@ -707,7 +707,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             // The same height is used whichever one the end of the record picks.
                             secondaryHeight = primaryHeight;
 
-                            document.GetSettings().GetPrimaryMeasData().xvu().angr(primaryHeight);
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
                         }
 
                         break;
@@ -734,10 +734,10 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             switch (ch)
                             {
                                 case '1':
-                                    document.GetSettings().GetPrimaryMeasData().xvu().andi(true);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().andi(true);
                                     break;
                                 case '2':
-                                    document.GetSettings().GetPrimaryMeasData().xvu().andj(true);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().andj(true);
                                     break;
                             }
                         }
@@ -762,8 +762,8 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             return MeasurementImporter2.ImportStatus.BACK;
                         }
 
-                        document.GetSettings().GetPrimaryMeasData().xvu().ancv(
-                            document.GetSettings().GetPrimaryMeasData().xvu().ancu().annt());
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().ancv(
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().ancu().annt());
 
                         break;
                     }
@@ -782,18 +782,18 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                         // setting.
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().angd(
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angd(
                                 (GAngle)(angle * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().angd(
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angd(
                                 (GAngle)(angle * 1E-05));
                         }
 
-                        document.GetSettings().GetPrimaryMeasData().xvu().angd(
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angd(
                             GAngle.anbi(
-                                (double)document.GetSettings().GetPrimaryMeasData().xvu().angc(),
+                                (double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angc(),
                                 AppHost.GetUserSettings().snu().aotv));
 
                         break;
@@ -810,18 +810,18 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().angg(
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angg(
                                 (GAngle)(angle * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().angg(
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angg(
                                 (GAngle)(angle * 1E-05));
                         }
 
-                        document.GetSettings().GetPrimaryMeasData().xvu().angg(
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angg(
                             GAngle.anbi(
-                                (double)document.GetSettings().GetPrimaryMeasData().xvu().angf(),
+                                (double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angf(),
                                 AppHost.GetUserSettings().snu().aotv));
 
                         break;
@@ -838,13 +838,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().ango(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().xvu().angn() * scale));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().ango(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angn() * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().ango(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().xvu().angn() * 0.001));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().ango(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angn() * 0.001));
                         }
 
                         break;
@@ -859,17 +859,17 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         // The unscaled value is stored first and then replaced by the scaled value
                         // read back from the data.
-                        document.GetSettings().GetPrimaryMeasData().xvu().angu(height);
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angu(height);
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().angu(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().xvu().angt() * scale));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angu(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angt() * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().angu(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().xvu().angt() * 0.001));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angu(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angt() * 0.001));
                         }
 
                         break;
@@ -882,17 +882,17 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             return MeasurementImporter2.ImportStatus.BACK;
                         }
 
-                        document.GetSettings().GetPrimaryMeasData().xvu().angx(height);
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angx(height);
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().angx(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().xvu().angw() * scale));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angx(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angw() * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().angx(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().xvu().angw() * 0.001));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angx(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angw() * 0.001));
                         }
 
                         break;
@@ -907,17 +907,17 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             return MeasurementImporter2.ImportStatus.BACK;
                         }
 
-                        document.GetSettings().GetPrimaryMeasData().xvu().anha(height);
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().anha(height);
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().anha(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().xvu().angz() * scale));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().anha(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angz() * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().anha(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().xvu().angz() * 0.001));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().anha(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angz() * 0.001));
                         }
 
                         break;
@@ -947,7 +947,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                     {
                         if (
                             document.GetSelection().GetBinding() != ChainageCode ||
-                            !document.GetSettings().GetPrimaryMeasData().xvu().angs() ||
+                            !document.GetSettings().GetPrimaryMeasData().GetMeasData().angs() ||
                             !this.secondaryHeightFromCode)
                         {
                             if (
@@ -978,13 +978,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                     {
                         if (code == MeasureCode.PK_SD)
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvz(
-                                GMeasData.cfn.DST_HORIZONTAL);
+                            document.GetSettings().GetPrimaryMeasData().SetDistanceType(
+                                GMeasData.DistanceKind.DST_HORIZONTAL);
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvz(
-                                GMeasData.cfn.DST_SLOPE);
+                            document.GetSettings().GetPrimaryMeasData().SetDistanceType(
+                                GMeasData.DistanceKind.DST_SLOPE);
                         }
 
                         if (!this.TryParseDistanceToJob(value, document, ValueFormatter.ParseOptions.ERR_VALUE))
@@ -994,13 +994,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().angj(
-                                (GDistance)((double)document.GetSettings().GetPrimaryMeasData().xvu().angi() * scale));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angj(
+                                (GDistance)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angi() * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().angj(
-                                (GDistance)((double)document.GetSettings().GetPrimaryMeasData().xvu().angi() * 0.001));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angj(
+                                (GDistance)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angi() * 0.001));
                         }
 
                         break;
@@ -1012,7 +1012,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                         // PK_IE also sets andi before the X coordinate is read.
                         if (code == MeasureCode.PK_IE)
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvu().andi(true);
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().andi(true);
                         }
 
                         if (!this.TryParseX(value, document, ValueFormatter.ParseOptions.ERR_VALUE))
@@ -1022,13 +1022,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvs().ansc(
-                                (double)document.GetSettings().GetPrimaryMeasData().xvs().__n0cbc3ad129294b83d5807dd8() * scale);
+                            document.GetSettings().GetPrimaryMeasData().GetPoint().ansc(
+                                (double)document.GetSettings().GetPrimaryMeasData().GetPoint().__n0cbc3ad129294b83d5807dd8() * scale);
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvs().ansc(
-                                (double)document.GetSettings().GetPrimaryMeasData().xvs().__n0cbc3ad129294b83d5807dd8() * 0.001);
+                            document.GetSettings().GetPrimaryMeasData().GetPoint().ansc(
+                                (double)document.GetSettings().GetPrimaryMeasData().GetPoint().__n0cbc3ad129294b83d5807dd8() * 0.001);
                         }
 
                         break;
@@ -1044,13 +1044,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvs().ansd(
-                                (double)document.GetSettings().GetPrimaryMeasData().xvs().__naa98eaf197b768d72203b484() * scale);
+                            document.GetSettings().GetPrimaryMeasData().GetPoint().ansd(
+                                (double)document.GetSettings().GetPrimaryMeasData().GetPoint().__naa98eaf197b768d72203b484() * scale);
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvs().ansd(
-                                (double)document.GetSettings().GetPrimaryMeasData().xvs().__naa98eaf197b768d72203b484() * 0.001);
+                            document.GetSettings().GetPrimaryMeasData().GetPoint().ansd(
+                                (double)document.GetSettings().GetPrimaryMeasData().GetPoint().__naa98eaf197b768d72203b484() * 0.001);
                         }
 
                         break;
@@ -1066,13 +1066,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvs().anse(
-                                (double)document.GetSettings().GetPrimaryMeasData().xvs().__n54389ac363eda879b4a8f3fb() * scale);
+                            document.GetSettings().GetPrimaryMeasData().GetPoint().anse(
+                                (double)document.GetSettings().GetPrimaryMeasData().GetPoint().__n54389ac363eda879b4a8f3fb() * scale);
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().xvs().anse(
-                                (double)document.GetSettings().GetPrimaryMeasData().xvs().__n54389ac363eda879b4a8f3fb() * 0.001);
+                            document.GetSettings().GetPrimaryMeasData().GetPoint().anse(
+                                (double)document.GetSettings().GetPrimaryMeasData().GetPoint().__n54389ac363eda879b4a8f3fb() * 0.001);
                         }
 
                         break;
@@ -1093,18 +1093,18 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             pos++;
                         }
 
-                        if (code <= MeasureCode.PK_PE || !document.GetSettings().GetPrimaryMeasData().xvu().__n6d5caeb51f05343790a2e22a())
+                        if (code <= MeasureCode.PK_PE || !document.GetSettings().GetPrimaryMeasData().GetMeasData().__n6d5caeb51f05343790a2e22a())
                         {
                             if (value[0] == '-')
                             {
                                 ch = value[0];
 
-                                document.GetSettings().GetPrimaryMeasData().xvu().ancw(
+                                document.GetSettings().GetPrimaryMeasData().GetMeasData().ancw(
                                     (GPntCode)ch.ToString());
                             }
                             else
                             {
-                                document.GetSettings().GetPrimaryMeasData().xvu().ancw(
+                                document.GetSettings().GetPrimaryMeasData().GetMeasData().ancw(
                                     new GPntCode());
                             }
 
@@ -1112,12 +1112,12 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             // is written.
                             if (pos < value.Length)
                             {
-                                document.GetSettings().GetPrimaryMeasData().xvu().ancw(
+                                document.GetSettings().GetPrimaryMeasData().GetMeasData().ancw(
                                     (GPntCode)value.Substring(pos));
                             }
 
-                            document.GetSettings().GetPrimaryMeasData().xvs().ancw(
-                                document.GetSettings().GetPrimaryMeasData().xvu().__nf53df2d495a843c17fb291ab().__n3e57622bf8d4fc48f9a7833c());
+                            document.GetSettings().GetPrimaryMeasData().GetPoint().ancw(
+                                document.GetSettings().GetPrimaryMeasData().GetMeasData().__nf53df2d495a843c17fb291ab().__n3e57622bf8d4fc48f9a7833c());
                         }
 
                         break;
@@ -1153,29 +1153,29 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
             {
                 // The flag on the primary data decides whether the primary or the secondary height
                 // is stored.
-                if (document.GetSettings().GetPrimaryMeasData().xvu().__ndc645aa1aa78d9cd0c1598ea())
+                if (document.GetSettings().GetPrimaryMeasData().GetMeasData().__ndc645aa1aa78d9cd0c1598ea())
                 {
-                    document.GetSettings().GetPrimaryMeasData().xvu().angr(primaryHeight);
+                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
                 }
                 else
                 {
-                    document.GetSettings().GetPrimaryMeasData().xvu().angr(secondaryHeight);
+                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(secondaryHeight);
                 }
             }
 
-            if (markSecondary && !document.GetSettings().GetPrimaryMeasData().xvu().__ndc645aa1aa78d9cd0c1598ea())
+            if (markSecondary && !document.GetSettings().GetPrimaryMeasData().GetMeasData().__ndc645aa1aa78d9cd0c1598ea())
             {
-                document.GetSettings().GetPrimaryMeasData().xvu().andj(true);
+                document.GetSettings().GetPrimaryMeasData().GetMeasData().andj(true);
             }
 
             // Applies the accumulated prefix to both the measurement and the station id.
             if (document.GetSelection().GetBinding() == ChainageCode && pointIdSuffix.annj().anjh())
             {
-                document.GetSettings().GetPrimaryMeasData().xvu().ancv(
-                    new GPntId(document.GetSettings().GetPrimaryMeasData().xvu().ancu(), pointIdSuffix.annj()));
+                document.GetSettings().GetPrimaryMeasData().GetMeasData().ancv(
+                    new GPntId(document.GetSettings().GetPrimaryMeasData().GetMeasData().ancu(), pointIdSuffix.annj()));
 
-                document.GetSettings().GetPrimaryMeasData().xvs().ancv(
-                    new GPntId(document.GetSettings().GetPrimaryMeasData().xvs().ancu(), pointIdSuffix.annj()));
+                document.GetSettings().GetPrimaryMeasData().GetPoint().ancv(
+                    new GPntId(document.GetSettings().GetPrimaryMeasData().GetPoint().ancu(), pointIdSuffix.annj()));
             }
 
             if (this.hasPreviousRecord)
@@ -1185,13 +1185,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                 if (!document.GetSettings().GetPointMode().Invoke(document, document.GetSettings().GetExtraMeasData()))
                     return MeasurementImporter2.ImportStatus.RECORD_STATUS_NOT_ADD;
 
-                document.GetSettings().GetPrimaryMeasData().xvu().anfs(
-                    document.GetSettings().GetExtraMeasData().xvu().anfr());
+                document.GetSettings().GetPrimaryMeasData().GetMeasData().anfs(
+                    document.GetSettings().GetExtraMeasData().GetMeasData().anfr());
             }
 
             // A copy of this record becomes the previous record for the next call. This must
             // happen before the reset below clears the primary data.
-            document.GetSettings().SetExtraMeasData(document.GetSettings().GetPrimaryMeasData().xwd());
+            document.GetSettings().SetExtraMeasData(document.GetSettings().GetPrimaryMeasData().Clone());
 
             this.hasPreviousRecord = true;
 
@@ -1200,8 +1200,8 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
             // Station layouts carry the station code into the next record.
             if (document.GetSelection().GetBinding() == StationCode)
             {
-                document.GetSettings().GetPrimaryMeasData().xvu().ancw(
-                    document.GetSettings().GetExtraMeasData().xvu().__nf53df2d495a843c17fb291ab().__n3e57622bf8d4fc48f9a7833c());
+                document.GetSettings().GetPrimaryMeasData().GetMeasData().ancw(
+                    document.GetSettings().GetExtraMeasData().GetMeasData().__nf53df2d495a843c17fb291ab().__n3e57622bf8d4fc48f9a7833c());
             }
         }
 

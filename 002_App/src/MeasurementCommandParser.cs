@@ -91,10 +91,10 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 					return false;
 
 				if (splitter.GetFields().Count > 2)
-					py.GetSettings().GetPrimaryMeasData().GetPointData().SetCode((GPntCode)splitter.GetFields()[2]);
+					py.GetSettings().GetPrimaryMeasData().GetMeasData().SetCode((GPntCode)splitter.GetFields()[2]);
 			}
 
-			py.GetSettings().GetPrimaryMeasData().SetDistance(new DistanceData(h0, ii, null));
+			py.GetSettings().GetPrimaryMeasData().SetDistances(new DistanceData(h0, ii, null));
 		}
 		return true;
 	}
@@ -115,7 +115,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 		// read.
 		if (fileLine.EndsWith(CacheDecoder.LookupString(1405707029), StringComparison.Ordinal))
 		{
-			py.GetSettings().GetPrimaryMeasData().GetPointData().SetStored(true);
+			py.GetSettings().GetPrimaryMeasData().GetMeasData().SetStored(true);
 			fileLine = fileLine.Substring(0, fileLine.Length - 1);
 		}
 
@@ -307,7 +307,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 		if (pos >= 0)
 		{
 			// обрабатываем приставку кода точки
-			json.GetPrimaryMeasData().GetPointData().SetCode((GPntCode)s.Substring(pos + 1));
+			json.GetPrimaryMeasData().GetMeasData().SetCode((GPntCode)s.Substring(pos + 1));
 			s = s.Substring(0, pos + 0);
 		}
 
@@ -329,7 +329,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 		// and removed before the columns are mapped.
 		if (this.parser.FieldCount() > 3 && HasLetters(this.parser.GetFields()[this.parser.FieldCount() - 1]))
 		{
-			json.GetPrimaryMeasData().GetPointData().SetCode((GPntCode)this.parser.GetFields()[this.parser.FieldCount() - 1]);
+			json.GetPrimaryMeasData().GetMeasData().SetCode((GPntCode)this.parser.GetFields()[this.parser.FieldCount() - 1]);
 			this.parser.GetFields().RemoveAt(this.parser.FieldCount() - 1);
 		}
 
@@ -349,7 +349,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 			// Each new station starts from the mode in the user settings and a cleared point
 			// record.
 			this.currentMode = this.defaultMode;
-			json.GetPrimaryMeasData().GetPointData().Reset();
+			json.GetPrimaryMeasData().GetMeasData().Reset();
 			if (s.StartsWith(CacheDecoder.LookupString(1405643952), StringComparison.Ordinal))
 				return MeasurementImporter2.ImportStatus.SectionEnd;
 
@@ -379,7 +379,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 			// The state switches to aligned rows before the point callback runs, so a rejected
 			// station still leaves the parser reading target rows.
 			this.state = ParserState.Table_Aligned;
-			json.GetPrimaryMeasData().GetPointData().SetStored(true);
+			json.GetPrimaryMeasData().GetMeasData().SetStored(true);
 			if (!json.GetPointMode()(py, null))
 				return MeasurementImporter2.ImportStatus.DoNotSave_DuplicateOrAuto;
 		}
@@ -445,7 +445,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 			json.GetPrimaryMeasData().SetComplete(true);
 
 			#region Грома - данные о высоте инструмента
-			if (json.GetPrimaryMeasData().GetPointData().HasInstrumentHeight())
+			if (json.GetPrimaryMeasData().GetMeasData().HasInstrumentHeight())
 			{
 				if (AppHost.GetUserSettings().GetMeasureOptions().CountAngles)
 				{
@@ -473,14 +473,14 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 						// A slope measurement cannot give a height difference without a signal
 						// height, so the previous line is cleared and the row is reported as
 						// another direction.
-						if (!json.GetPrimaryMeasData().GetPointData().GetSignalHeight().IsDefined())
+						if (!json.GetPrimaryMeasData().GetMeasData().GetSignalHeight().IsDefined())
 						{
 							py.GetSettings().SetPreviousLine(null);
 							return MeasurementImporter2.ImportStatus.Measure_In_Another_Direction_in_Another_Series;
 						}
 						// The height difference is computed from the instrument height, the signal
 						// height and the row mode.
-						json.GetPrimaryMeasData().GetPointData().SetHeightDifference(MeasureModes.ComputeHeightDifference(json.GetPrimaryMeasData().GetPointData().GetInstrumentHeight(), json.GetPrimaryMeasData().GetPointData().GetSignalHeight(), model));
+						json.GetPrimaryMeasData().GetMeasData().SetHeightDifference(MeasureModes.ComputeHeightDifference(json.GetPrimaryMeasData().GetMeasData().GetInstrumentHeight(), json.GetPrimaryMeasData().GetMeasData().GetSignalHeight(), model));
 					}
 					// тип измерения
 					json.GetPrimaryMeasData().SetDistanceType(GMeasData.DistanceKind.DST_HORIZONTAL);
@@ -489,8 +489,8 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 			#endregion Грома - данные о высоте инструмента
 
 			// Only rows read in the aligned state are made visible, and hidden points stay hidden.
-			if (!json.GetPrimaryMeasData().GetPointData().IsHidden() && this.state == ParserState.Table_Aligned)
-				json.GetPrimaryMeasData().GetPointData().SetVisible(true);
+			if (!json.GetPrimaryMeasData().GetMeasData().IsHidden() && this.state == ParserState.Table_Aligned)
+				json.GetPrimaryMeasData().GetMeasData().SetVisible(true);
 
 			if (!json.GetPointMode()(py, null))
 				return MeasurementImporter2.ImportStatus.DoNotSave_DuplicateOrAuto;

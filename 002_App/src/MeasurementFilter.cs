@@ -14,6 +14,8 @@ public sealed class MeasurementFilter
 
     private DistanceData settings = new DistanceData();
 
+    private Zalsatra.Core.BaseTypes.GMeasData.DistanceKind distanceType;
+
     public MeasurementFilter()
     {
     }
@@ -38,14 +40,36 @@ public sealed class MeasurementFilter
         this.measData = l;
     }
 
-    public DistanceData GetSettings()
+    public DistanceData GetDistances()
     {
         return this.settings;
     }
 
-    public void SetSettings(DistanceData l)
+    public void SetDistances(DistanceData l)
     {
         this.settings = l;
+    }
+
+    /// <summary>
+    /// Kind of the distances of the rows the filter reads (slope or horizontal).
+    /// </summary>
+    public Zalsatra.Core.BaseTypes.GMeasData.DistanceKind GetDistanceType()
+    {
+        return this.distanceType;
+    }
+
+    public void SetDistanceType(Zalsatra.Core.BaseTypes.GMeasData.DistanceKind l)
+    {
+        this.distanceType = l;
+    }
+
+    /// <summary>
+    /// True when the filter's measurement takes no distance part, so distances of the rows are not
+    /// counted.
+    /// </summary>
+    public bool IsDistanceIgnored()
+    {
+        return !this.GetMeasData().HasPartC();
     }
 
     public Zalsatra.Core.BaseTypes.GMeasData.CoordFormat GetCoordFormat()
@@ -85,7 +109,7 @@ public sealed class MeasurementFilter
         MeasurementFilter copy = new MeasurementFilter();
         copy.SetPoint(this.GetPoint().GetTypedItem());
         copy.SetMeasData(this.GetMeasData().GetTypedItem());
-        copy.SetSettings(this.GetSettings());
+        copy.SetDistances(this.GetDistances());
         copy.SetCoordFormat(this.GetCoordFormat());
         return copy;
     }

@@ -607,7 +607,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         measData.SetStation(stationId);
         filter.SetMeasData(measData);
 
-        filter.SetDistanceData(new DistanceData());
+        filter.SetDistances(new DistanceData());
         filter.SetPending(false);
     }
 
@@ -743,7 +743,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
             // The AngleColumn statistic is used here as a counter of slope distances. When it is
             // above zero, the measurement summary prints the slope-distance warning.
-            if (meas.HasDistance() && filter.GetDistanceKind() == GMeasData.DistanceKind.DST_SLOPE)
+            if (meas.HasDistance() && filter.GetDistanceType() == GMeasData.DistanceKind.DST_SLOPE)
             {
                 filter.GetMeasData().SetDistance(new GDistance(filter.GetMeasData().GetDistance(), GDistance.DistAttributes.Slope));
 
@@ -763,7 +763,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 }
             }
 
-            StoreMeasurement(importData, filter.GetDistanceData(), meas, importData.GetRecorder());
+            StoreMeasurement(importData, filter.GetDistances(), meas, importData.GetRecorder());
 
             // Hidden records are stripped after StoreMeasurement has seen their full values. Their
             // station becomes their own point id.

@@ -269,11 +269,11 @@ public abstract partial class SelectionFilter : SourceSearchBase
     }
 
     // Invert makes every match deselect instead of select.
-    GDataObject.SelectState s = ((GetSelectionOptions() & SelectionOptions.Invert) == SelectionOptions.Invert) ?
-      GDataObject.SelectState.NotSelected :
-      GDataObject.SelectState.Selected;
+    GDataObject.ElementSelectionStates s = ((GetSelectionOptions() & SelectionOptions.Invert) == SelectionOptions.Invert) ?
+      GDataObject.ElementSelectionStates.Unselected :
+      GDataObject.ElementSelectionStates.Selected;
 
-    GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.CursorOptions.None, null);
+    GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, null);
     using (ProgressDialog progress = new ProgressDialog(MessageResources2.SelectionProgressCaption(), (string)null))
     {
       progress.SetCursor(cursor);
@@ -288,7 +288,7 @@ public abstract partial class SelectionFilter : SourceSearchBase
         if ((GetSelectionOptions() & SelectionOptions.ClearSelection) == SelectionOptions.ClearSelection)
         {
           // remove selection
-          cursor.Select(GDataObject.SelectState.NotSelected, ObjectFlags.NoNotify);
+          cursor.Select(GDataObject.ElementSelectionStates.Unselected, ObjectFlags.NoNotify);
         }
 
         DataRequest request = new DataRequest();
@@ -328,16 +328,16 @@ public abstract partial class SelectionFilter : SourceSearchBase
   bool SelectByType()
   {
     ObjectFlags flags = ObjectFlags.NoNotify;
-    GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.CursorOptions.None, null);
+    GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, null);
     if (IsTypeWithHiddenCouterpart(GetSelectionMode()))
     {
       cursor.SetSearchFlags(cursor.GetSearchFlags() | GDataSourceCursor.SearchFlags.IncludeDeactivated);
     }
     // Invert applies only to the attribute modes; the Selection modes set their state directly and
     // ignore it.
-    GDataObject.SelectState s = ((GetSelectionOptions() & SelectionOptions.Invert) == SelectionOptions.Invert) ?
-      GDataObject.SelectState.NotSelected :
-      GDataObject.SelectState.Selected;
+    GDataObject.ElementSelectionStates s = ((GetSelectionOptions() & SelectionOptions.Invert) == SelectionOptions.Invert) ?
+      GDataObject.ElementSelectionStates.Unselected :
+      GDataObject.ElementSelectionStates.Selected;
 
     while (cursor.MoveNext())
     {
@@ -348,21 +348,21 @@ public abstract partial class SelectionFilter : SourceSearchBase
       if ((GetSelectionOptions() & SelectionOptions.ClearSelection) == SelectionOptions.ClearSelection)
       {
         // remove selection
-        cursor.Select(GDataObject.SelectState.NotSelected, ObjectFlags.NoNotify);
+        cursor.Select(GDataObject.ElementSelectionStates.Unselected, ObjectFlags.NoNotify);
       }
 
       switch (GetSelectionMode())
       {
       case (SelectionMode.SelectionSelected):
-        cursor.Select(GDataObject.SelectState.Selected, flags);
+        cursor.Select(GDataObject.ElementSelectionStates.Selected, flags);
         break;
       case (SelectionMode.SelectionNotSelected):
-        cursor.Select(GDataObject.SelectState.NotSelected, flags);
+        cursor.Select(GDataObject.ElementSelectionStates.Unselected, flags);
         break;
       case (SelectionMode.SelectionToggled):
         // Reads data.IsSelected, which was taken before the clear above; if the clear changes this
         // object, the toggle still uses the old state.
-        cursor.Select(data.IsSelected ? GDataObject.SelectState.NotSelected : GDataObject.SelectState.Selected, flags);
+        cursor.Select(data.IsSelected ? GDataObject.ElementSelectionStates.Unselected : GDataObject.ElementSelectionStates.Selected, flags);
         break;
       case (SelectionMode.AttrSuffix):
         if (data.GetId().HasSuffix())
@@ -472,7 +472,7 @@ public abstract partial class SelectionFilter : SourceSearchBase
           {
             if (cursor.IsSelected())
             {
-              cursor.Select(GDataObject.SelectState.NotSelected, ObjectFlags.None);
+              cursor.Select(GDataObject.ElementSelectionStates.Unselected, ObjectFlags.None);
               ++hits;
             }
           }
@@ -480,7 +480,7 @@ public abstract partial class SelectionFilter : SourceSearchBase
           {
             if (!cursor.IsSelected())
             {
-              cursor.Select(GDataObject.SelectState.Selected, ObjectFlags.None);
+              cursor.Select(GDataObject.ElementSelectionStates.Selected, ObjectFlags.None);
               ++hits;
             }
           }

@@ -47,7 +47,7 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
         return minValue;
     }
 
-    public override void Reset()
+    public override void ClearInput()
     {
         Context.Clear();
     }

@@ -27,7 +27,7 @@ public static class PathResolver
 	 */
 	public static PathName GetPathRoot()
 	{
-		return AppHost.GetCommands().ggy().Combine( CacheDecoder.LookupString( 1405713148 ) );
+		return AppHost.GetCommands().GetTempFolder().Combine( CacheDecoder.LookupString( 1405713148 ) );
 	}
 
 	/**

@@ -331,19 +331,19 @@ internal sealed partial class PlaneFitter : ModelBase
         // Extremum values.
         if (Results.Result.InMinimum.HasValue())
         {
-            GetReference().WriteRaw(string.Format(Messages.Message033(), (object)GetReference().GetTranslator().FormatDistance(Results.Result.InMinimum.Value)), ActionMode.Normal);
+            GetReference().WriteRaw(string.Format(Messages.Message033(), (object)GetReference().GetTranslator().Format(Results.Result.InMinimum.Value)), ActionMode.Normal);
         }
         if (Results.Result.InMaximum.HasValue())
         {
-            GetReference().WriteRaw(string.Format(Messages.Message032(), (object)GetReference().GetTranslator().FormatDistance(Results.Result.InMaximum.Value)), ActionMode.Normal);
+            GetReference().WriteRaw(string.Format(Messages.Message032(), (object)GetReference().GetTranslator().Format(Results.Result.InMaximum.Value)), ActionMode.Normal);
         }
         if (Results.Result.OutMinimum.HasValue())
         {
-            GetReference().WriteRaw(string.Format(Messages.Message035(), (object)GetReference().GetTranslator().FormatDistance(Results.Result.OutMinimum.Value)), ActionMode.Normal);
+            GetReference().WriteRaw(string.Format(Messages.Message035(), (object)GetReference().GetTranslator().Format(Results.Result.OutMinimum.Value)), ActionMode.Normal);
         }
         if (Results.Result.OutMaximum.HasValue())
         {
-            GetReference().WriteRaw(string.Format(Messages.Message034(), (object)GetReference().GetTranslator().FormatDistance(Results.Result.OutMaximum.Value)), ActionMode.Normal);
+            GetReference().WriteRaw(string.Format(Messages.Message034(), (object)GetReference().GetTranslator().Format(Results.Result.OutMaximum.Value)), ActionMode.Normal);
         }
 
         GetReference().WriteBlankLines(1);

@@ -157,7 +157,7 @@ internal sealed partial class PointAdjustTool : DrawingElement
     /// <summary>
     /// Clears only the rows; Options and Input keep their values.
     /// </summary>
-    public override void Reset()
+    public override void ClearInput()
     {
         Rows.ClearEntries();
     }

@@ -51,36 +51,36 @@ internal sealed class PointDistanceStep : DrawingElement
 
     public bool BuildOutput()
     {
-        SetCaption(Messages.Message075());
+        SetText(Messages.Message075());
         // The source point blocks are written only when the recorder is licensed; the result table
         // is always written.
-        if (GetRecorder().IsLicensed())
+        if (GetReference().IsLicensed())
         {
-            GetRecorder().WritePointHeader();
-            GetRecorder().WriteRaw(Messages.Message077(), ActionMode.None);
-            GetRecorder().WriteRecords(ActionMode.LineBreak);
-            GetRecorder().WritePointData(input.pointA);
-            GetRecorder().WriteBlankLines(1);
-            GetRecorder().WritePointHeader();
-            GetRecorder().WriteRaw(Messages.Message078(), ActionMode.None);
-            GetRecorder().WriteRecords(ActionMode.LineBreak);
-            GetRecorder().WritePointData(input.pointB);
-            GetRecorder().WriteBlankLines(1);
+            GetReference().WritePointHeader();
+            GetReference().WriteRaw(Messages.Message077(), ActionMode.None);
+            GetReference().WriteRecords(ActionMode.LineBreak);
+            GetReference().WritePointData(input.pointA);
+            GetReference().WriteBlankLines(1);
+            GetReference().WritePointHeader();
+            GetReference().WriteRaw(Messages.Message078(), ActionMode.None);
+            GetReference().WriteRecords(ActionMode.LineBreak);
+            GetReference().WritePointData(input.pointB);
+            GetReference().WriteBlankLines(1);
         }
-        GetRecorder().TryWriteRow((ColumnDescriptor)Messages.Message076(), null);
+        GetReference().TryWriteRow((ColumnDescriptor)Messages.Message076(), null);
         // Column positions follow the PointField values: ID, distance A, distance B, X, Y.
-        GetRecorder().SetFieldKind(PointField.PointId, ColumnKind.PntId, null);
-        GetRecorder().SetFieldKind(PointField.DistA, ColumnKind.Distance, null);
-        GetRecorder().SetFieldKind(PointField.DistB, ColumnKind.Distance, null);
-        GetRecorder().SetFieldKind(PointField.CoordX, ColumnKind.Coord_X, null);
-        GetRecorder().SetFieldKind(PointField.CoordY, ColumnKind.Coord_Y, null);
-        GetRecorder().WriteRecords(ActionMode.LineBreak);
+        GetReference().SetFieldKind(PointField.PointId, ColumnKind.PntId, null);
+        GetReference().SetFieldKind(PointField.DistA, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(PointField.DistB, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(PointField.CoordX, ColumnKind.Coord_X, null);
+        GetReference().SetFieldKind(PointField.CoordY, ColumnKind.Coord_Y, null);
+        GetReference().WriteRecords(ActionMode.LineBreak);
         // The distances are set after the point is added, so they fill the row that the point data
         // started.
-        GetRecorder().AddMeasurement(output.point, SurveyTable.UpdateMode.Append);
-        GetRecorder().SetValue(PointField.DistA, input.distanceA);
-        GetRecorder().SetValue(PointField.DistB, input.distanceB);
-        GetRecorder().FlushRecords(null);
+        GetReference().AddMeasurement(output.point, SurveyTable.UpdateMode.Append);
+        GetReference().SetValue(PointField.DistA, input.distanceA);
+        GetReference().SetValue(PointField.DistB, input.distanceB);
+        GetReference().FlushRecords(null);
         return true;
     }
 

@@ -55,7 +55,7 @@ public sealed class PointHeightInfo : PointRecord5
 		{
 			case ColumnKind.PntId:
 				// Returns the raw id value rather than the point wrapper.
-				return Point().GetValue();
+				return Point().PntId();
 
 			case ColumnKind.HeightError:
 				return (object)GetHeight();

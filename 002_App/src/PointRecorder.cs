@@ -284,9 +284,9 @@ public sealed class PointRecorder : IRecordItem
         {
             table = GetRecords();
         }
-        if (!row.HasText())
+        if (!row.HasValue())
         {
-            Logger.Log(CacheDecoder.LookupString(1405767539), this, null, LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405767539), this, null, Logger.LogOptions.None);
             return false;
         }
         table.Load(this, row);
@@ -559,7 +559,7 @@ public sealed class PointRecorder : IRecordItem
             for (int col = 0; col < table.GetCells().Count; col++)
             {
                 ExportField field = table.GetCell(table.FindPairedIndex(col));
-                if (!field.IsHidden() && field.GetKind() != ColumnKind.None)
+                if (!field.IsHidden() && field.GetKind() != ColumnKind.Unknown)
                 {
                     string value;
                     if (field.GetValues().Count > row)
@@ -572,7 +572,7 @@ public sealed class PointRecorder : IRecordItem
                         return false;
                     }
                     ColumnDescriptor cell = (ColumnDescriptor)FormatField(value, field);
-                    if (line.HasText())
+                    if (line.HasValue())
                     {
                         line.Append(GetDefaultName());
                     }
@@ -637,9 +637,9 @@ public sealed class PointRecorder : IRecordItem
             {
                 field.ClearValues();
             }
-            else if (field.GetKind() != ColumnKind.None)
+            else if (field.GetKind() != ColumnKind.Unknown)
             {
-                if (line.HasText())
+                if (line.HasValue())
                 {
                     line = (ColumnDescriptor)((string)line + GetDefaultName());
                 }
@@ -856,7 +856,7 @@ public static class ReportCatalog
             EnumFieldInfo info = entry as EnumFieldInfo;
             if (info == null)
             {
-                Logger.Log(CacheDecoder.LookupString(1405698093), entry, null, LogOptions.None);
+                Logger.Log(CacheDecoder.LookupString(1405698093), entry, null, Logger.LogOptions.None);
                 return null;
             }
             if (info.GetEnumValue() == version)

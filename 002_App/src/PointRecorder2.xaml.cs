@@ -164,7 +164,7 @@ public sealed partial class PointRecorder2 : SourceSearchBase
         {
             // The existing point is converted before comparison so both points are compared in the
             // same form.
-            AppHost.GetMeasurementConverter().ApplyTo(existsPoint, -1, -1);
+            AppHost.GetMeasurementConverter().ConvertPointAngles(existsPoint, -1, -1);
             ValueFormatter formatter = GeometryFactory.GetFormatter();
             // If both checks apply, the later one wins, so an unfixed existing point yields
             // DiffPrec.

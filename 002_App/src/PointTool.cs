@@ -10,11 +10,11 @@ internal sealed class PointTool : AdjustmentTool
     /// </summary>
     protected override bool ProcessCore(KeyBinding2 binding)
     {
-        SetRecorder(new PointRecorder(this));
+        SetReference(new PointRecorder(this));
         StationAdjustment adjustment = GetContext2().GetAdjustment();
         adjustment.SetIsComputed(false);
         adjustment.SetOwner(this);
-        GetRecorder().BeginRecord(Messages.Message193());
+        GetReference().BeginRecord(Messages.Message193());
 
         if (ApplyHeightCorrections(adjustment, GetFlags2()))
         {
@@ -23,7 +23,7 @@ internal sealed class PointTool : AdjustmentTool
             adjustment.SetOwner(this);
             ViewerCommands.AddSelectionGeometry(adjustment);
 
-            PointRecorder recorder = GetRecorder();
+            PointRecorder recorder = GetReference();
             recorder.WriteRaw(Messages.Message194(), ActionMode.Normal);
             recorder.WritePointHeader();
             // Turns on the precision and code columns before the records are written, so both

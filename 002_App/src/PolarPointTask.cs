@@ -71,7 +71,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 	{
 		stationHeight=value;
 	}
-	public override void Reset()
+	public override void ClearInput()
 	{
 		prepared=false;
 	}
@@ -90,7 +90,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 		// The unconverted distance goes to DistanceOut and the value converted by xbw to Distance,
 		// so the protocol shows both forms.
 		GetReference().SetValue(PolarColumn.DistanceOut,measurement.angi());
-		GetReference().SetValue(PolarColumn.Distance,AppHost.GetMeasurementConverter().xbw(measurement.angi()));
+		GetReference().SetValue(PolarColumn.Distance,AppHost.GetMeasurementConverter().ToDisplayDistance(measurement.angi()));
 		GetReference().FlushRecords(null);
 	}
 	public void BuildDisplay() //nastaveni polozek
@@ -150,7 +150,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 						GMeasData measurement=observation.GetMeasData().GetTypedItem();
 						if(GetMode()==PolarMode.FreeStation)
 							measurement.angd((measurement.angc()+context.pointList.GetOrientation()).anbb());
-						measurement.angj(AppHost.GetMeasurementConverter().xbx(measurement.angi()));
+						measurement.angj(AppHost.GetMeasurementConverter().ToStoredDistance(measurement.angi()));
 						WriteMeasurement(observation.Point(),measurement,GetFlags2());
 					}
 				}
@@ -187,7 +187,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 		GMeasData copy=measurement.GetTypedItem();
 		// Works on a copy converted back with xbw, so the caller's measurement keeps the value
 		// produced by xbx.
-		copy.angj(AppHost.GetMeasurementConverter().xbw(copy.angi()));
+		copy.angj(AppHost.GetMeasurementConverter().ToDisplayDistance(copy.angi()));
 		GPoint computed=PointCalculationCommand.ComputePoint(this,context.pointList.GetStation(),context.GetEndHeight(),orientation,copy,CalcOptions.None);
 		if(computed==null)
 			return CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR;
@@ -210,7 +210,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 		if(!point.IsFixed())
 			return false;
 		if(AppHost.GetUserSettings().snm().apcq)
-			AppHost.GetMeasurementConverter().xcd(point,-1,-1);
+			AppHost.GetMeasurementConverter().ConvertMeasAngles(point,-1,-1);
 		if(!context.pointList.zuj())
 		{
 			SetPhase(CalcResult.InputIncomplete);
@@ -223,7 +223,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 		GAngle bearing=GeometryOps.Bearing((IFullPointRecord)context.pointList.GetStation(),(IFullPointRecord)point,CalcOptions.None);
 		if(!bearing.anaz())
 			return false;
-		measurement.angj(AppHost.GetMeasurementConverter().xbx(distance));
+		measurement.angj(AppHost.GetMeasurementConverter().ToStoredDistance(distance));
 		// Height values are added only when the station height (station Z plus instrument height)
 		// and the signal height are known. Otherwise the measurement carries position data only.
 		if(GetStationHeight().IsReady())
@@ -341,12 +341,12 @@ internal sealed partial class PolarPointTask : DrawingElement
 				return false;
 			}
 			stationRecord=new GMeasData();
-			AppHost.GetMeasurementConverter().xby(stationRecord,context.pointList.GetStation());
+			AppHost.GetMeasurementConverter().ApplyMeasurementData(stationRecord,context.pointList.GetStation());
 			// When the station also exists in the first source, the data from that source replaces
 			// the station's own data in the record.
 			found=GetFirstSource().FindPoint(stationRecord.PntId(),DrawFlags.None);
 			if(found!=null)
-				AppHost.GetMeasurementConverter().xby(stationRecord,found);
+				AppHost.GetMeasurementConverter().ApplyMeasurementData(stationRecord,found);
 			stationRecord.AddAttribute(DataObjectAttributes.Station);
 			height=context.GetEndHeight();
 			if(height.IsReady())
@@ -396,10 +396,10 @@ internal sealed partial class PolarPointTask : DrawingElement
 						default:
 							break;
 					}
-					AppHost.GetMeasurementConverter().xby(measurement,context.pointList.Observations[index].Point());
+					AppHost.GetMeasurementConverter().ApplyMeasurementData(measurement,context.pointList.Observations[index].Point());
 					found=GetFirstSource().FindPoint(measurement.PntId(),DrawFlags.None);
 					if(found!=null)
-						AppHost.GetMeasurementConverter().xby(measurement,found);
+						AppHost.GetMeasurementConverter().ApplyMeasurementData(measurement,found);
 					measurement.AddAttribute(DataObjectAttributes.Orientation);
 					state.measure=measurement.GetTypedItem();
 					if(!GetSecondSource().AddObject(measurement,null,GDataSource.SourceKind.None,null))
@@ -437,8 +437,8 @@ internal sealed partial class PolarPointTask : DrawingElement
 						context.currentPoint=candidate;
 						if(Measure(candidate,out candidateMeasurement,GetFlags2()))
 						{
-							AppHost.GetMeasurementConverter().xby(candidateMeasurement,candidate);
-							candidateMeasurement.angj(AppHost.GetMeasurementConverter().xbw(candidateMeasurement.angi()));
+							AppHost.GetMeasurementConverter().ApplyMeasurementData(candidateMeasurement,candidate);
+							candidateMeasurement.angj(AppHost.GetMeasurementConverter().ToDisplayDistance(candidateMeasurement.angi()));
 							if(!GetSecondSource().AddObject(candidateMeasurement,null,GDataSource.SourceKind.None,null))
 							{
 								SetPhase(CalcResult.WriteFailed);

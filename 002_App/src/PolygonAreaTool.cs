@@ -44,7 +44,7 @@ internal sealed class PolygonAreaTool : DrawingElement
     /// <summary>
     /// Clears the internal state of object.
     /// </summary>
-    public override void Clear()
+    public override void ClearInput()
     {
         Points.ClearEntries();
     }
@@ -485,9 +485,9 @@ internal sealed class PolygonAreaTool : DrawingElement
                     return false;
 
                 FileHeader t_Header = new FileHeader();
-                t_Header.SetFormatName(CacheDecoder.LookupString(1405699684));
-                t_Header.SetFormatVersion(CacheDecoder.LookupString(1405699707));
-                if (!t_Doc.WriteSettings(t_Header))
+                t_Header.SetFileType(CacheDecoder.LookupString(1405699684));
+                t_Header.SetFileVersion(CacheDecoder.LookupString(1405699707));
+                if (!RecordFormat.WriteRecordHeader(t_Doc, t_Header))
                     return false;
 
                 // Writing of basic definition.

@@ -28,7 +28,7 @@ public static class PrintService
             using (ProgressDialog progress = new ProgressDialog(MessageResources2.GetPrintingTitle(), view.GetDataSource().GetPath()))
             {
                 progress.SetIndeterminate(true);
-                progress.SetStatus(StatusTypes.StatusKind.Generic);
+                progress.SetStatusKind(StatusTypes.StatusKind.Generic);
                 data.SetOwner(progress);
                 XpsPackageSession package = new XpsPackageSession();
                 package.stream = new System.IO.MemoryStream();
@@ -128,7 +128,7 @@ public static class PrintService
                     // A document that already exists is printed as it is, and the layout data is
                     // then not used.
                     if (document != null)
-                        printDlg.PrintDocument(document.DocumentPaginator, view.GetDataSource().FormatName(GDataSource.NameFormat.Full));
+                        printDlg.PrintDocument(document.DocumentPaginator, view.GetDataSource().FormatName(GDataSource.IdentFlags.None));
                     else
                     {
                         // Built with the dialog's print ticket, so the pages follow the printer
@@ -137,7 +137,7 @@ public static class PrintService
                             if (package != null)
                             {
                                 DocumentPaginator paginator = package.documentSequence.DocumentPaginator;
-                                printDlg.PrintDocument(paginator, view.GetDataSource().FormatName(GDataSource.NameFormat.Full));
+                                printDlg.PrintDocument(paginator, view.GetDataSource().FormatName(GDataSource.IdentFlags.None));
                             }
                     }
                 }

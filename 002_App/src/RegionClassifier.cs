@@ -22,18 +22,18 @@ internal sealed class RegionClassifier
         ResultState t_Output = new ResultState();
         if (Math.Abs(p_DistanceFromAxis) > Math.Abs((double)p_Limits.GetSecond()))
         {
-            t_Output.SetState(ResultState.StateKind.OutOfLimit);
+            t_Output.SetState(StateKind.OutOfLimit);
             p_Statistics.SetCountE(p_Statistics.GetCountE() + 1);
         }
         else if (Math.Abs(p_DistanceFromAxis) > Math.Abs((double)p_Limits.GetFirst()))
         {
-            t_Output.SetState(ResultState.StateKind.WarningLimit);
+            t_Output.SetState(StateKind.WarningLimit);
             p_Statistics.SetCountD(p_Statistics.GetCountD() + 1);
             p_Statistics.SetCountC(p_Statistics.GetCountC() + 1);
         }
         else
         {
-            t_Output.SetState(ResultState.StateKind.StandardPt);
+            t_Output.SetState(StateKind.StandardPt);
             p_Statistics.SetCountB(p_Statistics.GetCountB() + 1);
             p_Statistics.SetCountC(p_Statistics.GetCountC() + 1);
         }

@@ -14,7 +14,7 @@ public static class ReportManager
 	public static bool IsReportManagerOpen()
 	{
 		// The window is looked up by type, so at most one report manager window is tracked.
-		return AppHost.GetLogger().FindWindow(typeof(ReportManagerWindow)) is ReportManagerWindow;
+		return AppHost.GetLogger().FindWindow(typeof(ReportManagerPage)) is ReportManagerPage;
 	}
 
 	/// <summary>
@@ -24,7 +24,7 @@ public static class ReportManager
 	/// <returns>Opened window</returns>
 	public static ComponentBase ShowReportManager(bool open)
 	{
-		var window = AppHost.GetLogger().FindWindow(typeof(ReportManagerWindow)) as ReportManagerWindow;
+		var window = AppHost.GetLogger().FindWindow(typeof(ReportManagerPage)) as ReportManagerPage;
 
 		if(open)
 		{
@@ -32,7 +32,7 @@ public static class ReportManager
 			{
 				// A window is only created when none is open; a second open request keeps the
 				// existing one.
-				window = new ReportManagerWindow();
+				window = new ReportManagerPage();
 				window.Show();
 				EventBus.Raise(NotificationKind.ReportManagerWindowChanged, null);
 			}
@@ -55,11 +55,11 @@ public static class ReportManager
 	/// <returns>Opened window</returns>
 	public static ComponentBase ShowReportManagerFor(DocumentHandle report)
 	{
-		var window = AppHost.GetLogger().FindWindow(typeof(ReportManagerWindow)) as ReportManagerWindow;
+		var window = AppHost.GetLogger().FindWindow(typeof(ReportManagerPage)) as ReportManagerPage;
 
 		if(window == null)
 		{
-			window = new ReportManagerWindow(report);
+			window = new ReportManagerPage(report);
 			window.Show();
 		}
 		else
@@ -93,7 +93,7 @@ public static class ReportManager
 			return false;
 		}
 
-		var source = AppHost.GetMessageHub().GetReportSource();
+		var source = AppHost.GetMessageHub().GetReportDataSource();
 
 		// A missing report source counts as editable.
 		return source == null || source.CanEdit(default(ContentBox));
@@ -115,7 +115,7 @@ public static class ReportManager
 			return false;
 		}
 
-		source = AppHost.GetMessageHub().GetReportSource();
+		source = AppHost.GetMessageHub().GetReportDataSource();
 
 		if(source == null)
 		{
@@ -123,7 +123,7 @@ public static class ReportManager
 			// result back.
 			AppHost.RunOnUiThread(delegate
 			{
-				source = AppHost.GetActiveDocument().CreateDataSource(GDataSource.DataContentsTypes.Report, GDataSource.OpenMode.Create) as CursorSource;
+				source = AppHost.GetActiveDocument().CreateDataSource(GDataSource.DataContentsTypes.Report, GDataSource.CreationFlags.UpdateTimeStamp) as CursorSource;
 			});
 		}
 
@@ -180,7 +180,7 @@ public static class ReportManager
 	/// </summary>
 	public static void CloseReportManager()
 	{
-		var window = AppHost.GetLogger().FindWindow(typeof(ReportManagerWindow)) as ReportManagerWindow;
+		var window = AppHost.GetLogger().FindWindow(typeof(ReportManagerPage)) as ReportManagerPage;
 
 		// Does nothing when no report manager window is open.
 		window?.Close();

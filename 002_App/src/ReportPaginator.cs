@@ -37,7 +37,7 @@ public sealed class ReportPaginator : ReportPaginator2 {
 		} else {
 			this.layout.FontSettings = AppHost.GetUserSettings().GetFontSettings().TableFont;
 		}
-		this.PageSize = LayoutOutput.GetPageSize(settings, ticket);
+		this.PageSize = LayoutOutput.GetPageSizeDip(settings, ticket);
 		this.layout.RenderSize = this.PageSize;
 		// The row must be measured before BuildLayout, which reads the row height through
 		// GetRowsPerPage and CountPages.
@@ -79,7 +79,7 @@ public sealed class ReportPaginator : ReportPaginator2 {
 			if (this.layout.GetOwner().IsCancelled()) {
 				return null;
 			}
-			this.layout.GetOwner().ReportProgress((long)pageNumber);
+			this.layout.GetOwner().SetPosition((long)pageNumber);
 		}
 		// ColumnIndex holds the one-based page number and RowIndex holds the total, and the header
 		// prints both as "page X of Y". Example: with rowsPerPage 50, page 2 skips 100 lines.

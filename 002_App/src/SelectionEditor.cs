@@ -88,7 +88,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
 
         using(ProgressDialog progressIndicator = new ProgressDialog(MessageResources2.nbh(), dataSource.GetPath()))
         {
-            GDataSourceCursor measCursor = new GDataSourceCursor(dataSource, GDataSourceCursor.cgj.vnl);
+            GDataSourceCursor measCursor = new GDataSourceCursor(dataSource, GDataSourceCursor.CursorTypes.SearchCursor, null);
             using(IScope genCon = measCursor.aoem().BeginTransaction(null))
             {
                 if (doOnlySelected)
@@ -310,7 +310,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
             return false;
         }
 
-        GDataSourceCursor measCursor = new GDataSourceCursor(dataSourceAsMeasSet, GDataSourceCursor.cgj.vnl);
+        GDataSourceCursor measCursor = new GDataSourceCursor(dataSourceAsMeasSet, GDataSourceCursor.CursorTypes.SearchCursor, null);
 
         if (doOnlySelected)
         {
@@ -390,7 +390,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
 
         using (ProgressDialog progressIndicator = new ProgressDialog(MessageResources2.nbh(), dataSourceAsMeasSet.GetPath()))
         {
-            GDataSourceCursor measCursor = new GDataSourceCursor(dataSourceAsMeasSet, GDataSourceCursor.cgj.vnl);
+            GDataSourceCursor measCursor = new GDataSourceCursor(dataSourceAsMeasSet, GDataSourceCursor.CursorTypes.SearchCursor, null);
             
             if (doOnlySelected)
             {
@@ -450,7 +450,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
             return false;
         }
 
-        GDataSourceCursor pointCursor = new GDataSourceCursor(dataSource, GDataSourceCursor.cgj.vnl);
+        GDataSourceCursor pointCursor = new GDataSourceCursor(dataSource, GDataSourceCursor.CursorTypes.SearchCursor, null);
 
         while(pointCursor.aofd())
         {

@@ -56,8 +56,8 @@ public class ShellWindow : IDisplayNamed
         if (window is not null)
         {
             string title = string.Empty;
-            // The prefix is added only when xxg returns false; the base title always follows it.
-            if (!PrinterHelper.xxg())
+            // The prefix is added only when IsRegistered returns false; the base title always follows it.
+            if (!PrinterHelper.IsRegistered())
             {
                 title = CacheDecoder.LookupString(1405730528);
             }
@@ -77,7 +77,7 @@ public class ShellWindow : IDisplayNamed
     }
 
     /// <summary>
-    /// Attached shells end the session through AppHost; detached ones hand the settings to xxr
+    /// Attached shells end the session through AppHost; detached ones hand the settings to TryUnlock
     /// instead.
     /// </summary>
     public void SaveDocument()
@@ -88,17 +88,17 @@ public class ShellWindow : IDisplayNamed
         }
         else
         {
-            PrinterHelper.xxr(this.GetSettings());
+            PrinterHelper.TryUnlock(this.GetSettings());
         }
     }
 
     public void RequestClose()
     {
-        // ablw runs before either branch, for attached and detached shells alike.
+        // Unsubscribe runs before either branch, for attached and detached shells alike.
         EventBus.Unsubscribe(this);
         if (this.IsAttached())
         {
-            PrinterHelper.xxu(this.GetSettings());
+            PrinterHelper.ReleaseLicense(this.GetSettings());
         }
         else
         {

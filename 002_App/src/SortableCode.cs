@@ -34,7 +34,7 @@ public sealed class SortableCode : RecordBase2, IComparable
             Logger.Log(CacheDecoder.LookupString(1405769458));
             return 1;
         }
-        return this.GetCode().CompareTo(other);
+        return this.GetCode().CompareTo(other.GetCode());
     }
 
     public string GetLabel() { return this.label; }

@@ -530,7 +530,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
 
         private static PathName GetTemplateDir()
         {
-                return AppHost.GetCommands().ggw().Combine(CacheDecoder.LookupString(1405741501));
+                return AppHost.GetCommands().GetConfigFolder().Combine(CacheDecoder.LookupString(1405741501));
         }
 
         private static Zalsatra.Core.Io.GPathName GetCoordsTemplatePath()

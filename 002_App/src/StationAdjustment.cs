@@ -130,7 +130,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			if (adjustment.GetStation() == null)
 			{
 				adjustment.SetStation(new GPoint(GDataObject.CreationOptions.None));
-				AppHost.GetMeasurementConverter().xby(adjustment.GetStation(), measData);
+				AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(adjustment.GetStation(), measData);
 			}
 		} // if (measData.HasAttribute(DataObjectAttributes.Station))
 		while (reader.aofd())
@@ -179,17 +179,17 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			{
 				continue;
 			}
-			if (AppHost.GetMeasurementConverter().xcb(measData))
+			if (AppHost.GetMeasurementConverter().ReportMissingAngles(measData))
 			{
 				measData.anhk();
 			}
-			AppHost.GetMeasurementConverter().xca(measData);
+			AppHost.GetMeasurementConverter().NormalizeFace2Angles(measData);
 			if (AppHost.GetUserSettings().snm().apcq)
 			{
-				AppHost.GetMeasurementConverter().xcd(measData);
+				AppHost.GetMeasurementConverter().ConvertMeasAngles(measData);
 				if (point != null)
 				{
-					AppHost.GetMeasurementConverter().xcd(point, -1, -1);
+					AppHost.GetMeasurementConverter().ConvertMeasAngles(point, -1, -1);
 				}
 			}
 			// A point that was not found gets a placeholder carrying only the measured identifier,
@@ -428,7 +428,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 					{
 						GMeasData reducedData = observation.GetMeasData().GetTypedItem();
 						reducedData.angj(GeometryOps.Distance((IFullPointRecord)this.GetStation(), (IFullPointRecord)observation.Point()));
-						GHeight reduction = AppHost.GetMeasurementConverter().xcc(this, reducedData, CalcOptions.None);
+						GHeight reduction = AppHost.GetMeasurementConverter().GetHeightOrReport(this, reducedData, CalcOptions.None);
 						if (reduction.IsReady())
 						{
 							// Height error = target height − station height − instrument height −

@@ -388,7 +388,7 @@ public sealed partial class StationCalculator : SourceSearchBase
             if (mixedDistanceTypes)
             {
                 ItemUpdater.AddWarning(this, ErrorIds.MixedDistanceTypes(), measurements[0].GetPntId());
-                state.GetAdjustmentA().GetGroupC().SetState(ResultState.StateKind.Error);
+                state.GetAdjustmentA().GetGroupC().SetState(StateKind.Error);
                 RunningStatistics statistics = exportState.GetSettings().GetDistanceStatistics();
                 int count = statistics.GetCountE();
                 statistics.SetCountE(count + 1);

@@ -7,7 +7,7 @@ using Zalsatra.Core.BaseTypes;
 public sealed class StationRecord
 {
     private GPoint m_origin;
-    private BacksightData m_backsight;
+    private StationData m_backsight;
     private BuildNode m_instrument = new BuildNode();
 
     public StationRecord()
@@ -34,12 +34,12 @@ public sealed class StationRecord
         m_origin = origin;
     }
 
-    public BacksightData GetBacksight()
+    public StationData GetBacksight()
     {
         return m_backsight;
     }
 
-    public void SetBacksight(BacksightData backsight)
+    public void SetBacksight(StationData backsight)
     {
         m_backsight = backsight;
     }

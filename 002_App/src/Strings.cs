@@ -100,4 +100,5 @@ public sealed class Strings
     public static string ahhs() => GetText(nameof(ahhs));
     public static string getFileDoesntExist() => GetText(nameof(getFileDoesntExist));
     public static string getUnnamed() => GetText(nameof(getUnnamed));
+    public static string UnspecifiedModel() => GetText(nameof(UnspecifiedModel));
 }

@@ -203,7 +203,7 @@ public static class ToleranceFactory
         pS.AddEntry(vParameter, pKeyword, pRLI.GetDataType(), vFlags);
     }
 
-    public static TextTable BuildTextTable(RuleSet pDel, DimensionOwner pTmpl, CellFlags pFlags)
+    public static TextTable CreateTable(RuleSet pDel, DimensionOwner pTmpl, CellFlags pFlags)
     {
         TextTable vSendDisplay = new TextTable();
         vSendDisplay.SetCaption(pDel.GetTitle());

@@ -424,7 +424,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
             point.DifferencePoint.ResetOriginFlag();
             point.GetPoint().ResetPrecisionFlag();
             point.GetPoint().ResetOriginFlag();
-            point.SetActive(true);
+            point.AllVisible = true;
         }
         Result.IsClosed = false;
         Result.ErrorTotal = default(Zalsatra.Core.BaseTypes.GDistance);
@@ -434,7 +434,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
 
     protected override bool ProcessCore(KeyBinding2 binding)
     {
-        SetTitle(GetText());
+        SetText(GetText());
         if (Points.GetCount() <= 0)
         {
             SetPhase(CalcResult.NoPoints);
@@ -466,7 +466,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
                     // first control point and is made inactive.
                     if (((Result.IsClosed) && index == Points.GetCount() - 1))
                     {
-                        Points.GetPoint(index).SetActive(false);
+                        Points.GetPoint(index).AllVisible = false;
                         Points.GetPoint(index).DifferencePoint.SetXValue((double)Calibration.points[0].DifferencePoint.GetCoordinateA());
                         Points.GetPoint(index).DifferencePoint.SetYValue((double)Calibration.points[0].DifferencePoint.GetCoordinateB());
                         Points.GetPoint(index).DifferencePoint.ResetPrecisionFlag();
@@ -683,7 +683,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
                 FileHeader header = new FileHeader();
                 header.SetFileType(CacheDecoder.LookupString(1405700621));
                 header.SetFileVersion(CacheDecoder.LookupString(1405700639));
-                if (!ini.WriteSettings(header))
+                if (!RecordFormat.WriteRecordHeader(ini, header))
                 {
                     return false;
                 }

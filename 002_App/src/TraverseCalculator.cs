@@ -59,7 +59,7 @@ internal sealed partial class TraverseCalculator : DrawingElement
     /// Clears the traverse and the dirty state; settings, including the running point ids, are
     /// kept.
     /// </summary>
-    public override void Reset()
+    public override void ClearInput()
     {
         points.ClearEntries();
         dirtyFlag = new DirtyFlag();

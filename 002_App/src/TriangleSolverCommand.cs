@@ -423,27 +423,27 @@ public sealed class TriangleSolverCommand : DrawingElement
         string row;
 
         // angles
-        row = FormatRow(Messages.Message235(), i => vertices[i].IsAngleKnown(), i => GetReference().GetTranslator().FormatValue(vertices[i].GetAngle()), 1405704605);
+        row = FormatRow(Messages.Message235(), i => vertices[i].IsAngleKnown(), i => GetReference().GetTranslator().Format(vertices[i].GetAngle()), 1405704605);
         GetReference().WriteRaw(row, ActionMode.Normal);
 
         // sides
-        row = FormatRow(Messages.Message241(), i => vertices[i].IsSideKnown(), i => GetReference().GetTranslator().FormatValue(vertices[i].GetSide()), 1405704700);
+        row = FormatRow(Messages.Message241(), i => vertices[i].IsSideKnown(), i => GetReference().GetTranslator().Format(vertices[i].GetSide()), 1405704700);
         GetReference().WriteRaw(row, ActionMode.Normal);
 
         // heights
-        row = FormatRow(Messages.Message237(), null, i => GetReference().GetTranslator().FormatValue(vertices[i].GetHeight()), 1405704700);
+        row = FormatRow(Messages.Message237(), null, i => GetReference().GetTranslator().Format(vertices[i].GetHeight()), 1405704700);
         GetReference().WriteRaw(row, ActionMode.Normal);
 
         // bisectors
-        row = FormatRow(Messages.Message239(), null, i => GetReference().GetTranslator().FormatValue(vertices[i].GetBisector()), 1405704700);
+        row = FormatRow(Messages.Message239(), null, i => GetReference().GetTranslator().Format(vertices[i].GetBisector()), 1405704700);
         GetReference().WriteRaw(row, ActionMode.Normal);
 
         // medians
-        row = FormatRow(Messages.Message240(), null, i => GetReference().GetTranslator().FormatValue(vertices[i].GetMedian()), 1405704700);
+        row = FormatRow(Messages.Message240(), null, i => GetReference().GetTranslator().Format(vertices[i].GetMedian()), 1405704700);
         GetReference().WriteRaw(row, ActionMode.Normal);
 
         GDistance perimeter = vertices[0].GetSide() + vertices[1].GetSide() + vertices[2].GetSide();
-        GetReference().WriteRaw(string.Format(Messages.Message238(), GetReference().GetTranslator().FormatValue(perimeter)), ActionMode.Normal);
+        GetReference().WriteRaw(string.Format(Messages.Message238(), GetReference().GetTranslator().Format(perimeter)), ActionMode.Normal);
 
         // Heron's formula needs every side to be significant. Otherwise the area stays zero rather
         // than being taken from a partial sum.
@@ -462,7 +462,7 @@ public sealed class TriangleSolverCommand : DrawingElement
         // Example: sides 3, 4, 5 give s = 6 and √(6·3·2·1) = 6.
         if (!incomplete)
             area = (GArea)Math.Sqrt(halfPerimeter * (double)((GDistance)halfPerimeter - vertices[0].GetSide()) * (double)((GDistance)halfPerimeter - vertices[1].GetSide()) * (double)((GDistance)halfPerimeter - vertices[2].GetSide()));
-        GetReference().WriteRaw(string.Format(Messages.Message236(), GetReference().GetTranslator().FormatValue(area)), ActionMode.Normal);
+        GetReference().WriteRaw(string.Format(Messages.Message236(), GetReference().GetTranslator().Format(area)), ActionMode.Normal);
     }
 
     protected override bool ProcessCore(KeyBinding2 binding)

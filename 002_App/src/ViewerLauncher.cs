@@ -84,7 +84,7 @@ public static partial class ViewerLauncher
             {
                 arguments.Append(CacheDecoder.LookupString(1405684150));
             }
-            return ProcessLauncher.RunProcess(viewerPath, arguments.ToString(), ProcessLauncher.LaunchFlags.Wait) == 1;
+            return ProcessLauncher.RunProcess(viewerPath, arguments.ToString(), LaunchFlags.WaitForExit) == 1;
         }
     }
 }

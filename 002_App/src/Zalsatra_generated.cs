@@ -368,7 +368,7 @@ public static class ReportWindowFactory
     StringBuilder arguments;
     // The main window handle is passed as text so the external process can attach to it.
     string handle = interopHelper.Handle.ToInt64().ToString(CacheDecoder.LookupString(1405707211));
-    GPathName exePath = AppHost.GetCommands().ggv().Combine(new ResourcePath(CacheDecoder.LookupString(1405708108))).Combine(new PathSegment(CacheDecoder.LookupString(1405797173)));
+    GPathName exePath = AppHost.GetCommands().GetBaseFolder().Combine(new ResourcePath(CacheDecoder.LookupString(1405708108))).Combine(new PathSegment(CacheDecoder.LookupString(1405797173)));
     string key = BuildEncryptedKey(report);
     arguments = new StringBuilder();
     arguments.Append(CacheDecoder.LookupString(1405797120) + handle);
@@ -382,7 +382,7 @@ public static class ReportWindowFactory
     arguments.Append(CacheDecoder.LookupString(1405797013) + factory.GetContainer().qih() + CacheDecoder.LookupString(1405703542));
     arguments.Append(string.Format(CacheDecoder.LookupString(1405797117), factory.GetDbId()));
     // A result of zero or less counts as a failed launch, and no window is created in that case.
-    if (ProcessLauncher.RunProcess(exePath, arguments.ToString(), ProcessLauncher.LaunchFlags.Detached) <= 0)
+    if (ProcessLauncher.RunProcess(exePath, arguments.ToString(), LaunchFlags.None) <= 0)
     {
       return null;
     }

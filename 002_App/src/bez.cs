@@ -64,16 +64,16 @@ internal sealed class PointCalculationCommand : DrawingElement
         // to x.
         GMeasData z = x.GetTypedItem();
         GPoint point = new GPoint(GDataObject.CreationOptions.None);
-        AppHost.GetMeasurementConverter().InitPoint(point, z);
+        AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(point, z);
         if (z.HasHzAngle() && z.HasHorizontalDistance())
         {
-            if (AppHost.GetMeasurementConverter().IsExcluded(z))
+            if (AppHost.GetMeasurementConverter().ReportMissingAngles(z))
             {
                 ItemUpdater.ReportError(ErrorIds.InvalidMeasurement(), (IKeyedItem)z.PntId());
                 return null;
             }
 
-            AppHost.GetMeasurementConverter().ApplyCorrections(z);
+            AppHost.GetMeasurementConverter().NormalizeFace2Angles(z);
             // Hz angle plus orientation gives the bearing. For example, station (100,200), bearing
             // 0 and a distance of 10 give (110,200).
             point.SetXValue((double)m.GetCoordinateA() + Math.Cos((double)(t + z.GetHzAngle())) * (double)z.GetHorizontalDistance());
@@ -83,7 +83,7 @@ internal sealed class PointCalculationCommand : DrawingElement
             if (DrawingElement.IsDebugEnabled(y) && m.HasAngle() && z.HasHeightData() && r.IsReady())
             {
                 // compute height
-                GHeight heightDiff = AppHost.GetMeasurementConverter().ComputeHeightDifference(l, z, y);
+                GHeight heightDiff = AppHost.GetMeasurementConverter().GetHeightOrReport(l, z, y);
                 if (heightDiff.IsReady())
                 {
                     // Z is the station height plus the instrument height plus the height
@@ -162,7 +162,7 @@ internal sealed class PointCalculationCommand : DrawingElement
 
                 // add all points
                 GPoint mean = new GPoint(GDataObject.CreationOptions.None);
-                AppHost.GetMeasurementConverter().InitPoint(mean, Input.Measurement);
+                AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(mean, Input.Measurement);
                 mean.SetXValue(0d);
                 mean.SetYValue(0d);
 

@@ -72,7 +72,7 @@ internal class ProgressController : IStorageSession, IDisposable {
 
 	private bool status = false;
 
-	public bool IsCancelled() {
+	public bool IsUpgraded() {
 		return this.status;
 	}
 
@@ -84,7 +84,14 @@ internal class ProgressController : IStorageSession, IDisposable {
 		this.SetStatus(true);
 	}
 
-	public void SetMinMax(long lMin, long lMax) {
+	/// <summary>
+	/// A bar without range, for a step whose length is not known.
+	/// </summary>
+	public void SetIndeterminate(bool value) {
+		this.dialog.ProgressIndicator.IsIndeterminate = value;
+	}
+
+	public void SetRange(long lMin, long lMax) {
 		this.minimum = lMin;
 		this.maximum = lMax;
 
@@ -117,7 +124,7 @@ internal class ProgressController : IStorageSession, IDisposable {
 		}
 	}
 
-	public void UpdateProgress(StatusTypes.StatusKind kind = StatusTypes.StatusKind.Generic) { }
+	public void SetStatusKind(StatusTypes.StatusKind kind = StatusTypes.StatusKind.Generic) { }
 
 	public void Flush() {
 		this.dialog.Close();
@@ -327,7 +334,7 @@ public static class CommandRouter {
 	public static bool ActivateTool(string input) {
 		SplitCommand(input, out string cmd, out string args);
 		if (cmd.ToUpper() == CacheDecoder.LookupString(1405705225)) {
-			PointListView view = AppHost.GetLogger().cjz(typeof(PointListView)) as PointListView;
+			PointListView view = AppHost.GetLogger().OpenWindow(typeof(PointListView)) as PointListView;
 			if (view != null) {
 				view.pointStore.xub(args);
 				view.ikq(null);

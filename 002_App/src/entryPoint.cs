@@ -666,7 +666,7 @@ public sealed class PagePaginator : ReportPaginator2
         canvas.Children.Add(label);
     }
 
-    private void DrawCellLabel(IPointData point, ColumnFormat format, string text, double top, TableLayout.CellFlags flags, BrushHolder brush)
+    private void DrawCellLabel(IPointData point, ColumnFormat format, string text, double top, CellFlags flags, BrushHolder brush)
     {
         System.Windows.Controls.Label label = new System.Windows.Controls.Label();
         if (AppState.DisabledFeatures.IsFeatureFour())

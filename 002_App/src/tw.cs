@@ -204,36 +204,36 @@ public static class RecordFormat
         {
             if (param_all.GetKey(i) == CacheDecoder.LookupString(1405699596))
             {
-                bp.SetPntId(GeometryFactory.GetFormatter().ParsePointId(param_all.GetValue(i), ParseOptions.Default));
+                bp.SetPntId(GeometryFactory.GetFormatter().ParsePointId(param_all.GetValue(i), ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405707203))
             {
                 bp.SetX(GeometryFactory.GetFormatter().ParseCoordinate(
                     GCoordinate.CoordinateType.TypeX,
                     param_all.GetValue(i),
-                    ParseOptions.Default));
+                    ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405699590))
             {
                 bp.SetY(GeometryFactory.GetFormatter().ParseCoordinate(
                     GCoordinate.CoordinateType.TypeY,
                     param_all.GetValue(i),
-                    ParseOptions.Default));
+                    ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405701194))
             {
                 bp.SetZ(GeometryFactory.GetFormatter().ParseCoordinate(
                     GCoordinate.CoordinateType.TypeZ,
                     param_all.GetValue(i),
-                    ParseOptions.Default));
+                    ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405699614))
             {
-                bp.SetPrecision(GeometryFactory.GetFormatter().ParsePrecision(param_all.GetValue(i), ParseOptions.Default));
+                bp.SetPrecision(GeometryFactory.GetFormatter().ParsePrecision(param_all.GetValue(i), ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689341))
             {
-                bp.SetOrigin(GeometryFactory.GetFormatter().ParseOrigin(param_all.GetValue(i), ParseOptions.Default));
+                bp.SetOrigin(GeometryFactory.GetFormatter().ParseOrigin(param_all.GetValue(i), ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405705208))
             {
@@ -244,27 +244,27 @@ public static class RecordFormat
                 bp.GetSecondaryGeometry().SetX(GeometryFactory.GetFormatter().ParseCoordinate(
                            GCoordinate.CoordinateType.TypeX,
                            param_all.GetValue(i),
-                           ParseOptions.Default));
+                           ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689287))
             {
                 bp.GetSecondaryGeometry().SetY(GeometryFactory.GetFormatter().ParseCoordinate(
                            GCoordinate.CoordinateType.TypeY,
                            param_all.GetValue(i),
-                           ParseOptions.Default));
+                           ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689300))
             {
                 bp.GetSecondaryGeometry().SetZ(GeometryFactory.GetFormatter().ParseCoordinate(
                            GCoordinate.CoordinateType.TypeZ,
                            param_all.GetValue(i),
-                           ParseOptions.Default));
+                           ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689129))
             {
                 bp.GetSecondaryGeometry().SetPrecision(GeometryFactory.GetFormatter().ParsePrecision(
                            param_all.GetValue(i),
-                           ParseOptions.Default));
+                           ValueFormatter.ParseOptions.Default));
             }
         }
 
@@ -333,37 +333,37 @@ public static class RecordFormat
         {
             if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689166))
             {
-                rtn.SetPntId(GeometryFactory.GetFormatter().ParsePointId(param_all.GetValue(i), ParseOptions.Default));
+                rtn.SetPntId(GeometryFactory.GetFormatter().ParsePointId(param_all.GetValue(i), ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689153))
             {
                 rtn.SetAngleA(GeometryFactory.GetFormatter().ParseAngle(
                     param_all.GetValue(i),
-                    ParseOptions.Default));
+                    ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689178))
             {
                 rtn.SetAngleB(GeometryFactory.GetFormatter().ParseAngle(
                     param_all.GetValue(i),
-                    ParseOptions.Default));
+                    ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405699601))
             {
                 rtn.SetDistance(GeometryFactory.GetFormatter().ParseDistance(
                     param_all.GetValue(i),
-                    ParseOptions.Default));
+                    ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689005))
             {
                 rtn.SetHeightB(GeometryFactory.GetFormatter().ParseHeight(
                     param_all.GetValue(i),
-                    ParseOptions.Default));
+                    ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405703094))
             {
                 rtn.SetHeightA(GeometryFactory.GetFormatter().ParseHeight(
                     param_all.GetValue(i),
-                    ParseOptions.Default));
+                    ValueFormatter.ParseOptions.Default));
             }
         }
 

@@ -121,5 +121,31 @@ namespace Zalsatra.Tests.Core
             flat.SetSlopeDistance(new GDistance(10.0));
             Assert.False(flat.GetHorizontalDistance().IsReady());
         }
+
+        [Fact]
+        public void MeasurementCopyKeepsLevellingReadingsAndTheHiddenNamesReachTheSameFields()
+        {
+            var m = new GMeasData();
+            m.SetLevellingBack(new GHeight(1.234));
+            m.SetLevellingForward(new GHeight(0.987));
+            Assert.False(m.HasLevellingSide());
+            m.angd(GAngle.FromGon(100));
+
+            var copy = new GMeasData(m);
+            Assert.True(copy.angv());
+            Assert.Equal(1.234, copy.angt().GetValue(), 9);
+            Assert.Equal(0.987, copy.GetLevelingForward().GetValue(), 9);
+            Assert.False(copy.anhb());
+            Assert.True(copy.HasHzAngle());
+            Assert.Equal(100.0, copy.GetHzAngle().ToUnit(AngleUnit.Gon), 9);
+        }
+
+        [Fact]
+        public void PointCodesOrderByTheirTexts()
+        {
+            Assert.True(new GPntCode("A10").CompareTo(new GPntCode("B")) < 0);
+            Assert.Equal(0, new GPntCode("K").CompareTo(new GPntCode("K")));
+            Assert.True(new GPntCode("K").CompareTo(null) > 0);
+        }
     }
 }

@@ -200,7 +200,7 @@ namespace App.Views {
     SetMeasure(PageKeys.PointObjects, ControlName.OrthogonalPerp, perp);
    }
    if (args.GetKey() == EventKind.ButtonClick) {
-    if (args.GetSource().GetControl() == ControlName.BtnKeyShow) {
+    if (args.GetSource().Scope() == ControlName.BtnKeyShow) {
      CoordinateDialog dialog = new CoordinateDialog();
      dialog.Fill(_tool.Points);
      dialog.Show();
@@ -291,7 +291,7 @@ namespace App.Views {
   }
   void UpdatePrecision() {
    GPntPrec prec = _tool.ComputeCombinedPoint();
-   prec = AppHost.GetMeasurementConverter().Convert(prec);
+   prec = AppHost.GetMeasurementConverter().NormalizePrecision(prec);
    // The shown precision is the worse of the combined value and the origin point's precision. It
    // is set only when the result is a precision digit.
    prec = ValidationRules.WorstPrecision(prec, _tool.Origin.Point.GetPrecision());

@@ -30,15 +30,15 @@ namespace App.Views
                 // opens its own task.
                 if (e.GetSource() == ButtonCommands.GetButton1Command())
                 {
-                    AppContext.GetMessageHub().ShowMdbDealer(null);
+                    AppHost.GetMessageHub().ShowMdbDealer(null);
                 }
                 if (e.GetSource() == ButtonCommands.GetButton2Command())
                 {
-                    AppContext.GetMessageHub().ShowMdbDealerPartnerCopy(null);
+                    AppHost.GetMessageHub().ShowMdbDealerPartnerCopy(null);
                 }
                 if (e.GetSource() == ButtonCommands.GetButton3Command())
                 {
-                    AppContext.GetMessageHub().ShowMdbDealerOrdexSetting(null);
+                    AppHost.GetMessageHub().ShowMdbDealerOrdexSetting(null);
                 }
             }
         }

@@ -119,7 +119,7 @@ namespace App.Views {
         }
 
         internal override void HandleCommand (BuildNode node) {
-            if (node.GetKind () == EventKind.Update) {
+            if (node.GetKey() == EventKind.Update) {
                 SetText (PointEditorIds.XEditId, g_areaTool.Report.GetXText ());
                 SetText (PointEditorIds.YEditId, g_areaTool.Report.GetYText ());
                 SetAreaValue (PointEditorIds.AdjustGroup, g_cogoPosAreaChange);
@@ -127,12 +127,12 @@ namespace App.Views {
 
             // The index is bounds-checked first, so a selection event outside the list changes
             // nothing.
-            if (node.GetKind () == EventKind.Select && node.GetSource () == PointEditorIds.PointListId && node.GetIndex () >= 0 && node.GetIndex () < g_areaTool.Points.GetCount ()) {
+            if (node.GetKey() == EventKind.Select && node.GetSource () == PointEditorIds.PointListId && node.GetIndex () >= 0 && node.GetIndex () < g_areaTool.Points.GetCount ()) {
                 SetPointValue (PointEditorIds.MainGroup, g_areaTool.Points.GetPoint (node.GetIndex ()).Point ());
                 SetCheckValue (PointEditorIds.ContinueCheckId, g_areaTool.Points.GetPoint (node.GetIndex ()).IsFlagged ());
             }
 
-            if (node.GetKind () == EventKind.Click) {
+            if (node.GetKey() == EventKind.Click) {
                 // Add and remove live in group -1. They are matched by control kind alone, not by
                 // group.
                 if (node.GetSource ().Scope () == ControlKind.BtnAdd) {
@@ -180,7 +180,7 @@ namespace App.Views {
 
             // The continue check is cleared after every add, so its flag applies only to the point
             // it was set for.
-            if (node.GetKind () == EventKind.AddPoint) {
+            if (node.GetKey() == EventKind.AddPoint) {
                 int idx = AddPoint (node);
                 RefreshView (null);
                 ComponentBase.SelectIndex (g_listView, idx + 1);

@@ -21,50 +21,50 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       SetLayerWork(_laywork);
       BindDataSource(ControlIds.RootGroup, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.Undefined);
       ItemCollectionView headers = new ItemCollectionView();
-      headers.SetType(_laywork.GetPickers().HeaderSettings());
+      headers.SetItems(_laywork.GetPickers().HeaderSettings());
       headers.SetPickerData((ColumnDescriptor)LocalizedStrings5.HeaderColumns());
       lheaders = headers;
-      lheaders.GetHeaders().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-      lheaders.GetHeaders().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
-      lheaders.GetHeaders().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
-      lheaders.GetHeaders().Add(new GridColumn(ColumnKind.Custom3, null, -1, GridColumn.BindingMode.Default));
+      lheaders.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      lheaders.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      lheaders.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      lheaders.GetColumns().Add(new GridColumn(ColumnKind.Custom3, null, -1, GridColumn.BindingMode.Default));
       AddWProp(ControlIds.ColumnGroupA, lheaders);
       ItemCollectionView HeadDatum = new ItemCollectionView();
-      HeadDatum.SetType(_laywork.GetPickers().DatumSettings());
+      HeadDatum.SetItems(_laywork.GetPickers().DatumSettings());
       HeadDatum.SetPickerData((ColumnDescriptor)LocalizedStrings5.DatumColumns());
       lhdatum = HeadDatum;
-      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom3, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom4, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom5, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom6, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetHeaders().Add(new GridColumn(ColumnKind.Custom7, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom3, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom4, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom5, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom6, null, -1, GridColumn.BindingMode.Default));
+      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom7, null, -1, GridColumn.BindingMode.Default));
       AddWProp(ControlIds.ColumnGroupB, lhdatum);
       ItemCollectionView HeadDgdg = new ItemCollectionView();
-      HeadDgdg.SetType(_laywork.GetPickers().GroupSettings());
+      HeadDgdg.SetItems(_laywork.GetPickers().GroupSettings());
       HeadDgdg.SetPickerData((ColumnDescriptor)LocalizedStrings5.GroupColumns());
       lhdgdg = HeadDgdg;
-      lhdgdg.GetHeaders().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-      lhdgdg.GetHeaders().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
-      lhdgdg.GetHeaders().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
       AddWProp(ControlIds.ColumnGroupC, lhdgdg);
       ItemCollectionView HeadDate = new ItemCollectionView();
-      HeadDate.SetType(_laywork.GetPickers().PrecisionSettings());
+      HeadDate.SetItems(_laywork.GetPickers().PrecisionSettings());
       HeadDate.SetPickerData((ColumnDescriptor)LocalizedStrings5.PrecisionColumns());
       lhheights = HeadDate;
-      lhheights.GetHeaders().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-      lhheights.GetHeaders().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
-      lhheights.GetHeaders().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      lhheights.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      lhheights.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      lhheights.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
       AddWProp(ControlIds.ColumnGroupD, lhheights);
       ItemCollectionView HeadColor = new ItemCollectionView();
-      HeadColor.SetType(_laywork.GetPickers().TypeSettings());
+      HeadColor.SetItems(_laywork.GetPickers().TypeSettings());
       HeadColor.SetPickerData((ColumnDescriptor)LocalizedStrings5.TypeColumns());
       lhcolors = HeadColor;
-      lhcolors.GetHeaders().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-      lhcolors.GetHeaders().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
-      lhcolors.GetHeaders().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      lhcolors.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      lhcolors.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      lhcolors.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
       AddWProp(ControlIds.ColumnGroupE, lhcolors); }
     private static readonly BindingSet LayerParams = new BindingSet(new CommandDescriptor[] {
         new CommandDescriptor(ControlIds.ContentBinding, ResourceStrings6.ContentTitle(), ToolTipHelper.BindingMode.Default),
@@ -100,31 +100,31 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
         ItemIsVisible = false;
 
         foreach (PointRecord5 PPItem in
-          lheaders.GetVisibilityProps().GetItems().Where(l => l.AllVisible)) {
+          lheaders.GetItems().Where(l => l.AllVisible)) {
           if ((int)item3.GetCadastreNo() == (int)(PPItem as CadastreRecord).CadastreNo()) {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
-          lhdatum.GetVisibilityProps().GetItems().Where(l => l.AllVisible)) {
+          lhdatum.GetItems().Where(l => l.AllVisible)) {
           if (item3.GetNumberPrefix() == (PPItem as NumberRecord).GetPrefix()) {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
-          lhdgdg.GetVisibilityProps().GetItems().Where(l => l.AllVisible)) {
+          lhdgdg.GetItems().Where(l => l.AllVisible)) {
           if (item1 == null) {
             item1 = datasource.GetPointData(); }
           if (CodeTableRegistry.GetCodeTable().CodesEqual(item1.GetCode(), (PPItem as SortableCode).GetCode().GetCode())) {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
-          lhheights.GetVisibilityProps().GetItems().Where(l => l.AllVisible)) {
+          lhheights.GetItems().Where(l => l.AllVisible)) {
           if (item2 == null) {
             item2 = datasource.GetFullRecord(); }
           if (item2.GetPrecisionAlt() == (PPItem as SortKey).GetPrecision()) {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
-          lhcolors.GetVisibilityProps().GetItems().Where(l => l.AllVisible)) {
+          lhcolors.GetItems().Where(l => l.AllVisible)) {
           if (item2 == null) {
             item2 = datasource.GetFullRecord(); }
           if (item2.GetType() == (PPItem as IndexedPntType).GetPntType()) {
@@ -155,11 +155,11 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       RegisterEvents();
       return ResultCode.KeepOpen; }
     internal override void RefreshLists(BuildNode message) {
-      lheaders.SetType(_laywork.GetPickers().HeaderSettings());
-      lhdatum.SetType(_laywork.GetPickers().DatumSettings());
-      lhdgdg.SetType(_laywork.GetPickers().GroupSettings());
-      lhheights.SetType(_laywork.GetPickers().PrecisionSettings());
-      lhcolors.SetType(_laywork.GetPickers().TypeSettings());
+      lheaders.SetItems(_laywork.GetPickers().HeaderSettings());
+      lhdatum.SetItems(_laywork.GetPickers().DatumSettings());
+      lhdgdg.SetItems(_laywork.GetPickers().GroupSettings());
+      lhheights.SetItems(_laywork.GetPickers().PrecisionSettings());
+      lhcolors.SetItems(_laywork.GetPickers().TypeSettings());
       ComponentBase.ReloadResFilters(lheaders, -3);
       ComponentBase.ReloadResFilters(lhdatum, -3);
       ComponentBase.ReloadResFilters(lhdgdg, -3);

@@ -246,7 +246,7 @@ namespace App.Views
                     // only the first handler whose block contains the source group and that has a
                     // ProgressReporter receives the command, and the method returns so later
                     // handlers never see it.
-                    if (handler.GetTarget().GetGroup().GetId() <= command.GetSource().GetGroup().GetId() && command.GetSource().GetGroup().GetId() < handler.GetTarget().GetGroup().GetId() + 100 && handler.ProgressReporter != null)
+                    if (handler.GetTarget().Key().GetValue() <= command.GetSource().Key().GetValue() && command.GetSource().Key().GetValue() < handler.GetTarget().Key().GetValue() + 100 && handler.ProgressReporter != null)
                     {
                         handler.ProgressReporter(command);
                         return;

@@ -25,7 +25,7 @@ namespace App.Views
 				// The session object is fetched once and marked modified before any field is read.
 				// A parse failure further down still leaves it flagged as modified and keeps any
 				// fields already written.
-				ReductionSettings reductions = AppContext.GetSession().GetReductionSettings();
+				ReductionSettings reductions = AppHost.GetSession().GetReductionSettings();
 				reductions.SetModified(true);
 				MeasureKind formatter = GeometryFactory.GetMeasureKind();
 				bool result;
@@ -35,7 +35,7 @@ namespace App.Views
 					// The extend-prefix checkbox is stored before the prefix text is parsed, so it
 					// is kept even when the prefix turns out to be invalid and apply returns
 					// false.
-					AppContext.GetSession().GetReductionSettings().ExtendPrefixOnReduction = this.GetChecked(ConnectedView.ControlIds.PageGroup401Control1);
+					AppHost.GetSession().GetReductionSettings().ExtendPrefixOnReduction = this.GetChecked(ConnectedView.ControlIds.PageGroup401Control1);
 					GNumPrefix gnumPrefix;
 					// An unparseable prefix stops the apply here. The X, Y and Z reductions and
 					// the defaults below are then left as they were.
@@ -111,7 +111,7 @@ namespace App.Views
 			this.Handlers[7] = new OperationRequest(ConnectedView.ControlIds.PageGroup700Tab7, ResourceLookup.LookupString(1405754834), new OperationRequest.CancelCheck(this.ApplyGeneralOptions), new OperationRequest.CompletionCallback(this.LoadGeneralOptions), new OperationRequest.ProgressCallback(this.HandleGeneralCommand));
 			this.Handlers[8] = new OperationRequest(ConnectedView.ControlIds.PageGroup800Tab8, ResourceLookup.LookupString(1405754685), new OperationRequest.CancelCheck(this.ApplyReportSettings), new OperationRequest.CompletionCallback(delegate()
 			{
-				ReportSettings reports = AppContext.GetSession().GetReportSettings();
+				ReportSettings reports = AppHost.GetSession().GetReportSettings();
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control1, new bool?(reports.DimensionEq));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control2, new bool?(reports.DimDist));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control3, new bool?(reports.DimX));
@@ -149,7 +149,7 @@ namespace App.Views
 				// The report is saved before the drawing file is touched, so it is stored even if
 				// the label below fails to compile.
 				this.SaveReport();
-				DisplaySettings display = AppContext.GetSession().GetDisplaySettings();
+				DisplaySettings display = AppHost.GetSession().GetDisplaySettings();
 				display.SetModified(true);
 				// The drawing file is cleared first. An empty selection, a compile failure or an
 				// exception therefore leaves it empty rather than pointing at the previous file.
@@ -181,7 +181,7 @@ namespace App.Views
 			}), new OperationRequest.CompletionCallback(this.RefreshReportList), new OperationRequest.ProgressCallback(this.HandleReportCommand));
 			this.Handlers[11] = new OperationRequest(ConnectedView.ControlIds.PageGroup1300Tab13, ResourceLookup.LookupString(1405754750), new OperationRequest.CancelCheck(this.LoadDxfSettings), new OperationRequest.CompletionCallback(delegate()
 			{
-				DxfSettings dxfsettings = AppContext.GetSession().GetDxfSettings();
+				DxfSettings dxfsettings = AppHost.GetSession().GetDxfSettings();
 				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control1, new bool?(dxfsettings.CheckAddModelProperties));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control2, new bool?(dxfsettings.RemoveExtDXF));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control3, new bool?(dxfsettings.SetDimLinetype));
@@ -192,10 +192,10 @@ namespace App.Views
 				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit1, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLTypePattern), Array.Empty<object>()));
 				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit2, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLtypeSpecExpr), Array.Empty<object>()));
 				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit3, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLtypeTxtExpr), Array.Empty<object>()));
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit1, AppContext.GetSession().GetLinetypeSettings().LtNameCenter);
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit2, AppContext.GetSession().GetLinetypeSettings().LtNameHidden);
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit3, AppContext.GetSession().GetLinetypeSettings().LtNamePhantom);
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit4, AppContext.GetSession().GetLinetypeSettings().LtNameDashdot);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit1, AppHost.GetSession().GetLinetypeSettings().LtNameCenter);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit2, AppHost.GetSession().GetLinetypeSettings().LtNameHidden);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit3, AppHost.GetSession().GetLinetypeSettings().LtNamePhantom);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit4, AppHost.GetSession().GetLinetypeSettings().LtNameDashdot);
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit10, string.Format(string.Format(ResourceLookup.LookupString(1405754387), dxfsettings.LinetypeTableSystemPattern), Array.Empty<object>()));
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit1, dxfsettings.LinetypeTableSystemCenterRelLengths);
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit2, dxfsettings.LinetypeTableSystemPhantomRelLengths);
@@ -212,7 +212,7 @@ namespace App.Views
 					this.SetTimestampText();
 					if (flag)
 					{
-						AppContext.ShowErrorMessage(MessageKind.Information, ErrorMessages2.GetMessage45(), null, null, UpdateFlags.None);
+						AppHost.ShowErrorMessage(LogLevel3.Information, ErrorMessages2.GetMessage45(), null, null, MessageOptions.None);
 					}
 				}
 			}));

@@ -268,7 +268,7 @@ namespace App.Views
                 return;
             }
 
-            if (Args.GetSource().GetGroup() == ControlIds.PageGroup302) {
+            if (Args.GetSource().Key() == ControlIds.PageGroup302) {
                 if (IsChecked(ControlIds.PageGroup302Control1)) {
                     SetText(ControlIds.PageGroup302Edit1, CacheDecoder.LookupString(1405699136));
                 }
@@ -277,7 +277,7 @@ namespace App.Views
                 }
             }
 
-            if (Args.GetSource().GetGroup() == ControlIds.PageGroup303) {
+            if (Args.GetSource().Key() == ControlIds.PageGroup303) {
                 if (IsChecked(ControlIds.PageGroup303Control1)) {
                     SetText(ControlIds.PageGroup303Edit1, CacheDecoder.LookupString(1405699136));
                 }

@@ -50,31 +50,31 @@ namespace App.Views
             // back on each run.
             if (AppState.GetFlagA())
             {
-                SetInitialChecked(PageKeys.ModeTwo, true);
+                SetCheckedNoNotify(PageKeys.ModeTwo, true);
             }
             else
             {
-                SetInitialChecked(PageKeys.ModeOne, true);
+                SetCheckedNoNotify(PageKeys.ModeOne, true);
             }
             if (AppHost.GetUserSettings().GetCoordinateOptions().UseSecondaryHeight)
             {
-                SetInitialChecked(PageKeys.HeightOne, true);
+                SetCheckedNoNotify(PageKeys.HeightOne, true);
             }
             else
             {
-                SetInitialChecked(PageKeys.HeightTwo, true);
+                SetCheckedNoNotify(PageKeys.HeightTwo, true);
             }
             if (AppState.GetFlagB())
             {
-                SetInitialChecked(PageKeys.SidePrimary, true);
+                SetCheckedNoNotify(PageKeys.SidePrimary, true);
             }
             else
             {
-                SetInitialChecked(PageKeys.SideSecondary, true);
+                SetCheckedNoNotify(PageKeys.SideSecondary, true);
             }
             if (AppState.GetFlagC())
             {
-                SetInitialChecked(PageKeys.SideLock, true);
+                SetCheckedNoNotify(PageKeys.SideLock, true);
             }
             // Binding the coordinate source is optional, so the page also opens without a source
             // being chosen.
@@ -467,12 +467,12 @@ namespace App.Views
             WeightRange.BoundKind bound = ParseBound(primaryTable.GetCellText(boundColumn, (RowIndex)row));
             if (bound == WeightRange.BoundKind.Lower || bound == WeightRange.BoundKind.Upper)
             {
-                SetInitialChecked(PageKeys.ModeTwo, false);
-                SetInitialChecked(PageKeys.ModeOne, true);
+                SetCheckedNoNotify(PageKeys.ModeTwo, false);
+                SetCheckedNoNotify(PageKeys.ModeOne, true);
                 return;
             }
-            SetInitialChecked(PageKeys.ModeTwo, true);
-            SetInitialChecked(PageKeys.ModeOne, false);
+            SetCheckedNoNotify(PageKeys.ModeTwo, true);
+            SetCheckedNoNotify(PageKeys.ModeOne, false);
         }
 
         private void RebuildTables()

@@ -16,9 +16,9 @@ namespace App.Views
     {
       InitializeComponent();
       // Both options start ticked, so the report can run without any choice by the user.
-      setComboBoxSelectedItemValue( CoordsOptionKeys.Control1Field, true );
-      setComboBoxSelectedItemValue( CoordsOptionKeys.Control2Field, true );
-      setDataSourceAndContentsTypeForCommands( CoordsOptionKeys.CoordsType, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default );
+      SetCheckedNoNotify(CoordsOptionKeys.Control1Field, true);
+      SetCheckedNoNotify(CoordsOptionKeys.Control2Field, true);
+      BindSource( CoordsOptionKeys.CoordsType, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default );
     }
 
     public override string GetCaption() { return ribbonGroupName;}
@@ -28,7 +28,7 @@ namespace App.Views
     /// </summary>
     public override bool HandleMenuCommand(int command)
     {
-      GetDataSources().replaceAt( 0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords) ) ;
+      GetDataSources().SetSource( 0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords) ) ;
       return true;
     }
     public override BindingSet GetCommandBindings(){ return lstCommands; }
@@ -51,12 +51,12 @@ namespace App.Views
     /// </summary>
     public void UpdateValidation()
     {
-      clearMessage( CoordsOptionKeys.ProcessButtonField );
+      EnableControl(CoordsOptionKeys.ProcessButtonField);
       if( GetGroupSource(CoordsOptionKeys.CoordsType) == null )
-      { setMessage( CoordsOptionKeys.ProcessButtonField, Strings.NoDataSource() );}
+      { DisableControl(CoordsOptionKeys.ProcessButtonField, Strings.NoDataSource() );}
       if( !(IsChecked(CoordsOptionKeys.Control1Field) || IsChecked(CoordsOptionKeys.Control2Field)) )
       {
-        setMessage( CoordsOptionKeys.ProcessButtonField, Strings.NoOptionSelected() );
+        DisableControl(CoordsOptionKeys.ProcessButtonField, Strings.NoOptionSelected() );
       }
     }
 

@@ -149,12 +149,12 @@ namespace App.Views {
         }
 
         internal override void HandleCommand (BuildNode node) {
-            if (node.GetKind () == EventKind.Init) {
+            if (node.GetKey() == EventKind.Init) {
                 RaiseCommand ((BuildNode) EventKind.Update);
             }
             // Reload reads from the source chosen in the selector, which may differ from the
             // source held in g_DataSource.
-            if (node.GetKind () == EventKind.Click && node.GetSource () == SourceEditorIds.ReloadButtonId && GetSources () [0] != null) {
+            if (node.GetKey() == EventKind.Click && node.GetSource () == SourceEditorIds.ReloadButtonId && GetSources () [0] != null) {
                 LoadAll (GetSources () [0]);
             }
         }

@@ -63,16 +63,16 @@ namespace App.Views
 
         internal override void LoadDataSources(CommandArgs l)
         {
-            DataSourceAdapter s = AppContext.GetMessageHub().mwk();
+            DataSourceAdapter s = AppHost.GetMessageHub().GetSelectedAdapter();
             if (s != null)
             {
-                foreach (GDataSource ds in AppContext.GetMessageHub().mvx().Where(source => source.GetContentsType() != GDataSource.DataContentsTypes.Project && !source.IsValid()))
+                foreach (GDataSource ds in AppHost.GetMessageHub().mvx().Where(source => source.GetContentsType() != GDataSource.DataContentsTypes.Project && !source.IsValid()))
                 {
                     if (s.FindEntry(ds.GetPath()) == null)
                     {
                         DataSourceHolder holder = new DataSourceHolder();
                         holder.SetDataSource(ds);
-                        iix(ListBindings.GetListBoxBinding(), holder);
+                        AddItem(ListBindings.GetListBoxBinding(), holder);
                     }
                 }
             }

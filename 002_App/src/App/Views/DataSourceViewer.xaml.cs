@@ -65,23 +65,23 @@ namespace App.Views
             iit(igp()[0]);
 
             // ЗАПОЛНЕНИЕ СВОЙСТВ ДИАЛОГА
-            iis(FieldBindings.Control1FlagBinding, !AppContext.GetSession().soe().aovs);
-            iis(FieldBindings.Control2FlagBinding, AppContext.GetSession().soe().aovs);
+            iis(FieldBindings.Control1FlagBinding, !AppHost.GetSession().soe().aovs);
+            iis(FieldBindings.Control2FlagBinding, AppHost.GetSession().soe().aovs);
             
-            iis(FieldBindings.Control1Binding, AppContext.GetSession().soe().aovm);
-            iis(FieldBindings.Control2Binding, AppContext.GetSession().soe().aovn);
-            iis(FieldBindings.Control3Binding, AppContext.GetSession().soe().aovo);
-            if (AppContext.GetSession().soe().aovt.anid()) {
-                iis(FieldBindings.Control4Binding, AppContext.GetSession().soe().aovp);
-                cvg(FieldBindings.NumericValueKey, AppContext.GetSession().soe().aovt);
+            iis(FieldBindings.Control1Binding, AppHost.GetSession().soe().aovm);
+            iis(FieldBindings.Control2Binding, AppHost.GetSession().soe().aovn);
+            iis(FieldBindings.Control3Binding, AppHost.GetSession().soe().aovo);
+            if (AppHost.GetSession().soe().aovt.anid()) {
+                iis(FieldBindings.Control4Binding, AppHost.GetSession().soe().aovp);
+                cvg(FieldBindings.NumericValueKey, AppHost.GetSession().soe().aovt);
             }
-            if (AppContext.GetSession().soe().aovu.anjh()) {
-                iis(FieldBindings.Control6Binding, AppContext.GetSession().soe().aovr);
-                cvf(FieldBindings.NumericValueKey, AppContext.GetSession().soe().aovu);
+            if (AppHost.GetSession().soe().aovu.anjh()) {
+                iis(FieldBindings.Control6Binding, AppHost.GetSession().soe().aovr);
+                cvf(FieldBindings.NumericValueKey, AppHost.GetSession().soe().aovu);
             }
-            if (AppContext.GetSession().soe().aovv.anjh()) {
-                iis(FieldBindings.Control5Binding, AppContext.GetSession().soe().aovq);
-                cvf(FieldBindings.DistanceKey, AppContext.GetSession().soe().aovv);
+            if (AppHost.GetSession().soe().aovv.anjh()) {
+                iis(FieldBindings.Control5Binding, AppHost.GetSession().soe().aovq);
+                cvf(FieldBindings.DistanceKey, AppHost.GetSession().soe().aovv);
             }
 
             ikh(CommandId.uiRefresh);
@@ -118,30 +118,30 @@ namespace App.Views
 
             if (iiq(FieldBindings.Control1Binding))
             {
-                AppContext.GetSession().soe().aovm = true;
+                AppHost.GetSession().soe().aovm = true;
             }
             else
             {
-                AppContext.GetSession().soe().aovm = false;
+                AppHost.GetSession().soe().aovm = false;
             }
 
             if (iiq(FieldBindings.Control2Binding))
             {
                 numbering.SetSource(numbering.GetSource() | StationCalculator.ObjectHandle.LabelNew);
-                AppContext.GetSession().soe().aovn = true;
+                AppHost.GetSession().soe().aovn = true;
             }
             else
             {
-                AppContext.GetSession().soe().aovn = false;
+                AppHost.GetSession().soe().aovn = false;
             }
 
             if (iiq(FieldBindings.Control3Binding))
             {
-                AppContext.GetSession().soe().aovo = true;
+                AppHost.GetSession().soe().aovo = true;
             }
             else
             {
-                AppContext.GetSession().soe().aovo = false;
+                AppHost.GetSession().soe().aovo = false;
             }
 
             if (iiq(FieldBindings.Control4Binding))
@@ -150,12 +150,12 @@ namespace App.Views
                 if (!cux(FieldBindings.NumericValueKey, out dxdydz1, ofd, ValueFormatter.ParseOptions.NonNegative))
                     return false;
 
-                AppContext.GetSession().soe().aovp = true;
-                AppContext.GetSession().soe().aovt = dxdydz1.GetNumber2();
+                AppHost.GetSession().soe().aovp = true;
+                AppHost.GetSession().soe().aovt = dxdydz1.GetNumber2();
             }
             else
             {
-                AppContext.GetSession().soe().aovp = false;
+                AppHost.GetSession().soe().aovp = false;
             }
 
             if (iiq(FieldBindings.Control6Binding))
@@ -164,40 +164,40 @@ namespace App.Views
                 if (!cuw(FieldBindings.NumericValueKey, out num, ValueFormatter.ParseOptions.NonNegative))
                     return false;
 
-                AppContext.GetSession().soe().aovr = true;
-                AppContext.GetSession().soe().aovu = num;
+                AppHost.GetSession().soe().aovr = true;
+                AppHost.GetSession().soe().aovu = num;
             }
             else
             {
-                AppContext.GetSession().soe().aovr = false;
+                AppHost.GetSession().soe().aovr = false;
             }
 
             if (iiq(FieldBindings.Control5Binding))
             {
-                AppContext.GetSession().soe().aovq = true;
+                AppHost.GetSession().soe().aovq = true;
                 Zalsatra.Core.BaseTypes.GNumPrefix code;
                 if (!cuw(FieldBindings.DistanceKey, out code, ValueFormatter.ParseOptions.NonNegative))
                     return false;
 
-                AppContext.GetSession().soe().aovv = code;
+                AppHost.GetSession().soe().aovv = code;
             }
             else
             {
-                AppContext.GetSession().soe().aovq = false;
+                AppHost.GetSession().soe().aovq = false;
             }
 
-            AppContext.GetSession().soe().aovs = iiq(FieldBindings.Control2FlagBinding);
+            AppHost.GetSession().soe().aovs = iiq(FieldBindings.Control2FlagBinding);
 
-            numbering = AppContext.GetSession().soe().eev();
+            numbering = AppHost.GetSession().soe().eev();
 
             return true;
         }
 
-        internal override ResultCode ApplyChanges(CommandArgs ofd)
+        internal override ResultCode ValidateState(CommandArgs ofd)
         {
             calculator.gpk(numbering);
 
-            FontRegistry.GetChangeTracker().eui(AppContext.GetSession().soe(), null);
+            FontRegistry.GetChangeTracker().eui(AppHost.GetSession().soe(), null);
 
             return ResultCode.Normal;
         }

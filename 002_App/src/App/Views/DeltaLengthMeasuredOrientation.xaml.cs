@@ -169,7 +169,7 @@ namespace App.Views
 					// A new point object receives the converted coordinates, so the previous
 					// result object is not overwritten in place.
 					m_tool.Result.Point = new GPoint(GDataObject.CreationOptions.None);
-					AppHost.GetMeasurementConverter().ComputePoint(m_tool.Result.Point, point as GMeasData);
+					AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(m_tool.Result.Point, point as GMeasData);
 					CompleteMeasurement(state, args);
 				}
 			}

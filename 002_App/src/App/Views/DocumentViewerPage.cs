@@ -42,7 +42,7 @@ namespace App.Views
         /// 界面绑定的报表
         /// </summary>
         /// <returns>报表</returns>
-        public DataSourceView GetDocumentData()
+        public global::DataSourceView GetDocumentData()
         {
             // Returns the Document property as a DataSourceView; this and SetDocumentData are
             // separate from the document-source accessors below.
@@ -53,7 +53,7 @@ namespace App.Views
         /// 设置自定义的报表，用于显示在预览窗口进行预览
         /// </summary>
         /// <param name="view">报表数据视图</param>
-        public void SetDocumentData(DataSourceView view)
+        public void SetDocumentData(global::DataSourceView view)
         {
             Viewer.Document = view;
         }

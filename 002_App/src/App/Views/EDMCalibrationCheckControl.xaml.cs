@@ -63,7 +63,7 @@ namespace App.Views
 
         public override void AttachTarget()
         {
-            AppContext.GetActiveDocument().AttachDataSource(GetDataSources()[1]);
+            AppHost.GetActiveDocument().AttachDataSource(GetDataSources()[1]);
         }
 
         public override BindingSet GetBindings()

@@ -155,7 +155,7 @@ namespace App.Views
                 foreach (ControlBinding2 item in Mainpoints)
                 {
                     // Bindings whose target kind is Any are left untouched.
-                    if (item.Target.GetKind() != ControlKind.Any)
+                    if (item.Target.Scope() != ControlKind.Any)
                     {
                         isSelected = false;
                         if (IsChecked(item.Toggle))
@@ -163,11 +163,11 @@ namespace App.Views
                             isSelected = true;
                         }
                         SetEnabled(item.Target, isSelected);
-                        if (ElementIds.ItemNodes.Contains(item.Target.GetGroup()))
+                        if (ElementIds.ItemNodes.Contains(item.Target.Key()))
                         {
                             for (kind = ControlKind.Control2; (int)kind <= LastControlKind; kind++)
                             {
-                                SetEnabled(item.Target.GetGroup(), kind, isSelected);
+                                SetEnabled(item.Target.Key(), kind, isSelected);
                             }
                         }
                     }
@@ -299,7 +299,7 @@ namespace App.Views
             {
                 // Compares only groups, so any control in the toggle's group matches, whatever its
                 // kind.
-                return binding.Toggle.GetGroup() == Node.GetSource().GetGroup();
+                return binding.Toggle.Key() == Node.GetSource().Key();
             }
         }
     }

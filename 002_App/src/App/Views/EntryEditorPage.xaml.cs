@@ -58,7 +58,7 @@ namespace App.Views
         {
             AdjustmentDocument newAdjustment = new AdjustmentDocument();
 
-            DocumentNode node = AppContext.GetTreeState().GetDocuments()[0];
+            DocumentNode node = AppHost.GetTreeState().GetDocuments()[0];
             if (!newAdjustment.ExportTo(node, ComponentHost.GetSecondaryKey().Combine(new PathSegment(""))))
             {
                 DialogLog.Log("");
@@ -192,8 +192,8 @@ namespace App.Views
             if (adjustment != null && GPathCommonBase.IsValid(adjustment.GetExportPath()))
             {
                 adjustment.ExportToWithOptions(document, adjustment.GetExportPath(), ContentBox.OpenAfterExport);
-                AppContext.GetSession().GetSettings().LastExportPath = adjustment.GetExportPath();
-                FontRegistry.GetChangeTracker().Save(AppContext.GetSession().GetSettings(), null);
+                AppHost.GetSession().GetSettings().LastExportPath = adjustment.GetExportPath();
+                FontRegistry.GetChangeTracker().Save(AppHost.GetSession().GetSettings(), null);
             }
             return ResultCode.Done;
         }

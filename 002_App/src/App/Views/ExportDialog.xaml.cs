@@ -29,8 +29,8 @@ namespace App.Views
 				this.LoadProgram(GetCurrentProgram());
 			else
 			{
-				this.SetCheck(EditorOptions.SpaceSeparatorOption, true);
-				this.SetCheck(EditorOptions.ResetOption, true);
+				this.SetChecked(EditorOptions.SpaceSeparatorOption, true);
+				this.SetChecked(EditorOptions.ResetOption, true);
 				this.SelectDataType(0, DataType.CompleteNum);
 				this.SelectDataType(1, DataType.Y);
 				this.SelectDataType(2, DataType.X);
@@ -307,21 +307,21 @@ namespace App.Views
 			string s = delim.ToString();
 			if (val.Contains(s))
 			{
-				this.SetCheck(opt, true);
+				this.SetChecked(opt, true);
 				val = val.Replace(s, string.Empty);
 			}
 			else
-				this.SetCheck(opt, false);
+				this.SetChecked(opt, false);
 			return val;
 		}
 
 		public void ResetCheckboxes()
 		{
-			this.SetCheck(EditorOptions.SpaceSeparatorOption, false);
-			this.SetCheck(EditorOptions.TabSeparatorOption, false);
-			this.SetCheck(EditorOptions.CommaSeparatorOption, false);
-			this.SetCheck(EditorOptions.SemicolonSeparatorOption, false);
-			this.SetCheck(EditorOptions.ResetOption, true);
+			this.SetChecked(EditorOptions.SpaceSeparatorOption, false);
+			this.SetChecked(EditorOptions.TabSeparatorOption, false);
+			this.SetChecked(EditorOptions.CommaSeparatorOption, false);
+			this.SetChecked(EditorOptions.SemicolonSeparatorOption, false);
+			this.SetChecked(EditorOptions.ResetOption, true);
 			this.SetText(EditorOptions.ContentOption, string.Empty);
 		}
 
@@ -364,7 +364,7 @@ namespace App.Views
 			value = this.Param(value, ';', EditorOptions.SemicolonSeparatorOption);
 			value = this.Param(value, '\t', EditorOptions.TabSeparatorOption);
 			this.SetText(EditorOptions.ContentOption, StringExtensions.EscapeSpecialCharacters(value));
-			this.SetCheck(EditorOptions.ResetOption, GetCurrentProgram().GetReset());
+			this.SetChecked(EditorOptions.ResetOption, GetCurrentProgram().GetReset());
 			for (int r = 0; r < 10; r++)
 			{
 				// Stops early when the program has fewer cells than expected. The check compares
@@ -411,7 +411,7 @@ namespace App.Views
 			this.ResetAll();
 			if (mode == 0)
 			{
-				this.SetCheck(EditorOptions.SemicolonSeparatorOption, true);
+				this.SetChecked(EditorOptions.SemicolonSeparatorOption, true);
 				this.SelectLabel(0, DataType.CompleteNum);
 				this.SelectLabel(1, DataType.Unset);
 				this.SelectLabel(2, DataType.Unset);
@@ -424,8 +424,8 @@ namespace App.Views
 			}
 			else if (mode == 1)
 			{
-				this.SetCheck(EditorOptions.TabSeparatorOption, true);
-				this.SetCheck(EditorOptions.ResetOption, true);
+				this.SetChecked(EditorOptions.TabSeparatorOption, true);
+				this.SetChecked(EditorOptions.ResetOption, true);
 				this.SelectLabel(0, DataType.CompleteNum);
 				this.SelectLabel(1, DataType.Unset);
 				this.cells[this.ValueIndex(1)].GetValueBox().Text = CacheDecoder.LookupString(1405705445);
@@ -462,8 +462,8 @@ namespace App.Views
 			}
 			else if (mode == 3)
 			{
-				this.SetCheck(EditorOptions.TabSeparatorOption, true);
-				this.SetCheck(EditorOptions.ResetOption, true);
+				this.SetChecked(EditorOptions.TabSeparatorOption, true);
+				this.SetChecked(EditorOptions.ResetOption, true);
 				this.SelectLabel(0, DataType.CompleteNum);
 				this.SelectLabel(1, DataType.Unset);
 				this.cells[this.ValueIndex(1)].GetCodeBox().Text = CacheDecoder.LookupString(1405704642);
@@ -509,7 +509,7 @@ namespace App.Views
 			this.SetEditorText(EditorOptions.EditorTextOption, sb.ToString());
 
 			if (err)
-				this.SetCheck(EditorOptions.TabSeparatorOption, true);
+				this.SetChecked(EditorOptions.TabSeparatorOption, true);
 		}
 
 		public void ClearOverlay()
@@ -602,18 +602,18 @@ namespace App.Views
 			// The new program becomes the current program before it has any cells, and the cells
 			// are added to it one at a time. If a width check fails partway, the current program
 			// is left holding only the columns added so far.
-			program.SetReset(this.GetCheck(EditorOptions.ResetOption));
+			program.SetReset(this.IsChecked(EditorOptions.ResetOption));
 			program.SetLine(string.Empty);
 			SetCurrentProgram(program);
 
 			// Separators are joined in a fixed order, followed by the free-text separators.
-			if (this.GetCheck(EditorOptions.SpaceSeparatorOption))
+			if (this.IsChecked(EditorOptions.SpaceSeparatorOption))
 				program.SetLine(program.GetLine() + CacheDecoder.LookupString(1405707080));
-			if (this.GetCheck(EditorOptions.TabSeparatorOption))
+			if (this.IsChecked(EditorOptions.TabSeparatorOption))
 				program.SetLine(program.GetLine() + CacheDecoder.LookupString(1405723354));
-			if (this.GetCheck(EditorOptions.CommaSeparatorOption))
+			if (this.IsChecked(EditorOptions.CommaSeparatorOption))
 				program.SetLine(program.GetLine() + CacheDecoder.LookupString(1405707037));
-			if (this.GetCheck(EditorOptions.SemicolonSeparatorOption))
+			if (this.IsChecked(EditorOptions.SemicolonSeparatorOption))
 				program.SetLine(program.GetLine() + CacheDecoder.LookupString(1405712768));
 
 			program.SetLine(program.GetLine() + this.GetControlText(EditorOptions.ContentOption));

@@ -270,7 +270,7 @@ namespace App.Views
                 }
                 // This is matched by control kind rather than by binding, so any key-show button
                 // in the view opens the coordinate dialog.
-                if (args.GetSource().GetKind() == ControlKind.BtnKeyShow)
+                if (args.GetSource().Scope() == ControlKind.BtnKeyShow)
                 {
                     CoordinateDialog dlg = new CoordinateDialog();
                     dlg.Initialize(_adjustment.TransformSettings);

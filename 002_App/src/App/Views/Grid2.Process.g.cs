@@ -20,8 +20,8 @@ namespace App.Views {
             setSourceType(Controls2.CoordsSlot, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
             SetChecked(Controls2.Control1Flag, true);
             SetChecked(Controls2.Control2Flag, true);
-            setContentText(Controls2.Edit1Value, AppContext.GetSession().getCoordsSettings().value1.ToString());
-            setContentText(Controls2.Edit2Value, AppContext.GetSession().getCoordsSettings().value2.ToString());
+            setContentText(Controls2.Edit1Value, AppHost.GetSession().getCoordsSettings().value1.ToString());
+            setContentText(Controls2.Edit2Value, AppHost.GetSession().getCoordsSettings().value2.ToString());
         }//method
 
         /// <summary>

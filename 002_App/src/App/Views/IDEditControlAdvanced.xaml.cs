@@ -102,7 +102,7 @@ namespace App.Views
 
         internal override ResultCode PersistSettings(CommandArgs args)
         {
-            FontRegistry.GetChangeTracker().Save(AppHost.GetSession().GetPageSettings(), null);
+            FontRegistry.GetChangeTracker().NotifyChanged(AppHost.GetSession().GetPageSettings(), null);
             return ResultCode.Success;
         }
 

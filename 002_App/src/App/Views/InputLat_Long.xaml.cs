@@ -19,7 +19,7 @@ using Zalsatra.Core;
 	        public Codec28() {
 	            InitializeComponent();
 
-	            this.ige(task);
+	            this.SetModel(task);
 
 	            this.SetDocument(HostRouter.HostFlags.InputDialog);
 	
@@ -39,13 +39,13 @@ using Zalsatra.Core;
 			AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Advance);
 			AppHelpers.TestPointById(this, 5001L, Keys.Latitude);
 			AppHelpers.TestPointById(this, 5002L, Keys.Longitude);
-			this.igp().dlu(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731364)));
-			this.igp().dlu(1, AppHelpers.CreateSourceOfType(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords));
+			this.GetSources().SetSource(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731364)));
+			this.GetSources().SetSource(1, AppHelpers.CreateSourceOfType(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords));
 			return true;
 		}
 		public override void __nf806c9b34160fc0e24958815() {
-			AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(this.igp()[0]);
-			AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(this.igp()[1]);
+			AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(this.GetSources()[0]);
+			AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(this.GetSources()[1]);
 			AppHelpers.InitializeCoordsSource();
 		}
 	    [System.Runtime.CompilerServices.SpecialName]
@@ -53,13 +53,13 @@ using Zalsatra.Core;
 	    internal override bool __n7ce91c43b3107b22fdc0ce79(BuildNode l) {
 			if (!this.ili(Keys.Latitude, task.endpoints.eof, l, ValueFormatter.ParseOptions.Default)) return false;
 			if (!this.ili(Keys.Longitude, task.endpoints.eog, l, ValueFormatter.ParseOptions.Default)) return false;
-			task.SetFirstSource(this.igp()[0]);
-			task.SetSecondSource(this.igp()[1]);
+			task.SetFirstSource(this.GetSources()[0]);
+			task.SetSecondSource(this.GetSources()[1]);
 			return task.GetFirstSource() != null && task.GetSecondSource() != null;
 		}
 		public override void __n59b5bcea6b0f68812d6cb72d(BuildNode l) {
-			this.cva(Keys.Latitude);
-			this.cva(Keys.Longitude);
+			this.ClearGroup(Keys.Latitude);
+			this.ClearGroup(Keys.Longitude);
 		}
 		internal override bool __n9555491d2d80de5023f3b3b7(BuildNode l) {
 			return l.xsj() == Modifiers2.Alt && task.zgh(l);

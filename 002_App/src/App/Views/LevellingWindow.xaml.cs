@@ -167,13 +167,13 @@ public sealed partial class LevellingWindow : PageBase
         // change.
         ParameterUtils.WriteFlags( this, columns, null );
         visible=Visibility.Collapsed;
-        Title = LocalizedStrings5.PlotTitle();
+        ((Window)this).Title = LocalizedStrings5.PlotTitle();
         ParameterUtils.WriteFlags( this, columns, true );
       } 
       else
       {
         visible=Visibility.Visible;
-        Title = LocalizedStrings5.ViewTitle();
+        ((Window)this).Title = LocalizedStrings5.ViewTitle();
       } 
       SetVisibility(new ControlBinding(LevellingFieldKeys.CommandGroup, FieldKind.Hotspot), visible);
       SetVisibility(new ControlBinding(LevellingFieldKeys.ColumnGroup, FieldKind.Prefix), visible);
@@ -270,7 +270,7 @@ public sealed partial class LevellingWindow : PageBase
     internal override void OnFinish( BuildNode args )
     {
       // Writes the column flags changed during the session.
-      SettingsManager.GetChangeTracker().Save( AppHost.GetUserSettings().GetLevellingSettings(), null );
+      SettingsManager.GetChangeTracker().NotifyChanged( AppHost.GetUserSettings().GetLevellingSettings(), null );
     }
 
     internal sealed class LevellingFieldKeys : KeyHolderBase

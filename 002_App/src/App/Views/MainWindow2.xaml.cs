@@ -140,7 +140,7 @@ namespace App.Views
             // cancelled dialog leaves the stored font untouched.
             if (fontPicker.ShowFontDialog())
             {
-                SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetDisplaySettings(), null);
+                SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetDisplaySettings(), null);
                 RefreshView();
             }
         }
@@ -151,11 +151,11 @@ namespace App.Views
             // leaving the window blank.
             if (string.IsNullOrWhiteSpace(s))
             {
-                Title = Strings.DefaultTitle;
+                ((Window)this).Title = Strings.DefaultTitle;
             }
             else
             {
-                Title = s;
+                ((Window)this).Title = s;
             }
         }
 

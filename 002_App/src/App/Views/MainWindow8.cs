@@ -392,10 +392,10 @@ namespace App.Views
 			Logger.WriteLog(CacheDecoder.LookupString(1405974009), null);
 			DocumentContext context = new DocumentContext();
 			context.SetOptions(SettingAttribute.AttributeKind.User);
-			SettingsManager.GetChangeTracker().Begin(context);
-			SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetGeneralSettings(), null);
-			SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetLayoutSettings(), null);
-			SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetWindowSettings(), null);
+			SettingsManager.GetChangeTracker().Synchronize(context);
+			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetGeneralSettings(), null);
+			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetLayoutSettings(), null);
+			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetWindowSettings(), null);
 			// Unsubscribed before the sources are closed, so closing them does not push changes to
 			// listeners of a window that is shutting down.
 			DocumentManager.GetHost().layout.GetItems().CollectionChanged -= new NotifyCollectionChangedEventHandler(OnSourcesChanged);

@@ -26,16 +26,16 @@ namespace App.Views
             InitializeComponent();
             iml(PropertyKeys.StartCoords, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
             iml(PropertyKeys.EndCoords, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
-            iis(PropertyKeys.DistanceControl2, new bool?(AppHost.GetUserSettings().sof().apdz));
-            iis(PropertyKeys.DistanceControl4, new bool?(AppHost.GetUserSettings().sof().apdy));
-            cvn(PropertyKeys.Distance, new GDistance(AppHost.GetUserSettings().sof().aped));
+            SetChecked(PropertyKeys.DistanceControl2, new bool?(AppHost.GetUserSettings().sof().apdz));
+            SetChecked(PropertyKeys.DistanceControl4, new bool?(AppHost.GetUserSettings().sof().apdy));
+            SetMeasure(PropertyKeys.Distance, new GDistance(AppHost.GetUserSettings().sof().aped));
             // Options are only switched on here, never off, so a false setting leaves the control
             // at its own default.
             if (AppHost.GetUserSettings().sof().apeb) {
-                iis(PropertyKeys.OptionsControl1, new bool?(true));
+                SetChecked(PropertyKeys.OptionsControl1, new bool?(true));
             }
             if (AppHost.GetUserSettings().sof().apec) {
-                iis(PropertyKeys.OptionsControl2, new bool?(true));
+                SetChecked(PropertyKeys.OptionsControl2, new bool?(true));
             }
         }
 
@@ -65,13 +65,13 @@ namespace App.Views
         /// </summary>
         public override bool Configure(int mode) {
             AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.OK);
-            igp().dlu(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords));
-            igp().dlu(1, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731772)));
+            GetSources().SetSource(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords));
+            GetSources().SetSource(1, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731772)));
             return true;
         }
 
         public override void Refresh() {
-            AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(igp()[1]);
+            AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(GetSources()[1]);
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
@@ -100,13 +100,13 @@ namespace App.Views
         /// from an earlier check never sticks.
         /// </summary>
         private void UpdateButtons() {
-            iif(PropertyKeys.ProcessButton);
+            EnableControl(PropertyKeys.ProcessButton);
             if ( imk(PropertyKeys.StartCoords) == null ) {
-                iie(PropertyKeys.ProcessButton, Strings.ahhj());
+                DisableControl(PropertyKeys.ProcessButton, Strings.ahhj());
             }
-            iif(PropertyKeys.ShowMapButton);
+            EnableControl(PropertyKeys.ShowMapButton);
             if ( renumberMap.abin().iap() ) {
-                iie(PropertyKeys.ShowMapButton, Strings.ahhs());
+                DisableControl(PropertyKeys.ShowMapButton, Strings.ahhs());
             }
         }
 
@@ -125,10 +125,10 @@ namespace App.Views
         /// so they persist even though processing happens later in Execute.
         /// </summary>
         internal override bool ApplyParameters(BuildNode args) {
-            renumberMap.dbt(igp()[0]);
-            renumberMap.dbv(igp()[1]);
-            AppHost.GetUserSettings().sof().apdz = iiq(PropertyKeys.DistanceControl2);
-            AppHost.GetUserSettings().sof().apdy = iiq(PropertyKeys.DistanceControl4);
+            renumberMap.dbt(GetSources()[0]);
+            renumberMap.dbv(GetSources()[1]);
+            AppHost.GetUserSettings().sof().apdz = IsChecked(PropertyKeys.DistanceControl2);
+            AppHost.GetUserSettings().sof().apdy = IsChecked(PropertyKeys.DistanceControl4);
             // A distance that is not significant becomes 0.001, so a blank or zero entry still
             // gives a non-zero matching tolerance.
             GDistance m = ill(PropertyKeys.Distance, args, ValueFormatter.ParseOptions.Default);
@@ -136,20 +136,20 @@ namespace App.Views
                 m = (GDistance)0.001;
             }
             AppHost.GetUserSettings().sof().aped = (double)m;
-            SettingsManager.GetChangeTracker().eui(AppHost.GetUserSettings().sof(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().sof(), null);
             // Axis flags are reset to None and then OR-ed in again, so clearing a checkbox drops
             // its axis instead of keeping the flag from the last run.
             renumberMap.abiq(btr.bts.None);
             // The assignment inside the condition stores the checkbox value in settings and also
             // tests it, so the stored value and the flag always agree.
-            if ( AppHost.GetUserSettings().sof().apdz = iiq(PropertyKeys.DistanceControl2) ) {
+            if ( AppHost.GetUserSettings().sof().apdz = IsChecked(PropertyKeys.DistanceControl2) ) {
                 renumberMap.abiq(renumberMap.abip() | btr.bts.Body_X__E);
             }
-            if ( AppHost.GetUserSettings().sof().apdy = iiq(PropertyKeys.DistanceControl4) ) {
+            if ( AppHost.GetUserSettings().sof().apdy = IsChecked(PropertyKeys.DistanceControl4) ) {
                 renumberMap.abiq(renumberMap.abip() | btr.bts.Body_Y__E);
             }
-            AppHost.GetUserSettings().sof().apeb = iiq(PropertyKeys.OptionsControl1);
-            AppHost.GetUserSettings().sof().apec = iiq(PropertyKeys.OptionsControl2);
+            AppHost.GetUserSettings().sof().apeb = IsChecked(PropertyKeys.OptionsControl1);
+            AppHost.GetUserSettings().sof().apec = IsChecked(PropertyKeys.OptionsControl2);
             // The tolerance is read back from settings, so it is the value already clamped to at
             // least 0.001.
             renumberMap.abis((GDistance)AppHost.GetUserSettings().sof().aped);

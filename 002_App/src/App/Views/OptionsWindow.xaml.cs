@@ -28,7 +28,7 @@ namespace App.Views
             return result;
         }
 
-        public override string GetTitle()
+        public override string Title()
         {
             return title;
         }
@@ -418,7 +418,7 @@ namespace App.Views
                     {
                         // The fonts are stored before FontsChanged is sent, so listeners read the
                         // updated settings.
-                        FontRegistry.GetChangeTracker().Store(AppHost.GetUserSettings().GetFontSettings(), null);
+                        FontRegistry.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetFontSettings(), null);
                         Messenger.Send(NotificationKind.FontsChanged, null);
                         return;
                     }

@@ -20,7 +20,7 @@ namespace App.Views {
             InitializeComponent();
 
             // Initialize view model.
-            this.ige(distanceCheck); 
+            this.SetModel(distanceCheck); 
                    
             // Initialize point list grid.
             pointList.kvj(distanceCheck.Rows);
@@ -70,19 +70,19 @@ namespace App.Views {
             AppHelpers.TestPointById(this, 625141042130469L, ElementKeys.pointGroupId);
             ikh((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130467L, ElementKeys.pointGroupId);
-            this.cvn(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(2.28));
+            this.SetMeasure(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(2.28));
             ikh((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130462L, ElementKeys.pointGroupId);
-            this.cvn(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(4.32));
+            this.SetMeasure(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(4.32));
             ikh((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130452L, ElementKeys.pointGroupId);
-            this.cvn(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(3.48));
+            this.SetMeasure(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(3.48));
             ikh((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130430L, ElementKeys.pointGroupId);
-            this.cvn(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(3.12));
+            this.SetMeasure(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(3.12));
             ikh((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130425L, ElementKeys.pointGroupId);
-            this.cvn(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(2.41));
+            this.SetMeasure(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(2.41));
             ikh((BuildNode)EventKind.PointPicked);
 
             this.ikq(null);
@@ -113,7 +113,7 @@ namespace App.Views {
 
         internal override void HandleInput(BuildNode args) {
             if (args.GetKey() == EventKind.StateChanged) {
-                bool enabled = iiq(ElementKeys.autoRefreshKey);
+                bool enabled = IsChecked(ElementKeys.autoRefreshKey);
                 for (dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd id = dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2; (int)id <= 92; id++)
                     ijl(ElementKeys.pointGroupId, id, enabled);
             }
@@ -123,7 +123,7 @@ namespace App.Views {
                     int index = iiz(ElementKeys.pointListKey) - 1; if (index < 0 || index > distanceCheck.Rows.del()) return;
                     var distance = GeometryOps.Distance((IFullPointRecord)distanceCheck.Rows.xun(index).Point(), (IFullPointRecord)point);
                     if (distance.IsReady())
-                        cvn(ElementKeys.pointGroupId, distance);
+                        SetMeasure(ElementKeys.pointGroupId, distance);
                 }
                 FocusElement(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, true);
             }
@@ -131,9 +131,9 @@ namespace App.Views {
                 if (args.GetSource() == ElementKeys.pointListKey) {
                     if (args.GetIndex() >= 0 && args.GetIndex() < distanceCheck.Rows.del()) {
                         SetPointRecord(ElementKeys.pointGroupId, distanceCheck.Rows.xun(args.GetIndex()).Point());
-                        this.cvn(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, distanceCheck.Rows.xun(args.GetIndex()).MeasuredDistance);
+                        this.SetMeasure(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, distanceCheck.Rows.xun(args.GetIndex()).MeasuredDistance);
                     } else
-                        cva(ElementKeys.pointGroupId);
+                        ClearGroup(ElementKeys.pointGroupId);
                 }
             }
 
@@ -153,7 +153,7 @@ namespace App.Views {
                     }
                 }
                 if (args.GetSource() == ElementKeys.appendKey) {
-                    if (AppHost.GetLogger().cjz(typeof(PointListView)) is PointListView transcript) {
+                    if (AppHost.GetLogger().FindWindow(typeof(PointListView)) is PointListView transcript) {
                         transcript.ReloadPoints(distanceCheck.Rows);
                         __nc417bfd3f633f9a5e50ea176(true);
                     }
@@ -178,7 +178,7 @@ namespace App.Views {
                 pointList.SetFlagsAndIndex(index + 1);
 
                 // Reset distance
-                cva(ElementKeys.pointGroupId);
+                ClearGroup(ElementKeys.pointGroupId);
 
                 // Update PntId.
                 var pnt_id = co_pos.PntId().annv();
@@ -191,18 +191,18 @@ namespace App.Views {
         }
 
         internal override bool TryUpdateSelection(BuildNode args) {
-            distanceCheck.Settings.xuu(iiq(ElementKeys.pointIdKey));
-            distanceCheck.Settings.xuw(iiq(ElementKeys.autoRefreshKey));
+            distanceCheck.Settings.xuu(IsChecked(ElementKeys.pointIdKey));
+            distanceCheck.Settings.xuw(IsChecked(ElementKeys.autoRefreshKey));
             if(distanceCheck.Settings.xuv()) {
-                if(iiq(ElementKeys.modeOneKey) == true)
+                if(IsChecked(ElementKeys.modeOneKey) == true)
                     distanceCheck.Settings.xuy(SelectionState.ModeOne);
-                else if (iiq(ElementKeys.modeTwoKey) == true)
+                else if (IsChecked(ElementKeys.modeTwoKey) == true)
                     distanceCheck.Settings.xuy(SelectionState.ModeTwo);
                 else 
-                if (iiq(ElementKeys.modeThreeKey) == true)
+                if (IsChecked(ElementKeys.modeThreeKey) == true)
                     distanceCheck.Settings.xuy(SelectionState.ModeThree);
                 else 
-                if(iiq(ElementKeys.modeFourKey) == true)
+                if(IsChecked(ElementKeys.modeFourKey) == true)
                     distanceCheck.Settings.xuy(SelectionState.ModeFour);
                 else 
                     distanceCheck.Settings.xuy(SelectionState.Default);
@@ -213,7 +213,7 @@ namespace App.Views {
         public override void __n59b5bcea6b0f68812d6cb72d(BuildNode args) {
             // Reset internal and display.
             pointList.SetFlagsAndIndex(0);
-            cva(ElementKeys.pointGroupId);
+            ClearGroup(ElementKeys.pointGroupId);
         }
 
         // _____________________ Input and Output Processing ____________________

@@ -542,7 +542,7 @@ namespace App.Views
             AppHost.GetUserSettings().GetDistanceCheckSettings().NameSeparator = m_Arg.GetNameSeparator();
 
             // Marks the distance check settings as changed so they persist for next time.
-            SettingsManager.GetChangeTracker().MarkChanged(AppHost.GetUserSettings().GetDistanceCheckSettings(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetDistanceCheckSettings(), null);
 
             return true;
         }

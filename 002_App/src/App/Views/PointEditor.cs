@@ -295,7 +295,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
 
     public override void CommitSettings(BuildNode setupForm)
     {
-        SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetDisplaySettings(), null);
+        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetDisplaySettings(), null);
     }
     
     #pragma warning disable 1591

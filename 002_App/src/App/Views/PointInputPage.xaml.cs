@@ -295,7 +295,7 @@ namespace App.Views
       AppHost.GetUserSettings().GetTraverseSettings().CrtListSpot = (this.graphOptions.GetFlags() & LabelFlags.ListSpot) != LabelFlags.None;
       AppHost.GetUserSettings().GetTraverseSettings().CrtListStake = (this.graphOptions.GetFlags() & LabelFlags.ListStake) != LabelFlags.None;
       AppHost.GetUserSettings().GetTraverseSettings().CrtListOrthogonal = (this.graphOptions.GetFlags() & LabelFlags.ListOrthogonal) != LabelFlags.None;
-      SettingsManager.GetChangeTracker().Commit(AppHost.GetUserSettings().GetTraverseSettings(), null);
+      SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetTraverseSettings(), null);
       if (this.GetSelection(PointInputPage.ControlIds.ModeIndex) == 0)
       {
         this.sourcePair.SetPrimary(this.GetDataSources()[0]);

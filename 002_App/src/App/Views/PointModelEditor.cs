@@ -77,7 +77,7 @@ namespace App.Views
             model.nxi()[3].pzz(ikz(FieldDefinitions.Point3XField, ValueFormatter.ParseOptions.RawText));
             model.nxi()[3].qab(ikz(FieldDefinitions.Point3YField, ValueFormatter.ParseOptions.RawText));
             // The change is recorded only after every field has been written back.
-            SettingsManager.GetChangeTracker().eui(model, null);
+            SettingsManager.GetChangeTracker().NotifyChanged(model, null);
             return true;
         }
         internal sealed class FieldDefinitions : KeyHolderBase {

@@ -459,7 +459,7 @@ namespace App.Views
             }
             // Commits the point settings together, so the next LoadControlStates shows the choices
             // made here.
-            SettingsManager.GetChangeTracker().Commit(AppHost.GetUserSettings().PointSettings, null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().PointSettings, null);
             return true;
         }
 

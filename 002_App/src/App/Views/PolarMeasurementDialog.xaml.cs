@@ -337,7 +337,7 @@ namespace App.Views
 
       public override void ShowHelpTopic(CommandArgs args)
       {
-        SettingsManager.GetChangeTracker().Show(AppHost.GetUserSettings().GetPolarSettings(), null);
+        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPolarSettings(), null);
       }
 
       /// <summary>

@@ -214,7 +214,7 @@ namespace App.Views
             AppHost.GetUserSettings().GetPolarSettings().OptionEnabled = IsChecked(PolarKeys.Button1Key);
             // Commit runs only after all three values parsed; returning false earlier leaves the
             // settings object changed in memory but not committed.
-            SettingsManager.GetChangeTracker().Commit(AppHost.GetUserSettings().GetPolarSettings(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPolarSettings(), null);
             return true;
         }
 

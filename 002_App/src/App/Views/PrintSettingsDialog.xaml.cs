@@ -144,7 +144,7 @@ public sealed partial class PrinterSettingsPage : DataSourcePageBase
 
         if (fontPicker.ShowFontDialog())
         {
-          SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetFontOptions(), null);
+          SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetFontOptions(), null);
         }
       }
 
@@ -229,7 +229,7 @@ public sealed partial class PrinterSettingsPage : DataSourcePageBase
 
       ls.SetSelectedOnly(IsSelectedOnly());
 
-      SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetPrintOptions(), null);
+      SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPrintOptions(), null);
     }
     catch
     {

@@ -102,7 +102,7 @@ namespace App.Views
                     AppHost.GetUserSettings().GetDisplaySettings().ReportFont.SetCommitEnabled(true);
                     FontPicker KZExportRoot = new FontPicker(AppHost.GetUserSettings().GetDisplaySettings().ReportFont);
                     if (KZExportRoot.ShowFontDialog())
-                        SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetDisplaySettings(), null);
+                        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetDisplaySettings(), null);
                 }
 
                 if (x.GetSource() == FieldKeys.PreviewButton)
@@ -150,7 +150,7 @@ namespace App.Views
                 reportSettings_.LeftMargin = GetNumber(FieldKeys.LeftMarginField, ValueFormatter.ParseOptions.Default);
                 reportSettings_.RightMargin = GetNumber(FieldKeys.RightMarginField, ValueFormatter.ParseOptions.Default);
                 reportSettings_.AutoFit = IsChecked(FieldKeys.AutoFitField);
-                SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetReportSettings(), null);
+                SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetReportSettings(), null);
             }
             catch (global::System.Exception)
             {

@@ -142,7 +142,7 @@ namespace App.Views
         if (args.GetSource() == PrintSettingsWindow.BindingMap.CancelButton)
         {
           if (new FontPicker(AppHost.GetUserSettings().GetFontOptions().Font).ShowFontDialog())
-            SettingsManager.GetChangeTracker().Commit(AppHost.GetUserSettings().GetFontOptions(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetFontOptions(), null);
         }
         // Confirm and Apply share the same steps and differ only in the final call: Confirm prints
         // with a preview, Apply opens the print dialog.
@@ -215,7 +215,7 @@ namespace App.Views
           options.Flags |= AttributeCatalog.CurveSpec.Option13;
         // Commits only after all fields parse; when a margin parse throws partway through, the
         // fields assigned before it keep their new values but are not committed.
-        SettingsManager.GetChangeTracker().Commit(AppHost.GetUserSettings().GetPrintOptions(), null);
+        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPrintOptions(), null);
       }
       catch
       {

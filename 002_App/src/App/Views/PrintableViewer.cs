@@ -4,7 +4,7 @@ namespace App.Views
 {
     public sealed class PrintableViewer : DocumentViewer
     {
-        public new DataSourceView Document;
+        public new global::DataSourceView Document;
         public PrintableViewer()
         {
         }

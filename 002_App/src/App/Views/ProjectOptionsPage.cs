@@ -55,7 +55,7 @@ public sealed class ProjectOptionsPage : DialogPage, System.Windows.Markup.IComp
       Int32 CustomScaleIndex = IGetGroupButton(OptionIds.FactorList);
       if ((CustomScaleIndex >= 0) && (CustomScaleIndex < CustomCoefficent.Length)) {
         AppHost.GetUserSettings().GetProjectSettings().EtapAdd = CustomCoefficent[CustomScaleIndex]; };
-      SettingsManager.GetChangeTracker().SaveSettingGM(AppHost.GetUserSettings().GetProjectSettings(), null);
+      SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetProjectSettings(), null);
       return true; }
 
     internal override ResultCode Apply(BuildNode message) {

@@ -119,7 +119,7 @@ namespace App.Views
 
             // Registers the change so the settings get saved. This must come after all the
             // assignments above so the stored object holds the final values.
-            SettingsManager.GetChangeTracker().MarkChanged(GetProtocolSettings(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(GetProtocolSettings(), null);
 
             return true;
         }

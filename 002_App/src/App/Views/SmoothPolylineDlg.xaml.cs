@@ -148,7 +148,7 @@ namespace App.Views
             }
             AppHost.GetUserSettings().GetMergeSettings().KeepFirst = IsChecked(DistanceKeys.KeepFirstOption);
             AppHost.GetUserSettings().GetMergeSettings().Tolerance = (double)tolerance;
-            SettingsManager.GetChangeTracker().Commit(AppHost.GetUserSettings().GetMergeSettings(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetMergeSettings(), null);
 
             // Options start from None so flags from a previous run do not carry over; KeepLast is
             // set whenever KeepFirst is off.

@@ -35,7 +35,7 @@ namespace App.Views
       this.AddComboItem(ElementKeys.TransformModeControl, LocalizedStrings4.LocalizedText047());
       // Combo indexes 0, 1 and 2 follow the order the three items were added above; keep both in
       // step with ApplyTransformMode.
-      switch (AppContext.GetUserSettings().GetAdjustmentSettings().TransformMode)
+      switch (AppHost.GetUserSettings().GetAdjustmentSettings().TransformMode)
       {
         case AdjustmentTool.AdjustmentMode.Xform_Identity:
           this.SetComboIndex(ElementKeys.TransformModeControl, 0);
@@ -176,7 +176,7 @@ namespace App.Views
           AdjustmentRunner2 runner = this.controller.BuildSolver(this.controller.GetContext2().GetAdjustment());
           // BuildSolver may give null, in which case nothing is run.
           if (runner != null)
-            AppContext.GetActiveTool().Run(runner);
+            AppHost.GetActiveTool().Run(runner);
         }
       }
       // Any value change or mode selection change refreshes the view, so results follow the

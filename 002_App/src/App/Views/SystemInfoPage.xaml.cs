@@ -81,7 +81,7 @@ namespace App.Views
         if (q.GetSource() == SystemInfoPage.Labels.CopyButton)
           PrinterHelper.CopyToClipboard();
         else if (q.GetSource() == SystemInfoPage.Labels.EditButton)
-          AppHost.GetLogger().OpenPage(typeof (SettingsEditorPage));
+          AppHost.GetLogger().OpenWindow(typeof (SettingsEditorPage));
       }
     }
 

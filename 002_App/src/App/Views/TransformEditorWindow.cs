@@ -197,7 +197,7 @@ namespace App.Views
 		public override bool OnApply(BuildNode args)
 		{
 			task.Runner.Complete(true);
-			SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetTransformSettings(), null);
+			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetTransformSettings(), null);
 			return true;
 		}
 
@@ -429,7 +429,7 @@ namespace App.Views
 			// Only option 5 is persisted; options 3 and 6 are always re-initialised to true in
 			// SyncTransformChecks.
 			AppHost.GetUserSettings().GetTransformSettings().ApplyOption5 = IsChecked(ControlIds.ApplyOption5);
-			SettingsManager.GetChangeTracker().MarkChanged(AppHost.GetUserSettings().GetTransformSettings(), null);
+			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetTransformSettings(), null);
 			return true;
 		}
 

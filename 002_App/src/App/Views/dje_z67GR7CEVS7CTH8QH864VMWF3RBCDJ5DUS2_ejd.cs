@@ -122,6 +122,7 @@ namespace App.Views
         DialogTab10,
         DialogTab11,
         DialogTab12,
-        DialogTab13
+        DialogTab13,
+        BtnDisabledInfo
     }
 }

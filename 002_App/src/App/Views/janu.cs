@@ -18,11 +18,11 @@ namespace App.Views
             // Manual and Automatic are loaded as opposite states of the same flag aozm, so exactly
             // one of them starts checked. ThirdButton and FourthButton pair on jlo() in the same
             // way.
-            iis(ControlMap.ManualButton, AppHost.GetUserSettings().snt().aozm);
-            iis(ControlMap.AutomaticButton, !AppHost.GetUserSettings().snt().aozm);
-            iis(ControlMap.ThirdButton, !AppHost.GetUserSettings().snt().jlo());
-            iis(ControlMap.FourthButton, AppHost.GetUserSettings().snt().jlo());
-            iis(ControlMap.TenthButton, AppHost.GetUserSettings().snt().aozo);
+            SetChecked(ControlMap.ManualButton, AppHost.GetUserSettings().snt().aozm);
+            SetChecked(ControlMap.AutomaticButton, !AppHost.GetUserSettings().snt().aozm);
+            SetChecked(ControlMap.ThirdButton, !AppHost.GetUserSettings().snt().jlo());
+            SetChecked(ControlMap.FourthButton, AppHost.GetUserSettings().snt().jlo());
+            SetChecked(ControlMap.TenthButton, AppHost.GetUserSettings().snt().aozo);
             // The edit shows the stored value aozn as an X coordinate. It is written back only in
             // automatic mode and only when parsing succeeds, as in ApplyChanges.
             SetCoordinateField(
@@ -52,14 +52,14 @@ namespace App.Views
 
             // The source created here is held in slot 0. OnDetach removes it and HandleCommand
             // passes it to ValidatePoints.
-            igp().dlu(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731772)));
-            iif(ControlMap.CancelButton);
-            iif(ControlMap.ConfirmButton);
+            GetSources().SetSource(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731772)));
+            EnableControl(ControlMap.CancelButton);
+            EnableControl(ControlMap.ConfirmButton);
             return true;
         }
         public override void OnDetach()
         {
-            AppHelpers.RemoveSource(igp()[0]);
+            AppHelpers.RemoveSource(GetSources()[0]);
 
         }
 
@@ -81,8 +81,8 @@ namespace App.Views
         {
             // The settings are written before any export flags are built. The click handler reads
             // the flags back from the settings, not from the controls.
-            AppHost.GetUserSettings().snt().aozm = iiq(ControlMap.ManualButton);
-            AppHost.GetUserSettings().snt().jlp(iiq(ControlMap.FourthButton));
+            AppHost.GetUserSettings().snt().aozm = IsChecked(ControlMap.ManualButton);
+            AppHost.GetUserSettings().snt().jlp(IsChecked(ControlMap.FourthButton));
             double value;
             // In manual mode the value edit is ignored. When parsing fails, the old stored value
             // stays and ApplyChanges still returns true.
@@ -92,10 +92,10 @@ namespace App.Views
             {
                   AppHost.GetUserSettings().snt().aozn = value;
             }
-            AppHost.GetUserSettings().snt().aozo = iiq(ControlMap.TenthButton);
+            AppHost.GetUserSettings().snt().aozo = IsChecked(ControlMap.TenthButton);
             // Once all fields are set, the change tracker is told that the settings object
             // changed.
-            SettingsManager.GetChangeTracker().eui(AppHost.GetUserSettings().snt(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().snt(), null);
             return true;
         }
         /// <summary>
@@ -105,7 +105,7 @@ namespace App.Views
         public override void UpdateControlStates()
         {
             bool enabled = false;
-            if (!iiq(ControlMap.ManualButton))
+            if (!IsChecked(ControlMap.ManualButton))
             {
                 enabled = true;
             }
@@ -118,21 +118,21 @@ namespace App.Views
             ijl(ControlMap.StatusLabel, enabled);
 
             ijl(ControlMap.ValueEdit, enabled);
-            iif(ControlMap.CancelButton);
-            iif(ControlMap.ConfirmButton);
+            EnableControl(ControlMap.CancelButton);
+            EnableControl(ControlMap.ConfirmButton);
             // Both checks below can apply. When both do, the controller message is set second, so
             // it is the one that remains.
             if (imk(ControlMap.DataSourceGroup) == null)
             {
-                iie(ControlMap.CancelButton, Strings.ahhj());
-                iie(ControlMap.ConfirmButton, Strings.ahhj());
+                DisableControl(ControlMap.CancelButton, Strings.ahhj());
+                DisableControl(ControlMap.ConfirmButton, Strings.ahhj());
             }
             // The two action buttons get the same message here, either when there is no controller
             // or when the controller check fails.
             if ((GetController() == null) || (!GetController().__nd48bcbd550126194b836cbe5()))
             {
-                iie(ControlMap.CancelButton, Strings.ahhg());
-                iie(ControlMap.ConfirmButton, Strings.ahhg());
+                DisableControl(ControlMap.CancelButton, Strings.ahhg());
+                DisableControl(ControlMap.ConfirmButton, Strings.ahhg());
             }
         }
         internal override void HandleMessage(BuildNode node)
@@ -191,7 +191,7 @@ namespace App.Views
 
         // GetController() can be null here because the click path does not check it.
         // UpdateControlStates only changes the button texts in that case.
-        GetController().ValidatePoints(igp()[0], flags);
+        GetController().ValidatePoints(GetSources()[0], flags);
                 }
             }
         }
@@ -264,7 +264,7 @@ namespace App.Views
         public PointListView()
         {
             InitializeComponent();
-            ige(pointStore);
+            SetModel(pointStore);
             grid.kvj(pointStore.Rows);
             grid.kvg(LocalizedStrings4.LocalizedText068());
             // The order in which columns are added is relied on by index elsewhere: HandleCommand
@@ -487,7 +487,7 @@ namespace App.Views
         }
         internal override bool ApplyChanges(BuildNode node)
         {
-            pointStore.Settings.xuu(iiq(ListControlMap.GridControl));
+            pointStore.Settings.xuu(IsChecked(ListControlMap.GridControl));
             return true;
         }
         public override void __n59b5bcea6b0f68812d6cb72d(BuildNode node)

@@ -854,7 +854,7 @@ namespace App.Views
 				if (!CheckToolVersion(toolPath))
 					return false;
 				Registrar.GetOrCreate(typeof(AdjustmentRunner));
-				var exitCode = ProcessLauncher.RunProcess(toolPath, arguments.ToString(), ProcessLauncher.LaunchFlags.WaitForExit);
+				var exitCode = ProcessLauncher.RunProcess(toolPath, arguments.ToString(), LaunchFlags.WaitForExit);
 				if (GetCurrentRowIndex() >= 0 && GetCurrentRowIndex() < _mGrid.GetItemCount())
 					RefreshProtectedFields(GetCurrentRowIndex());
 				return exitCode == 1;

@@ -81,6 +81,11 @@ namespace Zalsatra.Core.BaseTypes
             return value;
         }
 
+        public int Value()
+        {
+            return ToInt();
+        }
+
         public bool HasValue()
         {
             return IsSet();

@@ -527,6 +527,9 @@ namespace Zalsatra.Core.BaseTypes
         // Staff readings of a levelling measurement: back, forward and side (intermediate).
         public GHeight GetLevellingBack() { return _levellingBack; }
         public GHeight GetLevelingBack() { return _levellingBack; }
+        public bool HasLevelingBack() { return _levellingBack.IsReady(); }
+        public bool HasLevelingForward() { return _levellingForward.IsReady(); }
+        public bool HasLevelingSide() { return _levellingSide.IsReady(); }
         public bool HasLevellingBack() { return _levellingBack.IsReady(); }
         public void SetLevellingBack(GHeight h) { _levellingBack = h; }
         public GHeight GetLevellingFwd() { return _levellingForward; }

@@ -107,6 +107,11 @@ namespace Zalsatra.Core.BaseTypes
             return GetCode();
         }
 
+        public string GetDisplayText()
+        {
+            return GetCode();
+        }
+
         public GPntCode GetTypedItem()
         {
             return new GPntCode(_code);

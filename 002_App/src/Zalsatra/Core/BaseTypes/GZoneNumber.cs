@@ -84,6 +84,11 @@ namespace Zalsatra.Core.BaseTypes
             return _value;
         }
 
+        public int Value()
+        {
+            return ToInt();
+        }
+
         public string _getValueAsString()
         {
             return _value.ToString();

@@ -24,5 +24,10 @@ namespace Zalsatra.Core.BaseTypes
         /// No position can be given (a source without key order).
         /// </summary>
         public static readonly StorageIndex Undefined = new StorageIndex(Special.Undefined);
+
+        /// <summary>
+        /// No record (a failed insert): the same position as Invalid, as GDataSource returns it.
+        /// </summary>
+        public static readonly StorageIndex Empty = new StorageIndex(Special.Invalid);
     }
 }

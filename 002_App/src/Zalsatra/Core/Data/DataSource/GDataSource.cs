@@ -2133,7 +2133,7 @@ namespace Zalsatra.Core.Data.DataSource
 			document.SetHandler(new ProgressDialog(MessageResources2.ConvertingTitle(), GetPath().GetPrettyName()));
 			using (var transaction = new TransactionScope(document.GetHandler()))
 			{
-				document.GetHandler().SetKind(StatusTypes.StatusKind.Generic);
+				document.GetHandler().SetStatusKind(StatusTypes.StatusKind.Generic);
 				IDataSourceAccess engine = Activator.CreateInstance(accessorType) as IDataSourceAccess;
 				// Conversion runs before anything is swapped. On failure, the source keeps its
 				// engine, path and contents.
@@ -2702,7 +2702,7 @@ namespace Zalsatra.Core.Data.DataSource
 					// prefixed with one '?' per extra character. For example, an 8-character
 					// candidate and the 6-character pattern "000012" give "??000012", so only the
 					// trailing characters must match.
-					difference = candidate.Length() - pattern.Length();
+					difference = candidate.GetLength() - pattern.GetLength();
 					if (difference > 0)
 					{
 						mask.Append('?', difference);

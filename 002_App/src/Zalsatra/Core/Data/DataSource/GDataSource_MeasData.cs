@@ -42,7 +42,7 @@ namespace Zalsatra.Core.Data.DataSource
 			this.items.Clear();
 			this.SetSelectionCount(0);
 			base.GetIndexes().Clear();
-			base.GetOwner().ClearHistory();
+			base.GetOwner().Reset();
 		}
 		public override bool CanSelect(GDataSourceCursor l, GStorageEngineId m)
 		{
@@ -127,7 +127,7 @@ namespace Zalsatra.Core.Data.DataSource
 				}
 				this.items.Insert((int)r.GetValue(), gMeasData);
 				gMeasData.SetStorageLocation(r);
-				base.GetOwner().RecordChange(PointChangeKind.MeasInsert, null, gMeasData);
+				base.GetOwner().Record(PointChangeKind.MeasInsert, null, gMeasData);
 				// Renumbering runs after the insert, so the items behind the insert point pick up
 				// their shifted positions.
 				this.RenumberAll();
@@ -160,7 +160,7 @@ namespace Zalsatra.Core.Data.DataSource
 					GMeasData gMeasData = current2 as GMeasData;
 					this.items.Insert((int)storageIndex.GetValue(), gMeasData);
 					gMeasData.SetStorageLocation(storageIndex);
-					base.GetOwner().RecordChange(PointChangeKind.MeasInsert, gMeasData, gMeasData);
+					base.GetOwner().Record(PointChangeKind.MeasInsert, gMeasData, gMeasData);
 					storageIndex = storageIndex.Next();
 				}
 				this.RenumberAll();
@@ -181,7 +181,7 @@ namespace Zalsatra.Core.Data.DataSource
 				int count = this.items.Count;
 				this.items.Insert((int)count, gMeasData);
 				gMeasData.SetStorageLocation(new StorageIndex((int)count));
-				base.GetOwner().RecordChange(PointChangeKind.MeasInsert, gMeasData, gMeasData);
+				base.GetOwner().Record(PointChangeKind.MeasInsert, gMeasData, gMeasData);
 				this.RenumberAll();
 				EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 				this.SetStatus(CheckStatus.Unchecked);
@@ -529,25 +529,25 @@ namespace Zalsatra.Core.Data.DataSource
 				case PluginLoader.LoadMode.DataSource:
 					if (this.IsPolarOnly())
 					{
-						AppHost.GetUserSettings().GetColumnLayouts().PolarLayout = l.ToPlainView().ToText();
+						AppHost.GetUserSettings().GetColumnLayouts().PolarLayout = l.ToPlainView().ToString();
 					}
 					else if (this.IsLevellingOnly())
 					{
-						AppHost.GetUserSettings().GetColumnLayouts().LevellingLayout = l.ToPlainView().ToText();
+						AppHost.GetUserSettings().GetColumnLayouts().LevellingLayout = l.ToPlainView().ToString();
 					}
 					else if (this.IsOrthogonalOnly())
 					{
-						AppHost.GetUserSettings().GetColumnLayouts().OrthogonalLayout = l.ToPlainView().ToText();
+						AppHost.GetUserSettings().GetColumnLayouts().OrthogonalLayout = l.ToPlainView().ToString();
 					}
 					break;
 				case PluginLoader.LoadMode.ClassEditor:
-					AppHost.GetUserSettings().GetColumnLayouts().ClassEditorLayout = l.ToPlainView().ToText();
+					AppHost.GetUserSettings().GetColumnLayouts().ClassEditorLayout = l.ToPlainView().ToString();
 					break;
 				default:
 					Logger.Log(CacheDecoder.LookupString(1405695623), this, null, Logger.LogOptions.None);
 					return false;
 				}
-				SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetColumnLayouts(), null);
+				SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetColumnLayouts(), null);
 				return true;
 			}
 			return false;

@@ -1,0 +1,15 @@
+/// <summary>
+/// A field and the toggle (check box) that unlocks it: the toggle is the control of the given kind
+/// in the field's own group.
+/// </summary>
+public sealed class ControlBinding2
+{
+    public readonly ControlBinding Toggle;
+    public readonly ControlBinding Target;
+
+    public ControlBinding2(App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd toggleKind, ControlBinding target)
+    {
+        Target = target;
+        Toggle = new ControlBinding(target.Key(), toggleKind);
+    }
+}

@@ -1,0 +1,10 @@
+// Other names the views give to App.Views.DialogHelper (the attached dialog group / data type of
+// the controls and the searches over them) and to its element type enum.
+global using CommandHelper = App.Views.DialogHelper;
+global using ElementFinder = App.Views.DialogHelper;
+global using DialogProperties = App.Views.DialogHelper;
+global using DialogDataHelper = App.Views.DialogHelper;
+global using DialogGroups = App.Views.DialogHelper;
+global using dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd = App.Views.DialogHelper;
+global using DialogDataType = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
+global using DialogBindings = App.Views.DialogHelper;
