@@ -51,20 +51,20 @@ public partial class AdjustmentTool : DrawingElement
     protected override bool ProcessCore(KeyBinding2 binding)
     {
         // Results are cleared first so that a failure leaves no stale station geometry behind.
-        GetContext2().GetNetwork().ClearResults();
+        GetContext2().GetAdjustment().ClearResults();
         if (IsSelectable())
         {
             SetMessage(GetText());
         }
-        if (GetContext2().GetNetwork().GetStation() != null)
+        if (GetContext2().GetAdjustment().GetStation() != null)
         {
-            GetResult().SetPoint(GetContext2().GetNetwork().GetStation().GetTypedItem());
+            GetResult().SetPoint(GetContext2().GetAdjustment().GetStation().GetTypedItem());
         }
         else
         {
             GetResult().SetPoint(new GPoint(GDataObject.CreationOptions.None));
         }
-        GetContext2().GetNetwork().SetParent(this);
+        GetContext2().GetAdjustment().SetParent(this);
         GetResult().SetTransform(new CalibrationTransform());
         bool success = false;
         // An unset mode takes the user's default, so both Xform modes and least squares can be
@@ -76,7 +76,7 @@ public partial class AdjustmentTool : DrawingElement
         if (GetContext2().GetMode() == AdjustmentMode.LSAdjustment)
         {
             GPoint point;
-            success = RunLeastSquares(binding, GetContext2().GetNetwork(), out point, GetFlags2());
+            success = RunLeastSquares(binding, GetContext2().GetAdjustment(), out point, GetFlags2());
             if (success)
             {
                 GetResult().SetPoint(point);
@@ -97,7 +97,7 @@ public partial class AdjustmentTool : DrawingElement
             GPoint point;
             CalibrationTransform transform;
             AdjustmentOutcome outcome;
-            success = RunTransformation(GetContext2().GetNetwork(), out point, out transform, out outcome, GetFlags2());
+            success = RunTransformation(GetContext2().GetAdjustment(), out point, out transform, out outcome, GetFlags2());
             if (success)
             {
                 GetResult().SetPoint(point);
@@ -110,18 +110,18 @@ public partial class AdjustmentTool : DrawingElement
             GetResult().GetTransform().SetValidity(true);
             // The solved point is written back to the network before Compute, so residuals refer
             // to the new station.
-            GetContext2().GetNetwork().SetStation(GetResult().GetPoint().GetTypedItem());
-            GetContext2().GetNetwork().SetParent(this);
-            success = GetContext2().GetNetwork().Compute();
+            GetContext2().GetAdjustment().SetStation(GetResult().GetPoint().GetTypedItem());
+            GetContext2().GetAdjustment().SetParent(this);
+            success = GetContext2().GetAdjustment().Compute();
             if (success)
             {
                 SetPhase(DrawingElement.CalcResult.Ok);
             }
             else
             {
-                SetPhase(GetContext2().GetNetwork().GetPhase());
+                SetPhase(GetContext2().GetAdjustment().GetPhase());
             }
-            ViewerCommands.AddSelectionGeometry(GetContext2().GetNetwork());
+            ViewerCommands.AddSelectionGeometry(GetContext2().GetAdjustment());
             return success;
         }
         SetPhase(DrawingElement.CalcResult.Failed);
@@ -1262,7 +1262,7 @@ public partial class AdjustmentTool : DrawingElement
         {
             // After a successful solution the station is recomputed with report and tolerance
             // output suppressed. The caller's flags are then restored.
-            stationPoint.SetPrecision(GetContext2().GetNetwork().GetCombinedPrecision());
+            stationPoint.SetPrecision(GetContext2().GetAdjustment().GetCombinedPrecision());
             savedFlags = station.GetFlags2();
             station.SetFlags(station.GetFlags2() | CalcOptions.NoReport | CalcOptions.NoToleranceCheck);
             success = station.Compute();
@@ -1283,7 +1283,7 @@ public partial class AdjustmentTool : DrawingElement
 
     public void ApplyMessage(PointRecorder2 recorder)
     {
-        GetContext2().GetNetwork().TransformPoints(recorder, null);
+        GetContext2().GetAdjustment().TransformPoints(recorder, null);
     }
 
     public sealed class AdjustmentResult
@@ -1347,12 +1347,12 @@ public partial class AdjustmentTool : DrawingElement
         {
         }
 
-        public StationAdjustment GetNetwork()
+        public StationAdjustment GetAdjustment()
         {
             return network;
         }
 
-        public void SetNetwork(StationAdjustment value)
+        public void SetAdjustment(StationAdjustment value)
         {
             network = value;
         }

@@ -367,7 +367,7 @@ public static partial class AppHost
 
         RegisterServices();
 
-        PrinterHelper.Initialize();
+        PrinterHelper.LoadSettings();
 
         EventBus.Subscribe(NotificationKind.DataSourceClosed, null, null, OnDataSourceClosed, 0);
         EventBus.Subscribe(NotificationKind.ConfigurationChanged, null, null, OnConfigurationChanged, 0);
@@ -599,7 +599,7 @@ public static partial class AppHost
                 Title = Title + CacheDecoder.LookupString(1405707080) + GlobalState.Instance.Header;
 
             // Prefixed rather than appended, so it stays visible when the title is cut off.
-            if (PrinterHelper.IsRegistered() == false)
+            if (PrinterHelper.NeedsActivation())
                 Title = CacheDecoder.LookupString(1405730528) + Title;
 
             GetMainWindow().Title = Title;

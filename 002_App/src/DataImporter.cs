@@ -394,13 +394,13 @@ public sealed class DataImporter : FieldParserBase, IRepository
                             // X comes first and Y second here. Z is optional and is parsed only
                             // when a third value is present.
                             if (TryParseX(fieldValues[0], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
-                            me.GetPrimaryMeasData().GetPoint().SetX((double)me.GetPrimaryMeasData().GetPoint().GetX() / 1000);
+                            me.GetPrimaryMeasData().GetPoint().SetX((double)me.GetPrimaryMeasData().GetPoint().GetCoordinateA() / 1000);
                             if (TryParseY(fieldValues[1], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
-                            me.GetPrimaryMeasData().GetPoint().SetY((double)me.GetPrimaryMeasData().GetPoint().GetY() / 1000);
+                            me.GetPrimaryMeasData().GetPoint().SetY((double)me.GetPrimaryMeasData().GetPoint().GetCoordinateB() / 1000);
                             if (!string.IsNullOrWhiteSpace(fieldValues[2]))
                             {
                                 if (TryParseZ(fieldValues[2], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
-                                me.GetPrimaryMeasData().GetPoint().SetZ((double)me.GetPrimaryMeasData().GetPoint().GetZ() / 1000);
+                                me.GetPrimaryMeasData().GetPoint().SetZ((double)me.GetPrimaryMeasData().GetPoint().GetCoordinateC() / 1000);
                             }
                             break;
                         default:
@@ -478,7 +478,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
         ImportState me = state.GetSettings();
         // At the end of input, a target that has both its point and an angle is committed, and the
         // pending flags are cleared.
-        if (me.GetMode() == MeasureState.End)
+        if (me.GetMode() == ReadMode.End)
         {
             if (hasPoint == true && hasAngle == true)
                 if (me.GetPointMode().Invoke(state, null) == false)

@@ -372,7 +372,7 @@ internal sealed class DeviceController : IProcessor, IDisposable
         return -1;
     }
 
-    public bool ApplyValues(ValueSet set, SearchMode mode)
+    public bool Search(ValueSet set, SearchMode mode)
     {
         if (set == null)
         {

@@ -16,7 +16,7 @@ public class DistanceEditor : DefaultPlaceholder
 
     public void SetDistance(GDistance distance)
     {
-        SetDisplayText(myFormatter.Format(distance));
+        SetText(myFormatter.Format(distance));
         myDistance = distance;
     }
 } // of class 'DistanceEditor'

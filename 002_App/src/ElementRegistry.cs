@@ -40,7 +40,7 @@ public static class ElementRegistry
         // Settings are released only after the last element of that name has left the registry.
         if (GetModules().Find(item => item.GetPrefix() == element.GetDisplayName()) == null && element.GetSettings() != null)
         {
-            PrinterHelper.ReleaseSettings(element.GetSettings());
+            PrinterHelper.ReleaseLicense(element.GetSettings());
         }
         return true;
     }

@@ -13,7 +13,7 @@ public sealed class FieldBinding
     public FieldBinding(ToleranceKind kind)
     {
         // The column definition is fixed at construction; its setter is private.
-        this.SetSourceInfo(ToleranceFactory.Create(kind));
+        this.SetSourceInfo(ToleranceFactory.GetTolbyEnum(kind));
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public sealed class FieldBinding
     {
         // The first definition with the same owner wins, so the order from GetAll decides between
         // duplicates.
-        foreach (ColumnDefinition2 definition in ToleranceFactory.GetAll())
+        foreach (ColumnDefinition2 definition in ToleranceFactory.GetToleranceList())
         {
             if (this.GetSourceInfo().GetOwner() == definition.GetOwner())
             {

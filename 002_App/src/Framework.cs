@@ -124,7 +124,7 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 		return formatter;
 	}
 
-	public override MeasurementImporter2.ImportStatus __n49f18839ebe5c958feaf6c94(System.String response, DocumentState m)
+	public override MeasurementImporter2.ImportStatus ParseLine(System.String response, DocumentState m)
 	{
 		// Without a loaded and compiled formatter no record can be parsed, so input stops without
 		// moving to the next record.

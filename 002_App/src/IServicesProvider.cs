@@ -411,7 +411,7 @@ public sealed class ParabolaElement : GeometryResultBase
 
     }
 
-    internal override ElementKind ElementKind()
+    internal override ElementKind GetDataKind()
     {
         return global::ElementKind.ELEM_PARABOLA;
     }

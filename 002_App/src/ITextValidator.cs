@@ -5,4 +5,8 @@ internal interface ITextValidator
     /// </summary>
     string GetText();
     bool IsValid(string text);
+    /// <summary>
+    /// Writes one line of the log (ReportLogger).
+    /// </summary>
+    void WriteLine(string text);
 }

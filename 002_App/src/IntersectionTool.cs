@@ -34,12 +34,12 @@ internal sealed partial class IntersectionTool : DrawingElement
 	/// </summary>
 	public IntersectionTool()
 	{
-		this.Sides.SideA.SetParent(this);
-		this.Sides.SideB.SetParent(this);
+		this.Sides.First.SetParent(this);
+		this.Sides.Second.SetParent(this);
 		// Both stations are limited to angle observations, since the intersection uses horizontal
 		// directions only.
-		this.Sides.SideA.SetFlags(CalcOptions.AnglesOnly);
-		this.Sides.SideB.SetFlags(CalcOptions.AnglesOnly);
+		this.Sides.First.SetFlags(CalcOptions.AnglesOnly);
+		this.Sides.Second.SetFlags(CalcOptions.AnglesOnly);
 	}
 
 	/// <summary>
@@ -47,8 +47,8 @@ internal sealed partial class IntersectionTool : DrawingElement
 	/// </summary>
 	public override void ClearInput()
 	{
-		this.Sides.SideA.Reset2();
-		this.Sides.SideB.Reset2();
+		this.Sides.First.Reset2();
+		this.Sides.Second.Reset2();
 	}
 
 	/// <summary>
@@ -73,7 +73,7 @@ internal sealed partial class IntersectionTool : DrawingElement
 	/// <returns>True if successul; otherwise false.</returns>
 	private bool SolveSingle(KeyBinding2 l)
 	{
-		if (!this.Sides.SideA.GetIsComputed() || !this.Sides.SideB.GetIsComputed())
+		if (!this.Sides.First.GetIsComputed() || !this.Sides.Second.GetIsComputed())
 		{
 			// The message is shown only when ShouldRender is false; either way the phase is set
 			// and the call fails.
@@ -86,7 +86,7 @@ internal sealed partial class IntersectionTool : DrawingElement
 			return false;
 		}
 
-		if (!this.Sides.AngleA.anaz() || !this.Sides.AngleB.anaz())
+		if (!this.Sides.FirstAngle.anaz() || !this.Sides.SecondAngle.anaz())
 		{
 			if (!this.ShouldRender(l))
 			{
@@ -99,11 +99,11 @@ internal sealed partial class IntersectionTool : DrawingElement
 
 		// Each direction is the station orientation plus the measured angle, so both stations need
 		// a computed orientation; the first check guarantees this.
-		if (GeometryOps.TryAngleAngleIntersection(this, l, this.Sides.SideA.GetStation(), this.Sides.SideB.GetStation(), this.Sides.SideA.GetOrientation() + this.Sides.AngleA, this.Sides.SideB.GetOrientation() + this.Sides.AngleB, this.Result.Point, this.GetFlags2()))
+		if (GeometryOps.TryAngleAngleIntersection(this, l, this.Sides.First.GetStation(), this.Sides.Second.GetStation(), this.Sides.First.GetOrientation() + this.Sides.FirstAngle, this.Sides.Second.GetOrientation() + this.Sides.SecondAngle, this.Result.Point, this.GetFlags2()))
 		{
 			// A computed intersection is still rejected when the angle check at the new point
 			// fails, so it is reported as not fitting rather than as a failed calculation.
-			if (ValidationRules.ValidateAngleAtPoint(this, this.Result.Point, this.Sides.SideA.GetStation(), this.Sides.SideB.GetStation(), ValidationRules.CheckOptions.NewSuccesive))
+			if (ValidationRules.ValidateAngleAtPoint(this, this.Result.Point, this.Sides.First.GetStation(), this.Sides.Second.GetStation(), ValidationRules.CheckOptions.NewSuccesive))
 			{
 				// Single mode computes no height, so the height error and Z columns are flagged.
 				this.GetReference().SetFieldFlag(IntersectionTool.ColumnKey.HeightError, true, null);
@@ -136,7 +136,7 @@ internal sealed partial class IntersectionTool : DrawingElement
 			return false;
 		}
 
-		if (!this.Sides.SideA.GetIsComputed() || !this.Sides.SideB.GetIsComputed())
+		if (!this.Sides.First.GetIsComputed() || !this.Sides.Second.GetIsComputed())
 		{
 			AppHost.ShowErrorMessage(LogLevel3.Information, LocalizedStrings.ResourceString029(), null, null, 0);
 			this.SetPhase(DrawingElement.CalcResult.InputErrorTwoObjects);
@@ -149,9 +149,9 @@ internal sealed partial class IntersectionTool : DrawingElement
 
 		this.InitializeView();
 
-		foreach (var pA in this.Sides.SideA.Observations.Where(o => !o.AllVisible))
+		foreach (var pA in this.Sides.First.Observations.Where(o => !o.AllVisible))
 		{
-			foreach (var pB in this.Sides.SideB.Observations.Where(o => !o.AllVisible))
+			foreach (var pB in this.Sides.Second.Observations.Where(o => !o.AllVisible))
 			{
 				// Only observations of the same point from both stations are paired; an unmatched
 				// observation is skipped, and if none match the loop writes nothing and still ends
@@ -161,36 +161,36 @@ internal sealed partial class IntersectionTool : DrawingElement
 					continue;
 				}
 
-				this.Sides.AngleA = pA.GetMeasData().angc();
-				this.Sides.AngleB = pB.GetMeasData().angc();
+				this.Sides.FirstAngle = pA.GetMeasData().angc();
+				this.Sides.SecondAngle = pB.GetMeasData().angc();
 				this.Result.Point = new GPoint(0);
 
-				// Each matched pair reuses AngleA, AngleB and Result.Point, so the point is
+				// Each matched pair reuses FirstAngle, SecondAngle and Result.Point, so the point is
 				// recreated first and each pass writes into a fresh point instead of the previous
 				// one.
-				if (GeometryOps.TryAngleAngleIntersection(this, l, this.Sides.SideA.GetStation(), this.Sides.SideB.GetStation(), this.Sides.SideA.GetOrientation() + this.Sides.AngleA, this.Sides.SideB.GetOrientation() + this.Sides.AngleB, this.Result.Point, this.GetFlags2()))
+				if (GeometryOps.TryAngleAngleIntersection(this, l, this.Sides.First.GetStation(), this.Sides.Second.GetStation(), this.Sides.First.GetOrientation() + this.Sides.FirstAngle, this.Sides.Second.GetOrientation() + this.Sides.SecondAngle, this.Result.Point, this.GetFlags2()))
 				{
 					// Left at its default when neither station is free or has a ready instrument
 					// height; if both stations qualify, B's estimate replaces A's, because both
 					// calls write the same variable.
 					var heightErrorEst = default(GHeight);
-					if (this.Sides.SideA.GetStation().IsFree())
+					if (this.Sides.First.GetStation().IsFree())
 					{
-						var dz = this.Sides.SideA.GetInstrumentHeight();
+						var dz = this.Sides.First.GetInstrumentHeight();
 						if (dz.IsReady())
 						{
 							// The sighting height is the station's C coordinate plus the
 							// instrument height; for example 120.50 plus 1.60 gives 122.10.
-							GeometryOps.TryResolveHeight(this, this.Sides.SideA.GetStation(), this.Result.Point, (double)this.Sides.SideA.GetStation().GetCoordinateC() + (double)this.Sides.SideA.GetInstrumentHeight(), pA.GetMeasData(), out heightErrorEst, 0);
+							GeometryOps.TryResolveHeight(this, this.Sides.First.GetStation(), this.Result.Point, (double)this.Sides.First.GetStation().GetCoordinateC() + (double)this.Sides.First.GetInstrumentHeight(), pA.GetMeasData(), out heightErrorEst, 0);
 						}
 					}
 
-					if (this.Sides.SideB.GetStation().IsFree())
+					if (this.Sides.Second.GetStation().IsFree())
 					{
-						var dz = this.Sides.SideB.GetInstrumentHeight();
+						var dz = this.Sides.Second.GetInstrumentHeight();
 						if (dz.IsReady())
 						{
-							GeometryOps.TryResolveHeight(this, this.Sides.SideB.GetStation(), this.Result.Point, (double)this.Sides.SideB.GetStation().GetCoordinateC() + (double)this.Sides.SideB.GetInstrumentHeight(), pB.GetMeasData(), out heightErrorEst, 0);
+							GeometryOps.TryResolveHeight(this, this.Sides.Second.GetStation(), this.Result.Point, (double)this.Sides.Second.GetStation().GetCoordinateC() + (double)this.Sides.Second.GetInstrumentHeight(), pB.GetMeasData(), out heightErrorEst, 0);
 						}
 					}
 
@@ -209,7 +209,7 @@ internal sealed partial class IntersectionTool : DrawingElement
 					// The check runs only after the row is pushed, so a point that fails still
 					// appears in the table, and the first failure stops the loop and leaves later
 					// pairs unprocessed.
-					if (!ValidationRules.ValidateAngleAtPoint(this, this.Result.Point, this.Sides.SideA.GetStation(), this.Sides.SideB.GetStation(), ValidationRules.CheckOptions.NewSuccesive))
+					if (!ValidationRules.ValidateAngleAtPoint(this, this.Result.Point, this.Sides.First.GetStation(), this.Sides.Second.GetStation(), ValidationRules.CheckOptions.NewSuccesive))
 					{
 						this.SetPhase(DrawingElement.CalcResult.IntersectionNotFit);
 						return false;
@@ -235,17 +235,17 @@ internal sealed partial class IntersectionTool : DrawingElement
 
 		// The parent is set again because the stations may have been reassigned since the
 		// constructor ran.
-		this.Sides.SideA.SetParent(this);
-		this.Sides.SideB.SetParent(this);
+		this.Sides.First.SetParent(this);
+		this.Sides.Second.SetParent(this);
 
-		if (this.Sides.SideA.GetIsComputed())
+		if (this.Sides.First.GetIsComputed())
 		{
-			this.Sides.SideA.WriteReport();
+			this.Sides.First.WriteReport();
 		}
 
-		if (this.Sides.SideB.GetIsComputed())
+		if (this.Sides.Second.GetIsComputed())
 		{
-			this.Sides.SideB.WriteReport();
+			this.Sides.Second.WriteReport();
 		}
 
 		// The column kinds are set after the station reports, so they apply only to the point rows
@@ -274,8 +274,8 @@ internal sealed partial class IntersectionTool : DrawingElement
 		// The point row is added first, so the angle and height values below go into that row
 		// before it is flushed.
 		this.GetReference().AddMeasurement(this.Result.Point, SurveyTable.UpdateMode.Logical);
-		this.GetReference().SetValue(IntersectionTool.ColumnKey.HorizontalAngleA, this.Sides.AngleA);
-		this.GetReference().SetValue(IntersectionTool.ColumnKey.HorizontalAngleB, this.Sides.AngleB);
+		this.GetReference().SetValue(IntersectionTool.ColumnKey.HorizontalAngleA, this.Sides.FirstAngle);
+		this.GetReference().SetValue(IntersectionTool.ColumnKey.HorizontalAngleB, this.Sides.SecondAngle);
 		this.GetReference().SetValue(IntersectionTool.ColumnKey.HeightError, this.Result.Height);
 
 		this.GetReference().FlushRecords(null);
@@ -289,9 +289,9 @@ internal sealed partial class IntersectionTool : DrawingElement
 	public void RemoveItem(PointRecorder2 l)
 	{
 		// Station B gets the points only when station A accepts them.
-		if (this.Sides.SideA.TransformPoints(l, null))
+		if (this.Sides.First.TransformPoints(l, null))
 		{
-			this.Sides.SideB.TransformPoints(l, null);
+			this.Sides.Second.TransformPoints(l, null);
 		}
 	}
 
@@ -319,22 +319,22 @@ internal sealed partial class IntersectionTool : DrawingElement
 		/// <summary>
 		/// Horizontal angle measured from A
 		/// </summary>
-		public GAngle AngleA;
+		public GAngle FirstAngle;
 
 		/// <summary>
 		/// Horizontal angle measured from B
 		/// </summary>
-		public GAngle AngleB;
+		public GAngle SecondAngle;
 
 		/// <summary>
 		/// Point A
 		/// </summary>
-		public StationAdjustment SideA = new StationAdjustment();
+		public StationAdjustment First = new StationAdjustment();
 
 		/// <summary>
 		/// Point B
 		/// </summary>
-		public StationAdjustment SideB = new StationAdjustment();
+		public StationAdjustment Second = new StationAdjustment();
 	}
 
 	/// <summary>

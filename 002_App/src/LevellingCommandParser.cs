@@ -227,7 +227,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
         return MeasurementImporter2.ImportStatus.Ok;
     }
 
-    public override MeasurementImporter2.ImportStatus __n49f18839ebe5c958feaf6c94(string aStr, DocumentState ammg)
+    public override MeasurementImporter2.ImportStatus ParseLine(string aStr, DocumentState ammg)
     {
         if (aStr == null)
             return MeasurementImporter2.ImportStatus.Ok;

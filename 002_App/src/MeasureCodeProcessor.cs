@@ -138,7 +138,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
     /// data is compared with the previous record, stored as extra data, and reset. Returns BACK
     /// when a field does not parse and UNEXPECTED_ERROR when the line is too short.
     /// </summary>
-    public override MeasurementImporter2.ImportStatus __n49f18839ebe5c958feaf6c94(string line, DocumentState document)
+    public override MeasurementImporter2.ImportStatus ParseLine(string line, DocumentState document)
     {
         // In angle-measurement mode the previous record is checked before anything is read. If the
         // point-mode check rejects it, the whole line is dropped.

@@ -291,7 +291,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 	/// <summary>
 	/// Грома - разбор строки файла
 	/// </summary>
-	public override MeasurementImporter2.ImportStatus ProcessLine(string s, DocumentState py)
+	public override MeasurementImporter2.ImportStatus ParseLine(string s, DocumentState py)
 	{
 		ImportState json = py.GetSettings();
 
@@ -449,7 +449,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 			{
 				if (AppHost.GetUserSettings().GetMeasureOptions().CountAngles)
 				{
-					FieldPositions positions = py.GetCache().GetFieldPositions();
+					FieldPositions positions = py.GetCache().GetMeasurementStats();
 					// With CountAngles on, only the angle column counter moves, and the distance
 					// type follows the mode.
 					positions.SetAngleColumn(positions.GetAngleColumn() + 1);
@@ -463,17 +463,17 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 				{
 					if (MeasureModes.IsHorizontal(model))
 					{
-						FieldPositions positions = py.GetCache().GetFieldPositions();
+						FieldPositions positions = py.GetCache().GetMeasurementStats();
 						positions.SetCodeColumn(positions.GetCodeColumn() + 1);
 					}
 					else
 					{
-						FieldPositions zLevelOptionsLite = py.GetCache().GetFieldPositions();
+						FieldPositions zLevelOptionsLite = py.GetCache().GetMeasurementStats();
 						zLevelOptionsLite.SetZColumn(zLevelOptionsLite.GetZColumn() + 1);
 						// A slope measurement cannot give a height difference without a signal
 						// height, so the previous line is cleared and the row is reported as
 						// another direction.
-						if (!json.GetPrimaryMeasData().GetMeasData().GetSignalHeight().IsDefined())
+						if (!json.GetPrimaryMeasData().GetMeasData().GetSignalHeight().IsReady())
 						{
 							py.GetSettings().SetPreviousLine(null);
 							return MeasurementImporter2.ImportStatus.Measure_In_Another_Direction_in_Another_Series;

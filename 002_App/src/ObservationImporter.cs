@@ -111,7 +111,7 @@ public sealed class ObservationImporter : FieldParserBase, IRepository
     /// <param name="valueString">value string</param>
     /// <param name="state">document state</param>
     /// <returns></returns>
-    public override ImportStatus ProcessLine( string valueString, DocumentState state )
+    public override ImportStatus ParseLine( string valueString, DocumentState state )
     {
         // The selected entry's binding picks the line format; any other binding is logged and
         // rejected.

@@ -67,7 +67,7 @@ public sealed class PointLabelRenderer : TextFormatBase, IPointValidator
     {
         // Sets three decimals with no digit grouping before the line format is built, so
         // coordinates come out as plain fixed-width numbers.
-        GetRule().GetDisplaySettings().SetPrecision(new int?(3));
+        GetRule().GetDisplaySettings().SetAllCoordinates(new int?(3));
         GetRule().GetDisplaySettings().SetUseGrouping(false);
         string zeros = new string('0', 8) + CacheDecoder.LookupString(1405721480);
         string column = CacheDecoder.LookupString(1405721475) + zeros + CacheDecoder.LookupString(1405720047) + zeros;

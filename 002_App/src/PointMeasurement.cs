@@ -16,7 +16,7 @@ internal sealed class PointMeasurement : DrawingElement
         Input.Session.SetFlags(CalcOptions.UseStationOrientation);
     }
 
-    public override void Reset()
+    public override void ClearInput()
     {
         Input.Session.Reset2();
     }
@@ -33,7 +33,7 @@ internal sealed class PointMeasurement : DrawingElement
             SetPhase(CalcResult.NotComputed);
             return false;
         }
-        if (!Input.Session.GetIsOriented())
+        if (!Input.Session.GetIsComputed())
         {
             AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString029(), null, null, MessageOptions.None);
             SetPhase(CalcResult.MissingInput);

@@ -379,7 +379,7 @@ public sealed class PointMeasurementState
             this.GetResultPoints1().GetMeasurement().SetZenithAngle(((this.GetFacePoints1().GetMeasurement().GetZenithAngle() + this.GetAngleC()).Normalized()));
             this.GetAdjustmentA().SetGroupB(RegionClassifier.Classify((double)this.GetAngleC(), (double)this.GetAngleD(), stores.GetSecondStore(), context.GetToleranceSettings().GetZenithAngleTolerance()));
         }
-        if (((this.GetFacePoints1().GetMeasurement().HasSlopeDistance() && this.GetFacePoints2().GetMeasurement().HasSlopeDistance())))
+        if (((this.GetFacePoints1().GetMeasurement().HasSlopeDistance && this.GetFacePoints2().GetMeasurement().HasSlopeDistance)))
         {
             // Half of the face difference is added to face 1, which gives the mean. For example,
             // 100.000 and 100.004 give a correction of 0.002 and a result of 100.002. The same
@@ -390,13 +390,13 @@ public sealed class PointMeasurementState
         }
         else
         {
-            if (this.GetFacePoints1().GetMeasurement().HasSlopeDistance())
+            if (this.GetFacePoints1().GetMeasurement().HasSlopeDistance)
             {
                 this.GetResultPoints1().GetMeasurement().SetSlopeDistance(this.GetFacePoints1().GetMeasurement().GetSlopeDistance());
             }
             else
             {
-                if (this.GetFacePoints2().GetMeasurement().HasSlopeDistance())
+                if (this.GetFacePoints2().GetMeasurement().HasSlopeDistance)
                 {
                     this.GetResultPoints1().GetMeasurement().SetSlopeDistance(this.GetFacePoints2().GetMeasurement().GetSlopeDistance());
                 }

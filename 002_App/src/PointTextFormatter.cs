@@ -42,8 +42,8 @@ public sealed class PointTextFormatter : TextFormatBase, IPointValidator
 
     public override bool IsValid(ViewContext p_MenuData)
     {
-        GetRule().GetDisplaySettings().SetCoordinatePrecision(2);
-        GetRule().GetDisplaySettings().SetCompactMode(true);
+        GetRule().GetDisplaySettings().SetAllCoordinates(2);
+        GetRule().GetDisplaySettings().IsCompact = true;
         return true;
     }
 
@@ -86,9 +86,9 @@ public sealed class PointTextFormatter : TextFormatBase, IPointValidator
             // Missing X, Y and Z are written back into the point as 0, and a missing precision
             // digit as '3'. This changes the passed point, not just the text.
             AppendNotEmpty(t_SB, GetRule().Format((IKeyedItem)t_PtObj.PntId(), ValueFormatter.FormatOptions.Full));
-            if (!t_PtObj.HasX())
+            if (!t_PtObj.HasCoordinateA())
                 t_PtObj.SetXValue(0d);
-            if (!t_PtObj.HasY())
+            if (!t_PtObj.HasCoordinateB())
                 t_PtObj.SetYValue(0d);
             if (!t_PtObj.HasAngle())
                 t_PtObj.SetZValue(0d);

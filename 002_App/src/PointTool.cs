@@ -13,14 +13,14 @@ internal sealed class PointTool : AdjustmentTool
         SetReference(new PointRecorder(this));
         StationAdjustment adjustment = GetContext2().GetAdjustment();
         adjustment.SetIsComputed(false);
-        adjustment.SetOwner(this);
+        adjustment.SetParent(this);
         GetReference().BeginRecord(Messages.Message193());
 
         if (ApplyHeightCorrections(adjustment, GetFlags2()))
         {
             // Clears only the Pending bit and keeps all other calculation flags.
             adjustment.SetFlags(adjustment.GetFlags2() & ~CalcOptions.Pending);
-            adjustment.SetOwner(this);
+            adjustment.SetParent(this);
             ViewerCommands.AddSelectionGeometry(adjustment);
 
             PointRecorder recorder = GetReference();

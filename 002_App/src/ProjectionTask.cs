@@ -32,15 +32,15 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 	}
 	public void WriteHeaders()
 	{
-		GetReference().TryWriteRow(Messages.Message080());
-		GetReference().SetFieldKind(ProjectionColumn.PntId,ColumnKind.PntId);
-		GetReference().SetFieldKind(ProjectionColumn.X,ColumnKind.Coord_X);
-		GetReference().SetFieldKind(ProjectionColumn.Y,ColumnKind.Coord_Y);
-		GetReference().SetFieldKind(ProjectionColumn.Z,ColumnKind.Coord_Z);
-		GetReference().SetFieldKind(ProjectionColumn.XProjected,ColumnKind.Coord_X2);
-		GetReference().SetFieldKind(ProjectionColumn.YProjected,ColumnKind.Coord_Y2);
-		GetReference().SetFieldKind(ProjectionColumn.ZProjected,ColumnKind.Coord_Z2);
-		GetReference().SetFieldKind(ProjectionColumn.Code,ColumnKind.Code);
+		GetReference().TryWriteRow((ColumnDescriptor)Messages.Message080(),null);
+		GetReference().SetFieldKind(ProjectionColumn.PntId,ColumnKind.PntId,null);
+		GetReference().SetFieldKind(ProjectionColumn.X,ColumnKind.Coord_X,null);
+		GetReference().SetFieldKind(ProjectionColumn.Y,ColumnKind.Coord_Y,null);
+		GetReference().SetFieldKind(ProjectionColumn.Z,ColumnKind.Coord_Z,null);
+		GetReference().SetFieldKind(ProjectionColumn.XProjected,ColumnKind.Coord_X2,null);
+		GetReference().SetFieldKind(ProjectionColumn.YProjected,ColumnKind.Coord_Y2,null);
+		GetReference().SetFieldKind(ProjectionColumn.ZProjected,ColumnKind.Coord_Z2,null);
+		GetReference().SetFieldKind(ProjectionColumn.Code,ColumnKind.Code,null);
 		GetReference().WriteRecords(ActionMode.Append);
 	}
 	public void WriteProjection()
@@ -119,16 +119,17 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 		GetFirstSource().ResetTemporaryAttributes();
 		// When source and target are the same dataset, only selected points are read, so the loop
 		// does not also project the points it has just added.
-		GDataSourceCursor.cgj scope=(GetFirstSource()==GetSecondSource())?GDataSourceCursor.cgj.Selected:GDataSourceCursor.cgj.All;
-		GDataSourceCursor cursor=new GDataSourceCursor((GDataSource)GetFirstSource(),scope);
+		GDataSourceCursor cursor=new GDataSourceCursor((GDataSource)GetFirstSource(),GDataSourceCursor.CursorTypes.SearchCursor,null);
+		if(GetFirstSource()==GetSecondSource())
+			cursor.AddSearchFlag(GDataSourceCursor.SearchFlags.SkipUnselected);
 		if(GetFirstSource().GetKind()>0)
-			cursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+			cursor.AddSearchFlag(GDataSourceCursor.SearchFlags.SkipUnselected);
 		IScope transaction=GetSecondSource().BeginTransaction(GetSecondSource());
 		try
 		{
-			for(;cursor.aofd();)
+			for(;cursor.SkipForward();)
 			{
-				IFullPointRecord record=cursor.aofz();
+				IFullPointRecord record=cursor.GetFullRecord();
 				if(record==null)
 					break;
 				// Points with no height are reported and skipped, because their height is needed

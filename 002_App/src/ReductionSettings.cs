@@ -179,11 +179,11 @@ public sealed partial class ReductionSettings : global::ConfigurableItem
 		{
 		case global::Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX:
 			// The result keeps the input's coordinate kind, so only the value changes.
-			return new global::Zalsatra.Core.BaseTypes.GCoordinate(coordinate.CoordinateKind(), coordinate.RequireValue() - global::AppHost.GetUserSettings().GetReductions().XCoordReduction);
+			return new global::Zalsatra.Core.BaseTypes.GCoordinate(coordinate.CoordinateKind(), coordinate.RequireValue() - global::AppHost.GetUserSettings().GetCoordinateOptions().XCoordReduction);
 		case global::Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeY:
-			return new global::Zalsatra.Core.BaseTypes.GCoordinate(coordinate.CoordinateKind(), coordinate.RequireValue() - global::AppHost.GetUserSettings().GetReductions().YCoordReduction);
+			return new global::Zalsatra.Core.BaseTypes.GCoordinate(coordinate.CoordinateKind(), coordinate.RequireValue() - global::AppHost.GetUserSettings().GetCoordinateOptions().YCoordReduction);
 		case global::Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeZ:
-			return new global::Zalsatra.Core.BaseTypes.GCoordinate(coordinate.CoordinateKind(), coordinate.RequireValue() - global::AppHost.GetUserSettings().GetReductions().ZCoordReduction);
+			return new global::Zalsatra.Core.BaseTypes.GCoordinate(coordinate.CoordinateKind(), coordinate.RequireValue() - global::AppHost.GetUserSettings().GetCoordinateOptions().ZCoordReduction);
 		// Axis kinds other than X, Y and Z are logged and returned unreduced.
 		default:
 			global::Logger.Log(global::CacheDecoder.LookupString(1405769517));

@@ -24,7 +24,7 @@ public sealed class SampleCursor
     public override string ToString()
     {
         // The chainage format comes from the default geometry factory, not from this class.
-        return GeometryFactory.GetDefault().FormatChainage(Chainage);
+        return GeometryFactory.GetDefault().Format(Chainage);
     }
 }
 /// <summary>

@@ -60,11 +60,11 @@ public class SheetBase : DiagramControl
     public void SetDistanceFormat(IntValue pParent, RowIndex pS, ValueFormatter pValue)
     {
         // Distances are limited to 0–9999; heights below allow ±99999.
-        SetRange(pParent, pS, 0f, 9999f, pValue.GetDisplaySettings().ydy(DataType.Distance), AlignmentFlags.DistanceValue);
+        SetRange(pParent, pS, 0f, 9999f, pValue.GetDisplaySettings().GetDisplayPrecision(DataType.Distance), AlignmentFlags.DistanceValue);
     }
 
     public void SetHeightFormat(IntValue pParent, RowIndex pS, ValueFormatter pValue, AlignmentFlags pOptTypeThreadLevel)
     {
-        SetRange(pParent, pS, -99999f, 99999f, pValue.GetDisplaySettings().ydy(DataType.Height), pOptTypeThreadLevel);
+        SetRange(pParent, pS, -99999f, 99999f, pValue.GetDisplaySettings().GetDisplayPrecision(DataType.Height), pOptTypeThreadLevel);
     }
 }

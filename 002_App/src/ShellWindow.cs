@@ -56,8 +56,8 @@ public class ShellWindow : IDisplayNamed
         if (window is not null)
         {
             string title = string.Empty;
-            // The prefix is added only when IsRegistered returns false; the base title always follows it.
-            if (!PrinterHelper.IsRegistered())
+            // The prefix is added only while activation is needed; the base title always follows it.
+            if (PrinterHelper.NeedsActivation())
             {
                 title = CacheDecoder.LookupString(1405730528);
             }

@@ -72,7 +72,7 @@ public class TextEditorDataSource : GDataSource
     public override void Reset()
     {
         cachedText = null;
-        GetOwner().jhh();
+        GetOwner().Reset();
     }
 
     public void SetTextAndNotify(string newText)
@@ -139,7 +139,7 @@ public class TextEditorDataSource : GDataSource
 
     public string GetLineText(CursorIndex index)
     {
-        return GetLineText(index.anaf());
+        return GetLineText(index.GetIndex());
     }
 
 
@@ -147,7 +147,7 @@ public class TextEditorDataSource : GDataSource
     {
         // GetLineByNumber throws on a bad index rather than returning null, so the null test never
         // catches a missing line.
-        var line = GetEditor().Document.GetLineByNumber(index.anaf() + 1);
+        var line = GetEditor().Document.GetLineByNumber(index.GetIndex() + 1);
         if (line != null)
         {
             // The offset is read after Remove. This relies on DocumentLine keeping its start

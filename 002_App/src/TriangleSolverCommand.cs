@@ -405,7 +405,7 @@ public sealed class TriangleSolverCommand : DrawingElement
             string caption = parser.GetFields()[i];
             if (isKnown != null)
                 caption = (isKnown(i) ? '*' : ' ').ToString() + caption;
-            string value = GetReference().GetTranslator().PadColumn(formatValue(i) + CacheDecoder.LookupString(unitKey));
+            string value = (formatValue(i) + CacheDecoder.LookupString(unitKey)).PadLeft(GetReference().GetTranslator().GetWidth(DataType.Distance));
             row += string.Format(CacheDecoder.LookupString(1405704592), caption, value);
         }
         if (parser.FieldCount() > 3)

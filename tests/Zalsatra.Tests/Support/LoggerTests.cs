@@ -68,5 +68,26 @@ namespace Zalsatra.Tests.Support
             Assert.StartsWith("title", sink.Lines[^1]);
             Assert.Contains("detail", sink.Lines[^1]);
         }
+
+        [Fact]
+        public void ALogLineReachesTheLogFileThroughTheReportLogger()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "zalsatra-log-" + Guid.NewGuid().ToString("N"), "app.log");
+            try
+            {
+                Logger.SetLogWriter(new ReportLogger(new LogFileTarget(file)));
+                Logger.WriteLog(LogLevel2.Common, "point {0} saved", "P1", null, null);
+                Logger.WriteLog(LogLevel2.Common, "second", null, null, null);
+                string[] lines = System.IO.File.ReadAllLines(file);
+                Assert.Equal(2, lines.Length);
+                Assert.EndsWith("point P1 saved", lines[0]);
+                Assert.EndsWith("second", lines[1]);
+            }
+            finally
+            {
+                Logger.SetLogWriter(null);
+                System.IO.Directory.Delete(System.IO.Path.GetDirectoryName(file), true);
+            }
+        }
     }
 }

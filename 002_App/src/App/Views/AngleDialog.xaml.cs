@@ -221,7 +221,7 @@ namespace App.Views
                 // before it is recorded.
                 AppHost.GetUserSettings().GetSection().SetReduction(calculator.Output.GetReductionLength(), calculator.Output.GetPreTopLength());
                 EventBus.Raise(NotificationKind.ReductionsChanged, null);
-                SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetSection(), null);
+                SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetSection(), null);
             }
 
             return ResultCode.Completed;

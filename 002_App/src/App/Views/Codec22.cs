@@ -66,17 +66,17 @@ namespace App.Views
 
     internal override bool ValidateFields(BuildNode node)
     {
-      if (!ReadPoint(PointBindings.XSource, projection.Input.LineStart, node, ValueFormatter.ParseOptions.All))
+      if (!TryReadPoint(PointBindings.XSource, projection.Input.LineStart, node, ValueFormatter.ParseOptions.All))
       {
         return false;
       }
 
-      if (!ReadPoint(PointBindings.YSource, projection.Input.LineEnd, node, ValueFormatter.ParseOptions.All))
+      if (!TryReadPoint(PointBindings.YSource, projection.Input.LineEnd, node, ValueFormatter.ParseOptions.All))
       {
         return false;
       }
 
-      if (!ReadPoint(PointBindings.ZSource, projection.Input.Point, node, ValueFormatter.ParseOptions.All))
+      if (!TryReadPoint(PointBindings.ZSource, projection.Input.Point, node, ValueFormatter.ParseOptions.All))
       {
         return false;
       }

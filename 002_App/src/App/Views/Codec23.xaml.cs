@@ -67,19 +67,19 @@ namespace App.Views
         {
             // Columns are read in order and the first failed read stops validation. The three
             // circle points use the node's flags; the target is parsed as a point number.
-            if (!ReadPoint(Columns2.ColumnX, tool.Inputs.CirclePoint1, node, node.GetFlags()))
+            if (!TryReadPoint(Columns2.ColumnX, tool.Inputs.CirclePoint1, node, node.GetFlags()))
             {
                 return false;
             }
-            if (!ReadPoint(Columns2.ColumnY, tool.Inputs.CirclePoint2, node, node.GetFlags()))
+            if (!TryReadPoint(Columns2.ColumnY, tool.Inputs.CirclePoint2, node, node.GetFlags()))
             {
                 return false;
             }
-            if (!ReadPoint(Columns2.ColumnZ, tool.Inputs.CirclePoint3, node, node.GetFlags()))
+            if (!TryReadPoint(Columns2.ColumnZ, tool.Inputs.CirclePoint3, node, node.GetFlags()))
             {
                 return false;
             }
-            if (!ReadPoint(Columns2.ColumnPoint, tool.Inputs.TargetPoint, node, ValueFormatter.ParseOptions.PointNumber))
+            if (!TryReadPoint(Columns2.ColumnPoint, tool.Inputs.TargetPoint, node, ValueFormatter.ParseOptions.PointNumber))
             {
                 return false;
             }

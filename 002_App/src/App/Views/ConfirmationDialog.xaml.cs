@@ -87,7 +87,7 @@ namespace App.Views
             // The stored flag is the opposite of the skip checkbox: ticking skip turns future
             // confirmations off.
             AppHost.GetUserSettings().GetGeneralSettings().AskConfirmation = !IsChecked(ConfirmationDialog.ButtonKeys.SkipButton);
-            SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetGeneralSettings(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetGeneralSettings(), null);
             return true;
         }
 

@@ -133,7 +133,7 @@ namespace App.Views
                 EventBus.Raise(NotificationKind.ReductionsChanged, null);
                 // The settings are fetched again from the user settings here rather than reusing
                 // Stg.
-                SettingsManager.GetChangeTracker().Apply(AppHost.GetUserSettings().GetInstrumentSettings(), null);
+                SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetInstrumentSettings(), null);
             }
             catch {
                 return false;

@@ -93,7 +93,7 @@ namespace App.Views
                 }
 
                 FetchDataFrom.SetReady(true);
-                SettingsManager.GetChangeTracker().UpdateParserCore(FetchDataFrom.Catalog, null);
+                SettingsManager.GetChangeTracker().NotifyChanged(FetchDataFrom.Catalog, null);
 
                 return true;
             }

@@ -133,7 +133,7 @@ namespace App.Views
       // Mirrors the stored option into the static flag so that later windows see the same state.
       g_AutoUpdateChecked = !AppHost.GetUserSettings().GetOptions().AutoUpdateOff;
       if (wasOff != AppHost.GetUserSettings().GetOptions().AutoUpdateOff)
-        SettingsManager.GetChangeTracker().RaiseChanged(AppHost.GetUserSettings().GetOptions(), null);
+        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetOptions(), null);
       return true;
     }
 

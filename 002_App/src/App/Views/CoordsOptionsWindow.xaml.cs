@@ -69,7 +69,7 @@ namespace App.Views
       db.SetMode( GapReportTask.ReportMode.None );
       AppHost.GetUserSettings().GetCoordsSettings().UseControl1= IsChecked( CoordsOptionKeys.Control1Field );
       AppHost.GetUserSettings().GetCoordsSettings().UseControl2= IsChecked( CoordsOptionKeys.Control2Field );
-      SettingsManager.GetChangeTracker().Save( AppHost.GetUserSettings().GetCoordsSettings(), null );
+      SettingsManager.GetChangeTracker().NotifyChanged( AppHost.GetUserSettings().GetCoordsSettings(), null );
       // Mode is reset after saving so the flags below are ORed onto an empty mode, e.g. both
       // ticked gives Control1 | Control2.
       db.SetMode( GapReportTask.ReportMode.None );

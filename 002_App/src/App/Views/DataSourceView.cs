@@ -747,7 +747,7 @@ namespace App.Views
                             num -= table.RowSpacing / 2d;
                         }
 
-                        table.DrawCell.Invoke(null, column, heading, num, TableLayout.CellFlags.Heading, null);
+                        table.DrawCell.Invoke(null, column, heading, num, CellFlags.Heading, null);
                     }
                 }
             }
@@ -943,7 +943,7 @@ namespace App.Views
             }
         }
 
-        private void DrawCellText(IPointData item, ColumnFormat column, string text, double top, TableLayout.CellFlags flags, BrushHolder brush)
+        private void DrawCellText(IPointData item, ColumnFormat column, string text, double top, CellFlags flags, BrushHolder brush)
         {
             FormattedText formattedText = new FormattedText(text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, GetRenderer().SelectTypeface(item, column, flags, TableLayout.TextStyle.Default), GetRenderer().FontSettings.GetSize(), GetRenderer().SelectBrush(item));
             // A null item means a heading cell, which is always drawn bold.
@@ -1000,7 +1000,7 @@ namespace App.Views
                 return;
             }
 
-            TableLayout.CellFlags formatType = TableLayout.GetCellFlags(item, DataType.Num);
+            CellFlags formatType = TableLayout.GetCellFlags(item, DataType.Num);
 
             if (column.GetDataType() == DataType.CompleteNum)
             {
@@ -1034,7 +1034,7 @@ namespace App.Views
 
             if (column.GetDataType() == DataType.Distance)
             {
-                TableLayout.CellFlags distanceFlags = TableLayout.GetCellFlags(item, DataType.Distance);
+                CellFlags distanceFlags = TableLayout.GetCellFlags(item, DataType.Distance);
                 table.DrawCell.Invoke(item, column, GetFormatter().Format(item.GetDistance()), top, distanceFlags, null);
                 return;
             }
@@ -1244,11 +1244,11 @@ namespace App.Views
             {
                 if (viewModel.IsTypeAvailable(column.GetDataType()))
                 {
-                    TableLayout.CellFlags formatType = TableLayout.GetCellFlags(record, true);
+                    CellFlags formatType = TableLayout.GetCellFlags(record, true);
                     // Coordinate and derived columns get opposite flags depending on HasInfo, so
                     // only one of the two sets is marked.
-                    TableLayout.CellFlags coordinateFlags = TableLayout.GetCellFlags(record, !hasInfo);
-                    TableLayout.CellFlags derivedFlags = TableLayout.GetCellFlags(record, hasInfo);
+                    CellFlags coordinateFlags = TableLayout.GetCellFlags(record, !hasInfo);
+                    CellFlags derivedFlags = TableLayout.GetCellFlags(record, hasInfo);
 
                     if (column.GetDataType() == DataType.CompleteNum)
                     {

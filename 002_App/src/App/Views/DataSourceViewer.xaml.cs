@@ -197,7 +197,7 @@ namespace App.Views
         {
             calculator.gpk(numbering);
 
-            FontRegistry.GetChangeTracker().eui(AppHost.GetSession().soe(), null);
+            FontRegistry.GetChangeTracker().NotifyChanged(AppHost.GetSession().soe(), null);
 
             return ResultCode.Normal;
         }

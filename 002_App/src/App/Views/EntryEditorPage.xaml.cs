@@ -193,7 +193,7 @@ namespace App.Views
             {
                 adjustment.ExportToWithOptions(document, adjustment.GetExportPath(), ContentBox.OpenAfterExport);
                 AppHost.GetSession().GetSettings().LastExportPath = adjustment.GetExportPath();
-                FontRegistry.GetChangeTracker().Save(AppHost.GetSession().GetSettings(), null);
+                FontRegistry.GetChangeTracker().NotifyChanged(AppHost.GetSession().GetSettings(), null);
             }
             return ResultCode.Done;
         }

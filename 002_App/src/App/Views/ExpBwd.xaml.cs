@@ -113,15 +113,15 @@ namespace App.Views
 			}
 			// The first-point field fills Anchors[1] and the second-point field fills Anchors[0];
 			// the calculator's anchor order differs from the field order.
-			if (!ReadPoint(ChainageIds.GetFirstPointKey(), bend.Anchors[1], na, ValueFormatter.ParseOptions.All))
+			if (!TryReadPoint(ChainageIds.GetFirstPointKey(), bend.Anchors[1], na, ValueFormatter.ParseOptions.All))
 			{
 				return false;
 			}
-			if (!ReadPoint(ChainageIds.GetSecondPointKey(), bend.Anchors[0], na, ValueFormatter.ParseOptions.All))
+			if (!TryReadPoint(ChainageIds.GetSecondPointKey(), bend.Anchors[0], na, ValueFormatter.ParseOptions.All))
 			{
 				return false;
 			}
-			if (!ReadPoint(ChainageIds.GetThirdPointKey(), bend.Anchors[2], na, ValueFormatter.ParseOptions.All))
+			if (!TryReadPoint(ChainageIds.GetThirdPointKey(), bend.Anchors[2], na, ValueFormatter.ParseOptions.All))
 			{
 				return false;
 			}

@@ -177,7 +177,7 @@ namespace App.Views
 				// The choice is stored and saved before the record is opened, so it is remembered
 				// even if opening fails.
 				AppHost.GetUserSettings().GetRecordSettings().LastRecordId = (string)row.GetRecordId();
-				SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetRecordSettings(), null);
+				SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetRecordSettings(), null);
 				if (projectManager.OpenRecord(row.GetRecordId()))
 				{
 					return ResultCode.Done;

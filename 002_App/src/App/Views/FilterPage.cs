@@ -137,7 +137,7 @@ namespace App.Views
             AppHost.GetUserSettings().GetPolarExportSettings().Version4_K = IsChecked(FilterControlIds.Option8);
             AppHost.GetUserSettings().GetPolarExportSettings().Version5_K = IsChecked(FilterControlIds.Option9);
             AppHost.GetUserSettings().GetPolarExportSettings().Version9 = IsChecked(FilterControlIds.ZoneOption);
-            SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetPolarExportSettings(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPolarExportSettings(), null);
             // Each saved choice adds one column flag. Flags only accumulate, so an unchecked box
             // simply leaves its column out of the new calculator.
             if (AppHost.GetUserSettings().GetPolarExportSettings().Version1) cursor.ListFlags |= StationCalculator.CalcFlags.Number;

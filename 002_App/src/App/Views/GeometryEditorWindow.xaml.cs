@@ -140,7 +140,7 @@ namespace App.Views
         private bool TryAddPoint(BuildNode args)
         {
             GPoint point = new GPoint(GDataObject.CreationOptions.None);
-            if (ReadPoint(ElementKeys.PointSource, point, args, ValueFormatter.ParseOptions.AllCoordinates)
+            if (TryReadPoint(ElementKeys.PointSource, point, args, ValueFormatter.ParseOptions.AllCoordinates)
                 == false)
                 return false; //back if reading was wrong
             GDistance distance = ReadDistance(ElementKeys.PointSource,

@@ -100,11 +100,11 @@ namespace App.Views
         /// </summary>
         internal override bool ValidatePage(BuildNode msg)
         {
-            if (!ReadPoint(GridControlIds.CirclePoint1Group, command.Input.CirclePoint1, msg, msg.GetFlags())) return false;
-            if (!ReadPoint(GridControlIds.CirclePoint2Group, command.Input.CirclePoint2, msg, msg.GetFlags())) return false;
-            if (!ReadPoint(GridControlIds.CirclePoint3Group, command.Input.CirclePoint3, msg, msg.GetFlags())) return false;
-            if (!ReadPoint(GridControlIds.LineStartGroup, command.Input.LineStart, msg, msg.GetFlags())) return false;
-            if (!ReadPoint(GridControlIds.LineEndGroup, command.Input.LineEnd, msg, msg.GetFlags())) return false;
+            if (!TryReadPoint(GridControlIds.CirclePoint1Group, command.Input.CirclePoint1, msg, msg.GetFlags())) return false;
+            if (!TryReadPoint(GridControlIds.CirclePoint2Group, command.Input.CirclePoint2, msg, msg.GetFlags())) return false;
+            if (!TryReadPoint(GridControlIds.CirclePoint3Group, command.Input.CirclePoint3, msg, msg.GetFlags())) return false;
+            if (!TryReadPoint(GridControlIds.LineStartGroup, command.Input.LineStart, msg, msg.GetFlags())) return false;
+            if (!TryReadPoint(GridControlIds.LineEndGroup, command.Input.LineEnd, msg, msg.GetFlags())) return false;
             // Always writes Results[0], regardless of which solution radio is checked.
             WritePoint(GridControlIds.ResultGroup, command.State.Results[0], msg, msg.GetFlags());
             return true;

@@ -239,22 +239,22 @@ namespace App.Views
 		/// </summary>
 		private bool ReadRow(PointAdjustTool.AdjustmentRow row, BuildNode node)
 		{
-			if(!ReadPoint(PropertyKeys.Point1Key, row.OriginalPoint, node, ParseOptions.AnyPoint))
+			if(!TryReadPoint(PropertyKeys.Point1Key, row.OriginalPoint, node, ParseOptions.AnyPoint))
 			{
 				return false;
 			}
 			
-			if(!ReadPoint(PropertyKeys.Point2Key, row.OldAdjacentPoint, node, ParseOptions.AnyPoint))
+			if(!TryReadPoint(PropertyKeys.Point2Key, row.OldAdjacentPoint, node, ParseOptions.AnyPoint))
 			{
 				return false;
 			}
 			
-			if(!ReadPoint(PropertyKeys.Point3Key, row.NewPoint, node, ParseOptions.AnyPoint))
+			if(!TryReadPoint(PropertyKeys.Point3Key, row.NewPoint, node, ParseOptions.AnyPoint))
 			{
 				return false;
 			}
 			
-			if(!ReadPoint(PropertyKeys.Point4Key, row.NewAdjacentPoint, node, ParseOptions.AnyPoint))
+			if(!TryReadPoint(PropertyKeys.Point4Key, row.NewAdjacentPoint, node, ParseOptions.AnyPoint))
 			{
 				return false;
 			}

@@ -69,8 +69,8 @@ public sealed partial class PointIdDialog : DialogBase {
     /// </summary>
     public override bool Start(int mode) {
         Sources().SetSource(0, ComponentHost.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
-        SetDefaultChecked(ControlBindings.NumPanel, true);
-        SetDefaultText(ControlBindings.NumValue, ResourceLookup.LookupString(1405751763));
+        SetCheckedNoNotify(ControlBindings.NumPanel, true);
+        SetText(ControlBindings.NumValue, ResourceLookup.LookupString(1405751763));
         RaiseEvent((CommandArgs)CommandId.Refresh);
         return true;
     }
@@ -94,18 +94,18 @@ public sealed partial class PointIdDialog : DialogBase {
     /// one of the five main options checked.
     /// </summary>
     public override void UpdateControlStates() {
-        Enable(ControlBindings.OkButton);
-        Enable(ControlBindings.FirstButton);
-        Enable(ControlBindings.SecondButton);
-        Enable(ControlBindings.ThirdButton);
+        EnableControl(ControlBindings.OkButton);
+        EnableControl(ControlBindings.FirstButton);
+        EnableControl(ControlBindings.SecondButton);
+        EnableControl(ControlBindings.ThirdButton);
         if (!Sources().HasSource(0)) {
-            Disable(ControlBindings.OkButton, Strings.NoSourceData());
-            Disable(ControlBindings.FirstButton, Strings.NoSourceData());
-            Disable(ControlBindings.SecondButton, Strings.NoSourceData());
-            Disable(ControlBindings.ThirdButton, Strings.NoSourceData());
+            DisableControl(ControlBindings.OkButton, Strings.NoSourceData());
+            DisableControl(ControlBindings.FirstButton, Strings.NoSourceData());
+            DisableControl(ControlBindings.SecondButton, Strings.NoSourceData());
+            DisableControl(ControlBindings.ThirdButton, Strings.NoSourceData());
         }
         if (!(IsChecked(ControlBindings.PrefixPanel) || IsChecked(ControlBindings.NumPanel) || IsChecked(ControlBindings.PrefixPanelSecond) || IsChecked(ControlBindings.NumPanelSecond) || IsChecked(ControlBindings.MainPanel))) {
-            Disable(ControlBindings.OkButton, Strings.NothingSelected());
+            DisableControl(ControlBindings.OkButton, Strings.NothingSelected());
         }
     }
 
@@ -130,25 +130,25 @@ public sealed partial class PointIdDialog : DialogBase {
                 // the other and clears the invalid mark on the field that becomes active, so a
                 // stale error does not block the new choice.
                 if (IsChecked(ControlBindings.PrefixPanel)) {
-                    MarkInvalid(ControlBindings.PrefixValue, false);
+                    ClearError(ControlBindings.PrefixValue);
                     SetChecked(ControlBindings.PrefixPanelSecond, false);
                 }
                 UpdateControlStates();
             } else if (args.GetSource() == ControlBindings.PrefixPanelSecond) {
                 if (IsChecked(ControlBindings.PrefixPanelSecond)) {
-                    MarkInvalid(ControlBindings.PrefixEditSecond, false);
+                    ClearError(ControlBindings.PrefixEditSecond);
                     SetChecked(ControlBindings.PrefixPanel, false);
                 }
                 UpdateControlStates();
             } else if (args.GetSource() == ControlBindings.NumPanel) {
                 if (IsChecked(ControlBindings.NumPanel)) {
-                    MarkInvalid(ControlBindings.NumValue, false);
+                    ClearError(ControlBindings.NumValue);
                     SetChecked(ControlBindings.NumPanelSecond, false);
                 }
                 UpdateControlStates();
             } else if (args.GetSource() == ControlBindings.NumPanelSecond) {
                 if (IsChecked(ControlBindings.NumPanelSecond)) {
-                    MarkInvalid(ControlBindings.NumEditSecond, false);
+                    ClearError(ControlBindings.NumEditSecond);
                     SetChecked(ControlBindings.NumPanel, false);
                 }
                 UpdateControlStates();

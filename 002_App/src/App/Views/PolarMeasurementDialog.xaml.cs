@@ -196,27 +196,27 @@ namespace App.Views
         // The checkbox states are the inverse of stored attributes. HorizontalDistance is checked
         // when the item has no scale, and DistanceScale is checked when ScaleNotCorrected is
         // absent. ValidateAndSave writes them back with the same inversion.
-        SetCheckBoxView(ControlNames.HorizontalDistanceBinding, !m_MeasuredItem.HasScale());
-        SetCheckBoxView(ControlNames.DistanceScaleBinding, !m_MeasuredItem.HasAttribute(DataObjectAttributes.ScaleNotCorrected));
+        SetChecked(ControlNames.HorizontalDistanceBinding, !m_MeasuredItem.HasScale());
+        SetChecked(ControlNames.DistanceScaleBinding, !m_MeasuredItem.HasAttribute(DataObjectAttributes.ScaleNotCorrected));
 
         // Station takes priority over Orientation. If neither is set, DetailPoint is the one
         // shown, so exactly one of the three point-type boxes is set here.
         if (m_MeasuredItem.HasAttribute(DataObjectAttributes.Station))
         {
-          SetCheckBoxView(ControlNames.StationBinding, true);
+          SetChecked(ControlNames.StationBinding, true);
         }
         else if (m_MeasuredItem.HasAttribute(DataObjectAttributes.Orientation))
         {
-          SetCheckBoxView(ControlNames.OrientationBinding, true);
+          SetChecked(ControlNames.OrientationBinding, true);
         }
         else
         {
-          SetCheckBoxView(ControlNames.DetailPointBinding, true);
+          SetChecked(ControlNames.DetailPointBinding, true);
         }
 
-        SetCheckBoxView(ControlNames.AuxiliaryCheckBinding, m_MeasuredItem.HasAttribute(DataObjectAttributes.Auxiliary));
-        SetCheckBoxView(ControlNames.IndexCorrectedBinding, m_MeasuredItem.HasAttribute(DataObjectAttributes.IndexCorrected));
-        SetCheckBoxView(ControlNames.RefractionCorrectedBinding, m_MeasuredItem.HasAttribute(DataObjectAttributes.RefractionCorrected));
+        SetChecked(ControlNames.AuxiliaryCheckBinding, m_MeasuredItem.HasAttribute(DataObjectAttributes.Auxiliary));
+        SetChecked(ControlNames.IndexCorrectedBinding, m_MeasuredItem.HasAttribute(DataObjectAttributes.IndexCorrected));
+        SetChecked(ControlNames.RefractionCorrectedBinding, m_MeasuredItem.HasAttribute(DataObjectAttributes.RefractionCorrected));
       }
 
       public override bool CaptureSelection(CommandArgs args)
@@ -288,22 +288,22 @@ namespace App.Views
         // point, which UpdateControlStates shows by default.
         GetMeasurement().ClearAttribute(DataObjectAttributes.Combined_PointType);
 
-        if (GetCheckBoxIndicated(ControlNames.StationBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Station);
-        if (GetCheckBoxIndicated(ControlNames.OrientationBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Orientation);
+        if (IsChecked(ControlNames.StationBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Station);
+        if (IsChecked(ControlNames.OrientationBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Orientation);
 
         // Checked means the entered distance is stored without the Slope attribute; unchecked
         // stores the same value marked as slope. Only the attribute changes, the number is kept as
         // entered.
-        if (GetCheckBoxIndicated(ControlNames.HorizontalDistanceBinding)) GetMeasurement().SetDist(new GDistance(GetMeasurement().GetDistanceValue(), GDistance.DistAttributes.None));
+        if (IsChecked(ControlNames.HorizontalDistanceBinding)) GetMeasurement().SetDist(new GDistance(GetMeasurement().GetDistanceValue(), GDistance.DistAttributes.None));
         else GetMeasurement().SetDist(new GDistance(GetMeasurement().GetDistanceValue(), GDistance.DistAttributes.Slope));
 
-        if (GetCheckBoxIndicated(ControlNames.DistanceScaleBinding)) GetMeasurement().ClearAttribute(DataObjectAttributes.ScaleNotCorrected);
+        if (IsChecked(ControlNames.DistanceScaleBinding)) GetMeasurement().ClearAttribute(DataObjectAttributes.ScaleNotCorrected);
         else GetMeasurement().SetAttribute(DataObjectAttributes.ScaleNotCorrected);
-        if (GetCheckBoxIndicated(ControlNames.AuxiliaryCheckBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Auxiliary);
+        if (IsChecked(ControlNames.AuxiliaryCheckBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Auxiliary);
         else GetMeasurement().ClearAttribute(DataObjectAttributes.Auxiliary);
-        if (GetCheckBoxIndicated(ControlNames.IndexCorrectedBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.IndexCorrected);
+        if (IsChecked(ControlNames.IndexCorrectedBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.IndexCorrected);
         else GetMeasurement().ClearAttribute(DataObjectAttributes.IndexCorrected);
-        if (GetCheckBoxIndicated(ControlNames.RefractionCorrectedBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.RefractionCorrected);
+        if (IsChecked(ControlNames.RefractionCorrectedBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.RefractionCorrected);
         else GetMeasurement().ClearAttribute(DataObjectAttributes.RefractionCorrected);
 
         return true;

@@ -118,9 +118,9 @@ namespace App.Views
             BuildNode aduc = new BuildNode(EventKind.Update);
             // If either reference point fails to read, the reset stops early and the measurement
             // is not started or saved.
-            if (!ReadPoint(Commands.FirstPointId, measurement.Input.FirstPoint, aduc, aduc.GetFlags()))
+            if (!TryReadPoint(Commands.FirstPointId, measurement.Input.FirstPoint, aduc, aduc.GetFlags()))
                 return;
-            if (!ReadPoint(Commands.SecondPointId, measurement.Input.SecondPoint, aduc, aduc.GetFlags()))
+            if (!TryReadPoint(Commands.SecondPointId, measurement.Input.SecondPoint, aduc, aduc.GetFlags()))
                 return;
             // BeginMeasurement runs only after both reference points have been read into the
             // input, and SaveData runs after it.
@@ -143,8 +143,8 @@ namespace App.Views
             GPoint x = new GPoint(GDataObject.CreationOptions.None);
             GPoint y = new GPoint(GDataObject.CreationOptions.None);
 
-            if (!ReadPoint(Commands.FirstPointId, x, l, l.GetFlags())) return false;
-            if (!ReadPoint(Commands.SecondPointId, y, l, l.GetFlags())) return false;
+            if (!TryReadPoint(Commands.FirstPointId, x, l, l.GetFlags())) return false;
+            if (!TryReadPoint(Commands.SecondPointId, y, l, l.GetFlags())) return false;
 
             bool t = false;
             // A reference point without a valid id means no measurement has been set up yet, so a

@@ -123,8 +123,8 @@ namespace App.Views
         {
             // These are the first buttons of rows A and B, the same choices RadioButtonsSelection
             // falls back to when no other option in the row is checked.
-            Enable(ControlIds.ButtonRowAButton1, true);
-            Enable(ControlIds.ButtonRowBButton1, true);
+            EnableControl(ControlIds.ButtonRowAButton1);
+            EnableControl(ControlIds.ButtonRowBButton1);
         }
 
         /// <summary>

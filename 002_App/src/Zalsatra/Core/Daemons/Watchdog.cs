@@ -120,7 +120,7 @@ namespace Zalsatra.Core.Daemons
             // The TimeSpan constructor takes ticks, so 60000 ticks is 6 ms and the elapsed-time
             // test passes on almost any check. With a check every 600 ticks at 1000 ms each, the
             // checks fall at start and then about every 10 minutes.
-            if (ProcessInfo.GetIsEnabled() && (CounterMod % 600 == 0) && GetStopWatch().Elapsed > new TimeSpan(60000L))
+            if (DeviceSettings.GetIsEnabled() && (CounterMod % 600 == 0) && GetStopWatch().Elapsed > new TimeSpan(60000L))
             {
                 AppHost.ShowErrorMessage(LogLevel3.Error, ProjectDescriptor.GetShutdownMessage(), null, null, MessageOptions.None);
                 ShutdownIfTooLongRunning();

@@ -7,6 +7,7 @@ using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.Index;
 using static Zalsatra.Core.Daemons.Watchdog;
 using Zalsatra.Core.Io;
+using ColumnFlags = FieldDescriptor.ColumnFlags;
 
 namespace Zalsatra.Core.Data.DataSource
 {
@@ -331,7 +332,7 @@ namespace Zalsatra.Core.Data.DataSource
 		/// </summary>
 		public bool IsMainSource()
 		{
-			return this == AppHost.GetMessageHub().GetMainSource();
+			return this == AppHost.GetMessageHub().GetCurrentDataSource();
 		}
 
 		/// <summary>
@@ -655,7 +656,7 @@ namespace Zalsatra.Core.Data.DataSource
 		{
 			if (activeDicts == null)
 			{
-				activeDicts = ResolverFactoryDefaults.GetDefault();
+				activeDicts = AppHost.GetSession();
 			}
 			return activeDicts;
 		}
@@ -1573,7 +1574,7 @@ namespace Zalsatra.Core.Data.DataSource
 					return true;
 				}
 				// On Yes, the source may close only if saving succeeds.
-				return AppHost.GetMessageHub().SaveDataSource(this, null);
+				return AppHost.GetMessageHub().TrySaveDataSource(this, null);
 			}
 
 			return true;
@@ -2184,9 +2185,9 @@ namespace Zalsatra.Core.Data.DataSource
 				AppHost.ShowErrorForPath(LogLevel3.Error, LocalizedStrings.ResourceString123(), document.GetPath(), ex, MessageOptions.None);
 			}
 			// A follow-up action runs only after a successful export.
-			if (result && document.ToPlainView().GetFollowUpAction() != ExportFollowUpKind.None)
+			if (result && document.ToPlainView().GetMode() != Marker.ExportFormat.Ignore)
 			{
-				ExportFollowUp.Run(document.GetPath(), document.ToPlainView().GetFollowUpAction());
+				PluginRegistry.ProcessFile(document.GetPath(), document.ToPlainView().GetMode());
 			}
 			return result;
 		}
@@ -2667,7 +2668,7 @@ namespace Zalsatra.Core.Data.DataSource
 			// The search text is left-padded with '0' to the display width of point numbers. For
 			// example, with width 6, "12" becomes "000012", so it lines up with numbers formatted
 			// at full width.
-			width = GeometryFactory.GetDisplayFormatter().GetDisplaySettings().GetWidth(DataType.Num);
+			width = GeometryFactory.GetDisplayFormatter().GetWidth(DataType.Num);
 			padding = width - nameOfSource.Length;
 			pattern = new ColumnDescriptor();
 			if (padding > 0)

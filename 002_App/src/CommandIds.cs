@@ -1,0 +1,73 @@
+/// <summary>
+/// The commands of the GP module shell (MainWindow binds each to its window with its handler and
+/// key); each command's name is its field name.
+/// </summary>
+public static class CommandIds
+{
+    public static readonly App.Views.Descriptor AdvancedFilter = new App.Views.Descriptor(nameof(AdvancedFilter), nameof(AdvancedFilter));
+    public static readonly App.Views.Descriptor BarcodeTagsEditing = new App.Views.Descriptor(nameof(BarcodeTagsEditing), nameof(BarcodeTagsEditing));
+    public static readonly App.Views.Descriptor CheckArticle = new App.Views.Descriptor(nameof(CheckArticle), nameof(CheckArticle));
+    public static readonly App.Views.Descriptor CheckNewVersion = new App.Views.Descriptor(nameof(CheckNewVersion), nameof(CheckNewVersion));
+    public static readonly App.Views.Descriptor Connect = new App.Views.Descriptor(nameof(Connect), nameof(Connect));
+    public static readonly App.Views.Descriptor ConnectExst = new App.Views.Descriptor(nameof(ConnectExst), nameof(ConnectExst));
+    public static readonly App.Views.Descriptor ConvertExst = new App.Views.Descriptor(nameof(ConvertExst), nameof(ConvertExst));
+    public static readonly App.Views.Descriptor Down30OOK = new App.Views.Descriptor(nameof(Down30OOK), nameof(Down30OOK));
+    public static readonly App.Views.Descriptor ExportPostAndTelegraph = new App.Views.Descriptor(nameof(ExportPostAndTelegraph), nameof(ExportPostAndTelegraph));
+    public static readonly App.Views.Descriptor ExportRealutom = new App.Views.Descriptor(nameof(ExportRealutom), nameof(ExportRealutom));
+    public static readonly App.Views.Descriptor ExportUniv = new App.Views.Descriptor(nameof(ExportUniv), nameof(ExportUniv));
+    public static readonly App.Views.Descriptor FilterOff = new App.Views.Descriptor(nameof(FilterOff), nameof(FilterOff));
+    public static readonly App.Views.Descriptor FindFurther = new App.Views.Descriptor(nameof(FindFurther), nameof(FindFurther));
+    public static readonly App.Views.Descriptor FormatCells = new App.Views.Descriptor(nameof(FormatCells), nameof(FormatCells));
+    public static readonly App.Views.Descriptor FormulasEditing = new App.Views.Descriptor(nameof(FormulasEditing), nameof(FormulasEditing));
+    public static readonly App.Views.Descriptor FromBRM = new App.Views.Descriptor(nameof(FromBRM), nameof(FromBRM));
+    public static readonly App.Views.Descriptor FromC001 = new App.Views.Descriptor(nameof(FromC001), nameof(FromC001));
+    public static readonly App.Views.Descriptor FromC001_2018 = new App.Views.Descriptor(nameof(FromC001_2018), nameof(FromC001_2018));
+    public static readonly App.Views.Descriptor FromC001_GetActiveArticle = new App.Views.Descriptor(nameof(FromC001_GetActiveArticle), nameof(FromC001_GetActiveArticle));
+    public static readonly App.Views.Descriptor FromDBF = new App.Views.Descriptor(nameof(FromDBF), nameof(FromDBF));
+    public static readonly App.Views.Descriptor FromDDP = new App.Views.Descriptor(nameof(FromDDP), nameof(FromDDP));
+    public static readonly App.Views.Descriptor FromDHL = new App.Views.Descriptor(nameof(FromDHL), nameof(FromDHL));
+    public static readonly App.Views.Descriptor FromDHLIFRV = new App.Views.Descriptor(nameof(FromDHLIFRV), nameof(FromDHLIFRV));
+    public static readonly App.Views.Descriptor FromDKF = new App.Views.Descriptor(nameof(FromDKF), nameof(FromDKF));
+    public static readonly App.Views.Descriptor FromDPD = new App.Views.Descriptor(nameof(FromDPD), nameof(FromDPD));
+    public static readonly App.Views.Descriptor FromDPDIFRV = new App.Views.Descriptor(nameof(FromDPDIFRV), nameof(FromDPDIFRV));
+    public static readonly App.Views.Descriptor FromMSP = new App.Views.Descriptor(nameof(FromMSP), nameof(FromMSP));
+    public static readonly App.Views.Descriptor FromMail = new App.Views.Descriptor(nameof(FromMail), nameof(FromMail));
+    public static readonly App.Views.Descriptor FromOOK = new App.Views.Descriptor(nameof(FromOOK), nameof(FromOOK));
+    public static readonly App.Views.Descriptor FromPollHP = new App.Views.Descriptor(nameof(FromPollHP), nameof(FromPollHP));
+    public static readonly App.Views.Descriptor FromSDEK = new App.Views.Descriptor(nameof(FromSDEK), nameof(FromSDEK));
+    public static readonly App.Views.Descriptor FromSPSR = new App.Views.Descriptor(nameof(FromSPSR), nameof(FromSPSR));
+    public static readonly App.Views.Descriptor FromSRP = new App.Views.Descriptor(nameof(FromSRP), nameof(FromSRP));
+    public static readonly App.Views.Descriptor FromTNT = new App.Views.Descriptor(nameof(FromTNT), nameof(FromTNT));
+    public static readonly App.Views.Descriptor FromTNTIFRV = new App.Views.Descriptor(nameof(FromTNTIFRV), nameof(FromTNTIFRV));
+    public static readonly App.Views.Descriptor FromZIP = new App.Views.Descriptor(nameof(FromZIP), nameof(FromZIP));
+    public static readonly App.Views.Descriptor Glossary = new App.Views.Descriptor(nameof(Glossary), nameof(Glossary));
+    public static readonly App.Views.Descriptor GoToVersionSite = new App.Views.Descriptor(nameof(GoToVersionSite), nameof(GoToVersionSite));
+    public static readonly App.Views.Descriptor Help = new App.Views.Descriptor(nameof(Help), nameof(Help));
+    public static readonly App.Views.Descriptor ImportFromPostAndTelegraph = new App.Views.Descriptor(nameof(ImportFromPostAndTelegraph), nameof(ImportFromPostAndTelegraph));
+    public static readonly App.Views.Descriptor ImportFromRealutom = new App.Views.Descriptor(nameof(ImportFromRealutom), nameof(ImportFromRealutom));
+    public static readonly App.Views.Descriptor ImportFromUniv = new App.Views.Descriptor(nameof(ImportFromUniv), nameof(ImportFromUniv));
+    public static readonly App.Views.Descriptor InfoAbout = new App.Views.Descriptor(nameof(InfoAbout), nameof(InfoAbout));
+    public static readonly App.Views.Descriptor License = new App.Views.Descriptor(nameof(License), nameof(License));
+    public static readonly App.Views.Descriptor Load30OOK = new App.Views.Descriptor(nameof(Load30OOK), nameof(Load30OOK));
+    public static readonly App.Views.Descriptor MoveToNewDB = new App.Views.Descriptor(nameof(MoveToNewDB), nameof(MoveToNewDB));
+    public static readonly App.Views.Descriptor OstatkiConsolidateFromFile = new App.Views.Descriptor(nameof(OstatkiConsolidateFromFile), nameof(OstatkiConsolidateFromFile));
+    public static readonly App.Views.Descriptor OstatkiConsolidateFromPS = new App.Views.Descriptor(nameof(OstatkiConsolidateFromPS), nameof(OstatkiConsolidateFromPS));
+    public static readonly App.Views.Descriptor OstatkiConsolidateFromPSExact = new App.Views.Descriptor(nameof(OstatkiConsolidateFromPSExact), nameof(OstatkiConsolidateFromPSExact));
+    public static readonly App.Views.Descriptor OstatkiConsolidateFromPS_Broad = new App.Views.Descriptor(nameof(OstatkiConsolidateFromPS_Broad), nameof(OstatkiConsolidateFromPS_Broad));
+    public static readonly App.Views.Descriptor QuickPrint = new App.Views.Descriptor(nameof(QuickPrint), nameof(QuickPrint));
+    public static readonly App.Views.Descriptor RenameArticle = new App.Views.Descriptor(nameof(RenameArticle), nameof(RenameArticle));
+    public static readonly App.Views.Descriptor RunStartFile = new App.Views.Descriptor(nameof(RunStartFile), nameof(RunStartFile));
+    public static readonly App.Views.Descriptor SendMail = new App.Views.Descriptor(nameof(SendMail), nameof(SendMail));
+    public static readonly App.Views.Descriptor SendMailWayillistEmails = new App.Views.Descriptor(nameof(SendMailWayillistEmails), nameof(SendMailWayillistEmails));
+    public static readonly App.Views.Descriptor SendToExcel = new App.Views.Descriptor(nameof(SendToExcel), nameof(SendToExcel));
+    public static readonly App.Views.Descriptor SetActiveArticle = new App.Views.Descriptor(nameof(SetActiveArticle), nameof(SetActiveArticle));
+    public static readonly App.Views.Descriptor SetOnTop = new App.Views.Descriptor(nameof(SetOnTop), nameof(SetOnTop));
+    public static readonly App.Views.Descriptor Settings = new App.Views.Descriptor(nameof(Settings), nameof(Settings));
+    public static readonly App.Views.Descriptor SimpleFilter = new App.Views.Descriptor(nameof(SimpleFilter), nameof(SimpleFilter));
+    public static readonly App.Views.Descriptor Sort = new App.Views.Descriptor(nameof(Sort), nameof(Sort));
+    public static readonly App.Views.Descriptor SortByParameter = new App.Views.Descriptor(nameof(SortByParameter), nameof(SortByParameter));
+    public static readonly App.Views.Descriptor TrackArticle = new App.Views.Descriptor(nameof(TrackArticle), nameof(TrackArticle));
+    public static readonly App.Views.Descriptor Users = new App.Views.Descriptor(nameof(Users), nameof(Users));
+    public static readonly App.Views.Descriptor WhConsolidateFromFile = new App.Views.Descriptor(nameof(WhConsolidateFromFile), nameof(WhConsolidateFromFile));
+    public static readonly App.Views.Descriptor WhConsolidateSimple = new App.Views.Descriptor(nameof(WhConsolidateSimple), nameof(WhConsolidateSimple));
+}

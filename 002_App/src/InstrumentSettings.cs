@@ -1,0 +1,171 @@
+/// <summary>
+/// The number display options of the user settings (ProjectSettings.GetLineOptions): decimals and units
+/// of each kind of value, how point numbers are shown, and the distance scale (AppHost.OnConfigurationChanged
+/// and MeasurementConverter read them).
+/// </summary>
+[Setting(apal = "LineOptions")]
+public sealed class InstrumentSettings : ConfigurableItem
+{
+    private int coordinateDecimals;
+    [Setting(apan = "CoordinateDecimals")]
+    public int CoordinateDecimals
+    {
+        get { return coordinateDecimals; }
+        set { coordinateDecimals = value; }
+    }
+
+    private int heightDecimals;
+    [Setting(apan = "HeightDecimals")]
+    public int HeightDecimals
+    {
+        get { return heightDecimals; }
+        set { heightDecimals = value; }
+    }
+
+    private int geographicDecimals;
+    [Setting(apan = "GeographicDecimals")]
+    public int GeographicDecimals
+    {
+        get { return geographicDecimals; }
+        set { geographicDecimals = value; }
+    }
+
+    private int angleDecimals;
+    [Setting(apan = "AngleDecimals")]
+    public int AngleDecimals
+    {
+        get { return angleDecimals; }
+        set { angleDecimals = value; }
+    }
+
+    private int distanceDecimals;
+    [Setting(apan = "DistanceDecimals")]
+    public int DistanceDecimals
+    {
+        get { return distanceDecimals; }
+        set { distanceDecimals = value; }
+    }
+
+    private int areaDecimals;
+    [Setting(apan = "AreaDecimals")]
+    public int AreaDecimals
+    {
+        get { return areaDecimals; }
+        set { areaDecimals = value; }
+    }
+
+    private int volumeDecimals;
+    [Setting(apan = "VolumeDecimals")]
+    public int VolumeDecimals
+    {
+        get { return volumeDecimals; }
+        set { volumeDecimals = value; }
+    }
+
+    private AngleUnit angleUnit;
+    [Setting(apan = "AngleUnit")]
+    public AngleUnit AngleUnit
+    {
+        get { return angleUnit; }
+        set { angleUnit = value; }
+    }
+
+    private AngleUnit geographicUnit;
+    [Setting(apan = "GeographicUnit")]
+    public AngleUnit GeographicUnit
+    {
+        get { return geographicUnit; }
+        set { geographicUnit = value; }
+    }
+
+    private DistanceUnit distanceUnit;
+    [Setting(apan = "DistanceUnit")]
+    public DistanceUnit DistanceUnit
+    {
+        get { return distanceUnit; }
+        set { distanceUnit = value; }
+    }
+
+    private bool flagA;
+    [Setting(apan = "FlagA")]
+    public bool FlagA
+    {
+        get { return flagA; }
+        set { flagA = value; }
+    }
+
+    private bool isLocked;
+    [Setting(apan = "IsLocked")]
+    public bool IsLocked
+    {
+        get { return isLocked; }
+        set { isLocked = value; }
+    }
+
+    private bool isVisible;
+    [Setting(apan = "IsVisible")]
+    public bool IsVisible
+    {
+        get { return isVisible; }
+        set { isVisible = value; }
+    }
+
+    private bool useDefault;
+    [Setting(apan = "UseDefault")]
+    public bool UseDefault
+    {
+        get { return useDefault; }
+        set { useDefault = value; }
+    }
+
+    private bool omitUnitHeight;
+    [Setting(apan = "OmitUnitHeight")]
+    public bool OmitUnitHeight
+    {
+        get { return omitUnitHeight; }
+        set { omitUnitHeight = value; }
+    }
+
+    private bool omitDefaultDistrict;
+    [Setting(apan = "OmitDefaultDistrict")]
+    public bool OmitDefaultDistrict
+    {
+        get { return omitDefaultDistrict; }
+        set { omitDefaultDistrict = value; }
+    }
+
+    private bool keepDefaultZone;
+    [Setting(apan = "KeepDefaultZone")]
+    public bool KeepDefaultZone
+    {
+        get { return keepDefaultZone; }
+        set { keepDefaultZone = value; }
+    }
+
+    private bool scaleApplied;
+    [Setting(apan = "ScaleApplied")]
+    public bool ScaleApplied
+    {
+        get { return scaleApplied; }
+        set { scaleApplied = value; }
+    }
+
+    /// <summary>Displayed distances are the stored ones times this factor while ScaleApplied is on.</summary>
+    private double scaleFactor = 1.0;
+    [Setting(apan = "ScaleFactor")]
+    public double ScaleFactor
+    {
+        get { return scaleFactor; }
+        set { scaleFactor = value; }
+    }
+
+    public bool IsScaleApplied()
+    {
+        return ScaleApplied;
+    }
+
+    public double GetScaleFactor()
+    {
+        return ScaleFactor;
+    }
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// The integration options of the user settings (ProjectSettings.GetIntegrationSettings): the code
+/// mask with which the point code table matches a part of a point code (CodeTableRegistry).
+/// </summary>
+[Setting(apal = "IntegrationSettings")]
+public sealed class IntegrationSettings : ConfigurableItem
+{
+    private string codeMask;
+    [Setting(apan = "CodeMask")]
+    public string CodeMask
+    {
+        get { return codeMask; }
+        set { codeMask = value; }
+    }
+}

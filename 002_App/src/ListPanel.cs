@@ -1,0 +1,151 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+/// <summary>
+/// Base of the list controls that show the entries of an ItemCollectionView in a grid: it hosts
+/// the grid control (a SelectableListView), lays out the columns of the collection in it, fills
+/// it, keeps its selection, and passes the clicks of its checkboxes and buttons to handlers that
+/// subclasses override (the handlers do nothing unless a subclass overrides them).
+/// </summary>
+public class ListPanel : UserControl
+{
+    /// <summary>
+    /// How the grid is filled: Add (also named ACTIVATED) appends an empty entry for a new row,
+    /// IsReadOnly (also named FAMILIARIZED) shows the entries that are hidden from the grid too.
+    /// </summary>
+    [Flags]
+    public enum ListInsertMode
+    {
+        None = 0,
+        Add = 1,
+        ACTIVATED = Add,
+        IsReadOnly = 2,
+        FAMILIARIZED = IsReadOnly
+    }
+
+    private readonly IListControlHost grid;
+    private ItemCollectionView columns;
+    private ControlBinding context;
+    private ControlGroup headerInfo;
+
+    public ListPanel()
+        : this(ListViewMode.BaseListView)
+    {
+    }
+
+    /// <summary>
+    /// Every mode is shown in a SelectableListView, the one grid control of the program.
+    /// </summary>
+    public ListPanel(ListViewMode mode)
+    {
+        grid = new SelectableListView();
+        grid.AddSelectionChanged(OnSelectionChanged);
+    }
+
+    public IListControlHost GetGrid()
+    {
+        return grid;
+    }
+
+    public ItemCollectionView GetColumns()
+    {
+        return columns;
+    }
+
+    public void SetColumns(ItemCollectionView value)
+    {
+        columns = value;
+    }
+
+    public ControlBinding GetContext()
+    {
+        return context;
+    }
+
+    public void SetContext(ControlBinding value)
+    {
+        context = value;
+    }
+
+    public ControlGroup GetHeaderInfo()
+    {
+        return headerInfo;
+    }
+
+    public void SetHeaderInfo(ControlGroup value)
+    {
+        headerInfo = value;
+    }
+
+    /// <summary>
+    /// Lays out the columns of the collection in the grid, for the window the panel is in.
+    /// </summary>
+    public void OnInitialized()
+    {
+        grid.Attach(Window.GetWindow(this) as ComponentBase, this, GetColumns());
+    }
+
+    /// <summary>
+    /// Refills the grid with the entries of the collection and selects index (-1 keeps the
+    /// selection, -2 selects the last entry).
+    /// </summary>
+    public void InsertItem(ListInsertMode mode, int index)
+    {
+        grid.InsertItem(GetColumns().GetItems(), mode, index);
+    }
+
+    /// <summary>
+    /// Index of the selected row.
+    /// </summary>
+    public int GetItemCount()
+    {
+        return grid.GetSelectedIndex();
+    }
+
+    public void SetSelectedIndex(int index)
+    {
+        grid.SelectIndex(index);
+    }
+
+    public void SetCurrentIndex(int index)
+    {
+        SetSelectedIndex(index);
+    }
+
+    /// <summary>
+    /// Click on the enable checkbox of a row.
+    /// </summary>
+    public void OnCheckBoxClick(object sender, RoutedEventArgs e)
+    {
+        OnItemChecked(sender, e);
+    }
+
+    public virtual void OnItemChecked(object sender, RoutedEventArgs e)
+    {
+    }
+
+    public virtual void OnRemoveClick(object sender, RoutedEventArgs e)
+    {
+    }
+
+    public virtual void OnOrientationClick(object sender, RoutedEventArgs e)
+    {
+    }
+
+    public virtual void OnDialogButtonClick(object sender, RoutedEventArgs e)
+    {
+    }
+
+    public virtual void OnButtonAdd(object sender, RoutedEventArgs e)
+    {
+    }
+
+    public virtual void OnDeleteClick(object sender, RoutedEventArgs e)
+    {
+    }
+
+    public virtual void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+    }
+}

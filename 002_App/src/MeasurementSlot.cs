@@ -1,0 +1,53 @@
+using Zalsatra.Core.BaseTypes;
+
+/// <summary>
+/// One measurement of a point in a face (or the result) of a station measurement
+/// (PointMeasurementState): empty until a measurement is set.
+/// </summary>
+public sealed class MeasurementSlot
+{
+	private GMeasData measurement;
+
+	public GMeasData GetMeasurement()
+	{
+		return this.measurement;
+	}
+
+	public void SetMeasurement(GMeasData value)
+	{
+		this.measurement = value;
+	}
+
+	public bool HasMeasurement()
+	{
+		return this.measurement != null;
+	}
+
+	public bool HasZenithAngle()
+	{
+		return HasMeasurement() && this.measurement.HasZenithAngle();
+	}
+
+	/// <summary>
+	/// The readings of the measurement, as the program shows values: horizontal angle, zenith
+	/// angle and distance that are measured, separated by blanks.
+	/// </summary>
+	public string GetReadingText()
+	{
+		ValueFormatter formatter = GeometryFactory.GetFormatter();
+		System.Collections.Generic.List<string> parts = new System.Collections.Generic.List<string>();
+		if (this.measurement.HasHorizontalAngle())
+		{
+			parts.Add(formatter.Format(this.measurement.GetHorizontalAngle()));
+		}
+		if (this.measurement.HasZenithAngle())
+		{
+			parts.Add(formatter.Format(this.measurement.GetZenithAngle()));
+		}
+		if (this.measurement.HasDistance())
+		{
+			parts.Add(formatter.Format(this.measurement.GetDistance()));
+		}
+		return string.Join(" ", parts);
+	}
+}

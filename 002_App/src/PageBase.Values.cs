@@ -1,0 +1,278 @@
+using System.Collections.Generic;
+using Zalsatra.Core.BaseTypes;
+using App.Views;
+
+/// <summary>
+/// The typed fields of a page: point ids, prefixes, numbers, distances and whole points, kept by
+/// group and slot (Num, Prefix, X, Y, Z, Dist) and read with the program's formatter.
+/// </summary>
+public abstract partial class PageBase
+{
+    private DrawingElement model;
+
+    /// <summary>
+    /// The calculation the page works on (a tool's model).
+    /// </summary>
+    public void SetModel(DrawingElement value)
+    {
+        model = value;
+    }
+
+    public DrawingElement GetModel()
+    {
+        return model;
+    }
+
+    /// <summary>
+    /// The program's formatter (the one AppHost hands to the entry lists at start).
+    /// </summary>
+    protected ValueFormatter GetFormatter()
+    {
+        return EntryCollection.GetDefaultFactory().GetDefaultA();
+    }
+
+    /// <summary>
+    /// Clears every field of a group.
+    /// </summary>
+    public void ClearGroup(ControlGroup group)
+    {
+        foreach (ControlBinding binding in new List<ControlBinding>(fields.Keys))
+        {
+            if (binding.Key() == group)
+            {
+                ClearField(binding);
+            }
+        }
+    }
+
+    public void ClearField(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    {
+        ClearField(new ControlBinding(group, part));
+    }
+
+    /// <summary>
+    /// Shows a point id in the group's number field.
+    /// </summary>
+    public void SetPrefixAndNum(ControlGroup group, GPntId id)
+    {
+        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num), id);
+    }
+
+    /// <summary>
+    /// Reads the point id of a group: the id shown there, or the text the user typed, read by the
+    /// formatter. A text that is no point id marks the field with an error.
+    /// </summary>
+    public bool TryGetPointId(ControlGroup group, out GPntId id, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        ControlBinding binding = new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num);
+        id = GetFieldValue(binding) as GPntId;
+        if (id != null)
+        {
+            return true;
+        }
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
+        if (!GetFormatter().TryParsePointId(text, out id, options))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    /// <summary>
+    /// Reads the prefix typed in the group's prefix field.
+    /// </summary>
+    public bool TryGetNumPrefix(ControlGroup group, out GNumPrefix prefix, ValueFormatter.ParseOptions options)
+    {
+        ControlBinding binding = new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix);
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, null);
+        if (!GetFormatter().TryParsePrefix(text, out prefix, options))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    /// <summary>
+    /// Reads a whole number from a field.
+    /// </summary>
+    public bool GetValue(ControlBinding binding, out long value, ValueFormatter.ParseOptions options)
+    {
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, null);
+        if (!GetFormatter().TryParseInt(text, out value, options))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    public bool GetValue(ControlBinding binding, out int value, ValueFormatter.ParseOptions options)
+    {
+        long number;
+        bool read = GetValue(binding, out number, options);
+        value = (int)number;
+        return read;
+    }
+
+    /// <summary>
+    /// Shows a distance in the group's distance field.
+    /// </summary>
+    public void SetMeasure(ControlGroup group, GDistance distance)
+    {
+        SetMeasure(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, distance);
+    }
+
+    public void SetMeasure(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, GDistance distance)
+    {
+        SetFieldValue(new ControlBinding(group, part), distance);
+    }
+
+    /// <summary>
+    /// Reads a distance: the one shown in the field, or the text typed there, read by the
+    /// formatter.
+    /// </summary>
+    public bool TryReadDistance(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GDistance distance, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        ControlBinding binding = new ControlBinding(group, part);
+        object value = GetFieldValue(binding);
+        if (value is GDistance shown)
+        {
+            distance = shown;
+            return true;
+        }
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
+        if (!GetFormatter().TryParseDistance(text, out distance, options))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    /// <summary>
+    /// Shows a point in a group: its id in the number field, its coordinates in X, Y and Z.
+    /// </summary>
+    public void SetPointRecord(ControlGroup group, GPoint point)
+    {
+        if (point == null)
+        {
+            ClearGroup(group);
+            return;
+        }
+        SetPrefixAndNum(group, point.PntId());
+        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X), point.GetCoordinateA());
+        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y), point.GetCoordinateB());
+        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z), point.GetCoordinateC());
+    }
+
+    /// <summary>
+    /// Reads the point of a group into target: its id and its X and Y (Z when given).
+    /// </summary>
+    public bool TryReadPoint(ControlGroup group, GPoint target, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        GPntId id;
+        double x;
+        double y;
+        double z;
+        if (!TryGetPointId(group, out id, node, options)
+            || !TryReadCoordinate(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X), out x, options)
+            || !TryReadCoordinate(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y), out y, options))
+        {
+            return false;
+        }
+        target.SetPntId(id);
+        target.SetXValue(x);
+        target.SetYValue(y);
+        if (!IsFieldEmpty(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z))
+            && TryReadCoordinate(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z), out z, options))
+        {
+            target.SetZValue(z);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// A coordinate shown in the field, or the number typed there.
+    /// </summary>
+    private bool TryReadCoordinate(ControlBinding binding, out double value, ValueFormatter.ParseOptions options)
+    {
+        object shown = GetFieldValue(binding);
+        if (shown is GCoordinate coordinate)
+        {
+            value = coordinate;
+            return true;
+        }
+        return TryGetDouble(binding, out value, options);
+    }
+
+    /// <summary>
+    /// Reads a value of a group's slot: the value shown there, or the text typed there read by
+    /// parse. A text that does not read marks the field with an error.
+    /// </summary>
+    private delegate bool TextParser<T>(string text, out T value);
+
+    private bool TryReadTyped<T>(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out T value, BuildNode node, TextParser<T> parse)
+    {
+        ControlBinding binding = new ControlBinding(group, part);
+        object shown = GetFieldValue(binding);
+        if (shown is T typed)
+        {
+            value = typed;
+            return true;
+        }
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
+        if (!parse(text, out value))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    public void SetPrecField(ControlGroup group, GPntPrec precision)
+    {
+        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec), precision);
+    }
+
+    public bool TryReadPrecision(ControlGroup group, out GPntPrec precision, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec, out precision, node, (string text, out GPntPrec value) => GetFormatter().TryParsePrecision(text, out value, options));
+    }
+
+    public void SetCadastreField(ControlGroup group, GCadastreNo number)
+    {
+        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.CadastreNo), number);
+    }
+
+    public bool TryReadCadastreNo(ControlGroup group, out GCadastreNo number, BuildNode node)
+    {
+        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.CadastreNo, out number, node, (string text, out GCadastreNo value) => GetFormatter().TryParseCadastre(text, out value));
+    }
+
+    public void SetZpmzField(ControlGroup group, GZoneNumber number)
+    {
+        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZpmzNo), number);
+    }
+
+    public bool TryReadZpmzNo(ControlGroup group, out GZoneNumber number, BuildNode node)
+    {
+        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZpmzNo, out number, node, (string text, out GZoneNumber value) => GetFormatter().TryParseZpmz(text, out value));
+    }
+
+    public bool TryReadType(ControlGroup group, out GPntType type, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Type, out type, node, (string text, out GPntType value) => GetFormatter().TryParseType(text, out value, options));
+    }
+
+    public bool TryReadOrigin(ControlGroup group, out GPntOrigin origin, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Origin, out origin, node, (string text, out GPntOrigin value) => GetFormatter().TryParseOrigin(text, out value, options));
+    }
+}

@@ -1,0 +1,3557 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using Zalsatra.Core.Data.DataSource;
+using Zalsatra.Core.Io;
+
+/// <summary>
+/// Base of the program's dialog pages (a window each). A page names its controls by control
+/// bindings (group and slot) and keeps their state here, one field per binding: text or value,
+/// check state, list items and selection, enabled state with the hint why not, error, visibility.
+/// A control registered for a binding shows its field. Its data sources sit in slots, one per
+/// bound source group. The page's own code comes in through the hooks below, which the page
+/// overrides under its own names; the region "the page's life" runs them in their order: load,
+/// messages, confirmation (save, then finish), release.
+/// </summary>
+public abstract partial class PageBase : ComponentBase, IBindingHost
+{
+    /// <summary>
+    /// The state of one control.
+    /// </summary>
+    private sealed class Field
+    {
+        public object Value;
+        public bool? Checked;
+        public readonly List<object> Items = new List<object>();
+        public int SelectedIndex = -1;
+        public bool Enabled = true;
+        public string Hint;
+        public string Error;
+        public bool ReadOnly;
+        public Visibility Visibility = Visibility.Visible;
+        public FrameworkElement Element;
+    }
+
+    /// <summary>
+    /// The data sources of a page, one slot per bound source group (in the order they were
+    /// bound). A slot not yet set holds null.
+    /// </summary>
+    public sealed class SourceList : List<GDataSource>
+    {
+        public void SetSource(int index, GDataSource source)
+        {
+            while (Count <= index)
+            {
+                Add(null);
+            }
+            this[index] = source;
+        }
+
+        public void SetAt(int index, GDataSource source)
+        {
+            SetSource(index, source);
+        }
+
+        public void SetDataSource(int index, GDataSource source)
+        {
+            SetSource(index, source);
+        }
+
+        public void Set(int index, GDataSource source)
+        {
+            SetSource(index, source);
+        }
+
+        public void Assign(int index, GDataSource source)
+        {
+            SetSource(index, source);
+        }
+
+        /// <summary>
+        /// True when the slot holds a source.
+        /// </summary>
+        public bool IsDefined(int index)
+        {
+            return index >= 0 && index < Count && this[index] != null;
+        }
+    }
+
+    private readonly Dictionary<ControlBinding, Field> fields = new Dictionary<ControlBinding, Field>();
+
+    private readonly List<ExportSourceInfo> sourceGroups = new List<ExportSourceInfo>();
+
+    private readonly SourceList sources = new SourceList();
+
+    private GDataSource currentSource;
+
+    protected PageBase()
+    {
+        Loaded += OnPageLoaded;
+        Closed += OnPageClosed;
+    }
+
+    #region controls
+
+    private Field GetField(ControlBinding binding)
+    {
+        Field field;
+        if (!fields.TryGetValue(binding, out field))
+        {
+            field = new Field();
+            fields.Add(binding, field);
+        }
+        return field;
+    }
+
+    /// <summary>
+    /// Joins a control to a binding: the control shows the binding's field from now on and is
+    /// tagged with the binding (BindingSet.Apply finds it by that tag).
+    /// </summary>
+    public void RegisterBinding(ControlBinding binding, FrameworkElement element)
+    {
+        Field field = GetField(binding);
+        field.Element = element;
+        if (element != null)
+        {
+            element.Tag = binding;
+        }
+        Show(field);
+    }
+
+    /// <summary>
+    /// Joins every control under root that its markup tags with a dialog group and type
+    /// (DialogHelper) to the field of that binding.
+    /// </summary>
+    private void JoinTaggedControls(DependencyObject root)
+    {
+        foreach (object child in LogicalTreeHelper.GetChildren(root))
+        {
+            DependencyObject element = child as DependencyObject;
+            if (element == null)
+            {
+                continue;
+            }
+            ControlBinding binding = App.Views.DialogHelper.GetDialogBinding(element);
+            if (binding != null && element is FrameworkElement control)
+            {
+                RegisterBinding(binding, control);
+            }
+            JoinTaggedControls(element);
+        }
+    }
+
+    /// <summary>
+    /// The control registered for a binding, or null.
+    /// </summary>
+    public FrameworkElement ResolveElement(ControlBinding binding)
+    {
+        Field field;
+        return fields.TryGetValue(binding, out field) ? field.Element : null;
+    }
+
+    private static void Show(Field field)
+    {
+        FrameworkElement element = field.Element;
+        if (element == null)
+        {
+            return;
+        }
+        element.IsEnabled = field.Enabled;
+        element.Visibility = field.Visibility;
+        element.ToolTip = field.Error ?? (field.Enabled ? element.ToolTip : field.Hint);
+        if (element is ToggleButton toggle)
+        {
+            toggle.IsChecked = field.Checked;
+        }
+        else if (element is Selector selector)
+        {
+            selector.ItemsSource = null;
+            selector.ItemsSource = field.Items.ToList();
+            selector.SelectedIndex = field.SelectedIndex;
+        }
+        else if (element is TextBox textBox)
+        {
+            textBox.Text = field.Value == null ? string.Empty : field.Value.ToString();
+            textBox.IsReadOnly = field.ReadOnly;
+        }
+        else if (element is TextBlock textBlock)
+        {
+            textBlock.Text = field.Value == null ? string.Empty : field.Value.ToString();
+        }
+        else if (element is ContentControl content)
+        {
+            content.Content = field.Value;
+        }
+    }
+
+    public bool IsChecked(ControlBinding binding)
+    {
+        return GetField(binding).Checked == true;
+    }
+
+    public bool? GetChecked(ControlBinding binding)
+    {
+        return GetField(binding).Checked;
+    }
+
+    /// <summary>
+    /// Sets the check state and tells the page (a CheckChanged message from the binding).
+    /// </summary>
+    public void SetChecked(ControlBinding binding, bool? value)
+    {
+        SetCheckedNoNotify(binding, value);
+        BuildNode node = new BuildNode(EventKind.CheckChanged);
+        node.SetSource(binding);
+        node.SetValue(value);
+        Dispatch(node);
+    }
+
+    public bool IsChecked(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    {
+        return IsChecked(new ControlBinding(group, part));
+    }
+
+    public void SetChecked(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, bool? value)
+    {
+        SetChecked(new ControlBinding(group, part), value);
+    }
+
+    public void SetCheckedNoNotify(ControlBinding binding, bool? value)
+    {
+        Field field = GetField(binding);
+        field.Checked = value;
+        Show(field);
+    }
+
+    public void SetOption(ControlBinding binding, bool value)
+    {
+        SetChecked(binding, value);
+    }
+
+    /// <summary>
+    /// The given controls are enabled while the check box is checked.
+    /// </summary>
+    public void EnableWhenChecked(ControlBinding check, ControlBinding[] targets)
+    {
+        foreach (ControlBinding target in targets)
+        {
+            SetEnabled(target, IsChecked(check), null);
+        }
+    }
+
+    /// <summary>
+    /// The given controls are disabled while the check box is checked.
+    /// </summary>
+    public void DisableWhenChecked(ControlBinding check, ControlBinding[] targets)
+    {
+        foreach (ControlBinding target in targets)
+        {
+            SetEnabled(target, !IsChecked(check), null);
+        }
+    }
+
+    /// <summary>
+    /// Enables or disables a control; a disabled control shows the hint why.
+    /// </summary>
+    public void SetEnabled(ControlBinding binding, bool enabled, string hint = null)
+    {
+        Field field = GetField(binding);
+        field.Enabled = enabled;
+        field.Hint = enabled ? null : hint;
+        Show(field);
+    }
+
+    public void EnableControl(ControlBinding binding)
+    {
+        SetEnabled(binding, true, null);
+    }
+
+    public void DisableControl(ControlBinding binding, string hint)
+    {
+        SetEnabled(binding, false, hint);
+    }
+
+    public bool IsControlEnabled(ControlBinding binding)
+    {
+        return GetField(binding).Enabled;
+    }
+
+    public void SetError(ControlBinding binding, string error)
+    {
+        Field field = GetField(binding);
+        field.Error = error;
+        Show(field);
+    }
+
+    public void ClearError(ControlBinding binding)
+    {
+        SetError(binding, null);
+    }
+
+    public string GetError(ControlBinding binding)
+    {
+        return GetField(binding).Error;
+    }
+
+    public void SetVisibility(ControlBinding binding, Visibility visibility)
+    {
+        Field field = GetField(binding);
+        field.Visibility = visibility;
+        Show(field);
+    }
+
+    /// <summary>
+    /// A read-only field; the text tells why it cannot be edited.
+    /// </summary>
+    public void SetReadOnly(ControlBinding binding, string reason)
+    {
+        Field field = GetField(binding);
+        field.ReadOnly = true;
+        field.Hint = reason;
+        Show(field);
+    }
+
+    public void SetReadOnly(ControlBinding binding, bool readOnly)
+    {
+        Field field = GetField(binding);
+        field.ReadOnly = readOnly;
+        Show(field);
+    }
+
+    public void SetText(ControlBinding binding, string text)
+    {
+        Field field = GetField(binding);
+        field.Value = text;
+        Show(field);
+    }
+
+    public void SetFieldValue(ControlBinding binding, object value)
+    {
+        Field field = GetField(binding);
+        field.Value = value;
+        Show(field);
+    }
+
+    public object GetFieldValue(ControlBinding binding)
+    {
+        return GetField(binding).Value;
+    }
+
+    /// <summary>
+    /// The field's text as the user left it (a registered text box is read first); trimmed
+    /// unless the options keep it as text.
+    /// </summary>
+    public string GetText(ControlBinding binding, ValueFormatter.ParseOptions options = ValueFormatter.ParseOptions.Default, BuildNode node = null)
+    {
+        Field field = GetField(binding);
+        if (field.Element is TextBox textBox)
+        {
+            field.Value = textBox.Text;
+        }
+        string text = field.Value == null ? string.Empty : field.Value.ToString();
+        return (options & ValueFormatter.ParseOptions.Trim) != 0 || options == ValueFormatter.ParseOptions.Default ? text.Trim() : text;
+    }
+
+    public void ClearField(ControlBinding binding)
+    {
+        Field field = GetField(binding);
+        field.Value = null;
+        field.Error = null;
+        Show(field);
+    }
+
+    public bool IsFieldEmpty(ControlBinding binding)
+    {
+        return string.IsNullOrWhiteSpace(GetText(binding, ValueFormatter.ParseOptions.Default, null));
+    }
+
+    public bool IsFieldEmpty(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    {
+        return IsFieldEmpty(new ControlBinding(group, part));
+    }
+
+    /// <summary>
+    /// Reads a number from the field: a comma counts as the decimal point (as ValueFormatter reads
+    /// it). An empty field fails unless the options allow it (then 0); Positive refuses a
+    /// negative number. A failure marks the field with an error.
+    /// </summary>
+    public bool TryGetDouble(ControlBinding binding, out double value, ValueFormatter.ParseOptions options)
+    {
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, null);
+        value = 0;
+        if (text.Length == 0)
+        {
+            return (options & ValueFormatter.ParseOptions.AllowEmpty) != 0;
+        }
+        if (!double.TryParse(text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out value)
+            || ((options & ValueFormatter.ParseOptions.Positive) != 0 && value < 0))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    public void AddItem(ControlBinding binding, object item)
+    {
+        Field field = GetField(binding);
+        field.Items.Add(item);
+        Show(field);
+    }
+
+    public void AddComboItem(ControlBinding binding, object item)
+    {
+        AddItem(binding, item);
+    }
+
+    public void ClearItems(ControlBinding binding)
+    {
+        Field field = GetField(binding);
+        field.Items.Clear();
+        field.SelectedIndex = -1;
+        Show(field);
+    }
+
+    public IList<object> GetItems(ControlBinding binding)
+    {
+        return GetField(binding).Items.AsReadOnly();
+    }
+
+    public void SetSelectedIndex(ControlBinding binding, int index)
+    {
+        Field field = GetField(binding);
+        field.SelectedIndex = index;
+        Show(field);
+    }
+
+    public void SelectItem(ControlBinding binding, int index)
+    {
+        SetSelectedIndex(binding, index);
+    }
+
+    /// <summary>
+    /// Selects the item equal to the given one; none when the list does not hold it.
+    /// </summary>
+    public void SelectItem(ControlBinding binding, object item)
+    {
+        SetSelectedIndex(binding, GetField(binding).Items.IndexOf(item));
+    }
+
+    public int GetSelectedIndex(ControlBinding binding)
+    {
+        Field field = GetField(binding);
+        if (field.Element is Selector selector)
+        {
+            field.SelectedIndex = selector.SelectedIndex;
+        }
+        return field.SelectedIndex;
+    }
+
+    public int GetSelection(ControlBinding binding)
+    {
+        return GetSelectedIndex(binding);
+    }
+
+    /// <summary>
+    /// The selected item, or null when nothing is selected.
+    /// </summary>
+    public object GetSelectedItem(ControlBinding binding)
+    {
+        int index = GetSelectedIndex(binding);
+        List<object> items = GetField(binding).Items;
+        return index >= 0 && index < items.Count ? items[index] : null;
+    }
+
+    public object GetSelectedValue(ControlBinding binding)
+    {
+        return GetSelectedItem(binding);
+    }
+
+    /// <summary>
+    /// Moves the keyboard focus to the binding's control; with selectAll its text is selected.
+    /// </summary>
+    public void FocusElement(ControlBinding binding, bool selectAll)
+    {
+        FrameworkElement element = ResolveElement(binding);
+        if (element == null)
+        {
+            return;
+        }
+        element.Focus();
+        if (selectAll && element is TextBox textBox)
+        {
+            textBox.SelectAll();
+        }
+    }
+
+    /// <summary>
+    /// The binding of the control that has the keyboard focus, or null when the focus is on none
+    /// of the page's controls.
+    /// </summary>
+    public ControlBinding GetFocusedBinding()
+    {
+        FrameworkElement focused = System.Windows.Input.FocusManager.GetFocusedElement(this) as FrameworkElement;
+        foreach (KeyValuePair<ControlBinding, Field> entry in fields)
+        {
+            if (focused != null && entry.Value.Element == focused)
+            {
+                return entry.Key;
+            }
+        }
+        return null;
+    }
+
+    #endregion
+
+    #region data sources
+
+    /// <summary>
+    /// Binds a source group of the page: the group gets the next source slot and takes sources of
+    /// the given contents.
+    /// </summary>
+    public void BindSource(ControlGroup group, GDataSource.DataContentsTypes contents, ExportSourceInfo.BindingMode mode)
+    {
+        sourceGroups.Add(new ExportSourceInfo(group, contents));
+        while (sources.Count < sourceGroups.Count)
+        {
+            sources.Add(null);
+        }
+    }
+
+    public void BindDataSource(ControlGroup group, GDataSource.DataContentsTypes contents, ExportSourceInfo.BindingMode mode)
+    {
+        BindSource(group, contents, mode);
+    }
+
+    public void RegisterSource(ControlGroup group, GDataSource.DataContentsTypes contents, ExportSourceInfo.BindingMode mode)
+    {
+        BindSource(group, contents, mode);
+    }
+
+    public void RegisterDataSource(ControlGroup group, GDataSource.DataContentsTypes contents, ExportSourceInfo.BindingMode mode)
+    {
+        BindSource(group, contents, mode);
+    }
+
+    public void InitDataSource(ControlGroup group, GDataSource.DataContentsTypes contents, ExportSourceInfo.BindingMode mode)
+    {
+        BindSource(group, contents, mode);
+    }
+
+    public SourceList GetSources()
+    {
+        return sources;
+    }
+
+    public SourceList GetDataSources()
+    {
+        return sources;
+    }
+
+    private int SlotOf(ControlGroup group)
+    {
+        return sourceGroups.FindIndex(info => info.GetOwner() == group);
+    }
+
+    /// <summary>
+    /// The source in the slot of a bound group, or null when the group is not bound or its slot is
+    /// empty.
+    /// </summary>
+    public GDataSource GetBoundSource(ControlGroup group)
+    {
+        int slot = SlotOf(group);
+        return slot >= 0 && slot < sources.Count ? sources[slot] : null;
+    }
+
+    public GDataSource GetDataSource(ControlGroup group)
+    {
+        return GetBoundSource(group);
+    }
+
+    public GDataSource GetGroupSource(ControlGroup group)
+    {
+        return GetBoundSource(group);
+    }
+
+    /// <summary>
+    /// Puts a source into the slot of a bound group and tells the page (SelectionChanged).
+    /// </summary>
+    public void SetSource(ControlGroup group, GDataSource source)
+    {
+        int slot = SlotOf(group);
+        if (slot < 0)
+        {
+            return;
+        }
+        sources.SetSource(slot, source);
+        sourceGroups[slot].SetDataSource(source);
+        Dispatch(new BuildNode(EventKind.SelectionChanged));
+    }
+
+    /// <summary>
+    /// Puts the page's data source into its first slot.
+    /// </summary>
+    public void SetDataSource(GDataSource source)
+    {
+        sources.SetSource(0, source);
+    }
+
+    /// <summary>
+    /// The source whose record the page's controls show now (one of its slots' sources).
+    /// </summary>
+    public void SetCurrentSource(GDataSource source)
+    {
+        currentSource = source;
+    }
+
+    public GDataSource GetCurrentSource()
+    {
+        return currentSource;
+    }
+
+    /// <summary>
+    /// True when the first source has selected records (the page then works on those only).
+    /// </summary>
+    public bool HasSelection()
+    {
+        return sources.Count > 0 && sources[0] != null && sources[0].HasSelection();
+    }
+
+    #endregion
+
+    // The hooks. A page overrides the ones it needs under its own names; the defaults do nothing,
+    // agree (true), close (ResultCode.Close) or give nothing.
+
+    #region activate hooks: Activation, run with the start mode when the page is shown; false stops the page's start.
+
+    public virtual bool Activate(int l)
+    {
+        return true;
+    }
+
+    public virtual bool ActivateEditor(int l)
+    {
+        return true;
+    }
+
+    public virtual bool ActivateTool(int l)
+    {
+        return true;
+    }
+
+    public virtual bool AddDefaultItem(int l)
+    {
+        return true;
+    }
+
+    public virtual bool ApplyBindings(int l)
+    {
+        return true;
+    }
+
+    public virtual bool ApplyDefaultSelection(int l)
+    {
+        return true;
+    }
+
+    public virtual bool ApplyMode(int l)
+    {
+        return true;
+    }
+
+    public virtual bool Configure(int l)
+    {
+        return true;
+    }
+
+    public virtual bool CreateSourceAt(int l)
+    {
+        return true;
+    }
+
+    public virtual bool EnableAllOptions(int l)
+    {
+        return true;
+    }
+
+    public virtual bool HandleActivate(int l)
+    {
+        return true;
+    }
+
+    public virtual bool Initialize(int l)
+    {
+        return true;
+    }
+
+    public virtual bool InitializeData(int l)
+    {
+        return true;
+    }
+
+    public virtual bool InitializeDefaults(int l)
+    {
+        return true;
+    }
+
+    public virtual bool InitializeMeasurement(int l)
+    {
+        return true;
+    }
+
+    public virtual bool InitializeOffsets(int l)
+    {
+        return true;
+    }
+
+    public virtual bool InitializeSources(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadDefaults(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadLinks(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadMeasurements(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadPointsFromSource(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadSample(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadStationData(int l)
+    {
+        return true;
+    }
+
+    public virtual bool OnActivate(int l)
+    {
+        return true;
+    }
+
+    public virtual bool OnActivated(int l)
+    {
+        return true;
+    }
+
+    public virtual bool OnInitialize(int l)
+    {
+        return true;
+    }
+
+    public virtual bool OnInitialized(int l)
+    {
+        return true;
+    }
+
+    public virtual bool OnNavigate(int l)
+    {
+        return true;
+    }
+
+    public virtual bool OnShowing(int l)
+    {
+        return true;
+    }
+
+    public virtual bool OnStageEntered(int l)
+    {
+        return true;
+    }
+
+    public virtual bool OnStart(int l)
+    {
+        return true;
+    }
+
+    public virtual bool PopulateFields(int l)
+    {
+        return true;
+    }
+
+    public virtual bool ResetSelection(int l)
+    {
+        return true;
+    }
+
+    public virtual bool SelectDefaultItem(int l)
+    {
+        return true;
+    }
+
+    public virtual bool SetDefaultContent(int l)
+    {
+        return true;
+    }
+
+    public virtual bool SetInitialValues(int l)
+    {
+        return true;
+    }
+
+    public virtual bool SetupDefaults(int l)
+    {
+        return true;
+    }
+
+    public virtual bool TryActivate(int l)
+    {
+        return true;
+    }
+
+    public virtual bool TryInitialize(int l)
+    {
+        return true;
+    }
+
+    public virtual bool TryLoadDefaults(int l)
+    {
+        return true;
+    }
+
+    public virtual bool TryLoadSettings(int l)
+    {
+        return true;
+    }
+
+    #endregion
+
+    #region command hooks: A command by number (menu, tool, step); true when the page handled it. The page's own code and its host call them.
+
+    public virtual bool AcceptsIndex(int l)
+    {
+        return false;
+    }
+
+    public virtual bool ApplyDefaults(int l)
+    {
+        return false;
+    }
+
+    public virtual bool ApplyPointDefaults(int l)
+    {
+        return false;
+    }
+
+    public virtual bool BindAndRun(int l)
+    {
+        return false;
+    }
+
+    public virtual bool Calculate(int l)
+    {
+        return false;
+    }
+
+    public virtual bool CreateStation(int l)
+    {
+        return false;
+    }
+
+    public virtual bool HandleCommand(int l)
+    {
+        return false;
+    }
+
+    public virtual bool HandleMenuCommand(int l)
+    {
+        return false;
+    }
+
+    public virtual bool HandleRowChanged(int l)
+    {
+        return false;
+    }
+
+    public virtual bool HandleStep(int l)
+    {
+        return false;
+    }
+
+    public virtual bool IsValidIndex(int l)
+    {
+        return false;
+    }
+
+    public virtual bool IsValidStep(int l)
+    {
+        return false;
+    }
+
+    public virtual bool OnCommand(int l)
+    {
+        return false;
+    }
+
+    public virtual bool OnCommandInvoked(int l)
+    {
+        return false;
+    }
+
+    public virtual bool OnPageAction(int l)
+    {
+        return false;
+    }
+
+    public virtual bool OnStepChanged(int l)
+    {
+        return false;
+    }
+
+    public virtual bool PopulateSampleData(int l)
+    {
+        return false;
+    }
+
+    public virtual bool ProcessCommand(int l)
+    {
+        return false;
+    }
+
+    public virtual bool ProcessStep(int l)
+    {
+        return false;
+    }
+
+    public virtual bool RunExport(int l)
+    {
+        return false;
+    }
+
+    public virtual bool RunPointSelection(int l)
+    {
+        return false;
+    }
+
+    public virtual bool SelectFirstGroupItem(int l)
+    {
+        return false;
+    }
+
+    public virtual bool SetupFieldStates(int l)
+    {
+        return false;
+    }
+
+    public virtual bool SetupFields(int l)
+    {
+        return false;
+    }
+
+    public virtual bool Start(int l)
+    {
+        return false;
+    }
+
+    public virtual bool StartCalculation(int l)
+    {
+        return false;
+    }
+
+    public virtual bool TryCreatePoint(int l)
+    {
+        return false;
+    }
+
+    public virtual bool TryHandleCommand(int l)
+    {
+        return false;
+    }
+
+    public virtual bool __naac4d8d659131de32eed2266(int l)
+    {
+        return false;
+    }
+
+    #endregion
+
+    #region load hooks: Loading: the page fills its controls from the settings and its sources.
+
+    internal virtual void ApplyDefaults(BuildNode l)
+    {
+    }
+
+    internal virtual void ApplyInitialState(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleInitialized(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleLoad(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadControlStates(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadDataSources(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadFilterSettings(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadFromSettings(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadItems(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadPageData(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadSettings(BuildNode l)
+    {
+    }
+
+    internal virtual void OnInitialize(BuildNode l)
+    {
+    }
+
+    internal virtual void PopulateControls(BuildNode l)
+    {
+    }
+
+    #endregion
+
+    #region message hooks: A message from a control or from the page itself (kind, source binding, index, value).
+
+    internal virtual void DispatchInput(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleAction(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleButtonMessage(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleCommand(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleEvent(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleInput(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleItemChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleKeyAction(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleMessage(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleNotification(BuildNode l)
+    {
+    }
+
+    public virtual void HandleResetCommand(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleStateChange(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleUpdate(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleUserAction(BuildNode l)
+    {
+    }
+
+    public virtual void NotifyManagerWindowChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnButtonClick(BuildNode l)
+    {
+    }
+
+    internal virtual void OnCommand(BuildNode l)
+    {
+    }
+
+    internal virtual void OnCommandExecuted(BuildNode l)
+    {
+    }
+
+    internal virtual void OnContextChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnControlEvent(BuildNode l)
+    {
+    }
+
+    internal virtual void OnDataChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnEvent(BuildNode l)
+    {
+    }
+
+    internal virtual void OnInputChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnKeyEvent(BuildNode l)
+    {
+    }
+
+    internal virtual void OnMessage(BuildNode l)
+    {
+    }
+
+    internal virtual void OnRowsChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnSessionEvent(BuildNode l)
+    {
+    }
+
+    internal virtual void OnStateChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnStatusChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnStepChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnUpdateState(BuildNode l)
+    {
+    }
+
+    internal virtual void OnValueChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void ProcessCommand(BuildNode l)
+    {
+    }
+
+    #endregion
+
+    #region update hooks: After each message the page brings its controls' state up to date.
+
+    public virtual void EnsureDefaultValues()
+    {
+    }
+
+    public virtual void EnsureDefaults()
+    {
+    }
+
+    public virtual void RefreshState()
+    {
+    }
+
+    public virtual void UpdateButtonState()
+    {
+    }
+
+    public virtual void UpdateButtonStates()
+    {
+    }
+
+    public virtual void UpdateButtons()
+    {
+    }
+
+    public virtual void UpdateCalculateState()
+    {
+    }
+
+    public virtual void UpdateControlStates()
+    {
+    }
+
+    public virtual void UpdateEnabledState()
+    {
+    }
+
+    public virtual void UpdateFieldStates()
+    {
+    }
+
+    public virtual void UpdateVisibility()
+    {
+    }
+
+    #endregion
+
+    #region save hooks: Confirming, first step: the page reads, checks and stores its values; false keeps the page open.
+
+    internal virtual bool ApplyChanges(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyControlSelection(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyDistanceInput(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyFilter(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyInputs(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyOk(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyOptions(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyParameters(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplySelection(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplySettings(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ApplyTransformMode(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool BindInputs(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CanCommit(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CanProceed(BuildNode l)
+    {
+        return true;
+    }
+
+    public virtual bool CaptureSelectedIndex(BuildNode l)
+    {
+        return true;
+    }
+
+    public virtual bool CaptureSelection(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CheckInputs(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CollectControls(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CollectInput(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CommitCalculation(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CommitData(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CommitInputs(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CommitSelection(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool CommitValues(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ExecuteSelect(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool PopulatePointRecord(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool PrepareSource(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveObservationFields(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveOptions(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveProgram(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveReportOptions(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveSettings(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveToModel(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveToSettings(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveValues(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryApplySettings(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryApplyValues(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryBuildOutput(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryCaptureInputs(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryCommitEdit(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryCommitPoint(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryReadDistance(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TryReadInput(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool TrySaveSettings(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool Validate(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateAndSave(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateBindings(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateFields(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateInput(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateOffsetModel(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidatePage(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidatePointId(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateSignal(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool ValidateStationInput(BuildNode l)
+    {
+        return true;
+    }
+
+    #endregion
+
+    #region finish hooks: Confirming, second step: the page runs its job and tells what comes next.
+
+    internal virtual ResultCode Apply(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ApplyReport(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ApplyResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode CancelEdit(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode CheckSettings(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode CollectSelected(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode CommitPoint(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode CompleteEdit(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ConfirmAndClose(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ConfirmClose(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ConfirmResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode Execute(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode Finish(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode FinishEditing(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode FinishFilter(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode GetApplyResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode GetDialogResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode GetHandlingResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode GetNavigationResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode GetNextPage(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode OnApply(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode OnCloseRequested(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode OnNavigate(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode OnSave(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode OpenSelected(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode PersistSettings(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ProcessSelection(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ResolveNavigation(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ResolvePointOperation(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ResolveResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ResolveSelection(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode RunCalculation(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode SaveAndClose(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode SaveCoordinates(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode SaveMeasurement(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode TryClose(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ValidateAndConfirm(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ValidateClose(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ValidateSelection(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode ValidateState(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode __na5bc219ef0793034d1f8e6c3(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    #endregion
+
+    #region aftersave hooks: After a finished confirmation.
+
+    public virtual void CommitSettings(BuildNode l)
+    {
+    }
+
+    internal virtual void OnFinish(BuildNode l)
+    {
+    }
+
+    #endregion
+
+    #region release0 hooks: Closing: the page lets go of its sources, sessions and views.
+
+    public virtual void CloseSamples()
+    {
+    }
+
+    public virtual void DetachControls()
+    {
+    }
+
+    public virtual void DetachSecondItem()
+    {
+    }
+
+    public virtual void OnDetach()
+    {
+    }
+
+    public virtual void ReleaseResources()
+    {
+    }
+
+    public virtual void ReleaseSession()
+    {
+    }
+
+    public virtual void ReleaseSource()
+    {
+    }
+
+    public virtual void ReleaseSources()
+    {
+    }
+
+    public virtual void ReleaseViews()
+    {
+    }
+
+    #endregion
+
+    #region release1 hooks: Closing, with the closing message.
+
+    internal virtual void ReleaseMap(BuildNode l)
+    {
+    }
+
+    #endregion
+
+    #region releaseb hooks: Closing, with the closing message; the answer is not needed.
+
+    public virtual bool ReleaseTimer(BuildNode l)
+    {
+        return true;
+    }
+
+    #endregion
+
+    #region title hooks: The page's title.
+
+    public virtual string Caption()
+    {
+        return null;
+    }
+
+    public virtual string ContentTitle()
+    {
+        return null;
+    }
+
+    public virtual string DisplayName()
+    {
+        return null;
+    }
+
+    public virtual string GetCaption()
+    {
+        return null;
+    }
+
+    public virtual string GetComponentName()
+    {
+        return null;
+    }
+
+    public virtual string GetDisplayName()
+    {
+        return null;
+    }
+
+    public virtual string GetDisplayText()
+    {
+        return null;
+    }
+
+    public virtual string GetFilterName()
+    {
+        return null;
+    }
+
+    public virtual string GetHeadText()
+    {
+        return null;
+    }
+
+    public virtual string GetPageName()
+    {
+        return null;
+    }
+
+    public virtual string GetPageTitle()
+    {
+        return null;
+    }
+
+    public virtual string GetTitle()
+    {
+        return null;
+    }
+
+    public virtual string GetToolName()
+    {
+        return null;
+    }
+
+    public virtual string GetViewName()
+    {
+        return null;
+    }
+
+    public new virtual string Title()
+    {
+        return null;
+    }
+
+    #endregion
+
+    #region bindings hooks: The page's command descriptors (tool tips of its controls, captions of its groups).
+
+    public virtual BindingSet Bindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet BuildSchema()
+    {
+        return null;
+    }
+
+    public virtual BindingSet Columns()
+    {
+        return null;
+    }
+
+    public new virtual BindingSet CommandBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetBindingMap()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetBindingSchema()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetColumnDefinitions()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetColumnLayout()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetColumns()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetCommandBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetCommandTable()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetCommands()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetControlBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetDataBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetFieldBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetFieldDefinitions()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetFieldMaps()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetHost()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetInputBindings()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetItemSource()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetPorts()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetProperties()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetToolbarItems()
+    {
+        return null;
+    }
+
+    #endregion
+
+    #region other hooks: Page information and actions that the page's own code, its views and its host reach.
+
+    internal virtual void ApplyBindings(BuildNode l)
+    {
+    }
+
+    internal virtual void ApplyCalculation(BuildNode l)
+    {
+    }
+
+    public virtual void ApplyDefaultBehavior(BuildNode l)
+    {
+    }
+
+    internal virtual void ApplyDefaultVisibility(BuildNode l)
+    {
+    }
+
+    internal virtual void ApplyExtras(BuildNode l)
+    {
+    }
+
+    public virtual void ApplyLayout()
+    {
+    }
+
+    internal virtual void ApplyOrthogonalDefaults(BuildNode l)
+    {
+    }
+
+    public virtual void AttachTarget()
+    {
+    }
+
+    internal virtual bool BindAndRun(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void BuildFeatures(BuildNode l)
+    {
+    }
+
+    internal virtual bool BuildPointId(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void Calculate(BuildNode l)
+    {
+    }
+
+    internal virtual bool CanAcceptInput(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanConfirm(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanExecute(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanHandle(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanHandleContext(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanHandleInput(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanLoadPath(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool CanNavigate(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanOpenPath(Zalsatra.Core.Io.GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool CanProcess(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool CanSavePath(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    public virtual bool CaptureTarget(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void ClearAll(BuildNode l)
+    {
+    }
+
+    internal virtual void ClearDerivedData(BuildNode l)
+    {
+    }
+
+    internal virtual void ClearEditFields(BuildNode l)
+    {
+    }
+
+    internal virtual void ClearEmptyFields(BuildNode l)
+    {
+    }
+
+    public virtual void ClearFields(BuildNode l)
+    {
+    }
+
+    public virtual void ClearInputs(BuildNode l)
+    {
+    }
+
+    public virtual void ClearPage(BuildNode l)
+    {
+    }
+
+    internal virtual void ClearPreview(BuildNode l)
+    {
+    }
+
+    internal virtual void ClearRows(BuildNode l)
+    {
+    }
+
+    public virtual void ClearSecondaryField()
+    {
+    }
+
+    public virtual string Code()
+    {
+        return null;
+    }
+
+    internal virtual object CollectSelectedPoints(ControlGroup l)
+    {
+        return null;
+    }
+
+    internal virtual void CommitOrientation(BuildNode l)
+    {
+    }
+
+    internal virtual bool ConfirmSelection(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual string ContentId()
+    {
+        return null;
+    }
+
+    public virtual string ContentKey()
+    {
+        return null;
+    }
+
+    public virtual void Deactivate()
+    {
+    }
+
+    internal virtual void DrawOrientation(BuildNode l)
+    {
+    }
+
+    internal virtual void DrawPreview(BuildNode l)
+    {
+    }
+
+    public virtual PageOptions.PageFlags ElementKind()
+    {
+        return default(PageOptions.PageFlags);
+    }
+
+    internal virtual void EnableControl1(BuildNode l)
+    {
+    }
+
+    public virtual void EnsureDataSource()
+    {
+    }
+
+    internal virtual void ExportResults(BuildNode l)
+    {
+    }
+
+    internal virtual bool ForwardInput(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual object GetActivePoints(ControlGroup l)
+    {
+        return null;
+    }
+
+    public virtual string GetCaptionKey()
+    {
+        return null;
+    }
+
+    public virtual PageOptions.PageFlags GetCategory()
+    {
+        return default(PageOptions.PageFlags);
+    }
+
+    public virtual string GetCategoryName()
+    {
+        return null;
+    }
+
+    public virtual object GetCellValue(ColumnKind l)
+    {
+        return null;
+    }
+
+    public virtual List<string> GetColumnHeaders()
+    {
+        return null;
+    }
+
+    public virtual string GetComponentKey()
+    {
+        return null;
+    }
+
+    public virtual string GetContextName()
+    {
+        return null;
+    }
+
+    public virtual string GetDefaultAlias()
+    {
+        return null;
+    }
+
+    public virtual string GetDescription()
+    {
+        return null;
+    }
+
+    public virtual string GetDescriptionKey()
+    {
+        return null;
+    }
+
+    public virtual IValidatable.PageKind GetDocumentType()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    public virtual string GetFileFastKeybordMessages()
+    {
+        return null;
+    }
+
+    public virtual List<string> GetHeaderNames()
+    {
+        return null;
+    }
+
+    public virtual string GetHelpFile()
+    {
+        return null;
+    }
+
+    public virtual string GetHelpKey()
+    {
+        return null;
+    }
+
+    public virtual string GetHelpTitle()
+    {
+        return null;
+    }
+
+    public virtual string GetHelpTopic()
+    {
+        return null;
+    }
+
+    internal virtual ResultCode GetHitTestMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    public virtual string GetIdentifier()
+    {
+        return null;
+    }
+
+    public virtual string GetInfo()
+    {
+        return null;
+    }
+
+    public virtual object GetItem(int l)
+    {
+        return null;
+    }
+
+    internal virtual object GetItems(ControlGroup l)
+    {
+        return null;
+    }
+
+    public virtual List<string> GetKeywords()
+    {
+        return null;
+    }
+
+    public virtual IValidatable.PageKind GetKind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    public virtual List<string> GetLabels()
+    {
+        return null;
+    }
+
+    internal virtual ResultCode GetLayoutKind(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    internal virtual ResultCode GetLayoutMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    public virtual int GetMinimumIndex()
+    {
+        return 0;
+    }
+
+    public virtual string GetModuleDescription()
+    {
+        return null;
+    }
+
+    public virtual string GetModuleName()
+    {
+        return null;
+    }
+
+    internal virtual ResultCode GetNavigationMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    public virtual int GetOrder()
+    {
+        return 0;
+    }
+
+    public virtual string GetPageKey()
+    {
+        return null;
+    }
+
+    public virtual IValidatable.PageKind GetPageKind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    public virtual int GetPageLevel()
+    {
+        return 0;
+    }
+
+    public virtual string GetPageSource()
+    {
+        return null;
+    }
+
+    public virtual IValidatable.PageKind GetPageType()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    public virtual string GetPageTypeName()
+    {
+        return null;
+    }
+
+    public virtual int GetPanelCount()
+    {
+        return 0;
+    }
+
+    public virtual IValidatable.PageKind GetPanelKind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    internal virtual ResultCode GetPanelKind(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    internal virtual ResultCode GetPanelType(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    internal virtual object GetPointList(ControlGroup l)
+    {
+        return null;
+    }
+
+    public virtual int GetPointTypeCode()
+    {
+        return 0;
+    }
+
+    internal virtual ResultCode GetPresentationMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    public virtual List<string> GetRequiredFieldNames()
+    {
+        return null;
+    }
+
+    public virtual List<string> GetRequiredKeys()
+    {
+        return null;
+    }
+
+    public virtual string GetResourceKey()
+    {
+        return null;
+    }
+
+    public virtual List<string> GetResourceNames()
+    {
+        return null;
+    }
+
+    public virtual string GetResourceUri()
+    {
+        return null;
+    }
+
+    internal virtual ResultCode GetResultCode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    internal virtual ResultCode GetResultKind(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    internal virtual ResultCode GetResultMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    public virtual string GetScriptId()
+    {
+        return null;
+    }
+
+    public virtual string GetSecondaryResourceKey()
+    {
+        return null;
+    }
+
+    internal virtual object GetSelectedPoints(ControlGroup l)
+    {
+        return null;
+    }
+
+    public virtual string GetSourceName()
+    {
+        return null;
+    }
+
+    internal virtual ResultCode GetStepAction(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    public virtual List<string> GetStepNames()
+    {
+        return null;
+    }
+
+    public virtual string GetStorageKey()
+    {
+        return null;
+    }
+
+    public virtual string GetSubDescription()
+    {
+        return null;
+    }
+
+    public virtual string GetSubtitle()
+    {
+        return null;
+    }
+
+    public virtual string GetTitleKey()
+    {
+        return null;
+    }
+
+    public virtual List<string> GetTitleLines()
+    {
+        return null;
+    }
+
+    public virtual IValidatable.PageKind GetToolKind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    public virtual int GetTypeCode()
+    {
+        return 0;
+    }
+
+    public virtual string GetTypeNameKey()
+    {
+        return null;
+    }
+
+    public virtual int GetVersion()
+    {
+        return 0;
+    }
+
+    public virtual string GetViewKey()
+    {
+        return null;
+    }
+
+    internal virtual ResultCode GetViewKind(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    public virtual string GetWindowKey()
+    {
+        return null;
+    }
+
+    public virtual string GroupName()
+    {
+        return null;
+    }
+
+    internal virtual bool HandleAppend(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool HandleApply(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void HandleClear(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleControlEvent(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleElementAction(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleLabel(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleLabels(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleMouse(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleNoOp(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleOffsetPerpClick(BuildNode l)
+    {
+    }
+
+    internal virtual bool HandlePointerEvent(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual bool HandleRequest(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool HandleReset(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void HandleSelection(BuildNode l)
+    {
+    }
+
+    internal virtual bool HitTest(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void InitializeSignalHeight(BuildNode l)
+    {
+    }
+
+    internal virtual bool IsValid(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual IValidatable.PageKind Kind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    internal virtual bool LoadFile(Zalsatra.Core.Io.GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual void LoadFromMeasurement(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadFromModel(BuildNode l)
+    {
+    }
+
+    internal virtual void LoadPointValue(BuildNode l)
+    {
+    }
+
+    internal virtual bool LoadState(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool LoadValues(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual string Memo()
+    {
+        return null;
+    }
+
+    internal virtual bool OnActivate(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void OnActivated(BuildNode l)
+    {
+    }
+
+    internal virtual bool OnBegin(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void OnCancel(BuildNode l)
+    {
+    }
+
+    public virtual bool OnClose(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void OnCommitted(BuildNode l)
+    {
+    }
+
+    internal virtual void OnDeactivate(BuildNode l)
+    {
+    }
+
+    public virtual void OnDeactivated()
+    {
+    }
+
+    internal virtual void OnDeactivated(BuildNode l)
+    {
+    }
+
+    internal virtual void OnEnd(BuildNode l)
+    {
+    }
+
+    internal virtual void OnEnter(BuildNode l)
+    {
+    }
+
+    internal virtual void OnInputEvent(BuildNode l)
+    {
+    }
+
+    public virtual void OnItemChecked(object l, System.Windows.RoutedEventArgs m)
+    {
+    }
+
+    internal virtual void OnLeave(BuildNode l)
+    {
+    }
+
+    internal virtual bool OnLoadRequest(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool OnOpen(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool OnPageEntered(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void OnPointAccepted(BuildNode l)
+    {
+    }
+
+    internal virtual void OnRefresh(BuildNode l)
+    {
+    }
+
+    internal virtual void OnReset(BuildNode l)
+    {
+    }
+
+    public virtual void OnRestart(BuildNode l)
+    {
+    }
+
+    internal virtual bool OnRowChanged(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool OnSave(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool OnSettingToggled(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void OnViewChanged(BuildNode l)
+    {
+    }
+
+    internal virtual bool OpenPath(Zalsatra.Core.Io.GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    public virtual string PageDescription()
+    {
+        return null;
+    }
+
+    public virtual PageOptions.PageFlags PageKind()
+    {
+        return default(PageOptions.PageFlags);
+    }
+
+    public virtual string PageName()
+    {
+        return null;
+    }
+
+    public virtual string PopUpResourceName()
+    {
+        return null;
+    }
+
+    public virtual void PrepareStep(BuildNode l)
+    {
+    }
+
+    internal virtual bool ProcessInput(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void PublishResults(BuildNode l)
+    {
+    }
+
+    internal virtual bool ReadPointData(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual object ReadValue(ColumnKind l)
+    {
+        return null;
+    }
+
+    public virtual object ReadValue(int l)
+    {
+        return null;
+    }
+
+    internal virtual bool Recalculate(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void Refresh()
+    {
+    }
+
+    internal virtual void Refresh(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshCoordinates(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshDisplay(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshDistance(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshFields(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshGrid(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshList(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshLists(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshOutput(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshOutputs(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshPointColumn(BuildNode l)
+    {
+    }
+
+    internal virtual bool RefreshPointState(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void RefreshPoints(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshResults(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshSelection(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshSignal(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshSources(BuildNode l)
+    {
+    }
+
+    public virtual void RefreshStatus()
+    {
+    }
+
+    internal virtual void RefreshStatus(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshSummary(BuildNode l)
+    {
+    }
+
+    public virtual void RefreshView()
+    {
+    }
+
+    public virtual void RefreshView(BuildNode l)
+    {
+    }
+
+    public virtual void RegisterBindings(BuildNode l)
+    {
+    }
+
+    internal virtual void RegisterDynamicBindings(BuildNode l)
+    {
+    }
+
+    internal virtual void RegisterOutputs(BuildNode l)
+    {
+    }
+
+    public virtual void ReleaseSelection()
+    {
+    }
+
+    public virtual void Reload(BuildNode l)
+    {
+    }
+
+    public virtual void Render()
+    {
+    }
+
+    internal virtual void RenderOutput(BuildNode l)
+    {
+    }
+
+    public virtual void ResetControls(BuildNode l)
+    {
+    }
+
+    internal virtual void ResetData(BuildNode l)
+    {
+    }
+
+    public virtual void ResetFields(BuildNode l)
+    {
+    }
+
+    internal virtual void ResetGeometry(BuildNode l)
+    {
+    }
+
+    internal virtual void ResetGraphic(BuildNode l)
+    {
+    }
+
+    internal virtual void ResetInfoFields(BuildNode l)
+    {
+    }
+
+    public virtual void ResetInput(BuildNode l)
+    {
+    }
+
+    public virtual void ResetInputs(BuildNode l)
+    {
+    }
+
+    public virtual void ResetOrientations(BuildNode l)
+    {
+    }
+
+    public virtual void ResetSelection()
+    {
+    }
+
+    internal virtual void ResetSelection(BuildNode l)
+    {
+    }
+
+    public virtual void ResetState()
+    {
+    }
+
+    public virtual void ResetView(BuildNode l)
+    {
+    }
+
+    internal virtual void ResetViews(BuildNode l)
+    {
+    }
+
+    internal virtual object ResolveData(ControlGroup l)
+    {
+        return null;
+    }
+
+    internal virtual void SaveCoords(BuildNode l)
+    {
+    }
+
+    internal virtual bool SaveFieldValues(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void SetDefaultValue(BuildNode l)
+    {
+    }
+
+    internal virtual void ShowAngles(BuildNode l)
+    {
+    }
+
+    internal virtual void ShowCoordinates(BuildNode l)
+    {
+    }
+
+    public virtual void ShowHelpTopic(BuildNode l)
+    {
+    }
+
+    public virtual List<string> SourceNames()
+    {
+        return null;
+    }
+
+    internal virtual void StoreOffsetResult(BuildNode l)
+    {
+    }
+
+    internal virtual void SyncTransformChecks(BuildNode l)
+    {
+    }
+
+    public virtual string ToolDescription()
+    {
+        return null;
+    }
+
+    public virtual IValidatable.PageKind ToolKind()
+    {
+        return default(IValidatable.PageKind);
+    }
+
+    public virtual string ToolName()
+    {
+        return null;
+    }
+
+    internal virtual bool TryApply(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TryApplyToModel(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TryCommit(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TryHandleEvent(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TryOpenFile(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool TryOpenPath(Zalsatra.Core.Io.GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool TryPickDistance(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TrySaveFile(GPathName l, BuildNode m)
+    {
+        return false;
+    }
+
+    internal virtual bool TryUpdateSelection(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool TryValidateEdit(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual void UpdateCalculatedResult(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateControlStates(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateControls(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateEmptyStates(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateGraph(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateLookupField(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateOutputs(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateResultView(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateResults(BuildNode l)
+    {
+    }
+
+    internal virtual void UpdateValues(BuildNode l)
+    {
+    }
+
+    public virtual void Validate()
+    {
+    }
+
+    internal virtual bool ValidateAndRefresh(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void ValidateInput()
+    {
+    }
+
+    public virtual void ValidateInputs()
+    {
+    }
+
+    public virtual string _GetPresenterId()
+    {
+        return null;
+    }
+
+    internal virtual bool __n1731f0654e1ca2abfe99eeca(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual void __n59b5bcea6b0f68812d6cb72d(BuildNode l)
+    {
+    }
+
+    internal virtual bool __n7ce91c43b3107b22fdc0ce79(BuildNode l)
+    {
+        return false;
+    }
+
+    internal virtual bool __n9555491d2d80de5023f3b3b7(BuildNode l)
+    {
+        return false;
+    }
+
+    public virtual string __na3339e1f2535ab41795c1fde()
+    {
+        return null;
+    }
+
+    public virtual string __nc459aa0903cb1a7dedaddd76()
+    {
+        return null;
+    }
+
+    internal virtual void __nf25a33d76d260782e5aef51c(BuildNode l)
+    {
+    }
+
+    public virtual void __nf806c9b34160fc0e24958815()
+    {
+    }
+
+    public virtual string xamlFileNamForCopyInUse()
+    {
+        return null;
+    }
+
+    #endregion
+
+    #region hook properties
+
+    public virtual string Description => null;
+
+    public virtual IValidatable.PageKind GetDocumentKind => default(IValidatable.PageKind);
+
+    public virtual List<string> GetFieldNames => null;
+
+    public virtual BindingSet GetLayout => null;
+
+    public virtual string ModuleName => null;
+
+    public virtual string ResultTableName => null;
+
+    public virtual BindingSet Tools => null;
+
+    public virtual IValidatable.PageKind ViewKind => default(IValidatable.PageKind);
+
+    #endregion
+
+    #region the page's life: the hooks above in their order
+
+    /// <summary>
+    /// Joins the page's tagged controls to its fields, shows its title and tool tips, then activates
+    /// and loads it (mode 0).
+    /// </summary>
+    private void OnPageLoaded(object sender, RoutedEventArgs e)
+    {
+        JoinTaggedControls(this);
+        string title = PageTitle();
+        if (title != null)
+        {
+            base.Title = title;
+        }
+        BindingSet bindings = PageBindings();
+        if (bindings != null)
+        {
+            bindings.Apply(this);
+        }
+        if (ActivatePage(0))
+        {
+            LoadPage(new BuildNode(EventKind.Activate));
+        }
+    }
+
+    private void OnPageClosed(object sender, EventArgs e)
+    {
+        ReleasePage(new BuildNode(EventKind.Closed));
+    }
+
+    /// <summary>
+    /// The first title a page gives under one of its names.
+    /// </summary>
+    public string PageTitle()
+    {
+        return Caption() ?? ContentTitle() ?? DisplayName() ?? GetCaption() ?? GetComponentName() ?? GetDisplayName() ?? GetDisplayText() ?? GetFilterName() ?? GetHeadText() ?? GetPageName() ?? GetPageTitle() ?? GetTitle() ?? GetToolName() ?? GetViewName() ?? Title() ?? ModuleName;
+    }
+
+    /// <summary>
+    /// The command descriptors a page gives under one of its names.
+    /// </summary>
+    public BindingSet PageBindings()
+    {
+        return Bindings() ?? BuildSchema() ?? Columns() ?? CommandBindings() ?? GetBindingMap() ?? GetBindingSchema() ?? GetBindings() ?? GetColumnDefinitions() ?? GetColumnLayout() ?? GetColumns() ?? GetCommandBindings() ?? GetCommandTable() ?? GetCommands() ?? GetControlBindings() ?? GetDataBindings() ?? GetFieldBindings() ?? GetFieldDefinitions() ?? GetFieldMaps() ?? GetHost() ?? GetInputBindings() ?? GetItemSource() ?? GetPorts() ?? GetProperties() ?? GetToolbarItems() ?? Tools ?? GetLayout;
+    }
+
+    /// <summary>
+    /// Runs the activation hooks with the start mode; false as soon as one refuses.
+    /// </summary>
+    public bool ActivatePage(int mode)
+    {
+        return Activate(mode) &&
+            ActivateEditor(mode) &&
+            ActivateTool(mode) &&
+            AddDefaultItem(mode) &&
+            ApplyBindings(mode) &&
+            ApplyDefaultSelection(mode) &&
+            ApplyMode(mode) &&
+            Configure(mode) &&
+            CreateSourceAt(mode) &&
+            EnableAllOptions(mode) &&
+            HandleActivate(mode) &&
+            Initialize(mode) &&
+            InitializeData(mode) &&
+            InitializeDefaults(mode) &&
+            InitializeMeasurement(mode) &&
+            InitializeOffsets(mode) &&
+            InitializeSources(mode) &&
+            LoadDefaults(mode) &&
+            LoadLinks(mode) &&
+            LoadMeasurements(mode) &&
+            LoadPointsFromSource(mode) &&
+            LoadSample(mode) &&
+            LoadStationData(mode) &&
+            OnActivate(mode) &&
+            OnActivated(mode) &&
+            OnInitialize(mode) &&
+            OnInitialized(mode) &&
+            OnNavigate(mode) &&
+            OnShowing(mode) &&
+            OnStageEntered(mode) &&
+            OnStart(mode) &&
+            PopulateFields(mode) &&
+            ResetSelection(mode) &&
+            SelectDefaultItem(mode) &&
+            SetDefaultContent(mode) &&
+            SetInitialValues(mode) &&
+            SetupDefaults(mode) &&
+            TryActivate(mode) &&
+            TryInitialize(mode) &&
+            TryLoadDefaults(mode) &&
+            TryLoadSettings(mode);
+    }
+
+    /// <summary>
+    /// A menu or tool command by number; true when the page handled it.
+    /// </summary>
+    public bool ExecuteCommand(int command)
+    {
+        return HandleCommand(command) || HandleMenuCommand(command) || TryHandleCommand(command);
+    }
+
+    /// <summary>
+    /// Fills the controls (load hooks), then brings their state up to date.
+    /// </summary>
+    internal void LoadPage(BuildNode node)
+    {
+        ApplyDefaults(node);
+        ApplyInitialState(node);
+        HandleInitialized(node);
+        HandleLoad(node);
+        LoadControlStates(node);
+        LoadDataSources(node);
+        LoadFilterSettings(node);
+        LoadFromSettings(node);
+        LoadItems(node);
+        LoadPageData(node);
+        LoadSettings(node);
+        OnInitialize(node);
+        PopulateControls(node);
+        UpdatePage();
+    }
+
+    /// <summary>
+    /// Hands a message to the page: a confirmation goes through ConfirmPage, every other message to
+    /// the message hooks; then the controls' state is brought up to date.
+    /// </summary>
+    internal void Dispatch(BuildNode node)
+    {
+        if (node.GetKey() == EventKind.Confirm || node.GetKey() == EventKind.Accept)
+        {
+            ConfirmPage(node);
+            return;
+        }
+        DispatchInput(node);
+        HandleAction(node);
+        HandleButtonMessage(node);
+        HandleCommand(node);
+        HandleEvent(node);
+        HandleInput(node);
+        HandleItemChanged(node);
+        HandleKeyAction(node);
+        HandleMessage(node);
+        HandleNotification(node);
+        HandleResetCommand(node);
+        HandleStateChange(node);
+        HandleUpdate(node);
+        HandleUserAction(node);
+        NotifyManagerWindowChanged(node);
+        OnButtonClick(node);
+        OnCommand(node);
+        OnCommandExecuted(node);
+        OnContextChanged(node);
+        OnControlEvent(node);
+        OnDataChanged(node);
+        OnEvent(node);
+        OnInputChanged(node);
+        OnKeyEvent(node);
+        OnMessage(node);
+        OnRowsChanged(node);
+        OnSessionEvent(node);
+        OnStateChanged(node);
+        OnStatusChanged(node);
+        OnStepChanged(node);
+        OnUpdateState(node);
+        OnValueChanged(node);
+        ProcessCommand(node);
+        ApplyDefaultBehavior(node);
+        UpdatePage();
+    }
+
+    internal void RaiseEvent(BuildNode node)
+    {
+        Dispatch(node);
+    }
+
+    internal void RaiseEvent(EventKind kind)
+    {
+        Dispatch(new BuildNode(kind));
+    }
+
+    private void UpdatePage()
+    {
+        EnsureDefaultValues();
+        EnsureDefaults();
+        RefreshState();
+        UpdateButtonState();
+        UpdateButtonStates();
+        UpdateButtons();
+        UpdateCalculateState();
+        UpdateControlStates();
+        UpdateEnabledState();
+        UpdateFieldStates();
+        UpdateVisibility();
+    }
+
+    /// <summary>
+    /// Confirms the page: the save hooks read and store the values (a refusal keeps the page open
+    /// and gives NeedMore), then the page's finish hook runs its job. A page with no finish hook
+    /// closes; KeepOpen, NeedMore and Continue keep the page open, every other result closes it.
+    /// </summary>
+    internal ResultCode ConfirmPage(BuildNode node)
+    {
+        if (!(ApplyChanges(node) &&
+            ApplyControlSelection(node) &&
+            ApplyDistanceInput(node) &&
+            ApplyFilter(node) &&
+            ApplyInputs(node) &&
+            ApplyOk(node) &&
+            ApplyOptions(node) &&
+            ApplyParameters(node) &&
+            ApplySelection(node) &&
+            ApplySettings(node) &&
+            ApplyTransformMode(node) &&
+            BindInputs(node) &&
+            CanCommit(node) &&
+            CanProceed(node) &&
+            CaptureSelectedIndex(node) &&
+            CaptureSelection(node) &&
+            CheckInputs(node) &&
+            CollectControls(node) &&
+            CollectInput(node) &&
+            CommitCalculation(node) &&
+            CommitData(node) &&
+            CommitInputs(node) &&
+            CommitSelection(node) &&
+            CommitValues(node) &&
+            ExecuteSelect(node) &&
+            PopulatePointRecord(node) &&
+            PrepareSource(node) &&
+            SaveObservationFields(node) &&
+            SaveOptions(node) &&
+            SaveProgram(node) &&
+            SaveReportOptions(node) &&
+            SaveSettings(node) &&
+            SaveToModel(node) &&
+            SaveToSettings(node) &&
+            SaveValues(node) &&
+            TryApplySettings(node) &&
+            TryApplyValues(node) &&
+            TryBuildOutput(node) &&
+            TryCaptureInputs(node) &&
+            TryCommitEdit(node) &&
+            TryCommitPoint(node) &&
+            TryReadDistance(node) &&
+            TryReadInput(node) &&
+            TrySaveSettings(node) &&
+            Validate(node) &&
+            ValidateAndSave(node) &&
+            ValidateBindings(node) &&
+            ValidateFields(node) &&
+            ValidateInput(node) &&
+            ValidateOffsetModel(node) &&
+            ValidatePage(node) &&
+            ValidatePointId(node) &&
+            ValidateSignal(node) &&
+            ValidateStationInput(node)))
+        {
+            return ResultCode.NeedMore;
+        }
+        ResultCode result = ResultCode.Close;
+        foreach (string name in finishHooks)
+        {
+            if (IsOverridden(name))
+            {
+                result = (ResultCode)GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(BuildNode) }, null).Invoke(this, new object[] { node });
+            }
+        }
+        CommitSettings(node);
+        OnFinish(node);
+        if (result != ResultCode.KeepOpen && result != ResultCode.NeedMore && result != ResultCode.Continue)
+        {
+            Close();
+        }
+        return result;
+    }
+
+    private static readonly string[] finishHooks = { "Apply", "ApplyReport", "ApplyResult", "CancelEdit", "CheckSettings", "CollectSelected", "CommitPoint", "CompleteEdit", "ConfirmAndClose", "ConfirmClose", "ConfirmResult", "Execute", "Finish", "FinishEditing", "FinishFilter", "GetApplyResult", "GetDialogResult", "GetHandlingResult", "GetNavigationResult", "GetNextPage", "OnApply", "OnCloseRequested", "OnNavigate", "OnSave", "OpenSelected", "PersistSettings", "ProcessSelection", "ResolveNavigation", "ResolvePointOperation", "ResolveResult", "ResolveSelection", "RunCalculation", "SaveAndClose", "SaveCoordinates", "SaveMeasurement", "TryClose", "ValidateAndConfirm", "ValidateClose", "ValidateSelection", "ValidateState", "__na5bc219ef0793034d1f8e6c3" };
+
+    private const BindingFlags HookFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    private bool IsOverridden(string name)
+    {
+        MethodInfo method = GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(BuildNode) }, null);
+        return method != null && method.DeclaringType != typeof(PageBase);
+    }
+
+    private void ReleasePage(BuildNode node)
+    {
+        CloseSamples();
+        DetachControls();
+        DetachSecondItem();
+        OnDetach();
+        ReleaseResources();
+        ReleaseSession();
+        ReleaseSource();
+        ReleaseSources();
+        ReleaseViews();
+        ReleaseMap(node);
+        ReleaseTimer(node);
+    }
+
+    #endregion
+}

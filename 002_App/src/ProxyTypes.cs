@@ -1,0 +1,44 @@
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Data;
+using Zalsatra.Core.Data.Index;
+
+/// <summary>
+/// The data options of the user settings (ProjectSettings.GetDataOptions): how point lists are ordered.
+/// </summary>
+[Setting(apal = "DataOptions")]
+public sealed class ProxyTypes : ConfigurableItem
+{
+    /// <summary>Highlighted points sort before the others.</summary>
+    private bool highlightedFirst;
+    [Setting(apan = "HighlightedFirst")]
+    public bool HighlightedFirst
+    {
+        get { return highlightedFirst; }
+        set { highlightedFirst = value; }
+    }
+
+    /// <summary>The data type the lists are ordered by.</summary>
+    private DataType orderedBy = DataType.NumPrefix;
+    [Setting(apan = "OrderedBy")]
+    public DataType OrderedBy
+    {
+        get { return orderedBy; }
+        set { orderedBy = value; }
+    }
+
+    private ComparerSettings sortFlags = ComparerSettings.None;
+    [Setting(apan = "SortFlags")]
+    public ComparerSettings SortFlags
+    {
+        get { return sortFlags; }
+        set { sortFlags = value; }
+    }
+
+    /// <summary>
+    /// The ordering of the lists that AppHost builds its default comparer and table ordering from.
+    /// </summary>
+    public OrderingKey GetOrderingKey()
+    {
+        return new OrderingKey(OrderedBy, SortFlags);
+    }
+}

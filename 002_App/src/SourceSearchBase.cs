@@ -1,0 +1,35 @@
+using Zalsatra.Core.Data.DataSource;
+
+/// <summary>
+/// A tool that works through the points of a data source: the primary source it reads, and for
+/// tools that compare or copy, a secondary source.
+/// </summary>
+public abstract class SourceSearchBase : DrawingElement
+{
+    private GDataSource primarySource;
+    private GDataSource secondarySource;
+
+    protected SourceSearchBase()
+    {
+    }
+
+    public GDataSource GetPrimarySource()
+    {
+        return primarySource;
+    }
+
+    public void SetPrimarySource(GDataSource value)
+    {
+        primarySource = value;
+    }
+
+    public GDataSource GetSecondarySource()
+    {
+        return secondarySource;
+    }
+
+    public void SetSecondarySource(GDataSource value)
+    {
+        secondarySource = value;
+    }
+}

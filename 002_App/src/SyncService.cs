@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading.Tasks;
+
+/// <summary>
+/// Keeps the settings objects (ConfigurableItem) in step with the settings store: each item's
+/// marked properties are read from, and written to, the store's section of the item, one key a
+/// property (SettingAttribute). Items register themselves when they are made.
+/// </summary>
+public sealed class SyncService
+{
+	private readonly List<ConfigurableItem> items = new List<ConfigurableItem>();
+
+	public SyncService()
+	{
+	}
+
+	/// <summary>Registers an item once; a second call for the same item changes nothing.</summary>
+	public void Upsert(ConfigurableItem item)
+	{
+		lock (this.items)
+		{
+			if (!this.items.Contains(item))
+			{
+				this.items.Add(item);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Reads every registered item from the context's store (the program's settings store when
+	/// the context has none).
+	/// </summary>
+	public void Synchronize(DocumentContext context)
+	{
+		IProjectFileService store = context.GetProjection() ?? SettingsManager.GetStore();
+		List<ConfigurableItem> snapshot;
+		lock (this.items)
+		{
+			snapshot = new List<ConfigurableItem>(this.items);
+		}
+		foreach (ConfigurableItem item in snapshot)
+		{
+			ApplyProperties(context, store, item);
+		}
+	}
+
+	/// <summary>Synchronize on a worker thread; returns at once.</summary>
+	public void SyncInBackground(DocumentContext context)
+	{
+		Task.Run(() => Synchronize(context));
+	}
+
+	/// <summary>
+	/// Writes a changed item to the context's store (the program's settings store when no context
+	/// is given) and marks it unchanged.
+	/// </summary>
+	public void NotifyChanged(ConfigurableItem item, DocumentContext context)
+	{
+		IProjectFileService store = context?.GetProjection() ?? SettingsManager.GetStore();
+		item.OnBeforeSave();
+		string section = item.GetName();
+		foreach (PropertyInfo property in item.GetConfigurableProperties())
+		{
+			SettingAttribute setting = property.GetCustomAttribute<SettingAttribute>();
+			store.TryFindFile(null, setting.apan ?? property.Name, setting.apal ?? section, item.FormatPropertyValue(property));
+		}
+		item.SetModified(false);
+	}
+
+	/// <summary>
+	/// Reads one item's marked properties from the store: the key of each property in the item's
+	/// section (or the property's own section); a key not stored gives the property's default.
+	/// </summary>
+	public static void ApplyProperties(DocumentContext context, IProjectFileService store, ConfigurableItem item)
+	{
+		string section = item.GetName();
+		foreach (PropertyInfo property in item.GetConfigurableProperties())
+		{
+			SettingAttribute setting = property.GetCustomAttribute<SettingAttribute>();
+			string value = store.ResolvePath(null, setting.apan ?? property.Name, setting.apal ?? section);
+			item.TrySetPropertyValue(property, string.IsNullOrEmpty(value) ? null : value, setting.apar);
+		}
+		item.OnAfterLoad();
+	}
+}

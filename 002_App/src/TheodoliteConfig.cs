@@ -1,0 +1,39 @@
+/// <summary>
+/// The measurement import options of the user settings (ProjectSettings.GetMeasureOptions): lines skipped
+/// at the start, whether angles are counted, and the default angle and distance modes.
+/// </summary>
+[Setting(apal = "MeasureOptions")]
+public sealed class TheodoliteConfig : ConfigurableItem
+{
+    private int skipLines;
+    [Setting(apan = "SkipLines")]
+    public int SkipLines
+    {
+        get { return skipLines; }
+        set { skipLines = value; }
+    }
+
+    private bool countAngles;
+    [Setting(apan = "CountAngles")]
+    public bool CountAngles
+    {
+        get { return countAngles; }
+        set { countAngles = value; }
+    }
+
+    private int angleMode;
+    [Setting(apan = "AngleMode")]
+    public int AngleMode
+    {
+        get { return angleMode; }
+        set { angleMode = value; }
+    }
+
+    private int distanceMode;
+    [Setting(apan = "DistanceMode")]
+    public int DistanceMode
+    {
+        get { return distanceMode; }
+        set { distanceMode = value; }
+    }
+}

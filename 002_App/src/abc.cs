@@ -1,0 +1,7 @@
+/// <summary>
+/// A settings group of the user settings (ProjectSettings.GetStatisticsOptions); nothing reads a value of it yet.
+/// </summary>
+[Setting(apal = "StatisticsOptions")]
+public sealed class abc : ConfigurableItem
+{
+}

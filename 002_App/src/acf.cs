@@ -1,0 +1,111 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The list model behind the grid lists (ItemCollectionView): the rows (an EntryCollection), the
+/// columns shown, the column names that fill empty headers, whether the columns are made from
+/// those names, the ListPanel that shows the list, and how the panel is filled: an editable list
+/// has an extra row for a new entry, a read-only list also shows the rows hidden from the grid.
+/// </summary>
+public class acf
+{
+    private EntryCollection items = new EntryCollection();
+    private readonly List<GridColumn> columns = new List<GridColumn>();
+    private ColumnDescriptor columnNames;
+    private bool autoColumns = true;
+    private ListPanel panel;
+    private bool editable;
+    private bool readOnly;
+
+    public EntryCollection GetItems()
+    {
+        return items;
+    }
+
+    public void SetItems(EntryCollection value)
+    {
+        items = value;
+    }
+
+    /// <summary>
+    /// The row at index.
+    /// </summary>
+    public PointRecord5 this[int index]
+    {
+        get { return items.GetEntries()[index]; }
+    }
+
+    public List<GridColumn> GetColumns()
+    {
+        return columns;
+    }
+
+    /// <summary>
+    /// The column names, one field a column, that empty headers are taken from.
+    /// </summary>
+    public ColumnDescriptor GetColumnNames()
+    {
+        return columnNames;
+    }
+
+    public void SetDescriptor(ColumnDescriptor value)
+    {
+        columnNames = value;
+    }
+
+    public bool GetAutoColumns()
+    {
+        return autoColumns;
+    }
+
+    public void SetAutoColumns(bool value)
+    {
+        autoColumns = value;
+    }
+
+    /// <summary>
+    /// Runs before the grid lays out the columns: a list with automatic columns and none of its
+    /// own gets one Indexed column per field of its column names.
+    /// </summary>
+    public void PrepareColumns()
+    {
+        if (!autoColumns || columns.Count > 0 || string.IsNullOrEmpty((string)columnNames))
+        {
+            return;
+        }
+        int count = columnNames.CountFields(CacheDecoder.LookupString(1405698156));
+        for (int i = 0; i < count; i++)
+        {
+            columns.Add(new GridColumn(ColumnKind.Indexed, (string)null, -1, GridColumn.BindingMode.Default));
+        }
+    }
+
+    public ListPanel GetPanel()
+    {
+        return panel;
+    }
+
+    public void AttachPanel(ListPanel value)
+    {
+        panel = value;
+    }
+
+    public bool IsEditable()
+    {
+        return editable;
+    }
+
+    public void SetEditable(bool value)
+    {
+        editable = value;
+    }
+
+    public bool IsReadOnly()
+    {
+        return readOnly;
+    }
+
+    public void SetReadOnly(bool value)
+    {
+        readOnly = value;
+    }
+}
