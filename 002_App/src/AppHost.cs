@@ -359,6 +359,9 @@ public static partial class AppHost
     /// </summary>
     public static void InitializeApplication()
     {
+        // The program's log goes to its log folder from the start on; nothing else registers a writer.
+        Logger.SetLogWriter(new ReportLogger(new LogFileTarget(System.IO.Path.Combine(GetCommands().GetLogFolder().GetPath(), typeof(AppHost).Assembly.GetName().Name + ".log"))));
+
         ApplyCulture();
 
         StartupHandler.Run(StartupFlags.GetStartupFlag(), StartupFlags.GetStartupMessage());
@@ -862,7 +865,7 @@ public static partial class AppHost
         [SpecialName]
         public Zalsatra.Core.BaseTypes.GNumPrefix GetNumPrefix()
         {
-            return AppHost.GetUserSettings().GetCoordinateOptions().GetDefaultPrefix();
+            return AppHost.GetUserSettings().GetCoordinateOptions().GetNumberPrefix();
         }
 
         public void ApplyMeasurementData(Zalsatra.Core.BaseTypes.GMeasData l, IFullPointRecord m)
@@ -1057,7 +1060,7 @@ public static partial class AppHost
             u = Zalsatra.Core.BaseTypes.GNumPrefix.GetFullLength();
 
             var df = l.GetNormalized();
-            var dz = AppHost.GetUserSettings().GetCoordinateOptions().GetDefaultPrefix();
+            var dz = AppHost.GetUserSettings().GetCoordinateOptions().GetNumberPrefix();
 
             // UseSettings is replaced by the flags from the line options; the default zone is
             // dropped only together with the default district.

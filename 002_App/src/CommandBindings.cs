@@ -899,7 +899,7 @@ internal sealed class CommandBindings
         if (AppHost.CurrentDataSource == null) { return; }
         if (AppHost.CurrentDataSource.IsCoordinates())
         {
-            new CoordinatePrintSettingsWindow(AppHost.GetDataSourceHost()).ShowDialog();
+            new PrinterSettingsPage(AppHost.GetDataSourceHost()).ShowDialog();
             return;
         }
         if (AppHost.CurrentDataSource.IsPolarOrOrthogonalOrLevelling())
@@ -1001,13 +1001,13 @@ internal sealed class CommandBindings
             }
             if (AppHost.CurrentDataSource.IsPolarOnly())
             {
-                PolarEditDialog polarDialog = new PolarEditDialog();
+                PolarMeasurementDialog polarDialog = new PolarMeasurementDialog();
                 CollectionDocument document = AppHost.GetDataSourceHost() as CollectionDocument;
                 // When the host is not a CollectionDocument the created dialog is dropped without
                 // being shown.
                 if (document != null)
                 {
-                    polarDialog.Document = document;
+                    polarDialog.Storage = document;
                     polarDialog.Show();
                 }
             }
@@ -1028,7 +1028,7 @@ internal sealed class CommandBindings
                 CollectionDocument document = AppHost.GetDataSourceHost() as CollectionDocument;
                 if (document != null)
                 {
-                    levellingWindow.Document = document;
+                    levellingWindow.SearchDocument = document;
                     levellingWindow.SetMode(default(LevellingWindow.LevellingMode));
                     levellingWindow.Show();
                 }

@@ -8,7 +8,7 @@ public sealed class ContentDocument : DocumentBase {
 	private PluginLoader.LoadMode contentKind;
 	private int sortIndex;
 	private ProgressDialog handler;
-	private kk options = new kk();
+	private ViewOptions options = new ViewOptions();
 	public ContentDocument(System.Collections.Generic.List<FieldDescriptor> entries) {
 		this.SetCodeGroup(new PluginLoader());
 		this.GetCodeGroup().SetEntries(entries);
@@ -39,10 +39,10 @@ public sealed class ContentDocument : DocumentBase {
 	public BindingDescriptor ToPlainView() {
 		return (BindingDescriptor)this.GetView();
 	}
-	public kk GetOptions() {
+	public ViewOptions GetOptions() {
 		return this.options;
 	}
-	public void SetOptions(kk value) {
+	public void SetOptions(ViewOptions value) {
 		this.options = value;
 	}
 	public ContentBox GetContainer() {

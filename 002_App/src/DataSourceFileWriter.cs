@@ -40,6 +40,28 @@ public sealed class DataSourceFileWriter : Conversion, IDataSourceAccess
 		return SqliteDataStore.GetMeasContentName();
 	}
 
+	/// <summary>The extension of a data file; a file under the older one is opened under this one.</summary>
+	public static string GetExtension()
+	{
+		return DataFileNames.Extension;
+	}
+
+	public static string GetLegacyExtension()
+	{
+		return DataFileNames.LegacyExtension;
+	}
+
+	/// <summary>The extension of a data file's backup; the older one is mapped to it.</summary>
+	public static string GetBackupExtension()
+	{
+		return DataFileNames.BackupExtension;
+	}
+
+	public static string GetLegacyBackupExtension()
+	{
+		return DataFileNames.LegacyBackupExtension;
+	}
+
 	public void Dispose()
 	{
 	}

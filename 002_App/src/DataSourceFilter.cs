@@ -135,7 +135,7 @@ public sealed class DataSourceFilter : SelectionFilter
             // in this pass end up selected.
             if (IsOptionSet(SelectionOptions.Replace))
             {
-                cursor.SetSelection(GDataObject.SelectionState.Unselected, ObjectFlags.None);
+                cursor.Select(GDataObject.ElementSelectionStates.Unselected, ObjectFlags.None);
             }
 
             // selectBoth needs Replace and Add both set and is used only by the point-number test;
@@ -209,7 +209,7 @@ public sealed class DataSourceFilter : SelectionFilter
             // is selected if Replace or Add is set, and otherwise unselected.
             if (!IsOptionSet(SelectionOptions.IncludeMatching))
             {
-                cursor.SetSelection(selectAny ? GDataObject.SelectionState.Selected : GDataObject.SelectionState.Unselected, ObjectFlags.None);
+                cursor.Select(selectAny ? GDataObject.ElementSelectionStates.Selected : GDataObject.ElementSelectionStates.Unselected, ObjectFlags.None);
             }
         }
 
@@ -237,7 +237,7 @@ public sealed class DataSourceFilter : SelectionFilter
 
         if (outcome == FilterOutcome.Match && IsOptionSet(SelectionOptions.IncludeMatching))
         {
-            cursor.SetSelection(selectOnMatch ? GDataObject.SelectionState.Selected : GDataObject.SelectionState.Unselected, ObjectFlags.None);
+            cursor.Select(selectOnMatch ? GDataObject.ElementSelectionStates.Selected : GDataObject.ElementSelectionStates.Unselected, ObjectFlags.None);
             return true;
         }
 

@@ -233,5 +233,9 @@ public class FieldDescriptor {
 		Ignored = 33554432,
 		DEFERRED = 67108864,
 		ascending = 134217728,
+		Number = 268435456,
+		Coordinates = 536870912,
+		/// <summary>Every flag: the wildcard export format lists every entry.</summary>
+		All = ~0,
 	}
 }

@@ -103,7 +103,7 @@ public sealed partial class GapReportTask : SourceSearchBase
                 if (!GNumPrefix.Matches(current.GetPrefix(), last.GetPrefix()))
                     split = true;
                 // Example: last 105 and current 108 split the range; 106 would extend it.
-                if (current.GetNumber().ToInt32() != last.GetNumber().ToInt32() + 1)
+                if (current.GetNumber().GetValue() != last.GetNumber().GetValue() + 1)
                     split = true;
 
                 if (split)
@@ -118,7 +118,7 @@ public sealed partial class GapReportTask : SourceSearchBase
                         GPntId gapEnd = current.GetPreviousId();
                         // Example: after 105 and before 108 the gap is 106 to 107, size 107 - 106
                         // + 1 = 2.
-                        int gapSize = gapEnd.GetNumberPart().ToInt32() - gapStart.GetNumberPart().ToInt32() + 1;
+                        int gapSize = (int)(gapEnd.GetNumberPart().GetValue() - gapStart.GetNumberPart().GetValue() + 1);
                         WriteRange(gapStart, gapEnd, gapSize, RangeKind.Gap);
                     }
                     first = current.GetPointId();

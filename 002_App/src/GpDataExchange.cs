@@ -95,9 +95,9 @@ public sealed partial class PointContext
     /// </summary>
     public bool IsWithinBounds (GPoint p)
     {
-        // Reads GetPoints() by axis index, so the rules must hold at least GPoint.Dims entries or
+        // Reads GetPoints() by geometry index, so the rules must hold at least GPoint.GeometryCount entries or
         // indexing throws.
-        for (var i = 0; i < GPoint.Dims; ++i)
+        for (var i = 0; i < GPoint.GeometryCount; ++i)
         {
             // Fixed and free are checked separately, so a coordinate that is both must pass both
             // limits.

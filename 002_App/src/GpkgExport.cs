@@ -531,7 +531,7 @@ internal sealed class Importer : TextFormatBase, IPointValidator
                     GPntGeometry gPntGeometry = gPoint.GetGeographicGeometry().GetTypedItem();
                     if (!gPntGeometry.IsReady())
                     {
-                        AppHost.GetOriginPoint().TryTransform((IPointGeometryView)gPoint.GetPrimaryGeometry(), out gPntGeometry);
+                        AppHost.GetOriginPoint().TryGetGeometry((IPointGeometryView)gPoint.GetPrimaryGeometry(), out gPntGeometry);
                     }
                     // Each geographic value is written only when the geometry reports having it.
                     // Otherwise the cell stays as copied from the template.

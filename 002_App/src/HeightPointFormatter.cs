@@ -141,7 +141,7 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
                 t_Corrected = false;
 
             if (AppHost.GetOriginPoint() != null)
-                AppHost.GetOriginPoint().GetXYZ((IPointGeometryView)t_NewPoint.GetActiveGeometry(), out t_Geometry);
+                AppHost.GetOriginPoint().TryGetGeometryAlt((IPointGeometryView)t_NewPoint.GetActiveGeometry(), out t_Geometry);
             if (t_Corrected == true)
                 t_Geometry.ComputeCoordinateToD();
         }

@@ -133,4 +133,4 @@ public interface IFilterCheck
 	bool Accepts(DrawingElement l, RuleSet m);
 }
 
-public delegate void ProjectEventHandler(App.Views.ProjectView l, object m);
+public delegate void ProjectEventHandler(ControlId l, object m);

@@ -66,4 +66,10 @@ public interface IDataSourceAccess : IDisposable
 
 	/// <summary>Hands each object removed but still kept by the store to the callback.</summary>
 	bool TryReadDeleted(GDataSource source, Func<GDataObject, bool> callback);
+
+	/// <summary>
+	/// The column layout the engine's file is written in (GDataSource.HasDefinition: a kind with no display
+	/// format is not stored); null when the engine stores every kind of item (SQLite store, project file).
+	/// </summary>
+	SourceInfo2 GetSourceInfo() => null;
 }

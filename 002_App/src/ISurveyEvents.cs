@@ -43,7 +43,7 @@ public interface ISurveyEvents : ISpreadsheetEditor {
     /// <summary>
     /// Processes tab-separated lines into the cell at the given column and row.
     /// </summary>
-    void Process(IntValue column, RowIndex row, CellContent content, TabSeparatedLines lines);
+    void Process(IntValue column, RowIndex row, ContentKind content, TabSeparatedLines lines);
     void Validate(IntValue column, RowIndex row);
     int CountItems(IntValue column, RowIndex row);
     /// <summary>

@@ -151,6 +151,25 @@ public sealed class IniFile : IDisposable
         writer.WriteLine(key + "=" + value);
     }
 
+    /// <summary>
+    /// Writes one key's value into a section of a settings file, keeping its other lines (the
+    /// section is added when missing); a file in use is tried again a few times.
+    /// </summary>
+    public bool CopyWithRetry(string section, string key, string value, string path)
+    {
+        for (int attempt = 0; ; attempt++)
+        {
+            try
+            {
+                return FileOps.WriteIniString(section, key, value, path);
+            }
+            catch (IOException) when (attempt < 5)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+        }
+    }
+
     public void Close()
     {
         if (writer != null)

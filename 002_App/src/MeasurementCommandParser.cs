@@ -115,7 +115,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 		// read.
 		if (fileLine.EndsWith(CacheDecoder.LookupString(1405707029), StringComparison.Ordinal))
 		{
-			py.GetSettings().GetPrimaryMeasData().GetMeasData().SetStored(true);
+			py.GetSettings().GetPrimaryMeasData().GetMeasData().SetStation(true);
 			fileLine = fileLine.Substring(0, fileLine.Length - 1);
 		}
 
@@ -379,7 +379,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 			// The state switches to aligned rows before the point callback runs, so a rejected
 			// station still leaves the parser reading target rows.
 			this.state = ParserState.Table_Aligned;
-			json.GetPrimaryMeasData().GetMeasData().SetStored(true);
+			json.GetPrimaryMeasData().GetMeasData().SetStation(true);
 			if (!json.GetPointMode()(py, null))
 				return MeasurementImporter2.ImportStatus.DoNotSave_DuplicateOrAuto;
 		}
@@ -442,7 +442,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 			}
 			#endregion Грома - разбор столбцов
 
-			json.GetPrimaryMeasData().SetComplete(true);
+			json.GetPrimaryMeasData().SetIsActive(true);
 
 			#region Грома - данные о высоте инструмента
 			if (json.GetPrimaryMeasData().GetMeasData().HasInstrumentHeight())
@@ -490,7 +490,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 
 			// Only rows read in the aligned state are made visible, and hidden points stay hidden.
 			if (!json.GetPrimaryMeasData().GetMeasData().IsHidden() && this.state == ParserState.Table_Aligned)
-				json.GetPrimaryMeasData().GetMeasData().SetVisible(true);
+				json.GetPrimaryMeasData().GetMeasData().SetOrientation(true);
 
 			if (!json.GetPointMode()(py, null))
 				return MeasurementImporter2.ImportStatus.DoNotSave_DuplicateOrAuto;

@@ -61,4 +61,13 @@ public class MessageCatalog
             return m_text;
         }
     }
+
+    /// <summary>
+    /// How a stored message text is rewritten when it is read.
+    /// </summary>
+    [System.Flags]
+    public enum RewriteFlags
+    {
+        None = 0
+    }
 }

@@ -583,7 +583,7 @@ public sealed class ObservationImporter : FieldParserBase, IRepository
             // A failed id read is ignored here, unlike in command lines.
             ReadPointId( value, state, ParseOptions.Trim );
             // Station id follows the id just read.
-            importState.GetPrimaryMeasData().GetStationData().SetPointId( importState.GetPrimaryMeasData().GetMeasData().GetPointId().ToStationId() );
+            importState.GetPrimaryMeasData().GetPoint().SetPntId( importState.GetPrimaryMeasData().GetMeasData().GetPointId().Copy() );
             if( command == CacheDecoder.LookupString( 1405645286 ) )
             {
                 importState.GetPrimaryMeasData().GetMeasData().SetIsControlPoint( true );
@@ -592,7 +592,7 @@ public sealed class ObservationImporter : FieldParserBase, IRepository
         if( command == CacheDecoder.LookupString( 1405645298 ) || command == CacheDecoder.LookupString( 1405645252 ) )
         {
             importState.GetPrimaryMeasData().GetMeasData().SetPointCode( ( GPntCode )value );
-            importState.GetPrimaryMeasData().GetStationData().SetPointCode( ( GPntCode )value );
+            importState.GetPrimaryMeasData().GetPoint().SetPntCode( ( GPntCode )value );
         }
         if( command == CacheDecoder.LookupString( 1405645278 ) || command == CacheDecoder.LookupString( 1405645264 ) )
         {

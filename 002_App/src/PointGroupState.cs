@@ -10,11 +10,11 @@ public sealed class PointGroupState
     private bool _isValid;
     private bool _isActive;
     private bool _isEnabled = true;
-    private WeightRange[] _points = new WeightRange[GPoint.StageCount];
+    private WeightRange[] _points = new WeightRange[GPoint.GeometryCount];
 
     public PointGroupState()
     {
-        for (int k1 = 0; k1 < GPoint.StageCount; k1++)
+        for (int k1 = 0; k1 < GPoint.GeometryCount; k1++)
         {
             GetPoints()[k1] = new WeightRange();
         }
@@ -78,7 +78,7 @@ public sealed class PointGroupState
     /// </summary>
     public void ResetPoints()
     {
-        for (int k1 = 0; k1 < GPoint.StageCount; k1++)
+        for (int k1 = 0; k1 < GPoint.GeometryCount; k1++)
         {
             GetPoints()[k1].Reset();
         }

@@ -70,7 +70,7 @@ public sealed class PointLoadLayer : SourceSearchBase
         foreach (var item in GetItems().dej())
         {
             var st = item as CustomColumnProvider;
-            if (st.GetTarget().ipt(pt))
+            if (st.GetTarget().IsWithinBounds(pt))
             {
                 return st;
             }

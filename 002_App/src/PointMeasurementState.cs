@@ -365,9 +365,9 @@ public sealed class PointMeasurementState
             this.SetAngleA((Zalsatra.Core.BaseTypes.GAngle)(0.5 * (double)((this.GetFacePoints2().GetMeasurement().GetHorizontalAngle() - this.GetFacePoints1().GetMeasurement().GetHorizontalAngle()) - (Zalsatra.Core.BaseTypes.GAngle)3.141592653589793).SignedValue()));
             // AngleB is the correction minus the configured tolerance correction, and both are
             // passed to the classifier.
-            this.SetAngleB((Zalsatra.Core.BaseTypes.GAngle)((double)this.GetAngleA() - (double)context.GetToleranceSettings().GetHorizontalAngleTolerance().GetCorrection()));
+            this.SetAngleB((Zalsatra.Core.BaseTypes.GAngle)((double)this.GetAngleA() - (double)context.GetToleranceSettings().DistanceStats().GetCorrection()));
             this.GetResultPoints1().GetMeasurement().SetHorizontalAngle(((this.GetFacePoints1().GetMeasurement().GetHorizontalAngle() + this.GetAngleA()).Normalized()));
-            this.GetAdjustmentA().SetGroupA(RegionClassifier.Classify((double)this.GetAngleA(), (double)this.GetAngleB(), stores.GetFirstStore(), context.GetToleranceSettings().GetHorizontalAngleTolerance()));
+            this.GetAdjustmentA().SetGroupA(RegionClassifier.Classify((double)this.GetAngleA(), (double)this.GetAngleB(), stores.GetFirstStore(), context.GetToleranceSettings().DistanceStats()));
         }
         if (this.IsFace2Auto())
         {
@@ -375,9 +375,9 @@ public sealed class PointMeasurementState
             // added to face 1. For example, with z1 = 1.5700 and z2 = 4.7130, the correction is
             // (6.2832 - 4.7130 - 1.5700) / 2 ≈ 0.0001.
             this.SetAngleC((Zalsatra.Core.BaseTypes.GAngle)(0.5 * (double)(((Zalsatra.Core.BaseTypes.GAngle)6.283185307179586 - this.GetFacePoints2().GetMeasurement().GetZenithAngle()) - this.GetFacePoints1().GetMeasurement().GetZenithAngle()).SignedValue()));
-            this.SetAngleD((Zalsatra.Core.BaseTypes.GAngle)((double)this.GetAngleC() - (double)context.GetToleranceSettings().GetZenithAngleTolerance().GetCorrection()));
+            this.SetAngleD((Zalsatra.Core.BaseTypes.GAngle)((double)this.GetAngleC() - (double)context.GetToleranceSettings().AngleStats().GetCorrection()));
             this.GetResultPoints1().GetMeasurement().SetZenithAngle(((this.GetFacePoints1().GetMeasurement().GetZenithAngle() + this.GetAngleC()).Normalized()));
-            this.GetAdjustmentA().SetGroupB(RegionClassifier.Classify((double)this.GetAngleC(), (double)this.GetAngleD(), stores.GetSecondStore(), context.GetToleranceSettings().GetZenithAngleTolerance()));
+            this.GetAdjustmentA().SetGroupB(RegionClassifier.Classify((double)this.GetAngleC(), (double)this.GetAngleD(), stores.GetSecondStore(), context.GetToleranceSettings().AngleStats()));
         }
         if (((this.GetFacePoints1().GetMeasurement().HasSlopeDistance && this.GetFacePoints2().GetMeasurement().HasSlopeDistance)))
         {
@@ -386,7 +386,7 @@ public sealed class PointMeasurementState
             // value is passed twice to the classifier.
             this.SetDistanceA((Zalsatra.Core.BaseTypes.GDistance)(0.5 * (double)(this.GetFacePoints2().GetMeasurement().GetSlopeDistance() - this.GetFacePoints1().GetMeasurement().GetSlopeDistance())));
             this.GetResultPoints1().GetMeasurement().SetSlopeDistance(this.GetFacePoints1().GetMeasurement().GetSlopeDistance() + this.GetDistanceA());
-            this.GetAdjustmentA().SetGroupC(RegionClassifier.Classify((double)this.GetDistanceA(), (double)this.GetDistanceA(), stores.GetThirdStore(), context.GetToleranceSettings().GetDistanceTolerance()));
+            this.GetAdjustmentA().SetGroupC(RegionClassifier.Classify((double)this.GetDistanceA(), (double)this.GetDistanceA(), stores.GetThirdStore(), context.GetToleranceSettings().DistanceAccuracy()));
         }
         else
         {

@@ -147,9 +147,9 @@ public sealed class PointRangeSelector : SelectionFilter
     private static void MarkCurrentPoint(GDataSourceCursor cursor, bool select)
     {
         if (select)
-            cursor.SelectCurrentPoint(GDataObject.SelectionState.Selected, ObjectFlags.Modified);
+            cursor.Select(GDataObject.ElementSelectionStates.Selected, ObjectFlags.Modified);
         else
-            cursor.SelectCurrentPoint(GDataObject.SelectionState.Unselected, ObjectFlags.Modified);
+            cursor.Select(GDataObject.ElementSelectionStates.Unselected, ObjectFlags.Modified);
     }
 
     /// <summary>
@@ -180,7 +180,7 @@ public sealed class PointRangeSelector : SelectionFilter
                 // A new selection starts each point unselected, so points that match nothing end
                 // up cleared.
                 if (IsOptionSet(SelectionOptions.NewSelection))
-                    lCursor.SelectCurrentPoint(GDataObject.SelectionState.Unselected, ObjectFlags.Modified);
+                    lCursor.Select(GDataObject.ElementSelectionStates.Unselected, ObjectFlags.Modified);
 
                 // Point number range
                 FilterOutcome lRes = ResolveNumericOrder(lPnt, GetPoints()[0].PntId(), GetPoints()[1].PntId());
@@ -211,9 +211,9 @@ public sealed class PointRangeSelector : SelectionFilter
                     // Unlike the other ranges, a code match that deselects passes ObjectFlags.None
                     // instead of Modified.
                     if (IsSelecting())
-                        lCursor.SelectCurrentPoint(GDataObject.SelectionState.Selected, ObjectFlags.Modified);
+                        lCursor.Select(GDataObject.ElementSelectionStates.Selected, ObjectFlags.Modified);
                     else
-                        lCursor.SelectCurrentPoint(GDataObject.SelectionState.Unselected, ObjectFlags.None);
+                        lCursor.Select(GDataObject.ElementSelectionStates.Unselected, ObjectFlags.None);
                     continue;
                 }
 

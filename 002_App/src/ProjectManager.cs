@@ -1647,7 +1647,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             Logger.Log(CacheDecoder.LookupString(1405681916), count.ToString(), (object)null, (Exception)null, Logger.LogOptions.None);
             return false;
         }
-        setup.GetNotifier().Notify(dbId, RecordKind.Updated);
+        setup.GetNotifier().Record(dbId, RecordKind.Updated);
         return true;
     }
 
@@ -1741,7 +1741,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 {
                     dbId = (GDbId)ResolveValue(CurrentProject().GetOptions().Profile, setup.GetHostInfo().GetTableName());
                 }
-                setup.GetNotifier().Notify(dbId, RecordKind.Inserted);
+                setup.GetNotifier().Record(dbId, RecordKind.Inserted);
                 return true;
             }
         }
@@ -2208,7 +2208,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                     return false;
                 }
                 count++;
-                CurrentProject().GetSource().PrimarySetup().GetNotifier().Notify(binding.GetDbId(), RecordKind.Deleted);
+                CurrentProject().GetSource().PrimarySetup().GetNotifier().Record(binding.GetDbId(), RecordKind.Deleted);
             }
         }
         recorder.WriteRaw(string.Format(ReportResources.ResourceText004(), (object)count), ActionMode.Default);

@@ -1115,7 +1115,7 @@ public sealed partial class RecordFormatter
 			GetFields()[FormCardField.FORMCRD_Z2].SetNumeric((double)point.GetSecondaryGeometry().GetCoordinateC());
 		GPntGeometry geo = point.GetGeographicGeometry().GetTypedItem();
 		if (!geo.IsReady())
-			AppHost.GetOriginPoint().idf((IPointGeometryView)point.GetPrimaryGeometry(), out geo);
+			AppHost.GetOriginPoint().TryGetGeometry((IPointGeometryView)point.GetPrimaryGeometry(), out geo);
 		if (geo.__nd1cefb6c5101309938f02cce())
 		{
 			GAngle lat = new GAngle((double)geo.GetCoordinateD());

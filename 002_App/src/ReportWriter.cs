@@ -129,10 +129,10 @@ public static class ReportWriter
         recorder.WriteWithFlags(ResourceStrings8.SetSummaryTitle(), ActionMode.Heading);
         TextTable table = new TextTable();
         table.AddRow(ResourceStrings8.HzSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.HzMeasuredLabel(), (long)stores.GetFirstStore().GetMeasuredCount());
-        table.AddEntry(ResourceStrings8.HzRejectedLabel(), (long)stores.GetFirstStore().GetRejectedCount());
-        table.AddEntry(ResourceStrings8.HzOutlierLabel(), (long)stores.GetFirstStore().GetOutlierCount());
-        if (stores.GetFirstStore().GetCount() > 0)
+        table.AddEntry(ResourceStrings8.HzMeasuredLabel(), (long)stores.GetFirstStore().GetSampleCount());
+        table.AddEntry(ResourceStrings8.HzRejectedLabel(), (long)stores.GetFirstStore().GetCountE());
+        table.AddEntry(ResourceStrings8.HzOutlierLabel(), (long)stores.GetFirstStore().GetCountD());
+        if (stores.GetFirstStore().GetSampleCount() > 0)
         {
             GAngle hzObserved = (GAngle)stores.GetFirstStore().GetStdDev();
             // Observed minus expected standard deviation; a positive value means the scatter
@@ -143,10 +143,10 @@ public static class ReportWriter
             table.AddEntry(ResourceStrings8.HzStdDifferenceLabel(), recorder.GetTranslator().Format(hzDifference), DataType.Unset, CellFlags.None);
         }
         table.AddRow(ResourceStrings8.ZenithSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.ZenithMeasuredLabel(), (long)stores.GetSecondStore().GetMeasuredCount());
-        table.AddEntry(ResourceStrings8.ZenithRejectedLabel(), (long)stores.GetSecondStore().GetRejectedCount());
-        table.AddEntry(ResourceStrings8.ZenithOutlierLabel(), (long)stores.GetSecondStore().GetOutlierCount());
-        if (stores.GetSecondStore().GetCount() > 0)
+        table.AddEntry(ResourceStrings8.ZenithMeasuredLabel(), (long)stores.GetSecondStore().GetSampleCount());
+        table.AddEntry(ResourceStrings8.ZenithRejectedLabel(), (long)stores.GetSecondStore().GetCountE());
+        table.AddEntry(ResourceStrings8.ZenithOutlierLabel(), (long)stores.GetSecondStore().GetCountD());
+        if (stores.GetSecondStore().GetSampleCount() > 0)
         {
             GAngle zenithObserved = (GAngle)stores.GetSecondStore().GetStdDev();
             GAngle zenithDifference = (GAngle)((double)zenithObserved - (double)setup.AngleStats().GetValue());
@@ -155,9 +155,9 @@ public static class ReportWriter
             table.AddEntry(ResourceStrings8.ZenithStdDifferenceLabel(), recorder.GetTranslator().Format(zenithDifference), DataType.Unset, CellFlags.None);
         }
         table.AddRow(ResourceStrings8.DistanceSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.DistanceMeasuredLabel(), (long)stores.GetThirdStore().GetMeasuredCount());
-        table.AddEntry(ResourceStrings8.DistanceRejectedLabel(), (long)stores.GetThirdStore().GetRejectedCount());
-        table.AddEntry(ResourceStrings8.DistanceOutlierLabel(), (long)stores.GetThirdStore().GetOutlierCount());
+        table.AddEntry(ResourceStrings8.DistanceMeasuredLabel(), (long)stores.GetThirdStore().GetSampleCount());
+        table.AddEntry(ResourceStrings8.DistanceRejectedLabel(), (long)stores.GetThirdStore().GetCountE());
+        table.AddEntry(ResourceStrings8.DistanceOutlierLabel(), (long)stores.GetThirdStore().GetCountD());
         recorder.ApplyLayout(table, FormatOptions.None);
         recorder.WriteBlankLines(2);
     }
@@ -172,28 +172,28 @@ public static class ReportWriter
         recorder.WriteWithFlags(ResourceStrings8.SetSummaryTitle(), ActionMode.Heading);
         TextTable table = new TextTable();
         table.AddRow(ResourceStrings8.HzSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.HzMeasuredLabel(), (long)stores.GetFirstStore().GetUsedCount());
-        table.AddEntry(ResourceStrings8.HzRejectedLabel(), (long)stores.GetFirstStore().GetRejectedCount());
-        table.AddEntry(ResourceStrings8.HzOutlierLabel(), (long)stores.GetFirstStore().GetOutlierCount());
-        if (stores.GetFirstStore().GetCount() > 0)
+        table.AddEntry(ResourceStrings8.HzMeasuredLabel(), (long)stores.GetFirstStore().GetCountC());
+        table.AddEntry(ResourceStrings8.HzRejectedLabel(), (long)stores.GetFirstStore().GetCountE());
+        table.AddEntry(ResourceStrings8.HzOutlierLabel(), (long)stores.GetFirstStore().GetCountD());
+        if (stores.GetFirstStore().GetSampleCount() > 0)
         {
-            table.AddEntry(ResourceStrings8.MeanValueLabel(), recorder.GetTranslator().Format(new GAngle(stores.GetFirstStore().GetMean())).Trim(), DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings8.MeanValueLabel(), recorder.GetTranslator().Format(new GAngle(stores.GetFirstStore().GetAverage())).Trim(), DataType.Unset, CellFlags.None);
         }
         table.AddRow(ResourceStrings8.ZenithSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.ZenithMeasuredLabel(), (long)stores.GetSecondStore().GetUsedCount());
-        table.AddEntry(ResourceStrings8.ZenithRejectedLabel(), (long)stores.GetSecondStore().GetRejectedCount());
-        table.AddEntry(ResourceStrings8.ZenithOutlierLabel(), (long)stores.GetSecondStore().GetOutlierCount());
-        if (stores.GetSecondStore().GetCount() > 0)
+        table.AddEntry(ResourceStrings8.ZenithMeasuredLabel(), (long)stores.GetSecondStore().GetCountC());
+        table.AddEntry(ResourceStrings8.ZenithRejectedLabel(), (long)stores.GetSecondStore().GetCountE());
+        table.AddEntry(ResourceStrings8.ZenithOutlierLabel(), (long)stores.GetSecondStore().GetCountD());
+        if (stores.GetSecondStore().GetSampleCount() > 0)
         {
-            table.AddEntry(ResourceStrings8.MeanValueLabel(), recorder.GetTranslator().Format(new GAngle(stores.GetSecondStore().GetMean())).Trim(), DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings8.MeanValueLabel(), recorder.GetTranslator().Format(new GAngle(stores.GetSecondStore().GetAverage())).Trim(), DataType.Unset, CellFlags.None);
         }
         table.AddRow(ResourceStrings8.DistanceSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.DistanceMeasuredLabel(), (long)stores.GetThirdStore().GetUsedCount());
-        table.AddEntry(ResourceStrings8.DistanceRejectedLabel(), (long)stores.GetThirdStore().GetRejectedCount());
-        table.AddEntry(ResourceStrings8.DistanceOutlierLabel(), (long)stores.GetThirdStore().GetOutlierCount());
-        if (stores.GetThirdStore().GetCount() > 0)
+        table.AddEntry(ResourceStrings8.DistanceMeasuredLabel(), (long)stores.GetThirdStore().GetCountC());
+        table.AddEntry(ResourceStrings8.DistanceRejectedLabel(), (long)stores.GetThirdStore().GetCountE());
+        table.AddEntry(ResourceStrings8.DistanceOutlierLabel(), (long)stores.GetThirdStore().GetCountD());
+        if (stores.GetThirdStore().GetSampleCount() > 0)
         {
-            table.AddEntry(ResourceStrings8.MeanValueLabel(), recorder.GetTranslator().Format(new GDistance(stores.GetThirdStore().GetMean())).Trim(), DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings8.MeanValueLabel(), recorder.GetTranslator().Format(new GDistance(stores.GetThirdStore().GetAverage())).Trim(), DataType.Unset, CellFlags.None);
         }
         recorder.ApplyLayout(table, FormatOptions.None);
         recorder.WriteBlankLines(2);

@@ -10,6 +10,7 @@ public sealed class RunningStatistics
     private int countD;
     private int countE;
     private double total;
+    private double sumOfSquares;
     private double last;
 
     public RunningStatistics()
@@ -100,11 +101,28 @@ public sealed class RunningStatistics
     }
 
     /// <summary>
-    /// Adds to the total and count only. It does not update the last value.
+    /// Adds to the total, the sum of squares and the count. It does not update the last value.
     /// </summary>
     public void AddValue(double value)
     {
         SetTotal(GetTotal() + value);
+        sumOfSquares += value * value;
         SetSampleCount(GetSampleCount() + 1);
+    }
+
+    /// <summary>
+    /// Sample standard deviation of the added values, √((Σx² − n·mean²) / (n − 1)); 0 for fewer
+    /// than two values. For example, values 2, 4 and 9 (mean 5) give √((101 − 75) / 2) = √13.
+    /// </summary>
+    public double GetStdDev()
+    {
+        int n = GetSampleCount();
+        if (n < 2)
+        {
+            return 0d;
+        }
+        double mean = GetAverage();
+        double variance = (sumOfSquares - n * mean * mean) / (n - 1);
+        return variance > 0d ? System.Math.Sqrt(variance) : 0d;
     }
 }

@@ -27,4 +27,20 @@ public sealed class SourceInfo2
     {
         return accessorType;
     }
+
+    /// <summary>
+    /// The first column of the given kind, or null when the layout has none (GDataSource reads
+    /// its digits).
+    /// </summary>
+    public DisplayFormat GetFormat(ItemKind kind)
+    {
+        foreach (DisplayFormat column in columns)
+        {
+            if (column != null && column.Kind() == kind)
+            {
+                return column;
+            }
+        }
+        return null;
+    }
 }

@@ -1,9 +1,3 @@
-public sealed class DefaultView : DataSourceWrapper
-{
-    public DefaultView(EventArgsBase args) : base(args)
-    {
-    }
-}
 public sealed class DistanceInfoCommand : TraverseWalkerBase
 {
     public DistanceInfoCommand()

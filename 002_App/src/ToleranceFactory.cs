@@ -40,12 +40,12 @@ public static class ToleranceFactory
 
         // Must run after the list is filled, because ChangeToActualSystem creates one binding per
         // listed tolerance.
-        AppHost.GetUserSettings().soa(ChangeToActualSystem(AppHost.GetUserSettings().snr().apfd));
+        AppHost.GetUserSettings().SetActiveSettings(ChangeToActualSystem(AppHost.GetUserSettings().snr().apfd));
     }
 
     public static bto GetActiveSystem()
     {
-        return AppHost.GetUserSettings().snz();
+        return AppHost.GetUserSettings().GetActiveSettings();
     }
 
 
@@ -109,12 +109,12 @@ public static class ToleranceFactory
         foreach (FieldBinding vTol in pTol.abic())
         {
             vType = vTol.FindMatchingType();
-            // Entries whose type check passes are skipped; only the others are written back.
-            if (!vType.zwz())
+            // Entries with no matching type (FindMatchingType gives an empty name) are skipped.
+            if (!vType.IsEmpty())
             {
                 vFullSectionName = (ColumnDescriptor)(pTol.abia() + CacheDecoder.LookupString(1405701916) + (string)vType);
                 vValue = (ColumnDescriptor)(CacheDecoder.LookupString(1405703526) + vTol.GetLabel() + CacheDecoder.LookupString(1405703542));
-                SettingsManager.GetChangeTracker().eue(null, (string)vFullSectionName, (string)vValue, CacheDecoder.LookupString(1405703426), null);
+                SettingsManager.WriteValue((string)vFullSectionName, CacheDecoder.LookupString(1405703426), (string)vValue);
             }
         }
         // Always reports true; write failures are not detected here.
@@ -136,7 +136,7 @@ public static class ToleranceFactory
             if (!string.IsNullOrWhiteSpace(rSystemName))
             {
                 vFullSectionName = (ColumnDescriptor)(rSystemName + CacheDecoder.LookupString(1405701916) + l.GetName());
-                vSection = SettingsManager.GetChangeTracker().etw((string)vFullSectionName, CacheDecoder.LookupString(1405703426));
+                vSection = SettingsManager.ReadValue((string)vFullSectionName, CacheDecoder.LookupString(1405703426));
                 // A missing section is parsed as empty, which leaves the binding's label unset.
                 if (vSection == null)
                 {
@@ -166,7 +166,7 @@ public static class ToleranceFactory
         foreach (ColumnDefinition2 vTol in GetToleranceList())
         {
             ColumnDescriptor vFullSectionName = (ColumnDescriptor)(pSystemName + CacheDecoder.LookupString(1405701916) + vTol.GetName());
-            SettingsManager.GetChangeTracker().eue(null, (string)vFullSectionName, null, CacheDecoder.LookupString(1405703426), null);
+            SettingsManager.WriteValue((string)vFullSectionName, CacheDecoder.LookupString(1405703426), null);
         }
         return true;
     }

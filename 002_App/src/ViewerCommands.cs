@@ -788,7 +788,7 @@ public static partial class ViewerCommands
     {
         if (adjustment == null)
             return;
-        if (!adjustment.IsComputed())
+        if (!adjustment.GetIsComputed())
             return;
         BeginSelection();
         AddPoint(adjustment.GetStation(), LabelAlignment.LEFT, LabelPlacement.NO_VER_ALIGN);

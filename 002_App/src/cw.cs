@@ -49,7 +49,7 @@ internal class ProgressController : IStorageSession, IDisposable {
 		}
 
 		this.dialog.StatusText.Text = this.text;
-		this.dialog.xth();
+		this.dialog.UpdateLayout();
 	}
 
 	private bool visible;
@@ -119,7 +119,7 @@ internal class ProgressController : IStorageSession, IDisposable {
 				// Pumps pending UI work so the dialog repaints and can take a close click while
 				// the caller keeps the UI thread busy.
 				AppHost.FlushUiQueue(); // DoEvents
-				this.dialog.xth();
+				this.dialog.UpdateLayout();
 			}
 		}
 	}

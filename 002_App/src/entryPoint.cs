@@ -210,7 +210,7 @@ public sealed class ChartLabelBuilder
         SetMeanLength(Math.Sqrt(0.5 * (MathUtil.Square(GetSigmaX()) + MathUtil.Square(GetSigmaY()))));
         recorder.WriteBlankLines(1);
         TextTable table = new TextTable(ResourceStrings8.GetStatisticsTitle());
-        table.AddEntry(ResourceStrings8.GetModeLabel(), (options.GetLabelFlags() & LabelFlags.AbsoluteMode) != 0 ? ResourceStrings8.GetModeOnText() : ResourceStrings8.GetModeOffText(), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
+        table.AddEntry(ResourceStrings8.GetModeLabel(), (options.GetFlags() & LabelFlags.AbsoluteMode) != 0 ? ResourceStrings8.GetModeOnText() : ResourceStrings8.GetModeOffText(), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
         string testText;
         // Each known test mode sets its own test text. An unknown mode still adds the row with
         // empty text, so the table layout stays the same and only the log records the case.
@@ -271,12 +271,12 @@ public sealed class ChartLabelBuilder
 
         // The skipped and selected rows are controlled only by their flags. They appear even when
         // the count is zero.
-        if ((options.GetLabelFlags() & LabelFlags.ShowSkipped) != 0)
+        if ((options.GetFlags() & LabelFlags.ShowSkipped) != 0)
         {
             table.AddEntry(ResourceStrings8.GetSkippedCountLabel(), GetSkippedCount().ToString(), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
         }
 
-        if ((options.GetLabelFlags() & LabelFlags.ShowSelected) != 0)
+        if ((options.GetFlags() & LabelFlags.ShowSelected) != 0)
         {
             table.AddEntry(ResourceStrings8.GetSelectedCountLabel(), GetSelectedCount().ToString(), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
         }
@@ -534,12 +534,12 @@ public sealed class PagePaginator : ReportPaginator2
     {
         if (layout.GetOwner() != null)
         {
-            if (layout.GetOwner().IsCanceled())
+            if (layout.GetOwner().IsCancelled())
             {
                 return null;
             }
 
-            layout.GetOwner().SetProgress((long)pageNumber);
+            layout.GetOwner().SetValue((long)pageNumber);
         }
 
         // The column index is 1-based, so page 0 renders as 1.
@@ -749,7 +749,7 @@ public sealed class PagePaginator : ReportPaginator2
         pageCount = tableLayout.CountPages(view);
         if (tableLayout.GetOwner() != null)
         {
-            tableLayout.GetOwner().SetProgressMaximum((long)pageCount);
+            tableLayout.GetOwner().SetMaximum((long)pageCount);
         }
 
         // RowIndex is set to the page count once pagination has finished.

@@ -423,7 +423,7 @@ public static class RecordFormat
     internal static bool WriteMeasurements(IniFile file_str, StationAdjustment proj)
     {
         string s;
-        if (proj.HasStation())
+        if (proj.GetStation() != null)
         {
             s = FormatPoint(proj.GetStation());
             file_str.WriteLine(s);

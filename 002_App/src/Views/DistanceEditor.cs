@@ -2,7 +2,7 @@ using Zalsatra.Core.BaseTypes;
 
 namespace Views
 {
-	public sealed partial class DistanceEditor : App.Views.ViewBase
+	public sealed partial class DistanceEditor : ViewBase
 	{
 		private GDistance distance;
 		private FormatStyle formatStyle = FormatterRegistry.GetDefault();

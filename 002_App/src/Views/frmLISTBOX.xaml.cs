@@ -3,7 +3,7 @@ namespace Views
    /// <summary>
    /// Interaction logic for frmLISTBOX.xaml
    /// </summary>
-   public sealed partial class SearchPage : App.Views.ViewBase
+   public sealed partial class SearchPage : ViewBase
    {
        public SearchPage()
        {

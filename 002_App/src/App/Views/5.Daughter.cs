@@ -120,11 +120,11 @@ namespace App.Views {
    if (!TryReadPoint(PageKeys.PointObjects, point, args, ValueFormatter.ParseOptions.AnyFormat)) {
     return false;
    }
-   GDistance rad = ReadDistance(PageKeys.PointObjects, ControlName.OrthogonalRad, args, ValueFormatter.ParseOptions.AnyFormat);
+   TryReadDistance(PageKeys.PointObjects, ControlName.OrthogonalRad, out GDistance rad, args, ValueFormatter.ParseOptions.AnyFormat);
    if (!rad.IsReady()) {
     return false;
    }
-   GDistance perp = ReadDistance(PageKeys.PointObjects, ControlName.OrthogonalPerp, args, ValueFormatter.ParseOptions.AnyFormat);
+   TryReadDistance(PageKeys.PointObjects, ControlName.OrthogonalPerp, out GDistance perp, args, ValueFormatter.ParseOptions.AnyFormat);
    if (!perp.IsReady()) {
     return false;
    }
@@ -230,11 +230,11 @@ namespace App.Views {
    return true;
   }
   internal override bool TryValidateEdit(BuildNode args) {
-   GDistance rad = ReadDistance(PageKeys.MeasureObjects, ControlName.OrthogonalRad, args, args.GetFlags());
+   TryReadDistance(PageKeys.MeasureObjects, ControlName.OrthogonalRad, out GDistance rad, args, args.GetFlags());
    if (!rad.IsReady()) {
     return false;
    }
-   GDistance perp = ReadDistance(PageKeys.MeasureObjects, ControlName.OrthogonalPerp, args, args.GetFlags());
+   TryReadDistance(PageKeys.MeasureObjects, ControlName.OrthogonalPerp, out GDistance perp, args, args.GetFlags());
    if (!perp.IsReady()) {
     return false;
    }

@@ -120,23 +120,23 @@ namespace App.Views
 				ClearErrors(ElementIds.ActiveOption);
 				if (GetSources()[0] == null)
 				{
-					AddError(ElementIds.ActiveOption, Strings.FirstSourceMissing());
+					SetError(ElementIds.ActiveOption, Strings.FirstSourceMissing());
 				}
 				if (GetSources()[1] == null)
 				{
-					AddError(ElementIds.ActiveOption, Strings.SecondSourceMissing());
+					SetError(ElementIds.ActiveOption, Strings.SecondSourceMissing());
 				}
 				if (IsChecked(ElementIds.ManualModeOption))
 				{
 					// Manual mode is flagged as an error on the active option and disables the
 					// orientation hotspot. The hotspot is re-enabled as soon as another mode is
 					// chosen.
-					AddError(ElementIds.ActiveOption, Strings.ModeConflict());
-					SetFieldEnabled(ElementIds.OrientationGroup, FieldKeys.Hotspot, false);
+					SetError(ElementIds.ActiveOption, Strings.ModeConflict());
+					SetEnabled(ElementIds.OrientationGroup, FieldKeys.Hotspot, false);
 				}
 				else
 				{
-					SetFieldEnabled(ElementIds.OrientationGroup, FieldKeys.Hotspot, true);
+					SetEnabled(ElementIds.OrientationGroup, FieldKeys.Hotspot, true);
 				}
 			}
 			if (node.GetKey() == EventKind.Refreshed)
@@ -267,10 +267,10 @@ namespace App.Views
 		
 		internal override void RegisterOutputs(BuildNode node)
 		{
-			ClearFieldValue(ElementIds.ResultGroup, FieldKeys.HzAngle);
-			ClearFieldValue(ElementIds.ResultGroup, FieldKeys.Dist);
-			ClearFieldValue(ElementIds.ResultGroup, FieldKeys.HeightDifference);
-			ClearFieldValue(ElementIds.ResultGroup, FieldKeys.ZAngle);
+			ClearField(ElementIds.ResultGroup, FieldKeys.HzAngle);
+			ClearField(ElementIds.ResultGroup, FieldKeys.Dist);
+			ClearField(ElementIds.ResultGroup, FieldKeys.HeightDifference);
+			ClearField(ElementIds.ResultGroup, FieldKeys.ZAngle);
 		}
 		
 		internal override bool ApplySelection(BuildNode node)

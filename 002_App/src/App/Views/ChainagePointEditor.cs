@@ -98,7 +98,7 @@ namespace App.Views
             center.SetPntId(new GPntId(125));
             center.SetXValue(1072444.211);
             center.SetYValue(836920.631);
-            SetPointValue(ColumnBindings.PointGroup, center);
+            SetPointRecord(ColumnBindings.PointGroup, center);
             SetCellValue(ColumnBindings.PointGroup, new GDistance(20));
 
             RequestRefresh(null);
@@ -117,7 +117,7 @@ namespace App.Views
             // failure stops before the project setting is changed.
             if (!TryReadPoint(ColumnBindings.PointGroup, m_original, target, ValueFormatter.ParseOptions.All)) return false;
             GDistance distance;
-            if (!ReadDistance(ColumnBindings.DistanceColumn, out distance, target, ValueFormatter.ParseOptions.Silent)) return false;
+            if (!TryReadDistance(ColumnBindings.DistanceColumn.Key(), ColumnBindings.DistanceColumn.Scope(), out distance, target, ValueFormatter.ParseOptions.Silent)) return false;
             // Writes the distance back into the shared project settings, so it persists beyond
             // this dialog.
             m_oRPropData.Project.GetSettings().OffsetDistance = distance;
@@ -161,7 +161,7 @@ namespace App.Views
             if (m_oRPropData.FindPointOnAlignment(m_original, out curChainage, out curOffset) != null)
             {
                 // m_outputCentr is shown and recorded as the second coordinate pair.
-                SetPointValue(ColumnBindings.ResultGroup, m_outputCentr);
+                SetPointRecord(ColumnBindings.ResultGroup, m_outputCentr);
                 SetCellValue(ColumnBindings.ChainageColumn, curChainage);
                 SetCellValue(ColumnBindings.OffsetColumn, curOffset);
 

@@ -116,10 +116,10 @@ namespace App.Views
       GDistance leftOffset;
       // Both perpendicular offsets are required; a missing value on either side ends the apply
       // with false.
-      if (!ReadDistance(OffsetKeys.LeftOffsetPerp, out leftOffset, i_Node, ValueFormatter.ParseOptions.Required))
+      if (!TryReadDistance(OffsetKeys.LeftOffsetPerp.Key(), OffsetKeys.LeftOffsetPerp.Scope(), out leftOffset, i_Node, ValueFormatter.ParseOptions.Required))
         return false;
       GDistance rightOffset;
-      if (!ReadDistance(OffsetKeys.RightOffsetPerp, out rightOffset, i_Node, ValueFormatter.ParseOptions.Required))
+      if (!TryReadDistance(OffsetKeys.RightOffsetPerp.Key(), OffsetKeys.RightOffsetPerp.Scope(), out rightOffset, i_Node, ValueFormatter.ParseOptions.Required))
         return false;
 
       m_Tool.Offsets.LeftOffset = rightOffset == null ? leftOffset : leftOffset;
@@ -165,7 +165,7 @@ namespace App.Views
           else
             side = OffsetKeys.RightRowIndex;
 
-          GDistance offset = ReadDistance(side, ControlId.OffsetPerp, i_Node, ValueFormatter.ParseOptions.Silent);
+          TryReadDistance(side, ControlId.OffsetPerp, out GDistance offset, i_Node, ValueFormatter.ParseOptions.Silent);
           // Only a significant offset is negated, so 1.25 becomes -1.25. A zero offset stays as it
           // is and the preview is not refreshed.
           if (offset.IsSignificant())

@@ -90,9 +90,9 @@ namespace App.Views
 
     public override void ResetInputs(BuildNode node)
     {
-      ClearControl(PointBindings.XSource);
-      ClearControl(PointBindings.YSource);
-      ClearControl(PointBindings.ZSource);
+      ClearField(PointBindings.XSource);
+      ClearField(PointBindings.YSource);
+      ClearField(PointBindings.ZSource);
 
       lastLineStart = null;
       lastLineEnd = null;
@@ -100,7 +100,7 @@ namespace App.Views
 
     internal override void ClearPreview(BuildNode node)
     {
-      ClearControl(PointBindings.DistSource);
+      ClearField(PointBindings.DistSource);
     }
 
     internal override bool RefreshPointState(BuildNode node)

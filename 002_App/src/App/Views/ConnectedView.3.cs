@@ -27,7 +27,7 @@ namespace App.Views
         }
         private bool SaveProfile()
         {
-            string profileName = ReadText(ControlIds.PageGroup1102Edit1, ValueFormatter.ParseOptions.Any, null);
+            string profileName = GetText(ControlIds.PageGroup1102Edit1, ValueFormatter.ParseOptions.Any, null);
             if (!string.IsNullOrEmpty(profileName))
             {
                 SettingsProfile profile = new SettingsProfile();
@@ -35,7 +35,7 @@ namespace App.Views
                 foreach (SettingPair pair in Entries)
                 {
                     FieldBinding field = new FieldBinding(pair.Key);
-                    field.SetLabel(ReadText(pair.Value, ValueFormatter.ParseOptions.Any, null));
+                    field.SetLabel(GetText(pair.Value, ValueFormatter.ParseOptions.Any, null));
                     profile.AddField(field);
                 }
                 ToleranceFactory.SaveProfile(profile);

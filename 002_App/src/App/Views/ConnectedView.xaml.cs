@@ -227,9 +227,9 @@ namespace App.Views
                 Calc.BatchCalcFreeStations = IsChecked(ControlIds.PageGroup301Control4);
                 Calc.BatchCalcDirIntersection = IsChecked(ControlIds.PageGroup301Control5);
                 Calc.RoundInputData = IsChecked(ControlIds.PageGroup301Control6);
-                Calc.NoHeightCode = ReadText(ControlIds.PageGroup301Edit1, ValueFormatter.ParseOptions.Standard, null);
-                Calc.DirWeight = ReadText(ControlIds.PageGroup302Edit1, ValueFormatter.ParseOptions.Standard, null);
-                Calc.HeightWeight = ReadText(ControlIds.PageGroup303Edit1, ValueFormatter.ParseOptions.Standard, null);
+                Calc.NoHeightCode = GetText(ControlIds.PageGroup301Edit1, ValueFormatter.ParseOptions.Standard, null);
+                Calc.DirWeight = GetText(ControlIds.PageGroup302Edit1, ValueFormatter.ParseOptions.Standard, null);
+                Calc.HeightWeight = GetText(ControlIds.PageGroup303Edit1, ValueFormatter.ParseOptions.Standard, null);
                 Calc.CalcFreeStationDists = IsChecked(ControlIds.PageGroup304Control1);
 
                 int Selected = GetSelectedIndex(ControlIds.PageGroup305Control1);
@@ -393,7 +393,7 @@ namespace App.Views
             RecDeviceSettings Dev = AppHost.GetUserSettings().GetRecDeviceSettings();
             Dev.SetModified(true);
             try {
-                Dev.RecExtension = ReadText(ControlIds.PageGroup501Edit2, ValueFormatter.ParseOptions.Standard, null);
+                Dev.RecExtension = GetText(ControlIds.PageGroup501Edit2, ValueFormatter.ParseOptions.Standard, null);
                 Dev.RecDummyLines = ReadInt(ControlIds.PageGroup501Edit1, ValueFormatter.ParseOptions.Standard);
                 Dev.RecCoordCoeffX = ReadDouble(ControlIds.PageGroup502Edit1, ValueFormatter.ParseOptions.Standard);
                 Dev.RecCoordCoeffY = ReadDouble(ControlIds.PageGroup502Edit2, ValueFormatter.ParseOptions.Standard);
@@ -412,7 +412,7 @@ namespace App.Views
                 }
 
                 Dev.ReductionExtendPrefix = IsChecked(ControlIds.PageGroup505Control3);
-                Dev.RecDistRedFormula = ReadText(ControlIds.PageGroup505Edit1, ValueFormatter.ParseOptions.Standard, null);
+                Dev.RecDistRedFormula = GetText(ControlIds.PageGroup505Edit1, ValueFormatter.ParseOptions.Standard, null);
 
                 if (IsChecked(ControlIds.PageGroup506Control2)) {
                     Dev.AngleUnits = AngleUnit.Dms;
@@ -428,7 +428,7 @@ namespace App.Views
                 }
 
                 Dev.RecZeroHeights = IsChecked(ControlIds.PageGroup502Control2);
-                Dev.RecSignalCheckFormula = ReadText(ControlIds.PageGroup507Edit1, ValueFormatter.ParseOptions.Standard, null);
+                Dev.RecSignalCheckFormula = GetText(ControlIds.PageGroup507Edit1, ValueFormatter.ParseOptions.Standard, null);
             }
             catch {
                 return false;

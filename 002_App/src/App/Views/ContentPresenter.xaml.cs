@@ -29,15 +29,15 @@ namespace App.Views
 
                 if (pd.Catalog.AngleIndex == 6)
                 {
-                    this.SetCheckValue(FieldKeys.Control1Binding, true);
+                    this.SetChecked(FieldKeys.Control1Binding, true);
                 }
                 else if (pd.Catalog.AngleIndex == 7)
                 {
-                    this.SetCheckValue(FieldKeys.Control2Binding, true);
+                    this.SetChecked(FieldKeys.Control2Binding, true);
                 }
                 else
                 {
-                    this.SetCheckValue(FieldKeys.Control3Binding, true);
+                    this.SetChecked(FieldKeys.Control3Binding, true);
                 }
             }
             

@@ -726,8 +726,8 @@ namespace App.Views
             }
             if (restricted)
             {
-                SetChecked(PageKeys.SidePrimary, GetPointContext().GetRules().GetSide() == WeightRange.Side.Primary);
-                SetChecked(PageKeys.SideSecondary, GetPointContext().GetRules().GetSide() == WeightRange.Side.Secondary);
+                SetChecked(PageKeys.SidePrimary, GetPointContext().GetRules().GetSide() == WeightRange.RangeKind.First);
+                SetChecked(PageKeys.SideSecondary, GetPointContext().GetRules().GetSide() == WeightRange.RangeKind.Second);
                 SetChecked(PageKeys.SideLock, GetPointContext().GetRules().IsLocked());
             }
             SetVisibility(PageKeys.SidePrimary, restricted ? Visibility.Hidden : Visibility.Visible);
@@ -815,12 +815,12 @@ namespace App.Views
             // The lock flag, however, is always written.
             if (IsChecked(PageKeys.SidePrimary))
             {
-                GetPointContext().GetRules().SetSide(WeightRange.Side.Primary);
+                GetPointContext().GetRules().SetSide(WeightRange.RangeKind.First);
                 AppState.SetFlagB(true);
             }
             else if (IsChecked(PageKeys.SideSecondary))
             {
-                GetPointContext().GetRules().SetSide(WeightRange.Side.Secondary);
+                GetPointContext().GetRules().SetSide(WeightRange.RangeKind.Second);
                 AppState.SetFlagB(false);
             }
             GetPointContext().GetRules().SetLocked(IsChecked(PageKeys.SideLock));

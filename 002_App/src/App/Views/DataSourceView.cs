@@ -1186,7 +1186,7 @@ namespace App.Views
             }
             if (!geometry.IsValid() && AppHost.GetOriginPoint() != null)
             {
-                AppHost.GetOriginPoint().ComputeGeometry(record.GetExtendedA(), out geometry);
+                AppHost.GetOriginPoint().TryGetGeometry(record.GetExtendedA(), out geometry);
             }
         }
 
@@ -1232,7 +1232,7 @@ namespace App.Views
             }
             else
             {
-                AppHost.GetOriginPoint().LookupGeometry(record.GetExtendedC(), out gPntGeometry);
+                AppHost.GetOriginPoint().TryGetGeometryAlt(record.GetExtendedC(), out gPntGeometry);
             }
 
             bool hasInfo = record.HasInfo();

@@ -36,14 +36,14 @@ namespace App.Views {
             bool hasSource = FindSource(EditSumPointsDialog.ReportFieldKeys.SourceGroup) != null;
             ClearErrors(EditSumPointsDialog.ReportFieldKeys.OkButton);
             if (!hasSource) {
-                AddError(EditSumPointsDialog.ReportFieldKeys.OkButton, Strings.MissingSource());
+                SetError(EditSumPointsDialog.ReportFieldKeys.OkButton, Strings.MissingSource());
             }
             if (!rewriter.GetAttributes().HasItems()) {
-                AddError(EditSumPointsDialog.ReportFieldKeys.OkButton, Strings.MissingItems());
+                SetError(EditSumPointsDialog.ReportFieldKeys.OkButton, Strings.MissingItems());
             }
             ClearErrors(EditSumPointsDialog.ReportFieldKeys.SecondButton);
             if (originalText == null) {
-                AddError(EditSumPointsDialog.ReportFieldKeys.SecondButton, LocalizedStrings5.NothingToRestore());
+                SetError(EditSumPointsDialog.ReportFieldKeys.SecondButton, LocalizedStrings5.NothingToRestore());
             }
         }
         internal override void HandleEvent(BuildNode node) {

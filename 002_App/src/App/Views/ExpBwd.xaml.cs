@@ -129,11 +129,11 @@ namespace App.Views
 			{
 				return false;
 			}
-			if (!ReadDistance(ChainageIds.DistanceBinding, out bend.Radius, na, ValueFormatter.ParseOptions.All))
+			if (!TryReadDistance(ChainageIds.DistanceBinding.Key(), ChainageIds.DistanceBinding.Scope(), out bend.Radius, na, ValueFormatter.ParseOptions.All))
 			{
 				return false;
 			}
-			if (!ReadDistance(ChainageIds.Distance2Binding, out bend.Offset, na, ValueFormatter.ParseOptions.All))
+			if (!TryReadDistance(ChainageIds.Distance2Binding.Key(), ChainageIds.Distance2Binding.Scope(), out bend.Offset, na, ValueFormatter.ParseOptions.All))
 			{
 				return false;
 			}

@@ -140,16 +140,16 @@ namespace App.Views
             SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPolarExportSettings(), null);
             // Each saved choice adds one column flag. Flags only accumulate, so an unchecked box
             // simply leaves its column out of the new calculator.
-            if (AppHost.GetUserSettings().GetPolarExportSettings().Version1) cursor.ListFlags |= StationCalculator.CalcFlags.Number;
-            if (AppHost.GetUserSettings().GetPolarExportSettings().Version2) cursor.ListFlags |= StationCalculator.CalcFlags.Name;
-            if (AppHost.GetUserSettings().GetPolarExportSettings().Version3) cursor.ListFlags |= StationCalculator.CalcFlags.Code;
-            if (AppHost.GetUserSettings().GetPolarExportSettings().Version4) cursor.ListFlags |= StationCalculator.CalcFlags.ObservationDate;
-            if (AppHost.GetUserSettings().GetPolarExportSettings().Version5) cursor.ListFlags |= StationCalculator.CalcFlags.EquipmentName;
-            if (AppHost.GetUserSettings().GetPolarExportSettings().Version6) cursor.ListFlags |= StationCalculator.CalcFlags.Description;
-            if (AppHost.GetUserSettings().GetPolarExportSettings().HeightFromDescriptions) cursor.ListFlags |= StationCalculator.CalcFlags.HeightFromDescriptions;
-            if (AppHost.GetUserSettings().GetPolarExportSettings().Version4_K) cursor.ListFlags |= StationCalculator.CalcFlags.ObservationTime;
-            if (AppHost.GetUserSettings().GetPolarExportSettings().Version5_K) cursor.ListFlags |= StationCalculator.CalcFlags.EquipmentHeight;
-            if (AppHost.GetUserSettings().GetPolarExportSettings().Version9) cursor.ListFlags |= StationCalculator.CalcFlags.Zone;
+            if (AppHost.GetUserSettings().GetPolarExportSettings().Version1) cursor.SetFlags(cursor.GetFlags() | StationCalculator.CalcFlags.Number);
+            if (AppHost.GetUserSettings().GetPolarExportSettings().Version2) cursor.SetFlags(cursor.GetFlags() | StationCalculator.CalcFlags.Name);
+            if (AppHost.GetUserSettings().GetPolarExportSettings().Version3) cursor.SetFlags(cursor.GetFlags() | StationCalculator.CalcFlags.Code);
+            if (AppHost.GetUserSettings().GetPolarExportSettings().Version4) cursor.SetFlags(cursor.GetFlags() | StationCalculator.CalcFlags.ObservationDate);
+            if (AppHost.GetUserSettings().GetPolarExportSettings().Version5) cursor.SetFlags(cursor.GetFlags() | StationCalculator.CalcFlags.EquipmentName);
+            if (AppHost.GetUserSettings().GetPolarExportSettings().Version6) cursor.SetFlags(cursor.GetFlags() | StationCalculator.CalcFlags.Description);
+            if (AppHost.GetUserSettings().GetPolarExportSettings().HeightFromDescriptions) cursor.SetFlags(cursor.GetFlags() | StationCalculator.CalcFlags.HeightFromDescriptions);
+            if (AppHost.GetUserSettings().GetPolarExportSettings().Version4_K) cursor.SetFlags(cursor.GetFlags() | StationCalculator.CalcFlags.ObservationTime);
+            if (AppHost.GetUserSettings().GetPolarExportSettings().Version5_K) cursor.SetFlags(cursor.GetFlags() | StationCalculator.CalcFlags.EquipmentHeight);
+            if (AppHost.GetUserSettings().GetPolarExportSettings().Version9) cursor.SetFlags(cursor.GetFlags() | StationCalculator.CalcFlags.Zone);
             return true;
         }
 

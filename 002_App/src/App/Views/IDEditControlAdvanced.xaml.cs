@@ -72,7 +72,7 @@ namespace App.Views
 
         internal override void UpdateLookupField(CommandArgs args)
         {
-            if (args.GetCommand() == CommandId.SelectionChanged && args.GetSource() == projectField)
+            if (args.GetKey() == CommandId.SelectionChanged && args.GetSource() == projectField)
             {
                 string name = GetText(projectField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
                 ProjectReference project = projectManager.FindProjectByName(name);

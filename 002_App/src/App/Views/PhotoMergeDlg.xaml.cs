@@ -124,16 +124,16 @@ namespace App.Views
                     CustomColumnProvider provider = gridOptions.GetItems()[l.GetIndex()] as CustomColumnProvider;
                     GDataObject.SelectionState state;
                     GPntGeometry first, second;
-                    // The target's two corners become the first and second block markers; an empty
+                    // The target's two corners become the first and second block markers; a disabled
                     // target draws neither.
-                    if (!provider.GetTarget().IsEmpty())
+                    if (!provider.GetTarget().IsDisabled())
                     {
                         first = new GPntGeometry(GPntGeometry.PointKind.Default);
-                        first.SetX(provider.GetTarget().GetX1());
-                        first.SetY(provider.GetTarget().GetY1());
+                        first.SetX(provider.GetTarget().GetMinX());
+                        first.SetY(provider.GetTarget().GetMinY());
                         second = new GPntGeometry(GPntGeometry.PointKind.Default);
-                        second.SetX(provider.GetTarget().GetX2());
-                        second.SetY(provider.GetTarget().GetY2());
+                        second.SetX(provider.GetTarget().GetMaxX());
+                        second.SetY(provider.GetTarget().GetMaxY());
                         SetPntGeometry(PointEditorKeys.FirstBlockGroup, first);
                         SetPntGeometry(PointEditorKeys.SecondBlockGroup, second);
                     }
@@ -150,12 +150,12 @@ namespace App.Views
                             // otherwise they are cleared even if the target would contain them.
                             if (gdm.IsUnresolved(point))
                             {
-                                if (provider.GetTarget().IsEmpty())
+                                if (provider.GetTarget().IsDisabled())
                                     state = GDataObject.SelectionState.Selected;
                                 else
                                     state = GDataObject.SelectionState.Unselected;
                             }
-                            else if (provider.GetTarget().Contains(point))
+                            else if (provider.GetTarget().IsWithinBounds(point))
                             {
                                 state = GDataObject.SelectionState.Selected;
                             }

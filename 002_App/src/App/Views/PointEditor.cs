@@ -93,12 +93,12 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
     
     void OnPointPicked(Object sender, ObjectEventArgs e)
     {
-        if (e.GetValue()?.GetPoint() == null)
+        if (e.GetValue()?.GetOrigin() == null)
         {
             Logger.Log(CacheDecoder.LookupString(1405752306));
             return;
         }
-        GPoint pt = e.GetValue().GetPoint();
+        GPoint pt = e.GetValue().GetOrigin();
         if (pt.HasPoint())
         {
             InitCoordinates(PointEditor.Fields.CoordinateGroup, pt.GetSecondaryGeometry());

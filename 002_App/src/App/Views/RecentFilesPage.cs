@@ -183,7 +183,7 @@ namespace App.Views
             SettingsManager.ChangeSettingsPath(OpenFileName);
             // Every view is refreshed after the switch, because the active settings file affects
             // the whole data store.
-            AppHost.GetDataStore().Update(Refresh.RefreshMode.All);
+            AppHost.GetDataStore().Reload(Zalsatra.Core.Data.DataSource.GDataSource.RefreshMode.Full);
             RefreshList(OpenFileName);
         }
 
@@ -220,7 +220,7 @@ namespace App.Views
                         // The refresh keeps the selection on the active settings file, not on the
                         // item that was just renamed.
                         RefreshList(null);
-                        AppHost.GetDataStore().Update(Refresh.RefreshMode.All);
+                        AppHost.GetDataStore().Reload(Zalsatra.Core.Data.DataSource.GDataSource.RefreshMode.Full);
                     }
                 }
                 if (ANode.GetSource() == ControlIds.OpenButton)

@@ -201,9 +201,9 @@ namespace App.Views
         /// <summary>
         /// Only the Items mode is handled; any other mode is just logged.
         /// </summary>
-        public void UpdateView(Refresh.RefreshMode mode)
+        public void UpdateView(GDataSource.RefreshMode mode)
         {
-            if (mode == Refresh.RefreshMode.Items)
+            if (mode == GDataSource.RefreshMode.Items)
             {
                 RefreshPathItems();
                 return;
@@ -212,11 +212,25 @@ namespace App.Views
         }
 
         /// <summary>
+        /// Takes up the settings again: Full (after the settings file changed) pulls every value
+        /// from the settings, the other modes go as UpdateView.
+        /// </summary>
+        public void Reload(GDataSource.RefreshMode mode)
+        {
+            if (mode == GDataSource.RefreshMode.Full)
+            {
+                RefreshAll();
+                return;
+            }
+            UpdateView(mode);
+        }
+
+        /// <summary>
         /// Only the Focus mode is handled, by focusing the search box; other modes are logged.
         /// </summary>
-        public void RemoveFilterChangedHandler(Refresh.RefreshMode mode)
+        public void RemoveFilterChangedHandler(GDataSource.RefreshMode mode)
         {
-            if (mode == Refresh.RefreshMode.Focus)
+            if (mode == GDataSource.RefreshMode.Focus)
             {
                 MyTextBox.Focus();
                 return;

@@ -85,7 +85,7 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
 
         public override void UpdateFieldStates()
         {
-            this.SetPropertyVisibility(FieldRegistry.Button1Property, this.command.GetState().IsOptionAvailable() ? Visibility.Visible : Visibility.Collapsed);
+            this.SetPropertyVisibility(FieldRegistry.Button1Property, this.command.GetState().GetFlipRequested() ? Visibility.Visible : Visibility.Collapsed);
             this.LinkProperty(FieldRegistry.Control1Property, new ControlBinding[] { FieldRegistry.Edit1Property });
             this.LinkProperty(FieldRegistry.Control2Property, new ControlBinding[] { FieldRegistry.Edit2Property });
             this.LinkProperty(FieldRegistry.Control3Property, new ControlBinding[] { FieldRegistry.Edit3Property });
@@ -173,12 +173,12 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
             for(var i = 0;i < 3;i++)
             {
 
-                if (!this.command.GetState().GetItems()[i].HasSide())
+                if (!this.command.GetState().GetVertices()[i].IsSideKnown())
                 {
 
                     this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), string.Empty);
                 }
-                if (!this.command.GetState().GetItems()[i].HasAngle())
+                if (!this.command.GetState().GetVertices()[i].IsAngleKnown())
                 {
 
                     this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), string.Empty);
@@ -190,39 +190,39 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
         
         internal override bool TryApplyValues(BuildNode args)
         {
-            if (this.command.GetState().IsOptionAvailable())
+            if (this.command.GetState().GetFlipRequested())
             {
-                this.command.GetState().SetOptionEnabled(this.IsPropertyChecked(FieldRegistry.Button1Property));
+                this.command.GetState().SetIsFlipped(this.IsPropertyChecked(FieldRegistry.Button1Property));
             }
             else
             {
 
-                this.command.GetState().SetOptionEnabled(false);
+                this.command.GetState().SetIsFlipped(false);
             }
             for(var i = 0;i < 3;i++)
             {
-                this.command.GetState().GetItems()[i].SetHasSide(this.IsPropertyChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideKnown1+i)));
-                this.command.GetState().GetItems()[i].SetHasAngle(this.IsPropertyChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleKnown1+i)));
+                this.command.GetState().GetVertices()[i].SetHasSide(this.IsPropertyChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideKnown1+i)));
+                this.command.GetState().GetVertices()[i].SetHasAngle(this.IsPropertyChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleKnown1+i)));
             }
             for(var i = 0;i < 3;i++)
             {
-                if (this.command.GetState().GetItems()[i].HasSide())
+                if (this.command.GetState().GetVertices()[i].IsSideKnown())
                 {
 
-                    this.command.GetState().GetItems()[i].SetSide(this.ReadDistance(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), args, ValueFormatter.ParseOptions.AllReferences));
+                    this.command.GetState().GetVertices()[i].SetSide(this.ReadDistance(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), args, ValueFormatter.ParseOptions.AllReferences));
 
-                    if (!this.command.GetState().GetItems()[i].GetSide().IsReady())
+                    if (!this.command.GetState().GetVertices()[i].GetSide().IsReady())
                     {
 
                         return false;
             }
                 }
-                if (this.command.GetState().GetItems()[i].HasAngle())
+                if (this.command.GetState().GetVertices()[i].IsAngleKnown())
                 {
 
-                    this.command.GetState().GetItems()[i].SetAngle(this.ReadAngle(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), args, ValueFormatter.ParseOptions.AllReferences));
+                    this.command.GetState().GetVertices()[i].SetAngle(this.ReadAngle(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), args, ValueFormatter.ParseOptions.AllReferences));
 
-                    if (!this.command.GetState().GetItems()[i].GetAngle().IsValid())
+                    if (!this.command.GetState().GetVertices()[i].GetAngle().IsValid())
                     {
 
                         return false;
@@ -246,32 +246,32 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
         internal override void UpdateEmptyStates(BuildNode args)
         {
 
-            this.SetPropertyVisibility(FieldRegistry.Button1Property, this.command.GetState().IsOptionAvailable() ? Visibility.Visible : Visibility.Collapsed);
+            this.SetPropertyVisibility(FieldRegistry.Button1Property, this.command.GetState().GetFlipRequested() ? Visibility.Visible : Visibility.Collapsed);
 
             this.isUpdating = true;
             for(var i = 0;i < 3;i++)
             {
 
-                if (!this.command.GetState().GetItems()[i].HasSide())
+                if (!this.command.GetState().GetVertices()[i].IsSideKnown())
                 {
 
                     this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), string.Empty);
 
-                    if (this.command.GetState().GetItems()[i].GetSide().IsReady())
+                    if (this.command.GetState().GetVertices()[i].GetSide().IsReady())
                     {
 
-                        this.SetPropertyValue(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), this.command.GetState().GetItems()[i].GetSide());
+                        this.SetPropertyValue(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), this.command.GetState().GetVertices()[i].GetSide());
             }
                 }
-                if (!this.command.GetState().GetItems()[i].HasAngle())
+                if (!this.command.GetState().GetVertices()[i].IsAngleKnown())
                 {
 
                     this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), string.Empty);
 
-                    if (this.command.GetState().GetItems()[i].GetAngle().IsValid())
+                    if (this.command.GetState().GetVertices()[i].GetAngle().IsValid())
                     {
 
-                        this.SetPropertyValue(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), this.command.GetState().GetItems()[i].GetAngle());
+                        this.SetPropertyValue(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), this.command.GetState().GetVertices()[i].GetAngle());
             }
                 }
             }

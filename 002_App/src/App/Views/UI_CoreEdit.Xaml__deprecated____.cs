@@ -278,7 +278,7 @@ namespace App.Views
                         // shown as it stands.
                         if (!Primary.IsFixed() && Geographic.IsFixed() && AppHost.GetOriginPoint() != null)
                         {
-                            AppHost.GetOriginPoint().GeographicToProjected(Geographic, out Primary);
+                            AppHost.GetOriginPoint().TryGetGeometryAlt(Geographic, out Primary);
                         }
                     }
                     else
@@ -286,7 +286,7 @@ namespace App.Views
                         SetChecked(ControlKeys.CoordinatesRadio, true);
                         if (Primary.IsFixed() && !Geographic.IsFixed() && AppHost.GetOriginPoint() != null)
                         {
-                            AppHost.GetOriginPoint().ProjectedToGeographic(Primary, out Geographic);
+                            AppHost.GetOriginPoint().TryGetGeometry(Primary, out Geographic);
                         }
                     }
 

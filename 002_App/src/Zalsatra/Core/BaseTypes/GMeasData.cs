@@ -101,6 +101,38 @@ namespace Zalsatra.Core.BaseTypes
             _measKind = other._measKind;
         }
 
+        /// <summary>
+        /// Clears the measured values (angles, distance, heights, offsets, orthogonal and levelling
+        /// readings, their weights, precision, face, control mark) before the next row is read
+        /// into the record, so no value of the previous point carries over; the ids and the kind
+        /// of measurement stay.
+        /// </summary>
+        public void Reset()
+        {
+            GMeasData empty = new GMeasData();
+            _hzAngle = empty._hzAngle;
+            _zAngle = empty._zAngle;
+            _distance = empty._distance;
+            _heightDifference = empty._heightDifference;
+            _instrumentHeight = empty._instrumentHeight;
+            _targetHeight = empty._targetHeight;
+            _offsetLongitudinal = empty._offsetLongitudinal;
+            _offsetTransverse = empty._offsetTransverse;
+            _offsetVertical = empty._offsetVertical;
+            _orthogonalRad = empty._orthogonalRad;
+            _orthogonalPerp = empty._orthogonalPerp;
+            _levellingBack = empty._levellingBack;
+            _levellingForward = empty._levellingForward;
+            _levellingSide = empty._levellingSide;
+            _hzWeight = empty._hzWeight;
+            _zWeight = empty._zWeight;
+            _distanceWeight = empty._distanceWeight;
+            _heightWeight = empty._heightWeight;
+            _precision = empty._precision;
+            _face = empty._face;
+            _controlPoint = empty._controlPoint;
+        }
+
         #region copies
 
         /// <summary>
@@ -495,11 +527,6 @@ namespace Zalsatra.Core.BaseTypes
         public void ResetAttributes(DataObjectAttributes attrib)
         {
             RemoveAttribute(attrib);
-        }
-
-        public bool Matches(AttributeFilter filter)
-        {
-            return MatchesFilter(filter);
         }
 
         public bool IsOrientation()

@@ -162,7 +162,10 @@ namespace Zalsatra.Core.BaseTypes
             SetCoordinateC(z.HasValue ? new GCoordinate(GCoordinate.CoordinateType.TypeZ, z.Value) : new GCoordinate(GCoordinate.CoordinateType.TypeZ));
         }
 
-        public void setHeight(double h) { setZ(h); }
+        /// <summary>
+        /// The geographic (ellipsoidal) height: coordinate F, beside latitude D and longitude E.
+        /// </summary>
+        public void setHeight(double h) { SetCoordinateF(new GCoordinate(GCoordinate.CoordinateType.TypeH, h)); }
         public void SetXValue(double x) { setX(x); }
         public void SetYValue(double y) { setY(y); }
         public void SetZValue(double z) { setZ(z); }

@@ -87,6 +87,22 @@ namespace Zalsatra.Core.Data.DataSource
             return GetCurrentObject();
         }
 
+        // Other names the callers load the record and add search flags under.
+        public IPointData Fetch()
+        {
+            return GetCurrentObject();
+        }
+
+        public GDataObject Get()
+        {
+            return (GDataObject)GetCurrentObject();
+        }
+
+        public void AddSearchFlags(SearchFlags flags)
+        {
+            AddSearchFlag(flags);
+        }
+
         /// <summary>
         /// The id of the record under the cursor, or null when there is none.
         /// </summary>

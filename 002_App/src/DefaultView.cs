@@ -1,0 +1,6 @@
+public sealed class DefaultView : DataSourceWrapper
+{
+    public DefaultView(EventArgsBase args) : base(args)
+    {
+    }
+}

@@ -1,0 +1,57 @@
+using Zalsatra.Core.BaseTypes;
+
+/// <summary>
+/// The rest of PointContext (GpDataExchange.cs holds its main part): the database record of the
+/// project point it stands for (ProjectManager.CreateContext fills it, SaveChanges reads it back)
+/// and the scope of the items it works on.
+/// </summary>
+public sealed partial class PointContext
+{
+    /// <summary>Which items a context works on.</summary>
+    public enum ItemScope
+    {
+        All,
+        Selected,
+        Insert
+    }
+
+    private GDbId dbId;
+    private ElementSet record;
+    private GCadastreNo cadastreNo;
+    private GZoneNumber zoneNumber;
+
+    public GDbId GetDbId()
+    {
+        return dbId;
+    }
+
+    public void SetDbId(GDbId value)
+    {
+        dbId = value;
+    }
+
+    public ElementSet GetRecord()
+    {
+        return record;
+    }
+
+    public void SetRecord(ElementSet value)
+    {
+        record = value;
+    }
+
+    public GCadastreNo GetCadastreNo()
+    {
+        return cadastreNo;
+    }
+
+    public void SetCadastreNo(GCadastreNo value)
+    {
+        cadastreNo = value;
+    }
+
+    public void SetZoneNumber(GZoneNumber value)
+    {
+        zoneNumber = value;
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using Xunit;
+using Zalsatra.Core.BaseTypes;
+
+namespace Zalsatra.Tests.Calc
+{
+    public class PlaneFitterTests
+    {
+        // Four points of the plane x - y - z = 0 (normal (1,-1,-1)/sqrt 3), moved along the normal
+        // by +d, -d, -d, +d (d = 0.03). The moves have zero sum and zero first moments about the
+        // centroid, so the best plane is still x - y - z = 0 and the distances are +-0.03.
+        private static PlaneFitter FourPoints()
+        {
+            double s = 0.03 / Math.Sqrt(3);
+            double[][] q = { new double[] { 0, 0, 0 }, new double[] { 2, 1, 1 }, new double[] { 1, 2, -1 }, new double[] { 3, 3, 0 } };
+            int[] e = { 1, -1, -1, 1 };
+            PlaneFitter fitter = new PlaneFitter();
+            for (int i = 0; i < 4; i++)
+            {
+                GPoint p = new GPoint(GDataObject.CreationOptions.None);
+                p.SetXValue(q[i][0] + e[i] * s);
+                p.SetYValue(q[i][1] - e[i] * s);
+                p.SetZValue(q[i][2] - e[i] * s);
+                ModelBase.PointDistanceItem item = new ModelBase.PointDistanceItem();
+                item.SetPoint(p);
+                fitter.entries.InsertEntry(item, -1);
+            }
+            return fitter;
+        }
+
+        [Fact]
+        public void Plane_through_four_points_with_their_distances()
+        {
+            PlaneFitter fitter = FourPoints();
+            fitter.Settings.Method = PlaneFitter.FitMethod.Standard;
+            fitter.Settings.Shift = PlaneFitter.ShiftMode.None;
+            fitter.Settings.Projection = PlaneFitter.ProjectionMode.None;
+            Assert.True(fitter.TryProcess(null));
+            PlaneFitter.PlaneEquation plane = fitter.Results.Result.Plane;
+            double k = 1 / Math.Sqrt(3);
+            Assert.Equal(k, plane.NormalX, 9);
+            Assert.Equal(-k, plane.NormalY, 9);
+            Assert.Equal(-k, plane.NormalZ, 9);
+            Assert.Equal(0d, plane.Offset, 9);
+            Assert.Equal(0.03, (double)fitter.entries.GetItem(0).GetDistance(), 9);
+            Assert.Equal(-0.03, (double)fitter.entries.GetItem(1).GetDistance(), 9);
+            Assert.Equal(-0.03, (double)fitter.entries.GetItem(2).GetDistance(), 9);
+            Assert.Equal(0.03, (double)fitter.entries.GetItem(3).GetDistance(), 9);
+        }
+
+        [Fact]
+        public void Shift_by_minimum_makes_the_smallest_distance_zero()
+        {
+            PlaneFitter fitter = FourPoints();
+            fitter.Settings.Shift = PlaneFitter.ShiftMode.Minimum;
+            fitter.Settings.Projection = PlaneFitter.ProjectionMode.None;
+            Assert.True(fitter.TryProcess(null));
+            Assert.Equal(0.06, (double)fitter.entries.GetItem(0).GetDistance(), 9);
+            Assert.Equal(0d, (double)fitter.entries.GetItem(1).GetDistance(), 9);
+        }
+
+        [Fact]
+        public void Horizontal_plane_lies_at_the_mean_height()
+        {
+            PlaneFitter fitter = FourPoints();
+            fitter.Settings.Method = PlaneFitter.FitMethod.Horizontal;
+            fitter.Settings.Projection = PlaneFitter.ProjectionMode.None;
+            Assert.True(fitter.TryProcess(null));
+            // Heights -0.01732, 1.01732, -0.98268, -0.01732 average 0.
+            Assert.Equal(0d, fitter.Results.Result.Plane.Offset, 9);
+            Assert.Equal(1d, fitter.Results.Result.Plane.NormalZ, 12);
+        }
+
+        [Fact]
+        public void Fewer_than_three_points_are_refused()
+        {
+            PlaneFitter fitter = FourPoints();
+            fitter.entries.GetItem(0).AllVisible = false;
+            fitter.entries.GetItem(1).AllVisible = false;
+            Assert.False(fitter.TryProcess(null));
+        }
+    }
+}
