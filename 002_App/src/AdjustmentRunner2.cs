@@ -659,7 +659,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         if (dataSource == null) {
             return false;
         }
-        GDataSourceCursor cursor = new GDataSourceCursor(dataSource, GDataSourceCursor.CursorMode.Default, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(dataSource, GDataSourceCursor.CursorTypes.SearchCursor, null);
         while (cursor.MoveNext()) {
             GMeasData measurement = cursor.GetMeasData();
             if (measurement == null) {

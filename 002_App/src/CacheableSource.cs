@@ -505,7 +505,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			host = context.GetHost();
 		if (host == null)
 			host = new ElementHost();
-		GDataSourceCursor cursor = new GDataSourceCursor(this, GDataSourceCursor.CursorMode.Default, null);
+		GDataSourceCursor cursor = new GDataSourceCursor(this, GDataSourceCursor.CursorTypes.SearchCursor, null);
 
 		cursor.TrySetCursor(index);
 		string coordsMessage;
@@ -753,7 +753,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			return false;
 
 		if (cursor == null)
-			cursor = new GDataSourceCursor(this, GDataSourceCursor.CursorMode.Default, null);
+			cursor = new GDataSourceCursor(this, GDataSourceCursor.CursorTypes.SearchCursor, null);
 		bounds.InitializeBounds();
 
 		var start = cursor.GetCursorIndex();

@@ -101,7 +101,7 @@ public sealed class CursorRange
 		range.SetStartCursor(cursor.Clone());
 		range.SetEndCursor(cursor.Clone());
 
-		var startPosition = range.GetStartCursor().GetPosition();
+		var startPosition = range.GetStartCursor().GetCursorIndex();
 
 		IPointData point;
 

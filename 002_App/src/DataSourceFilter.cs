@@ -125,7 +125,7 @@ public sealed class DataSourceFilter : SelectionFilter
 
         List<GMeasData> points = GetPoints();
         CodeRange codeRange = new CodeRange(points[0].GetCode(), points[1].GetCode(), GetTag());
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.CursorMode.Default, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
 
         while (cursor.MoveNext())
         {

@@ -32,7 +32,7 @@ public sealed class GridViewer : IDisposable
 
     private Timer fMouseMoveTimer;
     private Point fMouseLastMove;
-    private GDataObject.SelectionChange _msSpanMode;
+    private GDataObject.ElementSelectionStates _msSpanMode;
 
     public GridViewer()
     {
@@ -713,25 +713,25 @@ public sealed class GridViewer : IDisposable
                 // row after the data.
                 if (GetStorageCursor().IsBelow(GetDataSource().CountItems(DataScope.All)))
                 {
-                    GetDataSource().ToggleSelection(GetStorageCursor(), GDataObject.SelectionChange.Toggle, 0);
+                    GetDataSource().ToggleSelection(GetStorageCursor(), GDataObject.ElementSelectionStates.Toggle, 0);
                     MoveCursorAndScroll(CursorMoveKind.ScrollLines, 1);
                 }
             }
             else if (e.Key == Key.Add)
             {
-                GetDataSource().SelectAll(GDataObject.SelectionChange.Select);
+                GetDataSource().SelectAll(GDataObject.ElementSelectionStates.Select);
             }
             else if (e.Key == Key.Subtract)
             {
-                GetDataSource().SelectAll(GDataObject.SelectionChange.Deselect);
+                GetDataSource().SelectAll(GDataObject.ElementSelectionStates.Deselect);
             }
             else if (e.Key == Key.A && (e.KeyboardDevice.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
             {
-                GetDataSource().SelectAll(GDataObject.SelectionChange.Select);
+                GetDataSource().SelectAll(GDataObject.ElementSelectionStates.Select);
             }
             else if (e.Key == Key.Multiply)
             {
-                GetDataSource().SelectAll(GDataObject.SelectionChange.Toggle);
+                GetDataSource().SelectAll(GDataObject.ElementSelectionStates.Toggle);
             }
             else
             {
@@ -741,7 +741,7 @@ public sealed class GridViewer : IDisposable
             if ((e.KeyboardDevice.Modifiers & ModifierKeys.Shift) != ModifierKeys.Shift)
                 lExtendSelection = false;
             if (lExtendSelection && lOldCursor != GetCursor())
-                GetDataSource().SelectRange(lOldCursor, GetCursor(), GetDataSourceIndex(), GDataObject.SelectionChange.Select);
+                GetDataSource().SelectRange(lOldCursor, GetCursor(), GetDataSourceIndex(), GDataObject.ElementSelectionStates.Select);
         }
         catch (Exception ex)
         {
@@ -796,7 +796,7 @@ public sealed class GridViewer : IDisposable
             long difStop = Math.Abs(_msSpanStop.GetValue() - _msSpanStart.GetValue());
             // The opposite of the mode set by the first right click. It undoes marks on rows the
             // span no longer covers.
-            GDataObject.SelectionChange lMarkMode = ((_msSpanMode == GDataObject.SelectionChange.Select) ? GDataObject.SelectionChange.Deselect : GDataObject.SelectionChange.Select);
+            GDataObject.ElementSelectionStates lMarkMode = ((_msSpanMode == GDataObject.ElementSelectionStates.Select) ? GDataObject.ElementSelectionStates.Deselect : GDataObject.ElementSelectionStates.Select);
             // True when the previous end and the new cursor lie on opposite sides of the anchor.
             if (Math.Min(_msSpanStop.GetValue(), GetCursor().GetValue()) < _msSpanStart.GetValue() && Math.Max(_msSpanStop.GetValue(), GetCursor().GetValue()) > _msSpanStart.GetValue())
             {
@@ -1053,7 +1053,7 @@ public sealed class GridViewer : IDisposable
                 // A right click on a real row starts a drag selection. The state after the toggle
                 // becomes the mode for the whole drag, and the clicked row is both anchor and end.
                 if (totalItemCount > 0 && MathUtil.IsBetween(lClickedIndex.GetValue(), 0, totalItemCount - 1)) {
-                    _msSpanMode = GetDataSource().ToggleSelection(this.ToStorageIndex(lClickedIndex), GDataObject.SelectionChange.Toggle, 0);
+                    _msSpanMode = GetDataSource().ToggleSelection(this.ToStorageIndex(lClickedIndex), GDataObject.ElementSelectionStates.Toggle, 0);
                     fMouseLastMove = lMousePosition;
                     this._msSpanStop = lClickedIndex;
                     this._msSpanStart = lClickedIndex;
@@ -1126,18 +1126,18 @@ public sealed class GridViewer : IDisposable
                 // selection.
                 if (AppHost.GetUserSettings().GetViewOptions().AutoDeselectAtMouseSelects && (e.ChangedButton == MouseButton.Left) && (Keyboard.Modifiers == ModifierKeys.None))
                 {
-                    GetDataSource().SelectAll(GDataObject.SelectionChange.Deselect);
+                    GetDataSource().SelectAll(GDataObject.ElementSelectionStates.Deselect);
                 }
                 if ((Keyboard.Modifiers & ModifierKeys.Shift) != 0)
                 {
                     // The Shift range ends at the item count at most.
                     CursorIndex lThatCursorIndex = (GetCursor() < (CursorIndex)lTotalCount) ? GetCursor() : (CursorIndex)lTotalCount;
-                    GetDataSource().SelectRange(_msSpanStart, lThatCursorIndex, GetDataSourceIndex(), GDataObject.SelectionChange.Select);
+                    GetDataSource().SelectRange(_msSpanStart, lThatCursorIndex, GetDataSourceIndex(), GDataObject.ElementSelectionStates.Select);
                 }
                 if ((Keyboard.Modifiers & ModifierKeys.Control) != 0) {
                     // Ctrl toggles only a real row, in the range 0 to count - 1.
                     if (MathUtil.IsBetween(GetStorageCursor().GetValue(), 0, lTotalCount - 1)) {
-                        GetDataSource().ToggleSelection(GetStorageCursor(), GDataObject.SelectionChange.Toggle, 0);
+                        GetDataSource().ToggleSelection(GetStorageCursor(), GDataObject.ElementSelectionStates.Toggle, 0);
                     }
                 }
                 // Ends auto-scroll and the drag. Stop, disable and Dispose run in that order, and

@@ -7,7 +7,7 @@
 // с параметром /str или перестройте свой проект VS.
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-public sealed class LocalizedStrings
+public sealed partial class LocalizedStrings
 {
     private static global::System.Resources.ResourceManager resourceMan;
     private static global::System.Globalization.CultureInfo resourceCulture;

@@ -171,7 +171,7 @@ public abstract partial class PointDataFlags : SourceSearchBase
 	/// </summary>
 	public bool AreCountsConsistent()
 	{
-		GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorMode.Default, null);
+		GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
 		if ((GetFlags() & BaseFlags.SelectedOnly) == BaseFlags.SelectedOnly)
 		{
 			cursor.SetSearchFlags(cursor.GetSearchFlags() | GDataSourceCursor.SearchFlags.SkipUnselected);

@@ -1451,7 +1451,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             {
                 source.SetChecker(sequence);
                 int index = 0;
-                GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorMode.Default, (DataSourceIndex)null);
+                GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
                 while (cursor.MoveNext())
                 {
                     Binding2 binding = new Binding2();
@@ -1865,7 +1865,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             return false;
         }
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorMode.Default, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
         if (source.HasSelection())
         {
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -2079,7 +2079,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         PointRecorder recorder = new PointRecorder();
         ItemRegistry.Upsert(recorder);
         recorder.BeginRecord(ReportResources.ResourceText001());
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorMode.Default, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
         if (source.GetKind() > 0)
         {
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -2192,7 +2192,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         foreach (Binding2 binding in source.GetChecker().GetBindings())
         {
             bool found = false;
-            GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorMode.Default, (DataSourceIndex)null);
+            GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
             while (cursor.MoveNext())
             {
                 if (cursor.GetCurrent().GetDbId() == binding.GetDbId())
@@ -2419,7 +2419,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             baseFilter = sequence.GetStyle() as ValidationReport;
         }
         reader = OpenQuery(this, source.GetExtraInfo(), GetDbId(), mainTable, secondaryTable, null, null) as OdbcRecordReader;
-        cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorMode.Default, (DataSourceIndex)null);
+        cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
         if (source.HasSelection())
         {
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);

@@ -64,7 +64,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         // flagged as orientation are left as they are unless the flag was cleared above.
         if (!CheckDataSource(GetPrimarySource()))
             return false;
-        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorKind.Default, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         cursor.SetSearchFlags(GetSearchFlags());
         using (ProgressDialog progress = new ProgressDialog(MessageResources2.ProcessingPoints(), GetPrimarySource().GetPathString()))
         {
@@ -153,7 +153,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                     {
                         if (matched)
                             meas.SetAttribute(DataObjectAttributes.Orientation);
-                        if (!cursor.Update(meas, transaction, GDataSource.RefreshMode.Full, GDataSource.WriteOptions.None))
+                        if (!cursor.Update(meas, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                             return false;
                     }
                 }
@@ -218,7 +218,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         GetReference().SetFieldKind(6, ColumnKind.Text, null);
         GetReference().SetFieldOrder(6, 15, null);
         GetReference().WriteRecords(ActionMode.Header);
-        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorKind.Default, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         cursor.SetSearchFlags(GetSearchFlags());
         using (ProgressDialog progress = new ProgressDialog(MessageResources2.ReducingDistances(), GetPrimarySource().GetPathString()))
         {
@@ -240,7 +240,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                         // Failed reductions are reported but not written. A failed update ends the
                         // scan.
                         if (!failed && (GetFlags() & CalcFlags.Preview) == 0
-                            && !cursor.Update(meas, transaction, GDataSource.RefreshMode.Full, GDataSource.WriteOptions.None))
+                            && !cursor.Update(meas, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                             break;
                     }
                 }
@@ -477,7 +477,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         // deleted.
         if (!state.GetAdjustmentA().HasSecondary() && (GetFlags() & CalcFlags.Preview) == 0)
         {
-            if (!cursors[0].Update(merged, null, GDataSource.RefreshMode.Full, GDataSource.WriteOptions.None))
+            if (!cursors[0].Update(merged, null, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                 return false;
             cursors[0].SetAttribute(DataObjectTemporaryAttributes.Used, true);
             return cursors[1].Delete(null, GDataSource.RefreshMode.None, GDataSource.DeleteOptions.None);
@@ -494,7 +494,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         ItemRegistry.Upsert(GetReference());
         GetReference().WriteWithFlags(ResourceStrings8.FaceMergeTitle(), ActionMode.Title);
         GetReference().WriteBlankLines(1);
-        GDataSourceCursor stationCursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorKind.Default, null);
+        GDataSourceCursor stationCursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         using (ProgressDialog progress = new ProgressDialog(MessageResources2.MergingFaces(), GetPrimarySource().GetPathString()))
         {
             progress.SetCursor(stationCursor);
@@ -559,7 +559,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         ItemRegistry.Upsert(GetReference());
         GetReference().WriteWithFlags(ResourceStrings8.ZeroOrientationTitle(), ActionMode.Title);
         GetReference().WriteBlankLines(1);
-        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorKind.Default, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         bool hasReference = false;
         bool tableOpen = false;
         GPntId stationId = new GPntId();
@@ -614,7 +614,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                     meas.SetHzAngle((meas.GetHzAngle() - reference).Normalize());
                     GetReference().SetValue(2, meas.GetHzAngle());
                     if ((GetFlags() & CalcFlags.Preview) == 0
-                        && !cursor.Update(meas, transaction, GDataSource.RefreshMode.Full, GDataSource.WriteOptions.None))
+                        && !cursor.Update(meas, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                         return false;
                     // The row is flushed after the update so that report and data stay in step for
                     // each record.
@@ -748,7 +748,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         TextTable table = new TextTable();
         table.AddEntry(ResourceStrings8.DataSourceLabel(), GetPrimarySource().GetPathString(), DataType.Unset, CellFlags.None);
         GetReference().ApplyLayout(table, FormatOptions.None);
-        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorKind.Default, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         cursor.SetSearchFlags(GetSearchFlags());
         GetReference().TryWriteRow((ColumnDescriptor)ResourceStrings8.RefractionColumns(), null);
         GetReference().SetFieldKind(0, ColumnKind.PntId, null);
@@ -836,7 +836,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         ItemRegistry.Upsert(GetReference());
         GetReference().WriteWithFlags(ResourceStrings8.HeightDifferencesTitle(), ActionMode.Title);
         GetReference().WriteBlankLines(1);
-        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorKind.Default, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         GMeasData station = new GMeasData();
         using (ProgressDialog progress = new ProgressDialog(MessageResources2.ComputingHeights(), GetPrimarySource().GetPathString()))
         {
@@ -919,7 +919,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                     // Records are written only in the real pass. Preview and the nested check pass
                     // leave the data untouched.
                     if ((GetFlags() & (CalcFlags.Preview | CalcFlags.Nested)) == 0
-                        && !cursor.Update(meas, transaction, GDataSource.RefreshMode.Full, GDataSource.WriteOptions.None))
+                        && !cursor.Update(meas, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                         break;
                 }
                 transaction.IsDisposed();
@@ -1122,7 +1122,7 @@ public sealed partial class StationCalculator : SourceSearchBase
             // the first record has been written.
             for (int i = 1; i < selection.GetItems().Count; i++)
                 selection.GetItems()[i].Cursor.SetAttribute(DataObjectTemporaryAttributes.MarkForDeletion, true);
-            if (!selection.GetSelected().Cursor.Update(result, null, GDataSource.RefreshMode.Full, GDataSource.WriteOptions.None))
+            if (!selection.GetSelected().Cursor.Update(result, null, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                 return false;
             GetPrimarySource().ClearAttributes(DataObjectTemporaryAttributes.MarkForDeletion);
         }
@@ -1162,7 +1162,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         GetPrimarySource().ResetTemporaryAttributes();
         ItemRegistry.Upsert(GetReference());
         GetReference().WriteWithFlags(ResourceStrings8.AveragingTitle(), ActionMode.Title);
-        GDataSourceCursor stationCursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorKind.Default, null);
+        GDataSourceCursor stationCursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         StyleSet stats = new StyleSet();
         TextTable table = new TextTable();
         // The limits are printed before the scan so that the report shows which thresholds the
@@ -1236,7 +1236,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         GetReference().SetFieldKind(9, ColumnKind.HeightDifference, null);
         GetReference().SetFieldKind(10, ColumnKind.HeightDifference, null);
         GetReference().WriteRecords(ActionMode.Header);
-        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorKind.Default, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         using (ProgressDialog progress = new ProgressDialog(MessageResources2.ProcessingReciprocal(), GetPrimarySource().GetPathString()))
         {
             progress.SetCursor(cursor);
@@ -1446,9 +1446,9 @@ public sealed partial class StationCalculator : SourceSearchBase
                             // for this pair.
                             if (!isError && (GetFlags() & CalcFlags.Preview) == 0 && (distanceAveraged || heightAveraged))
                             {
-                                if (!cursor.Update(forward, transaction, GDataSource.RefreshMode.Full, GDataSource.WriteOptions.None))
+                                if (!cursor.Update(forward, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                                     return false;
-                                if (!backCursor.Update(backward, transaction, GDataSource.RefreshMode.Full, GDataSource.WriteOptions.None))
+                                if (!backCursor.Update(backward, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                                     return false;
                             }
                         }
@@ -1707,7 +1707,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                 // including readings that formed no link.
                 meas.SetHzAngle(meas.GetHzAngle() + links.AngleOffset());
                 meas.SetHzAngle(meas.GetHzAngle().Normalize());
-                if (!cursor.Update(meas, transaction, GDataSource.RefreshMode.Full, GDataSource.WriteOptions.None))
+                if (!cursor.Update(meas, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                     return false;
             }
             transaction.IsDisposed();

@@ -7,7 +7,7 @@ using System.Resources;
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-public sealed class TableResources
+public sealed partial class TableResources
 {
 
     private static global::System.Resources.ResourceManager resQManager;

@@ -220,7 +220,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
         }
         IFullPointRecord record;
         DataSourceIndex index = source.CreateIndex(DataType.CompleteNum);
-        cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorMode.Default, index);
+        cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, index);
         // SkipUsed keeps points that already belong to an earlier group from joining a second one.
         cursor.SetSearchFlags(flags | GDataSourceCursor.SearchFlags.SkipUsed);
         cursor.ResetPosition();
@@ -328,7 +328,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
         SearchResult result = new SearchResult();
         PointCollection points = result.GetItems();
         DataSourceIndex index = source.CreateIndex(DataType.CompleteNum);
-        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorMode.Default, index);
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, index);
         cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
         while (cursor.MoveNext())
         {
@@ -843,7 +843,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
         {
             return true;
         }
-        GDataSourceCursor cursor = new GDataSourceCursor(this.GetPrimarySource(), GDataSourceCursor.CursorMode.Default, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(this.GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         for (i = 0; i < this.GetGroups().GetCount(); i++)
         {
             PointGroup group = this.GetGroups().GetGroupAt(i);
@@ -1073,7 +1073,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
             flags |= GDataSourceCursor.SearchFlags.SkipUnselected;
         }
         DataSourceIndex index = source.CreateIndex(DataType.CompleteNum);
-        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorMode.Default, index);
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, index);
         cursor.SetSearchFlags(flags);
         switch (this.GetSearchMode())
         {

@@ -555,7 +555,7 @@ public sealed class PagePaginator : ReportPaginator2
             // The first row of this page is the page number times the rows per page. For example,
             // page 2 with 40 rows per page starts at row 80.
             int firstRow = pageNumber * rowsPerPage;
-            cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor(dataSource, Zalsatra.Core.Data.DataSource.GDataSourceCursor.CursorMode.Default, (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+            cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor(dataSource, Zalsatra.Core.Data.DataSource.GDataSourceCursor.CursorTypes.SearchCursor, (Zalsatra.Core.Data.Index.DataSourceIndex)null);
             if (layout.SelectedOnly)
             {
                 cursor.SetSearchFlags(cursor.GetSearchFlags() | Zalsatra.Core.Data.DataSource.GDataSourceCursor.SearchFlags.SkipUnselected);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 
 [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0"), DebuggerNonUserCode]
-public sealed class ResourceStrings8
+public sealed partial class ResourceStrings8
 {
     private static global::System.Resources.ResourceManager resourceManager;
     private static global::System.Globalization.CultureInfo resourceCulture;

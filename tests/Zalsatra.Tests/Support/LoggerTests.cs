@@ -8,6 +8,14 @@ namespace Zalsatra.Tests.Support
     /// The log that every command writes and the failure report it submits: the text handed to
     /// the log sink, and the recent errors and user messages attached to a report.
     /// </summary>
+    [CollectionDefinition("Logger", DisableParallelization = true)]
+    public class LoggerCollection
+    {
+    }
+
+    /// <summary>
+    /// Logger is static: these run alone so that no other test writes to it meanwhile.
+    /// </summary>
     [Collection("Logger")]
     public class LoggerTests
     {

@@ -91,8 +91,8 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       GDataSource source = GetSources()[0];
       if (source == null) {
         return; }
-      source.SelectAll(GDataObject.SelectionState.None);
-      datasource = new GDataSourceCursor(source, GDataSourceCursor.CursorMode.Default, null);
+      source.SelectAll(GDataObject.ElementSelectionStates.None);
+      datasource = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
       while (datasource.Read()) {
         IPointData item1 = null;
         item2 = null;
@@ -131,7 +131,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
             ItemIsVisible = true; }; }
 
         if (ItemIsVisible) {
-          datasource.SetSelection(GDataObject.SelectionState.Selected, ObjectFlags.Modified); }; }
+          datasource.Select(GDataObject.ElementSelectionStates.Selected, ObjectFlags.Modified); }; }
       source.NotifyContentsChanged();
     }
 

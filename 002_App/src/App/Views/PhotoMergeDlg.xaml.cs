@@ -122,7 +122,7 @@ namespace App.Views
                 if (l.GetIndex() >= 0 && l.GetIndex() < gridOptions.GetItemCount())
                 {
                     CustomColumnProvider provider = gridOptions.GetItems()[l.GetIndex()] as CustomColumnProvider;
-                    GDataObject.SelectionState state;
+                    GDataObject.ElementSelectionStates state;
                     GPntGeometry first, second;
                     // The target's two corners become the first and second block markers; a disabled
                     // target draws neither.
@@ -140,10 +140,10 @@ namespace App.Views
 
                     // Every record of the primary source is visited, so every point's selection
                     // flag is rewritten, not only points inside the target.
-                    GDataSourceCursor cursor = new GDataSourceCursor(gdm.GetPrimarySource(), GDataSourceCursor.CursorMode.NoOwnerControl, null);
-                    while (cursor.MoveNext())
+                    GDataSourceCursor cursor = new GDataSourceCursor(gdm.GetPrimarySource(), GDataSourceCursor.CursorTypes.FullCursor, null);
+                    while (cursor.SkipForward())
                     {
-                        IFullPointRecord point = cursor.GetCurrent();
+                        IFullPointRecord point = cursor.GetFullRecord();
                         if (point != null)
                         {
                             // Unresolved points are selected only when the row has no target;
@@ -151,19 +151,19 @@ namespace App.Views
                             if (gdm.IsUnresolved(point))
                             {
                                 if (provider.GetTarget().IsDisabled())
-                                    state = GDataObject.SelectionState.Selected;
+                                    state = GDataObject.ElementSelectionStates.Selected;
                                 else
-                                    state = GDataObject.SelectionState.Unselected;
+                                    state = GDataObject.ElementSelectionStates.Unselected;
                             }
                             else if (provider.GetTarget().IsWithinBounds(point))
                             {
-                                state = GDataObject.SelectionState.Selected;
+                                state = GDataObject.ElementSelectionStates.Selected;
                             }
                             else
                             {
-                                state = GDataObject.SelectionState.Unselected;
+                                state = GDataObject.ElementSelectionStates.Unselected;
                             }
-                            cursor.SetState(state, ObjectFlags.Selection);
+                            cursor.Select(state, ObjectFlags.Selection);
                         }
                     }
                     // One notification after the loop, not one per point, so views redraw once.
