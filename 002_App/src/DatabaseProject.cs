@@ -13,7 +13,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
 {
     internal DatabaseProject(ItemSource source) : base(source)
     {
-        catalogPath = new FilePath(ResourceStrings.lih(-1417691368)).aaoe(ResourceStrings.lih(-1417691357)).aaoe(new PathSegment(ResourceStrings.lih(-1417682258)));
+        catalogPath = new FilePath(StringLookup.lih(-1417691368)).aaoe(StringLookup.lih(-1417691357)).aaoe(new PathSegment(StringLookup.lih(-1417682258)));
         projects = new List<ProjectInfo>();
         schemas = new List<ProjectSchema>();
         geometry = new bib.GeometryService();
@@ -25,15 +25,15 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     {
         reportFields = new ReportField[]
         {
-            new ReportField { Key = ResourceStrings.lih(-1417682269), Encoded = true, Value = ResourceStrings.lih(-1417682232) },
-            new ReportField { Key = ResourceStrings.lih(-1417682205), Encoded = true, Value = ResourceStrings.lih(-1417682232) },
-            new ReportField { Key = ResourceStrings.lih(-1417682423), Encoded = true, Value = ResourceStrings.lih(-1417682232) },
-            new ReportField { Key = ResourceStrings.lih(-1417682383), Encoded = true, Value = ResourceStrings.lih(-1417682232) },
-            new ReportField { Key = ResourceStrings.lih(-1417682346), Encoded = true, Value = ResourceStrings.lih(-1417682232) },
-            new ReportField { Key = ResourceStrings.lih(-1417682306), Encoded = true, Value = ResourceStrings.lih(-1417682232) },
-            new ReportField { Key = ResourceStrings.lih(-1417682329), Encoded = true, Value = ResourceStrings.lih(-1417682555) }
+            new ReportField { Key = StringLookup.lih(-1417682269), Encoded = true, Value = StringLookup.lih(-1417682232) },
+            new ReportField { Key = StringLookup.lih(-1417682205), Encoded = true, Value = StringLookup.lih(-1417682232) },
+            new ReportField { Key = StringLookup.lih(-1417682423), Encoded = true, Value = StringLookup.lih(-1417682232) },
+            new ReportField { Key = StringLookup.lih(-1417682383), Encoded = true, Value = StringLookup.lih(-1417682232) },
+            new ReportField { Key = StringLookup.lih(-1417682346), Encoded = true, Value = StringLookup.lih(-1417682232) },
+            new ReportField { Key = StringLookup.lih(-1417682306), Encoded = true, Value = StringLookup.lih(-1417682232) },
+            new ReportField { Key = StringLookup.lih(-1417682329), Encoded = true, Value = StringLookup.lih(-1417682555) }
         };
-        defaultTag = ResourceStrings.lih(-1417682468);
+        defaultTag = StringLookup.lih(-1417682468);
     }
 
     private List<ProjectInfo> projects;
@@ -62,12 +62,12 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     {
         if (GetCurrentProject() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417682478));
+            ErrorReporter.qtn(StringLookup.lih(-1417682478));
             return false;
         }
         if (GetCurrentProject().yhm() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417682442));
+            ErrorReporter.qtn(StringLookup.lih(-1417682442));
             return false;
         }
         return GetCurrentProject().yhm().hfg();
@@ -76,12 +76,12 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     {
         if (GetCurrentProject() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417682672));
+            ErrorReporter.qtn(StringLookup.lih(-1417682672));
             return false;
         }
         if (GetCurrentProject().yhm() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417682636));
+            ErrorReporter.qtn(StringLookup.lih(-1417682636));
             return false;
         }
         return GetCurrentProject().yhm().hfh();
@@ -94,12 +94,12 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     {
         if (GetCurrentProject() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417682610));
+            ErrorReporter.qtn(StringLookup.lih(-1417682610));
             return false;
         }
         if (GetCurrentProject().yhs() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417682574));
+            ErrorReporter.qtn(StringLookup.lih(-1417682574));
             return false;
         }
         return GetCurrentProject().yhs().aoxo.nhz() == bqw.Server;
@@ -110,7 +110,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return string.Empty;
         }
-        return __nb618ea8ff28d6f75e773cbdc().abwh() + ResourceStrings.lih(-1417682804) + __nb618ea8ff28d6f75e773cbdc().abwb();
+        return __nb618ea8ff28d6f75e773cbdc().abwh() + StringLookup.lih(-1417682804) + __nb618ea8ff28d6f75e773cbdc().abwb();
     }
     public string[] GetStoredNames()
     {
@@ -125,11 +125,11 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     {
         ParameterSet parameters = new ParameterSet();
         parameters.oyb(ChangeApplier.ngs());
-        parameters.oyu(ResourceStrings.lih(-1417679802), options.abwb());
-        parameters.oyu(ResourceStrings.lih(-1417679749), options.abvx());
-        parameters.oyu(ResourceStrings.lih(-1417679764), options.abwd());
-        parameters.oyu(ResourceStrings.lih(-1417679774), options.abwf());
-        parameters.oyu(ResourceStrings.lih(-1417682024), options.abwh());
+        parameters.oyu(StringLookup.lih(-1417679802), options.abwb());
+        parameters.oyu(StringLookup.lih(-1417679749), options.abvx());
+        parameters.oyu(StringLookup.lih(-1417679764), options.abwd());
+        parameters.oyu(StringLookup.lih(-1417679774), options.abwf());
+        parameters.oyu(StringLookup.lih(-1417682024), options.abwh());
         // Encoded fields are passed through zd.khx before they are added. The others are added as
         // stored.
         foreach (ReportField field in reportFields)
@@ -183,7 +183,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
             SetCurrentProject(FindProjectByName(options.abvv()));
             if (GetCurrentProject() == null)
             {
-                ErrorReporter.qtn(ResourceStrings.lih(-1417682812), AppContext.coc().tee().aphm, null, null, ErrorReporter.asb.None);
+                ErrorReporter.qtn(StringLookup.lih(-1417682812), AppContext.coc().tee().aphm, null, null, ErrorReporter.asb.None);
                 return ConnectResult.Failed;
             }
             // Options are applied once before the connection for the project lookups, and again
@@ -284,7 +284,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         SetCurrentProject(FindProjectByName(AppContext.coc().tee().aphm));
         if (GetCurrentProject() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417682779), AppContext.coc().tee().aphm, null, null, ErrorReporter.asb.None);
+            ErrorReporter.qtn(StringLookup.lih(-1417682779), AppContext.coc().tee().aphm, null, null, ErrorReporter.asb.None);
             return false;
         }
         ConnectionOptions options = new ConnectionOptions();
@@ -350,7 +350,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             if (HasNoFlags(flags))
             {
-                ErrorReporter.qtn(ResourceStrings.lih(-1417682750), query, null, null, ErrorReporter.asb.None);
+                ErrorReporter.qtn(StringLookup.lih(-1417682750), query, null, null, ErrorReporter.asb.None);
             }
             return null;
         }
@@ -358,7 +358,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             if (HasNoFlags(flags))
             {
-                ErrorReporter.qtn(ResourceStrings.lih(-1417682922), query, null, null, ErrorReporter.asb.None);
+                ErrorReporter.qtn(StringLookup.lih(-1417682922), query, null, null, ErrorReporter.asb.None);
             }
             return null;
         }
@@ -366,7 +366,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             if (HasNoFlags(flags))
             {
-                ErrorReporter.qtn(ResourceStrings.lih(-1417682885), query, null, null, ErrorReporter.asb.None);
+                ErrorReporter.qtn(StringLookup.lih(-1417682885), query, null, null, ErrorReporter.asb.None);
             }
             return null;
         }
@@ -376,7 +376,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     {
         if (filter != null && !string.IsNullOrWhiteSpace(filter.qjw()))
         {
-            return query + ResourceStrings.lih(-1417682870) + filter.qjw();
+            return query + StringLookup.lih(-1417682870) + filter.qjw();
         }
         return query;
     }
@@ -401,12 +401,12 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         if (rows.Count != 1)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417682820), query, null, null, ErrorReporter.asb.None);
+            ErrorReporter.qtn(StringLookup.lih(-1417682820), query, null, null, ErrorReporter.asb.None);
             return null;
         }
         if (rows[0].xrx() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417681008), query, null, null, ErrorReporter.asb.None);
+            ErrorReporter.qtn(StringLookup.lih(-1417681008), query, null, null, ErrorReporter.asb.None);
             return null;
         }
         return rows[0];
@@ -421,10 +421,10 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         // against the whole table.
         if (string.IsNullOrWhiteSpace(filter.qjw()))
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417680971), command, null, null, ErrorReporter.asb.None);
+            ErrorReporter.qtn(StringLookup.lih(-1417680971), command, null, null, ErrorReporter.asb.None);
             return false;
         }
-        command = command + ResourceStrings.lih(-1417682870) + filter.qjw();
+        command = command + StringLookup.lih(-1417682870) + filter.qjw();
         return ExecuteCommand(command, flags, name);
     }
     private bool RunInitCommands(ProjectInfo project, ParameterSet parameters)
@@ -432,7 +432,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         if (!string.IsNullOrWhiteSpace(project.yho()))
         {
             ParameterSet commands = new ParameterSet();
-            commands.oyd(ResourceStrings.lih(-1417698894));
+            commands.oyd(StringLookup.lih(-1417698894));
             commands.oza(project.yho());
             foreach (string name in commands.oyo())
             {
@@ -453,7 +453,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     {
         if (project.yhm().hew().Equals(hi.ehi, StringComparison.InvariantCultureIgnoreCase))
         {
-            return QuerySingleValue(ResourceStrings.lih(-1417680945), bw.Silent);
+            return QuerySingleValue(StringLookup.lih(-1417680945), bw.Silent);
         }
         return string.Empty;
     }
@@ -517,7 +517,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         catch (Exception ex)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417680919), ex, ErrorReporter.asb.None);
+            ErrorReporter.qtn(StringLookup.lih(-1417680919), ex, ErrorReporter.asb.None);
             return true;
         }
     }
@@ -556,7 +556,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         catch (Exception ex)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417681089), ex, ErrorReporter.asb.None);
+            ErrorReporter.qtn(StringLookup.lih(-1417681089), ex, ErrorReporter.asb.None);
             return false;
         }
     }
@@ -575,20 +575,20 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return CatalogState.Ready;
         }
-        CatalogTable table = pif().__n663046d87961f6fbc96f178d(ResourceStrings.lih(-1417681067), bw.Silent);
+        CatalogTable table = pif().__n663046d87961f6fbc96f178d(StringLookup.lih(-1417681067), bw.Silent);
         if (table == null)
         {
             return CatalogState.Missing;
         }
-        if (table.xls(ResourceStrings.lih(-1417681087)) == null)
+        if (table.xls(StringLookup.lih(-1417681087)) == null)
         {
-            if (GetCatalogVersion(GetCurrentProject()) == ResourceStrings.lih(-1417681038))
+            if (GetCatalogVersion(GetCurrentProject()) == StringLookup.lih(-1417681038))
             {
                 return CatalogState.Ready;
             }
             return CatalogState.Outdated;
         }
-        if (QuerySingleValue(ResourceStrings.lih(-1417681045), bw.None) == ResourceStrings.lih(-1417681278))
+        if (QuerySingleValue(StringLookup.lih(-1417681045), bw.None) == StringLookup.lih(-1417681278))
         {
             return CatalogState.Ready;
         }
@@ -618,7 +618,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             // A Ready catalog still runs the upgrade action. The script path is blanked when the
             // file does not exist, and the action then runs without a script.
-            FilePath scriptPath = AppContext.cmk().prb().aaoe(new yi(ResourceStrings.lih(-1417681226)));
+            FilePath scriptPath = AppContext.cmk().prb().aaoe(new yi(StringLookup.lih(-1417681226)));
             bme.yzq(scriptPath);
             if (!bme.yzm(scriptPath))
             {
@@ -631,13 +631,13 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         if (state == CatalogState.Outdated)
         {
-            string version = QuerySingleValue(ResourceStrings.lih(-1417680945), bw.None);
-            string description = QuerySingleValue(ResourceStrings.lih(-1417681242) + version + ResourceStrings.lih(-1417681378), bw.Silent);
+            string version = QuerySingleValue(StringLookup.lih(-1417680945), bw.None);
+            string description = QuerySingleValue(StringLookup.lih(-1417681242) + version + StringLookup.lih(-1417681378), bw.Silent);
             // When no description is stored for the database version, a general text is used
             // instead.
             if (string.IsNullOrWhiteSpace(description))
             {
-                description = ResourceStrings.lih(-1417692377);
+                description = StringLookup.lih(-1417692377);
             }
             string message = string.Format(RuleFactory.abjt(), description);
             if (AppContext.cpb(LogSeverity.Warning, message, null, null, MessageOptions.YesNoWarning) == sz.Yes)
@@ -720,8 +720,8 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return false;
         }
-        string query = string.Format(ResourceStrings.lih(-1417681394), GetCurrentProject().yhm().hfi().xlb(), databaseId);
-        return QuerySingleValue(query, bw.None) == ResourceStrings.lih(-1417699826);
+        string query = string.Format(StringLookup.lih(-1417681394), GetCurrentProject().yhm().hfi().xlb(), databaseId);
+        return QuerySingleValue(query, bw.None) == StringLookup.lih(-1417699826);
     }
     private string GetRecordValue(GDbId databaseId, string columnName)
     {
@@ -729,10 +729,10 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         // Index 0 is rejected as well as -1, so column 0 can never be read through this method.
         if (columnIndex <= 0)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417681374) + columnName + ResourceStrings.lih(-1417681284));
+            ErrorReporter.qtn(StringLookup.lih(-1417681374) + columnName + StringLookup.lih(-1417681284));
             return null;
         }
-        string query = string.Format(ResourceStrings.lih(-1417681297), GetCurrentProject().yhm().hfi().xky()[columnIndex].psq(), GetCurrentProject().yhm().hfi().xlb(), databaseId);
+        string query = string.Format(StringLookup.lih(-1417681297), GetCurrentProject().yhm().hfi().xky()[columnIndex].psq(), GetCurrentProject().yhm().hfi().xlb(), databaseId);
         // Throws if the row query fails, because QuerySingleRow then returns null.
         return QuerySingleRow(query, bw.None)[0].mcn();
     }
@@ -745,18 +745,18 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         apl keyColumn = GetCurrentProject().yhm().hfi().xls(GetCurrentProject().yhm().hfi().xlj());
         if (keyColumn == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417681530) + GetCurrentProject().yhm().hfi().xlj() + ResourceStrings.lih(-1417681284));
+            ErrorReporter.qtn(StringLookup.lih(-1417681530) + GetCurrentProject().yhm().hfi().xlj() + StringLookup.lih(-1417681284));
             return false;
         }
         string keyValue = keyColumn.puf((string)databaseId);
         apl column = GetCurrentProject().yhm().hfi().xls(columnName);
         if (column == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417681504) + columnName + ResourceStrings.lih(-1417681284));
+            ErrorReporter.qtn(StringLookup.lih(-1417681504) + columnName + StringLookup.lih(-1417681284));
             return false;
         }
         value = column.puf(value);
-        string command = string.Format(ResourceStrings.lih(-1417681414),
+        string command = string.Format(StringLookup.lih(-1417681414),
             GetCurrentProject().yhm().hfi().xlb(),
             column.psq(),
             value,
@@ -782,10 +782,10 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return true;
         }
-        string query = string.Format(ResourceStrings.lih(-1417681648),
+        string query = string.Format(StringLookup.lih(-1417681648),
             GetCurrentProject().yhm().hfi().xlb(), databaseId);
         RecordRow row = QuerySingleRow(query, bw.None);
-        if (string.IsNullOrEmpty(row[0].mcn()) || row[0].mcn() == ResourceStrings.lih(-1417692329))
+        if (string.IsNullOrEmpty(row[0].mcn()) || row[0].mcn() == StringLookup.lih(-1417692329))
         {
             return false;
         }
@@ -807,7 +807,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return true;
         }
-        return SetRecordValue(databaseId, aql.qds, selected ? ResourceStrings.lih(-1417699826) : ResourceStrings.lih(-1417692329));
+        return SetRecordValue(databaseId, aql.qds, selected ? StringLookup.lih(-1417699826) : StringLookup.lih(-1417692329));
     }
     /// <summary>
     /// Server mode and missing records never count as imported.
@@ -822,7 +822,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return false;
         }
-        return GetRecordValue(databaseId, aql.qdu) == ResourceStrings.lih(-1417699826);
+        return GetRecordValue(databaseId, aql.qdu) == StringLookup.lih(-1417699826);
     }
     private bool SetImported(GDbId databaseId, bool imported)
     {
@@ -834,7 +834,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return false;
         }
-        return SetRecordValue(databaseId, aql.qdu, imported ? ResourceStrings.lih(-1417699826) : ResourceStrings.lih(-1417692329));
+        return SetRecordValue(databaseId, aql.qdu, imported ? StringLookup.lih(-1417699826) : StringLookup.lih(-1417692329));
     }
     /// <summary>
     /// Returns false if switching to local work mode is refused, or if any data source reports
@@ -905,11 +905,11 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     {
         try
         {
-            ErrorReporter.qtk(ResourceStrings.lih(-1417681631) + componentName + ResourceStrings.lih(-1417681593) + expectedVersion + ResourceStrings.lih(-1417681555), null);
+            ErrorReporter.qtk(StringLookup.lih(-1417681631) + componentName + StringLookup.lih(-1417681593) + expectedVersion + StringLookup.lih(-1417681555), null);
             string serverPath = null;
             using (RegistryKey root = RegistryKey.OpenBaseKey(RegistryHive.ClassesRoot, RegistryView.Registry32))
             {
-                using (RegistryKey serverKey = root.OpenSubKey(ResourceStrings.lih(-1417681565) + classId + ResourceStrings.lih(-1417681784), false))
+                using (RegistryKey serverKey = root.OpenSubKey(StringLookup.lih(-1417681565) + classId + StringLookup.lih(-1417681784), false))
                 {
                     if (serverKey != null)
                     {
@@ -918,7 +918,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                 }
                 if (serverPath == null)
                 {
-                    using (RegistryKey fallbackKey = root.OpenSubKey(ResourceStrings.lih(-1417681742) + classId + ResourceStrings.lih(-1417681784), false))
+                    using (RegistryKey fallbackKey = root.OpenSubKey(StringLookup.lih(-1417681742) + classId + StringLookup.lih(-1417681784), false))
                     {
                         if (fallbackKey != null)
                         {
@@ -958,12 +958,12 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                         }
                         return false;
                     }
-                    string actualVersion = string.Format(ResourceStrings.lih(-1417681753),
+                    string actualVersion = string.Format(StringLookup.lih(-1417681753),
                         versionInfo.FileMajorPart,
                         versionInfo.FileMinorPart,
                         versionInfo.FileBuildPart);
-                    ErrorReporter.qtk(ResourceStrings.lih(-1417681631) + componentName + ResourceStrings.lih(-1417681707) + actualVersion + ResourceStrings.lih(-1417681668) + serverPath +
-                        ResourceStrings.lih(-1417692972), null);
+                    ErrorReporter.qtk(StringLookup.lih(-1417681631) + componentName + StringLookup.lih(-1417681707) + actualVersion + StringLookup.lih(-1417681668) + serverPath +
+                        StringLookup.lih(-1417692972), null);
                     if (actualVersion == expectedVersion)
                     {
                         return true;
@@ -997,7 +997,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     {
         if (!LicenseState.xur())
         {
-            CheckRegisteredVersion(ResourceStrings.lih(-1417681680), ResourceStrings.lih(-1417681892), hv.err(), true);
+            CheckRegisteredVersion(StringLookup.lih(-1417681680), StringLookup.lih(-1417681892), hv.err(), true);
         }
     }
     /// <summary>
@@ -1016,17 +1016,17 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
             root = XElement.Load(path.aojx());
             // Each schema collects its tables, and each table collects its links and columns, in
             // document order.
-            foreach (XElement schemaElement in root.Elements(XName.Get(ResourceStrings.lih(-1417681871))).First().Elements(XName.Get(ResourceStrings.lih(-1417681826))))
+            foreach (XElement schemaElement in root.Elements(XName.Get(StringLookup.lih(-1417681871))).First().Elements(XName.Get(StringLookup.lih(-1417681826))))
             {
                 schema = ProjectSchema.hfo(schemaElement);
-                foreach (XElement tableElement in schemaElement.Elements(XName.Get(ResourceStrings.lih(-1417681842))))
+                foreach (XElement tableElement in schemaElement.Elements(XName.Get(StringLookup.lih(-1417681842))))
                 {
                     table = CatalogTable.xlo(tableElement);
-                    foreach (XElement linkElement in tableElement.Elements(XName.Get(ResourceStrings.lih(-1417681854))))
+                    foreach (XElement linkElement in tableElement.Elements(XName.Get(StringLookup.lih(-1417681854))))
                     {
                         table.xla().Add(beh.wnz(linkElement));
                     }
-                    foreach (XElement columnElement in tableElement.Elements(XName.Get(ResourceStrings.lih(-1417681806))))
+                    foreach (XElement columnElement in tableElement.Elements(XName.Get(StringLookup.lih(-1417681806))))
                     {
                         table.xky().Add(apl.puh(table, columnElement));
                     }
@@ -1034,7 +1034,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                 }
                 GetSchemas().Add(schema);
             }
-            foreach (XElement projectElement in root.Elements(XName.Get(ResourceStrings.lih(-1417681817))).First().Elements(XName.Get(ResourceStrings.lih(-1417684074))))
+            foreach (XElement projectElement in root.Elements(XName.Get(StringLookup.lih(-1417681817))).First().Elements(XName.Get(StringLookup.lih(-1417684074))))
             {
                 ProjectInfo project = ProjectInfo.yhu(projectElement);
                 if (project != null)
@@ -1042,7 +1042,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                     project.yhn(Enumerable.FirstOrDefault(GetSchemas(), (ProjectSchema item) => item.hew() == project.yhk()));
                     if (project.yhm() == null)
                     {
-                        ErrorReporter.qtn(ResourceStrings.lih(-1417684088), project.yhk(), null, null, ErrorReporter.asb.None);
+                        ErrorReporter.qtn(StringLookup.lih(-1417684088), project.yhk(), null, null, ErrorReporter.asb.None);
                     }
                     // This call also runs when no schema was found, right after that error is
                     // reported.
@@ -1054,7 +1054,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         catch (Exception ex) when (!akr.aks.ofh)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417684056), path, ex, ErrorReporter.asb.None);
+            ErrorReporter.qtn(StringLookup.lih(-1417684056), path, ex, ErrorReporter.asb.None);
             return false;
         }
     }
@@ -1072,7 +1072,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         int keyIndex = table.xlr(table.xlj());
         if (keyIndex < 0)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417684032), table, null, ErrorReporter.asb.None);
+            ErrorReporter.qtn(StringLookup.lih(-1417684032), table, null, ErrorReporter.asb.None);
             return false;
         }
         string keyValue = row.xrx()[keyIndex].mcn();
@@ -1080,7 +1080,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return false;
         }
-        StringBuilder command = new StringBuilder(ResourceStrings.lih(-1417684193) + table.xlb() + ResourceStrings.lih(-1417684207));
+        StringBuilder command = new StringBuilder(StringLookup.lih(-1417684193) + table.xlb() + StringLookup.lih(-1417684207));
         bool first = true;
         // Column 0 is never written. The key goes into the WHERE part, and columns flagged by pua
         // or pub are left out.
@@ -1105,10 +1105,10 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                     {
                         if (!column.ptu())
                         {
-                            ErrorReporter.qtn(ResourceStrings.lih(-1417684219), column.pss(), null, null, ErrorReporter.asb.None);
+                            ErrorReporter.qtn(StringLookup.lih(-1417684219), column.pss(), null, null, ErrorReporter.asb.None);
                             return false;
                         }
-                        command.Append(ResourceStrings.lih(-1417679364));
+                        command.Append(StringLookup.lih(-1417679364));
                     }
                     else
                     {
@@ -1117,7 +1117,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                 }
             }
         }
-        command.Append(ResourceStrings.lih(-1417682870));
+        command.Append(StringLookup.lih(-1417682870));
         command.Append(table.xky()[keyIndex].psq());
         command.Append('=');
         command.Append(table.xky()[keyIndex].puf(keyValue));
@@ -1138,7 +1138,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
             row.xrx()[index] = new RecordCell();
             if (!table.xky()[index].ptu())
             {
-                row.xrx()[index].mco(ResourceStrings.lih(-1417699826));
+                row.xrx()[index].mco(StringLookup.lih(-1417699826));
             }
         }
         int keyIndex = table.xlr(table.xlj());
@@ -1282,7 +1282,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                     // fails, the whole insert is abandoned, so the half-built text is never used.
                     if (string.IsNullOrEmpty(value))
                     {
-                        values.Append(ResourceStrings.lih(-1417679364));
+                        values.Append(StringLookup.lih(-1417679364));
                         if (!column.ptu())
                         {
                             AppContext.cpb(LogSeverity.Error, string.Format(RuleFactory.abiy(), column.pss()), null, null, MessageOptions.None);
@@ -1296,11 +1296,11 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                 }
             }
         }
-        StringBuilder command = new StringBuilder(ResourceStrings.lih(-1417684146));
+        StringBuilder command = new StringBuilder(StringLookup.lih(-1417684146));
         command.Append(table.xlb());
-        command.Append(ResourceStrings.lih(-1417679417));
+        command.Append(StringLookup.lih(-1417679417));
         command.Append(columns);
-        command.Append(ResourceStrings.lih(-1417684099));
+        command.Append(StringLookup.lih(-1417684099));
         command.Append(values);
         command.Append(')');
         if (ExecuteCommand(command.ToString(), bw.None, null))
@@ -1542,7 +1542,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         if (point.__n326a89880c4203ce3c61775b())
         {
-            point.ancv((GPntCode)point.__nb6cdce89ce2334f4e8cb9913().__n45891fef13cc72ec7cc4b0fa().Replace(ResourceStrings.lih(-1417692972), string.Empty));
+            point.ancv((GPntCode)point.__nb6cdce89ce2334f4e8cb9913().__n45891fef13cc72ec7cc4b0fa().Replace(StringLookup.lih(-1417692972), string.Empty));
         }
     }
     /// <summary>
@@ -1577,7 +1577,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                 zoneText = zone.anto();
             }
             values.gkz(layer.irn(), point.anct().__n9dd59c150d4a8221a3c188c8() > 0 ? point.anct().__n9dd59c150d4a8221a3c188c8().ToString() : null);
-            values.gkz(layer.isj(), point.andl() ? ResourceStrings.lih(-1417699826) : ResourceStrings.lih(-1417692329));
+            values.gkz(layer.isj(), point.andl() ? StringLookup.lih(-1417699826) : StringLookup.lih(-1417692329));
         }
         string precisionText = null;
         GPntPrec precision = point.__n6e0500e4cda220e81d19da48();
@@ -1652,7 +1652,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         // matches mean the filter is not unique, and the update is reported and refused.
         if (updated > 1)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417684118), updated.ToString(), null, null, ErrorReporter.asb.None);
+            ErrorReporter.qtn(StringLookup.lih(-1417684118), updated.ToString(), null, null, ErrorReporter.asb.None);
             return false;
         }
         layer.isp().kiz(databaseId, arc.Updated);
@@ -1673,7 +1673,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         string yText = formatter.aagk(point.__nb468d26b48eea767bdea441b());
         if (IsServerMode() || AppContext.coc().tee().aphr && AppContext.coc().tee().aphs)
         {
-            string query = string.Format(ResourceStrings.lih(-1417684302),
+            string query = string.Format(StringLookup.lih(-1417684302),
                 layer.ird().xlb(),
                 layer.isb().psq(),
                 identity.eqe,
@@ -1694,7 +1694,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                 source.wuv());
             // Any result other than the fixed "none" value counts as a duplicate. That includes
             // null from a failed query, because NoErrors suppresses the error report.
-            if (QuerySingleValue(query, bw.NoErrors) != ResourceStrings.lih(-1417692329))
+            if (QuerySingleValue(query, bw.NoErrors) != StringLookup.lih(-1417692329))
             {
                 sink.wni(string.Format(acz.lkw(), sink.wmc().aagk((bnm)point.anct(), FormatStyle.LookupFlag.Full)) + (IsServerMode() ? acz.lkz() : acz.lla()), aep.Default);
                 return true;
@@ -1703,7 +1703,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         if (AppContext.coc().tee().aphs)
         {
-            string query = string.Format(ResourceStrings.lih(-1417684438),
+            string query = string.Format(StringLookup.lih(-1417684438),
                 layer.ird().xlb(),
                 layer.isb().psq(),
                 identity.eqe,
@@ -1718,7 +1718,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                 identity.eqd,
                 layer.irz().psq(),
                 source.wuv());
-            if (QuerySingleValue(query, bw.NoErrors) != ResourceStrings.lih(-1417692329))
+            if (QuerySingleValue(query, bw.NoErrors) != StringLookup.lih(-1417692329))
             {
                 sink.wni(string.Format(acz.lkw(), sink.wmc().aagk((bnm)point.anct(), FormatStyle.LookupFlag.Full)) + (IsServerMode() ? acz.lkx() : acz.lky()), aep.Default);
                 return true;
@@ -1727,7 +1727,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         if (AppContext.coc().tee().aphr)
         {
-            string query = string.Format(ResourceStrings.lih(-1417684605),
+            string query = string.Format(StringLookup.lih(-1417684605),
                 layer.ird().xlb(),
                 layer.irr().psq(),
                 xText,
@@ -1735,7 +1735,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                 yText,
                 layer.irz().psq(),
                 source.wuv());
-            if (QuerySingleValue(query, bw.NoErrors) != ResourceStrings.lih(-1417692329))
+            if (QuerySingleValue(query, bw.NoErrors) != StringLookup.lih(-1417692329))
             {
                 sink.wni(string.Format(acz.lkw(), sink.wmc().aagk((bnm)point.anct(), FormatStyle.LookupFlag.Full)) + (IsServerMode() ? acz.lkp() : acz.lkq()), aep.Default);
                 return true;
@@ -1773,13 +1773,13 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         // A type other than the two fixed ones takes the layer default, and an unknown default
         // falls back to the second fixed type.
-        if (point.__na819775d1951eddd6e9fb496() != (GPntType)ResourceStrings.lih(-1417692329) && point.__na819775d1951eddd6e9fb496() != (GPntType)ResourceStrings.lih(-1417706612) && layer.isd() != null && !string.IsNullOrWhiteSpace(layer.isd().pte()))
+        if (point.__na819775d1951eddd6e9fb496() != (GPntType)StringLookup.lih(-1417692329) && point.__na819775d1951eddd6e9fb496() != (GPntType)StringLookup.lih(-1417706612) && layer.isd() != null && !string.IsNullOrWhiteSpace(layer.isd().pte()))
         {
             point.ancx((GPntType)layer.isd().pte());
             GPntType pointType = point.__na819775d1951eddd6e9fb496();
             if (!pointType.anow())
             {
-                point.ancx((GPntType)ResourceStrings.lih(-1417706612));
+                point.ancx((GPntType)StringLookup.lih(-1417706612));
             }
         }
         of values = BuildPointValues(layer, point, PointFlags.None);
@@ -1820,7 +1820,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         databaseId = default(GDbId);
         if (point == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417684486));
+            ErrorReporter.qtn(StringLookup.lih(-1417684486));
             return false;
         }
         GPoint copy = point.__n7ddff287e2e0248f740d2460();
@@ -1979,7 +1979,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     internal RecordFilter BuildIdFilter(vc layer, GDbId databaseId)
     {
         RecordFilter filter = new RecordFilter();
-        filter.qjx(string.Format(ResourceStrings.lih(-1417684729),
+        filter.qjx(string.Format(StringLookup.lih(-1417684729),
             layer.ird().xlb(),
             layer.irz().psq(),
             databaseId));
@@ -1988,7 +1988,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     internal RecordFilter BuildOwnerFilter(vc layer, GDbId databaseId)
     {
         RecordFilter filter = new RecordFilter();
-        filter.qjx(string.Format(ResourceStrings.lih(-1417707096),
+        filter.qjx(string.Format(StringLookup.lih(-1417707096),
             layer.irz().psq(),
             databaseId));
         return filter;
@@ -2004,7 +2004,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     private bool RecordExists(vc layer, GDbId recordId, GDbId ownerId)
     {
         RecordFilter filter = BuildRecordFilter(layer, recordId, ownerId);
-        return QuerySingleValue(ResourceStrings.lih(-1417684683) + layer.ird().xlb(), filter, bw.None) != ResourceStrings.lih(-1417692329);
+        return QuerySingleValue(StringLookup.lih(-1417684683) + layer.ird().xlb(), filter, bw.None) != StringLookup.lih(-1417692329);
     }
     /// <summary>
     /// When the record belongs to this owner, type '0' is kept and every other type becomes '2'.
@@ -2027,7 +2027,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     private bool DeleteRecords(vc layer, GDbId recordId, GDbId ownerId)
     {
         RecordFilter filter = BuildRecordFilter(layer, recordId, ownerId);
-        string command = string.Format(ResourceStrings.lih(-1417684647), layer.ird().xlb());
+        string command = string.Format(StringLookup.lih(-1417684647), layer.ird().xlb());
         return ExecuteCommand(command, filter, bw.None, null);
     }
     /// <summary>
@@ -2087,11 +2087,11 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                 else if (exists)
                 {
                     RecordFilter filter = BuildRecordFilter(GetCurrentProject().yhm().hfe(), databaseId, source.wuv());
-                    string query = string.Format(ResourceStrings.lih(-1417684669), GetCurrentProject().yhm().hfe().isd().psq(), GetCurrentProject().yhm().hfe().ird().xlb());
+                    string query = string.Format(StringLookup.lih(-1417684669), GetCurrentProject().yhm().hfe().isd().psq(), GetCurrentProject().yhm().hfe().ird().xlb());
                     string typeValue = QuerySingleValue(query, filter, bw.None);
                     // An unmatched extra record is deleted when this owner owns it or its type is
                     // not the fixed value.
-                    if (ownRecord || typeValue != ResourceStrings.lih(-1417692329))
+                    if (ownRecord || typeValue != StringLookup.lih(-1417692329))
                     {
                         if (!DeleteRecords(GetCurrentProject().yhm().hfe(), databaseId, source.wuv()))
                         {
@@ -2105,7 +2105,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         catch (Exception ex)
         {
             AppContext.cpb(LogSeverity.Warning, RuleFactory.abiz(), null, ex, MessageOptions.None);
-            ErrorReporter.qtn(ResourceStrings.lih(-1417684631), this, ex, ErrorReporter.asb.Silent);
+            ErrorReporter.qtn(StringLookup.lih(-1417684631), this, ex, ErrorReporter.asb.Silent);
             return false;
         }
     }
@@ -2117,7 +2117,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
     {
         if (string.IsNullOrWhiteSpace(databaseId))
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417684854));
+            ErrorReporter.qtn(StringLookup.lih(-1417684854));
             return null;
         }
         PointSource source = new PointSource();
@@ -2125,7 +2125,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         source.wuy(LoadRecord((GDbId)databaseId));
         if (source.wux() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417684819));
+            ErrorReporter.qtn(StringLookup.lih(-1417684819));
             return null;
         }
         int cadastreIndex = GetCurrentProject().yhm().hfi().xlr(aql.qdp);
@@ -2147,12 +2147,12 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         if (dataSource.anyd() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417684792));
+            ErrorReporter.qtn(StringLookup.lih(-1417684792));
             return false;
         }
         if (!dataSource.anyd().__ne413bee56e4462f1ef361c18())
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417684965));
+            ErrorReporter.qtn(StringLookup.lih(-1417684965));
             return false;
         }
         PointSource source = dataSource.anyd().__n8b20821ef99a49091e3bc46a();
@@ -2178,7 +2178,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                 GPoint point = cursor.aofy().__n7ddff287e2e0248f740d2460();
                 if (point == null)
                 {
-                    ErrorReporter.qtn(ResourceStrings.lih(-1417684952), cursor, null, ErrorReporter.asb.None);
+                    ErrorReporter.qtn(StringLookup.lih(-1417684952), cursor, null, ErrorReporter.asb.None);
                     return false;
                 }
                 if (point.__n245075252a3d5a127bdde70c() && point.andp())
@@ -2238,7 +2238,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         foreach (beh link in GetCurrentProject().yhm().hfc().ird().xla())
         {
             RecordFilter filter = RecordFilter.qkb(link.wnv(), link.wnx(), (string)databaseId).qjz(BuildOwnerFilter(GetCurrentProject().yhm().hfc(), source.wuv()));
-            if (QuerySingleValue(ResourceStrings.lih(-1417684683) + link.wnv(), filter, bw.None) != ResourceStrings.lih(-1417692329))
+            if (QuerySingleValue(StringLookup.lih(-1417684683) + link.wnv(), filter, bw.None) != StringLookup.lih(-1417692329))
             {
                 sink.wni(acz.ljh(), sink.wmc().aagk(pointId, FormatStyle.LookupFlag.Full));
                 return false;
@@ -2282,12 +2282,12 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         }
         if (dataSource.anyd() == null)
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417684925));
+            ErrorReporter.qtn(StringLookup.lih(-1417684925));
             return false;
         }
         if (!dataSource.anyd().__ne413bee56e4462f1ef361c18())
         {
-            ErrorReporter.qtn(ResourceStrings.lih(-1417683056));
+            ErrorReporter.qtn(StringLookup.lih(-1417683056));
             return false;
         }
         PointSource source = dataSource.anyd().__n8b20821ef99a49091e3bc46a();
@@ -2338,9 +2338,9 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
             apl cadastreColumn = table.xls(boc.zlf);
             apl numberColumn = table.xls(boc.zky);
             condition.Append(table.xlb()).Append('.').Append(nameColumn.psq()).Append('=').Append(identity.eqd);
-            condition.Append(ResourceStrings.lih(-1417682977)).Append(table.xlb()).Append('.').Append(zoneColumn.psq()).Append(identity.eqf).Append(identity.eqb);
-            condition.Append(ResourceStrings.lih(-1417682977)).Append(table.xlb()).Append('.').Append(cadastreColumn.psq()).Append(identity.eqe).Append(identity.eqa);
-            condition.Append(ResourceStrings.lih(-1417682977)).Append(table.xlb()).Append('.').Append(numberColumn.psq()).Append(identity.eqg).Append(identity.eqc);
+            condition.Append(StringLookup.lih(-1417682977)).Append(table.xlb()).Append('.').Append(zoneColumn.psq()).Append(identity.eqf).Append(identity.eqb);
+            condition.Append(StringLookup.lih(-1417682977)).Append(table.xlb()).Append('.').Append(cadastreColumn.psq()).Append(identity.eqe).Append(identity.eqa);
+            condition.Append(StringLookup.lih(-1417682977)).Append(table.xlb()).Append('.').Append(numberColumn.psq()).Append(identity.eqg).Append(identity.eqc);
         }
         else
         {
@@ -2375,8 +2375,8 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         // Builds an X range of position minus tolerance to position plus tolerance. The Y line
         // below does the same. Example: with tolerance 0.05 and X 1000.00, the range is 999.95 to
         // 1000.05.
-        condition.Append('(').Append(table.xlb()).Append('.').Append(xColumn.psq()).Append(ResourceStrings.lih(-1417682989)).Append(formatter.aagk(new GCoordinate(GCoordinate.CoordinateType.TypeX, (double)position.__nc4ac277b0787fcfcecdc961b() - tolerance))).Append(ResourceStrings.lih(-1417682977)).Append(formatter.aagk(new GCoordinate(GCoordinate.CoordinateType.TypeX, (double)position.__nc4ac277b0787fcfcecdc961b() + tolerance))).Append(')');
-        condition.Append(ResourceStrings.lih(-1417683005)).Append(table.xlb()).Append('.').Append(yColumn.psq()).Append(ResourceStrings.lih(-1417682989)).Append(formatter.aagk(new GCoordinate(GCoordinate.CoordinateType.TypeY, (double)position.__nb468d26b48eea767bdea441b() - tolerance))).Append(ResourceStrings.lih(-1417682977)).Append(formatter.aagk(new GCoordinate(GCoordinate.CoordinateType.TypeY, (double)position.__nb468d26b48eea767bdea441b() + tolerance))).Append(')');
+        condition.Append('(').Append(table.xlb()).Append('.').Append(xColumn.psq()).Append(StringLookup.lih(-1417682989)).Append(formatter.aagk(new GCoordinate(GCoordinate.CoordinateType.TypeX, (double)position.__nc4ac277b0787fcfcecdc961b() - tolerance))).Append(StringLookup.lih(-1417682977)).Append(formatter.aagk(new GCoordinate(GCoordinate.CoordinateType.TypeX, (double)position.__nc4ac277b0787fcfcecdc961b() + tolerance))).Append(')');
+        condition.Append(StringLookup.lih(-1417683005)).Append(table.xlb()).Append('.').Append(yColumn.psq()).Append(StringLookup.lih(-1417682989)).Append(formatter.aagk(new GCoordinate(GCoordinate.CoordinateType.TypeY, (double)position.__nb468d26b48eea767bdea441b() - tolerance))).Append(StringLookup.lih(-1417682977)).Append(formatter.aagk(new GCoordinate(GCoordinate.CoordinateType.TypeY, (double)position.__nb468d26b48eea767bdea441b() + tolerance))).Append(')');
         filter.qjx(condition.ToString());
         return filter;
     }
@@ -2627,7 +2627,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                             match = pif().__nad0be4be692f69e3d867f529(query);
                             if (match == null)
                             {
-                                ErrorReporter.qtn(ResourceStrings.lih(-1417682956));
+                                ErrorReporter.qtn(StringLookup.lih(-1417682956));
                                 return false;
                             }
                             // When geometry is required, rows are skipped without being counted.
@@ -2740,7 +2740,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         // The summary lists processed, unchanged, changed, missing and ambiguous counts.
         sink.wng(1);
         vx summary = new vx();
-        string countFormat = ResourceStrings.lih(-1417683138);
+        string countFormat = StringLookup.lih(-1417683138);
         summary.iwa(acz.lkg());
         summary.iwi(acz.lkh(), string.Format(countFormat, processedCount), DataType.Unset, bmz.None);
         summary.iwi(acz.lkj(), string.Format(countFormat, unchangedCount), DataType.Unset, bmz.None);

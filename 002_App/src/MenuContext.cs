@@ -18,4 +18,18 @@ public sealed class MenuContext
     {
         return items;
     }
+
+    /// <summary>
+    /// Takes the entries of a closed view's document (the same file) off the list.
+    /// </summary>
+    public void Detach(DataSourceView view)
+    {
+        for (int i = items.Count - 1; i >= 0; i--)
+        {
+            if (items[i].GetInfo().GetFilePath() == view.GetDataSource().GetPath())
+            {
+                items.RemoveAt(i);
+            }
+        }
+    }
 }

@@ -13,7 +13,7 @@ public sealed class ProfileSettings2 : ConfigurableItem
     internal GDistance OffsetDistance;
     internal bool Reversed;
     internal bool Closed;
-    internal LineStyle Style;
+    internal LevelingCommand.LineStyle Style;
     internal string Format = CacheDecoder.LookupString(1405804784);
     internal bool Snap = true;
     internal bool Smooth = true;

@@ -69,9 +69,9 @@ public sealed class ReportListBox : MenuBinderBase, IViewHost
 		// The list is rebuilt from scratch on every data change, which drops any selection.
 		listBox.Items.Clear();
 
-		for(int i = 0; i < DocumentManager.GetHost().ItemContexts.GetList().Count; i++)
+		for(int i = 0; i < DocumentManager.GetHost().layout.GetList().Count; i++)
 		{
-			var itemContext = DocumentManager.GetHost().ItemContexts.GetList()[i];
+			var itemContext = DocumentManager.GetHost().layout.GetList()[i];
 
 			var item = new ReportListItem
 			{

@@ -33,7 +33,7 @@ internal class ProgressController : IStorageSession, IDisposable {
 	}
 
 	public void SetTitle(string value) {
-		this.dialog.Title = value;
+		((Window)this.dialog).Title = value;
 	}
 
 	public string GetText() {

@@ -9,7 +9,7 @@ namespace Views {
         public ComboEditor() {
             InitializeComponent();
             Loaded += OnLoaded;
-            ItemCombo.Style = StyleProvider.FindStyle(this, ResourceStrings.GetString(-1417878946));
+            ItemCombo.Style = StyleProvider.FindStyle(this, StringLookup.GetString(-1417878946));
             BindingOptions.Register(this, BindingFactory.GetComboBinding(), BindingOptions.BindingOption.Local);
             foreach (ItemEntry entry in Catalog.Instance().GetEntries()) {
                 ItemListService.Instance().AddItem(ItemCombo, entry.GetCode());

@@ -11,8 +11,8 @@ namespace Views {
 
         public DistanceEditor2() {
             InitializeComponent();
-            SetCaption(ResourceStrings.GetString(-1417873364));
-            ValueBox.Style = StyleProvider.FindStyle(this, ResourceStrings.GetString(-1417873324));
+            SetCaption(StringLookup.GetString(-1417873364));
+            ValueBox.Style = StyleProvider.FindStyle(this, StringLookup.GetString(-1417873324));
         }
 
         public void SetDistance(GDistance value) {

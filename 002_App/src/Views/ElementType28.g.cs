@@ -4,9 +4,9 @@ namespace Views {
 
     public sealed partial class ElementType28 : ToolBase {
 
-        private readonly string title = ResourceStrings.GetString(-1417733209);
+        private readonly string title = StringLookup.GetString(-1417733209);
 
-        private readonly string description = ResourceStrings.GetString(-1417733161);
+        private readonly string description = StringLookup.GetString(-1417733161);
 
         private readonly PointTracker tracker = new PointTracker();
 
@@ -36,7 +36,7 @@ namespace Views {
             ToolRegistry.SetMode(this, ToolRegistry.ToolMode.Picking);
             ToolRegistry.RegisterCommand(this, 5001L, ToolKeys.StartKey);
             ToolRegistry.RegisterCommand(this, 5002L, ToolKeys.EndKey);
-            GetInputs().SetInput(0, ToolRegistry.CreatePointInput(ResourceStrings.GetString(-1417730710)));
+            GetInputs().SetInput(0, ToolRegistry.CreatePointInput(StringLookup.GetString(-1417730710)));
             GetInputs().SetInput(1, ToolRegistry.CreateSourceInput(GDataSource.DataContentsTypes.Coords));
             return true;
         }

@@ -10,7 +10,7 @@ namespace Views {
 
         public NumberInputBox() {
             InitializeComponent();
-            ValueBox.Style = StyleProvider.FindStyle(this, ResourceStrings.GetString(-1417875664));
+            ValueBox.Style = StyleProvider.FindStyle(this, StringLookup.GetString(-1417875664));
             ValueBox.PreviewKeyDown += OnValueBoxPreviewKeyDown;
             LostKeyboardFocus += (sender, e) => {
                 try {

@@ -110,9 +110,9 @@ namespace App.Views {
    // Calculate, show and save are first enabled and then disabled together with the same message
    // when there are no points, so they always share one state.
    if (!_tool.Points.HasPoints()) {
-    DisableControl(PageKeys.CalculateButtonKey, LocalizedStrings.ResourceString252());
-    DisableControl(PageKeys.KeyShowButtonKey, LocalizedStrings.ResourceString252());
-    DisableControl(PageKeys.KeySaveButtonKey, LocalizedStrings.ResourceString252());
+    DisableControl(PageKeys.CalculateButtonKey, global::LocalizedStrings.ResourceString252());
+    DisableControl(PageKeys.KeyShowButtonKey, global::LocalizedStrings.ResourceString252());
+    DisableControl(PageKeys.KeySaveButtonKey, global::LocalizedStrings.ResourceString252());
    }
   }
   bool AddPoint(BuildNode args) {
@@ -264,7 +264,7 @@ namespace App.Views {
    if (args.GetModifier() == Modifiers2.Confirm) {
     _advancePntId = false;
     if (!_tool.Points.HasPoints()) {
-     AppHost.ShowErrorMessage(LogLevel3.Warning, LocalizedStrings.ResourceString029(), null, null, MessageOptions.None);
+     AppHost.ShowErrorMessage(LogLevel3.Warning, global::LocalizedStrings.ResourceString029(), null, null, MessageOptions.None);
      return false;
     }
    }

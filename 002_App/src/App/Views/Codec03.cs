@@ -71,12 +71,12 @@ namespace App.Views
 				
 			if (this.GetDataSources()[0] == null)
 			{
-				this.SetError(CalcFieldKeys.CalculateButtonField, LocalizedStrings.ResourceString025());
+				this.SetError(CalcFieldKeys.CalculateButtonField, global::LocalizedStrings.ResourceString025());
 			}				
 
 			if (this.GetDataSources()[1] == null)
 			{
-				this.SetError(CalcFieldKeys.CalculateButtonField, LocalizedStrings.ResourceString022());
+				this.SetError(CalcFieldKeys.CalculateButtonField, global::LocalizedStrings.ResourceString022());
 			}				
 		}
 		

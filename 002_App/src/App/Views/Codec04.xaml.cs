@@ -54,11 +54,11 @@ namespace App.Views
             ClearMessages(Controls2.ButtonBinding);
             if (GetSources()[0] == null)
             {
-                AddMessage(Controls2.ButtonBinding, LocalizedStrings.ResourceString025());
+                AddMessage(Controls2.ButtonBinding, global::LocalizedStrings.ResourceString025());
             }
             if (GetSources()[1] == null)
             {
-                AddMessage(Controls2.ButtonBinding, LocalizedStrings.ResourceString022());
+                AddMessage(Controls2.ButtonBinding, global::LocalizedStrings.ResourceString022());
             }
         }
 

@@ -32,7 +32,7 @@ namespace App.Views
                 if (!IsEmpty(ControlIds.PageGroup211Edit1)) {
                     PrefixLength = ReadInt(ControlIds.PageGroup211Edit1, ValueFormatter.ParseOptions.Standard);
                     if (PrefixLength < GNumPrefix.GetMinLength() || PrefixLength > GNumPrefix.GetMaxLength()) {
-                        AppHost.ShowErrorMessage(LogLevel3.Warning, string.Format(LocalizedStrings.ResourceString161(), GNumPrefix.GetMinLength(), GNumPrefix.GetMaxLength()), null, null, MessageOptions.None);
+                        AppHost.ShowErrorMessage(LogLevel3.Warning, string.Format(global::LocalizedStrings.ResourceString161(), GNumPrefix.GetMinLength(), GNumPrefix.GetMaxLength()), null, null, MessageOptions.None);
                         return false;
                     }
                 }
@@ -41,7 +41,7 @@ namespace App.Views
                 if (!IsEmpty(ControlIds.PageGroup211Edit2)) {
                     NumberLength = ReadInt(ControlIds.PageGroup211Edit2, ValueFormatter.ParseOptions.Standard);
                     if (NumberLength < GNum.GetMinLength() || NumberLength > GNum.GetMaxLength()) {
-                        AppHost.ShowErrorMessage(LogLevel3.Warning, string.Format(LocalizedStrings.ResourceString160(), GNum.GetMinLength(), GNum.GetMaxLength()), null, null, MessageOptions.None);
+                        AppHost.ShowErrorMessage(LogLevel3.Warning, string.Format(global::LocalizedStrings.ResourceString160(), GNum.GetMinLength(), GNum.GetMaxLength()), null, null, MessageOptions.None);
                         return false;
                     }
                 }
@@ -51,7 +51,7 @@ namespace App.Views
                 // can fail even when only one field was edited.
                 if (PrefixLength + NumberLength > GPntId.GetMaxLength()) {
                     // The first format argument is the fixed number 4, not a value computed here.
-                    AppHost.ShowErrorMessage(LogLevel3.Warning, string.Format(LocalizedStrings.ResourceString159(), 4, GPntId.GetMaxLength()), null, null, MessageOptions.None);
+                    AppHost.ShowErrorMessage(LogLevel3.Warning, string.Format(global::LocalizedStrings.ResourceString159(), 4, GPntId.GetMaxLength()), null, null, MessageOptions.None);
                     return false;
                 }
 

@@ -44,7 +44,7 @@ namespace App.Views {
             SetText(EditDialog.EditFieldKeys.TypeField, PointRecorder.GetDescription(Zalsatra.Core.BaseTypes.DataType.HzAngle));
             SetText(EditDialog.EditFieldKeys.NameField, CacheDecoder.LookupString(1405723552));
             SetText(EditDialog.EditFieldKeys.NoteField, CacheDecoder.LookupString(1405723568));
-            SetText(EditDialog.EditFieldKeys.UnitField, LocalizedStrings.ResourceString157());
+            SetText(EditDialog.EditFieldKeys.UnitField, global::LocalizedStrings.ResourceString157());
             return true;
         }
         public override BindingSet GetFieldDefinitions() {

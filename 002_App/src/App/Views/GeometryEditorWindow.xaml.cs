@@ -128,8 +128,8 @@ namespace App.Views
             // settings are not defined, so both always get a state and the same reason text.
             if (!_adjustment.TransformSettings.IsDefined())
             {
-                DisableControl(ElementKeys.CalculateButtonTarget, LocalizedStrings.ResourceString252());
-                DisableControl(ElementKeys.KeyShowButtonTarget, LocalizedStrings.ResourceString252());
+                DisableControl(ElementKeys.CalculateButtonTarget, global::LocalizedStrings.ResourceString252());
+                DisableControl(ElementKeys.KeyShowButtonTarget, global::LocalizedStrings.ResourceString252());
             }
         }
 

@@ -148,7 +148,7 @@ namespace App.Views
                 }
                 catch (Exception e)
                 {
-                    AppHost.ShowErrorForPath(LogLevel3.Error, LocalizedStrings.ResourceString092(), OpenFileName, e, MessageOptions.None);
+                    AppHost.ShowErrorForPath(LogLevel3.Error, global::LocalizedStrings.ResourceString092(), OpenFileName, e, MessageOptions.None);
                 }
             }
         }

@@ -131,7 +131,7 @@ namespace App.Views
             EnableItem(MeasurementKeys.CalculateButtonItem);
             if (!settingControl.Input.Adjustment.GetIsComputed())
             {
-                DisableItem(MeasurementKeys.CalculateButtonItem, LocalizedStrings.ResourceString029());
+                DisableItem(MeasurementKeys.CalculateButtonItem, global::LocalizedStrings.ResourceString029());
             }
         }
 

@@ -160,17 +160,17 @@ namespace App.Views
 			// overrides a missing first source or an invalid transform.
 			if (!task.Calibration.IsTransformValid())
 			{
-				DisableControl(ControlIds.CalculateButton, LocalizedStrings.ResourceString252());
-				DisableControl(ControlIds.ShowKeyButton, LocalizedStrings.ResourceString252());
-				DisableControl(ControlIds.SaveKeyButton, LocalizedStrings.ResourceString252());
+				DisableControl(ControlIds.CalculateButton, global::LocalizedStrings.ResourceString252());
+				DisableControl(ControlIds.ShowKeyButton, global::LocalizedStrings.ResourceString252());
+				DisableControl(ControlIds.SaveKeyButton, global::LocalizedStrings.ResourceString252());
 			}
 			if (DataSources()[0] == null)
 			{
-				DisableControl(ControlIds.CalculateButton, LocalizedStrings.ResourceString025());
+				DisableControl(ControlIds.CalculateButton, global::LocalizedStrings.ResourceString025());
 			}
 			if (DataSources()[1] == null)
 			{
-				DisableControl(ControlIds.CalculateButton, LocalizedStrings.ResourceString022());
+				DisableControl(ControlIds.CalculateButton, global::LocalizedStrings.ResourceString022());
 			}
 		}
 
@@ -454,7 +454,7 @@ namespace App.Views
 			// fails silently through the next check.
 			if (args.GetModifier() == Modifiers2.Explicit && !task.Calibration.IsTransformValid())
 			{
-				AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString252(), null, null, MessageOptions.None);
+				AppHost.ShowErrorMessage(LogLevel3.Error, global::LocalizedStrings.ResourceString252(), null, null, MessageOptions.None);
 				return false;
 			}
 			if (!task.Calibration.IsTransformValid())
@@ -463,7 +463,7 @@ namespace App.Views
 			}
 			if (DataSources()[0] == null)
 			{
-				AppHost.ShowErrorMessage(LogLevel3.Warning, LocalizedStrings.ResourceString025(), null, null, MessageOptions.None);
+				AppHost.ShowErrorMessage(LogLevel3.Warning, global::LocalizedStrings.ResourceString025(), null, null, MessageOptions.None);
 				return false;
 			}
 			// The SourceKind flag is set or cleared on every run, so it never carries over from a

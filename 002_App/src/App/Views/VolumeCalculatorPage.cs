@@ -92,7 +92,7 @@ namespace App.Views {
 
         private bool AddPoint(Zalsatra.Core.BaseTypes.GPoint l) {
             if (!l.HasAngle()) {
-                AppHost.ShowErrorMessage(LogLevel3.xhv, LocalizedStrings.ResourceString184(), null, null, MessageOptions.ype);
+                AppHost.ShowErrorMessage(LogLevel3.xhv, global::LocalizedStrings.ResourceString184(), null, null, MessageOptions.ype);
                 this.FocusElement(ControlKeys.PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, true);
                 return false;
             }
@@ -155,7 +155,7 @@ namespace App.Views {
         public override void UpdateCalculateState() {
             iif(ControlKeys.CalculateButtonBinding);
             if (this.document.fdo.del() == 0) {
-                iie(ControlKeys.CalculateButtonBinding, LocalizedStrings.ResourceString059());
+                iie(ControlKeys.CalculateButtonBinding, global::LocalizedStrings.ResourceString059());
             }
         }
 
