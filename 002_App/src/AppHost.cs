@@ -172,7 +172,7 @@ public static partial class AppHost
     {
         if (dataStore == null)
         {
-            dataStore = new FilterHost();
+            dataStore = new App.Views.ReductionToolbar();
         }
         return dataStore;
     }
@@ -328,7 +328,7 @@ public static partial class AppHost
         var attribsProvider = new ServiceLocator();
         // Points call back into the converter whenever their geometry index changes, so the
         // converter instance must be set before any points are created.
-        Zalsatra.Core.BaseTypes.GPoint.GeometryIndexChanged = new Zalsatra.Core.BaseTypes.GPoint.GeometryIndexChangedHandler(GetMeasurementConverter().SetActiveCoordinate);
+        Zalsatra.Core.BaseTypes.GPoint.NeverGetActiveGeometry = new Zalsatra.Core.BaseTypes.GPoint.GeometryIndexChangedHandler(GetMeasurementConverter().SetActiveCoordinate);
 
         ValueFormatter.SetPrefixProvider(AppHost.GetMeasurementConverter());
 
@@ -762,7 +762,7 @@ public static partial class AppHost
         // With no data source the message is shown without a prefix; otherwise the file name is
         // formatted into the source prefix.
         var _r_ = r == null ? 
-            m : string.Concat(string.Format(MessageResources2.GetSourcePrefix(), r.FormatName(Zalsatra.Core.Data.DataSource.GDataSource.NameFormat.FileName)), m);
+            m : string.Concat(string.Format(MessageResources2.GetSourcePrefix(), r.FormatName(Zalsatra.Core.Data.DataSource.GDataSource.IdentFlags.FileNameOnly)), m);
         return AppHost.GetSession().ShowMessage(l, _r_, null, t, x);
     }
 
@@ -870,7 +870,7 @@ public static partial class AppHost
 
         public void ApplyMeasurementData(Zalsatra.Core.BaseTypes.GMeasData l, IFullPointRecord m)
         {
-            l.SetPntId(m.GetId().GetTypedItem());
+            l.SetPntId(m.GetId().GetPointId());
             l.SetPntType(m.GetType());
             l.SetPrecision(m.GetPrecision());
 
@@ -1012,7 +1012,7 @@ public static partial class AppHost
             if (l.HasPoint())
                 ConvertGeometryCoordinates(l.GetSecondaryGeometry(), m, r);
 
-            if (l.HasGeographic())
+            if (l.IsGeographicDefined())
                 ConvertGeometryCoordinates(l.GetGeographicGeometry(), m, r);
         }
 
@@ -1112,7 +1112,7 @@ public static partial class AppHost
         public Zalsatra.Core.BaseTypes.GPntId CreatePntId(IKeyedItem l, DisplayFlags m = DisplayFlags.UseSettings)
         {
             var r = 0;
-            return new Zalsatra.Core.BaseTypes.GPntId(AppHost.GetMeasurementConverter().NextNumPrefix(l.GetPrefix(), m, out r), l.GetNumber());
+            return new Zalsatra.Core.BaseTypes.GPntId(AppHost.GetMeasurementConverter().NextNumPrefix(l.GetNumPrefix(), m, out r), l.GetNumber());
         }
 
         /// <summary>
@@ -1248,7 +1248,7 @@ public static partial class AppHost
         public double Scale() => AppHost.GetUserSettings().GetLineOptions().GetScaleFactor();
 
         [SpecialName]
-        public bool ShowGrid() => AppHost.GetUserSettings().GetCoordinateOptions().ShowGrid;
+        public bool ShowGrid() => AppHost.GetUserSettings().GetCoordinateOptions().ExtendPrefixOnReduction;
 
         [SpecialName]
         public bool ShowLabels() => AppHost.GetUserSettings().GetReportSettings().ShowLabels;

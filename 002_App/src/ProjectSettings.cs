@@ -36,6 +36,43 @@ public sealed class ProjectSettings
 	private readonly ColumnLayoutSettings columnLayouts = new ColumnLayoutSettings();
 	private readonly SearchSettings searchOptions = new SearchSettings();
 	private readonly IntegrationSettings integrationSettings = new IntegrationSettings();
+	private readonly DistanceCheckSettings distanceCheckSettings = new DistanceCheckSettings();
+	private readonly PolarExportSettings polarExportSettings = new PolarExportSettings();
+	private readonly NumberingSettings numberingSettings = new NumberingSettings();
+	private readonly MeasurementImportSettings importSettings = new MeasurementImportSettings();
+	private readonly ClipboardSettings clipboardSettings = new ClipboardSettings();
+	private readonly EnviroSettings enviroSettings = new EnviroSettings();
+	private readonly FolderSettings folderSettings = new FolderSettings();
+	private readonly UserProfile userProfile = new UserProfile();
+	private readonly ProjectInfoSettings projectInfo = new ProjectInfoSettings();
+	private readonly LevellingWindowSettings levellingWindowSettings = new LevellingWindowSettings();
+	private readonly StartupSettings startupSettings = new StartupSettings();
+	private readonly GraphicsSettings graphicsSettings = new GraphicsSettings();
+	private readonly LoadingSettings loadingSettings = new LoadingSettings();
+	private readonly EstimationSettings estimationSettings = new EstimationSettings();
+	private readonly GridViewSettings gridSettings = new GridViewSettings();
+	private readonly FontOptions fontOptions = new FontOptions();
+	private readonly FontSettings fontSettings = new FontSettings();
+	private readonly EditorSettings editorSettings = new EditorSettings();
+	private readonly RecordSettings recordSettings = new RecordSettings();
+	private readonly LegendSettings legendSettings = new LegendSettings();
+	private readonly StackSettings stackSettings = new StackSettings();
+	private readonly GeometrySettings geometrySettings = new GeometrySettings();
+	private readonly CoordinateSettings coordinateSettings = new CoordinateSettings();
+	private readonly InputPreferences inputPreferences = new InputPreferences();
+	private readonly CoordsSettings coordsSettings = new CoordsSettings();
+	private readonly TransformSettings transformSettings = new TransformSettings();
+	private readonly PrintSettings printSettings = new PrintSettings();
+	private readonly ComparisonSettings comparisonSettings = new ComparisonSettings();
+	private readonly QuickMeasureSettings quickMeasureSettings = new QuickMeasureSettings();
+	private readonly FileSettings fileSettings = new FileSettings();
+	private readonly GeneralOptions generalOptions = new GeneralOptions();
+	private readonly PointProcessingSettings pointProcessingSettings = new PointProcessingSettings();
+	private readonly MergeSettings mergeSettings = new MergeSettings();
+	private readonly PathSettings paths = new PathSettings();
+	private readonly PolarSettings polarSettings = new PolarSettings();
+	private readonly ProjectSettingsGroup projectSettingsGroup = new ProjectSettingsGroup();
+	private readonly TraverseOptions traverseSettings = new TraverseOptions();
 
 	public GPathName GetFilePath()
 	{
@@ -185,5 +222,260 @@ public sealed class ProjectSettings
 	public IntegrationSettings GetIntegrationSettings()
 	{
 		return integrationSettings;
+	}
+
+	public ReductionSettings GetReductionSettings()
+	{
+		return coordinateOptions;
+	}
+
+	public ReductionSettings GetPointDefaults()
+	{
+		return coordinateOptions;
+	}
+
+	public ReductionSettings GetPointSettings()
+	{
+		return coordinateOptions;
+	}
+
+	public OdbcSettings GetOdbcSettings()
+	{
+		return importOptions;
+	}
+
+	public OdbcSettings GetProjectOptions()
+	{
+		return importOptions;
+	}
+
+	public DistanceCheckSettings GetDistanceCheckSettings()
+	{
+		return distanceCheckSettings;
+	}
+
+	public PolarExportSettings GetPolarExportSettings()
+	{
+		return polarExportSettings;
+	}
+
+	public TraverseOptions GetTraverseSettings()
+	{
+		return traverseSettings;
+	}
+
+	public ProjectSettingsGroup GetProjectSettings()
+	{
+		return projectSettingsGroup;
+	}
+
+	public PolarSettings GetPolarSettings()
+	{
+		return polarSettings;
+	}
+
+	public PathSettings GetPaths()
+	{
+		return paths;
+	}
+
+	public MergeSettings GetMergeSettings()
+	{
+		return mergeSettings;
+	}
+
+	public PointProcessingSettings GetPointProcessingSettings()
+	{
+		return pointProcessingSettings;
+	}
+
+	public GeneralOptions GetGeneralOptions()
+	{
+		return generalOptions;
+	}
+
+	public FileSettings GetFileSettings()
+	{
+		return fileSettings;
+	}
+
+	public QuickMeasureSettings GetQuickMeasureSettings()
+	{
+		return quickMeasureSettings;
+	}
+
+	public ComparisonSettings GetComparisonSettings()
+	{
+		return comparisonSettings;
+	}
+
+	public PrintSettings GetPrintSettings()
+	{
+		return printSettings;
+	}
+
+	internal TransformSettings GetTransformSettings()
+	{
+		return transformSettings;
+	}
+
+	public ReductionSettings sno()
+	{
+		return coordinateOptions;
+	}
+
+	public CoordsSettings GetCoordsSettings()
+	{
+		return coordsSettings;
+	}
+
+	public InputPreferences GetInputPreferences()
+	{
+		return inputPreferences;
+	}
+
+	public CoordinateSettings GetCoordinateSettings()
+	{
+		return coordinateSettings;
+	}
+
+	public GeometrySettings GetGeometrySettings()
+	{
+		return geometrySettings;
+	}
+
+	public StackSettings GetStackSettings()
+	{
+		return stackSettings;
+	}
+
+	public LegendSettings GetLegendSettings()
+	{
+		return legendSettings;
+	}
+
+	public RecordSettings GetRecordSettings()
+	{
+		return recordSettings;
+	}
+
+	public EditorSettings GetEditorSettings()
+	{
+		return editorSettings;
+	}
+
+	public InstrumentSettings GetInstrumentSettings()
+	{
+		return lineOptions;
+	}
+
+	public InstrumentSettings GetUnitSettings()
+	{
+		return lineOptions;
+	}
+
+	public RecDeviceSettings GetRecDeviceSettings()
+	{
+		return printOptions;
+	}
+
+	public TheodoliteConfig GetTheodoliteConfig()
+	{
+		return measureOptions;
+	}
+
+	public SearchSettings GetSearchSettings()
+	{
+		return searchOptions;
+	}
+
+	public CalculationSettings GetSurvey()
+	{
+		return pointOptions;
+	}
+
+	public CalculationSettings GetFreeStationSettings()
+	{
+		return pointOptions;
+	}
+
+	public FontSettings GetFontSettings()
+	{
+		return fontSettings;
+	}
+
+	public FontOptions GetFontOptions()
+	{
+		return fontOptions;
+	}
+
+	public GridViewSettings GetGridSettings()
+	{
+		return gridSettings;
+	}
+
+	public EstimationSettings GetEstimationSettings()
+	{
+		return estimationSettings;
+	}
+
+	public LoadingSettings GetLoadingSettings()
+	{
+		return loadingSettings;
+	}
+
+	public GraphicsSettings GetGraphics()
+	{
+		return graphicsSettings;
+	}
+
+	public StartupSettings GetStartupSettings()
+	{
+		return startupSettings;
+	}
+
+	public LevellingWindowSettings GetLevellingSettings()
+	{
+		return levellingWindowSettings;
+	}
+
+	public ProjectInfoSettings GetProjectInfo()
+	{
+		return projectInfo;
+	}
+
+	public UserProfile GetProfile()
+	{
+		return userProfile;
+	}
+
+	public FolderSettings GetFolders()
+	{
+		return folderSettings;
+	}
+
+	public EnviroSettings GetGeneralEnviroSettings()
+	{
+		return enviroSettings;
+	}
+
+	public ClipboardSettings GetClipboardSettings()
+	{
+		return clipboardSettings;
+	}
+
+	public FontSettings GetFonts()
+	{
+		return fontSettings;
+	}
+
+	public MeasurementImportSettings GetImportSettings()
+	{
+		return importSettings;
+	}
+
+	public NumberingSettings GetNumbering()
+	{
+		return numberingSettings;
 	}
 }

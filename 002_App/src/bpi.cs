@@ -125,7 +125,7 @@ public class DrawingElement : ElementHost
     }
 
     public static bool IsValidPointCode( GPntCode l )
-    {	return AppHost.GetUiState().IsValidPointCode( l );
+    {	return AppHost.GetUiState().IsValidCode( l );
     }
 
     /// <summary>
@@ -140,7 +140,7 @@ public class DrawingElement : ElementHost
         }
 
         bool  t = false;
-        if( m != null && m.GetModifier() == KeyModifier.None )
+        if( m != null && m.GetModifier() == Modifiers2.None )
         {	t = true;
         }
         if((l.GetFlags2() & CalcOptions.SuppressRender) != 0)
@@ -230,10 +230,10 @@ public class DrawingElement : ElementHost
     }
     public void DrawItems( RuleSet l, DimensionOwner m, ValidationFlags r )
     {	if( ( r & ValidationFlags.SpaceBefore ) != 0 )
-	    {	GetReference().AddEmptyLines(1);
+	    {	GetReference().WriteBlankLines(1);
 	    }
 	    var t = ToleranceFactory.CreateTable( l, m, 0 );
-	    GetReference().AddTable( t, FormatOptions.None );
+	    GetReference().ApplyLayout( t, FormatOptions.None );
     }
     /// <summary>
     /// Nothing is added, not even the trailing blank line, while validation is disabled.
@@ -256,24 +256,24 @@ public class DrawingElement : ElementHost
 		    // The visible warning always shows; the milder one shows only when it is not shown and
 		    // the user asked for all warnings.
 		    if ( PointObject.HasVisiblePoints( l ) )
-		    {	GetReference().AddMessage( ErrorMessages2.GetMessage27(), ActionMode.None );
+		    {	GetReference().WriteRaw( ErrorMessages2.GetMessage27(), ActionMode.None );
 		    }
 		    else if( AppHost.GetUserSettings().GetOptions().ShowAllWarnings())
 		    {	if(o)
-		    	{   GetReference().AddMessage( ErrorMessages2.GetMessage28(), ActionMode.None );
+		    	{   GetReference().WriteRaw( ErrorMessages2.GetMessage28(), ActionMode.None );
 		    	}    
 		    }
 		    if ( PointObject.HasVisibleLines( l ) )
-		    {	GetReference().AddMessage( ErrorMessages2.GetMessage05(), ActionMode.None );
+		    {	GetReference().WriteRaw( ErrorMessages2.GetMessage05(), ActionMode.None );
 		    }
 		    else if( AppHost.GetUserSettings().GetOptions().ShowAllWarnings())
 		    {	if(p)
-		    	{    GetReference().AddMessage( ErrorMessages2.GetMessage06(), ActionMode.None );
+		    	{    GetReference().WriteRaw( ErrorMessages2.GetMessage06(), ActionMode.None );
 		    	}
 		    }
     
 		    if( ( r & ValidationFlags.SpaceAfter ) != 0 )
-		    {	GetReference().AddEmptyLines(1);
+		    {	GetReference().WriteBlankLines(1);
 	        }
         
 	    
@@ -411,7 +411,7 @@ public static class MapTiles
     static bool LoadGridFile( PointIndex l, TileGrid m )
     {	string q;
 	    try
-	    {	GPathName p = AppHost.GetCommands().GetPathResolver().ResolvePath( new PathSegment( TextConstants.LocalIndexFile ) );
+	    {	GPathName p = PathResolver.GetPathRoot().Combine( new PathSegment( TextConstants.LocalIndexFile ) );
 		    TextParser o = new TextParser();
 		    using ( IniFile b = new IniFile( p ) )
 		    {	if ( !b.HasSection( TextConstants.IndexSection ) )
@@ -559,13 +559,13 @@ public static class MapTiles
 	    var n = new System.Text.StringBuilder();
 	    if ( l.IsDisabled() )
 	    {	u.Append( '[' );
-		    u.Append( App.Views.Strings.GetUnknownCode() );
+		    u.Append( Strings.GetUnknownCode() );
 		    u.Append( ']' );
 		    if ( ( m & LoadFlags.UseCode ) != 0 )
-		    {	n.Append( App.Views.Strings.GetUnknownCode() );
+		    {	n.Append( Strings.GetUnknownCode() );
 		    }
 		    else
-		    {	n.Append( App.Views.Strings.GetUnknownLabel() );
+		    {	n.Append( Strings.GetUnknownLabel() );
 		    }
 	    }
 	    else
@@ -696,9 +696,9 @@ public sealed class FormulaEvaluator : IFilterable
     public double EvaluateMeasure( string l, IFullPointRecord m )
     {	ClearVariables();
 	    AddKeyVariables( m_Evaluator, m.GetId() );
-	    for ( int i = 0; i < Zalsatra.Core.BaseTypes.GPoint.MaxIndexCount; i++ )
+	    for ( int i = 0; i < Zalsatra.Core.BaseTypes.GPoint.ExtendedInfoCount; i++ )
 	    {	if ( m.HasIndex( i ))
-		    {	m_Evaluator.variables.Add( VariableNames.PointPrefix + i.ToString(), FormatValue(m.GetExtendedInfo(i).GetMagnitude() ) );
+		    {	m_Evaluator.variables.Add( VariableNames.PointPrefix + i.ToString(), FormatValue(m.GetExtendedInfo(i).GetValue() ) );
 		    }
 	    }
 	    if ( m.GetExtendedA().HasCoordinateA())

@@ -1,0 +1,43 @@
+using Zalsatra.Core.BaseTypes;
+
+/// <summary>
+/// The comparison options of the user settings (ProjectSettings.GetComparisonSettings) that
+/// TraverseProcessor.ApplyTolerance reads: the tolerance mode, the precision that gives the tolerance,
+/// the fixed tolerance, and whether the normal is located.
+/// </summary>
+[Setting(apal = "ComparisonSettings")]
+public sealed class ComparisonSettings : ConfigurableItem
+{
+    private TestMode toleranceMode;
+    private GPntPrec precision;
+    private double tolerance;
+    private bool useLocateNormal;
+
+    [Setting(apan = "ToleranceMode")]
+    public TestMode ToleranceMode
+    {
+        get { return toleranceMode; }
+        set { toleranceMode = value; }
+    }
+
+    [Setting(apan = "Precision")]
+    public GPntPrec Precision
+    {
+        get { return precision; }
+        set { precision = value; }
+    }
+
+    [Setting(apan = "Tolerance")]
+    public double Tolerance
+    {
+        get { return tolerance; }
+        set { tolerance = value; }
+    }
+
+    [Setting(apan = "UseLocateNormal")]
+    public bool UseLocateNormal
+    {
+        get { return useLocateNormal; }
+        set { useLocateNormal = value; }
+    }
+}

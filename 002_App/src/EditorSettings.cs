@@ -1,0 +1,16 @@
+/// <summary>
+/// The last database record chosen in the element search (ProjectSettings.GetEditorSettings), preselected
+/// when it opens again.
+/// </summary>
+[Setting(apal = "EditorSettings")]
+public sealed class EditorSettings : ConfigurableItem
+{
+    private string lastDatabaseId;
+
+    [Setting(apan = "LastDatabaseId")]
+    public string LastDatabaseId
+    {
+        get { return lastDatabaseId; }
+        set { lastDatabaseId = value; }
+    }
+}

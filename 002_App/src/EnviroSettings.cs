@@ -1,0 +1,16 @@
+/// <summary>
+/// The environment options of the user settings (ProjectSettings.GetGeneralEnviroSettings): the unit angles
+/// are shown in (MeasurementCorrector).
+/// </summary>
+[Setting(apal = "GeneralEnviroSettings")]
+public sealed class EnviroSettings : ConfigurableItem
+{
+    private AngleUnit angleDispMode;
+
+    [Setting(apan = "AngleDispMode")]
+    public AngleUnit AngleDispMode
+    {
+        get { return angleDispMode; }
+        set { angleDispMode = value; }
+    }
+}

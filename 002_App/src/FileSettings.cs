@@ -1,0 +1,32 @@
+/// <summary>
+/// The remembered file choices of the user settings (ProjectSettings.GetFileSettings) that CommandBindings
+/// reads and writes: the folder of the last opened file, the last format chosen and the last export folder.
+/// </summary>
+[Setting(apal = "FileSettings")]
+public sealed class FileSettings : ConfigurableItem
+{
+    private PathName lastOpenFolder;
+    private string lastFormat;
+    private PathName lastExportFolder;
+
+    [Setting(apan = "LastOpenFolder")]
+    public PathName LastOpenFolder
+    {
+        get { return lastOpenFolder; }
+        set { lastOpenFolder = value; }
+    }
+
+    [Setting(apan = "LastFormat")]
+    public string LastFormat
+    {
+        get { return lastFormat; }
+        set { lastFormat = value; }
+    }
+
+    [Setting(apan = "LastExportFolder")]
+    public PathName LastExportFolder
+    {
+        get { return lastExportFolder; }
+        set { lastExportFolder = value; }
+    }
+}

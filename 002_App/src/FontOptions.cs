@@ -1,0 +1,16 @@
+/// <summary>
+/// The print font of the user settings (ProjectSettings.GetFontOptions) that PrintSettingsDialog and
+/// PrintSettingsWindow hand to FontPicker.
+/// </summary>
+[Setting(apal = "FontOptions")]
+public sealed class FontOptions : ConfigurableItem
+{
+    private TextStyle font = new TextStyle();
+
+    [Setting(apan = "Font")]
+    public TextStyle Font
+    {
+        get { return font; }
+        set { font = value; }
+    }
+}

@@ -1,0 +1,65 @@
+/// <summary>
+/// The fonts of the user settings (ProjectSettings.GetFontSettings): the normal and subscript fonts of the
+/// settings dialog, the plain-text and table fonts of ReportPaginator and the print and screen fonts of
+/// entryPoint's layout, and the editor font of ReportManagerPage (ProjectSettings.GetFonts). Stored as text through avc.pzs/pzt, as every TextStyle setting.
+/// </summary>
+[Setting(apal = "FontSettings")]
+public sealed class FontSettings : ConfigurableItem
+{
+    private TextStyle normalFont = new TextStyle();
+    private TextStyle subscriptFont = new TextStyle();
+    private TextStyle plainTextFont = new TextStyle();
+    private TextStyle tableFont = new TextStyle();
+    private TextStyle printFont = new TextStyle();
+    private TextStyle screenFont = new TextStyle();
+    private TextStyle editorFont = new TextStyle();
+
+    [Setting(apan = "NormalFont")]
+    public TextStyle NormalFont
+    {
+        get { return normalFont; }
+        set { normalFont = value; }
+    }
+
+    [Setting(apan = "SubscriptFont")]
+    public TextStyle SubscriptFont
+    {
+        get { return subscriptFont; }
+        set { subscriptFont = value; }
+    }
+
+    [Setting(apan = "PlainTextFont")]
+    public TextStyle PlainTextFont
+    {
+        get { return plainTextFont; }
+        set { plainTextFont = value; }
+    }
+
+    [Setting(apan = "TableFont")]
+    public TextStyle TableFont
+    {
+        get { return tableFont; }
+        set { tableFont = value; }
+    }
+
+    [Setting(apan = "PrintFont")]
+    public TextStyle PrintFont
+    {
+        get { return printFont; }
+        set { printFont = value; }
+    }
+
+    [Setting(apan = "ScreenFont")]
+    public TextStyle ScreenFont
+    {
+        get { return screenFont; }
+        set { screenFont = value; }
+    }
+
+    [Setting(apan = "EditorFont")]
+    public TextStyle EditorFont
+    {
+        get { return editorFont; }
+        set { editorFont = value; }
+    }
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// The geometry options of the user settings (ProjectSettings.GetGeometrySettings) that GeometryEditorWindow
+/// reads and writes: whether fixed points are left out.
+/// </summary>
+[Setting(apal = "GeometrySettings")]
+public sealed class GeometrySettings : ConfigurableItem
+{
+    private bool excludeFixedPoints;
+
+    [Setting(apan = "ExcludeFixedPoints")]
+    public bool ExcludeFixedPoints
+    {
+        get { return excludeFixedPoints; }
+        set { excludeFixedPoints = value; }
+    }
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// The graphics options of the user settings (ProjectSettings.GetGraphics): whether ViewerCommands shows the
+/// graphic window by itself when there are requests.
+/// </summary>
+[Setting(apal = "GraphicsSettings")]
+public sealed class GraphicsSettings : ConfigurableItem
+{
+    private bool autoShowWindow;
+
+    [Setting(apan = "AutoShowWindow")]
+    public bool AutoShowWindow
+    {
+        get { return autoShowWindow; }
+        set { autoShowWindow = value; }
+    }
+}

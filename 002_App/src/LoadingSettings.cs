@@ -1,0 +1,16 @@
+/// <summary>
+/// The loading options of the user settings (ProjectSettings.GetLoadingSettings): whether CacheableSource
+/// checks the active geometries when a source has no selection flag of its own.
+/// </summary>
+[Setting(apal = "LoadingSettings")]
+public sealed class LoadingSettings : ConfigurableItem
+{
+    private bool checkActiveGeometries;
+
+    [Setting(apan = "CheckActiveGeometries")]
+    public bool CheckActiveGeometries
+    {
+        get { return checkActiveGeometries; }
+        set { checkActiveGeometries = value; }
+    }
+}

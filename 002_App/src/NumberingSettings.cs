@@ -1,0 +1,16 @@
+/// <summary>
+/// The point numbering of the user settings (ProjectSettings.GetNumbering): whether numbers are complete
+/// (one box in DataTypeEditor) or split into prefix and number.
+/// </summary>
+[Setting(apal = "Numbering")]
+public sealed class NumberingSettings : ConfigurableItem
+{
+    private bool useCompleteNumber;
+
+    [Setting(apan = "UseCompleteNumber")]
+    public bool UseCompleteNumber
+    {
+        get { return useCompleteNumber; }
+        set { useCompleteNumber = value; }
+    }
+}

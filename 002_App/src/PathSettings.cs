@@ -1,0 +1,40 @@
+/// <summary>
+/// The remembered paths of the user settings (ProjectSettings.GetPaths): the folder of the last import and
+/// the format names last chosen for coordinates, polar and levelling imports (DataSourceManager).
+/// </summary>
+[Setting(apal = "Paths")]
+public sealed class PathSettings : ConfigurableItem
+{
+    private PathName lastImportDirectory;
+    private string lastCoordinatesFormat;
+    private string lastPolarFormat;
+    private string lastLevellingFormat;
+
+    [Setting(apan = "LastImportDirectory")]
+    public PathName LastImportDirectory
+    {
+        get { return lastImportDirectory; }
+        set { lastImportDirectory = value; }
+    }
+
+    [Setting(apan = "LastCoordinatesFormat")]
+    public string LastCoordinatesFormat
+    {
+        get { return lastCoordinatesFormat; }
+        set { lastCoordinatesFormat = value; }
+    }
+
+    [Setting(apan = "LastPolarFormat")]
+    public string LastPolarFormat
+    {
+        get { return lastPolarFormat; }
+        set { lastPolarFormat = value; }
+    }
+
+    [Setting(apan = "LastLevellingFormat")]
+    public string LastLevellingFormat
+    {
+        get { return lastLevellingFormat; }
+        set { lastLevellingFormat = value; }
+    }
+}

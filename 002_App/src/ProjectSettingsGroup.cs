@@ -1,0 +1,123 @@
+using Zalsatra.Core.BaseTypes;
+
+/// <summary>
+/// The project options of the user settings (ProjectSettings.GetProjectSettings): the project name and the
+/// report labels ProjectManager hands to ColumnLabels, the projection mode, normalization, distance, precision
+/// and scale factor of ProjectOptionsPage, the duplicate checks, cadastre filling and search tolerance of ProjectManager.
+/// </summary>
+[Setting(apal = "ProjectSettings")]
+public sealed class ProjectSettingsGroup : ConfigurableItem
+{
+    private string projectName;
+    private string prefix;
+    private string placeholder;
+    private string caption;
+    private string legend;
+    private TestMode projecting;
+    private bool normalization;
+    private double distAngle;
+    private GPntPrec customScale;
+    private double etapAdd;
+    private bool checkDuplicateCoordinates;
+    private bool checkDuplicateIds;
+    private bool fillCadastreData;
+    private double searchTolerance;
+
+    [Setting(apan = "ProjectName")]
+    public string ProjectName
+    {
+        get { return projectName; }
+        set { projectName = value; }
+    }
+
+    [Setting(apan = "Prefix")]
+    public string Prefix
+    {
+        get { return prefix; }
+        set { prefix = value; }
+    }
+
+    [Setting(apan = "Placeholder")]
+    public string Placeholder
+    {
+        get { return placeholder; }
+        set { placeholder = value; }
+    }
+
+    [Setting(apan = "Caption")]
+    public string Caption
+    {
+        get { return caption; }
+        set { caption = value; }
+    }
+
+    [Setting(apan = "Legend")]
+    public string Legend
+    {
+        get { return legend; }
+        set { legend = value; }
+    }
+
+    [Setting(apan = "Projecting")]
+    public TestMode Projecting
+    {
+        get { return projecting; }
+        set { projecting = value; }
+    }
+
+    [Setting(apan = "Normalization")]
+    public bool Normalization
+    {
+        get { return normalization; }
+        set { normalization = value; }
+    }
+
+    [Setting(apan = "DistAngle")]
+    public double DistAngle
+    {
+        get { return distAngle; }
+        set { distAngle = value; }
+    }
+
+    [Setting(apan = "CustomScale")]
+    public GPntPrec CustomScale
+    {
+        get { return customScale; }
+        set { customScale = value; }
+    }
+
+    [Setting(apan = "EtapAdd")]
+    public double EtapAdd
+    {
+        get { return etapAdd; }
+        set { etapAdd = value; }
+    }
+
+    [Setting(apan = "CheckDuplicateCoordinates")]
+    public bool CheckDuplicateCoordinates
+    {
+        get { return checkDuplicateCoordinates; }
+        set { checkDuplicateCoordinates = value; }
+    }
+
+    [Setting(apan = "CheckDuplicateIds")]
+    public bool CheckDuplicateIds
+    {
+        get { return checkDuplicateIds; }
+        set { checkDuplicateIds = value; }
+    }
+
+    [Setting(apan = "FillCadastreData")]
+    public bool FillCadastreData
+    {
+        get { return fillCadastreData; }
+        set { fillCadastreData = value; }
+    }
+
+    [Setting(apan = "SearchTolerance")]
+    public double SearchTolerance
+    {
+        get { return searchTolerance; }
+        set { searchTolerance = value; }
+    }
+}

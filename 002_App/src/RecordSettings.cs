@@ -1,0 +1,15 @@
+/// <summary>
+/// The last record chosen in Expl1 (ProjectSettings.GetRecordSettings), preselected when it opens again.
+/// </summary>
+[Setting(apal = "RecordSettings")]
+public sealed class RecordSettings : ConfigurableItem
+{
+    private string lastRecordId;
+
+    [Setting(apan = "LastRecordId")]
+    public string LastRecordId
+    {
+        get { return lastRecordId; }
+        set { lastRecordId = value; }
+    }
+}

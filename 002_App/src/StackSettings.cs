@@ -1,0 +1,24 @@
+/// <summary>
+/// The stored label sets last chosen (ProjectSettings.GetStackSettings), read and written by
+/// ListSelectionPage: one for coordinates and one for data sets.
+/// </summary>
+[Setting(apal = "StackSettings")]
+public sealed class StackSettings : ConfigurableItem
+{
+    private string coordsStackName;
+    private string dataStackName;
+
+    [Setting(apan = "CoordsStackName")]
+    public string CoordsStackName
+    {
+        get { return coordsStackName; }
+        set { coordsStackName = value; }
+    }
+
+    [Setting(apan = "DataStackName")]
+    public string DataStackName
+    {
+        get { return dataStackName; }
+        set { dataStackName = value; }
+    }
+}
