@@ -39,12 +39,12 @@ public sealed class BatchExecutor : BackgroundTask
 	 */
 	public override void Execute()
 	{
-		writer.__n816c2f707bdec17184931b90();
+		writer.BeginDocument();
 
 		foreach (DiagramControl r in tasks)
 		{
-			writer.__n57a97503f54100c4b2073c38( r.GetLabel() );
-			writer.abjh( this, r );
+			writer.AddSection( r.GetLabel() );
+			writer.WriteItem( this, r );
 
 			// Checked after each task, so a cancel lets the current task finish; the closing calls
 			// below always run.
@@ -54,8 +54,8 @@ public sealed class BatchExecutor : BackgroundTask
 			}
 		}
 
-		writer.__n1f744d030c86d975c803a199();
-		writer.__n00c49ce709f5ee715be7a776( true );
+		writer.EndDocument();
+		writer.Finish( true );
 	}
 	#endregion
 }

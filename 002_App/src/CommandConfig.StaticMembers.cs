@@ -114,9 +114,9 @@ public static class DataIndexCache
     {
         // Searches from the end, so only the text after the last colon is kept, and text with no
         // colon comes back whole.
-        int index = value.IndexOf(':', ColumnDescriptor.SearchMode.FromEnd);
+        int index = value.IndexOfChar(':', ColumnDescriptor.SearchDirection.Back);
         if (index >= 0)
-            return (string)value.After(index);
+            return (string)value.Substring(index + 1, -1);
         return (string)value;
     }
 }

@@ -15,7 +15,7 @@ public class CoordinateRecord2 : DefaultPlaceholder
     public CoordinateRecord2()
     {
         // The name is set at construction, so every record starts with the same looked-up name.
-        SetName(CacheDecoder.LookupString(1405758279));
+        Caption = CacheDecoder.LookupString(1405758279);
     }
 
     protected GCoordinate GetCoordinate()

@@ -11,7 +11,7 @@ public class DistanceEditor : DefaultPlaceholder
 
     public DistanceEditor()
     {
-        SetHint(CacheDecoder.LookupString(1405758550));
+        Caption = CacheDecoder.LookupString(1405758550);
     }
 
     public void SetDistance(GDistance distance)

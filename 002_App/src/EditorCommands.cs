@@ -14,7 +14,7 @@ public sealed class EditorCommands
 
   public CellRange2 GetSelection()
   {
-    return _writer.__n625c1f716401f5dbac15ad95();
+    return _writer.GetRange();
   }
 
   public void Insert(RowIndex pntMouse, int elemId)
@@ -24,7 +24,7 @@ public sealed class EditorCommands
 
   public void Remove(RowIndex pntMouse)
   {
-    _writer.__nf1b52de9d345eded1d692be2(pntMouse);
+    _writer.ClearRow(pntMouse);
   }
 
   public void Replace(CellRange2 picturePosition, CellRange2 toPicturePosition)

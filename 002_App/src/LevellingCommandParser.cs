@@ -141,7 +141,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
 
         // Runs after every token, so it uses the last point id read, or the previous one if this
         // line had none.
-        state.GetPrimaryMeasData().GetMeasData().anfs(state.GetPrimaryMeasData().GetMeasData().PntId().GetTypedItem());
+        state.GetPrimaryMeasData().GetMeasData().SetStationId(state.GetPrimaryMeasData().GetMeasData().PntId().GetTypedItem());
         // A ready point id must pass the point-mode callback; its refusal aborts the import of
         // this line.
         if (state.GetPrimaryMeasData().GetMeasData().PntId().IsReady() && !state.GetPointMode().Invoke(ammg, null))

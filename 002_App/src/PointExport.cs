@@ -213,7 +213,7 @@ public static class PointExport
         }
         // The system-name row is written only when coordinates are allowed, the source has at
         // least two geometries, and both names are non-empty.
-        if (hasCoords && source.GetGeometries().HasIndex(0) && source.GetGeometries().HasIndex(1))
+        if (hasCoords && source.GetGeometries().HasGeometryWithId(0) && source.GetGeometries().HasGeometryWithId(1))
         {
             firstName = source.GetGeometries()[0].GetName();
             secondName = source.GetGeometries()[1].GetName();

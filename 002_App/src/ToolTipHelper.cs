@@ -16,7 +16,7 @@ public sealed partial class ToolTipHelper
 
     public void OnToolTipOpened(object sender, ToolTipEventArgs e)
     {
-        AppHost.GetReportWriter().SetStatus(StatusTypes.StatusKind.Generic, null);
+        AppHost.GetReportWriter().ReportText(StatusTypes.StatusKind.Generic, null);
     }
 
     public static void SetToolTip(System.Windows.FrameworkElement element, string text, ToolTipHelper.BindingMode mode)

@@ -53,7 +53,7 @@ namespace App.Views
 
 		internal sealed override void LoadFromModel(BuildNode l)
 		{
-			if (l.GetEventType() == BehEventType.WindowLoaded)
+			if (l.GetKey() == EventKind.Loaded)
 			{
 				var m = string.Format(CacheDecoder.LookupString(1405755354), AppHost.GetUserSettings().GetQuickMeasureSettings().OffsetValue);
 				this.SetFieldValue(FieldKeys.ValueField, m);

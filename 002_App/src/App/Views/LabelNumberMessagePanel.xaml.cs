@@ -12,7 +12,7 @@ namespace App.Views
         {
             InitializeComponent();
 
-            agbu(ResourceLookup.Lookup(1405758550));
+            Caption = ResourceLookup.Lookup(1405758550);
             InputBox.Style = StyleResolver.TryFindStyle(this, ResourceLookup.Lookup(1405756503));
         }
 

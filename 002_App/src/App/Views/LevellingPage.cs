@@ -65,7 +65,7 @@ namespace App.Views
         /// 构建界面并设置数据视图
         /// </summary>
         /// <param name="view">数据视图</param>
-        public LevellingPage(DataSourceView view) : this()
+        public LevellingPage(global::DataSourceView view) : this()
         {
             SetHost(view);
         }

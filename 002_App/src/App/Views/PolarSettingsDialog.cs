@@ -242,7 +242,7 @@ namespace App.Views
             message += MessageResources2.ConfirmQuestion();
             // The traversal runs only on a Yes answer; any other answer still returns Processed,
             // so a cancel is not reported as a failure.
-            if (AppHost.ShowErrorMessage(LogLevel3.Question, message, null, null, MessageOptions.Confirm) == DialogResult.Yes)
+            if (AppHost.ShowErrorMessage(LogLevel3.Question, message, null, null, MessageOptions.Confirm) == global::DialogResult.Yes)
             {
                 DistanceInfoCommand command = new DistanceInfoCommand();
                 // The same first data source whose selection state was shown in the message is the

@@ -6,7 +6,7 @@ namespace App.Views
         {
             InitializeComponent();
             // Header and text box style are set once, when the page is built.
-            SetHeader(CacheDecoder.LookupString(1405758550));
+            Caption = CacheDecoder.LookupString(1405758550);
             SearchTextBox.Style = StyleProvider.TryFindStyle(this, CacheDecoder.LookupString(1405756503));
         }
     }

@@ -8,7 +8,7 @@ namespace App.Views
         {
             InitializeComponent();
 
-            lyd();
+            InitializeWindow();
 
             ToolTipHelper.SetToolTip(this, Catalog.uiu(), ToolTipHelper.BindingMode.ekr);
         }

@@ -128,7 +128,7 @@ namespace App.Views
                 {
                     contentsTypes = GDataSource.DataContentsTypes.Polar;
                 }
-                SetChosenSource(AppHost.GetActiveDocument().CreateDataSource(contentsTypes, GDataSource.CreateFlags.None));
+                SetChosenSource(AppHost.GetActiveDocument().CreateDataSource(contentsTypes, GDataSource.CreationFlags.None));
                 // The caller of ShowDialog receives true together with the newly created source.
                 DialogResult = true;
                 Close();

@@ -95,7 +95,7 @@ namespace App.Views
         /// changes are written into the project itself.
         /// </summary>
         private ProtocolSettings2 GetProtocolSettings()
-        { return GetRunner().GetProject().GetProtocolSettings(); }
+        { return GetRunner().GetProject().GetContext(); }
 
         #region GFormExchangeMethods 
         /// <summary>

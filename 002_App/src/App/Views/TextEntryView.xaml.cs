@@ -7,7 +7,7 @@ namespace App.Views
             // This must run first, because TextInput is assigned by InitializeComponent.
             InitializeComponent();
 
-            this.SetControlName(CacheDecoder.LookupString(1405758550));
+            this.Caption = CacheDecoder.LookupString(1405758550);
 
             this.TextInput.Style = StyleProvider.TryFindStyle(this, CacheDecoder.LookupString(1405760443));
         }

@@ -15,6 +15,11 @@ namespace App.Views
         }
 
         /// <summary>
+        /// The caption (name) the view is known by; a button view also shows it as its content.
+        /// </summary>
+        public virtual string Caption { get; set; }
+
+        /// <summary>
         /// The first TextBox in the view's logical tree, depth first, or null.
         /// </summary>
         protected TextBox FindTextBox()

@@ -123,6 +123,8 @@ namespace App.Views
         DialogTab11,
         DialogTab12,
         DialogTab13,
-        BtnDisabledInfo
+        BtnDisabledInfo,
+        Button8,
+        Button9
     }
 }

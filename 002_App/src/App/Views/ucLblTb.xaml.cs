@@ -8,7 +8,7 @@ namespace App.Views
         public LabeledTextBoxControl()
         {
             InitializeComponent();
-            InitializeElements();
+            InitializeWindow();
             // Marks the inner button as default so pressing Enter triggers it; any other kind of
             // element is left alone.
             FrameworkElement element = ElementFinder.FindDialogElement(this, ElementId.InnerControl, ColumnSlot.GetNone(), ColumnSlot.GetNone());

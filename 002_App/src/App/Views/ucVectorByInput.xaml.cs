@@ -10,7 +10,7 @@ namespace App.Views
         public DistanceInputControl()
         {
             InitializeComponent();
-            SetLabel(CacheDecoder.LookupString(1405756495));
+            Caption = CacheDecoder.LookupString(1405756495);
             distanceTextBox.Style = StyleProvider.FindStyle(this, CacheDecoder.LookupString(1405756503));
         }
 
