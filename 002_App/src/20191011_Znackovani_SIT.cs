@@ -90,11 +90,11 @@ public sealed class SurveyDataSet
     {
         for (int index = 0; index < GetObservations().GetCount(); index++)
         {
-            if (GPntId.AreEqual(GetObservations()[index].Point().GetId(), pointId))
+            if (GPntId.AreEqual(GetObservations()[index].Point().PntId(), pointId))
             {
                 if ((flags & LookupFlags.RequirePosition) != 0) 
                 {
-                    if (!GetObservations()[index].Point().HasPosition() || GetObservations()[index].GetPointType() == PointType.TYPE_NONE) 
+                    if (!(GetObservations()[index].Point().HasCoordinateA() && GetObservations()[index].Point().HasCoordinateB()) || GetObservations()[index].GetPointType() == PointType.TYPE_NONE) 
                     {
                         if ((flags & LookupFlags.Silent) == 0) 
                         {
@@ -107,7 +107,7 @@ public sealed class SurveyDataSet
                 }
                 if ((flags & LookupFlags.RequireHeight) != 0) 
                 {
-                    if (!GetObservations()[index].Point().HasHeight() || GetObservations()[index].PointState() == HeightType.HTYPE_NONE) 
+                    if (!GetObservations()[index].Point().HasAngle() || GetObservations()[index].PointState == HeightType.HTYPE_NONE) 
                     {
                         if ((flags & LookupFlags.Silent) == 0) 
                         {
@@ -593,7 +593,7 @@ public sealed class StationGroup
                     }
                     if (match.IsFace2Auto())
                     {
-                        vSum += match.GetResultPoints3().GetMeasurement().GetVerticalAngle();
+                        vSum += match.GetResultPoints3().GetMeasurement().GetVAngle();
                         vCount++;
                     }
                     if (match.GetResultPoints3().GetMeasurement().HasDistance())
@@ -655,23 +655,23 @@ public sealed class StationGroup
                     {
                         difference = target.GetResultPoints3().GetMeasurement().GetHorizontalAngle() - match.GetResultPoints3().GetMeasurement().GetHorizontalAngle();
                         match.SetAngleE(difference.NormalizeSigned());
-                        match.GetAdjustmentB().SetHorizontalClass(RegionClassifier.Classify((double)match.GetAngleE(), (double)match.GetAngleE(), stores.GetFirstStore(), setup.DistanceStats()));
+                        match.GetAdjustmentB().SetGroupA(RegionClassifier.Classify((double)match.GetAngleE(), (double)match.GetAngleE(), stores.GetFirstStore(), setup.DistanceStats()));
                     }
                     if (match.IsFace2Auto())
                     {
-                        difference = target.GetResultPoints3().GetMeasurement().GetVerticalAngle() - match.GetResultPoints3().GetMeasurement().GetVerticalAngle();
+                        difference = target.GetResultPoints3().GetMeasurement().GetVAngle() - match.GetResultPoints3().GetMeasurement().GetVAngle();
                         match.SetAngleF(difference.NormalizeSigned());
-                        match.GetAdjustmentB().SetVerticalClass(RegionClassifier.Classify((double)match.GetAngleF(), (double)match.GetAngleF(), stores.GetSecondStore(), setup.AngleStats()));
+                        match.GetAdjustmentB().SetGroupB(RegionClassifier.Classify((double)match.GetAngleF(), (double)match.GetAngleF(), stores.GetSecondStore(), setup.AngleStats()));
                     }
                     if (match.GetResultPoints3().GetMeasurement().HasDistance())
                     {
                         match.SetDistanceB(target.GetResultPoints3().GetMeasurement().GetDistance() - match.GetResultPoints3().GetMeasurement().GetDistance());
-                        match.GetAdjustmentB().SetDistanceClass(RegionClassifier.Classify((double)match.GetDistanceB(), (double)match.GetDistanceB(), stores.GetThirdStore(), setup.DistanceAccuracy()));
+                        match.GetAdjustmentB().SetGroupC(RegionClassifier.Classify((double)match.GetDistanceB(), (double)match.GetDistanceB(), stores.GetThirdStore(), setup.DistanceAccuracy()));
                     }
                     if (match.GetResultPoints3().GetMeasurement().HasHeight())
                     {
                         match.SetHeightB(target.GetResultPoints3().GetMeasurement().GetHeight() - match.GetResultPoints3().GetMeasurement().GetHeight());
-                        match.GetAdjustmentB().SetHeightClass(RegionClassifier.Classify((double)match.GetHeightB(), (double)match.GetHeightB(), stores.GetThirdStore(), setup.AngleAccuracy()));
+                        match.GetAdjustmentB().SetGroupD(RegionClassifier.Classify((double)match.GetHeightB(), (double)match.GetHeightB(), stores.GetThirdStore(), setup.AngleAccuracy()));
                     }
                 }
             }
@@ -854,7 +854,7 @@ public sealed class MessageDialogs : IResolverFactory, IFilterCheck
         internal void ShowErrorDialog()
         {
             System.Windows.Input.Mouse.OverrideCursor = (System.Windows.Input.Cursor)null;
-            App.Views.ExceptionWindow window = new App.Views.ExceptionWindow(message);
+            App.Views.ErrorDialog window = new App.Views.ErrorDialog(message);
             window.SetException(exception);
             window.ShowDialog();
         }
@@ -869,7 +869,7 @@ public sealed class MessageDialogs : IResolverFactory, IFilterCheck
         {
             if (MessageDialogs.GetDispatcher() == null)
             {
-                App.Views.ExceptionWindow window = new App.Views.ExceptionWindow(state.message);
+                App.Views.ErrorDialog window = new App.Views.ErrorDialog(state.message);
                 window.SetException(state.exception);
                 window.ShowDialog();
             }

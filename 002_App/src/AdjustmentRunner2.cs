@@ -89,10 +89,10 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     /// formatter.
     /// </summary>
     internal static void IncrementStationCounters(ValueFormatter formatter) {
-        formatter.GetDisplaySettings().SetCoordinateDecimals(formatter.GetDisplaySettings().GetDecimals(DataType.X) + 1);
-        formatter.GetDisplaySettings().SetHeightDecimals(formatter.GetDisplaySettings().GetDecimals(DataType.Height) + 1);
-        formatter.GetDisplaySettings().SetDistanceDecimals(formatter.GetDisplaySettings().GetDecimals(DataType.Distance) + 1);
-        formatter.GetDisplaySettings().SetAngleDecimals(formatter.GetDisplaySettings().GetDecimals(DataType.HzAngle) + 1);
+        formatter.GetDisplaySettings().SetPlanarValues(formatter.GetDisplaySettings().GetDisplayPrecision(DataType.X) + 1);
+        formatter.GetDisplaySettings().SetHeightValues(formatter.GetDisplaySettings().GetDisplayPrecision(DataType.Height) + 1);
+        formatter.GetDisplaySettings().SetDataValue(DataType.Distance, formatter.GetDisplaySettings().GetDisplayPrecision(DataType.Distance) + 1);
+        formatter.GetDisplaySettings().SetAngleValues(formatter.GetDisplaySettings().GetDisplayPrecision(DataType.HzAngle) + 1);
     }
 
     /// <summary>

@@ -71,7 +71,7 @@ public partial class AdjustmentTool : DrawingElement
         // reached.
         if (GetContext2().GetMode() == AdjustmentMode.None)
         {
-            GetContext2().SetMode(AppHost.GetUserSettings().GetFreeStationSettings().DefaultMode);
+            GetContext2().SetMode(AppHost.GetUserSettings().GetFreeStationSettings().CalcFreeStationAdjustmentType);
         }
         if (GetContext2().GetMode() == AdjustmentMode.LSAdjustment)
         {
@@ -162,14 +162,14 @@ public partial class AdjustmentTool : DrawingElement
             // The distance is swapped in temporarily so the height difference uses the computed or
             // measured length. It is restored on every path after the swap.
             observation.GetMeasData().SetDistance(distance);
-            GHeight height = AppHost.GetMeasurementConverter().ComputeHeightDifference(station, observation.GetMeasData(), CalcOptions.None);
+            GHeight height = AppHost.GetMeasurementConverter().GetHeightOrReport(station, observation.GetMeasData(), CalcOptions.None);
             if (height.IsReady())
             {
                 FormulaEvaluator evaluator = new FormulaEvaluator();
                 double value;
                 // The weight comes from a user formula of the distance. If evaluation fails, the
                 // observation is skipped and the original distance is put back.
-                if (!evaluator.EvaluateTime((ColumnDescriptor)AppHost.GetUserSettings().GetFreeStationSettings().HeightWeightFormula, (double)distance, out value))
+                if (!evaluator.EvaluateTime((ColumnDescriptor)AppHost.GetUserSettings().GetFreeStationSettings().HeightWeight, (double)distance, out value))
                 {
                     ItemUpdater.ReportError(ErrorIds.WeightComputationFailed(), (IKeyedItem)observation.GetMeasData().PntId());
                     observation.GetMeasData().SetDistance(measured);
@@ -225,16 +225,16 @@ public partial class AdjustmentTool : DrawingElement
         }
         if ((options & CalcOptions.NoReport) == 0)
         {
-            GetReference().WriteHeading(LocalizedStrings4.LocalizedText097(), ActionMode.None);
-            GetReference().WriteSubHeading((ColumnDescriptor)LocalizedStrings4.LocalizedText096(), null);
-            GetReference().AddColumn(ReportColumn.PntId, ColumnKind.PntId, (SurveyTable)null);
-            GetReference().AddColumn(ReportColumn.ZenithAngle, ColumnKind.ZAngle, (SurveyTable)null);
-            GetReference().AddColumn(ReportColumn.DhMeas, ColumnKind.HeightDifference, (SurveyTable)null);
-            GetReference().AddColumn(ReportColumn.Weight, ColumnKind.Float, (SurveyTable)null);
-            GetReference().SetColumnDecimals(ReportColumn.Weight, 4);
-            GetReference().AddColumn(ReportColumn.Z, ColumnKind.HeightDifference, (SurveyTable)null);
-            GetReference().AddColumn(ReportColumn.DhCorr, ColumnKind.HeightDifference, (SurveyTable)null);
-            GetReference().BeginTable(ActionMode.Table);
+            GetReference().WriteRaw(LocalizedStrings4.LocalizedText097(), ActionMode.None);
+            GetReference().TryWriteRow((ColumnDescriptor)LocalizedStrings4.LocalizedText096(), null);
+            GetReference().SetFieldKind(ReportColumn.PntId, ColumnKind.PntId, (SurveyTable)null);
+            GetReference().SetFieldKind(ReportColumn.ZenithAngle, ColumnKind.ZAngle, (SurveyTable)null);
+            GetReference().SetFieldKind(ReportColumn.DhMeas, ColumnKind.HeightDifference, (SurveyTable)null);
+            GetReference().SetFieldKind(ReportColumn.Weight, ColumnKind.Float, (SurveyTable)null);
+            GetReference().SetFieldIndex(ReportColumn.Weight, 4);
+            GetReference().SetFieldKind(ReportColumn.Z, ColumnKind.HeightDifference, (SurveyTable)null);
+            GetReference().SetFieldKind(ReportColumn.DhCorr, ColumnKind.HeightDifference, (SurveyTable)null);
+            GetReference().WriteRecords(ActionMode.Table);
         }
         double stationHeight;
         // This second pass reads GetCoordinateC while the first pass read GetZValue. Both are
@@ -253,13 +253,13 @@ public partial class AdjustmentTool : DrawingElement
                 }
                 if ((options & CalcOptions.NoReport) == 0)
                 {
-                    GetReference().SetCell(ReportColumn.PntId, (IKeyedItem)observation.Point().PntId());
-                    GetReference().SetCell(ReportColumn.ZenithAngle, observation.GetMeasData().GetZenithAngle());
-                    GetReference().SetCell(ReportColumn.DhMeas, heightDifference);
-                    GetReference().SetCell(ReportColumn.Weight, weight);
-                    GetReference().SetCell(ReportColumn.Z, stationHeight);
-                    GetReference().SetCell(ReportColumn.DhCorr, observation.GetHeightError());
-                    GetReference().CommitRow(null);
+                    GetReference().SetValue(ReportColumn.PntId, (IKeyedItem)observation.Point().PntId());
+                    GetReference().SetValue(ReportColumn.ZenithAngle, observation.GetMeasData().GetZenithAngle());
+                    GetReference().SetValue(ReportColumn.DhMeas, heightDifference);
+                    GetReference().SetValue(ReportColumn.Weight, weight);
+                    GetReference().SetValue(ReportColumn.Z, stationHeight);
+                    GetReference().SetValue(ReportColumn.DhCorr, observation.GetHeightError());
+                    GetReference().FlushRecords(null);
                 }
                 if ((options & CalcOptions.NoToleranceCheck) == 0)
                 {
@@ -282,8 +282,8 @@ public partial class AdjustmentTool : DrawingElement
         }
         if ((options & CalcOptions.NoReport) == 0)
         {
-            GetReference().EndTable(ActionMode.Table);
-            GetReference().AddBlankLines(1);
+            GetReference().WriteTrailer(ActionMode.Table);
+            GetReference().WriteBlankLines(1);
         }
         return true;
     }
@@ -327,11 +327,11 @@ public partial class AdjustmentTool : DrawingElement
         firstHelper = new GPntGeometry(GPntGeometry.CreationFlags.None);
         // Helper points are built on the first and third known points, so that the station is the
         // foot of the perpendicular from the second point onto the line joining the helpers.
-        firstHelper.SetX((double)first.GetCoordinateA() - dyFirst * firstCotangent);
-        firstHelper.SetY((double)first.GetCoordinateB() + dxFirst * firstCotangent);
+        firstHelper.setX((double)first.GetCoordinateA() - dyFirst * firstCotangent);
+        firstHelper.setY((double)first.GetCoordinateB() + dxFirst * firstCotangent);
         secondHelper = new GPntGeometry(GPntGeometry.CreationFlags.None);
-        secondHelper.SetX((double)third.GetCoordinateA() - dySecond * secondCotangent);
-        secondHelper.SetY((double)third.GetCoordinateB() + dxSecond * secondCotangent);
+        secondHelper.setX((double)third.GetCoordinateA() - dySecond * secondCotangent);
+        secondHelper.setY((double)third.GetCoordinateB() + dxSecond * secondCotangent);
         lengthSquared = MathUtil.Square((double)secondHelper.GetCoordinateB() - (double)firstHelper.GetCoordinateB()) + MathUtil.Square((double)secondHelper.GetCoordinateA() - (double)firstHelper.GetCoordinateA());
         // When the helpers coincide, the station lies on the danger circle through all three known
         // points and has no unique position.
@@ -521,7 +521,7 @@ public partial class AdjustmentTool : DrawingElement
                 measData.SetDirection(directions[candidate]);
             }
             measData.SetDistance(station.Observations[distanceIndex].GetMeasData().GetDistance());
-            AppHost.GetMeasurementConverter().ApplyReductions(measData, (IFullPointRecord)station.GetStation());
+            AppHost.GetMeasurementConverter().ApplyMeasurementData(measData, (IFullPointRecord)station.GetStation());
             candidates[candidate] = PointCalculationCommand.ComputePoint((IDocumentHost)this, station.Observations[distanceIndex].Point(), new GHeight(0d), bearing, measData, options);
             if (!candidates[candidate].IsFixed())
             {
@@ -623,7 +623,7 @@ public partial class AdjustmentTool : DrawingElement
             if (observation.GetMeasData().HasDistance())
             {
                 PositionErrorInfo info = new PositionErrorInfo();
-                AppHost.GetMeasurementConverter().ApplyReductions(info.ReferencePoint, observation.GetMeasData());
+                AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(info.ReferencePoint, observation.GetMeasData());
                 // Polar measurements become local coordinates with the instrument at the origin.
                 // Transforming (0,0) into the target system then yields the station position.
                 info.ReferencePoint.SetXValue((double)observation.GetMeasData().GetDistance() * Math.Cos((double)observation.GetMeasData().GetDirection()));
@@ -987,7 +987,7 @@ public partial class AdjustmentTool : DrawingElement
 
     private bool DeriveMissingDistances(StationAdjustment station)
     {
-        if (!AppHost.GetUserSettings().GetFreeStationSettings().DeriveMissingDistances)
+        if (!AppHost.GetUserSettings().GetFreeStationSettings().CalcFreeStationDists)
         {
             return true;
         }
@@ -1123,12 +1123,12 @@ public partial class AdjustmentTool : DrawingElement
             if (observation.TextVisible || observation.GraphVisible)
             {
                 record = new PointRecord4(observation.Point());
-                record.SetPointType(PointType.TYPE_FIXED);
-                record.SetHeightType(HeightType.HTYPE_FIXED);
+                record.SetKind(PointType.TYPE_FIXED);
+                record.SetState(HeightType.HTYPE_FIXED);
                 record.AllVisible = true;
                 // Target points are inserted as fixed in both plan and height. The station alone
                 // is inserted as free, so only the station is adjusted.
-                runner.GetNetwork().GetPoints().Insert(record, -3);
+                runner.GetNetwork().GetObservations().UpsertEntry(record, -3);
             }
             if (observation.TextVisible)
             {
@@ -1139,7 +1139,7 @@ public partial class AdjustmentTool : DrawingElement
                     directionSet.SetAnchorPoint(station.GetStation().PntId());
                     directionSet.SetSourceAnchorPoint(observation.GetMeasData().PntId());
                     angles = directionSet;
-                    if (runner.GetNetwork().GetDirectionSets().AddDirections(runner, angles) < 0)
+                    if (runner.GetNetwork().GetDirections().InsertSorted(runner, angles) < 0)
                     {
                         return null;
                     }
@@ -1151,7 +1151,7 @@ public partial class AdjustmentTool : DrawingElement
                     distancePair.SetAnchorPoint(station.GetStation().PntId());
                     distancePair.SetSourceAnchorPoint(observation.GetMeasData().PntId());
                     distances = distancePair;
-                    if (runner.GetNetwork().GetDistances().AddDistances(runner, distances) < 0)
+                    if (runner.GetNetwork().GetTargets().AddDistance(runner, distances) < 0)
                     {
                         return null;
                     }
@@ -1165,19 +1165,19 @@ public partial class AdjustmentTool : DrawingElement
                 if (reduced != null && reduced.HasHeightDifference())
                 {
                     AuxiliaryObservation auxiliary = new AuxiliaryObservation();
-                    auxiliary.SetHeightDifference(reduced.GetHeightDifference());
+                    auxiliary.SetFirstHeightDifference(reduced.GetHeightDifference());
                     heightObservation = auxiliary;
                     heightObservation.SetAnchorPoint(station.GetStation().PntId());
                     heightObservation.SetSourceAnchorPoint(observation.GetMeasData().PntId());
-                    runner.GetNetwork().GetHeightDifferences().AddHeightDifference(runner, heightObservation);
+                    runner.GetNetwork().GetCodes().AddHeightDifference(runner, heightObservation);
                 }
             }
         }
         PointRecord4 stationRecord = new PointRecord4(station.GetStation());
-        stationRecord.SetPointType(PointType.TYPE_FREE);
-        stationRecord.SetHeightType(HeightType.HTYPE_FREE);
+        stationRecord.SetKind(PointType.TYPE_FREE);
+        stationRecord.SetState(HeightType.HTYPE_FREE);
         stationRecord.AllVisible = true;
-        runner.GetNetwork().GetPoints().Insert(stationRecord, -1);
+        runner.GetNetwork().GetObservations().UpsertEntry(stationRecord, -1);
         runner.GetProject().GetOptions().DirectionStdDev = 1d;
         runner.GetProject().GetOptions().ZenithStdDev = 1d;
         runner.GetProject().GetOptions().SetDistanceConstant(0.003);
@@ -1232,7 +1232,7 @@ public partial class AdjustmentTool : DrawingElement
         hasDistances = station.Observations.Any(o => o.TextVisible && o.GetMeasData().HasDistance());
         if ((options & CalcOptions.NoReport) == 0)
         {
-            GetReference().WriteHeading(LocalizedStrings4.LocalizedText098(), new string[] { GetReference().GetFormatter().Format((IKeyedItem)station.GetStation().PntId(), ValueFormatter.FormatOptions.Short) });
+            GetReference().WriteFormatted(LocalizedStrings4.LocalizedText098(), new string[] { GetReference().GetTranslator().Format((IKeyedItem)station.GetStation().PntId(), ValueFormatter.FormatOptions.Short) });
         }
         if (hasDistances)
         {
@@ -1269,12 +1269,12 @@ public partial class AdjustmentTool : DrawingElement
             station.SetFlags(savedFlags);
             if ((options & CalcOptions.NoReport) == 0)
             {
-                GetReference().WriteHeading(LocalizedStrings4.LocalizedText094(), ActionMode.None);
-                GetReference().WriteSeparator();
-                GetReference().BeginTable(ActionMode.Table);
-                GetReference().WritePoint(stationPoint);
-                GetReference().EndTable(ActionMode.Table);
-                GetReference().AddBlankLines(1);
+                GetReference().WriteRaw(LocalizedStrings4.LocalizedText094(), ActionMode.None);
+                GetReference().WritePointHeader();
+                GetReference().WriteRecords(ActionMode.Table);
+                GetReference().WritePointData(stationPoint);
+                GetReference().WriteTrailer(ActionMode.Table);
+                GetReference().WriteBlankLines(1);
             }
         }
         calibration = transform;

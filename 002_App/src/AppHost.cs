@@ -1248,7 +1248,7 @@ public static partial class AppHost
         public double Scale() => AppHost.GetUserSettings().GetLineOptions().GetScaleFactor();
 
         [SpecialName]
-        public bool ShowGrid() => AppHost.GetUserSettings().GetCoordinateOptions().ShowGrid;
+        public bool ShowGrid() => AppHost.GetUserSettings().GetCoordinateOptions().ExtendPrefixOnReduction;
 
         [SpecialName]
         public bool ShowLabels() => AppHost.GetUserSettings().GetReportSettings().ShowLabels;

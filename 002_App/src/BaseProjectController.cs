@@ -7,7 +7,7 @@ using Zalsatra.Core.Data.DataSource;
 /// </summary>
 public abstract class BaseProjectController
 {
-    private readonly IProjectSession session;
+    private IProjectSession session;
 
     internal BaseProjectController(IProjectSession session)
     {
@@ -17,6 +17,11 @@ public abstract class BaseProjectController
     internal IProjectSession GetSession()
     {
         return session;
+    }
+
+    internal void SetSession(IProjectSession value)
+    {
+        session = value;
     }
 
     /// <summary>

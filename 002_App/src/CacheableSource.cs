@@ -60,19 +60,19 @@ public sealed class CacheableSource : HiddenFilterDataSource
 	/// <summary>
 	/// The override wins; without one, the user default applies. SetX always creates an override.
 	/// </summary>
-	public int GetX() => GetPrecision().GetXOverride() ?? AppHost.GetUserSettings().GetCoordinateSettings().DefaultX;
-	public void SetX(int value) => GetPrecision().SetXOverride(value);
-	public int GetY() => GetPrecision().GetYOverride() ?? AppHost.GetUserSettings().GetCoordinateSettings().DefaultY;
-	public void SetY(int value) => GetPrecision().SetYOverride(value);
+	public int GetX() => GetPrecision().GetPrimaryDigits() ?? AppHost.GetUserSettings().GetCoordinateSettings().DefaultX;
+	public void SetX(int value) => GetPrecision().SetPrimaryDigits(value);
+	public int GetY() => GetPrecision().GetSecondaryDigits() ?? AppHost.GetUserSettings().GetCoordinateSettings().DefaultY;
+	public void SetY(int value) => GetPrecision().SetSecondaryDigits(value);
 
 	/// <summary>
 	/// Pending while any precision override is set.
 	/// </summary>
 	public override bool IsPending() => new Func<bool>(() =>
 	{
-		if (GetPrecision().GetXOverride() != null)
+		if (GetPrecision().GetPrimaryDigits() != null)
 			return true;
-		if (GetPrecision().GetYOverride() != null)
+		if (GetPrecision().GetSecondaryDigits() != null)
 			return true;
 		return false;
 	})();
@@ -111,7 +111,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 
 		var position = cursor.GetCursorIndex();
 		// The position must be below the total count, including non-visible points.
-		if (!position.IsBelow(CountItems(DataScope.All)))
+		if (!position.IsInRange(CountItems(DataScope.All)))
 		{
 			Logger.Log(CacheDecoder.LookupString(1405694682), this, null, Logger.LogOptions.None);
 			return false;
@@ -150,11 +150,11 @@ public sealed class CacheableSource : HiddenFilterDataSource
 
 	public bool ApplyCoordinateMode(bool enabled)
 	{
-		GetContentsDescriptor().SetActive(DataType.X2, enabled);
-		GetContentsDescriptor().SetActive(DataType.Y2, enabled);
+		GetContentsDescriptor().SetTypeFlag(DataType.X2, enabled);
+		GetContentsDescriptor().SetTypeFlag(DataType.Y2, enabled);
 		if (enabled)
-			GetContentsDescriptor().SetActive(DataType.Prec, enabled);
-		GetContentsDescriptor().SetActive(DataType.Prec2, enabled);
+			GetContentsDescriptor().SetTypeFlag(DataType.Prec, enabled);
+		GetContentsDescriptor().SetTypeFlag(DataType.Prec2, enabled);
 
 		if (enabled)
 		{
@@ -165,7 +165,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 				var info = new GeometryInfo();
 				info.SetId(1);
 				info.SetName(GetGeometryNames()[AttributeCatalog.AttributeKind.SecondaryGeometryName]);
-				GetGeometries().Add(info);
+				GetGeometries().AddGeometry(info);
 			}
 
 			EnsureGeometryNames();
@@ -173,10 +173,9 @@ public sealed class CacheableSource : HiddenFilterDataSource
 		else
 			SetLoaded(false);
 
-		// Descriptors are refreshed before the contents descriptor is applied, then listeners are
-		// notified.
-		GetEngine().RefreshDescriptors(this);
-		GetEngine().ApplyDescriptor(this, GetContentsDescriptor());
+		// The engine stores the source's settings, flags and the contents descriptor, then listeners
+		// are notified.
+		GetEngine().TryApplyFilter(this, GetContentsDescriptor(), GetGeometryNames());
 		EventBus.Raise(NotificationKind.GeometryDefinitionChanged, this);
 		return true;
 	}
@@ -248,14 +247,14 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			insertDirectly = true;
 
 		if (insertDirectly)
-			return InsertAtCore(point, scope, StorageIndex.Unassigned, mode, context);
+			return InsertAtCore(point, scope, StorageIndex.Invalid, mode, context);
 
 		DataSourceIndex index = CreateIndex(DataType.CompleteNum);
-		var position = index.Find(point.PntId(), out var found);
+		var position = index.getCoordCursor(point.PntId(), out var found);
 		if (found)
-			return PickPoint(point, index.ToStorageIndex(position), mode, context);
+			return PickPoint(point, index.FromCursorToStorageIndex(position), mode, context);
 
-		return InsertAtCore(point, scope, StorageIndex.Unassigned, mode, context);
+		return InsertAtCore(point, scope, StorageIndex.Invalid, mode, context);
 	}
 
 	protected override bool RemoveCore(StorageIndex index)
@@ -332,7 +331,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 
 	protected override void ApplyComparer(IDataComparer comparer)
 	{
-		SetObjectComparer(comparer);
+		SetObjectComparer(comparer as Zalsatra.Core.Data.BaseComparer);
 	}
 
 	/// <summary>
@@ -378,7 +377,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			point.SetModifiedAt(DateTime.Now);
 
 		// Cleared engine id; CanSelect assigns a real one later.
-		point.SetStorageEngineId((GStorageEngineId)GStorageEngineId.Unavailable);
+		point.SetStorageEngineId((GStorageEngineId)GStorageEngineId.InvalidStorageEngineId);
 
 		if (!Store(point, scope, GDataSource.StoreOptions.None))
 		{
@@ -394,7 +393,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 		GetIndexes().Insert(storageIndex, item);
 
 		if ((mode & GDataSource.SourceKind.NoHistory) == 0)
-			GetOwner().RecordChange(PointChangeKind.PntInsert, point, point);
+			GetOwner().Record(PointChangeKind.PntInsert, point, point);
 
 		// AddAsPending raises no events. AddAsProposal hands the point to the change notifier
 		// instead of raising events.
@@ -402,7 +401,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 		{
 			if ((mode & GDataSource.SourceKind.AddAsProposal) != 0)
 			{
-				GetChangeNotifier().AddProposal(this, point);
+				GetChangeNotifier().Schedule(this, point);
 			}
 			else
 			{
@@ -435,7 +434,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 
 		var copy = point.GetTypedItem();
 
-		GetIndexes().Update(previous, item);
+		GetIndexes().Update((GDataObject)previous, item);
 		GetEngine().Invalidate(copy);
 		points[point.GetStorageLocation().GetValue()] = copy;
 
@@ -533,9 +532,9 @@ public sealed class CacheableSource : HiddenFilterDataSource
 		if (!withinBounds)
 		{
 			var page = new CoordinatePage();
-			page.SetContext(sharedEditContext);
+			page.SetPointContext(sharedEditContext);
 			page.SetCoordinateContext(context);
-			page.SetSource(this);
+			page.SetDataSource(this);
 			var result = page.ShowDialog();
 			if (result != true)
 			{
@@ -769,14 +768,14 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			#region Common
 			if (record.HasCoordinateA())
 			{
-				if (bounds.GetMinX().IsDefined())
+				if (bounds.GetMinX().HasValue())
 				{
 					if ((double)record.GetCoordinateA() < (double)bounds.GetMinX())
 						bounds.SetMinX(record.GetCoordinateA());
 				}
 				else
 					bounds.SetMinX(record.GetCoordinateA());
-				if (bounds.GetMaxX().IsDefined())
+				if (bounds.GetMaxX().HasValue())
 				{
 					if ((double)record.GetCoordinateA() > (double)bounds.GetMaxX())
 						bounds.SetMaxX(record.GetCoordinateA());
@@ -787,14 +786,14 @@ public sealed class CacheableSource : HiddenFilterDataSource
 
 			if (record.HasCoordinateB())
 			{
-				if (bounds.GetMinY().IsDefined())
+				if (bounds.GetMinY().HasValue())
 				{
 					if ((double)record.GetCoordinateB() < (double)bounds.GetMinY())
 						bounds.SetMinY(record.GetCoordinateB());
 				}
 				else
 					bounds.SetMinY(record.GetCoordinateB());
-				if (bounds.GetMaxY().IsDefined())
+				if (bounds.GetMaxY().HasValue())
 				{
 					if ((double)record.GetCoordinateB() > (double)bounds.GetMaxY())
 						bounds.SetMaxY(record.GetCoordinateB());

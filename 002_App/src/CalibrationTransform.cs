@@ -54,6 +54,14 @@ public sealed class CalibrationTransform
     internal FitResult fitResult = new FitResult();
 
     /// <summary>
+    /// Who made the transformation (name, code, note), shown and edited on the details page of the
+    /// transformation window (ZoneSelector).
+    /// </summary>
+    internal string operatorName;
+    internal string operatorCode;
+    internal string operatorNote;
+
+    /// <summary>
     /// NoProtocol keeps the fit out of the report (the write methods then write nothing).
     /// </summary>
     internal CalcOptions options;
@@ -102,6 +110,34 @@ public sealed class CalibrationTransform
     public int GetPointCount()
     {
         return points.GetCount();
+    }
+
+    /// <summary>
+    /// The target-system point of pair i (the measured point of an offset tool).
+    /// </summary>
+    public GPoint GetMeasuredPoint(int i)
+    {
+        return points[i].Point();
+    }
+
+    /// <summary>
+    /// The source-system point of pair i (its offsets along and across the base line).
+    /// </summary>
+    public GPoint GetOffsetPoint(int i)
+    {
+        return points[i].ReferencePoint;
+    }
+
+    /// <summary>
+    /// True when the measured points of the first two pairs carry heights, the two from which a
+    /// height is interpolated along the offsets (OffsetPointTool.InterpolatePoint).
+    /// </summary>
+    public bool HasHeights
+    {
+        get
+        {
+            return points.GetCount() >= 2 && GetMeasuredPoint(0).HasAngle() && GetMeasuredPoint(1).HasAngle();
+        }
     }
 
     /// <summary>

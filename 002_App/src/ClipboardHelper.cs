@@ -12,6 +12,27 @@ using Zalsatra.Core.Data.DataSource;
 /// </summary>
 public static class ClipboardHelper
 {
+	/// <summary>
+	/// What a grid does with the selected rows: Cut copies them to the clipboard first, then
+	/// deletes them; Delete only deletes.
+	/// </summary>
+	public enum ClipboardAction
+	{
+		Cut,
+		Delete
+	}
+
+	/// <summary>
+	/// Which rows a copy takes: Auto takes the selected rows when there are any, else the current
+	/// one.
+	/// </summary>
+	public enum ClipboardOperation
+	{
+		Auto = 0,
+		Selected,
+		Current
+	}
+
 	private static RecordFormatter pointFormatter;
 
 	private static RecordFormatter measurementFormatter;

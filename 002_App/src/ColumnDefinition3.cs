@@ -26,6 +26,13 @@ public sealed class ColumnDefinition3
         this.kind = kind;
     }
 
+    /// <summary>
+    /// A column that no group switches (group none: the flag exchange passes it over).
+    /// </summary>
+    public ColumnDefinition3(ControlBinding binding, ColumnKind kind) : this(binding, ControlGroup.GetNone(), kind)
+    {
+    }
+
     public ControlGroup Group { get; }
 
     public ControlBinding GetBinding()

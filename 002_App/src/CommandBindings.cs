@@ -435,7 +435,7 @@ internal sealed class CommandBindings
             TextEditorDataSource editor = source as TextEditorDataSource;
             if (editor != null) { editor.Undo3(); }
             else if (source.IsAvailable())
-            { source.GetOwner().Undo(); }
+            { source.GetOwner().UndoAll(); }
         }
         // Marking the event handled stops routing, so an undo bound further up the tree does not
         // run as well.
@@ -450,7 +450,7 @@ internal sealed class CommandBindings
             TextEditorDataSource editor = source as TextEditorDataSource;
             if (editor != null) { editor.Redo3(); }
             else if (source.IsReady())
-            { source.GetOwner().Redo(); }
+            { source.GetOwner().RedoAll(); }
         }
         e.Handled = true;
     }
@@ -706,7 +706,7 @@ internal sealed class CommandBindings
                                 // When the format needs setup, only the setup dialog is shown and
                                 // none of the selected files are opened; the user must open them
                                 // again afterwards.
-                                new FormatSetupDialog().ShowDialog();
+                                new ExportDialog().ShowDialog();
                                 return;
                             }
                         }
@@ -723,10 +723,10 @@ internal sealed class CommandBindings
                     // The last folder is overwritten for each file, so after a batch it holds the
                     // directory of the last file in the list.
                     AppHost.GetUserSettings().GetFileSettings().LastOpenFolder = path.GetDirectory();
-                    AppHost.GetMessageHub().OpenFile(path, entry, key, null);
+                    AppHost.GetMessageHub().GetOrCreateDataSource(path, entry, key, null);
                 }
                 // Settings are persisted once after the whole batch instead of once per file.
-                SettingsManager.GetChangeTracker().Save(AppHost.GetUserSettings().GetFileSettings(), null);
+                SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetFileSettings(), null);
             }
         }
         catch (Exception ex)
@@ -737,12 +737,12 @@ internal sealed class CommandBindings
     private void Save_Executed(object s, RoutedEventArgs e)
     {
         AppHost.OnExecutedCommand(s, e);
-        AppHost.GetMessageHub().Save(AppHost.CurrentDataSource, AppHost.GetDataSourceHost());
+        AppHost.GetMessageHub().TrySaveDataSource(AppHost.CurrentDataSource, AppHost.GetDataSourceHost());
     }
     private void SaveAs_Executed(object s, RoutedEventArgs e)
     {
         AppHost.OnExecutedCommand(s, e);
-        AppHost.GetMessageHub().SaveAs(AppHost.CurrentDataSource, AppHost.GetDataSourceHost());
+        AppHost.GetMessageHub().WriteDataSource(AppHost.CurrentDataSource, AppHost.GetDataSourceHost());
     }
     private void CoordinateList_Executed(object s, RoutedEventArgs e)
     {
@@ -785,7 +785,7 @@ internal sealed class CommandBindings
             // name and folder are used. Both branches test IsValid separately and must stay in
             // step.
             if (source.IsValid())
-            { dialog.SetFileName(AppHost.GetUserSettings().GetFileSettings().LastOpenFolder.Combine(new PathSegment(source.FormatName(GDataSource.NameFormat.Short)))); }
+            { dialog.SetFileName(AppHost.GetUserSettings().GetFileSettings().LastOpenFolder.Combine(new PathSegment(source.FormatName(GDataSource.IdentFlags.FileNameOnly)))); }
             else
             { dialog.SetFileName(source.GetPath().GetFileName()); }
             if (!source.IsValid())
@@ -865,7 +865,7 @@ internal sealed class CommandBindings
         AppHost.OnExecutedCommand(s, e);
         // The toggle reads the enabled state twice; the change event is published afterwards so
         // that listeners see the new state.
-        CodeTableRegistry.GetCodeTable().SetEnabled(!CodeTableRegistry.GetCodeTable().IsEnabled());
+        CodeTableRegistry.GetCodeTable().SetActive(!CodeTableRegistry.GetCodeTable().IsActive());
         EventBus.Raise(NotificationKind.CodeTableChanged, null);
     }
     private void Properties_Executed(object s, RoutedEventArgs e)
@@ -946,14 +946,14 @@ internal sealed class CommandBindings
         AppHost.OnExecutedCommand(s, e);
         // The three-way order matters: an enabled table is turned off, a configured one is turned
         // on, and only an unconfigured one opens the settings page, without enabling it.
-        if (CodeTableRegistry.GetCodeTable().IsEnabled())
+        if (CodeTableRegistry.GetCodeTable().IsActive())
         {
-            CodeTableRegistry.GetCodeTable().SetEnabled(false);
+            CodeTableRegistry.GetCodeTable().SetActive(false);
             return;
         }
-        if (CodeTableRegistry.GetCodeTable().IsConfigured())
+        if (CodeTableRegistry.GetCodeTable().HasEntries())
         {
-            CodeTableRegistry.GetCodeTable().SetEnabled(true);
+            CodeTableRegistry.GetCodeTable().SetActive(true);
             return;
         }
         ConnectedView view = new ConnectedView();
@@ -1282,10 +1282,10 @@ internal sealed class CommandBindings
         DataSourceAdapter adapter = AppHost.GetMessageHub().GetSelectedAdapter();
         if (adapter != null)
         {
-            SourceSelectDialog dialog = new SourceSelectDialog();
+            DataSourceListPage dialog = new DataSourceListPage();
             if (dialog.ShowDialog() == true)
             {
-                foreach (GDataSource source in dialog.GetSelectedSources())
+                foreach (GDataSource source in dialog.GetDataSources())
                 { adapter.Add(source); }
             }
         }

@@ -1,10 +1,10 @@
 using System.Windows;
 
 /// <summary>
-/// Base of the program's tool windows. ComponentBase.Layout.cs joins each window to AppHost's
-/// window list and its saved layout.
+/// Base of the program's tool windows: a field form window (FieldFormWindow: its fields, hotspots and
+/// point records) that ComponentBase.Layout.cs joins to AppHost's window list and its saved layout.
 /// </summary>
-public partial class ComponentBase : Window
+public partial class ComponentBase : FieldFormWindow
 {
     /// <summary>
     /// How strictly a measurement read from the window's controls is checked.

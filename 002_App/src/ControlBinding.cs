@@ -15,6 +15,10 @@ public sealed class ControlBinding : IEquatable<ControlBinding>, IComparable {
     public dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd Scope() {
         return scope;
     }
+    // The names other callers give the two halves: the group, and the slot (column, name) within it.
+    public ControlGroup GetGroup() => Key();
+    public dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd GetColumn() => Scope();
+    public dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd GetName() => Scope();
     public string Describe() {
         return Key().ToString() + CacheDecoder.LookupString(1405701916) + Scope().ToString();
     }

@@ -6,6 +6,9 @@ public struct ControlGroup
     public ControlGroup(int defaultValue) { _value = defaultValue; }
     static private readonly ControlGroup _NULL = new ControlGroup(-1);
     public Int32 GetValue() { return _value; }
+    // Other names callers read the group number under.
+    public Int32 GetIndex() { return _value; }
+    public Int32 GetNumber() { return _value; }
     /// <summary>
     /// Any negative value counts as no group, not only -1; zero is a set group, so
     /// default(ControlGroup) has a group.

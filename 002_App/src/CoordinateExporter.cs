@@ -100,7 +100,7 @@ public sealed class CoordinateExporter : ExporterBase, IPointValidator
     /// </summary>
     private static string CreateAreaHeader(ViewContext context)
     {
-        string name = context.GetLayout().GetPath().GetFileTitle().GetPathString().ToUpper();
+        string name = context.GetLayout().GetPath().GetBaseName().GetPathString().ToUpper();
         ExporterBase.FitToWidth(ref name, 10, ExporterBase.PadMode.AlignLeft);
         return string.Format(CacheDecoder.LookupString(1405721187), CacheDecoder.LookupString(1405721170), CacheDecoder.LookupString(1405720994))
             + string.Format(CacheDecoder.LookupString(1405721014), name);
@@ -108,7 +108,7 @@ public sealed class CoordinateExporter : ExporterBase, IPointValidator
 
     private static string CreatePointHeader(ViewContext context)
     {
-        string name = context.GetLayout().GetPath().GetFileTitle().GetPathString().ToUpper();
+        string name = context.GetLayout().GetPath().GetBaseName().GetPathString().ToUpper();
         ExporterBase.FitToWidth(ref name, 10, ExporterBase.PadMode.AlignLeft);
         return string.Format(CacheDecoder.LookupString(1405720982), CacheDecoder.LookupString(1405721170), CacheDecoder.LookupString(1405720994))
             + string.Format(CacheDecoder.LookupString(1405721014), name);

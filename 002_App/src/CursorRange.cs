@@ -9,6 +9,16 @@ using Zalsatra.Core.Data.Index;
 public sealed class CursorRange
 {
 	/// <summary>
+	/// Options of a distance range: OnlyBefore leaves the far limit open (no end cursor).
+	/// </summary>
+	[System.Flags]
+	public enum RangeFlags
+	{
+		None = 0,
+		OnlyBefore = 1
+	}
+
+	/// <summary>
 	/// Left/near limit.
 	/// </summary>
 	private GDataSourceCursor start = null;
@@ -81,7 +91,7 @@ public sealed class CursorRange
 
 		// Moves onto the entry before the range; at the first entry the move may fail and the
 		// cursor stays put.
-		cursor.MovePrevious();
+		cursor.MovePreviousFiltered();
 
 		return cursor;
 	}
@@ -93,7 +103,7 @@ public sealed class CursorRange
 	/// <param name="key">Searched key</param>
 	/// <param name="matcher">Get point by</param>
 	/// <returns>Search result</returns>
-	private static CursorRange CollectRange(GDataSourceCursor cursor, IKeyedItem key, GPntId.Matcher matcher)
+	private static CursorRange CollectRange(GDataSourceCursor cursor, IKeyedItem key, GPntId.IdComparer matcher)
 	{
 		// Both limits start at the seek position and are widened outward while points keep
 		// matching.
@@ -107,35 +117,35 @@ public sealed class CursorRange
 
 		// Walks backwards; the last matching position is kept because the loop stops one entry
 		// past it.
-		while(range.GetStartCursor().MovePrevious())
+		while(range.GetStartCursor().MovePreviousFiltered())
 		{
-			point = range.GetStartCursor().GetPointData();
+			point = range.GetStartCursor().GetCurrent();
 
 			if(!matcher(point.GetId(), key))
 			{
 				break;
 			}
 
-			startPosition = range.GetStartCursor().GetPosition();
+			startPosition = range.GetStartCursor().GetCursorIndex();
 		}
 
 		// Restores the cursor to the last matching entry, undoing the step onto the non-matching
 		// one.
 		range.GetStartCursor().SetPosition(startPosition);
 
-		var endPosition = range.GetEndCursor().GetPosition();
+		var endPosition = range.GetEndCursor().GetCursorIndex();
 
 		// Walks forward; the end limit is inclusive, the last matching entry, not one past it.
 		while(!range.GetEndCursor().IsAtEnd())
 		{
-			IPointData endPoint = range.GetEndCursor().GetPointData();
+			IPointData endPoint = range.GetEndCursor().GetCurrent();
 
 			if(!matcher(endPoint.GetId(), key))
 			{
 				break;
 			}
 
-			endPosition = range.GetEndCursor().GetPosition();
+			endPosition = range.GetEndCursor().GetCursorIndex();
 			range.GetEndCursor().MoveNext();
 		}
 
@@ -171,7 +181,7 @@ public sealed class CursorRange
 
 		DataSourceIndex index;
 
-		GPntId.Matcher matcher;
+		GPntId.IdComparer matcher;
 
 		// Index and matcher must agree: a number index paired with the complete matcher would stop
 		// the walk early.
@@ -217,20 +227,20 @@ public sealed class CursorRange
 		var range = new CursorRange();
 		range.SetStartCursor(cursor.Clone());
 
-		var startPosition = range.GetStartCursor().GetPosition();
+		var startPosition = range.GetStartCursor().GetCursorIndex();
 
-		while(range.GetStartCursor().MovePrevious())
+		while(range.GetStartCursor().MovePreviousFiltered())
 		{
 			IFullPointRecord point = range.GetStartCursor().GetFullRecord();
 
 			// Backward walk stops at the first point without coordinates or farther than distance;
 			// e.g. center 100, distance 5, stops at 94.
-			if(!point.HasCoordinates() || !(Math.Abs(point.GetCoordinateA() - center.GetCoordinateA()) <= distance))
+			if(!point.IsComplete() || !(Math.Abs(point.GetCoordinateA() - center.GetCoordinateA()) <= distance))
 			{
 				break;
 			}
 
-			startPosition = range.GetStartCursor().GetPosition();
+			startPosition = range.GetStartCursor().GetCursorIndex();
 		}
 
 		range.GetStartCursor().SetPosition(startPosition);
@@ -244,7 +254,7 @@ public sealed class CursorRange
 		{
 			range.SetEndCursor(cursor.Clone());
 
-			var endPosition = range.GetEndCursor().GetPosition();
+			var endPosition = range.GetEndCursor().GetCursorIndex();
 
 			while(!range.GetEndCursor().IsAtEnd())
 			{
@@ -252,7 +262,7 @@ public sealed class CursorRange
 
 				// Going forward, points without coordinates are skipped rather than ending the
 				// range.
-				if(!endPoint.HasCoordinates())
+				if(!endPoint.IsComplete())
 				{
 					range.GetEndCursor().MoveNext();
 
@@ -265,7 +275,7 @@ public sealed class CursorRange
 					break;
 				}
 
-				endPosition = range.GetEndCursor().GetPosition();
+				endPosition = range.GetEndCursor().GetCursorIndex();
 
 				range.GetEndCursor().MoveNext();
 			}
@@ -335,7 +345,7 @@ public sealed class CursorRange
 	public string Describe()
 	{
 		// Null limits are shown with placeholder text instead of throwing.
-		return (this.GetStartCursor() is null ? CacheDecoder.LookupString(1405709008) : this.GetStartCursor().GetSource().ToString()) + CacheDecoder.LookupString(1405714147) + (this.GetStartCursor() is null ? CacheDecoder.LookupString(1405709650) : this.GetStartCursor().GetPosition().ToString()) +
-		CacheDecoder.LookupString(1405701916) + (this.GetEndCursor() is null ? CacheDecoder.LookupString(1405709650) : this.GetEndCursor().GetPosition().ToString()) + CacheDecoder.LookupString(1405708516);
+		return (this.GetStartCursor() is null ? CacheDecoder.LookupString(1405709008) : this.GetStartCursor().GetSource().ToString()) + CacheDecoder.LookupString(1405714147) + (this.GetStartCursor() is null ? CacheDecoder.LookupString(1405709650) : this.GetStartCursor().GetCursorIndex().ToString()) +
+		CacheDecoder.LookupString(1405701916) + (this.GetEndCursor() is null ? CacheDecoder.LookupString(1405709650) : this.GetEndCursor().GetCursorIndex().ToString()) + CacheDecoder.LookupString(1405708516);
 	}
 }

@@ -354,7 +354,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
                             if (SplitValues(strVal1) < 4)
                                 continue;
                             //
-                            if (AppHost.GetUserSettings().GetImportOptions().UseSlopeDistance == true)
+                            if (AppHost.GetUserSettings().GetImportSettings().UseSlopeDistance == true)
                             {
                                 if (TryParseDistanceToJob(fieldValues[0], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
                                 me.GetPrimaryMeasData().GetMeasData().SetDistance((GDistance)((double)me.GetPrimaryMeasData().GetMeasData().GetDistance() / 1000));
@@ -394,13 +394,13 @@ public sealed class DataImporter : FieldParserBase, IRepository
                             // X comes first and Y second here. Z is optional and is parsed only
                             // when a third value is present.
                             if (TryParseX(fieldValues[0], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
-                            me.GetPrimaryMeasData().GetPoint().SetX((double)me.GetPrimaryMeasData().GetPoint().GetCoordinateA() / 1000);
+                            me.GetPrimaryMeasData().GetPoint().SetXValue((double)me.GetPrimaryMeasData().GetPoint().GetCoordinateA() / 1000);
                             if (TryParseY(fieldValues[1], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
-                            me.GetPrimaryMeasData().GetPoint().SetY((double)me.GetPrimaryMeasData().GetPoint().GetCoordinateB() / 1000);
+                            me.GetPrimaryMeasData().GetPoint().SetYValue((double)me.GetPrimaryMeasData().GetPoint().GetCoordinateB() / 1000);
                             if (!string.IsNullOrWhiteSpace(fieldValues[2]))
                             {
                                 if (TryParseZ(fieldValues[2], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
-                                me.GetPrimaryMeasData().GetPoint().SetZ((double)me.GetPrimaryMeasData().GetPoint().GetCoordinateC() / 1000);
+                                me.GetPrimaryMeasData().GetPoint().SetZValue((double)me.GetPrimaryMeasData().GetPoint().GetCoordinateC() / 1000);
                             }
                             break;
                         default:
@@ -619,7 +619,7 @@ public sealed class DataImporter : FieldParserBase, IRepository
             // An orientation row takes its horizontal angle from field 2, and field 1 is not read.
             if (parser.GetFields().Count > 2 && !string.IsNullOrEmpty(parser.GetFields()[2]) && TryParseHzAngleToJob(parser.GetFields()[2], state, ParseOptions.Measurement) == false) return ImportStatus.WRONG;
             hasAngle = true;
-            me.GetPrimaryMeasData().GetMeasData().ApplyOrientation();
+            me.GetPrimaryMeasData().GetMeasData().SetOrientation(true);
             return ImportStatus.OK;
         }
         // These keys store slope distance, while the key below stores horizontal distance with a

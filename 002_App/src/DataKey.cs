@@ -15,6 +15,8 @@ public sealed class DataKey
 
 	private bool dirty;
 
+	private bool unnamed;
+
 	private int revision;
 
 	private FileAccessHelper.AccessSettings settings;
@@ -62,6 +64,19 @@ public sealed class DataKey
 	public void SetDirty(bool value)
 	{
 		dirty = value;
+	}
+
+	/// <summary>
+	/// True for a new temporary file that has no name of its own yet; the source opened on it is unnamed.
+	/// </summary>
+	public bool IsUnnamed()
+	{
+		return unnamed;
+	}
+
+	public void SetUnnamed(bool value)
+	{
+		unnamed = value;
 	}
 
 	public int GetRevision()

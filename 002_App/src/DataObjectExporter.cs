@@ -8,8 +8,8 @@ public static class DataObjectExporter
     /// </summary>
     private static void WriteCommon(TextParser parser, GDataObject item, ValueFormatter formatter)
     {
-        parser.SetPair(CacheDecoder.LookupString(1405744088), formatter.Format(item.PntId().annj()));
-        parser.SetPair(CacheDecoder.LookupString(1405744080), formatter.Format(item.PntId().annk()));
+        parser.SetPair(CacheDecoder.LookupString(1405744088), formatter.Format(item.PntId().GetNumPrefix()));
+        parser.SetPair(CacheDecoder.LookupString(1405744080), formatter.Format(item.PntId().GetNumber()));
         // Writes the whole point id, formatted with its first character added.
         parser.SetPair(CacheDecoder.LookupString(1405699596), formatter.Format(item.PntId(), ValueFormatter.FormatOptions.AddFirstChar));
         parser.SetPair(CacheDecoder.LookupString(1405705208), item.IsPntCodeValid() ? formatter.Format(item.GetCode()) : string.Empty);
@@ -28,20 +28,20 @@ public static class DataObjectExporter
             formatter = GeometryFactory.xka();
         }
         WriteCommon(parser, point, formatter);
-        parser.SetPair(CacheDecoder.LookupString(1405699614), point.HasType() ? formatter.Format(point.__n24420c6a6004f33adbe55060()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405699614), point.HasType() ? formatter.Format(point.GetPrecision()) : string.Empty);
         parser.SetPair(CacheDecoder.LookupString(1405689341), point.HasArea() ? formatter.Format(point.GetOrigin()) : string.Empty);
         parser.SetPair(CacheDecoder.LookupString(1405743925), formatter.Format(point.GetCadastreNo()));
         parser.SetPair(CacheDecoder.LookupString(1405740382), formatter.Format(point.GetZpmzNo()));
-        parser.SetPair(CacheDecoder.LookupString(1405699192), point.GetSecondaryGeometry() != null ? formatter.Format(point.GetSecondaryGeometry().__n24420c6a6004f33adbe55060()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405707203), point.__n5531dedf82e1c3c7836b3a41() ? formatter.Format(point.GetCoordinateA()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405699590), point.__nd80d1aee6430314c50aede51() ? formatter.Format(point.GetCoordinateB()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405699192), point.GetSecondaryGeometry() != null ? formatter.Format(point.GetSecondaryGeometry().GetPrecision()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405707203), point.HasCoordinateA() ? formatter.Format(point.GetCoordinateA()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405699590), point.HasCoordinateB() ? formatter.Format(point.GetCoordinateB()) : string.Empty);
         parser.SetPair(CacheDecoder.LookupString(1405701194), point.HasAngle() ? formatter.Format(point.GetCoordinateC()) : string.Empty);
         // All three secondary-geometry keys are written either way. Without a point, they are
         // written empty so the set of keys stays fixed.
         if (point.HasPoint())
         {
-            parser.SetPair(CacheDecoder.LookupString(1405699182), point.GetSecondaryGeometry().__n5531dedf82e1c3c7836b3a41() ? formatter.Format(point.GetSecondaryGeometry().GetCoordinateA()) : string.Empty);
-            parser.SetPair(CacheDecoder.LookupString(1405699175), point.GetSecondaryGeometry().__nd80d1aee6430314c50aede51() ? formatter.Format(point.GetSecondaryGeometry().GetCoordinateB()) : string.Empty);
+            parser.SetPair(CacheDecoder.LookupString(1405699182), point.GetSecondaryGeometry().HasCoordinateA() ? formatter.Format(point.GetSecondaryGeometry().GetCoordinateA()) : string.Empty);
+            parser.SetPair(CacheDecoder.LookupString(1405699175), point.GetSecondaryGeometry().HasCoordinateB() ? formatter.Format(point.GetSecondaryGeometry().GetCoordinateB()) : string.Empty);
             parser.SetPair(CacheDecoder.LookupString(1405740390), point.GetSecondaryGeometry().HasAngle() ? formatter.Format(point.GetSecondaryGeometry().GetCoordinateC()) : string.Empty);
         }
         else
@@ -51,10 +51,10 @@ public static class DataObjectExporter
             parser.SetPair(CacheDecoder.LookupString(1405740390), string.Empty);
         }
         // Extended info slots 0 to 3 are each written only when HasIndex says that slot exists.
-        parser.SetPair(CacheDecoder.LookupString(1405743883), point.HasIndex(0) ? formatter.Format(point.GetExtendedInfo(0).anks()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405743903), point.HasIndex(1) ? formatter.Format(point.GetExtendedInfo(1).anks()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405743891), point.HasIndex(2) ? formatter.Format(point.GetExtendedInfo(2).anks()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405743975), point.HasIndex(3) ? formatter.Format(point.GetExtendedInfo(3).anks()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405743883), point.HasIndex(0) ? formatter.Format(point.GetExtendedInfo(0).GetValue()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405743903), point.HasIndex(1) ? formatter.Format(point.GetExtendedInfo(1).GetValue()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405743891), point.HasIndex(2) ? formatter.Format(point.GetExtendedInfo(2).GetValue()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405743975), point.HasIndex(3) ? formatter.Format(point.GetExtendedInfo(3).GetValue()) : string.Empty);
     }
     public static void WriteMeasurement(TextParser parser, GMeasData measurement, ValueFormatter formatter)
     {

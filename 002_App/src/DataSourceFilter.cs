@@ -125,11 +125,11 @@ public sealed class DataSourceFilter : SelectionFilter
 
         List<GMeasData> points = GetPoints();
         CodeRange codeRange = new CodeRange(points[0].GetCode(), points[1].GetCode(), GetTag());
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
 
         while (cursor.MoveNext())
         {
-            GMeasData measData = cursor.GetCurrent();
+            GMeasData measData = cursor.GetMeasData();
 
             // Replace clears each record's selection before it is tested, so only records matched
             // in this pass end up selected.

@@ -53,7 +53,7 @@ public sealed partial class DataSourceManager
         // notification is published after the field is set, so handlers that read the current
         // source see the new value.
         string m = string.Format(LocalizedStrings3.GetText37(), (m_GActiveCoordDtatSource == null) ? CacheDecoder.LookupString(1405709008) : m_GActiveCoordDtatSource.GetDisplayName());
-        AppHost.GetReportWriter().LogRecord(StatusTypes.StatusKind.Generic, m);
+        AppHost.GetReportWriter().ReportText(StatusTypes.StatusKind.Generic, m);
         EventBus.Raise(NotificationKind.ActiveDataSourceChanged, l);
     }
 
@@ -117,7 +117,7 @@ public sealed partial class DataSourceManager
         }
         // The result comes from the request, not from the loop, so a FirstMatch break still
         // returns true.
-        return request.HasResult();
+        return request.IsFound();
     }
 
     /// <summary>
@@ -130,7 +130,7 @@ public sealed partial class DataSourceManager
         request.SetKey(item);
         request.SetFlags(flags);
         FeedMeasurement(request);
-        if (!request.HasResult())
+        if (!request.IsFound())
         {
             if ((flags & DrawFlags.ReportNotFound) != 0)
             {
@@ -147,18 +147,18 @@ public sealed partial class DataSourceManager
         }
         if (request.GetResultCount() == 1)
         {
-            return request.GetResults()[0].GetRecord().GetTypedItem();
+            return request.GetResults()[0].GetFullRecord().GetTypedItem();
         }
         // Several matches count as one point when every candidate is approximately equal to the
         // first in A and B, and all agree on whether they have an angle. C is compared only when
         // both have an angle. Only then is the picker dialog skipped.
         bool allEqual = true;
-        IFullPointRecord first = request.GetResults()[0].GetRecord();
+        IFullPointRecord first = request.GetResults()[0].GetFullRecord();
         // Starts at 1 because every candidate is compared with the first result, not with its
         // neighbour.
         for (int i = 1; i < request.GetResultCount(); i++)
         {
-            IFullPointRecord candidate = request.GetResults()[i].GetRecord();
+            IFullPointRecord candidate = request.GetResults()[i].GetFullRecord();
             if (!candidate.GetCoordinateA().IsApproximatelyEqual(first.GetCoordinateA()))
             {
                 allEqual = false;
@@ -230,10 +230,10 @@ public sealed partial class DataSourceManager
     /// <returns>現在のデータソース</returns>
     public GDataSource SelectDataSource()
     {
-        DataSourceSelectDialog dialog = new DataSourceSelectDialog();
+        App.Views.DataSourceSelectionDialog dialog = new App.Views.DataSourceSelectionDialog();
         if (dialog.ShowDialog() == true)
         {
-            SetCurrentDataSource(dialog.GetSelectedDataSource());
+            SetCurrentDataSource(dialog.GetSelectedSource());
         }
         return GetCurrentDataSource();
     }
@@ -248,7 +248,7 @@ public sealed partial class DataSourceManager
             Logger.Log(CacheDecoder.LookupString(1405694766));
             return false;
         }
-        // A binding is always passed down, so StorePoint and the context never receive null.
+        // A binding is always passed down, so MergePoint and the context never receive null.
         if (cancel == null)
         {
             cancel = new KeyBinding2();
@@ -275,8 +275,8 @@ public sealed partial class DataSourceManager
             {
                 kind |= GDataSource.SourceKind.Interactive;
             }
-            stored = ((CacheableSource)source).StorePoint(point, scope, kind, context);
-            // A cancel raised during StorePoint turns the result into false, even when the point
+            stored = ((CacheableSource)source).MergePoint(point, scope, kind, context);
+            // A cancel raised during MergePoint turns the result into false, even when the point
             // was written. A binding created locally above starts fresh and is never seen by the
             // caller.
             if (cancel.IsEnabled())
@@ -424,7 +424,7 @@ public sealed partial class DataSourceManager
         CursorSource report = GetReportDataSource();
         if (report != null && AppHost.ShowErrorMessage(LogLevel3.Warning, MessageResources2.ConfirmCloseReport(), null, null, MessageOptions.YesNo) == DialogResult.Yes && report.CanClose())
         {
-            AppHost.GetActiveDocument().Close(report);
+            AppHost.GetActiveDocument().CloseSource(report);
         }
         // Returns true when a report is still open, that is when the user said No or CanClose
         // refused. Callers treat true as a reason to stop. The project variant does not consult
@@ -441,7 +441,7 @@ public sealed partial class DataSourceManager
         DataSourceAdapter project = GetProjectDataSource();
         if (project != null && AppHost.ShowErrorMessage(LogLevel3.Warning, MessageResources2.ConfirmCloseProject(), null, null, MessageOptions.YesNo) == DialogResult.Yes)
         {
-            AppHost.GetActiveDocument().Close(project);
+            AppHost.GetActiveDocument().CloseSource(project);
         }
         return GetProjectDataSource() != null;
     }
@@ -451,7 +451,7 @@ public sealed partial class DataSourceManager
     /// </summary>
     public GDataSource OpenDataSource(DataKey key, DataSourceContext context)
     {
-        FileHandle file = key.GetFile();
+        FileHandle file = key.GetSourceInfo();
         if (context == null)
         {
             return null;
@@ -475,13 +475,13 @@ public sealed partial class DataSourceManager
         // both close. If either refuses, the new source is disposed and nothing is registered.
         if (context.GetContentsType() == GDataSource.DataContentsTypes.Project)
         {
-            file.Release();
+            file.Close();
             if (gdatasource.IsValid())
             {
                 DataSourceAdapter project = GetProjectDataSource();
                 if (project != null)
                 {
-                    AppHost.GetActiveDocument().Close(project);
+                    AppHost.GetActiveDocument().CloseSource(project);
                 }
             }
             else if (AppHost.GetRunState() != AppHost.ApplicationMode.Batch && AppHost.GetSelection() != null)
@@ -494,7 +494,7 @@ public sealed partial class DataSourceManager
                     gdatasource.Dispose();
                     return null;
                 }
-                if (!AppHost.GetActiveDocument().Close())
+                if (!AppHost.GetActiveDocument().CloseAllSources())
                 {
                     gdatasource.Dispose();
                     return null;
@@ -520,7 +520,7 @@ public sealed partial class DataSourceManager
         {
             return null;
         }
-        FileHandle file = key.GetFile();
+        FileHandle file = key.GetSourceInfo();
         GDataSource gdatasource = OpenDataSource(key, context);
         if (gdatasource != null)
         {
@@ -652,16 +652,16 @@ public sealed partial class DataSourceManager
         dialog.SetInitialDirectory(path.GetDirectory());
         dialog.SetFileName(path);
         RuleSetProvider provider = new RuleSetProvider(GDataSource.GetWildcardFormat().GetEntries());
-        provider.SetGroup(GDataSource.GetWildcardFormat());
+        provider.SetCodeGroup(GDataSource.GetWildcardFormat());
         provider.SetPath(path);
         provider.SetSelectedName(s_archiveState.GetArchiveName());
-        if (dialog.ShowOpenDialog(provider) && provider.GetSelection() != null)
+        if (dialog.ShowOpenDialog(provider) && provider.GetView() != null)
         {
             // The state is updated only when the dialog returns a selection. A cancel keeps the
             // earlier choice.
-            s_archiveState.SetArchiveEntry(provider.GetSelection() as ArchiveEntry);
+            s_archiveState.SetArchiveEntry(provider.GetView() as ArchiveEntry);
             s_archiveState.SetArchiveFile(path.GetExtension());
-            s_archiveState.SetArchiveName(provider.GetSelection().GetContent());
+            s_archiveState.SetArchiveName(provider.GetView().GetContent());
             return s_archiveState.GetArchiveEntry();
         }
         return null;
@@ -677,7 +677,7 @@ public sealed partial class DataSourceManager
         {
             // The accessor is stored on the options so that callers passing options can read it
             // back. With a null source, null is returned and the options are not touched.
-            accessor = AppHost.GetActiveDocument().CreateAccessor(source, options);
+            accessor = AppHost.GetActiveDocument().OpenAccessor(source, options);
             if (options != null)
             {
                 options.SetAccessor(accessor);
@@ -824,13 +824,13 @@ public sealed partial class DataSourceManager
         {
             key.SetContentsType(entry.GetContentsType());
         }
-        if (key.GetFile() == null)
+        if (key.GetSourceInfo() == null)
         {
-            key.SetFile(new FileHandle(key.GetPath()));
+            key.SetSourceInfo(new FileHandle(key.GetFilePath()));
         }
         // The file handle lives inside a transaction scope. Complete is reached only after a
         // source was created, so every null return leaves the scope uncompleted.
-        using (TransactionScope scope = new TransactionScope(key.GetFile()))
+        using (TransactionScope scope = new TransactionScope(key.GetSourceInfo()))
         {
             if (!FileAccessHelper.TryOpenForReading(key))
             {
@@ -853,7 +853,7 @@ public sealed partial class DataSourceManager
             }
             if (entry == null)
             {
-                context = FindDefaultSettings(key.GetFile());
+                context = FindDefaultSettings(key.GetSourceInfo());
                 if (context != null)
                 {
                     entry = context.GetDescriptor();
@@ -861,7 +861,7 @@ public sealed partial class DataSourceManager
             }
             if (entry == null)
             {
-                context = FindSettingsByPath(key.GetFile());
+                context = FindSettingsByPath(key.GetSourceInfo());
                 if (context != null)
                 {
                     entry = context.GetDescriptor();
@@ -869,7 +869,7 @@ public sealed partial class DataSourceManager
             }
             if (entry == null)
             {
-                entry = PromptForFormat(key.GetPath());
+                entry = PromptForFormat(key.GetFilePath());
                 if (entry != null)
                 {
                     context = new DataSourceContext();
@@ -878,7 +878,7 @@ public sealed partial class DataSourceManager
             }
             if (entry == null)
             {
-                AppHost.ShowErrorMessage(LogLevel3.Error, string.Format(LocalizedStrings.ResourceString193(), key.GetFile().GetPathName().GetFullPath()), null, null, MessageOptions.None);
+                AppHost.ShowErrorMessage(LogLevel3.Error, string.Format(LocalizedStrings.ResourceString193(), key.GetSourceInfo().GetPathName().GetFullPath()), null, null, MessageOptions.None);
                 return null;
             }
             // Formats flagged for import, and every non-native format, are read through the
@@ -891,10 +891,10 @@ public sealed partial class DataSourceManager
             }
             if (needsImport)
             {
-                key.GetFile().Release();
+                key.GetSourceInfo().Close();
                 using (MeasurementImporter2 importer = new MeasurementImporter2(entry))
                 {
-                    gdatasource = importer.Import(key.GetFile().GetPathName(), key, 0, SourceOptions.Register);
+                    gdatasource = importer.Import(key.GetSourceInfo().GetPathName(), key, 0, SourceOptions.Register);
                 }
             }
             else
@@ -904,7 +904,7 @@ public sealed partial class DataSourceManager
                 // type and format.
                 if (context.Processor == null)
                 {
-                    DataSourceContext defaults = FindDefaultSettings(key.GetFile());
+                    DataSourceContext defaults = FindDefaultSettings(key.GetSourceInfo());
                     if (defaults != null)
                     {
                         context = defaults;
@@ -936,8 +936,8 @@ public sealed partial class DataSourceManager
         {
             key = new DataKey();
         }
-        key.SetFile(file);
-        key.SetPath(file.GetPathName());
+        key.SetSourceInfo(file);
+        key.SetFilePath(file.GetPathName());
         return GetOrCreateDataSource(key, options, entry, 0);
     }
 
@@ -950,11 +950,11 @@ public sealed partial class DataSourceManager
         // Legacy extensions are mapped to their current equivalents before the lookup, so a legacy
         // name and its current name resolve to the same open source. Both tests use the original
         // extension.
-        if (extension.GetText().Equals(DataSourceFileWriter.GetLegacyExtension(), StringComparison.InvariantCultureIgnoreCase))
+        if (extension.GetPath().Equals(DataSourceFileWriter.GetLegacyExtension(), StringComparison.InvariantCultureIgnoreCase))
         {
             path = path.WithExtension(DataSourceFileWriter.GetExtension());
         }
-        if (extension.GetText().Equals(DataSourceFileWriter.GetLegacyBackupExtension(), StringComparison.InvariantCultureIgnoreCase))
+        if (extension.GetPath().Equals(DataSourceFileWriter.GetLegacyBackupExtension(), StringComparison.InvariantCultureIgnoreCase))
         {
             path = path.WithExtension(DataSourceFileWriter.GetBackupExtension());
         }
@@ -972,7 +972,7 @@ public sealed partial class DataSourceManager
     {
         // An already open source is reused only when it has list contents. Otherwise an error is
         // shown and null is returned, so a path is never opened twice.
-        GDataSource gdatasource = FindDataSource(key.GetPath());
+        GDataSource gdatasource = FindDataSource(key.GetFilePath());
         if (gdatasource != null)
         {
             if (gdatasource.HasListContents())
@@ -1081,8 +1081,8 @@ public sealed partial class DataSourceManager
             return null;
         }
         DataKey key = new DataKey();
-        key.SetFile(new FileHandle(fName));
-        key.SetPath(fName);
+        key.SetSourceInfo(new FileHandle(fName));
+        key.SetFilePath(fName);
         key.SetContentsType(contentsType);
         key.SetUnnamed(is_temporary_file);
         gdatasource = CreateDataSourceFromRequest(key, null, null);
@@ -1264,7 +1264,7 @@ public sealed partial class DataSourceManager
                 SaveDialogHandler dialog = new SaveDialogHandler(DialogBase.DialogKind.DataFile);
                 if (l.IsValid())
                 {
-                    dialog.SetFileName(AppHost.GetUserSettings().GetPaths().LastImportDirectory.Combine(new PathSegment(l.FormatName(GDataSource.NameStyle.Short))));
+                    dialog.SetFileName(AppHost.GetUserSettings().GetPaths().LastImportDirectory.Combine(new PathSegment(l.FormatName(GDataSource.IdentFlags.FileNameOnly))));
                 }
                 else
                 {

@@ -13,6 +13,21 @@ using Zalsatra.Core.Data.DataSource;
 public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandler
 {
     /// <summary>
+    /// The groups of the project tree, in the order the tree lists them and the group captions
+    /// stand in the resource text; Other takes every contents type not listed.
+    /// </summary>
+    private enum GroupKind
+    {
+        Coords,
+        Polar,
+        Orthogonal,
+        Levelling,
+        Report,
+        Text,
+        Other
+    }
+
+    /// <summary>
     /// Stays null until BuildContent runs, so RefreshTree and FocusSet must not be called before
     /// it; both dereference this field with the null-forgiving operator.
     /// </summary>
@@ -82,7 +97,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
             // The cast throws if the payload under this format is not a GDataSource, and the
             // adapter cast below throws if the panel's own source is not a DataSourceAdapter.
             var ds = (GDataSource)dataObject.GetData(CacheDecoder.LookupString(1405729484));
-            (GetDataSource() as DataSourceAdapter)!.Open(ds);
+            (GetDataSource() as DataSourceAdapter)!.AddDataSource(ds);
         }
     }
 
@@ -182,7 +197,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
     {
         // Any contents type not listed below, including ones added later, ends up in the Other
         // group.
-        switch (aDocData.GetDocumentInfo().GetContentsType())
+        switch (aDocData.GetLocation().GetContentsType())
         {
             case GDataSource.DataContentsTypes.Coords:
                 return GroupKind.Coords;
@@ -220,7 +235,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
         // The null-forgiving cast relies on BuildContent having rejected any source that is not an
         // adapter.
         DataSourceAdapter dataSource = (GetDataSource() as DataSourceAdapter)!;
-        PathName basePath = dataSource.GetBasePath();
+        PathName basePath = dataSource.GetPath().GetDirectory();
 
         // clean all content
         DocumentsTreeView!.Items.Clear();
@@ -233,7 +248,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
             TreeViewItem? header = null;
 
             // now check through all documents
-            foreach (DataSourceAdapter.DataItem docData in dataSource.GetDocuments())
+            foreach (DataSourceAdapter.DataItem docData in dataSource.GetEntries())
             {
                 // Each document is checked once for every kind, so the cost is the number of kinds
                 // times the number of documents; in exchange, groups always appear in enum order.
@@ -244,7 +259,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
                 // document behind it.
                 DataItemNode doc = new DataItemNode();
                 doc.SetDataItem(docData);
-                doc.Header = PathUtil.RelativePath(docData.GetDocumentInfo().GetPathName()
+                doc.Header = PathUtil.RelativePath(docData.GetLocation().GetFilePath()
                                                    , basePath
                                                    , PathUtil.PathFormat.FullName);
 
@@ -342,19 +357,19 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
     {
         // Clearing first means a source that is not an adapter leaves the count blank rather than
         // showing a stale value.
-        AppHost.GetReportWriter().SetStatusObject(StatusTypes.StatusKind.ItemsCount, string.Empty); // clean
+        AppHost.GetReportWriter().ReportText(StatusTypes.StatusKind.ItemsCount, string.Empty); // clean
 
         DataSourceAdapter? dataSource = GetDataSource() as DataSourceAdapter;
 
         if (dataSource is not null)
         {
-            AppHost.GetReportWriter().SetStatusObject(StatusTypes.StatusKind.ItemsCount
-              , dataSource.GetDocuments().Count.ToString());
+            AppHost.GetReportWriter().ReportText(StatusTypes.StatusKind.ItemsCount
+              , dataSource.GetEntries().Count.ToString());
         }
 
         // The selected-items count is always cleared because this panel does not track any
         // selection count.
-        AppHost.GetReportWriter().SetStatusObject(StatusTypes.StatusKind.SelectedItemsCount, string.Empty); // clean
+        AppHost.GetReportWriter().ReportText(StatusTypes.StatusKind.SelectedItemsCount, string.Empty); // clean
     }
 
     public override void OpenSourceDialog()

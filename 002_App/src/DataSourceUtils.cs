@@ -23,12 +23,12 @@ public static partial class DataSourceUtils
 		if (first.CountItems(DataScope.All) != second.CountItems(DataScope.All)) {
 			return false;
 		}
-		GDataSourceCursor firstCursor = new GDataSourceCursor(first, GDataSourceCursor.CursorMode.Forward, null);
-		GDataSourceCursor secondCursor = new GDataSourceCursor(second, GDataSourceCursor.CursorMode.Forward, null);
+		GDataSourceCursor firstCursor = new GDataSourceCursor(first, GDataSourceCursor.CursorTypes.SearchCursor, null);
+		GDataSourceCursor secondCursor = new GDataSourceCursor(second, GDataSourceCursor.CursorTypes.SearchCursor, null);
 		while (firstCursor.MoveNext()) {
 			secondCursor.MoveNext();
-			IPointData firstPoint = firstCursor.GetCurrentPoint();
-			IPointData secondPoint = secondCursor.GetCurrentPoint();
+			IPointData firstPoint = firstCursor.GetCurrent();
+			IPointData secondPoint = secondCursor.GetCurrent();
 			if (!ObjectComparer.IsSameObject(firstPoint, secondPoint)) {
 				return false;
 			}
@@ -38,13 +38,13 @@ public static partial class DataSourceUtils
 
 	public static bool ProcessMatchingRecords(GDataSource source, Func<GMeasData, RecordAction> action, GDataSourceCursor.SearchFlags flags, string progressTitle)
 	{
-		GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorMode.Forward, null);
+		GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
 		cursor.SetSearchFlags(flags);
 		bool modified = false;
 		ProgressDialog progress = null;
 		if (progressTitle != null) {
 			progress = new ProgressDialog(progressTitle, source.GetPathString());
-			progress.SetSource(cursor);
+			progress.SetCursor(cursor);
 			progress.SetStatusKind(StatusTypes.StatusKind.Generic);
 		}
 		try {
@@ -53,7 +53,7 @@ public static partial class DataSourceUtils
 					if (progress != null) {
 						progress.Step(cursor);
 					}
-					GMeasData record = cursor.GetCurrentRecord().GetTypedItem();
+					GMeasData record = cursor.GetMeasData().GetTypedItem();
 					RecordAction result = action(record);
 					if ((result & RecordAction.Write) != 0) {
 						if (!cursor.WriteRecord(record, scope, GDataSource.StoreMode.Replace, GDataSource.StoreTarget.Current)) {

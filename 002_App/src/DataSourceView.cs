@@ -113,7 +113,7 @@ public abstract class DataSourceView : IDataViewHost, IDataSourceAccessor
         if (selectedIndex >= 0)
             _SelectedIndex = selectedIndex;
 
-        DocumentManager.GetHost().Update(this, _SelectedIndex);
+        DocumentManager.GetHost().SetIndex(this, _SelectedIndex);
     }
 
     /// <summary>
@@ -165,7 +165,7 @@ public abstract class DataSourceView : IDataViewHost, IDataSourceAccessor
     {
         // Labels are appended in this order: name, checker, count, frozen mark. A status prefix
         // may then be inserted in front.
-        StringBuilder name = new StringBuilder(GetDataSource().FormatName(GDataSource.GContentColumns.Name));
+        StringBuilder name = new StringBuilder(GetDataSource().FormatName(GDataSource.IdentFlags.FileNameOnly));
 
         if (GetDataSource().HasActiveChecker())
         {
@@ -190,11 +190,11 @@ public abstract class DataSourceView : IDataViewHost, IDataSourceAccessor
         // error status.
         if (AppState.DisabledFeatures.Enabled && AppState.DisabledFeatures.IsFeatureOne())
         {
-            if (GetDataSource().GetCheckStatus() == Watchdog.CheckStatus.Unchecked)
+            if (GetDataSource().GetStatus() == Watchdog.CheckStatus.Unchecked)
             {
                 name.Insert(0, CacheDecoder.LookupString(1405749205));
             }
-            else if (GetDataSource().GetCheckStatus() == Watchdog.CheckStatus.CheckedError)
+            else if (GetDataSource().GetStatus() == Watchdog.CheckStatus.CheckedError)
             {
                 name.Insert(0, CacheDecoder.LookupString(1405749038));
             }

@@ -22,7 +22,7 @@ public static partial class DatabaseManager
 
     public static bool IsConnected()
     {
-        return projectManager != null && projectManager.IsOpen();
+        return projectManager != null && projectManager.IsLoaded();
     }
 
     public static bool HasPendingChanges()
@@ -40,7 +40,7 @@ public static partial class DatabaseManager
         try {
             DatabaseManager.Disconnect();
             projectManager = new ProjectManager(SessionFactory.CreateSession());
-            if (!projectManager.TryOpen()) {
+            if (!projectManager.Open()) {
                 return false;
             }
             projectManager.Synchronize();
@@ -180,7 +180,7 @@ public static partial class DatabaseManager
                     parser.SetWhitespace(CacheDecoder.LookupString(1405712768));
                     parser.SplitFields(text);
                     foreach (string statement in parser.GetFields()) {
-                        if (!string.IsNullOrWhiteSpace(statement) && !aDatabase.ExecuteStatement(statement, aOptions, null)) {
+                        if (!string.IsNullOrWhiteSpace(statement) && !aDatabase.Update(statement, aOptions, null)) {
                             result = false;
                             return result;
                         }

@@ -6,7 +6,7 @@ public static class DeviationCalculator
     {
         // Bearings of directions are recomputed from the primary point geometry; pairs where
         // either point is missing keep their old value.
-        foreach (StationAngles direction in data.GetDirections().GetItems())
+        foreach (StationAngles direction in data.GetDirections().GetEntries())
         {
             PointRecord4 from = data.FindObservation(direction.GetAnchorPoint(), LookupFlags.Position);
             PointRecord4 to = data.FindObservation(direction.Point().PntId(), LookupFlags.Position);
@@ -22,7 +22,7 @@ public static class DeviationCalculator
             }
         }
 
-        foreach (DistancePair pair in data.GetTargets().GetItems())
+        foreach (DistancePair pair in data.GetTargets().GetEntries())
         {
             PointRecord4 from = data.FindObservation(pair.GetAnchorPoint(), LookupFlags.Position);
             PointRecord4 to = data.FindObservation(pair.Point().PntId(), LookupFlags.Position);
@@ -34,15 +34,15 @@ public static class DeviationCalculator
             }
         }
 
-        foreach (AuxiliaryObservation observation in data.GetCodes().GetItems())
+        foreach (AuxiliaryObservation observation in data.GetCodes().GetEntries())
         {
-            PointRecord4 from = data.FindObservation(observation.GetAnchorPoint(), LookupFlags.Height);
-            PointRecord4 to = data.FindObservation(observation.Point().PntId(), LookupFlags.Height);
+            PointRecord4 from = data.FindObservation(observation.GetAnchorPoint(), LookupFlags.RequireHeight);
+            PointRecord4 to = data.FindObservation(observation.Point().PntId(), LookupFlags.RequireHeight);
             if (from != null && to != null)
             {
                 // Height difference runs from the anchor to the target point: target height minus
                 // anchor height.
-                observation.SetHeightDifference((GHeight)(
+                observation.SetSecondHeightDifference((GHeight)(
                     (double)to.Point().GetCoordinateC() - (double)from.Point().GetCoordinateC()));
             }
         }

@@ -109,7 +109,7 @@ internal sealed class DeviationFileImporter
                     if (filePoint == null || !filePoint.AllVisible)
                         continue;
 
-                    PointRecord4 projectPoint = data.FindObservation(filePoint.PointId(), LookupFlags.Coordinates);
+                    PointRecord4 projectPoint = data.FindObservation(filePoint.PointId, LookupFlags.Coordinates);
                     if (projectPoint == null || !projectPoint.AllVisible)
                         continue;
 
@@ -117,22 +117,22 @@ internal sealed class DeviationFileImporter
                     recorder.SetValue(DeviationField.XRef, filePoint.Point().GetCoordinateA());
                     recorder.SetValue(DeviationField.YRef, filePoint.Point().GetCoordinateB());
                     recorder.SetValue(DeviationField.ZRef, filePoint.Point().GetCoordinateC());
-                    recorder.SetValue(DeviationField.XTest, projectPoint.Geometry().GetCoordinateA());
-                    recorder.SetValue(DeviationField.YTest, projectPoint.Geometry().GetCoordinateB());
-                    recorder.SetValue(DeviationField.ZTest, projectPoint.Geometry().GetCoordinateC());
+                    recorder.SetValue(DeviationField.XTest, projectPoint.Geometry.GetCoordinateA());
+                    recorder.SetValue(DeviationField.YTest, projectPoint.Geometry.GetCoordinateB());
+                    recorder.SetValue(DeviationField.ZTest, projectPoint.Geometry.GetCoordinateC());
 
                     // Planar deviations only when both points are fixed; values are written
                     // multiplied by 1000, e.g. a difference of 0.0123 is shown as 12.3.
-                    if (filePoint.Point().IsFixed() && projectPoint.Geometry().IsFixed())
+                    if (filePoint.Point().IsFixed() && projectPoint.Geometry.IsFixed())
                     {
-                        double dx = (double)filePoint.Point().GetCoordinateA() - (double)projectPoint.Geometry().GetCoordinateA();
-                        double dy = (double)filePoint.Point().GetCoordinateB() - (double)projectPoint.Geometry().GetCoordinateB();
+                        double dx = (double)filePoint.Point().GetCoordinateA() - (double)projectPoint.Geometry.GetCoordinateA();
+                        double dy = (double)filePoint.Point().GetCoordinateB() - (double)projectPoint.Geometry.GetCoordinateB();
                         ReportBuilder2.WriteNumberCell(recorder, DeviationField.Dx, dx * 1000d);
                         ReportBuilder2.WriteNumberCell(recorder, DeviationField.Dy, dy * 1000d);
 
                         if (GeometryOps.TryBearingAndDistance(
                             (IPointGeometryView)filePoint.Point().GetActiveGeometry(),
-                            (IPointGeometryView)projectPoint.Geometry(),
+                            (IPointGeometryView)projectPoint.Geometry,
                             out GAngle bearing, out GDistance distance, CalcOptions.Planar))
                         {
                             ReportBuilder2.WriteDistanceCell(recorder, DeviationField.Dp, (GDistance)((double)distance * 1000d));
@@ -147,10 +147,10 @@ internal sealed class DeviationFileImporter
                     }
                     // The height deviation needs both points free, independently of the planar
                     // check above, so a row may carry both or neither.
-                    if (filePoint.Point().IsFree() && projectPoint.Geometry().IsFree())
+                    if (filePoint.Point().IsFree() && projectPoint.Geometry.IsFree())
                     {
                         ReportBuilder2.WriteNumberCell(recorder, DeviationField.Dz,
-                            ((double)filePoint.Point().GetCoordinateC() - (double)projectPoint.Geometry().GetCoordinateC()) * 1000d);
+                            ((double)filePoint.Point().GetCoordinateC() - (double)projectPoint.Geometry.GetCoordinateC()) * 1000d);
                     }
                     recorder.FlushRecords(null);
                 }

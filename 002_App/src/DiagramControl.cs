@@ -48,7 +48,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
         this.parentBorder = parentBorder;
         SetLabel(label);
 
-        engine.Attach(parentBorder, label);
+        engine.SetBorderText(parentBorder, label);
         BuildHeader();
     }
 
@@ -239,12 +239,12 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
 
     public void ApplyPalette(ViewEvents.UpdateRequest l)
     {
-        engine.ApplyUpdate(l);
+        engine.RequestUpdate(l);
     }
 
     public void AddSpan(CellRange2 range, IPointMeasure measure)
     {
-        engine.AddSpan(range, measure);
+        engine.SetItemPoint(range, measure);
     }
 
     /// <summary>
@@ -353,7 +353,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
     {
         DiagramControl control = new DiagramControl(ReaderKind.Hosted);
         control.SetLabel(label);
-        control.engine.Attach(parentBorder, label);
+        control.engine.SetBorderText(parentBorder, label);
         return control;
     }
 
@@ -432,24 +432,24 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
     /// </summary>
     public void SetHeightRange(IntValue column, RowIndex row, AlignmentFlags alignment)
     {
-        engine.AddEntryWithGeometry(column, row, -9999d, 9999d, GetContext().GetDisplaySettings().GetDecimals(DataType.Height), alignment);
+        engine.AddEntryWithGeometry(column, row, -9999d, 9999d, GetContext().GetDisplaySettings().GetDisplayPrecision(DataType.Height), alignment);
     }
 
     public void SetAngleRange(IntValue column, RowIndex row)
     {
         // Angles are limited to -400 to 400.
-        engine.AddEntryWithGeometry(column, row, -400d, 400d, GetContext().GetDisplaySettings().GetDecimals(DataType.Angle), AlignmentFlags.Right);
+        engine.AddEntryWithGeometry(column, row, -400d, 400d, GetContext().GetDisplaySettings().GetDisplayPrecision(DataType.Angle), AlignmentFlags.Right);
     }
 
     public void SetCoordinateRange(IntValue column, RowIndex row, GCoordinate.CoordinateType type)
     {
-        engine.AddEntryWithGeometry(column, row, -999999999d, 999999999d, GetContext().GetDisplaySettings().GetDecimals(GCoordinate.ToDataType(type)), AlignmentFlags.Right);
+        engine.AddEntryWithGeometry(column, row, -999999999d, 999999999d, GetContext().GetDisplaySettings().GetDisplayPrecision(GCoordinate.ToDataType(type)), AlignmentFlags.Right);
     }
 
     public void SetDistanceRange(IntValue column, RowIndex row)
     {
         // Distances start at 0, so negative distances fall outside the range.
-        engine.AddEntryWithGeometry(column, row, 0d, 9999d, GetContext().GetDisplaySettings().GetDecimals(DataType.Distance), AlignmentFlags.Right);
+        engine.AddEntryWithGeometry(column, row, 0d, 9999d, GetContext().GetDisplaySettings().GetDisplayPrecision(DataType.Distance), AlignmentFlags.Right);
     }
 
     public void SetTextStyle(IntValue column, RowIndex row)
@@ -461,7 +461,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
     {
         // A negative decimals value means the display default for areas is used.
         if (decimals < 0)
-            decimals = GetContext().GetDisplaySettings().GetDecimals(DataType.Area);
+            decimals = GetContext().GetDisplaySettings().GetDisplayPrecision(DataType.Area);
         engine.AddEntryWithGeometry(column, row, 0d, 1e9, decimals, AlignmentFlags.Right);
     }
 
@@ -477,7 +477,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
 
     public void SetFormatting(IntValue column, RowIndex row, StyleOptions options)
     {
-        engine.SetEntryFormat(column, row, options);
+        engine.SetEntryStyle(column, row, options);
     }
 
     public void SetContent(IntValue column, RowIndex row, ContentKind kind, TabSeparatedLines lines)
@@ -570,7 +570,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
 
     public virtual bool IsWritableFile(GPathName path)
     {
-        return engine.CanWritePath(path);
+        return engine.CanSavePath(path);
     }
 
     public bool CanOpen(GPathName path)

@@ -39,27 +39,27 @@ internal sealed class DimensionTool : DrawingElement {
 		this.SetMessage(Messages.Message110());
 		// Inputs are written to the protocol only when it is enabled, but the result lines further
 		// down are written either way.
-		if (this.GetReference().IsProtocolEnabled()) {
+		if (this.GetReference().IsLicensed()) {
 			if (this.Input.FirstDistance.IsSignificant()) {
-				this.GetReference().WriteLine(Messages.Message114(), new string[]{this.GetReference().GetFormatter().FormatDistance(this.Input.FirstDistance).Trim()});
+				this.GetReference().WriteFormatted(Messages.Message114(), new string[]{this.GetReference().GetTranslator().Format(this.Input.FirstDistance).Trim()});
 			} else {
-				this.GetReference().WriteLine(Messages.Message113(), ActionMode.Normal);
+				this.GetReference().WriteRaw(Messages.Message113(), ActionMode.Normal);
 			}
-			this.GetReference().WriteSeparator();
-			this.GetReference().BeginIndent(ActionMode.Nested);
-			this.GetReference().WritePoint(this.Input.Points[0]);
-			this.GetReference().WritePoint(this.Input.Points[1]);
-			this.GetReference().EndIndent(ActionMode.Nested);
+			this.GetReference().WritePointHeader();
+			this.GetReference().WriteRecords(ActionMode.Nested);
+			this.GetReference().WritePointData(this.Input.Points[0]);
+			this.GetReference().WritePointData(this.Input.Points[1]);
+			this.GetReference().WriteTrailer(ActionMode.Nested);
 			if (this.Input.SecondDistance.IsSignificant()) {
-				this.GetReference().WriteLine(Messages.Message116(), new string[]{this.GetReference().GetFormatter().FormatDistance(this.Input.SecondDistance).Trim()});
+				this.GetReference().WriteFormatted(Messages.Message116(), new string[]{this.GetReference().GetTranslator().Format(this.Input.SecondDistance).Trim()});
 			} else {
-				this.GetReference().WriteLine(Messages.Message115(), ActionMode.Normal);
+				this.GetReference().WriteRaw(Messages.Message115(), ActionMode.Normal);
 			}
-			this.GetReference().WriteSeparator();
-			this.GetReference().BeginIndent(ActionMode.Nested);
-			this.GetReference().WritePoint(this.Input.Points[2]);
-			this.GetReference().WritePoint(this.Input.Points[3]);
-			this.GetReference().EndIndent(ActionMode.Nested);
+			this.GetReference().WritePointHeader();
+			this.GetReference().WriteRecords(ActionMode.Nested);
+			this.GetReference().WritePointData(this.Input.Points[2]);
+			this.GetReference().WritePointData(this.Input.Points[3]);
+			this.GetReference().WriteTrailer(ActionMode.Nested);
 		}
 		// The corners are typed copies of the input points, so the perpendicular offsets move the
 		// copies and leave the user's points untouched.
@@ -92,11 +92,11 @@ internal sealed class DimensionTool : DrawingElement {
 			return false;
 		}
 		this.SetPhase(DrawingElement.CalcResult.Approved);
-		this.GetReference().WriteLine(Messages.Message117(), ActionMode.Normal);
-		this.GetReference().WriteSeparator();
-		this.GetReference().BeginIndent(ActionMode.Nested);
-		this.GetReference().WritePoint(this.Output.Origin);
-		this.GetReference().EndIndent(ActionMode.Nested);
+		this.GetReference().WriteRaw(Messages.Message117(), ActionMode.Normal);
+		this.GetReference().WritePointHeader();
+		this.GetReference().WriteRecords(ActionMode.Nested);
+		this.GetReference().WritePointData(this.Output.Origin);
+		this.GetReference().WriteTrailer(ActionMode.Nested);
 		this.GetReference().WriteBlankLines(1);
 		this.Output.StatusText = string.Empty;
 		// Unknown coincidence leaves StatusText empty, so no status line is written.
@@ -110,7 +110,7 @@ internal sealed class DimensionTool : DrawingElement {
 			this.Output.StatusText = (string)KeyConversions.ToKey(Messages.Message118());
 		}
 		if (!string.IsNullOrEmpty(this.Output.StatusText)) {
-			this.GetReference().WriteLine(this.Output.StatusText, ActionMode.Normal);
+			this.GetReference().WriteRaw(this.Output.StatusText, ActionMode.Normal);
 		}
 		ViewerCommands.BeginSelection();
 		ViewerCommands.AddPoint(this.Input.Points[0], ViewerCommands.LabelAlignment.ByUserRequest, ViewerCommands.LabelPlacement.None);

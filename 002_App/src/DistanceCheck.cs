@@ -203,7 +203,7 @@ internal sealed class DistanceCheck : DrawingElement
         return DistanceCheck.Templates;
     }
 
-    public override void __ndeed4161fd9f86056f92bd15()
+    public override void ClearInput()
     {
         this.Rows.ClearEntries();
     }
@@ -241,14 +241,14 @@ internal sealed class DistanceCheck : DrawingElement
             this.GetReference().SetFieldKind(DistanceCheck.ChainColumn.Code, ColumnKind.Code, null);
             // Without this setting the tolerance column is flagged, and no tolerances are computed
             // further down.
-            if (!AppHost.GetUserSettings().snr().apfc)
+            if (!AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
             {
                 this.GetReference().SetFieldFlag(DistanceCheck.ChainColumn.DistanceTol, true, null);
             }
             this.GetReference().WriteRecords((ActionMode)1);
             // Row 0 has no previous point; its distance is reset here and again in the loop.
             this.Rows.GetRow(0).CalculatedDistance = new GDistance();
-            if (!AppHost.GetUserSettings().snr().apfc)
+            if (!AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
             {
                 ItemUpdater.ReportError(ErrorIds.lfv());
             }
@@ -294,15 +294,15 @@ internal sealed class DistanceCheck : DrawingElement
                         // Tolerance is based on the longer of the two distances, e.g. 50.012
                         // against 50.000 uses 50.012.
                         GDistance maxDistance = (GDistance)Math.Max((double)this.Rows.GetRow(i).MeasuredDistance, (double)this.Rows.GetRow(i).CalculatedDistance);
-                        if (AppHost.GetUserSettings().snr().apfc)
+                        if (AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
                         {
                             // Start with this point's precision and switch to the previous point's
                             // if its precision tolerance is larger, so the looser of the two
                             // endpoints decides.
-                            GPntPrec gPntPrec = this.Rows.GetRow(i).Point().__n24420c6a6004f33adbe55060();
-                            if (ValidationRules.GetPrecisionTolerance(this.Rows.GetRow(i - 1).Point().__n24420c6a6004f33adbe55060()) > ValidationRules.GetPrecisionTolerance(this.Rows.GetRow(i).Point().__n24420c6a6004f33adbe55060()))
+                            GPntPrec gPntPrec = this.Rows.GetRow(i).Point().GetPrecision();
+                            if (ValidationRules.GetPrecisionTolerance(this.Rows.GetRow(i - 1).Point().GetPrecision()) > ValidationRules.GetPrecisionTolerance(this.Rows.GetRow(i).Point().GetPrecision()))
                             {
-                                gPntPrec = this.Rows.GetRow(i - 1).Point().__n24420c6a6004f33adbe55060();
+                                gPntPrec = this.Rows.GetRow(i - 1).Point().GetPrecision();
                             }
                             // Custom precision overrides the point precisions, and default
                             // precision is applied last, so it wins over both when both are set.
@@ -312,7 +312,7 @@ internal sealed class DistanceCheck : DrawingElement
                             }
                             if (this.Settings.UseDefaultPrecision())
                             {
-                                gPntPrec = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().sno().aphz);
+                                gPntPrec = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().sno().DefaultPrecision);
                             }
                             this.Rows.GetRow(i).Tolerance = ValidationRules.ComputeDistanceTolerance(maxDistance, gPntPrec);
                             // Each measured leg adds an item holding the difference and the
@@ -370,7 +370,7 @@ internal sealed class DistanceCheck : DrawingElement
             {
                 AppHost.ProcessRequest(this, rules);
             }
-            if (!AppHost.GetUserSettings().snr().apfc)
+            if (!AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
             {
                 this.GetReference().WriteRaw(Messages.Message052(), (ActionMode)0);
             }
@@ -379,11 +379,11 @@ internal sealed class DistanceCheck : DrawingElement
             // computed in.
             ViewerCommands.AddPolyline((EntryCollection)this.Rows, (ViewerCommands.LabelAlignment)0, (ViewerCommands.LabelPlacement)0);
             ViewerCommands.EndSelection();
-            if (AppHost.GetUserSettings().snr().apfc)
+            if (AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
             {
                 if (this.Settings.UseDefaultPrecision())
                 {
-                    GPntPrec defaultPrecision = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().sno().aphz);
+                    GPntPrec defaultPrecision = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().sno().DefaultPrecision);
                     this.GetReference().WriteFormatted(Messages.Message046(), new string[] { defaultPrecision.ToString() });
                 }
                 this.ApplyAnnotations(rules, (DimensionKind)1, (ValidationFlags)0);
@@ -406,11 +406,11 @@ internal sealed class DistanceCheck : DrawingElement
             bool flag = false;
             for (int j = i + 1; j < this.Rows.GetCount(); j++)
             {
-                if (GPntId.annp((IKeyedItem)this.Rows.GetRow(i).Point().PntId(), (IKeyedItem)this.Rows.GetRow(j).Point().PntId()) && GPntId.annp((IKeyedItem)this.Rows.GetRow(i).EndPoint.PntId(), (IKeyedItem)this.Rows.GetRow(j).EndPoint.PntId()))
+                if (GPntId.AreEqual((IKeyedItem)this.Rows.GetRow(i).Point().PntId(), (IKeyedItem)this.Rows.GetRow(j).Point().PntId()) && GPntId.AreEqual((IKeyedItem)this.Rows.GetRow(i).EndPoint.PntId(), (IKeyedItem)this.Rows.GetRow(j).EndPoint.PntId()))
                 {
                     flag = true;
                 }
-                if (GPntId.annp((IKeyedItem)this.Rows.GetRow(i).Point().PntId(), (IKeyedItem)this.Rows.GetRow(j).EndPoint.PntId()) && GPntId.annp((IKeyedItem)this.Rows.GetRow(i).EndPoint.PntId(), (IKeyedItem)this.Rows.GetRow(j).Point().PntId()))
+                if (GPntId.AreEqual((IKeyedItem)this.Rows.GetRow(i).Point().PntId(), (IKeyedItem)this.Rows.GetRow(j).EndPoint.PntId()) && GPntId.AreEqual((IKeyedItem)this.Rows.GetRow(i).EndPoint.PntId(), (IKeyedItem)this.Rows.GetRow(j).Point().PntId()))
                 {
                     flag = true;
                 }
@@ -453,7 +453,7 @@ internal sealed class DistanceCheck : DrawingElement
             this.GetReference().SetFieldFlag(DistanceCheck.TwoPointColumn.X2, true, null);
             this.GetReference().SetFieldFlag(DistanceCheck.TwoPointColumn.Y2, true, null);
         }
-        if (!AppHost.GetUserSettings().snr().apfc)
+        if (!AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
         {
             this.GetReference().SetFieldFlag(DistanceCheck.TwoPointColumn.DistToleration, true, null);
         }
@@ -481,7 +481,7 @@ internal sealed class DistanceCheck : DrawingElement
                 this.GetReference().BeginRecord(Messages.Message047());
             }
             this.GetReference().WriteRecords((ActionMode)1);
-            if (!AppHost.GetUserSettings().snr().apfc)
+            if (!AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
             {
                 ItemUpdater.ReportError(ErrorIds.lfv());
             }
@@ -507,7 +507,7 @@ internal sealed class DistanceCheck : DrawingElement
                     if (constraint.IsApplicable())
                     {
                         constraint.AddFlags((DimensionFlags)16384);
-                        if (AppHost.GetUserSettings().snr().apfc)
+                        if (AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
                         {
                             constraint.AddFlags((DimensionFlags)8192);
                         }
@@ -517,14 +517,14 @@ internal sealed class DistanceCheck : DrawingElement
                         constraint.Run(this);
                         tolerance = constraint.GetValue();
                     }
-                    if (AppHost.GetUserSettings().snr().apfc)
+                    if (AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
                     {
                         // Looser of the two endpoint precisions, then the row's own precision
                         // choice, then the default precision, the last applicable step winning.
-                        GPntPrec gPntPrec = row.Point().__n24420c6a6004f33adbe55060();
-                        if (ValidationRules.GetPrecisionTolerance(row.EndPoint.__n24420c6a6004f33adbe55060()) > ValidationRules.GetPrecisionTolerance(row.Point().__n24420c6a6004f33adbe55060()))
+                        GPntPrec gPntPrec = row.Point().GetPrecision();
+                        if (ValidationRules.GetPrecisionTolerance(row.EndPoint.GetPrecision()) > ValidationRules.GetPrecisionTolerance(row.Point().GetPrecision()))
                         {
-                            gPntPrec = row.EndPoint.__n24420c6a6004f33adbe55060();
+                            gPntPrec = row.EndPoint.GetPrecision();
                         }
                         if (row.HasDirection)
                         {
@@ -532,7 +532,7 @@ internal sealed class DistanceCheck : DrawingElement
                         }
                         if (this.Settings.UseDefaultPrecision())
                         {
-                            gPntPrec = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().sno().aphz);
+                            gPntPrec = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().sno().DefaultPrecision);
                         }
                         tolerance = (double)ValidationRules.ComputeDistanceTolerance(maxDistance, gPntPrec);
                     }
@@ -592,10 +592,10 @@ internal sealed class DistanceCheck : DrawingElement
                 }
                 this.GetReference().SetValue(DistanceCheck.TwoPointColumn.X1, row.Point().GetCoordinateA());
                 this.GetReference().SetValue(DistanceCheck.TwoPointColumn.Y1, row.Point().GetCoordinateB());
-                this.GetReference().SetValue(DistanceCheck.TwoPointColumn.Prec1, row.Point().__n24420c6a6004f33adbe55060());
+                this.GetReference().SetValue(DistanceCheck.TwoPointColumn.Prec1, row.Point().GetPrecision());
                 this.GetReference().SetValue(DistanceCheck.TwoPointColumn.X2, row.EndPoint.GetCoordinateA());
                 this.GetReference().SetValue(DistanceCheck.TwoPointColumn.Y2, row.EndPoint.GetCoordinateB());
-                this.GetReference().SetValue(DistanceCheck.TwoPointColumn.Prec2, row.EndPoint.__n24420c6a6004f33adbe55060());
+                this.GetReference().SetValue(DistanceCheck.TwoPointColumn.Prec2, row.EndPoint.GetPrecision());
                 // Only out-of-limit and near-limit rows get a note; rows within half and
                 // unevaluated rows leave it empty.
                 if (overLimit)
@@ -610,7 +610,7 @@ internal sealed class DistanceCheck : DrawingElement
             }
             this.GetReference().WriteTrailer((ActionMode)1);
             this.GetReference().WriteBlankLines(1);
-            if (!AppHost.GetUserSettings().snr().apfc)
+            if (!AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
             {
                 this.GetReference().WriteRaw(Messages.Message052(), (ActionMode)0);
             }
@@ -639,7 +639,7 @@ internal sealed class DistanceCheck : DrawingElement
                 this.GetReference().WriteBlankLines(1);
                 if (this.Settings.UseDefaultPrecision())
                 {
-                    this.GetReference().WriteFormatted(Messages.Message046(), new string[] { (AppHost.GetMeasurementConverter().ConvertGeometryCoordinates(AppHost.GetUserSettings().sno().aphz)).ToString() });
+                    this.GetReference().WriteFormatted(Messages.Message046(), new string[] { (AppHost.GetMeasurementConverter().NormalizePrecision(AppHost.GetUserSettings().sno().DefaultPrecision)).ToString() });
                 }
             }
             ViewerCommands.BeginSelection();
@@ -757,7 +757,7 @@ internal sealed class DistanceCheck : DrawingElement
                 }
             }
         }
-        if (row.Point().PntId().__nbdc62f64b434ad1281e73419() && row.Point().IsFixed() && row.EndPoint.PntId().__nbdc62f64b434ad1281e73419() && row.EndPoint.IsFixed())
+        if (row.Point().PntId().IsReady() && row.Point().IsFixed() && row.EndPoint.PntId().IsReady() && row.EndPoint.IsFixed())
         {
             return row;
         }
@@ -791,12 +791,12 @@ internal sealed class DistanceCheck : DrawingElement
         if (!GPathCommonBase.aokc(path))
         {
             FileOpenTool openTool = new FileOpenTool(DialogBase.DialogKind.CalculationFile);
-            openTool.kms(ResourceStrings.ResourceText069());
+            openTool.SetTitle(ResourceStrings.ResourceText069());
             if (!openTool.ShowOpenDialog(new CodeGroup(this.GetTemplates()), null))
             {
                 return false;
             }
-            path = openTool.kmt();
+            path = openTool.GetFileName();
         }
         using (FileHandle handle = new FileHandle(path))
         {
@@ -838,12 +838,12 @@ internal sealed class DistanceCheck : DrawingElement
         if (!GPathCommonBase.aokc(path))
         {
             SaveDialogHandler saveDialog = new SaveDialogHandler(DialogBase.DialogKind.CalculationFile);
-            saveDialog.kms(ResourceStrings.ResourceText076());
+            saveDialog.SetTitle(ResourceStrings.ResourceText076());
             if (!saveDialog.SaveFile(new ContentDocument(this.GetTemplates())))
             {
                 return false;
             }
-            path = saveDialog.kmt();
+            path = saveDialog.GetFileName();
         }
         using (FileHandle handle = new FileHandle(path))
         {
@@ -862,9 +862,9 @@ internal sealed class DistanceCheck : DrawingElement
                     else
                     {
                         FileHeader header = new FileHeader();
-                        header.acaj(CacheDecoder.LookupString(1405701102));
-                        header.acal(CacheDecoder.LookupString(1405701119));
-                        if (!iniFile.WriteSettings(header))
+                        header.SetFileType(CacheDecoder.LookupString(1405701102));
+                        header.SetFileVersion(CacheDecoder.LookupString(1405701119));
+                        if (!RecordFormat.WriteRecordHeader(iniFile, header))
                         {
                             flag = false;
                         }
@@ -878,14 +878,14 @@ internal sealed class DistanceCheck : DrawingElement
                                 // expects pair rows.
                                 DistanceCheck.DistanceRow row = this.Rows.GetEntries()[i] as DistanceCheck.DistanceRow;
                                 string s = string.Format(CacheDecoder.LookupString(1405701071), new object[] { GeometryFactory.xke().Format((IKeyedItem)row.Point().PntId(), (ValueFormatter.FormatOptions)1), GeometryFactory.xke().Format(row.Point().GetCoordinateA()), GeometryFactory.xke().Format(row.Point().GetCoordinateB()) });
-                                if (ValidationRules.IsPrecisionSet(row.Point().__n24420c6a6004f33adbe55060()))
+                                if (ValidationRules.IsPrecisionSet(row.Point().GetPrecision()))
                                 {
-                                    s = string.Concat(s, string.Format(CacheDecoder.LookupString(1405700908), row.Point().__n24420c6a6004f33adbe55060()));
+                                    s = string.Concat(s, string.Format(CacheDecoder.LookupString(1405700908), row.Point().GetPrecision()));
                                 }
                                 string str = string.Format(CacheDecoder.LookupString(1405700925), new object[] { GeometryFactory.xke().Format((IKeyedItem)row.EndPoint.PntId(), (ValueFormatter.FormatOptions)1), GeometryFactory.xke().Format(row.EndPoint.GetCoordinateA()), GeometryFactory.xke().Format(row.EndPoint.GetCoordinateB()) });
-                                if (ValidationRules.IsPrecisionSet(row.EndPoint.__n24420c6a6004f33adbe55060()))
+                                if (ValidationRules.IsPrecisionSet(row.EndPoint.GetPrecision()))
                                 {
-                                    str = string.Concat(str, string.Format(CacheDecoder.LookupString(1405700867), row.EndPoint.__n24420c6a6004f33adbe55060()));
+                                    str = string.Concat(str, string.Format(CacheDecoder.LookupString(1405700867), row.EndPoint.GetPrecision()));
                                 }
                                 // The calculated distance is always written; measured value and
                                 // difference only when a measurement exists, tolerance only when

@@ -99,6 +99,21 @@ public abstract class DocumentBase
 		return GetSelectedContent();
 	}
 
+	/// <summary>
+	/// Chooses the format whose description (content) is the given one, as the file dialog then
+	/// preselects it (DataSourceManager: the format chosen last time); none is chosen when no format
+	/// has it.
+	/// </summary>
+	public void SetSelectedName(string content)
+	{
+		int index = -1;
+		if (this.codeGroup != null)
+		{
+			index = this.codeGroup.GetEntries().FindIndex(entry => entry.GetContent() == content);
+		}
+		SetFilterIndex(index);
+	}
+
 	public string GetTitle()
 	{
 		return this.title;

@@ -87,7 +87,7 @@ public sealed class DocumentManager : IDataSourceFactory {
 			DocumentManager.GetDocuments().Remove(found);
 			matcher.Document.GetDataSource().RemoveItem(matcher.Document);
 			if (!matcher.Document.GetDataSource().HasItems()) {
-				AppHost.GetMessageHub().ReleaseSource(matcher.Document.GetDataSource());
+				AppHost.GetMessageHub().CloseDataSource(matcher.Document.GetDataSource());
 			}
 		}
 		matcher.Document.Subscribe();
@@ -133,7 +133,7 @@ public sealed class DocumentManager : IDataSourceFactory {
 		}));
 		if (views.Count <= 0 && target.GetContentsType() != Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Project) {
 			Logger.Log(CacheDecoder.LookupString(1405749410), target, null, Logger.LogOptions.Silent);
-			return AppHost.GetMessageHub().ReleaseSource(target);
+			return AppHost.GetMessageHub().CloseDataSource(target);
 		}
 		foreach (DataSourceView view in views) {
 			DocumentManager.CloseDocument(view);
@@ -145,11 +145,11 @@ public sealed class DocumentManager : IDataSourceFactory {
 	/// source from the hub. It stops at the first source that refuses to close.
 	/// </summary>
 	public bool CloseAllSources() {
-		if (!AppHost.GetMessageHub().HasSources()) {
+		if (AppHost.GetMessageHub().GetDataSources().Count <= 0) {
 			return false;
 		}
-		while (AppHost.GetMessageHub().GetSources().Count > 0) {
-			if (!this.CloseSource(AppHost.GetMessageHub().GetSources()[0])) {
+		while (AppHost.GetMessageHub().GetDataSources().Count > 0) {
+			if (!this.CloseSource(AppHost.GetMessageHub().GetDataSources()[0])) {
 				return false;
 			}
 		}

@@ -112,9 +112,9 @@ public sealed class ElementFactory
 
 	public void AddElement(global::AlignmentElement item)
 	{
-		// Each insert passes index -1 and is followed by a Refresh of the edit log.
+		// Each insert passes index -1 and is followed by a renumbering of the edit log.
 		editLog.InsertEntry(item, -1);
-		editLog.Refresh();
+		editLog.AssignIndices();
 	}
 
 	/// <summary>

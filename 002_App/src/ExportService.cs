@@ -170,7 +170,7 @@ public sealed class ExportService
             if (error != null && !_File.Write(error))
                 return false;
             if (_Context.GetProgress() != null)
-                _Context.GetProgress().Advance(cursor);
+                _Context.GetProgress().Step(cursor);
         }
         Logger.WriteLog(CacheDecoder.LookupString(1405716584), null);
         return true;
@@ -316,7 +316,7 @@ public sealed class ExportService
                         if (!WriteMessage(_File, error))
                             return false;
                         if (_Context.GetProgress() != null)
-                            _Context.GetProgress().Advance(details);
+                            _Context.GetProgress().Step(details);
                     }
                 }
             }

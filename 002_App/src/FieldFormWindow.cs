@@ -371,7 +371,7 @@ public partial class FieldFormWindow : Window
     {
         // The display settings' parse options are always added to the caller's flags. They can add
         // bits but never remove them.
-        return flags | GetSecondarySettings().GetDisplaySettings().GetParseOptions();
+        return flags | GetSecondarySettings().GetDisplaySettings().SourceDevice;
     }
 
     internal void NotifyChange(ControlGroup group)
@@ -626,6 +626,15 @@ public partial class FieldFormWindow : Window
         ClearField(binding.GetGroup(), binding.GetColumn());
     }
 
+    /// <summary>
+    /// Empties the field's control (its text), so a value written after it never shows the old
+    /// one; a group without that control is left alone.
+    /// </summary>
+    internal void ClearField(ControlGroup group, GColumn column)
+    {
+        SetFieldValue(group, column, string.Empty);
+    }
+
     internal void ClearRange(ControlGroup first, ControlGroup last)
     {
         // The range is inclusive at both ends and walks the raw group indices. If first is after
@@ -722,7 +731,7 @@ public partial class FieldFormWindow : Window
 
     public void SetFieldPath(ControlBinding binding, FilePath path)
     {
-        SetFieldValue(binding.GetGroup(), binding.GetColumn(), path == null ? string.Empty : path.GetDebugString());
+        SetFieldValue(binding.GetGroup(), binding.GetColumn(), path == null ? string.Empty : path.GetValidPath());
     }
 
     internal void SetPrefixField(ControlGroup group, GNumPrefix prefix)

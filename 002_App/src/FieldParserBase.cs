@@ -133,7 +133,7 @@ public class FieldParserBase
         }
         // A parsed id that is not ready gets the user's default prefix, but only when that prefix
         // reports anh() true; an id that already has one is kept as is.
-        if (prefix.anjh() && !pointId.IsReady()) { pointId = new GPntId(prefix, pointId.annk()); }
+        if (prefix.anjh() && !pointId.IsReady()) { pointId = new GPntId(prefix, pointId.GetNumber()); }
         return true;
     }
     protected bool ReadPointId(string text, DocumentState state, ParseOptions options)
@@ -347,7 +347,7 @@ public class FieldParserBase
         // The exact format and the culture of the current selection must both match; a value that
         // parses elsewhere can still fail here.
         if (!System.DateTime.TryParseExact(text.Trim(), format,
-            state.GetSelection().krb(), System.Globalization.DateTimeStyles.None, out date))
+            state.GetSelection().GetCulture(), System.Globalization.DateTimeStyles.None, out date))
         {
             SetFailedState(text, state, options);
             return false;
@@ -364,7 +364,7 @@ public class FieldParserBase
 
         string format = CacheDecoder.LookupString(1405647198);
         if (!System.DateTime.TryParseExact(text.Trim(), format,
-            state.GetSelection().krb(), System.Globalization.DateTimeStyles.None, out time))
+            state.GetSelection().GetCulture(), System.Globalization.DateTimeStyles.None, out time))
         {
             SetFailedState(text, state, options);
             return false;

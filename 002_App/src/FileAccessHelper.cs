@@ -33,9 +33,9 @@ public static partial class FileAccessHelper
     public static bool TryOpenForReading(DataKey key)
     {
         // A missing file is reported to the user before any open is attempted.
-        if (!key.GetFile().Exists())
+        if (!key.GetSourceInfo().Exists())
         {
-            AppHost.ShowErrorForDocument(LogLevel3.Error, MessageResources2.GetFileNotFoundText(), key.GetFile(), null, MessageOptions.None);
+            AppHost.ShowErrorForDocument(LogLevel3.Error, MessageResources2.GetFileNotFoundText(), key.GetSourceInfo(), null, MessageOptions.None);
             return false;
         }
 
@@ -49,28 +49,28 @@ public static partial class FileAccessHelper
         }
 
         Exception error;
-        FileHandle.OpenResult result = key.GetFile().Open(access, FileMode.Open, mode, out error);
+        FileHandle.OpenResult result = key.GetSourceInfo().Open(access, FileMode.Open, mode, out error);
         // Success is judged by the file's open state, not by the returned result.
-        if (!key.GetFile().IsOpen())
+        if (!key.GetSourceInfo().IsOpen())
         {
             // The read-only fallback is offered only when a read-write open was refused with
             // access denied. Other failures just return false.
             if (result == FileHandle.OpenResult.AccessDenied && access == FileAccess.ReadWrite)
             {
                 access = FileAccess.Read;
-                key.GetFile().Open(access, FileMode.Open, FileHandle.LogWriterMode.None, out error);
-                if (key.GetFile().IsOpen())
+                key.GetSourceInfo().Open(access, FileMode.Open, FileHandle.LogWriterMode.None, out error);
+                if (key.GetSourceInfo().IsOpen())
                 {
                     // The user decides whether to keep the read-only handle. Answering yes marks
                     // the key as read-only, so later code treats the file accordingly.
-                    if (AppHost.ShowErrorForDocument(LogLevel3.Question, LocalizedStrings.ResourceString128(), key.GetFile(), null, MessageOptions.YesNo) == DialogResult.Yes)
+                    if (AppHost.ShowErrorForDocument(LogLevel3.Question, LocalizedStrings.ResourceString128(), key.GetSourceInfo(), null, MessageOptions.YesNo) == DialogResult.Yes)
                     {
                         key.SetSettings(key.GetSettings() | AccessSettings.ReadOnly);
                         return true;
                     }
 
                     // Declining closes the handle opened by the fallback, so no file is left open.
-                    key.GetFile().Close();
+                    key.GetSourceInfo().Close();
                     return false;
                 }
             }
@@ -91,7 +91,7 @@ public static partial class FileAccessHelper
 
         DataKey key = new DataKey();
         key.SetContentsType(GDataSource.DataContentsTypes.Text);
-        key.SetPath(path);
+        key.SetFilePath(path);
         AccessorOptions options = new AccessorOptions();
         // Success means the message hub returned a data source, whether it was existing or new.
         return AppHost.GetMessageHub().GetOrCreateDataSource(key, options, null, DataSourceManager.SourceOptions.None) != null;
@@ -106,7 +106,7 @@ public static partial class FileAccessHelper
         {
             DataKey key = new DataKey();
             key.SetContentsType(GDataSource.DataContentsTypes.Text);
-            key.SetPath(exportOptions.GetPath());
+            key.SetFilePath(exportOptions.GetPath());
             AccessorOptions options = new AccessorOptions();
             options.SetLimit(exportOptions.GetLimit());
             options.SetFlag(exportOptions.GetFlag());

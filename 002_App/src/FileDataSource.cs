@@ -33,7 +33,7 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
 
     public string GetSourceName()
     {
-        return this.GetFileHandle()?.GetPathName().GetFullName() ?? string.Empty;
+        return this.GetFileHandle()?.GetPathName().GetPath() ?? string.Empty;
     }
 
     /// <summary>
@@ -190,13 +190,13 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
         DataSourceAdapter.DataItem item = new DataSourceAdapter.DataItem();
         if (AccessorOptions.TryParse(value, out AccessorOptions options, out DataKey dataKey))
         {
-            item.SetOptions(options);
-            item.SetKey(dataKey);
+            item.SetDataObject(options);
+            item.SetLocation(dataKey);
             // Stored paths are relative to the adapter's directory; here they are made absolute
             // again. For example, "data\a.txt" under "C:\proj" becomes "C:\proj\data\a.txt".
-            FilePath storedPath = new FilePath(item.GetTarget().GetPathName().GetFullName());
-            item.GetTarget().SetPathName(PathUtil.ResolvePath(storedPath, adapter.GetPath().GetDirectory()));
-            adapter.AddItem(item);
+            FilePath storedPath = new FilePath(item.GetLocation().GetFilePath().GetPath());
+            item.GetLocation().SetFilePath(PathUtil.ResolvePath(storedPath, adapter.GetPath().GetDirectory()));
+            adapter.AddEntry(item);
             return true;
         }
         return false;
@@ -221,12 +221,12 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
     private static bool WriteItems(DataSourceAdapter adapter, IProjectFileService contents)
     {
         int index = 0;
-        while (index < adapter.GetItems().Count)
+        while (index < adapter.GetEntries().Count)
         {
-            DataSourceAdapter.DataItem item = adapter.GetItems()[index];
-            FilePath relativePath = PathUtil.RelativePath(item.GetTarget().GetPathName(), contents.GetProjectPath().GetDirectory(), PathUtil.RelativeMode.Relative);
+            DataSourceAdapter.DataItem item = adapter.GetEntries()[index];
+            FilePath relativePath = PathUtil.RelativePath(item.GetLocation().GetFilePath(), contents.GetProjectPath().GetDirectory(), PathUtil.RelativeMode.Relative);
             string key = string.Format(CacheDecoder.LookupString(1405739195), index);
-            string value = AccessorOptions.Format(item.GetOptions(), item.GetTarget(), relativePath);
+            string value = AccessorOptions.Format(item.GetDataObject(), item.GetLocation(), relativePath);
             contents.TryFindFile(null, key, CacheDecoder.LookupString(1405739145), value);
             index++;
         }

@@ -86,6 +86,7 @@ public sealed class FileHandle : IDisposable
 	private StreamReader reader;
 	private StreamWriter writer;
 	private Encoding encoding = Encoding.UTF8;
+	private FileAccess access = FileAccess.ReadWrite;
 
 	public FileHandle(GPathName path)
 	{
@@ -190,6 +191,7 @@ public sealed class FileHandle : IDisposable
 		try
 		{
 			this.stream = new FileStream(this.path.GetPath(), mode, access, fileShare);
+			this.access = access;
 			if (access != FileAccess.Write)
 			{
 				this.reader = new StreamReader(this.stream, this.encoding, true, 4096, true);
@@ -220,6 +222,15 @@ public sealed class FileHandle : IDisposable
 			error = e;
 			return OpenResult.Failed;
 		}
+	}
+
+	/// <summary>
+	/// The access the file was last opened with (DataSourceManager gives a file opened only for
+	/// reading a frozen source); it stays after Close.
+	/// </summary>
+	public FileAccess GetAccess()
+	{
+		return this.access;
 	}
 
 	public bool Open(FileAccess access, FileMode mode, LogWriterMode share)

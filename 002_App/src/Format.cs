@@ -1,6 +1,7 @@
 /// <summary>
 /// The phase of an export a text format is asked to write (ViewContext.GetFormat): the start,
-/// the header, one record (data line), the document end, the points block, processing.
+/// the header, one record (data line), the document end, the points block, processing; in a grouped
+/// measurement export the station, orientation and detail rows, and a plain (non-measurement) object.
 /// </summary>
 public enum Format
 {
@@ -11,5 +12,9 @@ public enum Format
     Data = Record,
     Points,
     Processing,
-    Document
+    Document,
+    Station,
+    Orientation,
+    Detail,
+    Plain
 }

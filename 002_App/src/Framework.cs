@@ -149,9 +149,9 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 		flags = 256L;
 		flags |= 512L;
 
-		if (!GetFormatter().TryParseInput(GetFormatter().GetFields(), response, m, m.GetSettings().ejn(), null, flags))
+		if (!GetFormatter().TryParseInput(GetFormatter().GetFields(), response, m, m.GetSettings().GetPointCount(), null, flags))
 		{
-			return m.GetSettings().eiz();
+			return m.GetSettings().GetImportResult();
 		}
 
 		GPoint point = new GPoint(default(GDataObject.CreationOptions));
@@ -163,12 +163,12 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 		// then the running counter when neither was typed.
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_PNTID))
 		{
-			point.SetPntId(GetFormatter().GetFields()[FormCardField.FORMCRD_PNTID].jfq());
+			point.SetPntId(GetFormatter().GetFields()[FormCardField.FORMCRD_PNTID].GetPointId());
 		}
 		else if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_NUM))
 		{
-			GNumPrefix prefix = new GNumPrefix((ulong)GetFormatter().GetFields()[FormCardField.FORMCRD_NUMPREFIX].jfm());
-			GNum number = new GNum((int)(GetFormatter().GetFields()[FormCardField.FORMCRD_NUM].jfm()));
+			GNumPrefix prefix = new GNumPrefix((ulong)GetFormatter().GetFields()[FormCardField.FORMCRD_NUMPREFIX].GetNumeric());
+			GNum number = new GNum((int)(GetFormatter().GetFields()[FormCardField.FORMCRD_NUM].GetNumeric()));
 			point.SetPntId(new GPntId(prefix, number));
 		}
 		else
@@ -180,17 +180,17 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 		{
 			// Adding 0.5 before the int cast rounds a non-negative typed value to the nearest
 			// whole number, e.g. 12.6 becomes 13 and 12.4 becomes 12.
-			point.SetCadastreNo(new GCadastreNo((int)(GetFormatter().GetFields()[FormCardField.FORMCRD_FSU_MER].jfm() + 0.5)));
+			point.SetCadastreNo(new GCadastreNo((int)(GetFormatter().GetFields()[FormCardField.FORMCRD_FSU_MER].GetNumeric() + 0.5)));
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_ZPMZ_MER))
 		{
-			point.SetZoneNumber(new GZoneNumber((int)(GetFormatter().GetFields()[FormCardField.FORMCRD_ZPMZ_MER].jfm() + 0.5)));
+			point.SetZoneNumber(new GZoneNumber((int)(GetFormatter().GetFields()[FormCardField.FORMCRD_ZPMZ_MER].GetNumeric() + 0.5)));
 		}
 
-		if (GetFormatter().GetFields()[FormCardField.FORMCRD_X].jfk())
+		if (GetFormatter().GetFields()[FormCardField.FORMCRD_X].IsSet())
 		{
-			point.SetXValue(GetFormatter().GetFields()[FormCardField.FORMCRD_X].jfm());
+			point.SetXValue(GetFormatter().GetFields()[FormCardField.FORMCRD_X].GetNumeric());
 			if (AppHost.GetUserSettings().GetCoordinateOptions().Reduction == ReductionSettings.ReductionMode.update)
 			{
 				// With reduction set to update, the configured X offset is added to the typed
@@ -199,9 +199,9 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 			}
 		}
 
-		if (GetFormatter().GetFields()[FormCardField.FORMCRD_Y].jfk())
+		if (GetFormatter().GetFields()[FormCardField.FORMCRD_Y].IsSet())
 		{
-			point.SetYValue(GetFormatter().GetFields()[FormCardField.FORMCRD_Y].jfm());
+			point.SetYValue(GetFormatter().GetFields()[FormCardField.FORMCRD_Y].GetNumeric());
 			if (AppHost.GetUserSettings().GetCoordinateOptions().Reduction == ReductionSettings.ReductionMode.update)
 			{
 				point.SetYValue((double)point.GetCoordinateB() + AppHost.GetUserSettings().GetCoordinateOptions().YCoordReduction);
@@ -210,11 +210,11 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 
 		// The next automatic id is taken from the id just assigned, so after an explicit or
 		// numbered id the following record continues from it rather than from the old counter.
-		nextPntId = point.PntId().annv();
+		nextPntId = point.PntId().GetNextId();
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_Z))
 		{
-			point.SetZValue(GetFormatter().GetFields()[FormCardField.FORMCRD_Z].jfm());
+			point.SetZValue(GetFormatter().GetFields()[FormCardField.FORMCRD_Z].GetNumeric());
 			if (AppHost.GetUserSettings().GetCoordinateOptions().Reduction == ReductionSettings.ReductionMode.update)
 			{
 				point.SetZValue(point.GetZValue() + AppHost.GetUserSettings().GetCoordinateOptions().ZCoordReduction);
@@ -223,21 +223,21 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_CODE))
 		{
-			point.SetPntCode((GPntCode)GetFormatter().GetFields()[FormCardField.FORMCRD_CODE].jfo());
+			point.SetPntCode((GPntCode)GetFormatter().GetFields()[FormCardField.FORMCRD_CODE].GetText());
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_NOTE))
 		{
-			point.SetNote(GetFormatter().GetFields()[FormCardField.FORMCRD_NOTE].jfo());
+			point.SetNote(GetFormatter().GetFields()[FormCardField.FORMCRD_NOTE].GetText());
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_TYPE))
 		{
-			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_TYPE].jfo()))
+			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_TYPE].GetText()))
 			{
 				// Only the first character of the typed text is used as the type; a blank entry
 				// clears the type instead of setting it.
-				point.SetPntType((GPntType)GetFormatter().GetFields()[FormCardField.FORMCRD_TYPE].jfo()[0]);
+				point.SetPntType((GPntType)GetFormatter().GetFields()[FormCardField.FORMCRD_TYPE].GetText()[0]);
 			}
 			else
 			{
@@ -247,9 +247,9 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_ORIGIN))
 		{
-			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_ORIGIN].jfo()))
+			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_ORIGIN].GetText()))
 			{
-				point.SetOrigin((GPntOrigin)GetFormatter().GetFields()[FormCardField.FORMCRD_ORIGIN].jfo()[0]);
+				point.SetOrigin((GPntOrigin)GetFormatter().GetFields()[FormCardField.FORMCRD_ORIGIN].GetText()[0]);
 			}
 			else
 			{
@@ -259,32 +259,32 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_X2))
 		{
-			point.GetSecondaryGeometry().anlj(GetFormatter().GetFields()[FormCardField.FORMCRD_X2].jfm());
+			point.GetSecondaryGeometry().SetXValue(GetFormatter().GetFields()[FormCardField.FORMCRD_X2].GetNumeric());
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_Y2))
 		{
-			point.GetSecondaryGeometry().anlk(GetFormatter().GetFields()[FormCardField.FORMCRD_Y2].jfm());
+			point.GetSecondaryGeometry().SetYValue(GetFormatter().GetFields()[FormCardField.FORMCRD_Y2].GetNumeric());
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_Z2))
 		{
-			point.GetSecondaryGeometry().anll(GetFormatter().GetFields()[FormCardField.FORMCRD_Z2].jfm());
+			point.GetSecondaryGeometry().SetZValue(GetFormatter().GetFields()[FormCardField.FORMCRD_Z2].GetNumeric());
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_B))
 		{
-			point.GetGeographicGeometry().anlm(GetFormatter().GetFields()[FormCardField.FORMCRD_B].jfm());
+			point.GetGeographicGeometry().setLatitude(GetFormatter().GetFields()[FormCardField.FORMCRD_B].GetNumeric());
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_L))
 		{
-			point.GetGeographicGeometry().anln(GetFormatter().GetFields()[FormCardField.FORMCRD_L].jfm());
+			point.GetGeographicGeometry().setLongitude(GetFormatter().GetFields()[FormCardField.FORMCRD_L].GetNumeric());
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_H))
 		{
-			point.GetGeographicGeometry().anlo(GetFormatter().GetFields()[FormCardField.FORMCRD_H].jfm());
+			point.GetGeographicGeometry().setHeight(GetFormatter().GetFields()[FormCardField.FORMCRD_H].GetNumeric());
 		}
 
 		// Degrees, minutes and seconds are summed into decimal degrees; any part left empty counts
@@ -295,22 +295,22 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 
 			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_BD))
 			{
-				latitude = GetFormatter().GetFields()[FormCardField.FORMCRD_BD].jfm();
+				latitude = GetFormatter().GetFields()[FormCardField.FORMCRD_BD].GetNumeric();
 			}
 
 			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_BM))
 			{
-				latitude += GetFormatter().GetFields()[FormCardField.FORMCRD_BM].jfm() / 60.0;
+				latitude += GetFormatter().GetFields()[FormCardField.FORMCRD_BM].GetNumeric() / 60.0;
 			}
 
 			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_BS))
 			{
-				latitude += GetFormatter().GetFields()[FormCardField.FORMCRD_BS].jfm() / 60.0 / 60.0;
+				latitude += GetFormatter().GetFields()[FormCardField.FORMCRD_BS].GetNumeric() / 60.0 / 60.0;
 			}
 
 			// This replaces any latitude set from the decimal B field above, because the
 			// degree-minute-second parts are applied later.
-			point.GetGeographicGeometry().anlm((double)GAngle.anbf(latitude));
+			point.GetGeographicGeometry().setLatitude((double)GAngle.anbf(latitude));
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LD) || GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LM) || GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LS))
@@ -319,44 +319,44 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 
 			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LD))
 			{
-				longitude = GetFormatter().GetFields()[FormCardField.FORMCRD_LD].jfm();
+				longitude = GetFormatter().GetFields()[FormCardField.FORMCRD_LD].GetNumeric();
 			}
 
 			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LM))
 			{
-				longitude += GetFormatter().GetFields()[FormCardField.FORMCRD_LM].jfm() / 60.0;
+				longitude += GetFormatter().GetFields()[FormCardField.FORMCRD_LM].GetNumeric() / 60.0;
 			}
 
 			if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LS))
 			{
-				longitude += GetFormatter().GetFields()[FormCardField.FORMCRD_LS].jfm() / 60.0 / 60.0;
+				longitude += GetFormatter().GetFields()[FormCardField.FORMCRD_LS].GetNumeric() / 60.0 / 60.0;
 			}
 
 			// Likewise replaces any longitude set from the decimal L field above.
-			point.GetGeographicGeometry().anln((double)GAngle.anbf(longitude));
+			point.GetGeographicGeometry().setLongitude((double)GAngle.anbf(longitude));
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_PREC1))
 		{
-			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC1].jfo()))
+			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC1].GetText()))
 			{
-				point.GetPrimaryGeometry().ankx((GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC1].jfo()[0]);
+				point.GetPrimaryGeometry().ankx((GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC1].GetText()[0]);
 			}
 			else
 			{
-				point.GetPrimaryGeometry().anlz();
+				point.GetPrimaryGeometry().ClearPrecision();
 			}
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_PREC2))
 		{
-			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC2].jfo()))
+			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC2].GetText()))
 			{
-				point.GetSecondaryGeometry().ankx((GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC2].jfo()[0]);
+				point.GetSecondaryGeometry().ankx((GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC2].GetText()[0]);
 			}
 			else
 			{
-				point.GetSecondaryGeometry().anlz();
+				point.GetSecondaryGeometry().ClearPrecision();
 			}
 		}
 
@@ -364,9 +364,9 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 		// filled value here takes effect over them.
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_PREC))
 		{
-			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC].jfo()))
+			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC].GetText()))
 			{
-				ValidationRules.ApplyPrecision(point, (GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC].jfo()[0]);
+				ValidationRules.ApplyPrecision(point, (GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC].GetText()[0]);
 			}
 			else
 			{
@@ -376,11 +376,11 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 
 		// Extended info fields are laid out one after another starting at field number 11, so slot
 		// index maps to field 11 + index.
-		for (index = 0; index < GPoint.anph; index++)
+		for (index = 0; index < GPoint.ExtendedInfoCount; index++)
 		{
 			if (GetFormatter().IsFieldFilled((FormCardField)(11 + index)))
 			{
-				point.SetExtendedInfoAt(index, GetFormatter().GetFields()[(FormCardField)(11 + index)].jfm());
+				point.SetExtendedInfoAt(index, GetFormatter().GetFields()[(FormCardField)(11 + index)].GetNumeric());
 			}
 		}
 
@@ -391,13 +391,13 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 			point.SetGeographicPosition(true);
 		}
 
-		m.GetSettings().ejd().xvt(point);
+		m.GetSettings().GetPrimaryMeasData().xvt(point);
 
 		// Points that are fixed, geographic or free are passed to the settings callback, which may
 		// cancel the import; any other point brings up the option popup.
 		if (point.IsFixed() || point.__n5a9ade2ecde839508d410fd2() || point.IsFree())
 		{
-			if (!m.GetSettings().ejl()(m, null))
+			if (!m.GetSettings().GetPointMode()(m, null))
 			{
 				return MeasurementImporter2.ImportStatus.cancel;
 			}
@@ -524,15 +524,15 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 
 	private bool ComputeOrtho(IFullPointRecord point, GMeasData measData, out GDistance reverseDistance)
 	{
-		GPoint projected = fcw.ucl(point, CalcOptions.orthoNav);
+		GPoint projected = Calibration.TransformPoint(point, CalcOptions.orthoNav);
 		// Local coordinates are divided by the line scale factor from the instrument settings
 		// before they are stored as measured values.
-		measData.anhd((GDistance)((double)projected.GetCoordinateA() / AppHost.GetUserSettings().GetLineOptions().fyy()));
-		measData.anhg((GDistance)((double)projected.GetCoordinateB() / AppHost.GetUserSettings().GetLineOptions().fyy()));
+		measData.anhd((GDistance)((double)projected.GetCoordinateA() / AppHost.GetUserSettings().GetLineOptions().GetScaleFactor()));
+		measData.anhg((GDistance)((double)projected.GetCoordinateB() / AppHost.GetUserSettings().GetLineOptions().GetScaleFactor()));
 
 		// The reverse distance is measured back from the end point: with a baseline of 50 and a
 		// projected abscissa of 20 it is 30, before scale division.
-		reverseDistance = (GDistance)(((double)baseLength - (double)projected.GetCoordinateA()) / AppHost.GetUserSettings().GetLineOptions().fyy());
+		reverseDistance = (GDistance)(((double)baseLength - (double)projected.GetCoordinateA()) / AppHost.GetUserSettings().GetLineOptions().GetScaleFactor());
 		measData.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
 		this.WriteMeasurement(point, measData, reverseDistance);
 		this.ShowPoint(point);
@@ -543,7 +543,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 	/// Both baseline points must be fully populated; either failure reports the same point-one
 	/// error phase.
 	/// </summary>
-	protected override bool ExecuteMeasurement(KeyBinding2 key)
+	protected override bool ProcessCore(KeyBinding2 key)
 	{
 		if (!points.startPoint.IsFullyPopulated())
 		{
@@ -562,8 +562,8 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 		if (!GPoint.AreEqual(points.startPoint, lastStartPoint) || !GPoint.AreEqual(points.endPoint, lastEndPoint))
 		{
 			SetReference(new PointRecorder((IDocumentHost)this));
-			fcw.uan |= CalcOptions.forceFinish;
-			fcw.uad.der();
+			Calibration.options |= CalcOptions.forceFinish;
+			Calibration.points.ClearEntries();
 			PositionErrorInfo info = new PositionErrorInfo();
 			info.ReferencePoint = points.startPoint.GetTypedItem();
 			info.SetPoint(points.startPoint.GetTypedItem());
@@ -571,7 +571,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			// the transformation puts the baseline on the local X axis.
 			info.Point().SetXValue(0.0);
 			info.Point().SetYValue(0.0);
-			fcw.uad.des(info, -1);
+			Calibration.points.InsertEntry(info, -1);
 			info = new PositionErrorInfo();
 			info.ReferencePoint = points.endPoint.GetTypedItem();
 			info.SetPoint(points.endPoint.GetTypedItem());
@@ -580,8 +580,8 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			baseLength = GeometryOps.Distance((IFullPointRecord)points.startPoint, (IFullPointRecord)points.endPoint);
 			info.Point().SetXValue((double)baseLength);
 			info.Point().SetYValue(0.0);
-			fcw.uad.des(info, -1);
-			fcw.uaj = TransformKind.XF_IDENT;
+			Calibration.points.InsertEntry(info, -1);
+			Calibration.transformKind = TransformKind.XF_IDENT;
 			this.fde();
 			// The copies are stored only after the frame is built, so a failure earlier in this
 			// block forces a rebuild on the next call.
@@ -616,8 +616,8 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			AppHost.GetMeasurementConverter().ApplyMeasurementData(station, (IFullPointRecord)points.startPoint);
 			station.AddAttribute(DataObjectAttributes.Station);
 			station.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
-			station.anhd(new GDistance((double)fcw.uad[0].Point().GetCoordinateA()));
-			station.anhg(new GDistance((double)fcw.uad[0].Point().GetCoordinateB()));
+			station.anhd(new GDistance((double)Calibration.points[0].Point().GetCoordinateA()));
+			station.anhg(new GDistance((double)Calibration.points[0].Point().GetCoordinateB()));
 			// If the station or orientation record cannot be added, the run stops before any point
 			// is written.
 			if (!this.GetTargetDataSource().AddObject(station, null, default(GDataSource.SourceKind), null))
@@ -629,29 +629,29 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			AppHost.GetMeasurementConverter().ApplyMeasurementData(orientation, (IFullPointRecord)points.endPoint);
 			orientation.AddAttribute(DataObjectAttributes.Orientation);
 			orientation.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
-			orientation.anhd(new GDistance((double)fcw.uad[1].Point().GetCoordinateA()));
-			orientation.anhg(new GDistance((double)fcw.uad[1].Point().GetCoordinateB()));
+			orientation.anhd(new GDistance((double)Calibration.points[1].Point().GetCoordinateA()));
+			orientation.anhg(new GDistance((double)Calibration.points[1].Point().GetCoordinateB()));
 			if (!this.GetTargetDataSource().AddObject(orientation, null, default(GDataSource.SourceKind), null))
 			{
 				return false;
 			}
 
-			GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetSourceDataSource(), default(GDataSourceCursor.cgj), (DataSourceIndex)null);
+			GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetSourceDataSource(), default(GDataSourceCursor.eOptions), (DataSourceIndex)null);
 			// A source kind above zero restricts the walk to selected records.
 			if (GetSourceDataSource().GetKind() > 0)
 			{
-				cursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+				cursor.AddSearchFlag(GDataSourceCursor.SearchFlags.SkipUnselected);
 			}
 
-			while (cursor.aofd())
+			while (cursor.MoveNextFiltered())
 			{
-				IFullPointRecord record = cursor.aofz();
+				IFullPointRecord record = cursor.GetCoordsObject();
 				if (record == null)
 				{
 					break;
 				}
 
-				if (GPntId.annp(record.GetId(), (IKeyedItem)points.startPoint.PntId()) || GPntId.annp(record.GetId(), (IKeyedItem)points.endPoint.PntId()))
+				if (GPntId.AreEqual(record.GetId(), (IKeyedItem)points.startPoint.PntId()) || GPntId.AreEqual(record.GetId(), (IKeyedItem)points.endPoint.PntId()))
 				{
 					continue;
 				}

@@ -38,12 +38,12 @@ internal static class ProjectFileIo
 		if (formatter == null)
 		{
 			formatter = GeometryFactory.xke().Clone();
-			formatter.GetDisplaySettings().ybx(AngleUnit.Gon);
-			formatter.GetDisplaySettings().ycb(DistanceUnit.Metres);
-			formatter.GetDisplaySettings().ycm(6);
-			formatter.GetDisplaySettings().yco(6);
-			formatter.GetDisplaySettings().ycr(6);
-			formatter.GetDisplaySettings().ycq(7);
+			formatter.GetDisplaySettings().AngleFormat = AngleUnit.Gon;
+			formatter.GetDisplaySettings().LengthUnit = DistanceUnit.Metres;
+			formatter.GetDisplaySettings().SetVerticalValues(6);
+			formatter.GetDisplaySettings().SetPreciseErrors(6);
+			formatter.GetDisplaySettings().SetAngleValues(6);
+			formatter.GetDisplaySettings().SetPositionValues(7);
 		}
 
 		return formatter;
@@ -70,7 +70,7 @@ internal static class ProjectFileIo
 		{
 			DisplayName item = parser.GetPairs()[t];
 			if (item.GetBaseName() == CacheDecoder.LookupString(1405699596))
-				gpoint3dat_Result.Point().ancv(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+				gpoint3dat_Result.Point().SetPntId(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405707203))
 				gpoint3dat_Result.Point().anqp(GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405699590))
@@ -107,7 +107,7 @@ internal static class ProjectFileIo
 		}
 
 		// A record is accepted or rejected according to this check on the point identifier.
-		if (!gpoint3dat_Result.Point().ancu().IsEmpty())
+		if (!gpoint3dat_Result.Point().PntId().IsEmpty())
 			return null;
 
 		return gpoint3dat_Result;
@@ -126,7 +126,7 @@ internal static class ProjectFileIo
 				gangleat_Result.SetAnchorPoint(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 
 			if (item.GetBaseName() == CacheDecoder.LookupString(1405699099))
-				gangleat_Result.Point().ancv(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+				gangleat_Result.Point().SetPntId(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405703082))
 				gangleat_Result.SetAngleA(GetFormatter().ParseAngle(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405703102))
@@ -160,7 +160,7 @@ internal static class ProjectFileIo
 				gdistanceat_Result.SetAnchorPoint(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 
 			if (item.GetBaseName() == CacheDecoder.LookupString(1405699099))
-				gdistanceat_Result.Point().ancv(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+				gdistanceat_Result.Point().SetPntId(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405699601))
 				gdistanceat_Result.SetFirstDistance(GetFormatter().ParseDistance(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405703102))
@@ -194,7 +194,7 @@ internal static class ProjectFileIo
 				gheightat_Result.SetAnchorPoint(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 
 			if (item.GetBaseName() == CacheDecoder.LookupString(1405699099))
-				gheightat_Result.Point().ancv(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+				gheightat_Result.Point().SetPntId(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405703094))
 				gheightat_Result.fga(GetFormatter().ParseHeight(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405699601))
@@ -229,7 +229,7 @@ internal static class ProjectFileIo
 	{
 		// Results are cleared and auto-apply is switched off before anything is read.
 		runner.ResetFlagsAndResults();
-		runner.GetProject().dvr().SetAutoApply(false);
+		runner.GetProject().GetOptions().SetAutoApply(false);
 		// If the path is not usable, the user picks a file instead. Cancelling the dialog returns
 		// false before the runner is reset.
 		if (!GPathCommonBase.aokc(path))
@@ -251,7 +251,7 @@ internal static class ProjectFileIo
 			{
 				// The project is bound to the open handle before the sections are read. The
 				// sections are then read in a fixed order: points, angles, distances, heights.
-				runner.GetProject().dvy(pristinefile_Read);
+				runner.GetProject().LoadFile(pristinefile_Read);
 				TextParser parmshelper = new TextParser();
 				using (IniFile pristinefileutility = new IniFile(pristinefile_Read))
 				{
@@ -309,7 +309,7 @@ internal static class ProjectFileIo
 			// The source path is recorded only after every section has loaded. An early return
 			// leaves the previous path in place.
 			runner.SetSourcePath(path);
-			runner.GetProject().dvr().outputOptions = OutputOptions.None;
+			runner.GetProject().GetOptions().outputOptions = OutputOptions.None;
 		}
 
 		return true;
@@ -345,14 +345,14 @@ internal static class ProjectFileIo
 			// This builds the same unit and precision setup as GetFormatter, plus one extra
 			// display flag. It uses a fresh clone, so the cached reader formatter is not changed.
 			ValueFormatter parmshelper = GeometryFactory.xke().Clone();
-			parmshelper.GetDisplaySettings().ybx(AngleUnit.Gon);
-			parmshelper.GetDisplaySettings().ycb(DistanceUnit.Metres);
-			parmshelper.GetDisplaySettings().ycm(6);
-			parmshelper.GetDisplaySettings().yco(6);
-			parmshelper.GetDisplaySettings().ycr(6);
-			parmshelper.GetDisplaySettings().ycq(7);
-			parmshelper.GetDisplaySettings().ybp(false);
-			AdjustmentSettings drawParameters = runner.GetProject().dvr();
+			parmshelper.GetDisplaySettings().AngleFormat = AngleUnit.Gon;
+			parmshelper.GetDisplaySettings().LengthUnit = DistanceUnit.Metres;
+			parmshelper.GetDisplaySettings().SetVerticalValues(6);
+			parmshelper.GetDisplaySettings().SetPreciseErrors(6);
+			parmshelper.GetDisplaySettings().SetAngleValues(6);
+			parmshelper.GetDisplaySettings().SetPositionValues(7);
+			parmshelper.GetDisplaySettings().IsReadOnly = false;
+			AdjustmentSettings drawParameters = runner.GetProject().GetOptions();
 			using (ExecutionScope scope = new ExecutionScope())
 			{
 				using (IniFile pristinefileutility = new IniFile(path))
@@ -419,15 +419,15 @@ internal static class ProjectFileIo
 						else
 							text2 = string.Empty;
 
-						string text17 = CacheDecoder.LookupString(1405702778) + parmshelper.Format(gpoint3dat.Point().ancu(), ValueFormatter.FormatOptions.Plain) + text + text2 + CacheDecoder.LookupString(1405702733);
+						string text17 = CacheDecoder.LookupString(1405702778) + parmshelper.Format(gpoint3dat.Point().PntId(), ValueFormatter.FormatOptions.Plain) + text + text2 + CacheDecoder.LookupString(1405702733);
 
-						pristinefileutility.WriteLine(text17 + ((int)gpoint3dat.__n458e1195caee0c9dc8578be9()).ToString() + CacheDecoder.LookupString(1405702722) + ((int)gpoint3dat.PointState()).ToString() + CacheDecoder.LookupString(1405702736) + (gpoint3dat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109)));
+						pristinefileutility.WriteLine(text17 + ((int)gpoint3dat.__n458e1195caee0c9dc8578be9()).ToString() + CacheDecoder.LookupString(1405702722) + ((int)gpoint3dat.PointState).ToString() + CacheDecoder.LookupString(1405702736) + (gpoint3dat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109)));
 					}
 
 					pristinefileutility.WriteLine(string.Empty);
 					// The adjusted-points section is written only when the project flag is set.
 					// Points that are not visible are omitted from it.
-					if (runner.GetProject().dvl())
+					if (runner.GetProject().GetEditable())
 					{
 						pristinefileutility.WriteSection(CacheDecoder.LookupString(1405702566));
 						foreach (PointRecord4 gpoint3dat2 in runner.GetNetwork().ebg().dej())
@@ -435,23 +435,23 @@ internal static class ProjectFileIo
 							if (gpoint3dat2.AllVisible)
 							{
 								string text3 = string.Empty;
-								if (gpoint3dat2.Geometry() != null && gpoint3dat2.Geometry().__n59578dc8e708e1e27f0534c5())
+								if (gpoint3dat2.Geometry != null && gpoint3dat2.Geometry.__n59578dc8e708e1e27f0534c5())
 								{
 									// Missing position values are written as 0 through
 									// ValueOrZero.
-									string text20 = CacheDecoder.LookupString(1405702537) + gpoint3dat2.RawPosition().ValueOrZero().ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405702556) + gpoint3dat2.AdjustedPosition().ValueOrZero().ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405702551) + gpoint3dat2.PreviousPosition().ValueOrZero().ToString(CacheDecoder.LookupString(1405707371));
-									text3 = CacheDecoder.LookupString(1405702676) + parmshelper.Format(gpoint3dat2.Geometry().__n0cbc3ad129294b83d5807dd8()) + CacheDecoder.LookupString(1405702766) + parmshelper.Format(gpoint3dat2.Geometry().__naa98eaf197b768d72203b484()) + text20;
+									string text20 = CacheDecoder.LookupString(1405702537) + gpoint3dat2.RawPosition.ValueOrZero().ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405702556) + gpoint3dat2.AdjustedPosition.ValueOrZero().ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405702551) + gpoint3dat2.PreviousPosition.ValueOrZero().ToString(CacheDecoder.LookupString(1405707371));
+									text3 = CacheDecoder.LookupString(1405702676) + parmshelper.Format(gpoint3dat2.Geometry.__n0cbc3ad129294b83d5807dd8()) + CacheDecoder.LookupString(1405702766) + parmshelper.Format(gpoint3dat2.Geometry.__naa98eaf197b768d72203b484()) + text20;
 								}
 
 								string text4 = string.Empty;
-								if (gpoint3dat2.Geometry() != null && gpoint3dat2.Geometry().__nc885b190fa3a69f7de694b27())
+								if (gpoint3dat2.Geometry != null && gpoint3dat2.Geometry.__nc885b190fa3a69f7de694b27())
 								{
-									string text22 = CacheDecoder.LookupString(1405702635) + gpoint3dat2.NextPosition().ValueOrZero().ToString(CacheDecoder.LookupString(1405707371));
-									text4 = CacheDecoder.LookupString(1405702752) + parmshelper.Format(gpoint3dat2.Geometry().__n54389ac363eda879b4a8f3fb()) + text22;
+									string text22 = CacheDecoder.LookupString(1405702635) + gpoint3dat2.NextPosition.ValueOrZero().ToString(CacheDecoder.LookupString(1405707371));
+									text4 = CacheDecoder.LookupString(1405702752) + parmshelper.Format(gpoint3dat2.Geometry.__n54389ac363eda879b4a8f3fb()) + text22;
 								}
 
-								string text23 = CacheDecoder.LookupString(1405702778) + parmshelper.Format(gpoint3dat2.Point().ancu(), ValueFormatter.FormatOptions.Plain) + text3 + text4 + CacheDecoder.LookupString(1405702733);
-								pristinefileutility.WriteLine(text23 + ((int)gpoint3dat2.__n458e1195caee0c9dc8578be9()).ToString() + CacheDecoder.LookupString(1405702722) + ((int)gpoint3dat2.PointState()).ToString());
+								string text23 = CacheDecoder.LookupString(1405702778) + parmshelper.Format(gpoint3dat2.Point().PntId(), ValueFormatter.FormatOptions.Plain) + text3 + text4 + CacheDecoder.LookupString(1405702733);
+								pristinefileutility.WriteLine(text23 + ((int)gpoint3dat2.__n458e1195caee0c9dc8578be9()).ToString() + CacheDecoder.LookupString(1405702722) + ((int)gpoint3dat2.PointState).ToString());
 							}
 						}
 
@@ -470,12 +470,12 @@ internal static class ProjectFileIo
 							// When auto-apply is on, the first angle is left out of the line. The
 							// reader then finds no angle, so the line's acceptance depends on the
 							// check at the end of ParseAngleRecord.
-							if (runner.GetProject().dvr().GetAutoApply())
+							if (runner.GetProject().GetOptions().GetAutoApply())
 								text5 = string.Empty;
 							else
 								text5 = CacheDecoder.LookupString(1405702654) + parmshelper.Format(gangleat.GetAngleA());
 
-							string text = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gangleat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gangleat.Point().ancu(), ValueFormatter.FormatOptions.Plain) + text5 + CacheDecoder.LookupString(1405702613);
+							string text = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gangleat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gangleat.Point().PntId(), ValueFormatter.FormatOptions.Plain) + text5 + CacheDecoder.LookupString(1405702613);
 							// The stored value is in radians and is written in gon, the reverse of
 							// the reader's conversion. For example, π/2 rad is written as 100.
 							pristinefileutility.WriteLine(text + (gangleat.GetValueA() / Math.PI * 200.0).ToString(CacheDecoder.LookupString(1405699406)) + CacheDecoder.LookupString(1405702736) + (gangleat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109)));
@@ -491,12 +491,12 @@ internal static class ProjectFileIo
 						{
 							DistancePair gdistanceat = runner.GetNetwork().ebi()[i];
 							string text6;
-							if (runner.GetProject().dvr().GetAutoApply())
+							if (runner.GetProject().GetOptions().GetAutoApply())
 								text6 = string.Empty;
 							else
 								text6 = CacheDecoder.LookupString(1405702447) + parmshelper.Format(gdistanceat.GetFirstDistance());
 
-							string text = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gdistanceat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gdistanceat.Point().ancu(), ValueFormatter.FormatOptions.Plain) + text6 + CacheDecoder.LookupString(1405702613);
+							string text = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gdistanceat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gdistanceat.Point().PntId(), ValueFormatter.FormatOptions.Plain) + text6 + CacheDecoder.LookupString(1405702613);
 							pristinefileutility.WriteLine(text + gdistanceat.GetPrimaryValue().ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405702736) + (gdistanceat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109)));
 						}
 					}
@@ -507,12 +507,12 @@ internal static class ProjectFileIo
 						foreach (AuxiliaryObservation gheightat in runner.GetNetwork().ebj().dej())
 						{
 							string text7;
-							if (runner.GetProject().dvr().GetAutoApply())
+							if (runner.GetProject().GetOptions().GetAutoApply())
 								text7 = string.Empty;
 							else
 								text7 = CacheDecoder.LookupString(1405702460) + parmshelper.Format(gheightat.ffz());
 
-							string text24 = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gheightat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gheightat.Point().ancu(), ValueFormatter.FormatOptions.Plain) + text7 + CacheDecoder.LookupString(1405702447) + parmshelper.Format(gheightat.fgd()) + CacheDecoder.LookupString(1405702736) + (gheightat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
+							string text24 = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gheightat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gheightat.Point().PntId(), ValueFormatter.FormatOptions.Plain) + text7 + CacheDecoder.LookupString(1405702447) + parmshelper.Format(gheightat.fgd()) + CacheDecoder.LookupString(1405702736) + (gheightat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
 							pristinefileutility.WriteLine(text24);
 						}
 					}
@@ -520,7 +520,7 @@ internal static class ProjectFileIo
 
 				// The file becomes the project's source path only after writing succeeds.
 				runner.SetSourcePath(path);
-				runner.GetProject().dvr().outputOptions = OutputOptions.None;
+				runner.GetProject().GetOptions().outputOptions = OutputOptions.None;
 			}
 
 			return true;

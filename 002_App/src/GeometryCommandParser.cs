@@ -20,7 +20,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 	private int lineWidth = 60;
 	private GPntId defaultHeight = new GPntId();
 	private KeyBinding2 currMemberSelection = new KeyBinding2();
-	private GPntPrec reductions = GPntPrec.Code3;
+	private GPntPrec reductions = new GPntPrec(3);
 	private ValueFormatter inputFormatter = GeometryFactory.xkd().Clone();
 	private ValueFormatter outputFormatter = GeometryFactory.xko().Clone();
 
@@ -270,7 +270,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 						// the precision class. The result is also written to the user settings and
 						// announced on the event bus.
 						reductions = (GPntPrec)name[0];
-						AppHost.GetUserSettings().sno().aphz = reductions;
+						AppHost.GetUserSettings().sno().DefaultPrecision = reductions;
 						EventBus.Raise(NotificationKind.ReductionsChanged, this);
 						break;
 					}
@@ -322,7 +322,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		else
 		{
 			reductions1 = ValidationRules.WorstPrecision(reductions1, reductions);
-			reductions1 = ValidationRules.WorstPrecision(reductions1, defaultPos.__n24420c6a6004f33adbe55060());
+			reductions1 = ValidationRules.WorstPrecision(reductions1, defaultPos.GetPrecision());
 		}
 		return true;
 	}
@@ -333,7 +333,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 	/// </summary>
 	private bool GetNextPos(GPoint pos1)
 	{
-		pos1.SetPrecision(ValidationRules.WorstPrecision(pos1.__n24420c6a6004f33adbe55060(), reductions));
+		pos1.SetPrecision(ValidationRules.WorstPrecision(pos1.GetPrecision(), reductions));
 		return true;
 	}
 
@@ -377,7 +377,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 
 	private static bool TryFindPoint(GPntId pointId, out GPoint point, KeyBinding2 selection)
 	{
-		point = AppHost.GetMessageHub().mwe(pointId, selection, DrawFlags.None);
+		point = AppHost.GetMessageHub().ResolvePoint(pointId, selection, DrawFlags.None);
 		return point != null;
 	}
 
@@ -388,7 +388,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		bool firstLine = true;
 		currentOrthoAttributes = new OffsetPointTool();
 		currentOrthoAttributes.SetParent(this);
-		currentOrthoAttributes.SetFlags(currentOrthoAttributes.GetFlags() | ElementFlags.Subtask);
+		((ElementHost)currentOrthoAttributes).SetFlags(((ElementHost)currentOrthoAttributes).GetFlags() | ElementFlags.Subtask);
 		DisplayCurrentLine(currentOrthoAttributes);
 		adjustingPoint = new GPoint(GDataObject.CreationOptions.None);
 		// The first pass uses the command line itself, and later lines are read in. The reference
@@ -418,32 +418,32 @@ internal sealed class GeometryCommandParser : DrawingElement
 			if (TryFindPoint(adjustingPoint.PntId(), out GPoint workingPos, selectionIn))
 			{
 				adjustingPoint.AddTemporaryAttribute(DataObjectTemporaryAttributes.Modified);
-				currentOrthoAttributes.fcw.ubx(workingPos, adjustingPoint, -1);
+				currentOrthoAttributes.Calibration.UpsertPoint(workingPos, adjustingPoint, -1);
 			}
 			else
 				PrintWarningOfUsedPos(adjustingPoint.PntId());
 		}
 		// Two or more matched reference points define the transformation. A reference with a
 		// near-zero first coordinate gets its distance from the first reference instead.
-		if (currentOrthoAttributes.fcw.uaz() >= 2)
+		if (currentOrthoAttributes.Calibration.GetPointCount() >= 2)
 		{
-			for (int ix = 1; ix < currentOrthoAttributes.fcw.uaz(); ix++)
+			for (int ix = 1; ix < currentOrthoAttributes.Calibration.GetPointCount(); ix++)
 			{
-				if (MathUtil.IsNearZero((double)currentOrthoAttributes.fcw.uad[ix].prd.GetCoordinateA(), MetricTolerance))
+				if (MathUtil.IsNearZero((double)currentOrthoAttributes.Calibration.points[ix].ReferencePoint.GetCoordinateA(), MetricTolerance))
 				{
-					GDistance dY = GeometryOps.Distance((IFullPointRecord)currentOrthoAttributes.fcw.uad[ix].Point(), (IFullPointRecord)currentOrthoAttributes.fcw.uad[0].Point());
-					currentOrthoAttributes.fcw.uad[ix].prd.SetXValue((double)dY);
+					GDistance dY = GeometryOps.Distance((IFullPointRecord)currentOrthoAttributes.Calibration.points[ix].Point(), (IFullPointRecord)currentOrthoAttributes.Calibration.points[0].Point());
+					currentOrthoAttributes.Calibration.points[ix].ReferencePoint.SetXValue((double)dY);
 				}
 				else
-					currentOrthoAttributes.fcw.uad[ix].prd.AddTemporaryAttribute(DataObjectTemporaryAttributes.Modified);
+					currentOrthoAttributes.Calibration.points[ix].ReferencePoint.AddTemporaryAttribute(DataObjectTemporaryAttributes.Modified);
 			}
 			// An isotropic transformation keeps one scale for both axes. It must be set before
 			// Prepare, and loop closure is checked before any new point is computed.
-			currentOrthoAttributes.fcw.uaj = TransformKind.XF_ISOTROPIC;
+			currentOrthoAttributes.Calibration.transformKind = TransformKind.XF_ISOTROPIC;
 			currentOrthoAttributes.Prepare();
 			if (!ValidationRules.ValidateLoopClosure(currentOrthoAttributes, CalcOptions.None))
 			{
-				currentOrthoAttributes.fcw.ubb(false);
+				currentOrthoAttributes.Calibration.SetValidity(false);
 				return false;
 			}
 		}
@@ -451,7 +451,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		{
 			// While the transformation is not usable, the rest of the section is skipped, and no
 			// points are saved.
-			if (!currentOrthoAttributes.fcw.uba())
+			if (!currentOrthoAttributes.Calibration.IsTransformValid())
 				continue;
 			if (parameters.FieldCount() < 3)
 				return ReportErrorInInputFormat();
@@ -467,13 +467,13 @@ internal sealed class GeometryCommandParser : DrawingElement
 			adjustingPoint.SetYValue((double)yOffset);
 			// The same adjustingPoint object is reused for each line. It is overwritten before
 			// each TryProcess, so results must be saved within the same pass.
-			currentOrthoAttributes.Origin.cpo = adjustingPoint;
+			currentOrthoAttributes.Origin.Point = adjustingPoint;
 			if (!currentOrthoAttributes.TryProcess(currMemberSelection))
 			{
 				Logger.Log(CacheDecoder.LookupString(1405701950), currentOrthoAttributes, null, Logger.LogOptions.None);
 				return false;
 			}
-			if (!SavePoint(currentOrthoAttributes.PendingPoint.cpf))
+			if (!SavePoint(currentOrthoAttributes.PendingPoint.Point))
 				return false;
 		}
 		GetReference().WriteBlankLines(1);
@@ -579,7 +579,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		polAttributes = new PointCalculationCommand();
 		polAttributes.SetParent(this);
 		DisplayCurrentLine(polAttributes);
-		station = polAttributes.Input.ssq;
+		station = polAttributes.Input.Observation;
 		station.SetParent(polAttributes);
 		do
 		{
@@ -604,7 +604,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 				if (freeStation)
 				{
 					AdjustmentTool adjustment = new AdjustmentTool();
-					adjustment.GetContext2().gok(polAttributes.Input.ssq);
+					adjustment.GetContext2().SetAdjustment(polAttributes.Input.Observation);
 					if (!adjustment.TryProcess(currMemberSelection))
 						return false;
 					// Free stations start from the file precision and then take on the station's
@@ -692,7 +692,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		// Otherwise every point line below is read but skipped.
 		if (station.GetObservationCount() >= 1 && stationKnown)
 		{
-			if (polAttributes.Input.ssq.Compute())
+			if (polAttributes.Input.Observation.Compute())
 				polAttributes.InitializeColumns();
 		}
 		while (true)
@@ -707,15 +707,15 @@ internal sealed class GeometryCommandParser : DrawingElement
 					return ReportErrorInInputFormat();
 				if (!ParseMeasData(parameters, out GMeasData pointMeas))
 					return false;
-				pointMeas.anfs(station.GetStation().PntId());
-				polAttributes.Input.ssr = pointMeas;
+				pointMeas.SetStationId(station.GetStation().PntId());
+				polAttributes.Input.Measurement = pointMeas;
 				if (polAttributes.TryProcess(currMemberSelection))
 				{
-					GPoint newPoint = polAttributes.Output.ssj;
+					GPoint newPoint = polAttributes.Output.ComputedPoint;
 					// Each new point gets the combined precision of the file class and the
 					// station.
 					newPoint.SetPrecision(precision);
-					if (!ValidationRules.ValidateMeasurement(polAttributes.Input.ssq, newPoint, polAttributes.Input.ssr, CalcOptions.None))
+					if (!ValidationRules.ValidateMeasurement(polAttributes.Input.Observation, newPoint, polAttributes.Input.Measurement, CalcOptions.None))
 					{
 						polAttributes.SetPhase(CalcResult.ValidationFailed);
 						return false;
@@ -742,7 +742,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		// A secondary data source takes the points in preference to the main point store.
 		if (GetSecondaryDataSource() != null)
 			return GetSecondaryDataSource().AddObject(point, null, GDataSource.SourceKind.Default, null);
-		return AppHost.GetMessageHub().mwh(point, (CoordinateContext)null, this, (KeyBinding2)null, (IScope)null);
+		return AppHost.GetMessageHub().StoreCoordinate(point, (CoordinateContext)null, this, (KeyBinding2)null, (IScope)null);
 	}
 
 	private bool MakeProjectedPoint(TextParser parameters, KeyBinding2 selection)
@@ -769,9 +769,9 @@ internal sealed class GeometryCommandParser : DrawingElement
 					return false;
 				}
 				if (basePointCount == 0)
-					projection.Input.gtk = basePoint;
+					projection.Input.BasePoint = basePoint;
 				else
-					projection.Input.gtl = basePoint;
+					projection.Input.TargetPoint = basePoint;
 				basePointCount++;
 				continue;
 			}
@@ -863,17 +863,17 @@ internal sealed class GeometryCommandParser : DrawingElement
 				projection.SetFlags(projection.GetFlags() | ElementFlags.FirstStep);
 			else
 				projection.SetFlags(projection.GetFlags() & ~ElementFlags.FirstStep);
-			projection.Input.gtm = referencePoint;
+			projection.Input.ObservedPoint = referencePoint;
 			if (!projection.TryProcess(currMemberSelection))
 				return false;
-			GPoint footPoint = projection.Result.gti;
+			GPoint footPoint = projection.Result.ProjectedPoint;
 			if (mode <= 3)
 				newPoint = footPoint;
 			else
 			{
 				// The parallel through secondPoint is found by moving it by the base vector
 				// gtk→gtl.
-				TranslatePoint(projection.Input.gtk, projection.Input.gtl, secondPoint, out GPoint parallelPoint);
+				TranslatePoint(projection.Input.BasePoint, projection.Input.TargetPoint, secondPoint, out GPoint parallelPoint);
 				if (mode == 4)
 				{
 					if (!GeometryOps.TryIntersectLines(this, currMemberSelection, secondPoint, parallelPoint, referencePoint, footPoint, ref newPoint, CalcOptions.Silent))
@@ -893,28 +893,28 @@ internal sealed class GeometryCommandParser : DrawingElement
 				}
 			}
 			newPoint.SetPntId(newId);
-			ViewerCommands.AddPoint(projection.Input.gtk, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
-			ViewerCommands.AddPoint(projection.Input.gtl, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
-			ViewerCommands.AddLine((IFullPointRecord)projection.Input.gtk, (IFullPointRecord)projection.Input.gtl, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddPoint(projection.Input.BasePoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddPoint(projection.Input.TargetPoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddLine((IFullPointRecord)projection.Input.BasePoint, (IFullPointRecord)projection.Input.TargetPoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
 			ViewerCommands.AddPoint(referencePoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
 			if (mode >= 4)
 				ViewerCommands.AddPoint(secondPoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
 			ViewerCommands.AddPoint(newPoint, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Auto);
 			GDistance shift = GeometryOps.Distance((IFullPointRecord)referencePoint, (IFullPointRecord)newPoint);
-			GDistance baseLength = GeometryOps.Distance((IFullPointRecord)projection.Input.gtk, (IFullPointRecord)projection.Input.gtl);
+			GDistance baseLength = GeometryOps.Distance((IFullPointRecord)projection.Input.BasePoint, (IFullPointRecord)projection.Input.TargetPoint);
 			computedCount++;
 			if (mode == 1)
 			{
 				double tolerance;
 				// The check limit depends on the precision class: 0.07, 0.14, 0.24 (default), 0.34
 				// or 0.85. It is then doubled, so Code1 allows 0.14 m.
-				if (reductions == GPntPrec.Code1)
+				if (reductions == new GPntPrec(1))
 					tolerance = 0.07;
-				else if (reductions == GPntPrec.Code2)
+				else if (reductions == new GPntPrec(2))
 					tolerance = 0.14;
-				else if (reductions == GPntPrec.Code4)
+				else if (reductions == new GPntPrec(4))
 					tolerance = 0.34;
-				else if (reductions == GPntPrec.Code5)
+				else if (reductions == new GPntPrec(5))
 					tolerance = 0.85;
 				else
 					tolerance = 0.24;
@@ -971,7 +971,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 			{
 				if (!ConvDxfStringToGPntId(parameters.GetFields()[0], out GPntId lineId))
 					return ReportWrongSubFieldFormat(parameters.GetFields()[0]);
-				if (!TryFindPoint(lineId, out tool.kpi.kpp[pointCount], selection))
+				if (!TryFindPoint(lineId, out tool.Input.Points[pointCount], selection))
 				{
 					PrintWarningOfUsedPos(lineId);
 					return false;
@@ -995,14 +995,14 @@ internal sealed class GeometryCommandParser : DrawingElement
 					return ReportWrongSubFieldFormat(parameters.GetFields()[1]);
 				if (!tool.TryProcess(currMemberSelection))
 					return false;
-				GPoint intersection = tool.kpj.kpk;
+				GPoint intersection = tool.Output.Origin;
 				intersection.SetPntId(newId);
 				GetNextPos(intersection);
 				// An optional second field limits saving to one coincidence case, given as an
 				// index 0–3. Without it the point is always saved.
-				if (coincidence < 0 || coincidence == CoincidenceIndex(tool.kpj.kpm))
+				if (coincidence < 0 || coincidence == CoincidenceIndex(tool.Output.Status))
 					SavePoint(intersection);
-				if ((double)tool.kpj.kpn < (double)GAngle.FromUnit(20d, AppHost.GetUserSettings().GetLineOptions().AngleUnit))
+				if ((double)tool.Output.Angle < (double)GAngle.FromUnit(20d, AppHost.GetUserSettings().GetLineOptions().AngleUnit))
 					GetReference().WriteRaw(Messages.Message124(), ActionMode.Warning);
 			}
 			if (!GetNextRealInputLine(parameters))
@@ -1117,21 +1117,21 @@ internal sealed class GeometryCommandParser : DrawingElement
 		// intersection on the other side.
 		if ((double)distances[2, 1] < 0d)
 		{
-			step.input.cie = points[0];
-			step.input.cif = points[1];
-			step.input.cig = distances[0, 0];
-			step.input.cih = distances[1, 0];
+			step.input.pointA = points[0];
+			step.input.pointB = points[1];
+			step.input.distanceA = distances[0, 0];
+			step.input.distanceB = distances[1, 0];
 		}
 		else
 		{
-			step.input.cie = points[1];
-			step.input.cif = points[0];
-			step.input.cig = distances[1, 0];
-			step.input.cih = distances[0, 0];
+			step.input.pointA = points[1];
+			step.input.pointB = points[0];
+			step.input.distanceA = distances[1, 0];
+			step.input.distanceB = distances[0, 0];
 		}
 		if (!step.TryProcess(currMemberSelection))
 			return false;
-		GPoint newPoint = step.output.cid;
+		GPoint newPoint = step.output.point;
 		newPoint.SetPntId(points[2].PntId());
 		GetNextPos(newPoint);
 		SavePoint(newPoint);
@@ -1164,7 +1164,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 					return false;
 				}
 				observation.SetPoint(knownPoint);
-				tool.GetContext2().goj().AddObservation(observation);
+				tool.GetContext2().GetAdjustment().AddObservation(observation);
 			}
 			if (!GetNextRealInputLine(parameters))
 				break;
@@ -1174,10 +1174,10 @@ internal sealed class GeometryCommandParser : DrawingElement
 			return false;
 		if (!ConvDxfStringToGPntId(parameters.GetFields()[0], out GPntId stationId))
 			return ReportWrongSubFieldFormat(parameters.GetFields()[0]);
-		tool.GetContext2().goj().GetStation().SetPntId(stationId);
+		tool.GetContext2().GetAdjustment().GetStation().SetPntId(stationId);
 		if (!tool.TryProcess(currMemberSelection))
 			return false;
-		GPoint result = tool.GetResult().gnr();
+		GPoint result = tool.GetResult().GetPoint();
 		GetNextPos(result);
 		SavePoint(result);
 		MoveThroughToNumberLine();
@@ -1219,7 +1219,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 						row.SetPoint(startPoint);
 						row.EndPoint = endPoint;
 						row.MeasuredDistance = measured;
-						check.Rows.des(row, -1);
+						check.Rows.InsertEntry(row, -1);
 						// Each measured row becomes the start of the next, so the rows form a
 						// chain of distances. Rows with unknown points break this chain.
 						startPoint = endPoint;
@@ -1263,9 +1263,9 @@ internal sealed class GeometryCommandParser : DrawingElement
 		offsetEnd = end.GetTypedItem();
 		if (MathUtil.IsNearZero((double)startOffset, MetricTolerance) && MathUtil.IsNearZero((double)endOffset, MetricTolerance))
 			return true;
-		if (!start.__n5531dedf82e1c3c7836b3a41())
+		if (!start.HasCoordinateA())
 			return true;
-		if (!end.__n5531dedf82e1c3c7836b3a41())
+		if (!end.HasCoordinateA())
 			return true;
 		// When the offsets at the two ends differ, once the skipped length is taken into account,
 		// the line is turned by atan2(diff, length) before the parallel shift. For example a 0.1 m
@@ -1318,7 +1318,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 				CalculateBufferPoint(current, next, 0d, nextStart, result);
 				return true;
 			}
-			if (!next.__n5531dedf82e1c3c7836b3a41())
+			if (!next.HasCoordinateA())
 			{
 				CalculateBufferPoint(current, previous, nextStart, 0d, result);
 				return true;
@@ -1337,9 +1337,9 @@ internal sealed class GeometryCommandParser : DrawingElement
 				return true;
 			}
 		}
-		if (!previous.__n5531dedf82e1c3c7836b3a41())
+		if (!previous.HasCoordinateA())
 			return true;
-		if (!next.__n5531dedf82e1c3c7836b3a41())
+		if (!next.HasCoordinateA())
 			return true;
 		double skippedLength = SumAlternateDistances(vertices, previousIndex, currentIndex);
 		GPoint[] previousLine = new GPoint[2];
@@ -1369,10 +1369,10 @@ internal sealed class GeometryCommandParser : DrawingElement
 
 	private static bool HasOffset(List<RoofVertex> vertices, int index)
 	{
-		if (vertices[index].Geometry.__n59578dc8e708e1e27f0534c5() && !MathUtil.IsNearZero((double)vertices[index].Geometry.__naa98eaf197b768d72203b484(), MetricTolerance))
+		if (vertices[index].Geometry.IsFixed() && !MathUtil.IsNearZero((double)vertices[index].Geometry.GetCoordinateB(), MetricTolerance))
 			return true;
 		index = WrapIndex(vertices, index + 1);
-		if (!MathUtil.IsNearZero((double)vertices[index].Geometry.__naa98eaf197b768d72203b484(), MetricTolerance))
+		if (!MathUtil.IsNearZero((double)vertices[index].Geometry.GetCoordinateB(), MetricTolerance))
 			return true;
 		return false;
 	}
@@ -1434,7 +1434,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		bool hasOffsets = false;
 		for (int i = 0; i < vertices.Count; i++)
 		{
-			if (vertices[i].Geometry.__n59578dc8e708e1e27f0534c5())
+			if (vertices[i].Geometry.IsFixed())
 			{
 				hasOffsets = true;
 				break;
@@ -1467,10 +1467,10 @@ internal sealed class GeometryCommandParser : DrawingElement
 				previousEndIndex = WrapIndex(vertices, previous + 1);
 			int nextStartIndex = WrapIndex(vertices, current + 1);
 			int nextEndIndex = WrapIndex(vertices, next);
-			double previousStart = (double)vertices[previousStartIndex].Geometry.__naa98eaf197b768d72203b484();
-			double previousEnd = (double)vertices[previousEndIndex].Geometry.__n0cbc3ad129294b83d5807dd8();
-			double nextStart = (double)vertices[nextStartIndex].Geometry.__n0cbc3ad129294b83d5807dd8();
-			double nextEnd = (double)vertices[nextEndIndex].Geometry.__naa98eaf197b768d72203b484();
+			double previousStart = (double)vertices[previousStartIndex].Geometry.GetCoordinateB();
+			double previousEnd = (double)vertices[previousEndIndex].Geometry.GetCoordinateA();
+			double nextStart = (double)vertices[nextStartIndex].Geometry.GetCoordinateA();
+			double nextEnd = (double)vertices[nextEndIndex].Geometry.GetCoordinateB();
 			if (!ComputeAdjustedCorner(currMemberSelection, vertices[previous].Point, vertices[current].Point, vertices[next].Point, out vertices[current].AdjustedPoint, previousStart, previousEnd, nextStart, nextEnd, previous, current, next, vertices))
 				return false;
 		}
@@ -1516,8 +1516,8 @@ internal sealed class GeometryCommandParser : DrawingElement
 					{
 						if (!inputFormatter.TryParseDistance(parameters.GetFields()[1], out GDistance offset, ValueFormatter.ParseOptions.AllowAll))
 							return ReportWrongSubFieldFormat(parameters.GetFields()[1]);
-						vertex.Geometry.anlj((double)offset);
-						vertex.Geometry.anlk((double)offset);
+						vertex.Geometry.SetXValue((double)offset);
+						vertex.Geometry.SetYValue((double)offset);
 						if (!inputFormatter.TryParseDistance(parameters.GetFields()[2], out GDistance length, ValueFormatter.ParseOptions.AllowAll))
 							return ReportWrongSubFieldFormat(parameters.GetFields()[2]);
 						vertex.Distance = length;
@@ -1532,7 +1532,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 						{
 							if (!inputFormatter.TryParseDistance(parameters.GetFields()[3], out GDistance endOffset, ValueFormatter.ParseOptions.AllowAll))
 								return ReportWrongSubFieldFormat(parameters.GetFields()[3]);
-							vertex.Geometry.anlk((double)endOffset);
+							vertex.Geometry.SetYValue((double)endOffset);
 						}
 					}
 					else
@@ -1602,24 +1602,24 @@ internal sealed class GeometryCommandParser : DrawingElement
 			{
 				TraverseAdjustment.TraversePoint traversePoint = new TraverseAdjustment.TraversePoint();
 				traversePoint.SetPoint(vertices[i].Point);
-				traversePoint.prd = vertices[i].OriginalPoint;
+				traversePoint.ReferencePoint = vertices[i].OriginalPoint;
 				if (traversePoint.Point() == null)
 				{
 					traversePoint.SetPoint(vertices[i].OriginalPoint.GetTypedItem());
-					traversePoint.Point().GetPrimaryGeometry().anlx();
+					traversePoint.Point().GetPrimaryGeometry().ClearPosition();
 				}
 				traversePoint.SetDistance(vertices[i].Distance);
-				traverse.Points.des(traversePoint, -1);
+				traverse.Points.InsertEntry(traversePoint, -1);
 			}
 			if (!traverse.TryProcess(currMemberSelection))
 				return false;
-			for (int i = 0; i < traverse.Points.del(); i++)
+			for (int i = 0; i < traverse.Points.GetCount(); i++)
 			{
 				// For a closed list the duplicate last point is not saved again.
-				if (IsClosed(vertices) && i == traverse.Points.del() - 1)
+				if (IsClosed(vertices) && i == traverse.Points.GetCount() - 1)
 					break;
-				traverse.Points.gsp(i).GetPoint().SetPrecision(precision);
-				if (!SavePoint(traverse.Points.gsp(i).GetPoint()))
+				traverse.Points.GetPoint(i).GetPoint().SetPrecision(precision);
+				if (!SavePoint(traverse.Points.GetPoint(i).GetPoint()))
 					return false;
 			}
 		}

@@ -134,7 +134,7 @@ public static class GeometryValidator
         }
 
         // The point name goes into the header in compact form, with padding trimmed.
-        header = string.Format(header, recorder.GetTranslator().Format(original.GetPointName()
+        header = string.Format(header, recorder.GetTranslator().Format(original.GetId()
                                                                      , ValueFormatter.FormatOptions.Compact).Trim());
 
         // A non-blank note, such as the band description, is appended after a fixed separator.
@@ -333,7 +333,7 @@ public static class GeometryValidator
 
         if (source == null)
         {
-            return GPntGeometry.GetDefaultLabel(CacheDecoder.LookupString(1405709862)
+            return GPntGeometry.FormatGeometryName(CacheDecoder.LookupString(1405709862)
                                               , index);
         }
 
@@ -348,7 +348,7 @@ public static class GeometryValidator
     {
         GPntGeometry geometry;
 
-        if (point.HasInfo() && AppHost.GetOriginPoint().TryTransform(point.GetGeographicGeometry(), out geometry))
+        if (point.HasInfo() && AppHost.GetOriginPoint().TryGetGeometryAlt((IPointGeometryView)point.GetGeographicGeometry(), out geometry))
         {
             point.SetPrimaryGeometry(geometry);
         }
@@ -560,8 +560,8 @@ public static class GeometryValidator
                                 double cordErrY = partY + weight.GetWeightValue() / weightSum *
                                                   (double)measured.GetGeometryAt(index).GetCoordinateB();
 
-                                result.GetGeometryAt(horizontalRange.GetMinIndex()).SetCoordinateA(cordErrX);
-                                result.GetGeometryAt(horizontalRange.GetMinIndex()).SetCoordinateB(cordErrY);
+                                result.GetGeometryAt(horizontalRange.GetMinIndex()).SetXValue(cordErrX);
+                                result.GetGeometryAt(horizontalRange.GetMinIndex()).SetYValue(cordErrY);
 
                                 // When averaging, the measured precision is taken only if the
                                 // stored geometry has none.
@@ -638,7 +638,7 @@ public static class GeometryValidator
                                 double cordErr = partZ + weight.GetWeightValue() / heightWeightSum *
                                                  (double)measured.GetGeometryAt(heightIndex).GetCoordinateC();
 
-                                result.GetGeometryAt(heightRange.GetMaxIndex()).SetCoordinateC(cordErr);
+                                result.GetGeometryAt(heightRange.GetMaxIndex()).SetZValue(cordErr);
                             }
                             else
                             {
@@ -710,7 +710,7 @@ public static class GeometryValidator
                     if (gds != null && gds.IsLoaded())
                     {
                         note = gds.GetGeometries()[band]
-                                  .GetDescription();
+                                  .GetName();
                     }
 
                     range = horizontalRule;
@@ -846,7 +846,7 @@ public static class GeometryValidator
                 if (gds != null && gds.IsLoaded())
                 {
                     note = gds.GetGeometries()[band]
-                              .GetDescription();
+                              .GetName();
                 }
 
                 range = horizontalRule;

@@ -564,19 +564,19 @@ internal sealed class Importer : TextFormatBase, IPointValidator
                 // numbers, and only when the point holds that index.
                 if (this.context.GetSlot15().IsValid() && gPoint.HasIndex(0))
                 {
-                    this.editor.SetNumber(this.context.GetCurrentState(), this.context.GetSlot15(), gPoint.GetExtendedInfo(0).GetNumericValue());
+                    this.editor.SetNumber(this.context.GetCurrentState(), this.context.GetSlot15(), gPoint.GetExtendedInfo(0).GetValue());
                 }
                 if (this.context.GetSlot16().IsValid() && gPoint.HasIndex(1))
                 {
-                    this.editor.SetNumber(this.context.GetCurrentState(), this.context.GetSlot16(), gPoint.GetExtendedInfo(1).GetNumericValue());
+                    this.editor.SetNumber(this.context.GetCurrentState(), this.context.GetSlot16(), gPoint.GetExtendedInfo(1).GetValue());
                 }
                 if (this.context.GetSlot17().IsValid() && gPoint.HasIndex(2))
                 {
-                    this.editor.SetNumber(this.context.GetCurrentState(), this.context.GetSlot17(), gPoint.GetExtendedInfo(2).GetNumericValue());
+                    this.editor.SetNumber(this.context.GetCurrentState(), this.context.GetSlot17(), gPoint.GetExtendedInfo(2).GetValue());
                 }
                 if (this.context.GetSlot18().IsValid() && gPoint.HasIndex(3))
                 {
-                    this.editor.SetNumber(this.context.GetCurrentState(), this.context.GetSlot18(), gPoint.GetExtendedInfo(3).GetNumericValue());
+                    this.editor.SetNumber(this.context.GetCurrentState(), this.context.GetSlot18(), gPoint.GetExtendedInfo(3).GetValue());
                 }
                 // A default column index styles the whole row. When a point is both highlighted
                 // and auxiliary, italic is applied after bold.

@@ -13,7 +13,7 @@ using Zalsatra.Core.Io;
 using MenuItem = System.Windows.Controls.MenuItem;
 
 
-public sealed class CoordsExportPlugin : ExportPluginBase, IPointValidator
+public sealed class CoordsExportPlugin : ExporterBase, IPointValidator
 {
     private static FilterBuilder _filter;
     private static SourceInfo2 _defaultColumns;
@@ -77,8 +77,8 @@ public sealed class CoordsExportPlugin : ExportPluginBase, IPointValidator
     /// </summary>
     public override bool IsValid(ViewContext context)
     {
-        GetRule().GetDisplaySettings().SetPrecision(new int?(3));
-        GetRule().GetDisplaySettings().SetShowUnits(false);
+        GetRule().GetDisplaySettings().SetAllCoordinates(new int?(3));
+        GetRule().GetDisplaySettings().ShowDetails = false;
         return true;
     }
 
@@ -98,7 +98,7 @@ public sealed class CoordsExportPlugin : ExportPluginBase, IPointValidator
         string prefString = GetRule().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Plain);
         // An id of "12" becomes "      12" (six spaces then the digits), so ids line up in a fixed
         // 8-character column.
-        ExportPluginBase.PadString(ref prefString, 8, ExportPluginBase.Alignment.Right);
+        ExporterBase.FitToWidth(ref prefString, 8, ExporterBase.PadMode.AlignRight);
         StringBuilder complexStringBuilder = new StringBuilder();
         complexStringBuilder.Append(String.Format(CacheDecoder.LookupString(1405722599), prefString, GetRule().Format(point.GetCoordinateB()), GetRule().Format(point.GetCoordinateA()), GetRule().Format(point.GetCoordinateC())));
         if (point.IsPntCodeValid())
@@ -106,7 +106,7 @@ public sealed class CoordsExportPlugin : ExportPluginBase, IPointValidator
             string attString = point.GetCode().GetCode();
             // A code of "K1" is padded on the right with spaces to 64 characters, so the line
             // keeps a fixed width for the code column.
-            ExportPluginBase.PadString(ref attString, 64, ExportPluginBase.Alignment.Left);
+            ExporterBase.FitToWidth(ref attString, 64, ExporterBase.PadMode.AlignLeft);
             complexStringBuilder.Append(attString);
         }
         complexStringBuilder.Append(CacheDecoder.LookupString(1405699715));
@@ -233,7 +233,7 @@ public abstract class DataBinder
     /// <summary>
     /// Invoked with the binding and the change it received.
     /// </summary>
-    public delegate void BindingHandler(ControlBinding binding, BindingChange change);
+    public delegate void BindingHandler(ControlBinding binding, ChangeArgs change);
 }
 
 [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -327,7 +327,7 @@ public sealed class TextEditorHost : MessageCatalog, IConfigStore
     /// is used as the AvalonEdit editor. Highlighting is loaded before the commands are attached,
     /// and commands are attached only when a window is given.
     /// </summary>
-    public TextEditorHost(System.Windows.Window cachePanel, System.Windows.FrameworkElement controlPanel, SyntaxSchemes.SchemeKind messageHandler)
+    public TextEditorHost(System.Windows.Window cachePanel, System.Windows.FrameworkElement controlPanel, MessageTypes.Severity messageHandler)
     {
         App.Views.TextEditorView editorView = controlPanel as App.Views.TextEditorView;
         if (!(editorView is null))
@@ -366,6 +366,15 @@ public sealed class TextEditorHost : MessageCatalog, IConfigStore
     }
 
     /// <summary>
+    /// The text of the line at a zero-based index (0 to GetLongValue() - 1), without its line
+    /// break; callers read the editor line by line this way.
+    /// </summary>
+    public string GetItemText(int index)
+    {
+        return _textEditor.Document.GetText(_textEditor.Document.GetLineByNumber(index + 1));
+    }
+
+    /// <summary>
     /// The path is cached only once the data folder is known. While the data folder is null, this
     /// returns null and is computed again on the next call.
     /// </summary>
@@ -383,7 +392,7 @@ public sealed class TextEditorHost : MessageCatalog, IConfigStore
     /// name, or a missing folder. In those cases the current highlighting is kept. It returns false
     /// only when opening or parsing the definition file throws, and that failure is logged.
     /// </summary>
-    internal bool LoadHighlighting(SyntaxSchemes.SchemeKind loadingSchemeItem)
+    internal bool LoadHighlighting(MessageTypes.Severity loadingSchemeItem)
     {
         // Takes the first catalog entry whose severity equals the requested scheme kind. Its text
         // is used as the highlighting file name inside the highlighting folder.
@@ -514,7 +523,7 @@ public sealed class TextEditorHost : MessageCatalog, IConfigStore
     private void CopySelectionExecuted(object sender, RoutedEventArgs executedRoutedEventArgs)
     {
         if (!(_textEditor is null))
-            ClipboardHelper.SetText(_textEditor.SelectedText);
+            ClipboardHelper.CopyText(_textEditor.SelectedText);
     }
 
     private void CopyExecuted(object sender, RoutedEventArgs executedRoutedEventArgs)

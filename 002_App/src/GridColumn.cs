@@ -122,6 +122,14 @@ public class GridColumn
         return width == 0;
     }
 
+    /// <summary>
+    /// Hiding sets width 0; showing again gives the column back its own size (width -1).
+    /// </summary>
+    public void SetHidden(bool hidden)
+    {
+        width = hidden ? 0 : -1;
+    }
+
     public BindingMode GetFlags()
     {
         return flags;

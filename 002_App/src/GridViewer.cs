@@ -76,7 +76,7 @@ public sealed class GridViewer : IDisposable
     {
         // Hidden rows exist only when measurement classes are present or a row filter is active.
         // Otherwise the counts can skip the per-row checks.
-        get { return GetDataSource().HasContentsFlag(GDataSource.DataContentsTypes.MeasClass) || GetRowFilter().GetSelectionModel().IsFiltering(); }
+        get { return GetDataSource().HasContentsFlag(GDataSource.DataContentsTypes.MeasClass) || GetRowFilter().GetSelectionModel().FilterEnabled(); }
     }
 
     public TableOrderingInfo GetOrdering() { return fTableInfo; }
@@ -100,7 +100,7 @@ public sealed class GridViewer : IDisposable
         // follows the current sort.
         DataSourceIndex lIndex = GetDataSourceIndex();
         if (lIndex != null)
-            return lIndex.ToStorageIndex(aIndex);
+            return lIndex.FromCursorToStorageIndex(aIndex);
         return new StorageIndex(aIndex.GetValue());
     }
 
@@ -108,7 +108,7 @@ public sealed class GridViewer : IDisposable
     {
         DataSourceIndex lIndex = GetDataSourceIndex();
         if (lIndex != null)
-            return lIndex.ToCursorIndex(aIndex);
+            return lIndex.getCursor(aIndex);
         return new CursorIndex(aIndex.GetValue());
     }
 
@@ -182,7 +182,7 @@ public sealed class GridViewer : IDisposable
             lProposedCursorIndex = AddCursor(lProposedCursorIndex, amount * this.GetViewportRows());
 
         } else if (type == CursorMoveKind.MoveToBegin) {
-            lProposedCursorIndex = new CursorIndex(CursorIndex.Position.Start);
+            lProposedCursorIndex = new CursorIndex(0);
 
         } else if (type == CursorMoveKind.MoveToEnd) {
             // MoveToEnd uses the visible row count as an index.
@@ -191,12 +191,12 @@ public sealed class GridViewer : IDisposable
         } else if (type == CursorMoveKind.Scroll) {
             // Scroll is absolute: the amount is counted in visible rows from the start, not from
             // the current position.
-            lProposedCursorIndex = AddCursor(new CursorIndex(CursorIndex.Position.Start), amount);
+            lProposedCursorIndex = AddCursor(new CursorIndex(0), amount);
         }
         // Clamps the result to the range 0 to the item count. The item count itself is allowed as
         // the position after the last row.
         if (lProposedCursorIndex.GetValue() < 0) {
-            lProposedCursorIndex = new CursorIndex(CursorIndex.Position.Start);
+            lProposedCursorIndex = new CursorIndex(0);
         }
         if (lProposedCursorIndex.GetValue() > GetDataSource().CountItems(DataScope.All)) {
             lProposedCursorIndex = new CursorIndex(GetDataSource().CountItems(DataScope.All));
@@ -279,14 +279,14 @@ public sealed class GridViewer : IDisposable
         if (!aCursor.GetCursorIndex().IsWithin(aCursor.GetSource().CountItems(DataScope.All))){
             return false;
         }
-        GPoint lCoordinate = aCursor.GetPointRecord().GetTypedItem();
+        GPoint lCoordinate = aCursor.GetFullRecord().GetTypedItem();
         if (lCoordinate == null) {
             Logger.Log(CacheDecoder.LookupString(1405748498));
             return false;
         }
         App.Views.PointEditDialog lWindow;
         GDataSource.SourceKind lFlags = 0;
-        if (aCursor.GetCurrentItem().IsSelected) {
+        if (aCursor.GetCurrentObject().IsSelected) {
             lFlags |= GDataSource.SourceKind.CreatedMovedObjectSelected;
         }
         // A copy taken before the dialog opens, so the original values survive the edit.
@@ -421,7 +421,7 @@ public sealed class GridViewer : IDisposable
             GetDataSource().ClearSelection();
             // After the selection is cleared, measurement rows are renumbered from the start.
             if (GetDataSource().IsPolarOrOrthogonalOrLevelling()) {
-                GetDataSource().RenumberFrom(new CursorIndex(CursorIndex.Position.Start));
+                GetDataSource().RenumberFrom(new CursorIndex(0));
             }
         }
     }
@@ -433,7 +433,7 @@ public sealed class GridViewer : IDisposable
         if (lSelectedIndex < CurrentCursor)
             return 0;
 
-        GDataSourceCursor lCousor = new GDataSourceCursor(GetDataSource(), GDataSourceCursor.CursorModes.SkipDisabledItems, null);
+        GDataSourceCursor lCousor = new GDataSourceCursor(GetDataSource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         int lOffset = 0;
         if (!this.CurrentCursor.IsValid())
             return 0;
@@ -443,7 +443,7 @@ public sealed class GridViewer : IDisposable
         while (lCousor.GetCursorIndex() < lSelectedIndex)
         {
             // Stops at the end of the data even if the target was not reached.
-            if (lCousor.IsAtEosi())
+            if (lCousor.IsAtEnd())
                 break;
             if (GetRowFilter().IsRowVisible(lCousor))
                 lOffset++;
@@ -459,7 +459,7 @@ public sealed class GridViewer : IDisposable
         // shown row.
         if (!aNewIndex.IsWithin(lTotalItemCount))
             // out of grid
-            aNewIndex = aNewIndex.ToNormalized(lTotalItemCount);
+            aNewIndex = aNewIndex.Clamp(lTotalItemCount);
         CursorIndex lOldBegin = CurrentCursor;
         this.CurrentCursor = aNewIndex;
         // The scrollbar is updated only when the first shown row really changed.
@@ -480,7 +480,7 @@ public sealed class GridViewer : IDisposable
         {
             aIndex = new CursorIndex(aIndex.GetValue() + lDirection);
             if (aIndex.GetValue() < 0)
-                return new CursorIndex(CursorIndex.Position.Start);
+                return new CursorIndex(0);
             // The item count itself, the empty position after the last row, is the highest result.
             if (aIndex.GetValue() >= GetDataSource().CountItems(DataScope.All))
                 return new CursorIndex(GetDataSource().CountItems(DataScope.All));
@@ -508,17 +508,17 @@ public sealed class GridViewer : IDisposable
                 List<GPoint> lPoints = new List<GPoint>();
                 if (aOperation == ClipboardHelper.ClipboardOperation.Selected)
                 {
-                    GDataSourceCursor lCursor = new GDataSourceCursor(GetDataSource(), GDataSourceCursor.CursorModes.SkipDisabledItems, null);
+                    GDataSourceCursor lCursor = new GDataSourceCursor(GetDataSource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
                     lCursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
                     while (lCursor.MoveNext())
                     {
-                        IFullPointRecord lRecord = lCursor.GetPointRecord();
+                        IFullPointRecord lRecord = lCursor.GetFullRecord();
                         if (lRecord != null)
                         {
                             GPoint lPoint = lRecord.GetTypedItem();
                             // Copied points get an unassigned storage id so a later paste creates
                             // new objects.
-                            lPoint.SetStorageEngineId((GStorageEngineId)GStorageEngineId.Unassigned);
+                            lPoint.SetStorageEngineId((GStorageEngineId)GStorageEngineId.InvalidStorageEngineId);
                             lPoints.Add(lPoint);
                         }
                     }
@@ -529,7 +529,7 @@ public sealed class GridViewer : IDisposable
                     if (lPoint != null)
                         lPoints.Add(lPoint.GetTypedItem());
                 }
-                ClipboardHelper.CopyToClipboard(lPoints, GetDataSource(), GetRowFilter().GetSelectionModel());
+                ClipboardHelper.CopyDataObjects(lPoints, GetDataSource(), GetRowFilter().GetSelectionModel());
                 return true;
             }
             if (GetDataSource().IsPolarOrOrthogonalOrLevelling())
@@ -537,14 +537,14 @@ public sealed class GridViewer : IDisposable
                 List<GDataObject> lItems = new List<GDataObject>();
                 if (aOperation == ClipboardHelper.ClipboardOperation.Selected)
                 {
-                    GDataSourceCursor lCursor = new GDataSourceCursor(GetDataSource(), GDataSourceCursor.CursorModes.SkipDisabledItems, null);
+                    GDataSourceCursor lCursor = new GDataSourceCursor(GetDataSource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
                     lCursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
                     while (lCursor.MoveNext())
                     {
                         GMeasData lMeasData = lCursor.GetMeasData();
                         if (lMeasData != null)
                         {
-                            lMeasData.SetStorageEngineId((GStorageEngineId)GStorageEngineId.Unassigned);
+                            lMeasData.SetStorageEngineId((GStorageEngineId)GStorageEngineId.InvalidStorageEngineId);
                             // The geometry is removed from copied measurements as well as the
                             // storage id.
                             lMeasData.SetGeometry(null);
@@ -558,7 +558,7 @@ public sealed class GridViewer : IDisposable
                     if (lMeasData != null)
                         lItems.Add(lMeasData.GetTypedItem());
                 }
-                ClipboardHelper.CopyToClipboard(lItems, GetDataSource(), GetRowFilter().GetSelectionModel());
+                ClipboardHelper.CopyDataObjects(lItems, GetDataSource(), GetRowFilter().GetSelectionModel());
                 return true;
             }
             // Sources that hold neither coordinates nor measurements are logged, and nothing is
@@ -602,8 +602,8 @@ public sealed class GridViewer : IDisposable
         }
         else if (type == CursorMoveKind.MoveToBegin)
         {
-            lTop = new CursorIndex(CursorIndex.Position.Start);
-            SetCursor(new CursorIndex(CursorIndex.Position.Start));
+            lTop = new CursorIndex(0);
+            SetCursor(new CursorIndex(0));
         }
         else if (type == CursorMoveKind.MoveToEnd)
         {
@@ -768,15 +768,15 @@ public sealed class GridViewer : IDisposable
             MoveCursorAndScroll(CursorMoveKind.ScrollLines, 1);
             mustRestartTimer = true;
         }
-        if (aMousePosition.Y < GetGridControl().GetRenderer().TopLimit)
+        if (aMousePosition.Y < GetGridControl().GetRenderer().RowBottom)
         {
             MoveCursorAndScroll(CursorMoveKind.ScrollLines, -1);
             mustRestartTimer = true;
         }
-        // Converts the mouse Y into a row number counted from the first shown row. With TopLimit
+        // Converts the mouse Y into a row number counted from the first shown row. With RowBottom
         // 30, row height 20, Y 95 and CurrentCursor 40, this gives (95 - 30) / 20 = 3 (truncated),
         // so row 43. Hidden rows are not skipped here.
-        int lPointedIndex = (int)((aMousePosition.Y - GetGridControl().GetRenderer().TopLimit) / GetRowHeight()) + this.CurrentCursor.GetValue();
+        int lPointedIndex = (int)((aMousePosition.Y - GetGridControl().GetRenderer().RowBottom) / GetRowHeight()) + this.CurrentCursor.GetValue();
         // The index may equal the item count, the position one past the last row, but never go
         // beyond it.
         if (lPointedIndex > GetDataSource().CountItems(DataScope.All))
@@ -830,17 +830,17 @@ public sealed class GridViewer : IDisposable
 
     private GDataSourceCursor GetCursorAtPoint(Double aY)
     {
-        var lCursor = new GDataSourceCursor(GetDataSource(), GDataSourceCursor.CursorModes.SkipDisabledItems, null);
+        var lCursor = new GDataSourceCursor(GetDataSource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         // With no items, or a click above the data area, the cursor is returned at its starting
         // position without moving.
         if (GetDataSource().CountItems(DataScope.All) <= 0)
             return lCursor;
-        if (aY < GetGridControl().GetRenderer().TopLimit)
+        if (aY < GetGridControl().GetRenderer().RowBottom)
             return lCursor;
 
         // We start from the first shown row
         int lNewIndex = CurrentCursor.GetValue();
-        int count = (int)((aY - GetGridControl().GetRenderer().TopLimit) / GetRowHeight());
+        int count = (int)((aY - GetGridControl().GetRenderer().RowBottom) / GetRowHeight());
         int lTotalCount = GetDataSource().CountItems(DataScope.All);
         // Walks down from the first shown row and counts only rows the filter shows. Each visible
         // row uses up one row of screen height, and filtered rows are passed over. The walk may
@@ -849,7 +849,7 @@ public sealed class GridViewer : IDisposable
         {
             if (lNewIndex < lTotalCount)
             {
-                lCursor.MoveByAbsSlow(new CursorIndex(lNewIndex));
+                lCursor.TrySetCursor(new CursorIndex(lNewIndex));
                 if (!GetRowFilter().IsRowVisible(lCursor))
                 {
                     ++lNewIndex;
@@ -865,8 +865,8 @@ public sealed class GridViewer : IDisposable
         // Keeps the result no larger than the one-past-last position.
         if (lNewIndex > lTotalCount)
             lNewIndex = lTotalCount;
-        lCursor.MoveByAbsSlow(new CursorIndex(lNewIndex));
-        lCursor.SetIndex(GetDataSourceIndex());
+        lCursor.TrySetCursor(new CursorIndex(lNewIndex));
+        lCursor.SetDataSourceIndex(GetDataSourceIndex());
         return lCursor;
     }
 
@@ -892,7 +892,7 @@ public sealed class GridViewer : IDisposable
         // Only coordinate rows can be locked, and only while the source is not frozen.
         if (GetDataSource().IsCoordinates() && !GetDataSource().IsFrozen())
         {
-            GDataObject lItem = aCursor.GetDataObject().GetTypedItem();
+            GDataObject lItem = aCursor.GetCurrentObject().GetTypedItem();
             if (lItem.HasAttribute(DataObjectAttributes.Locked))
             {
                 lItem.RemoveAttribute(DataObjectAttributes.Locked);
@@ -913,7 +913,7 @@ public sealed class GridViewer : IDisposable
         // Deactivation works for any source kind that is not frozen.
         if (!GetDataSource().IsFrozen())
         {
-            GDataObject lItem = aCursor.GetDataObject().GetTypedItem();
+            GDataObject lItem = aCursor.GetCurrentObject().GetTypedItem();
             if (lItem.HasAttribute(DataObjectAttributes.Deactivated))
             {
                 lItem.RemoveAttribute(DataObjectAttributes.Deactivated);
@@ -1020,7 +1020,7 @@ public sealed class GridViewer : IDisposable
             if (e.LeftButton == MouseButtonState.Pressed)
             {
                 // Do we have a "header" click?
-                if (lMousePosition.Y > 0 && lMousePosition.Y < this.GetGridControl().GetRenderer().TopLimit && e.ClickCount == 2) {
+                if (lMousePosition.Y > 0 && lMousePosition.Y < this.GetGridControl().GetRenderer().RowBottom && e.ClickCount == 2) {
                     ColumnFormat lCell = FindColumnAt(lMousePosition);
                     if (lCell != null) {
                         ToggleSortOrder(lCell);
@@ -1047,7 +1047,7 @@ public sealed class GridViewer : IDisposable
                     }
                 }
             }
-            if ((e.RightButton == MouseButtonState.Pressed) && !(lMousePosition.Y < this.GetGridControl().GetRenderer().TopLimit))
+            if ((e.RightButton == MouseButtonState.Pressed) && !(lMousePosition.Y < this.GetGridControl().GetRenderer().RowBottom))
             {
                 int totalItemCount = GetDataSource().CountItems(DataScope.All);
                 // A right click on a real row starts a drag selection. The state after the toggle
@@ -1091,13 +1091,13 @@ public sealed class GridViewer : IDisposable
         Point lMousePosition = e.GetPosition(GetGridControl());
         fMouseLastMove = lMousePosition;
         // Nothing happens while the pointer stays on the cursor row.
-        if ((long)((lMousePosition.Y - GetGridControl().GetRenderer().TopLimit) / GetRowHeight()) + CurrentCursor.GetValue() == GetCursor().GetValue())
+        if ((long)((lMousePosition.Y - GetGridControl().GetRenderer().RowBottom) / GetRowHeight()) + CurrentCursor.GetValue() == GetCursor().GetValue())
             return;
         // Above the rows or below the control, auto-scroll starts. A timer already running is
         // kept.
         if (lMousePosition.Y > GetGridControl().ActualHeight)
             StartAutoScroll();
-        if (lMousePosition.Y < GetGridControl().GetRenderer().TopLimit)
+        if (lMousePosition.Y < GetGridControl().GetRenderer().RowBottom)
             StartAutoScroll();
         UpdateDragSelection(lMousePosition);
     }
@@ -1106,7 +1106,7 @@ public sealed class GridViewer : IDisposable
     {
         if (e.ChangedButton == MouseButton.Right) {
             // Point might be over our header:
-            if (e.GetPosition(this.GetGridControl()).Y < this.GetGridControl().GetRenderer().TopLimit) {
+            if (e.GetPosition(this.GetGridControl()).Y < this.GetGridControl().GetRenderer().RowBottom) {
                 // Release mouse capture:
                 Mouse.Capture(null);
                 App.Views.MainWindow8.GetInstance().HandleExecuted(null, null);
@@ -1176,7 +1176,7 @@ public sealed class GridViewer : IDisposable
             // The first shown row is first brought into the range 0 to count - 1.
             if (!CurrentCursor.IsWithin(lTotalItemCount-1))
                 // we are out of grid..
-                CurrentCursor = CurrentCursor.ToNormalized(lTotalItemCount-1);
+                CurrentCursor = CurrentCursor.Clamp(lTotalItemCount-1);
             // When the target is above the current view, the target becomes the first shown row.
             if (CurrentCursor >= lReqIndex)
                 CurrentCursor = lReqIndex;
@@ -1186,7 +1186,7 @@ public sealed class GridViewer : IDisposable
             if (lReqIndex.GetValue() - CurrentCursor.GetValue() >= GetCellCount())
                 CurrentCursor = lReqIndex;
             if (!CurrentCursor.IsWithin(lTotalItemCount-1))
-                CurrentCursor = CurrentCursor.ToNormalized(lTotalItemCount-1);
+                CurrentCursor = CurrentCursor.Clamp(lTotalItemCount-1);
             // The cursor goes to the requested row even though the view was clamped above.
             SetCursor(lReqIndex);
             RefreshGrid();

@@ -234,7 +234,7 @@ public abstract class WindowManagerBase : IFieldValidator, IDisposable
         if (AccessorOptions.TryParse(strPath, out options, out prop))
         {
             // A parsed entry with no source is returned as is, without opening a data source.
-            if (prop.GetSource() is null)
+            if (prop.GetSourceInfo() is null)
             {
                 return options;
             }

@@ -61,7 +61,7 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
     /// </summary>
     private bool CheckElevations(ViewContext p_MenuData)
     {
-        GDataSourceCursor t_DataSourceCursor = new((IFileLocator)p_MenuData.GetDataSource(), GDataSourceCursor.Mode.FirstNone, null);
+        GDataSourceCursor t_DataSourceCursor = new((IFileLocator)p_MenuData.GetDataSource(), GDataSourceCursor.eOptions.eOptions_none, null);
 
         // Only selected points are checked when the layout marks a selection.
         if ((p_MenuData.GetLayout().GetContainer() & ContentBox.Selected) != 0)
@@ -72,7 +72,7 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
         bool t_Elevation = false;
         while (t_DataSourceCursor.Next())
         {
-            IFullPointRecord t_Pt = t_DataSourceCursor.PointCurrent();
+            IFullPointRecord t_Pt = t_DataSourceCursor.GetCurrentRecord();
             if (t_Pt.HasAngle())
             {
                 t_Point = t_Point + (double)t_Pt.GetCoordinateC();
@@ -122,7 +122,7 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
         System.Text.StringBuilder t_Bld = new StringBuilder();
 
         GPoint t_NewPoint;
-        GPntGeometry t_Geometry = new GPntGeometry(GPntGeometry.Type.Undefined);
+        GPntGeometry t_Geometry = new GPntGeometry(GPntGeometry.CreationFlags.Undefined);
         t_NewPoint = p_Pt;
         if (t_NewPoint.IsActualPointModel())
             t_Geometry = t_NewPoint.GetGeographicGeometry();

@@ -71,9 +71,9 @@ public static class HelpOpener
 	 */
 	public static void ShowHelp( INamed dlg )
 	{
-		string topicID = dlg != null ? dlg.__nc459aa0903cb1a7dedaddd76() : null;
+		string topicID = dlg != null ? dlg.GetName() : null;
 
-		string path = GetLocalHelpPath( AppHost.GetCommands().ggv().Combine( new PathSegment( CacheDecoder.LookupString( 1405715018 ) ) ) );
+		string path = GetLocalHelpPath( AppHost.GetCommands().GetBaseFolder().Combine( new PathSegment( CacheDecoder.LookupString( 1405715018 ) ) ) );
 		if (string.IsNullOrWhiteSpace( path ))
 		{
 			return;

@@ -29,8 +29,8 @@ public abstract class HiddenFilterDataSource : GDataSource
     {
         SetSelectionCount(0);
         GDataSourceCursor cursor = new GDataSourceCursor(this, GDataSourceCursor.cgj.Pointer, null);
-        cursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
-        while (cursor.aofd())
+        cursor.AddSearchFlag(GDataSourceCursor.SearchFlags.SkipUnselected);
+        while (cursor.SkipForward())
         {
             int count = GetSelectionCount();
             SetSelectionCount(count + 1);
@@ -54,7 +54,7 @@ public abstract class HiddenFilterDataSource : GDataSource
     }
     public override bool IsAvailable()
     {
-        if (GetOwner() != null && GetOwner().jhw())
+        if (GetOwner() != null && GetOwner().CanUndo())
         {
             return true;
         }
@@ -62,7 +62,7 @@ public abstract class HiddenFilterDataSource : GDataSource
     }
     public override bool IsReady()
     {
-        if (GetOwner() != null && GetOwner().jhx())
+        if (GetOwner() != null && GetOwner().CanRedo())
         {
             return true;
         }
@@ -75,9 +75,9 @@ public abstract class HiddenFilterDataSource : GDataSource
     /// </summary>
     public GDataSource.cga ResolveVisibility(GDataSourceCursor cursor, out GDataSource.cga referenceState)
     {
-        GDataSourceCursor current = cursor.aoeu();
+        GDataSourceCursor current = cursor.Clone();
         referenceState = GDataSource.cga.Unchanged;
-        if (!current.aoel().MatchesFilter(AttributeFilter.MainPoint))
+        if (!current.GetCurrent().MatchesFilter(AttributeFilter.MainPoint))
         {
             return GDataSource.cga.Unchanged;
         }
@@ -85,16 +85,16 @@ public abstract class HiddenFilterDataSource : GDataSource
         bool otherHidden = false;
         bool hasReference = false;
         bool hasOther = false;
-        while (current.aofd())
+        while (current.SkipForward())
         {
-            if (current.aoel().MatchesFilter(AttributeFilter.MainPoint))
+            if (current.GetCurrent().MatchesFilter(AttributeFilter.MainPoint))
             {
                 break;
             }
-            if (current.aoel().MatchesFilter(AttributeFilter.ReferencePoint))
+            if (current.GetCurrent().MatchesFilter(AttributeFilter.ReferencePoint))
             {
                 hasReference = true;
-                if (current.aoel().HasAttribute(DataObjectAttributes.Hidden))
+                if (current.GetCurrent().HasAttribute(DataObjectAttributes.Hidden))
                 {
                     referenceHidden = true;
                 }
@@ -102,7 +102,7 @@ public abstract class HiddenFilterDataSource : GDataSource
             else
             {
                 hasOther = true;
-                if (current.aoel().HasAttribute(DataObjectAttributes.Hidden))
+                if (current.GetCurrent().HasAttribute(DataObjectAttributes.Hidden))
                 {
                     otherHidden = true;
                 }
@@ -150,27 +150,27 @@ public abstract class HiddenFilterDataSource : GDataSource
     /// </summary>
     public bool ApplyHiddenFlags(GDataSourceCursor cursor)
     {
-        if (!cursor.aofk())
+        if (!cursor.IsInRange())
         {
             return false;
         }
-        GDataSourceCursor current = cursor.aoeu();
-        if (!current.aoel().MatchesFilter(AttributeFilter.MainPoint))
+        GDataSourceCursor current = cursor.Clone();
+        if (!current.GetCurrent().MatchesFilter(AttributeFilter.MainPoint))
         {
             return false;
         }
         GDataSource.cga referenceState;
         ResolveVisibility(current, out referenceState);
-        using (IScope scope = current.aoem().BeginTransaction(null))
+        using (IScope scope = current.GetDataSource().BeginTransaction(null))
         {
-            while (current.aofd())
+            while (current.SkipForward())
             {
-                GDataObject item = current.aofx().GetTypedItem();
+                GDataObject item = current.Get().GetTypedItem();
                 if (item.MatchesFilter(AttributeFilter.MainPoint))
                 {
                     break;
                 }
-                if (current.aoel().MatchesFilter(AttributeFilter.ReferencePoint))
+                if (current.GetCurrent().MatchesFilter(AttributeFilter.ReferencePoint))
                 {
                     // A reference point ends up hidden when referenceState is ShowAll and visible
                     // otherwise. Calling this again on the same group flips the visibility.
@@ -204,7 +204,7 @@ public abstract class HiddenFilterDataSource : GDataSource
             }
             scope.IsDisposed();
         }
-        current.aoex();
+        current.Flush();
         return true;
     }
     public override int GetKind()

@@ -37,7 +37,7 @@ public static partial class HostRouter
   /// </summary>
   static void OnWindowClosed(object sender, ChangeArgs aEventArgs)
   {
-    if (sTarget != null && object.ReferenceEquals(aEventArgs.GetWindow(), sTarget.First()))
+    if (sTarget != null && object.ReferenceEquals(aEventArgs.GetValue(), sTarget.First()))
     {
       sTarget = null;
     }
@@ -296,7 +296,7 @@ public static partial class HostRouter
 
   static bool IsLastGroup(FieldFormWindow aWindow)
   {
-    return !FindNextGroup(aWindow).IsValid();
+    return !FindNextGroup(aWindow).HasValue();
   }
 
   // Finds the next control group after the current one that has a capture button.
@@ -317,13 +317,13 @@ public static partial class HostRouter
         return new ControlGroup(Group);
       }
     }
-    return ControlGroup.Invalid();
+    return ControlGroup.GetNone();
   }
 
   static void MoveToNextGroup(FieldFormWindow aWindow)
   {
     ControlGroup Next = FindNextGroup(aWindow);
-    if (Next.IsValid())
+    if (Next.HasValue())
     {
       SetCapture(aWindow, (ControlGroup)Next.GetIndex(), CaptureMode.On);
       return;

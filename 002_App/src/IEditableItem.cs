@@ -16,4 +16,9 @@ internal interface IEditableItem {
     /// </summary>
     void Attach(TextTable table, FormatOptions options);
     void Detach(IRecordItem item);
+    /// <summary>
+    /// The text written so far (PointRecorder.GetText/ToString), and one more line of it in the given mode (PointRecorder.WriteRaw).
+    /// </summary>
+    string GetText();
+    void WriteLine(string text, ActionMode mode);
 }

@@ -6,6 +6,10 @@ using Zalsatra.Core.BaseTypes;
 /// </summary>
 public interface IKeyedItem : IComparable {
     GNumPrefix GetNumPrefix();
+    /// <summary>
+    /// The number prefix under the name other callers read it (GPntId has it as GetPrefix).
+    /// </summary>
+    GNumPrefix GetPrefix() => GetNumPrefix();
     GNum GetNumber();
     GCadastreNo GetCadastreNo();
     bool IsEmpty();

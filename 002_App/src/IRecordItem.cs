@@ -15,4 +15,6 @@ public interface IRecordItem
 	string GetVersion();
 
 	void SetLabel(string l);
+
+	string GetText();
 }

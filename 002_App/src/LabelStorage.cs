@@ -2,7 +2,7 @@ public static class LabelStorage
 {
     public static Zalsatra.Core.Io.GPathName DefaultPathName()
     {
-        return AppHost.GetCommands().ggx().tqq(new PathSegment(CacheDecoder.LookupString(1405715543)));
+        return AppHost.GetCommands().GetDataFolder().Combine(new PathSegment(CacheDecoder.LookupString(1405715543)));
     }
 
     public static string GetFileName(RecordFormatter.FormatHost format)
@@ -76,7 +76,7 @@ public static class LabelStorage
         string formatString = SettingsManager.ReadValue(name, GetFileName(format));
         if (string.IsNullOrEmpty(formatString))
         {
-            formatString = CreateDocument().__need3e7dac8be7370ac01d034(null, name, GetFileName(format));
+            formatString = CreateDocument().ResolvePath(null, name, GetFileName(format));
             if (!string.IsNullOrEmpty(formatString))
             {
                 fromFile = true;

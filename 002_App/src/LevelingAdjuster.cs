@@ -20,28 +20,28 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         // which bounds the number of passes by the number of points.
         do {
             changed = false;
-            foreach (AuxiliaryObservation observation in document.GetCodes().dej()) {
-                fromPoint = document.FindObservation(observation.now(), LookupFlags.Find);
+            foreach (AuxiliaryObservation observation in document.GetCodes().GetEntries()) {
+                fromPoint = document.FindObservation(observation.GetAnchorPoint(), LookupFlags.Find);
                 if (fromPoint == null)
                     return false;
-                toPoint = document.FindObservation(observation.noy(), LookupFlags.Find);
+                toPoint = document.FindObservation(observation.GetSourceAnchorPoint(), LookupFlags.Find);
                 if (toPoint == null)
                     return false;
                 if (fromPoint.Point().HasAngle()
                         && !toPoint.Point().HasAngle()
-                        && toPoint.PointState() != HeightType.HTYPE_NONE) {
+                        && toPoint.PointState != HeightType.HTYPE_NONE) {
                     // Sets the unknown height from the known one by adding the observed
                     // difference: from 100.000 with a difference of +1.250 gives 101.250. Points
                     // whose type is HTYPE_NONE are never given a height.
-                    toPoint.Point().anse((double)fromPoint.ywb() + (double)observation.fgf());
+                    toPoint.Point().SetZValue((double)fromPoint.GetCoordinateC() + (double)observation.GetFirstHeightDifference());
                     changed = true;
                 }
                 if (toPoint.Point().HasAngle()
                         && !fromPoint.Point().HasAngle()
-                        && fromPoint.PointState() != HeightType.HTYPE_NONE) {
+                        && fromPoint.PointState != HeightType.HTYPE_NONE) {
                     // Works the same edge backwards by subtracting the difference, so an
                     // observation carries height in either direction.
-                    fromPoint.Point().anse((double)toPoint.ywb() - (double)observation.fgf());
+                    fromPoint.Point().SetZValue((double)toPoint.GetCoordinateC() - (double)observation.GetFirstHeightDifference());
                     changed = true;
                 }
             }
@@ -55,15 +55,15 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
     /// </summary>
     private bool ComputeDistances() {
         PointRecord4 fromPoint, toPoint;
-        foreach (AuxiliaryObservation observation in document.GetCodes().dej()) {
-            fromPoint = document.FindObservation(observation.now(), LookupFlags.Find);
+        foreach (AuxiliaryObservation observation in document.GetCodes().GetEntries()) {
+            fromPoint = document.FindObservation(observation.GetAnchorPoint(), LookupFlags.Find);
             if (fromPoint == null)
                 return false;
-            toPoint = document.FindObservation(observation.noy(), LookupFlags.Find);
+            toPoint = document.FindObservation(observation.GetSourceAnchorPoint(), LookupFlags.Find);
             if (toPoint == null)
                 return false;
             if (fromPoint.Point().IsFixed() && toPoint.Point().IsFixed()) {
-                observation.fge(GeometryOps.Distance((IFullPointRecord)fromPoint.Point(), (IFullPointRecord)toPoint.Point()));
+                observation.SetDistance(GeometryOps.Distance((IFullPointRecord)fromPoint.Point(), (IFullPointRecord)toPoint.Point()));
             }
         }
         return true;
@@ -105,7 +105,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
     /// propagated, and the check that every point got a height can only run after propagation.
     /// </summary>
     private bool ValidateNetwork() {
-        foreach (IPointRecord point in document.GetObservations().dej()) {
+        foreach (IPointRecord point in document.GetObservations().GetEntries()) {
             if (point.PointState() == HeightType.HTYPE_FIXED && !point.Reference().HasAngle()) {
                 string pointName = writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
                 string message = string.Format(ErrorMessages.nqf(), pointName);
@@ -120,7 +120,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         ComputeDistances();
         // After propagation, a point that takes part and still has no height cannot be reached
         // from any point with a height.
-        foreach (IPointRecord point in document.GetObservations().dej()) {
+        foreach (IPointRecord point in document.GetObservations().GetEntries()) {
             if (point.PointState() != HeightType.HTYPE_NONE && !point.Reference().HasAngle()) {
                 string pointName = writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
                 string message = string.Format(ErrorMessages.nqk(), pointName);
@@ -129,22 +129,22 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             }
         }
 
-        foreach (AuxiliaryObservation observation in document.GetCodes().dej()) {
-            if (document.FindObservationIndex(observation.now(), LookupFlags.FindOrReport) < 0)
+        foreach (AuxiliaryObservation observation in document.GetCodes().GetEntries()) {
+            if (document.FindObservationIndex(observation.GetAnchorPoint(), LookupFlags.FindOrReport) < 0)
                 return false;
 
-            if (document.FindObservationIndex(observation.noy(), LookupFlags.FindOrReport) < 0)
+            if (document.FindObservationIndex(observation.GetSourceAnchorPoint(), LookupFlags.FindOrReport) < 0)
                 return false;
         }
 
         // Every fixed point must appear as the start or end of at least one observation, or it
         // would not enter any equation.
-        foreach (IPointRecord point in document.GetObservations().dej()) {
+        foreach (IPointRecord point in document.GetObservations().GetEntries()) {
             if (point.IsFixed()) {
                 bool connected = false;
-                foreach (AuxiliaryObservation observation in document.GetCodes().dej()) {
-                    if (GPntId.annp(point.PointId(), observation.now())
-                            || GPntId.annp(point.PointId(), observation.noy())) {
+                foreach (AuxiliaryObservation observation in document.GetCodes().GetEntries()) {
+                    if (GPntId.AreEqual(point.PointId(), observation.GetAnchorPoint())
+                            || GPntId.AreEqual(point.PointId(), observation.GetSourceAnchorPoint())) {
                         connected = true;
                         break;
                     }
@@ -161,10 +161,10 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
 
         // Rejects an observation whose fgd value is not significant, because later weights divide
         // by it.
-        foreach (AuxiliaryObservation observation in document.GetCodes().dej()) {
-            if (!observation.fgd().IsSignificant()) {
-                string fromName = writer.GetTranslator().Format((IKeyedItem)observation.now(), ValueFormatter.FormatOptions.Short).Trim();
-                string toName = writer.GetTranslator().Format((IKeyedItem)observation.noy(), ValueFormatter.FormatOptions.Short).Trim();
+        foreach (AuxiliaryObservation observation in document.GetCodes().GetEntries()) {
+            if (!observation.GetDistance().IsSignificant()) {
+                string fromName = writer.GetTranslator().Format((IKeyedItem)observation.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                string toName = writer.GetTranslator().Format((IKeyedItem)observation.GetSourceAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
                 string message = string.Format(ErrorMessages.nqi(), fromName, toName);
                 WriteTitle(message);
                 return false;
@@ -176,10 +176,10 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         // that is A to B against B to A, and rejects the first such pair it finds.
         for (int first = 0; first < document.CountCodes(); first++)
         for (int second = first + 1; second < document.CountCodes(); second++)
-            if (GPntId.annp((IKeyedItem)document.GetCodes()[first].now(), (IKeyedItem)document.GetCodes()[second].Point().ancu()) &&
-                GPntId.annp((IKeyedItem)document.GetCodes()[second].now(), (IKeyedItem)document.GetCodes()[first].Point().ancu())) {
-                firstName = writer.GetTranslator().Format((IKeyedItem)document.GetCodes()[first].now(), ValueFormatter.FormatOptions.Short).Trim();
-                secondName = writer.GetTranslator().Format((IKeyedItem)document.GetCodes()[second].now(), ValueFormatter.FormatOptions.Short).Trim();
+            if (GPntId.AreEqual((IKeyedItem)document.GetCodes()[first].GetAnchorPoint(), (IKeyedItem)document.GetCodes()[second].Point().PntId()) &&
+                GPntId.AreEqual((IKeyedItem)document.GetCodes()[second].GetAnchorPoint(), (IKeyedItem)document.GetCodes()[first].Point().PntId())) {
+                firstName = writer.GetTranslator().Format((IKeyedItem)document.GetCodes()[first].GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                secondName = writer.GetTranslator().Format((IKeyedItem)document.GetCodes()[second].GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
                 duplicateMessage = string.Format(ErrorMessages.npu(), firstName, secondName);
                 WriteTitle(duplicateMessage);
                 return false;
@@ -197,7 +197,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
     private int UnknownIndex(int position) {
         int count = 0;
         for (int i = 0; i <= position; i++)
-            if (document.GetObservationsView()[i].PointState() > HeightType.HTYPE_FIXED)
+            if (document.GetObservationsView()[i].PointState > HeightType.HTYPE_FIXED)
                 count++;
 
         return count - 1;
@@ -222,21 +222,21 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         // Only Level is reset here. Padding, Spacing and Count add on to whatever they already
         // hold.
         state.Level = 0;
-        foreach (PointRecord4 point in document.GetObservations().dej()) {
-            if (point.IsFixed()) {
+        foreach (PointRecord4 point in document.GetObservations().GetEntries()) {
+            if (point.IsFixed) {
                 state.Level++;
-                if (point.PointState() == HeightType.HTYPE_FIXED)
+                if (point.PointState == HeightType.HTYPE_FIXED)
                     state.Padding++;
-                if (point.PointState() == HeightType.HTYPE_FREE)
+                if (point.PointState == HeightType.HTYPE_FREE)
                     state.Spacing++;
 
-                if (point.PointState() == HeightType.HTYPE_HELMERT)
+                if (point.PointState == HeightType.HTYPE_HELMERT)
                     state.Count++;
             }
 
             // Rank and Index are cleared on every point, including points that do not take part.
-            point.Rank(0);
-            point.Index(0);
+            point.Rank = 0;
+            point.Index = 0;
         }
 
         state.SetGeometry(new GPntGeometry(GPntGeometry.CreationFlags.Empty));
@@ -245,9 +245,9 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             // mean comes out as 5 plus 10, which is 15. The Level > 0 check avoids dividing by
             // zero when no point takes part.
             double mean = 0.0;
-            foreach (PointRecord4 point in document.GetObservations().dej())
-                if (state.Level > 0 && point.IsFixed())
-                    mean += (double)point.ywb() / state.Level;
+            foreach (PointRecord4 point in document.GetObservations().GetEntries())
+                if (state.Level > 0 && point.IsFixed)
+                    mean += (double)point.GetCoordinateC() / state.Level;
 
             if (state.Level > 0)
                 state.GetGeometry().anlb(new GCoordinate(GCoordinate.CoordinateType.TypeZ,
@@ -312,11 +312,11 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
 
         for (int row = 0; row < document.CountCodes(); row++) {
             AuxiliaryObservation observation = document.GetCodes()[row];
-            int fromIndex = document.FindObservationIndex(observation.now(), LookupFlags.Find);
+            int fromIndex = document.FindObservationIndex(observation.GetAnchorPoint(), LookupFlags.Find);
             if (fromIndex < 0)
                 return false;
 
-            int toIndex = document.FindObservationIndex(observation.noy(), LookupFlags.Find);
+            int toIndex = document.FindObservationIndex(observation.GetSourceAnchorPoint(), LookupFlags.Find);
             if (toIndex < 0)
                 return false;
 
@@ -325,27 +325,27 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             // 0.5 and a cofactor of 2. Under both models the cofactor is the reciprocal of the
             // weight.
             if (GetDataSet().GetOptions().apdj == WeightModel.StandardDeviation) {
-                weights[row, row] = MathUtil.Square(GetDataSet().GetOptions().apdi) / MathUtil.Square((double)observation.fgd()) *
+                weights[row, row] = MathUtil.Square(GetDataSet().GetOptions().apdi) / MathUtil.Square((double)observation.GetDistance()) *
                                                            1000.0;
                 cofactors[row, row] = 1.0 / weights[row, row];
             } else {
-                weights[row, row] = 1.0 / (double)observation.fgd() * 1000.0;
-                cofactors[row, row] = (double)observation.fgd() / 1000.0;
+                weights[row, row] = 1.0 / (double)observation.GetDistance() * 1000.0;
+                cofactors[row, row] = (double)observation.GetDistance() / 1000.0;
             }
 
             int column = UnknownIndex(fromIndex);
-            if (document.GetObservationsView()[fromIndex].PointState() > HeightType.HTYPE_FIXED)
+            if (document.GetObservationsView()[fromIndex].PointState > HeightType.HTYPE_FIXED)
                 design[row, column] = -1.0;
             column = UnknownIndex(toIndex);
-            if (document.GetObservationsView()[toIndex].PointState() > HeightType.HTYPE_FIXED)
+            if (document.GetObservationsView()[toIndex].PointState > HeightType.HTYPE_FIXED)
                 design[row, column] = 1.0;
             // With provisional heights of 100.000 and 101.245 and an observed difference of 1.250,
             // the misclosure is 0.005.
-            misclosures[row, 0] = (double)observation.fgf() - (double)document.GetObservationsView()[toIndex].ywb() + (double)document.GetObservationsView()[fromIndex].ywb();
+            misclosures[row, 0] = (double)observation.GetFirstHeightDifference() - (double)document.GetObservationsView()[toIndex].GetCoordinateC() + (double)document.GetObservationsView()[fromIndex].GetCoordinateC();
             double misclosure = misclosures[row, 0];
             if (Math.Abs(misclosure) > (double)GetDataSet().GetOptions().apds) {
-                string fromName = writer.GetTranslator().Format((IKeyedItem)observation.now(), ValueFormatter.FormatOptions.Short).Trim();
-                string toName = writer.GetTranslator().Format((IKeyedItem)observation.noy(), ValueFormatter.FormatOptions.Short).Trim();
+                string fromName = writer.GetTranslator().Format((IKeyedItem)observation.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                string toName = writer.GetTranslator().Format((IKeyedItem)observation.GetSourceAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
                 string misclosureText = writer.GetTranslator().Format(new GHeight(misclosure));
                 string limitText = writer.GetTranslator().Format(new GHeight((double)GetDataSet().GetOptions().apds));
                 string message = string.Format(ErrorMessages.nqh(), fromName, toName, misclosureText, limitText);
@@ -368,11 +368,11 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         int column = 0;
         for (int i = 0; i < document.CountObservations(); i++) {
             PointRecord4 point = document.GetObservationsView()[i];
-            if (point.IsFixed()
-                    && point.PointState() > HeightType.HTYPE_FIXED) {
-                if (state.Count > 0 && point.PointState() == HeightType.HTYPE_HELMERT)
+            if (point.IsFixed
+                    && point.PointState > HeightType.HTYPE_FIXED) {
+                if (state.Count > 0 && point.PointState == HeightType.HTYPE_HELMERT)
                     constraint[0, column] = 1.0;
-                else if (state.Count == 0 && point.PointState() == HeightType.HTYPE_FREE)
+                else if (state.Count == 0 && point.PointState == HeightType.HTYPE_FREE)
                     constraint[0, column] = 1.0;
                 else
                     constraint[0, column] = 0.0;
@@ -621,9 +621,9 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         for (pointIndex = 0; pointIndex < document.CountObservations(); pointIndex++) {
             point = document.GetObservationsView()[pointIndex];
             correction = 0.0;
-            if (point.IsFixed()) {
-                adjustedHeight = (double)point.ywb();
-                if (point.PointState() == HeightType.HTYPE_FIXED) {
+            if (point.IsFixed) {
+                adjustedHeight = (double)point.GetCoordinateC();
+                if (point.PointState == HeightType.HTYPE_FIXED) {
                     document.GetObservationsView()[pointIndex].__necaad78d532543b7c3f14eac(new GCoordinate(GCoordinate
 							.CoordinateType
 							.TypeZ));
@@ -650,19 +650,19 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
 							.CoordinateType
 							.TypeZ,
                             deviationMm));
-                    if ((double)point.NextPosition() > state.GetDistance())
-                        state.SetDistance((double)point.NextPosition());
+                    if ((double)point.NextPosition > state.GetDistance())
+                        state.SetDistance((double)point.NextPosition);
                     ReportBuilder2.WriteNumberCell(writer, PointReportColumn.HeightV, correction * 1000.0);
                     ReportBuilder2.WriteNumberCell(writer, PointReportColumn.HeightM, deviationMm);
                 }
 
-                point.Geometry().anlb(new GCoordinate(GCoordinate
+                point.Geometry.anlb(new GCoordinate(GCoordinate
 						.CoordinateType
 						.TypeZ, adjustedHeight));
-                writer.SetValue(PointReportColumn.PointId, (IKeyedItem)point.PointId());
-                writer.SetValue(PointReportColumn.HeightMeas, point.ywb());
+                writer.SetValue(PointReportColumn.PointId, (IKeyedItem)point.PointId);
+                writer.SetValue(PointReportColumn.HeightMeas, point.GetCoordinateC());
                 writer.SetValue(PointReportColumn.HeightAdjusted,
-                        point.Geometry().GetCoordinateC());
+                        point.Geometry.GetCoordinateC());
                 writer.FlushRecords(null);
             }
         }
@@ -702,18 +702,18 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
 
         for (codeIndex = 0; codeIndex < document.CountCodes(); codeIndex++) {
             observation = document.GetCodesView()[codeIndex];
-            fromIndex = document.FindObservationIndex(observation.now(), LookupFlags.FindOrReport);
+            fromIndex = document.FindObservationIndex(observation.GetAnchorPoint(), LookupFlags.FindOrReport);
             if (fromIndex < 0)
                 return false;
 
-            toIndex = document.FindObservationIndex(observation.noy(), LookupFlags.FindOrReport);
+            toIndex = document.FindObservationIndex(observation.GetSourceAnchorPoint(), LookupFlags.FindOrReport);
             if (toIndex < 0)
                 return false;
 
             double residual = residuals[codeIndex, 0];
-            double adjustedDifference = (double)(document.GetCodesView()[codeIndex].fgf() + (GHeight)residual);
-            closure = (double)((GHeight)((double)document.GetObservationsView()[toIndex].ywb() - (double)document.GetObservationsView()[fromIndex].ywb()) -
-                        observation.fgf());
+            double adjustedDifference = (double)(document.GetCodesView()[codeIndex].GetFirstHeightDifference() + (GHeight)residual);
+            closure = (double)((GHeight)((double)document.GetObservationsView()[toIndex].GetCoordinateC() - (double)document.GetObservationsView()[fromIndex].GetCoordinateC()) -
+                        observation.GetFirstHeightDifference());
             // Adding the corrections gives the closure after the adjustment.
             closure += corrections[toIndex, 0] - corrections[fromIndex, 0];
             redundancy = 0.0;
@@ -743,16 +743,16 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
 
             state.OffsetY += MathUtil.Square(adjustedDeviation);
             if (GetDataSet().GetContext().aoym) {
-                writer.SetValue(LoopReportColumn.FirstPointId, (IKeyedItem)observation.now());
-                writer.SetValue(LoopReportColumn.SecondPointId, (IKeyedItem)observation.noy());
-                writer.SetValue(LoopReportColumn.DhMeas, observation.fgf());
+                writer.SetValue(LoopReportColumn.FirstPointId, (IKeyedItem)observation.GetAnchorPoint());
+                writer.SetValue(LoopReportColumn.SecondPointId, (IKeyedItem)observation.GetSourceAnchorPoint());
+                writer.SetValue(LoopReportColumn.DhMeas, observation.GetFirstHeightDifference());
                 writer.SetValue(LoopReportColumn.DhAdjusted, adjustedDifference);
                 if (unique)
                     writer.SetValue(LoopReportColumn.IsUnique, CacheDecoder.LookupString(1405699399));
                 ReportBuilder2.WriteNumberCell(writer, LoopReportColumn.DifferenceMeters, adjustedDeviation * 1000.0);
-                GDistance distance = observation.fgd();
+                GDistance distance = observation.GetDistance();
                 if (distance.IsReady()) {
-                    double kilometres = observation.fgd().GetValue() / 1000.0;
+                    double kilometres = observation.GetDistance().GetValue() / 1000.0;
                     writer.SetValue(LoopReportColumn.DistKm, kilometres.ToString(CacheDecoder.LookupString(1405707371)));
                 }
 

@@ -3,6 +3,7 @@ using System.Linq;
 using App.Views;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
+using SourceKind = Zalsatra.Core.Data.DataSource.GDataSource.SourceKind;
 
 public sealed partial class LevelingCommand : DrawingElement
 {
@@ -48,7 +49,7 @@ public sealed partial class LevelingCommand : DrawingElement
     {
         SetHasHeightDifferences(false);
         SetHasZenithAngles(false);
-        GDataSourceCursor cursor = new GDataSourceCursor(GetSourceState().GetSource(), GDataSourceCursor.CursorOptions.None, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(GetSourceState().GetSource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
         // Uses the same selection filter as the calculation, so the flags reflect only the items
         // that will be processed.
         if (GetSourceState().IsSelectedOnly())
@@ -58,7 +59,7 @@ public sealed partial class LevelingCommand : DrawingElement
 
         while (cursor.MoveNext())
         {
-            GMeasData m = cursor.GetData();
+            GMeasData m = cursor.GetMeasData();
             if (m.HasHeightDifference())
             {
                 SetHasHeightDifferences(true);
@@ -97,7 +98,7 @@ public sealed partial class LevelingCommand : DrawingElement
             l.SetGroupOpen(false);
         }
 
-        GPoint r = AppHost.GetMessageHub().FindPoint(m.PntId(), l.GetOptions(), DrawFlags.None);
+        GPoint r = AppHost.GetMessageHub().ResolvePoint(m.PntId(), l.GetOptions(), DrawFlags.None);
 
         if (r == null)
         {
@@ -175,7 +176,7 @@ public sealed partial class LevelingCommand : DrawingElement
 
             // Existing points are updated and keep their attributes; new points are stored without
             // those flags.
-            if (!AppHost.GetMessageHub().StorePoint(r, GetSourceHolder().GetSource(), SourceKind.UpdateExisting | SourceKind.KeepAttributes, null, this, null, null))
+            if (!AppHost.GetMessageHub().StoreCoordinateInSource(r, GetSourceHolder().GetSource(), SourceKind.UpdateExisting | SourceKind.KeepAttributes, null, this, null, null))
             {
                 return -1;
             }
@@ -184,7 +185,7 @@ public sealed partial class LevelingCommand : DrawingElement
         {
             r.SetZValue((double)t);
 
-            if (!AppHost.GetMessageHub().StorePoint(r, GetSourceHolder().GetSource(), SourceKind.None, null, this, null, null))
+            if (!AppHost.GetMessageHub().StoreCoordinateInSource(r, GetSourceHolder().GetSource(), SourceKind.None, null, this, null, null))
             {
                 return -1;
             }
@@ -271,7 +272,7 @@ public sealed partial class LevelingCommand : DrawingElement
     {
         foreach (MeasureErrorState observation in m.Observations.Where(o => o.AllVisible))
         {
-            if (observation.GetMeasData().GetEngineId().IsDefined())
+            if (observation.GetMeasData().GetEngineId().IsValid())
             {
                 GDataSourceCursor t = new GDataSourceCursor(l);
                 while (t.MoveNext())
@@ -301,7 +302,7 @@ public sealed partial class LevelingCommand : DrawingElement
     /// </summary>
     private void UpdateIncludeFlags(GDataSource l)
     {
-        GDataSourceCursor m = new GDataSourceCursor(l, GDataSourceCursor.CursorOptions.None, null);
+        GDataSourceCursor m = new GDataSourceCursor(l, GDataSourceCursor.CursorTypes.SearchCursor, null);
         while (m.MoveNext())
         {
             if (m.GetCurrent().HasTemporaryAttribute(DataObjectTemporaryAttributes.Used))
@@ -418,7 +419,7 @@ public sealed partial class LevelingCommand : DrawingElement
     {
         bool adjusted = false;
 
-        if (AppHost.GetUserSettings().GetCalculationSettings().OrientStations)
+        if (AppHost.GetUserSettings().GetCalculationSettings().BatchCalcFreeStations)
         {
             l.GetCounter().SetFirstPoint(l.GetCurrentGroup().GetStation().PntId());
             l.GetCounter().SetConfig(LineStyle.HeightTransfer);
@@ -428,15 +429,15 @@ public sealed partial class LevelingCommand : DrawingElement
             // stays unoriented and is reported as not found.
             if (l.GetCurrentGroup().CountEnabled() > 1)
             {
-                AdjustmentTool.AdjustmentMode mode = AppHost.GetUserSettings().GetCalculationSettings().DefaultAdjustmentMode;
+                AdjustmentTool.AdjustmentMode mode = AppHost.GetUserSettings().GetCalculationSettings().CalcFreeStationAdjustmentType;
 
-                if (AppHost.GetUserSettings().GetCalculationSettings().ShowDialogs)
+                if (AppHost.GetUserSettings().GetCalculationSettings().BatchEditOrs)
                 {
                     StationEditorPage page = new StationEditorPage();
-                    page.SetMode(StationEditorPage.PageMode.Adjustment);
+                    page.SetMode(StationEditorPage.ImportMode.Adjustment);
                     StationAdjustment group = l.GetCurrentGroup();
                     group.SetFlags(group.GetFlags2() | CalcOptions.Interactive);
-                    page.controller.GetContext2().SetStation(l.GetCurrentGroup());
+                    page.controller.GetContext2().SetAdjustment(l.GetCurrentGroup());
                     page.controller.GetContext2().SetMode(mode);
                     page.controller.SetFlags(CalcOptions.Interactive);
                     page.AttachHandlers();
@@ -465,23 +466,23 @@ public sealed partial class LevelingCommand : DrawingElement
                 tool.SetContent(GetStatus());
                 tool.SetParent(this);
                 tool.GetContext2().SetMode(mode);
-                tool.GetContext2().SetStation(l.GetCurrentGroup());
-                StationAdjustment station = tool.GetContext2().GetStation();
+                tool.GetContext2().SetAdjustment(l.GetCurrentGroup());
+                StationAdjustment station = tool.GetContext2().GetAdjustment();
                 station.SetFlags(station.GetFlags2() | CalcOptions.Interactive);
 
                 adjusted = tool.TryProcess(l.GetOptions());
                 if (adjusted)
                 {
                     currentPoint = tool.GetResult().GetPoint().GetTypedItem();
-                    if (AppHost.GetUserSettings().GetCalculationSettings().ApplyCorrections)
+                    if (AppHost.GetUserSettings().GetCalculationSettings().RoundInputData)
                     {
-                        AppHost.GetMeasurementConverter().NormalizeFace2Angles(currentPoint, -1, -1);
+                        AppHost.GetMeasurementConverter().ConvertPointAngles(currentPoint, -1, -1);
                     }
 
-                    tool.GetContext2().GetStation().SetStation(currentPoint);
+                    tool.GetContext2().GetAdjustment().SetStation(currentPoint);
                     l.SetAddedCount(l.GetAddedCount() + 1);
 
-                    if (!AppHost.GetMessageHub().StorePoint(currentPoint, l.GetEndSource(), l.GetTolerance(), null, this, null, null))
+                    if (!AppHost.GetMessageHub().StoreCoordinateInSource(currentPoint, l.GetEndSource(), l.GetTolerance(), null, this, null, null))
                     {
                         l.SetAborted(true);
                         return false;
@@ -507,7 +508,7 @@ public sealed partial class LevelingCommand : DrawingElement
         {
             // The signal panel is shown when dialogs are on, or always when the group has
             // unspecified items; cancelling aborts the run.
-            if (AppHost.GetUserSettings().GetCalculationSettings().ShowDialogs || l.GetCurrentGroup().HasUnspecifiedItems())
+            if (AppHost.GetUserSettings().GetCalculationSettings().BatchEditOrs || l.GetCurrentGroup().HasUnspecifiedItems())
             {
                 SignalPanel panel = new SignalPanel(l.GetCurrentGroup());
                 panel.ShowDialog();
@@ -570,15 +571,15 @@ public sealed partial class LevelingCommand : DrawingElement
         GetReference().FlushLastLine();
         FlagLastLine();
 
-        currentPoint = AppHost.GetMessageHub().FindPoint(m.PntId(), l.GetOptions(), DrawFlags.None);
+        currentPoint = AppHost.GetMessageHub().ResolvePoint(m.PntId(), l.GetOptions(), DrawFlags.None);
 
         // A station whose point already exists counts as found and skips orientation. Otherwise,
         // AdjustStation may still orient it from its observations.
         bool found = currentPoint != null;
 
-        if (found && AppHost.GetUserSettings().GetCalculationSettings().ApplyCorrections)
+        if (found && AppHost.GetUserSettings().GetCalculationSettings().RoundInputData)
         {
-            AppHost.GetMeasurementConverter().NormalizeFace2Angles(currentPoint, -1, -1);
+            AppHost.GetMeasurementConverter().ConvertPointAngles(currentPoint, -1, -1);
         }
 
         if (l.GetOptions().IsEnabled())
@@ -669,7 +670,7 @@ public sealed partial class LevelingCommand : DrawingElement
                 GetReference().FlushRecords(null);
             }
 
-            if (!AppHost.GetMessageHub().StorePoint(r, l.GetEndSource(), l.GetTolerance(), null, this, null, null))
+            if (!AppHost.GetMessageHub().StoreCoordinateInSource(r, l.GetEndSource(), l.GetTolerance(), null, this, null, null))
             {
                 l.SetAborted(true);
                 return false;
@@ -725,7 +726,7 @@ public sealed partial class LevelingCommand : DrawingElement
                      GPntId.AreEqual(cursor.GetCurrent().GetId(), (IKeyedItem)m.PntId()))
             {
                 GHeight dz = default(GHeight);
-                GMeasData other = cursor.GetData();
+                GMeasData other = cursor.GetMeasData();
                 // Aborts when the matching item carries no measurement data.
                 if (other == null)
                 {
@@ -775,7 +776,7 @@ public sealed partial class LevelingCommand : DrawingElement
                     // The new point takes the worse of the two stations' precisions.
                     point.SetPrecision(ValidationRules.WorstPrecision(first.GetCombinedPrecision(), second.GetCombinedPrecision()));
 
-                    if (!AppHost.GetMessageHub().StorePoint(point, l.GetEndSource(), l.GetTolerance(), null, this, null, null))
+                    if (!AppHost.GetMessageHub().StoreCoordinateInSource(point, l.GetEndSource(), l.GetTolerance(), null, this, null, null))
                     {
                         l.SetAborted(true);
                         break;
@@ -837,11 +838,11 @@ public sealed partial class LevelingCommand : DrawingElement
 
         // A sloped distance takes precedence: intersection is tried only when there is a
         // horizontal angle but no distance, or sloped distances are off.
-        if (AppHost.GetUserSettings().GetCalculationSettings().ComputeSlopedDistances && m.HasHzAngle() && m.HasDistance())
+        if (AppHost.GetUserSettings().GetCalculationSettings().BatchCalcPolarMethod && m.HasHzAngle() && m.HasDistance())
         {
             ProcessSlopedDistance(l, m);
         }
-        else if (AppHost.GetUserSettings().GetCalculationSettings().ComputeIntersections && m.HasHzAngle())
+        else if (AppHost.GetUserSettings().GetCalculationSettings().BatchCalcDirIntersection && m.HasHzAngle())
         {
             ProcessIntersection(l, m);
         }
@@ -857,11 +858,11 @@ public sealed partial class LevelingCommand : DrawingElement
         l.SetAddedCount(0);
         l.SetGroupOpen(false);
         RaiseResultCallback(l.GetCounter());
-        l.SetCursor(new GDataSourceCursor(l.GetStartSource(), GDataSourceCursor.CursorOptions.None, null));
+        l.SetCursor(new GDataSourceCursor(l.GetStartSource(), GDataSourceCursor.CursorTypes.SearchCursor, null));
 
         while (l.GetCursor().MoveNext())
         {
-            GMeasData m = l.GetCursor().GetData();
+            GMeasData m = l.GetCursor().GetMeasData();
             if (m == null)
             {
                 break;
@@ -915,9 +916,9 @@ public sealed partial class LevelingCommand : DrawingElement
 
             // Corrections are applied before dispatch, so the station and observation handlers see
             // corrected values.
-            if (AppHost.GetUserSettings().GetCalculationSettings().ApplyCorrections)
+            if (AppHost.GetUserSettings().GetCalculationSettings().RoundInputData)
             {
-                AppHost.GetMeasurementConverter().NormalizeFace2Angles(m);
+                AppHost.GetMeasurementConverter().ConvertMeasAngles(m);
             }
 
             if (isStation)

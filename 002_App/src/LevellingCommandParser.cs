@@ -49,7 +49,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 t.SetBinding(Defaults);
                 t.SetContent(CacheDecoder.LookupString(1405647305));
                 t.SetIndex(31010);
-                t.plr(true);
+                t.SetShowInBatchInterfaces(true);
                 Lists.Add(t);
             }
 

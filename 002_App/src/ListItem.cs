@@ -31,6 +31,14 @@ public sealed class ListItem
         this.primaryText = value;
     }
 
+    /// <summary>
+    /// The item's name (its primary text), as list callers read it.
+    /// </summary>
+    public string GetName()
+    {
+        return GetPrimaryText();
+    }
+
     public string GetSecondaryText()
     {
         return this.secondaryText;

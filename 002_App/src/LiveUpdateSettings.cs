@@ -42,7 +42,7 @@ public sealed class LiveUpdateSettings : ConfigurableItem
 	{
 		// The key has a per-instance suffix taken from the global state, so each instance reads
 		// and writes its own entry.
-		return CacheDecoder.LookupString(1405767762) + GlobalState.Instance.rho.ToString();
+		return CacheDecoder.LookupString(1405767762) + GlobalState.Instance.Major.ToString();
 	}
 
 	internal string GetRegistryValue()

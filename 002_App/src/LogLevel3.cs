@@ -18,4 +18,5 @@ public enum LogLevel3
     Critical,
     ApplyToDataSource,
     ToleranceCheck,
+    not_saved_data,
 }

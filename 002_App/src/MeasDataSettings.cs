@@ -137,29 +137,29 @@ public sealed class MeasDataSettings : ConfigurableItem
         NumberingContext context = new NumberingContext();
         if (AppHost.GetUserSettings().GetMeasDataSettings().MarkByStations)
         {
-            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.ByStations);
+            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.Station);
         }
         if (AppHost.GetUserSettings().GetMeasDataSettings().MarkByCoords)
         {
-            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.ByCoords);
+            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.Drawing);
         }
         if (AppHost.GetUserSettings().GetMeasDataSettings().MarkByCode)
         {
-            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.ByCode);
+            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.Code);
         }
         if (AppHost.GetUserSettings().GetMeasDataSettings().MarkByMinNum)
         {
-            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.ByMinNum);
+            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.NumberRange);
             context.SetNumber(AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNum);
         }
         if (AppHost.GetUserSettings().GetMeasDataSettings().MarkByMinNumPrefix)
         {
-            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.ByMinNumPrefix);
+            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.PrefixRange);
             context.SetPrimaryPrefix(AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNumPrefix);
         }
         if (AppHost.GetUserSettings().GetMeasDataSettings().MarkByNumPrefix)
         {
-            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.ByNumPrefix);
+            context.SetSource(context.GetSource() | StationCalculator.ObjectHandle.Prefix);
             context.SetSecondaryPrefix(AppHost.GetUserSettings().GetMeasDataSettings().MarkNumPrefix);
         }
         context.SetIsEnabled(AppHost.GetUserSettings().GetMeasDataSettings().MarkUpdateAll);

@@ -98,7 +98,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
     }
 
     /// <summary>
-    /// Builds one layout entry. Every entry is tagged as PPK import data and has plr(true) set.
+    /// Builds one layout entry. Every entry is tagged as PPK import data and is offered in batch imports too.
     /// segmentKeys may be empty, giving an entry with no segments.
     /// </summary>
     private static ArchiveEntry CreateEntry(
@@ -127,7 +127,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
         entry.SetBinding(binding);
         entry.SetContent(content);
         entry.SetIndex(index);
-        entry.plr(true);
+        entry.SetShowInBatchInterfaces(true);
         return entry;
     }
 

@@ -51,7 +51,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
     private MeasureChain AddChain(StationGroup station, GMeasData meas, PointRecorder recorder)
     {
         MeasureChain chain = new MeasureChain();
-        chain.SetDataSet(meas.anhs());
+        chain.SetDataSet(meas.GetFace());
         PointMeasurementState state = new PointMeasurementState();
         if (state.AddMeasurement(meas, recorder))
         {
@@ -69,9 +69,9 @@ public sealed class MeasurementGrouper : SourceSearchBase
     private GroupSeed ReadSeed(GDataSourceCursor cursor)
     {
         GroupSeed seed = new GroupSeed();
-        while (cursor.aofd())
+        while (cursor.MoveNextFiltered())
         {
-            GMeasData meas = cursor.aoga();
+            GMeasData meas = cursor.GetMeasData();
             // With useSelection, an unselected hidden record does not start a station.
             if (!GetUseSelection() || meas.IsSelected)
             {
@@ -87,14 +87,14 @@ public sealed class MeasurementGrouper : SourceSearchBase
             return null;
         }
 
-        while (cursor.aofd())
+        while (cursor.MoveNextFiltered())
         {
-            GMeasData meas = cursor.aoga();
+            GMeasData meas = cursor.GetMeasData();
             // The stop test runs before the selection test, so even an unselected hidden record
             // ends the group.
             if (meas.IsHidden())
             {
-                cursor.aofb();
+                cursor.MovePreviousFiltered();
                 break;
             }
             if (!GetUseSelection() || meas.IsSelected)
@@ -122,7 +122,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
         }
         GMeasData current = seed.GetMembers()[index];
         GMeasData next = seed.GetMembers()[index + 1];
-        if (current.PntId() == (IKeyedItem)next.PntId() && current.anhs() == chain.DataSet())
+        if (current.PntId() == (IKeyedItem)next.PntId() && current.GetFace() == chain.DataSet())
         {
             return true;
         }
@@ -154,7 +154,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
         for (int index = chain.Items().Count - 1; index >= 0; index--)
         {
             PointMeasurementState state = chain.Items()[index];
-            if (meas.PntId() == (IKeyedItem)state.GetPointId() && !state.IsFaceKnownFor(meas.anhs()))
+            if (meas.PntId() == (IKeyedItem)state.GetPointId() && !state.IsFaceKnownFor(meas.GetFace()))
             {
                 return state;
             }
@@ -193,7 +193,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
         for (int index = 0; index < seed.GetMembers().Count; index++)
         {
             GMeasData meas = seed.GetMembers()[index];
-            if (meas.anhs() == 0)
+            if (meas.GetFace() == 0)
             {
                 LogPointInfo(recorder, meas.PntId(), ResourceStrings8.aazl());
                 context.plh(context.plg() + 1);
@@ -209,7 +209,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 {
                     // A repeat of the starting point in the same data set opens a new round,
                     // unless the next member repeats it again.
-                    if (meas.anhs() == chain.DataSet() && !IsFollowedBySame(seed, chain, index))
+                    if (meas.GetFace() == chain.DataSet() && !IsFollowedBySame(seed, chain, index))
                     {
                         chain = AddChain(station, meas, recorder);
                         chainPointId = meas.PntId();
@@ -235,7 +235,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
                     PointMeasurementState target = FindOpenState(chain, meas);
                     // Defensive check: a state from FindOpenState is never face-known for this
                     // data set.
-                    if (target != null && target.IsFaceKnownFor(meas.anhs()))
+                    if (target != null && target.IsFaceKnownFor(meas.GetFace()))
                     {
                         target = null;
                     }
@@ -304,19 +304,19 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 bool differs = false;
                 if (match.IsResultAuto())
                 {
-                    if (match.GetFacePoints1().kum().angs() && !height.IsReady())
+                    if (match.GetFacePoints1().GetMeasurement().angs() && !height.IsReady())
                     {
-                        height = match.GetFacePoints1().kum().angq();
+                        height = match.GetFacePoints1().GetMeasurement().angq();
                     }
-                    if (match.GetFacePoints2().kum().angs() && !height.IsReady())
+                    if (match.GetFacePoints2().GetMeasurement().angs() && !height.IsReady())
                     {
-                        height = match.GetFacePoints2().kum().angq();
+                        height = match.GetFacePoints2().GetMeasurement().angq();
                     }
-                    if (match.GetFacePoints1().kum().angs() && (double)match.GetFacePoints1().kum().angq() != (double)height)
+                    if (match.GetFacePoints1().GetMeasurement().angs() && (double)match.GetFacePoints1().GetMeasurement().angq() != (double)height)
                     {
                         differs = true;
                     }
-                    if (match.GetFacePoints2().kum().angs() && (double)match.GetFacePoints2().kum().angq() != (double)height)
+                    if (match.GetFacePoints2().GetMeasurement().angs() && (double)match.GetFacePoints2().GetMeasurement().angq() != (double)height)
                     {
                         differs = true;
                     }
@@ -377,12 +377,12 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 }
                 foreach (PointMeasurementState state in chain.Items())
                 {
-                    if (!state.GetFacePoints1().kuo())
+                    if (!state.GetFacePoints1().HasMeasurement())
                     {
                         LogPairMessage(recorder, station.GetStationId(), state.GetPointId(), ResourceStrings8.aazg());
                         context.plj(context.pli() + 1);
                     }
-                    if (!state.GetFacePoints2().kuo())
+                    if (!state.GetFacePoints2().HasMeasurement())
                     {
                         LogPairMessage(recorder, station.GetStationId(), state.GetPointId(), ResourceStrings8.aazh());
                         context.plj(context.pli() + 1);
@@ -412,7 +412,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
         GroupCollection groups = new GroupCollection();
         groups.SetIsActive(GetRebuildRequested());
 
-        GDataSourceCursor cursor = new GDataSourceCursor(dataSource, GDataSourceCursor.cgj.vnl);
+        GDataSourceCursor cursor = new GDataSourceCursor(dataSource, GDataSourceCursor.CursorTypes.SearchCursor, null);
         // Do/while so at least one read happens, even on an empty cursor.
         do
         {
@@ -425,7 +425,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
                     groups.GetGroups().Add(station);
                 }
             }
-        } while (!cursor.aofn());
+        } while (!cursor.IsAfterEnd());
 
         // The same message text is written whether there were no skipped-entry notices or no
         // validation errors.
@@ -459,7 +459,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
         }
         // The user's station setup goes into the context before the groups are applied and
         // reported.
-        StationSetup setup = AppHost.GetUserSettings().snp().sja();
+        StationSetup setup = AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings();
         context.pll(setup);
         groups.ApplyTo(context);
         WriteOutputs(groups, setup, context, new PointRecorder());
@@ -495,16 +495,16 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 List<Item2> items = new List<Item2>();
                 foreach (PointMeasurementState match in matches)
                 {
-                    items.Add(new Item2(match.GetResultPoints3().kum()));
+                    items.Add(new Item2(match.GetResultPoints3().GetMeasurement()));
                 }
                 // Linked observations are written only when a point was measured in more than one
                 // round.
                 if (matches.Count > 1)
                 {
                     DocumentSelection selection = new DocumentSelection();
-                    selection.SetSelected(new Item2(current.GetResultPoints3().kum()));
+                    selection.SetSelected(new Item2(current.GetResultPoints3().GetMeasurement()));
                     selection.SetItems(items);
-                    MeasurementSet2 measurements = new MeasurementSet2(selection.GetSelected().aass);
+                    MeasurementSet2 measurements = new MeasurementSet2(selection.GetSelected().Measurement);
                     ReportWriter.WriteLinkedObservations(selection, measurements, styles, recorder);
                 }
             }

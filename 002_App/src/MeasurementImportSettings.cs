@@ -18,6 +18,7 @@ public sealed class MeasurementImportSettings : ConfigurableItem
     private GHeight defaultTargetHeight;
     private bool allowZeroHeight;
     private bool countSlopeDistances;
+    private bool useSlopeDistance;
     private string heightCheckFormula;
     private string mLSInputPath;
     private bool skipOption4;
@@ -84,6 +85,17 @@ public sealed class MeasurementImportSettings : ConfigurableItem
     {
         get { return countSlopeDistances; }
         set { countSlopeDistances = value; }
+    }
+
+    /// <summary>
+    /// The measurement import (DataImporter) takes the slope distance field of a record instead of
+    /// the horizontal one.
+    /// </summary>
+    [Setting(apan = "UseSlopeDistance")]
+    public bool UseSlopeDistance
+    {
+        get { return useSlopeDistance; }
+        set { useSlopeDistance = value; }
     }
 
     [Setting(apan = "HeightCheckFormula")]

@@ -108,6 +108,18 @@ public class NodeViewModel
         set => _selected = value;
     }
 
+    private bool _editable = true;
+
+    /// <summary>
+    /// Whether the row's values may be edited; read-only rows (the run-time info rows of the CSV
+    /// dialog) set false. Rows are editable unless set.
+    /// </summary>
+    public bool IsEditable
+    {
+        get => _editable;
+        set => _editable = value;
+    }
+
     /// <summary>
     /// If the grid is visible
     /// </summary>

@@ -120,13 +120,13 @@ public abstract partial class SelectionFilter : SourceSearchBase
     FilterOutcome res = FilterOutcome.Unknown;
     if (!string.IsNullOrEmpty(GetNumericValue()))
     {
-      res = MatchesMask(data.GetId().GetPrefix(), GetNumericValue()) ? FilterOutcome.OK : FilterOutcome.NG;
+      res = MatchesMask(data.GetId().GetNumPrefix(), GetNumericValue()) ? FilterOutcome.OK : FilterOutcome.NG;
     }
     else
     {
-      if (min.GetPrefix().IsSet())
+      if (min.GetNumPrefix().IsAssigned())
       {
-        if (data.GetId().GetPrefix().ToNumber() < min.GetPrefix().ToNumber())
+        if (data.GetId().GetNumPrefix().GetNumber() < min.GetNumPrefix().GetNumber())
         {
           res = FilterOutcome.NG;
         }
@@ -138,9 +138,9 @@ public abstract partial class SelectionFilter : SourceSearchBase
       // Max runs after min so an upper-bound failure overrides an OK from min, but a min failure
       // is never turned back to OK. Example: min 10, max 20, prefix 25 gives NG; prefix 5 stays
       // NG.
-      if (max.GetPrefix().IsSet())
+      if (max.GetNumPrefix().IsAssigned())
       {
-        if (data.GetId().GetPrefix().ToNumber() > max.GetPrefix().ToNumber())
+        if (data.GetId().GetNumPrefix().GetNumber() > max.GetNumPrefix().GetNumber())
         {
           res = FilterOutcome.NG;
         }
@@ -292,12 +292,12 @@ public abstract partial class SelectionFilter : SourceSearchBase
         }
 
         DataRequest request = new DataRequest();
-        request.SetId(data.GetId());
+        request.SetPointId(data.GetId());
         // Only ids are needed to decide presence, so the lookup is limited to ids.
         request.SetDrawFlags(DrawFlags.IdOnly);
         GetSecondarySource().FindMatchesAuto(request);
 
-        if (request.HasMatches())
+        if (request.IsFound())
         {
           if (GetSelectionMode() == SelectionMode.MatchFound)
           {
@@ -458,7 +458,7 @@ public abstract partial class SelectionFilter : SourceSearchBase
     foreach (GPntId data in selector.GetIds())
     {
       DataRequest request = new DataRequest();
-      request.SetId(data);
+      request.SetPointId(data);
 
       // One stored id may match several objects; each one is changed, so hits can exceed the
       // number of stored ids.

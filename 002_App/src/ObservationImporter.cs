@@ -579,7 +579,7 @@ public sealed class ObservationImporter : FieldParserBase, IRepository
             // The record is reset before reading the new id, so values of the previous point never
             // carry over.
             importState.GetPrimaryMeasData().GetMeasData().Reset();
-            importState.GetPrimaryMeasData().GetMeasData().SetPointId( new GPntId( importState.GetPrimaryMeasData().GetMeasData().GetPointId(), AppHost.GetUserSettings().GetCurrentProject().GetProjectId() ) );
+            importState.GetPrimaryMeasData().GetMeasData().SetPointId( new GPntId( importState.GetPrimaryMeasData().GetMeasData().GetPointId(), AppHost.GetUserSettings().GetCoordinateOptions().GetNumberPrefix() ) );
             // A failed id read is ignored here, unlike in command lines.
             ReadPointId( value, state, ParseOptions.Trim );
             // Station id follows the id just read.

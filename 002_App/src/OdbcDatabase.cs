@@ -183,7 +183,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 		using (IDataReader reader = ExecuteReader(tableName))
 		{
 			ElementSet row;
-			while ((row = reader.__ndeaef30b70012b8ae3ef41e4(accessFailedAction)) != null)
+			while ((row = reader.GetElements(accessFailedAction)) != null)
 			{
 				if (row != null)
 				{
@@ -601,11 +601,11 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 				return null;
 			}
 			pnt.SetPntId(pntId);
-			if (pnt.PntId().annk().anid())
+			if (pnt.PntId().GetNumber().anid())
 			{
 				if (!pnt.PntId().__ne63642d29e11b258a20871d1())
 				{
-					int? cadastreNo = reader.__nd2cfb1efa1814ea3f9bedafe(sequencePnts.CadastreNo);
+					int? cadastreNo = reader.GetInt(sequencePnts.CadastreNo);
 					if (cadastreNo != null)
 					{
 						pnt.SetPntId(new GPntId(pnt.PntId(), new GCadastreNo(cadastreNo)));
@@ -621,17 +621,17 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			coord = reader.GetDouble(sequencePnts.PosDatum);
 			if (coord != null)
 			{
-				pnt.GetPrimaryGeometry().anlj((double)coord);
+				pnt.GetPrimaryGeometry().SetXValue((double)coord);
 			}
 			coord = reader.GetDouble(sequencePnts.PosHeight);
 			if (coord != null)
 			{
-				pnt.GetPrimaryGeometry().anlk((double)coord);
+				pnt.GetPrimaryGeometry().SetYValue((double)coord);
 			}
 			coord = reader.GetDouble(sequencePnts.ErrDatum);
 			if (coord != null)
 			{
-				pnt.GetPrimaryGeometry().anll(coord);
+				pnt.GetPrimaryGeometry().setZ(coord);
 			}
 			string strCoord;
 			strCoord = reader.GetString(sequencePnts.Precision);
@@ -642,17 +642,17 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			coord = reader.GetDouble(edgesMargins.PosDatum);
 			if (coord != null)
 			{
-				pnt.GetSecondaryGeometry().anlj((double)coord);
+				pnt.GetSecondaryGeometry().SetXValue((double)coord);
 			}
 			coord = reader.GetDouble(edgesMargins.PosHeight);
 			if (coord != null)
 			{
-				pnt.GetSecondaryGeometry().anlk((double)coord);
+				pnt.GetSecondaryGeometry().SetYValue((double)coord);
 			}
 			coord = reader.GetDouble(edgesMargins.ErrDatum);
 			if (coord != null)
 			{
-				pnt.GetSecondaryGeometry().anll(coord);
+				pnt.GetSecondaryGeometry().setZ(coord);
 			}
 			strCoord = reader.GetString(edgesMargins.Precision);
 			if (!string.IsNullOrWhiteSpace(strCoord))
@@ -683,16 +683,16 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			{
 				pnt.SetPntCode((GPntCode)chars);
 			}
-			int? num = reader.__nd2cfb1efa1814ea3f9bedafe(edgesMargins.ResObject);
+			int? num = reader.GetInt(edgesMargins.ResObject);
 			pnt.SetCadastreNoFromInt(num == null ? 0 : (int)num);
-			num = reader.__nd2cfb1efa1814ea3f9bedafe(edgesMargins.Tag);
+			num = reader.GetInt(edgesMargins.Tag);
 			pnt.SetZoneNumberFromInt(num == null ? 0 : (int)num);
-			DateTime? tm = reader.__nb9025cbaf2c455d2a5ff3805(sequencePnts.LastTime);
+			DateTime? tm = reader.GetDate(sequencePnts.LastTime);
 			if (tm != null)
 			{
 				pnt.SetModifiedAt((DateTime)tm);
 			}
-			num = reader.__nd2cfb1efa1814ea3f9bedafe(sequencePnts.BestErrDatum);
+			num = reader.GetInt(sequencePnts.BestErrDatum);
 			if (num == 1)
 			{
 				pnt.SetAuxiliary(true);
@@ -718,15 +718,15 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 		sb.Append(CacheDecoder.LookupString(1405681991));
 		for (int i = 0; i < values.entries.Count; i++)
 		{
-			sb.Append(values.entries[i].cxy.GetAlias());
+			sb.Append(values.entries[i].Origin.GetAlias());
 			sb.Append('=');
-			if (values.entries[i].cxz == null)
+			if (values.entries[i].Label == null)
 			{
 				sb.Append(CacheDecoder.LookupString(1405696786));
 			}
 			else
 			{
-				sb.Append(values.entries[i].cxy.FormatValue(values.entries[i].cxz));
+				sb.Append(values.entries[i].Origin.FormatValue(values.entries[i].Label));
 			}
 			if (i < values.entries.Count - 1)
 			{
@@ -752,8 +752,8 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 		StringBuilder data = new StringBuilder();
 		for (int i = 0; i < values.entries.Count; i++)
 		{
-			names.Append(values.entries[i].cxy.GetAlias());
-			data.Append(values.entries[i].cxy.FormatValue(values.entries[i].cxz));
+			names.Append(values.entries[i].Origin.GetAlias());
+			data.Append(values.entries[i].Origin.FormatValue(values.entries[i].Label));
 			if (i < values.entries.Count - 1)
 			{
 				names.Append(',');
@@ -775,5 +775,49 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 	{
 		OdbcCommand cmd = CreateInsertCommand(table, values);
 		return cmd.ExecuteNonQuery() == 1;
+	}
+
+	// IProjectSession in the names ProjectManager calls it by: the session members are the
+	// database's own ones under other names.
+	bool IProjectSession.IsConnected()
+	{
+		return IsConnected;
+	}
+
+	IDataReader IProjectSession.OpenBatchReader(IObjectFactory factory, PointImportBatch batch, GDbId id, DateValue from, DateValue to, string filter, IFrozen frozen)
+	{
+		return OpenPointReader(factory, batch, id, from, to, filter, frozen);
+	}
+
+	List<ElementSet> IProjectSession.GetRows(string table, QueryOptions options)
+	{
+		return ReadTableRows(table, options);
+	}
+
+	bool IProjectSession.Update(string table, QueryOptions options, string comment)
+	{
+		return ExecuteNonQuery(table, options, comment);
+	}
+
+	bool IProjectSession.Update(IActivatable item, QueryOptions options, string comment)
+	{
+		return ExecuteNonQuery(item, options, comment);
+	}
+
+	/// <summary>
+	/// Whether the table (its fields read into the definition) is there; ProjectManager checks the
+	/// project's tables so.
+	/// </summary>
+	public bool CheckTable(DateValue table, QueryOptions options)
+	{
+		return ReadTableFields(table, options);
+	}
+
+	/// <summary>
+	/// The definition of the table of the tag, or null when there is none.
+	/// </summary>
+	public DateValue CheckTable(string tag, QueryOptions options)
+	{
+		return ReadTableFields(tag, options);
 	}
 }

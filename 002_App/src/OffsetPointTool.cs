@@ -14,7 +14,7 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
 
     public OffsetPointTool()
     {
-        Context.TransformKind = transformKind;
+        Calibration.transformKind = transformKind;
     }
 
     public override int GetIndex()
@@ -29,7 +29,7 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
 
     public bool HasValidSource()
     {
-        return Context.HasEnoughPoints();
+        return Calibration.CanCalculate();
     }
 
     public GDistance GetSpanDistance()
@@ -49,7 +49,7 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
 
     public override void ClearInput()
     {
-        Context.Clear();
+        Calibration.ClearPoints();
     }
 
     /// <summary>
@@ -62,9 +62,9 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
         PositionErrorInfo first = null;
         PositionErrorInfo second = null;
         GDistance difference = default(GDistance);
-        if (Context.HasEnoughPoints())
+        if (Calibration.CanCalculate())
         {
-            foreach (PointRecord5 record in Context.Points.GetItems().Where(item => item.IsUsed))
+            foreach (PointRecord5 record in Calibration.points.GetEntries().Where(item => item.AllVisible))
             {
                 // If a used record is not a PositionErrorInfo, the cast yields null and the slot
                 // stays open for the next record.
@@ -105,11 +105,11 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
         // Seeds min and max from the first used point so that negative offsets are handled;
         // seeding from zero would miss them.
         bool first = true;
-        for (int i = 0; i < Context.GetPointCount(); i++)
+        for (int i = 0; i < Calibration.GetPointCount(); i++)
         {
-            if (Context.Points[i].IsUsed)
+            if (Calibration.points[i].AllVisible)
             {
-                double offset = (double)Context.GetOffsetPoint(i).GetCoordinateA();
+                double offset = (double)Calibration.GetOffsetPoint(i).GetCoordinateA();
                 if (first)
                 {
                     min = (GDistance)offset;
@@ -136,7 +136,7 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
         minValue = min;
         range = max - min;
         // Runs even when no point is used, in which case both indices are still -1.
-        spanDistance = GeometryOps.Distance((IFullPointRecord)Context.GetMeasuredPoint(minIndex), (IFullPointRecord)Context.GetMeasuredPoint(maxIndex));
+        spanDistance = GeometryOps.Distance((IFullPointRecord)Calibration.GetMeasuredPoint(minIndex), (IFullPointRecord)Calibration.GetMeasuredPoint(maxIndex));
         return true;
     }
 
@@ -150,19 +150,19 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
         {
             return false;
         }
-        if (!IsComputable())
+        if (!Calibration.HasHeights)
         {
             return false;
         }
-        double heightDelta = (double)Context.GetMeasuredPoint(1).GetCoordinateC() - (double)Context.GetMeasuredPoint(0).GetCoordinateC();
-        double offsetDelta = (double)Context.GetOffsetPoint(1).GetCoordinateA() - (double)Context.GetOffsetPoint(0).GetCoordinateA();
+        double heightDelta = (double)Calibration.GetMeasuredPoint(1).GetCoordinateC() - (double)Calibration.GetMeasuredPoint(0).GetCoordinateC();
+        double offsetDelta = (double)Calibration.GetOffsetPoint(1).GetCoordinateA() - (double)Calibration.GetOffsetPoint(0).GetCoordinateA();
         // Two points at the same offset give no slope, so the target height is left untouched.
         if (MathUtil.IsWithinTolerance(offsetDelta, 0d, 1e-08))
         {
             return false;
         }
-        double offset = (double)source.GetCoordinateA() - (double)Context.GetOffsetPoint(0).GetCoordinateA();
-        target.SetZValue((double)Context.GetMeasuredPoint(0).GetCoordinateC() + heightDelta / offsetDelta * offset);
+        double offset = (double)source.GetCoordinateA() - (double)Calibration.GetOffsetPoint(0).GetCoordinateA();
+        target.SetZValue((double)Calibration.GetMeasuredPoint(0).GetCoordinateC() + heightDelta / offsetDelta * offset);
         return true;
     }
 
@@ -171,12 +171,12 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
         ViewerCommands.BeginSelection();
         GPoint start = null;
         GPoint end = null;
-        for (int i = 0; i < Context.Points.GetCount(); i++)
+        for (int i = 0; i < Calibration.points.GetCount(); i++)
         {
-            if (Context.Points[i].IsUsed)
+            if (Calibration.points[i].AllVisible)
             {
-                GPoint point = Context.Points[i].Point();
-                GPoint reference = Context.Points[i].ReferencePoint;
+                GPoint point = Calibration.points[i].Point();
+                GPoint reference = Calibration.points[i].ReferencePoint;
                 ViewerCommands.AddPoint(point, ViewerCommands.LabelAlignment.None, ViewerCommands.LabelPlacement.Default);
                 // A reference at the origin marks the start of the base line, and a reference with
                 // zero perpendicular offset marks its end. The line is drawn only when both are
@@ -215,13 +215,13 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
     /// </summary>
     public void Prepare()
     {
-        Context.Attach(this);
+        Calibration.Calculate(this);
         FindExtremes();
         SetMessage(Messages.Message149());
         BuildTableRows();
         if (!ValidationRules.ValidateLoopClosure(this, CalcOptions.None))
         {
-            Context.SetValid(false);
+            Calibration.SetValidity(false);
             return;
         }
         WriteHeaderRow();
@@ -234,7 +234,7 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
     public GPntPrec ComputeCombinedPoint()
     {
         GPntPrec precision = default(GPntPrec);
-        foreach (PointRecord5 record in Context.Points.GetItems().Where(item => item.IsUsed))
+        foreach (PointRecord5 record in Calibration.points.GetEntries().Where(item => item.AllVisible))
         {
             PositionErrorInfo info = record as PositionErrorInfo;
             if (info.Point().GetPrecision().IsPrecisionDigit())
@@ -259,12 +259,12 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
     protected override bool ProcessCore(KeyBinding2 binding)
     {
         PendingPoint.SetHasPoint(false);
-        if (!Context.HasEnoughPoints())
+        if (!Calibration.CanCalculate())
         {
             SetPhase(CalcResult.NotEnoughPoints);
             return false;
         }
-        PendingPoint.Point = Context.ComputePoint(Origin.Point, GetFlags2());
+        PendingPoint.Point = Calibration.TransformPoint(Origin.Point, GetFlags2());
         // The new point's precision is the worse of the origin's precision and the combined
         // precision of the reference points.
         PendingPoint.Point.SetPrecision(ValidationRules.WorstPrecision(Origin.Point.GetPrecision(), ComputeCombinedPoint()));
@@ -302,8 +302,8 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
 
     public void BuildTableRows()
     {
-        int count = Context.GetMeasurementCount();
-        if (Context.HasEnoughPoints())
+        int count = Calibration.fitResult.Count;
+        if (Calibration.CanCalculate())
         {
             // Rows are written only when the recorder is licensed. The report flags and the
             // recorder attachment still apply without a licence.
@@ -318,27 +318,28 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
                 GetReference().SetFieldKind(ColumnKind.OffsetPerp, global::ColumnKind.Distance, null);
                 // The Z column is flagged when heights are absent or interpolation is disabled.
                 // The literal 3 matches ColumnKind.Z.
-                if (!DrawingElement.IsDebugEnabled(CalcOptions.None) || !Context.HasHeights)
+                if (!DrawingElement.IsDebugEnabled(CalcOptions.None) || !Calibration.HasHeights)
                 {
                     GetReference().SetFieldFlag(3, true, null);
                 }
                 GetReference().WriteRaw(Messages.Message257(), ActionMode.None);
                 GetReference().WriteRecords(ActionMode.Table);
-                for (int i = 0; i < Context.GetPointCount(); i++)
+                for (int i = 0; i < Calibration.GetPointCount(); i++)
                 {
-                    GetReference().AddMeasurement(Context.Points[i].Point(), SurveyTable.UpdateMode.Default);
-                    GetReference().SetValue(ColumnKind.OffsetRad, new GDistance((double)Context.Points[i].ReferencePoint.GetCoordinateA()));
-                    GetReference().SetValue(ColumnKind.OffsetPerp, new GDistance((double)Context.Points[i].ReferencePoint.GetCoordinateB()));
+                    GetReference().AddMeasurement(Calibration.points[i].Point(), SurveyTable.UpdateMode.Default);
+                    GetReference().SetValue(ColumnKind.OffsetRad, new GDistance((double)Calibration.points[i].ReferencePoint.GetCoordinateA()));
+                    GetReference().SetValue(ColumnKind.OffsetPerp, new GDistance((double)Calibration.points[i].ReferencePoint.GetCoordinateB()));
                     GetReference().FlushRecords(null);
                 }
                 GetReference().WriteTrailer(ActionMode.Table);
             }
-            Context.Settings.Flags |= ElementFlags.HasReport | ElementFlags.HasTable;
-            Context.AttachRecorder(GetReference());
+            Calibration.fitResult.Flags |= ElementFlags.ShowResiduals | ElementFlags.ShowParameters;
+            Calibration.WritePointTable(GetReference());
+            Calibration.WriteLabels(GetReference());
             // A summary is attached only with more than two measurements.
             if (count > 2)
             {
-                Context.AttachSummary(GetReference());
+                Calibration.WriteResultsAndValidate(GetReference());
             }
         }
     }

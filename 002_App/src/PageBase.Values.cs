@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Collections.Generic;
 using Zalsatra.Core.BaseTypes;
 using App.Views;
@@ -120,6 +122,59 @@ public abstract partial class PageBase
     }
 
     /// <summary>
+    /// True when the page works on the selected records of its source only, that is when the
+    /// source has a selection.
+    /// </summary>
+    public bool IsSelectedOnly()
+    {
+        return HasSelection();
+    }
+
+    /// <summary>
+    /// Shows a number with the given count of decimals.
+    /// </summary>
+    public void SetNumber(ControlBinding binding, Zalsatra.Core.BaseTypes.GNumericItem value, int decimals)
+    {
+        SetText(binding, ((double)value).ToString("F" + decimals.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>
+    /// Reads a number; throws FormatException when the field holds none (callers catch it and
+    /// keep the page open).
+    /// </summary>
+    public double GetNumber(ControlBinding binding, ValueFormatter.ParseOptions options)
+    {
+        double value;
+        if (!TryGetDouble(binding, out value, options))
+        {
+            throw new FormatException(GetText(binding, ValueFormatter.ParseOptions.Default, null));
+        }
+        return value;
+    }
+
+    /// <summary>
+    /// Shows a path in a field, as the program's formatter writes it.
+    /// </summary>
+    public void SetPath(ControlBinding binding, Zalsatra.Core.Io.GPathName path)
+    {
+        SetText(binding, GetFormatter().Format(path));
+    }
+
+    /// <summary>
+    /// Reads a whole number; throws FormatException when the field holds none (callers catch it and
+    /// keep the page open), as GetNumber does.
+    /// </summary>
+    public int ReadInt(ControlBinding binding, ValueFormatter.ParseOptions options)
+    {
+        int value;
+        if (!GetValue(binding, out value, options))
+        {
+            throw new FormatException(GetText(binding, ValueFormatter.ParseOptions.Default, null));
+        }
+        return value;
+    }
+
+    /// <summary>
     /// Shows a distance in the group's distance field.
     /// </summary>
     public void SetMeasure(ControlGroup group, GDistance distance)
@@ -138,7 +193,11 @@ public abstract partial class PageBase
     /// </summary>
     public bool TryReadDistance(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GDistance distance, BuildNode node, ValueFormatter.ParseOptions options)
     {
-        ControlBinding binding = new ControlBinding(group, part);
+        return TryReadDistance(new ControlBinding(group, part), out distance, node, options);
+    }
+
+    public bool TryReadDistance(ControlBinding binding, out GDistance distance, BuildNode node, ValueFormatter.ParseOptions options)
+    {
         object value = GetFieldValue(binding);
         if (value is GDistance shown)
         {
@@ -147,6 +206,122 @@ public abstract partial class PageBase
         }
         string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
         if (!GetFormatter().TryParseDistance(text, out distance, options))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    /// <summary>
+    /// The distance of the field, or an unset distance when it cannot be read (the field is then
+    /// marked with an error).
+    /// </summary>
+    public GDistance ReadDistance(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        GDistance distance;
+        TryReadDistance(group, part, out distance, node, options);
+        return distance;
+    }
+
+    /// <summary>
+    /// Reads a height: the value shown in the field (a distance or height the page put there), or
+    /// the text typed there, read by the formatter.
+    /// </summary>
+    public bool TryReadHeight(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GHeight height, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return TryReadHeight(new ControlBinding(group, part), out height, node, options);
+    }
+
+    public bool TryReadHeight(ControlBinding binding, out GHeight height, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        object value = GetFieldValue(binding);
+        if (value is GHeight shownHeight)
+        {
+            height = shownHeight;
+            return true;
+        }
+        if (value is GDistance shownDistance)
+        {
+            height = (GHeight)(double)shownDistance;
+            return true;
+        }
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
+        if (!GetFormatter().TryParseHeight(text, out height, options))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    /// <summary>
+    /// Reads an angle: the one shown in the field, or the text typed there, read by the formatter.
+    /// </summary>
+    public bool TryReadAngle(ControlBinding binding, out GAngle angle, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        object value = GetFieldValue(binding);
+        if (value is GAngle shown)
+        {
+            angle = shown;
+            return true;
+        }
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
+        if (!GetFormatter().TryParseAngle(text, out angle, options))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    public bool TryReadAngle(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GAngle angle, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return TryReadAngle(new ControlBinding(group, part), out angle, node, options);
+    }
+
+    /// <summary>
+    /// The angle of the field, or an unset angle when it cannot be read (the field is then marked
+    /// with an error).
+    /// </summary>
+    public GAngle ReadAngle(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        GAngle angle;
+        TryReadAngle(group, part, out angle, node, options);
+        return angle;
+    }
+
+    public GAngle ReadAngle(ControlBinding binding, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        GAngle angle;
+        TryReadAngle(binding, out angle, node, options);
+        return angle;
+    }
+
+    public GDistance ReadDistance(ControlBinding binding, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        GDistance distance;
+        TryReadDistance(binding, out distance, node, options);
+        return distance;
+    }
+
+    /// <summary>
+    /// Reads a weight: the one shown in the field, or the text typed there, read by the formatter.
+    /// </summary>
+    public bool TryReadWeight(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GWeight weight, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        ControlBinding binding = new ControlBinding(group, part);
+        object value = GetFieldValue(binding);
+        if (value is GWeight shown)
+        {
+            weight = shown;
+            return true;
+        }
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
+        if (!GetFormatter().TryParseWeight(text, out weight, options))
         {
             SetError(binding, text);
             return false;

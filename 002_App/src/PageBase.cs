@@ -35,6 +35,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         public bool ReadOnly;
         public Visibility Visibility = Visibility.Visible;
         public FrameworkElement Element;
+        /// <summary>
+        /// The text last written to the field's text box, and whether the user has edited it since
+        /// the page filled it.
+        /// </summary>
+        public string Shown;
+        public bool Modified;
     }
 
     /// <summary>
@@ -146,12 +152,19 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// The control registered for a binding, or null.
+    /// Shows a collection in the list control of a group (the control its markup tags with the
+    /// group and PointList): the list lays out the collection's columns and the collection fills
+    /// the list, as PointListViewModel.Bind joins them.
     /// </summary>
-    public FrameworkElement ResolveElement(ControlBinding binding)
+    public void AttachView(ControlGroup group, ItemCollectionView view)
     {
-        Field field;
-        return fields.TryGetValue(binding, out field) ? field.Element : null;
+        ListPanel panel = App.Views.DialogHelper.FindElementByGroup(this, group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList) as ListPanel;
+        if (panel == null)
+        {
+            return;
+        }
+        panel.SetColumns(view);
+        view.AttachPanel(panel);
     }
 
     private static void Show(Field field)
@@ -177,6 +190,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         else if (element is TextBox textBox)
         {
             textBox.Text = field.Value == null ? string.Empty : field.Value.ToString();
+            field.Shown = textBox.Text;
             textBox.IsReadOnly = field.ReadOnly;
         }
         else if (element is TextBlock textBlock)
@@ -266,6 +280,11 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         Show(field);
     }
 
+    public void SetEnabled(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, bool enabled, string hint = null)
+    {
+        SetEnabled(new ControlBinding(group, part), enabled, hint);
+    }
+
     public void EnableControl(ControlBinding binding)
     {
         SetEnabled(binding, true, null);
@@ -305,6 +324,11 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         Show(field);
     }
 
+    public void SetVisibility(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, Visibility visibility)
+    {
+        SetVisibility(new ControlBinding(group, part), visibility);
+    }
+
     /// <summary>
     /// A read-only field; the text tells why it cannot be edited.
     /// </summary>
@@ -327,6 +351,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     {
         Field field = GetField(binding);
         field.Value = text;
+        field.Modified = false;
         Show(field);
     }
 
@@ -334,12 +359,49 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     {
         Field field = GetField(binding);
         field.Value = value;
+        field.Modified = false;
         Show(field);
     }
 
+    /// <summary>
+    /// The field's value: what the page put there, or the text the user typed over it since.
+    /// </summary>
     public object GetFieldValue(ControlBinding binding)
     {
-        return GetField(binding).Value;
+        Field field = GetField(binding);
+        ReadBack(field);
+        return field.Value;
+    }
+
+    /// <summary>
+    /// Takes the text the user typed into the field's text box (a text other than the one the page
+    /// wrote there) as the field's value, and marks the field as edited.
+    /// </summary>
+    private static void ReadBack(Field field)
+    {
+        if (field.Element is TextBox textBox && textBox.Text != field.Shown)
+        {
+            field.Value = textBox.Text;
+            field.Shown = textBox.Text;
+            field.Modified = true;
+        }
+    }
+
+    /// <summary>
+    /// True when the user has edited the field since the page filled it (or the page marked it so).
+    /// </summary>
+    public bool IsFieldModified(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    {
+        Field field = GetField(new ControlBinding(group, part));
+        ReadBack(field);
+        return field.Modified;
+    }
+
+    public void SetFieldModified(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, bool modified)
+    {
+        Field field = GetField(new ControlBinding(group, part));
+        ReadBack(field);
+        field.Modified = modified;
     }
 
     /// <summary>
@@ -349,18 +411,21 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     public string GetText(ControlBinding binding, ValueFormatter.ParseOptions options = ValueFormatter.ParseOptions.Default, BuildNode node = null)
     {
         Field field = GetField(binding);
-        if (field.Element is TextBox textBox)
-        {
-            field.Value = textBox.Text;
-        }
+        ReadBack(field);
         string text = field.Value == null ? string.Empty : field.Value.ToString();
         return (options & ValueFormatter.ParseOptions.Trim) != 0 || options == ValueFormatter.ParseOptions.Default ? text.Trim() : text;
+    }
+
+    public string GetText(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, ValueFormatter.ParseOptions options = ValueFormatter.ParseOptions.Default, BuildNode node = null)
+    {
+        return GetText(new ControlBinding(group, part), options, node);
     }
 
     public void ClearField(ControlBinding binding)
     {
         Field field = GetField(binding);
         field.Value = null;
+        field.Modified = false;
         field.Error = null;
         Show(field);
     }
@@ -471,23 +536,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     public object GetSelectedValue(ControlBinding binding)
     {
         return GetSelectedItem(binding);
-    }
-
-    /// <summary>
-    /// Moves the keyboard focus to the binding's control; with selectAll its text is selected.
-    /// </summary>
-    public void FocusElement(ControlBinding binding, bool selectAll)
-    {
-        FrameworkElement element = ResolveElement(binding);
-        if (element == null)
-        {
-            return;
-        }
-        element.Focus();
-        if (selectAll && element is TextBox textBox)
-        {
-            textBox.SelectAll();
-        }
     }
 
     /// <summary>
@@ -650,6 +698,11 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return true;
     }
 
+    public virtual bool AcceptsIndex(int l)
+    {
+        return true;
+    }
+
     public virtual bool ApplyBindings(int l)
     {
         return true;
@@ -716,6 +769,26 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     public virtual bool LoadDefaults(int l)
+    {
+        return true;
+    }
+
+    public virtual bool HandleLevellingAction(int l)
+    {
+        return true;
+    }
+
+    public virtual bool LoadCoordinates(int l)
+    {
+        return true;
+    }
+
+    public virtual bool TryLoadPolar(int l)
+    {
+        return true;
+    }
+
+    public virtual bool InitColumns(int l)
     {
         return true;
     }
@@ -837,12 +910,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     #endregion
 
-    #region command hooks: A command by number (menu, tool, step); true when the page handled it. The page's own code and its host call them.
-
-    public virtual bool AcceptsIndex(int l)
-    {
-        return false;
-    }
+    #region command hooks: A command by number (menu, tool, step); true when the page handled it. Nothing in the files runs them through PageBase: plain virtuals for their overrides.
 
     public virtual bool ApplyDefaults(int l)
     {
@@ -1012,6 +1080,14 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     {
     }
 
+    internal virtual void FillFromDataSource(BuildNode l)
+    {
+    }
+
+    internal virtual void RefreshFromSource(BuildNode l)
+    {
+    }
+
     internal virtual void LoadFilterSettings(BuildNode l)
     {
     }
@@ -1049,6 +1125,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     internal virtual void HandleAction(BuildNode l)
+    {
+    }
+
+    internal virtual void HandleButtonClick(BuildNode l)
     {
     }
 
@@ -1125,6 +1205,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     internal virtual void OnDataChanged(BuildNode l)
+    {
+    }
+
+    internal virtual void OnElementChanged(BuildNode l)
     {
     }
 
@@ -1298,12 +1382,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return true;
     }
 
-    public virtual bool CaptureSelectedIndex(BuildNode l)
+    public virtual bool CaptureSelection(BuildNode l)
     {
         return true;
     }
 
-    public virtual bool CaptureSelection(BuildNode l)
+    public virtual bool CaptureSelectedIndex(BuildNode l)
     {
         return true;
     }
@@ -1399,6 +1483,16 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     internal virtual bool SaveValues(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool SaveColumnFlags(BuildNode l)
+    {
+        return true;
+    }
+
+    internal virtual bool UpdateOptions(BuildNode l)
     {
         return true;
     }
@@ -1578,6 +1672,11 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     internal virtual ResultCode GetApplyResult(BuildNode l)
+    {
+        return ResultCode.Close;
+    }
+
+    internal virtual ResultCode GetResult(BuildNode l)
     {
         return ResultCode.Close;
     }
@@ -1800,6 +1899,16 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return null;
     }
 
+    public virtual string GetActiveFormCaption()
+    {
+        return null;
+    }
+
+    public virtual string GetActiveFormName()
+    {
+        return null;
+    }
+
     public virtual string GetComponentName()
     {
         return null;
@@ -1865,6 +1974,16 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     public virtual BindingSet BuildSchema()
+    {
+        return null;
+    }
+
+    public virtual BindingSet BuildColumns()
+    {
+        return null;
+    }
+
+    public virtual BindingSet GetColumnSet()
     {
         return null;
     }
@@ -1949,11 +2068,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return null;
     }
 
-    public virtual BindingSet GetHost()
-    {
-        return null;
-    }
-
     public virtual BindingSet GetInputBindings()
     {
         return null;
@@ -1981,7 +2095,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     #endregion
 
-    #region other hooks: Page information and actions that the page's own code, its views and its host reach.
+    #region other hooks: Page information and actions; nothing in the files runs them through PageBase: plain virtuals for the pages' overrides (the page's own code calls some itself).
 
     internal virtual void ApplyBindings(BuildNode l)
     {
@@ -2246,6 +2360,11 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return null;
     }
 
+    public virtual string DefaultFormHelpText()
+    {
+        return null;
+    }
+
     public virtual string GetDescriptionKey()
     {
         return null;
@@ -2287,6 +2406,11 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     internal virtual ResultCode GetHitTestMode(BuildNode l)
+    {
+        return ResultCode.Default;
+    }
+
+    internal virtual ResultCode GetAccessMode(BuildNode l)
     {
         return ResultCode.Default;
     }
@@ -3243,6 +3367,14 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     public virtual string ModuleName => null;
 
+    public virtual List<string> ModeNames => null;
+
+    public virtual string ConfigKey => null;
+
+    public virtual string HelpTopic => null;
+
+    public virtual BindingSet FieldDefinitions => null;
+
     public virtual string ResultTableName => null;
 
     public virtual BindingSet Tools => null;
@@ -3286,7 +3418,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// </summary>
     public string PageTitle()
     {
-        return Caption() ?? ContentTitle() ?? DisplayName() ?? GetCaption() ?? GetComponentName() ?? GetDisplayName() ?? GetDisplayText() ?? GetFilterName() ?? GetHeadText() ?? GetPageName() ?? GetPageTitle() ?? GetTitle() ?? GetToolName() ?? GetViewName() ?? Title() ?? ModuleName;
+        return Caption() ?? ContentTitle() ?? DisplayName() ?? GetCaption() ?? GetActiveFormCaption() ?? GetActiveFormName() ?? GetComponentName() ?? GetDisplayName() ?? GetDisplayText() ?? GetFilterName() ?? GetHeadText() ?? GetPageName() ?? GetPageTitle() ?? GetTitle() ?? GetToolName() ?? GetViewName() ?? Title() ?? ModuleName;
     }
 
     /// <summary>
@@ -3294,7 +3426,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// </summary>
     public BindingSet PageBindings()
     {
-        return Bindings() ?? BuildSchema() ?? Columns() ?? CommandBindings() ?? GetBindingMap() ?? GetBindingSchema() ?? GetBindings() ?? GetColumnDefinitions() ?? GetColumnLayout() ?? GetColumns() ?? GetCommandBindings() ?? GetCommandTable() ?? GetCommands() ?? GetControlBindings() ?? GetDataBindings() ?? GetFieldBindings() ?? GetFieldDefinitions() ?? GetFieldMaps() ?? GetHost() ?? GetInputBindings() ?? GetItemSource() ?? GetPorts() ?? GetProperties() ?? GetToolbarItems() ?? Tools ?? GetLayout;
+        return Bindings() ?? BuildSchema() ?? BuildColumns() ?? GetColumnSet() ?? Columns() ?? CommandBindings() ?? GetBindingMap() ?? GetBindingSchema() ?? GetBindings() ?? GetColumnDefinitions() ?? GetColumnLayout() ?? GetColumns() ?? GetCommandBindings() ?? GetCommandTable() ?? GetCommands() ?? GetControlBindings() ?? GetDataBindings() ?? GetFieldBindings() ?? GetFieldDefinitions() ?? GetFieldMaps() ?? GetHost() ?? GetInputBindings() ?? GetItemSource() ?? GetPorts() ?? GetProperties() ?? GetToolbarItems() ?? Tools ?? GetLayout ?? FieldDefinitions;
     }
 
     /// <summary>
@@ -3320,6 +3452,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             InitializeOffsets(mode) &&
             InitializeSources(mode) &&
             LoadDefaults(mode) &&
+            HandleLevellingAction(mode) &&
+            LoadCoordinates(mode) &&
+            TryLoadPolar(mode) &&
+            InitColumns(mode) &&
             LoadLinks(mode) &&
             LoadMeasurements(mode) &&
             LoadPointsFromSource(mode) &&
@@ -3346,14 +3482,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// A menu or tool command by number; true when the page handled it.
-    /// </summary>
-    public bool ExecuteCommand(int command)
-    {
-        return HandleCommand(command) || HandleMenuCommand(command) || TryHandleCommand(command);
-    }
-
-    /// <summary>
     /// Fills the controls (load hooks), then brings their state up to date.
     /// </summary>
     internal void LoadPage(BuildNode node)
@@ -3364,6 +3492,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         HandleLoad(node);
         LoadControlStates(node);
         LoadDataSources(node);
+        FillFromDataSource(node);
+        RefreshFromSource(node);
         LoadFilterSettings(node);
         LoadFromSettings(node);
         LoadItems(node);
@@ -3387,6 +3517,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         }
         DispatchInput(node);
         HandleAction(node);
+        HandleButtonClick(node);
         HandleButtonMessage(node);
         HandleCommand(node);
         HandleEvent(node);
@@ -3406,6 +3537,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         OnContextChanged(node);
         OnControlEvent(node);
         OnDataChanged(node);
+        OnElementChanged(node);
         OnEvent(node);
         OnInputChanged(node);
         OnKeyEvent(node);
@@ -3430,6 +3562,23 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     internal void RaiseEvent(EventKind kind)
     {
         Dispatch(new BuildNode(kind));
+    }
+
+    /// <summary>
+    /// Hands a message to the page after the current one is done (from inside a handler): it is
+    /// queued on the page's dispatcher and dispatched then.
+    /// </summary>
+    internal void PostEvent(BuildNode node)
+    {
+        Dispatcher.BeginInvoke(new Action(() => Dispatch(node)));
+    }
+
+    /// <summary>
+    /// Brings the controls' state up to date after a value or selection changed.
+    /// </summary>
+    internal void UpdateView(BuildNode node)
+    {
+        UpdatePage();
     }
 
     private void UpdatePage()
@@ -3489,6 +3638,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             SaveToModel(node) &&
             SaveToSettings(node) &&
             SaveValues(node) &&
+            SaveColumnFlags(node) &&
+            UpdateOptions(node) &&
             TryApplySettings(node) &&
             TryApplyValues(node) &&
             TryBuildOutput(node) &&
@@ -3528,7 +3679,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return result;
     }
 
-    private static readonly string[] finishHooks = { "Apply", "ApplyReport", "ApplyResult", "CancelEdit", "CheckSettings", "CollectSelected", "CommitPoint", "CompleteEdit", "ConfirmAndClose", "ConfirmClose", "ConfirmResult", "Execute", "Finish", "FinishEditing", "FinishFilter", "GetApplyResult", "GetDialogResult", "GetHandlingResult", "GetNavigationResult", "GetNextPage", "OnApply", "OnCloseRequested", "OnNavigate", "OnSave", "OpenSelected", "PersistSettings", "ProcessSelection", "ResolveNavigation", "ResolvePointOperation", "ResolveResult", "ResolveSelection", "RunCalculation", "SaveAndClose", "SaveCoordinates", "SaveMeasurement", "TryClose", "ValidateAndConfirm", "ValidateClose", "ValidateSelection", "ValidateState", "__na5bc219ef0793034d1f8e6c3" };
+    private static readonly string[] finishHooks = { "Apply", "ApplyReport", "ApplyResult", "CancelEdit", "CheckSettings", "CollectSelected", "CommitPoint", "CompleteEdit", "ConfirmAndClose", "ConfirmClose", "ConfirmResult", "Execute", "Finish", "FinishEditing", "FinishFilter", "GetApplyResult", "GetResult", "GetDialogResult", "GetHandlingResult", "GetNavigationResult", "GetNextPage", "OnApply", "OnCloseRequested", "OnNavigate", "OnSave", "OpenSelected", "PersistSettings", "ProcessSelection", "ResolveNavigation", "ResolvePointOperation", "ResolveResult", "ResolveSelection", "RunCalculation", "SaveAndClose", "SaveCoordinates", "SaveMeasurement", "TryClose", "ValidateAndConfirm", "ValidateClose", "ValidateSelection", "ValidateState", "__na5bc219ef0793034d1f8e6c3" };
 
     private const BindingFlags HookFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 

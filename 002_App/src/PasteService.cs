@@ -76,16 +76,16 @@ public static class PasteService
         CoordinateContext u = new CoordinateContext();
         u.gbt(true);
 
-        GDataSourceCursor c = new GDataSourceCursor(s, default(GDataSourceCursor.cgj), null);
+        GDataSourceCursor c = new GDataSourceCursor(s, default(GDataSourceCursor.CursorTypes), null);
 
-        c.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+        c.AddSearchFlag(GDataSourceCursor.SearchFlags.SkipUnselected);
         using (IScope m = ds.BeginTransaction(null))
         {
-            while (c.aofd())
+            while (c.SkipForward())
             {
                 // Each selected object is added inside a single transaction, so listeners receive
                 // one change notification after the loop.
-                ds.AddObject(c.aofz().GetTypedItem(), m, (GDataSource.SourceKind)4 | (GDataSource.SourceKind)32768 | (GDataSource.SourceKind)524288, u);
+                ds.AddObject(c.GetFullRecord().GetTypedItem(), m, (GDataSource.SourceKind)4 | (GDataSource.SourceKind)32768 | (GDataSource.SourceKind)524288, u);
                 {
                     // Stops at the first object for which the context reports its state as
                     // enabled; objects already added stay added.

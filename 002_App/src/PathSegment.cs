@@ -13,4 +13,12 @@ public sealed class PathSegment : Zalsatra.Core.Io.GPathCommonBase
     {
         SetPath(name);
     }
+
+    /// <summary>
+    /// A file name with its extension (the extension carries its dot).
+    /// </summary>
+    public PathSegment(string name, FileExtension extension)
+    {
+        SetPath(name + extension.GetPath());
+    }
 }

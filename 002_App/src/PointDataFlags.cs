@@ -180,17 +180,17 @@ public abstract partial class PointDataFlags : SourceSearchBase
 		while (cursor.MoveNext())
 		{
 			IKeyedItem item;
-			if ((item = cursor.GetCurrentItem()) == null)
+			if ((item = cursor.GetPointKey()) == null)
 			{
 				return false;
 			}
 			if (territoryCode == 0)
 			{
-				territoryCode = item.GetCadastreNo().GetTerritoryCode();
+				territoryCode = item.GetCadastreNo().GetValue();
 			}
-			if (item.GetCadastreNo().GetTerritoryCode() != 0)
+			if (item.GetCadastreNo().GetValue() != 0)
 			{
-				if (item.GetCadastreNo().GetTerritoryCode() != territoryCode && AppHost.ShowErrorMessage(LogLevel3.Question, LocalizedStrings.ResourceString173(), null, null, MessageOptions.YesNo) != DialogResult.Yes)
+				if (item.GetCadastreNo().GetValue() != territoryCode && AppHost.ShowErrorMessage(LogLevel3.Question, LocalizedStrings.ResourceString173(), null, null, MessageOptions.YesNo) != DialogResult.Yes)
 				{
 					return false;
 				}

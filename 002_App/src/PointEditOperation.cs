@@ -172,10 +172,10 @@ public sealed class PointEditOperation : BuilderOptions
             // Height precision is written to the secondary geometry even when dbs() is not loaded.
             point.GetSecondaryGeometry().ankx(GetState().GetHeightPrecision());
         }
-        // Extra values run from startIndex to GPoint.anph; when dbs() is loaded the first three
+        // Extra values run from startIndex to GPoint.ExtendedInfoCount; when dbs() is loaded the first three
         // slots are left out of this loop, since the secondary geometry was already set from its
         // own attribute set.
-        for (index = startIndex; index < GPoint.anph; index++)
+        for (index = startIndex; index < GPoint.ExtendedInfoCount; index++)
         {
             if (GetState().GetValidFlags()[index])
             {
@@ -204,13 +204,13 @@ public sealed class PointEditOperation : BuilderOptions
                                     // Multiply (sop) and add (soo) need an existing value; a slot
                                     // without one stays empty instead of becoming 0 * value or 0 +
                                     // value.
-                                    point.SetExtendedInfoAt(index, point.GetExtendedInfo(index).anks() * value);
+                                    point.SetExtendedInfoAt(index, point.GetExtendedInfo(index).GetValue() * value);
                                 }
                                 break;
                             case CategoryCode.soo:
                                 if (point.HasIndex(index))
                                 {
-                                    point.SetExtendedInfoAt(index, point.GetExtendedInfo(index).anks() + value);
+                                    point.SetExtendedInfoAt(index, point.GetExtendedInfo(index).GetValue() + value);
                                 }
                                 break;
                             case CategoryCode.sol:
@@ -238,11 +238,11 @@ public sealed class PointEditOperation : BuilderOptions
     private void NegateCoordinates(GPoint point)
     {
         // Negates an axis only when its guard holds, so an axis whose guard fails stays as it is.
-        if (point.__n5531dedf82e1c3c7836b3a41())
+        if (point.HasCoordinateA())
         {
             point.SetXValue(-(double)point.GetCoordinateA());
         }
-        if (point.__nd80d1aee6430314c50aede51())
+        if (point.HasCoordinateB())
         {
             point.SetYValue(-(double)point.GetCoordinateB());
         }

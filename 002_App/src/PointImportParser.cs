@@ -211,11 +211,11 @@ public sealed class PointImportParser : FieldParserBase, IRepository
 
         // The code is re-trimmed before storing, because the positional path keeps the rest of the
         // row as the code and it may carry trailing whitespace.
-        if (document.GetSettings().GetCoords().GetCurrentPoint().IsPntCodeValid())
-            document.GetSettings().GetCoords().GetCurrentPoint().SetPntCode((GPntCode) document.GetSettings().GetCoords().GetCurrentPoint().GetCode().GetText().Trim());
+        if (document.GetSettings().GetPrimaryMeasData().GetPoint().IsPntCodeValid())
+            document.GetSettings().GetPrimaryMeasData().GetPoint().SetPntCode((GPntCode) document.GetSettings().GetPrimaryMeasData().GetPoint().GetCode().GetText().Trim());
 
-        document.GetCache().RecordPoint(document.GetSettings().GetCoords().GetCurrentPoint());
-        if (!MeasurementImporter2.AddDataObject(document, document.GetSettings().GetCoords().GetCurrentPoint(), null))
+        document.GetCache().RecordPoint(document.GetSettings().GetPrimaryMeasData().GetPoint());
+        if (!MeasurementImporter2.AddDataObject(document, document.GetSettings().GetPrimaryMeasData().GetPoint(), null))
         {
             return GetErrorStatus(document.GetLayout());
         }
@@ -271,7 +271,7 @@ public sealed class PointImportParser : FieldParserBase, IRepository
 
         int errIncCol;
 
-        GPoint curPoint = document.GetSettings().GetCoords().GetCurrentPoint();
+        GPoint curPoint = document.GetSettings().GetPrimaryMeasData().GetPoint();
 
         if (values == null)
         {
@@ -436,7 +436,7 @@ public sealed class PointImportParser : FieldParserBase, IRepository
     private MeasurementImporter2.ImportStatus ParseByPosition(DocumentState document, string rowContent,
         ArchiveEntry gridDef, ParseState lcols, MeasurementAccumulator accumulator)
     {
-        document.GetSettings().GetCoords().SetCurrentPoint(new GPoint(GDataObject.CreationOptions.None));
+        document.GetSettings().GetPrimaryMeasData().SetPoint(new GPoint(GDataObject.CreationOptions.None));
 
         if (lcols.IsNumericLayout || lcols.UsesSingleColumn)
         {
@@ -488,7 +488,7 @@ public sealed class PointImportParser : FieldParserBase, IRepository
             return MeasurementImporter2.ImportStatus.GoToThisRowAndError;
         }
 
-        GPoint tmpPoint = document.GetSettings().GetCoords().GetCurrentPoint();
+        GPoint tmpPoint = document.GetSettings().GetPrimaryMeasData().GetPoint();
 
         if (idCol >= 0)
         {
@@ -517,7 +517,7 @@ public sealed class PointImportParser : FieldParserBase, IRepository
             return MeasurementImporter2.ImportStatus.GoToCellAndError;
         }
 
-        if (tmpPoint.HasX())
+        if (tmpPoint.HasCoordinateA())
         {
             // Negated layouts flip the sign of both plane coordinates after parsing, for example
             // 745123.45 becomes -745123.45.
@@ -535,7 +535,7 @@ public sealed class PointImportParser : FieldParserBase, IRepository
             return MeasurementImporter2.ImportStatus.GoToCellAndError;
         }
 
-        if (tmpPoint.HasY())
+        if (tmpPoint.HasCoordinateB())
         {
             tmpPoint.SetYValue(lcols.IsNegated
                 ? -(double) tmpPoint.GetCoordinateB()

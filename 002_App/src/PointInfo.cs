@@ -14,12 +14,12 @@ public sealed class PointInfo : PointRecord6
     private GZoneNumber zpmzNo;
     private AttributeFlags sourceRef;
     /// <summary>
-    /// The three arrays start with GPoint.anph elements each; the setters accept arrays of any
+    /// The three arrays start with GPoint.ExtendedInfoCount elements each; the setters accept arrays of any
     /// length.
     /// </summary>
-    private bool[] validFlags = new bool[GPoint.anph];
-    private CategoryCode[] coordinates = new CategoryCode[GPoint.anph];
-    private string[] labels = new string[GPoint.anph];
+    private bool[] validFlags = new bool[GPoint.ExtendedInfoCount];
+    private CategoryCode[] coordinates = new CategoryCode[GPoint.ExtendedInfoCount];
+    private string[] labels = new string[GPoint.ExtendedInfoCount];
     private AttributeSet primaryAttributes = new AttributeSet();
     private AttributeSet secondaryAttributes = new AttributeSet();
 

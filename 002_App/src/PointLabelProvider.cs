@@ -43,9 +43,9 @@ public sealed class PointLabelProvider : TextFormatBase, IPointValidator
 	{
 		// Copies the display decimals for X and Z into the export rule and turns off grouping, so
 		// no group separators appear inside coordinates. Always returns true.
-		GetRule().GetDisplaySettings().SetCoordinateDecimals(new int?(GeometryFactory.GetDisplayFormatter().GetDisplaySettings().GetDecimals(DataType.X)));
-		GetRule().GetDisplaySettings().SetHeightDecimals(new int?(GeometryFactory.GetDisplayFormatter().GetDisplaySettings().GetDecimals(DataType.Z)));
-		GetRule().GetDisplaySettings().SetUseGrouping(false);
+		GetRule().GetDisplaySettings().SetPlanarValues(new int?(GeometryFactory.GetDisplayFormatter().GetDisplaySettings().GetDisplayPrecision(DataType.X)));
+		GetRule().GetDisplaySettings().SetHeightValues(new int?(GeometryFactory.GetDisplayFormatter().GetDisplaySettings().GetDisplayPrecision(DataType.Z)));
+		GetRule().GetDisplaySettings().IsCompact = false;
 		return true;
 	}
 
@@ -72,14 +72,14 @@ public sealed class PointLabelProvider : TextFormatBase, IPointValidator
 		line.Append(' ');
 		if (point.HasType())
 		{
-			line.Append(GetRule().Format(point.GetPointType()));
+			line.Append(GetRule().Format(point.GetPrecision()));
 		}
 		else
 		{
-			// A space stands in for a missing point type.
+			// A space stands in for a missing precision code (HasType tests the precision).
 			line.Append(' ');
 		}
-		string codeText = AppHost.GetUiState().GetCodeDescription(point.GetCode());
+		string codeText = AppHost.GetUiState().GetCodeName(point.GetCode());
 		if (!string.IsNullOrWhiteSpace(codeText))
 		{
 			line.Append(' ');
@@ -99,9 +99,9 @@ public sealed class PointLabelProvider : TextFormatBase, IPointValidator
 			// X decimals exceed 2, and two zero values.
 			if (context.GetPalette() == CursorPhase.Begin)
 			{
-				string fileName = context.GetLayout().GetPath().GetFileName().GetText().ToUpper();
+				string fileName = context.GetLayout().GetPath().GetFileName().ToUpper();
 				string precision;
-				if (GetRule().GetDisplaySettings().GetDecimals(DataType.X) > 2)
+				if (GetRule().GetDisplaySettings().GetDisplayPrecision(DataType.X) > 2)
 				{
 					precision = CacheDecoder.LookupString(1405701377);
 				}

@@ -68,7 +68,7 @@ public sealed class PointLabelRenderer : TextFormatBase, IPointValidator
         // Sets three decimals with no digit grouping before the line format is built, so
         // coordinates come out as plain fixed-width numbers.
         GetRule().GetDisplaySettings().SetAllCoordinates(new int?(3));
-        GetRule().GetDisplaySettings().SetUseGrouping(false);
+        GetRule().GetDisplaySettings().IsCompact = false;
         string zeros = new string('0', 8) + CacheDecoder.LookupString(1405721480);
         string column = CacheDecoder.LookupString(1405721475) + zeros + CacheDecoder.LookupString(1405720047) + zeros;
         this.lineFormat = CacheDecoder.LookupString(1405721494) + column + CacheDecoder.LookupString(1405721571) + column + CacheDecoder.LookupString(1405721591) + column + CacheDecoder.LookupString(1405721547);

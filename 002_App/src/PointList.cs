@@ -8,8 +8,8 @@ public sealed class PointList : PointCollection3
 
     public StationAngles this[int index]
     {
-        get { return GetItems()[index] as StationAngles; }
-        set { GetItems()[index] = value; }
+        get { return GetEntries()[index] as StationAngles; }
+        set { GetEntries()[index] = value; }
     }
 
     /// <summary>
@@ -26,15 +26,15 @@ public sealed class PointList : PointCollection3
             return -1;
         }
 
-        for (int i = 0; i < GetItems().Count; i++)
+        for (int i = 0; i < GetEntries().Count; i++)
         {
-            int order = GPntId.Compare(this[i].GetStationId(), angles.GetStationId());
+            int order = GPntId.Compare(this[i].GetAnchorPoint(), angles.GetAnchorPoint());
             if (order > 0)
                 return i;
             if (order == 0 && this[i].GetAngleA() > angles.GetAngleA())
                 return i;
         }
-        return GetItems().Count;
+        return GetEntries().Count;
     }
 
     /// <summary>
@@ -43,16 +43,16 @@ public sealed class PointList : PointCollection3
     /// </summary>
     public int InsertSorted(AdjustmentRunner2 runner, StationAngles angles)
     {
-        if (!GPntId.IsValid(angles.GetStationId()))
+        if (!GPntId.IsValid(angles.GetAnchorPoint()))
         {
-            AppHost.ShowErrorForPoint(LogLevel3.Error, ErrorMessages.InvalidPointId(), angles.GetPointId(), null, MessageOptions.None);
+            AppHost.ShowErrorForPoint(LogLevel3.Error, ErrorMessages.InvalidPointId(), angles.Point().PntId(), null, MessageOptions.None);
             return -1;
         }
 
         int index = -1;
         for (int i = 0; i < GetCount(); i++)
         {
-            int order = this[i].GetStationId().CompareTo(angles.GetStationId());
+            int order = this[i].GetAnchorPoint().CompareTo(angles.GetAnchorPoint());
             if (order > 0)
             {
                 index = i;
@@ -60,11 +60,11 @@ public sealed class PointList : PointCollection3
             }
             if (order == 0)
             {
-                if (this[i].GetPointId().CompareTo(angles.GetPointId()) == 0)
+                if (this[i].Point().PntId().CompareTo(angles.Point().PntId()) == 0)
                 {
                     // The duplicate is removed and the search starts again from the top, because
                     // indices after the removal have shifted.
-                    RemoveItemAt(i);
+                    RemoveEntry(i);
                     return InsertSorted(runner, angles);
                 }
                 if (this[i].GetAngleA() > angles.GetAngleA())
@@ -77,7 +77,7 @@ public sealed class PointList : PointCollection3
 
         // An index of -1 means no greater entry exists; the returned index is then set to the last
         // position, after the item is inserted.
-        InsertItem(angles, index);
+        InsertEntry(angles, index);
         if (index < 0)
             index = GetCount() - 1;
         return index;

@@ -29,15 +29,15 @@ public sealed class PointLoadLayer : SourceSearchBase
 
         var cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor(
             GetPrimarySource(),
-            default(Zalsatra.Core.Data.DataSource.GDataSourceCursor.cgj),
+            default(Zalsatra.Core.Data.DataSource.GDataSourceCursor.CursorTypes),
             (Zalsatra.Core.Data.Index.DataSourceIndex)null);
 
         bool ok = true;
         // Each point is added to its group here; a null result from ResolvePoint is not checked,
         // so ok stays true.
-        while (cursor.aofd())
+        while (cursor.SkipForward())
         {
-            var point = cursor.aofz().GetTypedItem();
+            var point = cursor.GetFullRecord().GetTypedItem();
             ResolvePoint(point, coord);
         }
 
@@ -52,11 +52,11 @@ public sealed class PointLoadLayer : SourceSearchBase
                 {
                     if ((coord & (LoadFlags)(1 << 1)) != 0)
                     {
-                        AppHost.GetActiveDocument().__n0b6b398af7a1d18a0432a2e6(station.GetSource(), null);
+                        AppHost.GetActiveDocument().OpenAccessor(station.GetSource(), null);
                     }
                     else
                     {
-                        AppHost.GetMessageHub().mxc(station.GetSource());
+                        AppHost.GetMessageHub().CloseDataSource(station.GetSource());
                     }
                 }
             }
@@ -97,16 +97,16 @@ public sealed class PointLoadLayer : SourceSearchBase
                 return null;
             }
 
-            // A new label that answers true to ipr is not added as its own group: it is replaced
+            // A new label that answers true to IsDisabled is not added as its own group: it is replaced
             // by the last existing group whose label also answers true, so all such points share
             // one group.
             bool isNew = true;
-            if (station.GetTarget().ipr())
+            if (station.GetTarget().IsDisabled())
             {
                 foreach (var key in GetItems().dej())
                 {
                     var st = key as CustomColumnProvider;
-                    if (st.GetTarget().ipr())
+                    if (st.GetTarget().IsDisabled())
                     {
                         station = st;
                         isNew = false;
@@ -132,10 +132,10 @@ public sealed class PointLoadLayer : SourceSearchBase
                         SetPathBase(GetPrimarySource().GetPath().aoke());
                     }
 
-                    var subUrl = GetPathBase().Combine(station.GetTarget().ipp());
+                    var subUrl = GetPathBase().Combine(station.GetTarget().GetPointRule());
                     // If the target file is already open, an error is shown and this point is
                     // dropped.
-                    if (AppHost.GetMessageHub().mwa(subUrl) != null)
+                    if (AppHost.GetMessageHub().FindDataSource(subUrl) != null)
                     {
                         AppHost.ShowErrorMessage((LogLevel3)1, LocalizedStrings.ResourceString093(), subUrl.aojy(), null, (MessageOptions)16);
                         return null;
@@ -157,7 +157,7 @@ public sealed class PointLoadLayer : SourceSearchBase
                             return null;
                         }
 
-                        station.SetSource(AppHost.GetMessageHub().mxd(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, subUrl, default(Zalsatra.Core.Data.DataSource.GDataSource.StorageFormat)));
+                        station.SetSource(AppHost.GetMessageHub().GetOrOpenDataSource(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, subUrl, default(Zalsatra.Core.Data.DataSource.GDataSource.StorageFormat)));
                     }
 
                     if (station.GetSource() == null)

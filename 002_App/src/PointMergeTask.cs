@@ -327,6 +327,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
     [System.Flags]
     public enum MergeOptions
     {
+        None = 0,
         CompareNumberOnly = 1 << 0,
         IgnoreHeight = 1 << 1,
         KeepDuplicates = 1 << 2,

@@ -238,12 +238,12 @@ public sealed class PointParser
 
 		// A row is rejected when it has neither a complete point, a plane position nor a
 		// geographic position.
-		if (!point.IsComplete() && !point.HasPoint() && !point.HasGeographicPosition())
+		if (!point.IsComplete() && !point.HasPoint() && !point.IsGeographicDefined())
 			return MeasurementImporter2.ImportStatus.NoCoordinates;
 
 		// A point with only a geographic position is marked so that its position comes from that
 		// geographic position.
-		if (point.HasGeographicPosition() && !point.IsComplete() && !point.HasPoint())
+		if (point.IsGeographicDefined() && !point.IsComplete() && !point.HasPoint())
 			point.SetGeographicPosition(true);
 
 		return MeasurementImporter2.ImportStatus.Ok;

@@ -90,34 +90,34 @@ internal sealed class PointProjection : DrawingElement
     {
         if ((GetFlags() & ElementFlags.NewProtocol) != 0)
         {
-            SetTitle(Messages.Message186());
-            Output().WriteMessage(Messages.Message188(), ActionMode.None);
-            Output().SetCompact(false);
+            SetMessage(Messages.Message186());
+            GetReference().WriteRaw(Messages.Message188(), ActionMode.None);
+            GetReference().SetCompact(false);
             // Given points appear once, in the first section only.
-            if (Output().IsFirstSection())
+            if (GetReference().IsLicensed())
             {
-                Output().WriteHeader();
-                Output().BeginBlock(ActionMode.Table);
-                Output().WriteGivenPoint(Input.BasePoint);
-                Output().WriteGivenPoint(Input.TargetPoint);
-                Output().EndBlock(ActionMode.Table);
+                GetReference().WritePointHeader();
+                GetReference().WriteRecords(ActionMode.Table);
+                GetReference().WritePointData(Input.BasePoint);
+                GetReference().WritePointData(Input.TargetPoint);
+                GetReference().WriteTrailer(ActionMode.Table);
             }
 
-            Output().BeginTable((ColumnDescriptor)Messages.Message187(), null);
-            Output().AddColumn(ProjectionColumn.PntId, ColumnKind.PntId, (SurveyTable)null);
-            Output().AddColumn(ProjectionColumn.ProjectedX, ColumnKind.Coord_X, (SurveyTable)null);
-            Output().AddColumn(ProjectionColumn.ProjectedY, ColumnKind.Coord_Y, (SurveyTable)null);
-            Output().AddColumn(ProjectionColumn.Prec, ColumnKind.Prec, (SurveyTable)null);
-            Output().AddColumn(ProjectionColumn.OldX, ColumnKind.Coord_X2, (SurveyTable)null);
-            Output().AddColumn(ProjectionColumn.OldY, ColumnKind.Coord_Y2, (SurveyTable)null);
-            Output().AddColumn(ProjectionColumn.Distance, ColumnKind.Distance, (SurveyTable)null);
-            Output().BeginBlock(ActionMode.Table);
+            GetReference().TryWriteRow((ColumnDescriptor)Messages.Message187(), null);
+            GetReference().SetFieldKind(ProjectionColumn.PntId, ColumnKind.PntId, (SurveyTable)null);
+            GetReference().SetFieldKind(ProjectionColumn.ProjectedX, ColumnKind.Coord_X, (SurveyTable)null);
+            GetReference().SetFieldKind(ProjectionColumn.ProjectedY, ColumnKind.Coord_Y, (SurveyTable)null);
+            GetReference().SetFieldKind(ProjectionColumn.Prec, ColumnKind.Prec, (SurveyTable)null);
+            GetReference().SetFieldKind(ProjectionColumn.OldX, ColumnKind.Coord_X2, (SurveyTable)null);
+            GetReference().SetFieldKind(ProjectionColumn.OldY, ColumnKind.Coord_Y2, (SurveyTable)null);
+            GetReference().SetFieldKind(ProjectionColumn.Distance, ColumnKind.Distance, (SurveyTable)null);
+            GetReference().WriteRecords(ActionMode.Table);
         }
-        Output().WritePoint((IFullPointRecord)Result.ProjectedPoint, SurveyTable.UpdateMode.None);
-        Output().SetCell(ProjectionColumn.OldX, Input.ObservedPoint.GetCoordinateA());
-        Output().SetCell(ProjectionColumn.OldY, Input.ObservedPoint.GetCoordinateB());
-        Output().SetCell(ProjectionColumn.Distance, Result.Distance3);
-        Output().EndRow(null);
+        GetReference().AddMeasurement((IFullPointRecord)Result.ProjectedPoint, SurveyTable.UpdateMode.None);
+        GetReference().SetValue(ProjectionColumn.OldX, Input.ObservedPoint.GetCoordinateA());
+        GetReference().SetValue(ProjectionColumn.OldY, Input.ObservedPoint.GetCoordinateB());
+        GetReference().SetValue(ProjectionColumn.Distance, Result.Distance3);
+        GetReference().FlushRecords(null);
         return true;
     }
 }

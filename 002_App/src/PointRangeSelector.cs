@@ -55,7 +55,7 @@ public sealed class PointRangeSelector : SelectionFilter
             if (GetPoints()[i].HasCoordinateA() || GetPoints()[i].HasCoordinateB() || GetPoints()[i].HasAngle())
                 return true;
             int j;
-            for (j = 0; j < GPoint.MaxExtendedInfoCount; j++) 
+            for (j = 0; j < GPoint.ExtendedInfoCount; j++) 
             {
                 if (GetPoints()[i].HasIndex(j))
                     return true;
@@ -168,15 +168,15 @@ public sealed class PointRangeSelector : SelectionFilter
         SortVertices(GetPoints());
         CodeRange lCodeRange = new CodeRange(GetPoints()[0].GetCode(), GetPoints()[1].GetCode(), GetTag());
         GDataSourceCursor lCursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.CursorType.NoSelect, null);
-        ProgressDialog lProgress = new ProgressDialog(MessageResources2.SelectionProgressTitle(), null);
+        ProgressDialog lProgress = new ProgressDialog(MessageResources2.SelectionProgressTitle(), (string)null);
         try 
         {
-            lProgress.InitCursor(lCursor);
-            lProgress.SetSurveyMode(StatusTypes.StatusKind.Generic);
-            while (lCursor.MoveToNextPoint())
+            lProgress.SetCursor(lCursor);
+            lProgress.SetStatusKind(StatusTypes.StatusKind.Generic);
+            while (lCursor.SkipForward())
             {
-                lProgress.InitPoint(lCursor);
-                IFullPointRecord lPnt = lCursor.GetCurrentPoint();
+                lProgress.Step(lCursor);
+                IFullPointRecord lPnt = lCursor.GetFullRecord();
                 // A new selection starts each point unselected, so points that match nothing end
                 // up cleared.
                 if (IsOptionSet(SelectionOptions.NewSelection))
@@ -397,7 +397,7 @@ public sealed class PointRangeSelector : SelectionFilter
                 bool lbFinished = false;
                 // Each extended index is an independent range; the loop stops at the first one
                 // that rejects or accepts the point.
-                for (int t = 0; !lbFinished && t < GPoint.MaxExtendedInfoCount; t++)
+                for (int t = 0; !lbFinished && t < GPoint.ExtendedInfoCount; t++)
                 {
                     lRes = FilterOutcome.Undefined;
                     if (!lPnt.HasIndex(t))

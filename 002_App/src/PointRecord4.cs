@@ -56,6 +56,11 @@ public sealed class PointRecord4 : PointRecord5, IPointRecord
         _Type = pType;
     }
 
+    public PointType GetPointType()
+    {
+        return Kind;
+    }
+
     public HeightType PointState
     {
         get { return _State; }
@@ -326,6 +331,43 @@ public sealed class PointRecord4 : PointRecord5, IPointRecord
                 return base.ReadValue(column);
         }
     }
+
+    #endregion
+    //===================================================================================
+    #region IPointRecord
+
+    // The adjustments read and write the record through IPointRecord in method form; the record
+    // keeps the same values as properties. The interface's target and original positions are the
+    // record's second and third positions (same order), IsMarked is IsChangedFlagX.
+    GPntId IPointRecord.PointId() { return PointId; }
+    bool IPointRecord.IsMarked() { return IsChangedFlagX; }
+    bool IPointRecord.IsFixed() { return IsFixed; }
+    HeightType IPointRecord.PointState() { return PointState; }
+    int IPointRecord.Number() { return Number; }
+    void IPointRecord.Number(int number) { Number = number; }
+    int IPointRecord.Index() { return Index; }
+    void IPointRecord.Index(int index) { Index = index; }
+    int IPointRecord.Rank() { return Rank; }
+    void IPointRecord.Rank(int rank) { Rank = rank; }
+    int IPointRecord.Order() { return Order; }
+    void IPointRecord.Order(int order) { Order = order; }
+    GPntGeometry IPointRecord.Geometry() { return Geometry; }
+    void IPointRecord.Geometry(GPntGeometry geometry) { Geometry = geometry; }
+    IPointGeometryView IPointRecord.Reference() { return Reference; }
+    GCoordinate IPointRecord.Position() { return Position; }
+    void IPointRecord.Position(GCoordinate position) { Position = position; }
+    GCoordinate IPointRecord.TargetPosition() { return Position2; }
+    void IPointRecord.TargetPosition(GCoordinate position) { Position2 = position; }
+    GCoordinate IPointRecord.OriginalPosition() { return Position3; }
+    void IPointRecord.OriginalPosition(GCoordinate position) { Position3 = position; }
+    GCoordinate IPointRecord.RawPosition() { return RawPosition; }
+    void IPointRecord.RawPosition(GCoordinate position) { RawPosition = position; }
+    GCoordinate IPointRecord.AdjustedPosition() { return AdjustedPosition; }
+    void IPointRecord.AdjustedPosition(GCoordinate position) { AdjustedPosition = position; }
+    GCoordinate IPointRecord.PreviousPosition() { return PreviousPosition; }
+    void IPointRecord.PreviousPosition(GCoordinate position) { PreviousPosition = position; }
+    GCoordinate IPointRecord.NextPosition() { return NextPosition; }
+    void IPointRecord.NextPosition(GCoordinate position) { NextPosition = position; }
 
     #endregion
 }

@@ -74,7 +74,7 @@ public sealed class PointRecorder : IRecordItem
     private IEditableItem GetEditor()
     {
         if (_editor == null)
-        { _editor = EditorFactory.Create(this); }
+        { _editor = AdapterFactory.CreateAdapter(this); }
         return _editor;
     }
 
@@ -384,6 +384,23 @@ public sealed class PointRecorder : IRecordItem
 
     public void SetFieldOrder(System.Enum fieldId, int width, SurveyTable table) { SetFieldOrder(Convert.ToInt32(fieldId), width, table); }
 
+    /// <summary>
+    /// The cell spans count columns, itself first: FlushRecords merges them into one (0 ends the
+    /// span).
+    /// </summary>
+    public void SetColumnSpan(int fieldId, int count, SurveyTable table)
+    {
+        if (table == null)
+        {
+            table = GetRecords();
+        }
+        ExportField field = table.GetCell(fieldId);
+        if (field != null)
+        {
+            field.SetDeep(count);
+        }
+    }
+
     public void SetFieldAlign(int fieldId, ColumnFormat2 format, SurveyTable table)
     {
         if (table == null)
@@ -664,8 +681,8 @@ public sealed class PointRecorder : IRecordItem
     {
         foreach (TableRow row in table.GetRows())
         {
-            row.SetCaption(GetTranslator().GetMetadataValue(row.GetCaptionKey()));
-            row.SetValue(GetTranslator().GetMetadataValue(row.GetValueKey()));
+            row.SetName(GetTranslator().GetMetadataValue(row.GetName()));
+            row.SetDefaultValue(GetTranslator().GetMetadataValue(row.GetDefaultValue()));
         }
         GetEditor().Attach(table, options);
     }

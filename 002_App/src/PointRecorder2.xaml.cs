@@ -33,23 +33,23 @@ public sealed partial class PointRecorder2 : SourceSearchBase
         {
             return;
         }
-        GetReference().SetCaption(ResourceStrings8.PointMatchTitle());
-        GetReference().SetColumns((ColumnDescriptor)ResourceStrings8.PointMatchColumns(), null);
+        GetReference().BeginRecord(ResourceStrings8.PointMatchTitle());
+        GetReference().TryWriteRow((ColumnDescriptor)ResourceStrings8.PointMatchColumns(), null);
         // Columns 0–4 hold the new point, 5–8 the existing point and 9–11 the differences as
         // existing minus new. WriteRow writes cells by these same indexes.
-        GetReference().SetColumnKind(0, ColumnKind.PntId, (SurveyTable)null);
-        GetReference().SetColumnKind(1, ColumnKind.Coord_X, (SurveyTable)null);
-        GetReference().SetColumnKind(2, ColumnKind.Coord_Y, (SurveyTable)null);
-        GetReference().SetColumnKind(3, ColumnKind.Coord_Z, (SurveyTable)null);
-        GetReference().SetColumnKind(4, ColumnKind.Prec, (SurveyTable)null);
-        GetReference().SetColumnKind(5, ColumnKind.Coord_X2, (SurveyTable)null);
-        GetReference().SetColumnKind(6, ColumnKind.Coord_Y2, (SurveyTable)null);
-        GetReference().SetColumnKind(7, ColumnKind.Coord_Z2, (SurveyTable)null);
-        GetReference().SetColumnKind(8, ColumnKind.Prec2, (SurveyTable)null);
-        GetReference().SetColumnKind(9, ColumnKind.CoordDiff_X, (SurveyTable)null);
-        GetReference().SetColumnKind(10, ColumnKind.CoordDiff_Y, (SurveyTable)null);
-        GetReference().SetColumnKind(11, ColumnKind.CoordDiff_Z, (SurveyTable)null);
-        GetReference().BeginRows(ActionMode.Refresh);
+        GetReference().SetFieldKind(0, ColumnKind.PntId, (SurveyTable)null);
+        GetReference().SetFieldKind(1, ColumnKind.Coord_X, (SurveyTable)null);
+        GetReference().SetFieldKind(2, ColumnKind.Coord_Y, (SurveyTable)null);
+        GetReference().SetFieldKind(3, ColumnKind.Coord_Z, (SurveyTable)null);
+        GetReference().SetFieldKind(4, ColumnKind.Prec, (SurveyTable)null);
+        GetReference().SetFieldKind(5, ColumnKind.Coord_X2, (SurveyTable)null);
+        GetReference().SetFieldKind(6, ColumnKind.Coord_Y2, (SurveyTable)null);
+        GetReference().SetFieldKind(7, ColumnKind.Coord_Z2, (SurveyTable)null);
+        GetReference().SetFieldKind(8, ColumnKind.Prec2, (SurveyTable)null);
+        GetReference().SetFieldKind(9, ColumnKind.CoordDiff_X, (SurveyTable)null);
+        GetReference().SetFieldKind(10, ColumnKind.CoordDiff_Y, (SurveyTable)null);
+        GetReference().SetFieldKind(11, ColumnKind.CoordDiff_Z, (SurveyTable)null);
+        GetReference().WriteRecords(ActionMode.Refresh);
     }
 
     public void EndTable()
@@ -58,11 +58,11 @@ public sealed partial class PointRecorder2 : SourceSearchBase
         {
             return;
         }
-        GetReference().EndRows(ActionMode.Refresh);
+        GetReference().WriteTrailer(ActionMode.Refresh);
     }
 
     /// <summary>
-    /// A row always starts with the point id in column 0 and always ends with CommitRow, whatever
+    /// A row always starts with the point id in column 0 and always ends with FlushRecords, whatever
     /// the match result.
     /// </summary>
     public void WriteRow(GPoint newPoint, GPoint existPoint, MatchResult setPointDuplFlags)
@@ -71,42 +71,42 @@ public sealed partial class PointRecorder2 : SourceSearchBase
         {
             return;
         }
-        GetReference().SetCellValue(0, (IKeyedItem)newPoint.PntId());
+        GetReference().SetValue(0, (IKeyedItem)newPoint.PntId());
         if (setPointDuplFlags == MatchResult.IdenticPnt)
         {
             // For identical or unfixed points, columns 1 and 2 each span 4 and show a note in
             // place of coordinates.
             GetReference().SetColumnSpan(1, 4, (SurveyTable)null);
-            GetReference().SetCellText(1, ResourceStrings8.IdenticalPointText());
-            GetReference().SetCellFormat(1, ColumnFormat2.Note, (SurveyTable)null);
+            GetReference().SetTextValue(1, ResourceStrings8.IdenticalPointText());
+            GetReference().SetFieldAlign(1, ColumnFormat2.Note, (SurveyTable)null);
             GetReference().SetColumnSpan(2, 4, (SurveyTable)null);
-            GetReference().SetCellText(2, ResourceStrings8.IdenticalPointText());
-            GetReference().SetCellFormat(2, ColumnFormat2.Note, (SurveyTable)null);
+            GetReference().SetTextValue(2, ResourceStrings8.IdenticalPointText());
+            GetReference().SetFieldAlign(2, ColumnFormat2.Note, (SurveyTable)null);
         }
         else if (setPointDuplFlags == MatchResult.DiffPrec)
         {
             GetReference().SetColumnSpan(1, 4, (SurveyTable)null);
-            GetReference().SetCellText(1, ResourceStrings8.UnfixedPointText());
-            GetReference().SetCellFormat(1, ColumnFormat2.Note, (SurveyTable)null);
+            GetReference().SetTextValue(1, ResourceStrings8.UnfixedPointText());
+            GetReference().SetFieldAlign(1, ColumnFormat2.Note, (SurveyTable)null);
             GetReference().SetColumnSpan(2, 4, (SurveyTable)null);
-            GetReference().SetCellText(2, ResourceStrings8.UnfixedPointText());
-            GetReference().SetCellFormat(2, ColumnFormat2.Note, (SurveyTable)null);
+            GetReference().SetTextValue(2, ResourceStrings8.UnfixedPointText());
+            GetReference().SetFieldAlign(2, ColumnFormat2.Note, (SurveyTable)null);
         }
         else
         {
             // Resets the spans and kinds that an earlier note row may have changed before
             // coordinates are written.
             GetReference().SetColumnSpan(1, 0, (SurveyTable)null);
-            GetReference().SetColumnKind(1, ColumnKind.Coord_X, (SurveyTable)null);
+            GetReference().SetFieldKind(1, ColumnKind.Coord_X, (SurveyTable)null);
             GetReference().SetColumnSpan(2, 0, (SurveyTable)null);
-            GetReference().SetColumnKind(2, ColumnKind.Coord_Y, (SurveyTable)null);
+            GetReference().SetFieldKind(2, ColumnKind.Coord_Y, (SurveyTable)null);
             if (existPoint != null)
             {
-                GetReference().WritePoint((IFullPointRecord)newPoint, SurveyTable.UpdateMode.Default);
-                GetReference().SetCellValue(5, existPoint.GetCoordinateA());
-                GetReference().SetCellValue(6, existPoint.GetCoordinateB());
-                GetReference().SetCellValue(7, existPoint.GetCoordinateC());
-                GetReference().SetCellValue(8, existPoint.GetPrecision());
+                GetReference().AddMeasurement((IFullPointRecord)newPoint, SurveyTable.UpdateMode.Default);
+                GetReference().SetValue(5, existPoint.GetCoordinateA());
+                GetReference().SetValue(6, existPoint.GetCoordinateB());
+                GetReference().SetValue(7, existPoint.GetCoordinateC());
+                GetReference().SetValue(8, existPoint.GetPrecision());
 
                 // A difference is written only when both points have that coordinate; otherwise
                 // the cell stays empty. Example: existing X 100.25 and new X 100.20 give 0.05.
@@ -114,14 +114,14 @@ public sealed partial class PointRecorder2 : SourceSearchBase
                 {
                     GCoordinate coord = new GCoordinate(GCoordinate.CoordinateType.TypeX,
                         (double)existPoint.GetCoordinateA() - (double)newPoint.GetCoordinateA());
-                    GetReference().SetCellValue(9, coord);
+                    GetReference().SetValue(9, coord);
                 }
 
                 if (newPoint.HasCoordinateB() && existPoint.HasCoordinateB())
                 {
                     GCoordinate coord = new GCoordinate(GCoordinate.CoordinateType.TypeY,
                         (double)existPoint.GetCoordinateB() - (double)newPoint.GetCoordinateB());
-                    GetReference().SetCellValue(10, coord);
+                    GetReference().SetValue(10, coord);
                 }
 
                 // The Z difference is guarded by HasAngle and not by a Z presence check.
@@ -129,18 +129,18 @@ public sealed partial class PointRecorder2 : SourceSearchBase
                 {
                     GCoordinate coord = new GCoordinate(GCoordinate.CoordinateType.TypeZ,
                         (double)existPoint.GetCoordinateC() - (double)newPoint.GetCoordinateC());
-                    GetReference().SetCellValue(11, coord);
+                    GetReference().SetValue(11, coord);
                 }
             }
             else
             {
                 // With no existing point, a missing-point note spans from column 1.
                 GetReference().SetColumnSpan(1, 4, (SurveyTable)null);
-                GetReference().SetCellText(1, ResourceStrings8.MissingPointText());
+                GetReference().SetTextValue(1, ResourceStrings8.MissingPointText());
             }
         }
 
-        GetReference().CommitRow(null);
+        GetReference().FlushRecords(null);
     }
 
     /// <summary>
@@ -155,7 +155,7 @@ public sealed partial class PointRecorder2 : SourceSearchBase
             typCbForDuplPnt = new KeyBinding2();
         }
         MatchResult tempPntDuplFlags = MatchResult.NoDupl;
-        GPoint existsPoint = AppHost.GetMessageHub().FindPoint(pNewPoint.PntId(), typCbForDuplPnt, DrawFlags.None);
+        GPoint existsPoint = AppHost.GetMessageHub().ResolvePoint(pNewPoint.PntId(), typCbForDuplPnt, DrawFlags.None);
         if (existsPoint == null)
         {
             tempPntDuplFlags = MatchResult.NonExistPnt;

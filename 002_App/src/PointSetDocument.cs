@@ -332,8 +332,8 @@ public sealed class PointSetDocument : IDocumentLink
             // The shared formatter is cloned so the fixed-width and no-units settings affect only
             // this file.
             formatter = GeometryFactory.GetFormatter().Clone();
-            formatter.GetDisplaySettings().SetFixedWidth(true);
-            formatter.GetDisplaySettings().SetShowUnits(false);
+            formatter.GetDisplaySettings().IsHidden = true;
+            formatter.GetDisplaySettings().ShowDetails = false;
             foreach (PointPair pair in GetItems())
             {
                 line = pair.Format(formatter);

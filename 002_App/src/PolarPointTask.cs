@@ -106,35 +106,35 @@ internal sealed partial class PolarPointTask : DrawingElement
 		// Only the default Target mode keeps the height columns; the settings flag below can still
 		// turn them off.
 		if(GetMode()==PolarMode.FreeStation)
-			GetReference().TryWriteRow(Messages.Message173());
+			GetReference().TryWriteRow(Messages.Message173(),null);
 		else if(GetMode()==PolarMode.TargetFixed)
-			GetReference().TryWriteRow(Messages.Message172());
+			GetReference().TryWriteRow(Messages.Message172(),null);
 		else
 		{
-			GetReference().TryWriteRow(Messages.Message174());
+			GetReference().TryWriteRow(Messages.Message174(),null);
 			showHeights=true;
 		}
 		if(AppHost.GetUserSettings().snw().apjk)
 			showHeights=false;
-		GetReference().SetFieldKind(PolarColumn.PntId,ColumnKind.PntId);
-		GetReference().SetFieldKind(PolarColumn.X,ColumnKind.Coord_X);
-		GetReference().SetFieldKind(PolarColumn.Y,ColumnKind.Coord_Y);
-		GetReference().SetFieldKind(PolarColumn.Z,ColumnKind.Coord_Z);
-		GetReference().SetFieldKind(PolarColumn.HzAngle,ColumnKind.HzAngle);
-		GetReference().SetFieldKind(PolarColumn.Distance,ColumnKind.Distance);
-		GetReference().SetFieldKind(PolarColumn.DistanceOut,ColumnKind.Distance);
-		GetReference().SetFieldKind(PolarColumn.Dh,ColumnKind.HeightDifference);
-		GetReference().SetFieldKind(PolarColumn.ZAngle,ColumnKind.ZAngle);
-		GetReference().SetFieldKind(PolarColumn.SignalHeight,ColumnKind.SignalHeight);
-		GetReference().SetFieldKind(PolarColumn.Code,ColumnKind.Code);
+		GetReference().SetFieldKind(PolarColumn.PntId,ColumnKind.PntId,null);
+		GetReference().SetFieldKind(PolarColumn.X,ColumnKind.Coord_X,null);
+		GetReference().SetFieldKind(PolarColumn.Y,ColumnKind.Coord_Y,null);
+		GetReference().SetFieldKind(PolarColumn.Z,ColumnKind.Coord_Z,null);
+		GetReference().SetFieldKind(PolarColumn.HzAngle,ColumnKind.HzAngle,null);
+		GetReference().SetFieldKind(PolarColumn.Distance,ColumnKind.Distance,null);
+		GetReference().SetFieldKind(PolarColumn.DistanceOut,ColumnKind.Distance,null);
+		GetReference().SetFieldKind(PolarColumn.Dh,ColumnKind.HeightDifference,null);
+		GetReference().SetFieldKind(PolarColumn.ZAngle,ColumnKind.ZAngle,null);
+		GetReference().SetFieldKind(PolarColumn.SignalHeight,ColumnKind.SignalHeight,null);
+		GetReference().SetFieldKind(PolarColumn.Code,ColumnKind.Code,null);
 		if(!showHeights)
 		{
 			// Without heights the Z, height difference, zenith angle and signal height columns are
 			// flagged for both non-Target modes and whenever the user setting is on.
-			GetReference().SetFieldFlag(ColumnKind.Coord_Z,true);
-			GetReference().SetFieldFlag(ColumnKind.HeightDifference,true);
-			GetReference().SetFieldFlag(ColumnKind.ZAngle,true);
-			GetReference().SetFieldFlag(ColumnKind.SignalHeight,true);
+			GetReference().SetFieldFlag(ColumnKind.Coord_Z,true,null);
+			GetReference().SetFieldFlag(ColumnKind.HeightDifference,true,null);
+			GetReference().SetFieldFlag(ColumnKind.ZAngle,true,null);
+			GetReference().SetFieldFlag(ColumnKind.SignalHeight,true,null);
 		}
 		// TargetFixed writes no orientation block, because CheckBack uses zero orientation for it.
 		if(GetMode()!=PolarMode.TargetFixed)
@@ -209,9 +209,9 @@ internal sealed partial class PolarPointTask : DrawingElement
 		// returned empty when they are missing.
 		if(!point.IsFixed())
 			return false;
-		if(AppHost.GetUserSettings().snm().apcq)
-			AppHost.GetMeasurementConverter().ConvertMeasAngles(point,-1,-1);
-		if(!context.pointList.zuj())
+		if(AppHost.GetUserSettings().GetCalculationSettings().RoundInputData)
+			AppHost.GetMeasurementConverter().ConvertPointAngles(point,-1,-1);
+		if(!context.pointList.GetIsComputed())
 		{
 			SetPhase(CalcResult.InputIncomplete);
 			return false;
@@ -371,16 +371,16 @@ internal sealed partial class PolarPointTask : DrawingElement
 					if(height.IsReady())
 						measurement.angr(result.angq());
 					else
-						measurement.anhl();
+						measurement.ClearHeight();
 					height=result.angn();
 					if(height.IsReady())
 						measurement.ango(result.angn());
 					else
-						measurement.anhm();
+						measurement.ClearHeightDifference();
 					if(result.angf().anaz())
 						measurement.angg(result.angf());
 					else
-						measurement.anho();
+						measurement.ClearZenith();
 					switch (GetMode())
 					{
 						case PolarMode.FreeStation:
@@ -411,20 +411,20 @@ internal sealed partial class PolarPointTask : DrawingElement
 			}
 			GDataSourceCursor cursor=new GDataSourceCursor(GetFirstSource());
 			if(GetFirstSource().GetKind()>0)
-				cursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+				cursor.AddSearchFlag(GDataSourceCursor.SearchFlags.SkipUnselected);
 			// Collects every point of the first source except the station and the points already
 			// used as visible observations.
-			for(;cursor.aofd();)
+			for(;cursor.MoveNextFiltered();)
 			{
-				GPoint candidate=cursor.aofz().GetTypedItem();
+				GPoint candidate=cursor.GetFullRecord().GetTypedItem();
 				if(candidate==null)
 					break;
-				if(!GPntId.annp(candidate.PntId(),context.pointList.GetStation().PntId()))
+				if(!GPntId.AreEqual(candidate.PntId(),context.pointList.GetStation().PntId()))
 				{
 					bool alreadyUsed=false;
 					for(otherIndex=0;otherIndex<context.pointList.GetObservationCount();otherIndex++)
 					{
-						if(context.pointList.Observations[otherIndex].AllVisible&&GPntId.annp(candidate.PntId(),context.pointList.Observations[otherIndex].Point().PntId()))
+						if(context.pointList.Observations[otherIndex].AllVisible&&GPntId.AreEqual(candidate.PntId(),context.pointList.Observations[otherIndex].Point().PntId()))
 						{
 							alreadyUsed=true;
 							break;
@@ -465,7 +465,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 	}
 	public void ApplyCommand(PointRecorder2 recorder)
 	{
-		context.pointList.TransformPoints(recorder);
+		context.pointList.TransformPoints(recorder, null);
 	}
 	public sealed class MeasureState
 	{

@@ -127,7 +127,7 @@ public class ProgressWorker : BackgroundWorker
         {
             return false;
         }
-        return progressIndicator.__n1ad2febffa3a8cac04f61c6b();
+        return progressIndicator.IsOpen();
     }
 
     /// <summary>
@@ -192,10 +192,10 @@ public class ProgressWorker : BackgroundWorker
             AppHost.RunOnUiThread(
                 delegate()
                 {
-                    progressIndicator = new bwr();
+                    progressIndicator = new ProgressController();
                     progressIndicator.SetFileName(GetStatusText());
-                    progressIndicator.__neddd091540da4c84365e409e(0L, 100L);
-                    progressIndicator.__n3c365204f0fafd1497041d1b(StatusTypes.StatusKind.BackgroundProgress);
+                    progressIndicator.SetRange(0L, 100L);
+                    progressIndicator.SetStatusKind(StatusTypes.StatusKind.BackgroundProgress);
                 }
             );
         }

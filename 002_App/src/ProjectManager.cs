@@ -94,7 +94,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     internal static readonly string ConfigFileName;
 
-    private readonly PathName projectFilePath;
+    private readonly GPathName projectFilePath;
 
     private readonly List<ProjectReference> projects;
 
@@ -110,6 +110,77 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     /// The formatter the project's values are written with (a clone of the program's).
     /// </summary>
     internal ValueFormatter Formatter => formatter;
+
+    /// <summary>
+    /// The connection settings (table labels) of the open project database; null before Open.
+    /// </summary>
+    private ColumnLabels container;
+
+    /// <summary>
+    /// The id of the selected database; the empty id while none is selected.
+    /// </summary>
+    private GDbId dbId = (GDbId)(string)null;
+
+    /// <summary>
+    /// The point context the points are stored with (ExportPoints sets it).
+    /// </summary>
+    private PointContext context;
+
+    #endregion
+
+
+    #region Connection state
+
+    public ColumnLabels GetContainer()
+    {
+        return container;
+    }
+
+    internal void SetContainer(ColumnLabels value)
+    {
+        container = value;
+    }
+
+    public GDbId GetDbId()
+    {
+        return dbId;
+    }
+
+    internal void SetDbId(GDbId value)
+    {
+        dbId = value;
+    }
+
+    /// <summary>
+    /// A database is selected (its id is set).
+    /// </summary>
+    internal bool HasDatabase()
+    {
+        return GetDbId() != (GDbId)(string)null;
+    }
+
+    /// <summary>
+    /// The project's session is connected.
+    /// </summary>
+    internal bool IsConnected()
+    {
+        return IsLoaded();
+    }
+
+    internal PointContext GetContext()
+    {
+        return context;
+    }
+
+    internal void SetContext(PointContext value)
+    {
+        context = value;
+    }
+
+    IDataReader IObjectFactory.CreateReader(IObjectFactory factory, PointImportBatch batch, GDbId dbId, DateValue mainTable, DateValue secondaryTable, string filter, IFrozen report)
+    {
+        return OpenQuery(factory, batch, dbId, mainTable, secondaryTable, filter, report);
+    }
 
     #endregion
 
@@ -262,7 +333,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     public IDataReader OpenQuery(IObjectFactory factory, PointImportBatch batch, GDbId dbId, DateValue mainTable, DateValue secondaryTable, string filter, IFrozen report)
     {
-        return GetSession().OpenQuery(factory, batch, dbId, mainTable, secondaryTable, filter, report);
+        return GetSession().OpenBatchReader(factory, batch, dbId, mainTable, secondaryTable, filter, report);
     }
 
 
@@ -432,7 +503,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     public string QueryValue(string query, QueryOptions options)
     {
-        List<ElementSet> rows = GetSession().Query(query, options);
+        List<ElementSet> rows = GetSession().GetRows(query, options);
         if (rows == null)
         {
             return null;
@@ -484,7 +555,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     internal List<ElementSet> QueryAll(string query, QueryOptions options)
     {
-        return GetSession().Query(query, options);
+        return GetSession().GetRows(query, options);
     }
 
 
@@ -511,7 +582,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     internal bool Execute(string command, QueryOptions options, string label)
     {
-        return GetSession().Execute(command, options, label);
+        return GetSession().Update(command, options, label);
     }
 
 
@@ -561,7 +632,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     {
         if (id.GetStatus() == GPntId.IdStatus.Full)
         {
-            if (id.GetCadastreNo().IsValid())
+            if (id.GetCadastreNo().IsInRange())
             {
                 return id.GetCadastreNo();
             }
@@ -847,7 +918,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         }
         value = field.FormatValue(value);
         string command = string.Format(CacheDecoder.LookupString(1405682540), new object[] { CurrentProject().GetSource().FindNamedItem().GetTableName(), field.GetAlias(), value, key });
-        return GetSession().Execute(command, QueryOptions.None, (string)null);
+        return GetSession().Update(command, QueryOptions.None, (string)null);
     }
 
 
@@ -1438,7 +1509,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             }
             if (hasSecondary)
             {
-                (source as CacheableSource).SetHasSecondary(true);
+                (source as CacheableSource).SetLoaded(true);
                 if (source.HasGeometry(1) && secondaryTable != null)
                 {
                     source.SetGeometryName(1, secondaryTable.GetCaption());
@@ -1451,7 +1522,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             {
                 source.SetChecker(sequence);
                 int index = 0;
-                GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+                GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
                 while (cursor.MoveNext())
                 {
                     Binding2 binding = new Binding2();
@@ -1641,7 +1712,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         EntryList entries = BuildFieldValues(setup, point, flags);
         ValidationReport filter = BuildRecordFilter(setup, dbId, context.GetDbId());
         new SessionGuard(this, CurrentProject());
-        int count = (GetSession() as OdbcDatabase).UpdateRecords(setup.GetHostInfo(), entries, filter);
+        int count = (GetSession() as OdbcDatabase).ExecuteUpdate(setup.GetHostInfo(), entries, filter);
         if (count > 1)
         {
             Logger.Log(CacheDecoder.LookupString(1405681916), count.ToString(), (object)null, (Exception)null, Logger.LogOptions.None);
@@ -1732,10 +1803,10 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             entries.AddEntry(setup.GetSlot10(), (string)context.GetDbId());
             if (dbId.IsValid())
             {
-                entries.AddEntry(setup.GetSlot01(), dbId.ToText());
+                entries.AddEntry(setup.GetSlot01(), dbId.ToString());
             }
             new SessionGuard(this, CurrentProject());
-            if ((GetSession() as OdbcDatabase).InsertRecord(setup.GetHostInfo(), entries))
+            if ((GetSession() as OdbcDatabase).ExecuteInsert(setup.GetHostInfo(), entries))
             {
                 if (!dbId.IsValid())
                 {
@@ -1865,7 +1936,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             return false;
         }
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
         if (source.HasSelection())
         {
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -1874,7 +1945,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             using (ProgressDialog progress = new ProgressDialog(MessageResources2.ExportingPoints(), (string)null))
             {
-                progress.SetCancelable(true);
+                progress.SetCancellable(true);
                 progress.SetCursor(cursor);
                 progress.SetStatusKind(StatusTypes.StatusKind.Generic);
                 int count = 0;
@@ -1886,7 +1957,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                         UserCancel.WriteNotice(recorder);
                         break;
                     }
-                    GPoint point = cursor.GetCurrentObject().GetTypedItem();
+                    GPoint point = cursor.GetCurrentObject().GetTypedItem() as GPoint;
                     if (point == null)
                     {
                         break;
@@ -2079,7 +2150,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         PointRecorder recorder = new PointRecorder();
         ItemRegistry.Upsert(recorder);
         recorder.BeginRecord(ReportResources.ResourceText001());
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
         if (source.GetKind() > 0)
         {
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -2088,7 +2159,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             while (cursor.MoveNext())
             {
-                GPoint point = cursor.GetCurrentObject().GetTypedItem();
+                GPoint point = cursor.GetCurrentObject().GetTypedItem() as GPoint;
                 if (point == null)
                 {
                     Logger.Log(CacheDecoder.LookupString(1405683174), (object)cursor, (Exception)null, Logger.LogOptions.None);
@@ -2192,7 +2263,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         foreach (Binding2 binding in source.GetChecker().GetBindings())
         {
             bool found = false;
-            GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+            GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
             while (cursor.MoveNext())
             {
                 if (cursor.GetCurrent().GetDbId() == binding.GetDbId())
@@ -2419,7 +2490,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             baseFilter = sequence.GetStyle() as ValidationReport;
         }
         reader = OpenQuery(this, source.GetExtraInfo(), GetDbId(), mainTable, secondaryTable, null, null) as OdbcRecordReader;
-        cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+        cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
         if (source.HasSelection())
         {
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -2438,7 +2509,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 while (cursor.MoveNext())
                 {
                     progress.Step(cursor);
-                    point = cursor.GetCurrentObject().GetTypedItem();
+                    point = cursor.GetCurrentObject().GetTypedItem() as GPoint;
                     NormalizeGeometry(context, point, recorder);
                     string pointLabel = string.Format(ReportResources.ResourceText026(), (object)recorder.GetTranslator().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full));
                     if (point.PntId().HasSuffix())

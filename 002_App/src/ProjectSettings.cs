@@ -73,6 +73,10 @@ public sealed class ProjectSettings
 	private readonly PolarSettings polarSettings = new PolarSettings();
 	private readonly ProjectSettingsGroup projectSettingsGroup = new ProjectSettingsGroup();
 	private readonly TraverseOptions traverseSettings = new TraverseOptions();
+	private readonly ToleranceCheckSettings toleranceCheckSettings = new ToleranceCheckSettings();
+	private readonly CheckSettings checks = new CheckSettings();
+	private readonly DisplaySettings displaySettings = new DisplaySettings();
+	private readonly ConnectionSettings connectionSettings = new ConnectionSettings();
 
 	public GPathName GetFilePath()
 	{
@@ -477,5 +481,30 @@ public sealed class ProjectSettings
 	public NumberingSettings GetNumbering()
 	{
 		return numberingSettings;
+	}
+
+	public ToleranceCheckSettings GetToleranceCheckSettings()
+	{
+		return toleranceCheckSettings;
+	}
+
+	public CheckSettings GetChecks()
+	{
+		return checks;
+	}
+
+	public DisplaySettings GetDisplaySettings()
+	{
+		return displaySettings;
+	}
+
+	public DisplaySettings GetDisplay()
+	{
+		return displaySettings;
+	}
+
+	public ConnectionSettings GetConnectionSettings()
+	{
+		return connectionSettings;
 	}
 }

@@ -8,6 +8,15 @@ using Zalsatra.Core.BaseTypes;
 /// </summary>
 public static class ProjectStore
 {
+    /// <summary>
+    /// Which standard errors of a setup are stored: the distance or the angle ones.
+    /// </summary>
+    private enum CoordinateKind
+    {
+        Distance,
+        Angle
+    }
+
     public static List<string> ListProjectNames()
     {
         List<string> keys = SettingsManager.GetKeys(CacheDecoder.LookupString(1405715934));
@@ -46,7 +55,7 @@ public static class ProjectStore
         var cfg = new StandardErrorSet((double)firstDefault, (double)secondDefault);
 
         // Load the given setting configuration
-        foreach (KeyValuePair<string, string> setting in IniFile.ParseRow(settings, null).GetEntries())
+        foreach (KeyValuePair<string, string> setting in IniFile.ParseRow(settings, null).GetPairs())
         {
             // This key is skipped on purpose. Keys that match nothing are ignored as well.
             if (setting.Key == CacheDecoder.LookupString(1405704695))
@@ -67,11 +76,11 @@ public static class ProjectStore
             }
             else if (setting.Key == CacheDecoder.LookupString(1405744080))
             {
-                cfg.SetCount(RecordFormat.ParseInt(setting.Value));
+                cfg.SetItemCount(RecordFormat.ParseInt(setting.Value));
             }
             else if (setting.Key == CacheDecoder.LookupString(1405715720))
             {
-                cfg.SetFactor(RecordFormat.ParseDouble(setting.Value));
+                cfg.SetScale(RecordFormat.ParseDouble(setting.Value));
             }
         }
 
@@ -84,7 +93,7 @@ public static class ProjectStore
     private static void LoadSetup(StationSetup setup, string settings)
     {
         // Load the given setting configuration
-        foreach (KeyValuePair<string, string> setting in IniFile.ParseRow(settings, null).GetEntries())
+        foreach (KeyValuePair<string, string> setting in IniFile.ParseRow(settings, null).GetPairs())
         {
             if (setting.Key == CacheDecoder.LookupString(1405715713))
             {
@@ -152,8 +161,8 @@ public static class ProjectStore
             errors.GetCentering().GetValue(),
             errors.GetTargeting().GetValue(),
             0,
-            errors.GetCount(),
-            errors.GetFactor()
+            errors.GetItemCount(),
+            errors.GetScale()
         });
         return SettingsManager.WriteValue(key, CacheDecoder.LookupString(1405715934), value);
     }
@@ -166,7 +175,7 @@ public static class ProjectStore
         string key = setup.Name() + TheodoliteConfig.LookupKeyThird;
         string value = string.Format(CacheDecoder.LookupString(1405715492), new object[]
         {
-            setup.Orientation().ToDouble(),
+            (double)setup.Orientation(),
             setup.AngleTolerance(),
             setup.DistanceTolerance(),
             setup.DistanceAccuracy().GetCentering().GetValue(),
@@ -189,10 +198,10 @@ public static class ProjectStore
 
         string distanceSettings = SettingsManager.ReadValue(cfgName + TheodoliteConfig.LookupKeyFirst, CacheDecoder.LookupString(1405715934));
         // The distance defaults are 0.01 and 0.05; the angle defaults below are 0.02 and 0.05.
-        setup.SetDistanceStats(LoadStandardErrors(distanceSettings, GAngle.FromDouble(0.01), GAngle.FromDouble(0.05)));
+        setup.SetDistanceStats(LoadStandardErrors(distanceSettings, (GAngle)0.01, (GAngle)0.05));
 
         string angleSettings = SettingsManager.ReadValue(cfgName + TheodoliteConfig.LookupKeySecond, CacheDecoder.LookupString(1405715934));
-        setup.SetAngleStats(LoadStandardErrors(angleSettings, GAngle.FromDouble(0.02), GAngle.FromDouble(0.05)));
+        setup.SetAngleStats(LoadStandardErrors(angleSettings, (GAngle)0.02, (GAngle)0.05));
 
         string setupSettings = SettingsManager.ReadValue(cfgName + TheodoliteConfig.LookupKeyThird, CacheDecoder.LookupString(1405715934));
         LoadSetup(setup, setupSettings);

@@ -8,6 +8,17 @@ using Zalsatra.Core.Data.Index;
 [Setting(apal = "DataOptions")]
 public sealed class ProxyTypes : ConfigurableItem
 {
+    /// <summary>
+    /// Which proxy web requests use (ConnectionSettings.Mode): none (the state while nothing is
+    /// configured), the system's proxy, or the manually entered address.
+    /// </summary>
+    public enum ProxyMode
+    {
+        None = 0,
+        System,
+        Manual
+    }
+
     /// <summary>Highlighted points sort before the others.</summary>
     private bool highlightedFirst;
     [Setting(apan = "HighlightedFirst")]

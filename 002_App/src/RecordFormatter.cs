@@ -308,7 +308,7 @@ public sealed partial class RecordFormatter
 		case 'y':
 			if (fWarnErr.GetDecimals() < 0)
 			{
-				fWarnErr.SetDecimals(GetUnitProvider().GetDisplaySettings().ydy(DataType.X));
+				fWarnErr.SetDecimals(GetUnitProvider().GetDisplaySettings().GetDisplayPrecision(DataType.X));
 			}
 			fWarnErr.SetFlags(fWarnErr.GetFlags() | (FormatFlags.LF_NUMBER | FormatFlags.LF_COORD));
 			switch (fWarnErr.GetLabel().gel()[0])
@@ -324,7 +324,7 @@ public sealed partial class RecordFormatter
 		case 'z':        // z
 			if (fWarnErr.GetDecimals() < 0)
 			{
-				fWarnErr.SetDecimals(GetUnitProvider().GetDisplaySettings().ydy(DataType.Z));
+				fWarnErr.SetDecimals(GetUnitProvider().GetDisplaySettings().GetDisplayPrecision(DataType.Z));
 			}
 			fWarnErr.SetFlags(fWarnErr.GetFlags() | (FormatFlags.LF_NUMBER | FormatFlags.LF_COORD));
 			fWarnErr.SetFlags(fWarnErr.GetFlags() | FormatFlags.LF_COORD_Z);
@@ -332,21 +332,21 @@ public sealed partial class RecordFormatter
 		case 'g':        // geographic coord (B, L)
 			if (fWarnErr.GetDecimals() < 0)
 			{
-				fWarnErr.SetDecimals(GetUnitProvider().GetDisplaySettings().ydy(DataType.B));
+				fWarnErr.SetDecimals(GetUnitProvider().GetDisplaySettings().GetDisplayPrecision(DataType.B));
 			}
 			fWarnErr.SetFlags(fWarnErr.GetFlags() | (FormatFlags.LF_NUMBER | FormatFlags.LF_GEOGRAPHIC));
 			break;
 		case 'a':        // angle
 			if (fWarnErr.GetDecimals() < 0)
 			{
-				fWarnErr.SetDecimals(GetUnitProvider().GetDisplaySettings().ydy(DataType.Angle));
+				fWarnErr.SetDecimals(GetUnitProvider().GetDisplaySettings().GetDisplayPrecision(DataType.Angle));
 			}
 			fWarnErr.SetFlags(fWarnErr.GetFlags() | (FormatFlags.LF_NUMBER | FormatFlags.LF_ANGLE));
 			break;
 		case 'd':        // distance
 			if (fWarnErr.GetDecimals() < 0)
 			{
-				fWarnErr.SetDecimals(GeometryFactory.xkf().GetDisplaySettings().ydy(DataType.Distance));
+				fWarnErr.SetDecimals(GeometryFactory.xkf().GetDisplaySettings().GetDisplayPrecision(DataType.Distance));
 			}
 			fWarnErr.SetFlags(fWarnErr.GetFlags() | FormatFlags.LF_NUMBER);
 			break;
@@ -693,17 +693,17 @@ public sealed partial class RecordFormatter
 			if (wCRD_FormItem.IsSet())
 			{
 				string s = string.Empty;
-				AngleUnit wAngleUnits_decDegYpsilon = GetUnitProvider().GetDisplaySettings().ybw();
+				AngleUnit wAngleUnits_decDegYpsilon = GetUnitProvider().GetDisplaySettings().AngleFormat;
 
 				if (wAddLabel.IsAngleLabel())
 				{
-					wAngleUnits_decDegYpsilon = GetUnitProvider().GetDisplaySettings().yby();
+					wAngleUnits_decDegYpsilon = GetUnitProvider().GetDisplaySettings().DistanceFormat;
 					number = new GAngle(wCRD_FormItem.GetNumeric()).anbj(
 						wAddLabel.ResolveAngleFormat(wAngleUnits_decDegYpsilon));
 				}
 				else if (wAddLabel.IsAngleMeasure())
 				{
-					wAngleUnits_decDegYpsilon = GetUnitProvider().GetDisplaySettings().ybw();
+					wAngleUnits_decDegYpsilon = GetUnitProvider().GetDisplaySettings().AngleFormat;
 					number = new GAngle(wCRD_FormItem.GetNumeric()).anbj(
 						wAddLabel.ResolveAngleFormat(wAngleUnits_decDegYpsilon));
 				}
@@ -967,15 +967,15 @@ public sealed partial class RecordFormatter
 				fields[FormCardField.FORMCRD_PNTID].SetPointId(pntId);
 				if (!pntId.HasSuffix())
 				{
-					if (pntId.annj().anjh())
+					if (pntId.GetNumPrefix().anjh())
 					{
 						FormFieldValue prefix = fields[FormCardField.FORMCRD_NUMPREFIX];
 						if (prefix != null)
-							prefix.SetNumeric(pntId.annj().anjn());
+							prefix.SetNumeric(pntId.GetNumPrefix().anjn());
 					}
 					FormFieldValue num = fields[FormCardField.FORMCRD_NUM];
 					if (num != null)
-						num.SetNumeric(pntId.annk().anih());
+						num.SetNumeric(pntId.GetNumber().anih());
 				}
 				done = true;
 			}
@@ -1083,8 +1083,8 @@ public sealed partial class RecordFormatter
 		}
 		else
 		{
-			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(point.PntId().annj().anjn());
-			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(point.PntId().annk().anih());
+			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(point.PntId().GetNumPrefix().anjn());
+			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(point.PntId().GetNumber().anih());
 		}
 		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full).Trim());
 		GetFields()[FormCardField.FORMCRD_FSU].SetNumeric((int)point.PntId().GetCadastreNo());
@@ -1101,22 +1101,22 @@ public sealed partial class RecordFormatter
 		GPntOrigin origin = point.GetOrigin();
 		if (origin.HasValue())
 			GetFields()[FormCardField.FORMCRD_ORIGIN].SetText(point.GetOrigin().ToStringOrEmpty());
-		if (point.__n5531dedf82e1c3c7836b3a41())
+		if (point.HasCoordinateA())
 			GetFields()[FormCardField.FORMCRD_X].SetNumeric(point.GetXValue());
-		if (point.__nd80d1aee6430314c50aede51())
+		if (point.HasCoordinateB())
 			GetFields()[FormCardField.FORMCRD_Y].SetNumeric(point.GetYValue());
 		if (point.HasAngle())
 			GetFields()[FormCardField.FORMCRD_Z].SetNumeric(point.GetZValue());
-		if (point.GetSecondaryGeometry().__n5531dedf82e1c3c7836b3a41())
+		if (point.GetSecondaryGeometry().HasCoordinateA())
 			GetFields()[FormCardField.FORMCRD_X2].SetNumeric((double)point.GetSecondaryGeometry().GetCoordinateA());
-		if (point.GetSecondaryGeometry().__nd80d1aee6430314c50aede51())
+		if (point.GetSecondaryGeometry().HasCoordinateB())
 			GetFields()[FormCardField.FORMCRD_Y2].SetNumeric((double)point.GetSecondaryGeometry().GetCoordinateB());
 		if (point.GetSecondaryGeometry().HasAngle())
 			GetFields()[FormCardField.FORMCRD_Z2].SetNumeric((double)point.GetSecondaryGeometry().GetCoordinateC());
 		GPntGeometry geo = point.GetGeographicGeometry().GetTypedItem();
 		if (!geo.IsReady())
 			AppHost.GetOriginPoint().TryGetGeometry((IPointGeometryView)point.GetPrimaryGeometry(), out geo);
-		if (geo.__nd1cefb6c5101309938f02cce())
+		if (geo.HasCoordinateD())
 		{
 			GAngle lat = new GAngle((double)geo.GetCoordinateD());
 			GetFields()[FormCardField.FORMCRD_B].SetNumeric((double)lat);
@@ -1140,24 +1140,24 @@ public sealed partial class RecordFormatter
 			GetFields()[FormCardField.FORMCRD_H].SetNumeric((double)geo.GetCoordinateF());
 		// The precision value is read a second time inside the block, which yields the same result
 		// as the first read.
-		prec = point.GetPrimaryGeometry().__n24420c6a6004f33adbe55060();
+		prec = point.GetPrimaryGeometry().GetPrecision();
 		if (prec.HasValue())
 		{
-			prec = point.GetPrimaryGeometry().__n24420c6a6004f33adbe55060();
+			prec = point.GetPrimaryGeometry().GetPrecision();
 			GetFields()[FormCardField.FORMCRD_PREC1].SetText(prec.ToText());
 		}
-		prec = point.GetSecondaryGeometry().__n24420c6a6004f33adbe55060();
+		prec = point.GetSecondaryGeometry().GetPrecision();
 		if (prec.HasValue())
 		{
-			prec = point.GetSecondaryGeometry().__n24420c6a6004f33adbe55060();
+			prec = point.GetSecondaryGeometry().GetPrecision();
 			GetFields()[FormCardField.FORMCRD_PREC2].SetText(prec.ToText());
 		}
-		for (int t = 0; t < GPoint.anph; t++)
+		for (int t = 0; t < GPoint.ExtendedInfoCount; t++)
 		{
 			// Extended info slots are written to the fields that start at enum value 11, one per
 			// slot index.
 			if (point.HasIndex(t))
-				GetFields()[(FormCardField)(11 + t)].SetNumeric(point.GetExtendedInfo(t).anks());
+				GetFields()[(FormCardField)(11 + t)].SetNumeric(point.GetExtendedInfo(t).GetValue());
 		}
 		if (!Render(out str)) return false;
 		return true;
@@ -1177,8 +1177,8 @@ public sealed partial class RecordFormatter
 		}
 		else
 		{
-			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(meas.PntId().annj().anjn());
-			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(meas.PntId().annk().anih());
+			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(meas.PntId().GetNumPrefix().anjn());
+			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(meas.PntId().GetNumber().anih());
 		}
 		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format((IKeyedItem)meas.PntId(), ValueFormatter.FormatOptions.Full).Trim());
 		GetFields()[FormCardField.FORMMEAS_FSU].SetNumeric((int)meas.PntId().GetCadastreNo());
@@ -1190,7 +1190,7 @@ public sealed partial class RecordFormatter
 		if (meas.angh())
 			GetFields()[FormCardField.FORMMEAS_Z].SetNumeric((double)meas.angf());
 		if (meas.angk())
-			GetFields()[FormCardField.FORMMEAS_D].SetNumeric(meas.angi().anex(GetUnitProvider().GetDisplaySettings().yca()));
+			GetFields()[FormCardField.FORMMEAS_D].SetNumeric(meas.angi().anex(GetUnitProvider().GetDisplaySettings().LengthUnit));
 		if (meas.angp())
 			GetFields()[FormCardField.FORMMEAS_DH].SetNumeric((double)meas.angn());
 		if (meas.angs())

@@ -96,7 +96,7 @@ internal sealed class ReportExporter : ExporterBase, IPointValidator
         }
         // The source must be a TextEditorDataSource, otherwise the cast gives null and this call
         // throws.
-        bool written = file.WriteText((context.GetSource() as TextEditorDataSource).GetText());
+        bool written = file.WriteText((context.GetDataSource() as TextEditorDataSource).GetText());
         file.Close();
         return written;
     }

@@ -146,8 +146,8 @@ public sealed class ReportPaginator : ReportPaginator2 {
 		if ((style & TableLayout.TextStyles.BoldFormat) != 0) {
 			block.FontWeight = System.Windows.FontWeights.Bold;
 		}
-		block.FontSize = (double)this.layout.FontSettings.GetSize();
-		block.FontFamily = this.layout.FontSettings.GetFamily();
+		block.FontSize = (double)this.layout.FontSettings.GetFontSize();
+		block.FontFamily = this.layout.FontSettings.GetFontFamily();
 		// The TextBlock is measured before it is added to the canvas and again after, so it has a
 		// desired size when the page is created.
 		block.Measure(new System.Windows.Size(double.PositiveInfinity, double.PositiveInfinity));

@@ -35,4 +35,12 @@ public sealed class ReportSettings : ConfigurableItem
         get { return ignoreCadastrePointNumbers; }
         set { ignoreCadastrePointNumbers = value; }
     }
+
+    private bool ignoreNonMeasuredPointsInChartOutput;
+    [Setting(apan = "IgnoreNonMeasuredPointsInChartOutput")]
+    public bool IgnoreNonMeasuredPointsInChartOutput
+    {
+        get { return ignoreNonMeasuredPointsInChartOutput; }
+        set { ignoreNonMeasuredPointsInChartOutput = value; }
+    }
 }

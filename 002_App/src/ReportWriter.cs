@@ -18,16 +18,16 @@ public static class ReportWriter
         table.AddRow(CacheDecoder.LookupString(1405768753) + ResourceStrings8.AprioriAccuracyTitle(), ActionMode.LineBreak);
         // The a priori block uses the first value of each statistic; the a posteriori block uses
         // the second.
-        table.AddEntry(indent + ResourceStrings8.HzAngleLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetSurvey().GetStationSetup().DistanceStats().GetFirstValue())), DataType.Angle, CellFlags.Numeric);
-        table.AddEntry(indent + ResourceStrings8.ZenithAngleLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetSurvey().GetStationSetup().AngleStats().GetFirstValue())), DataType.Angle, CellFlags.Numeric);
-        table.AddEntry(indent + ResourceStrings8.DistanceLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GDistance(AppHost.GetUserSettings().GetSurvey().GetStationSetup().DistanceAccuracy().GetFirstValue())), DataType.Distance, CellFlags.Numeric);
+        table.AddEntry(indent + ResourceStrings8.HzAngleLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceStats().GetFirstValue())), DataType.Angle, CellFlags.Numeric);
+        table.AddEntry(indent + ResourceStrings8.ZenithAngleLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleStats().GetFirstValue())), DataType.Angle, CellFlags.Numeric);
+        table.AddEntry(indent + ResourceStrings8.DistanceLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GDistance(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetFirstValue())), DataType.Distance, CellFlags.Numeric);
         recorder.ApplyLayout(table, FormatOptions.None);
         table = new TextTable();
         table.SetSeparator(string.Empty);
         table.AddRow(CacheDecoder.LookupString(1405768732) + ResourceStrings8.AposterioriAccuracyTitle(), ActionMode.LineBreak);
-        table.AddEntry(indent + ResourceStrings8.HzAngleLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetSurvey().GetStationSetup().DistanceStats().GetSecondValue())), DataType.Angle, CellFlags.Numeric);
-        table.AddEntry(indent + ResourceStrings8.ZenithAngleLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetSurvey().GetStationSetup().AngleStats().GetSecondValue())), DataType.Angle, CellFlags.Numeric);
-        table.AddEntry(indent + ResourceStrings8.DistanceLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GDistance(AppHost.GetUserSettings().GetSurvey().GetStationSetup().DistanceAccuracy().GetSecondValue())), DataType.Distance, CellFlags.Numeric);
+        table.AddEntry(indent + ResourceStrings8.HzAngleLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceStats().GetSecondValue())), DataType.Angle, CellFlags.Numeric);
+        table.AddEntry(indent + ResourceStrings8.ZenithAngleLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleStats().GetSecondValue())), DataType.Angle, CellFlags.Numeric);
+        table.AddEntry(indent + ResourceStrings8.DistanceLabel(), CacheDecoder.LookupString(1405768726) + recorder.GetTranslator().Format(new GDistance(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetSecondValue())), DataType.Distance, CellFlags.Numeric);
         recorder.ApplyLayout(table, FormatOptions.None);
     }
 
@@ -243,7 +243,7 @@ public static class ReportWriter
         recorder.SetFieldKind(12, ColumnKind.Weight, null);
         recorder.SetFieldKind(13, ColumnKind.HeightDifference, null);
         recorder.WriteRecords(ActionMode.LineBreak);
-        StationSetup stationSetup = AppHost.GetUserSettings().GetSurvey().GetStationSetup();
+        StationSetup stationSetup = AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings();
         GAngle difference, hzDifference, zenithDifference;
         GDistance distanceDifference;
         foreach (Item2 item in items)

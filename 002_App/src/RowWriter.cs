@@ -10,7 +10,7 @@ public sealed class RowWriter
 
     ValueFormatter _uiManager;
 
-    List<TableRow> _Params = new List<TableRow>();
+    List<TextHolder> _Params = new List<TextHolder>();
 
     public RowWriter(string format)
     {
@@ -23,7 +23,7 @@ public sealed class RowWriter
         {
             // The formatter is fetched lazily from the current configuration on first use, then
             // kept.
-            _uiManager = PointRecorder.GetConfiguration().GetValueFormatter();
+            _uiManager = PointRecorder.GetConfiguration().GetDefaultB();
         }
         return _uiManager;
     }
@@ -44,7 +44,7 @@ public sealed class RowWriter
     public bool SetValue(string init)
     {
         _Format = (ColumnDescriptor)init;
-        if (!Logger.Assert(_Format.IsValid(), CacheDecoder.LookupString(1405765661), null))
+        if (!Logger.Assert(_Format.HasValue(), CacheDecoder.LookupString(1405765661), null))
         {
             return false;
         }
@@ -53,18 +53,18 @@ public sealed class RowWriter
 
     public void ClearValue()
     {
-        _Format.Assign(PointRecorder.GetDefaultName());
+        _Format.SetValue(PointRecorder.GetDefaultName());
     }
 
     public bool AppendText(string fmt)
     {
-        _Format.Assign(fmt);
+        _Format.SetValue(fmt);
         return true;
     }
 
     public bool SetText(string fmt)
     {
-        _Format.Assign(fmt);
+        _Format.SetValue(fmt);
         return true;
     }
 
@@ -80,7 +80,7 @@ public sealed class RowWriter
 
         if (parameterID < _Params.Count)
         {
-            TableRow row = _Params[parameterID];
+            TextHolder row = _Params[parameterID];
             if (row == null)
             {
                 return false;
@@ -89,7 +89,7 @@ public sealed class RowWriter
         }
         else
         {
-            TableRow row = new TableRow();
+            TextHolder row = new TextHolder();
             row.SetText(msg);
             _Params.Add(row);
         }

@@ -156,6 +156,9 @@ public sealed class SelectableListView : SelectableControlBase, IListControlHost
 	public void Attach(ComponentBase component, ListPanel panel, ItemCollectionView view)
 	{
 		SelectableControlBase.ApplyColumnNames(view);
+		if (view.IsMultiSelect().HasValue) {
+			listView.SelectionMode = view.IsMultiSelect().Value ? System.Windows.Controls.SelectionMode.Extended : System.Windows.Controls.SelectionMode.Single;
+		}
 		int num = 0;
 		if (panel != null) {
 			BindPanel(panel);

@@ -89,30 +89,30 @@ public sealed partial class SelectionEditor : SourceSearchBase
         using(ProgressDialog progressIndicator = new ProgressDialog(MessageResources2.nbh(), dataSource.GetPath()))
         {
             GDataSourceCursor measCursor = new GDataSourceCursor(dataSource, GDataSourceCursor.CursorTypes.SearchCursor, null);
-            using(IScope genCon = measCursor.aoem().BeginTransaction(null))
+            using(IScope genCon = measCursor.GetDataSource().BeginTransaction(null))
             {
                 if (doOnlySelected)
                 {
-                    measCursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+                    measCursor.AddSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
                 }
 
-                progressIndicator.__neddd091540da4c84365e409e(measCursor);
-                progressIndicator.__n3c365204f0fafd1497041d1b(StatusTypes.StatusKind.Generic);
+                progressIndicator.SetCursor(measCursor);
+                progressIndicator.SetStatusKind(StatusTypes.StatusKind.Generic);
         
-                while (measCursor.aofd())
+                while (measCursor.Next())
                 {
-                    progressIndicator.fct(measCursor);
+                    progressIndicator.Step(measCursor);
 
-                    GPoint nextPoint = measCursor.aofz().GetTypedItem();
+                    GPoint nextPoint = measCursor.GetCoordsObject().GetTypedItem();
                     // A false from func leaves the point unwritten. The first failed write ends
                     // the loop, so later points stay unchanged.
                     if (func(nextPoint))
-                        if (! measCursor.aofv(nextPoint, genCon, GDataSource.cgb.Replace, 0))
+                        if (! measCursor.Validate(nextPoint, genCon, GDataSource.cgb.Replace, 0))
                             break;
                 }
 
                 // The cursor is finished before the transaction scope is closed.
-                measCursor.aoex();
+                measCursor.Flush();
                 genCon.IsDisposed();
             }
         }
@@ -234,7 +234,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
     {
         return ForEachPoint(dataSource, (point) =>
         {
-            if (point.GetPrimaryGeometry().__n24420c6a6004f33adbe55060().anol())
+            if (point.GetPrimaryGeometry().GetPrecision().IsPrecisionDigit())
             {
                 point.GetPrimaryGeometry().anlz(); return true;
             }
@@ -246,7 +246,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
     {
         return ForEachPoint(dataSource, (point) =>
         {
-            if (point.GetSecondaryGeometry().__n24420c6a6004f33adbe55060().anol())
+            if (point.GetSecondaryGeometry().GetPrecision().IsPrecisionDigit())
             {
                 point.GetSecondaryGeometry().anlz(); return true;
             }
@@ -314,20 +314,20 @@ public sealed partial class SelectionEditor : SourceSearchBase
 
         if (doOnlySelected)
         {
-            measCursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+            measCursor.AddSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
         }
 
-        using (IScope genCon = measCursor.aoem().BeginTransaction(null))
+        using (IScope genCon = measCursor.GetDataSource().BeginTransaction(null))
         {
-            while (measCursor.aofd())
+            while (measCursor.Next())
             {
                 // Points with no match in the orientation set are left untouched.
-                IKeyedItem pntID = measCursor.aoel().GetId();
+                IKeyedItem pntID = measCursor.GetCurrent().GetId();
 
                 GPoint orientationPoint = orientationDataSourceAsMeasSet.FindPoint(pntID, DrawFlags.Oriented);
                 if (orientationPoint != null)
                 {
-                    GPoint toBeOrientedPoint = measCursor.aofz().GetTypedItem();
+                    GPoint toBeOrientedPoint = measCursor.GetCoordsObject().GetTypedItem();
 
                     if (toBeOrientedPoint == null)
                     {
@@ -343,7 +343,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
                     toBeOrientedPoint.CopyActiveGeometryFrom(orientationPoint);
 
                     // Any failed write ends the whole loop, not just this point.
-                    if (! measCursor.aofv(toBeOrientedPoint, genCon, GDataSource.cgb.ocj, 0))
+                    if (! measCursor.Validate(toBeOrientedPoint, genCon, GDataSource.cgb.ocj, 0))
                     {
                         break;
                     }
@@ -394,17 +394,17 @@ public sealed partial class SelectionEditor : SourceSearchBase
             
             if (doOnlySelected)
             {
-                measCursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+                measCursor.AddSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
             }
 
             // Setting the same filter a second time has no added effect here.
             if (doOnlySelected)
             {
-                measCursor.aofg(GDataSourceCursor.SearchFlags.SkipUnselected);
+                measCursor.AddSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
             }
 
-            progressIndicator.__neddd091540da4c84365e409e(measCursor);
-            progressIndicator.__n3c365204f0fafd1497041d1b(StatusTypes.StatusKind.Generic);
+            progressIndicator.SetCursor(measCursor);
+            progressIndicator.SetStatusKind(StatusTypes.StatusKind.Generic);
 
             using (IScope gpIdCon = gPntIdCacheDataSource.BeginTransaction(null))
             {
@@ -412,9 +412,9 @@ public sealed partial class SelectionEditor : SourceSearchBase
                 // One context is shared by every AddObject call in the loop.
                 heightsArgs.gbt(true);
 
-                while (measCursor.aofd())
+                while (measCursor.Next())
                 {
-                    GPoint nextPoint = measCursor.aofz().GetTypedItem();
+                    GPoint nextPoint = measCursor.GetCoordsObject().GetTypedItem();
                     if (nextPoint != null)
                     {
                         if (nextPoint.HasPoint())
@@ -428,7 +428,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
                         }
                     }
                     // Progress advances for every cursor item, including null or skipped points.
-                    progressIndicator.fct(measCursor);
+                    progressIndicator.Step(measCursor);
                 }
                 gpIdCon.IsDisposed();
             }
@@ -452,16 +452,16 @@ public sealed partial class SelectionEditor : SourceSearchBase
 
         GDataSourceCursor pointCursor = new GDataSourceCursor(dataSource, GDataSourceCursor.CursorTypes.SearchCursor, null);
 
-        while(pointCursor.aofd())
+        while(pointCursor.Next())
         {
-            IFullPointRecord gPoint = pointCursor.aofz();
+            IFullPointRecord gPoint = pointCursor.GetCoordsObject();
             if (gPoint.IsComplete())
             {
                 if (gPoint.HasPoint())
                 {
                     if (!(gPoint.GetExtendedA().__n6b02307cb294445f67f8d06f(gPoint.GetExtendedB())))
                     {
-                        pointCursor.aoft(GDataObject.cfm.vkg, ObjectFlags.None);
+                        pointCursor.Select(GDataObject.ElementSelectionStates.Selected, ObjectFlags.None);
                     }
                 }
             }

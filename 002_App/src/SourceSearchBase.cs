@@ -8,6 +8,7 @@ public abstract class SourceSearchBase : DrawingElement
 {
     private GDataSource primarySource;
     private GDataSource secondarySource;
+    private GDataSourceCursor.SearchFlags searchFlags;
 
     protected SourceSearchBase()
     {
@@ -31,5 +32,18 @@ public abstract class SourceSearchBase : DrawingElement
     public void SetSecondarySource(GDataSource value)
     {
         secondarySource = value;
+    }
+
+    /// <summary>
+    /// Which records the tool's cursors visit (for example only the selected ones).
+    /// </summary>
+    public GDataSourceCursor.SearchFlags GetSearchFlags()
+    {
+        return searchFlags;
+    }
+
+    public void SetSearchFlags(GDataSourceCursor.SearchFlags value)
+    {
+        searchFlags = value;
     }
 }

@@ -99,8 +99,8 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 {
                         new GeometryEntry(default(GeometryEntry.GeometryKind), CacheDecoder.LookupString(1405741738), AttributeScope.Coords)
                 };
-                formatter.GetDisplaySettings().ybp(false);
-                formatter.GetDisplaySettings().yba(true);
+                formatter.GetDisplaySettings().IsReadOnly = false;
+                formatter.GetDisplaySettings().IsVisible = true;
         }
 
         private string GetConnectionString()
@@ -1033,7 +1033,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
         {
                 if (item != null && !item.IsDeleted())
                 {
-                        context.GetDataSource().ReplaceCore(item, StorageIndex.anua);
+                        context.GetDataSource().ReplaceCore(item, StorageIndex.End);
                 }
                 return true;
         }
@@ -1141,7 +1141,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                                 string origin = dataReader.GetString(index);
                                                 if (!string.IsNullOrWhiteSpace(origin))
                                                 {
-                                                        point.GetPrimaryGeometry().anky((GPntOrigin)origin[0]);
+                                                        point.GetPrimaryGeometry().SetOrigin((GPntOrigin)origin[0]);
                                                 }
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.KATUZE_MER);
@@ -1162,17 +1162,17 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                                 index = table.GetColumnIndex(PointTable.PointField.B);
                                                 if (!dataReader.IsDBNull(index))
                                                 {
-                                                        point.GetGeographicGeometry().anlm(dataReader.GetDouble(index));
+                                                        point.GetGeographicGeometry().setLatitude(dataReader.GetDouble(index));
                                                 }
                                                 index = table.GetColumnIndex(PointTable.PointField.L);
                                                 if (!dataReader.IsDBNull(index))
                                                 {
-                                                        point.GetGeographicGeometry().anln(dataReader.GetDouble(index));
+                                                        point.GetGeographicGeometry().setLongitude(dataReader.GetDouble(index));
                                                 }
                                                 index = table.GetColumnIndex(PointTable.PointField.H);
                                                 if (!dataReader.IsDBNull(index))
                                                 {
-                                                        point.GetGeographicGeometry().anlo(dataReader.GetDouble(index));
+                                                        point.GetGeographicGeometry().setHeight(dataReader.GetDouble(index));
                                                 }
                                         }
                                         else
@@ -1180,35 +1180,35 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                                 index = table.GetColumnIndex(PointTable.PointField.X);
                                                 if (!dataReader.IsDBNull(index))
                                                 {
-                                                        point.GetPrimaryGeometry().anlj(dataReader.GetDouble(index));
+                                                        point.GetPrimaryGeometry().SetXValue(dataReader.GetDouble(index));
                                                 }
                                                 index = table.GetColumnIndex(PointTable.PointField.Y);
                                                 if (!dataReader.IsDBNull(index))
                                                 {
-                                                        point.GetPrimaryGeometry().anlk(dataReader.GetDouble(index));
+                                                        point.GetPrimaryGeometry().SetYValue(dataReader.GetDouble(index));
                                                 }
                                                 index = table.GetColumnIndex(PointTable.PointField.Z);
                                                 if (!dataReader.IsDBNull(index))
                                                 {
-                                                        point.GetPrimaryGeometry().anll(dataReader.GetDouble(index));
+                                                        point.GetPrimaryGeometry().SetZValue(dataReader.GetDouble(index));
                                                 }
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.X2);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                point.GetSecondaryGeometry().anlj(dataReader.GetDouble(index));
+                                                point.GetSecondaryGeometry().SetXValue(dataReader.GetDouble(index));
                                                 hasSecondary = true;
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.Y2);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                point.GetSecondaryGeometry().anlk(dataReader.GetDouble(index));
+                                                point.GetSecondaryGeometry().SetYValue(dataReader.GetDouble(index));
                                                 hasSecondary = true;
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.Z2);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                point.GetSecondaryGeometry().anll(dataReader.GetDouble(index));
+                                                point.GetSecondaryGeometry().SetZValue(dataReader.GetDouble(index));
                                                 hasSecondary = true;
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.Prec2);
@@ -1226,7 +1226,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                                 string origin2 = dataReader.GetString(index);
                                                 if (!string.IsNullOrWhiteSpace(origin2))
                                                 {
-                                                        point.GetSecondaryGeometry().anky((GPntOrigin)origin2[0]);
+                                                        point.GetSecondaryGeometry().SetOrigin((GPntOrigin)origin2[0]);
                                                 }
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.Extra1);
@@ -1278,16 +1278,16 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Note), point.GetNote());
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.IsDeleted), point.HasAttribute(DataObjectAttributes.Deleted) ? 1 : 0);
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.IsSelected), point.IsSelected ? 1 : 0);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.IsLocked), point.__n0c5a064d7f7cade98a75f661() ? 1 : 0);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.IsLocked), point.IsFixed() ? 1 : 0);
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Type), point.IsPntTypeFlagged() ? point.GetType().ToStringOrEmpty() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Prec), point.GetPrimaryGeometry().HasType() ? point.GetPrimaryGeometry().__n24420c6a6004f33adbe55060().ToText() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Origin), point.GetPrimaryGeometry().anmb() ? point.GetPrimaryGeometry().GetOrigin().ToStringOrEmpty() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Prec), point.GetPrimaryGeometry().HasType() ? point.GetPrimaryGeometry().GetPrecision().ToText() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Origin), point.GetPrimaryGeometry().GetOrigin().HasValue() ? point.GetPrimaryGeometry().GetOrigin().ToStringOrEmpty() : null);
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.KATUZE_MER), point.HasCadastreNo() ? (object)point.GetCadastreNo() : null);
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.ZpmzNumber), point.HasZoneNumber() ? (object)point.GetZpmzNo() : null);
                 PointFlags flags = 0;
                 if (point.HasInfo())
                 {
-                        command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.B), point.GetGeographicGeometry().__nd1cefb6c5101309938f02cce() ? (double?)(double)point.GetGeographicGeometry().GetCoordinateD() : null);
+                        command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.B), point.GetGeographicGeometry().HasCoordinateD() ? (double?)(double)point.GetGeographicGeometry().GetCoordinateD() : null);
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.L), point.GetGeographicGeometry().HasCode() ? (double?)(double)point.GetGeographicGeometry().GetCoordinateE() : null);
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.H), point.GetGeographicGeometry().HasNote() ? (double?)(double)point.GetGeographicGeometry().GetCoordinateF() : null);
                         flags |= PointFlags.Geographic;
@@ -1297,24 +1297,24 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 }
                 else
                 {
-                        command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.X), point.GetPrimaryGeometry().__n5531dedf82e1c3c7836b3a41() ? (double?)(double)point.GetPrimaryGeometry().GetCoordinateA() : null);
-                        command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Y), point.GetPrimaryGeometry().__nd80d1aee6430314c50aede51() ? (double?)(double)point.GetPrimaryGeometry().GetCoordinateB() : null);
+                        command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.X), point.GetPrimaryGeometry().HasCoordinateA() ? (double?)(double)point.GetPrimaryGeometry().GetCoordinateA() : null);
+                        command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Y), point.GetPrimaryGeometry().HasCoordinateB() ? (double?)(double)point.GetPrimaryGeometry().GetCoordinateB() : null);
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Z), point.GetPrimaryGeometry().HasAngle() ? (double?)(double)point.GetPrimaryGeometry().GetCoordinateC() : null);
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.B), null);
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.L), null);
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.H), null);
                 }
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.X2), point.GetSecondaryGeometry().__n5531dedf82e1c3c7836b3a41() ? (double?)(double)point.GetSecondaryGeometry().GetCoordinateA() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Y2), point.GetSecondaryGeometry().__nd80d1aee6430314c50aede51() ? (double?)(double)point.GetSecondaryGeometry().GetCoordinateB() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.X2), point.GetSecondaryGeometry().HasCoordinateA() ? (double?)(double)point.GetSecondaryGeometry().GetCoordinateA() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Y2), point.GetSecondaryGeometry().HasCoordinateB() ? (double?)(double)point.GetSecondaryGeometry().GetCoordinateB() : null);
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Z2), point.GetSecondaryGeometry().HasAngle() ? (double?)(double)point.GetSecondaryGeometry().GetCoordinateC() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Prec2), point.GetSecondaryGeometry().HasType() ? point.GetSecondaryGeometry().__n24420c6a6004f33adbe55060().ToText() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Origin2), point.GetSecondaryGeometry().anmb() ? point.GetSecondaryGeometry().GetOrigin().ToStringOrEmpty() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Prec2), point.GetSecondaryGeometry().HasType() ? point.GetSecondaryGeometry().GetPrecision().ToText() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Origin2), point.GetSecondaryGeometry().GetOrigin().HasValue() ? point.GetSecondaryGeometry().GetOrigin().ToStringOrEmpty() : null);
                 command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.ItemFlags), (long)GetItemFlags(point));
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.PointFlags), (long)flags);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra1), point.HasIndex(0) ? (double?)point.GetExtendedInfo(0).anku() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra2), point.HasIndex(1) ? (double?)point.GetExtendedInfo(1).anku() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra3), point.HasIndex(2) ? (double?)point.GetExtendedInfo(2).anku() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra4), point.HasIndex(3) ? (double?)point.GetExtendedInfo(3).anku() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra1), point.HasIndex(0) ? (double?)point.GetExtendedInfo(0).GetOptionalValue() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra2), point.HasIndex(1) ? (double?)point.GetExtendedInfo(1).GetOptionalValue() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra3), point.HasIndex(2) ? (double?)point.GetExtendedInfo(2).GetOptionalValue() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra4), point.HasIndex(3) ? (double?)point.GetExtendedInfo(3).GetOptionalValue() : null);
                 return true;
         }
 
@@ -1477,9 +1477,9 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         {
                                                 stationId = measData.PntId();
                                         }
-                                        if (GPntId.annm(stationId))
+                                        if (GPntId.IsDefined(stationId))
                                         {
-                                                measData.anfs(stationId);
+                                                measData.SetStationId(stationId);
                                         }
                                         handler(measData, context);
                                 }
@@ -1529,7 +1529,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.PointTypeFlags), (long)typeFlags);
                 // CurvatureCorrected is read from this column but never added to it here.
                 ObservationFlags observation = 0;
-                if (measData.angl())
+                if (measData.IsSlopeDistance())
                 {
                         observation |= ObservationFlags.SlopeDistance;
                 }
@@ -1851,7 +1851,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                         {
                                 GeometryInfo info = new GeometryInfo();
                                 info.SetId(id);
-                                source.GetGeometries().aogw(info);
+                                source.GetGeometries().AddGeometry(info);
                         }
                         source.GetGeometries()[id].SetName(name);
                 }
@@ -2303,25 +2303,25 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 InitializeSchema();
                 // The cursor walks the filtered view. When the layout asks for selected items
                 // only, unselected items are skipped as well.
-                GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.cgj.Filtered, (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+                GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (Zalsatra.Core.Data.Index.DataSourceIndex)null);
                 if ((view.GetLayout().GetContainer() & ContentBox.SelectedOnly) != 0)
                 {
-                        cursor.aoer(cursor.aoeq() | GDataSourceCursor.SearchFlags.SkipUnselected);
+                        cursor.SetSearchFlags(cursor.GetSearchFlags() | GDataSourceCursor.SearchFlags.SkipUnselected);
                 }
                 if (document.GetHandler() != null)
                 {
-                        document.GetHandler().__neb0298e66a24459453c5d19a(true);
-                        document.GetHandler().__neddd091540da4c84365e409e(cursor);
+                        document.GetHandler().SetCancellable(true);
+                        document.GetHandler().SetCursor(cursor);
                 }
                 using (SqliteTransactionScope scope = GetObjectRef(null) as SqliteTransactionScope)
                 {
-                        while (cursor.aofd())
+                        while (cursor.SkipForward())
                         {
-                                GDataObject item = cursor.aoel().GetTypedItem();
-                                // The id is replaced by ansu before writing, so WritePoint and
+                                GDataObject item = cursor.GetCurrent().GetTypedItem();
+                                // The id is replaced by the invalid id before writing, so WritePoint and
                                 // WriteMeasData decide between insert and update from that value,
                                 // not from the id the item had in the source.
-                                item.SetStorageEngineId((GStorageEngineId)(long)GStorageEngineId.ansu);
+                                item.SetStorageEngineId((GStorageEngineId)(long)GStorageEngineId.InvalidStorageEngineId);
                                 TryWriteObject(item, scope);
                                 if (mode == Conversion.TransferMode.Move)
                                 {
@@ -2331,14 +2331,14 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                 }
                                 if (document.GetHandler() != null)
                                 {
-                                        if (document.GetHandler().__n1ad2febffa3a8cac04f61c6b())
+                                        if (document.GetHandler().IsCancelled())
                                         {
                                                 // Cancelling through the handler returns without
                                                 // committing, so nothing written in this pass is
                                                 // kept.
                                                 return false;
                                         }
-                                        document.GetHandler().fct(cursor);
+                                        document.GetHandler().Step(cursor);
                                 }
                         }
                         scope.IsDisposed();
@@ -2362,10 +2362,10 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                         if (source.IsCoordinatesOnly())
                         {
                                 CmdUpdatePointSelection().Transaction = scope.GetTransaction();
-                                GDataSourceCursor cursor = new GDataSourceCursor(source, default(GDataSourceCursor.cgj), (Zalsatra.Core.Data.Index.DataSourceIndex)null);
-                                while (cursor.aofd())
+                                GDataSourceCursor cursor = new GDataSourceCursor(source, default(GDataSourceCursor.CursorTypes), (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+                                while (cursor.SkipForward())
                                 {
-                                        IFullPointRecord record = cursor.aofz();
+                                        IFullPointRecord record = cursor.GetFullRecord();
                                         CmdUpdatePointSelection().Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.DbId), record.GetEngineId());
                                         CmdUpdatePointSelection().Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.IsSelected), record.IsSelected ? 1 : 0);
                                         if (ExecuteSql(CmdUpdatePointSelection()) != 1)
@@ -2377,10 +2377,10 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                         else
                         {
                                 CmdUpdateMeasSelection().Transaction = scope.GetTransaction();
-                                GDataSourceCursor cursor = new GDataSourceCursor(source, default(GDataSourceCursor.cgj), (Zalsatra.Core.Data.Index.DataSourceIndex)null);
-                                while (cursor.aofd())
+                                GDataSourceCursor cursor = new GDataSourceCursor(source, default(GDataSourceCursor.CursorTypes), (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+                                while (cursor.SkipForward())
                                 {
-                                        GMeasData measData = cursor.aoga();
+                                        GMeasData measData = cursor.GetMeasData();
                                         CmdUpdateMeasSelection().Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.DbId), measData.GetEngineId());
                                         CmdUpdateMeasSelection().Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.IsSelected), measData.IsSelected ? 1 : 0);
                                         if (ExecuteSql(CmdUpdateMeasSelection()) != 1)
@@ -2486,8 +2486,59 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 }
         }
 
+        /// <summary>
+        /// Bits of a point row's PointFlags column: bit 1 is a geographic (B/L/H) position, as the
+        /// reader decodes it.
+        /// </summary>
+        [Flags]
+        private enum PointFlags
+        {
+                None = 0,
+                Geographic = 1
+        }
+
+        /// <summary>
+        /// Bits of a measurement row's PointTypeFlags column: bit 1 a station, bit 2 an orientation,
+        /// as the reader decodes them.
+        /// </summary>
+        [Flags]
+        private enum PointTypeFlags
+        {
+                None = 0,
+                Station = 1,
+                Orientation = 2
+        }
+
+        /// <summary>
+        /// Bits of a measurement row's ObservationFlags column, in the order the reader decodes them
+        /// (the sources give no values; writer and reader use these).
+        /// </summary>
+        [Flags]
+        private enum ObservationFlags
+        {
+                None = 0,
+                SlopeDistance = 1,
+                ScaleNotCorrected = 2,
+                Auxiliary = 4,
+                IndexCorrected = 8,
+                RefractionCorrected = 16,
+                CurvatureCorrected = 32
+        }
+
         private sealed partial class ColumnDef
         {
+                /// <summary>
+                /// Role of a column in the generated statements: Id columns (the row id) and the
+                /// Sequence column are left out of the columns an update sets.
+                /// </summary>
+                [Flags]
+                public enum ColumnKind
+                {
+                        None = 0,
+                        Id = 1,
+                        Sequence = 2
+                }
+
                 private readonly Enum key;
                 private readonly string name;
                 private readonly ColumnKind kind;

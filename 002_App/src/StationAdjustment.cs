@@ -43,9 +43,14 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 	public bool GetLocked() { return this.locked; }
 	public void SetLocked(bool value) { this.locked = value; }
 
+	public bool HasStation()
+	{
+		return this.GetStation() != null;
+	}
+
 	public bool HasFixedStation()
 	{
-		return this.GetStation() != null && this.GetStation().PntId().__nbdc62f64b434ad1281e73419() && this.GetStation().IsFixed();
+		return this.GetStation() != null && this.GetStation().PntId().IsReady() && this.GetStation().IsFixed();
 	} // public bool HasFixedStation()
 
 	public bool GetIsComputed() { return this.isComputed; }
@@ -114,28 +119,28 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		// The target's observations are cleared before reading, so reusing an adjustment never
 		// mixes in old measurements.
 		adjustment.Observations.Clear();
-		GDataSourceCursor reader = cursor.aoeu();
+		GDataSourceCursor reader = cursor.Clone();
 		if ((calcOptions & CalcOptions.SelectedOnly) != 0)
 		{
-			reader.aoer(reader.aoeq() | GDataSourceCursor.SearchFlags.SkipUnselected);
+			reader.SetSearchFlags(reader.GetSearchFlags() | GDataSourceCursor.SearchFlags.SkipUnselected);
 		}
-		GMeasData measData = reader.aoga();
+		GMeasData measData = reader.GetMeasData();
 		if (measData.HasAttribute(DataObjectAttributes.Station))
 		{
 			if (measData.angs())
 			{
 				adjustment.SetInstrumentHeight(measData.angq());
 			}
-			adjustment.SetStation(AppHost.GetMessageHub().mwe(measData.PntId(), keyBinding, DrawFlags.None));
+			adjustment.SetStation(AppHost.GetMessageHub().ResolvePoint(measData.PntId(), keyBinding, DrawFlags.None));
 			if (adjustment.GetStation() == null)
 			{
 				adjustment.SetStation(new GPoint(GDataObject.CreationOptions.None));
 				AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(adjustment.GetStation(), measData);
 			}
 		} // if (measData.HasAttribute(DataObjectAttributes.Station))
-		while (reader.aofd())
+		while (reader.MoveNextFiltered())
 		{
-			measData = reader.aoga();
+			measData = reader.GetMeasData();
 			if (measData == null)
 			{
 				return null;
@@ -145,11 +150,11 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			{
 				break;
 			}
-			if ((calcOptions & CalcOptions.SelectedOnly) != 0 && !reader.aoel().IsSelected)
+			if ((calcOptions & CalcOptions.SelectedOnly) != 0 && !reader.GetCurrentObject().IsSelected)
 			{
 				continue;
 			}
-			if (AppHost.GetUserSettings().snm().apcl && !reader.aoel().MatchesFilter(AttributeFilter.Tagged) && (adjustment.GetOptions() & StationAdjustment.FeatureFlag.IncludeUnknownPoints) == 0)
+			if (AppHost.GetUserSettings().GetCalculationSettings().OrientsMarked && !reader.GetCurrentObject().MatchesFilter(AttributeFilter.Tagged) && (adjustment.GetOptions() & StationAdjustment.FeatureFlag.IncludeUnknownPoints) == 0)
 			{
 				continue;
 			}
@@ -159,9 +164,9 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			}
 			GPoint point = null;
 			bool isFixed = false;
-			if (measData.HasAttribute(DataObjectAttributes.Orientation) || !AppHost.GetUserSettings().snm().apcl)
+			if (measData.HasAttribute(DataObjectAttributes.Orientation) || !AppHost.GetUserSettings().GetCalculationSettings().OrientsMarked)
 			{
-				point = AppHost.GetMessageHub().mwe(measData.PntId(), keyBinding, DrawFlags.None);
+				point = AppHost.GetMessageHub().ResolvePoint(measData.PntId(), keyBinding, DrawFlags.None);
 			}
 			// The loop stops once the lookup has enabled the key binding, so the observations
 			// gathered so far stay in place.
@@ -184,12 +189,12 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				measData.anhk();
 			}
 			AppHost.GetMeasurementConverter().NormalizeFace2Angles(measData);
-			if (AppHost.GetUserSettings().snm().apcq)
+			if (AppHost.GetUserSettings().GetCalculationSettings().RoundInputData)
 			{
 				AppHost.GetMeasurementConverter().ConvertMeasAngles(measData);
 				if (point != null)
 				{
-					AppHost.GetMeasurementConverter().ConvertMeasAngles(point, -1, -1);
+					AppHost.GetMeasurementConverter().ConvertPointAngles(point, -1, -1);
 				}
 			}
 			// A point that was not found gets a placeholder carrying only the measured identifier,
@@ -208,7 +213,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				errorState.SetPointsVisible(false);
 			}
 			adjustment.AddObservation(errorState);
-		} // while (reader.aofd())
+		} // while (reader.MoveNextFiltered())
 		// An empty observation set gives null, so callers cannot tell it apart from a read
 		// failure.
 		if (adjustment.Observations.Count > 0)
@@ -357,11 +362,11 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		}
 		if (!GPoint.IsPopulatedPoint(this.GetStation()))
 		{
-			string message = string.Format(Messages.Message067(), this.GetReference().tvr().Format((IKeyedItem)this.GetStation().PntId(), ValueFormatter.FormatOptions.Short));
+			string message = string.Format(Messages.Message067(), this.GetReference().GetTranslator().Format((IKeyedItem)this.GetStation().PntId(), ValueFormatter.FormatOptions.Short));
 			ItemUpdater.AddEntry(this.GetParent()?.GetStatusText(), message, LogLevel3.Error);
 			if (this.IsActive())
 			{
-				this.GetReference().twx(message, ActionMode.Message);
+				this.GetReference().WriteRaw(message, ActionMode.Message);
 			}
 			return false;
 		}
@@ -397,7 +402,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				}
 				// The weight of each observation comes from the configured formula evaluated at
 				// the station-to-point distance. A failed evaluation aborts with an error message.
-				if (!evaluator.EvaluateTime((ColumnDescriptor)AppHost.GetUserSettings().snm().apcz, (double)distance, out scale))
+				if (!evaluator.EvaluateTime((ColumnDescriptor)AppHost.GetUserSettings().GetCalculationSettings().DistanceFormula, (double)distance, out scale))
 				{
 					AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString010(), null, null, MessageOptions.None);
 					ItemUpdater.ReportError(ErrorIds.lfd());
@@ -580,7 +585,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				{
 					GMeasData reducedData = observation.GetMeasData().GetTypedItem();
 					reducedData.angj(distance);
-					GHeight heightDifference = reducedData.anhq();
+					GHeight heightDifference = reducedData.GetComputedHeightDifference();
 					if (heightDifference.IsReady())
 					{
 						// Derived station height = target height − measured height difference −
@@ -637,44 +642,44 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				}
 			}
 		}
-		this.GetReference().twx(Messages.Message143(), ActionMode.Report, new string[] { GeometryFactory.xko().Format((IKeyedItem)this.GetStation().PntId(), ValueFormatter.FormatOptions.Short).Trim() });
-		if (this.GetReference().tvf())
+		this.GetReference().WriteFormatted(Messages.Message143(), ActionMode.Report, new string[] { GeometryFactory.xko().Format((IKeyedItem)this.GetStation().PntId(), ValueFormatter.FormatOptions.Short).Trim() });
+		if (this.GetReference().IsLicensed())
 		{
-			this.GetReference().txb();
-			this.GetReference().twp(ActionMode.Report);
-			this.GetReference().txc(this.GetStation());
-			this.GetReference().twq(ActionMode.Report);
+			this.GetReference().WritePointHeader();
+			this.GetReference().WriteRecords(ActionMode.Report);
+			this.GetReference().WritePointData(this.GetStation());
+			this.GetReference().WriteTrailer(ActionMode.Report);
 		}
-		this.GetReference().twx(Messages.Message145(), ActionMode.Report);
-		if (this.GetReference().tvf())
+		this.GetReference().WriteRaw(Messages.Message145(), ActionMode.Report);
+		if (this.GetReference().IsLicensed())
 		{
-			this.GetReference().twp(ActionMode.Report);
+			this.GetReference().WriteRecords(ActionMode.Report);
 			foreach (MeasureErrorState observation in this.Observations.Where(q => q.TextVisible))
 			{
 				if (observation.Point().IsFixed())
 				{
-					this.GetReference().txc(observation.Point());
+					this.GetReference().WritePointData(observation.Point());
 				}
 			}
-			this.GetReference().twq(ActionMode.Report);
+			this.GetReference().WriteTrailer(ActionMode.Report);
 		}
-		this.GetReference().twa((ColumnDescriptor)Messages.Message144(), null);
-		this.GetReference().twe(ReportColumn.PntId, ColumnKind.PntId, null);
-		this.GetReference().twe(ReportColumn.HzAngle, ColumnKind.HzAngle, null);
-		this.GetReference().twe(ReportColumn.Weight, ColumnKind.Weight, null);
+		this.GetReference().TryWriteRow((ColumnDescriptor)Messages.Message144(), null);
+		this.GetReference().SetFieldKind(ReportColumn.PntId, ColumnKind.PntId, null);
+		this.GetReference().SetFieldKind(ReportColumn.HzAngle, ColumnKind.HzAngle, null);
+		this.GetReference().SetFieldKind(ReportColumn.Weight, ColumnKind.Weight, null);
 		if (!hasWeights)
 		{
-			this.GetReference().twc(ReportColumn.Weight, true, null);
+			this.GetReference().SetFieldFlag(ReportColumn.Weight, true, null);
 		}
-		this.GetReference().twe(ReportColumn.Bearing, ColumnKind.HzAngle, null);
-		this.GetReference().twe(ReportColumn.HzCorr, ColumnKind.HzAngle, null);
-		this.GetReference().twe(ReportColumn.Distance, ColumnKind.Distance, null);
-		this.GetReference().twe(ReportColumn.DistanceCorr, ColumnKind.Distance, null);
-		this.GetReference().twe(ReportColumn.DhCorr, ColumnKind.CoordDiff_Z, null);
-		this.GetReference().twe(ReportColumn.M0Reduced, ColumnKind.HzAngle, null);
-		this.GetReference().twe(ReportColumn.M0Mark, ColumnKind.Text, null);
-		this.GetReference().twg(ReportColumn.M0Mark, 1, null);
-		this.GetReference().twp(ActionMode.Report);
+		this.GetReference().SetFieldKind(ReportColumn.Bearing, ColumnKind.HzAngle, null);
+		this.GetReference().SetFieldKind(ReportColumn.HzCorr, ColumnKind.HzAngle, null);
+		this.GetReference().SetFieldKind(ReportColumn.Distance, ColumnKind.Distance, null);
+		this.GetReference().SetFieldKind(ReportColumn.DistanceCorr, ColumnKind.Distance, null);
+		this.GetReference().SetFieldKind(ReportColumn.DhCorr, ColumnKind.CoordDiff_Z, null);
+		this.GetReference().SetFieldKind(ReportColumn.M0Reduced, ColumnKind.HzAngle, null);
+		this.GetReference().SetFieldKind(ReportColumn.M0Mark, ColumnKind.Text, null);
+		this.GetReference().SetFieldOrder(ReportColumn.M0Mark, 1, null);
+		this.GetReference().WriteRecords(ActionMode.Report);
 
 		MeasureErrorState bestObservation = null;
 		// The best observation is the one whose removal gives the smallest reduced mean error. It
@@ -702,63 +707,63 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		{
 			if (observation.Point().IsFixed())
 			{
-				this.GetReference().twj(ReportColumn.PntId, (IKeyedItem)observation.Point().PntId());
+				this.GetReference().SetValue(ReportColumn.PntId, (IKeyedItem)observation.Point().PntId());
 				if (observation.TextVisible)
 				{
-					this.GetReference().twj(ReportColumn.HzAngle, observation.GetMeasData().angc());
-					this.GetReference().twj(ReportColumn.Weight, observation.GetScale());
+					this.GetReference().SetValue(ReportColumn.HzAngle, observation.GetMeasData().angc());
+					this.GetReference().SetValue(ReportColumn.Weight, observation.GetScale());
 					GAngle bearing = (observation.GetAngleError() + observation.GetMeasData().angc()).anbb();
-					this.GetReference().twj(ReportColumn.Bearing, bearing);
-					this.GetReference().twj(ReportColumn.HzCorr, observation.GetBearing());
-					this.GetReference().twj(ReportColumn.DistanceCorr, observation.GetDistanceError());
+					this.GetReference().SetValue(ReportColumn.Bearing, bearing);
+					this.GetReference().SetValue(ReportColumn.HzCorr, observation.GetBearing());
+					this.GetReference().SetValue(ReportColumn.DistanceCorr, observation.GetDistanceError());
 					if (this.CountEnabled() > 2)
 					{
 						GAngle reducedError = (GAngle)this.ReducedMeanError(this.CountEnabled(), (double)observation.GetBearing(), sumSquares);
-						this.GetReference().twj(ReportColumn.M0Reduced, reducedError);
+						this.GetReference().SetValue(ReportColumn.M0Reduced, reducedError);
 						if (ReferenceEquals(observation, bestObservation))
 						{
-							this.GetReference().twj(ReportColumn.M0Mark, CacheDecoder.LookupString(1405699399));
+							this.GetReference().SetValue(ReportColumn.M0Mark, CacheDecoder.LookupString(1405699399));
 						}
 					}
 				} // if (observation.TextVisible)
-				this.GetReference().twj(ReportColumn.Distance, observation.GetMeasData().angi());
+				this.GetReference().SetValue(ReportColumn.Distance, observation.GetMeasData().angi());
 				if (observation.GraphVisible)
 				{
-					this.GetReference().twj(ReportColumn.DhCorr, observation.GetHeightError());
+					this.GetReference().SetValue(ReportColumn.DhCorr, observation.GetHeightError());
 				}
-				this.GetReference().twr(null);
+				this.GetReference().FlushRecords(null);
 			} // if (observation.Point().IsFixed())
 		}
-		this.GetReference().twq(ActionMode.Report);
+		this.GetReference().WriteTrailer(ActionMode.Report);
 		TextTable summary = new TextTable();
-		summary.AddEntry(Messages.Message148(), this.GetReference().tvr().Format(this.GetOrientation()), DataType.Angle, CellFlags.Bold);
+		summary.AddEntry(Messages.Message148(), this.GetReference().GetTranslator().Format(this.GetOrientation()), DataType.Angle, CellFlags.Bold);
 		if (this.CountEnabled() > 1)
 		{
 			// Mean error of one direction = √(Σv²/(n−1)) and of the orientation = √(Σv²/(n(n−1))).
 			// For example, Σv² = 9e-8 with n = 4 gives 1.73e-4 and 8.66e-5 rad.
-			summary.AddEntry(Messages.Message146(), this.GetReference().tvr().Format(new GAngle(Math.Sqrt(sumSquares / (this.CountEnabled() - 1)))), DataType.Angle, CellFlags.Bold);
-			summary.AddEntry(Messages.Message147(), this.GetReference().tvr().Format(new GAngle(Math.Sqrt(sumSquares / (this.CountEnabled() * (this.CountEnabled() - 1))))), DataType.Angle, CellFlags.Bold);
+			summary.AddEntry(Messages.Message146(), this.GetReference().GetTranslator().Format(new GAngle(Math.Sqrt(sumSquares / (this.CountEnabled() - 1)))), DataType.Angle, CellFlags.Bold);
+			summary.AddEntry(Messages.Message147(), this.GetReference().GetTranslator().Format(new GAngle(Math.Sqrt(sumSquares / (this.CountEnabled() * (this.CountEnabled() - 1))))), DataType.Angle, CellFlags.Bold);
 		}
-		this.GetReference().twt(summary, FormatOptions.None);
-		this.GetReference().twv(1);
+		this.GetReference().ApplyLayout(summary, FormatOptions.None);
+		this.GetReference().WriteBlankLines(1);
 	} // public void WriteReport()
 	#endregion Jegyzőkönyv
 
 	#region Computed property-k
 	public GPntPrec GetCombinedPrecision()
 	{
-		GPntPrec precision = this.GetStation().__n24420c6a6004f33adbe55060();
+		GPntPrec precision = this.GetStation().GetPrecision();
 		foreach (MeasureErrorState observation in this.Observations.Where(q => q.TextVisible))
 		{
-			if (observation.Point().__n24420c6a6004f33adbe55060().IsPrecisionDigit())
+			if (observation.Point().GetPrecision().IsPrecisionDigit())
 			{
 				if (!precision.HasValue())
 				{
-					precision = observation.Point().__n24420c6a6004f33adbe55060();
+					precision = observation.Point().GetPrecision();
 				}
 				else
 				{
-					precision = ValidationRules.WorstPrecision(precision, observation.Point().__n24420c6a6004f33adbe55060());
+					precision = ValidationRules.WorstPrecision(precision, observation.Point().GetPrecision());
 				}
 			}
 		}

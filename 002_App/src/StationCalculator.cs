@@ -254,7 +254,7 @@ public sealed partial class StationCalculator : SourceSearchBase
 
     private bool MergeFacePair(GDataSourceCursor firstCursor, GDataSourceCursor secondCursor, ExportState exportState)
     {
-        StationSetup setup = AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup();
+        StationSetup setup = AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings();
         GMeasData[] measurements = new GMeasData[2];
         GMeasData.FaceOrientation[] faces = new GMeasData.FaceOrientation[2];
         GDataSourceCursor[] cursors = new GDataSourceCursor[2];
@@ -489,7 +489,7 @@ public sealed partial class StationCalculator : SourceSearchBase
     {
         if (!CheckDataSource(GetPrimarySource()))
             return false;
-        if (!AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().ValidateCalculation(StationSetup.ValidationOptions.None))
+        if (!AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().ValidateCalculation(StationSetup.ValidationOptions.None))
             return false;
         ItemRegistry.Upsert(GetReference());
         GetReference().WriteWithFlags(ResourceStrings8.FaceMergeTitle(), ActionMode.Title);
@@ -500,7 +500,7 @@ public sealed partial class StationCalculator : SourceSearchBase
             progress.SetCursor(stationCursor);
             progress.SetStatusKind(StatusTypes.StatusKind.Generic);
             ExportState exportState = new ExportState();
-            ReportWriter.WriteAngleReport(AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup(), GetReference());
+            ReportWriter.WriteAngleReport(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings(), GetReference());
             // Used flags from earlier runs are cleared so they do not hide records from pairing.
             GetPrimarySource().ResetTemporaryAttributes();
             while (stationCursor.MoveNext())
@@ -544,7 +544,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                     progress.Step(stationCursor);
                 }
             }
-            ReportWriter.WriteStationDetails(AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup(), exportState.GetSettings(), GetReference());
+            ReportWriter.WriteStationDetails(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings(), exportState.GetSettings(), GetReference());
         }
         // Temporary flags are cleared again so they do not leak into later calculations.
         GetPrimarySource().ResetTemporaryAttributes();
@@ -636,15 +636,15 @@ public sealed partial class StationCalculator : SourceSearchBase
     {
         if (!CheckDataSource(GetPrimarySource()))
             return false;
-        if (!AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().ValidateCalculation(StationSetup.ValidationOptions.None))
+        if (!AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().ValidateCalculation(StationSetup.ValidationOptions.None))
             return false;
         ItemRegistry.Upsert(GetReference());
         GetReference().WriteWithFlags(ResourceStrings8.ZenithIndexTitle(), ActionMode.Title);
         GetReference().WriteBlankLines(1);
         TextTable table = new TextTable();
         table.AddEntry(ResourceStrings8.DataSourceLabel(), GetPrimarySource().GetPathString(), DataType.Unset, CellFlags.None);
-        table.AddEntry(ResourceStrings8.SetupNameLabel(), AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().Name(), DataType.Unset, CellFlags.None);
-        table.AddEntry(ResourceStrings8.IndexErrorLabel(), GetReference().GetTranslator().Format((double)AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().AngleStats().GetCorrection()).Trim(), DataType.Unset, CellFlags.None);
+        table.AddEntry(ResourceStrings8.SetupNameLabel(), AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().Name(), DataType.Unset, CellFlags.None);
+        table.AddEntry(ResourceStrings8.IndexErrorLabel(), GetReference().GetTranslator().Format((double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleStats().GetCorrection()).Trim(), DataType.Unset, CellFlags.None);
         GetReference().ApplyLayout(table, FormatOptions.None);
         DataSourceUtils.ProcessMatchingRecords(GetPrimarySource(), new Func<GMeasData, DataSourceUtils.RecordAction>(meas =>
         {
@@ -662,9 +662,9 @@ public sealed partial class StationCalculator : SourceSearchBase
                 // treated as face 2 and the correction is subtracted, so both faces move toward
                 // the same true zenith.
                 if ((double)meas.GetZAngle() <= Math.PI)
-                    meas.SetZAngle((GAngle)((double)meas.GetZAngle() + (double)AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().AngleStats().GetCorrection()));
+                    meas.SetZAngle((GAngle)((double)meas.GetZAngle() + (double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleStats().GetCorrection()));
                 else
-                    meas.SetZAngle((GAngle)((double)meas.GetZAngle() - (double)AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().AngleStats().GetCorrection()));
+                    meas.SetZAngle((GAngle)((double)meas.GetZAngle() - (double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleStats().GetCorrection()));
                 // Normalization keeps the corrected angle inside one turn after adding or
                 // subtracting near 0 or 2π.
                 meas.SetZAngle(meas.GetZAngle().Normalize());
@@ -939,7 +939,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         selection.SetOptions(null);
         if (items.Count < 2)
             return null;
-        StationSetup setup = AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup();
+        StationSetup setup = AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings();
         GroupState total = new GroupState();
         selection.SetOptions(total);
         foreach (Item2 item in items)
@@ -1157,7 +1157,7 @@ public sealed partial class StationCalculator : SourceSearchBase
     {
         if (!CheckDataSource(GetPrimarySource()))
             return false;
-        if (!AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().ValidateCalculation(StationSetup.ValidationOptions.None))
+        if (!AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().ValidateCalculation(StationSetup.ValidationOptions.None))
             return false;
         GetPrimarySource().ResetTemporaryAttributes();
         ItemRegistry.Upsert(GetReference());
@@ -1169,15 +1169,15 @@ public sealed partial class StationCalculator : SourceSearchBase
         // classifications below used.
         string indent = CacheDecoder.LookupString(1405720279);
         table.AddRow(CacheDecoder.LookupString(1405768753) + ResourceStrings8.WarningLimitsTitle(), ActionMode.Header);
-        table.AddEntry(indent + ResourceStrings8.HzLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().DistanceStats().GetWarningLimit())) + CacheDecoder.LookupString(1405704605), CellFlags.Raw);
-        table.AddEntry(indent + ResourceStrings8.ZLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().AngleStats().GetWarningLimit())) + CacheDecoder.LookupString(1405704605), CellFlags.Raw);
-        table.AddEntry(indent + ResourceStrings8.DistanceLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GDistance(AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().DistanceAccuracy().GetWarningLimit())) + CacheDecoder.LookupString(1405704700), CellFlags.Raw);
+        table.AddEntry(indent + ResourceStrings8.HzLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceStats().GetWarningLimit())) + CacheDecoder.LookupString(1405704605), CellFlags.Raw);
+        table.AddEntry(indent + ResourceStrings8.ZLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleStats().GetWarningLimit())) + CacheDecoder.LookupString(1405704605), CellFlags.Raw);
+        table.AddEntry(indent + ResourceStrings8.DistanceLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GDistance(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetWarningLimit())) + CacheDecoder.LookupString(1405704700), CellFlags.Raw);
         GetReference().ApplyLayout(table, FormatOptions.None);
         table = new TextTable();
         table.AddRow(CacheDecoder.LookupString(1405768732) + ResourceStrings8.ErrorLimitsTitle(), ActionMode.Header);
-        table.AddEntry(indent + ResourceStrings8.HzLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().DistanceStats().GetErrorLimit())) + CacheDecoder.LookupString(1405704605), CellFlags.Raw);
-        table.AddEntry(indent + ResourceStrings8.ZLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().AngleStats().GetErrorLimit())) + CacheDecoder.LookupString(1405704605), CellFlags.Raw);
-        table.AddEntry(indent + ResourceStrings8.DistanceLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GDistance(AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().DistanceAccuracy().GetErrorLimit())) + CacheDecoder.LookupString(1405704700), CellFlags.Raw);
+        table.AddEntry(indent + ResourceStrings8.HzLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceStats().GetErrorLimit())) + CacheDecoder.LookupString(1405704605), CellFlags.Raw);
+        table.AddEntry(indent + ResourceStrings8.ZLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GAngle(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleStats().GetErrorLimit())) + CacheDecoder.LookupString(1405704605), CellFlags.Raw);
+        table.AddEntry(indent + ResourceStrings8.DistanceLimitLabel(), CacheDecoder.LookupString(1405768715) + GetReference().GetTranslator().Format(new GDistance(AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetErrorLimit())) + CacheDecoder.LookupString(1405704700), CellFlags.Raw);
         GetReference().ApplyLayout(table, FormatOptions.None);
         GetReference().WriteBlankLines(1);
         using (ProgressDialog progress = new ProgressDialog(MessageResources2.AveragingObservations(), GetPrimarySource().GetPathString()))
@@ -1218,7 +1218,7 @@ public sealed partial class StationCalculator : SourceSearchBase
     {
         if (!CheckDataSource(GetPrimarySource()))
             return false;
-        if (!AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().ValidateCalculation(StationSetup.ValidationOptions.None))
+        if (!AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().ValidateCalculation(StationSetup.ValidationOptions.None))
             return false;
         ItemRegistry.Upsert(GetReference());
         GetReference().WriteWithFlags(ResourceStrings8.ReciprocalTitle(), ActionMode.Title);
@@ -1319,20 +1319,20 @@ public sealed partial class StationCalculator : SourceSearchBase
                                 else
                                 {
                                     if (!forward.GetDistanceWeight().HasPositiveWeight())
-                                        forward.SetDistanceWeight((GWeight)(double)GWeight.Default);
+                                        forward.SetDistanceWeight((GWeight)(double)GWeight.DefaultWeight);
                                     if (!backward.GetDistanceWeight().HasPositiveWeight())
-                                        backward.SetDistanceWeight((GWeight)(double)GWeight.Default);
+                                        backward.SetDistanceWeight((GWeight)(double)GWeight.DefaultWeight);
                                     double distanceWeight = forward.GetDistanceWeight().GetWeightValue() + backward.GetDistanceWeight().GetWeightValue();
                                     distanceDifference = forward.GetDistance() - backward.GetDistance();
                                     GDistance halfDifference = (GDistance)((double)distanceDifference / 2d);
                                     // Half the forward−backward difference is checked against the
                                     // limits. Beyond the error limit nothing is averaged; between
                                     // the two limits the values are averaged with a warning.
-                                    if (Math.Abs((double)halfDifference) > Math.Abs((double)AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().DistanceAccuracy().GetErrorLimit()))
+                                    if (Math.Abs((double)halfDifference) > Math.Abs((double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetErrorLimit()))
                                     {
                                         isError = true;
                                     }
-                                    else if (Math.Abs((double)halfDifference) > Math.Abs((double)AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().DistanceAccuracy().GetWarningLimit()))
+                                    else if (Math.Abs((double)halfDifference) > Math.Abs((double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetWarningLimit()))
                                     {
                                         isWarning = true;
                                         distanceAveraged = true;
@@ -1361,9 +1361,9 @@ public sealed partial class StationCalculator : SourceSearchBase
                                 && station.HasInstrumentHeight() && otherStation.HasInstrumentHeight())
                             {
                                 if (!forward.GetHeightWeight().HasPositiveWeight())
-                                    forward.SetHeightWeight((GWeight)(double)GWeight.Default);
+                                    forward.SetHeightWeight((GWeight)(double)GWeight.DefaultWeight);
                                 if (!backward.GetHeightWeight().HasPositiveWeight())
-                                    backward.SetHeightWeight((GWeight)(double)GWeight.Default);
+                                    backward.SetHeightWeight((GWeight)(double)GWeight.DefaultWeight);
                                 double heightWeight = forward.GetHeightWeight().GetWeightValue() + backward.GetHeightWeight().GetWeightValue();
                                 hasHeights = true;
                                 // Both height differences are reduced to the marks. A perfect pair
@@ -1374,11 +1374,11 @@ public sealed partial class StationCalculator : SourceSearchBase
                                 GHeight halfMisclosure = (GHeight)((double)heightMisclosure / 2d);
                                 // The height misclosure is checked against the distance-accuracy
                                 // limits.
-                                if (Math.Abs((double)halfMisclosure) > Math.Abs((double)AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().DistanceAccuracy().GetErrorLimit()))
+                                if (Math.Abs((double)halfMisclosure) > Math.Abs((double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetErrorLimit()))
                                 {
                                     isError = true;
                                 }
-                                else if (Math.Abs((double)halfMisclosure) > Math.Abs((double)AppHost.GetUserSettings().GetCalculationSettings().GetStationSetup().DistanceAccuracy().GetWarningLimit()))
+                                else if (Math.Abs((double)halfMisclosure) > Math.Abs((double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetWarningLimit()))
                                 {
                                     isWarning = true;
                                     heightAveraged = true;
@@ -2009,6 +2009,22 @@ public sealed partial class StationCalculator : SourceSearchBase
         {
             return GetEntries()[index] as AngleLink;
         }
+    }
+
+    /// <summary>
+    /// Where MarkOrientationPoints looks for the points to mark, one bit per source (set by
+    /// MeasDataSettings.BuildMarkingFilter and kept in NumberingContext).
+    /// </summary>
+    [System.Flags]
+    public enum ObjectHandle
+    {
+        None = 0,
+        Station = 1,
+        Drawing = 2,
+        Code = 4,
+        NumberRange = 8,
+        Prefix = 16,
+        PrefixRange = 32,
     }
 
     /// <summary>

@@ -39,6 +39,8 @@ public sealed class Strings
     public static string GetMessageFormat() => GetText(nameof(GetMessageFormat));
     public static string GetResultsColumns() => GetText(nameof(GetResultsColumns));
     public static string GetRuntimeInfoColumns() => GetText(nameof(GetRuntimeInfoColumns));
+    public static string GetUnknownCode() => GetText(nameof(GetUnknownCode));
+    public static string GetUnknownLabel() => GetText(nameof(GetUnknownLabel));
     public static string IncompatibleOptionsMessage() => GetText(nameof(IncompatibleOptionsMessage));
     public static string LowerText() => GetText(nameof(LowerText));
     public static string MissingInputSource() => GetText(nameof(MissingInputSource));

@@ -10,6 +10,7 @@ public sealed class TextStyle
     private bool m_IsBold;
     FontFamily m_Font;
     private string m_Style;
+    private bool m_Changed;
 
     /// <summary>
     /// This sets only the name, not the family, so GetFontFamily returns null until SetFontName or
@@ -53,6 +54,20 @@ public sealed class TextStyle
     public void SetBold(bool data)
     {
         m_IsBold = data;
+    }
+
+    /// <summary>
+    /// The changed mark the settings pages set before they open the font dialog; the settings are
+    /// saved through the change tracker (NotifyChanged of the group).
+    /// </summary>
+    public void MarkChanged(bool data)
+    {
+        m_Changed = data;
+    }
+
+    public bool IsChanged()
+    {
+        return m_Changed;
     }
 
     public float GetPointSize()

@@ -48,7 +48,7 @@ public sealed class TextTable
     {
         if (myFormatter == null)
         {
-            myFormatter = PointRecorder.GetConfiguration().CreateFormatter();
+            myFormatter = PointRecorder.GetConfiguration().GetDefaultB();
         }
         return myFormatter;
     }
@@ -72,9 +72,9 @@ public sealed class TextTable
     {
         TableRow row = new TableRow();
         row.SetName(name);
-        row.SetValue(string.Empty);
+        row.SetDefaultValue(string.Empty);
         row.SetFlags(CellFlags.Heading);
-        row.SetActionMode(mode);
+        row.SetSource(mode);
         GetRows().Add(row);
     }
 
@@ -82,9 +82,9 @@ public sealed class TextTable
     {
         TableRow row = new TableRow();
         // A null value is stored as empty so later trimming and formatting never see null.
-        row.SetValue(value == null ? string.Empty : value);
+        row.SetDefaultValue(value == null ? string.Empty : value);
         row.SetDataType(dataType);
-        row.SetUnit(unit);
+        row.SetValue(unit);
         row.SetFlags(flags);
 
         // A name such as "Name|note" is split at the first '|'; a leading '|' (pos 0) keeps the
@@ -95,7 +95,7 @@ public sealed class TextTable
             row.SetName(name.Substring(0, pos));
             if (pos + 1 < name.Length)
             {
-                row.SetNote(name.Substring(pos + 1));
+                row.SetLabel(name.Substring(pos + 1));
             }
         }
         else
@@ -157,7 +157,7 @@ public sealed class TextTable
         StringBuilder text = new StringBuilder();
         foreach (TableRow row in GetRows())
         {
-            text.Append(row.GetName() + GetSeparator() + row.GetValue());
+            text.Append(row.GetName() + GetSeparator() + row.GetDefaultValue());
         }
         return text.ToString();
     }
@@ -188,18 +188,18 @@ public sealed class TextTable
             }
             if ((row.GetFlags() & CellFlags.TrimStart) != 0)
             {
-                row.SetValue(row.GetValue().TrimStart());
+                row.SetDefaultValue(row.GetDefaultValue().TrimStart());
             }
             // Trim runs only on non-empty values; TrimStart above runs whenever its flag is set.
-            if (!string.IsNullOrEmpty(row.GetValue()) && (row.GetFlags() & CellFlags.Trim) != 0)
+            if (!string.IsNullOrEmpty(row.GetDefaultValue()) && (row.GetFlags() & CellFlags.Trim) != 0)
             {
-                row.SetValue(row.GetValue().Trim());
+                row.SetDefaultValue(row.GetDefaultValue().Trim());
             }
-            row.ApplyFormat(formatter);
-            nameWidth = Math.Max(nameWidth, row.GetNameWidth());
-            unitWidth = Math.Max(unitWidth, row.GetUnitWidth());
-            valueWidth = Math.Max(valueWidth, row.GetValueWidth());
-            formattedWidth = Math.Max(formattedWidth, row.GetFormattedText().Length);
+            row.ResolveValue(formatter);
+            nameWidth = Math.Max(nameWidth, row.GetNameLength());
+            unitWidth = Math.Max(unitWidth, row.GetBracketedLength());
+            valueWidth = Math.Max(valueWidth, row.GetTotalLength());
+            formattedWidth = Math.Max(formattedWidth, row.GetPlainValue().Length);
         }
 
         // Two extra name columns leave room for the highlight marker added to each row.
@@ -226,7 +226,7 @@ public sealed class TextTable
             // to the widest plus one space.
             if (unitWidth > 0)
             {
-                unit = row.GetUnit().PadLeft(unitWidth + 1);
+                unit = row.GetBracketedValue().PadLeft(unitWidth + 1);
             }
 
             string marker = string.Empty;
@@ -248,7 +248,7 @@ public sealed class TextTable
                 nameWidth = 1;
             }
 
-            string value = row.GetValue();
+            string value = row.GetDefaultValue();
             if ((options & FormatOptions.NoValuePadding) != 0)
             {
                 valueWidth = 1;
@@ -266,12 +266,12 @@ public sealed class TextTable
                 + CacheDecoder.LookupString(1405767524) + formattedWidth.ToString()
                 + CacheDecoder.LookupString(1405707117);
 
-            text.Append(string.Format(pattern, row.GetName(), value, unit, row.GetFormattedText(), marker));
+            text.Append(string.Format(pattern, row.GetName(), value, unit, row.GetPlainValue(), marker));
 
-            if (!string.IsNullOrEmpty(row.GetNote()))
+            if (!string.IsNullOrEmpty(row.GetLabel()))
             {
                 text.Append(CacheDecoder.LookupString(1405746721));
-                text.Append(row.GetNote());
+                text.Append(row.GetLabel());
                 text.Append(')');
             }
             text.Append(CacheDecoder.LookupString(1405699715));

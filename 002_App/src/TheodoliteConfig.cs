@@ -1,6 +1,7 @@
 /// <summary>
 /// The measurement import options of the user settings (ProjectSettings.GetMeasureOptions): lines skipped
-/// at the start, whether angles are counted, and the default angle and distance modes.
+/// at the start, whether angles are counted, and the default angle and distance modes; also the active
+/// instrument setup (GetTheodoliteConfig) and its name.
 /// </summary>
 [Setting(apal = "MeasureOptions")]
 public sealed class TheodoliteConfig : ConfigurableItem
@@ -35,5 +36,31 @@ public sealed class TheodoliteConfig : ConfigurableItem
     {
         get { return distanceMode; }
         set { distanceMode = value; }
+    }
+
+    /// <summary>
+    /// The name of the active instrument setup (ProjectStore.LoadProject loads the setup by it).
+    /// </summary>
+    private string activeTheodolite;
+    [Setting(apan = "ActiveTheodolite")]
+    public string ActiveTheodolite
+    {
+        get { return activeTheodolite; }
+        set { activeTheodolite = value; }
+    }
+
+    /// <summary>
+    /// The active instrument setup the views keep here and the station computations read.
+    /// </summary>
+    private StationSetup settings = new StationSetup();
+
+    public StationSetup GetSettings()
+    {
+        return settings;
+    }
+
+    public void SetSettings(StationSetup value)
+    {
+        settings = value;
     }
 }

@@ -17,10 +17,10 @@ public sealed class ToleranceConstraint : DimensionEntity
 		SetBinding(ItemBinding.PointKind.Calculated);
 		SetDataType(Zalsatra.Core.BaseTypes.DataType.Neutral);
 		kind = l;
-		binding = ToleranceFactory.GetBinding(kind);
+		binding = ToleranceFactory.GetActiveTolerance(kind);
 		if (binding != null)
 		{
-			SetText((string)ColumnDefinition.GetFormat().GetPart(0, CacheDecoder.LookupString(1405698156)));
+			SetText((string)ColumnDefinition.GetFormat().FieldAt(0, CacheDecoder.LookupString(1405698156)));
 			SetFlags(binding.GetSourceInfo().GetAlignment());
 		}
 	}
@@ -32,17 +32,17 @@ public sealed class ToleranceConstraint : DimensionEntity
 
 	private string GetFirstCaption()
 	{
-		return (string)ColumnDefinition.GetFormat().GetPart(1, CacheDecoder.LookupString(1405698156));
+		return (string)ColumnDefinition.GetFormat().FieldAt(1, CacheDecoder.LookupString(1405698156));
 	}
 
 	private string GetSecondCaption()
 	{
-		return (string)ColumnDefinition.GetFormat().GetPart(2, CacheDecoder.LookupString(1405698156));
+		return (string)ColumnDefinition.GetFormat().FieldAt(2, CacheDecoder.LookupString(1405698156));
 	}
 
 	private string GetUnitCaption()
 	{
-		return GeometryFactory.GetUnits().Translate((string)ColumnDefinition.GetFormat().GetPart(3, CacheDecoder.LookupString(1405698156)));
+		return GeometryFactory.GetUnits().Translate((string)ColumnDefinition.GetFormat().FieldAt(3, CacheDecoder.LookupString(1405698156)));
 	}
 
 	/// <summary>
@@ -53,7 +53,7 @@ public sealed class ToleranceConstraint : DimensionEntity
 		get
 		{
 			if (columnDefinition == null)
-				columnDefinition = ToleranceFactory.GetColumnDefinition(kind);
+				columnDefinition = ToleranceFactory.GetTolbyEnum(kind);
 			return columnDefinition;
 		}
 	}
@@ -73,9 +73,9 @@ public sealed class ToleranceConstraint : DimensionEntity
 			return true;
 		if (ComparePrimaryMagnitude())
 			return true;
-		if (ToleranceFactory.GetStation() != null && l != null)
+		if (ToleranceFactory.GetActiveSystem() != null && l != null)
 		{
-			l.WriteRaw(string.Format(App.Views.LocalizedStrings4.LocalizedText213(), ToleranceFactory.GetStation().GetName()), ActionMode.Warning);
+			l.WriteRaw(string.Format(App.Views.LocalizedStrings4.LocalizedText213(), ToleranceFactory.GetActiveSystem().abia()), ActionMode.Warning);
 			return true;
 		}
 		Logger.Log(CacheDecoder.LookupString(1405703402));
@@ -256,7 +256,7 @@ public sealed class ToleranceConstraint : DimensionEntity
 		if (ComparePrimaryMagnitude())
 		{
 			l.WriteBlankLines(1);
-			l.WriteRaw(Messages.Message200() + CacheDecoder.LookupString(1405707080) + ToleranceFactory.GetStation().GetName() + CacheDecoder.LookupString(1405709714) + GetText(), ActionMode.Heading);
+			l.WriteRaw(Messages.Message200() + CacheDecoder.LookupString(1405707080) + ToleranceFactory.GetActiveSystem().abia() + CacheDecoder.LookupString(1405709714) + GetText(), ActionMode.Heading);
 			string txt = BuildPointText();
 			if (!string.IsNullOrWhiteSpace(txt))
 			{

@@ -40,7 +40,7 @@ public static class ToleranceFactory
 
         // Must run after the list is filled, because ChangeToActualSystem creates one binding per
         // listed tolerance.
-        AppHost.GetUserSettings().SetActiveSettings(ChangeToActualSystem(AppHost.GetUserSettings().snr().apfd));
+        AppHost.GetUserSettings().SetActiveSettings(ChangeToActualSystem(AppHost.GetUserSettings().GetToleranceCheckSettings().SystemName));
     }
 
     public static bto GetActiveSystem()

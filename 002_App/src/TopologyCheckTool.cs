@@ -145,7 +145,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
             {
                 break;
             }
-            if (GPntId.AreEqual(cursor.GetCurrentData().GetId(), id))
+            if (GPntId.AreEqual(cursor.GetCurrentRecord().GetId(), id))
             {
                 cursor.SetTemporaryAttribute(DataObjectTemporaryAttributes.Used, true);
                 GPoint point = cursor.GetCurrentRecord().GetTypedItem();
@@ -223,8 +223,8 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
         cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, index);
         // SkipUsed keeps points that already belong to an earlier group from joining a second one.
         cursor.SetSearchFlags(flags | GDataSourceCursor.SearchFlags.SkipUsed);
-        cursor.ResetPosition();
-        cursor.MoveToStart();
+        cursor.TrySetCursor(CursorIndex.Invalid);
+        cursor.TrySetCursor(CursorIndex.Invalid);
         while (cursor.MoveNext())
         {
             record = cursor.GetCurrentRecord();
@@ -860,7 +860,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
                         {
                             return true;
                         }
-                        if (!cursor.MoveTo(entry.Point().GetStorageIndex()))
+                        if (!cursor.TrySetCursor(entry.Point().GetStorageIndex()))
                         {
                             return true;
                         }
@@ -955,8 +955,8 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
         // Resets the Used marks and rewinds the cursor, so each point can be claimed by only one
         // group during this pass.
         this.GetPrimarySource().ResetTemporaryAttributes();
-        cursor.ResetPosition();
-        cursor.MoveToStart();
+        cursor.TrySetCursor(CursorIndex.Invalid);
+        cursor.TrySetCursor(CursorIndex.Invalid);
         using (ProgressDialog progress = new ProgressDialog(MessageResources2.SearchingGroupsMessage(), this.GetPrimarySource().GetPath()))
         {
             progress.SetCancellable(true);
@@ -964,7 +964,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
             progress.SetStatusKind(StatusTypes.StatusKind.Generic);
             while (cursor.MoveNext())
             {
-                progress.Update(cursor);
+                progress.Step(cursor);
                 if (progress.IsCancelled())
                 {
                     // A cancel discards all groups found so far, so no partial result remains.
@@ -997,7 +997,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
             progress.SetStatusKind(StatusTypes.StatusKind.Generic);
             while (cursor.MoveNext())
             {
-                progress.Update(cursor);
+                progress.Step(cursor);
                 if (progress.IsCancelled())
                 {
                     this.GetGroups().ClearEntries();

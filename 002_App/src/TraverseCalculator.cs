@@ -676,6 +676,7 @@ internal sealed partial class TraverseCalculator : DrawingElement
     [System.Flags]
     public enum PointFlags
     {
+        None = 0,
         Continue = 1 << 0,
         Fill = 1 << 1,
         KeepIds = 1 << 2,

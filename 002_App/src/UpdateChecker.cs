@@ -401,8 +401,8 @@ public sealed class UpdateChecker : EmptyBase
 			&& (CacheDecoder.Lookup(1405707037) + GetPrimaryKey() + CacheDecoder.Lookup(1405707037))
 				.Contains(CacheDecoder.Lookup(1405707037) + retries + CacheDecoder.Lookup(1405707037)))
 		{
-			PrinterHelper.SetAccountValue(Account.Version, 0);
-			PrinterHelper.SetAccountValue(Account.Blocked, 1);
+			PrinterHelper.SetStoreValue(Account.Version, 0);
+			PrinterHelper.SetStoreValue(Account.Blocked, 1);
 		}
 		// The secondary check runs after the primary one, so if both lists match, its values
 		// overwrite the primary ones.
@@ -411,8 +411,8 @@ public sealed class UpdateChecker : EmptyBase
 				.Contains(CacheDecoder.Lookup(1405707037) + retries + CacheDecoder.Lookup(1405707037)))
 		{
 			// Major and minor are packed into one number, for example 2.5 gives 2 * 256 + 5 = 517.
-			PrinterHelper.SetAccountValue(Account.Version, GlobalState.Instance.Major * 256 + GlobalState.Instance.Minor);
-			PrinterHelper.SetAccountValue(Account.Blocked, 0);
+			PrinterHelper.SetStoreValue(Account.Version, GlobalState.Instance.Major * 256 + GlobalState.Instance.Minor);
+			PrinterHelper.SetStoreValue(Account.Blocked, 0);
 		}
 		if (GetDefaultSettings() != null)
 		{

@@ -9,7 +9,7 @@ public static partial class ValidationRules
 	static readonly GAngle maxAngle = new GAngle(2.670353755551324);
 	public static Boolean IsValidationEnabled()
 	{
-		return AppHost.GetUserSettings().snr().apfc;
+		return AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances;
 	}
 	public static Boolean ReportsEnabled(CalcOptions options)
 	{
@@ -75,17 +75,17 @@ public static partial class ValidationRules
 		// Disabled points never take part, so they cannot make the result worse.
 		foreach(var point in points.Where(p => !p.HasTemporaryAttribute(DataObjectTemporaryAttributes.Disabled)))
 		{
-			if(IsPrecisionSet(point.__n24420c6a6004f33adbe55060()))
+			if(IsPrecisionSet(point.GetPrecision()))
 			{
 				// The first set precision seeds the result. Each later one only replaces it when
 				// its tolerance is larger.
 				if(!result.HasValue())
 				{
-					result = point.__n24420c6a6004f33adbe55060();
+					result = point.GetPrecision();
 				}
 				else
 				{
-					result = WorstPrecision(point.__n24420c6a6004f33adbe55060(), result);
+					result = WorstPrecision(point.GetPrecision(), result);
 				}
 			}
 		}
@@ -121,7 +121,7 @@ public static partial class ValidationRules
 		// result is always a precision digit.
 		if(!ValidationRules.IsPrecisionSet(precision))
 		{
-			precision = AppHost.GetUserSettings().sno().aphz;
+			precision = AppHost.GetUserSettings().sno().DefaultPrecision;
 		}
 		if(!IsPrecisionSet(precision))
 		{
@@ -171,7 +171,7 @@ public static partial class ValidationRules
 	{
 		// Example: distance 100 gives 0.012*10+0.1 = 0.22. With setting '4' it gives 0.024*10+0.2
 		// = 0.44. A zero distance still leaves the constant term.
-		if(AppHost.GetUserSettings().sno().aphz == (GPntPrec)'4')
+		if(AppHost.GetUserSettings().sno().DefaultPrecision == (GPntPrec)'4')
 		{
 			return 0.024 * Math.Sqrt((double)distance) + 0.2;
 		}
@@ -179,11 +179,11 @@ public static partial class ValidationRules
 	}
 	public static GAngle GetAngleLimit()
 	{
-		if(AppHost.GetUserSettings().sno().aphz == (GPntPrec)'4')
+		if(AppHost.GetUserSettings().sno().DefaultPrecision == (GPntPrec)'4')
 		{
-			return GAngle.anbe(0.1);
+			return GAngle.FromGon(0.1);
 		}
-		return GAngle.anbe(0.08);
+		return GAngle.FromGon(0.08);
 	}
 	public static GDistance GetPrecisionDistance(GPntPrec precision)
 	{
@@ -191,7 +191,7 @@ public static partial class ValidationRules
 		// straight through and ends at 0.14.
 		if(!precision.HasValue())
 		{
-			precision = AppHost.GetUserSettings().sno().aphz;
+			precision = AppHost.GetUserSettings().sno().DefaultPrecision;
 		}
 		return (GDistance)GetPrecisionTolerance(precision);
 	}
@@ -199,7 +199,7 @@ public static partial class ValidationRules
 	{
 		if(!precision.HasValue())
 		{
-			precision = AppHost.GetUserSettings().sno().aphz;
+			precision = AppHost.GetUserSettings().sno().DefaultPrecision;
 		}
 		return ComputeDistanceTolerance(distance, precision);
 	}
@@ -397,7 +397,7 @@ public static partial class ValidationRules
 		item.SetDataType(DataType.Distance);
 		item.SetFirstValue((double)difference);
 		item.SetSecondValue((double)limit);
-		item.SetFirstPoint(measurement.anfr());
+		item.SetFirstPoint(measurement.GetStationId());
 		item.SetThirdPoint(measurement.PntId());
 		item.SetText(ErrorMessages2.GetMessage22());
 		item.SetStyle(OkoRule.OKO_4_3_2_3_5);
@@ -425,23 +425,23 @@ public static partial class ValidationRules
 		maxDistance = (GDistance)0;
 		rules = new RuleSet();
 		unchanged = true;
-		for(i = 0; i < tool.fcw.GetPointCount(); i++)
+		for(i = 0; i < tool.Calibration.GetPointCount(); i++)
 		{
-			if(!tool.fcw.GetTargetPoint(i).HasTemporaryAttribute(DataObjectTemporaryAttributes.Disabled))
+			if(!tool.Calibration.GetMeasuredPoint(i).HasTemporaryAttribute(DataObjectTemporaryAttributes.Disabled))
 			{
 				// A modified point marks the loop as changed but is still used as the start point
 				// of pairs.
-				if(tool.fcw.GetRawPoint(i).HasTemporaryAttribute(DataObjectTemporaryAttributes.Modified))
+				if(tool.Calibration.GetOffsetPoint(i).HasTemporaryAttribute(DataObjectTemporaryAttributes.Modified))
 				{
 					unchanged = false;
 				}
-				for(j = 0; j < tool.fcw.GetPointCount(); j++)
+				for(j = 0; j < tool.Calibration.GetPointCount(); j++)
 				{
 					// Modified points are left out only as the second point of a pair.
-					if(i != j && !tool.fcw.GetRawPoint(j).HasTemporaryAttribute(DataObjectTemporaryAttributes.Modified))
+					if(i != j && !tool.Calibration.GetOffsetPoint(j).HasTemporaryAttribute(DataObjectTemporaryAttributes.Modified))
 					{
-						var targetDistance = GeometryOps.Distance((IFullPointRecord)tool.fcw.GetTargetPoint(i), (IFullPointRecord)tool.fcw.GetTargetPoint(j));
-						rawDistance = GeometryOps.Distance((IFullPointRecord)tool.fcw.GetRawPoint(i), (IFullPointRecord)tool.fcw.GetRawPoint(j));
+						var targetDistance = GeometryOps.Distance((IFullPointRecord)tool.Calibration.GetMeasuredPoint(i), (IFullPointRecord)tool.Calibration.GetMeasuredPoint(j));
+						rawDistance = GeometryOps.Distance((IFullPointRecord)tool.Calibration.GetOffsetPoint(i), (IFullPointRecord)tool.Calibration.GetOffsetPoint(j));
 						var deviation = rawDistance - targetDistance;
 						// The deviation kept is the one belonging to the longest raw distance, not
 						// the largest deviation.
@@ -736,232 +736,6 @@ public static partial class ValidationRules
 		}
 		return true;
 	}
-	internal static Boolean ValidateTraverseLeg(DrawingElement element, Traverse.TraverseLeg leg, Traverse.TraverseCalc calc, Traverse.TraverseAdjust adjust, Int32 accuracyClass)
-	{
-		Int32 stationCount;
-		// Example: rwp = 4 gives 5 stations for TR_1CRD_1OR and 6 for other shapes.
-		if(leg.rwq() == Traverse.TraverseShape.TR_1CRD_1OR)
-		{
-			stationCount = leg.rwp + 1;
-		}
-		else
-		{
-			stationCount = leg.rwp + 2;
-		}
-		if(!IsValidationEnabled())
-		{
-			return true;
-		}
-		// A value of -1 means no limit. The leg count and ratio items are skipped unless a branch
-		// sets them.
-		Int32 maxLegs = -1;
-		Double maxRatio = -1;
-		GDistance minLeg;
-		minLeg = default;
-		GDistance linearLimit;
-		Traverse.TraverseShape shape;
-		GDistance maxLeg;
-		maxLeg = default;
-		RuleSet rules;
-		GDistance maxLength;
-		maxLength = default;
-		linearLimit = default;
-		GAngle angularLimit;
-		angularLimit = default;
-		shape = leg.rwq();
-		OkoRule defaultRule = OkoRule.OKO_2_5_1_1_b;
-		OkoRule angularRule;
-		OkoRule lengthRule = defaultRule;
-		OkoRule countRule = defaultRule;
-		angularRule = defaultRule;
-		OkoRule linearRule = defaultRule;
-		Boolean singleOrientation = false;
-		if(accuracyClass == 3)
-		{
-			maxLength = (GDistance)2000;
-			linearLimit = (GDistance)ValidationRules.ComputeDistanceLimit(calc.ruy);
-			if(AppHost.GetUserSettings().sno().aphz == (GPntPrec)'4')
-			{
-				// Example: 6 stations give 200*sqrt(8), about 565.7, before the division by 10000
-				// below.
-				angularLimit = (GAngle)(500 * Math.Sqrt(stationCount + 2));
-			}
-			else
-			{
-				angularLimit = (GAngle)(200 * Math.Sqrt(stationCount + 2));
-			}
-			// For this class and shape, the 2000 length limit is tightened to 250 and at most 3
-			// legs.
-			if(shape == Traverse.TraverseShape.TR_1CRD_1OR)
-			{
-				maxLegs = 3;
-				maxLength = (GDistance)250;
-			}
-			countRule = OkoRule.OKO_4_3_2_2_2;
-			lengthRule = OkoRule.OKO_4_3_2_2_2;
-			angularRule = OkoRule.OKO_4_3_5_1_2_b;
-			linearRule = OkoRule.OKO_4_3_5_1_2_a;
-		}
-		else
-		{
-			switch(accuracyClass)
-			{
-			case 0: 
-			// Unknown classes get the same limits as class 0.
-			default: 
-				minLeg = (GDistance)200;
-				maxLeg = (GDistance)1500;
-				maxLength = (GDistance)5000;
-				// Example: 4 stations give 25*2 = 50, which becomes anbe(0.005) after the division
-				// by 10000.
-				angularLimit = (GAngle)(25 * Math.Sqrt(stationCount));
-				linearLimit = (GDistance)(0.0025 * Math.Sqrt((double)calc.ruy));
-				break;
-			case 1: 
-				minLeg = (GDistance)50;
-				maxLeg = (GDistance)400;
-				maxLength = (GDistance)3000;
-				angularLimit = (GAngle)(50 * Math.Sqrt(stationCount));
-				linearLimit = (GDistance)(0.004 * Math.Sqrt((double)calc.ruy));
-				break;
-			case 2: 
-				minLeg = (GDistance)50;
-				maxLeg = (GDistance)400;
-				maxLength = (GDistance)1500;
-				angularLimit = (GAngle)(100 * Math.Sqrt(stationCount));
-				linearLimit = (GDistance)(0.006 * Math.Sqrt((double)calc.ruy));
-				break;
-			}
-			maxLegs = 15;
-			maxRatio = 3;
-			if(shape == Traverse.TraverseShape.TR_1CRD_1OR)
-			{
-				singleOrientation = true;
-			}
-			// The shape rules run after the class switch, so they override the class length limit.
-			if(shape == Traverse.TraverseShape.TR_2CRD_1OR)
-			{
-				maxLength = (GDistance)1500;
-			}
-			else if(shape == Traverse.TraverseShape.TR_2CRD_0OR)
-			{
-				maxLegs = 2;
-				maxLength = (GDistance)1500;
-			}
-		}
-		// Every angular limit above is scaled here, so the raw formula values must stay in the
-		// same units.
-		angularLimit = GAngle.anbe((Double)angularLimit / 10000);
-		rules = new RuleSet();
-		ColumnDescriptor header = ((ColumnDescriptor)ErrorMessages2.GetMessage38()).zxw(accuracyClass, CacheDecoder.LookupString(1405698156));
-		PointObject info = new PointObject(DimensionKind.Info, ItemId.TraverseInfo);
-		info.SetDataType(DataType.Neutral);
-		info.SetText(ErrorMessages2.GetMessage30());
-		info.SetLayer((string)header);
-		PointObject infoItem = info;
-		rules.AddItem(infoItem);
-		if(singleOrientation)
-		{
-			PointObject orientation = new PointObject(DimensionKind.Warning, ItemId.SingleOrientation);
-			orientation.SetDataType(DataType.Neutral);
-			orientation.SetPrimaryText(ErrorMessages2.GetMessage40());
-			orientation.SetSecondaryText(ErrorMessages2.GetMessage41());
-			orientation.SetText(ErrorMessages2.GetMessage39());
-			orientation.SetStyle(angularRule);
-			orientation.SetForcedFlag(true);
-			PointObject orientationItem = orientation;
-			rules.AddItem(orientationItem);
-		}
-		// The misclosure items appear only when the adjustment provides those values.
-		if(adjust.rwe.anaz())
-		{
-			PointObject angular = new PointObject(DimensionKind.Warning, ItemId.AngularMisclosure);
-			angular.SetDataType(DataType.Angle);
-			angular.SetFirstValue((double)adjust.rwe);
-			angular.SetSecondValue((double)angularLimit);
-			angular.SetText(ErrorMessages2.GetMessage29());
-			angular.SetStyle(angularRule);
-			PointObject angularItem = angular;
-			rules.AddItem(angularItem);
-		}
-		if(adjust.rwi.IsReady())
-		{
-			PointObject linear = new PointObject(DimensionKind.Warning, ItemId.LinearMisclosure);
-			linear.SetDataType(DataType.Distance);
-			linear.SetFirstValue((double)adjust.rwi);
-			linear.SetSecondValue((double)linearLimit);
-			linear.SetText(ErrorMessages2.GetMessage36());
-			linear.SetStyle(linearRule);
-			PointObject linearItem = linear;
-			rules.AddItem(linearItem);
-		}
-		if(maxLegs >= 0)
-		{
-			PointObject legCount = new PointObject(DimensionKind.Limit, ItemId.LegCount);
-			legCount.SetDataType(DataType.Integer);
-			legCount.SetFirstValue(leg.rwp);
-			legCount.SetSecondValue(maxLegs);
-			legCount.SetText(ErrorMessages2.GetMessage34());
-			legCount.SetStyle(countRule);
-			PointObject legCountItem = legCount;
-			rules.AddItem(legCountItem);
-		}
-		if((double)maxLength > 0)
-		{
-			PointObject length = new PointObject(DimensionKind.Limit, ItemId.TraverseLength);
-			length.SetDataType(DataType.Distance);
-			length.SetFirstValue((double)calc.ruy);
-			length.SetSecondValue((double)maxLength);
-			length.SetText(ErrorMessages2.GetMessage32());
-			length.SetStyle(lengthRule);
-			PointObject lengthItem = length;
-			rules.AddItem(lengthItem);
-		}
-		// Class 3 never sets minLeg or maxLeg, so these items are skipped for it.
-		if(minLeg.IsReady())
-		{
-			PointObject shortest = new PointObject(DimensionKind.Limit, ItemId.MinLegLength);
-			shortest.SetDataType(DataType.Distance);
-			shortest.SetFirstValue((double)calc.ruz);
-			shortest.SetSecondValue((double)minLeg);
-			shortest.SetText(ErrorMessages2.GetMessage35());
-			shortest.SetStyle(defaultRule);
-			PointObject shortestItem = shortest;
-			shortestItem.SetForcedFlag((double)calc.ruz < (double)minLeg);
-			rules.AddItem(shortestItem);
-		}
-		if(maxLeg.IsReady())
-		{
-			PointObject longest = new PointObject(DimensionKind.Limit, ItemId.MaxLegLength);
-			longest.SetDataType(DataType.Distance);
-			longest.SetFirstValue((double)calc.rva);
-			longest.SetSecondValue((double)maxLeg);
-			longest.SetText(ErrorMessages2.GetMessage33());
-			longest.SetStyle(defaultRule);
-			PointObject longestItem = longest;
-			rules.AddItem(longestItem);
-		}
-		if(maxRatio > 0)
-		{
-			PointObject ratio = new PointObject(DimensionKind.Limit, ItemId.LegRatio);
-			ratio.SetFirstValue(calc.rvd);
-			ratio.SetSecondValue(maxRatio);
-			ratio.SetPrimaryText(string.Format(CacheDecoder.LookupString(1405698148), calc.rvd));
-			ratio.SetSecondaryText(string.Format(CacheDecoder.LookupString(1405698148), maxRatio));
-			ratio.SetText(ErrorMessages2.GetMessage31());
-			ratio.SetStyle(defaultRule);
-			PointObject ratioItem = ratio;
-			rules.AddItem(ratioItem);
-		}
-		rules.SetTitle(ErrorMessages2.GetMessage37());
-		element.AddItems(rules);
-		// Options are passed as 0, so this report is never silent.
-		if(!ValidationRules.FinishCheck(element, rules, ValidationFlags.Dimensions|ValidationFlags.Confirm|ValidationFlags.Report, 0))
-		{
-			return false;
-		}
-		return true;
-	}
 	public static Boolean ValidatePointPairDistance(DrawingElement element, RuleSet rules, GPntId first, GPntId second, GDistance expected, GDistance measured, CalcOptions options)
 	{
 		if(!ValidationRules.IsValidationEnabled())
@@ -1005,7 +779,7 @@ public static partial class ValidationRules
 			return true;
 		}
 		// The check runs only when the setting is on and the transform has a centroid.
-		if(AppHost.GetUserSettings().snm().apdd && transform.hasCentroid)
+		if(AppHost.GetUserSettings().GetCalculationSettings().XformTestReliableCircle && transform.hasCentroid)
 		{
 			var distance = GeometryOps.Distance(point.GetExtendedD(), (IPointGeometryView)transform.centroid);
 			// An item is produced only when the point lies beyond the search radius.

@@ -102,7 +102,7 @@ public sealed class ViewLauncher : FieldParserBase, IRepository
     {
         FileExtension extension = view.GetModel().GetFile().Extension;
         ViewMapping mapping = m_mappings
-            .Where(item => string.Equals(item.name, extension.GetText(), StringComparison.InvariantCultureIgnoreCase))
+            .Where(item => string.Equals(item.name, extension.GetPath(), StringComparison.InvariantCultureIgnoreCase))
             .FirstOrDefault();
         if (mapping == null)
         {

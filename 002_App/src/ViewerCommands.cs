@@ -116,21 +116,21 @@ public static partial class ViewerCommands
     {
         GPoint center;
         GDistance radius;
-        if (!GeometryOps.TryCircumcenter(element, binding, record.GetRecord().GetStationData().GetPoints()[0], record.GetRecord().GetStationData().GetPoints()[1], record.GetRecord().GetStationData().GetPoints()[2], out center, out radius)) 
+        if (!GeometryOps.TryCircumcenter(element, binding, record.GetRecord().GetTarget().GetPoints()[0], record.GetRecord().GetTarget().GetPoints()[1], record.GetRecord().GetTarget().GetPoints()[2], out center, out radius)) 
             return false;
         // The centre replaces the station point. The bearing calls below read it back, so this
         // must run before them.
-        record.GetRecord().GetStationData().SetPoint(center);
+        record.GetRecord().GetTarget().SetPoint(center);
         // The radius is kept in the instrument-height slot of the station data.
-        record.GetRecord().GetStationData().SetInstrumentHeight((double)radius);
+        record.GetRecord().GetTarget().SetInstrumentHeight((double)radius);
 
         GAngle first, last, middle;
         GDistance distance;
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)record.GetRecord().GetStationData().GetPoint(), (IFullPointRecord)record.GetRecord().GetStationData().GetPoints()[0], out first, out distance)) 
+        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)record.GetRecord().GetTarget().GetPoint(), (IFullPointRecord)record.GetRecord().GetTarget().GetPoints()[0], out first, out distance, CalcOptions.None)) 
             return false;
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)record.GetRecord().GetStationData().GetPoint(), (IFullPointRecord)record.GetRecord().GetStationData().GetPoints()[1], out middle, out distance)) 
+        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)record.GetRecord().GetTarget().GetPoint(), (IFullPointRecord)record.GetRecord().GetTarget().GetPoints()[1], out middle, out distance, CalcOptions.None)) 
             return false;
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)record.GetRecord().GetStationData().GetPoint(), (IFullPointRecord)record.GetRecord().GetStationData().GetPoints()[2], out last, out distance)) 
+        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)record.GetRecord().GetTarget().GetPoint(), (IFullPointRecord)record.GetRecord().GetTarget().GetPoints()[2], out last, out distance, CalcOptions.None)) 
             return false;
         // Orders the two outer bearings so that the start is not larger than the end.
         if ((double)first > (double)last)
@@ -148,9 +148,9 @@ public static partial class ViewerCommands
         }
         // The three angles are stored as start, end and zenith angle in that order. The end-angle
         // slot receives the middle bearing, and the zenith-angle slot receives the outer bound.
-        record.GetRecord().GetStationData().SetStartAngle(first);
-        record.GetRecord().GetStationData().SetEndAngle(middle);
-        record.GetRecord().GetStationData().SetZenithAngle(last);
+        record.GetRecord().GetTarget().SetStartAngle(first);
+        record.GetRecord().GetTarget().SetEndAngle(middle);
+        record.GetRecord().GetTarget().SetZenithAngle(last);
         return true;
     }
 
@@ -160,7 +160,7 @@ public static partial class ViewerCommands
     /// </summary>
     private static bool Enqueue(SurveyRecord record)
     {
-        requests.Add(record);
+        requests.Add2(record);
         GetScheduler().ScheduleRefresh();
         return true;
     }
@@ -321,33 +321,33 @@ public static partial class ViewerCommands
             case ObjectKind.Pipe:
                 if (count < 5)
                     return false;
-                record.GetRecord().SetLinePoints(new GPntGeometry[2]);
-                record.GetRecord().GetLinePoints()[0].SetCoordX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetLinePoints()[0].SetCoordY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetLinePoints()[1].SetCoordX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(3), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetLinePoints()[1].SetCoordY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(4), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().SetGeometries(new GPntGeometry[2]);
+                record.GetRecord().GetGeometries()[0].SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetGeometries()[0].SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetGeometries()[1].SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(3), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetGeometries()[1].SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(4), ValueFormatter.ParseOptions.Default));
                 if (count > 5)
                     alignment = parser.GetField(5);
                 if (count > 6)
                     placement = parser.GetField(6);
                 // The extent of two end points. For example, (3,7) and (5,2) give X=3, Y=5, Z=2,
                 // W=7.
-                record.SetCoordinateX(Math.Min((double)record.GetRecord().GetLinePoints()[0].GetCoordinateA(), (double)record.GetRecord().GetLinePoints()[1].GetCoordinateA()));
-                record.SetCoordinateY(Math.Max((double)record.GetRecord().GetLinePoints()[0].GetCoordinateA(), (double)record.GetRecord().GetLinePoints()[1].GetCoordinateA()));
-                record.SetCoordinateZ(Math.Min((double)record.GetRecord().GetLinePoints()[0].GetCoordinateB(), (double)record.GetRecord().GetLinePoints()[1].GetCoordinateB()));
-                record.SetCoordinateW(Math.Max((double)record.GetRecord().GetLinePoints()[0].GetCoordinateB(), (double)record.GetRecord().GetLinePoints()[1].GetCoordinateB()));
+                record.SetCoordinateX(Math.Min((double)record.GetRecord().GetGeometries()[0].GetCoordinateA(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateA()));
+                record.SetCoordinateY(Math.Max((double)record.GetRecord().GetGeometries()[0].GetCoordinateA(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateA()));
+                record.SetCoordinateZ(Math.Min((double)record.GetRecord().GetGeometries()[0].GetCoordinateB(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateB()));
+                record.SetCoordinateW(Math.Max((double)record.GetRecord().GetGeometries()[0].GetCoordinateB(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateB()));
                 break;
             case ObjectKind.Text:
                 if (count < 7)
                     return false;
-                record.GetRecord().SetStationData(new StationData());
-                record.GetRecord().GetStationData().SetPoints(new GPoint[3]);
-                record.GetRecord().GetStationData().GetPoints()[0].SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetStationData().GetPoints()[0].SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetStationData().GetPoints()[1].SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(3), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetStationData().GetPoints()[1].SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(4), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetStationData().GetPoints()[2].SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(5), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetStationData().GetPoints()[2].SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(6), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().SetTarget(new StationData());
+                record.GetRecord().GetTarget().SetPoints(new GPoint[3]);
+                record.GetRecord().GetTarget().GetPoints()[0].SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetTarget().GetPoints()[0].SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetTarget().GetPoints()[1].SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(3), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetTarget().GetPoints()[1].SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(4), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetTarget().GetPoints()[2].SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(5), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetTarget().GetPoints()[2].SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(6), ValueFormatter.ParseOptions.Default));
                 if (count > 7)
                     alignment = parser.GetField(7);
                 if (count > 8)
@@ -356,39 +356,39 @@ public static partial class ViewerCommands
                 // centre, but the extent below is taken from the three input points only.
                 if (!CompleteArc(DrawingElement.Default, KeyBinding2.Null, record))
                     return false;
-                record.SetCoordinateX(Math.Min(record.GetRecord().GetStationData().GetPoints()[0].GetXValue(), Math.Min(record.GetRecord().GetStationData().GetPoints()[1].GetXValue(), record.GetRecord().GetStationData().GetPoints()[2].GetXValue())));
-                record.SetCoordinateY(Math.Max(record.GetRecord().GetStationData().GetPoints()[0].GetXValue(), Math.Max(record.GetRecord().GetStationData().GetPoints()[1].GetXValue(), record.GetRecord().GetStationData().GetPoints()[2].GetXValue())));
-                record.SetCoordinateZ(Math.Min(record.GetRecord().GetStationData().GetPoints()[0].GetYValue(), Math.Min(record.GetRecord().GetStationData().GetPoints()[1].GetYValue(), record.GetRecord().GetStationData().GetPoints()[2].GetYValue())));
-                record.SetCoordinateW(Math.Max(record.GetRecord().GetStationData().GetPoints()[0].GetYValue(), Math.Max(record.GetRecord().GetStationData().GetPoints()[1].GetYValue(), record.GetRecord().GetStationData().GetPoints()[2].GetYValue())));
+                record.SetCoordinateX(Math.Min(record.GetRecord().GetTarget().GetPoints()[0].GetXValue(), Math.Min(record.GetRecord().GetTarget().GetPoints()[1].GetXValue(), record.GetRecord().GetTarget().GetPoints()[2].GetXValue())));
+                record.SetCoordinateY(Math.Max(record.GetRecord().GetTarget().GetPoints()[0].GetXValue(), Math.Max(record.GetRecord().GetTarget().GetPoints()[1].GetXValue(), record.GetRecord().GetTarget().GetPoints()[2].GetXValue())));
+                record.SetCoordinateZ(Math.Min(record.GetRecord().GetTarget().GetPoints()[0].GetYValue(), Math.Min(record.GetRecord().GetTarget().GetPoints()[1].GetYValue(), record.GetRecord().GetTarget().GetPoints()[2].GetYValue())));
+                record.SetCoordinateW(Math.Max(record.GetRecord().GetTarget().GetPoints()[0].GetYValue(), Math.Max(record.GetRecord().GetTarget().GetPoints()[1].GetYValue(), record.GetRecord().GetTarget().GetPoints()[2].GetYValue())));
                 break;
             case ObjectKind.Special:
                 if (count < 4)
                     return false;
-                record.GetRecord().SetCircle(new PointSample());
-                record.GetRecord().GetCircle().GetPoint().SetCoordX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetCircle().GetPoint().SetCoordY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetCircle().SetDistance(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(3), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().SetReference(new PointSample());
+                record.GetRecord().GetReference().GetPoint().SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetReference().GetPoint().SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetReference().SetDistance(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(3), ValueFormatter.ParseOptions.Default));
                 if (count > 4)
                     alignment = parser.GetField(4);
                 if (count > 5)
                     placement = parser.GetField(5);
                 // The extent is the square around the centre with the radius as half-side. For
                 // example, centre (10,20) with radius 5 gives X=5, Y=15, Z=15, W=25.
-                record.SetCoordinateX((double)record.GetRecord().GetCircle().GetPoint().GetCoordinateA() - record.GetRecord().GetCircle().GetDistance());
-                record.SetCoordinateY((double)record.GetRecord().GetCircle().GetPoint().GetCoordinateA() + record.GetRecord().GetCircle().GetDistance());
-                record.SetCoordinateZ((double)record.GetRecord().GetCircle().GetPoint().GetCoordinateB() - record.GetRecord().GetCircle().GetDistance());
-                record.SetCoordinateW((double)record.GetRecord().GetCircle().GetPoint().GetCoordinateB() + record.GetRecord().GetCircle().GetDistance());
+                record.SetCoordinateX((double)record.GetRecord().GetReference().GetPoint().GetCoordinateA() - record.GetRecord().GetReference().GetDistance());
+                record.SetCoordinateY((double)record.GetRecord().GetReference().GetPoint().GetCoordinateA() + record.GetRecord().GetReference().GetDistance());
+                record.SetCoordinateZ((double)record.GetRecord().GetReference().GetPoint().GetCoordinateB() - record.GetRecord().GetReference().GetDistance());
+                record.SetCoordinateW((double)record.GetRecord().GetReference().GetPoint().GetCoordinateB() + record.GetRecord().GetReference().GetDistance());
                 break;
             case ObjectKind.Element:
                 if (count < 7)
                     return false;
-                record.GetRecord().SetEllipse(new GeometryPoint());
-                record.GetRecord().GetEllipse().GetGeometry().SetCoordX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetEllipse().GetGeometry().SetCoordY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetEllipse().SetLatitude(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(3), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetEllipse().SetLongitude(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(4), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetEllipse().SetRotation((GAngle)GeometryFactory.GetFormatter().ParseDouble(parser.GetField(5), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetEllipse().SetScale(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(6), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().SetSource(new GeometryPoint());
+                record.GetRecord().GetSource().GetGeometry().SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetSource().GetGeometry().SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetSource().SetLatitude(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(3), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetSource().SetLongitude(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(4), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetSource().SetRotation((GAngle)GeometryFactory.GetFormatter().ParseDouble(parser.GetField(5), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetSource().SetScale(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(6), ValueFormatter.ParseOptions.Default));
                 if (count > 7)
                     alignment = parser.GetField(7);
                 if (count > 8)
@@ -396,49 +396,49 @@ public static partial class ViewerCommands
                 // The margin is zero, so the extent collapses to the centre point whatever the
                 // axes and scale are.
                 double margin;
-                record.SetCoordinateX((double)record.GetRecord().GetEllipse().GetGeometry().GetCoordinateA() - (margin = (double)0));
-                record.SetCoordinateY((double)record.GetRecord().GetEllipse().GetGeometry().GetCoordinateA() + margin);
-                record.SetCoordinateZ((double)record.GetRecord().GetEllipse().GetGeometry().GetCoordinateB() - margin);
-                record.SetCoordinateW((double)record.GetRecord().GetEllipse().GetGeometry().GetCoordinateB() + margin);
+                record.SetCoordinateX((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateA() - (margin = (double)0));
+                record.SetCoordinateY((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateA() + margin);
+                record.SetCoordinateZ((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateB() - margin);
+                record.SetCoordinateW((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateB() + margin);
                 break;
             case ObjectKind.PLPoint:
                 if (count < 5)
                     return false;
-                record.GetRecord().SetArc(new PointRecord2());
-                record.GetRecord().GetArc().Point().SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetArc().Point().SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetArc().SetEasting(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(3), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetArc().SetNorthing(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(4), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().SetDescriptor(new PointRecord2());
+                record.GetRecord().GetDescriptor().Point().SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetDescriptor().Point().SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetDescriptor().SetEasting(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(3), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetDescriptor().SetNorthing(GeometryFactory.GetFormatter().ParseDouble(parser.GetField(4), ValueFormatter.ParseOptions.Default));
                 if (count > 5)
                     alignment = parser.GetField(5);
                 if (count > 6)
                     placement = parser.GetField(6);
                 // The margin is still zero from the previous case, so the extent is just the
                 // point.
-                record.SetCoordinateX(record.GetRecord().GetArc().Point().GetXValue() - (margin = (double)0));
-                record.SetCoordinateY(record.GetRecord().GetArc().Point().GetXValue() + margin);
-                record.SetCoordinateZ(record.GetRecord().GetArc().Point().GetYValue() - margin);
-                record.SetCoordinateW(record.GetRecord().GetArc().Point().GetYValue() + margin);
+                record.SetCoordinateX(record.GetRecord().GetDescriptor().Point().GetXValue() - (margin = (double)0));
+                record.SetCoordinateY(record.GetRecord().GetDescriptor().Point().GetXValue() + margin);
+                record.SetCoordinateZ(record.GetRecord().GetDescriptor().Point().GetYValue() - margin);
+                record.SetCoordinateW(record.GetRecord().GetDescriptor().Point().GetYValue() + margin);
                 break;
             case ObjectKind.ProfParam:
                 if (count < 4)
                     return false;
-                record.GetRecord().SetLabel(new TextGeometry());
-                record.GetRecord().GetLabel().GetAnchor().SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetLabel().GetAnchor().SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
-                record.GetRecord().GetLabel().SetText(parser.GetField(3));
+                record.GetRecord().SetAttributes(new TextGeometry());
+                record.GetRecord().GetAttributes().GetAnchor().SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, parser.GetField(1), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetAttributes().GetAnchor().SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, parser.GetField(2), ValueFormatter.ParseOptions.Default));
+                record.GetRecord().GetAttributes().SetText(parser.GetField(3));
                 // A text label's extent is its anchor point alone.
-                record.SetCoordinateX(record.GetRecord().GetLabel().GetAnchor().GetXValue());
-                record.SetCoordinateY(record.GetRecord().GetLabel().GetAnchor().GetXValue());
-                record.SetCoordinateZ(record.GetRecord().GetLabel().GetAnchor().GetYValue());
-                record.SetCoordinateW(record.GetRecord().GetLabel().GetAnchor().GetYValue());
+                record.SetCoordinateX(record.GetRecord().GetAttributes().GetAnchor().GetXValue());
+                record.SetCoordinateY(record.GetRecord().GetAttributes().GetAnchor().GetXValue());
+                record.SetCoordinateZ(record.GetRecord().GetAttributes().GetAnchor().GetYValue());
+                record.SetCoordinateW(record.GetRecord().GetAttributes().GetAnchor().GetYValue());
                 break;
             case ObjectKind.MinHorParam:
                 // Stored under the ProfParam category, with the MINHOR flag to tell it apart. Only
                 // field 1, the text, is read, and no extent is set.
                 record.SetCategory(ObjectKind.ProfParam);
-                record.GetRecord().GetLabel().SetFlag(TextGeometry.ItemFlag.MINHOR);
-                record.GetRecord().GetLabel().SetText(parser.GetField(1));
+                record.GetRecord().GetAttributes().SetFlag(TextGeometry.ItemFlag.MINHOR);
+                record.GetRecord().GetAttributes().SetText(parser.GetField(1));
                 break;
             default:
                 return false;
@@ -512,9 +512,9 @@ public static partial class ViewerCommands
             return false;
         SurveyRecord record = new SurveyRecord();
         record.SetCategory(ObjectKind.ProfParam);
-        record.GetRecord().SetLabel(new TextGeometry());
-        record.GetRecord().GetLabel().SetFlag(TextGeometry.ItemFlag.MINHOR);
-        record.GetRecord().GetLabel().SetText(text);
+        record.GetRecord().SetAttributes(new TextGeometry());
+        record.GetRecord().GetAttributes().SetFlag(TextGeometry.ItemFlag.MINHOR);
+        record.GetRecord().GetAttributes().SetText(text);
         record.SetFormat(alignment);
         return Enqueue(record);
     }
@@ -534,12 +534,12 @@ public static partial class ViewerCommands
             return false;
         SurveyRecord record = new SurveyRecord();
         record.SetCategory(ObjectKind.ProfParam);
-        record.GetRecord().GetLabel().SetAnchor(point.GetTypedItem());
-        record.SetCoordinateX(record.GetRecord().GetLabel().GetAnchor().GetXValue());
-        record.SetCoordinateY(record.GetRecord().GetLabel().GetAnchor().GetXValue());
-        record.SetCoordinateZ(record.GetRecord().GetLabel().GetAnchor().GetYValue());
-        record.SetCoordinateW(record.GetRecord().GetLabel().GetAnchor().GetYValue());
-        record.GetRecord().GetLabel().SetText(text);
+        record.GetRecord().GetAttributes().SetAnchor(point.GetTypedItem());
+        record.SetCoordinateX(record.GetRecord().GetAttributes().GetAnchor().GetXValue());
+        record.SetCoordinateY(record.GetRecord().GetAttributes().GetAnchor().GetXValue());
+        record.SetCoordinateZ(record.GetRecord().GetAttributes().GetAnchor().GetYValue());
+        record.SetCoordinateW(record.GetRecord().GetAttributes().GetAnchor().GetYValue());
+        record.GetRecord().GetAttributes().SetText(text);
         record.SetFormat(alignment);
         return Enqueue(record);
     }
@@ -623,12 +623,12 @@ public static partial class ViewerCommands
         }
         SurveyRecord record = new SurveyRecord();
         record.SetCategory(ObjectKind.Pipe);
-        record.GetRecord().GetLinePoints()[0] = start.GetGeometry();
-        record.GetRecord().GetLinePoints()[1] = end.GetGeometry();
-        record.SetCoordinateX(Math.Min((double)record.GetRecord().GetLinePoints()[0].GetCoordinateA(), (double)record.GetRecord().GetLinePoints()[1].GetCoordinateA()));
-        record.SetCoordinateY(Math.Max((double)record.GetRecord().GetLinePoints()[0].GetCoordinateA(), (double)record.GetRecord().GetLinePoints()[1].GetCoordinateA()));
-        record.SetCoordinateZ(Math.Min((double)record.GetRecord().GetLinePoints()[0].GetCoordinateB(), (double)record.GetRecord().GetLinePoints()[1].GetCoordinateB()));
-        record.SetCoordinateW(Math.Max((double)record.GetRecord().GetLinePoints()[0].GetCoordinateB(), (double)record.GetRecord().GetLinePoints()[1].GetCoordinateB()));
+        record.GetRecord().GetGeometries()[0] = start.GetGeometry();
+        record.GetRecord().GetGeometries()[1] = end.GetGeometry();
+        record.SetCoordinateX(Math.Min((double)record.GetRecord().GetGeometries()[0].GetCoordinateA(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateA()));
+        record.SetCoordinateY(Math.Max((double)record.GetRecord().GetGeometries()[0].GetCoordinateA(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateA()));
+        record.SetCoordinateZ(Math.Min((double)record.GetRecord().GetGeometries()[0].GetCoordinateB(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateB()));
+        record.SetCoordinateW(Math.Max((double)record.GetRecord().GetGeometries()[0].GetCoordinateB(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateB()));
         record.SetFormat(alignment);
         record.SetMode(placement);
         return Enqueue(record);
@@ -704,16 +704,16 @@ public static partial class ViewerCommands
     {
         SurveyRecord record = new SurveyRecord();
         record.SetCategory(ObjectKind.Text);
-        record.GetRecord().SetStationData(new StationData());
-        record.GetRecord().GetStationData().GetPoints()[0] = first.GetTypedItem();
-        record.GetRecord().GetStationData().GetPoints()[1] = second.GetTypedItem();
-        record.GetRecord().GetStationData().GetPoints()[2] = third.GetTypedItem();
+        record.GetRecord().SetTarget(new StationData());
+        record.GetRecord().GetTarget().GetPoints()[0] = first.GetTypedItem();
+        record.GetRecord().GetTarget().GetPoints()[1] = second.GetTypedItem();
+        record.GetRecord().GetTarget().GetPoints()[2] = third.GetTypedItem();
         if (!CompleteArc(DrawingElement.Default, KeyBinding2.Null, record))
             return false;
-        record.SetCoordinateX(Math.Min(record.GetRecord().GetStationData().GetPoints()[0].GetXValue(), Math.Min(record.GetRecord().GetStationData().GetPoints()[1].GetXValue(), record.GetRecord().GetStationData().GetPoints()[2].GetXValue())));
-        record.SetCoordinateY(Math.Max(record.GetRecord().GetStationData().GetPoints()[0].GetXValue(), Math.Max(record.GetRecord().GetStationData().GetPoints()[1].GetXValue(), record.GetRecord().GetStationData().GetPoints()[2].GetXValue())));
-        record.SetCoordinateZ(Math.Min(record.GetRecord().GetStationData().GetPoints()[0].GetYValue(), Math.Min(record.GetRecord().GetStationData().GetPoints()[1].GetYValue(), record.GetRecord().GetStationData().GetPoints()[2].GetYValue())));
-        record.SetCoordinateW(Math.Max(record.GetRecord().GetStationData().GetPoints()[0].GetYValue(), Math.Max(record.GetRecord().GetStationData().GetPoints()[1].GetYValue(), record.GetRecord().GetStationData().GetPoints()[2].GetYValue())));
+        record.SetCoordinateX(Math.Min(record.GetRecord().GetTarget().GetPoints()[0].GetXValue(), Math.Min(record.GetRecord().GetTarget().GetPoints()[1].GetXValue(), record.GetRecord().GetTarget().GetPoints()[2].GetXValue())));
+        record.SetCoordinateY(Math.Max(record.GetRecord().GetTarget().GetPoints()[0].GetXValue(), Math.Max(record.GetRecord().GetTarget().GetPoints()[1].GetXValue(), record.GetRecord().GetTarget().GetPoints()[2].GetXValue())));
+        record.SetCoordinateZ(Math.Min(record.GetRecord().GetTarget().GetPoints()[0].GetYValue(), Math.Min(record.GetRecord().GetTarget().GetPoints()[1].GetYValue(), record.GetRecord().GetTarget().GetPoints()[2].GetYValue())));
+        record.SetCoordinateW(Math.Max(record.GetRecord().GetTarget().GetPoints()[0].GetYValue(), Math.Max(record.GetRecord().GetTarget().GetPoints()[1].GetYValue(), record.GetRecord().GetTarget().GetPoints()[2].GetYValue())));
         record.SetFormat(alignment);
         record.SetMode(placement);
         return Enqueue(record);
@@ -725,14 +725,14 @@ public static partial class ViewerCommands
     public static bool AddCircle(GPntGeometry center, GDistance radius, LabelAlignment alignment, LabelPlacement placement)
     {
         SurveyRecord record = new SurveyRecord();
-        record.GetRecord().SetCircle(new PointSample());
+        record.GetRecord().SetReference(new PointSample());
         record.SetCategory(ObjectKind.Special);
-        record.GetRecord().GetCircle().SetPoint(center.GetTypedItem());
-        record.GetRecord().GetCircle().SetDistance((double)radius);
-        record.SetCoordinateX((double)record.GetRecord().GetCircle().GetPoint().GetCoordinateA() - record.GetRecord().GetCircle().GetDistance());
-        record.SetCoordinateY((double)record.GetRecord().GetCircle().GetPoint().GetCoordinateA() + record.GetRecord().GetCircle().GetDistance());
-        record.SetCoordinateZ((double)record.GetRecord().GetCircle().GetPoint().GetCoordinateB() - record.GetRecord().GetCircle().GetDistance());
-        record.SetCoordinateW((double)record.GetRecord().GetCircle().GetPoint().GetCoordinateB() + record.GetRecord().GetCircle().GetDistance());
+        record.GetRecord().GetReference().SetPoint(center.GetTypedItem());
+        record.GetRecord().GetReference().SetDistance((double)radius);
+        record.SetCoordinateX((double)record.GetRecord().GetReference().GetPoint().GetCoordinateA() - record.GetRecord().GetReference().GetDistance());
+        record.SetCoordinateY((double)record.GetRecord().GetReference().GetPoint().GetCoordinateA() + record.GetRecord().GetReference().GetDistance());
+        record.SetCoordinateZ((double)record.GetRecord().GetReference().GetPoint().GetCoordinateB() - record.GetRecord().GetReference().GetDistance());
+        record.SetCoordinateW((double)record.GetRecord().GetReference().GetPoint().GetCoordinateB() + record.GetRecord().GetReference().GetDistance());
         record.SetFormat(alignment);
         record.SetMode(placement);
         return Enqueue(record);
@@ -744,18 +744,18 @@ public static partial class ViewerCommands
     public static bool AddEllipse(GPntGeometry center, double latitude, double longitude, double rotation, double scale, LabelAlignment alignment, LabelPlacement placement)
     {
         SurveyRecord record = new SurveyRecord();
-        record.GetRecord().SetEllipse(new GeometryPoint());
+        record.GetRecord().SetSource(new GeometryPoint());
         record.SetCategory(ObjectKind.Element);
-        record.GetRecord().GetEllipse().SetGeometry(center.GetTypedItem());
-        record.GetRecord().GetEllipse().SetLatitude(latitude);
-        record.GetRecord().GetEllipse().SetLongitude(longitude);
-        record.GetRecord().GetEllipse().SetRotation((GAngle)rotation);
-        record.GetRecord().GetEllipse().SetScale(scale);
+        record.GetRecord().GetSource().SetGeometry(center.GetTypedItem());
+        record.GetRecord().GetSource().SetLatitude(latitude);
+        record.GetRecord().GetSource().SetLongitude(longitude);
+        record.GetRecord().GetSource().SetRotation((GAngle)rotation);
+        record.GetRecord().GetSource().SetScale(scale);
         double margin;
-        record.SetCoordinateX((double)record.GetRecord().GetEllipse().GetGeometry().GetCoordinateA() - (margin = (double)0));
-        record.SetCoordinateY((double)record.GetRecord().GetEllipse().GetGeometry().GetCoordinateA() + margin);
-        record.SetCoordinateZ((double)record.GetRecord().GetEllipse().GetGeometry().GetCoordinateB() - margin);
-        record.SetCoordinateW((double)record.GetRecord().GetEllipse().GetGeometry().GetCoordinateB() + margin);
+        record.SetCoordinateX((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateA() - (margin = (double)0));
+        record.SetCoordinateY((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateA() + margin);
+        record.SetCoordinateZ((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateB() - margin);
+        record.SetCoordinateW((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateB() + margin);
         record.SetFormat(alignment);
         record.SetMode(placement);
         return Enqueue(record);
@@ -764,16 +764,16 @@ public static partial class ViewerCommands
     public static bool AddArc(IFullPointRecord point, GNumericItem easting, GNumericItem northing, LabelAlignment alignment, LabelPlacement placement)
     {
         SurveyRecord record = new SurveyRecord();
-        record.GetRecord().SetArc(new PointRecord2());
+        record.GetRecord().SetDescriptor(new PointRecord2());
         record.SetCategory(ObjectKind.PLPoint);
-        record.GetRecord().GetArc().SetPoint(point.GetTypedItem());
-        record.GetRecord().GetArc().SetEasting(easting.GetValue());
-        record.GetRecord().GetArc().SetNorthing(northing.GetValue());
+        record.GetRecord().GetDescriptor().SetPoint(point.GetTypedItem());
+        record.GetRecord().GetDescriptor().SetEasting(easting.GetValue());
+        record.GetRecord().GetDescriptor().SetNorthing(northing.GetValue());
         double margin;
-        record.SetCoordinateX(record.GetRecord().GetArc().Point().GetXValue() - (margin = (double)0));
-        record.SetCoordinateY(record.GetRecord().GetArc().Point().GetXValue() + margin);
-        record.SetCoordinateZ(record.GetRecord().GetArc().Point().GetYValue() - margin);
-        record.SetCoordinateW(record.GetRecord().GetArc().Point().GetYValue() + margin);
+        record.SetCoordinateX(record.GetRecord().GetDescriptor().Point().GetXValue() - (margin = (double)0));
+        record.SetCoordinateY(record.GetRecord().GetDescriptor().Point().GetXValue() + margin);
+        record.SetCoordinateZ(record.GetRecord().GetDescriptor().Point().GetYValue() - margin);
+        record.SetCoordinateW(record.GetRecord().GetDescriptor().Point().GetYValue() + margin);
         record.SetFormat(alignment);
         record.SetMode(placement);
         return Enqueue(record);

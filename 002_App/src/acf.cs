@@ -15,6 +15,7 @@ public class acf
     private ListPanel panel;
     private bool editable;
     private bool readOnly;
+    private bool? multiSelect;
 
     public EntryCollection GetItems()
     {
@@ -107,5 +108,19 @@ public class acf
     public void SetReadOnly(bool value)
     {
         readOnly = value;
+    }
+
+    /// <summary>
+    /// Whether several rows can be selected at once or only one; null (not set) leaves the grid in
+    /// its own mode. The grid takes it when it is attached (SelectableListView.Attach).
+    /// </summary>
+    public bool? IsMultiSelect()
+    {
+        return multiSelect;
+    }
+
+    public void SetMultiSelect(bool value)
+    {
+        multiSelect = value;
     }
 }

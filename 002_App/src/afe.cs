@@ -484,12 +484,12 @@ internal sealed class PositionSolver : ModelBase
             // Axis order of the centre follows the translator so it matches how coordinates are
             // displayed elsewhere.
             if (GetReference().GetTranslator().SwapAxes())
-                pnt = GetReference().GetTranslator().FormatValue(state.GetSolution().GetPoint().GetCoordinateB()).Trim() + CacheDecoder.LookupString(1405709714) + GetReference().GetTranslator().FormatValue(state.GetSolution().GetPoint().GetCoordinateA()).Trim();
+                pnt = GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateB()).Trim() + CacheDecoder.LookupString(1405709714) + GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateA()).Trim();
             else
-                pnt = GetReference().GetTranslator().FormatValue(state.GetSolution().GetPoint().GetCoordinateA()).Trim() + CacheDecoder.LookupString(1405709714) + GetReference().GetTranslator().FormatValue(state.GetSolution().GetPoint().GetCoordinateB()).Trim();
+                pnt = GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateA()).Trim() + CacheDecoder.LookupString(1405709714) + GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateB()).Trim();
             wdw.AddEntry(GetReference().GetTranslator().SwapAxes() ? Messages.Message014() : Messages.Message013(), pnt, Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
-            wdw.AddEntry(Messages.Message016(), GetReference().GetTranslator().FormatValue(state.GetSolution().GetDistance()).Trim(), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
-            wdw.AddEntry(Messages.Message015(), CacheDecoder.LookupString(1405699533) + GetReference().GetTranslator().FormatValue(state.GetSolution().GetPoint().GetCoordinateA()).Trim() + CacheDecoder.LookupString(1405699521) + GetReference().GetTranslator().FormatValue(state.GetSolution().GetPoint().GetCoordinateB()).Trim() + CacheDecoder.LookupString(1405699539) + GetReference().GetTranslator().FormatValue(state.GetSolution().GetDistance()).Trim() + CacheDecoder.LookupString(1405699360), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
+            wdw.AddEntry(Messages.Message016(), GetReference().GetTranslator().Format(state.GetSolution().GetDistance()).Trim(), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
+            wdw.AddEntry(Messages.Message015(), CacheDecoder.LookupString(1405699533) + GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateA()).Trim() + CacheDecoder.LookupString(1405699521) + GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateB()).Trim() + CacheDecoder.LookupString(1405699539) + GetReference().GetTranslator().Format(state.GetSolution().GetDistance()).Trim() + CacheDecoder.LookupString(1405699360), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
             GetReference().ApplyLayout(wdw, FormatOptions.None);
             GetReference().WriteBlankLines(1);
         }

@@ -210,25 +210,25 @@ public abstract class DataSourceViewModel : DataSourceView
 		bool selectedOnly = this.GetDataSource().HasSelection();
 		PointRecorder recorder = new PointRecorder();
 
-		recorder.SetTranslator( recorder.GetTranslator().iuq() );
-		recorder.GetTranslator().iuo().IsAutoRounded( AppHost.GetUserSettings().snn().aowy );
+		recorder.SetTranslator( recorder.GetTranslator().Clone() );
+		recorder.GetTranslator().GetDisplaySettings().IsAutoRounded = AppHost.GetUserSettings().snn().aowy;
 
 		if (AppHost.GetUserSettings().snn().aoxm)
 		{
-			MeasurementSettings settings = recorder.GetTranslator().iuo();
-			settings.DisplayMode( settings.DisplayMode() | DisplayFlags.P );
+			MeasurementSettings settings = recorder.GetTranslator().GetDisplaySettings();
+			settings.DisplayMode = settings.DisplayMode | DisplayFlags.P;
 		}
 
 		if (AppHost.GetUserSettings().snn().aoxl)
 		{
-			MeasurementSettings settings = recorder.GetTranslator().iuo();
-			settings.DisplayMode( settings.DisplayMode() | DisplayFlags.A );
+			MeasurementSettings settings = recorder.GetTranslator().GetDisplaySettings();
+			settings.DisplayMode = settings.DisplayMode | DisplayFlags.A;
 
 			// Flag O is added only together with A, and only when aoxn is off.
 			if (!AppHost.GetUserSettings().snn().aoxn)
 			{
-				MeasurementSettings settings2 = recorder.GetTranslator().iuo();
-				settings2.DisplayMode( settings2.DisplayMode() | DisplayFlags.O );
+				MeasurementSettings settings2 = recorder.GetTranslator().GetDisplaySettings();
+				settings2.DisplayMode = settings2.DisplayMode | DisplayFlags.O;
 			}
 		}
 
@@ -255,19 +255,19 @@ public abstract class DataSourceViewModel : DataSourceView
 			GDataSourceCursor cursor = new GDataSourceCursor( (IFileLocator)this.GetDataSource(), default, null );
 			if (selectedOnly)
 			{
-				cursor.aofg( GDataSourceCursor.SearchFlags.SkipUnselected );
+				cursor.AddSearchFlag( GDataSourceCursor.SearchFlags.SkipUnselected );
 			}
 
-			dView.__neddd091540da4c84365e409e( cursor );
-			dView.__n3c365204f0fafd1497041d1b( StatusTypes.StatusKind.Generic );
+			dView.SetCursor( cursor );
+			dView.SetStatusKind( StatusTypes.StatusKind.Generic );
 
-			while (cursor.aofd())
+			while (cursor.MoveNextFiltered())
 			{
 				Zalsatra.Core.BaseTypes.GMeasData m;
 
 				if (this.GetDataSource().IsCoordinates()) // Bodové pole.
 				{
-					GPoint pnt = cursor.aofz()?.GetTypedItem();
+					GPoint pnt = cursor.GetCoordsObject()?.GetTypedItem();
 					if (pnt == null)
 					{
 						// A missing record ends the whole method: the progress dialog is disposed,
@@ -280,7 +280,7 @@ public abstract class DataSourceViewModel : DataSourceView
 				}
 				else // Polohopis.
 				{
-					m = cursor.aoga()?.GetTypedItem();
+					m = cursor.GetMeasData()?.GetTypedItem();
 					if (m == null)
 					{
 						return;
@@ -298,7 +298,7 @@ public abstract class DataSourceViewModel : DataSourceView
 					isFirst = false;
 				}
 
-				dView.fct( cursor );
+				dView.Step( cursor );
 			}
 		}
 		finally
@@ -356,13 +356,13 @@ public abstract class DataSourceViewModel : DataSourceView
 	public bool IsRowVisible( Zalsatra.Core.Data.DataSource.GDataSourceCursor l )
 	{
 		// Hidden records are never shown, even when filtering is off.
-		if ((l.aofp() & Zalsatra.Core.BaseTypes.DataObjectAttributes.Hidden) != 0) // Objekt je skrytý.
+		if ((l.GetAttributes() & Zalsatra.Core.BaseTypes.DataObjectAttributes.Hidden) != 0) // Objekt je skrytý.
 		{
 			return false;
 		}
 
 		// Zobrazuji se pouze označené objekty.
-		return !filter.FilterEnabled() || (l.aofp() & Zalsatra.Core.BaseTypes.DataObjectAttributes.Selected) != 0;
+		return !filter.FilterEnabled() || (l.GetAttributes() & Zalsatra.Core.BaseTypes.DataObjectAttributes.Selected) != 0;
 	}
 
 	/**
@@ -397,11 +397,11 @@ public abstract class DataSourceViewModel : DataSourceView
 		AttributeCatalog.CurveSpec v;
 		if (this.GetDataSource().IsCoordinates())
 		{
-			v = AppHost.GetUserSettings().snl().aoxz;
+			v = AppHost.GetUserSettings().GetPrintSettings().PointHeader;
 		}
 		else
 		{
-			v = AppHost.GetUserSettings().snl().aoya;
+			v = AppHost.GetUserSettings().GetPrintSettings().MeasurementHeader;
 		}
 
 		if ((v & AttributeCatalog.CurveSpec.RelatedParcel) != 0)

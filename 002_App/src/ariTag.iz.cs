@@ -187,7 +187,7 @@ sealed class ValidationReport : IFrozen
 	public static ValidationReport CreateForField( Zalsatra.Core.BaseTypes.GDbId l, DateValue m )
 	{
 		// Converts the identifier to text and reuses the string overload.
-		return CreateForField( l.aneo(), m );
+		return CreateForField( l.GetId(), m );
 	}
 
 	/**
@@ -209,19 +209,19 @@ sealed class ValidationReport : IFrozen
 		// Jen souřadnice prvního bodu je definována.
 		if (c1.HasValue() && !c2.HasValue())
 		{
-			s = string.Format( CacheDecoder.LookupString( 1405683989 ), val1, val2, GeometryFactory.xki().iuw( c1 ) );
+			s = string.Format( CacheDecoder.LookupString( 1405683989 ), val1, val2, GeometryFactory.xki().Format( c1 ) );
 		}
 		// Jen souřadnice druhého bodu je definována.
 		else if (!c1.HasValue() && c2.HasValue())
 		{
-			s = string.Format( CacheDecoder.LookupString( 1405683989 ), val1, val2, GeometryFactory.xki().iuw( c2 ) );
+			s = string.Format( CacheDecoder.LookupString( 1405683989 ), val1, val2, GeometryFactory.xki().Format( c2 ) );
 		}
 		// Souřadnice obou bodů jsou definovány.
 		else if (c1.HasValue() && c2.HasValue())
 		{
 			s = string.Format( CacheDecoder.LookupString( 1405684066 ), val1, val2,
-				GeometryFactory.xki().iuw( c1 ),
-				GeometryFactory.xki().iuw( c2 ) );
+				GeometryFactory.xki().Format( c1 ),
+				GeometryFactory.xki().Format( c2 ) );
 		}
 
 		return s;
@@ -239,27 +239,27 @@ sealed class ValidationReport : IFrozen
 	{
 		// A point whose identifier is not ready is left as it is; the method still returns true,
 		// so Fill carries on.
-		if (!l.GetPoints()[m].rsc().IsReady())
+		if (!l.GetPoints()[m].GetId().IsReady())
 		{
 			return true;
 		}
 
 		// Stores the typed item first, so the checks below read the stored identifier.
-		l.GetPoints()[m].rsd( l.GetPoints()[m].rsc().GetTypedItem() );
-		GPntId pnt = l.GetPoints()[m].rsc();
-		if (pnt.__na7ea9ee7f2afd3e006d3fd6a().anbo())
+		l.GetPoints()[m].SetId( l.GetPoints()[m].GetId().GetTypedItem() );
+		GPntId pnt = l.GetPoints()[m].GetId();
+		if (pnt.GetCadastreNo().HasValue())
 		{
-			l.GetPoints()[m].rsf( pnt.__na7ea9ee7f2afd3e006d3fd6a() );
+			l.GetPoints()[m].SetCadastreNo( pnt.GetCadastreNo() );
 		}
 
-		if (pnt.__n55bdc44ea6ac4a84dbe608c7().anto())
+		if (pnt.GetZpmzNo().HasValue())
 		{
-			l.GetPoints()[m].rsh( pnt.__n55bdc44ea6ac4a84dbe608c7() );
+			l.GetPoints()[m].SetZpmzNo( pnt.GetZpmzNo() );
 		}
 
-		// Finally replaces the identifier with one built only from annk(), after its other parts
+		// Finally replaces the identifier with one built only from its number, after its other parts
 		// have been copied into separate fields.
-		l.GetPoints()[m].rsd( new GPntId( l.GetPoints()[m].rsc().annk() ) );
+		l.GetPoints()[m].SetId( new GPntId( l.GetPoints()[m].GetId().GetNumber() ) );
 
 		return true;
 	}
@@ -293,35 +293,35 @@ sealed class ValidationReport : IFrozen
 			// Three separate checks cover first only, second only and both; at most one matches,
 			// and s stays null when neither value is present.
 			string s = null;
-			GCadastreNo cad = i.GetPoints()[0].rse();
-			if (cad.anbo())
+			GCadastreNo cad = i.GetPoints()[0].GetCadastreNo();
+			if (cad.HasValue())
 			{
-				cad = i.GetPoints()[1].rse();
-				if (!cad.anbo())
+				cad = i.GetPoints()[1].GetCadastreNo();
+				if (!cad.HasValue())
 				{
-					s = string.Format( CacheDecoder.LookupString( 1405683989 ), name, attrOffsetValue.GetAlias(), i.GetPoints()[0].rse().anbr() );
+					s = string.Format( CacheDecoder.LookupString( 1405683989 ), name, attrOffsetValue.GetAlias(), i.GetPoints()[0].GetCadastreNo().GetValue() );
 				}
 			}
 
-			cad = i.GetPoints()[0].rse();
-			if (!cad.anbo())
+			cad = i.GetPoints()[0].GetCadastreNo();
+			if (!cad.HasValue())
 			{
-				cad = i.GetPoints()[1].rse();
-				if (cad.anbo())
+				cad = i.GetPoints()[1].GetCadastreNo();
+				if (cad.HasValue())
 				{
-					s = string.Format( CacheDecoder.LookupString( 1405684056 ), name, attrOffsetValue.GetAlias(), i.GetPoints()[1].rse().anbr() );
+					s = string.Format( CacheDecoder.LookupString( 1405684056 ), name, attrOffsetValue.GetAlias(), i.GetPoints()[1].GetCadastreNo().GetValue() );
 				}
 			}
 
-			cad = i.GetPoints()[0].rse();
-			if (cad.anbo())
+			cad = i.GetPoints()[0].GetCadastreNo();
+			if (cad.HasValue())
 			{
-				cad = i.GetPoints()[1].rse();
-				if (cad.anbo())
+				cad = i.GetPoints()[1].GetCadastreNo();
+				if (cad.HasValue())
 				{
 					s = string.Format( CacheDecoder.LookupString( 1405684066 ), name, attrOffsetValue.GetAlias(),
-						i.GetPoints()[0].rse().anbr(),
-						i.GetPoints()[1].rse().anbr() );
+						i.GetPoints()[0].GetCadastreNo().GetValue(),
+						i.GetPoints()[1].GetCadastreNo().GetValue() );
 				}
 			}
 
@@ -334,35 +334,35 @@ sealed class ValidationReport : IFrozen
 		{
 			string s = null;
 
-			GZoneNumber offset = i.GetPoints()[0].rsg();
-			if (offset.anto())
+			GZoneNumber offset = i.GetPoints()[0].GetZpmzNo();
+			if (offset.HasValue())
 			{
-				offset = i.GetPoints()[1].rsg();
-				if (!offset.anto())
+				offset = i.GetPoints()[1].GetZpmzNo();
+				if (!offset.HasValue())
 				{
-					s = string.Format( CacheDecoder.LookupString( 1405683989 ), name, attrOffsetMeasSection.GetAlias(), i.GetPoints()[0].rsg().antq() );
+					s = string.Format( CacheDecoder.LookupString( 1405683989 ), name, attrOffsetMeasSection.GetAlias(), i.GetPoints()[0].GetZpmzNo().GetNumberValue() );
 				}
 			}
 
-			offset = i.GetPoints()[0].rsg();
-			if (!offset.anto())
+			offset = i.GetPoints()[0].GetZpmzNo();
+			if (!offset.HasValue())
 			{
-				offset = i.GetPoints()[1].rsg();
-				if (offset.anto())
+				offset = i.GetPoints()[1].GetZpmzNo();
+				if (offset.HasValue())
 				{
-					s = string.Format( CacheDecoder.LookupString( 1405684056 ), name, attrOffsetMeasSection.GetAlias(), i.GetPoints()[1].rsg().antq() );
+					s = string.Format( CacheDecoder.LookupString( 1405684056 ), name, attrOffsetMeasSection.GetAlias(), i.GetPoints()[1].GetZpmzNo().GetNumberValue() );
 				}
 			}
 
-			offset = i.GetPoints()[0].rsg();
-			if (offset.anto())
+			offset = i.GetPoints()[0].GetZpmzNo();
+			if (offset.HasValue())
 			{
-				offset = i.GetPoints()[1].rsg();
-				if (offset.anto())
+				offset = i.GetPoints()[1].GetZpmzNo();
+				if (offset.HasValue())
 				{
 					s = string.Format( CacheDecoder.LookupString( 1405684066 ), name, attrOffsetMeasSection.GetAlias(),
-						i.GetPoints()[0].rsg().antq(),
-						i.GetPoints()[1].rsg().antq() );
+						i.GetPoints()[0].GetZpmzNo().GetNumberValue(),
+						i.GetPoints()[1].GetZpmzNo().GetNumberValue() );
 				}
 			}
 
@@ -374,30 +374,30 @@ sealed class ValidationReport : IFrozen
 		ConfigEntry attrOffsetParcelIndexReal = p.erx( UiLabels.label05 );
 		if (attrOffsetParcelIndexReal != null)
 		{
-			if (i.GetPoints()[0].rsc().annk().anid())
+			if (i.GetPoints()[0].GetId().GetNumber().HasSuffix())
 			{
 				// Jen první ukazatel je definován
-				if (!i.GetPoints()[1].rsc().annk().anid())
+				if (!i.GetPoints()[1].GetId().GetNumber().HasSuffix())
 				{
 					val1 = attrOffsetParcelIndexReal.GetAlias();
-					val = i.GetPoints()[0].rsc().annk().anih();
+					val = i.GetPoints()[0].GetId().GetNumber().GetSuffix();
 					val2 = string.Format( CacheDecoder.LookupString( 1405683989 ), name, val1, val );
 				}
 				else  // Oba ukazatele jsou definovány
 				{
 					val1 = attrOffsetParcelIndexReal.GetAlias();
-					val = i.GetPoints()[0].rsc().annk().anih();
-					val2 = i.GetPoints()[1].rsc().annk().anih();
+					val = i.GetPoints()[0].GetId().GetNumber().GetSuffix();
+					val2 = i.GetPoints()[1].GetId().GetNumber().GetSuffix();
 					val2 = string.Format( CacheDecoder.LookupString( 1405684066 ), name, val1, val, val2 );
 				}
 			}
-			else if (!i.GetPoints()[0].rsc().annk().anid())
+			else if (!i.GetPoints()[0].GetId().GetNumber().HasSuffix())
 			{
-				if (i.GetPoints()[1].rsc().annk().anid())
+				if (i.GetPoints()[1].GetId().GetNumber().HasSuffix())
 				{
 					// Jen druhý ukazatel je definován
 					val1 = attrOffsetParcelIndexReal.GetAlias();
-					val = i.GetPoints()[1].rsc().annk().anih();
+					val = i.GetPoints()[1].GetId().GetNumber().GetSuffix();
 					val2 = string.Format( CacheDecoder.LookupString( 1405684056 ), name, val1, val );
 				}
 			}
@@ -409,8 +409,8 @@ sealed class ValidationReport : IFrozen
 		ConfigEntry attrOffsetPositionDifference = p.erx( UiLabels.label06 );
 		if (attrOffsetPositionDifference != null)
 		{
-			string text = FormatCoordinatePair( i.GetPoints()[0].rsa().GetCoordinateA(),
-				i.GetPoints()[1].rsa().GetCoordinateA(), name, attrOffsetPositionDifference.GetAlias() );
+			string text = FormatCoordinatePair( i.GetPoints()[0].GetGeometry().GetCoordinateA(),
+				i.GetPoints()[1].GetGeometry().GetCoordinateA(), name, attrOffsetPositionDifference.GetAlias() );
 
 			this.AppendPart( str, text, i.GetFlags() );
 		}
@@ -419,8 +419,8 @@ sealed class ValidationReport : IFrozen
 		ConfigEntry attrOffsetAuxiliaryPoint = p.erx( UiLabels.label07 );
 		if (attrOffsetAuxiliaryPoint != null)
 		{
-			string text = FormatCoordinatePair( i.GetPoints()[0].rsa().GetCoordinateB(),
-				i.GetPoints()[1].rsa().GetCoordinateB(), name, attrOffsetAuxiliaryPoint.GetAlias() );
+			string text = FormatCoordinatePair( i.GetPoints()[0].GetGeometry().GetCoordinateB(),
+				i.GetPoints()[1].GetGeometry().GetCoordinateB(), name, attrOffsetAuxiliaryPoint.GetAlias() );
 
 			this.AppendPart( str, text, i.GetFlags() );
 		}
@@ -429,8 +429,8 @@ sealed class ValidationReport : IFrozen
 		ConfigEntry attrOffsetConnPoint = p.erx( UiLabels.label08 );
 		if (attrOffsetConnPoint != null)
 		{
-			string text = FormatCoordinatePair( i.GetPoints()[0].rsa().GetCoordinateC(),
-				i.GetPoints()[1].rsa().GetCoordinateC(), name, attrOffsetConnPoint.GetAlias() );
+			string text = FormatCoordinatePair( i.GetPoints()[0].GetGeometry().GetCoordinateC(),
+				i.GetPoints()[1].GetGeometry().GetCoordinateC(), name, attrOffsetConnPoint.GetAlias() );
 
 			this.AppendPart( str, text, i.GetFlags() );
 		}
@@ -455,35 +455,35 @@ sealed class ValidationReport : IFrozen
 		ConfigEntry attrOffsetPrecision = p.erx( UiLabels.label09 );
 		if (attrOffsetPrecision != null)
 		{
-			GPntPrec prec = i.GetPoints()[0].rsi();
+			GPntPrec prec = i.GetPoints()[0].GetPrecision();
 			if (prec.HasValue())
 			{
-				prec = i.GetPoints()[1].rsi();
+				prec = i.GetPoints()[1].GetPrecision();
 				if (!prec.HasValue())
 				{
-					precText = string.Format( CacheDecoder.LookupString( 1405683989 ), name, attrOffsetPrecision.GetAlias(), i.GetPoints()[0].rsi().GetDigitValue() );
+					precText = string.Format( CacheDecoder.LookupString( 1405683989 ), name, attrOffsetPrecision.GetAlias(), i.GetPoints()[0].GetPrecision().GetDigitValue() );
 				}
 			}
 
-			prec = i.GetPoints()[0].rsi();
+			prec = i.GetPoints()[0].GetPrecision();
 			if (!prec.HasValue())
 			{
-				prec = i.GetPoints()[1].rsi();
+				prec = i.GetPoints()[1].GetPrecision();
 				if (prec.HasValue())
 				{
-					precText = string.Format( CacheDecoder.LookupString( 1405684056 ), name, attrOffsetPrecision.GetAlias(), i.GetPoints()[1].rsi().GetDigitValue() );
+					precText = string.Format( CacheDecoder.LookupString( 1405684056 ), name, attrOffsetPrecision.GetAlias(), i.GetPoints()[1].GetPrecision().GetDigitValue() );
 				}
 			}
 
-			prec = i.GetPoints()[0].rsi();
+			prec = i.GetPoints()[0].GetPrecision();
 			if (prec.HasValue())
 			{
-				prec = i.GetPoints()[1].rsi();
+				prec = i.GetPoints()[1].GetPrecision();
 				if (prec.HasValue())
 				{
 					precText = string.Format( CacheDecoder.LookupString( 1405684066 ), name, attrOffsetPrecision.GetAlias(),
-						i.GetPoints()[0].rsi().GetDigitValue(),
-						i.GetPoints()[1].rsi().GetDigitValue() );
+						i.GetPoints()[0].GetPrecision().GetDigitValue(),
+						i.GetPoints()[1].GetPrecision().GetDigitValue() );
 				}
 			}
 

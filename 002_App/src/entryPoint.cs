@@ -216,11 +216,11 @@ public sealed class ChartLabelBuilder
         // empty text, so the table layout stays the same and only the log records the case.
         if (options.GetTestMode() == TestMode.FixedTolerance)
         {
-            testText = string.Format(ResourceStrings8.GetFixedTestFormat(), recorder.GetTranslator().FormatCoordinate(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, options.GetTolerance())).Trim());
+            testText = string.Format(ResourceStrings8.GetFixedTestFormat(), recorder.GetTranslator().Format(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, options.GetTolerance())).Trim());
         }
         else if (options.GetTestMode() == TestMode.CoordinateTolerance)
         {
-            testText = string.Format(ResourceStrings8.GetCoordinateTestFormat(), recorder.GetTranslator().FormatCoordinate(options.GetToleranceCoordinate()));
+            testText = string.Format(ResourceStrings8.GetCoordinateTestFormat(), recorder.GetTranslator().Format(options.GetToleranceCoordinate()));
         }
         else if (options.GetTestMode() == TestMode.NoTolerance)
         {
@@ -239,11 +239,11 @@ public sealed class ChartLabelBuilder
         // written.
         if (options.GetTestMode() == TestMode.FixedTolerance || options.GetTestMode() == TestMode.CoordinateTolerance)
         {
-            table.AddEntry(ResourceStrings8.GetToleranceLabel(), recorder.GetTranslator().FormatCoordinate(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, options.GetTolerance())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings8.GetToleranceLabel(), recorder.GetTranslator().Format(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, options.GetTolerance())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
             string factorLabel = string.Format(ResourceStrings8.GetFactorToleranceFormat(), options.GetFactor().ToString(CacheDecoder.LookupString(1405702836)));
             // The scaled tolerance is factor times tolerance. For example, a factor of 3 and a
             // tolerance of 0.02 give 0.06, formatted as an X coordinate.
-            table.AddEntry(factorLabel, recorder.GetTranslator().FormatCoordinate(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, options.GetFactor() * options.GetTolerance())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
+            table.AddEntry(factorLabel, recorder.GetTranslator().Format(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, options.GetFactor() * options.GetTolerance())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
         }
 
         table.AddEntry(ResourceStrings8.GetFactorLabel(), options.GetFactor().ToString(CacheDecoder.LookupString(1405702836)), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
@@ -258,12 +258,12 @@ public sealed class ChartLabelBuilder
             table.AddEntry(countLabel, string.Format(ResourceStrings8.GetMediumCountFormat(), GetMediumCount().ToString(), (100d * GetMediumCount() / GetTotalCount()).ToString(CacheDecoder.LookupString(1405702836))), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
             countLabel = string.Format(ResourceStrings8.GetLowCountLabelFormat(), options.GetFactor().ToString(CacheDecoder.LookupString(1405702836)));
             table.AddEntry(countLabel, string.Format(ResourceStrings8.GetLowCountFormat(), GetLowCount().ToString(), (100d * GetLowCount() / GetTotalCount()).ToString(CacheDecoder.LookupString(1405702836))), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
-            table.AddEntry(ResourceStrings8.GetBaseLabel(), recorder.GetTranslator().FormatCoordinate(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, GetBaseX())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
-            table.AddEntry(ResourceStrings8.GetSigmaXLabel(), recorder.GetTranslator().FormatCoordinate(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, GetSigmaX())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings8.GetBaseLabel(), recorder.GetTranslator().Format(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, GetBaseX())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings8.GetSigmaXLabel(), recorder.GetTranslator().Format(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, GetSigmaX())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
             // Only sigma Y is formatted as a Y coordinate. Every other length value here uses the
             // X type.
-            table.AddEntry(ResourceStrings8.GetSigmaYLabel(), recorder.GetTranslator().FormatCoordinate(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeY, GetSigmaY())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
-            table.AddEntry(ResourceStrings8.GetMeanLengthLabel(), recorder.GetTranslator().FormatCoordinate(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, GetMeanLength())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings8.GetSigmaYLabel(), recorder.GetTranslator().Format(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeY, GetSigmaY())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings8.GetMeanLengthLabel(), recorder.GetTranslator().Format(new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, GetMeanLength())), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
             table.AddEntry(ResourceStrings8.GetScaleLabel(), options.GetScale().ToString(CacheDecoder.LookupString(1405702836)), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
             table.AddEntry(ResourceStrings8.GetColumnCountLabel(), GetColumnCount().ToString(), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
             table.AddEntry(ResourceStrings8.GetRowCountLabel(), GetRowCount().ToString(), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
@@ -468,10 +468,10 @@ public sealed class PagePaginator : ReportPaginator2
         layout.DrawText = DrawTextLabel;
         layout.DrawCell = DrawCellLabel;
         layout.DrawLine = DrawLineShape;
-        layout.LeftOffset = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPageMargins().Left);
-        layout.ContentTop = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPageMargins().Top);
-        layout.RightMargin = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPageMargins().Right);
-        layout.BottomMargin = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPageMargins().Bottom);
+        layout.LeftOffset = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintSettings().MarginLeft);
+        layout.ContentTop = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintSettings().MarginTop);
+        layout.RightMargin = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintSettings().MarginRight);
+        layout.BottomMargin = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintSettings().MarginBottom);
         if (tableLayout.Mode == TableLayout.LayoutMode.Print)
         {
             layout.FontSettings = AppHost.GetUserSettings().GetFontSettings().PrintFont;
@@ -483,7 +483,7 @@ public sealed class PagePaginator : ReportPaginator2
 
         // The page size must be known before RenderSize is set, because the clip rectangle and the
         // page count depend on it.
-        PageSize = LayoutOutput.GetPageSize(settings, ticket);
+        PageSize = LayoutOutput.GetPageSizeDip(settings, ticket);
         layout.RenderSize = PageSize;
         layout.MeasureRow(model);
         CalculatePagination(sourceViewModel, tableLayout);
@@ -599,7 +599,7 @@ public sealed class PagePaginator : ReportPaginator2
                     // drawn.
                     if (visibleRows > 0)
                     {
-                        point = cursor.GetCurrentPoint();
+                        point = cursor.GetCurrentObject();
                         // A visible row with no point ends the page early. The rows after it are
                         // not drawn on this page.
                         if (point == null)

@@ -278,7 +278,7 @@ public sealed partial class TableLayout
     public void BuildColumns(DataSourceViewModel model)
     {
         Zalsatra.Core.Data.DataSource.GDataSource dataSource = model.GetDataSource();
-        this.Columns.ean();
+        this.Columns.Clear2();
         foreach (Zalsatra.Core.BaseTypes.DataType type in this.ColumnTypes)
         {
             Zalsatra.Core.BaseTypes.DataType columnType = SwapAxes(type);
@@ -330,7 +330,7 @@ public sealed partial class TableLayout
                 column.SetMinWidth(model.GetDisplayFormat().GetWidth(Zalsatra.Core.BaseTypes.DataType.NumPrefix));
             }
 
-            this.Columns.eal(column);
+            this.Columns.Add2(column);
         }
 
         this.MarkLastTextColumn(model);
@@ -342,7 +342,7 @@ public sealed partial class TableLayout
     /// </summary>
     private void MarkLastTextColumn(DataSourceViewModel model)
     {
-        int lastIndex = this.Columns.eak() - 1;
+        int lastIndex = this.Columns.GetCount() - 1;
         if (lastIndex >= 0)
         {
             for (int index = lastIndex; index >= 0; index--)
@@ -362,7 +362,7 @@ public sealed partial class TableLayout
     public void LayoutColumns(DataSourceViewModel model, App.Views.DataSourceView view)
     {
         // Columns are built only once; clear Columns so a changed ColumnTypes is picked up.
-        if (this.Columns.eaq() == 0)
+        if (this.Columns.GetLength() == 0)
         {
             this.BuildColumns(model);
         }
@@ -374,21 +374,21 @@ public sealed partial class TableLayout
         this.MeasureRow(model);
         if (Mode == LayoutMode.selected_objects)
         {
-            this.Columns.eai()[0].SetLeftPadding((int)this.LeftOffset);
+            this.Columns.GetItems()[0].SetLeftPadding((int)this.LeftOffset);
         }
         else
         {
-            this.Columns.eai()[0].SetLeftPadding((int)view.GetLayout().mra());
+            this.Columns.GetItems()[0].SetLeftPadding((int)view.GetLayout().mra());
         }
 
-        for (int index = 0; index < this.Columns.eai().Count; index++)
+        for (int index = 0; index < this.Columns.GetItems().Count; index++)
         {
-            ColumnFormat column = this.Columns.eai()[index];
+            ColumnFormat column = this.Columns.GetItems()[index];
             if (index > 0)
             {
                 // Each column starts where the previous one ends, so the order of Columns sets the
                 // horizontal order.
-                column.SetLeftPadding(this.Columns.eai()[index - 1].GetRightPadding());
+                column.SetLeftPadding(this.Columns.GetItems()[index - 1].GetRightPadding());
             }
 
             double measuredWidth = this.MeasureColumn(this, column);
@@ -456,7 +456,7 @@ public sealed partial class TableLayout
         {
             if (type == Zalsatra.Core.BaseTypes.DataType.Distance)
             {
-                if (data.angl())
+                if (data.IsSlopeDistance())
                 {
                     flags |= CellFlags.auxiliar;
                 }
@@ -559,31 +559,31 @@ internal sealed class PointFilters
                 {
                     entry = new PointFilters.FilterEntry();
                     column = 0;
-                    entry.SetDbId((Zalsatra.Core.BaseTypes.GDbId)row[column++].zeo());
-                    entry.SetCadastreNumber(RecordFormat.ParseInt(row[column++].zeo()));
-                    entry.SetNumber(RecordFormat.ParseInt(row[column++].zeo()));
-                    entry.SetSection(RecordFormat.ParseInt(row[column++].zeo()));
-                    if (!string.IsNullOrWhiteSpace(row[column].zeo()))
+                    entry.SetDbId((Zalsatra.Core.BaseTypes.GDbId)row[column++].GetText());
+                    entry.SetCadastreNumber(RecordFormat.ParseInt(row[column++].GetText()));
+                    entry.SetNumber(RecordFormat.ParseInt(row[column++].GetText()));
+                    entry.SetSection(RecordFormat.ParseInt(row[column++].GetText()));
+                    if (!string.IsNullOrWhiteSpace(row[column].GetText()))
                     {
-                        entry.SetMinY(RecordFormat.ParseDouble(row[column].zeo()));
+                        entry.SetMinY(RecordFormat.ParseDouble(row[column].GetText()));
                     }
 
                     column++;
-                    if (!string.IsNullOrWhiteSpace(row[column].zeo()))
+                    if (!string.IsNullOrWhiteSpace(row[column].GetText()))
                     {
-                        entry.SetMinX(RecordFormat.ParseDouble(row[column].zeo()));
+                        entry.SetMinX(RecordFormat.ParseDouble(row[column].GetText()));
                     }
 
                     column++;
-                    if (!string.IsNullOrWhiteSpace(row[column].zeo()))
+                    if (!string.IsNullOrWhiteSpace(row[column].GetText()))
                     {
-                        entry.SetMaxY(RecordFormat.ParseDouble(row[column].zeo()));
+                        entry.SetMaxY(RecordFormat.ParseDouble(row[column].GetText()));
                     }
 
                     column++;
-                    if (!string.IsNullOrWhiteSpace(row[column].zeo()))
+                    if (!string.IsNullOrWhiteSpace(row[column].GetText()))
                     {
-                        entry.SetMaxX(RecordFormat.ParseDouble(row[column].zeo()));
+                        entry.SetMaxX(RecordFormat.ParseDouble(row[column].GetText()));
                     }
 
                     column++;

@@ -158,7 +158,7 @@ public static class RecordFormat
     /// </summary>
     public static string FormatPoint(GPoint bp)
     {
-        StringBuilder sb = new StringBuilder(string.Format(CacheDecoder.LookupString(1405700675), GeometryFactory.GetFormatter().Format(bp.PntId(), FormatOptions.Short)));
+        StringBuilder sb = new StringBuilder(string.Format(CacheDecoder.LookupString(1405700675), GeometryFactory.GetFormatter().Format(bp.PntId(), ValueFormatter.FormatOptions.Short)));
 
         if (bp.HasCoordinateA())
         {
@@ -282,22 +282,22 @@ public static class RecordFormat
 
     /// <summary>
     /// The id always comes first. Each angle, the distance and each height is appended only when
-    /// present, with height B written before height A.
+    /// present, with the target height written before the height difference.
     /// </summary>
     public static string FormatMeasData(GMeasData md)
     {
-        StringBuilder sb = new StringBuilder(string.Format(CacheDecoder.LookupString(1405689145), GeometryFactory.GetFormatter().Format(md.PntId(), FormatOptions.Short)));
+        StringBuilder sb = new StringBuilder(string.Format(CacheDecoder.LookupString(1405689145), GeometryFactory.GetFormatter().Format(md.PntId(), ValueFormatter.FormatOptions.Short)));
 
-        if (md.HasAngleA())
+        if (md.HasHzAngle())
         {
             sb.Append(string.Format(CacheDecoder.LookupString(1405689096),
-                GeometryFactory.GetFormatter().Format(md.GetAngleA())));
+                GeometryFactory.GetFormatter().Format(md.GetHzAngle())));
         }
 
-        if (md.HasAngleB())
+        if (md.HasZenithAngle())
         {
             sb.Append(string.Format(CacheDecoder.LookupString(1405689118),
-                GeometryFactory.GetFormatter().Format(md.GetAngleB())));
+                GeometryFactory.GetFormatter().Format(md.GetZenithAngle())));
         }
 
         if (md.HasDistance())
@@ -306,16 +306,16 @@ public static class RecordFormat
                 GeometryFactory.GetFormatter().Format(md.GetDistance())));
         }
 
-        if (md.HasHeightB())
+        if (md.HasTargetHeight())
         {
             sb.Append(string.Format(CacheDecoder.LookupString(1405689198),
-                GeometryFactory.GetFormatter().Format(md.GetHeightB())));
+                GeometryFactory.GetFormatter().Format(md.GetTargetHeight())));
         }
 
-        if (md.HasHeightA())
+        if (md.HasHeightDifference())
         {
             sb.Append(string.Format(CacheDecoder.LookupString(1405689208),
-                GeometryFactory.GetFormatter().Format(md.GetHeightA())));
+                GeometryFactory.GetFormatter().Format(md.GetHeightDifference())));
         }
 
         return sb.ToString();
@@ -337,13 +337,13 @@ public static class RecordFormat
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689153))
             {
-                rtn.SetAngleA(GeometryFactory.GetFormatter().ParseAngle(
+                rtn.SetHzAngle(GeometryFactory.GetFormatter().ParseAngle(
                     param_all.GetValue(i),
                     ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689178))
             {
-                rtn.SetAngleB(GeometryFactory.GetFormatter().ParseAngle(
+                rtn.SetZenithAngle(GeometryFactory.GetFormatter().ParseAngle(
                     param_all.GetValue(i),
                     ValueFormatter.ParseOptions.Default));
             }
@@ -355,13 +355,13 @@ public static class RecordFormat
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405689005))
             {
-                rtn.SetHeightB(GeometryFactory.GetFormatter().ParseHeight(
+                rtn.SetTargetHeight(GeometryFactory.GetFormatter().ParseHeight(
                     param_all.GetValue(i),
                     ValueFormatter.ParseOptions.Default));
             }
             else if (param_all.GetKey(i) == CacheDecoder.LookupString(1405703094))
             {
-                rtn.SetHeightA(GeometryFactory.GetFormatter().ParseHeight(
+                rtn.SetHeightDifference(GeometryFactory.GetFormatter().ParseHeight(
                     param_all.GetValue(i),
                     ValueFormatter.ParseOptions.Default));
             }

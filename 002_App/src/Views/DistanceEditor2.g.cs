@@ -7,16 +7,16 @@ namespace Views {
 
         private GDistance distance;
 
-        private FormatStyle format = FormatterRegistry.GetFormatStyle();
+        private ValueFormatter format = GeometryFactory.GetFormatter();
 
         public DistanceEditor2() {
             InitializeComponent();
-            SetCaption(StringLookup.GetString(-1417873364));
+            Caption = StringLookup.GetString(-1417873364);
             ValueBox.Style = StyleProvider.FindStyle(this, StringLookup.GetString(-1417873324));
         }
 
         public void SetDistance(GDistance value) {
-            ShowMessage(format.Format(value));
+            SetText(format.Format(value));
             distance = value;
         }
     }

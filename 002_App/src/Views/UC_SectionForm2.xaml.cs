@@ -5,12 +5,12 @@ namespace Views;
 public sealed partial class UC_SectionForm2 : App.Views.ViewBase
 {
   private GDistance currentDistance;
-  private FormatStyle distanceFormat = FormatterRegistry.GetDistanceStyle();
+  private ValueFormatter distanceFormat = GeometryFactory.GetFormatter();
 
   public UC_SectionForm2()
   {
     InitializeComponent();
-    SetCaption(StringLookup.Get(-1417873364));
+    Caption = StringLookup.Get(-1417873364);
     EditBox.Style = StyleProvider.FindStyle(this, StringLookup.Get(-1417873324));
   }
 
@@ -20,7 +20,7 @@ public sealed partial class UC_SectionForm2 : App.Views.ViewBase
   /// </summary>
   public void SetDistance(GDistance distance)
   {
-    SetDisplayText(distanceFormat.Format(distance));
+    SetText(distanceFormat.Format(distance));
     currentDistance = distance;
   }
 }

@@ -12,7 +12,7 @@ namespace Views
 	/// <summary>
 	/// Text entry view whose box takes a style looked up at construction.
 	/// </summary>
-	public sealed class StyledEntryView : ViewBase, IComponentConnector
+	public sealed class StyledEntryView : App.Views.ViewBase, IComponentConnector
     {
         internal System.Windows.Controls.TextBox EntryBox;
         private bool _contentLoaded;

@@ -13,7 +13,7 @@ namespace Views
 	/// <summary>
 	/// Button that collects messages, lists them in its tooltip and hides when the list is cleared.
 	/// </summary>
-	public sealed class MessageBadge : ViewBase, IComponentConnector
+	public sealed class MessageBadge : App.Views.ViewBase, IComponentConnector
 	{
         private bool _contentLoaded;
         private System.Windows.Controls.Primitives.ButtonBase _tooltipElement;
@@ -76,7 +76,7 @@ namespace Views
 			e.Handled = true;
 			if (!string.IsNullOrWhiteSpace(message))
 			{
-				AppContext.cpb(LogSeverity.Info, message, null, null, MessageOptions.None);
+				AppHost.ShowErrorMessage(LogLevel3.Info, message, null, null, MessageOptions.None);
 			}
 		}
 		

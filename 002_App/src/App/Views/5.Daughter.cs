@@ -21,7 +21,7 @@ namespace App.Views {
 
   public OrthogonalDistancePage() {
    InitializeComponent();
-   SetTool(_tool);
+   SetModel(_tool);
    RegisterDataSource(PageKeys.SourceObjects, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
    SetMessageSource(AppHost.GetMessageHub().GetCurrentSource());
 
@@ -32,7 +32,7 @@ namespace App.Views {
    _grid.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, null, -1, GridColumn.BindingMode.Default));
    _grid.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, null, -1, GridColumn.BindingMode.Default));
    _grid.GetColumns().Add(new GridColumn(ColumnKind.DistanceError, null, -1, GridColumn.BindingMode.Default));
-   AddGridView(PageKeys.PointObjects, _grid);
+   AttachView(PageKeys.PointObjects, _grid);
 
    this.AttachHotspot(new DragDropInfo(PageKeys.PointObjects, BindingMode.ReadWrite));
    this.AttachHotspot(new DragDropInfo(PageKeys.MeasureObjects, BindingMode.Write));
@@ -99,7 +99,7 @@ namespace App.Views {
    // updated last from the settled list.
    UpdateSpacingInfo();
    UpdatePrecision();
-   ComponentBase.RefreshGrid(_grid, -1);
+   _grid.SetFlagsAndIndex(-1);
    _tool.MarkEndpoints();
    UpdateButtonStates();
   }
@@ -134,15 +134,15 @@ namespace App.Views {
    info.ReferencePoint.SetXValue((double)rad);
    info.ReferencePoint.SetYValue((double)perp);
    // The reference point is marked Modified when either offset field reports a change.
-   if (IsModified(PageKeys.PointObjects, ControlName.OrthogonalRad) || IsModified(PageKeys.PointObjects, ControlName.OrthogonalPerp)) {
+   if (IsFieldModified(PageKeys.PointObjects, ControlName.OrthogonalRad) || IsFieldModified(PageKeys.PointObjects, ControlName.OrthogonalPerp)) {
     info.ReferencePoint.AddTemporaryAttribute(DataObjectTemporaryAttributes.Modified);
    }
    // Index -1 appends at the end, so the refresh below selects the new last row.
-   Points().Insert(info, -1);
+   Points().InsertEntry(info, -1);
    if (_tool.Points.IsAutoRefresh()) {
     RefreshResults();
    }
-   ComponentBase.RefreshGrid(_grid, _grid.GetItems().GetCount() - 1);
+   _grid.SetFlagsAndIndex(_grid.GetItems().GetCount() - 1);
    SetModified(false);
    // The last point number is kept for the next entry, while both offset fields are emptied.
    SetLastPntId(PageKeys.PointObjects, point.PntId());
@@ -180,16 +180,16 @@ namespace App.Views {
     if (element == null) {
      Logger.Log(CacheDecoder.LookupString(1405733794), ControlName.OrthogonalRad, null, Logger.LogOptions.None);
     } else {
-     element.Activate(true);
+     element.TryFocusEditor(true);
     }
    }
    if (args.GetKey() == EventKind.Loaded) {
     RefreshResults();
-    ComponentBase.RefreshGrid(_grid, 0);
+    _grid.SetFlagsAndIndex(0);
    }
    if (args.GetKey() == EventKind.DataChanged) {
     RefreshResults();
-    ComponentBase.RefreshGrid(_grid, 0);
+    _grid.SetFlagsAndIndex(0);
    }
    // Selections outside the current list are ignored.
    if (args.GetKey() == EventKind.RowSelected && args.GetSource() == PageKeys.PointListKey && args.GetIndex() >= 0 && args.GetIndex() < Points().GetCount()) {
@@ -215,7 +215,7 @@ namespace App.Views {
      if (_grid.RemoveItemAt(index)) {
       SetModified(false);
       RefreshResults();
-      ComponentBase.RefreshGrid(_grid, _grid.GetItems().GetCount() - 1);
+      _grid.SetFlagsAndIndex(_grid.GetItems().GetCount() - 1);
      }
     }
    }
@@ -304,7 +304,7 @@ namespace App.Views {
    // Only enabled rows count, and rows without a precision digit are skipped. The first usable
    // value seeds the result and later ones keep the worst. With no usable rows the default value
    // is returned.
-   foreach (PointRecord5 row in Points().Items().Where(x => x.IsEnabled)) {
+   foreach (PointRecord5 row in Points().GetEntries().Where(x => x.IsEnabled)) {
     PositionErrorInfo info = row as PositionErrorInfo;
     if (info.Point().GetPrecision().IsPrecisionDigit()) {
      if (!prec.HasValue()) prec = info.Point().GetPrecision();
@@ -332,19 +332,19 @@ namespace App.Views {
    // Other column kinds, such as the check box, keep the current order but still refresh the grid.
    switch (kind) {
     case ColumnKind.PntId:
-     _grid.GetItems().Items().Sort((x, y) => (x as PositionErrorInfo).Point().PntId().CompareTo((y as PositionErrorInfo).Point().PntId(), options));
+     _grid.GetItems().GetEntries().Sort((x, y) => (x as PositionErrorInfo).Point().PntId().CompareTo((y as PositionErrorInfo).Point().PntId(), options));
      break;
     case ColumnKind.CoordDiff_X:
-     _grid.GetItems().Items().Sort((x, y) => (x as PositionErrorInfo).DifferencePoint.GetCoordinateA().CompareTo((y as PositionErrorInfo).DifferencePoint.GetCoordinateA(), options));
+     _grid.GetItems().GetEntries().Sort((x, y) => (x as PositionErrorInfo).DifferencePoint.GetCoordinateA().CompareTo((y as PositionErrorInfo).DifferencePoint.GetCoordinateA(), options));
      break;
     case ColumnKind.CoordDiff_Y:
-     _grid.GetItems().Items().Sort((x, y) => (x as PositionErrorInfo).DifferencePoint.GetCoordinateB().CompareTo((y as PositionErrorInfo).DifferencePoint.GetCoordinateB(), options));
+     _grid.GetItems().GetEntries().Sort((x, y) => (x as PositionErrorInfo).DifferencePoint.GetCoordinateB().CompareTo((y as PositionErrorInfo).DifferencePoint.GetCoordinateB(), options));
      break;
     case ColumnKind.DistanceError:
-     _grid.GetItems().Items().Sort((x, y) => (x as PositionErrorInfo).CalculateDistanceError().CompareTo3((y as PositionErrorInfo).CalculateDistanceError(), options));
+     _grid.GetItems().GetEntries().Sort((x, y) => (x as PositionErrorInfo).CalculateDistanceError().CompareTo3((y as PositionErrorInfo).CalculateDistanceError(), options));
      break;
    }
-   ComponentBase.RefreshGrid(_grid, -1);
+   _grid.SetFlagsAndIndex(-1);
   }
   /// <summary>
   /// Every cell edit recomputes spacing, precision and the grid.

@@ -31,7 +31,7 @@ namespace App.Views
             mLinks.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
             mLinks.GetColumns().Add(new GridColumn(ColumnKind.AngleError, null, -1, GridColumn.BindingMode.Default));
             AttachView(BindingKeys.SelectedRow, mLinks);
-            ShowPoint(BindingKeys.ReferencePoint, linkSet.ReferencePoint());
+            SetPrefixAndNum(BindingKeys.ReferencePoint, linkSet.ReferencePoint());
             // The refresh runs last, after the source, columns, selected-row view and reference
             // point are all in place, so the first display shows the given link set.
             RefreshView(null);
@@ -76,8 +76,8 @@ namespace App.Views
             if (args.GetKey() == EventKind.RowChanged && args.GetIndex() >= 0 && args.GetIndex() < mLinks.GetItemCount())
             {
                 StationCalculator.AngleLink link = mLinks[args.GetIndex()] as StationCalculator.AngleLink;
-                ShowMeasurement(BindingKeys.SelectedRow, link.FirstMeas());
-                ShowMeasurement(BindingKeys.SecondRow, link.SecondMeas());
+                SetMeasureRecord(BindingKeys.SelectedRow, link.FirstMeas());
+                SetMeasureRecord(BindingKeys.SecondRow, link.SecondMeas());
             }
             if (args.GetKey() == EventKind.ButtonClicked && args.GetSource().Scope() == ControlId.BtnRemove)
             {

@@ -17,15 +17,15 @@ namespace App.Views
 		public AngleMeasurePage()
 		{
 			InitializeComponent();
-			RegisterTask(task);
-			SetHostFlags(HostRouter.HostFlags.PointInput);
-			this.AddDragDrop(new DragDropInfo(ElementIds.StationGroup, BindingMode.Point));
-			this.AddDragDrop(new DragDropInfo(ElementIds.OrientationGroup, BindingMode.PointWithAngle));
-			this.AddDragDrop(new DragDropInfo(ElementIds.ResultGroup, BindingMode.Point));
+			SetModel(task);
+			SetDocument(HostRouter.HostFlags.PointInput);
+			this.AttachHotspot(new DragDropInfo(ElementIds.StationGroup, BindingMode.Point));
+			this.AttachHotspot(new DragDropInfo(ElementIds.OrientationGroup, BindingMode.PointWithAngle));
+			this.AttachHotspot(new DragDropInfo(ElementIds.ResultGroup, BindingMode.Point));
 			// Orientation support is wired to the station and orientation groups and to the task's
 			// own orientation object, so the constructor must run after the task is registered and
 			// the drag-drop targets exist.
-			OrientationHelper.AddOrientation(this, task, ElementIds.StationGroup, ElementIds.OrientationGroup, task.context.Orientation);
+			OrientationHelper.AddOrientation(this, task, ElementIds.StationGroup, ElementIds.OrientationGroup, task.context.pointList);
 			BindDataSource(ElementIds.CoordsGroup, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
 			BindDataSource(ElementIds.PolarGroup, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
 			SetChecked(ElementIds.StandardModeOption, true);
@@ -61,11 +61,11 @@ namespace App.Views
 				// The orientation reading is zeroed before the orientation is applied and then
 				// reset, so each new stage zero starts from a blank orientation.
 				SetFieldValue(ElementIds.OrientationGroup, FieldKeys.HzAngle, new GAngle(0d));
-				OrientationHelper.TryApplyOrientation(this, task.context.Orientation, ElementIds.OrientationGroup);
+				OrientationHelper.TryApplyOrientation(this, task.context.pointList, ElementIds.OrientationGroup);
 				// The orientation is reset after being applied and then refreshed, so the display
 				// shows the cleared state.
-				task.context.Orientation.Reset();
-				OrientationHelper.RefreshOrientation(this, task.context.Orientation);
+				task.context.pointList.Reset();
+				OrientationHelper.RefreshOrientation(this, task.context.pointList);
 				AppHelpers.TestPointById(this, 1L, ElementIds.ResultGroup);
 				MoveFocus(null);
 			}
@@ -117,7 +117,7 @@ namespace App.Views
 		{
 			if (node.GetKey() == EventKind.Refreshed || node.GetKey() == EventKind.ValueChanged)
 			{
-				ClearErrors(ElementIds.ActiveOption);
+				ClearError(ElementIds.ActiveOption);
 				if (GetSources()[0] == null)
 				{
 					SetError(ElementIds.ActiveOption, Strings.FirstSourceMissing());
@@ -132,11 +132,11 @@ namespace App.Views
 					// orientation hotspot. The hotspot is re-enabled as soon as another mode is
 					// chosen.
 					SetError(ElementIds.ActiveOption, Strings.ModeConflict());
-					SetEnabled(ElementIds.OrientationGroup, FieldKeys.Hotspot, false);
+					SetEnabled(new ControlBinding(ElementIds.OrientationGroup, FieldKeys.Hotspot), false);
 				}
 				else
 				{
-					SetEnabled(ElementIds.OrientationGroup, FieldKeys.Hotspot, true);
+					SetEnabled(new ControlBinding(ElementIds.OrientationGroup, FieldKeys.Hotspot), true);
 				}
 			}
 			if (node.GetKey() == EventKind.Refreshed)
@@ -159,7 +159,7 @@ namespace App.Views
 			if (node.GetKey() == EventKind.Started)
 			{
 				task.ResetPrepared();
-				task.context.Orientation.SetParent(task);
+				task.context.pointList.SetParent(task);
 				task.SetReference(new PointRecorder(task));
 				task.BuildDisplay();
 				task.BeginEdit();
@@ -173,7 +173,7 @@ namespace App.Views
 					BuildNode m = new BuildNode();
 					m.SetModifier(Modifiers2.None);
 					ApplyInputs(m);
-					task.context.Orientation.Reset();
+					task.context.pointList.Reset();
 				}
 			}
 		}
@@ -195,9 +195,9 @@ namespace App.Views
 			// The result of the bearing call is not checked. A failed computation still writes the
 			// distance and leaves the bearing to the IsDefined test below.
 			GeometryOps.TryBearingAndDistance((IFullPointRecord)m, (IFullPointRecord)r, out x, out y, CalcOptions.None);
-			SetFieldValue(ElementIds.OrientationGroup, y);
+			SetMeasure(ElementIds.OrientationGroup, y);
 			t = default(GAngle);
-			if (task.context.Orientation.IsKnown())
+			if (task.context.pointList.IsKnown())
 			{
 				if (x.IsDefined())
 				{
@@ -205,7 +205,7 @@ namespace App.Views
 					// the known orientation, normalized. For example, a bearing of 350 and an
 					// orientation of 20 gives -30, which normalizes to 330 if normalization wraps
 					// into one full turn.
-					t = (x - task.context.Orientation.GetAngle()).Normalize();
+					t = (x - task.context.pointList.GetAngle()).Normalize();
 				}
 			}
 			else
@@ -220,7 +220,7 @@ namespace App.Views
 		
 		internal override bool ApplyInputs(BuildNode node)
 		{
-			if (!TryReadPoint(ElementIds.StationGroup, task.context.Orientation.GetStation(), node, ValueFormatter.ParseOptions.Strict))
+			if (!TryReadPoint(ElementIds.StationGroup, task.context.pointList.GetStation(), node, ValueFormatter.ParseOptions.Strict))
 			{
 				return false;
 			}
@@ -251,7 +251,7 @@ namespace App.Views
 			task.context.SetTargetHeight(ReadValue(ElementIds.ResultGroup, FieldKeys.SignalHeight, node, ValueFormatter.ParseOptions.AllowEmpty));
 			// When the task is active the target point is not read from the page. Otherwise a
 			// missing or invalid target aborts the apply.
-			if (!task.GetIsActive() && !TryReadPoint(ElementIds.ResultGroup, task.context.Target, node, ValueFormatter.ParseOptions.Strict))
+			if (!task.GetIsActive() && !TryReadPoint(ElementIds.ResultGroup, task.context.currentPoint, node, ValueFormatter.ParseOptions.Strict))
 			{
 				return false;
 			}
@@ -282,18 +282,18 @@ namespace App.Views
 		
 		internal override void PublishResults(BuildNode node)
 		{
-			SetFieldValue(ElementIds.ResultGroup, FieldKeys.Dist, task.state.Polar.GetDistance());
-			SetFieldValue(ElementIds.ResultGroup, FieldKeys.HzAngle, task.state.Polar.GetHzAngle());
+			SetFieldValue(ElementIds.ResultGroup, FieldKeys.Dist, task.state.measure.GetDistance());
+			SetFieldValue(ElementIds.ResultGroup, FieldKeys.HzAngle, task.state.measure.GetHzAngle());
 			// Only one of height difference or zenith angle is published, matching the angle mode
 			// chosen in ApplyInputs.
 			if (task.GetAngleMode() == PolarPointTask.AngleMode.HeightDifference)
 			{
-				SetFieldValue(ElementIds.ResultGroup, FieldKeys.HeightDifference, task.state.Polar.GetHeightDifference());
+				SetFieldValue(ElementIds.ResultGroup, FieldKeys.HeightDifference, task.state.measure.GetHeightDifference());
 				return;
 			}
 			if (task.GetAngleMode() == PolarPointTask.AngleMode.ZenithAngle)
 			{
-				SetFieldValue(ElementIds.ResultGroup, FieldKeys.ZAngle, task.state.Polar.GetZenithAngle());
+				SetFieldValue(ElementIds.ResultGroup, FieldKeys.ZAngle, task.state.measure.GetZenithAngle());
 			}
 		}
 		

@@ -41,7 +41,7 @@ namespace App.Views
         {
             InitializeComponent();
             SetDragMode(DragDropHelper.DragMode.Enabled);
-            this.AddDragDrop(new DragDropInfo(ColumnBindings.PointGroup, BindingMode.Column));
+            this.AttachHotspot(new DragDropInfo(ColumnBindings.PointGroup, BindingMode.Column));
             SetResultGroup(ColumnBindings.ResultGroup);
             SetRecorder(new PointRecorder());
         }

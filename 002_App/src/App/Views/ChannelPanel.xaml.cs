@@ -27,7 +27,7 @@ namespace App.Views
             return mTitleKey;
         }
 
-        public override bool AcceptsIndex(int index)
+        public override bool IsValidIndex(int index)
         {
             return true;
         }
@@ -56,10 +56,10 @@ namespace App.Views
             {
                 // The three normal components are shown with 10 as the last argument and the
                 // offset with 5, so a change to one precision does not carry over to the others.
-                SetNumericValue(ChannelPanelIds.FirstEditItem, new GNumericItem(GetSourceModel().NormalX), 10);
-                SetNumericValue(ChannelPanelIds.SecondEditItem, new GNumericItem(GetSourceModel().NormalY), 10);
-                SetNumericValue(ChannelPanelIds.ThirdEditItem, new GNumericItem(GetSourceModel().NormalZ), 10);
-                SetNumericValue(ChannelPanelIds.FourthEditItem, new GNumericItem(GetSourceModel().Offset), 5);
+                SetNumber(ChannelPanelIds.FirstEditItem, new GNumericItem(GetSourceModel().NormalX), 10);
+                SetNumber(ChannelPanelIds.SecondEditItem, new GNumericItem(GetSourceModel().NormalY), 10);
+                SetNumber(ChannelPanelIds.ThirdEditItem, new GNumericItem(GetSourceModel().NormalZ), 10);
+                SetNumber(ChannelPanelIds.FourthEditItem, new GNumericItem(GetSourceModel().Offset), 5);
             }
         }
 

@@ -16,7 +16,7 @@ namespace App.Views
 		{
 			this.InitializeComponent();
 
-			this.RegisterCommand(command);
+			this.SetModel(command);
 			
 			this.RegisterDataSource(CalcFieldKeys.PolarGroup, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
 			this.RegisterDataSource(CalcFieldKeys.CoordsGroup, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
@@ -67,7 +67,7 @@ namespace App.Views
 
 		public sealed override void EnsureDefaultValues()
 		{
-			this.ClearErrors(CalcFieldKeys.CalculateButtonField);
+			this.ClearError(CalcFieldKeys.CalculateButtonField);
 				
 			if (this.GetDataSources()[0] == null)
 			{
@@ -90,8 +90,8 @@ namespace App.Views
 			this.command.GetSourceState().SetOverwriteExisting(AppHost.GetUserSettings().GetPointProcessingSettings().OverwriteExisting);
 			this.command.GetSourceState().SetUseMeterForm(AppHost.GetUserSettings().GetPointProcessingSettings().UseMeterForm);				
 			
-			this.command.GetSourceState().SetPolarSource(this.GetDataSources()[0]);
-			this.command.GetSourceHolder().SetCoordsSource(this.GetDataSources()[1]);
+			this.command.GetSourceState().SetSource(this.GetDataSources()[0]);
+			this.command.GetSourceHolder().SetSource(this.GetDataSources()[1]);
 						
 			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPointProcessingSettings(), null);
 			

@@ -15,11 +15,11 @@ namespace App.Views
         public Codec04()
         {
             InitializeComponent();
-            SetCommand(command);
+            SetModel(command);
             // The polar source is added first and the coordinate source second. This order matches
             // GetSources() indices 0 and 1 used below.
-            AddSourceColumn(Controls2.PolarSlot, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
-            AddSourceColumn(Controls2.CoordinatesSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+            RegisterDataSource(Controls2.PolarSlot, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
+            RegisterDataSource(Controls2.CoordinatesSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
             // The check boxes start from the saved leveling settings, and ValidateInput writes
             // them back.
             SetChecked(Controls2.FirstControlBinding, AppHost.GetUserSettings().GetLevelingSettings().UseFirstOption);
@@ -51,14 +51,14 @@ namespace App.Views
         {
             // Messages are cleared first so only current problems show. If both sources are
             // missing, two messages are added.
-            ClearMessages(Controls2.ButtonBinding);
+            ClearError(Controls2.ButtonBinding);
             if (GetSources()[0] == null)
             {
-                AddMessage(Controls2.ButtonBinding, global::LocalizedStrings.ResourceString025());
+                SetError(Controls2.ButtonBinding, global::LocalizedStrings.ResourceString025());
             }
             if (GetSources()[1] == null)
             {
-                AddMessage(Controls2.ButtonBinding, global::LocalizedStrings.ResourceString022());
+                SetError(Controls2.ButtonBinding, global::LocalizedStrings.ResourceString022());
             }
         }
 
@@ -66,16 +66,16 @@ namespace App.Views
         {
             // Options are saved before the source check, so they persist even when validation
             // fails.
-            AppHost.GetUserSettings().GetLevelingSettings().UseFirstOption = GetChecked(Controls2.FirstControlBinding);
-            AppHost.GetUserSettings().GetLevelingSettings().UseSecondOption = GetChecked(Controls2.SecondControlBinding);
+            AppHost.GetUserSettings().GetLevelingSettings().UseFirstOption = IsChecked(Controls2.FirstControlBinding);
+            AppHost.GetUserSettings().GetLevelingSettings().UseSecondOption = IsChecked(Controls2.SecondControlBinding);
             // The polar source is passed on even when null. Only a missing coordinate source fails
             // validation.
-            command.GetSourceState().SetPolarSource(GetSources()[0]);
+            command.GetSourceState().SetSource(GetSources()[0]);
             if (GetSources()[1] == null)
             {
                 return false;
             }
-            command.GetSourceHolder().SetCoordinateSource(GetSources()[1]);
+            command.GetSourceHolder().SetSource(GetSources()[1]);
             return true;
         }
 
@@ -85,8 +85,8 @@ namespace App.Views
 
         internal override void RefreshOutputs(BuildNode node)
         {
-            ClearColumn(Controls2.InfoSlot);
-            ClearColumn(Controls2.InfoSlotText);
+            ClearGroup(Controls2.InfoSlot);
+            ClearGroup(Controls2.InfoSlotText);
         }
 
         internal override bool ApplyChanges(BuildNode node)
@@ -95,7 +95,7 @@ namespace App.Views
             // again on every run.
             command.ResultCallback = new LevelingCommand.ResultHandler(OnResult);
             command.Options |= CalcOptions.NotifyResults;
-            return command.Execute(node);
+            return command.TryProcess(node);
         }
 
         internal override void RenderOutput(BuildNode node)
@@ -107,9 +107,9 @@ namespace App.Views
         /// </summary>
         private void OnResult(PointSnapshot snapshot)
         {
-            SetCellText(Controls2.InfoSlotText, ControlField.Value1, snapshot.GetFirstValue().ToString());
-            SetCellText(Controls2.InfoSlotText, ControlField.Value2, snapshot.GetSecondValue().ToString());
-            SetCellText(Controls2.InfoSlotText, ControlField.Value3, snapshot.GetThirdValue().ToString());
+            SetFieldValue(Controls2.InfoSlotText, ControlField.Value1, snapshot.GetFirstValue().ToString());
+            SetFieldValue(Controls2.InfoSlotText, ControlField.Value2, snapshot.GetSecondValue().ToString());
+            SetFieldValue(Controls2.InfoSlotText, ControlField.Value3, snapshot.GetThirdValue().ToString());
             string firstPoint;
             // A missing end point is shown with a fixed placeholder string.
             if (snapshot.GetFirstPoint() == null)
@@ -132,26 +132,26 @@ namespace App.Views
             // A null formatted text leaves the previous cell content in place.
             if (firstPoint != null)
             {
-                SetCellText(Controls2.InfoSlot, ControlField.Info1, firstPoint);
+                SetFieldValue(Controls2.InfoSlot, ControlField.Info1, firstPoint);
             }
             if (lastPoint != null)
             {
-                SetCellText(Controls2.InfoSlot, ControlField.Info2, lastPoint);
+                SetFieldValue(Controls2.InfoSlot, ControlField.Info2, lastPoint);
             }
             // Each style sets Info3 and returns. Any other style leaves Info3 unchanged.
             if (snapshot.GetConfig() == LevelingCommand.LineStyle.None)
             {
-                SetCellText(Controls2.InfoSlot, ControlField.Info3, CacheDecoder.LookupString(1405707029));
+                SetFieldValue(Controls2.InfoSlot, ControlField.Info3, CacheDecoder.LookupString(1405707029));
                 return;
             }
             if (snapshot.GetConfig() == LevelingCommand.LineStyle.Closed)
             {
-                SetCellText(Controls2.InfoSlot, ControlField.Info3, Messages.Message158());
+                SetFieldValue(Controls2.InfoSlot, ControlField.Info3, Messages.Message158());
                 return;
             }
             if (snapshot.GetConfig() == LevelingCommand.LineStyle.Connected)
             {
-                SetCellText(Controls2.InfoSlot, ControlField.Info3, Messages.Message158());
+                SetFieldValue(Controls2.InfoSlot, ControlField.Info3, Messages.Message158());
             }
         }
 

@@ -31,15 +31,15 @@ namespace App.Views
     public Codec10()
     {
       InitializeComponent();
-      SetTool(m_Tool);
+      SetModel(m_Tool);
       SetPageState(DragDropHelper.PageState.Active);
-      SetHostFlags(HostRouter.HostFlags.Docked | HostRouter.HostFlags.KeepOpen);
+      SetDocument(HostRouter.HostFlags.Docked | HostRouter.HostFlags.KeepOpen);
       // The four offset rows take part in linked drag and drop; the point row is registered
       // separately.
-      AddLink(new DragDropInfo(OffsetKeys.FirstRowIndex, BindingMode.Linked));
-      AddLink(new DragDropInfo(OffsetKeys.SecondRowIndex, BindingMode.Linked));
-      AddLink(new DragDropInfo(OffsetKeys.ThirdRowIndex, BindingMode.Linked));
-      AddLink(new DragDropInfo(OffsetKeys.FourthRowIndex, BindingMode.Linked));
+      AttachHotspot(new DragDropInfo(OffsetKeys.FirstRowIndex, BindingMode.Linked));
+      AttachHotspot(new DragDropInfo(OffsetKeys.SecondRowIndex, BindingMode.Linked));
+      AttachHotspot(new DragDropInfo(OffsetKeys.ThirdRowIndex, BindingMode.Linked));
+      AttachHotspot(new DragDropInfo(OffsetKeys.FourthRowIndex, BindingMode.Linked));
       SetPointRow(OffsetKeys.PointRowIndex);
     }
 
@@ -68,7 +68,7 @@ namespace App.Views
       AppHelpers.TestPointById(this, 30L, OffsetKeys.SecondRowIndex);
       AppHelpers.TestPointById(this, 21L, OffsetKeys.ThirdRowIndex);
       AppHelpers.TestPointById(this, 29L, OffsetKeys.FourthRowIndex);
-      SetPointId(OffsetKeys.PointRowIndex, new PointId(50));
+      SetPrefixAndNum(OffsetKeys.PointRowIndex, new GPntId(50));
       UpdatePreview(null);
       return true;
     }
@@ -80,20 +80,20 @@ namespace App.Views
 
     public override void ResetControls(BuildNode i_Node)
     {
-      ClearRow(OffsetKeys.FirstRowIndex);
-      ClearRow(OffsetKeys.SecondRowIndex);
-      ClearRow(OffsetKeys.ThirdRowIndex);
-      ClearRow(OffsetKeys.FourthRowIndex);
-      ClearRow(OffsetKeys.LeftRowIndex);
-      ClearRow(OffsetKeys.RightRowIndex);
+      ClearGroup(OffsetKeys.FirstRowIndex);
+      ClearGroup(OffsetKeys.SecondRowIndex);
+      ClearGroup(OffsetKeys.ThirdRowIndex);
+      ClearGroup(OffsetKeys.FourthRowIndex);
+      ClearGroup(OffsetKeys.LeftRowIndex);
+      ClearGroup(OffsetKeys.RightRowIndex);
       // Clears every row except the point row, which LoadPointValue clears, and puts focus on the
       // first row's prefix.
-      FocusControl(OffsetKeys.FirstRowIndex, ControlId.Prefix, true);
+      FocusElement(OffsetKeys.FirstRowIndex, ControlId.Prefix, true);
     }
 
     internal override void LoadPointValue(BuildNode i_Node)
     {
-      ClearRow(OffsetKeys.PointRowIndex);
+      ClearGroup(OffsetKeys.PointRowIndex);
     }
 
     /// <summary>
@@ -109,7 +109,7 @@ namespace App.Views
         ControlGroup first = OffsetKeys.FirstRowIndex;
         // Any row that fails to read stops the whole apply before the offsets and the point are
         // taken over.
-        if (!ReadRow(new ControlGroup(first.GetValue() + row), m_Tool.Offsets.Rows[row], i_Node, ValueFormatter.ParseOptions.Silent))
+        if (!TryReadPoint(new ControlGroup(first.GetValue() + row), m_Tool.Input.Points[row], i_Node, ValueFormatter.ParseOptions.Silent))
           return false;
       }
 
@@ -122,17 +122,17 @@ namespace App.Views
       if (!TryReadDistance(OffsetKeys.RightOffsetPerp.Key(), OffsetKeys.RightOffsetPerp.Scope(), out rightOffset, i_Node, ValueFormatter.ParseOptions.Required))
         return false;
 
-      m_Tool.Offsets.LeftOffset = rightOffset == null ? leftOffset : leftOffset;
-      m_Tool.Offsets.RightOffset = rightOffset;
+      m_Tool.Input.FirstDistance = rightOffset == null ? leftOffset : leftOffset;
+      m_Tool.Input.SecondDistance = rightOffset;
       // A new point on every apply, so no id or precision from an earlier apply carries over.
-      m_Tool.Result.Point = new GPoint(GDataObject.CreationOptions.None);
-      m_Tool.Result.Point.SetPntId(ReadPointId(OffsetKeys.PointRowIndex, null, ValueFormatter.ParseOptions.Silent));
+      m_Tool.Output.Origin = new GPoint(GDataObject.CreationOptions.None);
+      m_Tool.Output.Origin.SetPntId(GetFullPointId(OffsetKeys.PointRowIndex, null, ValueFormatter.ParseOptions.Silent));
 
       GPntPrec precision;
       // A failed precision read still returns false, but the result point with its id is already
       // set on the tool.
-      if (ReadPointPrecision(OffsetKeys.PointRowIndex, out precision, i_Node, ValueFormatter.ParseOptions.None))
-        m_Tool.Result.Point.SetPrecision(precision);
+      if (TryReadPrecision(OffsetKeys.PointRowIndex, out precision, i_Node, ValueFormatter.ParseOptions.None))
+        m_Tool.Output.Origin.SetPrecision(precision);
       else
         return false;
       return true;
@@ -140,13 +140,13 @@ namespace App.Views
 
     internal override bool ValidateOffsetModel(BuildNode i_Node)
     {
-      return m_Tool.Validate(i_Node);
+      return m_Tool.TryProcess(i_Node);
     }
 
     internal override void StoreOffsetResult(BuildNode i_Node)
     {
-      ShowPoint(OffsetKeys.PointRowIndex, m_Tool.Result.Point);
-      SetControlValue(OffsetKeys.PointControl, m_Tool.Result.Label);
+      SetPointRecord(OffsetKeys.PointRowIndex, m_Tool.Output.Origin);
+      SetText(OffsetKeys.PointControl, m_Tool.Output.StatusText);
     }
 
     /// <summary>
@@ -171,7 +171,7 @@ namespace App.Views
           if (offset.IsSignificant())
           {
             offset = (GDistance)(-(double)offset);
-            SetDistance(side, ControlId.OffsetPerp, offset);
+            SetMeasure(side, ControlId.OffsetPerp, offset);
             UpdatePreview(i_Node);
           }
         }

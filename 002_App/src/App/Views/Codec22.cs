@@ -13,15 +13,15 @@ namespace App.Views
     {
       this.InitializeComponent();
 
-      SetCalculation(projection);
+      SetModel(projection);
 
       SetPageState(DragDropHelper.PageState.Point2);
 
-      SetHostFlags(HostRouter.HostFlags.ELBUTTONUP);
+      SetDocument(HostRouter.HostFlags.ELBUTTONUP);
 
-      AddDragDrop(new DragDropInfo(PointBindings.XSource, BindingMode.Null));
-      AddDragDrop(new DragDropInfo(PointBindings.YSource, BindingMode.Null));
-      AddDragDrop(new DragDropInfo(PointBindings.ZSource, BindingMode.Null));
+      AttachHotspot(new DragDropInfo(PointBindings.XSource, BindingMode.Null));
+      AttachHotspot(new DragDropInfo(PointBindings.YSource, BindingMode.Null));
+      AttachHotspot(new DragDropInfo(PointBindings.ZSource, BindingMode.Null));
 
       SetResultSource(PointBindings.DistSource);
 
@@ -66,17 +66,17 @@ namespace App.Views
 
     internal override bool ValidateFields(BuildNode node)
     {
-      if (!TryReadPoint(PointBindings.XSource, projection.Input.LineStart, node, ValueFormatter.ParseOptions.All))
+      if (!TryReadPoint(PointBindings.XSource, projection.Input.BasePoint, node, ValueFormatter.ParseOptions.All))
       {
         return false;
       }
 
-      if (!TryReadPoint(PointBindings.YSource, projection.Input.LineEnd, node, ValueFormatter.ParseOptions.All))
+      if (!TryReadPoint(PointBindings.YSource, projection.Input.TargetPoint, node, ValueFormatter.ParseOptions.All))
       {
         return false;
       }
 
-      if (!TryReadPoint(PointBindings.ZSource, projection.Input.Point, node, ValueFormatter.ParseOptions.All))
+      if (!TryReadPoint(PointBindings.ZSource, projection.Input.ObservedPoint, node, ValueFormatter.ParseOptions.All))
       {
         return false;
       }
@@ -90,9 +90,9 @@ namespace App.Views
 
     public override void ResetInputs(BuildNode node)
     {
-      ClearField(PointBindings.XSource);
-      ClearField(PointBindings.YSource);
-      ClearField(PointBindings.ZSource);
+      ClearGroup(PointBindings.XSource);
+      ClearGroup(PointBindings.YSource);
+      ClearGroup(PointBindings.ZSource);
 
       lastLineStart = null;
       lastLineEnd = null;
@@ -100,13 +100,13 @@ namespace App.Views
 
     internal override void ClearPreview(BuildNode node)
     {
-      ClearField(PointBindings.DistSource);
+      ClearGroup(PointBindings.DistSource);
     }
 
     internal override bool RefreshPointState(BuildNode node)
     {
-      if (!(GeometryOps.IsWithinDistance(projection.Input.LineStart, lastLineStart, 0.0001) &&
-          GeometryOps.IsWithinDistance(projection.Input.LineEnd, lastLineEnd, 0.0001)))
+      if (!(GeometryOps.IsWithinDistance(projection.Input.BasePoint, lastLineStart, 0.0001) &&
+          GeometryOps.IsWithinDistance(projection.Input.TargetPoint, lastLineEnd, 0.0001)))
       {
         projection.SetFlags(projection.GetFlags() | ElementFlags.LineChanged);
       }
@@ -115,10 +115,10 @@ namespace App.Views
         projection.SetFlags(projection.GetFlags() & ~ElementFlags.LineChanged);
       }
     
-      if (projection.Compute(node))
+      if (projection.TryProcess(node))
       {
-        lastLineStart = projection.Input.LineStart.GetTypedItem();
-        lastLineEnd = projection.Input.LineEnd.GetTypedItem();
+        lastLineStart = projection.Input.BasePoint.GetTypedItem();
+        lastLineEnd = projection.Input.TargetPoint.GetTypedItem();
 
         return true;
       }
@@ -128,21 +128,21 @@ namespace App.Views
 
     internal override void DrawPreview(BuildNode node)
     {
-      ShowPoint(PointBindings.DistSource, projection.Result.Foot);
-      ShowDistance(PointBindings.DistSource, projection.Result.Distance);
+      SetPointRecord(PointBindings.DistSource, projection.Result.ProjectedPoint);
+      SetMeasure(PointBindings.DistSource, projection.Result.Distance3);
 
       ViewerCommands.BeginSelection();
       {
         if ((projection.GetFlags() & ElementFlags.LineChanged) != 0)
         {
-          ViewerCommands.AddPoint(projection.Input.LineStart, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
-          ViewerCommands.AddPoint(projection.Input.LineEnd, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
-          ViewerCommands.AddLine((IFullPointRecord)projection.Input.LineStart, (IFullPointRecord)projection.Input.LineEnd, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
+          ViewerCommands.AddPoint(projection.Input.BasePoint, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
+          ViewerCommands.AddPoint(projection.Input.TargetPoint, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
+          ViewerCommands.AddLine((IFullPointRecord)projection.Input.BasePoint, (IFullPointRecord)projection.Input.TargetPoint, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
         }
 
-        ViewerCommands.AddPoint(projection.Input.Point, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
-        ViewerCommands.AddPoint(projection.Result.Foot, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.None);
-        ViewerCommands.AddLine((IFullPointRecord)projection.Input.Point, (IFullPointRecord)projection.Result.Foot, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Dashed);
+        ViewerCommands.AddPoint(projection.Input.ObservedPoint, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
+        ViewerCommands.AddPoint(projection.Result.ProjectedPoint, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.None);
+        ViewerCommands.AddLine((IFullPointRecord)projection.Input.ObservedPoint, (IFullPointRecord)projection.Result.ProjectedPoint, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Dashed);
       }
       ViewerCommands.EndSelection();
     }

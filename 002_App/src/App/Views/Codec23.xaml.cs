@@ -22,13 +22,13 @@ namespace App.Views
         public Codec23()
         {
             InitializeComponent();
-            SetCommand(tool);
+            SetModel(tool);
             SetPageState(DragDropHelper.PageState.Points);
-            SetHostFlags(HostRouter.HostFlags.Drawing);
-            this.AddDragDrop(new DragDropInfo(Columns2.ColumnX, BindingMode.Point));
-            this.AddDragDrop(new DragDropInfo(Columns2.ColumnY, BindingMode.Point));
-            this.AddDragDrop(new DragDropInfo(Columns2.ColumnZ, BindingMode.Point));
-            this.AddDragDrop(new DragDropInfo(Columns2.ColumnPoint, BindingMode.Point));
+            SetDocument(HostRouter.HostFlags.Drawing);
+            this.AttachHotspot(new DragDropInfo(Columns2.ColumnX, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(Columns2.ColumnY, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(Columns2.ColumnZ, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(Columns2.ColumnPoint, BindingMode.Point));
             SetOutputColumn(Columns2.ColumnDistance);
             // The target column must have both its point number and its prefix bound before the
             // page counts as complete.
@@ -67,19 +67,19 @@ namespace App.Views
         {
             // Columns are read in order and the first failed read stops validation. The three
             // circle points use the node's flags; the target is parsed as a point number.
-            if (!TryReadPoint(Columns2.ColumnX, tool.Inputs.CirclePoint1, node, node.GetFlags()))
+            if (!TryReadPoint(Columns2.ColumnX, tool.Inputs.Start, node, node.GetFlags()))
             {
                 return false;
             }
-            if (!TryReadPoint(Columns2.ColumnY, tool.Inputs.CirclePoint2, node, node.GetFlags()))
+            if (!TryReadPoint(Columns2.ColumnY, tool.Inputs.End, node, node.GetFlags()))
             {
                 return false;
             }
-            if (!TryReadPoint(Columns2.ColumnZ, tool.Inputs.CirclePoint3, node, node.GetFlags()))
+            if (!TryReadPoint(Columns2.ColumnZ, tool.Inputs.Reference, node, node.GetFlags()))
             {
                 return false;
             }
-            if (!TryReadPoint(Columns2.ColumnPoint, tool.Inputs.TargetPoint, node, ValueFormatter.ParseOptions.PointNumber))
+            if (!TryReadPoint(Columns2.ColumnPoint, tool.Inputs.Origin, node, ValueFormatter.ParseOptions.PointNumber))
             {
                 return false;
             }
@@ -88,10 +88,10 @@ namespace App.Views
 
         public override void ClearInputs(BuildNode node)
         {
-            ClearColumn(Columns2.ColumnX);
-            ClearColumn(Columns2.ColumnY);
-            ClearColumn(Columns2.ColumnZ);
-            ClearColumn(Columns2.ColumnPoint);
+            ClearGroup(Columns2.ColumnX);
+            ClearGroup(Columns2.ColumnY);
+            ClearGroup(Columns2.ColumnZ);
+            ClearGroup(Columns2.ColumnPoint);
             // Dropping the cached circle points makes the next ApplyChanges treat the circle
             // inputs as new. That sets InputChanged and redraws the circle.
             lastCirclePoint1 = null;
@@ -101,7 +101,7 @@ namespace App.Views
 
         internal override void RefreshOutputs(BuildNode node)
         {
-            ClearColumn(Columns2.ColumnDistance);
+            ClearGroup(Columns2.ColumnDistance);
         }
 
         internal override bool ApplyChanges(BuildNode node)
@@ -110,37 +110,37 @@ namespace App.Views
             // A circle point counts as moved if it differs from its cached value by more than
             // 0.0001. InputChanged tells RenderOutput whether to redraw the circle and its three
             // points.
-            if (!GeometryOps.IsWithinDistance(tool.Inputs.CirclePoint1, lastCirclePoint1, 0.0001) || !GeometryOps.IsWithinDistance(tool.Inputs.CirclePoint2, lastCirclePoint2, 0.0001) || !GeometryOps.IsWithinDistance(tool.Inputs.CirclePoint3, lastCirclePoint3, 0.0001))
+            if (!GeometryOps.IsWithinDistance(tool.Inputs.Start, lastCirclePoint1, 0.0001) || !GeometryOps.IsWithinDistance(tool.Inputs.End, lastCirclePoint2, 0.0001) || !GeometryOps.IsWithinDistance(tool.Inputs.Reference, lastCirclePoint3, 0.0001))
             {
-                tool.Flags |= ElementFlags.InputChanged;
+                tool.SetFlags(tool.GetFlags() | ElementFlags.InputChanged);
                 changed = true;
             }
             else
             {
-                tool.Flags &= ~ElementFlags.InputChanged;
+                tool.SetFlags(tool.GetFlags() & ~ElementFlags.InputChanged);
             }
             // A moved target alone forces a recompute but leaves InputChanged cleared, so the
             // circle is not redrawn.
-            if (!GeometryOps.IsWithinDistance(tool.Inputs.TargetPoint, lastTargetPoint, 0.0001))
+            if (!GeometryOps.IsWithinDistance(tool.Inputs.Origin, lastTargetPoint, 0.0001))
             {
                 changed = true;
             }
             // Any nonzero change kind on the node forces a recompute even when no point moved.
-            if (node.GetChangeKind() != 0)
+            if (node.GetKind() != 0)
             {
                 changed = true;
             }
             if (changed)
             {
-                bool result = tool.Execute(node);
+                bool result = tool.TryProcess(node);
                 // The cache is updated only on success, so a failed run is compared against the
                 // old values and retried next time.
                 if (result)
                 {
-                    lastCirclePoint1 = tool.Inputs.CirclePoint1.GetTypedItem();
-                    lastCirclePoint2 = tool.Inputs.CirclePoint2.GetTypedItem();
-                    lastCirclePoint3 = tool.Inputs.CirclePoint3.GetTypedItem();
-                    lastTargetPoint = tool.Inputs.TargetPoint.GetTypedItem();
+                    lastCirclePoint1 = tool.Inputs.Start.GetTypedItem();
+                    lastCirclePoint2 = tool.Inputs.End.GetTypedItem();
+                    lastCirclePoint3 = tool.Inputs.Reference.GetTypedItem();
+                    lastTargetPoint = tool.Inputs.Origin.GetTypedItem();
                 }
                 return result;
             }
@@ -151,21 +151,21 @@ namespace App.Views
         internal override void RenderOutput(BuildNode node)
         {
             // The projected point and the distance both go into the distance column.
-            SetColumnPoint(Columns2.ColumnDistance, tool.Results.ProjectedPoint);
-            SetColumnDistance(Columns2.ColumnDistance, tool.Results.Distance);
+            SetPointRecord(Columns2.ColumnDistance, tool.Results.Position);
+            SetMeasure(Columns2.ColumnDistance, tool.Results.Distance2);
             ViewerCommands.BeginSelection();
             // The circle is drawn only in a pass where its defining points changed.
-            if ((tool.Flags & ElementFlags.InputChanged) != 0)
+            if ((tool.GetFlags() & ElementFlags.InputChanged) != 0)
             {
-                ViewerCommands.AddPoint(tool.Inputs.CirclePoint1, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
-                ViewerCommands.AddPoint(tool.Inputs.CirclePoint2, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
-                ViewerCommands.AddPoint(tool.Inputs.CirclePoint3, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
-                ViewerCommands.AddCircle(tool.Results.Center.GetPrimaryGeometry(), tool.Results.Radius, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
+                ViewerCommands.AddPoint(tool.Inputs.Start, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
+                ViewerCommands.AddPoint(tool.Inputs.End, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
+                ViewerCommands.AddPoint(tool.Inputs.Reference, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
+                ViewerCommands.AddCircle(tool.Results.Foot.GetPrimaryGeometry(), tool.Results.Fraction, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
             }
-            ViewerCommands.AddPoint(tool.Inputs.TargetPoint, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
-            ViewerCommands.AddPoint(tool.Results.ProjectedPoint, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.None);
+            ViewerCommands.AddPoint(tool.Inputs.Origin, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
+            ViewerCommands.AddPoint(tool.Results.Position, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.None);
             // Target and projection are joined by a highlighted line labelled at its middle.
-            ViewerCommands.AddLine((IFullPointRecord)tool.Inputs.TargetPoint, (IFullPointRecord)tool.Results.ProjectedPoint, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Middle);
+            ViewerCommands.AddLine((IFullPointRecord)tool.Inputs.Origin, (IFullPointRecord)tool.Results.Position, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Middle);
             ViewerCommands.EndSelection();
         }
 

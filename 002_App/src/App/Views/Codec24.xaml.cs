@@ -36,17 +36,17 @@ namespace App.Views {
 
         public Codec24 () {
             InitializeComponent ();
-            AttachTool (g_areaTool);
-            SetHostFlags (HostRouter.HostFlags.Sidebar);
+            SetModel(g_areaTool);
+            SetDocument(HostRouter.HostFlags.Sidebar);
 
             g_listView = new ItemCollectionView ();
-            g_listView.SetSource (g_areaTool.Points);
-            g_listView.SetHeader ((ColumnDescriptor) LocalizedStrings4.LocalizedText010 ());
+            g_listView.SetItems (g_areaTool.Points);
+            g_listView.SetDescriptor ((ColumnDescriptor) LocalizedStrings4.LocalizedText010 ());
             g_listView.SetNumbered (true);
             g_listView.GetColumns ().Add (new GridColumn (ColumnKind.PntId, (string) null, -1, GridColumn.BindingMode.None));
 
-            SetControl (PointEditorIds.PointListId, g_listView);
-            AddDragDrop (new DragDropInfo (PointEditorIds.MainGroup, BindingMode.Source));
+            AttachView (PointEditorIds.PointListId.Key (), g_listView);
+            AttachHotspot(new DragDropInfo (PointEditorIds.MainGroup, BindingMode.Source));
             SetNavigationTarget (new ControlBinding (PointEditorIds.MainGroup, ControlKind.Num), ViewBase2.LayoutFlags.FollowCursor);
         }
 
@@ -83,19 +83,19 @@ namespace App.Views {
         int AddPoint (BuildNode node) {
             GPoint point = new GPoint (GDataObject.CreationOptions.None);
 
-            if (!ReadPoint (PointEditorIds.MainGroup, point, node, ValueFormatter.ParseOptions.Coordinates)) {
+            if (!TryReadPoint (PointEditorIds.MainGroup, point, node, ValueFormatter.ParseOptions.Coordinates)) {
                 return -1;
             }
 
             PolygonAreaTool.MeasuredPoint measured = new PolygonAreaTool.MeasuredPoint ();
             measured.SetPoint (point);
-            measured.SetFlagged (GetCheckValue (PointEditorIds.ContinueCheckId));
+            measured.SetFlagged (IsChecked (PointEditorIds.ContinueCheckId));
 
             // A point already in the list is replaced in place rather than added a second time.
-            int idx = g_areaTool.Points.IndexOf (measured);
+            int idx = g_areaTool.Points.FindIndex (measured);
 
             if (idx >= 0) {
-                g_areaTool.Points.GetItems () [idx] = measured;
+                g_areaTool.Points.GetEntries () [idx] = measured;
             } else {
                 idx = GetSelectedIndex (PointEditorIds.PointListId);
 
@@ -105,7 +105,7 @@ namespace App.Views {
                     idx = -2;
                 }
 
-                g_areaTool.Points.Insert (measured, idx);
+                g_areaTool.Points.InsertEntry (measured, idx);
 
                 if (idx < 0) {
                     idx = g_areaTool.Points.GetCount () - 1;
@@ -128,15 +128,15 @@ namespace App.Views {
             // The index is bounds-checked first, so a selection event outside the list changes
             // nothing.
             if (node.GetKey() == EventKind.Select && node.GetSource () == PointEditorIds.PointListId && node.GetIndex () >= 0 && node.GetIndex () < g_areaTool.Points.GetCount ()) {
-                SetPointValue (PointEditorIds.MainGroup, g_areaTool.Points.GetPoint (node.GetIndex ()).Point ());
-                SetCheckValue (PointEditorIds.ContinueCheckId, g_areaTool.Points.GetPoint (node.GetIndex ()).IsFlagged ());
+                SetPointRecord (PointEditorIds.MainGroup, g_areaTool.Points.GetPoint (node.GetIndex ()).Point ());
+                SetChecked (PointEditorIds.ContinueCheckId, g_areaTool.Points.GetPoint (node.GetIndex ()).IsFlagged ());
             }
 
             if (node.GetKey() == EventKind.Click) {
                 // Add and remove live in group -1. They are matched by control kind alone, not by
                 // group.
                 if (node.GetSource ().Scope () == ControlKind.BtnAdd) {
-                    RaiseCommand ((BuildNode) EventKind.AddPoint);
+                    RaiseEvent ((BuildNode) EventKind.AddPoint);
                 }
 
                 if (node.GetSource ().Scope () == ControlKind.BtnRemove) {
@@ -146,7 +146,7 @@ namespace App.Views {
                     if (g_listView.RemoveItemAt (itemNum)) {
                         SetAutoScroll (false);
                         RefreshView (null);
-                        ComponentBase.SelectIndex (g_listView, -1);
+                        g_listView.SetFlagsAndIndex(-1);
                     }
                 }
 
@@ -158,14 +158,14 @@ namespace App.Views {
                         g_cogoPosAreaChange += g_areaTool.Totals.GetArea ();
                         SetEnabled (PointEditorIds.PlusButtonId, false);
                         SetEnabled (PointEditorIds.MinusButtonId, true);
-                        RaiseCommand ((BuildNode) EventKind.Update);
+                        RaiseEvent ((BuildNode) EventKind.Update);
                     }
 
                     if (node.GetSource () == PointEditorIds.MinusButtonId && g_areaTool.CanAdjust ()) {
                         g_cogoPosAreaChange -= g_areaTool.Totals.GetArea ();
                         SetEnabled (PointEditorIds.PlusButtonId, true);
                         SetEnabled (PointEditorIds.MinusButtonId, false);
-                        RaiseCommand ((BuildNode) EventKind.Update);
+                        RaiseEvent ((BuildNode) EventKind.Update);
                     }
 
                     // Erase resets the change to zero and enables both directions again.
@@ -173,7 +173,7 @@ namespace App.Views {
                         g_cogoPosAreaChange = (GArea) 0d;
                         SetEnabled (PointEditorIds.PlusButtonId, true);
                         SetEnabled (PointEditorIds.MinusButtonId, true);
-                        RaiseCommand ((BuildNode) EventKind.Update);
+                        RaiseEvent ((BuildNode) EventKind.Update);
                     }
                 }
             }
@@ -183,8 +183,8 @@ namespace App.Views {
             if (node.GetKey() == EventKind.AddPoint) {
                 int idx = AddPoint (node);
                 RefreshView (null);
-                ComponentBase.SelectIndex (g_listView, idx + 1);
-                SetCheckValue (PointEditorIds.ContinueCheckId, false);
+                g_listView.SetFlagsAndIndex(idx + 1);
+                SetChecked (PointEditorIds.ContinueCheckId, false);
             }
         }
 
@@ -193,8 +193,8 @@ namespace App.Views {
         /// text back into the edits.
         /// </summary>
         internal override bool CommitInputs (BuildNode node) {
-            g_areaTool.Report.SetXText (ReadText (PointEditorIds.XEditId, ValueFormatter.ParseOptions.Coordinates, (BuildNode) null));
-            g_areaTool.Report.SetYText (ReadText (PointEditorIds.YEditId, ValueFormatter.ParseOptions.Coordinates, (BuildNode) null));
+            g_areaTool.Report.SetXText (GetText (PointEditorIds.XEditId, ValueFormatter.ParseOptions.Coordinates, (BuildNode) null));
+            g_areaTool.Report.SetYText (GetText (PointEditorIds.YEditId, ValueFormatter.ParseOptions.Coordinates, (BuildNode) null));
             return true;
         }
 
@@ -202,11 +202,11 @@ namespace App.Views {
         /// Resets the adjustment to zero along with the point inputs, then focuses X.
         /// </summary>
         internal override void OnReset (BuildNode node) {
-            ComponentBase.SelectIndex (g_listView, 0);
+            g_listView.SetFlagsAndIndex(0);
             ClearGroup (PointEditorIds.MainGroup);
             g_cogoPosAreaChange = (GArea) 0d;
-            ClearValue (PointEditorIds.YEditId);
-            SetFocus (PointEditorIds.XEditId, true);
+            ClearField (PointEditorIds.YEditId);
+            FocusElement (PointEditorIds.XEditId, true);
         }
 
         internal override void OnEnter (BuildNode node) {
@@ -219,7 +219,7 @@ namespace App.Views {
             SetEnabled (PointEditorIds.MinusButtonId, true);
             // Both adjust buttons are enabled before the tool begins, so every run starts with
             // plus and minus available.
-            return g_areaTool.Begin (node);
+            return g_areaTool.TryProcess (node);
         }
 
         internal override void OnEnd (BuildNode node) {
@@ -235,7 +235,7 @@ namespace App.Views {
                 int idx = AddPoint (null);
                 if (state.CanEdit ()) {
                     RefreshView (null);
-                    ComponentBase.SelectIndex (g_listView, idx + 1);
+                    g_listView.SetFlagsAndIndex(idx + 1);
                 }
             }
             return true;
@@ -245,7 +245,7 @@ namespace App.Views {
             bool result = g_areaTool.LoadFrom (path);
             // The list selection is cleared whether or not loading succeeded. The load result is
             // returned unchanged.
-            ComponentBase.SelectIndex (g_listView, -1);
+            g_listView.SetFlagsAndIndex(-1);
             return result;
         }
 

@@ -30,8 +30,8 @@ namespace App.Views{
             return this.displayText;
         }
         public override bool LoadStationData(int l) {
-            ComponentHost.SetLayerPriorityForViews(this, ComponentHost.DataSourceOpenMode.Read);
-            var DataSource = ComponentHost.FindDataSource(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Polar, ResourceLookup.LookupString(1405731035));
+            AppHelpers.SetLayerPriorityForViews(this, ComponentHost.DataSourceOpenMode.Read);
+            var DataSource = AppHelpers.FindDataSource(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Polar, ResourceLookup.LookupString(1405731035));
             var StationData = new DataQuery();
             StationData.SetPointId(new Zalsatra.Core.BaseTypes.PointId(5001));
             StationData.SetAttributes(Zalsatra.Core.BaseTypes.DataObjectAttributes.Station);

@@ -22,7 +22,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       BindDataSource(ControlIds.RootGroup, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.Undefined);
       ItemCollectionView headers = new ItemCollectionView();
       headers.SetItems(_laywork.GetPickers().HeaderSettings());
-      headers.SetPickerData((ColumnDescriptor)LocalizedStrings5.HeaderColumns());
+      headers.SetDescriptor((ColumnDescriptor)LocalizedStrings5.HeaderColumns());
       lheaders = headers;
       lheaders.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
       lheaders.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
@@ -31,7 +31,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       AddWProp(ControlIds.ColumnGroupA, lheaders);
       ItemCollectionView HeadDatum = new ItemCollectionView();
       HeadDatum.SetItems(_laywork.GetPickers().DatumSettings());
-      HeadDatum.SetPickerData((ColumnDescriptor)LocalizedStrings5.DatumColumns());
+      HeadDatum.SetDescriptor((ColumnDescriptor)LocalizedStrings5.DatumColumns());
       lhdatum = HeadDatum;
       lhdatum.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
       lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
@@ -44,7 +44,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       AddWProp(ControlIds.ColumnGroupB, lhdatum);
       ItemCollectionView HeadDgdg = new ItemCollectionView();
       HeadDgdg.SetItems(_laywork.GetPickers().GroupSettings());
-      HeadDgdg.SetPickerData((ColumnDescriptor)LocalizedStrings5.GroupColumns());
+      HeadDgdg.SetDescriptor((ColumnDescriptor)LocalizedStrings5.GroupColumns());
       lhdgdg = HeadDgdg;
       lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
       lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
@@ -52,7 +52,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       AddWProp(ControlIds.ColumnGroupC, lhdgdg);
       ItemCollectionView HeadDate = new ItemCollectionView();
       HeadDate.SetItems(_laywork.GetPickers().PrecisionSettings());
-      HeadDate.SetPickerData((ColumnDescriptor)LocalizedStrings5.PrecisionColumns());
+      HeadDate.SetDescriptor((ColumnDescriptor)LocalizedStrings5.PrecisionColumns());
       lhheights = HeadDate;
       lhheights.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
       lhheights.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
@@ -60,7 +60,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       AddWProp(ControlIds.ColumnGroupD, lhheights);
       ItemCollectionView HeadColor = new ItemCollectionView();
       HeadColor.SetItems(_laywork.GetPickers().TypeSettings());
-      HeadColor.SetPickerData((ColumnDescriptor)LocalizedStrings5.TypeColumns());
+      HeadColor.SetDescriptor((ColumnDescriptor)LocalizedStrings5.TypeColumns());
       lhcolors = HeadColor;
       lhcolors.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
       lhcolors.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
@@ -93,10 +93,10 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
         return; }
       source.SelectAll(GDataObject.ElementSelectionStates.None);
       datasource = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
-      while (datasource.Read()) {
+      while (datasource.SkipForward()) {
         IPointData item1 = null;
         item2 = null;
-        IKeyedItem item3 = datasource.GetKeyedItem();
+        IKeyedItem item3 = datasource.GetPointKey();
         ItemIsVisible = false;
 
         foreach (PointRecord5 PPItem in
@@ -106,13 +106,13 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
 
         foreach (PointRecord5 PPItem in
           lhdatum.GetItems().Where(l => l.AllVisible)) {
-          if (item3.GetNumberPrefix() == (PPItem as NumberRecord).GetPrefix()) {
+          if (item3.GetNumPrefix() == (PPItem as NumberRecord).GetPrefix()) {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
           lhdgdg.GetItems().Where(l => l.AllVisible)) {
           if (item1 == null) {
-            item1 = datasource.GetPointData(); }
+            item1 = datasource.GetItem(); }
           if (CodeTableRegistry.GetCodeTable().CodesEqual(item1.GetCode(), (PPItem as SortableCode).GetCode().GetCode())) {
             ItemIsVisible = true; }; }
 
@@ -160,11 +160,11 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       lhdgdg.SetItems(_laywork.GetPickers().GroupSettings());
       lhheights.SetItems(_laywork.GetPickers().PrecisionSettings());
       lhcolors.SetItems(_laywork.GetPickers().TypeSettings());
-      ComponentBase.ReloadResFilters(lheaders, -3);
-      ComponentBase.ReloadResFilters(lhdatum, -3);
-      ComponentBase.ReloadResFilters(lhdgdg, -3);
-      ComponentBase.ReloadResFilters(lhheights, -3);
-      ComponentBase.ReloadResFilters(lhcolors, -3); }
+      lheaders.SetFlagsAndIndex(-3);
+      lhdatum.SetFlagsAndIndex(-3);
+      lhdgdg.SetFlagsAndIndex(-3);
+      lhheights.SetFlagsAndIndex(-3);
+      lhcolors.SetFlagsAndIndex(-3); }
     [System.Diagnostics.DebuggerNonUserCode()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
     public void InitializeComponent() {

@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 
+using ParseOptions = ValueFormatter.ParseOptions;
 namespace App.Views
 {
     public sealed partial class ConnectedView : SettingsPageBase
     {
         private void RefreshProfiles()
         {
-            ClearItems(ControlIds.SelectedProfileKey);
-            List<string> names = ToleranceFactory.GetProfileNames();
+            ClearItems(ControlIds.PageGroup1102Control1);
+            List<string> names = ToleranceFactory.GetSystemNames();
             // Stays -1 when no stored name equals TolSet, which is passed to SelectItem as the "no
             // match" index.
             int selected = -1;
@@ -18,9 +19,9 @@ namespace App.Views
                 {
                     selected = index;
                 }
-                AddItem(ControlIds.SelectedProfileKey, name);
+                AddItem(ControlIds.PageGroup1102Control1, name);
             }
-            SelectItem(ControlIds.SelectedProfileKey, selected);
+            SelectItem(ControlIds.PageGroup1102Control1, selected);
             // Passing null reloads the name box and the field texts from whatever is now selected,
             // instead of forcing a selection.
             UpdateProfileState(null);
@@ -30,15 +31,15 @@ namespace App.Views
             string profileName = GetText(ControlIds.PageGroup1102Edit1, ValueFormatter.ParseOptions.Any, null);
             if (!string.IsNullOrEmpty(profileName))
             {
-                SettingsProfile profile = new SettingsProfile();
-                profile.SetName(profileName);
+                bto profile = new bto();
+                profile.abib(profileName);
                 foreach (SettingPair pair in Entries)
                 {
                     FieldBinding field = new FieldBinding(pair.Key);
                     field.SetLabel(GetText(pair.Value, ValueFormatter.ParseOptions.Any, null));
-                    profile.AddField(field);
+                    profile.abic().Add(field);
                 }
-                ToleranceFactory.SaveProfile(profile);
+                ToleranceFactory.ChangeToDefaultSystem(profile);
                 // The list is rebuilt before the new name is selected, so the freshly saved
                 // profile is already an item when UpdateProfileState selects it.
                 RefreshProfiles();
@@ -49,10 +50,10 @@ namespace App.Views
         }
         private bool DeleteProfile()
         {
-            string profileName = GetSelectedItem(ControlIds.SelectedProfileKey) as string;
+            string profileName = GetSelectedItem(ControlIds.PageGroup1102Control1) as string;
             if (!string.IsNullOrEmpty(profileName))
             {
-                ToleranceFactory.DeleteProfile(profileName);
+                ToleranceFactory.DeleteSystem(profileName);
                 LoadStartupOptions();
                 UpdateProfileState(null);
             }
@@ -60,13 +61,13 @@ namespace App.Views
         }
         private void ApplyProfile()
         {
-            string profileName = GetSelectedItem(ControlIds.SelectedProfileKey) as string;
+            string profileName = GetSelectedItem(ControlIds.PageGroup1102Control1) as string;
             if (!string.IsNullOrEmpty(profileName))
             {
-                SettingsProfile profile = ToleranceFactory.GetProfile(profileName);
+                bto profile = ToleranceFactory.ChangeToActualSystem(profileName);
                 if (profile != null)
                 {
-                    profile.Apply();
+                    AppHost.GetUserSettings().SetActiveSettings(profile);
                 }
             }
         }
@@ -79,8 +80,8 @@ namespace App.Views
             CadastreSettings settings = AppHost.GetUserSettings().GetCadastreSettings();
             settings.SetModified(true);
             settings.TestCadastreTols = ReadChoice(ControlIds.PageGroup1101Control1);
-            string profileName = GetSelectedItem(ControlIds.SelectedProfileKey) as string;
-            AppHost.GetUserSettings().ApplyToleranceProfile(ToleranceFactory.GetProfile(profileName));
+            string profileName = GetSelectedItem(ControlIds.PageGroup1102Control1) as string;
+            AppHost.GetUserSettings().SetActiveSettings(ToleranceFactory.ChangeToActualSystem(profileName));
             // TolSet is what RefreshProfiles matches against to preselect the active profile on
             // the next refresh.
             settings.TolSet = profileName;
@@ -93,7 +94,7 @@ namespace App.Views
             // profile when the SelectionChanged message arrives.
             if (!string.IsNullOrEmpty(profileName))
             {
-                SelectItem(ControlIds.SelectedProfileKey, profileName);
+                SelectItem(ControlIds.PageGroup1102Control1, profileName);
                 return;
             }
             // The four reset targets are cleared before reloading, so fields the profile has no
@@ -102,15 +103,15 @@ namespace App.Views
             ResetControl(ControlIds.ResetTargetTwo);
             ResetControl(ControlIds.ResetTargetThree);
             ResetControl(ControlIds.ResetTargetFour);
-            profileName = GetSelectedItem(ControlIds.SelectedProfileKey) as string;
+            profileName = GetSelectedItem(ControlIds.PageGroup1102Control1) as string;
             SetText(ControlIds.PageGroup1102Edit1, profileName);
             // The profile name comes from the current selection and may be null when nothing is
             // selected; the loop below calls FindField on the returned profile without a null
             // check.
-            SettingsProfile profile = ToleranceFactory.GetProfile(profileName);
+            bto profile = ToleranceFactory.ChangeToActualSystem(profileName);
             foreach (SettingPair pair in Entries)
             {
-                FieldBinding field = profile.FindField(pair.Key);
+                FieldBinding field = profile.abid(pair.Key);
                 if (field != null)
                 {
                     SetText(pair.Value, field.GetLabel());
@@ -119,25 +120,25 @@ namespace App.Views
         }
         public void HandleCommand2(BuildNode command)
         {
-            if (command.GetKey() == EventKind.SelectionChanged && command.GetSource() == ControlIds.SelectedProfileKey)
+            if (command.GetKey() == EventKind.SelectionChanged && command.GetSource() == ControlIds.PageGroup1102Control1)
             {
                 UpdateProfileState(null);
             }
             if (command.GetKey() == EventKind.Click)
             {
-                if (command.GetSource() == ControlIds.SaveCommandKey)
+                if (command.GetSource() == ControlIds.PageGroup1102Button1)
                 {
                     SaveProfile();
                 }
-                if (command.GetSource() == ControlIds.DeleteCommandKey)
+                if (command.GetSource() == ControlIds.PageGroup1102Button2)
                 {
                     DeleteProfile();
                 }
-                if (command.GetSource() == ControlIds.ApplyCommandKey)
+                if (command.GetSource() == ControlIds.PageGroup1102Button3)
                 {
                     ApplyProfile();
                 }
-                if (command.GetSource() == ControlIds.OpenDialogCommandKey)
+                if (command.GetSource() == ControlIds.PageGroup1101Button1)
                 {
                     new ConfigDialog().ShowDialog();
                 }
@@ -145,7 +146,7 @@ namespace App.Views
         }
         private bool LoadDxfSettings()
         {
-            Zalsatra.Core.Settings.DxfSettings dxf = AppHost.GetUserSettings().GetDxfSettings();
+            DxfSettings dxf = AppHost.GetUserSettings().GetDxfSettings();
             // Both settings objects are marked modified before reading, so they stay flagged even
             // when a read throws partway and the method returns false with only some values
             // assigned.
@@ -159,14 +160,14 @@ namespace App.Views
                 dxf.Units = ReadChoice(ControlIds.PageGroup1301Control2);
                 dxf.Scale = ReadChoice(ControlIds.PageGroup1301Control3);
                 dxf.Precision = ReadChoice(ControlIds.PageGroup1301Control4);
-                dxf.OffsetX = ReadNumber(ControlIds.PageGroup1301Edit1, ValueFormatter.ParseOptions.Any);
-                dxf.OffsetY = ReadNumber(ControlIds.PageGroup1301Edit2, ValueFormatter.ParseOptions.Any);
-                dxf.OffsetZ = ReadNumber(ControlIds.PageGroup1301Edit3, ValueFormatter.ParseOptions.Any);
-                AppHost.GetUserSettings().GetDxfLayerSettings().LayerOne = ReadValue(ControlIds.DxfLayerKeyOne);
+                dxf.OffsetX = GetNumber(ControlIds.PageGroup1301Edit1, ValueFormatter.ParseOptions.Any);
+                dxf.OffsetY = GetNumber(ControlIds.PageGroup1301Edit2, ValueFormatter.ParseOptions.Any);
+                dxf.OffsetZ = GetNumber(ControlIds.PageGroup1301Edit3, ValueFormatter.ParseOptions.Any);
+                AppHost.GetUserSettings().GetDxfLayerSettings().LayerOne = ReadValue(ControlIds.PageGroup1302Edit1);
                 AppHost.GetUserSettings().GetDxfLayerSettings().LayerTwo = ReadValue(ControlIds.PageGroup1302Edit2);
                 AppHost.GetUserSettings().GetDxfLayerSettings().LayerThree = ReadValue(ControlIds.PageGroup1302Edit3);
                 AppHost.GetUserSettings().GetDxfLayerSettings().LayerFour = ReadValue(ControlIds.PageGroup1302Edit4);
-                dxf.Tolerance = ReadNumber(ControlIds.PageGroup1303Edit10, ValueFormatter.ParseOptions.Any);
+                dxf.Tolerance = GetNumber(ControlIds.PageGroup1303Edit10, ValueFormatter.ParseOptions.Any);
                 dxf.FlagOne = ReadValue(ControlIds.PageGroup1303Edit1);
                 dxf.FlagTwo = ReadValue(ControlIds.PageGroup1303Edit2);
                 dxf.FlagThree = ReadValue(ControlIds.PageGroup1303Edit3);
@@ -229,12 +230,12 @@ namespace App.Views
                     }
                 }
             }
-            if (command.GetKey() == EventKind.Click && command.GetSource() >= ControlIds.FormatFirstKey && command.GetSource() <= ControlIds.FormatLastKey)
+            if (command.GetKey() == EventKind.Click && command.GetSource() >= ControlIds.PageGroup505Control5 && command.GetSource() <= ControlIds.PageGroup505Control9)
             {
                 // The clicked key's offset from FormatFirstKey indexes ItemNames, so the keys
                 // FormatFirstKey..FormatLastKey must map one-to-one, in order, onto ItemNames
                 // entries.
-                SetText(ControlIds.PageGroup505Edit1, ItemNames[(int)command.GetSource().GetIndex() - (int)ControlIds.FormatFirstKey.GetIndex()]);
+                SetText(ControlIds.PageGroup505Edit1, ItemNames[(int)command.GetSource().Scope() - (int)ControlIds.PageGroup505Control5.Scope()]);
             }
             if (ControlBinding.IsGrouped(command.GetSource()))
             {

@@ -518,6 +518,34 @@ namespace App.Views
             /// </summary>
             internal static readonly ControlBinding PageGroup1201Edit1 = new ControlBinding(PageGroup1201, ControlNames.Edit1);
             internal static readonly ControlBinding PageGroup1201Button1 = new ControlBinding(PageGroup1201, ControlNames.Button1);
+            /// <summary>
+            /// Bindings the tab handlers use, by the same scheme: group field, then the control of the
+            /// group. They stand after every group field, so each reads a group that is already set.
+            /// </summary>
+            internal static readonly ControlBinding PageGroup1002Control1 = new ControlBinding(PageGroup1002, ControlNames.Control1);
+            internal static readonly ControlBinding PageGroup1101Edit1 = new ControlBinding(PageGroup1101, ControlNames.Edit1);
+            internal static readonly ControlBinding PageGroup1102Edit2 = new ControlBinding(PageGroup1102, ControlNames.Edit2);
+            internal static readonly ControlBinding PageGroup1103Edit2 = new ControlBinding(PageGroup1103, ControlNames.Edit2);
+            internal static readonly ControlBinding PageGroup305Control3 = new ControlBinding(PageGroup305, ControlNames.Control3);
+            internal static readonly ControlBinding PageGroup401Control2 = new ControlBinding(PageGroup401, ControlNames.Control2);
+            internal static readonly ControlBinding PageGroup502Control2 = new ControlBinding(PageGroup502, ControlNames.Control2);
+            internal static readonly ControlBinding PageGroup504Control2 = new ControlBinding(PageGroup504, ControlNames.Control2);
+            internal static readonly ControlBinding PageGroup505Control4 = new ControlBinding(PageGroup505, ControlNames.Control4);
+            internal static readonly ControlBinding PageGroup603ZAngle = new ControlBinding(PageGroup603, ControlNames.ZAngle);
+            internal static readonly ControlBinding PageGroup604ZAngle = new ControlBinding(PageGroup604, ControlNames.ZAngle);
+            internal static readonly ControlBinding PageGroup610Control1 = new ControlBinding(PageGroup610, ControlNames.Control1);
+            internal static readonly ControlBinding PageGroup610Control2 = new ControlBinding(PageGroup610, ControlNames.Control2);
+            internal static readonly ControlBinding PageGroup610Control3 = new ControlBinding(PageGroup610, ControlNames.Control3);
+            internal static readonly ControlBinding PageGroup701Control2 = new ControlBinding(PageGroup701, ControlNames.Control2);
+            internal static readonly ControlBinding PageGroup701Control3 = new ControlBinding(PageGroup701, ControlNames.Control3);
+            internal static readonly ControlBinding PageGroup701Control4 = new ControlBinding(PageGroup701, ControlNames.Control4);
+            internal static readonly ControlBinding PageGroup701Control5 = new ControlBinding(PageGroup701, ControlNames.Control5);
+            internal static readonly ControlBinding PageGroup702Control2 = new ControlBinding(PageGroup702, ControlNames.Control2);
+            internal static readonly ControlBinding PageGroup702Control3 = new ControlBinding(PageGroup702, ControlNames.Control3);
+            internal static readonly ControlBinding PageGroup702Control4 = new ControlBinding(PageGroup702, ControlNames.Control4);
+            internal static readonly ControlBinding PageGroup703Control4 = new ControlBinding(PageGroup703, ControlNames.Control4);
+            internal static readonly ControlBinding PageGroup703Control5 = new ControlBinding(PageGroup703, ControlNames.Control5);
+            internal static readonly ControlBinding PageGroup704Control2 = new ControlBinding(PageGroup704, ControlNames.Control2);
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Windows.Threading;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Settings;
 
+using MeasureFlags = ValueFormatter.ParseOptions;
 namespace App.Views
 {
 	public sealed partial class ConnectedView
@@ -25,7 +26,7 @@ namespace App.Views
 				// The session object is fetched once and marked modified before any field is read.
 				// A parse failure further down still leaves it flagged as modified and keeps any
 				// fields already written.
-				ReductionSettings reductions = AppHost.GetSession().GetReductionSettings();
+				ReductionSettings reductions = AppHost.GetUserSettings().GetReductionSettings();
 				reductions.SetModified(true);
 				MeasureKind formatter = GeometryFactory.GetMeasureKind();
 				bool result;
@@ -35,7 +36,7 @@ namespace App.Views
 					// The extend-prefix checkbox is stored before the prefix text is parsed, so it
 					// is kept even when the prefix turns out to be invalid and apply returns
 					// false.
-					AppHost.GetSession().GetReductionSettings().ExtendPrefixOnReduction = this.GetChecked(ConnectedView.ControlIds.PageGroup401Control1);
+					AppHost.GetUserSettings().GetReductionSettings().ExtendPrefixOnReduction = this.IsChecked(ConnectedView.ControlIds.PageGroup401Control1);
 					GNumPrefix gnumPrefix;
 					// An unparseable prefix stops the apply here. The X, Y and Z reductions and
 					// the defaults below are then left as they were.
@@ -46,14 +47,14 @@ namespace App.Views
 					else
 					{
 						reductions.SetNumberPrefix(gnumPrefix);
-						reductions.XCoordReduction = this.GetDouble(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.X), MeasureFlags.Plain);
-						reductions.YCoordReduction = this.GetDouble(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.Y), MeasureFlags.Plain);
-						reductions.ZCoordReduction = this.GetDouble(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.Z), MeasureFlags.Plain);
+						reductions.XCoordReduction = this.GetNumber(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.X), MeasureFlags.Plain);
+						reductions.YCoordReduction = this.GetNumber(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.Y), MeasureFlags.Plain);
+						reductions.ZCoordReduction = this.GetNumber(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.Z), MeasureFlags.Plain);
 						GPntPrec preciseness;
 						// Precision, point type and origin are read in this order, and each is
 						// stored as soon as it parses. A failure on a later one returns false but
 						// keeps the earlier values.
-						if (!this.TryGetPrecision(ConnectedView.ControlIds.PageGroup401, out preciseness, null, MeasureFlags.Silent))
+						if (!this.TryReadPrecision(ConnectedView.ControlIds.PageGroup401, out preciseness, null, MeasureFlags.Silent))
 						{
 							result = false;
 						}
@@ -61,7 +62,7 @@ namespace App.Views
 						{
 							reductions.DefaultPrecision = preciseness;
 							GPntType type;
-							if (!this.TryGetPointType(ConnectedView.ControlIds.PageGroup401, out type, null, MeasureFlags.Silent))
+							if (!this.TryReadType(ConnectedView.ControlIds.PageGroup401, out type, null, MeasureFlags.Silent))
 							{
 								result = false;
 							}
@@ -69,7 +70,7 @@ namespace App.Views
 							{
 								reductions.DefaultType = type;
 								GPntOrigin origin;
-								if (!this.TryGetOrigin(ConnectedView.ControlIds.PageGroup401, out origin, null, MeasureFlags.Silent))
+								if (!this.TryReadOrigin(ConnectedView.ControlIds.PageGroup401, out origin, null, MeasureFlags.Silent))
 								{
 									result = false;
 								}
@@ -79,11 +80,11 @@ namespace App.Views
 									// The two radio buttons are tested in order, so CW wins if
 									// both report checked. If neither is checked the mode falls
 									// back to Other.
-									if (this.GetChecked(ConnectedView.ControlIds.PageGroup402Control1))
+									if (this.IsChecked(ConnectedView.ControlIds.PageGroup402Control1))
 									{
 										reductions.Reduction = ReductionSettings.ReductionMode.CW;
 									}
-									else if (this.GetChecked(ConnectedView.ControlIds.PageGroup402Control2))
+									else if (this.IsChecked(ConnectedView.ControlIds.PageGroup402Control2))
 									{
 										reductions.Reduction = ReductionSettings.ReductionMode.CCW;
 									}
@@ -93,7 +94,7 @@ namespace App.Views
 									}
 									// Listeners are notified only after every field has been
 									// written, and only on the success path.
-									Messenger.Send(NotificationKind.ReductionsChanged, null);
+									EventBus.Raise(NotificationKind.ReductionsChanged, null);
 									result = true;
 								}
 							}
@@ -111,7 +112,7 @@ namespace App.Views
 			this.Handlers[7] = new OperationRequest(ConnectedView.ControlIds.PageGroup700Tab7, ResourceLookup.LookupString(1405754834), new OperationRequest.CancelCheck(this.ApplyGeneralOptions), new OperationRequest.CompletionCallback(this.LoadGeneralOptions), new OperationRequest.ProgressCallback(this.HandleGeneralCommand));
 			this.Handlers[8] = new OperationRequest(ConnectedView.ControlIds.PageGroup800Tab8, ResourceLookup.LookupString(1405754685), new OperationRequest.CancelCheck(this.ApplyReportSettings), new OperationRequest.CompletionCallback(delegate()
 			{
-				ReportSettings reports = AppHost.GetSession().GetReportSettings();
+				ReportSettings reports = AppHost.GetUserSettings().GetReportSettings();
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control1, new bool?(reports.DimensionEq));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control2, new bool?(reports.DimDist));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control3, new bool?(reports.DimX));
@@ -119,7 +120,7 @@ namespace App.Views
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control5, new bool?(reports.DimZ));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control6, new bool?(reports.DimRelative));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup801Control7, new bool?(reports.DimAbsolute));
-			}), new OperationRequest.ProgressCallback(this.HandleFontCommand));
+			}), new OperationRequest.ProgressCallback(HandleFontCommand));
 			this.Handlers[9] = new OperationRequest(ConnectedView.ControlIds.PageGroup900Tab9, ResourceLookup.LookupString(1405754632), new OperationRequest.CancelCheck(this.ReloadLayoutSelection), new OperationRequest.CompletionCallback(this.RefreshLayoutList), new OperationRequest.ProgressCallback(delegate(CommandArgs command)
 			{
 				// A change of selection in the layout list reloads the details panel. The three
@@ -149,7 +150,7 @@ namespace App.Views
 				// The report is saved before the drawing file is touched, so it is stored even if
 				// the label below fails to compile.
 				this.SaveReport();
-				DisplaySettings display = AppHost.GetSession().GetDisplaySettings();
+				DisplaySettings display = AppHost.GetUserSettings().GetDisplaySettings();
 				display.SetModified(true);
 				// The drawing file is cleared first. An empty selection, a compile failure or an
 				// exception therefore leaves it empty rather than pointing at the previous file.
@@ -175,13 +176,13 @@ namespace App.Views
 				}
 				catch
 				{
-					DialogLog.Log(ResourceLookup.LookupString(1405754408));
+					Logger.Log(ResourceLookup.LookupString(1405754408));
 				}
 				return true;
 			}), new OperationRequest.CompletionCallback(this.RefreshReportList), new OperationRequest.ProgressCallback(this.HandleReportCommand));
 			this.Handlers[11] = new OperationRequest(ConnectedView.ControlIds.PageGroup1300Tab13, ResourceLookup.LookupString(1405754750), new OperationRequest.CancelCheck(this.LoadDxfSettings), new OperationRequest.CompletionCallback(delegate()
 			{
-				DxfSettings dxfsettings = AppHost.GetSession().GetDxfSettings();
+				DxfSettings dxfsettings = AppHost.GetUserSettings().GetDxfSettings();
 				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control1, new bool?(dxfsettings.CheckAddModelProperties));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control2, new bool?(dxfsettings.RemoveExtDXF));
 				this.SetChecked(ConnectedView.ControlIds.PageGroup1301Control3, new bool?(dxfsettings.SetDimLinetype));
@@ -192,10 +193,10 @@ namespace App.Views
 				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit1, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLTypePattern), Array.Empty<object>()));
 				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit2, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLtypeSpecExpr), Array.Empty<object>()));
 				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit3, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLtypeTxtExpr), Array.Empty<object>()));
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit1, AppHost.GetSession().GetLinetypeSettings().LtNameCenter);
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit2, AppHost.GetSession().GetLinetypeSettings().LtNameHidden);
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit3, AppHost.GetSession().GetLinetypeSettings().LtNamePhantom);
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit4, AppHost.GetSession().GetLinetypeSettings().LtNameDashdot);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit1, AppHost.GetUserSettings().GetLinetypeSettings().LtNameCenter);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit2, AppHost.GetUserSettings().GetLinetypeSettings().LtNameHidden);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit3, AppHost.GetUserSettings().GetLinetypeSettings().LtNamePhantom);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit4, AppHost.GetUserSettings().GetLinetypeSettings().LtNameDashdot);
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit10, string.Format(string.Format(ResourceLookup.LookupString(1405754387), dxfsettings.LinetypeTableSystemPattern), Array.Empty<object>()));
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit1, dxfsettings.LinetypeTableSystemCenterRelLengths);
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit2, dxfsettings.LinetypeTableSystemPhantomRelLengths);
@@ -228,8 +229,8 @@ namespace App.Views
 			}
 			// The editors are attached after InitializeComponent because FindControl needs the
 			// controls to exist.
-			this.layoutEditor = new TextEditorHost(this, this.FindControl(ConnectedView.ControlIds.PageGroup902Edit1), EditorSetup.Mode.Layout);
-			this.advancedCommand = new TextEditorHost(this, this.FindControl(ConnectedView.ControlIds.PageGroup1002Edit1), EditorSetup.Mode.Report);
+			this.layoutEditor = new TextEditorHost(this, this.ResolveElement(ConnectedView.ControlIds.PageGroup902Edit1), EditorSetup.Mode.Layout);
+			this.advancedCommand = new TextEditorHost(this, this.ResolveElement(ConnectedView.ControlIds.PageGroup1002Edit1), EditorSetup.Mode.Report);
 		}
 
 		
@@ -239,10 +240,6 @@ namespace App.Views
 		
 
 		private bool isInitialized;
-
-		
-
-		internal TabControl ProfileTabs;
 
 		
 
@@ -264,15 +261,15 @@ namespace App.Views
 		/// </summary>
 		private List<ConnectedView.SettingPair> Entries = new List<ConnectedView.SettingPair>
 		{
-			new ConnectedView.SettingPair(SettingKey.TOL_INTERSECTANGLE, ConnectedView.ControlIds.PageGroup1101Edit1),
-			new ConnectedView.SettingPair(SettingKey.TOL_OR, ConnectedView.ControlIds.PageGroup1102Edit1),
-			new ConnectedView.SettingPair(SettingKey.TOL_OR_RAD, ConnectedView.ControlIds.PageGroup1102Edit2),
-			new ConnectedView.SettingPair(SettingKey.TOL_OR_HEIGHT, ConnectedView.ControlIds.PageGroup1103Edit1),
-			new ConnectedView.SettingPair(SettingKey.TOL_2DIST, ConnectedView.ControlIds.PageGroup1105Edit1),
-			new ConnectedView.SettingPair(SettingKey.TOL_TR_ANGLE, ConnectedView.ControlIds.PageGroup1105Edit2),
-			new ConnectedView.SettingPair(SettingKey.TOL_TR_POS, ConnectedView.ControlIds.PageGroup1105Edit3),
-			new ConnectedView.SettingPair(SettingKey.TOL_XFORM, ConnectedView.ControlIds.PageGroup1106Edit1),
-			new ConnectedView.SettingPair(SettingKey.TOL_SCALEFACTOR, ConnectedView.ControlIds.PageGroup1106Edit2)
+			new ConnectedView.SettingPair(ToleranceKind.TOL_INTERSECTANGLE, ConnectedView.ControlIds.PageGroup1101Edit1),
+			new ConnectedView.SettingPair(ToleranceKind.TOL_OR, ConnectedView.ControlIds.PageGroup1102Edit1),
+			new ConnectedView.SettingPair(ToleranceKind.TOL_OR_RAD, ConnectedView.ControlIds.PageGroup1102Edit2),
+			new ConnectedView.SettingPair(ToleranceKind.TOL_OR_HEIGHT, ConnectedView.ControlIds.PageGroup1103Edit1),
+			new ConnectedView.SettingPair(ToleranceKind.TOL_2DIST, ConnectedView.ControlIds.PageGroup1105Edit1),
+			new ConnectedView.SettingPair(ToleranceKind.TOL_TR_ANGLE, ConnectedView.ControlIds.PageGroup1105Edit2),
+			new ConnectedView.SettingPair(ToleranceKind.TOL_TR_POS, ConnectedView.ControlIds.PageGroup1105Edit3),
+			new ConnectedView.SettingPair(ToleranceKind.TOL_XFORM, ConnectedView.ControlIds.PageGroup1106Edit1),
+			new ConnectedView.SettingPair(ToleranceKind.TOL_SCALEFACTOR, ConnectedView.ControlIds.PageGroup1106Edit2)
 		};
 
 		

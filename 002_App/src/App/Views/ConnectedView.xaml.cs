@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Zalsatra.Core.BaseTypes;
 
+using ParseOptions = ValueFormatter.ParseOptions;
 namespace App.Views
 {
     public sealed partial class ConnectedView
@@ -29,7 +30,7 @@ namespace App.Views
                 // Starts from the current prefix length so that an empty field leaves it
                 // unchanged.
                 int PrefixLength = GNumPrefix.GetLength();
-                if (!IsEmpty(ControlIds.PageGroup211Edit1)) {
+                if (!IsFieldEmpty(ControlIds.PageGroup211Edit1)) {
                     PrefixLength = ReadInt(ControlIds.PageGroup211Edit1, ValueFormatter.ParseOptions.Standard);
                     if (PrefixLength < GNumPrefix.GetMinLength() || PrefixLength > GNumPrefix.GetMaxLength()) {
                         AppHost.ShowErrorMessage(LogLevel3.Warning, string.Format(global::LocalizedStrings.ResourceString161(), GNumPrefix.GetMinLength(), GNumPrefix.GetMaxLength()), null, null, MessageOptions.None);
@@ -38,7 +39,7 @@ namespace App.Views
                 }
 
                 int NumberLength = GNum.GetLength();
-                if (!IsEmpty(ControlIds.PageGroup211Edit2)) {
+                if (!IsFieldEmpty(ControlIds.PageGroup211Edit2)) {
                     NumberLength = ReadInt(ControlIds.PageGroup211Edit2, ValueFormatter.ParseOptions.Standard);
                     if (NumberLength < GNum.GetMinLength() || NumberLength > GNum.GetMaxLength()) {
                         AppHost.ShowErrorMessage(LogLevel3.Warning, string.Format(global::LocalizedStrings.ResourceString160(), GNum.GetMinLength(), GNum.GetMaxLength()), null, null, MessageOptions.None);
@@ -73,7 +74,7 @@ namespace App.Views
                 Stg.DisplayFlag8 = IsChecked(ControlIds.PageGroup202Control8);
                 // The scale factor is limited to 0.999 through 1.001, a band of plus or minus
                 // 0.001 around 1.
-                Stg.SetScaleFactor(GetFormatter().CheckRange(ReadDouble(ControlIds.PageGroup203Edit1, ValueFormatter.ParseOptions.Standard), 0.999, 1.001), string.Empty);
+                Stg.SetScaleFactor(GetFormatter().CheckRange(GetNumber(ControlIds.PageGroup203Edit1, ValueFormatter.ParseOptions.Standard), 0.999, 1.001), string.Empty);
 
                 // Only the second radio button selects feet; any other state, including none
                 // checked, saves metres.
@@ -310,13 +311,13 @@ namespace App.Views
             if (Red.ZCoordReduction != 0d) {
                 SetCoordinate(ControlIds.PageGroup401, new GCoordinate(GCoordinate.CoordinateType.TypeZ, Red.ZCoordReduction));
             }
-            if (Red.DefaultPrecision.IsSpecified()) {
-                SetPrecision(ControlIds.PageGroup401, Red.DefaultPrecision);
+            if (Red.DefaultPrecision.HasValue()) {
+                SetPrecField(ControlIds.PageGroup401, Red.DefaultPrecision);
             }
-            if (Red.DefaultType.IsKnown()) {
+            if (Red.DefaultType.HasValue()) {
                 SetPointType(ControlIds.PageGroup401, Red.DefaultType);
             }
-            if (Red.DefaultOrigin.IsAssigned()) {
+            if (Red.DefaultOrigin.HasValue()) {
                 SetOrigin(ControlIds.PageGroup401, Red.DefaultOrigin);
             }
 
@@ -347,7 +348,7 @@ namespace App.Views
             SetChecked(ControlIds.PageGroup502Control2, Dev.RecZeroHeights);
             SetNumber(ControlIds.PageGroup503HeightDifference, Dev.RecDefaultSignalHeight);
 
-            if (Dev.DistanceType == GMeasData.DistKind.DST_SLOPE) {
+            if (Dev.DistanceType == GMeasData.DistanceKind.DST_SLOPE) {
                 SetChecked(ControlIds.PageGroup504Control2, true);
             }
             else {
@@ -362,7 +363,7 @@ namespace App.Views
             for (int x = 0; x < ItemNames.Length; x++) {
                 if (Dev.RecDistRedFormula == ItemNames[x]) {
                     ControlBinding First = ControlIds.PageGroup505Control4;
-                    SetChecked(new ControlBinding(First.GetGroup(), (ControlId)((int)First.GetId() + x)), true);
+                    SetChecked(new ControlBinding(First.GetGroup(), (ControlId)((int)First.Scope() + x)), true);
                     break;
                 }
             }
@@ -395,9 +396,9 @@ namespace App.Views
             try {
                 Dev.RecExtension = GetText(ControlIds.PageGroup501Edit2, ValueFormatter.ParseOptions.Standard, null);
                 Dev.RecDummyLines = ReadInt(ControlIds.PageGroup501Edit1, ValueFormatter.ParseOptions.Standard);
-                Dev.RecCoordCoeffX = ReadDouble(ControlIds.PageGroup502Edit1, ValueFormatter.ParseOptions.Standard);
-                Dev.RecCoordCoeffY = ReadDouble(ControlIds.PageGroup502Edit2, ValueFormatter.ParseOptions.Standard);
-                Dev.RecCoordCoeffZ = ReadDouble(ControlIds.PageGroup502Edit3, ValueFormatter.ParseOptions.Standard);
+                Dev.RecCoordCoeffX = GetNumber(ControlIds.PageGroup502Edit1, ValueFormatter.ParseOptions.Standard);
+                Dev.RecCoordCoeffY = GetNumber(ControlIds.PageGroup502Edit2, ValueFormatter.ParseOptions.Standard);
+                Dev.RecCoordCoeffZ = GetNumber(ControlIds.PageGroup502Edit3, ValueFormatter.ParseOptions.Standard);
                 Dev.RecSwapXY = IsChecked(ControlIds.PageGroup502Control1);
                 Dev.RecZeroHeights = IsChecked(ControlIds.PageGroup502Control2);
                 // The signal height is read with length parsing, unlike the plain numeric fields
@@ -405,10 +406,10 @@ namespace App.Views
                 Dev.RecDefaultSignalHeight = ReadLength(ControlIds.PageGroup503HeightDifference, null, ValueFormatter.ParseOptions.Length);
 
                 if (IsChecked(ControlIds.PageGroup504Control2)) {
-                    Dev.DistanceType = GMeasData.DistKind.DST_SLOPE;
+                    Dev.DistanceType = GMeasData.DistanceKind.DST_SLOPE;
                 }
                 else {
-                    Dev.DistanceType = GMeasData.DistKind.DST_HORIZONTAL;
+                    Dev.DistanceType = GMeasData.DistanceKind.DST_HORIZONTAL;
                 }
 
                 Dev.ReductionExtendPrefix = IsChecked(ControlIds.PageGroup505Control3);

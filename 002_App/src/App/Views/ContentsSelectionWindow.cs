@@ -5,7 +5,7 @@ namespace App.Views
   /// <summary>
   /// Lets the user choose which kind of data contents is shown.
   /// </summary>
-  public sealed partial class ContentsSelectionWindow : GDialogWindow
+  public sealed partial class ContentsSelectionWindow : DialogWindowBase
   {
 
 #region vars
@@ -38,7 +38,7 @@ namespace App.Views
     /// the window is opened.
     /// </summary>
     [Option(Flag = true)]
-    public static ControlBinding g_LastSelection = ControlBinding.None;
+    public static ControlBinding g_LastSelection = ControlBinding.Unset;
 
 #endregion
 
@@ -50,7 +50,7 @@ namespace App.Views
 
       // Restores the option chosen last time. On first use nothing has been stored yet, so the
       // plain coordinates option is preselected.
-      if (g_LastSelection != ControlBinding.None)
+      if (g_LastSelection != ControlBinding.Unset)
         SetChecked(g_LastSelection, true);
       else
         SetChecked(ContentsKeys.CoordsOption, true);

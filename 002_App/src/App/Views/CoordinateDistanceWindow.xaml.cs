@@ -16,12 +16,12 @@ namespace App.Views
 
             #region ОПРЕДЕЛЕНИЕ ФОРМЫ ДИАЛОГА
 
-            iml(DistanceBindings.CoordsKey, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+            BindSource(DistanceBindings.CoordsKey, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
 
-            ige(jitterTool);
+            SetModel(jitterTool);
 
-            cvn(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, new GDistance(0.1));
-            cvn(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, new GDistance(0.1));
+            SetMeasure(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, new GDistance(0.1));
+            SetMeasure(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, new GDistance(0.1));
 
             #endregion ОПРЕДЕЛЕНИЕ ФОРМЫ ДИАЛОГА
         }
@@ -31,17 +31,17 @@ namespace App.Views
         public void ValidateCoordinates()
         {
             // Определение доступностей
-            iif(DistanceBindings.ProcessButtonBinding);
+            EnableControl(DistanceBindings.ProcessButtonBinding);
 
-            if (imk(DistanceBindings.CoordsKey) == null)
+            if (GetBoundSource(DistanceBindings.CoordsKey) == null)
             {
-                iie(DistanceBindings.ProcessButtonBinding, Strings.ahhj());
+                DisableControl(DistanceBindings.ProcessButtonBinding, Strings.MissingSourceHint());
             }
         }
 
         internal override void HandleAction(CommandArgs ofd)
         {
-            if (ofd.xsf() == CommandId.uiButtonClicked)
+            if (ofd.GetKey() == EventKind.uiButtonClicked)
             {
                 ValidateCoordinates();
             }
@@ -49,16 +49,16 @@ namespace App.Views
 
         internal override Boolean CollectControls(CommandArgs ofd)
         {
-            jitterTool.options.hqe = ijq();
-            jitterTool.options.hqf = ill(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, ofd, ValueFormatter.ParseOptions.AnyUnit);
-            jitterTool.options.hqg = ilw(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, null, ValueFormatter.ParseOptions.AnyUnit);
+            jitterTool.options.SkipUnselected = HasSelection();
+            jitterTool.options.MaxOffset = ReadDistance(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, ofd, ValueFormatter.ParseOptions.AnyUnit);
+            TryReadHeight(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, out jitterTool.options.MaxHeightOffset, null, ValueFormatter.ParseOptions.AnyUnit);
             return true;
         }
 
         internal override ResultCode SaveAndClose(CommandArgs ofd)
         {
-            jitterTool.ApplyJitter(igp()[0]);
-            ReportManager.ShowReportManagerFor(jitterTool.ttg());
+            jitterTool.ApplyJitter(GetSources()[0]);
+            ReportManager.ShowReportManagerFor(jitterTool.GetReference().GetStatus());
 
             return ResultCode.Normal;
         }

@@ -43,7 +43,7 @@ namespace App.Views
             Mouse.OverrideCursor = null;
             // A change to the point number can restrict the page, so visibility is recomputed on
             // each change.
-            RegisterChangeHandler(new ControlBinding(PageKeys.PointGroup, FieldKind.Num), ChangeKind.ContentsChanged, new DataBinder.BindingHandler(OnNumChanged));
+            ServiceHolder2.GetDefaultService().TryBind(this, new ControlBinding(PageKeys.PointGroup, FieldKind.Num), ChangeKind.ContentsChanged, new DataBinder.BindingHandler(OnNumChanged));
 
             AppState.Reset();
             // The radio defaults come from AppState and the user settings, which Validate writes
@@ -184,7 +184,7 @@ namespace App.Views
                 openedSources.Add(created);
                 // Step 2 builds no point context of its own. It assigns a newly created source to
                 // slot 0 and prefills a point id instead.
-                AssignSource(0, created);
+                GetSources().Assign(0, created);
                 SetPrefixAndNum(PageKeys.PointGroup, new GPntId(new GNumPrefix(62514104277L), new GNum(10)));
             }
             return true;
@@ -291,7 +291,7 @@ namespace App.Views
         {
             GPntGeometry from = GetPointContext().GetMinPoint().GetPrimaryGeometry();
             GPntGeometry to = GetPointContext().GetMaxPoint().GetPrimaryGeometry();
-            GPntGeometry difference = new GPntGeometry(GPntGeometry.GeometryKind.None);
+            GPntGeometry difference = new GPntGeometry(GPntGeometry.CreationFlags.None);
             if (from.HasAngle() && to.HasAngle())
             {
                 // The height difference is built here but is not shown by this method, since only
@@ -364,7 +364,7 @@ namespace App.Views
                     // The min index of the chosen geometry's range tells which geometry of the min
                     // point is paired with it for plane coordinates. A negative value means
                     // unassigned and keeps the geometry 0 defaults.
-                    int source = GetPointContext().GetRules().GetRanges()[index].GetMinIndex();
+                    int source = GetPointContext().GetRules().GetPoints()[index].GetMinIndex();
                     if (index >= 0 && index < GPoint.GeometryCount && source >= 0)
                     {
                         maxXy = GetPointContext().GetMaxPoint().GetGeometryAt(index);
@@ -380,7 +380,7 @@ namespace App.Views
                     int index = ReadIndex(secondaryTable, (int)nameColumn, secondaryRow);
                     // The secondary table pairs heights through the max index of the range, the
                     // counterpart of the min index used for plane coordinates above.
-                    int source = GetPointContext().GetRules().GetRanges()[index].GetMaxIndex();
+                    int source = GetPointContext().GetRules().GetPoints()[index].GetMaxIndex();
                     if (index >= 0 && index < GPoint.GeometryCount && source >= 0)
                     {
                         maxZ = GetPointContext().GetMaxPoint().GetGeometryAt(index);
@@ -388,7 +388,7 @@ namespace App.Views
                     }
                 }
             }
-            GPntGeometry difference = new GPntGeometry(GPntGeometry.GeometryKind.None);
+            GPntGeometry difference = new GPntGeometry(GPntGeometry.CreationFlags.None);
             if (GetPointContext() != null)
             {
                 SetPrecField(PageKeys.MinPointGroup, minXy.GetPrecision());
@@ -531,7 +531,7 @@ namespace App.Views
                     for (int j = 0; j < GetDataSource().GetGeometries().GetCount(); j++)
                     {
                         label = (ColumnDescriptor)GetDataSource().GetGeometryLabel(j);
-                        if (label.HasText())
+                        if (label.HasValue())
                         {
                             int item = primaryTable.GetCellIntWithDefault(sourceColumn, row, (string)label, j);
                             // The geometry with the same index is preselected as a default. A
@@ -543,7 +543,7 @@ namespace App.Views
                             // The item value of the entry that matches the stored index is kept.
                             // If the stored index matches no labelled geometry, selected stays -1
                             // and the default from the same index remains.
-                            if (j == GetPointContext().GetRules().GetRanges()[i].GetMinIndex())
+                            if (j == GetPointContext().GetRules().GetPoints()[i].GetMinIndex())
                             {
                                 selected = item;
                             }
@@ -574,11 +574,11 @@ namespace App.Views
                         primaryTable.GetCellIntWithDefault(boundColumn, row, Strings.NoneText(), 0);
                         primaryTable.GetCellIntWithDefault(boundColumn, row, Strings.LowerText(), 1);
                         primaryTable.GetCellIntWithDefault(boundColumn, row, Strings.UpperText(), 2);
-                        if (GetPointContext().GetRules().GetRanges()[i].GetMinBound() == WeightRange.BoundKind.Lower)
+                        if (GetPointContext().GetRules().GetPoints()[i].GetMinBound() == WeightRange.BoundKind.Lower)
                         {
                             primaryTable.IsCellEqual(boundColumn, row, 1);
                         }
-                        else if (GetPointContext().GetRules().GetRanges()[i].GetMinBound() == WeightRange.BoundKind.Upper)
+                        else if (GetPointContext().GetRules().GetPoints()[i].GetMinBound() == WeightRange.BoundKind.Upper)
                         {
                             primaryTable.IsCellEqual(boundColumn, row, 2);
                         }
@@ -587,7 +587,7 @@ namespace App.Views
                             primaryTable.IsCellEqual(boundColumn, row, 0);
                         }
                     }
-                    row = row.Next();
+                    row = row + 1;
                 }
             }
 
@@ -616,7 +616,7 @@ namespace App.Views
                     for (int j = 0; j < GetDataSource().GetGeometries().GetCount(); j++)
                     {
                         label = (ColumnDescriptor)GetDataSource().GetGeometryLabel(j);
-                        if (label.HasText())
+                        if (label.HasValue())
                         {
                             int item = secondaryTable.GetCellIntWithDefault(sourceColumn, row, (string)label, j);
                             if (j == i)
@@ -625,7 +625,7 @@ namespace App.Views
                             }
                             // The secondary table selects by the max index and max bound, the
                             // counterpart of the primary table's min side.
-                            if (j == GetPointContext().GetRules().GetRanges()[i].GetMaxIndex())
+                            if (j == GetPointContext().GetRules().GetPoints()[i].GetMaxIndex())
                             {
                                 selected = item;
                             }
@@ -650,11 +650,11 @@ namespace App.Views
                         secondaryTable.GetCellIntWithDefault(boundColumn, row, Strings.NoneText(), 0);
                         secondaryTable.GetCellIntWithDefault(boundColumn, row, Strings.LowerText(), 1);
                         secondaryTable.GetCellIntWithDefault(boundColumn, row, Strings.UpperText(), 2);
-                        if (GetPointContext().GetRules().GetRanges()[i].GetMaxBound() == WeightRange.BoundKind.Lower)
+                        if (GetPointContext().GetRules().GetPoints()[i].GetMaxBound() == WeightRange.BoundKind.Lower)
                         {
                             secondaryTable.IsCellEqual(boundColumn, row, 1);
                         }
-                        else if (GetPointContext().GetRules().GetRanges()[i].GetMaxBound() == WeightRange.BoundKind.Upper)
+                        else if (GetPointContext().GetRules().GetPoints()[i].GetMaxBound() == WeightRange.BoundKind.Upper)
                         {
                             secondaryTable.IsCellEqual(boundColumn, row, 2);
                         }
@@ -663,7 +663,7 @@ namespace App.Views
                             secondaryTable.IsCellEqual(boundColumn, row, 0);
                         }
                     }
-                    row = row.Next();
+                    row = row + 1;
                 }
             }
             // The refresh calls come last because RefreshCoordinates runs Validate, which reads
@@ -698,7 +698,7 @@ namespace App.Views
             // case the tables are hidden, weighting is disabled and unchecked, and the side
             // options are set from the stored rules and hidden.
             bool hasFilter = GetSelections()[0] != null;
-            bool hasNum = HasValue(PageKeys.PointGroup, FieldKind.Num);
+            bool hasNum = !IsFieldEmpty(PageKeys.PointGroup, FieldKind.Num);
             bool restricted = hasFilter || hasNum;
             bool showTables = !(hasFilter || hasNum);
             // The secondary page is shown only in split mode. The table block below may set its
@@ -726,8 +726,8 @@ namespace App.Views
             }
             if (restricted)
             {
-                SetChecked(PageKeys.SidePrimary, GetPointContext().GetRules().GetSide() == WeightRange.RangeKind.First);
-                SetChecked(PageKeys.SideSecondary, GetPointContext().GetRules().GetSide() == WeightRange.RangeKind.Second);
+                SetChecked(PageKeys.SidePrimary, GetPointContext().GetRules().GetCurrent() == WeightRange.RangeKind.First);
+                SetChecked(PageKeys.SideSecondary, GetPointContext().GetRules().GetCurrent() == WeightRange.RangeKind.Second);
                 SetChecked(PageKeys.SideLock, GetPointContext().GetRules().IsLocked());
             }
             SetVisibility(PageKeys.SidePrimary, restricted ? Visibility.Hidden : Visibility.Visible);
@@ -761,20 +761,20 @@ namespace App.Views
         }
         internal override bool Validate(BuildNode node)
         {
-            for (RowIndex row = (RowIndex)0; row.Value() < primaryTable.GetColumnCount(); row = row.Next())
+            for (RowIndex row = (RowIndex)0; (int)row < primaryTable.GetColumnCount(); row = row + 1)
             {
                 int index = ReadIndex(primaryTable, (int)nameColumn, (int)row);
                 if (index >= 0 && index < GPoint.GeometryCount)
                 {
                     int source = GDataSource.ParseIndex((string)(ColumnDescriptor)primaryTable.GetCellText(sourceColumn, row));
-                    GetPointContext().GetRules().GetRanges()[index].SetMinIndex(source);
-                    GetPointContext().GetRules().GetRanges()[index].SetMinBound(ParseBound(primaryTable.GetCellText(boundColumn, row)));
+                    GetPointContext().GetRules().GetPoints()[index].SetMinIndex(source);
+                    GetPointContext().GetRules().GetPoints()[index].SetMinBound(ParseBound(primaryTable.GetCellText(boundColumn, row)));
                     // In non-split mode the primary table also drives the max side. Each range's
                     // max index and max bound then always mirror the min side.
                     if (!GetPointContext().GetRules().IsSplit())
                     {
-                        GetPointContext().GetRules().GetRanges()[index].SetMaxIndex(source);
-                        GetPointContext().GetRules().GetRanges()[index].SetMaxBound(ParseBound(primaryTable.GetCellText(boundColumn, row)));
+                        GetPointContext().GetRules().GetPoints()[index].SetMaxIndex(source);
+                        GetPointContext().GetRules().GetPoints()[index].SetMaxBound(ParseBound(primaryTable.GetCellText(boundColumn, row)));
                     }
                 }
             }
@@ -782,14 +782,14 @@ namespace App.Views
             // the primary loop left alone.
             if (GetPointContext().GetRules().IsSplit())
             {
-                for (RowIndex row = (RowIndex)0; row.Value() < secondaryTable.GetColumnCount(); row = row.Next())
+                for (RowIndex row = (RowIndex)0; (int)row < secondaryTable.GetColumnCount(); row = row + 1)
                 {
                     int index = ReadIndex(secondaryTable, (int)nameColumn, (int)row);
                     if (index >= 0 && index < GPoint.GeometryCount)
                     {
                         int source = GDataSource.ParseIndex((string)(ColumnDescriptor)secondaryTable.GetCellText(sourceColumn, row));
-                        GetPointContext().GetRules().GetRanges()[index].SetMaxIndex(source);
-                        GetPointContext().GetRules().GetRanges()[index].SetMaxBound(ParseBound(secondaryTable.GetCellText(boundColumn, row)));
+                        GetPointContext().GetRules().GetPoints()[index].SetMaxIndex(source);
+                        GetPointContext().GetRules().GetPoints()[index].SetMaxBound(ParseBound(secondaryTable.GetCellText(boundColumn, row)));
                     }
                 }
             }
@@ -815,12 +815,12 @@ namespace App.Views
             // The lock flag, however, is always written.
             if (IsChecked(PageKeys.SidePrimary))
             {
-                GetPointContext().GetRules().SetSide(WeightRange.RangeKind.First);
+                GetPointContext().GetRules().SetCurrent(WeightRange.RangeKind.First);
                 AppState.SetFlagB(true);
             }
             else if (IsChecked(PageKeys.SideSecondary))
             {
-                GetPointContext().GetRules().SetSide(WeightRange.RangeKind.Second);
+                GetPointContext().GetRules().SetCurrent(WeightRange.RangeKind.Second);
                 AppState.SetFlagB(false);
             }
             GetPointContext().GetRules().SetLocked(IsChecked(PageKeys.SideLock));
@@ -833,25 +833,25 @@ namespace App.Views
             GWeight minWeightXy;
             // Each weight is required, so the first field that fails to parse aborts Validate with
             // false. Weights already stored before that point keep their new values.
-            if (!TryGetValue(PageKeys.MinPointGroup, FieldKind.CoordWeightXY, out minWeightXy, null, ValueFormatter.ParseOptions.Required))
+            if (!TryReadWeight(PageKeys.MinPointGroup, FieldKind.CoordWeightXY, out minWeightXy, null, ValueFormatter.ParseOptions.Required))
             {
                 return false;
             }
             GetPointContext().SetMinWeight(minWeightXy);
             GWeight minWeightZ;
-            if (!TryGetValue(PageKeys.MinPointGroup, FieldKind.CoordWeightZ, out minWeightZ, null, ValueFormatter.ParseOptions.Required))
+            if (!TryReadWeight(PageKeys.MinPointGroup, FieldKind.CoordWeightZ, out minWeightZ, null, ValueFormatter.ParseOptions.Required))
             {
                 return false;
             }
             GetPointContext().SetMaxWeight(minWeightZ);
             GWeight maxWeightXy;
-            if (!TryGetValue(PageKeys.MaxPointGroup, FieldKind.CoordWeightXY, out maxWeightXy, null, ValueFormatter.ParseOptions.Required))
+            if (!TryReadWeight(PageKeys.MaxPointGroup, FieldKind.CoordWeightXY, out maxWeightXy, null, ValueFormatter.ParseOptions.Required))
             {
                 return false;
             }
             GetPointContext().SetStepWeight(maxWeightXy);
             GWeight maxWeightZ;
-            if (!TryGetValue(PageKeys.MaxPointGroup, FieldKind.CoordWeightZ, out maxWeightZ, null, ValueFormatter.ParseOptions.Required))
+            if (!TryReadWeight(PageKeys.MaxPointGroup, FieldKind.CoordWeightZ, out maxWeightZ, null, ValueFormatter.ParseOptions.Required))
             {
                 return false;
             }
@@ -860,10 +860,10 @@ namespace App.Views
             // weights. The pairing follows the field mapping in RefreshWeights.
             for (int i = 0; i < GPoint.GeometryCount; i++)
             {
-                GetPointContext().GetRules().GetRanges()[i].SetMaxWeight(GetPointContext().GetStepWeight());
-                GetPointContext().GetRules().GetRanges()[i].SetMinWeight(GetPointContext().GetMinWeight());
-                GetPointContext().GetRules().GetRanges()[i].SetHighWeight(GetPointContext().GetTargetWeight());
-                GetPointContext().GetRules().GetRanges()[i].SetLowWeight(GetPointContext().GetMaxWeight());
+                GetPointContext().GetRules().GetPoints()[i].SetMaxWeight(GetPointContext().GetStepWeight());
+                GetPointContext().GetRules().GetPoints()[i].SetMinWeight(GetPointContext().GetMinWeight());
+                GetPointContext().GetRules().GetPoints()[i].SetHighWeight(GetPointContext().GetTargetWeight());
+                GetPointContext().GetRules().GetPoints()[i].SetLowWeight(GetPointContext().GetMaxWeight());
             }
             return true;
         }

@@ -34,7 +34,7 @@ namespace App.Views {
         /// </summary>
         public DataSourceEditor2 () {
             InitializeComponent ();
-            BindSourceSelector (SourceEditorIds.RootGroup, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.Selected);
+            BindSource (SourceEditorIds.RootGroup, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.Selected);
         }
 
         public DataSourceEditor2 (GDataSource dataSource) : this () {
@@ -76,12 +76,12 @@ namespace App.Views {
                 // When the source's engine lacks precision support, both digit fields show
                 // read-only "not available" text.
                 if (!g_DataSource.GetEngine ().GetCapabilities ().Supports (Settings2.Precision)) {
-                    SetReadOnlyText (SourceEditorIds.PrimaryDigitsId, Strings.NotAvailable ());
-                    SetReadOnlyText (SourceEditorIds.SecondaryDigitsId, Strings.NotAvailable ());
+                    SetReadOnly (SourceEditorIds.PrimaryDigitsId, Strings.NotAvailable ());
+                    SetReadOnly (SourceEditorIds.SecondaryDigitsId, Strings.NotAvailable ());
                 }
                 // The path is set before LoadAll. LoadMetadata then puts only the file name into
                 // the same name field.
-                SetPathValue (SourceEditorIds.NameId, g_DataSource.GetPath ());
+                SetPath (SourceEditorIds.NameId, g_DataSource.GetPath ());
                 LoadAll (g_DataSource);
             }
         }
@@ -115,9 +115,9 @@ namespace App.Views {
 
                     if (range != null) {
                         ControlGroup group = new ControlGroup (SourceEditorIds.RangeGroup.GetValue () + i);
-                        SetText (group, ControlKind.Edit1, range.GetLabel ());
-                        SetText (group, ControlKind.Edit2, range.GetFullPages ().ToString ());
-                        SetText (group, ControlKind.Edit3, range.GetExtraPages ().ToString ());
+                        SetText (new ControlBinding (group, ControlKind.Edit1), range.GetLabel ());
+                        SetText (new ControlBinding (group, ControlKind.Edit2), range.GetFullPages ().ToString ());
+                        SetText (new ControlBinding (group, ControlKind.Edit3), range.GetExtraPages ().ToString ());
                     }
                 }
             }
@@ -134,7 +134,7 @@ namespace App.Views {
 
         public void LoadSpatialInfo (CacheableSource source) {
             if (source != null) {
-                SetToggleValue (SourceEditorIds.ApplyButtonId, source.GetSelectionFlag ());
+                SetChecked (SourceEditorIds.ApplyButtonId, source.GetSelectionFlag ());
             }
         }
 
@@ -150,7 +150,7 @@ namespace App.Views {
 
         internal override void HandleCommand (BuildNode node) {
             if (node.GetKey() == EventKind.Init) {
-                RaiseCommand ((BuildNode) EventKind.Update);
+                RaiseEvent ((BuildNode) EventKind.Update);
             }
             // Reload reads from the source chosen in the selector, which may differ from the
             // source held in g_DataSource.
@@ -174,15 +174,15 @@ namespace App.Views {
             for (int i = 0; i < 4; i++) {
                 PageRange range = GetDataSource ().GetGeometryNames ().GetSettings () [i];
                 ControlGroup group = new ControlGroup (SourceEditorIds.RangeGroup.GetValue () + i);
-                range.SetLabel (GetText (group, ControlKind.Edit1));
+                range.SetLabel (GetText (new ControlBinding (group, ControlKind.Edit1)));
                 int fullPages;
-                if (TryGetInt (new ControlBinding (group, ControlKind.Edit2), out fullPages, ValueFormatter.ParseOptions.Integer)) {
+                if (GetValue (new ControlBinding (group, ControlKind.Edit2), out fullPages, ValueFormatter.ParseOptions.Integer)) {
                     range.SetFullPages (fullPages);
                 } else {
                     range.SetFullPages (0);
                 }
                 int extraPages;
-                if (TryGetInt (new ControlBinding (group, ControlKind.Edit3), out extraPages, ValueFormatter.ParseOptions.Integer)) {
+                if (GetValue (new ControlBinding (group, ControlKind.Edit3), out extraPages, ValueFormatter.ParseOptions.Integer)) {
                     range.SetExtraPages (extraPages);
                 } else {
                     range.SetExtraPages (0);
@@ -192,11 +192,11 @@ namespace App.Views {
             // An empty digits field stores null, meaning no precision is set. Primary digits are
             // checked against 0 and the X format's maximum, secondary digits against 0 and the Z
             // format's maximum.
-            if (IsEmpty (SourceEditorIds.PrimaryDigitsId)) {
+            if (IsFieldEmpty (SourceEditorIds.PrimaryDigitsId)) {
                 GetDataSource ().GetPrecision ().SetPrimaryDigits (null);
             } else {
                 int digits;
-                if (TryGetInt (SourceEditorIds.PrimaryDigitsId, out digits, ValueFormatter.ParseOptions.Integer)) {
+                if (GetValue (SourceEditorIds.PrimaryDigitsId, out digits, ValueFormatter.ParseOptions.Integer)) {
                     GetDataSource ().GetPrecision ().SetPrimaryDigits (GetFormatter ().CheckRange (digits, 0, AppHost.GetFormatSettings () [DataType.X].GetMaxDigits ()));
                 } else {
                     // When this returns false, the attribute and range values above have already
@@ -205,11 +205,11 @@ namespace App.Views {
                 }
             }
 
-            if (IsEmpty (SourceEditorIds.SecondaryDigitsId)) {
+            if (IsFieldEmpty (SourceEditorIds.SecondaryDigitsId)) {
                 GetDataSource ().GetPrecision ().SetSecondaryDigits (null);
             } else {
                 int digits;
-                if (TryGetInt (SourceEditorIds.SecondaryDigitsId, out digits, ValueFormatter.ParseOptions.Integer)) {
+                if (GetValue (SourceEditorIds.SecondaryDigitsId, out digits, ValueFormatter.ParseOptions.Integer)) {
                     GetDataSource ().GetPrecision ().SetSecondaryDigits (GetFormatter ().CheckRange (digits, 0, AppHost.GetFormatSettings () [DataType.Z].GetMaxDigits ()));
                 } else {
                     return false;
@@ -221,7 +221,7 @@ namespace App.Views {
             CacheableSource source = (object) GetDataSource () as CacheableSource;
 
             if (source != null) {
-                source.SetSelectionFlag (GetToggleValue (SourceEditorIds.ApplyButtonId));
+                source.SetSelectionFlag (IsChecked (SourceEditorIds.ApplyButtonId));
             }
             return true;
         }

@@ -66,7 +66,7 @@ namespace App.Views
             DataSourceAdapter s = AppHost.GetMessageHub().GetSelectedAdapter();
             if (s != null)
             {
-                foreach (GDataSource ds in AppHost.GetMessageHub().mvx().Where(source => source.GetContentsType() != GDataSource.DataContentsTypes.Project && !source.IsValid()))
+                foreach (GDataSource ds in AppHost.GetMessageHub().GetDataSources().Where(source => source.GetContentsType() != GDataSource.DataContentsTypes.Project && !source.IsValid()))
                 {
                     if (s.FindEntry(ds.GetPath()) == null)
                     {
@@ -95,6 +95,14 @@ namespace App.Views
                 if (ls.GetDataSource() != null) GetDataSources().Add(ls.GetDataSource());
             }
             return ResultCode.SaveAndClose;
+        }
+
+        /// <summary>
+        /// A double click on the list confirms the choice, as the OK button does.
+        /// </summary>
+        private void OnListDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            Dispatch(new BuildNode(EventKind.Confirm, sender));
         }
 
         #endregion Methods
@@ -155,7 +163,7 @@ namespace App.Views
         {
             if (connectionId == 1)
             {
-                ((System.Windows.Controls.ListBox)(target)).MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(this.ihc);
+                ((System.Windows.Controls.ListBox)(target)).MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(this.OnListDoubleClick);
             }
             else
             {

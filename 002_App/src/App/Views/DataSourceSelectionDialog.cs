@@ -86,6 +86,13 @@ namespace App.Views {
             return ResultCode.Ok;
         }
         
+        /// <summary>
+        /// A double click on a source confirms the choice, as the OK button does.
+        /// </summary>
+        private void OnSourceListDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e) {
+            this.Dispatch(new BuildNode(EventKind.Confirm, sender));
+        }
+        
         internal sealed class ControlIds : KeyHolderBase
         {
             

@@ -476,7 +476,7 @@ namespace App.Views
         {
             // Prec2 visibility always follows Prec, so the two precision columns are shown or
             // hidden together.
-            viewModel.GetSelectionModel().SetColumnVisible(DataType.Prec2, new bool?(viewModel.GetSelectionModel().IsColumnVisible(DataType.Prec)));
+            viewModel.GetSelectionModel().SetTypeFlag(DataType.Prec2, viewModel.GetSelectionModel().IsTypeAllowed(DataType.Prec));
             // Cloning gives a pending source its own formatter, so the precision applied below
             // goes to the copy rather than to the default instance.
             if (this.GetController().GetDataSource().IsPending() && !this.HasOwnFormatter())
@@ -489,12 +489,12 @@ namespace App.Views
             if (AppHost.GetUserSettings().GetGridSettings().ShowCodes)
             {
                 MeasurementSettings settings = this.GetFormatter().GetDisplaySettings();
-                settings.DisplayMode(settings.DisplayMode() | DisplayFlags.Code);
+                settings.DisplayMode = settings.DisplayMode | DisplayFlags.Code;
             }
             else
             {
                 MeasurementSettings settings = this.GetFormatter().GetDisplaySettings();
-                settings.DisplayMode(settings.DisplayMode() & ~DisplayFlags.Code);
+                settings.DisplayMode = settings.DisplayMode & ~DisplayFlags.Code;
             }
             // Columns are rebuilt and laid out again after the formatter change, because widths
             // depend on the display format.
@@ -545,7 +545,7 @@ namespace App.Views
             int length = column.GetWidth() + 4;
             string str = new string('2', length);
             FormattedText formattedText = new FormattedText(str, CultureInfo.CurrentCulture,
-                FlowDirection.LeftToRight, table.GetBoldTypeface(), table.FontSettings.GetSize(), Brushes.Black);
+                FlowDirection.LeftToRight, table.GetBoldTypeface(), table.FontSettings.GetPointSize(), Brushes.Black);
             return formattedText.Width;
         }
 
@@ -704,7 +704,7 @@ namespace App.Views
             // Print each of the headings.
             if (GetController() != null)
             {
-                foreach (ColumnFormat column in table.Columns.GetAll())
+                foreach (ColumnFormat column in table.Columns.GetItems())
                 {
                     if (viewModel.IsTypeAvailable(column.GetDataType()))
                     {
@@ -715,11 +715,11 @@ namespace App.Views
                             ColumnDescriptor descriptor = (ColumnDescriptor)column.GetText();
                             if (GetController().GetDataSource().HasMeasurements())
                             {
-                                heading = (string)descriptor.GetPart(0, CacheDecoder.LookupString(1405716376));
+                                heading = (string)descriptor.FieldAt(0, CacheDecoder.LookupString(1405716376));
                             }
                             else
                             {
-                                heading = (string)descriptor.GetPart(1, CacheDecoder.LookupString(1405716376));
+                                heading = (string)descriptor.FieldAt(1, CacheDecoder.LookupString(1405716376));
                             }
                         }
 
@@ -727,13 +727,13 @@ namespace App.Views
                         if (table.Mode == TableLayout.LayoutMode.Screen)
                         {
                             DataType sortKey = TableOrderingInfo.GetSortKey(column.GetDataType());
-                            TableOrderingInfo.Ordering ordering = GetController().GetSortState(sortKey);
+                            TableOrderingInfo.OrderingState ordering = GetController().GetSortState(sortKey);
 
-                            if ((ordering & TableOrderingInfo.Ordering.DirectionDecreasing) != 0)
+                            if ((ordering & TableOrderingInfo.OrderingState.Descending) != 0)
                             {
                                 heading = "\u2193" + heading;
                             }
-                            else if ((ordering & TableOrderingInfo.Ordering.DirectionIncreasing) != 0)
+                            else if ((ordering & TableOrderingInfo.OrderingState.Ascending) != 0)
                             {
                                 heading = "\u2191" + heading;
                             }
@@ -772,7 +772,7 @@ namespace App.Views
             ColumnFormat firstLower = null;
             ColumnFormat lastLower = null;
 
-            foreach (ColumnFormat column in table.Columns.GetAll())
+            foreach (ColumnFormat column in table.Columns.GetItems())
             {
                 if (!column.GetIsBold() &&
                     viewModel.IsTypeAvailable(column.GetDataType()))
@@ -807,12 +807,12 @@ namespace App.Views
             }
             double num2 = (table.RowTop + table.RowBottom) / 2d;
 
-            foreach (ColumnFormat column in table.Columns.GetAll())
+            foreach (ColumnFormat column in table.Columns.GetItems())
             {
                 if (viewModel.IsTypeAvailable(column.GetDataType()))
                 {
                     // The prefix column gets no separator while the number column is visible.
-                    if (column.GetDataType() != DataType.NumPrefix || !viewModel.GetSelectionModel().IsColumnVisible(DataType.Num))
+                    if (column.GetDataType() != DataType.NumPrefix || !viewModel.GetSelectionModel().IsTypeAllowed(DataType.Num))
                     {
                         if (!column.GetIsVisible())
                         {
@@ -896,11 +896,11 @@ namespace App.Views
                 table.DrawLine.Invoke(pen, new Point(table.RenderSize.Width - table.RightMargin, table.ContentTop), new Point(table.RenderSize.Width - table.RightMargin, bottom));
                 table.DrawLine.Invoke(pen, new Point(table.Columns[0].GetLeftPadding(), bottom), new Point(table.RenderSize.Width - table.RightMargin, bottom));
             }
-            foreach (ColumnFormat column in table.Columns.GetAll())
+            foreach (ColumnFormat column in table.Columns.GetItems())
             {
                 if (viewModel.IsTypeAvailable(column.GetDataType()))
                 {
-                    if (column.GetDataType() != DataType.NumPrefix || viewModel.GetSelectionModel().IsColumnVisible(DataType.Num) == false)
+                    if (column.GetDataType() != DataType.NumPrefix || viewModel.GetSelectionModel().IsTypeAllowed(DataType.Num) == false)
                     {
                         if (!column.GetIsVisible())
                         {
@@ -935,7 +935,7 @@ namespace App.Views
         {
             if (!string.IsNullOrEmpty(text))
             {
-                FormattedText formattedText = new FormattedText(text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, GetRenderer().GetBoldTypeface(), GetRenderer().FontSettings.GetSize(), Brushes.Black);
+                FormattedText formattedText = new FormattedText(text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, GetRenderer().GetBoldTypeface(), GetRenderer().FontSettings.GetPointSize(), Brushes.Black);
                 formattedText.TextAlignment = TextAlignment.Center;
                 formattedText.MaxTextWidth = 0d;
                 formattedText.MaxTextHeight = 240d;
@@ -945,7 +945,7 @@ namespace App.Views
 
         private void DrawCellText(IPointData item, ColumnFormat column, string text, double top, CellFlags flags, BrushHolder brush)
         {
-            FormattedText formattedText = new FormattedText(text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, GetRenderer().SelectTypeface(item, column, flags, TableLayout.TextStyle.Default), GetRenderer().FontSettings.GetSize(), GetRenderer().SelectBrush(item));
+            FormattedText formattedText = new FormattedText(text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, GetRenderer().SelectTypeface(item, column, flags, TableLayout.TextStyle.Default), GetRenderer().FontSettings.GetPointSize(), GetRenderer().SelectBrush(item));
             // A null item means a heading cell, which is always drawn bold.
             if (item == null)
             {
@@ -1240,7 +1240,7 @@ namespace App.Views
             // The derived geometry is resolved at most once per row and shared by the B, L and H
             // columns.
             GPntGeometry resolvedGeometry = null;
-            foreach (ColumnFormat column in table.Columns.GetAll())
+            foreach (ColumnFormat column in table.Columns.GetItems())
             {
                 if (viewModel.IsTypeAvailable(column.GetDataType()))
                 {
@@ -1425,7 +1425,7 @@ namespace App.Views
             }
 
             // Write each item of the row.
-            foreach (ColumnFormat column in table.Columns.GetAll())
+            foreach (ColumnFormat column in table.Columns.GetItems())
             {
                 this.DrawMeasurementCell(table, record, column, top, brush);
             }
@@ -1500,7 +1500,7 @@ namespace App.Views
             // When the current cursor is invalid or past the item count, only the headings and
             // grid are drawn.
             if (!this.GetController().CurrentCursor.IsValid() ||
-                !this.GetController().CurrentCursor.IsLessThan(this.GetController().GetDataSource().CountItems(DataScope.All)))
+                !this.GetController().CurrentCursor.IsInRange((int)this.GetController().GetDataSource().CountItems(DataScope.All)))
             {
                 return;
             }
@@ -1509,7 +1509,7 @@ namespace App.Views
                 GetController().GetDataSource(),
                 GDataSourceCursor.AnchoringPosition.Fixed,
                 GetController().GetDataSourceIndex());
-            cursor.MoveTo(GetController().CurrentCursor);
+            cursor.SetPosition(GetController().CurrentCursor);
 
             double height = base.ActualHeight;
             double top = GetRenderer().RowBottom;
@@ -1528,7 +1528,7 @@ namespace App.Views
                 else
                 {
                     // Paint the row at the current location.
-                    IPointData item = cursor.GetCurrentItem();
+                    IPointData item = cursor.GetCurrent();
                     if (item != null)
                     {
                         DrawRow(GetRenderer(), cursor, item, top);

@@ -12,7 +12,7 @@ namespace App.Views
             InitializeComponent();
 
             // Определение формы диалога
-            iml(FieldBindings.MeasClassKey, GDataSource.DataContentsTypes.MeasClass, ExportSourceInfo.BindingMode.Default);
+            BindSource(FieldBindings.MeasClassKey, GDataSource.DataContentsTypes.MeasClass, ExportSourceInfo.BindingMode.Default);
         }
 
         #endregion XTOR
@@ -26,7 +26,7 @@ namespace App.Views
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public override String __nc459aa0903cb1a7dedaddd76()
+        public override String GetCaptionKey()
         {
             return captionKey;
         }
@@ -51,47 +51,47 @@ namespace App.Views
 
         public override Boolean SetupDefaults(Int32 l)
         {
-            igp().dlu(0, ComponentHost.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
+            GetSources().SetSource(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
 
-            iis(FieldBindings.Control1Binding, true);
-            iis(FieldBindings.Control4Binding, true);
-            cvg(FieldBindings.NumericValueKey, new Zalsatra.Core.BaseTypes.GNum(2000));
+            SetChecked(FieldBindings.Control1Binding, true);
+            SetChecked(FieldBindings.Control4Binding, true);
+            SetNumField(FieldBindings.NumericValueKey, new Zalsatra.Core.BaseTypes.GNum(2000));
 
             return true;
         }
 
         internal override void PopulateControls(CommandArgs l)
         {
-            iit(igp()[0]);
+            iit(GetSources()[0]);
 
             // ЗАПОЛНЕНИЕ СВОЙСТВ ДИАЛОГА
-            iis(FieldBindings.Control1FlagBinding, !AppHost.GetSession().soe().aovs);
-            iis(FieldBindings.Control2FlagBinding, AppHost.GetSession().soe().aovs);
+            SetChecked(FieldBindings.Control1FlagBinding, !AppHost.GetUserSettings().GetMeasDataSettings().MarkUpdateAll);
+            SetChecked(FieldBindings.Control2FlagBinding, AppHost.GetUserSettings().GetMeasDataSettings().MarkUpdateAll);
             
-            iis(FieldBindings.Control1Binding, AppHost.GetSession().soe().aovm);
-            iis(FieldBindings.Control2Binding, AppHost.GetSession().soe().aovn);
-            iis(FieldBindings.Control3Binding, AppHost.GetSession().soe().aovo);
-            if (AppHost.GetSession().soe().aovt.anid()) {
-                iis(FieldBindings.Control4Binding, AppHost.GetSession().soe().aovp);
-                cvg(FieldBindings.NumericValueKey, AppHost.GetSession().soe().aovt);
+            SetChecked(FieldBindings.Control1Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByStations);
+            SetChecked(FieldBindings.Control2Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByCoords);
+            SetChecked(FieldBindings.Control3Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByCode);
+            if (AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNum.anid()) {
+                SetChecked(FieldBindings.Control4Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByMinNum);
+                SetNumField(FieldBindings.NumericValueKey, AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNum);
             }
-            if (AppHost.GetSession().soe().aovu.anjh()) {
-                iis(FieldBindings.Control6Binding, AppHost.GetSession().soe().aovr);
-                cvf(FieldBindings.NumericValueKey, AppHost.GetSession().soe().aovu);
+            if (AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNumPrefix.anjh()) {
+                SetChecked(FieldBindings.Control6Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByMinNumPrefix);
+                SetPrefixField(FieldBindings.NumericValueKey, AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNumPrefix);
             }
-            if (AppHost.GetSession().soe().aovv.anjh()) {
-                iis(FieldBindings.Control5Binding, AppHost.GetSession().soe().aovq);
-                cvf(FieldBindings.DistanceKey, AppHost.GetSession().soe().aovv);
+            if (AppHost.GetUserSettings().GetMeasDataSettings().MarkNumPrefix.anjh()) {
+                SetChecked(FieldBindings.Control5Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByNumPrefix);
+                SetPrefixField(FieldBindings.DistanceKey, AppHost.GetUserSettings().GetMeasDataSettings().MarkNumPrefix);
             }
 
-            ikh(CommandId.uiRefresh);
+            RaiseEvent(EventKind.uiRefresh);
         }
 
         internal override void HandleAction(CommandArgs l)
         {
-            if (l.xsf() == CommandId.uiElementPropChanged)
+            if (l.GetKey() == EventKind.uiElementPropChanged)
             {
-                ikh(CommandId.uiRefresh);
+                RaiseEvent(EventKind.uiRefresh);
 
                 if (l.GetSource() == FieldBindings.Button1Binding) {
                     ConnectedView view = new ConnectedView();
@@ -99,10 +99,10 @@ namespace App.Views
                     view.ShowDialog();
                 }
             }
-            else if (l.xsf() == CommandId.uiButtonClicked)
+            else if (l.GetKey() == EventKind.uiButtonClicked)
             {
-                Boolean b1 = (imk(FieldBindings.MeasClassKey) != null);
-                iid(FieldBindings.OkButtonBinding, b1, Strings.ahhj());
+                Boolean b1 = (GetBoundSource(FieldBindings.MeasClassKey) != null);
+                SetEnabled(FieldBindings.OkButtonBinding, b1, Strings.MissingSourceHint());
             }
         }
 
@@ -110,94 +110,94 @@ namespace App.Views
         {
             // Сбор параметров из элементов диалога
             calculator = new StationCalculator();
-            calculator.dbt(igp()[0]);
+            calculator.SetPrimarySource(GetSources()[0]);
             
             numbering = new NumberingContext();
-            calculator.dbx(GDataSourceCursor.SearchFlags.None);
-            if (ijq()) calculator.dbx(GDataSourceCursor.SearchFlags.SkipUnselected);
+            calculator.SetSearchFlags(GDataSourceCursor.SearchFlags.None);
+            if (HasSelection()) calculator.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
 
-            if (iiq(FieldBindings.Control1Binding))
+            if (IsChecked(FieldBindings.Control1Binding))
             {
-                AppHost.GetSession().soe().aovm = true;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByStations = true;
             }
             else
             {
-                AppHost.GetSession().soe().aovm = false;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByStations = false;
             }
 
-            if (iiq(FieldBindings.Control2Binding))
+            if (IsChecked(FieldBindings.Control2Binding))
             {
-                numbering.SetSource(numbering.GetSource() | StationCalculator.ObjectHandle.LabelNew);
-                AppHost.GetSession().soe().aovn = true;
+                numbering.SetSource(numbering.GetSource() | StationCalculator.ObjectHandle.Drawing);
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByCoords = true;
             }
             else
             {
-                AppHost.GetSession().soe().aovn = false;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByCoords = false;
             }
 
-            if (iiq(FieldBindings.Control3Binding))
+            if (IsChecked(FieldBindings.Control3Binding))
             {
-                AppHost.GetSession().soe().aovo = true;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByCode = true;
             }
             else
             {
-                AppHost.GetSession().soe().aovo = false;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByCode = false;
             }
 
-            if (iiq(FieldBindings.Control4Binding))
+            if (IsChecked(FieldBindings.Control4Binding))
             {
-                Zalsatra.Core.BaseTypes.PointId dxdydz1;
-                if (!cux(FieldBindings.NumericValueKey, out dxdydz1, ofd, ValueFormatter.ParseOptions.NonNegative))
+                Zalsatra.Core.BaseTypes.GPntId dxdydz1;
+                if (!TryGetPointId(FieldBindings.NumericValueKey, out dxdydz1, ofd, ValueFormatter.ParseOptions.NonNegative))
                     return false;
 
-                AppHost.GetSession().soe().aovp = true;
-                AppHost.GetSession().soe().aovt = dxdydz1.GetNumber2();
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByMinNum = true;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNum = dxdydz1.GetNum();
             }
             else
             {
-                AppHost.GetSession().soe().aovp = false;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByMinNum = false;
             }
 
-            if (iiq(FieldBindings.Control6Binding))
+            if (IsChecked(FieldBindings.Control6Binding))
             {
                 Zalsatra.Core.BaseTypes.GNumPrefix num;
-                if (!cuw(FieldBindings.NumericValueKey, out num, ValueFormatter.ParseOptions.NonNegative))
+                if (!TryGetNumPrefix(FieldBindings.NumericValueKey, out num, ValueFormatter.ParseOptions.NonNegative))
                     return false;
 
-                AppHost.GetSession().soe().aovr = true;
-                AppHost.GetSession().soe().aovu = num;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByMinNumPrefix = true;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNumPrefix = num;
             }
             else
             {
-                AppHost.GetSession().soe().aovr = false;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByMinNumPrefix = false;
             }
 
-            if (iiq(FieldBindings.Control5Binding))
+            if (IsChecked(FieldBindings.Control5Binding))
             {
-                AppHost.GetSession().soe().aovq = true;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByNumPrefix = true;
                 Zalsatra.Core.BaseTypes.GNumPrefix code;
-                if (!cuw(FieldBindings.DistanceKey, out code, ValueFormatter.ParseOptions.NonNegative))
+                if (!TryGetNumPrefix(FieldBindings.DistanceKey, out code, ValueFormatter.ParseOptions.NonNegative))
                     return false;
 
-                AppHost.GetSession().soe().aovv = code;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkNumPrefix = code;
             }
             else
             {
-                AppHost.GetSession().soe().aovq = false;
+                AppHost.GetUserSettings().GetMeasDataSettings().MarkByNumPrefix = false;
             }
 
-            AppHost.GetSession().soe().aovs = iiq(FieldBindings.Control2FlagBinding);
+            AppHost.GetUserSettings().GetMeasDataSettings().MarkUpdateAll = IsChecked(FieldBindings.Control2FlagBinding);
 
-            numbering = AppHost.GetSession().soe().eev();
+            numbering = AppHost.GetUserSettings().GetMeasDataSettings().BuildMarkingFilter();
 
             return true;
         }
 
         internal override ResultCode ValidateState(CommandArgs ofd)
         {
-            calculator.gpk(numbering);
+            calculator.MarkOrientationPoints(numbering);
 
-            FontRegistry.GetChangeTracker().NotifyChanged(AppHost.GetSession().soe(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetMeasDataSettings(), null);
 
             return ResultCode.Normal;
         }

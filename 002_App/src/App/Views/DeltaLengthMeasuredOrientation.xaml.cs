@@ -31,7 +31,7 @@ namespace App.Views
 		{
 			InitializeComponent();
 
-			AttachTool(m_tool);
+			SetModel(m_tool);
 			SetDragMode(DragDropHelper.DragMode.Enabled);
 
 			this.AttachHotspot(new DragDropInfo(PropertyKeys.FirstStationKey, BindingMode.Station));
@@ -107,7 +107,7 @@ namespace App.Views
 			request.SetPointId(new GPntId(16));
 			// Scoping the search to the first station's cursor limits the match for point 16 to
 			// measurements taken from that station rather than the whole source.
-			request.SetCursor(firstStationCursor);
+			request.SetStartCursor(firstStationCursor);
 			request.SetAttributes(DataObjectAttributes.None);
 			m_stationSource.FindStationMatches(request);
 			GMeasData firstMeasure = request.GetMatches()[0].GetMeasData();
@@ -130,7 +130,7 @@ namespace App.Views
 
 			DataRequest secondMeasureRequest = new DataRequest();
 			secondMeasureRequest.SetPointId(new GPntId(16));
-			secondMeasureRequest.SetCursor(secondStationCursor);
+			secondMeasureRequest.SetStartCursor(secondStationCursor);
 			secondMeasureRequest.SetAttributes(DataObjectAttributes.None);
 			request = secondMeasureRequest;
 			m_stationSource.FindStationMatches(request);
@@ -206,15 +206,15 @@ namespace App.Views
 			// Checks stop at the first failure, so the second angle and the result point are not
 			// read when an earlier value is rejected; the angles are written straight into the
 			// tool's sides.
-			if (!TryGetAngle(PropertyKeys.FirstAngleKey, OrientationControlKeys.HzAngle, out m_tool.Sides.FirstAngle, node, node.GetFlags()))
+			if (!TryReadAngle(PropertyKeys.FirstAngleKey, OrientationControlKeys.HzAngle, out m_tool.Sides.FirstAngle, node, node.GetFlags()))
 			{
 				return false;
 			}
-			if (!TryGetAngle(PropertyKeys.SecondAngleKey, OrientationControlKeys.HzAngle, out m_tool.Sides.SecondAngle, node, node.GetFlags()))
+			if (!TryReadAngle(PropertyKeys.SecondAngleKey, OrientationControlKeys.HzAngle, out m_tool.Sides.SecondAngle, node, node.GetFlags()))
 			{
 				return false;
 			}
-			if (!TryGetPoint(PropertyKeys.ResultPointKey, m_tool.Result.Point, node, node.GetFlags()))
+			if (!TryReadPoint(PropertyKeys.ResultPointKey, m_tool.Result.Point, node, node.GetFlags()))
 			{
 				return false;
 			}
@@ -223,15 +223,15 @@ namespace App.Views
 
 		public override void ResetOrientations(BuildNode node)
 		{
-			ClearValue(PropertyKeys.FirstStationKey);
-			ClearValue(PropertyKeys.FirstOrientationKey);
-			ClearValue(PropertyKeys.SecondStationKey);
-			ClearValue(PropertyKeys.SecondOrientationKey);
+			ClearGroup(PropertyKeys.FirstStationKey);
+			ClearGroup(PropertyKeys.FirstOrientationKey);
+			ClearGroup(PropertyKeys.SecondStationKey);
+			ClearGroup(PropertyKeys.SecondOrientationKey);
 		}
 
 		internal override void ResetGeometry(BuildNode node)
 		{
-			ClearGeometry(PropertyKeys.ResultPointKey, GPntGeometry.ClearScope.Default);
+			ClearGeometry(PropertyKeys.ResultPointKey, GPntGeometry.CreationFlags.Default);
 		}
 
 		internal override bool TryUpdateSelection(BuildNode node)

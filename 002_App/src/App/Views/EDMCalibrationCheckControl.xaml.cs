@@ -17,13 +17,13 @@ namespace App.Views
         public EDMCalibrationCheckControl()
         {
             InitializeComponent();
-            SetChildContainer(task);
-            SetHelpKey(HostRouter.HostFlags.EDMCalibrationCheck);
-            this.AddChildControl(new ColumnLink(PageKeys.FirstPointKey, BindingMode.Entity));
-            this.AddChildControl(new ColumnLink(PageKeys.SecondPointKey, BindingMode.Entity));
-            this.AddChildControl(new ColumnLink(PageKeys.ResultPointKey, BindingMode.Entity));
-            AddParameterControl(PageKeys.SourceKey, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
-            AddParameterControl(PageKeys.TargetKey, GDataSource.DataContentsTypes.Orthogonal, ExportSourceInfo.BindingMode.Default);
+            SetModel(task);
+            SetDocument(HostRouter.HostFlags.EDMCalibrationCheck);
+            this.AttachHotspot(new DragDropInfo(PageKeys.FirstPointKey, BindingMode.Entity));
+            this.AttachHotspot(new DragDropInfo(PageKeys.SecondPointKey, BindingMode.Entity));
+            this.AttachHotspot(new DragDropInfo(PageKeys.ResultPointKey, BindingMode.Entity));
+            RegisterDataSource(PageKeys.SourceKey, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+            RegisterDataSource(PageKeys.TargetKey, GDataSource.DataContentsTypes.Orthogonal, ExportSourceInfo.BindingMode.Default);
         }
 
         public override string GetTitle()
@@ -43,19 +43,19 @@ namespace App.Views
 
         public override bool OnStepChanged(int step)
         {
-            ComponentHost.TestPointById(this, 5001L, PageKeys.FirstPointKey);
-            ComponentHost.TestPointById(this, 5002L, PageKeys.SecondPointKey);
+            AppHelpers.TestPointById(this, 5001L, PageKeys.FirstPointKey);
+            AppHelpers.TestPointById(this, 5002L, PageKeys.SecondPointKey);
             if (step == 0)
             {
-                ComponentHost.TestPointById(this, 1L, PageKeys.ResultPointKey);
-                RefreshPage(null);
+                AppHelpers.TestPointById(this, 1L, PageKeys.ResultPointKey);
+                UpdateView(null);
             }
             else if (step == 1)
             {
-                GetDataSources().SetAt(0, ComponentHost.FindDataSource(GDataSource.DataContentsTypes.Coords, ""));
-                GetDataSources().SetAt(1, ComponentHost.CreateSourceFromKey(""));
-                SetControlEnabledState(PageKeys.OptionControl, true);
-                ClearSelectableObject(PageKeys.ResultPointKey);
+                GetDataSources().SetAt(0, AppHelpers.FindDataSource(GDataSource.DataContentsTypes.Coords, ""));
+                GetDataSources().SetAt(1, AppHelpers.CreateSourceFromKey(""));
+                SetEnabled(PageKeys.OptionControl, true);
+                ClearGroup(PageKeys.ResultPointKey);
             }
 
             return true;
@@ -75,8 +75,8 @@ namespace App.Views
         {
             if (key == PageKeys.ResultPointKey && point is GPoint)
             {
-                SetControlEnabledState(PageKeys.OptionControl, false);
-                RefreshPage(null);
+                SetEnabled(PageKeys.OptionControl, false);
+                UpdateView(null);
             }
             return true;
         }
@@ -85,37 +85,37 @@ namespace App.Views
         {
             if (args.GetKey() == CommandId.Initialize)
             {
-                ResetField(PageKeys.ResultPointKey, ControlNames.OffsetRad);
-                ResetField(PageKeys.ResultPointKey, ControlNames.OffsetPerp);
+                ClearField(PageKeys.ResultPointKey, ControlNames.OffsetRad);
+                ClearField(PageKeys.ResultPointKey, ControlNames.OffsetPerp);
             }
             if (args.GetKey() == CommandId.ValueChanged)
             {
-                ClearControlMessage(PageKeys.OptionControl);
+                ClearError(PageKeys.OptionControl);
                 if (GetDataSources()[0] == null)
                 {
-                    SetControlEnabledState(PageKeys.OptionControl, false);
-                    ShowControlMessage(PageKeys.OptionControl, Strings.SourceMissingMessage());
+                    SetEnabled(PageKeys.OptionControl, false);
+                    SetError(PageKeys.OptionControl, Strings.SourceMissingMessage());
                 }
                 if (GetDataSources()[1] == null)
                 {
-                    SetControlEnabledState(PageKeys.OptionControl, false);
-                    ShowControlMessage(PageKeys.OptionControl, Strings.TargetMissingMessage());
+                    SetEnabled(PageKeys.OptionControl, false);
+                    SetError(PageKeys.OptionControl, Strings.TargetMissingMessage());
                 }
                 if (GetDataSources()[0] != null && GetDataSources()[1] != null)
                 {
-                    SetControlEnabledState(PageKeys.OptionControl, true);
+                    SetEnabled(PageKeys.OptionControl, true);
                 }
             }
         }
 
         internal override bool CanCommit(CommandArgs args)
         {
-            task.SetInitialized(IsControlChecked(PageKeys.OptionControl));
-            if (!ReadValue(PageKeys.FirstPointKey, task.points.FirstPoint, args, ValueFormatter.ParseOptions.All))
+            task.SetInitialized(IsChecked(PageKeys.OptionControl));
+            if (!TryReadPoint(PageKeys.FirstPointKey, task.points.startPoint, args, ValueFormatter.ParseOptions.All))
                 return false;
-            if (!ReadValue(PageKeys.SecondPointKey, task.points.SecondPoint, args, ValueFormatter.ParseOptions.All))
+            if (!TryReadPoint(PageKeys.SecondPointKey, task.points.endPoint, args, ValueFormatter.ParseOptions.All))
                 return false;
-            if (!task.GetInitialized() && !ReadValue(PageKeys.ResultPointKey, task.points.ResultPoint, args, ValueFormatter.ParseOptions.All))
+            if (!task.GetInitialized() && !TryReadPoint(PageKeys.ResultPointKey, task.points.offsetPoint, args, ValueFormatter.ParseOptions.All))
                 return false;
 
             return true;
@@ -123,16 +123,16 @@ namespace App.Views
 
         public override void HandleResetCommand(CommandArgs args)
         {
-            ClearSelectableObject(PageKeys.FirstPointKey);
-            ClearSelectableObject(PageKeys.SecondPointKey);
-            ClearSelectableObject(PageKeys.ResultPointKey);
+            ClearGroup(PageKeys.FirstPointKey);
+            ClearGroup(PageKeys.SecondPointKey);
+            ClearGroup(PageKeys.ResultPointKey);
             task = new OrthogonalMeasureTask();
         }
 
         internal override void ApplyOrthogonalDefaults(CommandArgs args)
         {
-            ResetField(PageKeys.ResultPointKey, ControlNames.OrthogonalRad);
-            ResetField(PageKeys.ResultPointKey, ControlNames.OrthogonalPerp);
+            ClearField(PageKeys.ResultPointKey, ControlNames.OrthogonalRad);
+            ClearField(PageKeys.ResultPointKey, ControlNames.OrthogonalPerp);
         }
 
         internal override bool LoadValues(CommandArgs args)
@@ -140,7 +140,7 @@ namespace App.Views
             task.SetSourceDataSource(GetDataSources()[0]);
             task.SetTargetDataSource(GetDataSources()[1]);
 
-            return task.Execute(args);
+            return task.TryProcess(args);
         }
 
         internal override void UpdateResultView(CommandArgs args)
@@ -152,7 +152,7 @@ namespace App.Views
         public override void Commit(CommandArgs2 args)
         {
             task.Record(args, null);
-            RefreshPage(null);
+            UpdateView(null);
         }
 
         internal sealed class PageKeys : ControlBindingBase

@@ -12,11 +12,11 @@ namespace App.Views {
         public EditDialog(DocumentState state) : this() {
             document = state;
             if (state.GetFile() != null) {
-                SetPath(EditDialog.EditFieldKeys.PathField, state.GetFile().GetPath());
+                SetPath(EditDialog.EditFieldKeys.PathField, state.GetFile().GetPathName());
             }
             if (state.GetSettings() != null) {
                 if (state.GetSettings().GetNumber() > 0) {
-                    SetNumber(EditDialog.EditFieldKeys.NumberField, state.GetSettings().GetNumber());
+                    SetMeasure(EditDialog.EditFieldKeys.NumberField, state.GetSettings().GetNumber());
                 }
                 if (!string.IsNullOrWhiteSpace(state.GetSettings().GetName())) {
                     SetText(EditDialog.EditFieldKeys.NameField, state.GetSettings().GetName());
@@ -40,7 +40,7 @@ namespace App.Views {
         public override bool PopulateFields(int index) {
             string path = AppHelpers.GetRhoKey().Combine(CacheDecoder.LookupString(1405738060)).Combine(CacheDecoder.LookupString(1405738051)).Combine(new PathSegment(CacheDecoder.LookupString(1405738064))).ToString();
             SetText(EditDialog.EditFieldKeys.PathField, path);
-            SetNumber(EditDialog.EditFieldKeys.NumberField, 59);
+            SetMeasure(EditDialog.EditFieldKeys.NumberField, 59);
             SetText(EditDialog.EditFieldKeys.TypeField, PointRecorder.GetDescription(Zalsatra.Core.BaseTypes.DataType.HzAngle));
             SetText(EditDialog.EditFieldKeys.NameField, CacheDecoder.LookupString(1405723552));
             SetText(EditDialog.EditFieldKeys.NoteField, CacheDecoder.LookupString(1405723568));

@@ -33,15 +33,15 @@ namespace App.Views {
             SetChecked(EditSumPointsDialog.ReportFieldKeys.FirstOption, true);
         }
         public void ValidateInputs() {
-            bool hasSource = FindSource(EditSumPointsDialog.ReportFieldKeys.SourceGroup) != null;
-            ClearErrors(EditSumPointsDialog.ReportFieldKeys.OkButton);
+            bool hasSource = GetBoundSource(EditSumPointsDialog.ReportFieldKeys.SourceGroup) != null;
+            ClearError(EditSumPointsDialog.ReportFieldKeys.OkButton);
             if (!hasSource) {
                 SetError(EditSumPointsDialog.ReportFieldKeys.OkButton, Strings.MissingSource());
             }
             if (!rewriter.GetAttributes().HasItems()) {
                 SetError(EditSumPointsDialog.ReportFieldKeys.OkButton, Strings.MissingItems());
             }
-            ClearErrors(EditSumPointsDialog.ReportFieldKeys.SecondButton);
+            ClearError(EditSumPointsDialog.ReportFieldKeys.SecondButton);
             if (originalText == null) {
                 SetError(EditSumPointsDialog.ReportFieldKeys.SecondButton, LocalizedStrings5.NothingToRestore());
             }

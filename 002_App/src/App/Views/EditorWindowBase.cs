@@ -2,9 +2,9 @@ namespace App.Views
 {
     /// <summary>
     /// Base of the program's editor windows (station editor, EDM calibration check, chainage tool,
-    /// traverse view); the program opens and lists them as tool windows (ComponentBase).
+    /// traverse view); dialog pages (PageBase) that the program opens and lists as tool windows.
     /// </summary>
-    public class EditorWindowBase : ComponentBase
+    public class EditorWindowBase : PageBase
     {
         public EditorWindowBase()
         {

@@ -8,6 +8,7 @@ using System.Windows.Documents;
 using System.Windows.Media.Effects;
 using Zalsatra.Core.Data.DataSource;
 using Zalsatra.Core;
+using Zalsatra.Core.BaseTypes;
 namespace App.Views
 {
     public sealed partial class ElementEditorPage
@@ -34,7 +35,7 @@ namespace App.Views
         public ElementEditorPage()
         {
             this.InitializeComponent();
-            this.InitializeLayout(ElementIds.RootNode, GDataSource.DataContentsTypes.Orthogonal, ExportSourceInfo.BindingMode.None);
+            this.BindSource(ElementIds.RootNode, GDataSource.DataContentsTypes.Orthogonal, ExportSourceInfo.BindingMode.None);
         }
         public override string GetTitle()
         {
@@ -47,12 +48,12 @@ namespace App.Views
         public override bool OnInitialized(int mode)
         {
             AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.High);
-            // Source slot 0 is the only one used. Validate, save, ApplyVisibility and RefreshView
+            // Source slot 0 is the only one used. Validate, save, UpdateVisibility and RefreshView
             // all read GetSources()[0].
             SetSource(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405733675)));
             // Code starts ticked with a preset value. The refresh below then enables the code
             // field to match the tick.
-            SetDefaultChecked(new ControlBinding(ElementIds.CodeNode, ControlKind.Control1), true);
+            SetCheckedNoNotify(new ControlBinding(ElementIds.CodeNode, ControlKind.Control1), true);
             SetFieldValue(ElementIds.CodeField, CacheDecoder.LookupString(1405752319));
             RaiseEvent((BuildNode)EventKind.Refresh);
             return true;
@@ -61,14 +62,14 @@ namespace App.Views
         public override void RefreshView()
         {
             // Removes the slot-0 source. OnElementChanged attaches it again, and until then
-            // ApplyVisibility keeps OK and the toolbar button disabled.
+            // UpdateVisibility keeps OK and the toolbar button disabled.
             AppHelpers.RemoveSource(GetSources()[0]);
         }
         /// <summary>
         /// Static cache, so every instance of the page shares one table, built on the first call.
         /// </summary>
         static BindingSet ThreeDHanxCompRunTimes = null;
-        public override BindingSet BuildCommandTable()
+        public override BindingSet GetCommandTable()
         {
             if (ThreeDHanxCompRunTimes == null)
             {
@@ -109,18 +110,18 @@ namespace App.Views
         {
             // Attaches the source again, resets placement to the first option, then refreshes so
             // enabled states follow the checkboxes.
-            AttachSource(GetSources()[0]);
+            SetDataSource(GetSources()[0]);
             SetChecked(ElementIds.ButtonGroupFirst, true);
             RaiseEvent((BuildNode)EventKind.Refresh);
         }
-        public override void ApplyVisibility()
+        public override void UpdateVisibility()
         {
             // Both OK and the toolbar button depend only on whether slot 0 holds a source.
             bool hasSource = GetSources().IsDefined(0);
-            SetEnabledWithHint(ElementIds.OkButton, hasSource, Strings.SourceRequired());
-            SetEnabledWithHint(ElementIds.ToolbarButton, hasSource, Strings.SourceRequired());
+            SetEnabled(ElementIds.OkButton, hasSource, Strings.SourceRequired());
+            SetEnabled(ElementIds.ToolbarButton, hasSource, Strings.SourceRequired());
         }
-        internal override void HandleEditRequest(BuildNode node)
+        internal override void HandleMessage(BuildNode node)
         {
             TargetFilter condition = new TargetFilter();
             condition.Node = node;
@@ -167,7 +168,7 @@ namespace App.Views
                         {
                             for (kind = ControlKind.Control2; (int)kind <= LastControlKind; kind++)
                             {
-                                SetEnabled(item.Target.Key(), kind, isSelected);
+                                SetEnabled(new ControlBinding(item.Target.Key(), kind), isSelected);
                             }
                         }
                     }
@@ -200,10 +201,10 @@ namespace App.Views
         }
         MeasurementCorrector parentQuestioner = new MeasurementCorrector();
         /// <summary>
-        /// Only fills in the job. Nothing is applied until FinishSave runs it, so this method must
+        /// Only fills in the job. Nothing is applied until OnApply runs it, so this method must
         /// run first.
         /// </summary>
-        internal override bool SaveElement(BuildNode node)
+        internal override bool SaveToModel(BuildNode node)
         {
             // A fresh corrector for each save, so the Replace option from an earlier save cannot
             // carry over.
@@ -256,9 +257,9 @@ namespace App.Views
             }
             return (true);
         }
-        internal override ResultCode FinishSave(BuildNode node)
+        internal override ResultCode OnApply(BuildNode node)
         {
-            // Uses the corrector prepared by SaveElement. Without a prior save, this is the
+            // Uses the corrector prepared by SaveToModel. Without a prior save, this is the
             // field-initialized instance with no source set.
             parentQuestioner.SetMode(BuilderOptions.BuilderMode.Commit);
             parentQuestioner.Run();
@@ -287,7 +288,7 @@ namespace App.Views
             internal static ControlBinding ButtonGroupSecond = new ControlBinding(ButtonGroup, ControlKind.Control2);
             internal static ControlBinding ButtonGroupThird = new ControlBinding(ButtonGroup, ControlKind.Control3);
             internal static ControlBinding ToolbarButton = new ControlBinding(ToolbarKind, ControlKind.Button1);
-            internal static ControlBinding OkButton = new ControlBinding(ControlGroup.DialogButtons(), ControlKind.BtnOk);
+            internal static ControlBinding OkButton = new ControlBinding(ControlGroup.GetNone(), ControlKind.BtnOk);
         }
         private sealed class TargetFilter
         {

@@ -17,7 +17,7 @@ namespace App.Views
             parser.SplitFields(LocalizedStrings3.GetText02());
             for (int i = 0; i < parser.FieldCount(); i++)
             {
-                AddListItem(EntryEditorKeys.IndexBinding, parser.GetField(i));
+                AddItem(EntryEditorKeys.IndexBinding, parser.GetField(i));
             }
             SetSelectedIndex(EntryEditorKeys.IndexBinding, 0);
         }
@@ -59,9 +59,9 @@ namespace App.Views
             AdjustmentDocument newAdjustment = new AdjustmentDocument();
 
             DocumentNode node = AppHost.GetTreeState().GetDocuments()[0];
-            if (!newAdjustment.ExportTo(node, ComponentHost.GetSecondaryKey().Combine(new PathSegment(""))))
+            if (!newAdjustment.ExportTo(node, AppHelpers.GetSecondaryKey().Combine(new PathSegment(""))))
             {
-                DialogLog.Log("");
+                Logger.Log("");
                 return false;
             }
 
@@ -78,7 +78,7 @@ namespace App.Views
 
         public void SelectEntry(int index)
         {
-            if (index >= 0 && index < GetItemCount(EntryEditorKeys.EntryListBinding))
+            if (index >= 0 && index < GetItems(EntryEditorKeys.EntryListBinding).Count)
             {
                 AdjustmentDocument.SurveyPoint point = adjustment.GetPoint(index);
                 SetSelectedIndex(EntryEditorKeys.IndexBinding, (int)point.GetPointKind() - 1);
@@ -122,7 +122,7 @@ namespace App.Views
                 for (int i = 0; i < adjustment.GetPointCount(); i++)
                 {
                     AdjustmentDocument.SurveyPoint point = adjustment.GetPoint(i);
-                    AddListItem(EntryEditorKeys.EntryListBinding, point.GetPointName());
+                    AddItem(EntryEditorKeys.EntryListBinding, point.GetPointName());
                 }
                 if (adjustment.GetPointCount() > 0)
                     SetSelectedIndex(EntryEditorKeys.EntryListBinding, 0);
@@ -141,7 +141,7 @@ namespace App.Views
                 for (int i = 0; i < adjustment.GetPointCount(); i++)
                 {
                     AdjustmentDocument.SurveyPoint point = adjustment.GetPoint(i);
-                    AddListItem(EntryEditorKeys.EntryListBinding, point.GetPointName());
+                    AddItem(EntryEditorKeys.EntryListBinding, point.GetPointName());
                 }
                 if (adjustment.GetPointCount() > 0)
                     SetSelectedIndex(EntryEditorKeys.EntryListBinding, 0);
@@ -193,7 +193,7 @@ namespace App.Views
             {
                 adjustment.ExportToWithOptions(document, adjustment.GetExportPath(), ContentBox.OpenAfterExport);
                 AppHost.GetSession().GetSettings().LastExportPath = adjustment.GetExportPath();
-                FontRegistry.GetChangeTracker().NotifyChanged(AppHost.GetSession().GetSettings(), null);
+                SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetSession().GetSettings(), null);
             }
             return ResultCode.Done;
         }

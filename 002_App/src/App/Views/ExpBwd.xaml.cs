@@ -17,11 +17,11 @@ namespace App.Views
 		public ChainageTool()
 		{
 			InitializeComponent();
-			AttachCalculator(bendCalculator);
-			this.AddColumnLink(new DragDropInfo(ChainageIds.GetFirstPointKey(), BindingMode.Input));
-			this.AddColumnLink(new DragDropInfo(ChainageIds.GetSecondPointKey(), BindingMode.Input));
-			this.AddColumnLink(new DragDropInfo(ChainageIds.GetThirdPointKey(), BindingMode.Input));
-			SetFieldValue(ChainageIds.GetChainageKey(), new GChainage(0.0));
+			SetModel(bendCalculator);
+			this.AttachHotspot(new DragDropInfo(ChainageIds.GetFirstPointKey(), BindingMode.Input));
+			this.AttachHotspot(new DragDropInfo(ChainageIds.GetSecondPointKey(), BindingMode.Input));
+			this.AttachHotspot(new DragDropInfo(ChainageIds.GetThirdPointKey(), BindingMode.Input));
+			SetMeasure(ChainageIds.GetChainageKey(), new GChainage(0.0));
 			SetRecorder(new PointRecorder());
 		}
 
@@ -61,18 +61,18 @@ namespace App.Views
 			p.SetPntId(new GPntId(1));
 			p.SetXValue(1072618.835);
 			p.SetYValue(834589.111);
-			SetFieldPoint(ChainageIds.GetSecondPointKey(), p);
+			SetPointRecord(ChainageIds.GetSecondPointKey(), p);
 			p.SetPntId(new GPntId(9));
 			p.SetXValue(1072693.74);
 			p.SetYValue(836379.584);
-			SetFieldPoint(ChainageIds.GetFirstPointKey(), p);
+			SetPointRecord(ChainageIds.GetFirstPointKey(), p);
 			p.SetPntId(new GPntId(12));
 			p.SetXValue(1071535.707);
 			p.SetYValue(837690.077);
-			SetFieldPoint(ChainageIds.GetThirdPointKey(), p);
-			SetFieldValue(ChainageIds.GetChainageKey(), OperationCode.Chainage, new GChainage(65124.056));
-			SetFieldValue(ChainageIds.GetChainageKey(), OperationCode.Dist, new GDistance(1650.0));
-			SetFieldValue(ChainageIds.GetChainageKey(), OperationCode.Dist2, new GDistance(720.0));
+			SetPointRecord(ChainageIds.GetThirdPointKey(), p);
+			SetMeasure(ChainageIds.GetChainageKey(), OperationCode.Chainage, new GChainage(65124.056));
+			SetMeasure(ChainageIds.GetChainageKey(), OperationCode.Dist, new GDistance(1650.0));
+			SetMeasure(ChainageIds.GetChainageKey(), OperationCode.Dist2, new GDistance(720.0));
 			ApplyInputs(null);
 			return true;
 		}
@@ -125,7 +125,7 @@ namespace App.Views
 			{
 				return false;
 			}
-			if (!ReadChainage(ChainageIds.ChainageBinding, out chainage, na, ValueFormatter.ParseOptions.All))
+			if (!TryReadChainage(ChainageIds.ChainageBinding, out chainage, na, ValueFormatter.ParseOptions.All))
 			{
 				return false;
 			}
@@ -196,7 +196,7 @@ namespace App.Views
 			end.Chainage = position;
 			end.SetPoint(parameters.Points[4]);
 			GetEditor().AddElement(end);
-			GetEditor().GetEditLog().Refresh();
+			GetEditor().GetEditLog().AssignIndices();
 		}
 
 		internal override bool CommitCalculation(BuildNode na)

@@ -17,7 +17,7 @@ namespace App.Views
 		{
 			InitializeComponent();
 			this.TextEditor.TextChanged += new EventHandler(this.TextEditorTextChanged);
-			this.action = GridTextBinder.Bind(this, this.FindControl(EditorIds.EditBinding), GridTextBinder.SplitMode.Lines);
+			this.action = GridTextBinder.Bind(this, this.ResolveElement(EditorIds.EditBinding), GridTextBinder.SplitMode.Lines);
 		}
 
 		public ItemTextEditor(PointSetDocument projectText) : this()
@@ -127,7 +127,7 @@ namespace App.Views
 					this.projectText.ResetItems();
 					for (int i = 0; i < num; i++)
 					{
-						ColumnDescriptor descriptor = (ColumnDescriptor)this.Action().GetValue(i);
+						ColumnDescriptor descriptor = (ColumnDescriptor)this.Action().GetItemText(i);
 						PointPair pair = new PointPair();
 						// A line that fails to parse is skipped. Only a rejected AddItem aborts,
 						// and it leaves the items already reset and partly refilled.

@@ -10,6 +10,7 @@ namespace App.Views
 		private RowView currentRow;
 		private string selectedValue;
 		private IDataReader reader;
+		private ProjectManager projectManager;
 		private ItemCollectionView rows = new ItemCollectionView();
 
 		public RecordSelectDialog()
@@ -109,7 +110,7 @@ namespace App.Views
 					rows.GetColumns().Add(column);
 				}
 			}
-			AttachGrid(ColumnIds.ControlBinding, rows);
+			AttachView(ColumnIds.ControlBinding.Key(), rows);
 			rows.SetFlagsAndIndex(-1);
 		}
 
@@ -124,7 +125,7 @@ namespace App.Views
 			PointRecord5 entry;
 			ElementSet record;
 			int selected;
-			while ((record = reader.ReadNext(QueryOptions.None)) != null)
+			while ((record = reader.GetElements(QueryOptions.None)) != null)
 			{
 				row = new RowView(projectManager.CurrentProject().GetDatabase().GetRecordTable());
 				row.AllVisible = false;
@@ -230,7 +231,7 @@ namespace App.Views
 				return rowData[index];
 			}
 
-			public override object GetItem(int index)
+			public override object ReadValue(int index)
 			{
 				return GetDisplayValue(index);
 			}

@@ -506,7 +506,7 @@ namespace App.Views
 				}
 			}
 
-			this.SetEditorText(EditorOptions.EditorTextOption, sb.ToString());
+			this.SetText(EditorOptions.EditorTextOption, sb.ToString());
 
 			if (err)
 				this.SetChecked(EditorOptions.TabSeparatorOption, true);
@@ -563,7 +563,7 @@ namespace App.Views
 				if (!string.IsNullOrWhiteSpace(text))
 				{
 					long val;
-					if (!this.GetFormatter().TryParseInt(text, out val, ParseOptions.Integer))
+					if (!this.GetFormatter().TryParseInt(text, out val, ValueFormatter.ParseOptions.Integer))
 						return false;
 					// Widths are accepted only as whole numbers from 0 to 1000. An empty box
 					// counts as width 0 and returns success, while text that does not parse or is
@@ -616,7 +616,7 @@ namespace App.Views
 			if (this.IsChecked(EditorOptions.SemicolonSeparatorOption))
 				program.SetLine(program.GetLine() + CacheDecoder.LookupString(1405712768));
 
-			program.SetLine(program.GetLine() + this.GetControlText(EditorOptions.ContentOption));
+			program.SetLine(program.GetLine() + this.GetText(EditorOptions.ContentOption));
 
 			for (int i = 0; i < 10; i++)
 			{

@@ -185,7 +185,7 @@ namespace App.Views
             internal static ControlBinding Option9 = new ControlBinding(ColumnsGroup, ControlKeys.Control9);
             internal static ControlBinding InfoButton = new ControlBinding(ColumnsGroup, ControlKeys.Button1);
             internal static ControlBinding ZoneOption = new ControlBinding(ZoneGroup, ControlKeys.Control1);
-            internal static ControlBinding OkButton = new ControlBinding(ControlGroup.Footer(), ControlKeys.BtnOk);
+            internal static ControlBinding OkButton = new ControlBinding(FooterGroup, ControlKeys.BtnOk);
         }
     }
 }

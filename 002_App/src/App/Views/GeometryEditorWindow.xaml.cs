@@ -114,8 +114,8 @@ namespace App.Views
 
         public override void ResetView(BuildNode args)
         {
-            ComponentBase.RefreshView(_pointView, 0);
-            ComponentBase.RefreshView(_activePointView, 0);
+            _pointView.SetFlagsAndIndex(0);
+            _activePointView.SetFlagsAndIndex(0);
             SetFieldValue(ElementKeys.EditOneTarget, string.Empty);
             SetUnchanged(true);
         }
@@ -149,7 +149,7 @@ namespace App.Views
                 return false;
             ReadPointAttributes(ElementKeys.PointSource, point, args, ValueFormatter.ParseOptions.Optional);
             GPntPrec precP;
-            if (ReadPrecision(ElementKeys.PointSource, out precP, args, ValueFormatter.ParseOptions.None) == true)
+            if (TryReadPrecision(ElementKeys.PointSource, out precP, args, ValueFormatter.ParseOptions.None) == true)
                 point.SetPrecision(precP);
             // Only a match at an index above zero updates the existing entry in place, point and
             // distance together. Any other result falls through to an insert.
@@ -175,13 +175,13 @@ namespace App.Views
             newItem.ReferencePoint = point.GetTypedItem();
             newItem.SetDistance(distance);
             GetPoints().GetEntries().Insert(position, newItem);//da do pointlistu obyejkt
-            ComponentBase.RefreshView(_pointView, -1);
+            _pointView.SetFlagsAndIndex(-1);
             PostEvent(new BuildNode(EventKind.Confirm));
             // The row after the inserted item gets selected, so the next add goes in after the new
             // point.
             SelectRow(_pointView, position + 1);
             SetUnchanged(false);
-            ShowPoint(ElementKeys.PointSource, point.PntId());
+            SetPrefixAndNum(ElementKeys.PointSource, point.PntId());
             return true;
         }
 
@@ -194,7 +194,7 @@ namespace App.Views
             {
                 SetUnchanged(false);
                 Recompute(null);
-                ComponentBase.RefreshView(_pointView, index);//updatne aktualzni bod
+                _pointView.SetFlagsAndIndex(index);//updatne aktualzni bod
             }
         }
 
@@ -241,7 +241,7 @@ namespace App.Views
                     Recompute(null);
                 if (args.GetSource() == ElementKeys.PointListTarget)
                 {
-                    ClearFields(ElementKeys.PointSource);
+                    ClearGroup(ElementKeys.PointSource);
                     // The fields are cleared first. An index outside the list leaves them empty
                     // instead of showing another point.
                     if (args.GetIndex() >= 0 && args.GetIndex() < GetPoints().GetCount())
@@ -306,7 +306,7 @@ namespace App.Views
             {
                 GetPoints().GetPoint(GetPoints().GetCount() - 1).IsFlagged = false;
             }
-            ComponentBase.RefreshView(_activePointView, -1);
+            _activePointView.SetFlagsAndIndex(-1);
         }
 
         /// <summary>
@@ -342,8 +342,8 @@ namespace App.Views
 
         private void ResetIndexes()
         {
-            ComponentBase.RefreshView(_pointView, -1);
-            ComponentBase.RefreshView(_activePointView, -1);
+            _pointView.SetFlagsAndIndex(-1);
+            _activePointView.SetFlagsAndIndex(-1);
         }
 
         internal override void RefreshSummary(BuildNode args)
@@ -391,7 +391,7 @@ namespace App.Views
             }
 
             List<GPoint> points = new List<GPoint>();
-            foreach (PointRecord5 point in _activePointView.GetCollection().GetEntries())
+            foreach (PointRecord5 point in _activePointView.GetItems().GetEntries())
             {
                 if ((point as TraverseAdjustment.TraversePoint).IsFlagged)
                     points.Add((point as TraverseAdjustment.TraversePoint).GetPoint());

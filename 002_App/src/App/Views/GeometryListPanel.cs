@@ -9,10 +9,10 @@ namespace App.Views
     {
         private readonly Selector definitionSelector;
         private readonly Selector selectionSelector;
-        private readonly DataSourceView dataView;
+        private readonly global::DataSourceView dataView;
         private bool contentLoaded = false;
 
-        public GeometryListPanel(DataSourceView view)
+        public GeometryListPanel(global::DataSourceView view)
         {
             this.dataView = view;
             this.InitializeComponent();
@@ -21,8 +21,8 @@ namespace App.Views
             {
                 bindings.Apply(this);
             }
-            this.definitionSelector = (DialogTree.FindElementByGroup(this, GeometryListPanel.SelectorKeys.DefinitionGroup, ControlKind.Control1) as Selector);
-            this.selectionSelector = (DialogTree.FindElementByGroup(this, GeometryListPanel.SelectorKeys.SelectionGroup, ControlKind.Control2) as Selector);
+            this.definitionSelector = (DialogHelper.FindElementByGroup(this, GeometryListPanel.SelectorKeys.DefinitionGroup, ControlKind.Control1) as Selector);
+            this.selectionSelector = (DialogHelper.FindElementByGroup(this, GeometryListPanel.SelectorKeys.SelectionGroup, ControlKind.Control2) as Selector);
             EventBus.Subscribe(NotificationKind.GeometryDefinitionChanged, this, this.dataView.GetDataSource(), new EventHandler<ChangeArgs>(this.OnGeometryDefinitionChanged), 0);
             EventBus.Subscribe(NotificationKind.GeometrySelectionChanged, this, this.dataView.GetDataSource(), new EventHandler<ChangeArgs>(this.OnGeometrySelectionChanged), 0);
         }
@@ -79,7 +79,7 @@ namespace App.Views
             }
         }
 
-        public void RefreshItems(DataSourceView view)
+        public void RefreshItems(global::DataSourceView view)
         {
             if (this.definitionSelector == null || this.selectionSelector == null)
             {

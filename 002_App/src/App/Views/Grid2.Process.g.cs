@@ -83,7 +83,7 @@ namespace App.Views {
 
         public override bool Initialize(int outputGDataID)
         {
-            getGDataIDList().setAt(0, ComponentHost.FindDefaultSource(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords));
+            getGDataIDList().setAt(0, AppHelpers.FindDefaultSource(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords));
 
             SetChecked(Controls2.Control1Flag, true);
             SetChecked(Controls2.Control2Flag, true);

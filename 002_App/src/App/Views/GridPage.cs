@@ -18,22 +18,22 @@ namespace App.Views
 
         /// <summary>
         /// The constructor wires the command, point drag-and-drop on all five input groups and the
-        /// result group. It checks the first solution by default, so SelectedIndex 0 matches the
+        /// result group. It checks the first solution by default, so ActiveIndex 0 matches the
         /// initial radio state.
         /// </summary>
         public GridPage()
         {
             InitializeComponent();
 
-            SetCommand(command);
+            SetModel(command);
             SetDragDropMode(DragDropHelper.DropMode.Points);
-            SetHostFlags(HostRouter.HostFlags.Preview | HostRouter.HostFlags.Dockable);
+            SetDocument(HostRouter.HostFlags.Preview | HostRouter.HostFlags.Dockable);
 
-            this.AddDragDrop(new DragDropInfo(GridControlIds.CirclePoint1Group, BindingMode.Point));
-            this.AddDragDrop(new DragDropInfo(GridControlIds.CirclePoint2Group, BindingMode.Point));
-            this.AddDragDrop(new DragDropInfo(GridControlIds.CirclePoint3Group, BindingMode.Point));
-            this.AddDragDrop(new DragDropInfo(GridControlIds.LineStartGroup, BindingMode.Point));
-            this.AddDragDrop(new DragDropInfo(GridControlIds.LineEndGroup, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(GridControlIds.CirclePoint1Group, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(GridControlIds.CirclePoint2Group, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(GridControlIds.CirclePoint3Group, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(GridControlIds.LineStartGroup, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(GridControlIds.LineEndGroup, BindingMode.Point));
 
             SetResultGroup(GridControlIds.ResultGroup);
             SetChecked(GridControlIds.FirstSolution, true);
@@ -85,8 +85,8 @@ namespace App.Views
                 if (msg.GetSource() == GridControlIds.FirstSolution || msg.GetSource() == GridControlIds.SecondSolution)
                 {
                     if (IsChecked(GridControlIds.SecondSolution))
-                        command.State.SelectedIndex = 1;
-                    else command.State.SelectedIndex = 0;
+                        command.State.ActiveIndex = 1;
+                    else command.State.ActiveIndex = 0;
                     command.DrawInputs();
                     command.DrawResult();
                     RefreshGrid(msg);
@@ -105,8 +105,8 @@ namespace App.Views
             if (!TryReadPoint(GridControlIds.CirclePoint3Group, command.Input.CirclePoint3, msg, msg.GetFlags())) return false;
             if (!TryReadPoint(GridControlIds.LineStartGroup, command.Input.LineStart, msg, msg.GetFlags())) return false;
             if (!TryReadPoint(GridControlIds.LineEndGroup, command.Input.LineEnd, msg, msg.GetFlags())) return false;
-            // Always writes Results[0], regardless of which solution radio is checked.
-            WritePoint(GridControlIds.ResultGroup, command.State.Results[0], msg, msg.GetFlags());
+            // Always writes Points[0], regardless of which solution radio is checked.
+            WritePoint(GridControlIds.ResultGroup, command.State.Points[0], msg, msg.GetFlags());
             return true;
         }
 
@@ -138,7 +138,7 @@ namespace App.Views
 
         /// <summary>
         /// Entering the page resets the choice to the first solution before processing. This keeps
-        /// the radio and SelectedIndex in step after reentry.
+        /// the radio and ActiveIndex in step after reentry.
         /// </summary>
         internal override bool OnPageEntered(BuildNode msg)
         {
@@ -147,18 +147,18 @@ namespace App.Views
         }
 
         /// <summary>
-        /// Draws only when the command reports ready, so Results, Center and Radius are expected to
+        /// Draws only when the command reports ready, so Points, Center and Radius are expected to
         /// be filled inside this block.
         /// </summary>
         internal override void RefreshGrid(BuildNode msg)
         {
             if (command.IsReady())
             {
-                ShowResult(GridControlIds.ResultGroup, command.State.Results[command.State.SelectedIndex]);
-                // s is the chosen solution and r the other one. With SelectedIndex 1, s=1 and r=0;
+                SetPointRecord(GridControlIds.ResultGroup, command.State.Points[command.State.ActiveIndex]);
+                // s is the chosen solution and r the other one. With ActiveIndex 1, s=1 and r=0;
                 // with any other value, s=0 and r=1. This keeps both indices within the two
                 // results.
-                int s = command.State.SelectedIndex == 1 ? 1 : 0;
+                int s = command.State.ActiveIndex == 1 ? 1 : 0;
                 int r = s == 1 ? 0 : 1;
                 // All drawing happens between BeginSelection and EndSelection. The circle is drawn
                 // through the three circle points, then the entered line.
@@ -166,17 +166,17 @@ namespace App.Views
                 ViewerCommands.AddPoint(command.Input.CirclePoint1, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.AddPoint(command.Input.CirclePoint2, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.AddPoint(command.Input.CirclePoint3, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
-                ViewerCommands.AddCircle(command.State.Center.GetGeometry(), command.State.Radius, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
+                ViewerCommands.AddCircle(command.State.Center.GetPrimaryGeometry(), command.State.Radius, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.AddPoint(command.Input.LineStart, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.AddPoint(command.Input.LineEnd, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.AddLine((IFullPointRecord)command.Input.LineStart, (IFullPointRecord)command.Input.LineEnd, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
                 // The chosen intersection is drawn as a dashed Primary line and point from the
                 // line start. The alternative is drawn as a dashed Secondary line and point, so
                 // both solutions stay visible.
-                ViewerCommands.AddLine((IFullPointRecord)command.Input.LineStart, (IFullPointRecord)command.State.Results[s], ViewerCommands.LabelAlignment.Primary, ViewerCommands.LabelPlacement.Dashed);
-                ViewerCommands.AddLine((IFullPointRecord)command.Input.LineStart, (IFullPointRecord)command.State.Results[r], ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Dashed);
-                ViewerCommands.AddPoint(command.State.Results[s], ViewerCommands.LabelAlignment.Primary, ViewerCommands.LabelPlacement.Default);
-                ViewerCommands.AddPoint(command.State.Results[r], ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Default);
+                ViewerCommands.AddLine((IFullPointRecord)command.Input.LineStart, (IFullPointRecord)command.State.Points[s], ViewerCommands.LabelAlignment.Primary, ViewerCommands.LabelPlacement.Dashed);
+                ViewerCommands.AddLine((IFullPointRecord)command.Input.LineStart, (IFullPointRecord)command.State.Points[r], ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Dashed);
+                ViewerCommands.AddPoint(command.State.Points[s], ViewerCommands.LabelAlignment.Primary, ViewerCommands.LabelPlacement.Default);
+                ViewerCommands.AddPoint(command.State.Points[r], ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.EndSelection();
             }
         }

@@ -8,6 +8,7 @@ namespace App.Views
     public sealed partial class ConfigPage : PageBase, IComponentConnector
     {
         private bool contentLoaded;
+        private ProjectManager projectManager;
         private readonly string pageSource = ResourceLookup.LookupString(1405736374);
         private readonly string helpTopic = ResourceLookup.LookupString(1405736321);
 
@@ -102,7 +103,7 @@ namespace App.Views
 
         internal override ResultCode PersistSettings(CommandArgs args)
         {
-            FontRegistry.GetChangeTracker().NotifyChanged(AppHost.GetSession().GetPageSettings(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetSession().GetPageSettings(), null);
             return ResultCode.Success;
         }
 
@@ -143,7 +144,7 @@ namespace App.Views
         public NoteView()
         {
             InitializeComponent();
-            SetCaption(ResourceLookup.LookupString(1405758550));
+            Caption = ResourceLookup.LookupString(1405758550);
             textBox.Style = StyleResolver.TryFindStyle(this, ResourceLookup.LookupString(1405756503));
         }
 
@@ -200,7 +201,7 @@ namespace App.Views
             bool accepted = true;
             SelectionDialog dialog = new SelectionDialog();
             dialog.SetSelectedKey(InputBox.Text);
-            dialog.SetCatalog(SessionState.GetCodeTable());
+            dialog.SetCatalog(CodeTableRegistry.GetCodeTable());
             SelectionDialog shown = dialog;
             bool? result = shown.ShowDialog();
             if (result.GetValueOrDefault() == accepted & result.HasValue)

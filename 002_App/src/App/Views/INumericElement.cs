@@ -25,8 +25,8 @@ namespace App.Views
                 {
                     if (e.Key == System.Windows.Input.Key.Add || e.Key == System.Windows.Input.Key.Subtract)
                     {
-                        ControlGroup group = DialogTree.GetDialogGroup(this);
-                        ComponentBase ownerWindow = Window.GetWindow(this) as ComponentBase;
+                        ControlGroup group = DialogHelper.GetDialogGroup(this);
+                        PageBase ownerWindow = Window.GetWindow(this) as PageBase;
                         if (ownerWindow != null)
                         {
                             PointId pointId;
@@ -40,7 +40,7 @@ namespace App.Views
                                 {
                                     pointId = pointId.Previous();
                                 }
-                                this.ValueTextBox.Text = this.GetFormatter().Format(pointId.GetNumber2());
+                                this.ValueTextBox.Text = GeometryFactory.GetFormatter().Format(pointId.GetNumber2());
                                 this.ValueTextBox.SelectAll();
                             }
                             e.Handled = true;
@@ -52,7 +52,7 @@ namespace App.Views
                 }
             };
             base.LostKeyboardFocus += new System.Windows.Input.KeyboardFocusChangedEventHandler(this.HandleLostKeyboardFocus);
-            ToolTipHelper.Attach(this, ResourceStrings6.NumericElement(), ToolTipHelper.BindingMode.Self);
+            ToolTipHelper.SetToolTip(this, ResourceStrings6.NumericElement(), ToolTipHelper.BindingMode.Self);
         }
 
         private void HandleLostKeyboardFocus(object sender, System.Windows.Input.KeyboardFocusChangedEventArgs e)
@@ -65,7 +65,7 @@ namespace App.Views
                     Window window2 = Window.GetWindow(this);
                     if (window == window2)
                     {
-                        ControlGroup value = (ControlGroup)DialogTree.GetDialogGroupId(this);
+                        ControlGroup value = (ControlGroup)DialogHelper.GetDialogGroupId(this);
                         GroupIdChangedHandler groupIdChanged = this.GroupIdChanged;
                         if (groupIdChanged != null)
                         {
@@ -81,7 +81,7 @@ namespace App.Views
 
         public void SetValue(GNum value)
         {
-            this.SetText(this.GetFormatter().Format(value));
+            this.SetText(GeometryFactory.GetFormatter().Format(value));
         }
         [System.Diagnostics.DebuggerNonUserCode]
         [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]

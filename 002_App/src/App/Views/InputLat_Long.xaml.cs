@@ -26,8 +26,8 @@ using Zalsatra.Core;
 				this.AttachHotspot(new DragDropInfo(Keys.Latitude, BindingMode.ReadOnly));
 				this.AttachHotspot(new DragDropInfo(Keys.Longitude, BindingMode.ReadOnly));
 			
-				this.iml(Keys.FirstSource, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
-				this.iml(Keys.SecondSource, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+				this.RegisterSource(Keys.FirstSource, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+				this.RegisterSource(Keys.SecondSource, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
 			}
 
 	        private static readonly BindingSet bindings = new BindingSet(Array.Empty<CommandDescriptor>()).jvj(Keys.FirstSource, ResourceStrings6.vbj()).jvj(Keys.SecondSource, ResourceStrings6.vbk());
@@ -44,15 +44,15 @@ using Zalsatra.Core;
 			return true;
 		}
 		public override void __nf806c9b34160fc0e24958815() {
-			AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(this.GetSources()[0]);
-			AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(this.GetSources()[1]);
+			AppHelpers.RemoveSource(this.GetSources()[0]);
+			AppHelpers.RemoveSource(this.GetSources()[1]);
 			AppHelpers.InitializeCoordsSource();
 		}
 	    [System.Runtime.CompilerServices.SpecialName]
 	    public override BindingSet GetHost() { return bindings; }
 	    internal override bool __n7ce91c43b3107b22fdc0ce79(BuildNode l) {
-			if (!this.ili(Keys.Latitude, task.endpoints.eof, l, ValueFormatter.ParseOptions.Default)) return false;
-			if (!this.ili(Keys.Longitude, task.endpoints.eog, l, ValueFormatter.ParseOptions.Default)) return false;
+			if (!this.TryReadPoint(Keys.Latitude, task.endpoints.startPoint, l, ValueFormatter.ParseOptions.Default)) return false;
+			if (!this.TryReadPoint(Keys.Longitude, task.endpoints.endPoint, l, ValueFormatter.ParseOptions.Default)) return false;
 			task.SetFirstSource(this.GetSources()[0]);
 			task.SetSecondSource(this.GetSources()[1]);
 			return task.GetFirstSource() != null && task.GetSecondSource() != null;
@@ -62,7 +62,7 @@ using Zalsatra.Core;
 			this.ClearGroup(Keys.Longitude);
 		}
 		internal override bool __n9555491d2d80de5023f3b3b7(BuildNode l) {
-			return l.xsj() == Modifiers2.Alt && task.zgh(l);
+			return l.GetModifier() == Modifiers2.Alt && task.TryProcess(l);
 		}
 
 		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]

@@ -233,7 +233,7 @@ public sealed partial class LevellingWindow : PageBase
     {
       // Reads leniently first so partly typed values still land in the measurement, then validates
       // strictly.
-      readFields( GetMeasurement(), LevellingFieldKeys.MeasureGroup, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Lenient, null );
+      ReadMeasurement( GetMeasurement(), LevellingFieldKeys.MeasureGroup, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Lenient, null );
       if( !validateFields( LevellingFieldKeys.MeasureGroup, GetMeasurement(), args, ValueFormatter.ParseOptions.None ) ) { return false; }
       // The combined point type is dropped each time, so only the station box decides whether the
       // station attribute is added.

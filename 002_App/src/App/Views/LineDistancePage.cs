@@ -20,7 +20,7 @@ namespace App.Views {
 		
 		public LineDistancePage() {
 			this.InitializeComponent();
-			this.SetCommand(this.command);
+			this.SetModel(this.command);
 			this.SetDocument(HostRouter.HostFlags.Graphics);
 			this.SetSession(PointSelector.AnchorMode.Single);
 			this.grid.SetItems(this.GetEntryList());
@@ -30,7 +30,7 @@ namespace App.Views {
 			this.grid.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
 			this.grid.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
 			this.grid.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
-			this.BindGrid(Keys.PointsKey, this.grid);
+			this.AttachView(Keys.PointsKey, this.grid);
 			this.AttachHotspot(new ColumnLink(Keys.PointsKey, BindingMode.Empty));
 			this.DetachHotspot(Keys.PointsKey);
 			this.DetachHotspot(Keys.EndpointsKey);
@@ -62,18 +62,18 @@ namespace App.Views {
 		/// appended in turn, then selects the first row and computes once.
 		/// </summary>
 		public override bool ApplyDefaults(int mode) {
-			ComponentHost.SetLayerPriorityForViews(this, ComponentHost.DataSourceOpenMode.Normal);
-			ComponentHost.TestPointById(this, 1, Keys.PointsKey);
+			AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Normal);
+			AppHelpers.TestPointById(this, 1, Keys.PointsKey);
 			this.AddPoint(null);
-			ComponentHost.TestPointById(this, 5, Keys.PointsKey);
+			AppHelpers.TestPointById(this, 5, Keys.PointsKey);
 			this.AddPoint(null);
-			ComponentHost.TestPointById(this, 14, Keys.PointsKey);
+			AppHelpers.TestPointById(this, 14, Keys.PointsKey);
 			this.AddPoint(null);
-			ComponentHost.TestPointById(this, 15, Keys.PointsKey);
+			AppHelpers.TestPointById(this, 15, Keys.PointsKey);
 			this.AddPoint(null);
-			ComponentHost.TestPointById(this, 18, Keys.PointsKey);
+			AppHelpers.TestPointById(this, 18, Keys.PointsKey);
 			this.AddPoint(null);
-			ComponentHost.TestPointById(this, 20, Keys.PointsKey);
+			AppHelpers.TestPointById(this, 20, Keys.PointsKey);
 			this.AddPoint(null);
 			this.grid.SetCurrentIndex(0);
 			this.Recalculate(null);
@@ -143,7 +143,7 @@ namespace App.Views {
 				// Adding is posted as a command rather than done inline, so the AddPoint branch
 				// below performs the insert, recalculation and row refresh in one place.
 				if ((args.GetSource().Scope() == ControlId.BtnAdd)) {
-					this.PostCommand(((CommandArgs)(CommandId.AddPoint)));
+					this.PostEvent(((CommandArgs)(CommandId.AddPoint)));
 					this.FocusElement(Keys.PointsKey, ControlId.Prefix, true);
 				}
 				if ((args.GetSource().Scope() == ControlId.BtnRemove)) {
@@ -241,7 +241,7 @@ namespace App.Views {
 		/// </summary>
 		public override void HandleSort(ColumnBinding binding) {
 			SortComparer e = new SortComparer();
-			ColumnSpec z = binding?.Column;
+			GridColumn z = binding?.Column;
 			if ((z == null)) {
 				return;
 			}
@@ -249,16 +249,16 @@ namespace App.Views {
 			if ((z.GetDataType() == ColumnDataType.Numeric)) {
 				e.SortFlags = (e.SortFlags | CompareOptions.Numeric);
 			}
-			PointField t = binding.Column.GetField();
+			ColumnKind t = binding.Column.GetKind();
 			if ((z.GetDataType() == ColumnDataType.None)) {
-				t = PointField.PntId;
+				t = ColumnKind.PntId;
 			}
 			switch (t) {
-				case PointField.PntId:
-					this.grid.GetItemSource().GetEntries().Sort(e.CompareByPoint);
+				case ColumnKind.PntId:
+					this.grid.GetItems().GetEntries().Sort(e.CompareByPoint);
 					break;
-				case PointField.Distance:
-					this.grid.GetItemSource().GetEntries().Sort(e.CompareByDistance);
+				case ColumnKind.Distance:
+					this.grid.GetItems().GetEntries().Sort(e.CompareByDistance);
 					break;
 			}
 			this.grid.SetFlagsAndIndex(-1);

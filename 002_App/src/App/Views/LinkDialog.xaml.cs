@@ -58,8 +58,8 @@ public sealed partial class LinkDialog : DialogBase
 	public override bool TryLoadDefaults(int mode)
 	{
 		UpdateClient r = new UpdateClient();
-		r.SetResourceUrl(ComponentHost.GetProjectKeyTemplate());
-		r.SetUpdateUrl(ComponentHost.GetNamespaceKey());
+		r.SetResourceUrl(AppHelpers.GetProjectKeyTemplate());
+		r.SetUpdateUrl(AppHelpers.GetNamespaceKey());
 		UpdateClient m = r;
 		ApplyUrls(m);
 		return true;

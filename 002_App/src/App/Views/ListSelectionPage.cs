@@ -75,7 +75,7 @@ public sealed class ListSelectionPage : DialogPage, System.Windows.Markup.ICompo
         ReloadDataStack(); } }
 
     internal override Boolean Validate(BuildNode message) {
-      String StackItem = IGetProps(SelectionIds.ItemList) as String;
+      String StackItem = GetSelectedItem(SelectionIds.ItemList) as String;
 
       if (!String.IsNullOrWhiteSpace(StackItem)) {
         if (StackCoordsData()) {

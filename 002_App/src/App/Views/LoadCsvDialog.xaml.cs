@@ -18,8 +18,8 @@ public sealed partial class RuntimeInfoPage : PageBase, IKeyProvider
   {
     InitializeComponent();
     liveView = new ItemCollectionView();
-    liveView.SetColumnDescriptor((ColumnDescriptor)Strings.GetRuntimeInfoColumns());
-    liveView.SetAllowEdit(false);
+    liveView.SetDescriptor((ColumnDescriptor)Strings.GetRuntimeInfoColumns());
+    liveView.SetEditable(false);
     liveView.GetColumns().Add(new GridColumn(ColumnKind.Custom1, GridColumn.BindingMode.Text));
     liveView.GetColumns().Add(new GridColumn(ColumnKind.Custom2, GridColumn.BindingMode.Text));
     liveView.GetColumns().Add(new GridColumn(ColumnKind.Custom3, GridColumn.BindingMode.Text));
@@ -27,8 +27,8 @@ public sealed partial class RuntimeInfoPage : PageBase, IKeyProvider
     liveView.SetItems(rows);
     AttachView(ActionBindings.LiveGroup, liveView);
     historyView = new ItemCollectionView();
-    historyView.SetColumnDescriptor((ColumnDescriptor)Strings.GetRuntimeInfoColumns());
-    historyView.SetAllowEdit(false);
+    historyView.SetDescriptor((ColumnDescriptor)Strings.GetRuntimeInfoColumns());
+    historyView.SetEditable(false);
     historyView.GetColumns().Add(new GridColumn(ColumnKind.Custom1, GridColumn.BindingMode.Text));
     historyView.GetColumns().Add(new GridColumn(ColumnKind.Custom2, GridColumn.BindingMode.Text));
     historyView.GetColumns().Add(new GridColumn(ColumnKind.Custom3, GridColumn.BindingMode.Text));
@@ -61,7 +61,7 @@ public sealed partial class RuntimeInfoPage : PageBase, IKeyProvider
     
     ItemUpdater.Commit();
         
-    ItemUpdater.Report(ErrorIds.GetPointError(), new Zalsatra.Core.BaseTypes.PointId(4001));
+    ItemUpdater.Report(ErrorIds.GetPointError(), new Zalsatra.Core.BaseTypes.GPntId(4001));
     ItemUpdater.Report(ErrorIds.GetSummaryError());
 
     RefreshRows(null);

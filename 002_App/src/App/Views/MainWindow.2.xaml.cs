@@ -15,7 +15,7 @@ namespace App.Views
         public Codec18()
         {
             InitializeComponent();
-            SetTask(task);
+            SetModel(task);
             SetPageState(DragDropHelper.PageState.Modeless);
             SetDocument(HostRouter.HostFlags.TaskWindow);
             this.AttachHotspot(new DragDropInfo(Elements.StartButton, BindingMode.Input));
@@ -63,7 +63,7 @@ namespace App.Views
             }
             if (command == 1)
             {
-                AppHelpers.AddAdorner(this, new ControlBinding(Elements.StartButton, FieldId.BtnMouseCapture), AppHelpers.AdornerStyle.Default, null);
+                AppHelpers.AddAdorner(this, new ControlBinding(Elements.StartButton, FieldId.BtnMouseCapture), AdornerStyle.Default, null);
             }
             if (command == 2)
             {
@@ -107,19 +107,19 @@ namespace App.Views
 
         internal override bool HitTest(BuildNode node)
         {
-            return task.Calculate(node);
+            return task.TryProcess(node);
         }
 
         internal override void UpdateValues(BuildNode node)
         {
-            SetMeasure(Elements.HzAngleProperty, task.Result.HzAngle);
-            SetMeasure(Elements.DistProperty, task.Result.Dist);
+            SetMeasure(Elements.HzAngleProperty, task.Result.Azimuth);
+            SetMeasure(Elements.DistProperty, task.Result.HorizontalDistance);
             SetMeasure(Elements.HeightDifferenceProperty, task.Result.HeightDifference);
-            SetMeasure(Elements.Dist2Property, task.Result.Dist2);
-            SetMeasure(Elements.Info1Property, task.Result.Info1);
+            SetMeasure(Elements.Dist2Property, task.Result.SlopeDistance);
+            SetMeasure(Elements.Info1Property, task.Result.SlopeAngle);
             // Info2 goes through SetNumericField, with 3 as its extra argument, rather than
             // SetMeasure like the other results.
-            SetNumericField(Elements.Info2Property, task.Result.Info2, 3);
+            SetNumericField(Elements.Info2Property, task.Result.GradePercent, 3);
             // Both points and the line are added inside one BeginSelection and EndSelection pair.
             ViewerCommands.BeginSelection();
             ViewerCommands.AddPoint(task.Input.StartPoint, ViewerCommands.LabelAlignment.None, ViewerCommands.LabelPlacement.None);

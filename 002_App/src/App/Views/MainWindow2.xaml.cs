@@ -19,7 +19,7 @@ namespace App.Views
             // The window subscribes to configuration changes so that a settings change anywhere
             // redraws the plot without any user action.
             EventBus.Subscribe(NotificationKind.ConfigurationChanged, this, null, new EventHandler<ChangeArgs>(OnConfigurationChanged), 0);
-            this.AddColumnLink(new DragDropInfo(LayoutHolder.MainSlot, BindingMode.Linked));
+            FieldFormWindow.AttachHotspot(this, new DragDropInfo(LayoutHolder.MainSlot, BindingMode.Linked));
             // The viewer commands act on this window once it is attached; HandleRequest and
             // HandleClick depend on that link.
             ViewerCommands.AttachViewer(this);
@@ -176,17 +176,17 @@ namespace App.Views
 
         public void BindCommands()
         {
-            this.BindCommand((RoutedCommand)Commands.ToolbarCommand1, new ExecutedRoutedEventHandler(OnZoomExtents), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
-            this.BindCommand((RoutedCommand)Commands.ToolbarCommand2, new ExecutedRoutedEventHandler(OnZoomIn), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
-            this.BindCommand((RoutedCommand)Commands.ToolbarCommand3, new ExecutedRoutedEventHandler(OnZoomOut), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
-            this.BindCommand((RoutedCommand)Commands.ToolbarCommand4, new ExecutedRoutedEventHandler(OnPan), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
-            this.BindCommand((RoutedCommand)Commands.ToolbarCommand5, new ExecutedRoutedEventHandler(OnChooseFont), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
+            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand1, new ExecutedRoutedEventHandler(OnZoomExtents), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
+            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand2, new ExecutedRoutedEventHandler(OnZoomIn), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
+            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand3, new ExecutedRoutedEventHandler(OnZoomOut), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
+            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand4, new ExecutedRoutedEventHandler(OnPan), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
+            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand5, new ExecutedRoutedEventHandler(OnChooseFont), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
             // This command is bound so that its toolbar entry stays enabled, but executing it does
             // nothing.
-            this.BindCommand((RoutedCommand)Commands.ToolbarCommand6, new ExecutedRoutedEventHandler((sender, e) =>
+            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand6, new ExecutedRoutedEventHandler((sender, e) =>
             {
             }), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
-            this.BindCommand((RoutedCommand)Commands.ToolbarCommand7, new ExecutedRoutedEventHandler((sender, e) =>
+            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand7, new ExecutedRoutedEventHandler((sender, e) =>
             {
                 ViewerCommands.ResetDocument(null);
             }), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);

@@ -85,9 +85,9 @@ namespace App.Views
 			AppHost.UpdateWindowTitle();
 			AppHost.SetActiveTool(new MessageCommand());
 			ItemUpdater.Initialize();
-			ClipboardHelper.Register();
+			ClipboardHelper.CanUseGates();
 			EventBus.Raise(NotificationKind.MetadataChanged, null);
-			ToleranceFactory.LoadDefaults();
+			ToleranceFactory.Initialize();
 			Logger.WriteLog(CacheDecoder.LookupString(1405972575), null);
 
 			MapTiles.InitializeLevels();
@@ -96,7 +96,7 @@ namespace App.Views
 
 			CodeTableRegistry.RegisterEvents();
 			Logger.WriteLog(CacheDecoder.LookupString(1405974495), null);
-			AppHost.SetOriginPoint(new ProjectionConverter(AppHost.GetCommands().GetProjectionFolder().Combine(CacheDecoder.LookupString(1405730076))));
+			AppHost.SetOriginPoint(new ProjectionConverter(AppHost.GetCommands().GetConfigFolder().Combine(CacheDecoder.LookupString(1405730076))));
 			AppHost.GetOriginPoint().StartLoading();
 			Logger.WriteLog(CacheDecoder.LookupString(1405974285), null);
 			Logger.WriteLog(CacheDecoder.LookupString(1405974368), null);
@@ -141,8 +141,8 @@ namespace App.Views
 			AppHost.HandleSessionEnd(new ModuleInfo(ModuleId.MODULE_MAIN, (int)GlobalState.Instance.Major, new BoolChangedHandler(OnModuleStateChanged)));
 			LoadNativeModule(CacheDecoder.LookupString(1405682278));
 			ProxySettings.ResetStartupFlags();
-			MessageBus.Register(new FilterDelegates());
-			MessageBus.Start();
+			MessageBus.Enqueue(new FilterDelegates());
+			MessageBus.StartProcessing();
 			// Runs last, when the message hub, document host and listeners are all in place to
 			// take the opened files.
 			OpenStartupFiles();
@@ -173,7 +173,7 @@ namespace App.Views
 		public static bool LoadNativeModule(string moduleName)
 		{
 			Logger.WriteLog(CacheDecoder.LookupString(1405974025) + moduleName + CacheDecoder.LookupString(1405682403), null);
-			IntPtr module = NativeModuleLoader.LoadLibrary(AppHost.GetCommands().GetNativeFolder().Combine(new PathSegment(moduleName)).GetFullPath());
+			IntPtr module = NativeModuleLoader.LoadLibrary(AppHost.GetCommands().GetPluginFolder().Combine(new PathSegment(moduleName)).GetFullPath());
 			if (module == IntPtr.Zero)
 			{
 				return false;
@@ -255,9 +255,9 @@ namespace App.Views
 			GPathName previousSettingsPath = SettingsManager.GetSettingsPath();
 			SettingsManager.ChangeSettingsPath(startupSettingsPath);
 			SettingsManager.LoadItems(startupSettingsPath.GetFolder());
-			AppHost.GetUserSettings().GetDisplaySettings().ShowStartPage = false;
-			AppHost.GetUserSettings().GetDisplaySettings().ShowTips = false;
-			AppHost.GetDataStore().Reload(Refresh.RefreshMode.Full);
+			AppHost.GetUserSettings().GetStartupSettings().ShowStartPage = false;
+			AppHost.GetUserSettings().GetDisplaySettings().ShowToolTips = false;
+			AppHost.GetDataStore().Reload(GDataSource.RefreshMode.Full);
 			AppHost.GetActiveDocument().CloseAllSources();
 			WindowState = WindowState.Maximized;
 			CalcWorkflow.Initialize();
@@ -276,7 +276,7 @@ namespace App.Views
 			// above, so the data store reloads from the user's own settings.
 			SettingsManager.ChangeSettingsPath(previousSettingsPath);
 			SettingsManager.LoadItems(previousSettingsPath.GetFolder());
-			AppHost.GetDataStore().Reload(Refresh.RefreshMode.Full);
+			AppHost.GetDataStore().Reload(GDataSource.RefreshMode.Full);
 		}
 
 		/// <summary>
@@ -289,7 +289,7 @@ namespace App.Views
 			AppHost.GetViewState().HandleCommand(AppHost.GetUserSettings().GetDisplaySettings().UseClassicMenu ? DisplayState.DisplayStateFlag.Menu : DisplayState.DisplayStateFlag.Ribbon);
 			RestoreWindowLayout();
 			DocumentManager.GetHost().Navigate(LookupMode.Start, null, null);
-			AppHost.GetMessageHub().OpenDataSource(null);
+			AppHost.GetMessageHub().SetCurrentDataSource(null);
 			AppHost.GetMessageHub().ApplyLayout(AppHost.GetUserSettings().GetLayoutSettings().Layout);
 			AppHost.SetRunState(AppHost.ApplicationMode.Running);
 			SyncToggleState(null, null);
@@ -319,11 +319,11 @@ namespace App.Views
 		/// </summary>
 		private void OpenStartupFiles()
 		{
-			foreach (LabelInfo label in AppHost.GetKeyBindings().GetEntries())
+			foreach (LabelInfo label in AppHost.GetKeyBindings().GetItems())
 			{
 				if (!label.GetVisible() && !label.GetEnabled())
 				{
-					AppHost.GetMessageHub().OpenFile(new GPathName(label.GetTitle()), null, null, null);
+					AppHost.GetMessageHub().GetOrCreateDataSource(new GPathName(label.GetTitle()), null, null, null);
 				}
 			}
 		}
@@ -383,7 +383,7 @@ namespace App.Views
 			}
 			Logger.WriteLog(CacheDecoder.LookupString(1405973904), null);
 			DocumentManager.GetHost().SaveState();
-			SessionStore.Capture(AppHost.GetMessageHub().GetOpenSources());
+			SessionStore.Capture(AppHost.GetMessageHub().GetDataSources());
 			if (!SessionStore.IsEmpty())
 			{
 				DocumentManager.GetHost().Release(null);
@@ -528,7 +528,7 @@ namespace App.Views
 			if (dropInTarget == this.dataSourceGroup && data.GetDataPresent(CacheDecoder.LookupString(1405728453)))
 			{
 				GDataSource dataSource = (GDataSource)data.GetData(CacheDecoder.LookupString(1405728453));
-				AppHost.GetMessageHub().OpenDataSource(dataSource);
+				AppHost.GetMessageHub().SetCurrentDataSource(dataSource);
 			}
 			if (dropInTarget == pointGroup && data.GetDataPresent(CacheDecoder.LookupString(1405728427)))
 			{

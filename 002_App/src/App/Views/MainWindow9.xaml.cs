@@ -47,7 +47,7 @@ namespace App.Views
         /// </summary>
         internal override void HandleAction(BuildNode args)
         {
-            if (args.GetKind() == EventKind.Click)
+            if (args.GetKey() == EventKind.Click)
             {
                 if (args.GetSource() == ControlRefs.Button1Command)
                 {

@@ -70,7 +70,7 @@ namespace App.Views
 
         private AdjustmentSettings GetSettings()
         {
-            return GetRunner().GetProject().GetAdjustmentSettings();
+            return GetRunner().GetProject().GetOptions();
         }
 
         private void LoadForm(AdjustmentRunner2 d)
@@ -78,7 +78,7 @@ namespace App.Views
             SetRunner(d);
             SetFieldValue(MeasureFieldKeys.HeaderEdit1Field, GetSettings().headerTitle);
             SetFieldValue(MeasureFieldKeys.HeaderEdit2Field, GetSettings().headerAuthor);
-            SetFieldValue(MeasureFieldKeys.HeaderEdit3Field, GetSettings().headerComment);
+            SetFieldValue(MeasureFieldKeys.HeaderEdit3Field, GetSettings().headerNote);
             SetFieldValue(MeasureFieldKeys.PositionEdit1Field, GetSettings().Alpha.ToString(AdjustmentRunner2.LookupKeyOne));
             SetFieldValue(MeasureFieldKeys.PositionEdit2Field, GetSettings().Beta.ToString(AdjustmentRunner2.LookupKeyOne));
             SetMeasure(MeasureFieldKeys.MeasureGroup, FieldId.HzAngle, GetSettings().dirErrFrameRad);
@@ -105,13 +105,13 @@ namespace App.Views
 
         internal override bool SaveFieldValues(BuildNode l)
         {
-            GetSettings().headerTitle = ReadText(MeasureFieldKeys.HeaderEdit1Field, ValueFormatter.ParseOptions.All, null);
-            GetSettings().headerAuthor = ReadText(MeasureFieldKeys.HeaderEdit2Field, ValueFormatter.ParseOptions.All, null);
-            GetSettings().headerComment = ReadText(MeasureFieldKeys.HeaderEdit3Field, ValueFormatter.ParseOptions.All, null);
-            if (!TryReadDouble(MeasureFieldKeys.PositionEdit1Field, out double alpha, ValueFormatter.ParseOptions.All))
+            GetSettings().headerTitle = GetText(MeasureFieldKeys.HeaderEdit1Field, ValueFormatter.ParseOptions.All, null);
+            GetSettings().headerAuthor = GetText(MeasureFieldKeys.HeaderEdit2Field, ValueFormatter.ParseOptions.All, null);
+            GetSettings().headerNote = GetText(MeasureFieldKeys.HeaderEdit3Field, ValueFormatter.ParseOptions.All, null);
+            if (!TryGetDouble(MeasureFieldKeys.PositionEdit1Field, out double alpha, ValueFormatter.ParseOptions.All))
                 return false;
             GetSettings().Alpha = alpha;
-            if (!TryReadDouble(MeasureFieldKeys.PositionEdit2Field, out double beta, ValueFormatter.ParseOptions.All))
+            if (!TryGetDouble(MeasureFieldKeys.PositionEdit2Field, out double beta, ValueFormatter.ParseOptions.All))
                 return false;
             GetSettings().Beta = beta;
             if (!TryReadAngle(MeasureFieldKeys.HzAngleField, out GAngle dirErrFrame, null, ValueFormatter.ParseOptions.All))
@@ -123,23 +123,23 @@ namespace App.Views
             if (!TryReadHeight(MeasureFieldKeys.HeightDiffField, out GHeight heightErrFrame, null, ValueFormatter.ParseOptions.All))
                 return false;
             GetSettings().HeightErrFrame = heightErrFrame;
-            if (!TryReadDouble(MeasureFieldKeys.MeasureEdit1Field, out double stdErr, ValueFormatter.ParseOptions.All))
+            if (!TryGetDouble(MeasureFieldKeys.MeasureEdit1Field, out double stdErr, ValueFormatter.ParseOptions.All))
                 return false;
             GetSettings().StdErr = ReportBuilder2.MillimetresToCentimetres(stdErr);
-            if (!TryReadDouble(MeasureFieldKeys.MeasureEdit2Field, out double stdDirErr, ValueFormatter.ParseOptions.All))
+            if (!TryGetDouble(MeasureFieldKeys.MeasureEdit2Field, out double stdDirErr, ValueFormatter.ParseOptions.All))
                 return false;
             GetSettings().StdDirErr = ReportBuilder2.MillimetresToCentimetres(stdDirErr);
-            if (!TryReadInt(MeasureFieldKeys.MeasureEdit3Field, out int dirMeasCount, ValueFormatter.ParseOptions.All))
+            if (!GetValue(MeasureFieldKeys.MeasureEdit3Field, out int dirMeasCount, ValueFormatter.ParseOptions.All))
                 return false;
             GetSettings().DirMeasCount = dirMeasCount;
-            if (!TryReadDouble(MeasureFieldKeys.MeasureEdit4Field, out double distErrAdd, ValueFormatter.ParseOptions.All))
+            if (!TryGetDouble(MeasureFieldKeys.MeasureEdit4Field, out double distErrAdd, ValueFormatter.ParseOptions.All))
                 return false;
             GetSettings().SetDistErrAdd(ReportBuilder2.MillimetresToMetres(distErrAdd));
-            if (!TryReadDouble(MeasureFieldKeys.MeasureEdit5Field, out double distErrMult, ValueFormatter.ParseOptions.All))
+            if (!TryGetDouble(MeasureFieldKeys.MeasureEdit5Field, out double distErrMult, ValueFormatter.ParseOptions.All))
                 return false;
             GetSettings().SetDistErrMult(ReportBuilder2.MillimetresToMetres(distErrMult));
             GetSettings().UseWeightsFromObservation = IsChecked(MeasureFieldKeys.EditButton1Field);
-            if (!TryReadDouble(MeasureFieldKeys.ConfirmEdit1Field, out double stdErrHeight, ValueFormatter.ParseOptions.All))
+            if (!TryGetDouble(MeasureFieldKeys.ConfirmEdit1Field, out double stdErrHeight, ValueFormatter.ParseOptions.All))
                 return false;
             GetSettings().StdErrHeight = stdErrHeight;
             GetSettings().StdErrHeight /= 1000d;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
+using ParseOptions = ValueFormatter.ParseOptions;
 
 namespace App.Views
 {
@@ -18,24 +19,24 @@ namespace App.Views
         public MeasureWindow()
         {
             InitializeComponent();
-            SetTool(adjustTool);
+            SetModel(adjustTool);
             SetDocument(HostFlags.Detached);
             SetDropMode(DragDropHelper.DropMode.Points);
 			ShowField(PropertyKeys.CalculatedDistanceValue, true);
 			ShowField(PropertyKeys.HzAngleValue, true);
 			ShowField(PropertyKeys.ProjectionDistanceValue, true);
             gridData = new ItemCollectionView();
-            gridData.SetSource(adjustTool.Rows);
+            gridData.SetItems(adjustTool.Rows);
             gridData.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText127());
             gridData.SetCheckable(true);
-            gridData.Columns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-            gridData.Columns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
-            gridData.Columns().Add(new GridColumn(ColumnKind.PntId3, null, -1, GridColumn.BindingMode.Default));
-            gridData.Columns().Add(new GridColumn(ColumnKind.PntId2, null, -1, GridColumn.BindingMode.Default));
-            gridData.Columns().Add(new GridColumn(ColumnKind.PntId4, null, -1, GridColumn.BindingMode.Default));
-            gridData.Columns().Add(new GridColumn(ColumnKind.DistanceError, null, -1, GridColumn.BindingMode.Default));
-            gridData.Columns().Add(new GridColumn(ColumnKind.DistanceTol, null, -1, GridColumn.BindingMode.Default));
-            AddGrid(PropertyKeys.ListKey, gridData);
+            gridData.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+            gridData.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+            gridData.GetColumns().Add(new GridColumn(ColumnKind.PntId3, null, -1, GridColumn.BindingMode.Default));
+            gridData.GetColumns().Add(new GridColumn(ColumnKind.PntId2, null, -1, GridColumn.BindingMode.Default));
+            gridData.GetColumns().Add(new GridColumn(ColumnKind.PntId4, null, -1, GridColumn.BindingMode.Default));
+            gridData.GetColumns().Add(new GridColumn(ColumnKind.DistanceError, null, -1, GridColumn.BindingMode.Default));
+            gridData.GetColumns().Add(new GridColumn(ColumnKind.DistanceTol, null, -1, GridColumn.BindingMode.Default));
+            AttachView(PropertyKeys.ListKey, gridData);
             AttachHotspot(new DragDropInfo(PropertyKeys.Point1Key, BindingMode.Target));
             AttachHotspot(new DragDropInfo(PropertyKeys.Point2Key, BindingMode.Target));
             AttachHotspot(new DragDropInfo(PropertyKeys.Point3Key, BindingMode.Target));
@@ -81,7 +82,7 @@ namespace App.Views
 		public override bool HandleStep(int step)
 		{
 			AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Top);
-			AppHelpers.SetLayerPriority(adjustTool.GetReference().GetFormatter(), AppHelpers.LayerPriority.Top);
+			AppHelpers.SetLayerPriority(adjustTool.GetReference().GetTranslator(), AppHelpers.LayerPriority.Top);
 			
 			// The window is hidden while the table's first item opens and runs its step, then
 			// shown again so it stays on top of the new item.
@@ -106,7 +107,7 @@ namespace App.Views
 	            // Clearing the report cache and the rows first means the step always starts from
 	            // an empty list, so row 0 below is the row this step adds.
 	            ReportManager.ClearReportCache();
-	            adjustTool.Rows.GetList().Clear();
+	            adjustTool.Rows.GetEntries().Clear();
 	            
 	            GPoint query1 = GetLeftSource().FindPoint(new GPntId(new GNumPrefix(61047000705L), new GNum(6)), DrawFlags.None);
 				GPoint query2 = GetLeftSource().FindPoint(new GPntId(new GNumPrefix(61047000705L), new GNum(7)), DrawFlags.None);
@@ -174,7 +175,7 @@ namespace App.Views
                 Focus();
                 
                 ReportManager.ClearReportCache();
-                adjustTool.Rows.GetList().Clear();
+                adjustTool.Rows.GetEntries().Clear();
                 
                 GPoint query11 = GetRightSource().FindPoint(new GPntId(new GNumPrefix(61047000705L), new GNum(3)), DrawFlags.None);
 				GPoint query21 = GetRightSource().FindPoint(new GPntId(new GNumPrefix(61047000705L), new GNum(4)), DrawFlags.None);
@@ -280,7 +281,7 @@ namespace App.Views
 			}
 			
 			// The distance must be ready; an empty or unparsable field leaves the list unchanged.
-			row.MeasuredDistance = ReadDistance(PropertyKeys.DistanceValue.GetGroup(), PropertyKeys.DistanceValue.GetName(), node, ParseOptions.Distance);
+			row.MeasuredDistance = ReadDistance(PropertyKeys.DistanceValue.Key(), PropertyKeys.DistanceValue.Scope(), node, ParseOptions.Distance);
 			if (!row.MeasuredDistance.IsReady())
 			{
 				return false;
@@ -305,7 +306,7 @@ namespace App.Views
 			{
 				idx = -2;
 			}
-			adjustTool.Rows.InsertRow(row, idx);
+			adjustTool.Rows.InsertEntry(row, idx);
 			if (idx >= 0)
 			{
 				idx++;
@@ -431,7 +432,7 @@ namespace App.Views
 				return false;
 			}
 			
-			adjustTool.Rows.RemoveRow(idx);
+			adjustTool.Rows.RemoveEntry(idx);
 			RefreshView(null);
 			gridData.SetFlagsAndIndex(idx);
 			
@@ -448,7 +449,7 @@ namespace App.Views
 			PointAdjustTool.AdjustmentRow row = new PointAdjustTool.AdjustmentRow();
 			if(ReadRow(row, node))
 			{
-				row.MeasuredDistance = ReadDistance(PropertyKeys.DistanceValue.GetGroup(), PropertyKeys.DistanceValue.GetName(), node, ParseOptions.Distance);
+				row.MeasuredDistance = ReadDistance(PropertyKeys.DistanceValue.Key(), PropertyKeys.DistanceValue.Scope(), node, ParseOptions.Distance);
 				if (!row.MeasuredDistance.IsReady())
 				{
 					return;
@@ -471,13 +472,13 @@ namespace App.Views
 		/// </summary>
 		private bool ClearFields()
 		{
-			ClearField(PropertyKeys.Point1Key);
-			ClearField(PropertyKeys.Point2Key);
-			ClearField(PropertyKeys.Point3Key);
-			ClearField(PropertyKeys.Point4Key);
-			ClearField(PropertyKeys.ResultPointKey);
-			ClearField(PropertyKeys.DistanceKey);
-			ClearField(PropertyKeys.AngleKey);
+			ClearGroup(PropertyKeys.Point1Key);
+			ClearGroup(PropertyKeys.Point2Key);
+			ClearGroup(PropertyKeys.Point3Key);
+			ClearGroup(PropertyKeys.Point4Key);
+			ClearGroup(PropertyKeys.ResultPointKey);
+			ClearGroup(PropertyKeys.DistanceKey);
+			ClearGroup(PropertyKeys.AngleKey);
 			return true;
 		}
 

@@ -58,7 +58,7 @@ namespace App.Views
 
             // The content type must be set before the captured target is attached, so that the
             // hotspot group is already marked as polar data.
-            SetContentType(MeasurementProperties.HotspotGroup, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
+            RegisterSource(MeasurementProperties.HotspotGroup, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
 
             // If a target binding has been captured, attach to it
             if (targetBinding != null)
@@ -204,28 +204,28 @@ namespace App.Views
             {
                 GDataSource dataSource = GetMeasurement().DataSource as GDataSource;
 
-                // Show date of observation
-                ShowField(MeasurementProperties.DateObservedBinding);
+                // Date of observation
+                ClearField(MeasurementProperties.DateObservedBinding);
 
                 // If no date has been set, use the current date
                 if (dataSource != null && !dataSource.HasDefinition(ItemKind.DateObserved))
                     SetText(MeasurementProperties.DateObservedBinding, Strings.GetCurrentDate());
 
-                // Show observation notes
-                ShowField(MeasurementProperties.NoteBinding);
+                // Observation notes
+                ClearField(MeasurementProperties.NoteBinding);
                 // When no note is defined, the note field is filled with the current date in the
                 // same way as the observation date.
                 if (dataSource != null && !dataSource.HasDefinition(ItemKind.Note))
                     SetText(MeasurementProperties.NoteBinding, Strings.GetCurrentDate());
 
                 // Refresh the data binding used for all controls
-                RefreshGroup(MeasurementProperties.DistanceGroup, GetMeasurement());
+                SetMeasureRecord(MeasurementProperties.DistanceGroup, GetMeasurement());
 
                 // Set accuracy factors
-                SetWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngleWeight, GetMeasurement().HzAngleWeight);
-                SetWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DistWeight, GetMeasurement().DistWeight);
-                SetWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngleWeight, GetMeasurement().ZAngleWeight);
-                SetWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifferenceWeight, GetMeasurement().HeightDifferenceWeight);
+                SetMeasure(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngleWeight, GetMeasurement().HzAngleWeight);
+                SetMeasure(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DistWeight, GetMeasurement().DistWeight);
+                SetMeasure(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngleWeight, GetMeasurement().ZAngleWeight);
+                SetMeasure(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifferenceWeight, GetMeasurement().HeightDifferenceWeight);
 
                 // Set "Deactivated" checkbox
                 SetChecked(MeasurementProperties.DeactivatedButtonBinding, GetMeasurement().IsAttributeSet(DataObjectAttributes.Deactivated));

@@ -14,7 +14,7 @@ namespace App.Views
         public ObservationDataPage()
         {
             InitializeComponent();
-            this.RegisterSourceGroup(ObservationDataPage.FieldKeys.MainGroup, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.Attributes);
+            this.RegisterSource(ObservationDataPage.FieldKeys.MainGroup, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.Attributes);
         }
 
         public ObservationDataPage(GDataSource dataSource) : this()
@@ -108,11 +108,11 @@ namespace App.Views
 
         internal override void HandleCommand(BuildNode node)
         {
-            if (node.GetEventKind() == EventKind.Initialized)
+            if (node.GetKey() == EventKind.Initialized)
             {
                 this.Dispatch((BuildNode)EventKind.Refresh);
             }
-            if (node.GetEventKind() == EventKind.Pressed && node.GetSource() == ObservationDataPage.FieldKeys.OverwriteButton && this.GetDataSources()[0] != null)
+            if (node.GetKey() == EventKind.Pressed && node.GetSource() == ObservationDataPage.FieldKeys.OverwriteButton && this.GetDataSources()[0] != null)
             {
                 AttributeCatalog objectAttributes = this.GetDataSources()[0].GetGeometryNamesFromEngine();
                 this.LoadObservationFields(objectAttributes);

@@ -5,6 +5,7 @@ using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Io;
 using Zalsatra.Core.Data.DataSource;
 
+using ParseOptions = ValueFormatter.ParseOptions;
 namespace App.Views
 {
     /// <summary>
@@ -18,10 +19,10 @@ namespace App.Views
         /// Page names come from Handlers in order, so index i here is also tab index i in
         /// ProfileTabs.
         /// </summary>
-        public override List<string> GetPageNames()
+        public List<string> GetPageNames()
         {
             List<string> result = new List<string>();
-            foreach (CommandHandler handler in Handlers) 
+            foreach (OperationRequest handler in Handlers) 
             {
                 result.Add(handler.GetName());
             }
@@ -37,7 +38,7 @@ namespace App.Views
         /// An index outside 0..Count-1 leaves the current tab unchanged, yet the method still
         /// returns true.
         /// </summary>
-        public override bool SelectPageIndex(int index)
+        public bool SelectPageIndex(int index)
         {
             // GetPageNames builds a new list on each call, so this bound always matches the
             // current Handlers length.
@@ -48,7 +49,7 @@ namespace App.Views
             return true;
         }
 
-        public override BindingSet GetTemplate()
+        public override BindingSet GetCommandBindings()
         {
             return connectionTable;
         }
@@ -93,92 +94,92 @@ namespace App.Views
             GeneralSettings settings = AppHost.GetUserSettings().GetGeneral();
             if (settings.Units == GeneralSettings.CoordinateMode.Metric)
             {
-                CheckItem(ConnectedView.ControlIds.MetricUnits, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup102Control1, true);
             }
             else if (settings.Units == GeneralSettings.CoordinateMode.Imperial)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup102Control3, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup102Control3, true);
             }
             else
             {
                 // In SaveToSettings this button is the fallback that maps to Cadastral. Any Units
                 // value other than Metric or Imperial shows here.
-                CheckItem(ConnectedView.ControlIds.PageGroup102Control2, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup102Control2, true);
 
             }
 
             if (settings.UseProjections)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup102Control4, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup102Control4, true);
             }
 
             if (settings.ShowPointNumbers)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup101Control2, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup101Control2, true);
             } 
             else
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup101Control1, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup101Control1, true);
             }
 
             if (settings.StationDisplay == ProjectionMode.Visible)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup103Control1, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup103Control1, true);
             }
             else
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup103Control2, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup103Control2, true);
             }
 
             // Plain checkboxes mirror their flags one to one, so true and false values both reach
             // the control.
-            CheckItem(ConnectedView.ControlIds.PageGroup104Control1, settings.AddEastOffset);
-            CheckItem(ConnectedView.ControlIds.PageGroup104Control2, settings.SubtractOffsets);
-            CheckItem(ConnectedView.ControlIds.PageGroup104Control3, settings.HeightAsZ);
-            CheckItem(ConnectedView.ControlIds.PageGroup104Control4, settings.HeightAsH);
-            CheckItem(ConnectedView.ControlIds.PageGroup104Control5, settings.SwapEastNorth);
-            CheckItem(ConnectedView.ControlIds.PageGroup104Control6, settings.DecimalComma);
+            SetChecked(ConnectedView.ControlIds.PageGroup104Control1, settings.AddEastOffset);
+            SetChecked(ConnectedView.ControlIds.PageGroup104Control2, settings.SubtractOffsets);
+            SetChecked(ConnectedView.ControlIds.PageGroup104Control3, settings.HeightAsZ);
+            SetChecked(ConnectedView.ControlIds.PageGroup104Control4, settings.HeightAsH);
+            SetChecked(ConnectedView.ControlIds.PageGroup104Control5, settings.SwapEastNorth);
+            SetChecked(ConnectedView.ControlIds.PageGroup104Control6, settings.DecimalComma);
 
             // Input preferences are a separate settings object from GeneralSettings, so they are
             // read from it directly.
-            CheckItem(ConnectedView.ControlIds.PageGroup105Control1, AppHost.GetUserSettings().GetInputPreferences().AutomaticProcessing);
-            CheckItem(ConnectedView.ControlIds.PageGroup105Control2, AppHost.GetUserSettings().GetInputPreferences().LongClick);
+            SetChecked(ConnectedView.ControlIds.PageGroup105Control1, AppHost.GetUserSettings().GetInputPreferences().AutomaticProcessing);
+            SetChecked(ConnectedView.ControlIds.PageGroup105Control2, AppHost.GetUserSettings().GetInputPreferences().LongClick);
 
             // Control4 maps to MinuteStation and Control3 to MinutePoint, the reverse of their
             // numbering. SaveToSettings tests them in the same order, so a round trip keeps the
             // value.
             if (settings.Levelling == GeneralSettings.LevelMode.MinuteStation)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup105Control4, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup105Control4, true);
             }
             else if (settings.Levelling == GeneralSettings.LevelMode.MinutePoint)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup105Control3, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup105Control3, true);
             }
             else
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup105Control5, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup105Control5, true);
             }
 
-            SetStringItem(ConnectedView.ControlIds.PageGroup105Edit1, settings.WorkerName);
-            CheckItem(ConnectedView.ControlIds.PageGroup106Control1, settings.EditAfterStart);
-            CheckItem(ConnectedView.ControlIds.PageGroup106Control2, settings.EditAfterEachObservation);
-            CheckItem(ConnectedView.ControlIds.PageGroup107Control1, settings.KeepAddingSites);
-            CheckItem(ConnectedView.ControlIds.PageGroup107Control2, settings.OpenAll);
+            SetText(ConnectedView.ControlIds.PageGroup105Edit1, settings.WorkerName);
+            SetChecked(ConnectedView.ControlIds.PageGroup106Control1, settings.EditAfterStart);
+            SetChecked(ConnectedView.ControlIds.PageGroup106Control2, settings.EditAfterEachObservation);
+            SetChecked(ConnectedView.ControlIds.PageGroup107Control1, settings.KeepAddingSites);
+            SetChecked(ConnectedView.ControlIds.PageGroup107Control2, settings.OpenAll);
 
             // Each overtype pair is written with complementary values, so exactly one button of
             // the pair is checked.
-            CheckItem(ConnectedView.ControlIds.PageGroup121Button1, !settings.OvertypePoints);
-            CheckItem(ConnectedView.ControlIds.PageGroup121Button2, settings.OvertypePoints);
-            CheckItem(ConnectedView.ControlIds.PageGroup122Button1, !settings.OvertypeLines);
-            CheckItem(ConnectedView.ControlIds.PageGroup122Button2, settings.OvertypeLines);
-            CheckItem(ConnectedView.ControlIds.PageGroup123Button1, settings.AddStations);
-            CheckItem(ConnectedView.ControlIds.PageGroup124Button1, !settings.OvertypeStations);
-            CheckItem(ConnectedView.ControlIds.PageGroup124Button2, settings.OvertypeStations);
+            SetChecked(ConnectedView.ControlIds.PageGroup121Button1, !settings.OvertypePoints);
+            SetChecked(ConnectedView.ControlIds.PageGroup121Button2, settings.OvertypePoints);
+            SetChecked(ConnectedView.ControlIds.PageGroup122Button1, !settings.OvertypeLines);
+            SetChecked(ConnectedView.ControlIds.PageGroup122Button2, settings.OvertypeLines);
+            SetChecked(ConnectedView.ControlIds.PageGroup123Button1, settings.AddStations);
+            SetChecked(ConnectedView.ControlIds.PageGroup124Button1, !settings.OvertypeStations);
+            SetChecked(ConnectedView.ControlIds.PageGroup124Button2, settings.OvertypeStations);
 
             // Colours and path button captions are filled here, before the editor field.
             RefreshDataSources();
-            SetStringItem(ConnectedView.ControlIds.PageGroup120Edit1, settings.Editor);
+            SetText(ConnectedView.ControlIds.PageGroup120Edit1, settings.Editor);
         }
         /// <summary>
         /// Copies the view back into settings. It always returns true.
@@ -193,13 +194,13 @@ namespace App.Views
             AppHost.GetUserSettings().GetInputPreferences().SetModified(true);
 
             //first pass
-            if (IsItemChecked(ConnectedView.ControlIds.MetricUnits))
+            if (IsChecked(ConnectedView.ControlIds.PageGroup102Control1))
             {
                 // This chain mirrors the one in LoadFromSettings. If neither Metric nor Imperial
                 // is checked, the result is Cadastral.
                 settings.Units = GeneralSettings.CoordinateMode.Metric;
             }
-            else if (IsItemChecked(ConnectedView.ControlIds.PageGroup102Control3))
+            else if (IsChecked(ConnectedView.ControlIds.PageGroup102Control3))
             {
                 settings.Units = GeneralSettings.CoordinateMode.Imperial;
             }
@@ -208,7 +209,7 @@ namespace App.Views
                 settings.Units = GeneralSettings.CoordinateMode.Cadastral;
             }
 
-            settings.UseProjections = IsItemChecked(ConnectedView.ControlIds.PageGroup102Control4);
+            settings.UseProjections = IsChecked(ConnectedView.ControlIds.PageGroup102Control4);
             // The comparer is created after Units and UseProjections are assigned, so it reflects
             // the new values.
             AppHost.ApplyDefaultComparer(settings.CreateComparer());
@@ -216,13 +217,13 @@ namespace App.Views
             // This holds the previous value, captured before the assignment below. The notice
             // appears only when the user toggled numbering.
             bool pointNumberChanged = settings.ShowPointNumbers;
-            settings.ShowPointNumbers = IsItemChecked(ConnectedView.ControlIds.PageGroup101Control2);
+            settings.ShowPointNumbers = IsChecked(ConnectedView.ControlIds.PageGroup101Control2);
             if (pointNumberChanged != settings.ShowPointNumbers)
             {
                 AppHost.ShowErrorMessage(LogLevel3.ApplyToDataSource, MessageResources2.NumberingChangedText(), null, null, MessageOptions.None);
             }
 
-            if (IsItemChecked(ConnectedView.ControlIds.PageGroup103Control1))
+            if (IsChecked(ConnectedView.ControlIds.PageGroup103Control1))
             {
                 settings.StationDisplay = ProjectionMode.Visible;
             }
@@ -233,10 +234,10 @@ namespace App.Views
 
             // Unchecking the east offset only takes effect when the licence check passes. Without
             // a licence, a currently enabled offset is forced back on.
-            bool addEast = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control1);
+            bool addEast = IsChecked(ConnectedView.ControlIds.PageGroup104Control1);
             if ((!addEast) && (settings.AddEastOffset))
             {
-                if (!new LicenseChecker().IsLicensed())
+                if (!AppState.IsLicensed())
                 {
                     addEast = true;
                 }
@@ -253,26 +254,26 @@ namespace App.Views
             // changed or not.
             settings.AddEastOffset = addEast;
 
-            settings.SubtractOffsets = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control2);
-            settings.HeightAsZ = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control3);
-            settings.HeightAsH = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control4);
-            settings.SwapEastNorth = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control5);
-            settings.DecimalComma = IsItemChecked(ConnectedView.ControlIds.PageGroup104Control6);
+            settings.SubtractOffsets = IsChecked(ConnectedView.ControlIds.PageGroup104Control2);
+            settings.HeightAsZ = IsChecked(ConnectedView.ControlIds.PageGroup104Control3);
+            settings.HeightAsH = IsChecked(ConnectedView.ControlIds.PageGroup104Control4);
+            settings.SwapEastNorth = IsChecked(ConnectedView.ControlIds.PageGroup104Control5);
+            settings.DecimalComma = IsChecked(ConnectedView.ControlIds.PageGroup104Control6);
 
             //end first pass
 
             //gui preference settings
-            AppHost.GetUserSettings().GetInputPreferences().AutomaticProcessing = IsItemChecked(ConnectedView.ControlIds.PageGroup105Control1);
+            AppHost.GetUserSettings().GetInputPreferences().AutomaticProcessing = IsChecked(ConnectedView.ControlIds.PageGroup105Control1);
             // These are written to the input preferences object, not to GeneralSettings.
-            AppHost.GetUserSettings().GetInputPreferences().LongClick = IsItemChecked(ConnectedView.ControlIds.PageGroup105Control2);
+            AppHost.GetUserSettings().GetInputPreferences().LongClick = IsChecked(ConnectedView.ControlIds.PageGroup105Control2);
 
             // The order matches LoadFromSettings. When neither button is checked, the result is
             // NoMinuteStationPoint.
-            if (IsItemChecked(ConnectedView.ControlIds.PageGroup105Control4))
+            if (IsChecked(ConnectedView.ControlIds.PageGroup105Control4))
             {
                 settings.Levelling = GeneralSettings.LevelMode.MinuteStation;
             }
-            else if (IsItemChecked(ConnectedView.ControlIds.PageGroup105Control3))
+            else if (IsChecked(ConnectedView.ControlIds.PageGroup105Control3))
             {
                 settings.Levelling = GeneralSettings.LevelMode.MinutePoint;
             }
@@ -282,35 +283,35 @@ namespace App.Views
             }
             // A ColorValue is rebuilt from each colour field's text on every save, whether or not
             // the text changed.
-            settings.WorkerName = GetStringItem(ConnectedView.ControlIds.PageGroup105Edit1, ValueFormatter.ParseOptions.Unspecified, null);
-            settings.EditAfterStart = IsItemChecked(ConnectedView.ControlIds.PageGroup106Control1);
-            settings.EditAfterEachObservation = IsItemChecked(ConnectedView.ControlIds.PageGroup106Control2);
-            settings.KeepAddingSites = IsItemChecked(ConnectedView.ControlIds.PageGroup107Control1);
-            settings.OpenAll = IsItemChecked(ConnectedView.ControlIds.PageGroup107Control2);
+            settings.WorkerName = GetText(ConnectedView.ControlIds.PageGroup105Edit1, ValueFormatter.ParseOptions.Unspecified, null);
+            settings.EditAfterStart = IsChecked(ConnectedView.ControlIds.PageGroup106Control1);
+            settings.EditAfterEachObservation = IsChecked(ConnectedView.ControlIds.PageGroup106Control2);
+            settings.KeepAddingSites = IsChecked(ConnectedView.ControlIds.PageGroup107Control1);
+            settings.OpenAll = IsChecked(ConnectedView.ControlIds.PageGroup107Control2);
 
             //end gui preference settings
 
-            settings.ProjectCoordsColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup108Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            settings.ProjectCoordsColor = new ColorValue(GetText(ConnectedView.ControlIds.PageGroup108Edit1, ValueFormatter.ParseOptions.Unspecified, null));
             // Each colour edit is paired with its data source: 108 project coordinates, 109 active
             // coordinates, 110 polar, 111 orthogonal, 112 levelling.
-            settings.ActiveCoordsColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup109Edit1, ValueFormatter.ParseOptions.Unspecified, null));
-            settings.PolarColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup110Edit1, ValueFormatter.ParseOptions.Unspecified, null));
-            settings.OrthogonalColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup111Edit1, ValueFormatter.ParseOptions.Unspecified, null));
-            settings.LevellingColor = new ColorValue(GetStringItem(ConnectedView.ControlIds.PageGroup112Edit1, ValueFormatter.ParseOptions.Unspecified, null));
-            settings.Editor = GetStringItem(ConnectedView.ControlIds.PageGroup120Edit1, ValueFormatter.ParseOptions.Unspecified, null);
+            settings.ActiveCoordsColor = new ColorValue(GetText(ConnectedView.ControlIds.PageGroup109Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            settings.PolarColor = new ColorValue(GetText(ConnectedView.ControlIds.PageGroup110Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            settings.OrthogonalColor = new ColorValue(GetText(ConnectedView.ControlIds.PageGroup111Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            settings.LevellingColor = new ColorValue(GetText(ConnectedView.ControlIds.PageGroup112Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            settings.Editor = GetText(ConnectedView.ControlIds.PageGroup120Edit1, ValueFormatter.ParseOptions.Unspecified, null);
 
             // Second pass
-            settings.OvertypePoints = IsItemChecked(ConnectedView.ControlIds.PageGroup121Button2);
+            settings.OvertypePoints = IsChecked(ConnectedView.ControlIds.PageGroup121Button2);
             // The view's edit mode is switched right away, so the point overtype choice applies
             // without a reload.
             AppHost.GetViewState().SetEditMode(settings.OvertypePoints ? DisplayState.DisplayStateFlag.Overtype : DisplayState.DisplayStateFlag.Add);
 
-            settings.OvertypeLines = IsItemChecked(ConnectedView.ControlIds.PageGroup122Button2);
+            settings.OvertypeLines = IsChecked(ConnectedView.ControlIds.PageGroup122Button2);
 
             // Only the first button of each pair is read. Load sets the second to its complement,
             // so the pair stays consistent.
-            settings.AddStations = IsItemChecked(ConnectedView.ControlIds.PageGroup123Button1);
-            settings.OvertypeStations = IsItemChecked(ConnectedView.ControlIds.PageGroup124Button2);
+            settings.AddStations = IsChecked(ConnectedView.ControlIds.PageGroup123Button1);
+            settings.OvertypeStations = IsChecked(ConnectedView.ControlIds.PageGroup124Button2);
 
             return true;
         }
@@ -344,13 +345,13 @@ namespace App.Views
         private void RefreshPathStates()
         {
             SetTxtToButton(ConnectedView.ControlIds.PageGroup108Button2);
-            SetTxtToButton(ConnectedView.ControlIds.CoordsClear);
+            SetTxtToButton(ConnectedView.ControlIds.PageGroup108Button3);
             // Project coordinates use CurrentProjectCoordDirectoryGPath. The groups below use the
             // Active paths: plain, polar, orthogonal and height.
             if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().CurrentProjectCoordDirectoryGPath()) == false)
             {
                 SetItem(ConnectedView.ControlIds.PageGroup108Button2, Strings.PathAssigned());
-                SetItem(ConnectedView.ControlIds.CoordsClear, Strings.PathAssigned());
+                SetItem(ConnectedView.ControlIds.PageGroup108Button3, Strings.PathAssigned());
             }
 
             SetTxtToButton(ConnectedView.ControlIds.PageGroup109Button2);
@@ -418,8 +419,8 @@ namespace App.Views
                     {
                         // The fonts are stored before FontsChanged is sent, so listeners read the
                         // updated settings.
-                        FontRegistry.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetFontSettings(), null);
-                        Messenger.Send(NotificationKind.FontsChanged, null);
+                        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetFontSettings(), null);
+                        EventBus.Raise(NotificationKind.FontsChanged, null);
                         return;
                     }
                 }
@@ -433,7 +434,7 @@ namespace App.Views
                         RefreshDataSources();
                         return;
                     }
-                    if (args.GetSource() == ConnectedView.ControlIds.CoordsClear)
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup108Button3)
                     {
                         AppHost.GetUserSettings().GetGeneral().AcceptCurrentProjectCoordDirectoryGPath(null);
                         RefreshDataSources();
@@ -498,7 +499,7 @@ namespace App.Views
                     }
                     // LevellingLoad is the pick button of the levelling group, paired with
                     // PageGroup112Button2 and PageGroup112Button3.
-                    if (args.GetSource() == ConnectedView.ControlIds.LevellingLoad)
+                    if (args.GetSource() == ConnectedView.ControlIds.PageGroup112Button1)
                     {
                         AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryHeightGPath(PickDataFile(GDataSource.DataContentsTypes.Levelling));
                         RefreshDataSources();
@@ -526,7 +527,7 @@ namespace App.Views
             // layout space.
             if (!EnvironmentCheck.GetIsEnabled())
             {
-                ((UIElement)FindItem(ConnectedView.ControlIds.PageGroup211Control1)).Visibility = Visibility.Collapsed;
+                ((UIElement)ResolveElement(ConnectedView.ControlIds.PageGroup211Control1)).Visibility = Visibility.Collapsed;
             }
 
             DisplaySettings display = AppHost.GetUserSettings().GetDisplay();
@@ -534,8 +535,8 @@ namespace App.Views
             SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit1, display.PlotThreshold);
             SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit2, display.LabelThreshold);
             SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit3, display.TitleThreshold);
-            // OffsetY shows CaptionThreshold and sits between Edit3 and Edit5 of group 201.
-            SetNumberItem(ConnectedView.ControlIds.OffsetY, display.CaptionThreshold);
+            // Edit4 shows CaptionThreshold and sits between Edit3 and Edit5 of group 201.
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit4, display.CaptionThreshold);
             SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit5, display.VectorThreshold);
             SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit6, display.StationThreshold);
 
@@ -544,15 +545,15 @@ namespace App.Views
             SetNumberItem(ConnectedView.ControlIds.PageGroup211Edit1, GNumPrefix.PrecisionDigits());
             SetNumberItem(ConnectedView.ControlIds.PageGroup211Edit2, GNum.RealPrecisionDigits());
 
-            CheckItem(ConnectedView.ControlIds.PageGroup202Control1, display.RoundAsRead);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control1, display.RoundAsRead);
 
-            CheckItem(ConnectedView.ControlIds.PageGroup202Control2, display.ShowTriviality);
-            CheckItem(ConnectedView.ControlIds.PageGroup202Control3, display.ShowFeet);
-            CheckItem(ConnectedView.ControlIds.PageGroup202Control4, display.ShowNorthY);
-            CheckItem(ConnectedView.ControlIds.PageGroup202Control5, display.ShowSurveyOffice);
-            CheckItem(ConnectedView.ControlIds.PageGroup202Control6, display.ShowSurveyExecutor);
-            CheckItem(ConnectedView.ControlIds.PageGroup202Control7, display.ShowSurveyDate);
-            CheckItem(ConnectedView.ControlIds.PageGroup202Control8, display.ShowSurveyMemo);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control2, display.ShowTriviality);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control3, display.ShowFeet);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control4, display.ShowNorthY);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control5, display.ShowSurveyOffice);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control6, display.ShowSurveyExecutor);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control7, display.ShowSurveyDate);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control8, display.ShowSurveyMemo);
 
             // The uncertainty is shown with 14 as the extra argument. This is the only number
             // field here given one.
@@ -561,64 +562,64 @@ namespace App.Views
             // Any unit other than Feet shows as the first button.
             if (display.DistanceUnit == LengthUnit.Feet)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup204Control2, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup204Control2, true);
             }
             else
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup204Control1, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup204Control1, true);
             }
 
             // Angle formats that are not tested explicitly fall back to Control1.
             if (display.AngleUnits == AngleFormat.Dms)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup205Control2, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup205Control2, true);
             }
             else if (display.AngleUnits == AngleFormat.DegDecimal)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup205Control3, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup205Control3, true);
             }
             else if (display.AngleUnits == AngleFormat.Rad)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup205Control5, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup205Control5, true);
             }
             else
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup205Control1, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup205Control1, true);
             }
 
             // The azimuth group has no Dms or Rad branch. Every value except DegDecimal and
             // DmsSpaced shows as Control2.
             if (display.AzimuthUnits == AngleFormat.DegDecimal)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup206Control3, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup206Control3, true);
             }
             else if (display.AzimuthUnits == AngleFormat.DmsSpaced)
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup206Control4, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup206Control4, true);
             }
             else
             {
-                CheckItem(ConnectedView.ControlIds.PageGroup206Control2, true);
+                SetChecked(ConnectedView.ControlIds.PageGroup206Control2, true);
             }
 
             SetNumberItem(ConnectedView.ControlIds.PageGroup206Edit1, display.MarkerPoints);
-            CheckItem(ConnectedView.ControlIds.PageGroup207Control1, display.AutoZoom);
-            CheckItem(ConnectedView.ControlIds.PageGroup207Control2, display.CapturedPointsAdmin);
-            CheckItem(ConnectedView.ControlIds.PageGroup207Control3, display.AutoConnect);
+            SetChecked(ConnectedView.ControlIds.PageGroup207Control1, display.AutoZoom);
+            SetChecked(ConnectedView.ControlIds.PageGroup207Control2, display.CapturedPointsAdmin);
+            SetChecked(ConnectedView.ControlIds.PageGroup207Control3, display.AutoConnect);
 
             ProjectOptions options = AppHost.GetUserSettings().GetProjectOptions();
-            CheckItem(ConnectedView.ControlIds.PageGroup208Control1, options.ExportCheckCoords);
-            CheckItem(ConnectedView.ControlIds.PageGroup208Control2, options.ExportCheckNums);
-            CheckItem(ConnectedView.ControlIds.PageGroup208Control3, options.ExportAddMerNums);
+            SetChecked(ConnectedView.ControlIds.PageGroup208Control1, options.ExportCheckCoords);
+            SetChecked(ConnectedView.ControlIds.PageGroup208Control2, options.ExportCheckNums);
+            SetChecked(ConnectedView.ControlIds.PageGroup208Control3, options.ExportAddMerNums);
 
-            CheckItem(ConnectedView.ControlIds.PageGroup209Control1, display.ShowMarkerLabels);
+            SetChecked(ConnectedView.ControlIds.PageGroup209Control1, display.ShowMarkerLabels);
 
             // The box is checked only for MetresOnly. Every other length mode shows it unchecked.
-            CheckItem(ConnectedView.ControlIds.PageGroup209Control2, display.LengthMode == DisplaySettings.LengthDisplayMode.MetresOnly);
+            SetChecked(ConnectedView.ControlIds.PageGroup209Control2, display.LengthMode == DisplaySettings.LengthDisplayMode.MetresOnly);
 
-            CheckItem(ConnectedView.ControlIds.PageGroup209Control3, display.UseCapitalization);
-            CheckItem(ConnectedView.ControlIds.PageGroup209Control4, display.VisualizeSignificance);
-            CheckItem(ConnectedView.ControlIds.PageGroup210Control1, display.ShowVectorTriangle);
+            SetChecked(ConnectedView.ControlIds.PageGroup209Control3, display.UseCapitalization);
+            SetChecked(ConnectedView.ControlIds.PageGroup209Control4, display.VisualizeSignificance);
+            SetChecked(ConnectedView.ControlIds.PageGroup210Control1, display.ShowVectorTriangle);
         }
     }
 }

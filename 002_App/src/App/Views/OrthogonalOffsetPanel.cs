@@ -18,12 +18,12 @@ namespace App.Views
 
             ofProp_grid_standard.SetItems(GetPoints());
             ofProp_grid_standard.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText157());
-            ofProp_grid_standard.GetColumnList().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.None));
-            ofProp_grid_standard.GetColumnList().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.None));
-            ofProp_grid_standard.GetColumnList().Add(new GridColumn(ColumnKind.CoordDiff_X, (string)null, -1, GridColumn.BindingMode.None));
-            ofProp_grid_standard.GetColumnList().Add(new GridColumn(ColumnKind.CoordDiff_Y, (string)null, -1, GridColumn.BindingMode.None));
-            BindGrid(OffsetBindings.PointsGroup, ofProp_grid_standard);
-            this.AddDragDrop(new DragDropInfo(OffsetBindings.PointsGroup, BindingMode.Column));
+            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.None));
+            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.None));
+            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, (string)null, -1, GridColumn.BindingMode.None));
+            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, (string)null, -1, GridColumn.BindingMode.None));
+            AttachView(OffsetBindings.PointsGroup, ofProp_grid_standard);
+            this.AttachHotspot(new DragDropInfo(OffsetBindings.PointsGroup, BindingMode.Column));
             SetSource(m_trans_Prop.Transform);
         }
 
@@ -34,7 +34,7 @@ namespace App.Views
         internal OrthogonalOffsetPanel(OffsetPointTool trans) : this()
         {
             this.m_trans_Prop = trans;
-            SetTool(m_trans_Prop);
+            SetModel(m_trans_Prop);
         }
 
         public override string GetTitle()
@@ -154,7 +154,7 @@ namespace App.Views
             // The index is range-checked so a click on an empty or header row does nothing.
             if (e.GetKey() == EventKind.CellClicked && e.GetSource() == OffsetBindings.PointListColumn && e.GetIndex() >= 0 && e.GetIndex() < GetPoints().GetCount())
             {
-                SetPointValue(OffsetBindings.PointsGroup, GetPoints()[e.GetIndex()].Point());
+                SetPointRecord(OffsetBindings.PointsGroup, GetPoints()[e.GetIndex()].Point());
                 // The reference point stores radius in coordinate A and perpendicular in
                 // coordinate B.
                 GDistance iP_OverallRadius = new GDistance((double)GetPoints()[e.GetIndex()].ReferencePoint.GetCoordinateA());

@@ -7,40 +7,10 @@ using Zalsatra.Core.Data.DataSource;
 namespace App.Views
 {
     /// <summary>
-    /// A page that works on one data source (slot 0), with number fields.
+    /// A page that works on one data source (slot 0) (its number fields and selection are PageBase's).
     /// </summary>
     public abstract class DataSourcePageBase : PageBase
     {
-        /// <summary>
-        /// True when the page works on the selected records of its source only, that is when the
-        /// source has a selection.
-        /// </summary>
-        public bool IsSelectedOnly()
-        {
-            return HasSelection();
-        }
-
-        /// <summary>
-        /// Shows a number with the given count of decimals.
-        /// </summary>
-        public void SetNumber(ControlBinding binding, Zalsatra.Core.BaseTypes.GNumericItem value, int decimals)
-        {
-            SetText(binding, ((double)value).ToString("F" + decimals.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
-        }
-
-        /// <summary>
-        /// Reads a number; throws FormatException when the field holds none (callers catch it and
-        /// keep the page open).
-        /// </summary>
-        public double GetNumber(ControlBinding binding, ValueFormatter.ParseOptions options)
-        {
-            double value;
-            if (!TryGetDouble(binding, out value, options))
-            {
-                throw new FormatException(GetText(binding, ValueFormatter.ParseOptions.Default, null));
-            }
-            return value;
-        }
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ namespace App.Views
             InitializeComponent();
         }
 
-        public ParcelDataPage(DataSourceView view) : this()
+        public ParcelDataPage(global::DataSourceView view) : this()
         {
             SetHost(view);
         }
@@ -81,16 +81,16 @@ namespace App.Views
                 {
                     // Each geometry name labels one info column. Row r goes to Info1's control
                     // number plus r, so Info1 to Info4 must have consecutive control numbers. The
-                    // name list must hold at least GPoint.InfoCount items.
-                    for (int row = 0; row < GPoint.InfoCount; row++)
+                    // name list must hold at least GPoint.ExtendedInfoCount items.
+                    for (int row = 0; row < GPoint.ExtendedInfoCount; row++)
                     {
-                        string text = dataSource.GetGeometryNames().GetItems()[row].GetText();
+                        string text = dataSource.GetGeometryNames().GetItems()[row].GetLabel();
                         // A blank or whitespace name keeps the column's built-in label.
                         if (!string.IsNullOrWhiteSpace(text))
                         {
                             // For example, with the Info1 control number at n, row 2 writes its
                             // name to control n + 2 (Info3).
-                            SetText(new ControlBinding(ColumnDefinitions.Info1Key.GetGroup(), ColumnDefinitions.Info1Key.GetControlNumber() + row), text);
+                            SetText(new ControlBinding(ColumnDefinitions.Info1Key.Key(), ColumnDefinitions.Info1Key.Scope() + row), text);
                         }
                     }
                 }

@@ -33,21 +33,21 @@ namespace App.Views
             // are added after the base columns.
             ItemCollectionView tmpGridOptions = new ItemCollectionView();
             tmpGridOptions.SetItems(gdm.GetItems());
-            tmpGridOptions.SetColumns((ColumnDescriptor)Strings.PointEditorColumns());
+            tmpGridOptions.SetDescriptor((ColumnDescriptor)Strings.PointEditorColumns());
 
             gridOptions = tmpGridOptions;
             gridOptions.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
             gridOptions.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
             gridOptions.GetColumns().Add(new GridColumn(ColumnKind.Custom3, null, -1, GridColumn.BindingMode.Default));
-            BindGrid(PointEditorKeys.PointListGroup, gridOptions);
+            AttachView(PointEditorKeys.PointListGroup, gridOptions);
 
             // One combo entry per map level, in level order, so the combo index matches the level
             // index used in LoadState.
-            foreach (PointIndex layer in MapTiles.GetLevels().GetAll())
+            foreach (PointIndex layer in MapTiles.GetLevels().GetEntries())
                 AddComboItem(PointEditorKeys.ControlSelector, "Layer:" + layer.GetNumber().ToString());
             // Start on the first entry so GetComboIndex never returns -1 before the user picks a
             // layer.
-            SelectComboIndex(PointEditorKeys.ControlSelector, 0);
+            SetSelectedIndex(PointEditorKeys.ControlSelector, 0);
         }
 
         public override string GetTitle()
@@ -64,7 +64,7 @@ namespace App.Views
         {
             // Activation always overrides the constructor's choice and selects the fourth layer
             // entry; with fewer than four levels this index does not exist.
-            SelectComboIndex(PointEditorKeys.ControlSelector, 3);
+            SetSelectedIndex(PointEditorKeys.ControlSelector, 3);
             // Slot 0 is created here and removed again in ReleaseViews, so the two calls must stay
             // paired.
             GetSources().SetSource(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405751550)));
@@ -116,8 +116,8 @@ namespace App.Views
             {
                 // Both markers are cleared first, so a row with no target, or an index outside the
                 // grid, leaves none drawn.
-                ClearPntGeometry(PointEditorKeys.FirstBlockGroup);
-                ClearPntGeometry(PointEditorKeys.SecondBlockGroup);
+                ClearGeometry(PointEditorKeys.FirstBlockGroup, GPntGeometry.CreationFlags.Cartesian);
+                ClearGeometry(PointEditorKeys.SecondBlockGroup, GPntGeometry.CreationFlags.Cartesian);
                 // Row indices outside the grid are ignored, including -1 when nothing is selected.
                 if (l.GetIndex() >= 0 && l.GetIndex() < gridOptions.GetItemCount())
                 {
@@ -128,12 +128,12 @@ namespace App.Views
                     // target draws neither.
                     if (!provider.GetTarget().IsDisabled())
                     {
-                        first = new GPntGeometry(GPntGeometry.PointKind.Default);
-                        first.SetX(provider.GetTarget().GetMinX());
-                        first.SetY(provider.GetTarget().GetMinY());
-                        second = new GPntGeometry(GPntGeometry.PointKind.Default);
-                        second.SetX(provider.GetTarget().GetMaxX());
-                        second.SetY(provider.GetTarget().GetMaxY());
+                        first = new GPntGeometry(GPntGeometry.CreationFlags.Default);
+                        first.SetXValue(provider.GetTarget().GetMinX());
+                        first.SetYValue(provider.GetTarget().GetMinY());
+                        second = new GPntGeometry(GPntGeometry.CreationFlags.Default);
+                        second.SetXValue(provider.GetTarget().GetMaxX());
+                        second.SetYValue(provider.GetTarget().GetMaxY());
                         SetPntGeometry(PointEditorKeys.FirstBlockGroup, first);
                         SetPntGeometry(PointEditorKeys.SecondBlockGroup, second);
                     }
@@ -198,7 +198,7 @@ namespace App.Views
             // Default to all levels; a combo index within the level count then narrows loading to
             // that single level.
             gdm.SetSettings(ImportSettings.AllLevels);
-            int level = GetComboIndex(PointEditorKeys.ControlSelector);
+            int level = GetSelectedIndex(PointEditorKeys.ControlSelector);
             if (level >= 0 && level < MapTiles.LevelCount)
             {
                 gdm.SetSettings((ImportSettings)level);

@@ -257,7 +257,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
 
     private static System.Windows.Media.Typeface CreateTypeface (System.Windows.Media.DrawingContext dc, RenderFlags flags) {
         return new System.Windows.Media.Typeface (
-            new System.Windows.Media.FontFamily (AppHost.GetUserSettings().sod().apet.hyr()),
+            new System.Windows.Media.FontFamily (AppHost.GetUserSettings().GetDisplaySettings().PlotFont.GetFontName()),
             System.Windows.FontStyles.Normal,
             System.Windows.FontWeights.Normal,
             System.Windows.FontStretches.Normal);
@@ -313,9 +313,9 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         items = ViewerCommands.GetPendingRequests ();
         // Legend texts are numbered 0, 1, 2 in list order. RenderAll uses this number to space
         // them horizontally.
-        for (on = 0; on < items.eaq (); on++) {
-            if (items[on].GetCategory() == ViewerCommands.ObjectKind.Text && (items[on].GetRecord().qxq().ldn() & TextGeometry.ItemFlag.Legend) != 0) {
-                items[on].GetRecord().qxq().ldk(legendIndex++);
+        for (on = 0; on < items.GetCount (); on++) {
+            if (items[on].GetCategory() == ViewerCommands.ObjectKind.Text && (items[on].GetRecord().GetAttributes().GetFlag() & TextGeometry.ItemFlag.Legend) != 0) {
+                items[on].GetRecord().GetAttributes().SetLegendIndex(legendIndex++);
             }
         }
 
@@ -348,10 +348,10 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
             return false;
         }
 
-        for (t = 0; t < items.eaq(); t++) {
+        for (t = 0; t < items.GetCount(); t++) {
             // Legend texts are left out of the bounds, because their position is derived from
             // those bounds later.
-            if (! (items[t].GetCategory() == ViewerCommands.ObjectKind.Text && (items[t].GetRecord().qxq().ldn () & TextGeometry.ItemFlag.Legend) != 0)) {
+            if (! (items[t].GetCategory() == ViewerCommands.ObjectKind.Text && (items[t].GetRecord().GetAttributes().GetFlag () & TextGeometry.ItemFlag.Legend) != 0)) {
                 if (! found) {
                     // The four coordinate getters give minX, maxX, minY and maxY in that order,
                     // not the X and Y of a point.
@@ -366,7 +366,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
                 }
 
                 if (items[t].GetCategory() == ViewerCommands.ObjectKind.Ellipse) {
-                    size = System.Math.Max (items[t].GetRecord().qxi().GetLatitude(), items[t].GetRecord().qxi().GetLongitude());
+                    size = System.Math.Max (items[t].GetRecord().GetSource().GetLatitude(), items[t].GetRecord().GetSource().GetLongitude());
                     maxEllipseSize = System.Math.Max (maxEllipseSize, size);
                     ellipseCount++;
                     // The legend ellipse takes the layer of the first ellipse but the style of the
@@ -378,7 +378,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
                 }
 
                 if (items[t].GetCategory() == ViewerCommands.ObjectKind.Vector) {
-                    length = System.Math.Sqrt (items[t].GetRecord().qxo().Easting()*items[t].GetRecord().qxo().Easting() + items[t].GetRecord().qxo().Northing()*items[t].GetRecord().qxo().Northing());
+                    length = System.Math.Sqrt (items[t].GetRecord().GetDescriptor().Easting()*items[t].GetRecord().GetDescriptor().Easting() + items[t].GetRecord().GetDescriptor().Northing()*items[t].GetRecord().GetDescriptor().Northing());
                     maxVectorLength = System.Math.Max (maxVectorLength, length);
                     vectorCount++;
                     vectorLayer = items[t].GetFormat();
@@ -428,24 +428,24 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         }
         // Second pass: the bounds grow by each symbol's drawn size, so ellipses and vectors at the
         // edge stay inside the view.
-        for (t = 0; t < items.eaq(); t++) {
+        for (t = 0; t < items.GetCount(); t++) {
             if (items[t].GetCategory() == ViewerCommands.ObjectKind.Ellipse) {
-                size = System.Math.Max (items[t].GetRecord().qxi().GetLatitude(), items[t].GetRecord().qxi().GetLongitude());
+                size = System.Math.Max (items[t].GetRecord().GetSource().GetLatitude(), items[t].GetRecord().GetSource().GetLongitude());
                 maxEllipseSize = System.Math.Max (maxEllipseSize, size);
-                minX = System.Math.Min (minX, (double)items[t].GetRecord().qxi().GetGeometry().GetCoordinateA()-size*symbolScale);
-                maxX = System.Math.Max (maxX, (double)items[t].GetRecord().qxi().GetGeometry().GetCoordinateA()+size*symbolScale);
-                minY = System.Math.Min (minY, (double)items[t].GetRecord().qxi().GetGeometry().GetCoordinateB()-size*symbolScale);
-                maxY = System.Math.Max (maxY, (double)items[t].GetRecord().qxi().GetGeometry().GetCoordinateB()+size*symbolScale);
+                minX = System.Math.Min (minX, (double)items[t].GetRecord().GetSource().GetGeometry().GetCoordinateA()-size*symbolScale);
+                maxX = System.Math.Max (maxX, (double)items[t].GetRecord().GetSource().GetGeometry().GetCoordinateA()+size*symbolScale);
+                minY = System.Math.Min (minY, (double)items[t].GetRecord().GetSource().GetGeometry().GetCoordinateB()-size*symbolScale);
+                maxY = System.Math.Max (maxY, (double)items[t].GetRecord().GetSource().GetGeometry().GetCoordinateB()+size*symbolScale);
             }
         }
-        for (t = 0; t < items.eaq(); t++) {
+        for (t = 0; t < items.GetCount(); t++) {
             if (items[t].GetCategory() == ViewerCommands.ObjectKind.Vector) {
-                length = Math.Sqrt (items[t].GetRecord().qxo().Easting()*items[t].GetRecord().qxo().Easting() + items[t].GetRecord().qxo().Northing()*items[t].GetRecord().qxo().Northing());
+                length = Math.Sqrt (items[t].GetRecord().GetDescriptor().Easting()*items[t].GetRecord().GetDescriptor().Easting() + items[t].GetRecord().GetDescriptor().Northing()*items[t].GetRecord().GetDescriptor().Northing());
                 maxVectorLength = System.Math.Max (maxVectorLength, length);
-                minX = System.Math.Min (minX, items[t].GetRecord().qxo().Point().GetXValue()- length*symbolScale);
-                maxX = System.Math.Max (maxX, items[t].GetRecord().qxo().Point().GetXValue()+ length*symbolScale);
-                minY = System.Math.Min (minY, items[t].GetRecord().qxo().Point().GetYValue()- length*symbolScale);
-                maxY = System.Math.Max (maxY, items[t].GetRecord().qxo().Point().GetYValue()+ length*symbolScale);
+                minX = System.Math.Min (minX, items[t].GetRecord().GetDescriptor().Point().GetXValue()- length*symbolScale);
+                maxX = System.Math.Max (maxX, items[t].GetRecord().GetDescriptor().Point().GetXValue()+ length*symbolScale);
+                minY = System.Math.Min (minY, items[t].GetRecord().GetDescriptor().Point().GetYValue()- length*symbolScale);
+                maxY = System.Math.Max (maxY, items[t].GetRecord().GetDescriptor().Point().GetYValue()+ length*symbolScale);
             }
         }
         AxisDirection orientation = AppHost.GetUserSettings().snk().aouf;
@@ -496,8 +496,8 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
 
         pen = GetPen (item, flags);
         ToScreen (out x, out y,
-                item.GetRecord().qxe().GetXValue(),
-                item.GetRecord().qxe().GetYValue());
+                item.GetRecord().GetPoint().GetXValue(),
+                item.GetRecord().GetPoint().GetYValue());
 
         switch (design) {
             case ViewerCommands.MarkerShape.Dot:
@@ -576,13 +576,13 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         }
 
         // Point number drawn centred below the marker in the layer colour.
-        string str = GeometryFactory.xkn().Format(item.GetRecord().qxe().PntId(), ValueFormatter.FormatOptions.Short);
+        string str = GeometryFactory.xkn().Format(item.GetRecord().GetPoint().PntId(), ValueFormatter.FormatOptions.Short);
         var brush = new System.Windows.Media.SolidColorBrush(color);
         ftxt = new System.Windows.Media.FormattedText (str,
             System.Globalization.CultureInfo.CurrentCulture,
             System.Windows.FlowDirection.LeftToRight,
             typeface,
-            (double)AppHost.GetUserSettings().sod().apet.hyo(),
+            (double)AppHost.GetUserSettings().GetDisplaySettings().PlotFont.GetPointSize(),
             brush);
         ftxt.TextAlignment = System.Windows.TextAlignment.Center;
         ftxt.MaxTextHeight = 240.0;
@@ -603,10 +603,10 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         double x1, y1, x2, y2;
 
         pen = GetPen (item, flags);
-        double x = (double)item.GetRecord().qxg()[0].GetCoordinateA(), y = (double)item.GetRecord().qxg()[0].GetCoordinateB();
+        double x = (double)item.GetRecord().GetGeometries()[0].GetCoordinateA(), y = (double)item.GetRecord().GetGeometries()[0].GetCoordinateB();
         ToScreen (out x1, out y1, x, y);
-        x = (double)item.GetRecord().qxg()[1].GetCoordinateA();
-        y = (double)item.GetRecord().qxg()[1].GetCoordinateB();
+        x = (double)item.GetRecord().GetGeometries()[1].GetCoordinateA();
+        y = (double)item.GetRecord().GetGeometries()[1].GetCoordinateB();
         ToScreen (out x2, out y2, x, y);
         var pt1 = new System.Windows.Point (x1, y1);
         var pt2 = new System.Windows.Point (x2, y2);
@@ -622,9 +622,9 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
 
         System.Windows.Media.Pen pen;
         pen = GetPen (item, flags);
-        double alpha = (double)item.GetRecord().qxk().clg();
-        double beta = (double)item.GetRecord().qxk().clk();
-        double rad = item.GetRecord().qxk().cle();
+        double alpha = (double)item.GetRecord().GetTarget().GetStartAngle();
+        double beta = (double)item.GetRecord().GetTarget().GetZenithAngle();
+        double rad = item.GetRecord().GetTarget().GetInstrumentHeight();
         bool first = true;
         GPoint pt = new GPoint(GDataObject.CreationOptions.None);
         // The arc is stepped in 0.05 rad chords from alpha to beta, with angles in radians, so
@@ -632,9 +632,9 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         for (phi = alpha; phi <= beta; phi += 0.05) {
             px = rad * System.Math.Cos (phi);
             py = rad * System.Math.Sin (phi);
-            pt.SetXValue(item.GetRecord().qxk().clc().GetXValue()+px);
-            pt.SetYValue(item.GetRecord().qxk().clc().GetYValue()+py);
-            ToScreen (out x2, out y2, item.GetRecord().qxk().clc().GetXValue()+px, item.GetRecord().qxk().clc().GetYValue()+py);
+            pt.SetXValue(item.GetRecord().GetTarget().GetPoint().GetXValue()+px);
+            pt.SetYValue(item.GetRecord().GetTarget().GetPoint().GetYValue()+py);
+            ToScreen (out x2, out y2, item.GetRecord().GetTarget().GetPoint().GetXValue()+px, item.GetRecord().GetTarget().GetPoint().GetYValue()+py);
             if (first) {
                 first = false;
             } else {
@@ -649,7 +649,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         phi = beta;   // last point where only beta value is considered
         px = rad * System.Math.Cos (phi);
         py = rad * System.Math.Sin (phi);
-        ToScreen (out x2, out y2, item.GetRecord().qxk().clc().GetXValue()+px, item.GetRecord().qxk().clc().GetYValue()+py);
+        ToScreen (out x2, out y2, item.GetRecord().GetTarget().GetPoint().GetXValue()+px, item.GetRecord().GetTarget().GetPoint().GetYValue()+py);
         {
             var pt1 = new System.Windows.Point (x2_temp, y2_temp);
             var pt2 = new System.Windows.Point (x2, y2);
@@ -667,7 +667,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         GPoint pt = new GPoint(GDataObject.CreationOptions.None);
         System.Windows.Media.Pen pen;
         pen = GetPen (item, flags);
-        double r = item.GetRecord().qxm().abvo();
+        double r = item.GetRecord().GetReference().GetDistance();
         bool first = true;
         // Step of 0.02 rad. The loop runs one step past 2π so the last chord reaches back to the
         // start and closes the circle.
@@ -675,9 +675,9 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         for (alpha = 0.0; alpha <= Math.PI*2.0 + d; alpha += d) {
             px = r * System.Math.Cos (alpha);
             py = r * System.Math.Sin (alpha);
-            pt.SetXValue ((double)item.GetRecord().qxm().abvm().GetCoordinateA()+px);
-            pt.SetYValue ((double)item.GetRecord().qxm().abvm().GetCoordinateB()+py);
-            ToScreen (out x2, out y2, (double)item.GetRecord().qxm().abvm().GetCoordinateA()+px, (double)item.GetRecord().qxm().abvm().GetCoordinateB()+py);
+            pt.SetXValue ((double)item.GetRecord().GetReference().GetPoint().GetCoordinateA()+px);
+            pt.SetYValue ((double)item.GetRecord().GetReference().GetPoint().GetCoordinateB()+py);
+            ToScreen (out x2, out y2, (double)item.GetRecord().GetReference().GetPoint().GetCoordinateA()+px, (double)item.GetRecord().GetReference().GetPoint().GetCoordinateB()+py);
 
             if (first) {
                 first = false;
@@ -696,10 +696,10 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         double x1trf, x2, y2;
         double y1trf;
         double x2_temp, y2_temp;
-        double rotation = (double)item.GetRecord().qxi().GetRotation();
+        double rotation = (double)item.GetRecord().GetSource().GetRotation();
         GPoint ptTrf_m = new GPoint(GDataObject.CreationOptions.None);
         GPoint pt = new GPoint(GDataObject.CreationOptions.None);
-        double am = item.GetRecord().qxi().GetLatitude(), ac = item.GetRecord().qxi().GetLongitude();
+        double am = item.GetRecord().GetSource().GetLatitude(), ac = item.GetRecord().GetSource().GetLongitude();
 
         x1trf = 0.0; y1trf = 0.0;
         x2_temp = 0.0; y2_temp = 0.0;
@@ -718,9 +718,9 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
             double y = am*System.Math.Sin (alpha)*conv;
             px = x * cosRot - y * sinRot;
             py = x * sinRot + y * cosRot;
-            ptTrf_m.SetXValue ((double)item.GetRecord().qxi().GetGeometry().GetCoordinateA()+px);
-            ptTrf_m.SetYValue ((double)item.GetRecord().qxi().GetGeometry().GetCoordinateB()+py);
-            ToScreen (out x2, out y2, (double)item.GetRecord().qxi().GetGeometry().GetCoordinateA()+px, (double)item.GetRecord().qxi().GetGeometry().GetCoordinateB()+py);
+            ptTrf_m.SetXValue ((double)item.GetRecord().GetSource().GetGeometry().GetCoordinateA()+px);
+            ptTrf_m.SetYValue ((double)item.GetRecord().GetSource().GetGeometry().GetCoordinateB()+py);
+            ToScreen (out x2, out y2, (double)item.GetRecord().GetSource().GetGeometry().GetCoordinateA()+px, (double)item.GetRecord().GetSource().GetGeometry().GetCoordinateB()+py);
             // The first point is kept so the closing chord after the loop can join the last point
             // to it. The loop ends below 2π, so the shape is not closed without that chord.
             if (alpha == 0.0) {
@@ -744,28 +744,28 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         }
         // The dimension bar is drawn through the centre along plot Y, 2·am·conv long, labelled
         // with the unscaled semi-axis as "d=".
-        if ((item.GetRecord().qxi().GetOptions() & GeometryPoint.LabelFlag.ShowDimension) != 0) {
+        if ((item.GetRecord().GetSource().GetOptions() & GeometryPoint.LabelFlag.ShowDimension) != 0) {
             if ((flags & RenderFlags.MeasureOnly) != 0) {
-                pt.SetXValue ((double)item.GetRecord().qxi().GetGeometry().GetCoordinateA());
-                pt.SetYValue ((double)item.GetRecord().qxi().GetGeometry().GetCoordinateB()+am*conv);
-                ptTrf_m.SetXValue ((double)item.GetRecord().qxi().GetGeometry().GetCoordinateA());
-                ptTrf_m.SetYValue ((double)item.GetRecord().qxi().GetGeometry().GetCoordinateB()-am*conv);
+                pt.SetXValue ((double)item.GetRecord().GetSource().GetGeometry().GetCoordinateA());
+                pt.SetYValue ((double)item.GetRecord().GetSource().GetGeometry().GetCoordinateB()+am*conv);
+                ptTrf_m.SetXValue ((double)item.GetRecord().GetSource().GetGeometry().GetCoordinateA());
+                ptTrf_m.SetYValue ((double)item.GetRecord().GetSource().GetGeometry().GetCoordinateB()-am*conv);
             } else {
                 double ox, oy, x, y;
-                ToScreen (out ox, out oy, (double)item.GetRecord().qxi().GetGeometry().GetCoordinateA(), (double)item.GetRecord().qxi().GetGeometry().GetCoordinateB()+am*conv);
-                ToScreen (out x, out y, (double)item.GetRecord().qxi().GetGeometry().GetCoordinateA(), (double)item.GetRecord().qxi().GetGeometry().GetCoordinateB()-am*conv);
+                ToScreen (out ox, out oy, (double)item.GetRecord().GetSource().GetGeometry().GetCoordinateA(), (double)item.GetRecord().GetSource().GetGeometry().GetCoordinateB()+am*conv);
+                ToScreen (out x, out y, (double)item.GetRecord().GetSource().GetGeometry().GetCoordinateA(), (double)item.GetRecord().GetSource().GetGeometry().GetCoordinateB()-am*conv);
                 var pt1 = new System.Windows.Point (x, y);
                 var pt2 = new System.Windows.Point (ox, oy);
                 dc.DrawLine (pen, pt1, pt2);
-                string str = String.Format ("d={0}", item.GetRecord().qxi().GetLatitude());
+                string str = String.Format ("d={0}", item.GetRecord().GetSource().GetLatitude());
                 var brush = new System.Windows.Media.SolidColorBrush(colors[(int)item.GetFormat()]);
                 var ftxt = new System.Windows.Media.FormattedText (str,
                     System.Globalization.CultureInfo.CurrentCulture,
                     System.Windows.FlowDirection.LeftToRight,
                     typeface,
-                    (double)AppHost.GetUserSettings().sod().apet.hyo(),
+                    (double)AppHost.GetUserSettings().GetDisplaySettings().PlotFont.GetPointSize(),
                     brush);
-                ToScreen (out x, out y, (double)item.GetRecord().qxi().GetGeometry().GetCoordinateA(), (double)item.GetRecord().qxi().GetGeometry().GetCoordinateB());
+                ToScreen (out x, out y, (double)item.GetRecord().GetSource().GetGeometry().GetCoordinateA(), (double)item.GetRecord().GetSource().GetGeometry().GetCoordinateB());
                 ftxt.TextAlignment = System.Windows.TextAlignment.Center;
                 ftxt.MaxTextHeight = 240.0;
                 dc.DrawText (ftxt, new System.Windows.Point (x, y));
@@ -790,12 +790,12 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         System.Windows.Media.Pen pen;
         pen = GetPen (item, flags);
 
-        GPoint pt1 = item.GetRecord().qxo().Point().GetTypedItem();
+        GPoint pt1 = item.GetRecord().GetDescriptor().Point().GetTypedItem();
         GPoint pt2 = new GPoint(GDataObject.CreationOptions.None);
         // The vector tip is the point shifted by its easting and northing times scf, so the drawn
         // length matches the scale legend.
-        pt2.SetXValue(pt1.GetXValue()+item.GetRecord().qxo().Easting()*scf);
-        pt2.SetYValue(pt1.GetYValue()+item.GetRecord().qxo().Northing()*scf);
+        pt2.SetXValue(pt1.GetXValue()+item.GetRecord().GetDescriptor().Easting()*scf);
+        pt2.SetYValue(pt1.GetYValue()+item.GetRecord().GetDescriptor().Northing()*scf);
 
         double x1, y1, x2, y2;
         ToScreen (out x1, out y1, pt1.GetXValue(), pt1.GetYValue());
@@ -846,17 +846,17 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
             dc.DrawLine (pen, pt1b, pt2b);
         }
 
-        if ((item.GetRecord().qxo().Kind() & PointRecord2.ArcFlag.ShowLabel) != 0) {
+        if ((item.GetRecord().GetDescriptor().Kind() & PointRecord2.ArcFlag.ShowLabel) != 0) {
             // The label is the vector length times 1000 with one decimal, so a length of 0.0123
             // shows as "h=12.3".
-            string str = String.Format ("h={0}", (1000.0 * System.Math.Sqrt (MathUtil.Square (item.GetRecord().qxo().Easting()) + MathUtil.Square (item.GetRecord().qxo().Northing()))).ToString ("0.0"));
-            ToScreen (out x1, out y1, item.GetRecord().qxo().Point().GetXValue(), item.GetRecord().qxo().Point().GetYValue());
+            string str = String.Format ("h={0}", (1000.0 * System.Math.Sqrt (MathUtil.Square (item.GetRecord().GetDescriptor().Easting()) + MathUtil.Square (item.GetRecord().GetDescriptor().Northing()))).ToString ("0.0"));
+            ToScreen (out x1, out y1, item.GetRecord().GetDescriptor().Point().GetXValue(), item.GetRecord().GetDescriptor().Point().GetYValue());
             var brush = new System.Windows.Media.SolidColorBrush(colors[(int)item.GetFormat()]);
             var ftxt = new System.Windows.Media.FormattedText (str,
                 System.Globalization.CultureInfo.CurrentCulture,
                 System.Windows.FlowDirection.LeftToRight,
                 typeface,
-                (double)AppHost.GetUserSettings().sod().apet.hyo(),
+                (double)AppHost.GetUserSettings().GetDisplaySettings().PlotFont.GetPointSize(),
                 brush);
             ftxt.TextAlignment = System.Windows.TextAlignment.Left;
             ftxt.MaxTextHeight = 240.0;
@@ -869,16 +869,16 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         double x, y;
 
         // Texts that are empty or null are skipped.
-        if (String.IsNullOrEmpty (item.GetRecord().qxq().ldl())) {
+        if (String.IsNullOrEmpty (item.GetRecord().GetAttributes().GetText())) {
             return;
         }
-        ToScreen (out x, out y, item.GetRecord().qxq().ldh().GetXValue(), item.GetRecord().qxq().ldh().GetYValue());
+        ToScreen (out x, out y, item.GetRecord().GetAttributes().GetAnchor().GetXValue(), item.GetRecord().GetAttributes().GetAnchor().GetYValue());
         var brush = new System.Windows.Media.SolidColorBrush(colors[(int)item.GetFormat()]);
         var ftxt = new System.Windows.Media.FormattedText (
-            item.GetRecord().qxq().ldl(),  // string
+            item.GetRecord().GetAttributes().GetText(),  // string
             System.Globalization.CultureInfo.CurrentCulture,
             System.Windows.FlowDirection.LeftToRight,
-            typeface, (double)AppHost.GetUserSettings().sod().apet.hyo(),
+            typeface, (double)AppHost.GetUserSettings().GetDisplaySettings().PlotFont.GetPointSize(),
             brush);
         ftxt.TextAlignment = System.Windows.TextAlignment.Center;
         ftxt.MaxTextHeight = 240.0;
@@ -903,7 +903,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
             }
         }
 
-        for (t = 0; t < items.eaq(); t++) {
+        for (t = 0; t < items.GetCount(); t++) {
             switch (items[t].GetCategory()) {
             case ViewerCommands.ObjectKind.Point: DrawPointItem (dc, items[t], flags); break;
             case ViewerCommands.ObjectKind.Line: DrawLineItem (dc, items[t], flags); break;
@@ -912,20 +912,20 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
             case ViewerCommands.ObjectKind.Ellipse: DrawEllipseItem (dc, items[t], flags, maxEllipseSize, ellipseScale); break;
             case ViewerCommands.ObjectKind.Vector: DrawVectorItem (dc, items[t], flags, maxVectorLength, vectorScale); break;
             case ViewerCommands.ObjectKind.Text:
-                if ((items[t].GetRecord().qxq().ldn() & TextGeometry.ItemFlag.Legend) != 0) {
+                if ((items[t].GetRecord().GetAttributes().GetFlag() & TextGeometry.ItemFlag.Legend) != 0) {
                     // Legend texts are moved in place on their record, rebuilt each render from
                     // the bounds. With margin 40, Scale 2 and number 3 the shift is (120 − 80) / 2
                     // = 20 plot units from minX.
-                    double dx = ((items[t].GetRecord().qxq().ldj() * margin - (2*margin))/Scale);
+                    double dx = ((items[t].GetRecord().GetAttributes().GetLegendIndex() * margin - (2*margin))/Scale);
                     AxisDirection orientation = AppHost.GetUserSettings().snk().aouf;
                     if (orientation != AxisDirection.Inverted) {
-                        items[t].GetRecord().qxq().ldh().SetXValue(minX);
-                        items[t].GetRecord().qxq().ldh().SetYValue((minY+maxY)/2.0);
-                        items[t].GetRecord().qxq().ldh().SetXValue(items[t].GetRecord().qxq().ldh().GetXValue()+dx);
+                        items[t].GetRecord().GetAttributes().GetAnchor().SetXValue(minX);
+                        items[t].GetRecord().GetAttributes().GetAnchor().SetYValue((minY+maxY)/2.0);
+                        items[t].GetRecord().GetAttributes().GetAnchor().SetXValue(items[t].GetRecord().GetAttributes().GetAnchor().GetXValue()+dx);
                     } else {
-                        items[t].GetRecord().qxq().ldh().SetXValue(maxX);
-                        items[t].GetRecord().qxq().ldh().SetYValue((minY+maxY)/2.0);
-                        items[t].GetRecord().qxq().ldh().SetXValue(items[t].GetRecord().qxq().ldh().GetXValue()-dx);
+                        items[t].GetRecord().GetAttributes().GetAnchor().SetXValue(maxX);
+                        items[t].GetRecord().GetAttributes().GetAnchor().SetYValue((minY+maxY)/2.0);
+                        items[t].GetRecord().GetAttributes().GetAnchor().SetXValue(items[t].GetRecord().GetAttributes().GetAnchor().GetXValue()-dx);
                     }
                 }
             break;
@@ -938,22 +938,22 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         // read.
         if (maxEllipseSize > 0.0) {
             new_design = new SurveyRecord ();
-            new_design.GetRecord().qxj(new GeometryPoint());
+            new_design.GetRecord().SetSource(new GeometryPoint());
             new_design.SetCategory(ViewerCommands.ObjectKind.Ellipse);
 
             AxisDirection orientation = AppHost.GetUserSettings().snk().aouf;
             if (orientation != AxisDirection.Inverted) {
-                new_design.GetRecord().qxi().GetGeometry().anlj(maxX-maxEllipseSize*ellipseScale);
-                new_design.GetRecord().qxi().GetGeometry().anlk(minY+maxEllipseSize*ellipseScale);
+                new_design.GetRecord().GetSource().GetGeometry().SetXValue(maxX-maxEllipseSize*ellipseScale);
+                new_design.GetRecord().GetSource().GetGeometry().SetYValue(minY+maxEllipseSize*ellipseScale);
             } else {
-                new_design.GetRecord().qxi().GetGeometry().anlj(minX+maxEllipseSize*ellipseScale);
-                new_design.GetRecord().qxi().GetGeometry().anlk(maxY-maxEllipseSize*ellipseScale);
+                new_design.GetRecord().GetSource().GetGeometry().SetXValue(minX+maxEllipseSize*ellipseScale);
+                new_design.GetRecord().GetSource().GetGeometry().SetYValue(maxY-maxEllipseSize*ellipseScale);
             }
-            new_design.GetRecord().qxi().SetLongitude(maxEllipseSize);
-            new_design.GetRecord().qxi().SetLatitude(maxEllipseSize);
-            new_design.GetRecord().qxi().SetRotation((GAngle)0.0);
-            new_design.GetRecord().qxi().SetScale(1.0);
-            new_design.GetRecord().qxi().SetOptions(new_design.GetRecord().qxi().GetOptions() | GeometryPoint.LabelFlag.ShowDimension);
+            new_design.GetRecord().GetSource().SetLongitude(maxEllipseSize);
+            new_design.GetRecord().GetSource().SetLatitude(maxEllipseSize);
+            new_design.GetRecord().GetSource().SetRotation((GAngle)0.0);
+            new_design.GetRecord().GetSource().SetScale(1.0);
+            new_design.GetRecord().GetSource().SetOptions(new_design.GetRecord().GetSource().GetOptions() | GeometryPoint.LabelFlag.ShowDimension);
             new_design.SetFormat(ellipseLayer);
             new_design.SetMode(ellipseStyle);
             DrawEllipseItem (dc, new_design, flags, maxEllipseSize, ellipseScale);
@@ -962,20 +962,20 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         // inside of the view, and is labelled with its length.
         if (maxVectorLength > 0.0) {
             new_design = new SurveyRecord ();
-            new_design.GetRecord().qxp(new PointRecord2());
+            new_design.GetRecord().SetDescriptor(new PointRecord2());
 
             AxisDirection orientation = AppHost.GetUserSettings().snk().aouf;
             if (orientation != AxisDirection.Inverted) {
-                new_design.GetRecord().qxo().Point().SetXValue(maxX-maxVectorLength*vectorScale);
-                new_design.GetRecord().qxo().Point().SetYValue(minY+maxVectorLength*vectorScale);
-                new_design.GetRecord().qxo().SetNorthing(-maxVectorLength);
+                new_design.GetRecord().GetDescriptor().Point().SetXValue(maxX-maxVectorLength*vectorScale);
+                new_design.GetRecord().GetDescriptor().Point().SetYValue(minY+maxVectorLength*vectorScale);
+                new_design.GetRecord().GetDescriptor().SetNorthing(-maxVectorLength);
             } else {
-                new_design.GetRecord().qxo().Point().SetXValue(minX+maxVectorLength*vectorScale);
-                new_design.GetRecord().qxo().Point().SetYValue(maxY-maxVectorLength*vectorScale);
-                new_design.GetRecord().qxo().SetNorthing(maxVectorLength);
+                new_design.GetRecord().GetDescriptor().Point().SetXValue(minX+maxVectorLength*vectorScale);
+                new_design.GetRecord().GetDescriptor().Point().SetYValue(maxY-maxVectorLength*vectorScale);
+                new_design.GetRecord().GetDescriptor().SetNorthing(maxVectorLength);
             }
-            new_design.GetRecord().qxo().SetEasting(0.0);
-            new_design.GetRecord().qxo().SetKind(new_design.GetRecord().qxo().Kind() | PointRecord2.ArcFlag.ShowLabel);
+            new_design.GetRecord().GetDescriptor().SetEasting(0.0);
+            new_design.GetRecord().GetDescriptor().SetKind(new_design.GetRecord().GetDescriptor().Kind() | PointRecord2.ArcFlag.ShowLabel);
             new_design.SetFormat(vectorLayer);
             new_design.SetMode(vectorStyle);
             DrawVectorItem (dc, new_design, flags, maxVectorLength, vectorScale);

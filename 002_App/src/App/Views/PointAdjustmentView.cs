@@ -66,7 +66,7 @@ namespace App.Views {
             dataSource = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731772));
 
             // Load data.
-            AppHost.GetMessageHub().mvz(dataSource);
+            AppHost.GetMessageHub().SetCurrentDataSource(dataSource);
             AppHelpers.TestPointById(this, 625141042130469L, ElementKeys.pointGroupId);
             ikh((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130467L, ElementKeys.pointGroupId);
@@ -94,8 +94,8 @@ namespace App.Views {
         }
 
         public override void Deactivate() {
-            AppHost.GetActiveDocument().__n77c0fec07f0f45e8b67874e5(dataSource);
-            AppHost.GetMessageHub().mvz(AppHost.GetMessageHub().mvx()[0]);
+            AppHelpers.RemoveSource(dataSource);
+            AppHost.GetMessageHub().SetCurrentDataSource(AppHost.GetMessageHub().GetDataSources()[0]);
         }
 
         [System.Runtime.CompilerServices.SpecialName]

@@ -43,14 +43,14 @@ namespace App.Views
             base.InitCmdMode(this.m_Arg);
 
             // Both coordinate slots take coordinate data only.
-            this.SetPointListMode(BindingKeys.PrimaryCoordsSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
-            this.SetPointListMode(BindingKeys.SecondaryCoordsSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
+            this.RegisterSource(BindingKeys.PrimaryCoordsSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
+            this.RegisterSource(BindingKeys.SecondaryCoordsSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
 
             _pl1 = new ItemCollectionView();
             // The group grid is bound to the tool's own group list, so results from the tool
             // appear without rebinding.
-            _pl1.SetItemsSource(m_Arg.GetGroups());
-            _pl1.SetColumnDescriptor((ColumnDescriptor)LocalizedStrings5.GroupGridColumns());
+            _pl1.SetItems(m_Arg.GetGroups());
+            _pl1.SetDescriptor((ColumnDescriptor)LocalizedStrings5.GroupGridColumns());
             _pl1.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
             _pl1.GetColumns().Add(new GridColumn(ColumnKind.CompletePntId, (string)null, -1, GridColumn.BindingMode.Default));
             _pl1.GetColumns().Add(new GridColumn(ColumnKind.Custom1, (string)null, -1, GridColumn.BindingMode.Default));
@@ -61,12 +61,12 @@ namespace App.Views
             _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, (string)null, -1, GridColumn.BindingMode.Default));
             _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, (string)null, -1, GridColumn.BindingMode.Default));
             _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, (string)null, -1, GridColumn.BindingMode.Default));
-            this.SetGridView(BindingKeys.PrimaryGridSlot, _pl1);
+            this.AttachView(BindingKeys.PrimaryGridSlot, _pl1);
 
             _pl2 = new ItemCollectionView();
             // The point grid starts with an empty list and is refilled when a group is selected.
-            _pl2.SetItemsSource(new TopologyCheckTool.PointList());
-            _pl2.SetColumnDescriptor((ColumnDescriptor)LocalizedStrings5.PointGridColumns());
+            _pl2.SetItems(new TopologyCheckTool.PointList());
+            _pl2.SetDescriptor((ColumnDescriptor)LocalizedStrings5.PointGridColumns());
             _pl2.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
             _pl2.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
             _pl2.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, (string)null, -1, GridColumn.BindingMode.Default));
@@ -76,7 +76,7 @@ namespace App.Views
             _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, (string)null, -1, GridColumn.BindingMode.Default));
             _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, (string)null, -1, GridColumn.BindingMode.Default));
             _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, (string)null, -1, GridColumn.BindingMode.Default));
-            this.SetGridView(BindingKeys.SecondaryGridSlot, _pl2);
+            this.AttachView(BindingKeys.SecondaryGridSlot, _pl2);
 
             this.SetMeasure(BindingKeys.DistanceSlot, NmPoint.Dist, new GDistance(AppHost.GetUserSettings().GetDistanceCheckSettings().HorizontalTolerance));
             this.SetMeasure(BindingKeys.DistanceSlot, NmPoint.Dist2, new GDistance(AppHost.GetUserSettings().GetDistanceCheckSettings().VerticalTolerance));
@@ -244,11 +244,11 @@ namespace App.Views
         /// </summary>
         public override void ReleaseSources()
         {
-            AppHost.GetActiveDocument().ReleaseDataSource(_dsCalcBasePntOrgildCrd);
-            AppHost.GetActiveDocument().ReleaseDataSource(_dsCalcDesignPnt);
-            AppHost.GetActiveDocument().ReleaseDataSource(_dsCalcYokiDesignPnt1);
-            AppHost.GetActiveDocument().ReleaseDataSource(_dsCalcYokiDesignPnt2);
-            AppHost.GetActiveDocument().ReleaseDataSource(_dsCalcNoticePnt);
+            AppHelpers.RemoveSource(_dsCalcBasePntOrgildCrd);
+            AppHelpers.RemoveSource(_dsCalcDesignPnt);
+            AppHelpers.RemoveSource(_dsCalcYokiDesignPnt1);
+            AppHelpers.RemoveSource(_dsCalcYokiDesignPnt2);
+            AppHelpers.RemoveSource(_dsCalcNoticePnt);
             AppHelpers.InitializeCoordsSource();
         }
 
@@ -269,7 +269,7 @@ namespace App.Views
         {
             // Optional and Silent: an empty or unreadable field leaves the combo as it is and
             // shows no error.
-            var dis = this.GetMeasure(BindingKeys.DistanceGroupSlot, NmPoint.Dist, (BuildNode)null, ValueFormatter.ParseOptions.Optional | ValueFormatter.ParseOptions.Silent);
+            var dis = this.ReadDistance(BindingKeys.DistanceGroupSlot, NmPoint.Dist, (BuildNode)null, ValueFormatter.ParseOptions.Optional | ValueFormatter.ParseOptions.Silent);
             if (dis.IsReady())
             {
                 // Exact double comparison: a preset is reselected only when the entered limit
@@ -293,13 +293,13 @@ namespace App.Views
             this.EnableControl(BindingKeys.SaveButtonBinding);
             // Process and Save are enabled first and then disabled with a reason while no primary
             // source is set.
-            if (this.GetSlotSource(BindingKeys.PrimaryCoordsSlot) == null)
+            if (this.GetBoundSource(BindingKeys.PrimaryCoordsSlot) == null)
             {
                 this.DisableControl(BindingKeys.ProcessButtonBinding, Strings.SelectSourceFirst());
                 this.DisableControl(BindingKeys.SaveButtonBinding, Strings.SelectSourceFirst());
             }
             // Check2 and Check3 can be used only while Check1 is enabled.
-            this.LinkEnabledState(BindingKeys.Check1Binding, new ControlBinding[] { BindingKeys.Check2Binding, BindingKeys.Check3Binding });
+            this.EnableWhenChecked(BindingKeys.Check1Binding, new ControlBinding[] { BindingKeys.Check2Binding, BindingKeys.Check3Binding });
         }
 
         /// <summary>
@@ -338,7 +338,7 @@ namespace App.Views
             }
             else if (e.GetKey() == EventKind.UpdateState)
             {
-                LinkEnabledState(BindingKeys.Check1Binding, new ControlBinding[] { BindingKeys.Check2Binding, BindingKeys.Check3Binding });
+                EnableWhenChecked(BindingKeys.Check1Binding, new ControlBinding[] { BindingKeys.Check2Binding, BindingKeys.Check3Binding });
             }
             else if (e.GetKey() == EventKind.Clicked)
             {
@@ -346,7 +346,7 @@ namespace App.Views
                 // after the click is handled.
                 if (e.GetSource() == BindingKeys.Check1Binding)
                 {
-                    PostMessage((BuildNode)EventKind.UpdateState);
+                    PostEvent((BuildNode)EventKind.UpdateState);
                 }
                 // Any click in the mode button group clears the results, since they were built
                 // with the previous search mode.
@@ -364,7 +364,7 @@ namespace App.Views
                         if (ds != null)
                         {
                             m_Arg.SetSecondarySource(ds);
-                            SetSlotSource(BindingKeys.SecondaryCoordsSlot, ds);
+                            SetSource(BindingKeys.SecondaryCoordsSlot, ds);
                         }
                     }
                     // Checked again because the lookup above may have found nothing; groups are
@@ -396,7 +396,7 @@ namespace App.Views
                         var sel = _pl1.GetItems()[idx] as TopologyCheckTool.PointGroup;
                         // The point grid is refilled with the points of the chosen group; the cast
                         // assumes every group list item is a PointGroup.
-                        _pl2.SetItemsSource(sel.GetPoints());
+                        _pl2.SetItems(sel.GetPoints());
                         _pl2.SetFlagsAndIndex(-3);
                     }
                 }
@@ -473,15 +473,15 @@ namespace App.Views
 
             // The horizontal and vertical tolerances are required; if either fails to parse the
             // save stops and returns false, and settings written above stay changed.
-            var dis = GetMeasure(BindingKeys.DistanceSlot, NmPoint.Dist, e, ValueFormatter.ParseOptions.Required);
+            var dis = ReadDistance(BindingKeys.DistanceSlot, NmPoint.Dist, e, ValueFormatter.ParseOptions.Required);
             if (dis.IsReady() == false) return false;
             AppHost.GetUserSettings().GetDistanceCheckSettings().HorizontalTolerance = (double)dis;
 
-            var dis2 = GetMeasure(BindingKeys.DistanceSlot, NmPoint.Dist2, e, ValueFormatter.ParseOptions.Required);
+            var dis2 = ReadDistance(BindingKeys.DistanceSlot, NmPoint.Dist2, e, ValueFormatter.ParseOptions.Required);
             if (dis2.IsReady() == false) return false;
             AppHost.GetUserSettings().GetDistanceCheckSettings().VerticalTolerance = (double)dis2;
 
-            var limit = GetMeasure(BindingKeys.DistanceGroupSlot, NmPoint.Dist, e, ValueFormatter.ParseOptions.Optional);
+            var limit = ReadDistance(BindingKeys.DistanceGroupSlot, NmPoint.Dist, e, ValueFormatter.ParseOptions.Optional);
             if (limit.IsReady())
                 AppHost.GetUserSettings().GetDistanceCheckSettings().DistanceLimit = (double)limit;
             else

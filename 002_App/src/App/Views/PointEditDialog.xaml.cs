@@ -33,10 +33,10 @@ namespace App.Views
 
             SetSource(GetStudioDialog()[0]);
 
-            InitCheckBox(FieldKeys.ConfirmChoice1, null);
-            InitCheckBox(FieldKeys.ConfirmChoice2, null);
-            InitCheckBox(FieldKeys.ConfirmChoice3, null);
-            InitCheckBox(FieldKeys.ConfirmChoice4, null);
+            SetCheckedNoNotify(FieldKeys.ConfirmChoice1, null);
+            SetCheckedNoNotify(FieldKeys.ConfirmChoice2, null);
+            SetCheckedNoNotify(FieldKeys.ConfirmChoice3, null);
+            SetCheckedNoNotify(FieldKeys.ConfirmChoice4, null);
 
             // This walks group indices 1 to 14, from PointXKey to ZpmzKey, and clears each row's
             // enabling checkbox. NoteKey (15) and RangeKey (16) sit above ZpmzKey, so this loop
@@ -44,7 +44,7 @@ namespace App.Views
             // here.
             for (int l = FieldKeys.PointXKey.GetIndex(); l <= FieldKeys.ZpmzKey.GetIndex(); ++l)
             {
-                InitCheckBox((ControlGroup)l, ControlPart.Control1, false);
+                SetCheckedNoNotify(new ControlBinding((ControlGroup)l, ControlPart.Control1), false);
             }
 
             // The cadastre and zone fields are pre-filled from the application command settings
@@ -86,7 +86,7 @@ namespace App.Views
 
             // This posts Changed so enable states match the checkboxes as soon as the dialog
             // opens.
-            PostCommand((BuildNode)EventKind.Changed);
+            PostEvent((BuildNode)EventKind.Changed);
 
             return true;
         }
@@ -159,11 +159,11 @@ namespace App.Views
             // buttons all follow it and show the read-only hint when disabled.
             bool hq = GetStudioDialog().CanEdit(0);
 
-            EnableControl(FieldKeys.OkButton, hq, Strings.ReadOnlyHint());
-            EnableControl(FieldKeys.CodeButton1, hq, Strings.ReadOnlyHint());
-            EnableControl(FieldKeys.CodeButton2, hq, Strings.ReadOnlyHint());
-            EnableControl(FieldKeys.ActionButton2, hq, Strings.ReadOnlyHint());
-            EnableControl(FieldKeys.ActionButton3, hq, Strings.ReadOnlyHint());
+            SetEnabled(FieldKeys.OkButton, hq, Strings.ReadOnlyHint());
+            SetEnabled(FieldKeys.CodeButton1, hq, Strings.ReadOnlyHint());
+            SetEnabled(FieldKeys.CodeButton2, hq, Strings.ReadOnlyHint());
+            SetEnabled(FieldKeys.ActionButton2, hq, Strings.ReadOnlyHint());
+            SetEnabled(FieldKeys.ActionButton3, hq, Strings.ReadOnlyHint());
         }
 
         #endregion
@@ -193,7 +193,7 @@ namespace App.Views
             {
                 // Posting Changed after every click lets the Changed branch below re-sync which
                 // parts are enabled, for example after a row's checkbox is toggled.
-                PostCommand((BuildNode)EventKind.Changed);
+                PostEvent((BuildNode)EventKind.Changed);
 
                 // This finds the first fieldBindings entry whose group matches the click source,
                 // then focuses that row's first part. Clicks on groups not listed there, such as
@@ -223,7 +223,7 @@ namespace App.Views
                         if (IsChecked(ev.FieldKey, ControlPart.Control1))
                             ck = true;
                         foreach (ControlPart dt in ev.parts)
-                            EnablePart(ev.FieldKey, dt, ck);
+                            SetEnabled(ev.FieldKey, dt, ck);
 
                         // Indices 1 to 7 cover the three coordinate rows and the four vertex rows.
                         // Only these rows also switch Control2 to Control8, which hold their mode
@@ -231,7 +231,7 @@ namespace App.Views
                         if (ev.FieldKey >= FieldKeys.PointXKey && ev.FieldKey <= FieldKeys.VertexKey4)
                         {
                             for (ControlPart bq = ControlPart.Control2; bq <= ControlPart.Control8; ++bq)
-                                EnablePart(ev.FieldKey, bq, ck);
+                                SetEnabled(ev.FieldKey, bq, ck);
                         }
                     }
                 }

@@ -44,7 +44,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
     {
         this.InitializeComponent();
         SetAddEnabled(false);
-        SetHostFlags(HostRouter.HostFlags.PointEntry);
+        SetDocument(HostRouter.HostFlags.PointEntry);
         RegisterSource(PointEditor.Fields.PointCategory, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
         if (AppHost.GetUserSettings().GetDisplaySettings().PopupFlags == 0)
         {
@@ -58,7 +58,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
             HandlePreviewKeyDown(sender, e, columns);
         }
         ;
-        AddPointPickedHandler(new EventHandler<ObjectEventArgs>(OnPointPicked));
+        AddChangedHandler(new EventHandler<ObjectEventArgs>(OnPointPicked));
     }
     
     public override BindingSet Columns()
@@ -81,7 +81,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
     {
         GetDataSources().SetAt(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords));
         SetPrefixAndNum(PointEditor.Fields.PointRow, new GPntId(new global::Zalsatra.Core.BaseTypes.GNumPrefix(68076100148L), new GNum(125)));
-        InitCode(PointEditor.Fields.PointRow, new GPntCode(CacheDecoder.LookupString(1405752319)));
+        SetCodeField(PointEditor.Fields.PointRow, new GPntCode(CacheDecoder.LookupString(1405752319)));
         SetPrecField(PointEditor.Fields.PointRow, new GPntPrec(3));
         return true;
     }
@@ -101,7 +101,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
         GPoint pt = e.GetValue().GetOrigin();
         if (pt.HasPoint())
         {
-            InitCoordinates(PointEditor.Fields.CoordinateGroup, pt.GetSecondaryGeometry());
+            SetPntGeometry(PointEditor.Fields.CoordinateGroup, pt.GetSecondaryGeometry());
             SetPrecField(PointEditor.Fields.CoordinateGroup, pt.GetSecondaryGeometry().GetPrecision());
             SetCadastreField(PointEditor.Fields.CoordinateGroup, pt.GetCadastreNo());
             SetZpmzField(PointEditor.Fields.CoordinateGroup, pt.GetZpmzNo());
@@ -282,7 +282,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
                 SetPrefixAndNum(PointEditor.Fields.PointRow, currentPoint.PntId());
                 ClearField(PointEditor.Fields.PointRow, FieldNames.X);
                 ClearField(PointEditor.Fields.PointRow, FieldNames.Y);
-                if (HasControl(new ControlBinding(PointEditor.Fields.PointRow, FieldNames.Z)))
+                if (HasElement(PointEditor.Fields.PointRow, FieldNames.Z))
                 {
                     ClearField(PointEditor.Fields.PointRow, FieldNames.Z);
                 }

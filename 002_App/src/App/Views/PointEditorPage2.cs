@@ -60,8 +60,8 @@ namespace App.Views
         /// </summary>
         public override Boolean InitColumns(Int32 index)
         {
-            SetColumnText(Columns.RangeFrom, Dialog.ZpmzNo, CacheDecoder.LookupString(1405737910));
-            SetColumnText(Columns.RangeTo, Dialog.ZpmzNo, CacheDecoder.LookupString(1405737910));
+            SetFieldValue(Columns.RangeFrom, FieldId.ZpmzNo, CacheDecoder.LookupString(1405737910));
+            SetFieldValue(Columns.RangeTo, FieldId.ZpmzNo, CacheDecoder.LookupString(1405737910));
             return true;
         }
 
@@ -102,14 +102,14 @@ namespace App.Views
             for (int i = 0; i < 2; i++)
             {
                 ControlGroup row = (ControlGroup)(Columns.RangeFrom.GetValue() + i);
-                SetPointId(row, (IKeyedItem)getDialogData().GetPoints()[i].GetId());
-                SetCadastreNo(row, getDialogData().GetPoints()[i].GetCadastreNo());
-                SetZoneNumber(row, getDialogData().GetPoints()[i].GetZoneNumber());
-                SetPrecision(row, getDialogData().GetPoints()[i].GetPrecision());
-                SetGeometry(row, getDialogData().GetPoints()[i].GetGeometry());
+                SetPrefixAndNum(row, (IKeyedItem)getDialogData().GetPoints()[i].GetId());
+                SetCadastreField(row, getDialogData().GetPoints()[i].GetCadastreNo());
+                SetZpmzField(row, getDialogData().GetPoints()[i].GetZoneNumber());
+                SetPrecField(row, getDialogData().GetPoints()[i].GetPrecision());
+                SetPntGeometry(row, getDialogData().GetPoints()[i].GetGeometry());
             }
             // The point type lives on the RangeFrom row only.
-            SetPointType(Columns.RangeFrom, getDialogData().GetPointType());
+            SetTypeField(Columns.RangeFrom, getDialogData().GetPointType());
 
             // Option1 and Option2 form a pair, and exactly one of them ends up checked. Only the
             // Option2 flag is stored, so a clear flag means Option1.
@@ -143,31 +143,31 @@ namespace App.Views
         /// </summary>
         internal override void OnCommand(BuildNode args)
         {
-            if (args.GetKind() != EventKind.Click)
+            if (args.GetKey() != EventKind.Click)
             {
                 return;
             }
             if (args.GetSource() == Columns.ClearButton)
             {
-                ClearRows(Columns.RangeFrom, Columns.RangeTo);
+                ClearRange(Columns.RangeFrom, Columns.RangeTo);
                 return;
             }
             if (args.GetSource() == Columns.PresetRange1)
             {
                 // Each call sets one axis of one bound row. Four calls fill Y and X for both the
                 // lower and the upper bound.
-                SetCoordinate(Columns.RangeFrom, new GCoordinate(GCoordinate.CoordinateType.TypeY, 427000d));
-                SetCoordinate(Columns.RangeTo, new GCoordinate(GCoordinate.CoordinateType.TypeY, 911000d));
-                SetCoordinate(Columns.RangeFrom, new GCoordinate(GCoordinate.CoordinateType.TypeX, 928000d));
-                SetCoordinate(Columns.RangeTo, new GCoordinate(GCoordinate.CoordinateType.TypeX, 1236000d));
+                SetCoordinateField(Columns.RangeFrom, new GCoordinate(GCoordinate.CoordinateType.TypeY, 427000d));
+                SetCoordinateField(Columns.RangeTo, new GCoordinate(GCoordinate.CoordinateType.TypeY, 911000d));
+                SetCoordinateField(Columns.RangeFrom, new GCoordinate(GCoordinate.CoordinateType.TypeX, 928000d));
+                SetCoordinateField(Columns.RangeTo, new GCoordinate(GCoordinate.CoordinateType.TypeX, 1236000d));
                 return;
             }
             if (args.GetSource() == Columns.PresetRange2)
             {
-                SetCoordinate(Columns.RangeFrom, new GCoordinate(GCoordinate.CoordinateType.TypeY, -198000d));
-                SetCoordinate(Columns.RangeTo, new GCoordinate(GCoordinate.CoordinateType.TypeY, 151800d));
-                SetCoordinate(Columns.RangeFrom, new GCoordinate(GCoordinate.CoordinateType.TypeX, -342000d));
-                SetCoordinate(Columns.RangeTo, new GCoordinate(GCoordinate.CoordinateType.TypeX, -37000d));
+                SetCoordinateField(Columns.RangeFrom, new GCoordinate(GCoordinate.CoordinateType.TypeY, -198000d));
+                SetCoordinateField(Columns.RangeTo, new GCoordinate(GCoordinate.CoordinateType.TypeY, 151800d));
+                SetCoordinateField(Columns.RangeFrom, new GCoordinate(GCoordinate.CoordinateType.TypeX, -342000d));
+                SetCoordinateField(Columns.RangeTo, new GCoordinate(GCoordinate.CoordinateType.TypeX, -37000d));
                 return;
             }
             // This preset changes only the geometry type of both rows. The other fields stay as
@@ -191,28 +191,28 @@ namespace App.Views
 
                 PointId id;
                 // The point id may be left empty.
-                if (!ReadPointId(row, out id, args, ValueFormatter.ParseOptions.AllowEmpty))
+                if (!TryGetPointId(row, out id, args, ValueFormatter.ParseOptions.AllowEmpty))
                 {
                     return false;
                 }
                 getDialogData().GetPoints()[i].SetId(id);
 
                 GCadastreNo cadastreNo;
-                if (!ReadCadastreNo(row, out cadastreNo, args))
+                if (!TryReadCadastreNo(row, out cadastreNo, args))
                 {
                     return false;
                 }
                 getDialogData().GetPoints()[i].SetCadastreNo(cadastreNo);
 
                 GZoneNumber zoneNumber;
-                if (!ReadZoneNumber(row, out zoneNumber, args))
+                if (!TryReadZpmzNo(row, out zoneNumber, args))
                 {
                     return false;
                 }
                 getDialogData().GetPoints()[i].SetZoneNumber(zoneNumber);
 
                 GPntPrec precision;
-                if (!ReadPrecision(row, out precision, args, ValueFormatter.ParseOptions.Silent))
+                if (!TryReadPrecision(row, out precision, args, ValueFormatter.ParseOptions.Silent))
                 {
                     return false;
                 }
@@ -230,7 +230,7 @@ namespace App.Views
 
             // Read from the RangeFrom row, matching where ResetBase writes it.
             GPntType pointType;
-            if (!ReadPointType((ControlGroup)Columns.RangeFrom.GetValue(), out pointType, args, ValueFormatter.ParseOptions.Silent))
+            if (!TryReadType((ControlGroup)Columns.RangeFrom.GetValue(), out pointType, args, ValueFormatter.ParseOptions.Silent))
             {
                 return false;
             }
@@ -307,23 +307,23 @@ namespace App.Views
             internal static readonly ControlGroup HeaderGroup5 = new ControlGroup(14);
             internal static readonly ControlGroup HeaderGroup6 = new ControlGroup(15);
             internal static readonly ControlGroup HeaderGroup7 = new ControlGroup(16);
-            internal static readonly ControlBinding Header1 = new ControlBinding(HeaderGroup1, Dialog.Block1);
-            internal static readonly ControlBinding Header2 = new ControlBinding(HeaderGroup2, Dialog.Block1);
-            internal static readonly ControlBinding Header3 = new ControlBinding(HeaderGroup3, Dialog.Block1);
-            internal static readonly ControlBinding Header4 = new ControlBinding(HeaderGroup4, Dialog.Block1);
-            internal static readonly ControlBinding Header5 = new ControlBinding(HeaderGroup5, Dialog.Block1);
-            internal static readonly ControlBinding Header6 = new ControlBinding(HeaderGroup6, Dialog.Block1);
-            internal static readonly ControlBinding Header7 = new ControlBinding(HeaderGroup7, Dialog.Block1);
-            internal static readonly ControlBinding PresetRange1 = new ControlBinding(Presets, Dialog.Button1);
-            internal static readonly ControlBinding PresetRange2 = new ControlBinding(Presets, Dialog.Button2);
-            internal static readonly ControlBinding PresetClear = new ControlBinding(Presets, Dialog.Button3);
-            internal static readonly ControlBinding Option1 = new ControlBinding(Options, Dialog.Button1);
-            internal static readonly ControlBinding Option2 = new ControlBinding(Options, Dialog.Button2);
-            internal static readonly ControlBinding Option3 = new ControlBinding(Options, Dialog.Button3);
-            internal static readonly ControlBinding Option4 = new ControlBinding(Options, Dialog.Button4);
-            internal static readonly ControlBinding Option5 = new ControlBinding(Options, Dialog.Button5);
-            internal static readonly ControlBinding ClearButton = new ControlBinding(ButtonBar, Dialog.BtnClearDialog);
-            internal static readonly ControlBinding OkButton = new ControlBinding(ButtonBar, Dialog.BtnOk);
+            internal static readonly ControlBinding Header1 = new ControlBinding(HeaderGroup1, FieldId.Block1);
+            internal static readonly ControlBinding Header2 = new ControlBinding(HeaderGroup2, FieldId.Block1);
+            internal static readonly ControlBinding Header3 = new ControlBinding(HeaderGroup3, FieldId.Block1);
+            internal static readonly ControlBinding Header4 = new ControlBinding(HeaderGroup4, FieldId.Block1);
+            internal static readonly ControlBinding Header5 = new ControlBinding(HeaderGroup5, FieldId.Block1);
+            internal static readonly ControlBinding Header6 = new ControlBinding(HeaderGroup6, FieldId.Block1);
+            internal static readonly ControlBinding Header7 = new ControlBinding(HeaderGroup7, FieldId.Block1);
+            internal static readonly ControlBinding PresetRange1 = new ControlBinding(Presets, FieldId.Button1);
+            internal static readonly ControlBinding PresetRange2 = new ControlBinding(Presets, FieldId.Button2);
+            internal static readonly ControlBinding PresetClear = new ControlBinding(Presets, FieldId.Button3);
+            internal static readonly ControlBinding Option1 = new ControlBinding(Options, FieldId.Button1);
+            internal static readonly ControlBinding Option2 = new ControlBinding(Options, FieldId.Button2);
+            internal static readonly ControlBinding Option3 = new ControlBinding(Options, FieldId.Button3);
+            internal static readonly ControlBinding Option4 = new ControlBinding(Options, FieldId.Button4);
+            internal static readonly ControlBinding Option5 = new ControlBinding(Options, FieldId.Button5);
+            internal static readonly ControlBinding ClearButton = new ControlBinding(ButtonBar, FieldId.BtnClearDialog);
+            internal static readonly ControlBinding OkButton = new ControlBinding(ButtonBar, FieldId.BtnOk);
         }
      }
 }

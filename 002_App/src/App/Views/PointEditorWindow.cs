@@ -18,17 +18,17 @@ namespace App.Views {
             AttachHotspot(new DragDropInfo(PointEditorKeys.FirstCoordColumn, BindingMode.Target));
             AttachHotspot(new DragDropInfo(PointEditorKeys.SecondCoordColumn, BindingMode.Target));
             DetachHotspot(PointEditorKeys.DetailsColumn);
-            pointList.SetSource(traverse.CurrentLeg.Points);
+            pointList.SetItems(traverse.CurrentLeg.Points);
             pointList.SetAutoNumber(true);
-            pointList.SetHeader((ColumnDescriptor)LocalizedStrings4.LocalizedText231());
+            pointList.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText231());
             pointList.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
-            BindList(PointEditorKeys.PointListColumn, pointList);
-            detailList.SetSource(traverse.DetailPoints);
-            detailList.SetHeader((ColumnDescriptor)LocalizedStrings4.LocalizedText248());
+            AttachView(PointEditorKeys.PointListColumn, pointList);
+            detailList.SetItems(traverse.DetailPoints);
+            detailList.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText248());
             detailList.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
             detailList.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
             detailList.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, (string)null, -1, GridColumn.BindingMode.Default));
-            BindList(PointEditorKeys.DetailsColumn, detailList);
+            AttachView(PointEditorKeys.DetailsColumn, detailList);
         }
         public override string GetDisplayName() {
             return displayName;
@@ -51,7 +51,7 @@ namespace App.Views {
             return true;
         }
         internal void UpdateEditValue() {
-            traverse.SetText(GetFieldText(PointEditorKeys.ValueEditTarget, ValueFormatter.ParseOptions.Default, (BuildNode)null));
+            traverse.SetText(GetText(PointEditorKeys.ValueEditTarget, ValueFormatter.ParseOptions.Default, (BuildNode)null));
         }
         internal override bool ValidateAndRefresh(BuildNode args) {
             UpdateEditValue();
@@ -72,7 +72,7 @@ namespace App.Views {
         }
         internal override void ClearRows(BuildNode args) {
             ClearGroup(PointEditorKeys.DetailsColumn);
-            foreach (PointRecord5 record in detailList.GetSource().GetItems()) {
+            foreach (PointRecord5 record in detailList.GetItems().GetEntries()) {
                 record.Point().ResetAllFlags();
             }
             detailList.SetFlagsAndIndex(-1);
@@ -106,10 +106,10 @@ namespace App.Views {
                     newRow.Point().SetPntId(pointId);
                     newRow.SignalHeight = GetFieldValue(PointEditorKeys.PointInputColumn, ControlId.SignalHeight, (BuildNode)null, ValueFormatter.ParseOptions.Default);
                     newRow.Point().SetPntCode(GetPointCode(PointEditorKeys.PointInputColumn, null));
-                    if (!TryReadMeasure(newRow.FirstMeasure, PointEditorKeys.FirstCoordColumn, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
+                    if (!ReadMeasurement(newRow.FirstMeasure, PointEditorKeys.FirstCoordColumn, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
                         return;
                     }
-                    if (!TryReadMeasure(newRow.SecondMeasure, PointEditorKeys.SecondCoordColumn, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
+                    if (!ReadMeasurement(newRow.SecondMeasure, PointEditorKeys.SecondCoordColumn, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
                         return;
                     }
                     int insertAt = GetSelectedIndex(PointEditorKeys.PointListTarget);
@@ -166,7 +166,7 @@ namespace App.Views {
                 return null;
             }
             System.Collections.Generic.List<Zalsatra.Core.BaseTypes.GPoint> points = new System.Collections.Generic.List<Zalsatra.Core.BaseTypes.GPoint>();
-            foreach (PointRecord5 record in detailList.GetSource().GetItems()) {
+            foreach (PointRecord5 record in detailList.GetItems().GetEntries()) {
                 if (record.AllVisible) {
                     points.Add(record.Point());
                 }

@@ -193,7 +193,7 @@ namespace App.Views
                     // A click on a group check box moves focus to that group's edit field. A
                     // source whose group has no binding, such as a flag, only triggers the
                     // refresh.
-                    var binding = _bindings.Where(b => b.Trigger.GetGroup() == args.GetSource().Key()).FirstOrDefault();
+                    var binding = _bindings.Where(b => b.Toggle.Key() == args.GetSource().Key()).FirstOrDefault();
                     if (binding != null)
                         FocusElement(binding.Target, false);
                 }
@@ -207,7 +207,7 @@ namespace App.Views
                     // enabled state.
                     if (binding.Target.Scope() != ControlTypes.Any)
                     {
-                        bool enabled = IsChecked(binding.Trigger);
+                        bool enabled = IsChecked(binding.Toggle);
                         SetEnabled(binding.Target, enabled, null);
                         // Only the five measure groups have kind options. For point id, code and
                         // note only the single target control is toggled.

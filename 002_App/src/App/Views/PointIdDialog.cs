@@ -68,7 +68,7 @@ public sealed partial class PointIdDialog : DialogBase {
     /// fields into line with those checks.
     /// </summary>
     public override bool Start(int mode) {
-        Sources().SetSource(0, ComponentHost.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
+        GetSources().SetSource(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
         SetCheckedNoNotify(ControlBindings.NumPanel, true);
         SetText(ControlBindings.NumValue, ResourceLookup.LookupString(1405751763));
         RaiseEvent((CommandArgs)CommandId.Refresh);
@@ -80,11 +80,11 @@ public sealed partial class PointIdDialog : DialogBase {
     }
 
     /// <summary>
-    /// Restores the control values from source 0, then refreshes so the enabled states follow the
-    /// restored checks.
+    /// Makes source 0 the page's current source, then refreshes so the enabled states follow the
+    /// checks.
     /// </summary>
     internal override void ApplyDefaults(CommandArgs args) {
-        RestoreFrom(Sources()[0]);
+        SetCurrentSource(GetSources()[0]);
         RaiseEvent((CommandArgs)CommandId.Refresh);
     }
 
@@ -98,7 +98,7 @@ public sealed partial class PointIdDialog : DialogBase {
         EnableControl(ControlBindings.FirstButton);
         EnableControl(ControlBindings.SecondButton);
         EnableControl(ControlBindings.ThirdButton);
-        if (!Sources().HasSource(0)) {
+        if (!GetSources().IsDefined(0)) {
             DisableControl(ControlBindings.OkButton, Strings.NoSourceData());
             DisableControl(ControlBindings.FirstButton, Strings.NoSourceData());
             DisableControl(ControlBindings.SecondButton, Strings.NoSourceData());
@@ -198,7 +198,7 @@ public sealed partial class PointIdDialog : DialogBase {
     /// case.
     /// </summary>
     internal override bool BuildPointId(CommandArgs args) {
-        editor.SetSource(Sources()[0]);
+        editor.SetSource(GetSources()[0]);
         editor.SetTarget(null);
         editor.SetFlags(PointIdFlags.BaseFlags.None);
         editor.SetPrefix(null);
@@ -208,7 +208,7 @@ public sealed partial class PointIdDialog : DialogBase {
         editor.SetPointId(new GPntId());
         // Each checked option adds its own bit with OR, so the flags combine. With nothing
         // checked, the flags stay at None.
-        if (UseSelection()) {
+        if (HasSelection()) {
             editor.SetFlags(editor.GetFlags() | PointIdFlags.BaseFlags.Selection);
         }
         if (IsChecked(ControlBindings.ExtraPanel)) {
@@ -231,14 +231,14 @@ public sealed partial class PointIdDialog : DialogBase {
         }
         if (IsChecked(ControlBindings.PrefixPanel)) {
             editor.SetFlags(editor.GetFlags() | PointIdFlags.BaseFlags.Prefix);
-            // A non-numeric prefix is kept as plain text. A numeric prefix is parsed from the
-            // prefix group and merged into the editor's current point identifier.
-            if (!IsNumber(ControlBindings.PrefixEdit)) {
+            // A typed prefix is kept as plain text. With the edit empty, the prefix is parsed from
+            // the prefix group and merged into the editor's current point identifier.
+            if (!IsFieldEmpty(ControlBindings.PrefixEdit)) {
                 editor.SetPrefix(GetText(ControlBindings.PrefixEdit));
             } else {
                 GNumPrefix prefix;
                 // Strict parsing, so invalid input stops the build instead of being coerced.
-                if (!TryParsePrefix(ControlBindings.PrefixGroup, out prefix, ValueFormatter.ParseOptions.Strict)) {
+                if (!TryGetNumPrefix(ControlBindings.PrefixGroup, out prefix, ValueFormatter.ParseOptions.Strict)) {
                     return false;
                 }
                 editor.SetPointId(new GPntId(editor.GetPointId(), prefix));
@@ -248,22 +248,22 @@ public sealed partial class PointIdDialog : DialogBase {
             long offset;
             // The second prefix option carries a 64-bit offset. It is set only when this box is
             // checked, and the reset value of 0 is used otherwise.
-            if (!TryGetValue(ControlBindings.PrefixEditSecond, out offset, ValueFormatter.ParseOptions.Strict)) {
+            if (!GetValue(ControlBindings.PrefixEditSecond, out offset, ValueFormatter.ParseOptions.Strict)) {
                 return false;
             }
             editor.SetOffset(offset);
             editor.SetFlags(editor.GetFlags() | PointIdFlags.BaseFlags.PrefixOffset);
         }
-        // When the number field is numeric, the identifier parsed here replaces the one set in the
+        // When the number edit is empty, the identifier parsed here replaces the one set in the
         // prefix step. The number text is cleared so only the parsed identifier is used.
         if (IsChecked(ControlBindings.NumPanel)) {
             editor.SetFlags(editor.GetFlags() | PointIdFlags.BaseFlags.Number);
-            if (!IsNumber(ControlBindings.NumEdit)) {
+            if (!IsFieldEmpty(ControlBindings.NumEdit)) {
                 editor.SetNumberText(GetText(ControlBindings.NumEdit));
             } else {
                 editor.SetNumberText(null);
                 GPntId pointId;
-                if (!TryParsePointId(ControlBindings.NumGroup, out pointId, args, ValueFormatter.ParseOptions.Strict)) {
+                if (!TryGetPointId(ControlBindings.NumGroup, out pointId, args, ValueFormatter.ParseOptions.Strict)) {
                     return false;
                 }
                 editor.SetPointId(pointId);
@@ -273,7 +273,7 @@ public sealed partial class PointIdDialog : DialogBase {
             int increment;
             // The increment is read as an int. It stays at the reset value of 0 unless this box is
             // checked and the field parses.
-            if (!TryGetValue(ControlBindings.NumEditSecond, out increment, ValueFormatter.ParseOptions.Strict)) {
+            if (!GetValue(ControlBindings.NumEditSecond, out increment, ValueFormatter.ParseOptions.Strict)) {
                 return false;
             }
             editor.SetIncrement(increment);

@@ -30,12 +30,12 @@ namespace App.Views
     public PointInputPage()
     {
       this.InitializeComponent();
-      this.RegisterDataSource(PointInputPage.ControlIds.ModeIndex, DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
-      this.RegisterDataSource(PointInputPage.ControlIds.SourceIndex, DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+      this.RegisterDataSource(PointInputPage.ControlIds.ModeIndex, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+      this.RegisterDataSource(PointInputPage.ControlIds.SourceIndex, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
       this.AttachHotspot(new DragDropInfo(PointInputPage.ControlIds.StartPoint, BindingMode.SingleSelect));
       this.AttachHotspot(new DragDropInfo(PointInputPage.ControlIds.EndPoint, BindingMode.SingleSelect));
       this.SetCommandForm(new PointRecorder());
-      this.SetCalculation(this.processor);
+      this.SetModel(this.processor);
     }
 
     private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[]
@@ -79,7 +79,7 @@ namespace App.Views
         if (n == 0)
         {
           this.ShowStep(ControlGroup.GetAll(), n);
-          this.GetDataSources().SetSource(0, AppHelpers.FindDefaultSource(DataSource.GDataSource.DataContentsTypes.Coords));
+          this.GetDataSources().SetSource(0, AppHelpers.FindDefaultSource(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords));
           this.GetDataSources().SetSource(1, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405751968)));
         }
         else if (n == 1)
@@ -136,7 +136,7 @@ namespace App.Views
     internal override void LoadFromSettings(BuildNode node)
     {
       foreach (double num in TraverseProcessor.DefaultRatios)
-        this.AddListItem(PointInputPage.ControlIds.RatioList, num.ToString(CacheDecoder.LookupString(1405702836)));
+        this.AddItem(PointInputPage.ControlIds.RatioList, num.ToString(CacheDecoder.LookupString(1405702836)));
       this.SetSelectedIndex(PointInputPage.ControlIds.RatioList, 1);
       this.SetChecked(PointInputPage.ControlIds.Control2Flag, new bool?(AppHost.GetUserSettings().GetTraverseSettings().NumSegmentsMethod == TestMode.ByPrecision));
       this.SetChecked(PointInputPage.ControlIds.Control3Flag, new bool?(AppHost.GetUserSettings().GetTraverseSettings().NumSegmentsMethod == TestMode.Unlimited));
@@ -183,10 +183,10 @@ namespace App.Views
 
     public override void ResetFields(BuildNode node)
     {
-      this.ClearField(PointInputPage.ControlIds.StartPoint);
-      this.ClearField(PointInputPage.ControlIds.EndPoint);
-      this.ClearField(PointInputPage.ControlIds.ResultOutputA);
-      this.ClearField(PointInputPage.ControlIds.ResultOutputB);
+      this.ClearGroup(PointInputPage.ControlIds.StartPoint);
+      this.ClearGroup(PointInputPage.ControlIds.EndPoint);
+      this.ClearGroup(PointInputPage.ControlIds.ResultOutputA);
+      this.ClearGroup(PointInputPage.ControlIds.ResultOutputB);
     }
 
     internal override bool CommitCalculation(BuildNode node)
@@ -227,7 +227,7 @@ namespace App.Views
       if (this.IsChecked(PointInputPage.ControlIds.Control2Flag))
       {
         this.graphOptions.SetTestMode(TestMode.ByPrecision);
-        if (!this.TryGetPrecision(PointInputPage.ControlIds.CoordinateGroup, out prec, node, ValueFormatter.ParseOptions.None))
+        if (!this.TryReadPrecision(PointInputPage.ControlIds.CoordinateGroup, out prec, node, ValueFormatter.ParseOptions.None))
           return false;
         this.graphOptions.SetPrecision(prec);
       }
@@ -302,15 +302,15 @@ namespace App.Views
         this.sourcePair.SetSecondary(this.GetDataSources()[1]);
         if (this.sourcePair.GetPrimary() == null)
         {
-          AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString025(), null, null, MessageOptions.None);
+          AppHost.ShowErrorMessage(LogLevel3.Error, global::LocalizedStrings.ResourceString025(), null, null, MessageOptions.None);
           return false;
         }
       }
       else if (this.GetSelection(PointInputPage.ControlIds.ModeIndex) == 1)
       {
-        if (!this.TryGetPoint(PointInputPage.ControlIds.StartPoint, this.legPoints.GetStartPoint(), node, ValueFormatter.ParseOptions.DataMask | ValueFormatter.ParseOptions.SurfaceMask | ValueFormatter.ParseOptions.ArticulationMask | ValueFormatter.ParseOptions.ContourMask))
+        if (!this.TryReadPoint(PointInputPage.ControlIds.StartPoint, this.legPoints.GetStartPoint(), node, ValueFormatter.ParseOptions.DataMask | ValueFormatter.ParseOptions.SurfaceMask | ValueFormatter.ParseOptions.ArticulationMask | ValueFormatter.ParseOptions.ContourMask))
           return false;
-        if (!this.TryGetPoint(PointInputPage.ControlIds.EndPoint, this.legPoints.GetEndPoint(), node, ValueFormatter.ParseOptions.DataMask | ValueFormatter.ParseOptions.SurfaceMask | ValueFormatter.ParseOptions.ArticulationMask | ValueFormatter.ParseOptions.ContourMask))
+        if (!this.TryReadPoint(PointInputPage.ControlIds.EndPoint, this.legPoints.GetEndPoint(), node, ValueFormatter.ParseOptions.DataMask | ValueFormatter.ParseOptions.SurfaceMask | ValueFormatter.ParseOptions.ArticulationMask | ValueFormatter.ParseOptions.ContourMask))
           return false;
       }
       return true;

@@ -49,19 +49,19 @@ namespace App.Views
             SetModel(fitter);
 
             pointListView.SetItems(GetEntries());
-            pointListView.SetColumnDescriptor(ColumnLayouts.PointListColumns());
+            pointListView.SetDescriptor(ColumnLayouts.PointListColumns());
             pointListView.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
             pointListView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
             pointListView.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
-            BindListView(ControlStates.NormalState, pointListView);
+            AttachView(ControlStates.NormalState, pointListView);
 
             resultListView.SetItems(GetEntries());
-            resultListView.SetColumnDescriptor(ColumnLayouts.ResultListColumns());
+            resultListView.SetDescriptor(ColumnLayouts.ResultListColumns());
             resultListView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
             resultListView.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
             resultListView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
             resultListView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.Default));
-            BindListView(ControlStates.ResultState, resultListView);
+            AttachView(ControlStates.ResultState, resultListView);
 
             AttachHotspot(new DragDropInfo(ControlStates.NormalState, BindingMode.Drop));
             DetachHotspot(ControlStates.ResultState);
@@ -267,7 +267,7 @@ namespace App.Views
             EnableControl(ControlStates.ShowInfoButton);
             if (!fitter.IsReady())
             {
-                DisableControl(ControlStates.ShowInfoButton, LocalizedStrings.ResourceString001());
+                DisableControl(ControlStates.ShowInfoButton, global::LocalizedStrings.ResourceString001());
             }
             // With the robust method checked, the third editing option is turned off and selection
             // falls back to the second, with a warning if it had been checked.
@@ -333,7 +333,7 @@ namespace App.Views
                 fitter.Settings.Shift = PlaneFitter.ShiftMode.None;
             }
 
-            fitter.Settings.SourceName = ReadText(ControlStates.NormalEditBox, ValueFormatter.ParseOptions.Point, null);
+            fitter.Settings.SourceName = GetText(ControlStates.NormalEditBox, ValueFormatter.ParseOptions.Point, null);
             return true;
         }
 
@@ -388,7 +388,7 @@ namespace App.Views
                     GDataSource source = session.GetLayers().GetActive().GetSource() as GDataSource;
                     if (source != null)
                     {
-                        string sourceName = fitter.GetReference().GetFormatter().Format((IFileLocator)source);
+                        string sourceName = fitter.GetReference().GetTranslator().Format((IFileLocator)source);
                         SetFieldValue(ControlStates.NormalEditBox, sourceName);
                     }
                 }
@@ -419,7 +419,7 @@ namespace App.Views
             // up to three, so four enabled points already fail here.
             if (GetHost().IsDirty() && !IsListNotFull())
             {
-                AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString034(), null, null, MessageOptions.None);
+                AppHost.ShowErrorMessage(LogLevel3.Error, global::LocalizedStrings.ResourceString034(), null, null, MessageOptions.None);
                 valid = false;
             }
             // Fewer than three enabled points cannot define a plane; the message appears only with
@@ -428,7 +428,7 @@ namespace App.Views
             {
                 if (args.GetModifier() == Modifiers2.Shift)
                 {
-                    AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString037(), null, null, MessageOptions.None);
+                    AppHost.ShowErrorMessage(LogLevel3.Error, global::LocalizedStrings.ResourceString037(), null, null, MessageOptions.None);
                 }
                 valid = false;
             }

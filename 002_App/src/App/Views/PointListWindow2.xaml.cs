@@ -49,17 +49,17 @@ namespace App.Views
             // Columns are added in display order: enabled check box, point number, X, Y, distance.
             table.SetItems(PointEntries());
             table.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText045());
-            table.Columns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
-            table.Columns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
-            table.Columns().Add(new GridColumn(ColumnKind.Coord_X, (string)null, -1, GridColumn.BindingMode.Default));
-            table.Columns().Add(new GridColumn(ColumnKind.Coord_Y, (string)null, -1, GridColumn.BindingMode.Default));
-            table.Columns().Add(new GridColumn(ColumnKind.Distance, (string)null, -1, GridColumn.BindingMode.Default));
-            SetElementValue(ElementKeys.PointsSource, table);
+            table.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
+            table.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
+            table.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, (string)null, -1, GridColumn.BindingMode.Default));
+            table.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, (string)null, -1, GridColumn.BindingMode.Default));
+            table.GetColumns().Add(new GridColumn(ColumnKind.Distance, (string)null, -1, GridColumn.BindingMode.Default));
+            AttachView(ElementKeys.PointsSource, table);
             
             AttachHotspot(new DragDropInfo(ElementKeys.PointsSource, BindingMode.List));
             DetachHotspot(ElementKeys.PointsSource);
             DetachHotspot(ElementKeys.DistanceSource);
-            AddControl(new ControlBinding(ElementKeys.PointsSource, ControlId.Num), ViewBase2.LayoutFlags.Numeric);
+            SetNavigationTarget(new ControlBinding(ElementKeys.PointsSource, ControlId.Num), ViewBase2.LayoutFlags.Numeric);
             SetChecked(ElementKeys.AddButtonRef, true);
             SetChecked(ElementKeys.RemoveButtonRef, true);
         }
@@ -176,7 +176,7 @@ namespace App.Views
             if (clause.GetKey() == EventKind.MouseMove)
             {
                 var point = new GPoint(GDataObject.CreationOptions.None);
-                if (TryGetPoint(ElementKeys.PointsSource, point, clause, ValueFormatter.ParseOptions.AllCoordinates))
+                if (TryReadPoint(ElementKeys.PointsSource, point, clause, ValueFormatter.ParseOptions.AllCoordinates))
                 {
                     // The grid row index is one higher than the entry index, so one is subtracted;
                     // a row of 0 becomes -1 and is rejected by the range check.
@@ -246,9 +246,9 @@ namespace App.Views
         {
             // The remove-button check state is stored in the solver before reading the distance,
             // so it applies even when parsing fails and false is returned.
-            data.SetEnabled2(GetCheckState(ElementKeys.RemoveButtonRef));
+            data.SetEnabled2(IsChecked(ElementKeys.RemoveButtonRef));
 
-            if (!TryGetDistance(ElementKeys.PointsSource, out GDistance result, clause, ValueFormatter.ParseOptions.Required))
+            if (!TryReadDistance(ElementKeys.PointsSource, ControlId.Dist, out GDistance result, clause, ValueFormatter.ParseOptions.Required))
                 return false;
 
             data.Settings.GetUserData().UpdateMinDistance(result);
@@ -319,10 +319,10 @@ namespace App.Views
             switch (kind)
             {
                 case ColumnKind.PntId:
-                    table.GetSource().GetEntries().Sort(comparer.CompareByPointId);
+                    table.GetItems().GetEntries().Sort(comparer.CompareByPointId);
                     break;
                 case ColumnKind.Distance:
-                    table.GetSource().GetEntries().Sort(comparer.CompareByDistance);
+                    table.GetItems().GetEntries().Sort(comparer.CompareByDistance);
                     break;
             }
 
@@ -334,14 +334,14 @@ namespace App.Views
             // This reads from the PointsSource input, so callers must put the point there first;
             // if it cannot be parsed, nothing is added.
             var point = new GPoint(GDataObject.CreationOptions.None);
-            if (!TryGetPoint(ElementKeys.PointsSource, point, clause, ValueFormatter.ParseOptions.AllCoordinates))
+            if (!TryReadPoint(ElementKeys.PointsSource, point, clause, ValueFormatter.ParseOptions.AllCoordinates))
             {
                 return false;
             }
 
             var item = new ModelBase.PointDistanceItem();
             item.SetPoint(point);
-            item.AllVisible = GetCheckState(ElementKeys.AddButtonRef);
+            item.AllVisible = IsChecked(ElementKeys.AddButtonRef);
             // An index of -1 appends the entry to the end of the list.
             data.entries.InsertEntry(item, -1);
             RepaintChangedField(false);
@@ -383,7 +383,7 @@ namespace App.Views
             if (group == ElementKeys.DistanceSource)
             {
                 var point = new GPoint(GDataObject.CreationOptions.None);
-                if (TryGetPoint(group, point, null, ValueFormatter.ParseOptions.AllCoordinates))
+                if (TryReadPoint(group, point, null, ValueFormatter.ParseOptions.AllCoordinates))
                 {
                     return point;
                 }

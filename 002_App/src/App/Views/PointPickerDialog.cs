@@ -8,7 +8,7 @@ namespace App.Views
   /// <summary>
   /// The dialog window used to pick a point from the points of a data source.
   /// </summary>
-  public sealed partial class PointPickerDialog : GDialogWindow
+  public sealed partial class PointPickerDialog : DialogWindowBase
   {
     //private variables
     private ItemCollectionView m_View;
@@ -30,14 +30,14 @@ namespace App.Views
       InitializeComponent();
       m_View = new ItemCollectionView();
       m_View.SetItems(m_Topology.GetGroups());
-      m_View.SetTitle((ColumnDescriptor)Strings.PointListTitle());
+      m_View.SetDescriptor((ColumnDescriptor)Strings.PointListTitle());
       // Five columns; PointRow.ReadValue has to answer each of these column kinds.
       m_View.GetColumns().Add(new GridColumn(ColumnKind.CompletePntId, null, -1, GridColumn.BindingMode.Default));
       m_View.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
       m_View.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
       m_View.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.Default));
       m_View.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
-      SetView(PointListKeys.PointListRowIndex, m_View);
+      AttachView(PointListKeys.PointListRowIndex, m_View);
     }
 
     public override string GetWindowKey()
@@ -66,7 +66,7 @@ namespace App.Views
       // Row 0 is a placeholder with no point. Choosing it means "no point", so every real point
       // sits at index 1 or higher.
       m_Rows.GetEntries().Add(new PointRow(null));
-      foreach (GDataSourceCursor cursor in m_DataSource.GetCursors())
+      foreach (GDataSourceCursor cursor in m_DataSource.GetResults())
       {
         // One row per cursor, in the order the data source returns them.
         PointRow row = new PointRow(cursor.GetCoordsObject().GetTypedItem());
@@ -92,7 +92,7 @@ namespace App.Views
 
     internal override void HandleOffsetPerpClick(BuildNode i_Node)
     {
-      if (i_Node.GetKind() == EventKind.SelectionChanged && i_Node.GetSource() == PointListKeys.PointListKey)
+      if (i_Node.GetKey() == EventKind.SelectionChanged && i_Node.GetSource() == PointListKeys.PointListKey)
         i_Node.GetIndex();
     }
 
@@ -167,7 +167,7 @@ namespace App.Views
             if (Point() != null)
               dataSource = Point().Geometry() as GDataSource;
             if (dataSource != null)
-              return dataSource.FormatName(GDataSource.NameFormat.Short);
+              return dataSource.FormatName(GDataSource.IdentFlags.FileNameOnly);
             return string.Empty;
           default:
             return CacheDecoder.LookupString(1405707029);

@@ -63,7 +63,7 @@ namespace App.Views {
         }
         public void OpenDetailViewer() {
             Zalsatra.Core.Data.DataSource.GDataSource source = GetDataSources()[0];
-            if (source != null && !source.HasAttribute(Zalsatra.Core.BaseTypes.DataObjectAttributes.Orientation) && AppHost.ShowErrorMessage(LogLevel3.Question, MessageResources2.NoOrientationQuestion(), null, null, MessageOptions.YesNo) == DialogResult.Yes) {
+            if (source != null && !source.HasAttribute(Zalsatra.Core.BaseTypes.DataObjectAttributes.Orientation) && AppHost.ShowErrorMessage(LogLevel3.Question, MessageResources2.NoOrientationQuestion(), null, null, MessageOptions.YesNo) == global::DialogResult.Yes) {
                 DataSourceViewer viewer = new DataSourceViewer();
                 viewer.SetDataSource(source);
                 viewer.Show();

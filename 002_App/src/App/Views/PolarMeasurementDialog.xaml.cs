@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
+using Fields = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
 
 namespace App.Views
 {
@@ -32,13 +33,13 @@ namespace App.Views
       public PolarMeasurementDialog() : base()
       {
         InitializeComponent();
-        SetResizable(false);
+        ResizeMode = ResizeMode.NoResize;
 
-        RequestConnection(ControlNames.HotspotKey, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
+        RegisterSource(ControlNames.HotspotKey, GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
 
         // lastFocused is static, so focus comes back to the field that was active when any earlier
         // instance of this dialog captured its selection.
-        if (lastFocused != null) SetLineEditFocus(lastFocused, true);
+        if (lastFocused != null) FocusElement(lastFocused, true);
 
         SetDisplayMode(DisplayMode.TotalStation);
 
@@ -115,9 +116,9 @@ namespace App.Views
       public override bool ApplyPointDefaults(int key)
       {
         GetDataSources().SetSource(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
-        SetPointIdView(ControlNames.PointKey, new GPntId(new GNumPrefix(68076100148L), new GNum(125)));
-        SetCodeView(ControlNames.PointKey, new GPntCode("I09"));
-        SetPrecisionView(ControlNames.PointKey, new GPntPrec(3));
+        SetPrefixAndNum(ControlNames.PointKey, new GPntId(new GNumPrefix(68076100148L), new GNum(125)));
+        SetCodeField(ControlNames.PointKey, new GPntCode("I09"));
+        SetPrecField(ControlNames.PointKey, new GPntPrec(3));
         return true;
       }
 
@@ -169,26 +170,26 @@ namespace App.Views
         if (mode == DisplayMode.Geodimeter) { find = Visibility.Collapsed; ov = Visibility.Visible; }
         else { find = Visibility.Visible; ov = Visibility.Collapsed; }
 
-        SetIndependentViews(ControlNames.HotspotKey, Fields.Hotspot, find);
-        SetIndependentViews(ControlNames.FieldsKey, Fields.Prefix, find);
-        SetIndependentViews(ControlNames.FieldsKey, Fields.Num, find);
-        SetIndependentViews(ControlNames.FieldsKey, Fields.Code, find);
+        SetVisibility(ControlNames.HotspotKey, Fields.Hotspot, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.Prefix, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.Num, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.Code, find);
 
-        SetIndependentViews(ControlNames.FieldsKey, Fields.HzAngle, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.HzAngle, find);
 
-        SetIndependentViews(ControlNames.FieldsKey, Fields.Dist, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.Dist, find);
 
-        SetIndependentViews(ControlNames.FieldsKey, Fields.ZAngle, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.ZAngle, find);
 
-        SetIndependentViews(ControlNames.FieldsKey, Fields.Prefix, find);
-        SetIndependentViews(ControlNames.FieldsKey, Fields.HeightDifference, find);
-        SetIndependentViews(ControlNames.FieldsKey, Fields.SignalHeight, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.Prefix, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.HeightDifference, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.SignalHeight, find);
 
-        SetIndependentViews(ControlNames.FieldsKey, Fields.OffsetPerp, find);
-        SetIndependentViews(ControlNames.FieldsKey, Fields.OffsetRad, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.OffsetPerp, find);
+        SetVisibility(ControlNames.FieldsKey, Fields.OffsetRad, find);
 
-        SetIndependentViews(ControlNames.DistanceValueKey, Fields.Control1, ov);
-        SetIndependentViews(ControlNames.AngleValueKey, Fields.Control1, ov);
+        SetVisibility(ControlNames.DistanceValueKey, Fields.Control1, ov);
+        SetVisibility(ControlNames.AngleValueKey, Fields.Control1, ov);
       }
 
       internal override void UpdateControlStates(CommandArgs args)
@@ -232,29 +233,29 @@ namespace App.Views
         {
           GDataSource Ds = MDataSource;
 
-          SetTextViewNull(ControlNames.DateObservedBinding);
+          ClearField(ControlNames.DateObservedBinding);
 
           // Only when the source defines no DateObserved item does the field get the default
           // entry. Otherwise it stays empty.
           if (Ds != null && !Ds.HasDefinition(ItemKind.DateObserved))
           {
-            SetTextView(ControlNames.DateObservedBinding, Strings.DefaultEntry());
+            SetText(ControlNames.DateObservedBinding, Strings.DefaultEntry());
           }
 
-          SetTextViewNull(ControlNames.NoteBinding);
+          ClearField(ControlNames.NoteBinding);
 
           if (Ds != null && !Ds.HasDefinition(ItemKind.Note))
           {
-            SetTextView(ControlNames.NoteBinding, Strings.DefaultEntry());
+            SetText(ControlNames.NoteBinding, Strings.DefaultEntry());
           }
 
-          SetTextViewNull(ControlNames.OkButtonBinding);
+          ClearField(ControlNames.OkButtonBinding);
 
           // With no data source the OK button is disabled and shows a hint. CommitPoint also skips
           // the insert in that case.
           if (MDataSource == null)
           {
-            SetScreenIndicationEnabled(ControlNames.OkButtonBinding, false, Strings.NoDataSourceHint());
+            SetEnabled(ControlNames.OkButtonBinding, false, Strings.NoDataSourceHint());
           }
         }
 
@@ -271,12 +272,12 @@ namespace App.Views
       {
         // The checks run in order and the first failure aborts the save. Point identity comes
         // first, then the view values, then the offsets.
-        if (!CheckIndManItem(GetMeasurement(), ControlNames.PointKey, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.PointIdentity, null)) return false;
+        if (!ReadMeasurement(GetMeasurement(), ControlNames.PointKey, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.PointIdentity, null)) return false;
 
         if (!CheckIndViewItem(ControlNames.PointKey, GetMeasurement(), args, ValueFormatter.ParseOptions.None)) return false;
 
-        if (!CheckIndViewItemDist(ControlNames.PointKey, Fields.OffsetRad, out GDistance pof1, args, ValueFormatter.ParseOptions.Optional)) return false;
-        if (!CheckIndViewItemDist(ControlNames.PointKey, Fields.OffsetPerp, out GDistance pof2, args, ValueFormatter.ParseOptions.Optional)) return false;
+        if (!TryReadDistance(ControlNames.PointKey, Fields.OffsetRad, out GDistance pof1, args, ValueFormatter.ParseOptions.Optional)) return false;
+        if (!TryReadDistance(ControlNames.PointKey, Fields.OffsetPerp, out GDistance pof2, args, ValueFormatter.ParseOptions.Optional)) return false;
         // Both offsets are optional. The prism offset is built from the radial and perpendicular
         // values and applied to the measurement before any attribute is set. If applying it fails,
         // the save stops there.
@@ -288,8 +289,8 @@ namespace App.Views
         // point, which UpdateControlStates shows by default.
         GetMeasurement().ClearAttribute(DataObjectAttributes.Combined_PointType);
 
-        if (IsChecked(ControlNames.StationBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Station);
-        if (IsChecked(ControlNames.OrientationBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Orientation);
+        if (IsChecked(ControlNames.StationBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Station, true);
+        if (IsChecked(ControlNames.OrientationBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Orientation, true);
 
         // Checked means the entered distance is stored without the Slope attribute; unchecked
         // stores the same value marked as slope. Only the attribute changes, the number is kept as
@@ -298,12 +299,12 @@ namespace App.Views
         else GetMeasurement().SetDist(new GDistance(GetMeasurement().GetDistanceValue(), GDistance.DistAttributes.Slope));
 
         if (IsChecked(ControlNames.DistanceScaleBinding)) GetMeasurement().ClearAttribute(DataObjectAttributes.ScaleNotCorrected);
-        else GetMeasurement().SetAttribute(DataObjectAttributes.ScaleNotCorrected);
-        if (IsChecked(ControlNames.AuxiliaryCheckBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Auxiliary);
+        else GetMeasurement().SetAttribute(DataObjectAttributes.ScaleNotCorrected, true);
+        if (IsChecked(ControlNames.AuxiliaryCheckBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.Auxiliary, true);
         else GetMeasurement().ClearAttribute(DataObjectAttributes.Auxiliary);
-        if (IsChecked(ControlNames.IndexCorrectedBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.IndexCorrected);
+        if (IsChecked(ControlNames.IndexCorrectedBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.IndexCorrected, true);
         else GetMeasurement().ClearAttribute(DataObjectAttributes.IndexCorrected);
-        if (IsChecked(ControlNames.RefractionCorrectedBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.RefractionCorrected);
+        if (IsChecked(ControlNames.RefractionCorrectedBinding)) GetMeasurement().SetAttribute(DataObjectAttributes.RefractionCorrected, true);
         else GetMeasurement().ClearAttribute(DataObjectAttributes.RefractionCorrected);
 
         return true;
@@ -326,7 +327,7 @@ namespace App.Views
             si = si.Next();
             Storage.SetIndex(si);
             GetMeasurement().SetPointId(GetMeasurement().GetPointId().Next());
-            SetPointIdView(ControlNames.PointKey, GetMeasurement().GetPointId());
+            SetPrefixAndNum(ControlNames.PointKey, GetMeasurement().GetPointId());
           }
         }
 

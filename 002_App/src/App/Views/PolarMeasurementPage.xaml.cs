@@ -20,7 +20,7 @@ namespace App.Views
             InitializeComponent();
         }
 
-        public PolarMeasurementPage(DataSourceView view) : this()
+        public PolarMeasurementPage(global::DataSourceView view) : this()
         {
             SetHost(view);
         }

@@ -88,7 +88,7 @@ namespace App.Views
                 bool hasSource = GetDataSource(PolarKeys.SourceGroup) != null;
                 // Only the source is rechecked here; a missing target is reported by
                 // ValidateInput.
-                SetErrorUnless(PolarKeys.OkButton, hasSource, Strings.NoSourceSelected());
+                SetEnabled(PolarKeys.OkButton, hasSource, Strings.NoSourceSelected());
             }
         }
 

@@ -25,17 +25,17 @@ namespace App.Views
         public PolarPointDlg()
         {
             InitializeComponent();
-            AttachModel(measurement);
+            SetModel(measurement);
             SetDragDropMode(DragDropHelper.DropKind.Point);
-            SetHostFlags(HostRouter.HostFlags.Dialog);
-            this.AddColumnLink(new DragDropInfo(Commands.FirstPointId, BindingMode.Point));
-            this.AddColumnLink(new DragDropInfo(Commands.SecondPointId, BindingMode.Point));
-            this.AddColumnLink(new DragDropInfo(Commands.StationPointId, BindingMode.Point));
-            this.AddColumnLink(new DragDropInfo(Commands.TargetPointId, BindingMode.Orientation));
-            this.AddColumnLink(new DragDropInfo(Commands.Measurement, BindingMode.Measurement));
+            SetDocument(HostRouter.HostFlags.Dialog);
+            FieldFormWindow.AttachHotspot(this, new DragDropInfo(Commands.FirstPointId, BindingMode.Point));
+            FieldFormWindow.AttachHotspot(this, new DragDropInfo(Commands.SecondPointId, BindingMode.Point));
+            FieldFormWindow.AttachHotspot(this, new DragDropInfo(Commands.StationPointId, BindingMode.Point));
+            FieldFormWindow.AttachHotspot(this, new DragDropInfo(Commands.TargetPointId, BindingMode.Orientation));
+            FieldFormWindow.AttachHotspot(this, new DragDropInfo(Commands.Measurement, BindingMode.Measurement));
             SetMeasurementColumn(Commands.Measurement);
-            OrientationHelper.AddOrientation(this, measurement, Commands.StationPointId, Commands.TargetPointId, measurement.Input.Orientation);
-            measurement.Input.Orientation.SetParent(measurement);
+            OrientationHelper.AddOrientation(this, measurement, Commands.StationPointId, Commands.TargetPointId, measurement.Input.Session);
+            measurement.Input.Session.SetParent(measurement);
         }
 
         public override string ModuleName => moduleName;
@@ -52,31 +52,31 @@ namespace App.Views
             AppHelpers.TestPointById(this, 5004L, Commands.SecondPointId);
             KeyBinding2 m = new KeyBinding2();
             DataRequest r = new DataRequest();
-            r.SetPntId(new GPntId(5001));
+            r.SetPointId(new GPntId(5001));
             r.SetAttributes(DataObjectAttributes.Station);
             AppHelpers.FindDataSource(GDataSource.DataContentsTypes.Polar, CacheDecoder.LookupString(1405731035)).FindStationMatches(r);
             // Only the first station match is used, and the code assumes FindStationMatches has
             // produced at least one result for station 5001.
-            GDataSourceCursor t = r.Results()[0];
+            GDataSourceCursor t = r.GetResults()[0];
             t.Fetch();
             // The station data from the fetched cursor must be loaded into the orientation before
             // Compute, and Compute must run before RefreshOrientation.
-            StationAdjustment.FromCursor(t, m, measurement.Input.Orientation, CalcOptions.None);
-            measurement.Input.Orientation.Compute();
-            OrientationHelper.RefreshOrientation(this, measurement.Input.Orientation);
+            StationAdjustment.FromCursor(t, m, measurement.Input.Session, CalcOptions.None);
+            measurement.Input.Session.Compute();
+            OrientationHelper.RefreshOrientation(this, measurement.Input.Session);
             // Sample horizontal angle in DMS form, converted with GAngle.FromDms before it is
             // written to the measurement column.
-            SetColumnValue(Commands.Measurement, ViewKeys.HzAngle, new GAngle((double)GAngle.FromDms(349.1745)));
-            SetColumnValue(Commands.Measurement, ViewKeys.ZAngle, new GAngle((double)GAngle.FromDms(98.4529)));
-            SetColumnPointId(Commands.Measurement, new GPntId(50));
+            SetMeasure(Commands.Measurement, FieldId.HzAngle, new GAngle((double)GAngle.FromDms(349.1745)));
+            SetMeasure(Commands.Measurement, FieldId.ZAngle, new GAngle((double)GAngle.FromDms(98.4529)));
+            SetPrefixAndNum(Commands.Measurement, new GPntId(50));
             // With storing switched off, the self-test run computes and draws the result but never
             // passes it to StorePoint.
             storeResult = false;
             ExecuteInput(null);
             // The angles are written again after ExecuteInput so that the measurement column still
             // shows the sample values once the run has finished.
-            SetColumnValue(Commands.Measurement, ViewKeys.HzAngle, new GAngle((double)GAngle.FromDms(349.1745)));
-            SetColumnValue(Commands.Measurement, ViewKeys.ZAngle, new GAngle((double)GAngle.FromDms(98.4529)));
+            SetMeasure(Commands.Measurement, FieldId.HzAngle, new GAngle((double)GAngle.FromDms(349.1745)));
+            SetMeasure(Commands.Measurement, FieldId.ZAngle, new GAngle((double)GAngle.FromDms(98.4529)));
             return true;
         }
 
@@ -100,12 +100,12 @@ namespace App.Views
 
         public override void Refresh()
         {
-            EnableCommand(Commands.CalculateButtonItem);
+            EnableControl(Commands.CalculateButtonItem);
             // Calculate stays enabled only while the station orientation is computed. Otherwise it
             // is disabled with a reason text.
-            if (!measurement.Input.Orientation.GetIsComputed())
+            if (!measurement.Input.Session.GetIsComputed())
             {
-                DisableCommand(Commands.CalculateButtonItem, LocalizedStrings.ResourceString029());
+                DisableControl(Commands.CalculateButtonItem, global::LocalizedStrings.ResourceString029());
             }
         }
 
@@ -118,9 +118,9 @@ namespace App.Views
             BuildNode aduc = new BuildNode(EventKind.Update);
             // If either reference point fails to read, the reset stops early and the measurement
             // is not started or saved.
-            if (!TryReadPoint(Commands.FirstPointId, measurement.Input.FirstPoint, aduc, aduc.GetFlags()))
+            if (!TryReadPoint(Commands.FirstPointId, measurement.Input.StartPoint, aduc, aduc.GetFlags()))
                 return;
-            if (!TryReadPoint(Commands.SecondPointId, measurement.Input.SecondPoint, aduc, aduc.GetFlags()))
+            if (!TryReadPoint(Commands.SecondPointId, measurement.Input.EndPoint, aduc, aduc.GetFlags()))
                 return;
             // BeginMeasurement runs only after both reference points have been read into the
             // input, and SaveData runs after it.
@@ -149,7 +149,7 @@ namespace App.Views
             bool t = false;
             // A reference point without a valid id means no measurement has been set up yet, so a
             // reset is forced.
-            if (!GPntId.IsValid(measurement.Input.FirstPoint.PntId) || !GPntId.IsValid(measurement.Input.SecondPoint.PntId))
+            if (!GPntId.IsValid(measurement.Input.StartPoint.PntId()) || !GPntId.IsValid(measurement.Input.EndPoint.PntId()))
             {
                 t = true;
             }
@@ -157,7 +157,7 @@ namespace App.Views
             {
                 // If both ids are valid, a reset happens only when an entered point differs from
                 // the point stored in the input.
-                t = !GPoint.AreEqual(measurement.Input.FirstPoint, x) || !GPoint.AreEqual(measurement.Input.SecondPoint, y);
+                t = !GPoint.AreEqual(measurement.Input.StartPoint, x) || !GPoint.AreEqual(measurement.Input.EndPoint, y);
             }
 
             if (t)
@@ -177,10 +177,10 @@ namespace App.Views
 
         public override void ResetInput(BuildNode l)
         {
-            ClearColumn(Commands.FirstPointId);
-            ClearColumn(Commands.SecondPointId);
-            ClearColumn(Commands.StationPointId);
-            ClearColumn(Commands.TargetPointId);
+            ClearGroup(Commands.FirstPointId);
+            ClearGroup(Commands.SecondPointId);
+            ClearGroup(Commands.StationPointId);
+            ClearGroup(Commands.TargetPointId);
             ResetGraphic(l);
         }
 
@@ -196,13 +196,13 @@ namespace App.Views
                 pointStored = false;
             // The parent is set again here, the same way as in the constructor, before the
             // measurement is processed.
-            measurement.Input.Orientation.SetParent(measurement);
+            measurement.Input.Session.SetParent(measurement);
             return measurement.TryProcess(l);
         }
 
         internal override void OnPointAccepted(BuildNode l)
         {
-            ShowResult(Commands.Measurement, measurement.Result.Point);
+            SetPointRecord(Commands.Measurement, measurement.Result.Point);
             measurement.DrawResult();
 
             if (storeResult)
@@ -244,9 +244,9 @@ namespace App.Views
             internal static readonly ControlGroup Measurement = new ControlGroup(4);
             internal static readonly ControlGroup FirstBlock = new ControlGroup(5);
             internal static readonly ControlGroup SecondBlock = new ControlGroup(6);
-            internal static readonly ControlBinding FirstBlockItem = new ControlBinding(FirstBlock, ViewKeys.Block1);
-            internal static readonly ControlBinding SecondBlockItem = new ControlBinding(SecondBlock, ViewKeys.Block1);
-            internal static readonly ControlBinding CalculateButtonItem = new ControlBinding(ControlGroup.GetNone(), ViewKeys.BtnCalculate);
+            internal static readonly ControlBinding FirstBlockItem = new ControlBinding(FirstBlock, FieldId.Block1);
+            internal static readonly ControlBinding SecondBlockItem = new ControlBinding(SecondBlock, FieldId.Block1);
+            internal static readonly ControlBinding CalculateButtonItem = new ControlBinding(ControlGroup.GetNone(), FieldId.BtnCalculate);
         }
     }
 }

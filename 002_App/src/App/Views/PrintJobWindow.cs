@@ -66,7 +66,7 @@ namespace App.Views
       this.SetText(PrintJobWindow.StatusMap.PageCountStatus, string.Format(CacheDecoder.LookupString(1405739243), (object) (GlobalState.Instance.Major - 1), (object) 0));
       this.SetText(PrintJobWindow.StatusMap.CountStatus, CacheDecoder.LookupString(1405723280));
       this.SetText(PrintJobWindow.StatusMap.NameInput, CacheDecoder.LookupString(1405724260));
-      this.ClearErrors(PrintJobWindow.StatusMap.OkButton);
+      this.EnableControl(PrintJobWindow.StatusMap.OkButton);
       return true;
     }
 
@@ -101,16 +101,16 @@ namespace App.Views
 
     public override void RefreshStatus()
     {
-      this.ClearErrors(PrintJobWindow.StatusMap.OkButton);
+      this.EnableControl(PrintJobWindow.StatusMap.OkButton);
       // With no session, only NoSessionError is added; the processor check below is then skipped
       // by its null test.
       if (this.GetJobSettings()?.GetSession() == null)
-        this.AddError(PrintJobWindow.StatusMap.OkButton, Strings.NoSessionError());
+        this.DisableControl(PrintJobWindow.StatusMap.OkButton, Strings.NoSessionError());
       // ProcessorNotReady is added only when a processor exists and reports itself invalid; a
       // missing processor adds no error.
       if (this.GetJobSettings()?.GetSession()?.GetProcessor() == null || this.GetJobSettings().GetSession().GetProcessor().IsValid())
         return;
-      this.AddError(PrintJobWindow.StatusMap.OkButton, Strings.ProcessorNotReady());
+      this.DisableControl(PrintJobWindow.StatusMap.OkButton, Strings.ProcessorNotReady());
     }
 
     internal override bool TryApplySettings(BuildNode args)

@@ -9,7 +9,7 @@ namespace App.Views;
 /// </summary>
 public sealed partial class PrinterSettingsPage : DataSourcePageBase
 {
-  private DataSourceView source;
+  private global::DataSourceView source;
 
   public PrinterSettingsPage()
   {
@@ -24,7 +24,7 @@ public sealed partial class PrinterSettingsPage : DataSourcePageBase
   public PrinterSettingsPage(IDataSourceAccessor l)
     : this()
   {
-    SetSource(l as DataSourceView);
+    SetSource(l as global::DataSourceView);
   }
 
   private readonly String title = CacheDecoder.LookupString(1405753527);
@@ -75,7 +75,7 @@ public sealed partial class PrinterSettingsPage : DataSourcePageBase
     return bindings;
   }
 
-  public DataSourceView GetSource()
+  public global::DataSourceView GetSource()
   {
     return source;
   }
@@ -84,7 +84,7 @@ public sealed partial class PrinterSettingsPage : DataSourcePageBase
   /// The view and the page's data source are set together, so GetSource and the data source always
   /// agree after this call.
   /// </summary>
-  public void SetSource(DataSourceView l)
+  public void SetSource(global::DataSourceView l)
   {
     source = l;
     SetDataSource(l.GetDataSource());
@@ -100,7 +100,7 @@ public sealed partial class PrinterSettingsPage : DataSourcePageBase
 
   internal override void HandleMessage(BuildNode l)
   {
-    if (l.GetKind() == EventKind.SPropertiesChanged)
+    if (l.GetKey() == EventKind.SPropertiesChanged)
     {
       PrintOptions options = AppHost.GetUserSettings().GetPrintOptions();
 
@@ -134,7 +134,7 @@ public sealed partial class PrinterSettingsPage : DataSourcePageBase
 
     }
 
-    if (l.GetKind() == EventKind.MouseOnSButton)
+    if (l.GetKey() == EventKind.MouseOnSButton)
     {
       if (l.GetSource() == ControlBindings.ButtonItem3)
       {

@@ -6,14 +6,14 @@ namespace App.Views
 {
     public sealed partial class PrintSettingsPage : SettingsDialogBase
     {
-        private DataSourceView _Item;
+        private global::DataSourceView _Item;
         private readonly string windowKey = CacheDecoder.LookupString(1405755300);
         private readonly string helpKey = CacheDecoder.LookupString(1405771572);
 
         public PrintSettingsPage()
         {
             InitializeComponent();
-            InitializeDataSource(FieldKeys.ReportKey, GDataSource.DataContentsTypes.Report, ExportSourceInfo.BindingMode.None);
+            InitDataSource(FieldKeys.ReportKey, GDataSource.DataContentsTypes.Report, ExportSourceInfo.BindingMode.None);
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace App.Views
         /// </summary>
         public PrintSettingsPage(IDataSourceAccessor _item) : this()
         {
-            SetReportSource(_item as DataSourceView);
+            SetReportSource(_item as global::DataSourceView);
         }
 
         private static readonly BindingSet Buttons = new BindingSet(new CommandDescriptor[]
@@ -53,12 +53,12 @@ namespace App.Views
             return Buttons;
         }
 
-        public DataSourceView GetReportSource()
+        public global::DataSourceView GetReportSource()
         {
             return _Item;
         }
 
-        public void SetReportSource(DataSourceView _item)
+        public void SetReportSource(global::DataSourceView _item)
         {
             _Item = _item;
             SetDataSource(_item.GetDataSource());
@@ -75,7 +75,7 @@ namespace App.Views
         /// </summary>
         internal override void HandleLoad(BuildNode x)
         {
-            if (x.GetKind() == EventKind.Load)
+            if (x.GetKey() == EventKind.Load)
             {
                 ReportSettings reportSettings_ = AppHost.GetUserSettings().GetReportSettings();
                 // The list is cleared before adding printers, so reloading the page does not
@@ -93,13 +93,13 @@ namespace App.Views
                 SetNumber(FieldKeys.RightMarginField, (GNumericItem)reportSettings_.RightMargin, 1);
                 SetChecked(FieldKeys.AutoFitField, reportSettings_.AutoFit);
             }
-            if (x.GetKind() == EventKind.Click)
+            if (x.GetKey() == EventKind.Click)
             {
                 if (x.GetSource() == FieldKeys.ExportButton)
                 {
                     // Commit is enabled on the report font before the picker opens, so a change
                     // made in the dialog can be saved.
-                    AppHost.GetUserSettings().GetDisplaySettings().ReportFont.SetCommitEnabled(true);
+                    AppHost.GetUserSettings().GetDisplaySettings().ReportFont.MarkChanged(true);
                     FontPicker KZExportRoot = new FontPicker(AppHost.GetUserSettings().GetDisplaySettings().ReportFont);
                     if (KZExportRoot.ShowFontDialog())
                         SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetDisplaySettings(), null);
@@ -110,7 +110,7 @@ namespace App.Views
                     // The layout is built before the save, but it reads only the source and the
                     // selection flag, so field values saved afterwards still apply when printing.
                     TableLayout args = new TableLayout(GetReportSource(), TableLayout.LayoutMode.Print);
-                    args.SelectedOnly = IsSelectionOnly();
+                    args.SelectedOnly = IsSelectedOnly();
 
                     // Printing must not go ahead with settings that could not be stored. A parse
                     // error in any margin makes the save fail, and nothing is printed.
@@ -123,7 +123,7 @@ namespace App.Views
                 if (x.GetSource() == FieldKeys.PrintButton)
                 {
                     TableLayout args = new TableLayout(GetReportSource(), TableLayout.LayoutMode.Print);
-                    args.SelectedOnly = IsSelectionOnly();
+                    args.SelectedOnly = IsSelectedOnly();
 
                     if (TrySaveSettings((BuildNode)EventKind.Save))
                     {

@@ -1,6 +1,5 @@
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
-using Zalsatra.Core.Data.DataType;
 using Zalsatra.Core.UI;
 using Zalsatra.Core.UIConfiguration;
 using System.Drawing.Printing;
@@ -39,7 +38,7 @@ namespace App.Views
     });
     private readonly string viewName = CacheDecoder.LookupString(1405753546);
     private readonly string description = CacheDecoder.LookupString(1405771572);
-    private DataSourceView viewModel;
+    private global::DataSourceView viewModel;
 
     /// <summary>
     /// Parameterless constructor leaves the view model null, so GetDataSource and the print buttons
@@ -48,8 +47,8 @@ namespace App.Views
     public PrintSettingsWindow()
     {
       this.InitializeComponent();
-      // Restricts the printer group's column filter to the MeasClass content type.
-      this.SetColumnFilter(PrintSettingsWindow.BindingMap.PrinterGroup, GDataSource.DataContentsTypes.MeasClass, ExportSourceInfo.BindingMode.Default);
+      // The printer group binds the page to a MeasClass source.
+      this.RegisterSource(PrintSettingsWindow.BindingMap.PrinterGroup, GDataSource.DataContentsTypes.MeasClass, ExportSourceInfo.BindingMode.Default);
     }
 
     /// <summary>
@@ -59,7 +58,7 @@ namespace App.Views
     public PrintSettingsWindow(IDataSourceAccessor accessor)
       : this()
     {
-      this.SetViewModel(accessor as DataSourceView);
+      this.SetViewModel(accessor as global::DataSourceView);
     }
 
     public override string GetViewName()
@@ -77,7 +76,7 @@ namespace App.Views
       return PrintSettingsWindow.fieldBindings;
     }
 
-    public DataSourceView GetViewModel()
+    public global::DataSourceView GetViewModel()
     {
       return this.viewModel;
     }
@@ -86,7 +85,7 @@ namespace App.Views
     /// Requires a non-null view; the view model and the base data source are set together so that
     /// they always refer to the same view.
     /// </summary>
-    public void SetViewModel(DataSourceView view)
+    public void SetViewModel(global::DataSourceView view)
     {
       this.viewModel = view;
       this.SetDataSource(view.GetDataSource());
@@ -115,10 +114,10 @@ namespace App.Views
         // matches no entry.
         this.SelectItem(PrintSettingsWindow.BindingMap.PrinterNameItem, options.PrinterName);
         // Margins are shown with one decimal place, so a stored 12.34 appears as 12.3.
-        this.SetNumericValue(PrintSettingsWindow.BindingMap.LeftMarginItem, (GNumericItem) options.LeftMargin, 1);
-        this.SetNumericValue(PrintSettingsWindow.BindingMap.TopMarginItem, (GNumericItem) options.TopMargin, 1);
-        this.SetNumericValue(PrintSettingsWindow.BindingMap.RightMarginItem, (GNumericItem) options.RightMargin, 1);
-        this.SetNumericValue(PrintSettingsWindow.BindingMap.BottomMarginItem, (GNumericItem) options.BottomMargin, 1);
+        this.SetNumber(PrintSettingsWindow.BindingMap.LeftMarginItem, (GNumericItem) options.LeftMargin, 1);
+        this.SetNumber(PrintSettingsWindow.BindingMap.TopMarginItem, (GNumericItem) options.TopMargin, 1);
+        this.SetNumber(PrintSettingsWindow.BindingMap.RightMarginItem, (GNumericItem) options.RightMargin, 1);
+        this.SetNumber(PrintSettingsWindow.BindingMap.BottomMarginItem, (GNumericItem) options.BottomMargin, 1);
         // Each checkbox mirrors one bit of the stored Flags value; a bit with no checkbox here is
         // never shown.
         this.SetChecked(PrintSettingsWindow.BindingMap.Option1, new bool?((options.Flags & AttributeCatalog.CurveSpec.Option1) != 0));
@@ -151,8 +150,8 @@ namespace App.Views
           TableLayout layout = new TableLayout(this.GetViewModel(), TableLayout.LayoutMode.Print);
           // The selection-only choice is stored in the user settings and copied to the layout
           // before validation, so it is kept even if TryApplySettings fails.
-          AppHost.GetUserSettings().GetPrintOptions().SetSelectedOnly(this.IsSelectionOnly());
-          layout.SelectedOnly = this.IsSelectionOnly();
+          AppHost.GetUserSettings().GetPrintOptions().SetSelectedOnly(this.IsSelectedOnly());
+          layout.SelectedOnly = this.IsSelectedOnly();
           // Prints only after every field has been written back and committed; a parse failure
           // leaves the dialog open without printing.
           if (this.TryApplySettings((BuildNode) EventKind.Validate))
@@ -161,8 +160,8 @@ namespace App.Views
         if (args.GetSource() == PrintSettingsWindow.BindingMap.ApplyButton)
         {
           TableLayout layout = new TableLayout(this.GetViewModel(), TableLayout.LayoutMode.Print);
-          AppHost.GetUserSettings().GetPrintOptions().SetSelectedOnly(this.IsSelectionOnly());
-          layout.SelectedOnly = this.IsSelectionOnly();
+          AppHost.GetUserSettings().GetPrintOptions().SetSelectedOnly(this.IsSelectedOnly());
+          layout.SelectedOnly = this.IsSelectedOnly();
           if (this.TryApplySettings((BuildNode) EventKind.Validate))
             PrintService.ShowPrintDialog(this.GetViewModel(), layout, null);
         }
@@ -180,10 +179,10 @@ namespace App.Views
       {
         // A printer list with no selection yields a null printer name.
         options.PrinterName = this.GetSelectedItem(PrintSettingsWindow.BindingMap.PrinterNameItem) as string;
-        options.LeftMargin = this.GetNumericValue(PrintSettingsWindow.BindingMap.LeftMarginItem, ValueFormatter.ParseOptions.All);
-        options.RightMargin = this.GetNumericValue(PrintSettingsWindow.BindingMap.RightMarginItem, ValueFormatter.ParseOptions.All);
-        options.TopMargin = this.GetNumericValue(PrintSettingsWindow.BindingMap.TopMarginItem, ValueFormatter.ParseOptions.All);
-        options.BottomMargin = this.GetNumericValue(PrintSettingsWindow.BindingMap.BottomMarginItem, ValueFormatter.ParseOptions.All);
+        options.LeftMargin = this.GetNumber(PrintSettingsWindow.BindingMap.LeftMarginItem, ValueFormatter.ParseOptions.All);
+        options.RightMargin = this.GetNumber(PrintSettingsWindow.BindingMap.RightMarginItem, ValueFormatter.ParseOptions.All);
+        options.TopMargin = this.GetNumber(PrintSettingsWindow.BindingMap.TopMarginItem, ValueFormatter.ParseOptions.All);
+        options.BottomMargin = this.GetNumber(PrintSettingsWindow.BindingMap.BottomMarginItem, ValueFormatter.ParseOptions.All);
         // Flags are rebuilt from scratch, so a bit set earlier but not backed by a checkbox here
         // is cleared on every apply.
         options.Flags = AttributeCatalog.CurveSpec.None;

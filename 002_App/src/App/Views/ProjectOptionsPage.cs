@@ -37,22 +37,22 @@ public sealed class ProjectOptionsPage : DialogPage, System.Windows.Markup.IComp
       message.GetKey(); }
 
     internal override Boolean Validate(BuildNode message) {
-      if (IShowButtonIsCheck(OptionIds.AutoModeButton)) {
+      if (IsChecked(OptionIds.AutoModeButton)) {
         AppHost.GetUserSettings().GetProjectSettings().Projecting = TestMode.Auto; }
-      else if (IShowButtonIsCheck(OptionIds.ManualModeButton)) {
+      else if (IsChecked(OptionIds.ManualModeButton)) {
         AppHost.GetUserSettings().GetProjectSettings().Projecting = TestMode.Manual; }
       else  {
         AppHost.GetUserSettings().GetProjectSettings().Projecting = TestMode.None; }
-      AppHost.GetUserSettings().GetProjectSettings().Normalization = IShowButtonIsCheck(OptionIds.ShowFlagButton);
-      GDistance Distan = IShowEdit(OptionIds.OptionGroup, null, ValueFormatter.ParseOptions.AllowEmpty);
+      AppHost.GetUserSettings().GetProjectSettings().Normalization = IsChecked(OptionIds.ShowFlagButton);
+      GDistance Distan = ReadDistance(OptionIds.OptionGroup, ControlNames.Dist, null, ValueFormatter.ParseOptions.AllowEmpty);
       if (Distan.IsReady()) { AppHost.GetUserSettings().GetProjectSettings().DistAngle = (double)Distan; }
       GPntPrec Data;
-      if (ITryParceCorrectData(OptionIds.OptionGroup, out Data, message,
+      if (TryReadPrecision(OptionIds.OptionGroup, out Data, message,
         ValueFormatter.ParseOptions.Default)) {
         AppHost.GetUserSettings().GetProjectSettings().CustomScale = Data; }
       else  {
         return false; }
-      Int32 CustomScaleIndex = IGetGroupButton(OptionIds.FactorList);
+      Int32 CustomScaleIndex = GetSelectedIndex(OptionIds.FactorList);
       if ((CustomScaleIndex >= 0) && (CustomScaleIndex < CustomCoefficent.Length)) {
         AppHost.GetUserSettings().GetProjectSettings().EtapAdd = CustomCoefficent[CustomScaleIndex]; };
       SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetProjectSettings(), null);

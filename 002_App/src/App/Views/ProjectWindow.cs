@@ -103,8 +103,8 @@ namespace App.Views
         public override bool SetupFields(int i_lCommand)
         {
             // Reference point stuff
-            GetDataSources().SetDataSource(0, ComponentHost.FindDefaultSource(GDataSource.DataContentsTypes.Coords));
-            GetDataSources().SetDataSource(1, ComponentHost.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
+            GetDataSources().SetDataSource(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords));
+            GetDataSources().SetDataSource(1, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
             DisplayIcon(ControlIds.PolarHotspot, true);
             SetRowCaption(ControlIds.FirstRowGroup, ControlKey.Num, ResourceLookup.LookupString(1405735132));
             SetRowCaption(ControlIds.SecondRowGroup, ControlKey.Num, ResourceLookup.LookupString(1405735126));

@@ -77,7 +77,7 @@ namespace App.Views
             // The list is rebuilt from the cached items on every call, so list positions always
             // match indices into SettingsManager.GetCachedItems(); the save, copy and delete
             // handlers depend on that match.
-            _FileList.Items().Clear();
+            _FileList.GetItems().ClearEntries();
             // Stays -1 when no cached entry matches the file, which leaves the list without a
             // selection.
             Int32 SelectedIndex = -1;
@@ -93,7 +93,7 @@ namespace App.Views
                     _ListBoxData.SetNote(Item.GetPath().GetFileInfo().ToString());
                     // Inserting at -1 appends, keeping the list in the same order as the cached
                     // items.
-                    _FileList.Items().Insert(_ListBoxData, -1);
+                    _FileList.GetItems().InsertEntry(_ListBoxData, -1);
 
                     // Compares with ==, so a match depends on how GPathName defines equality; if
                     // it is only reference equality, an equal path held in a different object
@@ -142,7 +142,7 @@ namespace App.Views
                     // The copy gets its own display name written into the file, so it can be told
                     // apart from the source in the list.
                     SettingsManager.WriteToFile(NewFile, File_Name_Copie);
-                    SettingsManager.LoadItems(NewFile.GetFileInfo());
+                    SettingsManager.LoadItems(NewFile.GetDirectory());
                     // Reselects the new copy so the user can rename it right away.
                     RefreshList(NewFile);
                 }
@@ -178,7 +178,7 @@ namespace App.Views
             {
                 return;
             }
-            Zalsatra.Core.Io.GPathName OpenFileName = Dialog.GetSelectedFile();
+            Zalsatra.Core.Io.GPathName OpenFileName = Dialog.GetFileName();
 
             SettingsManager.ChangeSettingsPath(OpenFileName);
             // Every view is refreshed after the switch, because the active settings file affects
@@ -194,7 +194,7 @@ namespace App.Views
             if (ANode.GetKey() == EventKind.SelectionChanged && ANode.GetSource() == ControlIds.FileList
                 && ANode.GetIndex() >= 0 && ANode.GetIndex() < _FileList.GetItemCount())
             {
-                ReportOptions Entry = _FileList.Items().GetAll()[ANode.GetIndex()] as ReportOptions;
+                ReportOptions Entry = _FileList.GetItems().GetEntries()[ANode.GetIndex()] as ReportOptions;
                 if (Entry != null)
                 {
                     SetText(ControlIds.FileInfoEdit, Entry.GetNote());
@@ -215,7 +215,7 @@ namespace App.Views
                         String NewName = GetText(ControlIds.NameEdit);
                         // The name is set in the cache and also written to the file, so it
                         // survives when the list is reloaded from disk.
-                        SettingsManager.GetCachedItems()[SelectedIndex].SetName(NewName);
+                        SettingsManager.GetCachedItems()[SelectedIndex].SetDisplayName(NewName);
                         SettingsManager.WriteToFile(SettingsManager.GetCachedItems()[SelectedIndex].GetPath(), NewName);
                         // The refresh keeps the selection on the active settings file, not on the
                         // item that was just renamed.
@@ -239,7 +239,7 @@ namespace App.Views
                 {
                     // Copies the shipped default settings file, located through the file locator,
                     // so the default is never edited directly.
-                    Zalsatra.Core.Io.GPathName DefaultFile = AppHost.GetCommands().GetFileLocator().Locate(SettingsManager.DefaultSettingsFile);
+                    Zalsatra.Core.Io.GPathName DefaultFile = AppHost.GetCommands().GetBaseFolder().Combine(SettingsManager.DefaultSettingsFile);
                     _FileCopyTask(DefaultFile);
                 }
                 if (ANode.GetSource() == ControlIds.DeleteButton)
@@ -251,7 +251,7 @@ namespace App.Views
                         // Deletes the file on disk with no confirmation; the path is read before
                         // deleting because the reload below may replace the cached items.
                         System.IO.File.Delete(SettingsManager.GetCachedItems()[DeleteIndex].GetPath().GetFullPath());
-                        SettingsManager.LoadItems(DeleteFile.GetFileInfo());
+                        SettingsManager.LoadItems(DeleteFile.GetDirectory());
                         RefreshList(null);
                     }
                 }

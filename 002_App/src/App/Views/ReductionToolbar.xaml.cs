@@ -53,7 +53,7 @@ namespace App.Views
             InitializeComponent();
             // The null check guards a possible null result, although the shown getter always
             // returns the static set.
-            GetStateBindings()?.Attach(this);
+            GetStateBindings()?.Apply(this);
             FillPrecisionItems();
             // Cadastre number prefix
             KPrefNumber_ComboBox.Items.Add(string.Empty);
@@ -80,9 +80,9 @@ namespace App.Views
                 SetCadastreNumber(value);
                 // Settings, history and listeners are touched only when the prefix really changed,
                 // so leaving the box unchanged publishes nothing.
-                if (AppHost.GetUserSettings().GetSurveySettings().GetCadastrePrefix() != value)
+                if (!GNumPrefix.AreEqual(AppHost.GetUserSettings().GetPointSettings().GetNumberPrefix(), value))
                 {
-                    AppHost.GetUserSettings().GetSurveySettings().SetCadastrePrefix(value);
+                    AppHost.GetUserSettings().GetPointSettings().SetNumberPrefix(value);
                     AppHost.GetUserSettings().GetHistory().GetPrefixItems().AddRecent(GeometryFactory.GetFormatter().Format(value));
                     // Published with this toolbar as sender, so its own OnSettingsChanged ignores
                     // it and does not refresh over the user's text.
@@ -91,7 +91,7 @@ namespace App.Views
                     // and report handlers, which always notify.
                     if (AppHost.GetRunState() == AppHost.ApplicationMode.Project)
                     {
-                        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetSurveySettings(), null);
+                        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPointSettings(), null);
                     }
                 }
             };
@@ -132,7 +132,7 @@ namespace App.Views
                 if (m.Key == Key.Escape || m.Key == Key.Enter)
                 {
                     m.Handled = true;
-                    DocumentManager.GetHost().Activate(AppHost.GetDataSourceHost() as DataSourceView);
+                    DocumentManager.GetHost().Activate(AppHost.GetDataSourceHost() as global::DataSourceView);
                     return;
                 }
                 if (m.Key == Key.Down)
@@ -250,11 +250,11 @@ namespace App.Views
             RefreshPathItems();
             // ApplyCadastreNumber also writes the prefix back to settings and history, so a
             // refresh re-stores the current value.
-            ApplyCadastreNumber(AppHost.GetUserSettings().GetSurveySettings().GetCadastrePrefix());
+            ApplyCadastreNumber(AppHost.GetUserSettings().GetPointSettings().GetNumberPrefix());
             string reduction = AppHost.GetUserSettings().GetReductionSettings().ReductionText;
             MainReduction_ComboBox.Text = reduction;
             AppHost.GetUserSettings().GetHistory().GetScaleItems().AddRecent(reduction);
-            GPntPrec precision = AppHost.GetUserSettings().GetSurveySettings().PointPrecision;
+            GPntPrec precision = AppHost.GetUserSettings().GetPointSettings().DefaultPrecision;
             PrecisionBox.SelectedItem = precision.ToString();
             // Note the mapping: the totals box shows AppState.IsRestricted(), while Block23_Setter
             // writes it to IgnoreNonMeasuredPointsInChartOutput, inverted.
@@ -271,11 +271,11 @@ namespace App.Views
             {
                 return;
             }
-            if (e.GetKind() == NotificationKind.ReductionsChanged)
+            if (e.GetSource() == NotificationKind.ReductionsChanged)
             {
                 RefreshAll();
             }
-            if (e.GetKind() == NotificationKind.ConfigurationChanged)
+            if (e.GetSource() == NotificationKind.ConfigurationChanged)
             {
                 RefreshAll();
             }

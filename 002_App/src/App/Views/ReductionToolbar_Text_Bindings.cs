@@ -65,7 +65,7 @@ namespace App.Views
                 }
                 else
                 {
-                    index = GCadastreNo.PrefixLength;
+                    index = GCadastreNo.Digits;
                 }
                 tb.SelectionStart = index;
                 // Clamped to zero so text shorter than the prefix length gives an empty selection
@@ -94,7 +94,7 @@ namespace App.Views
         {
             // Only text exactly the prefix length is completed with a default suffix; longer or
             // shorter text is returned unchanged.
-            if (text.Length == GCadastreNo.PrefixLength)
+            if (text.Length == GCadastreNo.Digits)
             {
                 if (_nPrefixConverter.GetDisplaySettings().PadSuffix())
                 {
@@ -158,7 +158,7 @@ namespace App.Views
         public void ApplyCadastreNumber(GNumPrefix prefPrefNum)
         {
             ApplyCadastreText(_nPrefixConverter.Format(prefPrefNum), false);
-            AppHost.GetUserSettings().GetSurveySettings().SetCadastrePrefix(prefPrefNum);
+            AppHost.GetUserSettings().GetPointSettings().SetNumberPrefix(prefPrefNum);
             AppHost.GetUserSettings().GetHistory().GetPrefixItems().AddRecent(GeometryFactory.GetFormatter().Format(prefPrefNum));
         }
         #endregion
@@ -207,15 +207,15 @@ namespace App.Views
             string text = PrecisionBox.Text;
             if (string.IsNullOrEmpty(text))
             {
-                AppHost.GetUserSettings().GetSurveySettings().PointPrecision = new GPntPrec();
+                AppHost.GetUserSettings().GetPointSettings().DefaultPrecision = new GPntPrec();
             }
             else
             {
                 // Only the first character is used; the items are the digits 1 to 8, so this is
                 // the precision digit.
-                AppHost.GetUserSettings().GetSurveySettings().PointPrecision = (GPntPrec)text[0];
+                AppHost.GetUserSettings().GetPointSettings().DefaultPrecision = (GPntPrec)text[0];
             }
-            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetSurveySettings(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPointSettings(), null);
         }
 
         // Restarts the search from the first point.
@@ -223,7 +223,7 @@ namespace App.Views
         {
             // An empty index makes FindFrom start from the first point each time the search text
             // changes.
-            _lastChartOutputIndex = new StorageIndex(StorageIndex.StorageIndexOption.None);
+            _lastChartOutputIndex = new StorageIndex(StorageIndex.Special.Invalid);
             CreateLastPoint(Zalsatra.Core.Data.DataSource.GDataSource.SearchDirection.Forward);
         }
         #endregion

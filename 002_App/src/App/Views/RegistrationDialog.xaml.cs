@@ -235,7 +235,7 @@ namespace App.Views
             int cn = 0;
             if (Filtr != null)
             {
-                cn = Filtr.GetCount();
+                cn = Filtr.GetLength();
             }
 
             // The wait cursor is set globally for the whole loop and cleared after it. An
@@ -248,17 +248,17 @@ namespace App.Views
 
                 if (cn > 0)
                 {
-                    if (!r1.IsMatch(Filtr, ColumnDescriptor.MatchMode.Contains))
+                    if (!r1.Contains(Filtr))
                     {
                         continue;
                     }
                 }
 
-                ColumnDescriptor h1 = new ColumnDescriptor((string)r1.GetValue(1));
+                ColumnDescriptor h1 = new ColumnDescriptor((string)r1.Left(1));
 
                 // Rows whose first two characters match this pair are put under one fixed group
                 // header instead of their own.
-                if (r1.GetRange(0, 0) == (ColumnDescriptor)CacheDecoder.LookupString(1405704695) && r1.GetRange(1, 1) == (ColumnDescriptor)CacheDecoder.LookupString(1405738337))
+                if (r1.Substring(0, 0) == (ColumnDescriptor)CacheDecoder.LookupString(1405704695) && r1.Substring(1, 1) == (ColumnDescriptor)CacheDecoder.LookupString(1405738337))
                 {
                     h1 = (ColumnDescriptor)CacheDecoder.LookupString(1405738361);
                 }
@@ -297,7 +297,7 @@ namespace App.Views
             {
                 ColumnDescriptor r2 = (ColumnDescriptor)m_Obce.GetCell(R, c2);
 
-                if (!r2.IsMatch(Filtr, ColumnDescriptor.MatchMode.Contains))
+                if (!r2.Contains(Filtr))
                 {
                     continue;
                 }

@@ -32,7 +32,7 @@ namespace App.Views
             InitializeComponent();
 
             _gridView = new ItemCollectionView();
-            _gridView.SetColumnStyle((ColumnDescriptor)Strings.DefaultColumnStyle());
+            _gridView.SetDescriptor((ColumnDescriptor)Strings.DefaultColumnStyle());
             _gridView.SetMultiSelect(false);
 
             // The column order matters. The check box comes first, and Custom1 and Custom2 map to
@@ -43,9 +43,9 @@ namespace App.Views
             // Column index 2 is the title column, which takes the remaining width.
             _gridView.GetColumns()[2].SetMode(GridColumn.BindingMode.Fill);
 
-            _gridView.SetEntries(_entries);
+            _gridView.SetItems(_entries);
 
-            AttachControl(Commands.ListGroup, _gridView);
+            AttachView(Commands.ListGroup, _gridView);
 
             // The list is filled before the event subscriptions, so it is already populated when
             // the first notification arrives.
@@ -58,7 +58,7 @@ namespace App.Views
 
             SetChecked(Commands.SettingToggle, AppState.GetFlagD());
 
-            new TextEditorHost(this, GetControl(EditorBinding), EditorHostSettings.HostMode.Embedded);
+            new TextEditorHost(this, ResolveElement(EditorBinding), EditorHostSettings.HostMode.Embedded);
 
             // The current editor font is applied once here, since the subscription only reacts to
             // later font changes.
@@ -144,7 +144,7 @@ namespace App.Views
         {
             // A null item leaves the editor text unchanged.
             if (l != null)
-                ServiceHolder2.GetDefaultService().SetEditorText(Editor, l.GetText());
+                ServiceHolder2.GetDefaultService().SetText(Editor, l.GetText());
         }
 
         private void SelectItem(IStatusSource l)
@@ -154,7 +154,7 @@ namespace App.Views
                 // References are compared, not values.
                 if ((object)(_gridView[i] as ReportEntry).GetSource() == (object)l)
                 {
-                    ReportView.SelectIndex(i);
+                    ReportView.SetSelectedIndex(i);
 
                     IRecordItem x = ItemRegistry.GetAt(i);
                     Show_Item_Text(x);
@@ -171,7 +171,7 @@ namespace App.Views
                 // as they were.
                 if ((_gridView[i] as ReportEntry).GetItemId() == l)
                 {
-                    ReportView.SelectIndex(i);
+                    ReportView.SetSelectedIndex(i);
 
                     IRecordItem x = ItemRegistry.FindByOwner(l);
                     Show_Item_Text(x);
@@ -194,8 +194,8 @@ namespace App.Views
         {
             // Read the selection before the entries are cleared, because clearing the collection
             // drops it and the fallback below needs it.
-            ReportEntry report_current = ReportView.GetSelectedItem() as ReportEntry;
-            _gridView.GetEntryCollection().ClearEntries();
+            ReportEntry report_current = ReportView.GetGrid().GetSelectedItem() as ReportEntry;
+            _gridView.GetItems().ClearEntries();
 
             // Only reports that are ready are listed, newest first. Each refresh rebuilds the
             // whole list, so entries that were checked start unchecked again.
@@ -206,10 +206,10 @@ namespace App.Views
                 j.SetTitleText(i.GetName());
                 j.SetTimeText(i.GetDate().ToString(CacheDecoder.LookupString(1405723830)));
                 j.SetItemId(i.GetStatus());
-                _gridView.GetEntryCollection().InsertEntry(j, -1);
+                _gridView.GetItems().InsertEntry(j, -1);
             }
 
-            ComponentBase.RefreshView(_gridView, -3);
+            _gridView.SetFlagsAndIndex(-3);
 
             // The report to select is chosen in this order: the argument, then the row selected
             // before the refresh, then the newest valid report. With none of them available,
@@ -245,7 +245,7 @@ namespace App.Views
 
             // Checked entries count before the single selection. Any checked entry enables the
             // actions even when no row is selected.
-            if (_gridView.GetEntryCollection().AnyEnabled())
+            if (_gridView.GetItems().AnyEnabled())
                 selected = true;
             else if (GetSelectedValue(Commands.ReportList) is ReportEntry)
                 selected = true;
@@ -274,11 +274,11 @@ namespace App.Views
         {
             // When any entry is checked, only checked entries are removed and the selected row is
             // ignored.
-            if (_gridView.GetEntryCollection().AnyEnabled())
+            if (_gridView.GetItems().AnyEnabled())
             {
                 // ToList takes a snapshot before removing. An entry with no report passes null as
                 // the owner.
-                foreach (PointRecord5 i in _gridView.GetEntryCollection().GetEntries().Where(x => x.AllVisible).ToList())
+                foreach (PointRecord5 i in _gridView.GetItems().GetEntries().Where(x => x.AllVisible).ToList())
                     ItemRegistry.RemoveByOwner((i as ReportEntry).GetReport()?.GetStatus());
             }
             else
@@ -296,7 +296,7 @@ namespace App.Views
 
         private void Copy_To_Clipboard()
         {
-            ClipboardHelper.SetText(Doc_String());
+            ClipboardHelper.CopyText(Doc_String());
         }
 
         private void Open_Selected()
@@ -310,7 +310,7 @@ namespace App.Views
             // The editor is emptied explicitly, because with no reports left RefreshItems selects
             // nothing and would leave the old text showing.
             ItemRegistry.GetItems().Clear();
-            ServiceHolder2.GetDefaultService().SetEditorText(Editor, string.Empty);
+            ServiceHolder2.GetDefaultService().SetText(Editor, string.Empty);
             RefreshItems((DocumentHandle)null);
         }
 
@@ -320,9 +320,9 @@ namespace App.Views
 
             // Checked entries win over the selection here too. Every report's text is followed by
             // the same separator string, including the last one.
-            if (_gridView.GetEntryCollection().AnyEnabled())
+            if (_gridView.GetItems().AnyEnabled())
             {
-                foreach (PointRecord5 i in _gridView.GetEntryCollection().GetEntries().Where(x => x.AllVisible).ToList())
+                foreach (PointRecord5 i in _gridView.GetItems().GetEntries().Where(x => x.AllVisible).ToList())
                 {
                     ReportEntry k = i as ReportEntry;
 
@@ -412,9 +412,9 @@ namespace App.Views
         {
             // With checked entries, every checked report is opened as it is and the editor text is
             // not used.
-            if (_gridView.GetEntryCollection().AnyEnabled())
+            if (_gridView.GetItems().AnyEnabled())
             {
-                foreach (PointRecord5 i in _gridView.GetEntryCollection().GetEntries().Where(x => x.AllVisible))
+                foreach (PointRecord5 i in _gridView.GetItems().GetEntries().Where(x => x.AllVisible))
                     ReportManager.OpenReport((i as ReportEntry).GetReport(), choice);
             }
             else
@@ -427,7 +427,7 @@ namespace App.Views
 
                     // For a single selection, the editor text, when not blank, becomes the
                     // report's label before the report is opened.
-                    string i = ServiceHolder2.GetDefaultService().GetEditorText(Editor);
+                    string i = ServiceHolder2.GetDefaultService().GetText(Editor);
 
                     if (!String.IsNullOrWhiteSpace(i))
                         k.GetReport().SetLabel(i);

@@ -20,7 +20,7 @@ namespace App.Views
             // Append is the default target; since replace is the only other choice, an unchecked
             // replace option also means append when saving.
             SetChecked(ReportControlIds.appendControl, true);
-            BindDataGroup(ReportControlIds.dataContentGroup, GDataSource.DataContentsTypes.Report, ExportSourceInfo.BindingMode.Default);
+            BindDataSource(ReportControlIds.dataContentGroup, GDataSource.DataContentsTypes.Report, ExportSourceInfo.BindingMode.Default);
         }
 
         private static readonly BindingSet _Bindings = new BindingSet(new CommandDescriptor[]
@@ -50,7 +50,7 @@ namespace App.Views
         {
             // The default source is created from a fixed key; ApplyLayout removes the first source
             // again, so the two calls must stay paired.
-            SetDataSource(ReportControlIds.dataContentGroup, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405751396)));
+            SetSource(ReportControlIds.dataContentGroup, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405751396)));
             SetText(ReportControlIds.editControl1, CacheDecoder.LookupString(1405751412));
             SetChecked(ReportControlIds.control1Binding, true);
             return true;
@@ -114,8 +114,8 @@ namespace App.Views
         {
             // The file path is read only at apply time, so edits made after saving the options are
             // still used.
-            _ImportOptions.SetFilePath(ParseText(ReportControlIds.editControl1, ValueFormatter.ParseOptions.Default, null));
-            GetDataSources()[0].FirstItem.Import(_ImportOptions);
+            _ImportOptions.SetFilePath(GetText(ReportControlIds.editControl1, ValueFormatter.ParseOptions.Default, null));
+            GetDataSources()[0].FirstItem.CanImport(_ImportOptions);
             return ResultCode.Next;
         }
         #endregion
@@ -139,7 +139,7 @@ namespace App.Views
             internal static ControlBinding overwriteControl = new ControlBinding(optionGroup, VarCollection.Control2);
             internal static ControlBinding appendControl = new ControlBinding(targetGroup, VarCollection.Control1);
             internal static ControlBinding replaceControl = new ControlBinding(targetGroup, VarCollection.Control2);
-            internal static ControlBinding okButton = new ControlBinding(ControlGroup.Default(), VarCollection.BtnOk);
+            internal static ControlBinding okButton = new ControlBinding(ControlGroup.GetDefault(), VarCollection.BtnOk);
         }
     }
 }

@@ -40,22 +40,22 @@ namespace App.Views
       GetColumns().SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText169());
       ColumnDescriptor headers = (ColumnDescriptor)LocalizedStrings4.LocalizedText169();
       // Header parts are picked by fixed index 0 to 6, independent of which columns are added.
-      GetColumns().GetColumnList().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)headers.GetPart(0, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
+      GetColumns().GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)headers.FieldAt(0, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
       // Position and height usage columns are shown only when the set splits usage between them.
       if ((l.GetOptions() & StationAdjustment.FeatureFlag.SplitUsage) != 0)
       {
-        GetColumns().GetColumnList().Add(new GridColumn(ColumnKind.CheckBox_UseForPosition, (string)headers.GetPart(1, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
-        GetColumns().GetColumnList().Add(new GridColumn(ColumnKind.CheckBox_UseForHeight, (string)headers.GetPart(2, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
+        GetColumns().GetColumns().Add(new GridColumn(ColumnKind.CheckBox_UseForPosition, (string)headers.FieldAt(1, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
+        GetColumns().GetColumns().Add(new GridColumn(ColumnKind.CheckBox_UseForHeight, (string)headers.FieldAt(2, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
       }
-      GetColumns().GetColumnList().Add(new GridColumn(ColumnKind.PntId, (string)headers.GetPart(3, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
+      GetColumns().GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)headers.FieldAt(3, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
       // Angle and distance error columns are omitted for height-only sets. The height error column
       // is always added.
       if ((l.GetOptions() & StationAdjustment.FeatureFlag.HeightOnly) == 0)
       {
-        GetColumns().GetColumnList().Add(new GridColumn(ColumnKind.AngleError, (string)headers.GetPart(4, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
-        GetColumns().GetColumnList().Add(new GridColumn(ColumnKind.DistanceError, (string)headers.GetPart(5, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
+        GetColumns().GetColumns().Add(new GridColumn(ColumnKind.AngleError, (string)headers.FieldAt(4, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
+        GetColumns().GetColumns().Add(new GridColumn(ColumnKind.DistanceError, (string)headers.FieldAt(5, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
       }
-      GetColumns().GetColumnList().Add(new GridColumn(ColumnKind.HeightError, (string)headers.GetPart(6, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
+      GetColumns().GetColumns().Add(new GridColumn(ColumnKind.HeightError, (string)headers.FieldAt(6, CacheDecoder.LookupString(1405698156)), -1, GridColumn.BindingMode.Default));
     }
 
     internal void LoadPointSet(StationAdjustment l)
@@ -206,11 +206,11 @@ namespace App.Views
         MeasureErrorState observation = GetCurrentPointSet().Observations[index];
         // Markers are cleared before the new point and its measurement data are shown. This
         // happens only when a host window exists and the page belongs to a real dialog group.
-        if (mainWindow is not null && group != ControlGroup.None())
+        if (mainWindow is not null && group != ControlGroup.GetNone())
         {
           mainWindow.ClearMarkers(group);
-          mainWindow.ShowPoint(group, observation.Point());
-          mainWindow.ShowMeasData(group, observation.GetMeasData());
+          mainWindow.SetPointRecord(group, observation.Point());
+          mainWindow.SetMeasureRecord(group, observation.GetMeasData());
         }
       }
     }

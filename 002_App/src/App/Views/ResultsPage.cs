@@ -21,7 +21,7 @@ namespace App.Views
 			this.InitializeComponent();
 			
 			this.itemView = new ItemCollectionView();
-			this.itemView.SetColumnDescriptor((ColumnDescriptor)Strings.GetResultsColumns());
+			this.itemView.SetDescriptor((ColumnDescriptor)Strings.GetResultsColumns());
 			this.itemView.SetEditable(false);
 			this.itemView.GetColumns().Add(new GridColumn(ColumnKind.Custom1, GridColumn.BindingMode.PointNumber));
 			this.itemView.GetColumns().Add(new GridColumn(ColumnKind.Custom2, GridColumn.BindingMode.PointNumber));
@@ -84,7 +84,7 @@ namespace App.Views
 			PointObject lengthItem = new PointObject(DimensionKind.Vertical, (ItemId)16);
 			lengthItem.SetDataType(DataType.Distance);
 			lengthItem.SetFirstValue((double)new GDistance(80.5));
-			lengthItem.SetSecondValue((double)new GDistance(200));
+			lengthItem.SetSecondValue((double)new GDistance(200.0));
 			lengthItem.SetText(ErrorMessages2.GetMessage35());
 			lengthItem.SetStyle(OkoRule.OKO_2_5_1_1_b);
 			lengthItem.SetForcedFlag(true);
@@ -133,7 +133,7 @@ namespace App.Views
 				itemView.GetColumns()[2].SetHidden(true);
 				
 
-			this.SetGroupContent(ButtonKeys.ButtonGroup, itemView);			
+			this.AttachView(ButtonKeys.ButtonGroup, itemView);			
 			
 			this.itemView.SetItemHandler(new ProjectEventHandler(OnDetailRequested));
 			this.itemView.SetFlagsAndIndex(-1);
@@ -180,7 +180,7 @@ namespace App.Views
 				this.row = l;				
 			}
 		
-			public sealed override object GetCellValue(ColumnKind l)
+			public sealed override object ReadValue(ColumnKind l)
 			{	
 				switch(l)
 				{
@@ -191,7 +191,7 @@ namespace App.Views
 					case ColumnKind.Custom3 :
 						return GeometryFactory.GetDefaultFormatter().Format(this.GetRow().GetThirdPoint(), ValueFormatter.FormatOptions.Standard);
 					case ColumnKind.Custom4 :
-						return this.GetFormatter().GetMetadataValue(this.GetRow().GetText());
+						return this.GetModel().GetMetadataValue(this.GetRow().GetText());
 					case ColumnKind.Custom5 :
 						return this.GetRow().GetPrimaryText();
 					case ColumnKind.Custom6 :

@@ -72,7 +72,7 @@ namespace App.Views
             // Validate.
             if (args.GetKey() == CommandId.SourceChanged)
             {
-                bool hasSource = GetSelectedSource(SettingKeys.PolarKey) != null;
+                bool hasSource = GetDataSource(SettingKeys.PolarKey) != null;
                 SetEnabled(SettingKeys.OkKey, hasSource, Strings.NoSourceSelected());
             }
             if (args.GetKey() == CommandId.OptionChanged)
@@ -98,7 +98,7 @@ namespace App.Views
             {
                 tool.SetScaleFlags(tool.GetScaleFlags() | LambertConicTransform.ProjectionFlags.Rotation);
             }
-            tool.SetOnlySelected(GetOnlySelected());
+            tool.SetOnlySelected(HasSelection());
             return true;
         }
 
@@ -107,7 +107,7 @@ namespace App.Views
             // Uses the tool set up by the last CollectInput, so that call must come before
             // Execute.
             tool.ApplyScaleToPairs(args);
-            ReportManager.ShowReportManagerFor(tool.GetReference().GetTarget());
+            ReportManager.ShowReportManagerFor(tool.GetReference().GetStatus());
             return ResultCode.Finished;
         }
 

@@ -79,7 +79,7 @@ namespace App.Views
             {
                 foreach (var entry in GetCatalog().GetEntries())
                 {
-                    ServiceHolder2.GetDefaultService().__nefebaa909e012f565cd0d656(itemList, entry.GetValue());
+                    ServiceHolder2.GetDefaultService().Compare(itemList, entry.GetValue());
                 }
             }
             // The stored key is a code, but the list holds display values. ComposeCodeOut turns

@@ -14,7 +14,7 @@ namespace App.Views {
         /// </summary>
         public SelectionWindow(DrawingElement element, RuleSet rules) : this() {
             grid = new GridView2();
-            grid.SetDescriptor((CellValue) Strings.ahci());
+            grid.SetDescriptor((ColumnDescriptor) Strings.ahci());
             grid.SetAutoColumns(false);
             grid.GetColumns().Add(new ColumnSpec(PointField.Custom1, ColumnSpec.ColumnSpecKind.TaPoQ));
             grid.GetColumns().Add(new ColumnSpec(PointField.Custom2, ColumnSpec.ColumnSpecKind.TaPoQ));
@@ -38,13 +38,13 @@ namespace App.Views {
                     // Passing -1 as the position here, as the grid index below also does; rows
                     // keep the order in which the rule set returns them.
                     providers.InsertEntry(provider, -1);
-                    if (Zalsatra.Core.BaseTypes.GPntId.annm(provider.GetRecord().GetFirstPoint())) {
+                    if (Zalsatra.Core.BaseTypes.GPntId.IsDefined(provider.GetRecord().GetFirstPoint())) {
                         hasFirstPoint = true;
                     }
-                    if (Zalsatra.Core.BaseTypes.GPntId.annm(provider.GetRecord().GetSecondPoint())) {
+                    if (Zalsatra.Core.BaseTypes.GPntId.IsDefined(provider.GetRecord().GetSecondPoint())) {
                         hasSecondPoint = true;
                     }
-                    if (Zalsatra.Core.BaseTypes.GPntId.annm(provider.GetRecord().GetThirdPoint())) {
+                    if (Zalsatra.Core.BaseTypes.GPntId.IsDefined(provider.GetRecord().GetThirdPoint())) {
                         hasThirdPoint = true;
                     }
                 }
@@ -55,17 +55,17 @@ namespace App.Views {
             if (hasFirstPoint == false) {
                 // Indexes 0 to 2 rely on the order of the Add calls above: first, second and third
                 // point columns.
-                grid.GetColumns()[0].juc(true);
+                grid.GetColumns()[0].SetHidden(true);
             }
             if (hasSecondPoint == false) {
-                grid.GetColumns()[1].juc(true);
+                grid.GetColumns()[1].SetHidden(true);
             }
             if (hasThirdPoint == false) {
-                grid.GetColumns()[2].juc(true);
+                grid.GetColumns()[2].SetHidden(true);
             }
             // The grid is placed in the root slot only after its columns are final, so the hidden
             // flags are already set when it is attached.
-            ijg(ElementIds.RootId, grid);
+            AttachView(ElementIds.RootId, grid);
             grid.SetFlagsAndIndex(-1);
         }
         private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor(ElementIds.ButtonId, Catalog.wdp()), new CommandDescriptor(ElementIds.OkButtonId, Catalog.wdx()));
@@ -100,7 +100,7 @@ namespace App.Views {
             internal static readonly ControlBinding OkButtonId = new ControlBinding((ColumnSlot) (-1), dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk);
         }
 
-        private sealed class CellValueProvider : MeasureRow {
+        private sealed class CellValueProvider : PointRecord5 {
             private ToleranceConstraint record;
             public ToleranceConstraint GetRecord() {
                 return record;
@@ -116,19 +116,19 @@ namespace App.Views {
             /// form, Custom4 the metadata value looked up by the record's text, and Custom5 and
             /// Custom6 the primary and secondary texts. Other fields go to the base row.
             /// </summary>
-            public override System.Object ReadValue(PointField field) {
+            public override System.Object ReadValue(ColumnKind field) {
                 switch (field) {
-                    case PointField.Custom1:
+                    case ColumnKind.Custom1:
                         return GeometryFactory.xkl().Format((GetRecord().GetFirstPoint()), ValueFormatter.FormatOptions.Short);
-                    case PointField.Custom2:
+                    case ColumnKind.Custom2:
                         return GeometryFactory.xkl().Format((GetRecord().GetSecondPoint()), ValueFormatter.FormatOptions.Short);
-                    case PointField.Custom3:
+                    case ColumnKind.Custom3:
                         return GeometryFactory.xkl().Format((GetRecord().GetThirdPoint()), ValueFormatter.FormatOptions.Short);
-                    case PointField.Custom4:
+                    case ColumnKind.Custom4:
                         return GetModel().GetMetadataValue((GetRecord().GetText()));
-                    case PointField.Custom5:
+                    case ColumnKind.Custom5:
                         return GetRecord().GetPrimaryText();
-                    case PointField.Custom6:
+                    case ColumnKind.Custom6:
                         return GetRecord().GetSecondaryText();
                     default:
                         return base.ReadValue(field);

@@ -5,6 +5,7 @@ using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Io;
 using Zalsatra.Core.Settings;
 
+using ParseOptions = ValueFormatter.ParseOptions;
 namespace App.Views
 {
     public sealed partial class ConnectedView
@@ -23,7 +24,7 @@ namespace App.Views
             {
                 // Selecting the entry is expected to raise SelectionChanged, which re-enters this
                 // method with null. That re-entry is the step that fills the fields.
-                SetSelection(ControlIds.PageGroup601Control1, name);
+                SelectItem(ControlIds.PageGroup601Control1, name);
                 return;
             }
 
@@ -34,7 +35,7 @@ namespace App.Views
             ClearGroupItem(ControlIds.PageGroup602, ControlIds.PageGroup611);
             ClearGroupItem(ControlIds.PageGroup602, ControlIds.PageGroup612);
 
-            name = GetSelection(ControlIds.PageGroup601Control1) as string;
+            name = GetSelectedItem(ControlIds.PageGroup601Control1) as string;
             if (!string.IsNullOrEmpty(name))
             {
                 SetText(ControlIds.PageGroup601Edit1, name);
@@ -52,15 +53,15 @@ namespace App.Views
                 SetValue(ControlIds.PageGroup608Edit1, setup.Orientation());
                 // The tolerances are cast to GNumericItem and shown with one decimal. This matches
                 // the plain doubles read back in SaveFileDetails.
-                SetValue(ControlIds.PageGroup608Edit2, (GNumericItem)setup.AngleTolerance(), 1);
-                SetValue(ControlIds.PageGroup608Edit3, (GNumericItem)setup.DistanceTolerance(), 1);
+                SetNumber(ControlIds.PageGroup608Edit2, (GNumericItem)setup.AngleTolerance(), 1);
+                SetNumber(ControlIds.PageGroup608Edit3, (GNumericItem)setup.DistanceTolerance(), 1);
                 SetValue(ControlIds.PageGroup609Dist, new GDistance(setup.DistanceAccuracy().GetMinimum()));
                 SetValue(ControlIds.PageGroup610Dist, new GDistance(setup.DistanceAccuracy().GetMaximum()));
                 // Angle accuracy is shown in height fields through a double cast. SaveFileDetails
                 // reads these same fields back with GetDistance, so both sides must keep the same
                 // unit.
-                SetValue(ControlIds.PageGroup611Height, new GHeight((double)setup.AngleAccuracy().GetMinimum()));
-                SetValue(ControlIds.PageGroup612Height, new GHeight((double)setup.AngleAccuracy().GetMaximum()));
+                SetValue(ControlIds.PageGroup611HeightDifference, new GHeight((double)setup.AngleAccuracy().GetMinimum()));
+                SetValue(ControlIds.PageGroup612HeightDifference, new GHeight((double)setup.AngleAccuracy().GetMaximum()));
             }
         }
 
@@ -113,14 +114,14 @@ namespace App.Views
                     setup.AngleStats().SetMinimum(GetAngle(ControlIds.PageGroup606ZAngle, null, ParseOptions.Lenient).ToNumeric());
                     setup.AngleStats().SetMaximum(GetAngle(ControlIds.PageGroup607ZAngle, null, ParseOptions.Lenient).ToNumeric());
                     setup.SetOrientation(GetAngle(ControlIds.PageGroup608Edit1, null, ParseOptions.Lenient));
-                    setup.SetAngleTolerance(GetDouble(ControlIds.PageGroup608Edit2, ParseOptions.Lenient));
-                    setup.SetDistanceTolerance(GetDouble(ControlIds.PageGroup608Edit3, ParseOptions.Lenient));
+                    setup.SetAngleTolerance(GetNumber(ControlIds.PageGroup608Edit2, ParseOptions.Lenient));
+                    setup.SetDistanceTolerance(GetNumber(ControlIds.PageGroup608Edit3, ParseOptions.Lenient));
                     setup.DistanceAccuracy().SetMinimum(GetDistance(ControlIds.PageGroup609Dist, ParseOptions.Lenient, null).ToNumeric());
                     setup.DistanceAccuracy().SetMaximum(GetDistance(ControlIds.PageGroup610Dist, ParseOptions.Lenient, null).ToNumeric());
                     // Height fields are read through GetDistance. This mirrors the GHeight display
                     // in ShowFileDetails.
-                    setup.AngleAccuracy().SetMinimum(GetDistance(ControlIds.PageGroup611Height, ParseOptions.Lenient, null).ToNumeric());
-                    setup.AngleAccuracy().SetMaximum(GetDistance(ControlIds.PageGroup612Height, ParseOptions.Lenient, null).ToNumeric());
+                    setup.AngleAccuracy().SetMinimum(GetDistance(ControlIds.PageGroup611HeightDifference, ParseOptions.Lenient, null).ToNumeric());
+                    setup.AngleAccuracy().SetMaximum(GetDistance(ControlIds.PageGroup612HeightDifference, ParseOptions.Lenient, null).ToNumeric());
                     ProjectStore.SaveProject(setup);
                     // The list is refilled before reselecting so that a newly created name exists
                     // in it. ShowFileDetails(name) then selects it and the selection event reloads
@@ -140,7 +141,7 @@ namespace App.Views
         /// </summary>
         private bool DeleteFile()
         {
-            string name = GetSelection(ControlIds.PageGroup601Control1) as string;
+            string name = GetSelectedItem(ControlIds.PageGroup601Control1) as string;
             if (!string.IsNullOrEmpty(name))
             {
                 ProjectStore.DeleteProjectFiles(name);
@@ -183,9 +184,9 @@ namespace App.Views
             }
             // If the stored selection is not among the refilled nodes, the first entry is selected
             // so the export button always has a target when nodes exist.
-            if (GetSelection(ControlIds.PageGroup704Control1) == null)
+            if (GetSelectedItem(ControlIds.PageGroup704Control1) == null)
             {
-                SetSelection(ControlIds.PageGroup704Control1, 0);
+                SelectItem(ControlIds.PageGroup704Control1, 0);
             }
         }
 
@@ -300,7 +301,7 @@ namespace App.Views
 
                 if (args.GetSource() == ControlIds.PageGroup704Button1)
                 {
-                    DocumentNode node = GetSelection(ControlIds.PageGroup704Control1) as DocumentNode;
+                    DocumentNode node = GetSelectedItem(ControlIds.PageGroup704Control1) as DocumentNode;
                     if (node != null)
                     {
                         // The exporter is created by reflection from the node's type. A type that
@@ -407,7 +408,7 @@ namespace App.Views
                 }
                 AddItem(ControlIds.PageGroup901Control1, name);
             }
-            SetSelection(ControlIds.PageGroup901Control1, selected);
+            SelectItem(ControlIds.PageGroup901Control1, selected);
             // The stored name is passed on, so this only selects that entry. The details are
             // filled by the selection event that follows.
             ShowLayoutDetails(AppHost.GetUserSettings().GetInstrumentSettings().LayoutName);
@@ -424,7 +425,7 @@ namespace App.Views
             settings.SetModified(true);
             settings.LayoutName = string.Empty;
 
-            string name = GetSelection(ControlIds.PageGroup901Control1) as string;
+            string name = GetSelectedItem(ControlIds.PageGroup901Control1) as string;
             if (string.IsNullOrEmpty(name))
             {
                 return true;
@@ -470,8 +471,8 @@ namespace App.Views
             {
                 tooltip = string.Format(Strings.ReadOnlyTooltip(), LabelStorage.DefaultPathName());
             }
-            SetButtonState(ControlIds.PageGroup902Button1, enabled, tooltip);
-            SetButtonState(ControlIds.PageGroup902Button2, enabled, tooltip);
+            SetEnabled(ControlIds.PageGroup902Button1, enabled, tooltip);
+            SetEnabled(ControlIds.PageGroup902Button2, enabled, tooltip);
         }
 
         [Marker(2)]
@@ -479,7 +480,7 @@ namespace App.Views
         {
             if (!string.IsNullOrEmpty(name))
             {
-                SetSelection(ControlIds.PageGroup901Control1, name);
+                SelectItem(ControlIds.PageGroup901Control1, name);
                 return;
             }
 
@@ -545,7 +546,7 @@ namespace App.Views
 
         private bool DeleteLayout()
         {
-            string name = GetSelection(ControlIds.PageGroup901Control1) as string;
+            string name = GetSelectedItem(ControlIds.PageGroup901Control1) as string;
             if (!string.IsNullOrEmpty(name))
             {
                 LabelStorage.DeleteLabel(name, RecordFormatter.FormatHost.Layout);
@@ -563,7 +564,7 @@ namespace App.Views
         /// </summary>
         private bool NewLayout()
         {
-            string name = GetSelection(ControlIds.PageGroup901Control1) as string;
+            string name = GetSelectedItem(ControlIds.PageGroup901Control1) as string;
             if (string.IsNullOrWhiteSpace(name))
             {
                 name = Strings.NewItemName();
@@ -603,7 +604,7 @@ namespace App.Views
                 }
                 AddItem(ControlIds.PageGroup1001Control1, name);
             }
-            SetSelection(ControlIds.PageGroup1001Control1, selected);
+            SelectItem(ControlIds.PageGroup1001Control1, selected);
             ShowReportDetails(AppHost.GetUserSettings().GetInstrumentSettings().ReportName);
         }
 
@@ -617,8 +618,8 @@ namespace App.Views
             {
                 tooltip = string.Format(Strings.ReadOnlyTooltip(), LabelStorage.DefaultPathName());
             }
-            SetButtonState(ControlIds.PageGroup1002Button1, enabled, tooltip);
-            SetButtonState(ControlIds.PageGroup1002Button2, enabled, tooltip);
+            SetEnabled(ControlIds.PageGroup1002Button1, enabled, tooltip);
+            SetEnabled(ControlIds.PageGroup1002Button2, enabled, tooltip);
         }
 
         /// <summary>
@@ -630,7 +631,7 @@ namespace App.Views
         {
             if (!string.IsNullOrEmpty(name))
             {
-                SetSelection(ControlIds.PageGroup1001Control1, name);
+                SelectItem(ControlIds.PageGroup1001Control1, name);
                 return;
             }
 
@@ -705,7 +706,7 @@ namespace App.Views
 
         private bool DeleteReport()
         {
-            string name = GetSelection(ControlIds.PageGroup1001Control1) as string;
+            string name = GetSelectedItem(ControlIds.PageGroup1001Control1) as string;
             if (!string.IsNullOrEmpty(name))
             {
                 LabelStorage.DeleteLabel(name, RecordFormatter.FormatHost.Report);
@@ -722,7 +723,7 @@ namespace App.Views
         /// </summary>
         private bool NewReport()
         {
-            string name = GetSelection(ControlIds.PageGroup1001Control1) as string;
+            string name = GetSelectedItem(ControlIds.PageGroup1001Control1) as string;
             if (string.IsNullOrWhiteSpace(name))
             {
                 name = Strings.NewItemName();

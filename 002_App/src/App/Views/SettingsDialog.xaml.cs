@@ -115,6 +115,12 @@ namespace App.Views
             return ResultCode.OkCancel;
         }
 
+        // Двойной щелчок по источнику подтверждает выбор, как кнопка OK
+        private void OnItemDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            Dispatch(new BuildNode(EventKind.Confirm, sender));
+        }
+
         // Создание нового источника данных в активном документе
         private void OnCreateNewClick(object sender, RoutedEventArgs e)
         {

@@ -8,8 +8,8 @@ namespace App.Views
         public SignalPanel()
         {
             InitializeComponent();
-            this.AddDragDrop(new DragDropInfo(SignalPanelIds.FirstState, BindingMode.Station));
-            this.AddDragDrop(new DragDropInfo(SignalPanelIds.SecondState, BindingMode.Reference));
+            this.AttachHotspot(new DragDropInfo(SignalPanelIds.FirstState, BindingMode.STATION));
+            this.AttachHotspot(new DragDropInfo(SignalPanelIds.SecondState, BindingMode.Reference));
         }
 
         /// <summary>
@@ -25,8 +25,8 @@ namespace App.Views
             // the same result.
             GetAdjustment().SetReferenceB(SignalPanelIds.SecondState);
             BindViewModel();
-            SetGroupValue(SignalPanelIds.FirstState, adjustment.GetStation());
-            SetTextboxValue(SignalPanelIds.FirstState, DialogTextbox.SignalHeight, adjustment.GetInstrumentHeight());
+            SetPointRecord(SignalPanelIds.FirstState, adjustment.GetStation());
+            SetFieldValue(new ControlBinding(SignalPanelIds.FirstState, DialogTextbox.SignalHeight), adjustment.GetInstrumentHeight());
             // The viewer is reset before the adjustment's geometry is added, so only this station
             // is highlighted.
             ViewerCommands.ResetDocument(null);

@@ -58,7 +58,7 @@ namespace App.Views
             switch (Var)
             {
                 case 0:
-                    AppHelpers.SetLayerPriorityForViews(this, LayerPriority.High);
+                    AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.High);
                     GetSources().SetSource(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords));
                     SetMeasure(DistanceKeys.DistanceGroup, ControlIds.Dist, new GDistance(0.001));
                     break;
@@ -139,7 +139,8 @@ namespace App.Views
             mergeTask.SetPrimarySource(GetSources()[0]);
             AppHost.GetUserSettings().GetMergeSettings().SecondOption = IsChecked(DistanceKeys.DistanceControl2);
             AppHost.GetUserSettings().GetMergeSettings().ThirdOption = IsChecked(DistanceKeys.DistanceControl3);
-            GDistance tolerance = ReadDistance(DistanceKeys.DistanceGroup, l, ValueFormatter.ParseOptions.DistanceDefault);
+            GDistance tolerance;
+            TryReadDistance(DistanceKeys.DistanceGroup, ControlIds.Dist, out tolerance, l, ValueFormatter.ParseOptions.DistanceDefault);
             // A tolerance that is not significant, such as zero or an empty field, falls back to
             // 0.001.
             if (!tolerance.IsSignificant())

@@ -45,9 +45,9 @@ namespace App.Views
             RegisterSource(MeasurementKeys.CoordsSource, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
             SetMessageContext(AppHost.GetMessageHub().GetContext());
             SetHostFlags(HostRouter.HostFlags.ShowCalculate);
-            this.AddDragDrop(new DragDropInfo(MeasurementKeys.SourcePoint, BindingMode.Point));
-            this.AddDragDrop(new DragDropInfo(MeasurementKeys.ResultPoint, BindingMode.Point));
-            this.AddDragDrop(new DragDropInfo(MeasurementKeys.MeasureTarget, BindingMode.Value));
+            this.AttachHotspot(new DragDropInfo(MeasurementKeys.SourcePoint, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(MeasurementKeys.ResultPoint, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(MeasurementKeys.MeasureTarget, BindingMode.Value));
             AddOutput(MeasurementKeys.SignalTarget);
             OrientationHelper.AddOrientation(this, settingControl, MeasurementKeys.SourcePoint, MeasurementKeys.ResultPoint, settingControl.Input.Adjustment);
             AddControl(new ControlBinding(MeasurementKeys.MeasureTarget, DataItemID.SignalHeight), LayoutFlags.FullWidth);
@@ -71,12 +71,12 @@ namespace App.Views
                 AppHelpers.TestPointById(this, 5001L, MeasurementKeys.SourcePoint);
                 DataRequest point = new DataRequest();
                 point.SetPointId(new GPntId(5001));
-                point.SetAttribute(DataObjectAttributes.Station);
+                point.SetAttributes(DataObjectAttributes.Station);
 
                 m_DataSourceXY.FindStationMatches(point);
                 // Takes the first match without a count check; if FindStationMatches finds no
                 // station record for point 5001, indexing [0] throws.
-                GDataSourceCursor record = point.GetDataCursors()[0];
+                GDataSourceCursor record = point.GetResults()[0];
                 record.Open();
 
                 KeyBinding2 Value = new KeyBinding2();
@@ -96,12 +96,12 @@ namespace App.Views
 
                 DataRequest tmpGDatasource = new DataRequest();
                 tmpGDatasource.SetPointId(new GPntId(3));
-                tmpGDatasource.SetAttribute(DataObjectAttributes.None);
+                tmpGDatasource.SetAttributes(DataObjectAttributes.None);
                 m_DataSourceXY.FindStationMatches(tmpGDatasource);
 
                 // Same first-match assumption as step 0: an empty cursor list for point 3 throws
                 // rather than leaving the target empty.
-                GMeasData mdat = tmpGDatasource.GetDataCursors()[0].Open();
+                GMeasData mdat = tmpGDatasource.GetResults()[0].GetMeasData();
 
                 SetDataToItem(MeasurementKeys.MeasureTarget, mdat);
                 SetValues(null);
@@ -240,7 +240,7 @@ namespace App.Views
         private void HighlightPrecision()
         {
             GPntPrec precision = settingControl.Input.Adjustment.GetCombinedPrecision();
-            precision = AppHost.GetMeasurementConverter().ConvertPrecision(precision);
+            precision = AppHost.GetMeasurementConverter().NormalizePrecision(precision);
             // Keeps the worse of the combined, converted precision and the station's own
             // precision, so the result point is never shown more precise than its station.
             precision = ValidationRules.WorstPrecision(precision, settingControl.Input.Adjustment.GetStation().GetPrecision());

@@ -17,7 +17,7 @@ namespace App.Views
 		{
 			InitializeComponent();
 
-            this.SetStep(step);
+            this.SetModel(step);
             this.SetDragMode(DragDropHelper.DragMode.Allowed);
 			this.AttachHotspot(new DragDropInfo(StationFieldKeys.FirstStationDistanceKey, BindingMode.DataParameter));
             this.AttachHotspot(new DragDropInfo(StationFieldKeys.SecondStationDistanceKey, BindingMode.DataParameter));
@@ -57,11 +57,11 @@ namespace App.Views
 
                 DataRequest s1dataQ = new DataRequest();
                 s1dataQ.SetPointId(new GPntId(16));
-                s1dataQ.SetParent(s1dr);
+                s1dataQ.SetStartCursor(s1dr);
                 s1dataQ.SetAttributes(DataObjectAttributes.None);
                 query = s1dataQ;
                 secondSource.FindStationMatches(query);
-                GMeasData s1data = query.GetResults()[0].Fetch();
+                GMeasData s1data = query.GetResults()[0].GetMeasData();
 
                 SetMeasureRecord(StationFieldKeys.FirstStationDistanceKey, s1data);
 
@@ -76,30 +76,30 @@ namespace App.Views
 
                 DataRequest s2dataQ = new DataRequest();
                 s2dataQ.SetPointId(new GPntId(16));
-                s2dataQ.SetParent(s2dr);
+                s2dataQ.SetStartCursor(s2dr);
                 s2dataQ.SetAttributes(DataObjectAttributes.None);
                 query = s2dataQ;
                 secondSource.FindStationMatches(query);
-                GMeasData s2data = query.GetResults()[0].Fetch();
+                GMeasData s2data = query.GetResults()[0].GetMeasData();
 
                 SetMeasureRecord(StationFieldKeys.SecondStationDistanceKey, s2data);
 
-                SetPrefixAndNum(StationFieldKeys.MeasureKey, s1data.GetPrefixAndNum());
+                SetPrefixAndNum(StationFieldKeys.MeasureKey, s1data.PntId());
 
                 Refresh(null);
 			}
 			if (l == 1)
 			{
 				ControlBinding cmd = new ControlBinding(StationFieldKeys.MeasureKey, FieldId.BtnSaveResult);
-				AppHelpers.AddAdorner(this, cmd, AppHelpers.AdornerStyle.Default, null);
+				AppHelpers.AddAdorner(this, cmd, AdornerStyle.Default, null);
 			}
 			return true;
 		}
 
 		public override void ReleaseResources()
 		{
-           	AppHost.GetActiveDocument().ReleaseSource(firstSource);
-           	AppHost.GetActiveDocument().ReleaseSource(secondSource);
+           	AppHost.GetActiveDocument().CloseSource(firstSource);
+           	AppHost.GetActiveDocument().CloseSource(secondSource);
 
            	AppHelpers.InitializeCoordsSource();
 		}
@@ -114,22 +114,22 @@ namespace App.Views
 
 		internal override bool ValidateStationInput(BuildNode l)
 		{
-			if(!TryReadStation(StationFieldKeys.FirstStationDistanceKey, step.input.FirstStation, l, l.GetFlags()))
+			if(!TryReadPoint(StationFieldKeys.FirstStationDistanceKey, step.input.pointA, l, l.GetFlags()))
 				return false;
 
-			if(!TryReadDistance(StationFieldKeys.FirstStationDistanceKey, out step.input.FirstDistance, l, l.GetFlags()))
+			if(!TryReadDistance(StationFieldKeys.FirstStationDistanceKey, FieldId.Dist, out step.input.distanceA, l, l.GetFlags()))
 				return false;
 
-			if(!TryReadStation(StationFieldKeys.SecondStationDistanceKey, step.input.SecondStation, l, ValueFormatter.ParseOptions.All))
+			if(!TryReadPoint(StationFieldKeys.SecondStationDistanceKey, step.input.pointB, l, ValueFormatter.ParseOptions.All))
 				return false;
 
-			if(!TryReadDistance(StationFieldKeys.SecondStationDistanceKey, out step.input.SecondDistance, l, l.GetFlags()))
+			if(!TryReadDistance(StationFieldKeys.SecondStationDistanceKey, FieldId.Dist, out step.input.distanceB, l, l.GetFlags()))
 				return false;
 
-			if(!step.input.FirstDistance.IsSignificant() || !step.input.SecondDistance.IsSignificant())
+			if(!step.input.distanceA.IsSignificant() || !step.input.distanceB.IsSignificant())
 				return false;
 
-			if(!TryReadPoint(StationFieldKeys.MeasureKey, step.output.Point, l, l.GetFlags()))
+			if(!TryReadPoint(StationFieldKeys.MeasureKey, step.output.point, l, l.GetFlags()))
 				return false;
 
 			return true;
@@ -152,16 +152,16 @@ namespace App.Views
 
         internal override void UpdateGraph(BuildNode l)
         {
-			SetPointRecord(StationFieldKeys.MeasureKey, step.output.Point);
+			SetPointRecord(StationFieldKeys.MeasureKey, step.output.point);
 
 			ViewerCommands.BeginSelection();
-			ViewerCommands.AddPoint(step.input.FirstStation, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Auto);
-			ViewerCommands.AddPoint(step.input.SecondStation, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Auto);
-			ViewerCommands.AddPoint(step.output.Point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddPoint(step.input.pointA, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddPoint(step.input.pointB, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddPoint(step.output.point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
 
-			ViewerCommands.AddLine((IFullPointRecord)step.input.FirstStation, (IFullPointRecord)step.input.SecondStation, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Auto);
-			ViewerCommands.AddLine((IFullPointRecord)step.input.FirstStation, (IFullPointRecord)step.output.Point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
-			ViewerCommands.AddLine((IFullPointRecord)step.input.SecondStation, (IFullPointRecord)step.output.Point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddLine((IFullPointRecord)step.input.pointA, (IFullPointRecord)step.input.pointB, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddLine((IFullPointRecord)step.input.pointA, (IFullPointRecord)step.output.point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddLine((IFullPointRecord)step.input.pointB, (IFullPointRecord)step.output.point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
 
 			ViewerCommands.EndSelection();
         }

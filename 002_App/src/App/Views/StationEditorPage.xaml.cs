@@ -22,14 +22,14 @@ namespace App.Views
       // Set the mode first so the button visibility is fixed before the tool and bindings are
       // attached.
       this.SetMode(StationEditorPage.ImportMode.Import_Coords);
-      this.SetTool(this.controller);
+      this.SetModel(this.controller);
       this.controller.GetContext2().GetAdjustment().SetOptions(ColumnInfo.ColumnFlags.ShowStation);
       this.AttachHotspot(new ColumnLink(ElementKeys.RootGroup, BindingMode.Source));
       this.DetachHotspot(ElementKeys.PointGroup);
-      ColumnInfo adjustment = this.controller.GetContext2().GetAdjustment();
+      StationAdjustment adjustment = this.controller.GetContext2().GetAdjustment();
       // Add the orientation flag on top of ShowStation instead of replacing it.
       adjustment.SetOptions(adjustment.GetOptions() | ColumnInfo.ColumnFlags.Orientation);
-      TableBinder.AddOrientation(this, this.controller, ElementKeys.PointGroup, ElementKeys.RootGroup, this.controller.GetContext2().GetAdjustment());
+      OrientationHelper.AddOrientation(this, this.controller, ElementKeys.PointGroup, ElementKeys.RootGroup, this.controller.GetContext2().GetAdjustment());
       this.AddComboItem(ElementKeys.TransformModeControl, LocalizedStrings4.LocalizedText048());
       this.AddComboItem(ElementKeys.TransformModeControl, LocalizedStrings4.LocalizedText049());
       this.AddComboItem(ElementKeys.TransformModeControl, LocalizedStrings4.LocalizedText047());
@@ -38,17 +38,17 @@ namespace App.Views
       switch (AppHost.GetUserSettings().GetAdjustmentSettings().TransformMode)
       {
         case AdjustmentTool.AdjustmentMode.Xform_Identity:
-          this.SetComboIndex(ElementKeys.TransformModeControl, 0);
+          this.SetSelectedIndex(ElementKeys.TransformModeControl, 0);
           break;
         case AdjustmentTool.AdjustmentMode.Xform_Similarity:
-          this.SetComboIndex(ElementKeys.TransformModeControl, 1);
+          this.SetSelectedIndex(ElementKeys.TransformModeControl, 1);
           break;
         case AdjustmentTool.AdjustmentMode.LSAdjustment:
-          this.SetComboIndex(ElementKeys.TransformModeControl, 2);
+          this.SetSelectedIndex(ElementKeys.TransformModeControl, 2);
           break;
         // An unknown stored mode leaves the combo unselected and only logs it.
         default:
-          DialogLog.Log(ResourceLookup.LookupString(1405731049));
+          Logger.Log(ResourceLookup.LookupString(1405731049));
           break;
       }
       // The option panel stays hidden until a result asks for it in OnViewChanged.
@@ -85,26 +85,26 @@ namespace App.Views
       // Set the view priority before looking up the data source, so the lookup works on single
       // views.
       ComponentHost.SetLayerPriorityForViews((ControlFinder) this, ComponentHost.DataSourceOpenMode.UpdateSingleViews);
-      GDataSource dataSource = ComponentHost.FindDataSource(GDataSource.DataContentsTypes.Polar, ResourceLookup.LookupString(1405731035));
-      DataQuery stationQuery = new DataQuery();
+      GDataSource dataSource = AppHelpers.FindDataSource(GDataSource.DataContentsTypes.Polar, ResourceLookup.LookupString(1405731035));
+      DataRequest stationQuery = new DataRequest();
       stationQuery.SetPointId(new GPntId(5001));
       stationQuery.SetAttributes(DataObjectAttributes.Station);
-      DataQuery query = stationQuery;
+      DataRequest query = stationQuery;
       // Fills the query's results in place; the next step reads them back from the query.
       dataSource.FindStationMatches(query);
       KeyBinding2 binding = new KeyBinding2();
       // Takes the first match without a count check, so the query must return at least one station
       // for point 5001.
-      ColumnInfo.FromCursor(query.GetResults()[0], binding, this.controller.GetContext2().GetAdjustment(), CursorMode.None);
+      StationAdjustment.FromCursor(query.GetResults()[0], binding, this.controller.GetContext2().GetAdjustment(), CalcOptions.None);
       // First throws if the station has no observation to point 5004; this step assumes that
       // target is present.
-      this.controller.GetContext2().GetAdjustment().Observations.Where<MeasureErrorState>((Func<MeasureErrorState, bool>) (y => y.GetMeasData().GetTarget().GetPointId().GetNumber() == 5004)).First<MeasureErrorState>().TextVisible = false;
+      this.controller.GetContext2().GetAdjustment().Observations.Where<MeasureErrorState>((Func<MeasureErrorState, bool>) (y => y.GetMeasData().GetTarget().GetPointId().GetNumber().GetValue() == 5004)).First<MeasureErrorState>().TextVisible = false;
       // Likewise needs an observation to point 29, or First throws.
-      this.controller.GetContext2().GetAdjustment().Observations.Where<MeasureErrorState>((Func<MeasureErrorState, bool>) (y => y.GetMeasData().GetTarget().GetPointId().GetNumber() == 29)).First<MeasureErrorState>().GraphVisible = false;
+      this.controller.GetContext2().GetAdjustment().Observations.Where<MeasureErrorState>((Func<MeasureErrorState, bool>) (y => y.GetMeasData().GetTarget().GetPointId().GetNumber().GetValue() == 29)).First<MeasureErrorState>().GraphVisible = false;
       this.SetPointRecord(ElementKeys.PointGroup, this.controller.GetContext2().GetAdjustment().GetStation());
       // Copy the instrument height loaded from the station into the signal height field of the
       // point group.
-      this.SetMeasure(ElementKeys.PointGroup, FieldId.SignalHeight, this.controller.GetContext2().GetAdjustment().GetInstrumentHeight());
+      this.SetFieldValue(new ControlBinding(ElementKeys.PointGroup, FieldId.SignalHeight), this.controller.GetContext2().GetAdjustment().GetInstrumentHeight());
       // Returns true after refreshing the view; failures surface as exceptions from the lookups
       // above.
       this.UpdateView((CommandArgs) null);
@@ -142,7 +142,7 @@ namespace App.Views
 
     public void AttachHandlers()
     {
-      ColumnInfo adjustment = this.controller.GetContext2().GetAdjustment();
+      StationAdjustment adjustment = this.controller.GetContext2().GetAdjustment();
       adjustment.SetListener(this);
       adjustment.SetReferenceA(ElementKeys.PointGroup);
       adjustment.SetReferenceB(ElementKeys.RootGroup);
@@ -151,7 +151,7 @@ namespace App.Views
     public void SetStationHeight(GPntId pointId, GHeight height)
     {
       this.SetPrefixAndNum(ElementKeys.PointGroup, pointId);
-      this.SetMeasure(ElementKeys.PointGroup, FieldId.SignalHeight, height);
+      this.SetFieldValue(new ControlBinding(ElementKeys.PointGroup, FieldId.SignalHeight), height);
     }
 
     internal override bool OnMeasurementChecked(IPointData data, ColumnSlot slot, SessionState state, RowSelectedArgs args = null)
@@ -194,10 +194,12 @@ namespace App.Views
     {
       GPntId pointId;
       // The point id is required; without it the station and height are left unchanged.
-      if (!this.TryGetFullPointId(ElementKeys.PointGroup, out pointId, args, MeasureKind.MeasureFlags.Required))
+      if (!this.TryGetFullPointId(ElementKeys.PointGroup, out pointId, args, ValueFormatter.ParseOptions.Required))
         return false;
-      this.controller.GetContext2().GetAdjustment().GetStation().SetId(pointId);
-      this.controller.GetContext2().GetAdjustment().SetInstrumentHeight(this.GetHeight(ElementKeys.PointGroup, FieldId.SignalHeight, (CommandArgs) null, MeasureKind.MeasureFlags.Required));
+      this.controller.GetContext2().GetAdjustment().GetStation().SetPntId(pointId);
+      GHeight height;
+      this.TryReadHeight(ElementKeys.PointGroup, FieldId.SignalHeight, out height, (CommandArgs) null, ValueFormatter.ParseOptions.Required);
+      this.controller.GetContext2().GetAdjustment().SetInstrumentHeight(height);
       return true;
     }
 
@@ -205,19 +207,19 @@ namespace App.Views
     {
       // Indexes match the order of the combo items; any other index, such as no selection, logs
       // and fails.
-      switch (this.GetComboIndex(ElementKeys.TransformModeControl))
+      switch (this.GetSelectedIndex(ElementKeys.TransformModeControl))
       {
         case 0:
-          this.controller.GetContext2().SetTransformMode(AdjustmentTool.AdjustmentMode.Xform_Identity);
+          this.controller.GetContext2().SetMode(AdjustmentTool.AdjustmentMode.Xform_Identity);
           break;
         case 1:
-          this.controller.GetContext2().SetTransformMode(AdjustmentTool.AdjustmentMode.Xform_Similarity);
+          this.controller.GetContext2().SetMode(AdjustmentTool.AdjustmentMode.Xform_Similarity);
           break;
         case 2:
-          this.controller.GetContext2().SetTransformMode(AdjustmentTool.AdjustmentMode.LSAdjustment);
+          this.controller.GetContext2().SetMode(AdjustmentTool.AdjustmentMode.LSAdjustment);
           break;
         default:
-          DialogLog.Log(ResourceLookup.LookupString(1405730863));
+          Logger.Log(ResourceLookup.LookupString(1405730863));
           return false;
       }
       // The mode is stored even when applying the point then fails.
@@ -244,7 +246,7 @@ namespace App.Views
     {
       // Reset the report document and mark the adjustment inactive before processing, so a failed
       // run leaves no stale result.
-      PlotWriter.ResetDocument(null);
+      ViewerCommands.ResetDocument(null);
       this.controller.GetContext2().GetAdjustment().SetActive(false);
       // Coordinates mode replaces the flags; the checked panel option then adds UseOption on top
       // of them.
@@ -260,14 +262,14 @@ namespace App.Views
       if (flag && this.controller.IsEnabled())
         this.controller.GetContext2().GetAdjustment().WriteReport();
       // The orientation table is refreshed whether or not processing succeeded.
-      TableBinder.RefreshOrientation(this, this.controller.GetContext2().GetAdjustment());
+      OrientationHelper.RefreshOrientation(this, this.controller.GetContext2().GetAdjustment());
       return flag;
     }
 
     internal override void OnViewChanged(CommandArgs args)
     {
-      this.SetPointRecord(ElementKeys.PointGroup, this.controller.GetResult().GetStationRecord());
-      TableBinder.RefreshOrientation(this, this.controller.GetContext2().GetAdjustment());
+      this.SetPointRecord(ElementKeys.PointGroup, this.controller.GetResult().GetPoint());
+      OrientationHelper.RefreshOrientation(this, this.controller.GetContext2().GetAdjustment());
       // Show the option panel only when the outcome carries the ShowOption bit.
       if ((this.controller.GetResult().GetOutcome() & AdjustmentTool.AdjustmentOutcome.ShowOption) != 0)
         this.SetVisibility(ElementKeys.PanelControl, Visibility.Visible);
@@ -284,6 +286,18 @@ namespace App.Views
     internal override ResultCode GetHitTestMode(CommandArgs args)
     {
       return ResultCode.TestAndOpenLayout;
+    }
+
+    /// <summary>
+    /// What the page takes in: station coordinates (Clear and Report shown) or distances (OK
+    /// shown); SetMode lays out the buttons for them. Adjustment (LevelingCommand) keeps the
+    /// layout.
+    /// </summary>
+    public enum ImportMode
+    {
+      Import_Coords,
+      Import_Distances,
+      Adjustment
     }
 
     internal sealed class ElementKeys : ControlBindingBase

@@ -39,7 +39,7 @@ namespace App.Views
             AttachHotspot(new DragDropInfo(StationPageKeys.SecondStationLink, BindingMode.OBSERVATION));
             OrientationHelper.AddOrientation(this, tool, StationPageKeys.FirstStationRole, StationPageKeys.FirstStationLink, tool.Sides.First);
             OrientationHelper.AddOrientation(this, tool, StationPageKeys.SecondStationRole, StationPageKeys.SecondStationLink, tool.Sides.Second);
-            resultsView.SetSource(tool.Output);
+            resultsView.SetItems(tool.Output);
             resultsView.SetSelectable(true);
             resultsView.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText083());
             resultsView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.ASC));
@@ -47,7 +47,7 @@ namespace App.Views
             resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.ASC));
             resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.ASC));
             resultsView.GetColumns().Add(new GridColumn(ColumnKind.HeightError, null, -1, GridColumn.BindingMode.ASC));
-            BindGrid(StationPageKeys.PointResult, resultsView);
+            AttachView(StationPageKeys.PointResult, resultsView);
             // The sides are pointed back at the tool here. Recalculate sets this again before
             // every run.
             tool.Sides.First.SetParent(tool);
@@ -72,7 +72,7 @@ namespace App.Views
         {
             return pageName;
         }
-        public override IValidatable.PageKind GetPageFlags()
+        public override IValidatable.PageKind GetPageKind()
         {
             return IValidatable.PageKind.CALCULATION;
         }
@@ -115,7 +115,7 @@ namespace App.Views
             m.AddPointId(new GPntId(16));
             // A parent cursor restricts the search for point 16 to observations taken from this
             // station.
-            m.SetParentCursor(t);
+            m.SetStartCursor(t);
             m.SetAttributes(DataObjectAttributes.None);
             measurementsSource.FindStationMatches(m);
             y = m.GetResults()![0].GetMeasData();
@@ -136,7 +136,7 @@ namespace App.Views
             AppHelpers.TestPointById(this, 5002L, StationPageKeys.SecondStationRole);
             m = new DataRequest();
             m.AddPointId(new GPntId(16));
-            m.SetParentCursor(x);
+            m.SetStartCursor(x);
             m.SetAttributes(DataObjectAttributes.None);
             measurementsSource.FindStationMatches(m);
             GMeasData by = m.GetResults()![0].GetMeasData();
@@ -151,8 +151,8 @@ namespace App.Views
         {
             // The sources are released from the active document before the coordinates source is
             // set up again.
-            AppHost.GetActiveDocument().ReleaseSource(pointsSource);
-            AppHost.GetActiveDocument().ReleaseSource(measurementsSource);
+            AppHost.GetActiveDocument().CloseSource(pointsSource);
+            AppHost.GetActiveDocument().CloseSource(measurementsSource);
             AppHelpers.InitializeCoordsSource();
         }
         public override BindingSet GetColumnDefinitions()
@@ -178,7 +178,7 @@ namespace App.Views
                     // A new point is created for every observation, so an earlier result object is
                     // never written into.
                     tool.Result.Point = new GPoint(GDataObject.CreationOptions.None);
-                    AppHost.GetMeasurementConverter().ComputePoint(tool.Result.Point, l as GMeasData);
+                    AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(tool.Result.Point, l as GMeasData);
                 }
             }
             return true;
@@ -238,12 +238,12 @@ namespace App.Views
         /// </summary>
         internal override void ExportResults(BuildNode l)
         {
-            ComponentBase.SetItems(resultsView, tool.Output.GetItems());
+            resultsView.SetItems(tool.Output);
             SetPointRecord(StationPageKeys.PointResult, tool.Result.Point);
             ViewerCommands.BeginSelection();
             ViewerCommands.AddSelectionGeometry(tool.Sides.First);
             ViewerCommands.AddSelectionGeometry(tool.Sides.Second);
-            foreach (PointRecord5 m in tool.Output.GetRecords())
+            foreach (PointRecord5 m in tool.Output.GetEntries())
             {
                 ViewerCommands.AddPoint(m.Point(), ViewerCommands.LabelAlignment.LINE_THROUGH_POINT, ViewerCommands.LabelPlacement.AUTOMATIC);
                 ViewerCommands.AddLine((IFullPointRecord)tool.Sides.First.GetStation(), (IFullPointRecord)m.Point(), ViewerCommands.LabelAlignment.LINE_THROUGH_POINT, ViewerCommands.LabelPlacement.MANUAL);
@@ -258,7 +258,7 @@ namespace App.Views
         internal override object GetSelectedPoints(ControlGroup l)
         {
             List<GPoint> m = new List<GPoint>();
-            foreach (PointRecord5 r in tool.Output.GetRecords())
+            foreach (PointRecord5 r in tool.Output.GetEntries())
             {
                 if (r.AllVisible)
                 {

@@ -46,22 +46,22 @@ namespace App.Views
 		{
 			InitializeComponent();
 			SetDropMode(DragDropHelper.DropMode.Points);
-			SetTask(task);
+			SetModel(task);
 			// The saved kind overrides the task default; HandleCommand on Init selects the
 			// matching mode button.
 			task.Calibration.transformKind = AppHost.GetUserSettings().GetTransformSettings().TransformKind;
 			// Preselects isotropic until Init applies the actual kind.
-			SetCheck(ControlIds.IsotropicMode, new bool?(true));
+			SetChecked(ControlIds.IsotropicMode, new bool?(true));
 			grid.SetItems(Points());
 			// Column order here fixes the on-screen order; the sort handler maps each kind back to
 			// its comparer.
 			grid.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText282());
-			grid.Columns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
-			grid.Columns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
-			grid.Columns().Add(new GridColumn(ColumnKind.CoordDiff_X, (string)null, -1, GridColumn.BindingMode.Default));
-			grid.Columns().Add(new GridColumn(ColumnKind.CoordDiff_Y, (string)null, -1, GridColumn.BindingMode.Default));
-			grid.Columns().Add(new GridColumn(ColumnKind.DistanceError, (string)null, -1, GridColumn.BindingMode.Default));
-			AttachGrid(ControlIds.MainGroup, grid);
+			grid.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
+			grid.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
+			grid.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, (string)null, -1, GridColumn.BindingMode.Default));
+			grid.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, (string)null, -1, GridColumn.BindingMode.Default));
+			grid.GetColumns().Add(new GridColumn(ColumnKind.DistanceError, (string)null, -1, GridColumn.BindingMode.Default));
+			AttachView(ControlIds.MainGroup, grid);
 			AttachSourceSelector(ControlIds.CoordsSourceA, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
 			AttachSourceSelector(ControlIds.CoordsSourceB, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
 			AttachHotspot(new DragDropInfo(ControlIds.StartHotspotGroup, BindingMode.Point));
@@ -87,17 +87,17 @@ namespace App.Views
 		public override bool OnInitialize(int flags)
 		{
 			AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Normal);
-			SetStorageKey(AppHelpers.GetSecondaryKey().Append(new PathSegment(CacheDecoder.LookupString(1405734450))));
+			SetStorageKey(AppHelpers.GetSecondaryKey().Combine(new PathSegment(CacheDecoder.LookupString(1405734450))));
 			// Starts on the first row so RemovePointButton has a current index.
 			grid.SetCurrentIndex(0);
-			DataSources().SetAt(0, AppHelpers.FindDataSource(GDataSource.DataContentsTypes.Coords, CacheDecoder.LookupString(1405731035)));
-			DataSources().SetAt(1, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405734425)));
+			GetDataSources().SetAt(0, AppHelpers.FindDataSource(GDataSource.DataContentsTypes.Coords, CacheDecoder.LookupString(1405731035)));
+			GetDataSources().SetAt(1, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405734425)));
 			return true;
 		}
 
 		public override void ReleaseSelection()
 		{
-			AppHost.GetActiveDocument().ReleaseSource(DataSources()[1]);
+			AppHost.GetActiveDocument().CloseSource(GetDataSources()[1]);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -113,28 +113,28 @@ namespace App.Views
 
 		internal override void SyncTransformChecks(BuildNode args)
 		{
-			InitCheck(ControlIds.ApplyOption3, new bool?(true));
-			InitCheck(ControlIds.ApplyOption6, new bool?(true));
-			InitCheck(ControlIds.ApplyOption5, new bool?(AppHost.GetUserSettings().GetTransformSettings().ApplyOption5));
+			SetCheckedNoNotify(ControlIds.ApplyOption3, new bool?(true));
+			SetCheckedNoNotify(ControlIds.ApplyOption6, new bool?(true));
+			SetCheckedNoNotify(ControlIds.ApplyOption5, new bool?(AppHost.GetUserSettings().GetTransformSettings().ApplyOption5));
 			// Only one mode button is initialised; an unknown kind leaves none checked here.
 			if (AppHost.GetUserSettings().GetTransformSettings().TransformKind == TransformKind.XF_IDENT)
 			{
-				InitCheck(ControlIds.IdentityMode, new bool?(true));
+				SetCheckedNoNotify(ControlIds.IdentityMode, new bool?(true));
 				return;
 			}
 			if (AppHost.GetUserSettings().GetTransformSettings().TransformKind == TransformKind.XF_ISOTROPIC)
 			{
-				InitCheck(ControlIds.IsotropicMode, new bool?(true));
+				SetCheckedNoNotify(ControlIds.IsotropicMode, new bool?(true));
 				return;
 			}
 			if (AppHost.GetUserSettings().GetTransformSettings().TransformKind == TransformKind.XF_AFFINITY)
 			{
-				InitCheck(ControlIds.AffinityMode, new bool?(true));
+				SetCheckedNoNotify(ControlIds.AffinityMode, new bool?(true));
 				return;
 			}
 			if (AppHost.GetUserSettings().GetTransformSettings().TransformKind == TransformKind.XF_USER)
 			{
-				InitCheck(ControlIds.UserMode, new bool?(true));
+				SetCheckedNoNotify(ControlIds.UserMode, new bool?(true));
 			}
 		}
 
@@ -164,11 +164,11 @@ namespace App.Views
 				DisableControl(ControlIds.ShowKeyButton, global::LocalizedStrings.ResourceString252());
 				DisableControl(ControlIds.SaveKeyButton, global::LocalizedStrings.ResourceString252());
 			}
-			if (DataSources()[0] == null)
+			if (GetDataSources()[0] == null)
 			{
 				DisableControl(ControlIds.CalculateButton, global::LocalizedStrings.ResourceString025());
 			}
-			if (DataSources()[1] == null)
+			if (GetDataSources()[1] == null)
 			{
 				DisableControl(ControlIds.CalculateButton, global::LocalizedStrings.ResourceString022());
 			}
@@ -190,11 +190,11 @@ namespace App.Views
 			{
 				task.Recalculate();
 			}
-			ComponentBase.Refresh(grid, -1);
+			grid.SetFlagsAndIndex(-1);
 			UpdateButtonStates();
 		}
 
-		public override bool OnApply(BuildNode args)
+		internal override bool SaveSettings(BuildNode args)
 		{
 			task.Runner.Complete(true);
 			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetTransformSettings(), null);
@@ -208,19 +208,19 @@ namespace App.Views
 			{
 				if (task.Calibration.transformKind == TransformKind.XF_IDENT)
 				{
-					SetCheck(ControlIds.IdentityMode, new bool?(true));
+					SetChecked(ControlIds.IdentityMode, new bool?(true));
 				}
 				else if (task.Calibration.transformKind == TransformKind.XF_ISOTROPIC)
 				{
-					SetCheck(ControlIds.IsotropicMode, new bool?(true));
+					SetChecked(ControlIds.IsotropicMode, new bool?(true));
 				}
 				else if (task.Calibration.transformKind == TransformKind.XF_AFFINITY)
 				{
-					SetCheck(ControlIds.AffinityMode, new bool?(true));
+					SetChecked(ControlIds.AffinityMode, new bool?(true));
 				}
 				else if (task.Calibration.transformKind == TransformKind.XF_USER)
 				{
-					SetCheck(ControlIds.UserMode, new bool?(true));
+					SetChecked(ControlIds.UserMode, new bool?(true));
 				}
 				else
 				{
@@ -228,7 +228,7 @@ namespace App.Views
 					// Fallback for a kind the four radio buttons cannot show: the event is logged
 					// and the isotropic button is checked, so exactly one mode button is always
 					// selected after Init.
-					SetCheck(ControlIds.IsotropicMode, new bool?(true));
+					SetChecked(ControlIds.IsotropicMode, new bool?(true));
 				}
 			}
 			if (args.GetKey() == EventKind.ValueChanged && args.GetTarget() == ControlIds.StartHotspotGroup)
@@ -257,7 +257,7 @@ namespace App.Views
 			}
 			// Matched by control kind rather than by binding, so any show-key button in any group
 			// opens the dialog.
-			if (args.GetSource().GetControlKind() == ControlKind.BtnKeyShow)
+			if (args.GetSource().Scope() == ControlKind.BtnKeyShow)
 			{
 				CoordinateDialog coordinateDialog = new CoordinateDialog();
 				coordinateDialog.SetTransform(task.Calibration);
@@ -295,12 +295,12 @@ namespace App.Views
 				Zalsatra.Core.BaseTypes.GPoint gpoint = new Zalsatra.Core.BaseTypes.GPoint(GDataObject.CreationOptions.None);
 				// Both points must parse before anything is added; a failure in either returns
 				// without inserting a row or handling any later commands.
-				if (!ReadPoint(ControlIds.StartHotspotGroup, gpoint, args, ValueFormatter.ParseOptions.AllFields))
+				if (!TryReadPoint(ControlIds.StartHotspotGroup, gpoint, args, ValueFormatter.ParseOptions.AllFields))
 				{
 					return;
 				}
 				Zalsatra.Core.BaseTypes.GPoint gpoint2 = new Zalsatra.Core.BaseTypes.GPoint(GDataObject.CreationOptions.None);
-				if (!ReadPoint(ControlIds.EndHotspotGroup, gpoint2, args, ValueFormatter.ParseOptions.AllFields))
+				if (!TryReadPoint(ControlIds.EndHotspotGroup, gpoint2, args, ValueFormatter.ParseOptions.AllFields))
 				{
 					return;
 				}
@@ -334,7 +334,7 @@ namespace App.Views
 					calibration.SetDisplayFlags(calibration.GetDisplayFlags() | ProjectionTaskBase.DisplayFlags.FindOption);
 				}
 				// Note the order: source 1 is passed before source 0 here, the reverse of Run.
-				task.Calibration.MergeSources(DataSources()[1], DataSources()[0]);
+				task.Calibration.MergeSources(GetDataSources()[1], GetDataSources()[0]);
 				RefreshView();
 			}
 			if (args.GetSource() == ControlIds.SwapButton)
@@ -358,7 +358,7 @@ namespace App.Views
 				// null) leaves it as it was.
 				if (flag2.GetValueOrDefault() == flag && flag2.HasValue)
 				{
-					InitCheck(ControlIds.ApplyOption1, new bool?(true));
+					SetCheckedNoNotify(ControlIds.ApplyOption1, new bool?(true));
 				}
 			}
 		}
@@ -440,8 +440,8 @@ namespace App.Views
 			if (task.Calibration != null)
 			{
 				task.Calibration.LoadFile(path);
-				PostCommand((BuildNode)EventKind.Init);
-				PostCommand((BuildNode)EventKind.Reload);
+				PostEvent((BuildNode)EventKind.Init);
+				PostEvent((BuildNode)EventKind.Reload);
 				return true;
 			}
 			return false;
@@ -461,14 +461,14 @@ namespace App.Views
 			{
 				return false;
 			}
-			if (DataSources()[0] == null)
+			if (GetDataSources()[0] == null)
 			{
 				AppHost.ShowErrorMessage(LogLevel3.Warning, global::LocalizedStrings.ResourceString025(), null, null, MessageOptions.None);
 				return false;
 			}
 			// The SourceKind flag is set or cleared on every run, so it never carries over from a
 			// previous source.
-			if (DataSources()[0].GetKind() > 0)
+			if (GetDataSources()[0].GetKind() > 0)
 			{
 				CalibrationTransform calibration = task.Calibration;
 				calibration.SetDisplayFlags(calibration.GetDisplayFlags() | ProjectionTaskBase.DisplayFlags.SourceKind);
@@ -480,7 +480,7 @@ namespace App.Views
 			}
 			// Source 0 is the coordinate input and source 1 the output created from a key in
 			// OnInitialize, which ReleaseSelection later releases.
-			return task.Run(DataSources()[0], DataSources()[1]);
+			return task.Run(GetDataSources()[0], GetDataSources()[1]);
 		}
 
 		private void MatchStartPoints()
@@ -536,7 +536,7 @@ namespace App.Views
 			}
 			// Anything other than a result message is only logged, and the info field keeps its
 			// previous text.
-			SetFieldValue(ControlIds.InfoGroup, ControlKind.Info1, result.Summary.ToString());
+			SetText(new ControlBinding(ControlIds.InfoGroup, ControlKind.Info1), result.Summary.ToString());
 		}
 
 		public override void OnSortRequested(ColumnBinding binding)
@@ -563,19 +563,19 @@ namespace App.Views
 			switch (kind)
 			{
 			case ColumnKind.PntId:
-				grid.Items().GetEntries().Sort(new Comparison<PointRecord5>(comparer.CompareByPointId));
+				grid.GetItems().GetEntries().Sort(new Comparison<PointRecord5>(comparer.CompareByPointId));
 				break;
 			case ColumnKind.CoordDiff_X:
-				grid.Items().GetEntries().Sort(new Comparison<PointRecord5>(comparer.CompareByDiffX));
+				grid.GetItems().GetEntries().Sort(new Comparison<PointRecord5>(comparer.CompareByDiffX));
 				break;
 			case ColumnKind.CoordDiff_Y:
-				grid.Items().GetEntries().Sort(new Comparison<PointRecord5>(comparer.CompareByDiffY));
+				grid.GetItems().GetEntries().Sort(new Comparison<PointRecord5>(comparer.CompareByDiffY));
 				break;
 			case ColumnKind.DistanceError:
-				grid.Items().GetEntries().Sort(new Comparison<PointRecord5>(comparer.CompareByDistance));
+				grid.GetItems().GetEntries().Sort(new Comparison<PointRecord5>(comparer.CompareByDistance));
 				break;
 			}
-			ComponentBase.Refresh(grid, -1);
+			grid.SetFlagsAndIndex(-1);
 		}
 
 		internal sealed class ControlIds : KeyHolderBase
@@ -679,7 +679,7 @@ namespace App.Views
 			{
 				// The distance error is recalculated on every comparison, so sorting costs one
 				// calculation per comparison, not per row.
-				return (left as PositionErrorInfo).CalculateDistanceError().CompareTo((right as PositionErrorInfo).CalculateDistanceError(), this.SortFlags);
+				return (left as PositionErrorInfo).CalculateDistanceError().CompareTo3((right as PositionErrorInfo).CalculateDistanceError(), this.SortFlags);
 			}
 		}
 	}

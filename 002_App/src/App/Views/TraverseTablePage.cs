@@ -23,8 +23,8 @@ namespace App.Views
 		{
 			InitializeComponent();
 
-			SetSourceType(ButtonBindings.InputSource, DataSource.GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
-			SetSourceType(ButtonBindings.OutputSource, DataSource.GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
+			BindSource(ButtonBindings.InputSource, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
+			BindSource(ButtonBindings.OutputSource, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Polar, ExportSourceInfo.BindingMode.Default);
 
 			shellWindow.GetShellModel().AddLayer(delegate
 			{
@@ -53,7 +53,7 @@ namespace App.Views
 			base.Visibility = Visibility.Hidden;
 			CalcWorkflow.ConfigureColumn(GetSources()[0], GetTitle() + CacheDecoder.LookupString(1405752919), IValidatable.WindowFlags.WithDate);
 			base.Visibility = Visibility.Visible;
-			GetSources().SetSource(1, AppHelpers.CreateSourceOfType(DataSource.GDataSource.DataContentsTypes.Polar));
+			GetSources().SetSource(1, AppHelpers.CreateSourceOfType(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Polar));
 
 			Calculate(new BuildNode());
 			ReportManager.ShowReportManagerFor(null).Close();
@@ -142,7 +142,7 @@ namespace App.Views
 
 		internal override void HandleCommand(BuildNode node)
 		{
-			if (node.GetEventKind() == EventKind.ButtonClick)
+			if (node.GetKey() == EventKind.ButtonClick)
 			{
 				if (node.GetSource() == ButtonBindings.CalculateBinding)
 				{
@@ -164,7 +164,7 @@ namespace App.Views
 
 		internal override bool BindInputs(BuildNode node)
 		{
-			grouper.SetUseSelection(IsSelectionOnly());
+			grouper.SetUseSelection(HasSelection());
 			grouper.SetMergeEnabled(IsChecked(ButtonBindings.MergeBinding));
 			grouper.SetRebuildRequested(IsChecked(ButtonBindings.RebuildBinding));
 			return true;
@@ -202,7 +202,7 @@ namespace App.Views
 			}
 		}
 
-		private void SaveResults(DataSource.GDataSource target, GroupCollection collection)
+		private void SaveResults(Zalsatra.Core.Data.DataSource.GDataSource target, GroupCollection collection)
 		{
 			if (collection == null)
 			{
@@ -216,7 +216,7 @@ namespace App.Views
 
 			foreach (StationGroup station in collection.GetGroups())
 			{
-				if (!target.AddObject(station.GetMeasData(), null, DataSource.GDataSource.SourceKind.PointsOnly, null))
+				if (!target.AddObject(station.GetMeasData(), null, Zalsatra.Core.Data.DataSource.GDataSource.SourceKind.PointsOnly, null))
 				{
 					return;
 				}
@@ -227,7 +227,7 @@ namespace App.Views
 
 					if (!(station.GetCurrentGroup().IsClosed() && index == station.GetCurrentGroup().GetPoints().Count - 1))
 					{
-						if (!target.AddObject(point.GetResultPoints3().GetFirst(), null, DataSource.GDataSource.SourceKind.PointsOnly, null))
+						if (!target.AddObject(point.GetResultPoints3().GetFirst(), null, Zalsatra.Core.Data.DataSource.GDataSource.SourceKind.PointsOnly, null))
 						{
 							return;
 						}

@@ -10,7 +10,7 @@ namespace App.Views
 		public TraverseView()
 		{
 			InitializeComponent();
-			RegisterCalculator(calculator);
+			SetModel(calculator);
 			this.grid = new GridView2();
 			this.grid.SetItems(this.calculator.points);
 			this.grid.SetDescriptor(LocalizedStrings4.LocalizedText192());
@@ -18,13 +18,13 @@ namespace App.Views
 			this.grid.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
 			this.grid.GetColumns().Add(new GridColumn(ColumnKind.PntId2, null, -1, GridColumn.BindingMode.Default));
 			this.grid.GetColumns().Add(new GridColumn(ColumnKind.PntId3, null, -1, GridColumn.BindingMode.Default));
-			this.AttachGrid(TraverseView.ElementIds.Points, this.grid);
-			this.AddColumnLink(new ColumnLink(TraverseView.ElementIds.Points, BindingMode.OneWay));
+			this.AttachView(TraverseView.ElementIds.Points, this.grid);
+			this.AttachHotspot(new ColumnLink(TraverseView.ElementIds.Points, BindingMode.OneWay));
 			SetLayout(new ControlBinding(TraverseView.ElementIds.Points, ViewElements.Z), EditorWindowBase.LayoutFlags.Stretch);
 			this.SetChecked(TraverseView.ElementIds.AutoNumber, true);
 			this.SetChecked(TraverseView.ElementIds.Option3, true);
-			this.SetPrefix(TraverseView.ElementIds.FirstId, new Zalsatra.Core.BaseTypes.GNumPrefix(1));
-			this.SetPrefix(TraverseView.ElementIds.SecondId, new Zalsatra.Core.BaseTypes.GNumPrefix(2));
+			this.SetPrefixField(TraverseView.ElementIds.FirstId, new Zalsatra.Core.BaseTypes.GNumPrefix(1));
+			this.SetPrefixField(TraverseView.ElementIds.SecondId, new Zalsatra.Core.BaseTypes.GNumPrefix(2));
 		}
 
 		private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[]
@@ -52,25 +52,25 @@ namespace App.Views
 
 		public override bool ApplyDefaults(int mode)
 		{
-			ComponentHost.TestPointById(this, 1, TraverseView.ElementIds.Points);
-			RaiseCommand(CommandId.PluginEvent);
-			ComponentHost.TestPointById(this, 3, TraverseView.ElementIds.Points);
-			RaiseCommand(CommandId.PluginEvent);
-			ComponentHost.TestPointById(this, 5, TraverseView.ElementIds.Points);
-			RaiseCommand(CommandId.PluginEvent);
-			ComponentHost.TestPointById(this, 6, TraverseView.ElementIds.Points);
-			RaiseCommand(CommandId.PluginEvent);
-			ComponentHost.TestPointById(this, 7, TraverseView.ElementIds.Points);
-			RaiseCommand(CommandId.PluginEvent);
-			ComponentHost.TestPointById(this, 9, TraverseView.ElementIds.Points);
-			RaiseCommand(CommandId.PluginEvent);
-			ComponentHost.TestPointById(this, 10, TraverseView.ElementIds.Points);
-			RaiseCommand(CommandId.PluginEvent);
-			this.SetDistance(TraverseView.ElementIds.ForwardDistance, new Zalsatra.Core.BaseTypes.GDistance(2.000000000000000E+0));
-			this.SetDistance(TraverseView.ElementIds.BackwardDistance, new Zalsatra.Core.BaseTypes.GDistance(2.000000000000000E+0));
-			this.InitChecked(TraverseView.ElementIds.AutoNumber, true);
-			this.SetPrefix(TraverseView.ElementIds.FirstId, new Zalsatra.Core.BaseTypes.GNumPrefix(1));
-			this.SetPrefix(TraverseView.ElementIds.SecondId, new Zalsatra.Core.BaseTypes.GNumPrefix(2));
+			AppHelpers.TestPointById(this, 1, TraverseView.ElementIds.Points);
+			RaiseEvent(CommandId.PluginEvent);
+			AppHelpers.TestPointById(this, 3, TraverseView.ElementIds.Points);
+			RaiseEvent(CommandId.PluginEvent);
+			AppHelpers.TestPointById(this, 5, TraverseView.ElementIds.Points);
+			RaiseEvent(CommandId.PluginEvent);
+			AppHelpers.TestPointById(this, 6, TraverseView.ElementIds.Points);
+			RaiseEvent(CommandId.PluginEvent);
+			AppHelpers.TestPointById(this, 7, TraverseView.ElementIds.Points);
+			RaiseEvent(CommandId.PluginEvent);
+			AppHelpers.TestPointById(this, 9, TraverseView.ElementIds.Points);
+			RaiseEvent(CommandId.PluginEvent);
+			AppHelpers.TestPointById(this, 10, TraverseView.ElementIds.Points);
+			RaiseEvent(CommandId.PluginEvent);
+			this.SetFieldValue(TraverseView.ElementIds.ForwardDistance, new Zalsatra.Core.BaseTypes.GDistance(2.000000000000000E+0));
+			this.SetFieldValue(TraverseView.ElementIds.BackwardDistance, new Zalsatra.Core.BaseTypes.GDistance(2.000000000000000E+0));
+			this.SetCheckedNoNotify(TraverseView.ElementIds.AutoNumber, true);
+			this.SetPrefixField(TraverseView.ElementIds.FirstId, new Zalsatra.Core.BaseTypes.GNumPrefix(1));
+			this.SetPrefixField(TraverseView.ElementIds.SecondId, new Zalsatra.Core.BaseTypes.GNumPrefix(2));
 			this.RefreshView(null);
 			this.grid.SetCurrentIndex(0);
 			return true;
@@ -85,7 +85,7 @@ namespace App.Views
 		private int AddPoint(CommandArgs args, out Zalsatra.Core.BaseTypes.GPoint point)
 		{
 			point = new Zalsatra.Core.BaseTypes.GPoint(0);
-			if (!TryReadPoint(TraverseView.ElementIds.Points, point, args, MeasureKind.MeasureFlags.All))
+			if (!TryReadPoint(TraverseView.ElementIds.Points, point, args, ValueFormatter.ParseOptions.All))
 			{
 				return -1;
 			}
@@ -104,7 +104,7 @@ namespace App.Views
 			{
 				index = -2;
 			}
-			this.calculator.points.Insert(record, index);
+			this.calculator.points.InsertEntry(record, index);
 			if (index >= 0)
 			{
 				index++;
@@ -121,39 +121,39 @@ namespace App.Views
 			if (args.GetKey() == CommandId.Label)
 			{
 				bool autoNumber = this.IsChecked(TraverseView.ElementIds.AutoNumber);
-				SetEnabled(TraverseView.ElementIds.FirstId, ViewElements.Num, !autoNumber);
-				SetEnabled(TraverseView.ElementIds.FirstId, ViewElements.Label1, !autoNumber);
-				SetEnabled(TraverseView.ElementIds.SecondId, ViewElements.Label2, !autoNumber);
+				SetEnabled(new ControlBinding(TraverseView.ElementIds.FirstId, ViewElements.Num), !autoNumber);
+				SetEnabled(new ControlBinding(TraverseView.ElementIds.FirstId, ViewElements.Label1), !autoNumber);
+				SetEnabled(new ControlBinding(TraverseView.ElementIds.SecondId, ViewElements.Label2), !autoNumber);
 				SetEnabled(TraverseView.ElementIds.Option3, !autoNumber);
 				SetEnabled(TraverseView.ElementIds.Option4, !autoNumber);
 				SetEnabled(TraverseView.ElementIds.Option5, !autoNumber);
-				SetEnabled(TraverseView.ElementIds.FirstId, ViewElements.Label1, autoNumber);
-				SetEnabled(TraverseView.ElementIds.SecondId, ViewElements.Label2, autoNumber);
-				SetEnabled(TraverseView.ElementIds.FirstId, ViewElements.Prefix, autoNumber);
-				SetEnabled(TraverseView.ElementIds.SecondId, ViewElements.Prefix, autoNumber);
-				SetEnabled(TraverseView.ElementIds.FirstId, ViewElements.Label3, !autoNumber);
-				SetEnabled(TraverseView.ElementIds.SecondId, ViewElements.Label4, !autoNumber);
-				SetEnabled(TraverseView.ElementIds.FirstId, ViewElements.Num, !autoNumber);
+				SetEnabled(new ControlBinding(TraverseView.ElementIds.FirstId, ViewElements.Label1), autoNumber);
+				SetEnabled(new ControlBinding(TraverseView.ElementIds.SecondId, ViewElements.Label2), autoNumber);
+				SetEnabled(new ControlBinding(TraverseView.ElementIds.FirstId, ViewElements.Prefix), autoNumber);
+				SetEnabled(new ControlBinding(TraverseView.ElementIds.SecondId, ViewElements.Prefix), autoNumber);
+				SetEnabled(new ControlBinding(TraverseView.ElementIds.FirstId, ViewElements.Label3), !autoNumber);
+				SetEnabled(new ControlBinding(TraverseView.ElementIds.SecondId, ViewElements.Label4), !autoNumber);
+				SetEnabled(new ControlBinding(TraverseView.ElementIds.FirstId, ViewElements.Num), !autoNumber);
 				if (autoNumber || !this.IsChecked(TraverseView.ElementIds.Option3))
 				{
-					SetEnabled(TraverseView.ElementIds.SecondId, ViewElements.Num, false);
-					SetEnabled(TraverseView.ElementIds.SecondId, ViewElements.Label4, false);
+					SetEnabled(new ControlBinding(TraverseView.ElementIds.SecondId, ViewElements.Num), false);
+					SetEnabled(new ControlBinding(TraverseView.ElementIds.SecondId, ViewElements.Label4), false);
 				}
 				else
 				{
-					SetEnabled(TraverseView.ElementIds.SecondId, ViewElements.Num, true);
-					SetEnabled(TraverseView.ElementIds.SecondId, ViewElements.Label4, true);
+					SetEnabled(new ControlBinding(TraverseView.ElementIds.SecondId, ViewElements.Num), true);
+					SetEnabled(new ControlBinding(TraverseView.ElementIds.SecondId, ViewElements.Label4), true);
 				}
 			}
 			if (args.GetKey() == CommandId.Input && args.GetSource() == TraverseView.ElementIds.PointList && args.GetIndex() >= 0 && args.GetIndex() < this.calculator.points.GetCount())
 			{
-				ShowPoint(TraverseView.ElementIds.Points, this.calculator.points.GetAt(args.GetIndex()).Point());
+				SetPointRecord(TraverseView.ElementIds.Points, this.calculator.points.GetEntry(args.GetIndex()).Point());
 			}
 			if (args.GetKey() == CommandId.All)
 			{
 				if (args.GetSource() == TraverseView.ElementIds.AddButton)
 				{
-					RaiseCommand(CommandId.PluginEvent);
+					RaiseEvent(CommandId.PluginEvent);
 				}
 				else if (args.GetSource() == TraverseView.ElementIds.RemoveButton)
 				{
@@ -162,12 +162,12 @@ namespace App.Views
 					{
 						this.SetModified(false);
 						this.RefreshView(null);
-						ObjectStore.SelectRow(this.grid, -1);
+						this.grid.SetFlagsAndIndex(-1);
 					}
 				}
 				else
 				{
-					RaiseCommand(CommandId.Label);
+					RaiseEvent(CommandId.Label);
 				}
 			}
 			if (args.GetKey() == CommandId.PluginEvent)
@@ -175,8 +175,8 @@ namespace App.Views
 				Zalsatra.Core.BaseTypes.GPoint point;
 				int row = AddPoint(args, out point);
 				this.RefreshView(null);
-				ObjectStore.SelectRow(this.grid, row);
-				this.SetPointId(TraverseView.ElementIds.Points, point.PntId());
+				this.grid.SetFlagsAndIndex(row);
+				this.SetPrefixAndNum(TraverseView.ElementIds.Points, point.PntId());
 			}
 		}
 
@@ -200,8 +200,8 @@ namespace App.Views
 				TraverseCalculator.TraverseSettings settings = this.calculator.settings;
 				settings.SetFlags(settings.GetFlags() | TraverseCalculator.PointFlags.Option5);
 			}
-			this.calculator.settings.forwardDistance = ReadDistance(TraverseView.ElementIds.ForwardDistance, MeasureKind.MeasureFlags.Scr, null);
-			this.calculator.settings.backwardDistance = ReadDistance(TraverseView.ElementIds.BackwardDistance, MeasureKind.MeasureFlags.Scr, null);
+			this.calculator.settings.forwardDistance = ReadDistance(TraverseView.ElementIds.ForwardDistance.Key(), TraverseView.ElementIds.ForwardDistance.Scope(), null, ValueFormatter.ParseOptions.Scr);
+			this.calculator.settings.backwardDistance = ReadDistance(TraverseView.ElementIds.BackwardDistance.Key(), TraverseView.ElementIds.BackwardDistance.Scope(), null, ValueFormatter.ParseOptions.Scr);
 			this.calculator.settings.primaryId = new Zalsatra.Core.BaseTypes.GPntId();
 			if (this.calculator.settings.forwardDistance.IsReady())
 			{
@@ -209,7 +209,7 @@ namespace App.Views
 				if (autoNumber)
 				{
 					Zalsatra.Core.BaseTypes.GNumPrefix prefix;
-					if (!TryReadPrefix(TraverseView.ElementIds.FirstId, out prefix, MeasureKind.MeasureFlags.Prefix))
+					if (!TryGetNumPrefix(TraverseView.ElementIds.FirstId, out prefix, ValueFormatter.ParseOptions.Prefix))
 					{
 						return false;
 					}
@@ -218,7 +218,7 @@ namespace App.Views
 				else
 				{
 					Zalsatra.Core.BaseTypes.GPntId pointId;
-					if (!TryReadPntId(TraverseView.ElementIds.FirstId, out pointId, args, MeasureKind.MeasureFlags.Prefix))
+					if (!TryGetPointId(TraverseView.ElementIds.FirstId, out pointId, args, ValueFormatter.ParseOptions.Prefix))
 					{
 						return false;
 					}
@@ -231,7 +231,7 @@ namespace App.Views
 				if (autoNumber)
 				{
 					Zalsatra.Core.BaseTypes.GNumPrefix prefix;
-					if (!TryReadPrefix(TraverseView.ElementIds.SecondId, out prefix, MeasureKind.MeasureFlags.Prefix))
+					if (!TryGetNumPrefix(TraverseView.ElementIds.SecondId, out prefix, ValueFormatter.ParseOptions.Prefix))
 					{
 						return false;
 					}
@@ -240,7 +240,7 @@ namespace App.Views
 				else if ((this.calculator.settings.GetFlags() & (TraverseCalculator.PointFlags.Option4 | TraverseCalculator.PointFlags.Option5)) == 0)
 				{
 					Zalsatra.Core.BaseTypes.GPntId pointId;
-					if (!TryReadPntId(TraverseView.ElementIds.SecondId, out pointId, args, MeasureKind.MeasureFlags.Prefix))
+					if (!TryGetPointId(TraverseView.ElementIds.SecondId, out pointId, args, ValueFormatter.ParseOptions.Prefix))
 					{
 						return false;
 					}
@@ -252,7 +252,7 @@ namespace App.Views
 
 		public override void OnCommitted(CommandArgs args)
 		{
-			ObjectStore.SelectRow(this.grid, 0);
+			this.grid.SetFlagsAndIndex(0);
 			FocusGroup(TraverseView.ElementIds.Points);
 		}
 
@@ -268,7 +268,7 @@ namespace App.Views
 
 		internal override void OnCancel(CommandArgs args)
 		{
-			ObjectStore.SelectRow(this.grid, -1);
+			this.grid.SetFlagsAndIndex(-1);
 		}
 
 		internal override bool OnPointSelected(IPointData data, ColumnSlot slot, SessionState session, RowSelectedArgs args = null)
@@ -279,8 +279,8 @@ namespace App.Views
 				int row = AddPoint(args, out point);
 				if (session.CanEdit())
 				{
-					ObjectStore.SelectRow(this.grid, row);
-					SelectField(TraverseView.ElementIds.Points, ViewElements.Prefix, true);
+					this.grid.SetFlagsAndIndex(row);
+					FocusElement(TraverseView.ElementIds.Points, ViewElements.Prefix, true);
 				}
 			}
 			return true;
@@ -292,14 +292,14 @@ namespace App.Views
 			{
 				return null;
 			}
-			if (!this.calculator.dirtyFlag.IsValid())
+			if (!this.calculator.dirtyFlag.IsDirty())
 			{
 				return null;
 			}
 			System.Collections.Generic.List<Zalsatra.Core.BaseTypes.GPoint> points = new System.Collections.Generic.List<Zalsatra.Core.BaseTypes.GPoint>();
 			for (int i = 0; i < this.calculator.points.GetCount(); i++)
 			{
-				this.calculator.points.GetAt(i);
+				this.calculator.points.GetEntry(i);
 				if (this.calculator.settings.forwardDistance.IsSignificant())
 				{
 					Zalsatra.Core.BaseTypes.GPoint forward = this.calculator.GetPoint(i, TraverseCalculator.PointSlot.Forward);

@@ -20,7 +20,7 @@ namespace App.Views
         public TriangleSolverPage()
         {
             this.InitializeComponent();
-            this.SetCommand(this.command);
+            this.SetModel(this.command);
             this.SetPageState(DragDropHelper.PageState.Active);
         }
 
@@ -67,13 +67,13 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
         }
         public override bool SetInitialValues(int mode)
         {
-            this.EnableProperty(FieldRegistry.Control4Property, true);
-            this.EnableProperty(FieldRegistry.Control6Property, true);
-            this.EnableProperty(FieldRegistry.Control2Property, true);
+            this.SetEnabled(FieldRegistry.Control4Property, true);
+            this.SetEnabled(FieldRegistry.Control6Property, true);
+            this.SetEnabled(FieldRegistry.Control2Property, true);
             this.UpdateFieldStates();
-            this.SetPropertyValue(FieldRegistry.Edit4Property, new GAngle((double)GAngle.FromValue(15.3642)));
-            this.SetPropertyValue(FieldRegistry.Edit6Property, new GAngle((double)GAngle.FromValue(94.2781)));
-            this.SetPropertyValue(FieldRegistry.Edit2Property, new GDistance(36.548));
+            this.SetFieldValue(FieldRegistry.Edit4Property, new GAngle((double)GAngle.FromValue(15.3642)));
+            this.SetFieldValue(FieldRegistry.Edit6Property, new GAngle((double)GAngle.FromValue(94.2781)));
+            this.SetFieldValue(FieldRegistry.Edit2Property, new GDistance(36.548));
             this.Recalculate();
             return true;
         }
@@ -85,13 +85,13 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
 
         public override void UpdateFieldStates()
         {
-            this.SetPropertyVisibility(FieldRegistry.Button1Property, this.command.GetState().GetFlipRequested() ? Visibility.Visible : Visibility.Collapsed);
-            this.LinkProperty(FieldRegistry.Control1Property, new ControlBinding[] { FieldRegistry.Edit1Property });
-            this.LinkProperty(FieldRegistry.Control2Property, new ControlBinding[] { FieldRegistry.Edit2Property });
-            this.LinkProperty(FieldRegistry.Control3Property, new ControlBinding[] { FieldRegistry.Edit3Property });
-            this.LinkProperty(FieldRegistry.Control4Property, new ControlBinding[] { FieldRegistry.Edit4Property });
-            this.LinkProperty(FieldRegistry.Control5Property, new ControlBinding[] { FieldRegistry.Edit5Property });
-            this.LinkProperty(FieldRegistry.Control6Property, new ControlBinding[] { FieldRegistry.Edit6Property });
+            this.SetVisibility(FieldRegistry.Button1Property, this.command.GetState().GetFlipRequested() ? Visibility.Visible : Visibility.Collapsed);
+            this.EnableWhenChecked(FieldRegistry.Control1Property, new ControlBinding[] { FieldRegistry.Edit1Property });
+            this.EnableWhenChecked(FieldRegistry.Control2Property, new ControlBinding[] { FieldRegistry.Edit2Property });
+            this.EnableWhenChecked(FieldRegistry.Control3Property, new ControlBinding[] { FieldRegistry.Edit3Property });
+            this.EnableWhenChecked(FieldRegistry.Control4Property, new ControlBinding[] { FieldRegistry.Edit4Property });
+            this.EnableWhenChecked(FieldRegistry.Control5Property, new ControlBinding[] { FieldRegistry.Edit5Property });
+            this.EnableWhenChecked(FieldRegistry.Control6Property, new ControlBinding[] { FieldRegistry.Edit6Property });
         }
 
         private bool HasTooManyKnownValues()
@@ -126,12 +126,12 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
             for (int i = 0; i < 3; i++)
             {
 
-                this.SetPropertyChecked(FieldRegistry.Control1Property.GetGroup(), (DataBlockDescription)((int)FieldRegistry.Control1Property.GetIndex() + i), false);
+                this.SetChecked(FieldRegistry.Control1Property.Key(), (DataBlockDescription)((int)FieldRegistry.Control1Property.Scope() + i), false);
 
-                this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1 + i), string.Empty);
+                this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1 + i)), string.Empty);
 
-                this.SetPropertyChecked(FieldRegistry.Control4Property.GetGroup(), (DataBlockDescription)((int)FieldRegistry.Control4Property.GetIndex() + i), false);
-                this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1 + i), string.Empty);
+                this.SetChecked(FieldRegistry.Control4Property.Key(), (DataBlockDescription)((int)FieldRegistry.Control4Property.Scope() + i), false);
+                this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1 + i)), string.Empty);
             }
 
             this.isUpdating = false;
@@ -140,13 +140,13 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
         internal override void HandleCommand(BuildNode args)
         {
 
-            if (args.GetKind() == EventKind.ValueChanged)
+            if (args.GetKey() == EventKind.ValueChanged)
             {
 
                 if (this.HasTooManyKnownValues())
                 {
 
-                    this.SetPropertyChecked(args.GetSource(), false);
+                    this.SetChecked(args.GetSource(), false);
                 }
 
                 this.UpdateFieldStates();
@@ -158,10 +158,10 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
                     return;
                 }
 
-                if ((args.GetSource().GetGroup() == FieldRegistry.Control1Property.GetGroup()) && ((int)args.GetSource().GetIndex() >= (int)FieldRegistry.Control1Property.GetIndex()) && ((int)args.GetSource().GetIndex() <= (int)FieldRegistry.Control6Property.GetIndex()) && this.IsPropertyChecked(args.GetSource()))
+                if ((args.GetSource().Key() == FieldRegistry.Control1Property.Key()) && ((int)args.GetSource().Scope() >= (int)FieldRegistry.Control1Property.Scope()) && ((int)args.GetSource().Scope() <= (int)FieldRegistry.Control6Property.Scope()) && this.IsChecked(args.GetSource()))
                 {
 
-                    this.FocusProperty(args.GetSource().GetGroup(), (DataBlockDescription)((int)args.GetSource().GetIndex() - (int)FieldRegistry.Control1Property.GetIndex() + (int)FieldRegistry.Edit1Property.GetIndex()), true);
+                    this.FocusElement(new ControlBinding(args.GetSource().Key(), (DataBlockDescription)((int)args.GetSource().Scope() - (int)FieldRegistry.Control1Property.Scope() + (int)FieldRegistry.Edit1Property.Scope())), true);
                 }
             }
         }
@@ -176,12 +176,12 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
                 if (!this.command.GetState().GetVertices()[i].IsSideKnown())
                 {
 
-                    this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), string.Empty);
+                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i)), string.Empty);
                 }
                 if (!this.command.GetState().GetVertices()[i].IsAngleKnown())
                 {
 
-                    this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), string.Empty);
+                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i)), string.Empty);
             }
             }
 
@@ -192,7 +192,7 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
         {
             if (this.command.GetState().GetFlipRequested())
             {
-                this.command.GetState().SetIsFlipped(this.IsPropertyChecked(FieldRegistry.Button1Property));
+                this.command.GetState().SetIsFlipped(this.IsChecked(FieldRegistry.Button1Property));
             }
             else
             {
@@ -201,8 +201,8 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
             }
             for(var i = 0;i < 3;i++)
             {
-                this.command.GetState().GetVertices()[i].SetHasSide(this.IsPropertyChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideKnown1+i)));
-                this.command.GetState().GetVertices()[i].SetHasAngle(this.IsPropertyChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleKnown1+i)));
+                this.command.GetState().GetVertices()[i].SetSideKnown(this.IsChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideKnown1+i)));
+                this.command.GetState().GetVertices()[i].SetAngleKnown(this.IsChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleKnown1+i)));
             }
             for(var i = 0;i < 3;i++)
             {
@@ -246,7 +246,7 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
         internal override void UpdateEmptyStates(BuildNode args)
         {
 
-            this.SetPropertyVisibility(FieldRegistry.Button1Property, this.command.GetState().GetFlipRequested() ? Visibility.Visible : Visibility.Collapsed);
+            this.SetVisibility(FieldRegistry.Button1Property, this.command.GetState().GetFlipRequested() ? Visibility.Visible : Visibility.Collapsed);
 
             this.isUpdating = true;
             for(var i = 0;i < 3;i++)
@@ -255,23 +255,23 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
                 if (!this.command.GetState().GetVertices()[i].IsSideKnown())
                 {
 
-                    this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), string.Empty);
+                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i)), string.Empty);
 
                     if (this.command.GetState().GetVertices()[i].GetSide().IsReady())
                     {
 
-                        this.SetPropertyValue(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), this.command.GetState().GetVertices()[i].GetSide());
+                        this.SetFieldValue(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i)), this.command.GetState().GetVertices()[i].GetSide());
             }
                 }
                 if (!this.command.GetState().GetVertices()[i].IsAngleKnown())
                 {
 
-                    this.SetPropertyText(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), string.Empty);
+                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i)), string.Empty);
 
                     if (this.command.GetState().GetVertices()[i].GetAngle().IsValid())
                     {
 
-                        this.SetPropertyValue(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), this.command.GetState().GetVertices()[i].GetAngle());
+                        this.SetFieldValue(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i)), this.command.GetState().GetVertices()[i].GetAngle());
             }
                 }
             }

@@ -63,7 +63,7 @@ namespace App.Views
         /// Loads a fixed point from the "MainData" source and makes that source the active
         /// document's data before expanding the first section.
         /// </summary>
-        public override bool TryExecute(int aL)
+        public override bool TryHandleCommand(int aL)
         {
             AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Normal);
             GDataSource DS = AppHelpers.CreateSourceFromKey("MainData");
@@ -110,9 +110,9 @@ namespace App.Views
         {
             bool Disable = !AEnable;
 
-            SetFieldReadOnly(ControlKeys.InfoGroup, FieldId.Info1, Disable);
-            SetFieldReadOnly(ControlKeys.InfoGroup, FieldId.Info2, Disable);
-            SetFieldReadOnly(ControlKeys.InfoGroup, FieldId.Info3, Disable);
+            SetReadOnly(new ControlBinding(ControlKeys.InfoGroup, FieldId.Info1), Disable);
+            SetReadOnly(new ControlBinding(ControlKeys.InfoGroup, FieldId.Info2), Disable);
+            SetReadOnly(new ControlBinding(ControlKeys.InfoGroup, FieldId.Info3), Disable);
         }
 
         private void MarkCoordinatesModified(ControlGroup AGroup)
@@ -128,15 +128,15 @@ namespace App.Views
         /// </summary>
         private void CopyCoordinates()
         {
-            string TextBoxValue = GetFieldText(ControlKeys.CoordinatesGroup, FieldId.X);
-            SetFieldText(ControlKeys.ProjectionGroup, FieldId.X, TextBoxValue);
-            TextBoxValue = GetFieldText(ControlKeys.CoordinatesGroup, FieldId.Y);
-            SetFieldText(ControlKeys.ProjectionGroup, FieldId.Y, TextBoxValue);
-            TextBoxValue = GetFieldText(ControlKeys.CoordinatesGroup, FieldId.Z);
-            SetFieldText(ControlKeys.ProjectionGroup, FieldId.Z, TextBoxValue);
+            string TextBoxValue = GetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.X));
+            SetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.X), TextBoxValue);
+            TextBoxValue = GetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Y));
+            SetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.Y), TextBoxValue);
+            TextBoxValue = GetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Z));
+            SetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.Z), TextBoxValue);
 
-            string TextBoxPrec = GetFieldText(ControlKeys.CoordinatesGroup, FieldId.Prec);
-            SetFieldText(ControlKeys.ProjectionGroup, FieldId.Prec, TextBoxPrec);
+            string TextBoxPrec = GetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Prec));
+            SetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.Prec), TextBoxPrec);
 
             MarkCoordinatesModified(ControlKeys.ProjectionGroup);
         }
@@ -146,25 +146,25 @@ namespace App.Views
         /// </summary>
         private void SwapCoordinates()
         {
-            string TextBoxValueMin = GetFieldText(ControlKeys.CoordinatesGroup, FieldId.X);
-            string TextBoxValueMax = GetFieldText(ControlKeys.ProjectionGroup, FieldId.X);
-            SetFieldText(ControlKeys.CoordinatesGroup, FieldId.X, TextBoxValueMax);
-            SetFieldText(ControlKeys.ProjectionGroup, FieldId.X, TextBoxValueMin);
+            string TextBoxValueMin = GetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.X));
+            string TextBoxValueMax = GetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.X));
+            SetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.X), TextBoxValueMax);
+            SetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.X), TextBoxValueMin);
 
-            TextBoxValueMin = GetFieldText(ControlKeys.CoordinatesGroup, FieldId.Y);
-            TextBoxValueMax = GetFieldText(ControlKeys.ProjectionGroup, FieldId.Y);
-            SetFieldText(ControlKeys.CoordinatesGroup, FieldId.Y, TextBoxValueMax);
-            SetFieldText(ControlKeys.ProjectionGroup, FieldId.Y, TextBoxValueMin);
+            TextBoxValueMin = GetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Y));
+            TextBoxValueMax = GetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.Y));
+            SetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Y), TextBoxValueMax);
+            SetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.Y), TextBoxValueMin);
 
-            TextBoxValueMin = GetFieldText(ControlKeys.CoordinatesGroup, FieldId.Z);
-            TextBoxValueMax = GetFieldText(ControlKeys.ProjectionGroup, FieldId.Z);
-            SetFieldText(ControlKeys.CoordinatesGroup, FieldId.Z, TextBoxValueMax);
-            SetFieldText(ControlKeys.ProjectionGroup, FieldId.Z, TextBoxValueMin);
+            TextBoxValueMin = GetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Z));
+            TextBoxValueMax = GetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.Z));
+            SetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Z), TextBoxValueMax);
+            SetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.Z), TextBoxValueMin);
 
-            string TextBoxPrecMin = GetFieldText(ControlKeys.CoordinatesGroup, FieldId.Prec);
-            string TextBoxPrecMax = GetFieldText(ControlKeys.ProjectionGroup, FieldId.Prec);
-            SetFieldText(ControlKeys.CoordinatesGroup, FieldId.Prec, TextBoxPrecMax);
-            SetFieldText(ControlKeys.ProjectionGroup, FieldId.Prec, TextBoxPrecMin);
+            string TextBoxPrecMin = GetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Prec));
+            string TextBoxPrecMax = GetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.Prec));
+            SetText(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Prec), TextBoxPrecMax);
+            SetText(new ControlBinding(ControlKeys.ProjectionGroup, FieldId.Prec), TextBoxPrecMin);
 
             MarkCoordinatesModified(ControlKeys.CoordinatesGroup);
             MarkCoordinatesModified(ControlKeys.ProjectionGroup);
@@ -179,7 +179,7 @@ namespace App.Views
             ClearGroup(ControlKeys.ProjectionGroup);
         }
 
-        public override bool OnLoaded(BuildNode ARecMsg)
+        internal override bool LoadState(BuildNode ARecMsg)
         {
             // Static, so the remembered control is shared by every instance of this view.
             lastFocusedControl = GetFocusedControl();
@@ -192,12 +192,12 @@ namespace App.Views
             // Z become read-only and latitude, longitude and height become editable, and the
             // reverse for Projection.
             bool UseCoordinates = IsChecked(ControlKeys.CoordinatesRadio);
-            SetFieldReadOnly(ControlKeys.CoordinatesGroup, FieldId.X, UseCoordinates);
-            SetFieldReadOnly(ControlKeys.CoordinatesGroup, FieldId.Y, UseCoordinates);
-            SetFieldReadOnly(ControlKeys.CoordinatesGroup, FieldId.Z, UseCoordinates);
-            SetFieldReadOnly(ControlKeys.CoordinatesGroup, FieldId.Latitude, !UseCoordinates);
-            SetFieldReadOnly(ControlKeys.CoordinatesGroup, FieldId.Longitude, !UseCoordinates);
-            SetFieldReadOnly(ControlKeys.CoordinatesGroup, FieldId.Height2, !UseCoordinates);
+            SetReadOnly(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.X), UseCoordinates);
+            SetReadOnly(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Y), UseCoordinates);
+            SetReadOnly(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Z), UseCoordinates);
+            SetReadOnly(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Latitude), !UseCoordinates);
+            SetReadOnly(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Longitude), !UseCoordinates);
+            SetReadOnly(new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Height2), !UseCoordinates);
         }
 
         public void RefreshPointSummary()
@@ -248,20 +248,20 @@ namespace App.Views
                     GPntGeometry Primary, Geographic;
 
                     var DateObserved = new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.DateObserved);
-                    ClearFieldHint(DateObserved);
+                    SetReadOnly(DateObserved, false);
                     // Fields the source has no definition for keep their value but show an
                     // unsupported hint; the hint is cleared first so it does not persist from a
                     // previous point.
                     if (DS != null && !DS.HasDefinition(ItemKind.DateObserved))
                     {
-                        SetFieldHint(DateObserved, Strings.UnsupportedFieldHint());
+                        SetReadOnly(DateObserved, Strings.UnsupportedFieldHint());
                     }
 
                     var Note = new ControlBinding(ControlKeys.CoordinatesGroup, FieldId.Note);
-                    ClearFieldHint(Note);
+                    SetReadOnly(Note, false);
                     if (DS != null && !DS.HasDefinition(ItemKind.Note))
                     {
-                        SetFieldHint(Note, Strings.UnsupportedFieldHint());
+                        SetReadOnly(Note, Strings.UnsupportedFieldHint());
                     }
 
                     M = GetCurrentPoint().GetTypedItem();
@@ -319,7 +319,7 @@ namespace App.Views
 
                             if (!(string.IsNullOrWhiteSpace(ExInfoCaption)))
                             {
-                                SetFieldValue(ControlKeys.InfoGroup, (FieldId)(65 + i), ExInfoCaption + CacheDecoder.LookupString(1405701916));
+                                SetFieldValue(new ControlBinding(ControlKeys.InfoGroup, (FieldId)(65 + i)), ExInfoCaption + CacheDecoder.LookupString(1405701916));
                             }
 
                             var sVal = string.Empty;
@@ -330,7 +330,7 @@ namespace App.Views
                                 sVal = string.Format(DS.GetGeometryNames().Items()[i].GetFormat(), M.GetExtendedInfo(i).GetValue());
                             }
 
-                            SetFieldValue(ControlKeys.InfoGroup, (FieldId)(60 + i), sVal);
+                            SetFieldValue(new ControlBinding(ControlKeys.InfoGroup, (FieldId)(60 + i)), sVal);
                         }
                     }
 
@@ -419,21 +419,21 @@ namespace App.Views
                 return false;
             }
 
-            if (!TryGetPrecField(ControlKeys.ProjectionGroup, out GPntPrec oCPrec, ARecMsg, ValueFormatter.ParseOptions.Required))
+            if (!TryReadPrecision(ControlKeys.ProjectionGroup, out GPntPrec oCPrec, ARecMsg, ValueFormatter.ParseOptions.Required))
             {
                 return false;
             }
 
             Ce.GetSecondaryGeometry().SetPrecision(oCPrec);
 
-            if (!TryGetZpmzField(ControlKeys.ProjectionGroup, out GZoneNumber oZoneNumber, ARecMsg))
+            if (!TryReadZpmzNo(ControlKeys.ProjectionGroup, out GZoneNumber oZoneNumber, ARecMsg))
             {
                 return false;
             }
 
             Ce.SetZoneNumber(oZoneNumber);
 
-            if (!TryGetCadastreField(ControlKeys.ProjectionGroup, out GCadastreNo OCadastralTerritory, ARecMsg))
+            if (!TryReadCadastreNo(ControlKeys.ProjectionGroup, out GCadastreNo OCadastralTerritory, ARecMsg))
             {
                 return false;
             }

@@ -33,19 +33,19 @@ namespace App.Views {
             this.igg(DragDropHelper.ahn.adwo);
             this.SetDocument(HostRouter.HostFlags.aec);
             this.pointsView = new ItemCollectionView();
-            this.pointsView.kvj(this.document.fdn);
-            this.pointsView.kvg(LocalizedStrings4.LocalizedText263());
-            this.pointsView.kvq(false);
-            this.pointsView.kvh().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.xwt));
-            this.ijg(ControlKeys.PointPanel, this.pointsView);
+            this.pointsView.SetItems(this.document.fdn);
+            this.pointsView.SetDescriptor(LocalizedStrings4.LocalizedText263());
+            this.pointsView.SetAutoColumns(false);
+            this.pointsView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.xwt));
+            this.AttachView(ControlKeys.PointPanel, this.pointsView);
             this.trianglesView = new ItemCollectionView();
-            this.trianglesView.kvj(this.document.fdo);
-            this.trianglesView.kvg(LocalizedStrings4.LocalizedText264());
-            this.trianglesView.kvq(false);
-            this.trianglesView.kvh().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.xwt));
-            this.trianglesView.kvh().Add(new GridColumn(ColumnKind.PntId2, null, -1, GridColumn.BindingMode.xwt));
-            this.trianglesView.kvh().Add(new GridColumn(ColumnKind.PntId3, null, -1, GridColumn.BindingMode.xwt));
-            this.ijg(ControlKeys.ButtonPanel, this.trianglesView);
+            this.trianglesView.SetItems(this.document.fdo);
+            this.trianglesView.SetDescriptor(LocalizedStrings4.LocalizedText264());
+            this.trianglesView.SetAutoColumns(false);
+            this.trianglesView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.xwt));
+            this.trianglesView.GetColumns().Add(new GridColumn(ColumnKind.PntId2, null, -1, GridColumn.BindingMode.xwt));
+            this.trianglesView.GetColumns().Add(new GridColumn(ColumnKind.PntId3, null, -1, GridColumn.BindingMode.xwt));
+            this.AttachView(ControlKeys.ButtonPanel, this.trianglesView);
             this.AttachHotspot(new DragDropInfo(ControlKeys.PointPanel, BindingMode.bnq));
             this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint1Panel, BindingMode.bnq));
             this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint2Panel, BindingMode.bnq));
@@ -108,7 +108,7 @@ namespace App.Views {
                 return false;
             }
             this.AddPoint(l2);
-            ComponentBase.ijh(this.pointsView, -1);
+            this.pointsView.SetFlagsAndIndex(-1);
             this.dyv(ControlKeys.PointPanel, l2.PntId());
             return true;
         }
@@ -127,7 +127,7 @@ namespace App.Views {
                 l2.fep[i] = l3;
             }
             this.document.fdv(l2);
-            ComponentBase.ijh(this.trianglesView, -2);
+            this.trianglesView.SetFlagsAndIndex(-2);
             this.UpdateCalculateState();
             return true;
         }
@@ -136,7 +136,7 @@ namespace App.Views {
             int l = this.trianglesView.GetCurrentIndex();
             if (this.trianglesView.RemoveItemAt(l)) {
                 this.__nc417bfd3f633f9a5e50ea176(false);
-                ComponentBase.ijh(this.trianglesView, -1);
+                this.trianglesView.SetFlagsAndIndex(-1);
             }
             this.UpdateCalculateState();
         }
@@ -147,7 +147,7 @@ namespace App.Views {
             }
             this.document.fdz();
             this.__nc417bfd3f633f9a5e50ea176(false);
-            ComponentBase.ijh(this.trianglesView, -1);
+            this.trianglesView.SetFlagsAndIndex(-1);
             this.UpdateCalculateState();
             ikq(CommandId.ClearTriangles);
         }
@@ -187,7 +187,7 @@ namespace App.Views {
                     int l2 = this.pointsView.GetCurrentIndex();
                     if (this.pointsView.RemoveItemAt(l2)) {
                         this.__nc417bfd3f633f9a5e50ea176(false);
-                        ComponentBase.ijh(this.pointsView, -1);
+                        this.pointsView.SetFlagsAndIndex(-1);
                     }
                 }
                 if (l.GetSource() == ControlKeys.AddTriangleButtonBinding) {
@@ -199,7 +199,7 @@ namespace App.Views {
                 if (l.GetSource() == ControlKeys.PointButton1Binding) {
                     using (new ExecutionScope()) {
                         this.document.fec();
-                        ComponentBase.ijh(this.trianglesView, -1);
+                        this.trianglesView.SetFlagsAndIndex(-1);
                         this.UpdateCalculateState();
                     }
                 }
@@ -226,8 +226,8 @@ namespace App.Views {
         }
 
         public override void __n59b5bcea6b0f68812d6cb72d(BuildNode l) {
-            ComponentBase.ijh(this.pointsView, -1);
-            ComponentBase.ijh(this.trianglesView, -1);
+            this.pointsView.SetFlagsAndIndex(-1);
+            this.trianglesView.SetFlagsAndIndex(-1);
             this.cva(ControlKeys.PointPanel);
             this.FocusElement(ControlKeys.EditDistanceBinding, false);
         }
@@ -237,8 +237,8 @@ namespace App.Views {
         }
 
         internal override bool OnLoadRequest(BuildNode l) {
-            ComponentBase.ijh(this.pointsView, -1);
-            ComponentBase.ijh(this.trianglesView, -1);
+            this.pointsView.SetFlagsAndIndex(-1);
+            this.trianglesView.SetFlagsAndIndex(-1);
             return this.document.zgh(l);
         }
 
@@ -261,7 +261,7 @@ namespace App.Views {
                     r.SetIsVisible(true);
                 }
                 if ((r.GetFlags() & (DragDropHelper.ModeFlags.adwr | DragDropHelper.ModeFlags.adwq | DragDropHelper.ModeFlags.adwp)) != 0) {
-                    ComponentBase.ijh(this.pointsView, -1);
+                    this.pointsView.SetFlagsAndIndex(-1);
                     dyv(ControlKeys.PointPanel, l2.PntId());
                 }
             }

@@ -33,7 +33,7 @@ namespace App.Views
         public override bool ResetSelection(int index)
         {
             CalibrationTransform transform = new CalibrationTransform();
-            transform.LoadFile(ComponentHost.GetSecondaryKey().ResolvePath(new PathSegment(ResourceLookup.LookupString(1405725417))));
+            transform.LoadFile(AppHelpers.GetSecondaryKey().Combine(new PathSegment(ResourceLookup.LookupString(1405725417))));
             SetDetails(transform);
             return true;
         }
@@ -59,7 +59,7 @@ namespace App.Views
         {
             if (GetDetails() != null)
             {
-                SetVisibility(DetailFieldKeys.Group, ControlNames.Control1, Visibility.Visible);
+                SetVisibility(new ControlBinding(DetailFieldKeys.Group, ControlNames.Control1), Visibility.Visible);
                 SetText(DetailFieldKeys.OperatorName, GetDetails().operatorName);
                 SetText(DetailFieldKeys.OperatorCode, GetDetails().operatorCode);
                 SetText(DetailFieldKeys.OperatorNote, GetDetails().operatorNote);
@@ -68,9 +68,9 @@ namespace App.Views
 
         internal override bool SaveSettings(CommandArgs args)
         {
-            GetDetails().operatorName = GetText(DetailFieldKeys.OperatorName, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
-            GetDetails().operatorCode = GetText(DetailFieldKeys.OperatorCode, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
-            GetDetails().operatorNote = GetText(DetailFieldKeys.OperatorNote, MeasureKind.MeasureFlags.Default, (CommandArgs)null);
+            GetDetails().operatorName = GetText(DetailFieldKeys.OperatorName, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            GetDetails().operatorCode = GetText(DetailFieldKeys.OperatorCode, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            GetDetails().operatorNote = GetText(DetailFieldKeys.OperatorNote, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
             return true;
         }
 

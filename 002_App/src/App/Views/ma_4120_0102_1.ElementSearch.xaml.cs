@@ -24,6 +24,7 @@ namespace App.Views
 		private static List<FieldDescriptor> SaveOptionsListEx;
 		private static string gLastIndexName;
 		private static bool gLastIndexSortedAsc;
+		private ProjectManager _mProject;
 		private DateValue _mContentsDefinition;
 		private string _mCurrentRecordId;
 		private RecordRow _mEditingSafe;
@@ -50,7 +51,7 @@ namespace App.Views
 				SetCurrentRecordId((string) initialDataSource);
 			else
 				SetCurrentRecordId(AppHost.GetUserSettings().GetEditorSettings().LastDatabaseId);
-			if (!(GetChild(CiId_ButtonUnit) is Grid viewContainerGrid))
+			if (!(ResolveElement(CiId_ButtonUnit) is Grid viewContainerGrid))
 			{
 				Logger.Log(CacheDecoder.LookupString(1405737943), CiId_ButtonUnit, null, Logger.LogOptions.None);
 				return;
@@ -204,11 +205,11 @@ namespace App.Views
 
 		public void SelectComboItem(ControlBinding controlId, string value)
 		{
-			for (int itemCount = GetComboItemCount(controlId), itemIndex = 0; itemIndex < itemCount; ++itemIndex)
+			for (int itemCount = GetItems(controlId).Count, itemIndex = 0; itemIndex < itemCount; ++itemIndex)
 			{
-				if (!(GetComboItemAt(controlId, itemIndex) is KeyValueItem2 gc))
+				if (!(GetItems(controlId)[itemIndex] is KeyValueItem2 gc))
 				{
-					Logger.Log(CacheDecoder.LookupString(1405737685), GetComboItemAt(controlId, itemIndex), null, Logger.LogOptions.None);
+					Logger.Log(CacheDecoder.LookupString(1405737685), GetItems(controlId)[itemIndex], null, Logger.LogOptions.None);
 					return;
 				}
 				if (gc.GetKey() == value)
@@ -248,7 +249,7 @@ namespace App.Views
 		private void BuildGridColumns()
 		{
 			var rows = new RecordRowCollection();
-			_mGrid.SetRows(rows);
+			_mGrid.SetItems(rows);
 			_mGrid.GetColumns().Add(new ObjectLinkedNode(ColumnKind.CheckBox_Enabled, string.Empty, 0, GridColumn.BindingMode.None, null));
 			foreach (var field in _mContentsDefinition.GetFields())
 			{
@@ -263,7 +264,7 @@ namespace App.Views
 					mode |= GridColumn.BindingMode.Emphasized;
 				_mGrid.GetColumns().Add(new ObjectLinkedNode(ColumnKind.Indexed, field.GetPath(), 20, mode, field));
 			}
-			SetGridSource(CiId_ButtonAll, _mGrid);
+			AttachView(CiId_ButtonAll.Key(), _mGrid);
 			_mGrid.SetFlagsAndIndex(-1);
 		}
 
@@ -308,7 +309,7 @@ namespace App.Views
 					Grid.SetColumnSpan(comboBox, 2);
 					comboBox.SetValue(DialogProperties.DialogGroupIdProperty, ControlIdDataSource.GetNumber());
 					comboBox.SetValue(DialogProperties.DialogDataTypeProperty, (ControlId) (elementIndex + HeaderIdMin));
-					RegisterControl(comboBox);
+					RegisterBinding(DialogProperties.GetDialogBinding(comboBox), comboBox);
 					grid.Children.Add(comboBox);
 					return;
 				}
@@ -333,7 +334,7 @@ namespace App.Views
 			Grid.SetColumn(button, column);
 			button.SetValue(DialogProperties.DialogGroupIdProperty, binding.GetGroup().GetNumber());
 			button.SetValue(DialogProperties.DialogDataTypeProperty, binding.GetControlId());
-			RegisterControl(button);
+			RegisterBinding(DialogProperties.GetDialogBinding(button), button);
 			return button;
 		}
 
@@ -361,7 +362,7 @@ namespace App.Views
 			var field = _mContentsDefinition.GetFields()[index];
 			if (field != null && field.GetSourceKind() == ConfigEntry.SourceKind.List)
 			{
-				var item = GetSelectedComboItem(binding) as KeyValueItem2;
+				var item = GetSelectedItem(binding) as KeyValueItem2;
 				return item != null ? item.GetKey() : string.Empty;
 			}
 			return GetText(binding, ValueFormatter.ParseOptions.Unformatted, null);
@@ -384,20 +385,20 @@ namespace App.Views
 				if (string.IsNullOrWhiteSpace(text))
 					text = CacheDecoder.LookupString(1405707109);
 				if (!long.TryParse(text, out var number))
-					return ReportError(string.Format(LocalizedStrings.ResourceString070(), field.GetPath(), text));
+					return ReportError(string.Format(global::LocalizedStrings.ResourceString070(), field.GetPath(), text));
 				if (!string.IsNullOrWhiteSpace(field.GetCategory()))
 				{
 					if (!long.TryParse(field.GetCategory(), out var minimum))
-						return ReportError(string.Format(LocalizedStrings.ResourceString070(), field.GetPath(), field.GetCategory()));
+						return ReportError(string.Format(global::LocalizedStrings.ResourceString070(), field.GetPath(), field.GetCategory()));
 					if (number < minimum)
-						return ReportError(string.Format(LocalizedStrings.ResourceString080(), field.GetPath(), text, field.GetCategory()));
+						return ReportError(string.Format(global::LocalizedStrings.ResourceString080(), field.GetPath(), text, field.GetCategory()));
 				}
 				if (!string.IsNullOrWhiteSpace(field.GetLabel()))
 				{
 					if (!long.TryParse(field.GetLabel(), out var maximum))
-						return ReportError(string.Format(LocalizedStrings.ResourceString070(), field.GetPath(), field.GetLabel()));
+						return ReportError(string.Format(global::LocalizedStrings.ResourceString070(), field.GetPath(), field.GetLabel()));
 					if (number > maximum)
-						return ReportError(string.Format(LocalizedStrings.ResourceString079(), field.GetPath(), text, field.GetLabel()));
+						return ReportError(string.Format(global::LocalizedStrings.ResourceString079(), field.GetPath(), text, field.GetLabel()));
 				}
 				return true;
 			}
@@ -406,20 +407,20 @@ namespace App.Views
 				if (string.IsNullOrWhiteSpace(text))
 					text = CacheDecoder.LookupString(1405707109);
 				if (!double.TryParse(text, out var number))
-					return ReportError(string.Format(LocalizedStrings.ResourceString070(), field.GetPath(), text));
+					return ReportError(string.Format(global::LocalizedStrings.ResourceString070(), field.GetPath(), text));
 				if (!string.IsNullOrWhiteSpace(field.GetCategory()))
 				{
 					if (!double.TryParse(field.GetCategory(), out var minimum))
-						return ReportError(string.Format(LocalizedStrings.ResourceString070(), field.GetPath(), field.GetCategory()));
+						return ReportError(string.Format(global::LocalizedStrings.ResourceString070(), field.GetPath(), field.GetCategory()));
 					if (number < minimum)
-						return ReportError(string.Format(LocalizedStrings.ResourceString080(), field.GetPath(), text, field.GetCategory()));
+						return ReportError(string.Format(global::LocalizedStrings.ResourceString080(), field.GetPath(), text, field.GetCategory()));
 				}
 				if (!string.IsNullOrWhiteSpace(field.GetLabel()))
 				{
 					if (!double.TryParse(field.GetLabel(), out var maximum))
-						return ReportError(string.Format(LocalizedStrings.ResourceString070(), field.GetPath(), field.GetLabel()));
+						return ReportError(string.Format(global::LocalizedStrings.ResourceString070(), field.GetPath(), field.GetLabel()));
 					if (number > maximum)
-						return ReportError(string.Format(LocalizedStrings.ResourceString079(), field.GetPath(), text, field.GetLabel()));
+						return ReportError(string.Format(global::LocalizedStrings.ResourceString079(), field.GetPath(), text, field.GetLabel()));
 				}
 				return true;
 			}
@@ -508,7 +509,7 @@ namespace App.Views
 		{
 			if (index >= 0)
 			{
-				_mEditingSafe = (_mGrid.GetRows() as RecordRowCollection).GetRow(index);
+				_mEditingSafe = (_mGrid.GetItems() as RecordRowCollection).GetRow(index);
 				SetCurrentRecordId((string) _mEditingSafe.GetRecordId());
 				SetCurrentRowIndex(index);
 				ShowRow(_mEditingSafe, index);
@@ -545,7 +546,7 @@ namespace App.Views
 
 		private RecordRow LoadRow(int index)
 		{
-			var row = (_mGrid.GetRows() as RecordRowCollection).GetRow(index);
+			var row = (_mGrid.GetItems() as RecordRowCollection).GetRow(index);
 			var report = ValidationReport.CreateForField(row.GetRecordId(), _mContentsDefinition);
 			_mReader = _mProject.GetDataStore().OpenReader(_mProject, _mProject.CurrentProject().GetDirectory().GetFieldTable(), report, null, true);
 			_mReader.IsEof();
@@ -563,7 +564,7 @@ namespace App.Views
 			var fields = _mProject.CurrentProject().GetDirectory().GetFieldTable();
 			var sortField = fields.GetFields().FirstOrDefault(field => string.Equals(field.GetAlias(), gLastIndexName, StringComparison.OrdinalIgnoreCase));
 			_mReader = _mProject.GetDataStore().OpenReader(_mProject, fields, null, sortField, !gLastIndexSortedAsc);
-			_mGrid.GetRows().ClearEntries();
+			_mGrid.GetItems().ClearEntries();
 			_mReader.IsEof();
 			var maxKey = 0L;
 			var keyIndex = fields.IndexOf(LookupKeys.LookupKeyOne);
@@ -571,7 +572,7 @@ namespace App.Views
 			while ((values = _mReader.ReadNext(QueryOptions.None)) != null)
 			{
 				var row = new RecordRow(fields) {AllVisible = false, Values = values};
-				_mGrid.GetRows().InsertEntry(row, -1);
+				_mGrid.GetItems().InsertEntry(row, -1);
 				if (keyIndex >= 0 && long.TryParse(values.GetItems()[keyIndex].GetText(), out var key) && key > maxKey)
 					maxKey = key;
 			}
@@ -580,7 +581,7 @@ namespace App.Views
 			var selected = -1;
 			for (var i = 0; i < _mGrid.GetItemCount(); ++i)
 			{
-				var entry = _mGrid.GetRows()[i];
+				var entry = _mGrid.GetItems()[i];
 				if (entry != null && entry.GetHost()[keyIndex] == GetCurrentRecordId())
 					selected = i;
 			}
@@ -603,7 +604,7 @@ namespace App.Views
 			var field = _mContentsDefinition.GetFields()[index];
 			if (field.GetSourceKind() == ConfigEntry.SourceKind.List)
 			{
-				ClearComboItems(binding);
+				ClearItems(binding);
 				if (!string.IsNullOrWhiteSpace(field.GetDescription()))
 				{
 					var parser = new TextParser();
@@ -657,10 +658,10 @@ namespace App.Views
 		private void ToggleAllChecked()
 		{
 			var allChecked = true;
-			foreach (var entry in _mGrid.GetRows().GetEntries())
+			foreach (var entry in _mGrid.GetItems().GetEntries())
 				if (!entry.AllVisible)
 					allChecked = false;
-			foreach (var entry in _mGrid.GetRows().GetEntries())
+			foreach (var entry in _mGrid.GetItems().GetEntries())
 				entry.AllVisible = !allChecked;
 			_mGrid.SetFlagsAndIndex(-1);
 		}
@@ -727,7 +728,7 @@ namespace App.Views
 				string folderTitle, progressTitle;
 				if (move)
 				{
-					if (AppHost.ShowErrorMessage(LogLevel3.Question, MessageResources2.ConfirmMove(), null, null, MessageOptions.YesNo) != DialogResult.Yes)
+					if (AppHost.ShowErrorMessage(LogLevel3.Question, MessageResources2.ConfirmMove(), null, null, MessageOptions.YesNo) != global::DialogResult.Yes)
 						return;
 					if (!AppHost.GetTreeState().CheckPermission(IFlagSettings.PermissionKind.Manage))
 						return;
@@ -736,7 +737,7 @@ namespace App.Views
 				}
 				else
 				{
-					if (AppHost.ShowErrorMessage(LogLevel3.Question, MessageResources2.ConfirmCopy(), null, null, MessageOptions.YesNo) != DialogResult.Yes)
+					if (AppHost.ShowErrorMessage(LogLevel3.Question, MessageResources2.ConfirmCopy(), null, null, MessageOptions.YesNo) != global::DialogResult.Yes)
 						return;
 					folderTitle = MessageResources2.CopyFolderTitle();
 					progressTitle = MessageResources2.CopyingProgress();
@@ -744,17 +745,17 @@ namespace App.Views
 				gAddInPath = FolderPicker.PickFolder(gAddInPath, folderTitle);
 				if (GPathCommonBase.IsValid(gAddInPath))
 				{
-					using (var progress = new ProgressDialog(progressTitle, null))
+					using (var progress = new global::ProgressDialog(progressTitle, (string)null))
 					{
 						progress.SetMaximum(CountChecked());
 						progress.SetStatusKind(StatusTypes.StatusKind.Generic);
 						var count = 0;
-						foreach (var entry in _mGrid.GetRows().GetEntries())
+						foreach (var entry in _mGrid.GetItems().GetEntries())
 						{
 							if (!entry.AllVisible)
 								continue;
 							var row = entry as RecordRow;
-							progress.SetProgress(count);
+							progress.SetValue(count);
 							count++;
 							GetRowNames(row, out var name, out var number);
 							var fileName = new PathSegment(string.Concat((string) row.GetRecordId(), CacheDecoder.LookupString(1405699485), name, CacheDecoder.LookupString(1405699485), number, CacheDecoder.LookupString(1405737829)));
@@ -770,7 +771,7 @@ namespace App.Views
 			else
 			{
 				var document = move ? new ContentDocument(GetExportFilters()) : new ContentDocument(GetSaveFilters());
-				var dialog = new SaveDialogHandler(DialogBase.DialogKind.Unknown);
+				var dialog = new SaveDialogHandler(global::DialogBase.DialogKind.Unknown);
 				var current = _mEditingSafe;
 				if (current != null)
 				{
@@ -812,7 +813,7 @@ namespace App.Views
 		private GDbId OpenDatabase()
 		{
 			var filters = new RuleSetProvider(GetImportFilters());
-			var dialog = new FileOpenTool(DialogBase.DialogKind.Unknown);
+			var dialog = new FileOpenTool(global::DialogBase.DialogKind.Unknown);
 			dialog.SetInitialFolder(gHtmlLegendDir);
 			if (!dialog.ShowOpenDialog(filters))
 				return (GDbId) (string) null;
@@ -829,7 +830,7 @@ namespace App.Views
 			var info = FileVersionInfo.GetVersionInfo(path.GetFullPath());
 			if (info != null && info.FileMajorPart != DeviceSettings.GetLevelCount())
 			{
-				AppHost.ShowErrorMessage(LogLevel3.Warning, LocalizedStrings.ResourceString102(), null, null, MessageOptions.None);
+				AppHost.ShowErrorMessage(LogLevel3.Warning, global::LocalizedStrings.ResourceString102(), null, null, MessageOptions.None);
 				return false;
 			}
 			return true;
@@ -948,7 +949,7 @@ namespace App.Views
 		private int CountChecked()
 		{
 			var count = 0;
-			foreach (var entry in _mGrid.GetRows().GetEntries())
+			foreach (var entry in _mGrid.GetItems().GetEntries())
 				if (entry.AllVisible)
 					count++;
 			return count;
@@ -959,20 +960,20 @@ namespace App.Views
 			var checkedCount = CountChecked();
 			if (checkedCount > 0)
 			{
-				if (AppHost.ShowErrorMessage(LogLevel3.WarningQuestion, MessageResources2.ConfirmDeleteSelected(), null, null, MessageOptions.YesNo) == DialogResult.Yes)
+				if (AppHost.ShowErrorMessage(LogLevel3.WarningQuestion, MessageResources2.ConfirmDeleteSelected(), null, null, MessageOptions.YesNo) == global::DialogResult.Yes)
 				{
 					if (!AppHost.GetTreeState().CheckPermission(IFlagSettings.PermissionKind.Manage))
 						return false;
-					using (var progress = new ProgressDialog(MessageResources2.DeletingProgress(), null))
+					using (var progress = new global::ProgressDialog(MessageResources2.DeletingProgress(), (string)null))
 					{
 						progress.SetMaximum(checkedCount);
 						progress.SetStatusKind(StatusTypes.StatusKind.Generic);
 						var deleted = 0;
-						foreach (var entry in _mGrid.GetRows().GetEntries())
+						foreach (var entry in _mGrid.GetItems().GetEntries())
 						{
 							if (!entry.AllVisible)
 								continue;
-							progress.SetProgress(deleted);
+							progress.SetValue(deleted);
 							var id = (string) (entry as RecordRow).GetRecordId();
 							if (!string.IsNullOrWhiteSpace(id))
 							{
@@ -983,7 +984,7 @@ namespace App.Views
 					}
 				}
 			}
-			else if (AppHost.ShowErrorMessage(LogLevel3.WarningQuestion, MessageResources2.ConfirmDelete(), null, null, MessageOptions.YesNo) == DialogResult.Yes)
+			else if (AppHost.ShowErrorMessage(LogLevel3.WarningQuestion, MessageResources2.ConfirmDelete(), null, null, MessageOptions.YesNo) == global::DialogResult.Yes)
 			{
 				var key = GetKeyValue();
 				if ((GDbId) key == _mProject.GetDbId() && !AppHost.GetTreeState().CheckPermission(IFlagSettings.PermissionKind.Manage))
@@ -999,10 +1000,10 @@ namespace App.Views
 		{
 			if (row == null)
 				return false;
-			if (AppHost.ShowErrorMessage(LogLevel3.Question, MessageResources2.ConfirmRelocate(), null, null, MessageOptions.YesNo) != DialogResult.Yes)
+			if (AppHost.ShowErrorMessage(LogLevel3.Question, MessageResources2.ConfirmRelocate(), null, null, MessageOptions.YesNo) != global::DialogResult.Yes)
 				return false;
 			var filters = new RuleSetProvider(GetImportFilters());
-			var dialog = new FileOpenTool(DialogBase.DialogKind.Unknown);
+			var dialog = new FileOpenTool(global::DialogBase.DialogKind.Unknown);
 			dialog.SetFileName(new GPathName(row.GetFilePath()));
 			if (!dialog.ShowOpenDialog(filters))
 				return false;
@@ -1031,7 +1032,7 @@ namespace App.Views
 			if (args.GetKey() == EventKind.DoubleClick)
 			{
 				if (args.GetSource() == CiId_ButtonAll)
-					ExecuteEvent(EventKind.Accept);
+					RaiseEvent(EventKind.Accept);
 				return;
 			}
 			if (args.GetKey() != EventKind.Click)

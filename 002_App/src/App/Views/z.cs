@@ -27,19 +27,19 @@ namespace App.Views {
 			OrientationHelper.AddOrientation(this, traverse, PointEditorControlIds.EndPointGroup, PointEditorControlIds.EndOrientationGroup, traverse.Layout.EndOrientation);
 			FillCombo(PointEditorControlIds.SettingsControl1Key, (ColumnDescriptor)ErrorMessages2.GetMessage38(), 0);
 			FillCombo(PointEditorControlIds.Control1Key, (ColumnDescriptor)LocalizedStrings4.LocalizedText221(), 0);
-			pointsView.SetDataSource(traverse.Layout.Points);
+			pointsView.SetItems(traverse.Layout.Points);
 			pointsView.SetEditable(true);
-			pointsView.SetCaption((ColumnDescriptor)LocalizedStrings4.LocalizedText231());
-			pointsView.GetColumnList().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
-			BindGrid(PointEditorControlIds.PointListGroup, pointsView);
-			resultsView.SetDataSource(traverse.Results);
-			resultsView.SetCaption((ColumnDescriptor)LocalizedStrings4.LocalizedText232());
-			resultsView.GetColumnList().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
-			resultsView.GetColumnList().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
-			resultsView.GetColumnList().Add(new GridColumn(ColumnKind.Coord_X, (string)null, -1, GridColumn.BindingMode.Default));
-			resultsView.GetColumnList().Add(new GridColumn(ColumnKind.Coord_Y, (string)null, -1, GridColumn.BindingMode.Default));
-			resultsView.GetColumnList().Add(new GridColumn(ColumnKind.Coord_Z, (string)null, -1, GridColumn.BindingMode.Default));
-			BindGrid(PointEditorControlIds.ResultGroup, resultsView);
+			pointsView.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText231());
+			pointsView.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
+			AttachView(PointEditorControlIds.PointListGroup, pointsView);
+			resultsView.SetItems(traverse.Results);
+			resultsView.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText232());
+			resultsView.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
+			resultsView.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
+			resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, (string)null, -1, GridColumn.BindingMode.Default));
+			resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, (string)null, -1, GridColumn.BindingMode.Default));
+			resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, (string)null, -1, GridColumn.BindingMode.Default));
+			AttachView(PointEditorControlIds.ResultGroup, resultsView);
 		}
 
 		public override string GetComponentName() {
@@ -93,8 +93,8 @@ namespace App.Views {
 			ClearGroup(PointEditorControlIds.ForesightGroup);
 			OrientationHelper.RefreshOrientation(this, traverse.Layout.StartOrientation);
 			OrientationHelper.RefreshOrientation(this, traverse.Layout.EndOrientation);
-			ComponentBase.RefreshGrid(pointsView, traverse.Layout.Points.GetSelectedIndex());
-			ComponentBase.RefreshGrid(resultsView, traverse.Layout.Points.GetSelectedIndex());
+			pointsView.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
+			resultsView.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
 		}
 
 		private int InsertPoint(Traverse.TraversePoint point, int index) {
@@ -104,14 +104,14 @@ namespace App.Views {
 
 		internal override void OnLeave(BuildNode args) {
 			ClearGroup(PointEditorControlIds.ResultGroup);
-			foreach (PointRecord5 record in resultsView.GetDataSource().GetItems()) {
+			foreach (PointRecord5 record in resultsView.GetItems().GetEntries()) {
 				record.Point().ResetAllFlags();
 			}
-			ComponentBase.RefreshGrid(resultsView, -1);
+			resultsView.SetFlagsAndIndex(-1);
 		}
 
 		internal override void OnEvent(BuildNode args) {
-			if (args.GetKind() == EventKind.RefreshControls) {
+			if (args.GetKey() == EventKind.RefreshControls) {
 				SetSelectedIndex(PointEditorControlIds.Control1Key, (int)traverse.Kind);
 				SetSelectedIndex(PointEditorControlIds.SettingsControl1Key, traverse.AdjustmentMethod);
 				SetChecked(PointEditorControlIds.Control2Key, new System.Nullable<bool>(traverse.ComputeHeights));
@@ -119,7 +119,7 @@ namespace App.Views {
 			}
 
 			Traverse.TraversePoint point;
-			if (args.GetKind() == EventKind.SelectionChanged && args.GetSource() == PointEditorControlIds.PointListKey) {
+			if (args.GetKey() == EventKind.SelectionChanged && args.GetSource() == PointEditorControlIds.PointListKey) {
 				ClearGroup(PointEditorControlIds.PointGroup);
 				ClearGroup(PointEditorControlIds.BacksightGroup);
 				ClearGroup(PointEditorControlIds.ForesightGroup);
@@ -134,14 +134,14 @@ namespace App.Views {
 				}
 			}
 
-			if (args.GetKind() == EventKind.Click) {
+			if (args.GetKey() == EventKind.Click) {
 				int insertIndex, removeIndex;
 				AdjustmentRunner2 runner;
 				if (args.GetSource() == PointEditorControlIds.AddPointKey) {
 					Traverse.TraversePoint newPoint = new Traverse.TraversePoint();
 					newPoint.SetPoint(new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None));
 					point = newPoint;
-					Zalsatra.Core.BaseTypes.PointId pointId;
+					Zalsatra.Core.BaseTypes.GPntId pointId;
 					if (!TryGetFullPointId(PointEditorControlIds.PointGroup, out pointId, (BuildNode)null, ValueFormatter.ParseOptions.Default)) {
 						return;
 					}
@@ -159,14 +159,14 @@ namespace App.Views {
 
 					insertIndex = GetSelectedIndex(PointEditorControlIds.PointListKey);
 					InsertPoint(point, insertIndex);
-					ComponentBase.RefreshGrid(pointsView, insertIndex + 1);
+					pointsView.SetFlagsAndIndex(insertIndex + 1);
 					SetModified(false);
 				}
 
 				if (args.GetSource() == PointEditorControlIds.RemovePointKey) {
 					removeIndex = GetSelectedIndex(PointEditorControlIds.PointListKey);
 					if (pointsView.RemoveItemAt(removeIndex)) {
-						ComponentBase.RefreshGrid(pointsView, removeIndex);
+						pointsView.SetFlagsAndIndex(removeIndex);
 						SetModified(false);
 					}
 				}
@@ -225,8 +225,8 @@ namespace App.Views {
 			SetMeasure(PointEditorControlIds.Edit4Key, traverse.Statistics.ErrorCount);
 			SetMeasure(PointEditorControlIds.Edit5Key, traverse.Statistics.WarningCount);
 			SetMeasure(PointEditorControlIds.Edit2Key, traverse.Statistics.StationCount);
-			ComponentBase.RefreshGrid(pointsView, traverse.Layout.Points.GetSelectedIndex());
-			ComponentBase.RefreshGrid(resultsView, -1);
+			pointsView.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
+			resultsView.SetFlagsAndIndex(-1);
 		}
 
 		internal override object GetSelectedPoints(ControlGroup group) {
@@ -234,7 +234,7 @@ namespace App.Views {
 				return null;
 			} else {
 				System.Collections.Generic.List<Zalsatra.Core.BaseTypes.GPoint> points = new System.Collections.Generic.List<Zalsatra.Core.BaseTypes.GPoint>();
-				foreach (PointRecord5 record in resultsView.GetDataSource().GetItems()) {
+				foreach (PointRecord5 record in resultsView.GetItems().GetEntries()) {
 					if (record.IsSelected) {
 						points.Add(record.Point());
 					}
@@ -252,7 +252,7 @@ namespace App.Views {
 		private void UpdateOrientationControls() {
 			SetPointRecord(PointEditorControlIds.StartPointGroup, traverse.Layout.StartOrientation.GetPoint());
 			SetPointRecord(PointEditorControlIds.EndPointGroup, traverse.Layout.EndOrientation.GetPoint());
-			ComponentBase.RefreshGrid(pointsView, traverse.Layout.Points.GetSelectedIndex());
+			pointsView.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
 		}
 		
 		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
@@ -323,7 +323,7 @@ namespace App.Views {
 			InitializeComponent();
 		}
 
-		public OrthogonalDataPage(DataSourceView host) : this() {
+		public OrthogonalDataPage(global::DataSourceView host) : this() {
 			SetHost(host);
 		}
 
@@ -341,7 +341,7 @@ namespace App.Views {
 			return true;
 		}
 
-		public override BindingSet GetHost() {
+		public override BindingSet GetBindings() {
 			if (bindings == null) {
 				CommandDescriptor[] descriptors = new CommandDescriptor[] {
 					new CommandDescriptor(OrthogonalControlIds.OrthogonalPerpKey, ResourceStrings6.OrthogonalPerpText(), ToolTipHelper.BindingMode.Default),
@@ -361,7 +361,7 @@ namespace App.Views {
 		}
 
 		internal override void OnEvent(BuildNode args) {
-			if (args.GetKind() == EventKind.Initialize && GetHost() != null) {
+			if (args.GetKey() == EventKind.Initialize && GetHost() != null) {
 				DataTypeFilter filter = ((object)GetHost() as DataSourceViewModel).GetSelectionModel();
 				ApplyOptions(filter);
 			}
@@ -371,8 +371,8 @@ namespace App.Views {
 			if (GetHost() != null) {
 				DataTypeFilter filter = ((object)GetHost() as DataSourceViewModel).GetSelectionModel();
 				SaveFieldSelections(this, filter);
-				filter.SetTypeFlag(Zalsatra.Core.BaseTypes.DataType.OrthogonalPerp, new System.Nullable<bool>(GetChecked(OrthogonalControlIds.OrthogonalPerpKey)));
-				filter.SetTypeFlag(Zalsatra.Core.BaseTypes.DataType.OrthogonalRad, new System.Nullable<bool>(GetChecked(OrthogonalControlIds.OrthogonalRadKey)));
+				filter.SetTypeFlag(Zalsatra.Core.BaseTypes.DataType.OrthogonalPerp, IsChecked(OrthogonalControlIds.OrthogonalPerpKey));
+				filter.SetTypeFlag(Zalsatra.Core.BaseTypes.DataType.OrthogonalRad, IsChecked(OrthogonalControlIds.OrthogonalRadKey));
 				GetHost().RefreshStatus();
 			}
 
@@ -449,7 +449,7 @@ namespace App.Views {
 		}
 
 		internal override void HandleCommand(BuildNode args) {
-			if (args.GetKind() == EventKind.Click) {
+			if (args.GetKey() == EventKind.Click) {
 				if (args.GetSource() == PathControlIds.BrowseButton) {
 					FileOpenTool tool = new FileOpenTool(global::DialogBase.DialogKind.Unknown);
 					tool.SetTitle(ResourceStrings.ResourceText081());

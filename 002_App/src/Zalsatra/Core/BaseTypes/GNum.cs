@@ -237,6 +237,14 @@ namespace Zalsatra.Core.BaseTypes
             return IsCounting() ? alpha.GetHashCode() : numeral.GetHashCode();
         }
 
+        /// <summary>
+        /// Orders by Value as the comparison operators do: -1, 0 or 1.
+        /// </summary>
+        public int CompareTo(GNum other)
+        {
+            return Value.CompareTo(other.Value);
+        }
+
         public static bool operator <(GNum left, GNum right)
         {
             return left.Value < right.Value;

@@ -20,6 +20,13 @@ namespace Zalsatra.Core.BaseTypes
         /// </summary>
         private readonly char _value;
 
+        /// <summary>
+        /// Precision class 3, the default class (ValidationRules.DefaultPrecision); CompareSettings names it
+        /// Tacheometry, PointInputPage PntPrec3.
+        /// </summary>
+        public static readonly GPntPrec PntPrec3 = new GPntPrec(3);
+        public static readonly GPntPrec Tacheometry = PntPrec3;
+
         #region Constructors
 
         /// <summary>

@@ -356,7 +356,9 @@ namespace Zalsatra.Core.Data.DataSource
                 Logger.Log("E_ASSERT");
                 return false;
             }
-            if (!GetCursorIndex().IsValid()) 
+            // An unpositioned cursor (Invalid, as a new cursor starts) steps onto the first record,
+            // so 'while (cursor.MoveNext())' visits every record; other special positions do not move.
+            if (!GetCursorIndex().IsValid() && GetCursorIndex() != CursorIndex.Invalid)
                 return false;
             this.SetCursorIndex(GetCursorIndex().Next());
             this._currentObject = null;

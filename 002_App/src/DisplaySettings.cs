@@ -1,0 +1,70 @@
+using Zalsatra.Core.Settings;
+
+/// <summary>
+/// The display options of the user settings (ProjectSettings.GetDisplaySettings / GetDisplay): whether
+/// tooltips are shown (ToolTipHelper hides them when off), the font of the plot view (MainWindow2's font
+/// command) and of reports (PrintSettingsPage), whether visible records of a list are highlighted
+/// (BrushHolder), whether the main window shows the classic menu instead of the ribbon (MainWindow8),
+/// the columns of the point editor's popup (PointEditor) and whether a levelling run shows its result
+/// tables (LevelingCommand).
+/// </summary>
+[Setting(apal = "DisplaySettings")]
+public sealed partial class DisplaySettings : ConfigurableItem
+{
+    private bool showToolTips = true;
+    private TextStyle plotFont = new TextStyle();
+    private bool highlightVisible;
+    private bool useClassicMenu;
+    private TextStyle reportFont = new TextStyle();
+    private ParameterFlags popupFlags;
+    private bool showResultTables;
+
+    [Setting(apan = "ShowToolTips")]
+    public bool ShowToolTips
+    {
+        get { return showToolTips; }
+        set { showToolTips = value; }
+    }
+
+    [Setting(apan = "PlotFont")]
+    public TextStyle PlotFont
+    {
+        get { return plotFont; }
+        set { plotFont = value; }
+    }
+
+    [Setting(apan = "HighlightVisible")]
+    public bool HighlightVisible
+    {
+        get { return highlightVisible; }
+        set { highlightVisible = value; }
+    }
+
+    [Setting(apan = "UseClassicMenu")]
+    public bool UseClassicMenu
+    {
+        get { return useClassicMenu; }
+        set { useClassicMenu = value; }
+    }
+
+    [Setting(apan = "ReportFont")]
+    public TextStyle ReportFont
+    {
+        get { return reportFont; }
+        set { reportFont = value; }
+    }
+
+    [Setting(apan = "PopupFlags")]
+    public ParameterFlags PopupFlags
+    {
+        get { return popupFlags; }
+        set { popupFlags = value; }
+    }
+
+    [Setting(apan = "ShowResultTables")]
+    public bool ShowResultTables
+    {
+        get { return showResultTables; }
+        set { showResultTables = value; }
+    }
+}
