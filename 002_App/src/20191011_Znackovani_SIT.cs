@@ -183,6 +183,14 @@ public sealed class SurveyDataSet
 
 public class MapView
 {
+    /// <summary>
+    /// The viewport the view shows (Get/SetViewport). The sources name no value of it; a new view keeps
+    /// the default one. Nested, so that it does not hide System.Runtime.InteropServices.LayoutKind.
+    /// </summary>
+    public enum LayoutKind
+    {
+    }
+
     private LayoutKind viewport;
     private bool isEnabled;
     private int zoomLevel;
@@ -964,7 +972,7 @@ public sealed class MessageDialogs : IResolverFactory, IFilterCheck
         if (rules.HasMatching(DimensionOwner.Multiple, DimensionKind.Any))
         {
             App.Views.SelectionWindow selectionWindow = new App.Views.SelectionWindow(element, rules);
-            selectionWindow.SetReference(element.GetReference());
+            selectionWindow.Owner = element?.GetReference()?.GetSource() as System.Windows.Window;
             dialogResult = selectionWindow.ShowDialog();
             expected = true;
             return dialogResult.GetValueOrDefault() == expected & dialogResult.HasValue;

@@ -176,8 +176,8 @@ public sealed class AdjustmentDocument : IExportOperations
         AdjustmentDocument.CodeRule rule = new AdjustmentDocument.CodeRule();
         for (int i = 0; i < parser.PairCount(); i++)
         {
-            string key = parser.GetPairs()[i].GetKey();
-            rule.CodeValue = parser.GetPairs()[i].GetValue();
+            string key = parser.GetPairs()[i].GetBaseName();
+            rule.CodeValue = parser.GetPairs()[i].GetDetail();
             if (string.Equals(key, CacheDecoder.LookupString(1405728996), StringComparison.OrdinalIgnoreCase))
             {
                 rule.CodeKind = AdjustmentDocument.EntryField.Start;
@@ -205,8 +205,8 @@ public sealed class AdjustmentDocument : IExportOperations
         AdjustmentDocument.SurveyPoint point = new AdjustmentDocument.SurveyPoint();
         for (int i = 0; i < parser.PairCount(); i++)
         {
-            string key = parser.GetPairs()[i].GetKey();
-            string value = parser.GetPairs()[i].GetValue();
+            string key = parser.GetPairs()[i].GetBaseName();
+            string value = parser.GetPairs()[i].GetDetail();
             if (string.Equals(key, CacheDecoder.LookupString(1405699504), StringComparison.OrdinalIgnoreCase))
             {
                 if (string.Equals(value, CacheDecoder.LookupString(1405728966), StringComparison.OrdinalIgnoreCase))
@@ -339,7 +339,7 @@ public sealed class AdjustmentDocument : IExportOperations
                 }
                 FileHeader header = new FileHeader();
                 header.SetFileType(CacheDecoder.LookupString(1405728813));
-                header.SetVersion(CacheDecoder.LookupString(1405728803));
+                header.SetFileVersion(CacheDecoder.LookupString(1405728803));
                 if (!ini.WriteSettings(header))
                 {
                     return false;
@@ -388,7 +388,7 @@ public sealed class AdjustmentDocument : IExportOperations
             return false;
         }
         GPntCode code = point.GetCodeAlt();
-        string separators = CodeTableRegistry.GetCodeTable().GetSeparators();
+        string separators = CodeTableRegistry.GetCodeTable().GetSeparator();
         if (string.IsNullOrEmpty(separators))
         {
             separators = CacheDecoder.LookupString(1405730788);

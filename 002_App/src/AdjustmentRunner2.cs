@@ -100,7 +100,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     /// constant of 2, 3 ppm and a distance of 500, the result is 2 + 3*500/1000 = 3.5.
     /// </summary>
     internal double ComputeScaledDistance(GDistance distance) {
-        return GetProject().GetOptions().GetDistanceConstant() + GetProject().GetOptions().GetDistancePpm() * (double)distance / 1000d;
+        return GetProject().GetOptions().GetDistErrAdd() + GetProject().GetOptions().GetDistErrMult() * (double)distance / 1000d;
     }
 
     /// <summary>
@@ -155,9 +155,9 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     /// </summary>
     internal void ApplyAngleWeights() {
         foreach (StationAngles angles in GetNetwork().GetDirections().GetEntries()) {
-            angles.SetValueA(ReportBuilder2.GonToRadians(GetProject().GetOptions().AngleError));
-            if (GetProject().GetOptions().Repetitions > 0) {
-                angles.SetValueA(angles.GetValueA() / Math.Sqrt(GetProject().GetOptions().Repetitions));
+            angles.SetValueA(ReportBuilder2.GonToRadians(GetProject().GetOptions().StdDirErr));
+            if (GetProject().GetOptions().DirMeasCount > 0) {
+                angles.SetValueA(angles.GetValueA() / Math.Sqrt(GetProject().GetOptions().DirMeasCount));
             }
         }
     }
@@ -170,8 +170,8 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     internal void ApplyDistanceWeights() {
         foreach (DistancePair distance in GetNetwork().GetTargets().GetEntries()) {
             distance.SetPrimaryValue(ComputeScaledDistance(distance.GetValidDistance()) * 1000d);
-            if (GetProject().GetOptions().Repetitions > 0) {
-                distance.SetPrimaryValue(distance.GetPrimaryValue() / Math.Sqrt(GetProject().GetOptions().Repetitions));
+            if (GetProject().GetOptions().DirMeasCount > 0) {
+                distance.SetPrimaryValue(distance.GetPrimaryValue() / Math.Sqrt(GetProject().GetOptions().DirMeasCount));
             }
         }
     }
@@ -189,17 +189,17 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         for (int i = 0; i < GetNetwork().GetObservations().GetCount(); i++) {
             PointRecord4 record = GetNetwork().GetObservations()[i];
             // X and Y are shifted together, and only when both offset components have values.
-            if (GetProject().GetEditable() && record.IsPlanar && record.PlanarType > PointType.TYPE_NONE && record.Point().IsFixed()) {
+            if (GetProject().GetEditable() && record.IsChangedFlagX && record.Kind > PointType.TYPE_NONE && record.Point().IsFixed()) {
                 if (record.Position.HasValue()) {
-                    if (record.PositionY.HasValue()) {
+                    if (record.Position2.HasValue()) {
                         record.Point().SetX(new GCoordinate(GCoordinate.CoordinateType.TypeX, (double)record.Point().GetCoordinateA() + (double)record.Position));
-                        record.Point().SetY(new GCoordinate(GCoordinate.CoordinateType.TypeY, (double)record.Point().GetCoordinateB() + (double)record.PositionY));
+                        record.Point().SetY(new GCoordinate(GCoordinate.CoordinateType.TypeY, (double)record.Point().GetCoordinateB() + (double)record.Position2));
                     }
                 }
             }
             if (GetProject().GetDeletable() && record.IsFixed && record.PointState > HeightType.HTYPE_NONE && record.Point().IsFree()) {
-                if (record.PositionZ.HasValue()) {
-                    record.Point().SetZ(new GCoordinate(GCoordinate.CoordinateType.TypeZ, (double)record.Point().GetCoordinateC() + (double)record.PositionZ));
+                if (record.Position3.HasValue()) {
+                    record.Point().SetZ(new GCoordinate(GCoordinate.CoordinateType.TypeZ, (double)record.Point().GetCoordinateC() + (double)record.Position3));
                 }
             }
         }
@@ -216,7 +216,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         GetNetwork().GetTargets().ClearEntries();
         GetNetwork().GetCodes().ClearEntries();
         SetSourcePath(null);
-        GetProject().GetOptions().SetDirty(false);
+        GetProject().GetOptions().SetModified(false);
         ResetFlagsAndResults();
     }
 
@@ -249,9 +249,9 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     }
 
     internal void ClearAllFlags() {
-        ClearFlagsForType(GetNetwork().GetDirections(), LookupFlags.Planar);
-        ClearFlagsForType(GetNetwork().GetTargets(), LookupFlags.Planar);
-        ClearFlagsForType(GetNetwork().GetCodes(), LookupFlags.Height);
+        ClearFlagsForType(GetNetwork().GetDirections(), LookupFlags.Position);
+        ClearFlagsForType(GetNetwork().GetTargets(), LookupFlags.Position);
+        ClearFlagsForType(GetNetwork().GetCodes(), LookupFlags.RequireHeight);
     }
 
     /// <summary>
@@ -291,28 +291,28 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     private void UpdateActiveFlags() {
         // Repetitions are clamped to at least 1 before the weighting and the origin scaling divide
         // by their square root.
-        if (GetProject().GetOptions().Repetitions < 1) {
-            GetProject().GetOptions().Repetitions = 1;
+        if (GetProject().GetOptions().DirMeasCount < 1) {
+            GetProject().GetOptions().DirMeasCount = 1;
         }
         foreach (PointRecord4 record in GetNetwork().GetObservations().GetEntries()) {
             record.Rank = 0;
         }
         foreach (StationAngles angles in GetNetwork().GetDirections().GetEntries()) {
             if (angles.AllVisible) {
-                PointRecord4 station = GetNetwork().FindObservation(angles.GetAnchorPoint(), LookupFlags.Planar);
+                PointRecord4 station = GetNetwork().FindObservation(angles.GetAnchorPoint(), LookupFlags.Position);
                 if (station == null) {
                     angles.AllVisible = false;
                 } else {
                     // Rank counts the active directions observed from each station.
                     station.Rank = station.Rank + 1;
-                    if (station.PlanarType == PointType.TYPE_NONE) {
+                    if (station.Kind == PointType.TYPE_NONE) {
                         angles.AllVisible = false;
                     }
                 }
-                PointRecord4 target = GetNetwork().FindObservation(angles.Point().PntId(), LookupFlags.Planar);
+                PointRecord4 target = GetNetwork().FindObservation(angles.Point().PntId(), LookupFlags.Position);
                 if (target == null) {
                     angles.AllVisible = false;
-                } else if (target.PlanarType == PointType.TYPE_NONE) {
+                } else if (target.Kind == PointType.TYPE_NONE) {
                     angles.AllVisible = false;
                 }
             }
@@ -320,36 +320,36 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         // A station with only one direction cannot contribute an orientation, so its single
         // direction is dropped. This pass runs over all directions after the ranks are complete.
         foreach (StationAngles angles in GetNetwork().GetDirections().GetEntries()) {
-            PointRecord4 station = GetNetwork().FindObservation(angles.GetAnchorPoint(), LookupFlags.Planar);
+            PointRecord4 station = GetNetwork().FindObservation(angles.GetAnchorPoint(), LookupFlags.Position);
             if (station != null && station.Rank == 1) {
                 angles.AllVisible = false;
             }
         }
         foreach (DistancePair distance in GetNetwork().GetTargets().GetEntries()) {
             if (distance.AllVisible) {
-                PointRecord4 station = GetNetwork().FindObservation(distance.GetAnchorPoint(), LookupFlags.Planar);
+                PointRecord4 station = GetNetwork().FindObservation(distance.GetAnchorPoint(), LookupFlags.Position);
                 if (station == null) {
                     distance.AllVisible = false;
-                } else if (station.PlanarType == PointType.TYPE_NONE) {
+                } else if (station.Kind == PointType.TYPE_NONE) {
                     distance.AllVisible = false;
                 }
-                PointRecord4 target = GetNetwork().FindObservation(distance.Point().PntId(), LookupFlags.Planar);
+                PointRecord4 target = GetNetwork().FindObservation(distance.Point().PntId(), LookupFlags.Position);
                 if (target == null) {
                     distance.AllVisible = false;
-                } else if (target.PlanarType == PointType.TYPE_NONE) {
+                } else if (target.Kind == PointType.TYPE_NONE) {
                     distance.AllVisible = false;
                 }
             }
         }
         foreach (AuxiliaryObservation observation in GetNetwork().GetCodes().GetEntries()) {
             if (observation.AllVisible) {
-                PointRecord4 station = GetNetwork().FindObservation(observation.GetAnchorPoint(), LookupFlags.Height);
+                PointRecord4 station = GetNetwork().FindObservation(observation.GetAnchorPoint(), LookupFlags.RequireHeight);
                 if (station == null) {
                     observation.AllVisible = false;
                 } else if (station.PointState == HeightType.HTYPE_NONE) {
                     observation.AllVisible = false;
                 }
-                PointRecord4 target = GetNetwork().FindObservation(observation.Point().PntId(), LookupFlags.Height);
+                PointRecord4 target = GetNetwork().FindObservation(observation.Point().PntId(), LookupFlags.RequireHeight);
                 if (target == null) {
                     observation.AllVisible = false;
                 } else if (target.PointState == HeightType.HTYPE_NONE) {
@@ -384,7 +384,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                 }
             }
             if (!planarReferenced) {
-                record.SetPlanarType(PointType.TYPE_NONE);
+                record.SetKind(PointType.TYPE_NONE);
             }
             bool heightReferenced = false;
             bool heightActive = false;
@@ -395,7 +395,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                 }
             }
             if (!heightReferenced) {
-                record.SetHeightType(HeightType.HTYPE_NONE);
+                record.SetState(HeightType.HTYPE_NONE);
             }
             if (!planarActive && !heightActive) {
                 record.AllVisible = false;
@@ -410,7 +410,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     private void UpdateSavableState(SurveyDataSet data) {
         int freeCount = 0;
         foreach (PointRecord4 record in data.GetObservationsView().GetEntries()) {
-            if (record.PlanarType == PointType.TYPE_FREE || record.PlanarType == PointType.TYPE_HELMERT) {
+            if (record.Kind == PointType.TYPE_FREE || record.Kind == PointType.TYPE_HELMERT) {
                 freeCount++;
             }
         }
@@ -426,10 +426,10 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     /// </summary>
     private void ConfigureReportOptions() {
         if (GetProject().GetLoaded()) {
-            GetProject().GetContext().ShowHeader = true;
-            GetProject().GetContext().ShowObservations = false;
-            GetProject().GetContext().ShowResiduals = false;
-            GetProject().GetContext().ShowStatistics = false;
+            GetProject().GetContext().SimpleProtocol = true;
+            GetProject().GetContext().MeasuredDists = false; GetProject().GetContext().MeasuredDirs = false;
+            GetProject().GetContext().AdjustedDists = false; GetProject().GetContext().AdjustedDirs = false;
+            GetProject().GetContext().MemoryUsage = false;
             GetProject().GetContext().ShowIterations = false;
         }
     }
@@ -441,8 +441,8 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     private SurveyDataSet BuildAdjustmentData() {
         SurveyDataSet data = new SurveyDataSet();
         data.MessageLog = GetDocument();
-        data.OriginX = GetProject().GetOptions().OriginX;
-        data.OriginY = GetProject().GetOptions().OriginY;
+        data.OriginX = GetProject().GetOptions().StdErr;
+        data.OriginY = GetProject().GetOptions().StdErrHeight;
         foreach (PointRecord4 record in GetNetwork().GetObservations().GetEntries()) {
             record.RawPosition = new GCoordinate(GCoordinate.CoordinateType.TypeX);
             record.AdjustedPosition = new GCoordinate(GCoordinate.CoordinateType.TypeY);
@@ -464,8 +464,8 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         // When any directions are present, OriginX is divided by the square root of the
         // repetitions. Zero repetitions are not possible here because UpdateActiveFlags has
         // already clamped them.
-        if (data.GetDirections().GetCount() > 0 && GetProject().GetOptions().Repetitions > 0) {
-            data.OriginX /= Math.Sqrt(GetProject().GetOptions().Repetitions);
+        if (data.GetDirections().GetCount() > 0 && GetProject().GetOptions().DirMeasCount > 0) {
+            data.OriginX /= Math.Sqrt(GetProject().GetOptions().DirMeasCount);
         }
         foreach (DistancePair distance in GetNetwork().GetTargets().GetEntries()) {
             if (distance.AllVisible) {
@@ -481,22 +481,22 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         }
         UpdateSavableState(data);
         ConfigureReportOptions();
-        if (GetProject().GetOptions().ShouldRecalculate()) {
+        if (GetProject().GetOptions().IsModified()) {
             DeviationCalculator.RecalculateDerivedValues(data);
         }
         return data;
     }
 
     private void WriteStatistics() {
-        if (GetProject().GetContext().ShowStatistics) {
+        if (GetProject().GetContext().MemoryUsage) {
             TextTable table = new TextTable();
             table.SetCaption(ResourceStrings3.GetResourceText079());
             table.AddEntry(ResourceStrings3.GetResourceText075(), string.Format(CacheDecoder.LookupString(1405702408), Matrix.GetStatistics().GetUnknowns()), CellFlags.Bold, CacheDecoder.LookupString(1405699377));
             table.AddEntry(ResourceStrings3.GetResourceText077(), string.Format(CacheDecoder.LookupString(1405702428), string.Format(CacheDecoder.LookupString(1405702408), Matrix.GetStatistics().GetEquations()), Matrix.GetStatistics().GetRows(), Matrix.GetStatistics().GetColumns()), CellFlags.Bold, CacheDecoder.LookupString(1405699377));
             table.AddEntry(ResourceStrings3.GetResourceText078(), string.Format(CacheDecoder.LookupString(1405702408), Matrix.GetStatistics().GetNonZeroCount()), DataType.Unset, CellFlags.None);
-            if (Matrix.GetStatistics().GetStopwatch() != null) {
-                Matrix.GetStatistics().GetStopwatch().Stop();
-                TimeSpan elapsed = Matrix.GetStatistics().GetStopwatch().Elapsed;
+            if (Matrix.GetStatistics().GetTimer() != null) {
+                Matrix.GetStatistics().GetTimer().Stop();
+                TimeSpan elapsed = Matrix.GetStatistics().GetTimer().Elapsed;
                 // Seconds include the milliseconds as a fraction. For example, 5 s and 250 ms give
                 // 5.25.
                 table.AddEntry(ResourceStrings3.GetResourceText076(), string.Format(CacheDecoder.LookupString(1405702504), elapsed.Hours, elapsed.Minutes, elapsed.Seconds + elapsed.Milliseconds / 1000d), DataType.Unset, CellFlags.None);
@@ -528,6 +528,10 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         }
         if (!(planarSucceeded || heightSucceeded)) {
             return false;
+        }
+        // The adjusted points are kept with the results of the run.
+        foreach (PointRecord4 record in data.GetObservations().GetEntries()) {
+            GetResults().GetPoints().InsertEntry(new PointRecord4(record.GetCalculatedPoint()), -1);
         }
         LogResultMatrix(data);
         WriteStatistics();
@@ -604,14 +608,14 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     /// if present. Returns false as soon as an add fails.
     /// </summary>
     private bool AddMeasurement(GMeasData measurement) {
-        AppHost.GetMeasurementConverter().Prepare(measurement);
+        AppHost.GetMeasurementConverter().NormalizeFace2Angles(measurement);
         if (measurement.HasDistance()) {
             DistancePair distance = new DistancePair();
             distance.SetAnchorPoint(measurement.GetStationId());
             distance.SetSourceAnchorPoint(measurement.PntId());
             distance.SetFirstDistance(measurement.GetDistance());
-            if (measurement.GetDistanceWeight().IsSet() && GetProject().GetOptions().UseWeights) {
-                distance.SetSecondaryValue(measurement.GetDistanceWeight().GetValue());
+            if (measurement.GetDistanceWeight().IsPositive() && GetProject().GetOptions().UseWeightsFromObservation) {
+                distance.SetSecondaryValue(measurement.GetDistanceWeight().GetWeightValue());
             } else {
                 distance.SetSecondaryValue(1d);
             }
@@ -628,12 +632,12 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
             angles.SetAnchorPoint(measurement.GetStationId());
             angles.SetSourceAnchorPoint(measurement.PntId());
             angles.SetAngleA(measurement.GetDirection());
-            if (measurement.GetDirectionWeight().IsSet() && GetProject().GetOptions().UseWeights) {
-                angles.SetValueB(measurement.GetDirectionWeight().GetValue());
+            if (measurement.GetHzWeight().IsPositive() && GetProject().GetOptions().UseWeightsFromObservation) {
+                angles.SetValueB(measurement.GetHzWeight().GetWeightValue());
             } else {
                 angles.SetValueB(1d);
             }
-            angles.SetValueA(ReportBuilder2.GonToRadians(GetProject().GetOptions().AngleError) / Math.Sqrt(angles.GetValueB()));
+            angles.SetValueA(ReportBuilder2.GonToRadians(GetProject().GetOptions().StdDirErr) / Math.Sqrt(angles.GetValueB()));
             if (GetNetwork().GetDirections().UpsertEntry(angles, -3) < 0) {
                 return false;
             }
@@ -694,11 +698,11 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         }
         PointRecord4 created = new PointRecord4();
         created.SetPoint(found.GetTypedItem());
-        created.SetPlanarType(PointType.TYPE_FREE);
+        created.SetKind(PointType.TYPE_FREE);
         if (found.HasAngle()) {
-            created.SetHeightType(HeightType.HTYPE_FREE);
+            created.SetState(HeightType.HTYPE_FREE);
         } else {
-            created.SetHeightType(HeightType.HTYPE_NONE);
+            created.SetState(HeightType.HTYPE_NONE);
         }
         return GetNetwork().GetObservations().UpsertEntry(created, -3) >= 0;
     }
@@ -732,16 +736,14 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
             }
             string question = string.Format(ErrorMessages.UnmatchedPointsQuestion(), text.ToString());
             if (AppHost.ShowErrorMessage(LogLevel3.Warning, question, null, null, MessageOptions.YesNoWarning) == DialogResult.Yes) {
-                DataSourceDialog dialog = new DataSourceDialog();
-                dialog.SetDataSource(measurements);
-                dialog.ShowDialog();
+                AppHost.GetActiveDocument().OpenAccessor(measurements, null);
             }
             return false;
         }
         if (!LoadMeasurements(measurements)) {
             return false;
         }
-        GDataSource target = AppHost.GetMessageHub().SelectDataSource(GDataSource.DataContentsTypes.Coords, null, GDataSource.SelectionMode.Default);
+        GDataSource target = AppHost.GetMessageHub().SelectDataSource();
         if (target == null) {
             return false;
         }
@@ -771,7 +773,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
             EnsurePointRecord(observation.GetAnchorPoint(), binding);
             EnsurePointRecord(observation.GetSourceAnchorPoint(), binding);
         }
-        AppHost.GetMessageHub().RefreshDataSource(target);
+        target.NotifyContentsChanged();
         return true;
     }
 
@@ -808,7 +810,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         Matrix.ResetStatistics();
         DrawResults(data);
         CopyResultPoints(data);
-        GetProject().GetOptions().SetDirty(false);
+        GetProject().GetOptions().SetModified(false);
         return succeeded;
     }
 
@@ -827,25 +829,25 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     /// </summary>
     internal void DrawResults(SurveyDataSet data) {
         ViewerCommands.BeginSelection();
-        if (!string.IsNullOrWhiteSpace(GetProject().GetOptions().Title)) {
-            ViewerCommands.AddTextLabel(GetProject().GetOptions().Title, ViewerCommands.LabelAlignment.Default);
+        if (!string.IsNullOrWhiteSpace(GetProject().GetOptions().headerTitle)) {
+            ViewerCommands.AddTextLabel(GetProject().GetOptions().headerTitle, ViewerCommands.LabelAlignment.Default);
         }
-        if (!string.IsNullOrWhiteSpace(GetProject().GetOptions().Subtitle)) {
-            ViewerCommands.AddTextLabel(GetProject().GetOptions().Subtitle, ViewerCommands.LabelAlignment.Default);
+        if (!string.IsNullOrWhiteSpace(GetProject().GetOptions().headerAuthor)) {
+            ViewerCommands.AddTextLabel(GetProject().GetOptions().headerAuthor, ViewerCommands.LabelAlignment.Default);
         }
         foreach (PointRecord4 record in data.GetObservations().GetEntries()) {
-            if (record.IsPlanar && record.AllVisible) {
-                GPoint point = record.GetResultPoint();
+            if (record.IsChangedFlagX && record.AllVisible) {
+                GPoint point = record.GetCalculatedPoint();
                 ViewerCommands.AddPoint(point, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.Solid);
-                if (GetProject().GetEditable() && record.PlanarType != PointType.TYPE_NONE) {
-                    ViewerCommands.AddEllipse(point.GetActiveGeometry(), record.ErrorEllipse.SemiMajorAxis, record.ErrorEllipse.SemiMinorAxis, record.ErrorEllipse.Azimuth, 1d, ViewerCommands.LabelAlignment.Ellipse, ViewerCommands.LabelPlacement.Solid);
+                if (GetProject().GetEditable() && record.Kind != PointType.TYPE_NONE) {
+                    ViewerCommands.AddEllipse(point.GetActiveGeometry(), record._Values.Value4, record._Values.Value5, record._Values.Value8, 1d, ViewerCommands.LabelAlignment.Ellipse, ViewerCommands.LabelPlacement.Solid);
                 }
             }
         }
         foreach (StationAngles angles in data.GetDirections().GetEntries()) {
             if (angles.AllVisible) {
-                PointRecord4 station = data.FindObservation(angles.GetAnchorPoint(), LookupFlags.Planar);
-                PointRecord4 target = data.FindObservation(angles.GetSourceAnchorPoint(), LookupFlags.Planar);
+                PointRecord4 station = data.FindObservation(angles.GetAnchorPoint(), LookupFlags.Position);
+                PointRecord4 target = data.FindObservation(angles.GetSourceAnchorPoint(), LookupFlags.Position);
                 // A missing endpoint stops the loop entirely, so later entries of this kind are
                 // not drawn.
                 if (station == null) {
@@ -854,23 +856,23 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                 if (target == null) {
                     break;
                 }
-                if (station.GetGeometryView().IsFixed() && target.GetGeometryView().IsFixed()) {
-                    ViewerCommands.AddLine(station.GetGeometryView(), target.GetGeometryView(), ViewerCommands.LabelAlignment.Line, ViewerCommands.LabelPlacement.Dashed);
+                if (station.Reference.IsFixed() && target.Reference.IsFixed()) {
+                    ViewerCommands.AddLine(station.Reference, target.Reference, ViewerCommands.LabelAlignment.Line, ViewerCommands.LabelPlacement.Dashed);
                 }
             }
         }
         foreach (DistancePair distance in data.GetTargets().GetEntries()) {
             if (distance.AllVisible) {
-                PointRecord4 station = data.FindObservation(distance.GetAnchorPoint(), LookupFlags.Planar);
-                PointRecord4 target = data.FindObservation(distance.GetSourceAnchorPoint(), LookupFlags.Planar);
+                PointRecord4 station = data.FindObservation(distance.GetAnchorPoint(), LookupFlags.Position);
+                PointRecord4 target = data.FindObservation(distance.GetSourceAnchorPoint(), LookupFlags.Position);
                 if (station == null) {
                     break;
                 }
                 if (target == null) {
                     break;
                 }
-                if (station.GetGeometryView().IsFixed() && target.GetGeometryView().IsFixed()) {
-                    ViewerCommands.AddLine(station.GetGeometryView(), target.GetGeometryView(), ViewerCommands.LabelAlignment.Line, ViewerCommands.LabelPlacement.Solid);
+                if (station.Reference.IsFixed() && target.Reference.IsFixed()) {
+                    ViewerCommands.AddLine(station.Reference, target.Reference, ViewerCommands.LabelAlignment.Line, ViewerCommands.LabelPlacement.Solid);
                 }
             }
         }

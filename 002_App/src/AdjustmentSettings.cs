@@ -244,6 +244,28 @@ public sealed class AdjustmentSettings : ConfigurableItem
         }
     }
 
+    /// <summary>
+    /// The run options a free-station adjustment sets before it starts the runner
+    /// (AdjustmentTool.CreateRunner): the standard deviations of zenith angles and of the
+    /// centering, whether station orientations are unknowns, and whether positions and heights
+    /// are adjusted (read by AdjustmentRunner2). They are not kept in the ini file.
+    /// </summary>
+    public double ZenithStdDev { get; set; }
+
+    public double CenteringStdDev { get; set; }
+
+    public bool AdjustOrientation { get; set; }
+
+    public bool AdjustPlanar { get; set; } = true;
+
+    public bool AdjustHeights { get; set; } = true;
+
+    /// <summary>
+    /// Whether the runner loads every measurement of the source or only the modified ones
+    /// (AdjustmentRunner2.LoadMeasurements, and the levelling command it starts).
+    /// </summary>
+    public bool UseAllMeasurements { get; set; }
+
     public double GetDistErrAdd()
     {
         return this.distErrAdd;

@@ -1084,7 +1084,7 @@ public partial class AdjustmentTool : DrawingElement
         {
             // The adjusted station is found by point id. A missing record counts as failure even
             // if the run itself succeeded.
-            PointRecord5 record = runner.GetResults().GetPointTable().GetRecords().FirstOrDefault(p => p.Point().PntId() == (IKeyedItem)station.GetStation().PntId());
+            PointRecord5 record = runner.GetResults().GetPoints().GetEntries().FirstOrDefault(p => p.Point().PntId() == (IKeyedItem)station.GetStation().PntId());
             if (record == null)
             {
                 Logger.Log(CacheDecoder.LookupString(1405700570));
@@ -1161,7 +1161,11 @@ public partial class AdjustmentTool : DrawingElement
             // the observation takes part in height.
             if (station.GetStation().IsFree() && observation.Point().IsFree() && observation.GraphVisible)
             {
-                reduced = observation.GetMeasData().ReduceToStation(station.GetInstrumentHeight());
+                // The observation reduced to the station mark: the station's instrument height
+                // and the height difference mark to mark computed from it.
+                reduced = observation.GetMeasData().GetTypedItem();
+                reduced.SetInstrumentHeight(station.GetInstrumentHeight());
+                reduced.SetHeightDifference(reduced.GetComputedHeightDifference());
                 if (reduced != null && reduced.HasHeightDifference())
                 {
                     AuxiliaryObservation auxiliary = new AuxiliaryObservation();
@@ -1178,33 +1182,33 @@ public partial class AdjustmentTool : DrawingElement
         stationRecord.SetState(HeightType.HTYPE_FREE);
         stationRecord.AllVisible = true;
         runner.GetNetwork().GetObservations().UpsertEntry(stationRecord, -1);
-        runner.GetProject().GetOptions().DirectionStdDev = 1d;
+        runner.GetProject().GetOptions().StdDirErr = 1d;
         runner.GetProject().GetOptions().ZenithStdDev = 1d;
-        runner.GetProject().GetOptions().SetDistanceConstant(0.003);
-        runner.GetProject().GetOptions().SetDistancePpm(0.002);
+        runner.GetProject().GetOptions().SetDistErrAdd(0.003);
+        runner.GetProject().GetOptions().SetDistErrMult(0.002);
         runner.GetProject().GetOptions().CenteringStdDev = 0.01;
-        if (AppHost.GetUserSettings().GetAccuracySettings().GetInstrument() != null)
+        if (AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings() != null)
         {
-            if (AppHost.GetUserSettings().GetAccuracySettings().GetInstrument().GetAngleAccuracy().IsValid())
+            if (AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleAccuracy().GetFirst().IsValid())
             {
                 // The instrument angle accuracy in radians is converted to gon and then multiplied
                 // by 1000. For example, π/200000 rad gives 1.
-                runner.GetProject().GetOptions().DirectionStdDev = (double)AppHost.GetUserSettings().GetAccuracySettings().GetInstrument().GetAngleAccuracy() * 200d / Math.PI * 1000d;
-                runner.GetProject().GetOptions().ZenithStdDev = runner.GetProject().GetOptions().DirectionStdDev;
+                runner.GetProject().GetOptions().StdDirErr = (double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleAccuracy().GetFirst() * 200d / Math.PI * 1000d;
+                runner.GetProject().GetOptions().ZenithStdDev = runner.GetProject().GetOptions().StdDirErr;
             }
-            if (AppHost.GetUserSettings().GetAccuracySettings().GetInstrument().GetDistanceConstant() > 0d || AppHost.GetUserSettings().GetAccuracySettings().GetInstrument().GetDistancePpm() > 0d)
+            if ((double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetFirst() > 0d || (double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetSecond() > 0d)
             {
                 // The instrument constant and ppm are divided by 1000 before use. They replace the
                 // defaults only when at least one of them is positive.
-                runner.GetProject().GetOptions().SetDistanceConstant(AppHost.GetUserSettings().GetAccuracySettings().GetInstrument().GetDistanceConstant() / 1000d);
-                runner.GetProject().GetOptions().SetDistancePpm(AppHost.GetUserSettings().GetAccuracySettings().GetInstrument().GetDistancePpm() / 1000d);
+                runner.GetProject().GetOptions().SetDistErrAdd((double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetFirst() / 1000d);
+                runner.GetProject().GetOptions().SetDistErrMult((double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().DistanceAccuracy().GetSecond() / 1000d);
             }
         }
-        runner.GetProject().GetOptions().AngleTolerance = GAngle.FromUnit(10d, AppHost.GetUserSettings().GetLineOptions().AngleUnit);
-        runner.GetProject().GetOptions().DistanceTolerance = (GDistance)0.5;
-        runner.GetProject().GetOptions().HeightTolerance = (GHeight)0.5;
-        runner.GetProject().GetContext().ComputePosition = true;
-        runner.GetProject().GetContext().ComputeHeight = true;
+        runner.GetProject().GetOptions().dirErrFrameRad = GAngle.FromUnit(10d, AppHost.GetUserSettings().GetLineOptions().AngleUnit);
+        runner.GetProject().GetOptions().DstErrFrame = (GDistance)0.5;
+        runner.GetProject().GetOptions().HeightErrFrame = (GHeight)0.5;
+        runner.GetProject().GetOptions().AdjustPlanar = true;
+        runner.GetProject().GetOptions().AdjustHeights = true;
         // Weights are applied after the standard deviations are final, so instrument values
         // override the defaults.
         runner.ApplyAngleWeights();

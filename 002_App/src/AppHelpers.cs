@@ -224,10 +224,10 @@ public static partial class AppHelpers
 	/// </summary>
 	public static void InitializeCoordsSource()
 	{
-		AppHost.GetMessageHub().SetCoordsSource(AppHelpers.FindDataSource(GDataSource.DataContentsTypes.Coords, CacheDecoder.LookupString(1405731035)));
+		AppHost.GetMessageHub().SetCurrentDataSource(AppHelpers.FindDataSource(GDataSource.DataContentsTypes.Coords, CacheDecoder.LookupString(1405731035)));
 		// FindDataSource throws rather than returning null, so this log only runs if the hub
 		// itself keeps a null.
-		if (AppHost.GetMessageHub().GetCoordsSource() == null) Logger.Log(CacheDecoder.LookupString(1405769742));
+		if (AppHost.GetMessageHub().GetCurrentDataSource() == null) Logger.Log(CacheDecoder.LookupString(1405769742));
 	}
 
 
@@ -265,7 +265,7 @@ public static partial class AppHelpers
 	/// </summary>
 	public static GDataSource CreateSourceOfType(GDataSource.DataContentsTypes t)
 	{
-		return AppHost.GetActiveDocument().CreateSource(t);
+		return AppHost.GetActiveDocument().CreateDataSource(t, GDataSource.CreationFlags.None);
 	}
 
 
@@ -276,7 +276,7 @@ public static partial class AppHelpers
 	{
 		// The source is deactivated before it is removed from the document.
 		dataSource.SetActive(false);
-		AppHost.GetActiveDocument().RemoveSource(dataSource);
+		AppHost.GetActiveDocument().CloseSource(dataSource);
 	}
 
 
@@ -288,7 +288,7 @@ public static partial class AppHelpers
 	internal static IFullPointRecord FindPoint(Int64 Pntid)
 	{
 		// A missing point is logged with its id and returned as null; callers must handle null.
-		IFullPointRecord result = AppHost.GetMessageHub().GetPoint(new GPntId(Pntid));
+		IFullPointRecord result = AppHost.GetMessageHub().FindPoint(new GPntId(Pntid), null, DrawFlags.None);
 		if (result == null)
 		{
 			Logger.Log(CacheDecoder.LookupString(1405771681) + Pntid.ToString());
@@ -387,7 +387,7 @@ public static partial class AppHelpers
 	{
 		ComponentBase window = AppHelpers.CreateSymbol(itemType);
 		// The window is shown before its text is set.
-		window.ShowWindow();
+		window.Show();
 		window.SetText(text_1);
 	}
 
@@ -517,6 +517,14 @@ public static partial class AppHelpers
 			{
 				AppHost.ShowErrorMessage(lvl, generalText, toolTip, exception, instance);
 			}
+		}
+
+		/// <summary>
+		/// Runs when the message is still open after the delay: the log section is written then.
+		/// </summary>
+		private void OnTimer(object state)
+		{
+			Logger.WriteLog(logSection, null);
 		}
 	}
 

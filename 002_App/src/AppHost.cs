@@ -27,6 +27,7 @@ public static partial class AppHost
         ChangePass,
         Closing,
         Closed,
+        Project,
     }
 
     private static IResolverFactory session = null;

@@ -404,9 +404,9 @@ public class BaseParameterControl : EventArgsBase
     public void LoadRows(string valToSearch, int col)
     {
         ColumnDescriptor list = (ColumnDescriptor)valToSearch;
-        for (int y = 0; y < list.GetCount(CacheDecoder.Lookup(1405698156)); y++)
+        for (int y = 0; y < list.CountFields(CacheDecoder.Lookup(1405698156)); y++)
         {
-            string xT = (string)list.GetValue(y, CacheDecoder.Lookup(1405698156));
+            string xT = (string)list.FieldAt(y, CacheDecoder.Lookup(1405698156));
             Engine.SetRowText(ChangeKind2.Derivative, col + y, xT);
         }
     }
@@ -435,7 +435,7 @@ public class BaseParameterControl : EventArgsBase
         return resolved;
     }
 
-    public virtual void SelectColumn(RowIndex col, SelectionSource source)
+    public virtual void SelectColumn(RowIndex col, RowOwner source)
     {
         Engine.SelectColumn(col);
         // The state event fires only after the engine has selected the column.

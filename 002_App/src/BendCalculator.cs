@@ -330,51 +330,51 @@ class BendCalculator: DrawingElement
         TextTable al = new TextTable();
 
         al.AddEntry(TableResources.qro(),
-          GetReference().GetTranslator().iuw(P.Radius),
+          GetReference().GetTranslator().Format(P.Radius),
           DataType.Distance, CellFlags.Exact);
 
         if (P.HasAllowance)
         {
             al.AddEntry(TableResources.qru(),
-              GetReference().GetTranslator().iuw(P.Offset),
+              GetReference().GetTranslator().Format(P.Offset),
               DataType.Distance, CellFlags.Exact);
         }
 
         al.AddEntry(TableResources.qrw(),
-          GetReference().GetTranslator().iuw(P.OuterLength),
+          GetReference().GetTranslator().Format(P.OuterLength),
           DataType.Distance, CellFlags.Exact);
 
         al.AddEntry(TableResources.qrq(),
-          GetReference().GetTranslator().iuw(P.InnerLength),
+          GetReference().GetTranslator().Format(P.InnerLength),
           DataType.Distance, CellFlags.Exact);
 
         al.AddEntry(TableResources.qrl(),
-          GetReference().GetTranslator().iuw(P.ExteriorAngle),
+          GetReference().GetTranslator().Format(P.ExteriorAngle),
           DataType.Angle, CellFlags.Exact);
 
         if (P.HasAllowance)
         {
             al.AddEntry(TableResources.qrm(),
-              GetReference().GetTranslator().iuw(P.InteriorAngle),
+              GetReference().GetTranslator().Format(P.InteriorAngle),
               DataType.Angle, CellFlags.Exact);
 
             al.AddEntry(TableResources.qrr(),
-              GetReference().GetTranslator().iuw(P.HalfAngle),
+              GetReference().GetTranslator().Format(P.HalfAngle),
               DataType.Angle, CellFlags.Exact);
         }
 
         al.AddEntry(TableResources.qrn(),
-          GetReference().GetTranslator().iuw(P.Allowance),
+          GetReference().GetTranslator().Format(P.Allowance),
           DataType.Distance, CellFlags.Exact);
 
         if (P.HasAllowance)
         {
             al.AddEntry(TableResources.qrt(),
-              GetReference().GetTranslator().iuw(P.ArcLength),
+              GetReference().GetTranslator().Format(P.ArcLength),
               DataType.Distance, CellFlags.Exact);
 
             al.AddEntry(TableResources.qrv(),
-              GetReference().GetTranslator().iuw(P.TotalLength),
+              GetReference().GetTranslator().Format(P.TotalLength),
               DataType.Distance, CellFlags.Exact);
         }
 

@@ -33,5 +33,8 @@ public enum BindingMode
     ReadOnly = 1048576,
     ReadWrite = Input | Output,
     OneWay = ReadOnly,
-    Editable = ReadWrite
+    Editable = ReadWrite,
+    Station = STATION,
+    Source = DataSource,
+    Write = Output
 }

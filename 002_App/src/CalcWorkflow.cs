@@ -16,12 +16,12 @@ public static class CalcWorkflow
     {
         return new List<Assembly>
         {
-            Assembly.GetAssembly(typeof(App.Views.SettingsView)),
+            Assembly.GetAssembly(typeof(App.Views.SettingsDialog)),
             Assembly.GetAssembly(typeof(App.Views.PointListWindow)),
-            Assembly.GetAssembly(typeof(App.Views.ToolbarView)),
-            Assembly.GetAssembly(typeof(App.Views.StationListView)),
-            Assembly.GetAssembly(typeof(App.Views.MainWindow7)),
-            Assembly.GetAssembly(typeof(App.Views.ReportView)),
+            Assembly.GetAssembly(typeof(App.Views.ReductionToolbar)),
+            Assembly.GetAssembly(typeof(App.Views.StationMeasurePage)),
+            Assembly.GetAssembly(typeof(App.Views.MainWindow8)),
+            Assembly.GetAssembly(typeof(App.Views.ReportPage)),
             Assembly.GetAssembly(typeof(App.Views.MeasureApp)),
         };
     }
@@ -33,8 +33,8 @@ public static class CalcWorkflow
     {
         // The window flags are applied before the configuration name, and this order is kept in
         // every call.
-        AppHost.GetSelection().ApplyWindowFlags(ds.GetItems()[0], flags);
-        AppHost.GetSelection().ApplyConfigName(ds.GetItems()[0], configName);
+        AppHost.GetSelection().SetValidation(ds.GetItems()[0], flags);
+        AppHost.GetSelection().IsValidValue(ds.GetItems()[0], configName);
     }
 
     /// <summary>
@@ -45,33 +45,33 @@ public static class CalcWorkflow
     {
         // The comparer is registered after auto refresh is turned on and before any source is
         // created.
-        AppHost.GetUserSettings().GetTableSettings().AutoRefresh = true;
-        AppHost.ApplyDefaultComparer(AppHost.GetUserSettings().GetTableSettings().GetComparer());
+        AppHost.GetUserSettings().GetOptions().AutoUpdateOff = false;
+        AppHost.ApplyDefaultComparer(AppHost.GetUserSettings().GetDataOptions().GetOrderingKey());
 
         GDataSource source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976471));
         source.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         ConfigureColumn(source, CacheDecoder.LookupString(1405976562), IValidatable.WindowFlags.None);
-        AppHost.GetActiveDocument().AddDataSource(source);
+        AppHost.GetActiveDocument().OpenAccessor(source, null);
 
         source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976534));
         source.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         ConfigureColumn(source, CacheDecoder.LookupString(1405976379), IValidatable.WindowFlags.None);
-        AppHost.GetActiveDocument().AddDataSource(source);
+        AppHost.GetActiveDocument().OpenAccessor(source, null);
 
         source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976323));
         source.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         ConfigureColumn(source, CacheDecoder.LookupString(1405976426), IValidatable.WindowFlags.None);
-        AppHost.GetActiveDocument().AddDataSource(source);
+        AppHost.GetActiveDocument().OpenAccessor(source, null);
 
         source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976399));
         source.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         ConfigureColumn(source, CacheDecoder.LookupString(1405976409), IValidatable.WindowFlags.None);
-        AppHost.GetActiveDocument().AddDataSource(source);
+        AppHost.GetActiveDocument().OpenAccessor(source, null);
 
         source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976252));
         source.GetItems()[0].SetStorageIndex(StorageIndex.Invalid);
         ConfigureColumn(source, CacheDecoder.LookupString(1405976243), IValidatable.WindowFlags.None);
-        AppHost.GetActiveDocument().AddDataSource(source);
+        AppHost.GetActiveDocument().OpenAccessor(source, null);
     }
 
     public static void ConfigureMeasDataSource(GDataSource ds)
@@ -101,7 +101,7 @@ public static class CalcWorkflow
         }
 
         GDataSource source = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976091));
-        source.SelectAll(GDataObject.SelectionScope.All);
+        source.SelectAll(GDataObject.ElementSelectionStates.Selected);
         // In the legacy editor, the column configuration is applied both before and after the Z
         // ordering is set.
         if (AppHelpers.UseLegacyEditor())
@@ -112,7 +112,7 @@ public static class CalcWorkflow
         }
 
         GDataSource measSource = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405976152));
-        measSource.SelectAll(GDataObject.SelectionScope.All);
+        measSource.SelectAll(GDataObject.ElementSelectionStates.Selected);
         // The storage index is taken from the item count of the measurement source.
         measSource.GetItems()[0].SetStorageIndex((StorageIndex)measSource.CountItems(DataScope.All));
         if (AppHelpers.UseLegacyEditor())

@@ -240,6 +240,37 @@ public sealed class CalculationSettings : ConfigurableItem
 		get => m_ConstrDistsStoreOnlyNewPnts;
         set => m_ConstrDistsStoreOnlyNewPnts = value;
     }
+
+    private bool m_UseRefraction;
+
+    /// <summary>
+    /// The refraction and earth curvature corrections of trigonometric height differences
+    /// (StationCalculator's height correction) and the refraction coefficient.
+    /// </summary>
+    [Setting(Name = "UseRefraction")]
+    public bool UseRefraction
+    {
+        get => m_UseRefraction;
+        set => m_UseRefraction = value;
+    }
+
+    private double m_RefractionCoefficient;
+
+    [Setting(Name = "RefractionCoefficient")]
+    public double RefractionCoefficient
+    {
+        get => m_RefractionCoefficient;
+        set => m_RefractionCoefficient = value;
+    }
+
+    private bool m_UseEarthCurvature;
+
+    [Setting(Name = "UseEarthCurvature")]
+    public bool UseEarthCurvature
+    {
+        get => m_UseEarthCurvature;
+        set => m_UseEarthCurvature = value;
+    }
     #endregion
 
     /// <summary>
@@ -265,6 +296,7 @@ public sealed class CalculationSettings : ConfigurableItem
         XformTestReliableCircle = true;
         TraverseAutoAddPoints = true;
         VolumeMaxTriangleHeightRatio = 20d;
+        RefractionCoefficient = 0.13;
     }
 
     /// <summary>

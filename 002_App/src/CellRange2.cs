@@ -32,4 +32,6 @@ public struct CellRange2
     public RowIndex GetFirstRow() { return firstRow; }
     public IntValue GetLastColumn() { return lastColumn; }
     public RowIndex GetLastRow() { return lastRow; }
+    public GridCell GetTopLeft() { return new GridCell(firstColumn, firstRow); }
+    public GridCell GetBottomRight() { return new GridCell(lastColumn, lastRow); }
 }

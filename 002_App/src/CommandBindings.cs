@@ -382,7 +382,7 @@ internal sealed class CommandBindings
         GDataSource source = AppHost.CurrentDataSource;
         // A context is built on every CanExecute query just to count save formats, and WPF
         // re-queries often, so this call needs to stay cheap; zero formats disables Save As.
-        if (source != null && source.CreateContext(PluginLoader.LoadMode.Save).GetFormats().GetEntries().Count > 0)
+        if (source != null && source.CreateContext(PluginLoader.LoadMode.Save).GetCodeGroup().GetEntries().Count > 0)
         { e.CanExecute = true; }
     }
     private void CanExecuteWordCreated(object s, CanExecuteRoutedEventArgs e)
@@ -390,7 +390,7 @@ internal sealed class CommandBindings
         GDataSource source = AppHost.CurrentDataSource;
         if (source != null)
         { if (source is DataSourceAdapter) { return; }
-        if (source.CreateContext(PluginLoader.LoadMode.Export).GetFormats().GetEntries().Count > 0)
+        if (source.CreateContext(PluginLoader.LoadMode.Export).GetCodeGroup().GetEntries().Count > 0)
         { e.CanExecute = true; } }
     }
     private void CanExecuteDataSource(object s, CanExecuteRoutedEventArgs e)
@@ -398,7 +398,7 @@ internal sealed class CommandBindings
         GDataSource source = AppHost.CurrentDataSource;
         // Export Selection needs both a non-empty selection and at least one export format, so it
         // is stricter than Export All.
-        if (source != null && source.HasSelection() && source.CreateContext(PluginLoader.LoadMode.Export).GetFormats().GetEntries().Count > 0)
+        if (source != null && source.HasSelection() && source.CreateContext(PluginLoader.LoadMode.Export).GetCodeGroup().GetEntries().Count > 0)
         { e.CanExecute = true; }
     }
     private void CanExecuteCopy(object s, CanExecuteRoutedEventArgs e)
@@ -791,7 +791,7 @@ internal sealed class CommandBindings
             if (!source.IsValid())
             { dialog.SetInitialDirectory(source.GetPath().GetDirectory()); }
             ContentDocument document = accessor.GetDataSource().CreateContext(PluginLoader.LoadMode.Export);
-            document.SetSource(source);
+            document.SetDataSource(source);
             document.SetAccessor(AppHost.GetDataSourceHost());
             // The requested content flags are ORed into the context's existing container, so flags
             // already set by the context are kept, never cleared.
@@ -957,7 +957,7 @@ internal sealed class CommandBindings
             return;
         }
         ConnectedView view = new ConnectedView();
-        view.SelectPage(ConnectedView.ControlIds.CodeTablePage);
+        view.SelectPage(ConnectedView.ControlIds.PageGroup700Tab7);
         view.ShowDialog();
     }
     private void SettingsPage11_Executed(object s, RoutedEventArgs e)
@@ -1264,7 +1264,7 @@ internal sealed class CommandBindings
     }
     public void ResetLayout(object s, ExecutedRoutedEventArgs e)
     {
-        AppHost.GetUserSettings().GetWindowLayout().Reset();
+        AppHost.GetUserSettings().GetLayoutSettings().Reset();
         ProxySettings.ResetStartupFlags();
     }
     private void SelectRecord_Executed(object s, ExecutedRoutedEventArgs e)
@@ -1276,6 +1276,36 @@ internal sealed class CommandBindings
         // dialog is treated as cancel.
         if (dialog.DialogResult == true)
         { AppHost.GetDataStore().Load(dialog.GetRecord().GetId(), true); }
+    }
+    /// <summary>
+    /// A click on a control that carries a command (ribbon and menu items bound in the markup) runs
+    /// that command with the control's parameter and target.
+    /// </summary>
+    public void OnClick(object s, RoutedEventArgs e)
+    {
+        ICommandSource source = s as ICommandSource;
+        if (source == null || source.Command == null)
+        {
+            return;
+        }
+        RoutedCommand routed = source.Command as RoutedCommand;
+        if (routed != null)
+        {
+            routed.Execute(source.CommandParameter, source.CommandTarget ?? s as IInputElement);
+        }
+        else
+        {
+            source.Command.Execute(source.CommandParameter);
+        }
+        e.Handled = true;
+    }
+    /// <summary>
+    /// A command that reached the main window without a handler of its own is only recorded
+    /// (journal boundary and log), as every handler does first.
+    /// </summary>
+    public void OnExecuted(object s, ExecutedRoutedEventArgs e)
+    {
+        AppHost.OnExecutedCommand(s, e);
     }
     public void AddSelectedItems(object s, ExecutedRoutedEventArgs e)
     {

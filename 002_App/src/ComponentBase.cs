@@ -31,4 +31,20 @@ public partial class ComponentBase : FieldFormWindow
     {
         return true;
     }
+
+    private DragDropHelper.DropState dropState = DragDropHelper.DropState.None;
+
+    /// <summary>
+    /// Whether the window takes dropped points into its fields (HostRouter skips the id and
+    /// attribute fields while Locked); a kept value, None until the window sets it.
+    /// </summary>
+    public DragDropHelper.DropState GetDropState()
+    {
+        return dropState;
+    }
+
+    public void SetDropState(DragDropHelper.DropState value)
+    {
+        dropState = value;
+    }
 }

@@ -77,18 +77,18 @@ public sealed class ContentDownloader : ProgressWorker
             return null;
         }
 
-        // After a fixed 5 second delay, waits up to 60 more seconds, one per attempt, for xxg to
+        // After a fixed 5 second delay, waits up to 60 more seconds, one per attempt, for IsReady to
         // turn true, then proceeds either way.
         int attempts = 60;
         Thread.Sleep(5000);
-        while (!PrinterHelper.xxg() && attempts > 0)
+        while (!PrinterHelper.IsReady() && attempts > 0)
         {
             Thread.Sleep(1000);
             attempts = attempts - 1;
         }
         UpdateChecker.CheckForUpdates();
         // The prompt path runs only if the user setting and CanStartApplication both allow it.
-        if (AppHost.GetUserSettings().sns().apgd && AppHost.CanStartApplication())
+        if (AppHost.GetUserSettings().GetStartupSettings().AutoUpdate && AppHost.CanStartApplication())
         {
             this.CheckForUpdate();
         }
@@ -165,9 +165,9 @@ public sealed class ContentDownloader : ProgressWorker
                     expected = true;
                     if ((answer.GetValueOrDefault() == expected) & answer.HasValue)
                     {
-                        // When xxc is true, a second Yes/No question can veto the dialog's
+                        // When CanUseOffline is true, a second Yes/No question can veto the dialog's
                         // acceptance.
-                        if (PrinterHelper.xxc() && AppHost.ShowErrorMessage(LogLevel3.Question, MessageResources2.nbq(), null, null, MessageOptions.YesNo) != DialogResult.Yes)
+                        if (PrinterHelper.CanUseOffline() && AppHost.ShowErrorMessage(LogLevel3.Question, MessageResources2.nbq(), null, null, MessageOptions.YesNo) != DialogResult.Yes)
                         {
                             dialogResult = false;
                         }

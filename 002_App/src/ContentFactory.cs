@@ -9,7 +9,7 @@ internal static class ContentFactory
     /// </summary>
     public static IDataSourceAccess CreateDefault()
     {
-        if (AppHost.GetUserSettings().snk().aouw)
+        if (AppHost.GetUserSettings().GetDataSettings().UseFileStorage)
             return new DataSourceFileWriter();
 
         return new SqliteDataStore();

@@ -13,6 +13,7 @@ public sealed class CoordinateContext
 	private ParseMode parseMode;
 	private BuildNode owner;
 	private WeightMode weightMode;
+	private RowType rowType;
 
 	public CoordinateContext() : this(null, null)
 	{
@@ -105,6 +106,26 @@ public sealed class CoordinateContext
 	public void SetWeightMode(WeightMode value)
 	{
 		this.weightMode = value;
+	}
+
+	/// <summary>
+	/// Whether the incoming rows carry one position or two (Double: a point that already lies
+	/// within its group's bounds is merged without asking, CacheableSource.InsertCore).
+	/// </summary>
+	public RowType GetRowType()
+	{
+		return this.rowType;
+	}
+
+	public void SetRowType(RowType value)
+	{
+		this.rowType = value;
+	}
+
+	/// <summary>The storing tool's name (its host's text) for the store's log lines; empty without a tool.</summary>
+	public string GetCallerName()
+	{
+		return this.host == null ? string.Empty : this.host.GetStatusText();
 	}
 
 	/// <summary>The recorder of the storing tool, or null without a tool.</summary>

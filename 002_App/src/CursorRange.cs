@@ -209,7 +209,7 @@ public sealed class CursorRange
 			return dataSource.CreateCursorPair();
 		}
 
-		return CursorRange.CollectRange(index.Seek(key), key, matcher);
+		return CursorRange.CollectRange(CursorRange.Seek(index, key, matcher), key, matcher);
 	}
 
 	/// <summary>
@@ -314,7 +314,48 @@ public sealed class CursorRange
 			return dataSource.CreateCursorPair();
 		}
 
-		return CursorRange.CollectDistanceRange(index.Seek(center), center, distance, flags);
+		return CursorRange.CollectDistanceRange(CursorRange.Seek(index, center), center, distance, flags);
+	}
+
+	/// <summary>
+	/// A cursor on the index at the first record whose id matches the key (in index order); at the
+	/// end of the index when none does. CollectRange widens the range from there.
+	/// </summary>
+	private static GDataSourceCursor Seek(DataSourceIndex index, IKeyedItem key, GPntId.IdComparer matcher)
+	{
+		int length = index.getLength();
+		for(int i = 0; i < length; i++)
+		{
+			var cursor = new GDataSourceCursor(index.getDataSource(), new CursorIndex(i), index);
+			IPointData point = cursor.GetCurrent();
+			if(point != null && matcher(point.GetId(), key))
+			{
+				return cursor;
+			}
+		}
+
+		return new GDataSourceCursor(index.getDataSource(), new CursorIndex(length), index);
+	}
+
+	/// <summary>
+	/// A cursor on an index ordered by the A coordinate, at the center's place in that order: the
+	/// first record with coordinates whose A coordinate is not below the center's; at the end of
+	/// the index when there is none.
+	/// </summary>
+	private static GDataSourceCursor Seek(DataSourceIndex index, IFullPointRecord center)
+	{
+		int length = index.getLength();
+		for(int i = 0; i < length; i++)
+		{
+			var cursor = new GDataSourceCursor(index.getDataSource(), new CursorIndex(i), index);
+			IFullPointRecord point = cursor.GetFullRecord();
+			if(point != null && point.IsComplete() && (double)point.GetCoordinateA() >= (double)center.GetCoordinateA())
+			{
+				return cursor;
+			}
+		}
+
+		return new GDataSourceCursor(index.getDataSource(), new CursorIndex(length), index);
 	}
 
 	/// <summary>

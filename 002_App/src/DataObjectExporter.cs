@@ -64,8 +64,9 @@ public static class DataObjectExporter
             formatter = GeometryFactory.xkl();
         }
         WriteCommon(parser, measurement, formatter);
-        // This key is the same one WriteCommon wrote for the type, so this value replaces it.
-        parser.SetPair(CacheDecoder.LookupString(1405699504), measurement.angb() ? formatter.Format(measurement.anfp()) : string.Empty);
+        // This key is the same one WriteCommon wrote for the type; the measurement writes its type
+        // again under it.
+        parser.SetPair(CacheDecoder.LookupString(1405699504), measurement.IsPntTypeFlagged() ? formatter.Format(measurement.GetType()) : string.Empty);
         parser.SetPair(CacheDecoder.LookupString(1405689153), measurement.ange() ? formatter.Format(measurement.angc()) : string.Empty);
         parser.SetPair(CacheDecoder.LookupString(1405743995), measurement.angh() ? formatter.Format(measurement.angf()) : string.Empty);
         // This repeats the pair written two lines above, with the same key and value.

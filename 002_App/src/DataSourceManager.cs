@@ -191,7 +191,7 @@ public sealed partial class DataSourceManager
         else
         {
             PointPickerDialog dialog = new PointPickerDialog();
-            dialog.SetRequest(request);
+            dialog.SetDataSource(request);
             if (dialog.ShowDialog() == true)
             {
                 point = dialog.GetSelectedPoint();
@@ -253,7 +253,7 @@ public sealed partial class DataSourceManager
         {
             cancel = new KeyBinding2();
         }
-        GeometryValidator.Validate(point);
+        GeometryValidator.EnsurePointDefaults(point);
         bool stored = false;
         // Only CacheableSource can store points. For any other source nothing is written and the
         // method returns false without logging.
@@ -400,7 +400,7 @@ public sealed partial class DataSourceManager
     /// <summary>
     /// データソース一覧に登録する
     /// </summary>
-    private void RegisterDataSource(GDataSource new_src)
+    public void RegisterDataSource(GDataSource new_src)
     {
         // Duplicates are detected with IsSameOrder, not by path. A matching source is not added
         // again, but the caller still holds and returns the new instance.
@@ -489,7 +489,7 @@ public sealed partial class DataSourceManager
                 DocumentContext documentContext = new DocumentContext();
                 documentContext.SetOptions(SettingAttribute.AttributeKind.Project);
                 SettingsManager.GetChangeTracker().Synchronize(documentContext);
-                if (!AppHost.GetSelection().TryClear(null))
+                if (!AppHost.GetSelection().IsAllowed(null))
                 {
                     gdatasource.Dispose();
                     return null;
@@ -1096,6 +1096,16 @@ public sealed partial class DataSourceManager
             gdatasource.SetUnnamed(true);
         }
         return gdatasource;
+    }
+
+    /// <summary>
+    /// Creates a new data source of the given contents (DocumentManager.CreateDataSource): with no
+    /// path a temporary, unnamed file is made, as GetOrOpenDataSource does for an unspecified path.
+    /// The sources keep no time stamp, so the creation flags change nothing here.
+    /// </summary>
+    public GDataSource CreateSource(GDataSource.DataContentsTypes contentsType, GPathName path, GDataSource.CreationFlags flags)
+    {
+        return GetOrOpenDataSource(contentsType, path, default(GDataSource.StorageFormat));
     }
 
     /// <summary>

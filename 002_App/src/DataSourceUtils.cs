@@ -56,7 +56,7 @@ public static partial class DataSourceUtils
 					GMeasData record = cursor.GetMeasData().GetTypedItem();
 					RecordAction result = action(record);
 					if ((result & RecordAction.Write) != 0) {
-						if (!cursor.WriteRecord(record, scope, GDataSource.StoreMode.Replace, GDataSource.StoreTarget.Current)) {
+						if (!cursor.Update(record, scope, NotifyMode.Immediate, GDataSource.StoreOptions.None)) {
 							break;
 						}
 						modified = true;
@@ -68,7 +68,7 @@ public static partial class DataSourceUtils
 				scope.IsDisposed();
 			}
 			if (modified) {
-				cursor.Commit();
+				cursor.Flush();
 			}
 		} catch (Exception ex) {
 			Logger.Log(CacheDecoder.LookupString(1405694647), action, ex, Logger.LogOptions.None);

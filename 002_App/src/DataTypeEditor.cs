@@ -80,7 +80,7 @@ public abstract class DataTypeEditor : PageBase
         // With no data source the control is left exactly as it was.
         if (source != null)
         {
-            this.ResetControl(control);
+            this.EnableControl(control);
             // Assumes the host is set whenever a source is passed; a null host throws here.
             if (this.GetHost()!.GetDataSource().HasDefinition(kind))
             {
@@ -92,7 +92,7 @@ public abstract class DataTypeEditor : PageBase
             // supply.
             filter.SetTypeFlag(dataType, false);
             this.SetEnabled(control, false);
-            this.SetToolTip(control, Strings.NotInDataSourceText());
+            this.DisableControl(control, Strings.NotInDataSourceText());
         }
     }
 
@@ -101,7 +101,7 @@ public abstract class DataTypeEditor : PageBase
     /// </summary>
     /// <param name="component">The component with the controls.</param>
     /// <param name="filter">The data type filter.</param>
-    internal void ApplyFieldVisibility(ComponentBase component, DataTypeFilter filter)
+    internal void ApplyFieldVisibility(PageBase component, DataTypeFilter filter)
     {
         // With complete numbering the single number box stands for both the complete number and
         // the plain number, so it is checked if either flag is set.
@@ -181,7 +181,7 @@ public abstract class DataTypeEditor : PageBase
     /// </summary>
     /// <param name="component">The component with the controls.</param>
     /// <param name="filter">The data type filter.</param>
-    internal void SaveFieldSelections(ComponentBase component, DataTypeFilter filter)
+    internal void SaveFieldSelections(PageBase component, DataTypeFilter filter)
     {
         // Both flags follow the one number box so reading back with either flag gives the same
         // state.

@@ -72,7 +72,7 @@ internal sealed class DeviationFileImporter
                 recorder.BeginRecord(ResourceStrings3.GetResourceText041());
                 fileInfo.caption = ResourceStrings3.GetResourceText039();
                 WriteLabelInfo(recorder, fileInfo);
-                LabelInfo2 projectInfo = config.GetOptions().GetLabelInfo();
+                LabelInfo2 projectInfo = config.GetOptions().ToCodeInfo();
                 projectInfo.caption = ResourceStrings3.GetResourceText040();
                 WriteLabelInfo(recorder, projectInfo);
 

@@ -135,7 +135,7 @@ internal sealed class DeviceController : IProcessor, IDisposable
                     {
                         // Only a successfully selected module's provider is kept in the session
                         // state, so FlushRecords closes only modules that were opened.
-                        provider.SetSelected(true);
+                        provider.SetRegistered(true);
                         session.GetState().Add(provider);
                     }
                 }

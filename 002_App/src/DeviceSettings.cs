@@ -9,7 +9,11 @@ public class DeviceSettings
     public string Prefix = CacheDecoder.LookupString(1405714656);
     public short Major = 13;
     public short Minor = 1;
+    /// <summary>The build part of the version (AppHelpers' project key: Major.Minor.Build.Revision); its value is not in the sources.</summary>
+    public short Build;
     public short Revision = 2;
+    /// <summary>The product kind an update entry must name to apply to this program (FileEntry); its value is not in the sources.</summary>
+    public int StakeOutKind;
     public int Timeout = 432;
     public int Retries = 25;
     public string Header = CacheDecoder.LookupString(1405714672);
@@ -17,6 +21,22 @@ public class DeviceSettings
 
     public DeviceSettings()
     {
+    }
+
+    /// <summary>
+    /// The product's name as the report header prints it: the program assembly's name.
+    /// </summary>
+    public string ProductName
+    {
+        get { return typeof(DeviceSettings).Assembly.GetName().Name; }
+    }
+
+    /// <summary>
+    /// The product's version as the report header prints it: major and minor version, e.g. 13.1.
+    /// </summary>
+    public string ProductVersion
+    {
+        get { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}.{1}", Major, Minor); }
     }
 
     private static bool IsOpenCascade = false;

@@ -234,7 +234,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
 
     public void Refresh()
     {
-        Engine.Rebuild();
+        Engine.RefreshView();
     }
 
     public void ApplyPalette(ViewEvents.UpdateRequest l)
@@ -392,6 +392,22 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
         SetLocked(true);
     }
 
+    /// <summary>
+    /// The table's size in columns and rows (views-c-2); the cell flags are re-allocated at the
+    /// new size on next use.
+    /// </summary>
+    public void SetDimensions(GridCell size)
+    {
+        SetColumnCount((int)size.GetColumn());
+        SetRowCount((int)size.Row);
+        ResetCells();
+    }
+
+    public void SetColumnWidth(IntValue column, double width)
+    {
+        engine.SetColumnWidth(column, width);
+    }
+
     public void ApplyRange(CellRange2 range, GridCell cell)
     {
         engine.SetItemIcon(range, cell);
@@ -419,12 +435,12 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
 
     public void SetStyle(IntValue column, RowIndex row, AlignmentFlags alignment)
     {
-        engine.SetEntryStyle(column, row, alignment);
+        engine.AddEntry(column, row, alignment);
     }
 
     public void SetStyleAt(IntValue column, RowIndex row, AlignmentFlags alignment)
     {
-        engine.SetEntryStyle(column, row, alignment);
+        engine.InsertEntry(column, row, alignment);
     }
 
     /// <summary>
@@ -454,7 +470,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
 
     public void SetTextStyle(IntValue column, RowIndex row)
     {
-        engine.SetEntryStyle(column, row, AlignmentFlags.Left);
+        engine.AddEntry(column, row, AlignmentFlags.Left);
     }
 
     public void SetAreaRange(IntValue column, RowIndex row, int decimals)
@@ -487,7 +503,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
 
     public void SetLabel(IntValue column, RowIndex row, string text)
     {
-        engine.SetEntryLabel(column, row, text);
+        engine.SetItemText(column, row, text);
     }
 
     public void ClearValue(IntValue column, RowIndex row)

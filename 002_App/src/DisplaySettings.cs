@@ -5,8 +5,8 @@ using Zalsatra.Core.Settings;
 /// tooltips are shown (ToolTipHelper hides them when off), the font of the plot view (MainWindow2's font
 /// command) and of reports (PrintSettingsPage), whether visible records of a list are highlighted
 /// (BrushHolder), whether the main window shows the classic menu instead of the ribbon (MainWindow8),
-/// the columns of the point editor's popup (PointEditor) and whether a levelling run shows its result
-/// tables (LevelingCommand).
+/// the columns of the point editor's popup (PointEditor), whether a levelling run shows its result
+/// tables (LevelingCommand) and the orientation of the plot's axes (PlotCanvas).
 /// </summary>
 [Setting(apal = "DisplaySettings")]
 public sealed partial class DisplaySettings : ConfigurableItem
@@ -18,6 +18,7 @@ public sealed partial class DisplaySettings : ConfigurableItem
     private TextStyle reportFont = new TextStyle();
     private ParameterFlags popupFlags;
     private bool showResultTables;
+    private AxisDirection plotAxes = AxisDirection.Normal;
 
     [Setting(apan = "ShowToolTips")]
     public bool ShowToolTips
@@ -66,5 +67,12 @@ public sealed partial class DisplaySettings : ConfigurableItem
     {
         get { return showResultTables; }
         set { showResultTables = value; }
+    }
+
+    [Setting(apan = "PlotAxes")]
+    public AxisDirection PlotAxes
+    {
+        get { return plotAxes; }
+        set { plotAxes = value; }
     }
 }

@@ -446,7 +446,7 @@ internal sealed class DistanceCheck : DrawingElement
         this.GetReference().SetFieldKind(DistanceCheck.TwoPointColumn.Prec2, ColumnKind.Prec, null);
         this.GetReference().SetFieldKind(DistanceCheck.TwoPointColumn.Note, ColumnKind.Text, null);
         // Without this setting the coordinate columns of both points are flagged.
-        if (!AppHost.GetUserSettings().snw().apjh)
+        if (!AppHost.GetUserSettings().GetProtocolColumns().ShowPairCoordinates)
         {
             this.GetReference().SetFieldFlag(DistanceCheck.TwoPointColumn.X1, true, null);
             this.GetReference().SetFieldFlag(DistanceCheck.TwoPointColumn.Y1, true, null);

@@ -19,7 +19,7 @@ public sealed class DocumentManager : IDataSourceFactory {
 	public void Unload(Zalsatra.Core.Data.DataSource.GDataSource source) {
 		IDataSourceAccessor accessor = source.FirstItem;
 		if (accessor != null) {
-			DocumentManager.GetHost().Display(accessor);
+			DocumentManager.GetHost().Redraw(accessor);
 		}
 	}
 	public IDataSourceAccessor OpenAccessor(Zalsatra.Core.Data.DataSource.GDataSource source, AccessorOptions options = null) {
@@ -69,7 +69,7 @@ public sealed class DocumentManager : IDataSourceFactory {
 		view.GetDataSource().AddItem(view);
 		DocumentManager.GetDocuments().Add(view);
 		view.GetDataSource().Renumber();
-		DocumentManager.GetHost().Display(view);
+		DocumentManager.GetHost().Redraw(view);
 	}
 	/// <summary>
 	/// The view is removed only if it is in the list, and the source is released when its last view

@@ -98,7 +98,7 @@ internal sealed class ElementHandler : IEditSession
         }
     }
 
-    public bool MatchProbe(int probe)
+    public bool HasItem(int probe)
     {
         // Every device operation needs the processor to be a DeviceController. Any other processor
         // makes reads and writes report Failed.
@@ -226,7 +226,7 @@ internal sealed class ElementHandler : IEditSession
         GetState().Remove(record);
     }
 
-    public void FlushRecords()
+    public void Reset()
     {
         DeviceController controller = GetProcessor() as DeviceController;
         if (controller != null)

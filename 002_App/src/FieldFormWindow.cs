@@ -237,7 +237,7 @@ public partial class FieldFormWindow : Window
 
     internal FrameworkElement ResolveElement(Type controlType, ControlGroup group)
     {
-        return ServiceHolder2.GetDefaultService().CreateControl(this, group, controlType) as FrameworkElement;
+        return ServiceHolder2.GetDefaultService().Resolve(this, group, controlType) as FrameworkElement;
     }
 
     public FrameworkElement ResolveElement(ControlBinding binding)
@@ -315,7 +315,7 @@ public partial class FieldFormWindow : Window
             {
                 // Each call adds another subscription. Attaching the same group twice makes
                 // NotifyChange run twice per change.
-                numberElement.NumberChanged += NotifyChange;
+                numberElement.GroupIdChanged += NotifyChange;
             }
         }
     }
@@ -544,11 +544,11 @@ public partial class FieldFormWindow : Window
             return false;
         }
 
-        // The prefix field was empty or missing. Unless NoDefaultPrefix is set, the station's
-        // current prefix fills in. Either way an absent prefix counts as success.
+        // The prefix field was empty or missing. Unless NoDefaultPrefix is set, the
+        // current prefix (the user's default number prefix) fills in. Either way an absent prefix counts as success.
         if ((flags & ValueFormatter.ParseOptions.NoDefaultPrefix) == 0)
         {
-            prefix = AppHost.GetUserSettings().GetStation().GetContext().GetCurrentPrefix();
+            prefix = AppHost.GetUserSettings().GetPointDefaults().GetNumberPrefix();
         }
         else
         {
@@ -633,6 +633,17 @@ public partial class FieldFormWindow : Window
     internal void ClearField(ControlGroup group, GColumn column)
     {
         SetFieldValue(group, column, string.Empty);
+    }
+
+    /// <summary>
+    /// Empties every field control of the group, as ClearField does for one of them.
+    /// </summary>
+    internal void ClearGroup(ControlGroup group)
+    {
+        foreach (GColumn column in System.Enum.GetValues(typeof(GColumn)))
+        {
+            ClearField(group, column);
+        }
     }
 
     internal void ClearRange(ControlGroup first, ControlGroup last)
@@ -779,7 +790,7 @@ public partial class FieldFormWindow : Window
             {
                 if (view is INumericElement)
                 {
-                    (view as INumericElement).SetNumber(number);
+                    (view as INumericElement).SetValue(number);
                     return;
                 }
 

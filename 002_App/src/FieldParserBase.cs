@@ -82,7 +82,7 @@ public class FieldParserBase
         long parsed;
         // The trimmed text is parsed as a long and then cast to int, so values outside the int
         // range wrap around instead of failing.
-        if (!GetDefaults().TryParseInt(text.Trim(), out parsed, options | ParseOptions.Flag0x30 | ParseOptions.FlagJustReturn))
+        if (!GetDefaults().TryParseInt(text.Trim(), out parsed, options | (ParseOptions)0x30 | ParseOptions.FlagJustReturn))
         {
             SetFailedState(text, state, options);
             // The out value is zero on failure.
@@ -96,7 +96,7 @@ public class FieldParserBase
     {
         state.GetSettings().SetPreviousLine(text);
         // Unlike the other helpers, this one leaves the data type as it was before.
-        if (!GetDefaults().TryParseDouble(text.Trim(), out value, options | ParseOptions.Flag0x30 | ParseOptions.FlagJustReturn))
+        if (!GetDefaults().TryParseDouble(text.Trim(), out value, options | (ParseOptions)0x30 | ParseOptions.FlagJustReturn))
         {
             SetFailedState(text, state, options);
             return false;
@@ -117,32 +117,32 @@ public class FieldParserBase
     }
     protected bool TryParsePointId(string text, out GPntId pointId, DocumentState state, ParseOptions options)
     {
-        // Flag0xf000 passed alone is swapped for Flag0x18 before parsing; any other combination,
+        // Options 0xf000 passed alone are swapped for 0x18 before parsing; any other combination,
         // including one that contains 0xf000 with other bits, passes through unchanged.
-        if (options == ParseOptions.Flag0xf000)
+        if (options == (ParseOptions)0xf000)
         {
-            options = ParseOptions.Flag0x18;
+            options = (ParseOptions)0x18;
         }
         state.GetSettings().SetPreviousLine(text);
         state.GetSettings().SetDataType(DataType.CompleteNum);
-        var prefix = AppHost.GetUserSettings().sno().aaad().anjl();
+        var prefix = AppHost.GetUserSettings().sno().GetNumberPrefix();
         if (!GetDefaults().TryParsePointId(text, out pointId, options))
         {
             SetFailedState(text, state, options);
             return false;
         }
         // A parsed id that is not ready gets the user's default prefix, but only when that prefix
-        // reports anh() true; an id that already has one is kept as is.
-        if (prefix.anjh() && !pointId.IsReady()) { pointId = new GPntId(prefix, pointId.GetNumber()); }
+        // is assigned; an id that already has one is kept as is.
+        if (prefix.IsAssigned() && !pointId.IsReady()) { pointId = new GPntId(prefix, pointId.GetNumber()); }
         return true;
     }
     protected bool ReadPointId(string text, DocumentState state, ParseOptions options)
     {
         state.GetSettings().SetPreviousLine(text);
-        // Flag0x30 is added on top of the caller's options. The two sets below run even when
+        // 0x30 is added on top of the caller's options. The two sets below run even when
         // parsing failed, so a bad id still overwrites both records with whatever the parser left
         // in pointId.
-        bool result = TryParsePointId(text, out GPntId pointId, state, options | ParseOptions.Flag0x30);
+        bool result = TryParsePointId(text, out GPntId pointId, state, options | (ParseOptions)0x30);
         state.GetSettings().GetPrimaryMeasData().GetMeasData().SetPntId(pointId);
         // The second record copies its id from the first after it is set, so both always hold the
         // same id once this returns.

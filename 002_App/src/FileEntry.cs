@@ -38,7 +38,7 @@ internal sealed class FileEntry
         // rather than passed on to the caller.
         try {
             if (IsTargetKind()) {
-                return PrinterHelper.CheckFileAccess(GetPath(), SearchMode.Read);
+                return PrinterHelper.HasPermission(GetPath(), SearchMode.None);
             } else
                 return false;
         } catch {

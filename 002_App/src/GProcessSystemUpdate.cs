@@ -72,11 +72,11 @@ internal static class ProjectFileIo
 			if (item.GetBaseName() == CacheDecoder.LookupString(1405699596))
 				gpoint3dat_Result.Point().SetPntId(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405707203))
-				gpoint3dat_Result.Point().anqp(GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, item.GetDetail(), ValueFormatter.ParseOptions.Default));
+				gpoint3dat_Result.Point().SetX(GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405699590))
-				gpoint3dat_Result.Point().anqq(GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, item.GetDetail(), ValueFormatter.ParseOptions.Default));
+				gpoint3dat_Result.Point().SetY(GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405701194))
-				gpoint3dat_Result.Point().anqr(GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeZ, item.GetDetail(), ValueFormatter.ParseOptions.Default));
+				gpoint3dat_Result.Point().SetZ(GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeZ, item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405701186))
 			{
 				int num;
@@ -94,7 +94,7 @@ internal static class ProjectFileIo
 
 				// The integer is cast straight to the enum, so values outside its defined members
 				// pass through unchecked.
-				gpoint3dat_Result.yvt((PointType)num2);
+				gpoint3dat_Result.SetKind((PointType)num2);
 			}
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405701206))
 			{
@@ -102,7 +102,7 @@ internal static class ProjectFileIo
 				if (!TryParseInt(item.GetDetail(), out num3))
 					return null;
 
-				gpoint3dat_Result.yvu((HeightType)num3);
+				gpoint3dat_Result.SetState((HeightType)num3);
 			}
 		}
 
@@ -381,7 +381,7 @@ internal static class ProjectFileIo
 					pristinefileutility.WriteSection(CacheDecoder.LookupString(1405699652));
 					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405699675), drawParameters.headerTitle);
 					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702974), drawParameters.headerAuthor);
-					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702961), drawParameters.pdf);
+					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702961), drawParameters.headerNote);
 					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702917), drawParameters.StdErr.ToString(CacheDecoder.LookupString(1405701953)));
 					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702938), drawParameters.StdDirErr.ToString(CacheDecoder.LookupString(1405707371)));
 					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405703018), drawParameters.DirMeasCount.ToString());
@@ -409,19 +409,19 @@ internal static class ProjectFileIo
 						string text2;
 						// The position and height parts are each written only when the point has
 						// them. Otherwise they are left out, not written as zero.
-						if (gpoint3dat.Point().__n59578dc8e708e1e27f0534c5())
-							text = CacheDecoder.LookupString(1405702676) + parmshelper.Format(gpoint3dat.Point().__n0cbc3ad129294b83d5807dd8()) + CacheDecoder.LookupString(1405702766) + parmshelper.Format(gpoint3dat.Point().__naa98eaf197b768d72203b484());
+						if (gpoint3dat.Point().IsFixed())
+							text = CacheDecoder.LookupString(1405702676) + parmshelper.Format(gpoint3dat.Point().GetCoordinateA()) + CacheDecoder.LookupString(1405702766) + parmshelper.Format(gpoint3dat.Point().GetCoordinateB());
 						else
 							text = string.Empty;
 
-						if (gpoint3dat.Point().__nc885b190fa3a69f7de694b27())
-							text2 = CacheDecoder.LookupString(1405702752) + parmshelper.Format(gpoint3dat.Point().__n54389ac363eda879b4a8f3fb());
+						if (gpoint3dat.Point().HasAngle())
+							text2 = CacheDecoder.LookupString(1405702752) + parmshelper.Format(gpoint3dat.Point().GetCoordinateC());
 						else
 							text2 = string.Empty;
 
 						string text17 = CacheDecoder.LookupString(1405702778) + parmshelper.Format(gpoint3dat.Point().PntId(), ValueFormatter.FormatOptions.Plain) + text + text2 + CacheDecoder.LookupString(1405702733);
 
-						pristinefileutility.WriteLine(text17 + ((int)gpoint3dat.__n458e1195caee0c9dc8578be9()).ToString() + CacheDecoder.LookupString(1405702722) + ((int)gpoint3dat.PointState).ToString() + CacheDecoder.LookupString(1405702736) + (gpoint3dat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109)));
+						pristinefileutility.WriteLine(text17 + ((int)gpoint3dat.Kind).ToString() + CacheDecoder.LookupString(1405702722) + ((int)gpoint3dat.PointState).ToString() + CacheDecoder.LookupString(1405702736) + (gpoint3dat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109)));
 					}
 
 					pristinefileutility.WriteLine(string.Empty);
@@ -435,23 +435,23 @@ internal static class ProjectFileIo
 							if (gpoint3dat2.AllVisible)
 							{
 								string text3 = string.Empty;
-								if (gpoint3dat2.Geometry != null && gpoint3dat2.Geometry.__n59578dc8e708e1e27f0534c5())
+								if (gpoint3dat2.Geometry != null && gpoint3dat2.Geometry.IsFixed())
 								{
 									// Missing position values are written as 0 through
 									// ValueOrZero.
 									string text20 = CacheDecoder.LookupString(1405702537) + gpoint3dat2.RawPosition.ValueOrZero().ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405702556) + gpoint3dat2.AdjustedPosition.ValueOrZero().ToString(CacheDecoder.LookupString(1405707371)) + CacheDecoder.LookupString(1405702551) + gpoint3dat2.PreviousPosition.ValueOrZero().ToString(CacheDecoder.LookupString(1405707371));
-									text3 = CacheDecoder.LookupString(1405702676) + parmshelper.Format(gpoint3dat2.Geometry.__n0cbc3ad129294b83d5807dd8()) + CacheDecoder.LookupString(1405702766) + parmshelper.Format(gpoint3dat2.Geometry.__naa98eaf197b768d72203b484()) + text20;
+									text3 = CacheDecoder.LookupString(1405702676) + parmshelper.Format(gpoint3dat2.Geometry.GetCoordinateA()) + CacheDecoder.LookupString(1405702766) + parmshelper.Format(gpoint3dat2.Geometry.GetCoordinateB()) + text20;
 								}
 
 								string text4 = string.Empty;
-								if (gpoint3dat2.Geometry != null && gpoint3dat2.Geometry.__nc885b190fa3a69f7de694b27())
+								if (gpoint3dat2.Geometry != null && gpoint3dat2.Geometry.HasAngle())
 								{
 									string text22 = CacheDecoder.LookupString(1405702635) + gpoint3dat2.NextPosition.ValueOrZero().ToString(CacheDecoder.LookupString(1405707371));
-									text4 = CacheDecoder.LookupString(1405702752) + parmshelper.Format(gpoint3dat2.Geometry.__n54389ac363eda879b4a8f3fb()) + text22;
+									text4 = CacheDecoder.LookupString(1405702752) + parmshelper.Format(gpoint3dat2.Geometry.GetCoordinateC()) + text22;
 								}
 
 								string text23 = CacheDecoder.LookupString(1405702778) + parmshelper.Format(gpoint3dat2.Point().PntId(), ValueFormatter.FormatOptions.Plain) + text3 + text4 + CacheDecoder.LookupString(1405702733);
-								pristinefileutility.WriteLine(text23 + ((int)gpoint3dat2.__n458e1195caee0c9dc8578be9()).ToString() + CacheDecoder.LookupString(1405702722) + ((int)gpoint3dat2.PointState).ToString());
+								pristinefileutility.WriteLine(text23 + ((int)gpoint3dat2.Kind).ToString() + CacheDecoder.LookupString(1405702722) + ((int)gpoint3dat2.PointState).ToString());
 							}
 						}
 

@@ -453,7 +453,8 @@ public static class GeometryValidator
             ItemRegistry.Upsert(recorder);
         }
 
-        original.EnsureGeometries();
+        // Every geometry band of the original is created before the bands are read below.
+        for (int geometry = 0; geometry < GPoint.GeometryCount; geometry++) original.GetGeometryAt(geometry);
 
         WeightRange horizontalRange;
         WeightRange heightRange;
@@ -960,7 +961,7 @@ public static class GeometryValidator
             measurement.SetHeightDifference(measurement.GetHeightDifference() + offsets.GetHeightOffset());
 
             offset = offsets.GetLengthOffset();
-            if (offset.IsReady() && !measurement.IsHeightFixed() && measurement.HasZenithAngle())
+            if (offset.IsReady() && measurement.GetMeasKind() != Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Levelling && measurement.HasZenithAngle())
             {
                 // The angle from vertical folds a zenith past π back: 4.0 rad becomes 2π − 4.0 ≈
                 // 2.283.

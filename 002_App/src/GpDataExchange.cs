@@ -102,11 +102,11 @@ public sealed partial class PointContext
             // Fixed and free are checked separately, so a coordinate that is both must pass both
             // limits.
             if (p.GetGeometryAt (i).IsFixed () &&
-                GetRules ().GetPoints () [i].GetFixedLimit () < 0)
+                GetRules ().GetPoints () [i].GetMinIndex () < 0)
                 return false;
 
             if (p.GetGeometryAt (i).IsFree () &&
-                GetRules ().GetPoints () [i].GetFreeLimit () < 0)
+                GetRules ().GetPoints () [i].GetMaxIndex () < 0)
                 return false;
         }
 

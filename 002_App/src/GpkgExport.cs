@@ -484,11 +484,11 @@ internal sealed class Importer : TextFormatBase, IPointValidator
             }
             if (this.context.GetSlot12().IsValid())
             {
-                this.editor.SetValue(this.context.GetCurrentState(), this.context.GetSlot12(), CodeTableRegistry.GetCodeTable().GetText(item.GetCode().GetKey()));
+                this.editor.SetValue(this.context.GetCurrentState(), this.context.GetSlot12(), CodeTableRegistry.GetCodeTable().ComposeCode(item.GetCode().GetKey()));
             }
             if (this.context.GetSlot13().IsValid())
             {
-                this.editor.SetValue(this.context.GetCurrentState(), this.context.GetSlot13(), CodeTableRegistry.GetTypeTable().GetText(item.GetType().GetKey()));
+                this.editor.SetValue(this.context.GetCurrentState(), this.context.GetSlot13(), CodeTableRegistry.GetTypeTable().ComposeCode(item.GetType().ToStringOrEmpty()));
             }
             if (this.context.GetSlot14().IsValid())
             {

@@ -176,7 +176,7 @@ public sealed class DataObjectList
         if (sourceD.HasContentsFlag(GDataSource.DataContentsTypes.ListClass))
         {
             this._resultObjectArray = new GDataObject[sourceD.CountItems(DataScope.All)];
-            GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)sourceD, GDataSourceCursor.Direction.Forward, null);
+            GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)sourceD, GDataSourceCursor.eOptions.eOptions_includeDeactivated, null);
             var num = 0;
             while (cursor.MoveNext())
             {
@@ -225,6 +225,10 @@ public abstract class DataBinder
     public abstract object GetAt(object target, int index);
     public abstract void AssignFlag(object target, int value, bool flag);
     public abstract void Remove(object target);
+    /// <summary>
+    /// Loads the editor control's text again after the shown document changed (ReportManagerPage).
+    /// </summary>
+    public abstract void ReloadEditor(object target);
 
     protected DataBinder()
     {

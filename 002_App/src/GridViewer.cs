@@ -299,8 +299,8 @@ public sealed class GridViewer : IDisposable
             lCoordinate = lWindow.GetCurrentPoint();
 
             // The edited point replaces the old one: the old row is deleted first, then the new
-            // one is added. NoActionTrigger keeps the delete from firing the usual actions.
-            if (aCursor.DeleteCurrent(null, 0, GDataSource.DeleteFlags.NoActionTrigger)) {
+            // one is added. The delete runs with the default options.
+            if (aCursor.Delete(null, 0, DeleteOptions.None)) {
                 lCoordinate.MarkChanged();
                 // SkipTableOrderingResort keeps the rows from being re-sorted during this replace.
                 // The selection flag from before is passed on so the new row keeps its selected
@@ -343,7 +343,7 @@ public sealed class GridViewer : IDisposable
         switch (GetDataSource().GetContentsType()) {
         case GDataSource.DataContentsTypes.Polar:
             lForm = new App.Views.MeasurementEditor();
-            (lForm as App.Views.MeasurementEditor).SetEditMode(App.Views.MeasurementEditor.EditMode.Edit);
+            (lForm as App.Views.MeasurementEditor).SetEditMode(App.Views.MeasurementEditor.EditMode.Polar);
             (lForm as App.Views.MeasurementEditor).SetMeasurement(lPoint);
             break;
 
@@ -439,7 +439,7 @@ public sealed class GridViewer : IDisposable
             return 0;
         // The count starts at the first shown row and includes only rows the filter shows.
         // Disabled items are skipped by the cursor mode.
-        lCousor.MoveByRelSlow(this.CurrentCursor);
+        lCousor.TrySetCursor(this.CurrentCursor);
         while (lCousor.GetCursorIndex() < lSelectedIndex)
         {
             // Stops at the end of the data even if the target was not reached.
@@ -646,7 +646,7 @@ public sealed class GridViewer : IDisposable
             // of the data store.
             if (IsNavigationKey(e.Key))
             {
-                AppHost.GetDataStore().RequestRefresh(GDataSource.RefreshMode.KeyInput);
+                AppHost.GetDataStore().UpdateView(GDataSource.RefreshMode.KeyInput);
                 return;
             }
             GetDataSource().CountItems(DataScope.All);
@@ -901,8 +901,8 @@ public sealed class GridViewer : IDisposable
             {
                 lItem.AddAttribute(DataObjectAttributes.Locked);
             }
-            // The row is written back with NoVisibleChanges.
-            aCursor.WriteItem(lItem, null, 0, GDataSource.WriteSelfFlags.NoVisibleChanges);
+            // The row is written back quietly (StoreOptions.Quiet).
+            aCursor.Update(lItem, null, 0, GDataSource.StoreOptions.Quiet);
             return true;
         }
         return false;
@@ -922,7 +922,7 @@ public sealed class GridViewer : IDisposable
             {
                 lItem.AddAttribute(DataObjectAttributes.Deactivated);
             }
-            aCursor.WriteItem(lItem, null, 0, GDataSource.WriteSelfFlags.NoVisibleChanges);
+            aCursor.Update(lItem, null, 0, GDataSource.StoreOptions.Quiet);
             return true;
         }
         return false;

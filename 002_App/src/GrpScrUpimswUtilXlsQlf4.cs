@@ -145,6 +145,10 @@ public abstract class WindowManagerBase : IFieldValidator, IDisposable
     public abstract WindowInfo FindView(IDataSourceAccessor p0);
     public abstract void Dispose();
     public abstract void Arrange(ArrangeMode p0);
+    /// <summary>Saves the engine's window state (the main window calls it on closing).</summary>
+    public abstract void SaveState();
+    /// <summary>Releases the engine's hold on a view; null releases every view (the main window, on closing with a stored session).</summary>
+    public abstract void Release(DataSourceView p0);
     protected WindowManagerBase()
     {
     }

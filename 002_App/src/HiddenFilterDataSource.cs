@@ -28,7 +28,7 @@ public abstract class HiddenFilterDataSource : GDataSource
     public void RenumberAll()
     {
         SetSelectionCount(0);
-        GDataSourceCursor cursor = new GDataSourceCursor(this, GDataSourceCursor.cgj.Pointer, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(this, GDataSourceCursor.CursorTypes.SearchCursor, null);
         cursor.AddSearchFlag(GDataSourceCursor.SearchFlags.SkipUnselected);
         while (cursor.SkipForward())
         {
@@ -50,7 +50,7 @@ public abstract class HiddenFilterDataSource : GDataSource
         {
             return false;
         }
-        return GetEngine().__nf0c41c51528637fe4fd4cd1a(this, accessor);
+        return GetEngine().TryRemoveSelection(this, accessor);
     }
     public override bool IsAvailable()
     {
@@ -197,7 +197,7 @@ public abstract class HiddenFilterDataSource : GDataSource
                 }
                 // A failed write-back stops the loop. Records already changed keep their new
                 // flags.
-                if (!current.aofv(item, scope, GDataSource.cgb.Before, GDataSource.cgc.Always))
+                if (!current.Validate(item, scope, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                 {
                     break;
                 }

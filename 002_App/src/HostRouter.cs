@@ -237,14 +237,14 @@ public static partial class HostRouter
 
     // The same instrument object is published as Applied first and may then be re-marked
     // Confirmed, so the kind must be set right before each publish.
-    aRecord.GetInstrument().SetKind(EventKind.Applied);
-    aRecord.GetInstrument().SetGroup(Group);
+    aRecord.GetInstrument().SetKey(EventKind.Applied);
+    aRecord.GetInstrument().SetTarget(Group);
     Window.Publish(aRecord.GetInstrument());
     Window.RaiseChanged(aRecord);
 
     if ((Flags & HostFlags.ConfirmAfterApply) != 0)
     {
-      aRecord.GetInstrument().SetKind(EventKind.Confirmed);
+      aRecord.GetInstrument().SetKey(EventKind.Confirmed);
       Window.Publish(aRecord.GetInstrument());
     }
     if ((Flags & HostFlags.ForwardInstrument) != 0)

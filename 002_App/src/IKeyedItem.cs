@@ -10,6 +10,11 @@ public interface IKeyedItem : IComparable {
     /// The number prefix under the name other callers read it (GPntId has it as GetPrefix).
     /// </summary>
     GNumPrefix GetPrefix() => GetNumPrefix();
+    /// <summary>
+    /// The key's other numeric part next to its number, as the expression variables read it (bpi
+    /// AddKeyVariables): the number prefix.
+    /// </summary>
+    GNumPrefix GetSubstrate() => GetNumPrefix();
     GNum GetNumber();
     GCadastreNo GetCadastreNo();
     bool IsEmpty();

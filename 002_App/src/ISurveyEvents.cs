@@ -27,6 +27,7 @@ public interface ISurveyEvents : ISpreadsheetEditor {
     double MeasureValue(RowIndex row);
     double MeasureRatio(IntValue column);
     void SetMeasure(RowIndex row, double value);
+    void SetColumnWidth(IntValue column, double width);
     /// <summary>
     /// Cells are addressed either by a range or by a column and row pair.
     /// </summary>

@@ -1,7 +1,8 @@
 /// <summary>
 /// The number display options of the user settings (ProjectSettings.GetLineOptions): decimals and units
 /// of each kind of value, how point numbers are shown, and the distance scale (AppHost.OnConfigurationChanged
-/// and MeasurementConverter read them).
+/// and MeasurementConverter read them); the settings dialog's display page (ConnectedView, page 2xx) edits
+/// them together with its view flags, and pages 9/10 store the active layout and report names here.
 /// </summary>
 [Setting(apal = "LineOptions")]
 public sealed class InstrumentSettings : ConfigurableItem
@@ -157,6 +158,94 @@ public sealed class InstrumentSettings : ConfigurableItem
     {
         get { return scaleFactor; }
         set { scaleFactor = value; }
+    }
+
+    private bool autoZoom;
+    [Setting(apan = "AutoZoom")]
+    public bool AutoZoom
+    {
+        get { return autoZoom; }
+        set { autoZoom = value; }
+    }
+
+    private bool capturedPointsAdmin;
+    [Setting(apan = "CapturedPointsAdmin")]
+    public bool CapturedPointsAdmin
+    {
+        get { return capturedPointsAdmin; }
+        set { capturedPointsAdmin = value; }
+    }
+
+    private bool autoConnect;
+    [Setting(apan = "AutoConnect")]
+    public bool AutoConnect
+    {
+        get { return autoConnect; }
+        set { autoConnect = value; }
+    }
+
+    private bool showMarkerLabels;
+    [Setting(apan = "ShowMarkerLabels")]
+    public bool ShowMarkerLabels
+    {
+        get { return showMarkerLabels; }
+        set { showMarkerLabels = value; }
+    }
+
+    private bool useCapitalization;
+    [Setting(apan = "UseCapitalization")]
+    public bool UseCapitalization
+    {
+        get { return useCapitalization; }
+        set { useCapitalization = value; }
+    }
+
+    private bool visualizeSignificance;
+    [Setting(apan = "VisualizeSignificance")]
+    public bool VisualizeSignificance
+    {
+        get { return visualizeSignificance; }
+        set { visualizeSignificance = value; }
+    }
+
+    private bool showVectorTriangle;
+    [Setting(apan = "ShowVectorTriangle")]
+    public bool ShowVectorTriangle
+    {
+        get { return showVectorTriangle; }
+        set { showVectorTriangle = value; }
+    }
+
+    /// <summary>How values are taken on the settings dialog's display page (check box 209/2: automatic).</summary>
+    public enum MeasureMode
+    {
+        Manual,
+        Automatic
+    }
+
+    private MeasureMode mode = MeasureMode.Manual;
+    [Setting(apan = "Mode")]
+    public MeasureMode Mode
+    {
+        get { return mode; }
+        set { mode = value; }
+    }
+
+    /// <summary>The header of the active layout and of the active report format (settings dialog pages 9 and 10).</summary>
+    private string layoutName = string.Empty;
+    [Setting(apan = "LayoutName")]
+    public string LayoutName
+    {
+        get { return layoutName; }
+        set { layoutName = value; }
+    }
+
+    private string reportName = string.Empty;
+    [Setting(apan = "ReportName")]
+    public string ReportName
+    {
+        get { return reportName; }
+        set { reportName = value; }
     }
 
     public bool IsScaleApplied()

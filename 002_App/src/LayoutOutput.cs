@@ -6,6 +6,7 @@ using System.Windows;
 public sealed class LayoutOutput
 {
     private readonly PageMargins margins = new PageMargins();
+    private readonly Extent extent = new Extent();
 
     public LayoutOutput()
     {
@@ -14,6 +15,50 @@ public sealed class LayoutOutput
     public PageMargins GetMargins()
     {
         return this.margins;
+    }
+
+    /// <summary>
+    /// The area in world units the output shows (a map view keeps its bounds here).
+    /// </summary>
+    public Extent GetExtent()
+    {
+        return this.extent;
+    }
+
+    /// <summary>
+    /// The scale that fits the extent into the visual's size: the smaller of the width and height
+    /// ratios. With no extent or a visual without size, 1.
+    /// </summary>
+    public double ComputeScale(System.Windows.Media.Visual visual)
+    {
+        FrameworkElement element = visual as FrameworkElement;
+        double width = this.extent.GetMaxX() - this.extent.GetMinX();
+        double height = this.extent.GetMaxY() - this.extent.GetMinY();
+        if (element == null || width <= 0 || height <= 0 || element.ActualWidth <= 0 || element.ActualHeight <= 0)
+        {
+            return 1;
+        }
+        return System.Math.Min(element.ActualWidth / width, element.ActualHeight / height);
+    }
+
+    /// <summary>
+    /// A box of world coordinates: minimum and maximum X and Y.
+    /// </summary>
+    public sealed class Extent
+    {
+        private double minX;
+        private double maxX;
+        private double minY;
+        private double maxY;
+
+        public double GetMinX() { return minX; }
+        public void SetMinX(double value) { minX = value; }
+        public double GetMaxX() { return maxX; }
+        public void SetMaxX(double value) { maxX = value; }
+        public double GetMinY() { return minY; }
+        public void SetMinY(double value) { minY = value; }
+        public double GetMaxY() { return maxY; }
+        public void SetMaxY(double value) { maxY = value; }
     }
 
     /// <summary>

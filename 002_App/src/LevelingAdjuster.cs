@@ -208,12 +208,12 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
     /// mean height of the points taking part. Always returns true.
     /// </summary>
     internal bool PrepareAdjustment() {
-        // pdc is the inverse normal value for apdo with a second argument of 2. pdb adds the value
-        // for apdp with an argument of 1 to it. pdc is later used as the limit for the test value
+        // auxDistanceB is the inverse normal value for Alpha with a second argument of 2. auxDistanceA adds the value
+        // for Beta with an argument of 1 to it. auxDistanceB is later used as the limit for the test value
         // of each observation.
-        GetDataSet().GetOptions().pdc = Matrix.InverseNormalCdf(GetDataSet()
-                .GetOptions().apdo, 2);
-        GetDataSet().GetOptions().pdb = GetDataSet().GetOptions().pdc + Matrix.InverseNormalCdf(GetDataSet().GetOptions().apdp,
+        GetDataSet().GetOptions().auxDistanceB = Matrix.InverseNormalCdf(GetDataSet()
+                .GetOptions().Alpha, 2);
+        GetDataSet().GetOptions().auxDistanceA = GetDataSet().GetOptions().auxDistanceB + Matrix.InverseNormalCdf(GetDataSet().GetOptions().Beta,
                     1);
         // An OriginX near zero is replaced by 0.5 before it is copied into state.Scale.
         if (MathUtil.IsWithinTolerance(document.OriginX, 0.0, 1E-8))
@@ -250,7 +250,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
                     mean += (double)point.GetCoordinateC() / state.Level;
 
             if (state.Level > 0)
-                state.GetGeometry().anlb(new GCoordinate(GCoordinate.CoordinateType.TypeZ,
+                state.GetGeometry().SetCoordinateC(new GCoordinate(GCoordinate.CoordinateType.TypeZ,
                         mean));
             return true;
         }
@@ -302,7 +302,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
     /// Fills one row per observation. The design row holds -1 at the start point and +1 at the end
     /// point, or is left empty where the point is fixed. Weights and cofactors are diagonal and the
     /// misclosure is the observed difference minus the difference of the provisional heights.
-    /// Returns false if an end point is missing or a misclosure is larger than apds.
+    /// Returns false if an end point is missing or a misclosure is larger than HeightErrFrame.
     /// </summary>
     private bool BuildDesignMatrices(out Matrix design, out Matrix misclosures, out Matrix weights, out Matrix cofactors) {
         design = new Matrix(state.Rows, state.Margin, CacheDecoder.LookupString(1405701806));
@@ -320,12 +320,12 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             if (toIndex < 0)
                 return false;
 
-            // Under the standard deviation model the weight is apdi squared divided by fgd
+            // Under the standard deviation model the weight is StdErrHeight squared divided by fgd
             // squared, times 1000. Otherwise it is 1000 divided by fgd, so an fgd of 2000 gives
             // 0.5 and a cofactor of 2. Under both models the cofactor is the reciprocal of the
             // weight.
-            if (GetDataSet().GetOptions().apdj == WeightModel.StandardDeviation) {
-                weights[row, row] = MathUtil.Square(GetDataSet().GetOptions().apdi) / MathUtil.Square((double)observation.GetDistance()) *
+            if (GetDataSet().GetOptions().WeightType == WeightModel.StandardDeviation) {
+                weights[row, row] = MathUtil.Square(GetDataSet().GetOptions().StdErrHeight) / MathUtil.Square((double)observation.GetDistance()) *
                                                            1000.0;
                 cofactors[row, row] = 1.0 / weights[row, row];
             } else {
@@ -343,11 +343,11 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             // the misclosure is 0.005.
             misclosures[row, 0] = (double)observation.GetFirstHeightDifference() - (double)document.GetObservationsView()[toIndex].GetCoordinateC() + (double)document.GetObservationsView()[fromIndex].GetCoordinateC();
             double misclosure = misclosures[row, 0];
-            if (Math.Abs(misclosure) > (double)GetDataSet().GetOptions().apds) {
+            if (Math.Abs(misclosure) > (double)GetDataSet().GetOptions().HeightErrFrame) {
                 string fromName = writer.GetTranslator().Format((IKeyedItem)observation.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
                 string toName = writer.GetTranslator().Format((IKeyedItem)observation.GetSourceAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
                 string misclosureText = writer.GetTranslator().Format(new GHeight(misclosure));
-                string limitText = writer.GetTranslator().Format(new GHeight((double)GetDataSet().GetOptions().apds));
+                string limitText = writer.GetTranslator().Format(new GHeight((double)GetDataSet().GetOptions().HeightErrFrame));
                 string message = string.Format(ErrorMessages.nqh(), fromName, toName, misclosureText, limitText);
                 WriteTitle(message);
                 return false;
@@ -430,7 +430,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             state.GetAttributes().ffk(0.0);
         if (state.GetAttributes().ffl() < 0.0)
             state.GetAttributes().ffm(0.0);
-        if (!MathUtil.IsNearZero(GetDataSet().GetOptions().apdi, 1E-8)) {
+        if (!MathUtil.IsNearZero(GetDataSet().GetOptions().StdErrHeight, 1E-8)) {
             double ratio = state.Scale / document.OriginY;
             state.GetAttributes().ffi(ratio);
             table.AddEntry(ResourceStrings3.GetResourceText127(), state.GetAttributes().ffn(), DataType.Unset, CellFlags.None);
@@ -459,19 +459,19 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         table.AddEntry(ResourceStrings3.GetResourceText022(), (state.OffsetY * 1000.0).ToString(CacheDecoder.LookupString(1405707371))
                 .PadLeft(width), CellFlags.Numeric, AdjustmentRunner2.LookupKeyThree);
         maxDeviation = 0.0;
-        if (Matrix.GetStatistics().tpq()) {
-            table.AddEntry(ResourceStrings3.GetResourceText035(), string.Format(CacheDecoder.LookupString(1405701766), Matrix.GetStatistics().tps()) +
+        if (Matrix.GetStatistics().GetIsRunning()) {
+            table.AddEntry(ResourceStrings3.GetResourceText035(), string.Format(CacheDecoder.LookupString(1405701766), Matrix.GetStatistics().GetMinValue()) +
                                                       CacheDecoder.LookupString(1405707080) +
                                                       ResourceStrings3.GetResourceText029(),
                     DataType.Unset, CellFlags.None);
-            table.AddEntry(ResourceStrings3.GetResourceText036(), string.Format(CacheDecoder.LookupString(1405701766), Matrix.GetStatistics().tpu()) +
+            table.AddEntry(ResourceStrings3.GetResourceText036(), string.Format(CacheDecoder.LookupString(1405701766), Matrix.GetStatistics().GetMaxValue()) +
                                                       CacheDecoder.LookupString(1405707080) +
                                                       ResourceStrings3.GetResourceText029(),
                     DataType.Unset, CellFlags.None);
-            if (Math.Abs(Matrix.GetStatistics().tps()) > maxDeviation)
-                maxDeviation = Math.Abs(Matrix.GetStatistics().tps());
-            if (Math.Abs(Matrix.GetStatistics().tpu()) > maxDeviation)
-                maxDeviation = Math.Abs(Matrix.GetStatistics().tpu());
+            if (Math.Abs(Matrix.GetStatistics().GetMinValue()) > maxDeviation)
+                maxDeviation = Math.Abs(Matrix.GetStatistics().GetMinValue());
+            if (Math.Abs(Matrix.GetStatistics().GetMaxValue()) > maxDeviation)
+                maxDeviation = Math.Abs(Matrix.GetStatistics().GetMaxValue());
         }
 
         if (state.Visible) {
@@ -500,7 +500,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
     /// WriteStatistics runs at the end.
     /// </summary>
     internal bool RunAdjustment(ProgressDialog progress) {
-        progress.__ne82856078a478297fc086801(ErrorMessages.nrt());
+        progress.Step(); progress.SetKey(ErrorMessages.nrt());
         int codeIndex, fromIndex, toIndex;
         double adjustedHeight, redundancy;
         PointRecord4 point;
@@ -521,7 +521,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         // The normal matrix is built from design and weights. With a datum condition, the outer
         // product of the condition row is added so that the matrix can be inverted.
         Matrix.TransformSymmetric(design, weights, out Matrix normal);
-        progress.__ne82856078a478297fc086801(ErrorMessages.nru());
+        progress.Step(); progress.SetKey(ErrorMessages.nru());
         constraint = null;
 
         if (state.Visible) {
@@ -533,8 +533,8 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             Matrix.Add(normal, constraintGram, normal);
         }
 
-        progress.__ne82856078a478297fc086801(ErrorMessages.nsb());
-        Matrix.GetStatistics().tpr(true);
+        progress.Step(); progress.SetKey(ErrorMessages.nsb());
+        Matrix.GetStatistics().SetIsRunning(true);
         Matrix inverse = normal.Invert(null);
         if (inverse == null)
             return false;
@@ -591,9 +591,9 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         }
 
         state.Tolerance = Math.Sqrt(state.Tolerance);
-        // If pdk() is set, the a priori value OriginY is used as the scale. Otherwise the scale is
+        // If GetAutoApply() (the a priori sigma switch) is set, the a priori value OriginY is used as the scale. Otherwise the scale is
         // the square root of the residual sum of squares over the degrees of freedom.
-        if (GetDataSet().GetOptions().pdk())
+        if (GetDataSet().GetOptions().GetAutoApply())
             state.Scale = document.OriginY;
         else
             state.Scale = Math.Sqrt(state.Width / state.Columns);
@@ -613,7 +613,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
 
         writer.WriteRecords(ActionMode.Table);
         Matrix corrections = new Matrix(document.CountObservations(), 1, (string)null);
-        progress.__ne82856078a478297fc086801(ErrorMessages.nrx());
+        progress.Step(); progress.SetKey(ErrorMessages.nrx());
         unknown = 0;
         // The unknown counter steps only on non-fixed points taking part, in the same order as the
         // UnknownIndex columns. Changing the loop order or the type tests would read the wrong
@@ -624,12 +624,12 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             if (point.IsFixed) {
                 adjustedHeight = (double)point.GetCoordinateC();
                 if (point.PointState == HeightType.HTYPE_FIXED) {
-                    document.GetObservationsView()[pointIndex].__necaad78d532543b7c3f14eac(new GCoordinate(GCoordinate
+                    document.GetObservationsView()[pointIndex].Position3 = new GCoordinate(GCoordinate
 							.CoordinateType
-							.TypeZ));
-                    document.GetObservationsView()[pointIndex].NextPosition(new GCoordinate(GCoordinate
+							.TypeZ);
+                    document.GetObservationsView()[pointIndex].NextPosition = new GCoordinate(GCoordinate
 							.CoordinateType
-							.TypeZ));
+							.TypeZ);
                     corrections[pointIndex, 0] = 0.0;
                 } else {
                     correction = solution[unknown, 0];
@@ -642,21 +642,21 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
                             Math.Sqrt(Math.Abs(inverse[unknown, unknown]));
                     unknown++;
                     double deviationMm = deviation * 1000.0;
-                    document.GetObservationsView()[pointIndex].__necaad78d532543b7c3f14eac(new GCoordinate(GCoordinate
+                    document.GetObservationsView()[pointIndex].Position3 = new GCoordinate(GCoordinate
 							.CoordinateType
 							.TypeZ,
-                            correction));
-                    document.GetObservationsView()[pointIndex].NextPosition(new GCoordinate(GCoordinate
+                            correction);
+                    document.GetObservationsView()[pointIndex].NextPosition = new GCoordinate(GCoordinate
 							.CoordinateType
 							.TypeZ,
-                            deviationMm));
+                            deviationMm);
                     if ((double)point.NextPosition > state.GetDistance())
                         state.SetDistance((double)point.NextPosition);
                     ReportBuilder2.WriteNumberCell(writer, PointReportColumn.HeightV, correction * 1000.0);
                     ReportBuilder2.WriteNumberCell(writer, PointReportColumn.HeightM, deviationMm);
                 }
 
-                point.Geometry.anlb(new GCoordinate(GCoordinate
+                point.Geometry.SetCoordinateC(new GCoordinate(GCoordinate
 						.CoordinateType
 						.TypeZ, adjustedHeight));
                 writer.SetValue(PointReportColumn.PointId, (IKeyedItem)point.PointId);
@@ -668,14 +668,14 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         }
 
         writer.WriteTrailer(ActionMode.Table);
-        if (GetDataSet().GetOptions().pdj)
+        if (GetDataSet().GetOptions().useDistanceError)
             writer.WriteRaw(ResourceStrings3.GetResourceText099(), ActionMode.None);
         else
             writer.WriteRaw(ResourceStrings3.GetResourceText098(), ActionMode.None);
         writer.WriteBlankLines(1);
 
-        progress.__ne82856078a478297fc086801(ErrorMessages.nrw());
-        if (GetDataSet().GetContext().aoym) {
+        progress.Step(); progress.SetKey(ErrorMessages.nrw());
+        if (GetDataSet().GetContext().AdjustedDists) {
             writer.WriteWithFlags(ResourceStrings3.GetResourceText017(), ActionMode.Heading);
             writer.TryWriteRow((ColumnDescriptor)ResourceStrings3.GetResourceText018(), null);
             writer.HasField(ResourceStrings3.GetResourceText019(), null);
@@ -742,7 +742,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             double testValue = Math.Abs(closure / residualDeviation);
 
             state.OffsetY += MathUtil.Square(adjustedDeviation);
-            if (GetDataSet().GetContext().aoym) {
+            if (GetDataSet().GetContext().AdjustedDists) {
                 writer.SetValue(LoopReportColumn.FirstPointId, (IKeyedItem)observation.GetAnchorPoint());
                 writer.SetValue(LoopReportColumn.SecondPointId, (IKeyedItem)observation.GetSourceAnchorPoint());
                 writer.SetValue(LoopReportColumn.DhMeas, observation.GetFirstHeightDifference());
@@ -764,7 +764,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
                 ReportBuilder2.WriteNumberCell(writer, LoopReportColumn.Limit, redundancy);
                 // Epsilon is only written when the test value is above pdc and the adjusted
                 // accuracy is not near zero.
-                if (testValue > GetDataSet().GetOptions().pdc && !MathUtil.IsNearZero(adjustedDeviation, 1E-8)) {
+                if (testValue > GetDataSet().GetOptions().auxDistanceB && !MathUtil.IsNearZero(adjustedDeviation, 1E-8)) {
                     double epsilon = closure / adjustedDeviation;
                     ReportBuilder2.WriteNumberCell(writer, LoopReportColumn.Epsilon, epsilon);
                 }
@@ -773,7 +773,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             }
         }
 
-        if (GetDataSet().GetContext().aoym) {
+        if (GetDataSet().GetContext().AdjustedDists) {
             writer.WriteTrailer(ActionMode.Table);
             writer.WriteBlankLines(1);
         }
@@ -797,14 +797,14 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         if (document.CountCodes() > 1) {
             ProgressDialog progress = new ProgressDialog(ProgressDialog.DialogKind.DialogBox);
             try {
-                progress.__neddd091540da4c84365e409e(7L);
-                progress.__n76479d54fe1c556ecd4bb46c(ErrorMessages.nri());
-                progress.__n6861624e69c2fb92c062a466(ErrorMessages.nsa());
-                progress.__n33278d0ff5efe5b43325e42e(1L);
-                progress.__n3c365204f0fafd1497041d1b(StatusTypes.StatusKind.Generic);
+                progress.SetMaximum(7L);
+                progress.SetTitle(ErrorMessages.nri());
+                progress.SetKey(ErrorMessages.nsa());
+                progress.SetPosition(1L);
+                progress.SetStatusKind(StatusTypes.StatusKind.Generic);
                 if (GetDataSet().GetEditable())
                     writer.WriteBlankLines(1);
-                if (GetDataSet().GetOptions().pdk())
+                if (GetDataSet().GetOptions().GetAutoApply())
                     writer.WriteWithFlags(ResourceStrings3.GetResourceText134(), ActionMode.Heading);
                 else
                     writer.WriteWithFlags(ResourceStrings3.GetResourceText133(), ActionMode.Heading);
@@ -812,18 +812,18 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
                     WriteResultSummary();
                 if (!CheckRedundancy())
                     return false;
-                progress.__ne82856078a478297fc086801(ErrorMessages.nsc());
+                progress.Step(); progress.SetKey(ErrorMessages.nsc());
                 if (!IsFlagged()) {
                     TextTable summary = BuildSummaryTable();
                     writer.ApplyLayout(summary, FormatOptions.Default);
                     writer.WriteBlankLines(1);
-                    if (!GetDataSet().GetOptions().pdk()) {
+                    if (!GetDataSet().GetOptions().GetAutoApply()) {
                         WriteDetails();
                         writer.WriteBlankLines(1);
                     }
                 }
 
-                progress.__ne82856078a478297fc086801(ErrorMessages.nrz());
+                progress.Step(); progress.SetKey(ErrorMessages.nrz());
                 success = ValidateNetwork();
                 if (success)
                     success = RunAdjustment(progress);

@@ -307,11 +307,11 @@ public sealed partial class LevelingCommand : DrawingElement
         {
             if (m.GetCurrent().HasTemporaryAttribute(DataObjectTemporaryAttributes.Used))
             {
-                m.SetIncludeFlags(GDataObject.IncludeMode.Excluded, ObjectFlags.None);
+                m.Select(GDataObject.ElementSelectionStates.Unselected, ObjectFlags.None);
             }
             else
             {
-                m.SetIncludeFlags(GDataObject.IncludeMode.Included, ObjectFlags.None);
+                m.Select(GDataObject.ElementSelectionStates.Selected, ObjectFlags.None);
             }
         }
     }
@@ -442,7 +442,7 @@ public sealed partial class LevelingCommand : DrawingElement
                     page.controller.SetFlags(CalcOptions.Interactive);
                     page.AttachHandlers();
                     page.SetStationHeight(m.PntId(), m.GetHeightAboveMark());
-                    page.Initialize(null);
+                    page.OnInitialize(null);
                     page.OnViewChanged(new BuildNode(EventKind.Calculation));
 
                     page.ShowDialog();

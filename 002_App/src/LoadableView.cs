@@ -17,6 +17,14 @@ public abstract class LoadableView : ViewBase
         InitControlConntection(sender, e);
     }
 
+    /// <summary>
+    /// Connects the view's controls when it is loaded. A view that has controls to connect
+    /// overrides this; the base view has none, and no view in the sources overrides it.
+    /// </summary>
+    protected virtual void InitControlConntection(object sender, RoutedEventArgs e)
+    {
+    }
+
     public bool CanExportReport()
     {
         return true;

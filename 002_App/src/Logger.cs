@@ -155,7 +155,7 @@ internal static class Logger
 		}
 	}
 
-	public static void WriteLog(string l, Exception m)
+	public static void WriteLog(string l, Exception m = null)
 	{
 		try
 		{
@@ -195,7 +195,7 @@ internal static class Logger
 	/// <summary>
 	/// Monitor(可以是一个方法名,或一个文本描述) 
 	/// </summary>
-	public static void Log(string l, Exception m, LogOptions r)
+	public static void Log(string l, Exception m, LogOptions r = LogOptions.None)
 	{
 		Log(l, string.Empty, null, m, r);
 	}
@@ -203,7 +203,7 @@ internal static class Logger
 	/// <summary>
 	/// Monitor(可以是一个方法名,或一个文本描述) 
 	/// </summary>
-	public static void Log(string l, object m, Exception r, LogOptions t)
+	public static void Log(string l, object m, Exception r = null, LogOptions t = LogOptions.None)
 	{
 		Log(l, string.Empty, m, r, t);
 	}

@@ -18,4 +18,6 @@ public enum LookupFlags
     FindOrReport = ReportMissing,
     Position = RequirePosition,
     Coordinates = RequirePosition,
+    /// <summary>Every check of a planar lookup: the point must exist (reported when missing) and have a position.</summary>
+    All = RequirePosition | ReportMissing,
 }

@@ -111,7 +111,7 @@ public sealed class MeasureChain
     /// </summary>
     public void AlignAngles(bool l)
     {
-        GAngle order = Items()[0].GetResultPoints1().GetOrientation().GetAngle();
+        GAngle order = Items()[0].GetResultPoints1().GetMeasurement().GetHorizontalAngle();
 
         if (!order.IsDefined())
             return;
@@ -120,16 +120,16 @@ public sealed class MeasureChain
         {
             // Set 2 always starts as a copy of set 1. The optional reduction below then changes
             // only that copy.
-            station.GetResultPoints2().SetOrientation(station.GetResultPoints1().GetOrientation().Clone());
+            station.GetResultPoints2().SetMeasurement(station.GetResultPoints1().GetMeasurement().GetTypedItem());
 
             // This applies only when l is true, because IsFace1Auto is not evaluated otherwise.
             // Example: a reference of 50 and a station at 30 give (30 - 50) normalized.
             if (l && station.IsFace1Auto())
-                station.GetResultPoints2().GetOrientation().SetAngle((station.GetResultPoints1().GetOrientation().GetAngle() - order).Normalize());
+                station.GetResultPoints2().GetMeasurement().SetHorizontalAngle((station.GetResultPoints1().GetMeasurement().GetHorizontalAngle() - order).Normalize());
 
             // Set 3 is copied from set 2 after the reduction, so it must stay after that step to
             // receive the reduced angle.
-            station.GetResultPoints3().SetOrientation(station.GetResultPoints2().GetOrientation().Clone());
+            station.GetResultPoints3().SetMeasurement(station.GetResultPoints2().GetMeasurement().GetTypedItem());
         }
     }
 

@@ -50,7 +50,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         }
         _mImportObjInfo = DataSources.GetEntries()[idx] as ArchiveEntry;
 
-        _mIDataImport = Activator.CreateInstance(_mImportObjInfo.GetImplementationType()) as IRepository;
+        _mIDataImport = Activator.CreateInstance(_mImportObjInfo.GetValueType()) as IRepository;
     }
 
     #endregion
@@ -106,7 +106,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             {
                 if (_mImportObjInfo != null)
                 {
-                    _mIDataImport = Activator.CreateInstance(_mImportObjInfo.GetImplementationType()) as IRepository;
+                    _mIDataImport = Activator.CreateInstance(_mImportObjInfo.GetValueType()) as IRepository;
                 }
                 else
                 {
@@ -209,12 +209,12 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 StationCalculator calculator = new StationCalculator();
                 calculator.SetPrimarySource(GetDataSource());
 
-                NumberingContext numbering = AppHost.GetUserSettings().GetCalculationSettings().CreateNumberingContext();
+                NumberingContext numbering = AppHost.GetUserSettings().GetMeasDataSettings().BuildMarkingFilter();
                 // Numbering is turned off, so station calculation does not assign new point
                 // numbers.
                 numbering.SetIsEnabled(false);
 
-                calculator.Calculate(numbering);
+                calculator.MarkOrientationPoints(numbering);
             }
 
             // A recorded coordinate range marks the source as modified so it is saved again.
@@ -223,7 +223,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 CacheableSource cacheable = GetDataSource() as CacheableSource;
                 if (cacheable != null)
                 {
-                    cacheable.SetModified(true);
+                    cacheable.SetChanged(true);
                 }
             }
         }
@@ -236,7 +236,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
     {
         if (GetDataSource() != null)
         {
-            if (_mImportObjInfo.HasReport())
+            if ((_mImportObjInfo.GetFlags() & FieldDescriptor.ColumnFlags.UseSummaryFormat) != 0)
             {
                 if (_mImportObjInfo.GetContentsType() == GDataSource.DataContentsTypes.Coords)
                 {
@@ -291,7 +291,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
                 if (_mImportData.GetProgress() != null)
                 {
-                    _mImportData.GetProgress().SetRange(fileLength);
+                    _mImportData.GetProgress().SetMaximum(fileLength);
                 }
 
                 _mImportData.SetFile(_gInputStream);
@@ -318,12 +318,12 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                     }
 
                     _mImportData.SetDataSource(GetDataSource());
-                    _mImportData.SetScope(GetDataSource().GetEngine().BeginScope(null));
+                    _mImportData.SetScope(GetDataSource().BeginTransaction(null));
 
                     if (GetDataSource().IsMeasContents())
                     {
                         _mImportData.GetDataSource().SetGeometryNameInternal(AttributeCatalog.AttributeKind.ScaleFactor,
-                            AppHost.GetUserSettings().GetUnitSettings().GetEDMScaleFactor().ToString(CacheDecoder.LookupString(1405739830)));
+                            AppHost.GetUserSettings().GetUnitSettings().GetScaleFactor().ToString(CacheDecoder.LookupString(1405739830)));
                     }
 
                     PrepareContents();
@@ -408,7 +408,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             // The export is limited to the record count stored when the fatal message arrived.
             exportOptions.SetLimit(_mImportData.GetCache().GetRecordCount());
             exportOptions.SetFlag(true);
-            ExportRunner.Run(exportOptions);
+            PluginRegistry.ProcessDocument(exportOptions);
         }
 
         return state;
@@ -496,13 +496,13 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         ImportData.GetFile().Rewind(FileHandle.ReaderOrigin.Start);
         ImportData.GetSettings().SetPointMode(new PointFilter(AcceptPoint));
 
-        ImportData.GetSettings().SetMode(ImportPhase.Start);
+        ImportData.GetSettings().SetMode(ReadMode.Start);
 
         // The repository is called with a null line once in the Start phase, before any line is
         // read.
         _mIDataImport.ParseLine(null, ImportData);
 
-        ImportData.GetSettings().SetMode(ImportPhase.Lines);
+        ImportData.GetSettings().SetMode(ReadMode.Lines);
 
         string Inputlinestring;
 
@@ -510,7 +510,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         {
             if (ImportData.GetProgress() != null)
             {
-                ImportData.GetProgress().ReportPosition(ImportData.GetFile().GetPosition());
+                ImportData.GetProgress().SetPosition(ImportData.GetFile().GetPosition());
             }
 
             // Every line read, including skipped ones, is passed to AddPoint before the checks.
@@ -553,7 +553,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
         // The End phase call with a null line always runs, even after a break, so the repository
         // can flush its last record.
-        ImportData.GetSettings().SetMode(ImportPhase.End);
+        ImportData.GetSettings().SetMode(ReadMode.End);
         ImportData.GetSettings().AddPoint(null);
         _mIDataImport.ParseLine(null, ImportData);
         ItemRegistry.Upsert(ImportData.GetRecorder());
@@ -604,7 +604,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
         GMeasData measData = new GMeasData();
         measData.SetHeight(height);
-        measData.SetStation(stationId);
+        measData.SetStationId(stationId);
         filter.SetMeasData(measData);
 
         filter.SetDistances(new DistanceData());
@@ -614,7 +614,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
     private static string TranslateCode(string code)
     {
         string translated;
-        CodeTableRegistry.GetCodeTable().TryTranslate(code, out translated);
+        CodeTableRegistry.GetCodeTable().LookupEntry(code, out translated);
         return translated;
     }
 
@@ -634,7 +634,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         // Ids without a prefix get the default prefix from the user's point settings.
         if (!filter.GetMeasData().PntId().GetPrefix().HasValue())
         {
-            filter.GetMeasData().SetPntId(new GPntId(filter.GetMeasData().PntId(), AppHost.GetUserSettings().GetPointSettings().GetDefaultPrefix()));
+            filter.GetMeasData().SetPntId(new GPntId(filter.GetMeasData().PntId(), AppHost.GetUserSettings().GetPointSettings().GetNumberPrefix()));
         }
 
         if (importData.GetDataSource().IsCoordinates())
@@ -642,7 +642,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             var importSettings = AppHost.GetUserSettings().GetImportSettings();
 
             GPoint point = filter.GetPoint();
-            point.SetPntCode(CodeTableRegistry.GetCodeTable().Translate(point.GetCode()));
+            point.SetPntCode((GPntCode)TranslateCode(point.GetCode().GetCode()));
 
             // Only fixed, free and detail points are kept. Any other point is skipped.
             if (!point.IsFixed() && !point.IsFree() && !point.IsDetail())
@@ -650,7 +650,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 return ImportStatus.ContinueSkip;
             }
 
-            if (point.HasX() || point.HasY())
+            if (point.HasCoordinateA() || point.HasCoordinateB())
             {
                 // The swap happens before scaling, so XScale applies to the value that ends up in
                 // X. It happens only for the YX column style and only when the user setting asks
@@ -664,12 +664,12 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
                 // A scale within 1e-08 of zero counts as unset and leaves the value alone instead
                 // of zeroing it. For example, XScale 0.001 turns X = 1234567 into 1234.567.
-                if (point.HasX() && !MathUtil.IsNearZero(importSettings.XScale, 1e-08))
+                if (point.HasCoordinateA() && !MathUtil.IsNearZero(importSettings.XScale, 1e-08))
                 {
                     point.SetXValue((double)point.GetCoordinateA() * importSettings.XScale);
                 }
 
-                if (point.HasY() && !MathUtil.IsNearZero(importSettings.YScale, 1e-08))
+                if (point.HasCoordinateB() && !MathUtil.IsNearZero(importSettings.YScale, 1e-08))
                 {
                     point.SetYValue((double)point.GetCoordinateB() * importSettings.YScale);
                 }
@@ -688,7 +688,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             var importSettings = AppHost.GetUserSettings().GetImportSettings();
 
             GMeasData meas = filter.GetMeasData();
-            meas.SetPntCode(CodeTableRegistry.GetCodeTable().Translate(meas.GetCode()));
+            meas.SetPntCode((GPntCode)TranslateCode(meas.GetCode().GetCode()));
 
             // A zero distance (within 1e-08) is treated as no distance.
             if (meas.HasDistance() && MathUtil.IsNearZero((double)meas.GetDistance(), 1e-08))
@@ -696,7 +696,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 meas.ClearDistance();
             }
 
-            if (!AppHost.GetUserSettings().GetUnitSettings().IsScaleCorrected())
+            if (!AppHost.GetUserSettings().GetUnitSettings().IsScaleApplied())
             {
                 meas.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
             }
@@ -711,7 +711,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             // A zenith above pi (200 gon) is read as a face-2 observation.
             if (meas.HasZenith() && (double)meas.GetZenith() > Math.PI)
             {
-                meas.AddAttribute(DataObjectAttributes.Face2);
+                meas.AddAttribute(DataObjectAttributes.Face);
             }
 
             // Without a zenith, a missing or zero height is replaced by the default target height,
@@ -770,15 +770,15 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             if (meas.IsHidden())
             {
                 meas.SetOrientation(false);
-                meas.SetAttribute(DataObjectAttributes.Face2, false);
+                meas.SetAttribute(DataObjectAttributes.Face, false);
                 meas.ClearHorizontalAngle();
                 meas.ClearZenith();
                 meas.ClearDistance();
                 meas.ClearHeightDifference();
-                meas.SetStation(meas.PntId().GetTypedItem());
+                meas.SetStationId(meas.PntId().GetTypedItem());
             }
 
-            if (CodeTableRegistry.GetCodeTable().Matches(meas.GetCode(), AppHost.GetUserSettings().GetCodeSettings().OrientationCodes))
+            if (CodeTableRegistry.GetCodeTable().ContainsAnyPart(meas.GetCode(), AppHost.GetUserSettings().GetCodeSettings().OrientationCodes))
             {
                 meas.AddAttribute(DataObjectAttributes.Orientation);
             }
@@ -803,7 +803,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         else if (importData.GetDataSource().IsLevellingOnly())
         {
             GMeasData levelling = filter.GetMeasData();
-            levelling.SetPntCode(CodeTableRegistry.GetCodeTable().Translate(levelling.GetCode()));
+            levelling.SetPntCode((GPntCode)TranslateCode(levelling.GetCode().GetCode()));
 
             if (levelling.HasDistance() && MathUtil.IsNearZero((double)levelling.GetDistance(), 1e-08))
             {
@@ -811,7 +811,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             }
 
             // Levelling records without any of these three readings are skipped.
-            if (levelling.HasBacksight() || levelling.HasForesight() || levelling.HasIntermediate())
+            if (levelling.HasLevellingBack() || levelling.HasLevellingForward() || levelling.HasLevellingSide())
             {
                 // A record with a backsight, foresight or intermediate reading is marked as a
                 // station while the XColumn statistic is still zero.
@@ -948,7 +948,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
     /// </summary>
     public void PrepareContents()
     {
-        if (GetDataSource() != null && _mImportObjInfo.HasReport())
+        if (GetDataSource() != null && (_mImportObjInfo.GetFlags() & FieldDescriptor.ColumnFlags.UseSummaryFormat) != 0)
         {
             if (_mImportObjInfo.GetContentsType() == GDataSource.DataContentsTypes.Coords)
             {
@@ -1099,7 +1099,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         PointRecorder recorder = _mImportData.GetRecorder();
         recorder.WriteWithFlags(ResourceStrings8.MeasurementImportTitle(), ActionMode.SectionTitle);
 
-        double scaleFactor = AppHost.GetUserSettings().GetUnitSettings().GetEDMScaleFactor();
+        double scaleFactor = AppHost.GetUserSettings().GetUnitSettings().GetScaleFactor();
 
         TextTable headerTable = new TextTable();
         headerTable.AddEntry(ResourceStrings8.MeasSourceFileLabel(), recorder.GetTranslator().Format(_gInputStream), DataType.Unset, CellFlags.None);
@@ -1171,7 +1171,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 formatter.Format((IKeyedItem)ranges.GetMaxId(), ValueFormatter.FormatOptions.Short).Trim()), DataType.Unset, CellFlags.None);
         }
 
-        if (ranges.GetMinDistance().HasValue())
+        if (ranges.GetMinDistance().IsReady())
         {
             measGrid.AddEntry(ResourceStrings8.DistanceRangeLabel(), string.Format(strRangeFormat, formatter.Format(ranges.GetMinDistance()), formatter.Format(ranges.GetMaxDistance())), DataType.Unset, CellFlags.None);
         }

@@ -158,7 +158,7 @@ public sealed class MeasurementSheet : SheetBase
     private void OnRowStateChanged(object sender, RowContext context)
     {
         // Restyles only for changes that came from the sheet itself.
-        if (context.GetOwner() == ChangeOrigin.Sheet)
+        if (context.GetOwner() == RowOwner.Sheet)
             RefreshRowStyles();
     }
 

@@ -18,6 +18,19 @@ public sealed class MeasurementSlot
 		this.measurement = value;
 	}
 
+	/// <summary>
+	/// Gives the slot the point id of the measurement it stands for; an empty slot gets a new
+	/// measurement for it first, which the caller then fills.
+	/// </summary>
+	public void SetPoint(GPntId id)
+	{
+		if (this.measurement == null)
+		{
+			this.measurement = new GMeasData();
+		}
+		this.measurement.SetPointId(id);
+	}
+
 	public bool HasMeasurement()
 	{
 		return this.measurement != null;

@@ -22,7 +22,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         int total = 0;
         for (int i = 0; i <= pointIndex; i++)
         {
-            total += document.GetObservations()[i].Number();
+            total += document.GetObservations()[i].Number;
         }
         return total - 1;
     }
@@ -31,8 +31,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
     {
         // The critical value for the standardized residual test. The bound adds the quantile for
         // the test power, which gives the smallest error the test can detect (used for EpsMax).
-        GetDataSet().GetOptions().OutlierLimit = Matrix.InverseNormalCdf(GetDataSet().GetOptions().SignificanceLevel, 2);
-        GetDataSet().GetOptions().OutlierBound = GetDataSet().GetOptions().OutlierLimit + Matrix.InverseNormalCdf(GetDataSet().GetOptions().TestPower, 1);
+        GetDataSet().GetOptions().auxDistanceB = Matrix.InverseNormalCdf(GetDataSet().GetOptions().Alpha, 2);
+        GetDataSet().GetOptions().auxDistanceA = GetDataSet().GetOptions().auxDistanceB + Matrix.InverseNormalCdf(GetDataSet().GetOptions().Beta, 1);
         // A zero a priori sigma would make every weight zero, so 0.5 is used in its place. This
         // overwrites the document value.
         if (MathUtil.IsWithinTolerance(document.OriginX, 0d, 1e-08))
@@ -41,29 +41,29 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         }
         State.valueA = document.OriginX;
         State.countC = 0;
-        foreach (PointRecord4 point in document.GetObservations().Items())
+        foreach (PointRecord4 point in document.GetObservations().GetEntries())
         {
-            if (point.IsActive())
+            if (point.AllVisible)
             {
                 State.countC++;
             }
             // Rank and Index are reset here because PrepareObservations recounts them as
             // per-station direction and distance counts.
-            point.Rank(0);
-            point.Index(0);
+            point.Rank = 0;
+            point.Index = 0;
         }
         State.SetGeometry(new GPntGeometry(GPntGeometry.CreationFlags.None));
         double sumX = 0d;
         double sumY = 0d;
-        foreach (PointRecord4 point in document.GetObservations().Items())
+        foreach (PointRecord4 point in document.GetObservations().GetEntries())
         {
-            if (State.countC > 0 && point.IsActive())
+            if (State.countC > 0 && point.AllVisible)
             {
                 // Each term is divided by the count as it is added, so the sum is directly the
                 // centroid of the active points. The Helmert constraints reduce coordinates to
                 // this centroid.
-                sumX += (double)point.X() / State.countC;
-                sumY += (double)point.Y() / State.countC;
+                sumX += (double)point.GetCoordinateA() / State.countC;
+                sumY += (double)point.GetCoordinateB() / State.countC;
             }
         }
         if (State.countC > 0)
@@ -79,7 +79,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         InitializeAdjustment();
         int count;
         double variance;
-        if (document.GetDirections().Count() > 0)
+        if (document.GetDirections().GetCount() > 0)
         {
             // Distances are weighted against the a priori sigma squared. The factor 100 keeps
             // distance weights on the same scale as the direction weights when both kinds are
@@ -91,7 +91,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         {
             variance = MathUtil.Square(State.valueA);
         }
-        foreach (DistancePair distance in document.GetTargets().Items())
+        foreach (DistancePair distance in document.GetTargets().GetEntries())
         {
             PointRecord4 station = document.FindObservation(distance.GetAnchorPoint(), LookupFlags.All);
             if (station == null)
@@ -100,8 +100,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             }
             // Index() counts distances per station. FillDistanceEquations later walks that many
             // consecutive entries, starting at the station's first distance.
-            count = station.Index();
-            station.Index(count + 1);
+            count = station.Index;
+            station.Index = count + 1;
             if (!MathUtil.IsNearZero(distance.GetPrimaryValue(), 1e-08))
             {
                 // SecondaryValue is the weight p = sigma0^2 / s^2 and TertiaryValue is its
@@ -122,7 +122,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             }
         }
         variance = MathUtil.Square(State.valueA);
-        foreach (StationAngles direction in document.GetDirections().Items())
+        foreach (StationAngles direction in document.GetDirections().GetEntries())
         {
             PointRecord4 station = document.FindObservation(direction.GetAnchorPoint(), LookupFlags.All);
             if (station == null)
@@ -131,8 +131,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             }
             // Rank() counts directions per station. They must be stored consecutively per station,
             // because the equations read them as a block.
-            count = station.Rank();
-            station.Rank(count + 1);
+            count = station.Rank;
+            station.Rank = count + 1;
             if (!MathUtil.IsNearZero(direction.GetValueA(), 1e-08))
             {
                 // The direction accuracy is scaled by 200/pi (radians to gon) before squaring.
@@ -152,9 +152,9 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             }
         }
         State.secondIndex = 0;
-        foreach (IPointRecord point in document.GetObservations().Items())
+        foreach (IPointRecord point in document.GetObservations().GetEntries())
         {
-            if (point.IsActive())
+            if (((PointRecord5)point).AllVisible)
             {
                 switch (point.GetPointType())
                 {
@@ -258,11 +258,11 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
     private bool CheckConnectivity()
     {
         int count;
-        foreach (IPointRecord point in document.GetObservations().Items())
+        foreach (IPointRecord point in document.GetObservations().GetEntries())
         {
             point.Order(0);
             bool connected = false;
-            foreach (StationAngles direction in document.GetDirections().Items())
+            foreach (StationAngles direction in document.GetDirections().GetEntries())
             {
                 if (GPntId.IsEqual((IKeyedItem)point.PointId(), (IKeyedItem)direction.GetAnchorPoint()))
                 {
@@ -277,7 +277,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     point.Order(count + 1);
                 }
             }
-            foreach (DistancePair distance in document.GetTargets().Items())
+            foreach (DistancePair distance in document.GetTargets().GetEntries())
             {
                 if (GPntId.IsEqual((IKeyedItem)point.PointId(), (IKeyedItem)distance.GetAnchorPoint()))
                 {
@@ -294,7 +294,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             }
             // Auxiliary observations count as a connection but do not add to Order(). A point held
             // only by them still triggers the underdetermined warning.
-            foreach (AuxiliaryObservation observation in document.GetCodes().Items())
+            foreach (AuxiliaryObservation observation in document.GetCodes().GetEntries())
             {
                 if (GPntId.IsEqual((IKeyedItem)point.PointId(), (IKeyedItem)observation.GetAnchorPoint()))
                 {
@@ -312,9 +312,9 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 return false;
             }
         }
-        foreach (IPointRecord point in document.GetObservations().Items())
+        foreach (IPointRecord point in document.GetObservations().GetEntries())
         {
-            if (point.IsActive() && point.Order() < 2)
+            if (((PointRecord5)point).AllVisible && point.Order() < 2)
             {
                 // This is only a warning. Such a point would usually make the normal matrix
                 // singular, which the inversion then reports.
@@ -325,9 +325,9 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 }
             }
         }
-        for (int first = 0; first < document.GetTargets().Count(); first++)
+        for (int first = 0; first < document.GetTargets().GetCount(); first++)
         {
-            for (int second = first + 1; second < document.GetTargets().Count(); second++)
+            for (int second = first + 1; second < document.GetTargets().GetCount(); second++)
             {
                 // A distance A to B together with B to A is rejected outright rather than
                 // combined.
@@ -346,7 +346,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
 
     private void AddConstraintNote(TextTable table, string text)
     {
-        if (GetDataSet().GetContext().ShowConstraints)
+        if (GetDataSet().GetContext().NetParams)
         {
             table.AddEntry(ResourceStrings3.GetResourceText042(), text, DataType.Unset, CellFlags.None);
         }
@@ -370,7 +370,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         for (int i = 0; i < document.CountObservations(); i++)
         {
             PointRecord4 point = document.GetObservations()[i];
-            if (!point.IsActive())
+            if (!point.AllVisible)
             {
                 if (directionIndex >= document.CountObservations())
                 {
@@ -391,11 +391,11 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             WriteTitle(ErrorMessages.FixedDirectionIncomplete());
             return false;
         }
-        double dx = (double)document.GetObservationsView()[directionIndex].X() - (double)document.GetObservationsView()[fixedIndex].X();
-        double dy = (double)document.GetObservationsView()[directionIndex].Y() - (double)document.GetObservationsView()[fixedIndex].Y();
+        double dx = (double)document.GetObservationsView()[directionIndex].GetCoordinateA() - (double)document.GetObservationsView()[fixedIndex].GetCoordinateA();
+        double dy = (double)document.GetObservationsView()[directionIndex].GetCoordinateB() - (double)document.GetObservationsView()[fixedIndex].GetCoordinateB();
         double length = Math.Sqrt(MathUtil.Square(dx) + MathUtil.Square(dy));
-        string fixedName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[fixedIndex].PointId(), ValueFormatter.FormatOptions.Short).Trim();
-        string directionName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[directionIndex].PointId(), ValueFormatter.FormatOptions.Short).Trim();
+        string fixedName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[fixedIndex].PointId, ValueFormatter.FormatOptions.Short).Trim();
+        string directionName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[directionIndex].PointId, ValueFormatter.FormatOptions.Short).Trim();
         if (MathUtil.IsNearZero(length, 1e-08))
         {
             WriteTitle(string.Format(ErrorMessages.IdenticalPoints(), fixedName, directionName));
@@ -456,7 +456,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             for (int i = 0; i < document.CountObservations(); i++)
             {
                 PointRecord4 point = document.GetObservations()[i];
-                if (point.IsActive() && (int)point.GetPointType() == 0)
+                if (point.AllVisible && (int)point.GetPointType() == 0)
                 {
                     if (State.countD >= document.CountObservations())
                     {
@@ -468,8 +468,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     }
                 }
             }
-            string firstName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[State.countD].PointId(), ValueFormatter.FormatOptions.Short).Trim();
-            string secondName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[State.countE].PointId(), ValueFormatter.FormatOptions.Short).Trim();
+            string firstName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[State.countD].PointId, ValueFormatter.FormatOptions.Short).Trim();
+            string secondName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[State.countE].PointId, ValueFormatter.FormatOptions.Short).Trim();
             AddConstraintNote(table, string.Format(ResourceStrings3.GetResourceText052(), firstName, secondName));
         }
         if (State.sixthIndex > 4)
@@ -490,7 +490,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         if (State.useFlagB)
         {
             int helmertCount = 0;
-            foreach (IPointRecord point in document.GetObservations().Items())
+            foreach (IPointRecord point in document.GetObservations().GetEntries())
             {
                 if (point.GetPointType() == PointType.TYPE_HELMERT)
                 {
@@ -511,15 +511,15 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         for (int i = 0; i < document.CountObservations(); i++)
         {
             PointRecord4 point = document.GetObservations()[i];
-            if (point.IsActive())
+            if (point.AllVisible)
             {
                 constraints[0, column] = 0d;
                 constraints[1, column] = 1d;
-                constraints[2, column] = (double)point.Y() - (double)State.GetGeometry().GetCoordinateB();
+                constraints[2, column] = (double)point.GetCoordinateB() - (double)State.GetGeometry().GetCoordinateB();
                 column--;
                 constraints[0, column] = 1d;
                 constraints[1, column] = 0d;
-                constraints[2, column] = -((double)point.X() - (double)State.GetGeometry().GetCoordinateA());
+                constraints[2, column] = -((double)point.GetCoordinateA() - (double)State.GetGeometry().GetCoordinateA());
                 column += 3;
             }
         }
@@ -529,7 +529,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             for (int i = 0; i < document.CountObservations(); i++)
             {
                 PointRecord4 point = document.GetObservations()[i];
-                if (point.IsActive())
+                if (point.AllVisible)
                 {
                     if (point.GetPointType() != PointType.TYPE_HELMERT)
                     {
@@ -621,7 +621,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         for (int i = 0; i < document.CountObservations(); i++)
         {
             PointRecord4 station = document.GetObservations()[i];
-            if (station.IsActive() && station.Index() > 0)
+            if (station.AllVisible && station.Index > 0)
             {
                 IFullPointRecord stationPoint = station.Point();
                 PointType stationType = station.GetPointType();
@@ -630,7 +630,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 {
                     return false;
                 }
-                for (int j = 0; j < document.GetObservationsView()[i].Index(); row++, j++)
+                for (int j = 0; j < document.GetObservationsView()[i].Index; row++, j++)
                 {
                     int targetIndex = document.FindObservationIndex(document.GetTargetsView()[first + j].GetSourceAnchorPoint(), LookupFlags.All);
                     if (targetIndex < 0)
@@ -651,12 +651,12 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     // outlier test. This protects the linearization from grossly wrong approximate
                     // coordinates.
                     double difference = (double)(document.GetTargetsView()[first + j].GetDefaultDistance() - distance);
-                    if (Math.Abs(difference) > (double)GetDataSet().GetOptions().DistanceTolerance)
+                    if (Math.Abs(difference) > (double)GetDataSet().GetOptions().DstErrFrame)
                     {
                         string fromName = writer.GetTranslator().Format(stationPoint.GetId(), ValueFormatter.FormatOptions.Short).Trim();
                         string toName = writer.GetTranslator().Format(targetPoint.GetId(), ValueFormatter.FormatOptions.Short).Trim();
                         string differenceText = writer.GetTranslator().Format(new GDistance(difference));
-                        string toleranceText = writer.GetTranslator().Format(new GDistance(GetDataSet().GetOptions().DistanceTolerance));
+                        string toleranceText = writer.GetTranslator().Format(new GDistance(GetDataSet().GetOptions().DstErrFrame));
                         WriteTitle(string.Format(ErrorMessages.DistanceToleranceExceeded(), fromName, toName, differenceText, toleranceText));
                         return false;
                     }
@@ -752,7 +752,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         for (int i = 0; i < document.CountObservations(); i++)
         {
             PointRecord4 station = document.GetObservationsView()[i];
-            if (station.IsActive() && station.Rank() > 0)
+            if (station.AllVisible && station.Rank > 0)
             {
                 IFullPointRecord stationPoint = station.Point();
                 PointType stationType = station.GetPointType();
@@ -761,7 +761,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 {
                     return false;
                 }
-                for (int j = 0; j < document.GetObservationsView()[i].Rank(); j++)
+                for (int j = 0; j < document.GetObservationsView()[i].Rank; j++)
                 {
                     int targetIndex = document.FindObservationIndex(document.GetDirectionsView()[first + j].GetSourceAnchorPoint(), LookupFlags.All);
                     if (targetIndex < 0)
@@ -806,13 +806,13 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                         // The misclosure is stored on the earlier direction of the pair. The
                         // residual report later shows it in the LeverageValue column.
                         document.GetDirectionsView()[first + j - 1].SetAngleC(misclosure);
-                        if (Math.Abs((double)misclosure) > (double)GetDataSet().GetOptions().AngleTolerance)
+                        if (Math.Abs((double)misclosure) > (double)GetDataSet().GetOptions().dirErrFrameRad)
                         {
                             string stationName = writer.GetTranslator().Format(stationPoint.GetId(), ValueFormatter.FormatOptions.Short).Trim();
                             string previousName = writer.GetTranslator().Format(previousPoint.GetId(), ValueFormatter.FormatOptions.Short).Trim();
                             string targetName = writer.GetTranslator().Format(targetPoint.GetId(), ValueFormatter.FormatOptions.Short).Trim();
                             string misclosureText = writer.GetTranslator().Format(misclosure).Trim();
-                            string toleranceText = writer.GetTranslator().Format(GetDataSet().GetOptions().AngleTolerance).Trim();
+                            string toleranceText = writer.GetTranslator().Format(GetDataSet().GetOptions().dirErrFrameRad).Trim();
                             WriteTitle(string.Format(ErrorMessages.AngleToleranceExceeded(), stationName, previousName, targetName, misclosureText, toleranceText));
                             return false;
                         }
@@ -919,16 +919,16 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
     /// </summary>
     private Matrix BuildDirectionWeights(Matrix transform, int stationIndex)
     {
-        int directionCount = document.GetObservationsView()[stationIndex].Rank();
+        int directionCount = document.GetObservationsView()[stationIndex].Rank;
         int size = directionCount - 1;
         // One direction gives no angle, so such a station cannot be used.
         if (directionCount <= 1)
         {
-            string stationName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[stationIndex].PointId(), ValueFormatter.FormatOptions.Short).Trim();
+            string stationName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[stationIndex].PointId, ValueFormatter.FormatOptions.Short).Trim();
             WriteTitle(string.Format(ErrorMessages.SingleDirection(), stationName));
             return null;
         }
-        int first = document.FindDirectionIndex(document.GetObservationsView()[stationIndex].PointId());
+        int first = document.FindDirectionIndex(document.GetObservationsView()[stationIndex].PointId);
         if (first < 0)
         {
             return null;
@@ -987,7 +987,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 }
             }
             Matrix inverse;
-            if (!weights.TryInvert(out inverse, string.Format(LocalizedStrings.ResourceString019(), document.GetObservationsView()[stationIndex].PointId())))
+            if (!weights.TryInvert(out inverse, string.Format(LocalizedStrings.ResourceString019(), document.GetObservationsView()[stationIndex].PointId)))
             {
                 return null;
             }
@@ -1083,15 +1083,15 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             int column = document.CountTargets();
             for (int i = 0; i < document.CountObservations(); i++)
             {
-                if (document.GetObservationsView()[i].IsActive() && document.GetObservationsView()[i].Rank() > 0)
+                if (document.GetObservationsView()[i].AllVisible && document.GetObservationsView()[i].Rank > 0)
                 {
-                    for (int j = 0; j < document.GetObservationsView()[i].Rank(); j++)
+                    for (int j = 0; j < document.GetObservationsView()[i].Rank; j++)
                     {
                         if (j == 0)
                         {
                             buffer[0, position] = -1d * matrix[row, column];
                         }
-                        else if (j == document.GetObservationsView()[i].Rank() - 1)
+                        else if (j == document.GetObservationsView()[i].Rank - 1)
                         {
                             buffer[0, position] = matrix[row, column - 1];
                         }
@@ -1120,7 +1120,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             return false;
         }
         AddMessage(matrix, CacheDecoder.LookupString(1405701514));
-        if (GetDataSet().GetOptions().UseAprioriSigma())
+        if (GetDataSet().GetOptions().GetAutoApply())
         {
             // In a priori mode sigma is not estimated. The document value is used, times 10 when
             // directions are present, consistent with the weighting in PrepareObservations.
@@ -1140,17 +1140,17 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
 
     private bool IsDistanceReportEnabled()
     {
-        return GetDataSet().GetContext().DistanceCorrections && !GetDataSet().GetOptions().UseAprioriSigma();
+        return GetDataSet().GetContext().AdjustedDists && !GetDataSet().GetOptions().GetAutoApply();
     }
 
     private bool IsDirectionReportEnabled()
     {
-        return GetDataSet().GetContext().DirectionCorrections && !GetDataSet().GetOptions().UseAprioriSigma();
+        return GetDataSet().GetContext().AdjustedDirs && !GetDataSet().GetOptions().GetAutoApply();
     }
 
     private void WriteLegend()
     {
-        if (GetDataSet().GetContext().BriefReport)
+        if (GetDataSet().GetContext().SimpleProtocol)
         {
             return;
         }
@@ -1185,7 +1185,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         int distanceIndex = 0;
         double sumMeanErrors = 0d;
         double weightedSum = 0d;
-        if (GetDataSet().GetContext().BriefReport)
+        if (GetDataSet().GetContext().SimpleProtocol)
         {
             writer.TryWriteRow((ColumnDescriptor)ResourceStrings3.GetResourceText014(), null);
         }
@@ -1204,7 +1204,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         WriteLabelCell(writer, DistanceCorrectionColumns.StandardizedResidual);
         FormatTextRow(writer, DistanceCorrectionColumns.Epsilon);
         FormatTextRow(writer, DistanceCorrectionColumns.EpsMax);
-        if (GetDataSet().GetContext().BriefReport)
+        if (GetDataSet().GetContext().SimpleProtocol)
         {
             writer.SetFieldFlag(DistanceCorrectionColumns.DistCorr_FromEq, true, null);
             writer.SetFieldFlag(DistanceCorrectionColumns.LeverageValue, true, null);
@@ -1215,14 +1215,14 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         for (int i = 0; i < document.CountObservations(); i++)
         {
             PointRecord4 station = document.GetObservationsView()[i];
-            if (station.IsActive() && document.GetObservationsView()[i].Index() > 0)
+            if (station.AllVisible && document.GetObservationsView()[i].Index > 0)
             {
                 if (IsDistanceReportEnabled())
                 {
-                    writer.WriteRaw(ResourceStrings3.GetResourceText016() + writer.GetTranslator().Format((IKeyedItem)station.PointId(), ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
+                    writer.WriteRaw(ResourceStrings3.GetResourceText016() + writer.GetTranslator().Format((IKeyedItem)station.PointId, ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
                     writer.WriteRecords(ActionMode.Table);
                 }
-                for (int j = 0; j < document.GetObservationsView()[i].Index(); j++)
+                for (int j = 0; j < document.GetObservationsView()[i].Index; j++)
                 {
                     if (distanceIndex >= document.CountTargets())
                     {
@@ -1234,8 +1234,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     {
                         return false;
                     }
-                    IPointGeometryView targetGeometry = document.GetObservationsView()[targetIndex].Geometry();
-                    GDistance computed = GeometryOps.Distance((IPointGeometryView)station.Geometry(), targetGeometry);
+                    IPointGeometryView targetGeometry = document.GetObservationsView()[targetIndex].Geometry;
+                    GDistance computed = GeometryOps.Distance((IPointGeometryView)station.Geometry, targetGeometry);
                     // Correction = computed from adjusted coordinates minus measured, in
                     // millimetres. This is the residual taken from the coordinates themselves.
                     // DistCorr_FromEq shows the residual from the equations for comparison.
@@ -1291,7 +1291,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     {
                         WriteValueCell(writer, DistanceCorrectionColumns.StandardizedResidual, testValue);
                     }
-                    if (testValue > GetDataSet().GetOptions().OutlierLimit && !uncontrolled)
+                    if (testValue > GetDataSet().GetOptions().auxDistanceB && !uncontrolled)
                     {
                         if (redundancy <= 0d)
                         {
@@ -1301,7 +1301,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                         // smallest error the test could detect. Both are shown only for
                         // observations that fail the test.
                         double epsilon = correction / redundancy;
-                        double epsilonMax = GetDataSet().GetOptions().OutlierBound * residualError / redundancy;
+                        double epsilonMax = GetDataSet().GetOptions().auxDistanceA * residualError / redundancy;
                         WriteDistanceCell(writer, DistanceCorrectionColumns.Epsilon, (GDistance)epsilon);
                         WriteDistanceCell(writer, DistanceCorrectionColumns.EpsMax, (GDistance)epsilonMax);
                     }
@@ -1372,7 +1372,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         FormatTextRow(writer, DirectionCorrectionColumns.perp);
         WriteWideTextCell(writer, DirectionCorrectionColumns.Epsilon);
         WriteWideTextCell(writer, DirectionCorrectionColumns.EpsMax);
-        if (GetDataSet().GetContext().BriefReport)
+        if (GetDataSet().GetContext().SimpleProtocol)
         {
             writer.SetFieldFlag(DirectionCorrectionColumns.LeverageValue, true, null);
             writer.SetFieldFlag(DirectionCorrectionColumns.Redundancy, true, null);
@@ -1384,9 +1384,9 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         int maxDirections = 0;
         for (int i = 0; i < document.CountObservations(); i++)
         {
-            if (document.GetObservationsView()[i].Rank() > maxDirections)
+            if (document.GetObservationsView()[i].Rank > maxDirections)
             {
-                maxDirections = document.GetObservationsView()[i].Rank();
+                maxDirections = document.GetObservationsView()[i].Rank;
             }
         }
         AngleResidual[] angleResiduals = new AngleResidual[maxDirections];
@@ -1398,9 +1398,9 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         for (int i = 0; i < document.CountObservations(); i++)
         {
             PointRecord4 station = document.GetObservationsView()[i];
-            if (station.IsActive())
+            if (station.AllVisible)
             {
-                int directionCount = document.GetObservationsView()[i].Rank();
+                int directionCount = document.GetObservationsView()[i].Rank;
                 if (directionCount > 0)
                 {
                     weights = BuildDirectionWeights(transform, i);
@@ -1408,7 +1408,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     Matrix.Product(transform, weights, product);
                     if (IsDirectionReportEnabled())
                     {
-                        writer.WriteRaw(ResourceStrings3.GetResourceText008() + writer.GetTranslator().Format((IKeyedItem)station.PointId(), ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
+                        writer.WriteRaw(ResourceStrings3.GetResourceText008() + writer.GetTranslator().Format((IKeyedItem)station.PointId, ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
                         writer.WriteRecords(ActionMode.Table);
                     }
                     int stationStart = directionIndex = current;
@@ -1416,10 +1416,10 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     // Adds this station's quadratic form of angle misclosures to valueB. The index
                     // range subtracts stationCount because each earlier station has one misclosure
                     // row fewer than directions.
-                    Matrix.Quadratic(weights, misclosures, stationStart + document.CountTargets() - stationCount, stationStart + document.CountTargets() + document.GetObservationsView()[i].Rank() - 1 - stationCount, out quadratic);
+                    Matrix.Quadratic(weights, misclosures, stationStart + document.CountTargets() - stationCount, stationStart + document.CountTargets() + document.GetObservationsView()[i].Rank - 1 - stationCount, out quadratic);
                     State.valueB += quadratic;
                     GAngle previousBearing = default(GAngle);
-                    for (int j = 0; j < document.GetObservationsView()[i].Rank(); j++)
+                    for (int j = 0; j < document.GetObservationsView()[i].Rank; j++)
                     {
                         if (directionIndex >= document.CountDirections())
                         {
@@ -1431,8 +1431,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                         {
                             return false;
                         }
-                        IPointGeometryView targetGeometry = document.GetObservationsView()[targetIndex].Geometry();
-                        GAngle bearing = GeometryOps.Bearing((IPointGeometryView)station.Geometry(), targetGeometry, CalcOptions.None);
+                        IPointGeometryView targetGeometry = document.GetObservationsView()[targetIndex].Geometry;
+                        GAngle bearing = GeometryOps.Bearing((IPointGeometryView)station.Geometry, targetGeometry, CalcOptions.None);
                         if (j > 0)
                         {
                             double computed = (double)AngleDifference(previousBearing, bearing);
@@ -1449,7 +1449,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                         previousBearing = bearing;
                         directionIndex++;
                     }
-                    for (int j = 0; j < document.GetObservationsView()[i].Rank(); j++)
+                    for (int j = 0; j < document.GetObservationsView()[i].Rank; j++)
                     {
                         double sum = 0d;
                         for (int k = 0; k < directionCount - 1; k++)
@@ -1462,10 +1462,10 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     // cofactors. This is needed for the redundancy numbers below. It replaces the
                     // station weight matrix, which is no longer needed.
                     weights.Resize(directionCount - 1, directionCount);
-                    for (int a = 0; a < document.GetObservationsView()[i].Rank() - 1; a++)
+                    for (int a = 0; a < document.GetObservationsView()[i].Rank - 1; a++)
                     {
                         int column = stationStart;
-                        for (int b = 0; b < document.GetObservationsView()[i].Rank(); b++)
+                        for (int b = 0; b < document.GetObservationsView()[i].Rank; b++)
                         {
                             double sum = 0d;
                             for (int k = 0; k < State.thirdIndex; k++)
@@ -1485,14 +1485,14 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                         }
                         designRow++;
                     }
-                    for (int j = 0; j < document.GetObservationsView()[i].Rank(); j++)
+                    for (int j = 0; j < document.GetObservationsView()[i].Rank; j++)
                     {
                         double redundancy = 0d;
                         State.valueE += document.GetDirectionsView()[current].GetValueB() * MathUtil.Square(RadiansToScaledGon(angleResiduals[j].Residual));
                         if (j < directionCount)
                         {
                             redundancy = 1d;
-                            for (int k = 0; k < document.GetObservationsView()[i].Rank() - 1; k++)
+                            for (int k = 0; k < document.GetObservationsView()[i].Rank - 1; k++)
                             {
                                 redundancy -= product[j, k] * weights[k, j];
                             }
@@ -1526,24 +1526,24 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                         WriteAngleCell(writer, DirectionCorrectionColumns.DirCorr, angleResiduals[j].Residual);
                         WriteDistanceCell(writer, DirectionCorrectionColumns.perp, (GDistance)((double)document.GetDirectionsView()[current].GetDistance() * angleResiduals[j].Residual * 1000d));
                         WriteAngleCell(writer, DirectionCorrectionColumns.MeanError, meanError);
-                        if (j < document.GetObservationsView()[i].Rank() - 1)
+                        if (j < document.GetObservationsView()[i].Rank - 1)
                         {
                             WriteAngleCell(writer, DirectionCorrectionColumns.LeverageValue, (double)document.GetDirectionsView()[current].GetAngleC());
                         }
                         WriteValueCell(writer, DirectionCorrectionColumns.Redundancy, redundancy);
                         WriteValueCell(writer, DirectionCorrectionColumns.StandardizedResidual, testValue);
-                        if (j < document.GetObservationsView()[i].Rank() - 1)
+                        if (j < document.GetObservationsView()[i].Rank - 1)
                         {
                             WriteAngleCell(writer, DirectionCorrectionColumns.w_FromEq, GonToRadians(misclosures[misclosureRow + document.CountTargets(), 0] * 0.0001));
                             WriteAngleCell(writer, DirectionCorrectionColumns.w_FromCrd, GonToRadians(angleResiduals[j].ResidualWeight));
                             misclosureRow++;
                         }
-                        if (testValue > GetDataSet().GetOptions().OutlierLimit)
+                        if (testValue > GetDataSet().GetOptions().auxDistanceB)
                         {
                             double epsilon = angleResiduals[j].Residual / redundancy;
                             // The extra factor 10 undoes the factor 10 applied to sigma when
                             // directions are present.
-                            double epsilonMax = GetDataSet().GetOptions().OutlierBound * residualError / redundancy / 10d;
+                            double epsilonMax = GetDataSet().GetOptions().auxDistanceA * residualError / redundancy / 10d;
                             WriteAngleCell(writer, DirectionCorrectionColumns.Epsilon, epsilon);
                             WriteAngleCell(writer, DirectionCorrectionColumns.EpsMax, epsilonMax);
                         }
@@ -1660,16 +1660,16 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
 
     /// <summary>
     /// Adjusted coordinates are the reference coordinates plus the corrections set in Adjust.
-    /// Position() goes to X and OffsetY() to Y.
+    /// Position() goes to X and TargetPosition() to Y.
     /// </summary>
     private void ApplyCorrections()
     {
-        foreach (IPointRecord point in document.GetObservationsView().Items())
+        foreach (IPointRecord point in document.GetObservationsView().GetEntries())
         {
-            if (point.IsActive())
+            if (((PointRecord5)point).AllVisible)
             {
-                point.Geometry().SetX((double)point.Reference().GetCoordinateA() + (double)point.Position());
-                point.Geometry().SetY((double)point.Reference().GetCoordinateB() + (double)point.OffsetY());
+                point.Geometry().SetXValue((double)point.Reference().GetCoordinateA() + (double)point.Position());
+                point.Geometry().SetYValue((double)point.Reference().GetCoordinateB() + (double)point.TargetPosition());
             }
         }
     }
@@ -1680,7 +1680,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         {
             return false;
         }
-        if (GetDataSet().GetOptions().UseAprioriSigma())
+        if (GetDataSet().GetOptions().GetAutoApply())
         {
             return true;
         }
@@ -1695,15 +1695,15 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             WriteTypedCell(writer, CoordinatesTableColumns.DeltaX, ColumnKind.Coord_X_Text);
             WriteTypedCell(writer, CoordinatesTableColumns.DeltaY, ColumnKind.Coord_Y_Text);
             writer.WriteRecords(ActionMode.Table);
-            foreach (IPointRecord point in document.GetObservationsView().Items())
+            foreach (IPointRecord point in document.GetObservationsView().GetEntries())
             {
-                if (point.IsActive())
+                if (((PointRecord5)point).AllVisible)
                 {
                     writer.SetValue(CoordinatesTableColumns.PointId, (IKeyedItem)point.PointId());
                     writer.SetValue(CoordinatesTableColumns.CoordX, point.Geometry().GetCoordinateA());
                     writer.SetValue(CoordinatesTableColumns.CoordY, point.Geometry().GetCoordinateB());
                     WriteNumberCell(writer, CoordinatesTableColumns.DeltaX, (double)point.Position() * 1000d);
-                    WriteNumberCell(writer, CoordinatesTableColumns.DeltaY, (double)point.OffsetY() * 1000d);
+                    WriteNumberCell(writer, CoordinatesTableColumns.DeltaY, (double)point.TargetPosition() * 1000d);
                     writer.FlushRecords(null);
                 }
             }
@@ -1802,7 +1802,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         for (int i = 0; i < document.CountObservations(); i++)
         {
             PointRecord4 point = document.GetObservationsView()[i];
-            if (point.IsActive())
+            if (point.AllVisible)
             {
                 ValueBlock block = new ValueBlock();
                 if ((int)point.GetPointType() == 0)
@@ -1817,7 +1817,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     block.Value3 = GetElement(covariance, column, column - 1);
                 }
                 ComputeEllipse(block);
-                point.Ellipse = block;
+                point._Values = block;
             }
         }
         return true;
@@ -1871,7 +1871,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
 
     private bool WriteRelativeAccuracy(Matrix cofactors)
     {
-        if (GetDataSet().GetContext().ShowRelativeAccuracy)
+        if (GetDataSet().GetContext().AdjustedValues)
         {
             writer.WriteWithFlags(ResourceStrings3.GetResourceText117(), ActionMode.Heading);
         }
@@ -1885,13 +1885,13 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         for (int i = 0; i < document.CountObservations(); i++)
         {
             PointRecord4 station = document.GetObservationsView()[i];
-            if (station.IsActive())
+            if (station.AllVisible)
             {
-                if (station.Index() > 0 || station.Rank() > 0)
+                if (station.Index > 0 || station.Rank > 0)
                 {
-                    if (GetDataSet().GetContext().ShowRelativeAccuracy)
+                    if (GetDataSet().GetContext().AdjustedValues)
                     {
-                        writer.WriteRaw(ResourceStrings3.GetResourceText120() + writer.GetTranslator().Format((IKeyedItem)station.PointId(), ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
+                        writer.WriteRaw(ResourceStrings3.GetResourceText120() + writer.GetTranslator().Format((IKeyedItem)station.PointId, ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
                         writer.TryWriteRow((ColumnDescriptor)ResourceStrings3.GetResourceText118(), null);
                         writer.HasField(ResourceStrings3.GetResourceText119(), null);
                         writer.SetFieldKind(SideCheckColumns.PointId, ColumnKind.PntId, null);
@@ -1930,7 +1930,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     }
                     for (int j = 0; j < document.CountObservations(); j++)
                     {
-                        if (document.GetObservationsView()[i].IsActive() && i != j)
+                        if (document.GetObservationsView()[i].AllVisible && i != j)
                         {
                             target = document.GetObservationsView()[j];
                             bool hasDistance = HasObservation(from.PointId(), target.PointId(), ObservationKind.Distance);
@@ -2053,7 +2053,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                                     Matrix.Quadratic(covariance, xSelector, 0, 4, out quadratic);
                                     double misclosureY = State.valueA * Math.Sqrt(quadratic) * 0.001;
                                     double relative = distanceError / (double)distance;
-                                    if (GetDataSet().GetContext().ShowRelativeAccuracy)
+                                    if (GetDataSet().GetContext().AdjustedValues)
                                     {
                                         writer.SetValue(SideCheckColumns.PointId, (IKeyedItem)target.PointId());
                                         writer.SetValue(SideCheckColumns.Bearing, bearing);
@@ -2075,7 +2075,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                             }
                         }
                     }
-                    if (GetDataSet().GetContext().ShowRelativeAccuracy)
+                    if (GetDataSet().GetContext().AdjustedValues)
                     {
                         writer.WriteTrailer(ActionMode.Table);
                     }
@@ -2128,11 +2128,11 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         {
             PointRecord4 point = document.GetObservationsView()[i];
             ValueBlock ellipse = null;
-            if (point.IsActive())
+            if (point.AllVisible)
             {
                 if (!IsFlagged() || (int)point.GetPointType() != 0)
                 {
-                    writer.SetValue(FixedPointColumns.PointId, (IKeyedItem)point.PointId());
+                    writer.SetValue(FixedPointColumns.PointId, (IKeyedItem)point.PointId);
                     double error = 0d;
                     double errorX = 0d;
                     double errorY = 0d;
@@ -2141,13 +2141,13 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                         column = LastUnknownIndex(i);
                         error = State.valueA * Math.Sqrt(Math.Abs(covariance[column, column]));
                     }
-                    writer.SetValue(FixedPointColumns.PointId, (IKeyedItem)point.PointId());
+                    writer.SetValue(FixedPointColumns.PointId, (IKeyedItem)point.PointId);
                     switch (point.GetPointType())
                     {
                         case PointType.TYPE_FIXED:
-                            point.MeanErrorPosition(new GCoordinate(GCoordinate.CoordinateType.TypeX));
-                            point.AdjustedPosition(new GCoordinate(GCoordinate.CoordinateType.TypeY));
-                            point.PreviousPosition(new GCoordinate(GCoordinate.CoordinateType.TypeX));
+                            point.RawPosition = new GCoordinate(GCoordinate.CoordinateType.TypeX);
+                            point.AdjustedPosition = new GCoordinate(GCoordinate.CoordinateType.TypeY);
+                            point.PreviousPosition = new GCoordinate(GCoordinate.CoordinateType.TypeX);
                             writer.SetFieldInt(1, 8, null);
                             writer.SetTextValue(1, ResourceStrings3.GetResourceText106());
                             writer.FlushRecords(null);
@@ -2178,18 +2178,18 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                             }
                             break;
                     }
-                    point.MeanErrorPosition(new GCoordinate(GCoordinate.CoordinateType.TypeX, errorX));
-                    point.AdjustedPosition(new GCoordinate(GCoordinate.CoordinateType.TypeY, errorY));
+                    point.RawPosition = new GCoordinate(GCoordinate.CoordinateType.TypeX, errorX);
+                    point.AdjustedPosition = new GCoordinate(GCoordinate.CoordinateType.TypeY, errorY);
                     if (ellipse != null)
                     {
-                        point.PreviousPosition(new GCoordinate(GCoordinate.CoordinateType.TypeX, ellipse.Value6));
+                        point.PreviousPosition = new GCoordinate(GCoordinate.CoordinateType.TypeX, ellipse.Value6);
                     }
-                    if ((double)point.PreviousPosition() > State.GetDistance())
+                    if ((double)point.PreviousPosition > State.GetDistance())
                     {
-                        State.SetDistance((double)point.PreviousPosition());
+                        State.SetDistance((double)point.PreviousPosition);
                     }
-                    writer.SetValue(FixedPointColumns.CoordX, point.Geometry().GetCoordinateA());
-                    writer.SetValue(FixedPointColumns.CoordY, point.Geometry().GetCoordinateB());
+                    writer.SetValue(FixedPointColumns.CoordX, point.Geometry.GetCoordinateA());
+                    writer.SetValue(FixedPointColumns.CoordY, point.Geometry.GetCoordinateB());
                     WriteNumberCell(writer, FixedPointColumns.ErrorX, errorX);
                     WriteNumberCell(writer, FixedPointColumns.ErrorY, errorY);
                     if (ellipse != null)
@@ -2236,7 +2236,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             }
         }
         double range = maximum - minimum;
-        if (GetDataSet().GetContext().ShowMatrixStats)
+        if (GetDataSet().GetContext().CovMatrix)
         {
             table.AddEntry(ResourceStrings3.GetResourceText109(), trace.ToString(CacheDecoder.LookupString(1405701402)), DataType.Unset, CellFlags.None);
             table.AddEntry(ResourceStrings3.GetResourceText110(), diagonalTrace.ToString(CacheDecoder.LookupString(1405701402)), DataType.Unset, CellFlags.None);
@@ -2259,7 +2259,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
     private bool Adjust(ProgressDialog dialog)
     {
         GetDataSet().SetEditable(false);
-        dialog.SetScrollText(ErrorMessages.ProgressConstraints());
+        dialog.Step(); dialog.SetKey(ErrorMessages.ProgressConstraints());
         TextTable statistics = CreateStatisticsTable();
         Matrix constraints = BuildConstraints(statistics);
         if (constraints == null)
@@ -2270,14 +2270,14 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         {
             writer.ApplyLayout(statistics, FormatOptions.None);
             writer.WriteBlankLines(1);
-            if (GetDataSet().GetContext().ShowConstraints && !GetDataSet().GetOptions().UseAprioriSigma())
+            if (GetDataSet().GetContext().NetParams && !GetDataSet().GetOptions().GetAutoApply())
             {
                 WriteDetails();
                 writer.WriteBlankLines(1);
             }
         }
         TextTable checks = new TextTable(ResourceStrings3.GetResourceText030());
-        dialog.SetScrollText(ErrorMessages.ProgressDesignMatrix());
+        dialog.Step(); dialog.SetKey(ErrorMessages.ProgressDesignMatrix());
         Matrix design;
         Matrix observations;
         if (!BuildDesignMatrix(out design, out observations))
@@ -2331,18 +2331,18 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 }
             }
         }
-        dialog.SetScrollText(ErrorMessages.ProgressNormalEquations());
+        dialog.Step(); dialog.SetKey(ErrorMessages.ProgressNormalEquations());
         Matrix directionWeights = null;
         if (document.CountDirections() > 0)
         {
             int end = document.CountTargets();
             for (int i = 0; i < document.CountObservations(); i++)
             {
-                if (document.GetObservationsView()[i].Rank() > 0)
+                if (document.GetObservationsView()[i].Rank > 0)
                 {
                     // Each station with n directions occupies n - 1 consecutive angle columns,
                     // starting right after the distance columns.
-                    int count = document.GetObservationsView()[i].Rank() - 1;
+                    int count = document.GetObservationsView()[i].Rank - 1;
                     int start = end;
                     end = start + count;
                     directionWeights = BuildDirectionWeights(null, i);
@@ -2369,23 +2369,23 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             Matrix.Add(normal, inverse, normal);
         }
         Matrix.CopyTo(normal, transposed);
-        dialog.SetScrollText(ErrorMessages.ProgressInversion());
-        Matrix.GetStatistics().Enable(true);
+        dialog.Step(); dialog.SetKey(ErrorMessages.ProgressInversion());
+        Matrix.GetStatistics().SetIsRunning(true);
         if (!normal.TryInvert(out inverse, LocalizedStrings.ResourceString020()))
         {
             return false;
         }
-        if (Matrix.GetStatistics().HasResult())
+        if (Matrix.GetStatistics().GetIsRunning())
         {
-            checks.AddEntry(ResourceStrings3.GetResourceText035(), string.Format(CacheDecoder.LookupString(1405701766), Matrix.GetStatistics().FirstError()) + CacheDecoder.LookupString(1405707080) + ResourceStrings3.GetResourceText029(), DataType.Unset, CellFlags.None);
-            checks.AddEntry(ResourceStrings3.GetResourceText036(), string.Format(CacheDecoder.LookupString(1405701766), Matrix.GetStatistics().SecondError()) + CacheDecoder.LookupString(1405707080) + ResourceStrings3.GetResourceText029(), DataType.Unset, CellFlags.None);
-            if (Math.Abs(Matrix.GetStatistics().FirstError()) > maxError)
+            checks.AddEntry(ResourceStrings3.GetResourceText035(), string.Format(CacheDecoder.LookupString(1405701766), Matrix.GetStatistics().GetMinValue()) + CacheDecoder.LookupString(1405707080) + ResourceStrings3.GetResourceText029(), DataType.Unset, CellFlags.None);
+            checks.AddEntry(ResourceStrings3.GetResourceText036(), string.Format(CacheDecoder.LookupString(1405701766), Matrix.GetStatistics().GetMaxValue()) + CacheDecoder.LookupString(1405707080) + ResourceStrings3.GetResourceText029(), DataType.Unset, CellFlags.None);
+            if (Math.Abs(Matrix.GetStatistics().GetMinValue()) > maxError)
             {
-                maxError = Math.Abs(Matrix.GetStatistics().FirstError());
+                maxError = Math.Abs(Matrix.GetStatistics().GetMinValue());
             }
-            if (Math.Abs(Matrix.GetStatistics().SecondError()) > maxError)
+            if (Math.Abs(Matrix.GetStatistics().GetMaxValue()) > maxError)
             {
-                maxError = Math.Abs(Matrix.GetStatistics().SecondError());
+                maxError = Math.Abs(Matrix.GetStatistics().GetMaxValue());
             }
         }
         transposed.Duplicate(out normal);
@@ -2400,31 +2400,31 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         // Subtracting x'A^T P l from l'Pl leaves the weighted sum of squared residuals used for
         // sigma.
         State.valueF -= dot;
-        dialog.SetScrollText(ErrorMessages.ProgressCorrections());
+        dialog.Step(); dialog.SetKey(ErrorMessages.ProgressCorrections());
         for (int i = 0; i < document.CountObservations(); i++)
         {
             PointRecord4 point = document.GetObservationsView()[i];
-            if (point.IsActive())
+            if (point.AllVisible)
             {
                 int column = LastUnknownIndex(i);
-                point.Position(new GCoordinate(GCoordinate.CoordinateType.TypeX, 0d));
-                point.OffsetY(new GCoordinate(GCoordinate.CoordinateType.TypeY, 0d));
+                point.Position = new GCoordinate(GCoordinate.CoordinateType.TypeX, 0d);
+                point.Position2 = new GCoordinate(GCoordinate.CoordinateType.TypeY, 0d);
                 switch (document.GetObservationsView()[i].GetPointType())
                 {
                     case PointType.TYPE_FIXX:
                         // Corrections are in millimetres, so 0.001 turns them into coordinate
-                        // units. A point with two unknowns takes column-1 for OffsetY and column
+                        // units. A point with two unknowns takes column-1 for Position2 and column
                         // for Position.
-                        document.GetObservationsView()[i].OffsetY(new GCoordinate(GCoordinate.CoordinateType.TypeX, work[column, 0] * 0.001));
+                        document.GetObservationsView()[i].Position2 = new GCoordinate(GCoordinate.CoordinateType.TypeX, work[column, 0] * 0.001);
                         break;
                     case PointType.TYPE_FIXY:
-                        document.GetObservationsView()[i].Position(new GCoordinate(GCoordinate.CoordinateType.TypeY, work[column, 0] * 0.001));
+                        document.GetObservationsView()[i].Position = new GCoordinate(GCoordinate.CoordinateType.TypeY, work[column, 0] * 0.001);
                         break;
                     case PointType.TYPE_FREE:
                     case PointType.TYPE_FIXDIR:
                     case PointType.TYPE_HELMERT:
-                        document.GetObservationsView()[i].OffsetY(new GCoordinate(GCoordinate.CoordinateType.TypeX, work[column - 1, 0] * 0.001));
-                        document.GetObservationsView()[i].Position(new GCoordinate(GCoordinate.CoordinateType.TypeY, work[column, 0] * 0.001));
+                        document.GetObservationsView()[i].Position2 = new GCoordinate(GCoordinate.CoordinateType.TypeX, work[column - 1, 0] * 0.001);
+                        document.GetObservationsView()[i].Position = new GCoordinate(GCoordinate.CoordinateType.TypeY, work[column, 0] * 0.001);
                         break;
                 }
             }
@@ -2484,12 +2484,12 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             WriteTitle(ErrorMessages.ControlCheckFailed());
             return false;
         }
-        dialog.SetScrollText(ErrorMessages.ProgressSigma());
+        dialog.Step(); dialog.SetKey(ErrorMessages.ProgressSigma());
         if (!ComputeSigma(transposed))
         {
             return false;
         }
-        dialog.SetScrollText(ErrorMessages.ProgressResiduals());
+        dialog.Step(); dialog.SetKey(ErrorMessages.ProgressResiduals());
         WriteLegend();
         ApplyCorrections();
         if (!WriteDistanceResiduals(design, transposed, normal, observations))
@@ -2502,7 +2502,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         {
             return false;
         }
-        dialog.SetScrollText(ErrorMessages.ProgressAccuracy());
+        dialog.Step(); dialog.SetKey(ErrorMessages.ProgressAccuracy());
         if (!WriteCoordinates())
         {
             return false;
@@ -2540,7 +2540,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
 
     private bool WriteInput()
     {
-        if (GetDataSet().GetOptions().UseAprioriSigma())
+        if (GetDataSet().GetOptions().GetAutoApply())
         {
             writer.WriteWithFlags(ResourceStrings3.GetResourceText137(), ActionMode.Heading);
         }
@@ -2553,7 +2553,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             writer.WriteWithFlags(ResourceStrings3.GetResourceText135(), ActionMode.Heading);
         }
         WriteResultSummary();
-        if (GetDataSet().GetContext().ShowPoints)
+        if (GetDataSet().GetContext().ApproxCoordinates)
         {
             writer.WriteWithFlags(ResourceStrings3.GetResourceText026(), ActionMode.Heading);
             writer.TryWriteRow((ColumnDescriptor)ResourceStrings3.GetResourceText027(), null);
@@ -2565,9 +2565,9 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             writer.SetFieldKind(PointReportColumns.DistsCount, ColumnKind.Integer, null);
             writer.SetFieldKind(PointReportColumns.DirsCount, ColumnKind.Integer, null);
             writer.WriteRecords(ActionMode.Table);
-            foreach (IPointRecord point in document.GetObservations().Items())
+            foreach (IPointRecord point in document.GetObservations().GetEntries())
             {
-                if (point.IsActive())
+                if (((PointRecord5)point).AllVisible)
                 {
                     writer.SetValue(PointReportColumns.PointId, (IKeyedItem)point.PointId());
                     writer.SetValue(PointReportColumns.CoordX, point.Reference().GetCoordinateA());
@@ -2581,7 +2581,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             writer.WriteTrailer(ActionMode.Table);
             writer.WriteBlankLines(1);
         }
-        if (GetDataSet().GetContext().ShowDistances && document.CountTargets() > 0)
+        if (GetDataSet().GetContext().MeasuredDists && document.CountTargets() > 0)
         {
             writer.WriteWithFlags(ResourceStrings3.GetResourceText063(), ActionMode.Heading);
             writer.TryWriteRow((ColumnDescriptor)ResourceStrings3.GetResourceText064(), null);
@@ -2589,7 +2589,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             writer.SetFieldKind(DistanceReportColumns.Dist, ColumnKind.Distance, null);
             FormatTextRow(writer, DistanceReportColumns.MeasuredDifference);
             WriteHeaderCell(writer, DistanceReportColumns.Weight);
-            foreach (IPointRecord point in document.GetObservations().Items())
+            foreach (IPointRecord point in document.GetObservations().GetEntries())
             {
                 if (point.Index() > 0)
                 {
@@ -2622,7 +2622,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 }
             }
         }
-        if (GetDataSet().GetContext().ShowDirections && document.CountDirections() > 0)
+        if (GetDataSet().GetContext().MeasuredDirs && document.CountDirections() > 0)
         {
             writer.WriteWithFlags(ResourceStrings3.GetResourceText060(), ActionMode.Heading);
             writer.TryWriteRow((ColumnDescriptor)ResourceStrings3.GetResourceText061(), null);
@@ -2630,7 +2630,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             writer.SetFieldKind(DirectionReportColumns.Dir, ColumnKind.HzAngle, null);
             FormatTextRow(writer, DirectionReportColumns.MeasuredDifference);
             WriteHeaderCell(writer, DirectionReportColumns.Weight);
-            foreach (IPointRecord point in document.GetObservations().Items())
+            foreach (IPointRecord point in document.GetObservations().GetEntries())
             {
                 if (point.Rank() > 0)
                 {
@@ -2695,28 +2695,28 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
     internal bool Execute()
     {
         bool result = false;
-        if (document.GetDirections().Count() + document.GetTargets().Count() > 1)
+        if (document.GetDirections().GetCount() + document.GetTargets().GetCount() > 1)
         {
             ProgressDialog dialog = new ProgressDialog(ProgressDialog.DialogKind.DialogBox);
             try
             {
-                dialog.SetAutoClose(10L);
-                dialog.SetModalTitle(ErrorMessages.AdjustmentTitle());
-                dialog.SetScrollTitle(ErrorMessages.ExecutionText());
-                dialog.SetTitleMax(1L);
-                dialog.SetIcon(StatusTypes.StatusKind.Generic);
+                dialog.SetMaximum(10L);
+                dialog.SetTitle(ErrorMessages.AdjustmentTitle());
+                dialog.SetKey(ErrorMessages.ExecutionText());
+                dialog.SetPosition(1L);
+                dialog.SetStatusKind(StatusTypes.StatusKind.Generic);
                 // PrepareObservations must run first because it sets the per-point counts, weights
                 // and indices that all later steps read.
                 if (!PrepareObservations())
                 {
                     return false;
                 }
-                dialog.SetScrollText(ErrorMessages.ProgressInput());
+                dialog.Step(); dialog.SetKey(ErrorMessages.ProgressInput());
                 if (!WriteInput())
                 {
                     return false;
                 }
-                dialog.SetScrollText(ErrorMessages.ProgressChecking());
+                dialog.Step(); dialog.SetKey(ErrorMessages.ProgressChecking());
                 // The adjustment only runs when the connectivity check passes. Its warnings alone
                 // do not stop it.
                 result = CheckConnectivity();

@@ -167,13 +167,13 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 
 	public bool ExecuteNonQuery(IActivatable request, QueryOptions suppressAccessFailed = QueryOptions.None, string exceptionCaption = null)
 	{
-		amm om = request as amm;
+		ExportJob om = request as ExportJob;
 		if (om == null)
 		{
 			Logger.Log(CacheDecoder.LookupString(1405685325), request, null, Logger.LogOptions.None);
 			return false;
 		}
-		return ExecuteNonQuery(om.nvb, suppressAccessFailed, exceptionCaption);
+		return ExecuteNonQuery(om.jobName, suppressAccessFailed, exceptionCaption);
 	}
 
 
@@ -574,7 +574,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			pnt = new GPoint(GDataObject.CreationOptions.None);
 			sequencePnts = pntsMargins;
 
-			if (reader.__n7a2acff86d9350b4b3a6aa1a())
+			if (reader.IsDirty())
 			{
 				if (edgesMargins2 == null)
 				{
@@ -588,7 +588,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			string id;
 			id = reader.GetString(sequencePnts.ColumnIndex);
 			pnt.SetDbId(new GDbId(id));
-			if (id != null && reader.__n7a2acff86d9350b4b3a6aa1a())
+			if (id != null && reader.IsDirty())
 			{
 				sequencePnts = pntsMargins;
 			}
@@ -601,9 +601,9 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 				return null;
 			}
 			pnt.SetPntId(pntId);
-			if (pnt.PntId().GetNumber().anid())
+			if (pnt.PntId().GetNumber().IsAssigned())
 			{
-				if (!pnt.PntId().__ne63642d29e11b258a20871d1())
+				if (!pnt.PntId().GetCadastreNo().HasValue())
 				{
 					int? cadastreNo = reader.GetInt(sequencePnts.CadastreNo);
 					if (cadastreNo != null)
@@ -614,7 +614,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			}
 			else if (pnt.IsPntCodeValid())
 			{
-				pnt.SetPntId(new GPntId(pnt.GetCode().__n1c2bf59545a5cac40eaeb538()));
+				pnt.SetPntId(new GPntId(pnt.GetCode().GetCode()));
 			}
 
 			double? coord;
@@ -671,7 +671,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 				pnt.SetOrigin((GPntOrigin)chars[0]);
 			}
 			chars = null;
-			if (reader.__n7a2acff86d9350b4b3a6aa1a())
+			if (reader.IsDirty())
 			{
 				chars = reader.GetString(edgesMargins2.Code);
 			}

@@ -83,6 +83,225 @@ public abstract partial class PageBase
     }
 
     /// <summary>
+    /// Reads a measurement from the fields of a group, the reader twin of
+    /// FieldFormWindow.SetMeasureRecord: the point id, then the code, the note and each measured
+    /// value whose field is not empty. With ValidationOption.Required or PointId an empty point id
+    /// refuses; with None it stays as it was. False, with the field marked, at the first value that
+    /// cannot be read; the values read before it are already in the measurement.
+    /// </summary>
+    public bool ReadMeasurement(GMeasData data, ControlGroup group, ComponentBase.ValidationOption option, ValueFormatter.ParseOptions options, BuildNode node)
+    {
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num))
+        {
+            GPntId id;
+            if (!TryGetPointId(group, out id, node, options))
+            {
+                return false;
+            }
+            data.SetPointId(id);
+        }
+        else if (option != ComponentBase.ValidationOption.None)
+        {
+            SetError(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num), string.Empty);
+            return false;
+        }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code))
+        {
+            data.SetPointCode(new GPntCode(GetText(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code, options, node)));
+        }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Note))
+        {
+            data.SetNote(GetText(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Note, options, node));
+        }
+        GAngle angle;
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngle))
+        {
+            if (!TryReadAngle(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngle, out angle, node, options))
+            {
+                return false;
+            }
+            data.SetHzAngle(angle);
+        }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngle))
+        {
+            if (!TryReadAngle(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngle, out angle, node, options))
+            {
+                return false;
+            }
+            data.SetZAngle(angle);
+        }
+        GDistance distance;
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist))
+        {
+            if (!TryReadDistance(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, out distance, node, options))
+            {
+                return false;
+            }
+            data.SetDistance(distance);
+        }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OrthogonalRad))
+        {
+            if (!TryReadDistance(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OrthogonalRad, out distance, node, options))
+            {
+                return false;
+            }
+            data.SetOrthogonalRad(distance);
+        }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OrthogonalPerp))
+        {
+            if (!TryReadDistance(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OrthogonalPerp, out distance, node, options))
+            {
+                return false;
+            }
+            data.SetOrthogonalPerp(distance);
+        }
+        GHeight height;
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference))
+        {
+            if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, out height, node, options))
+            {
+                return false;
+            }
+            data.SetHeightDifference(height);
+        }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.SignalHeight))
+        {
+            if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.SignalHeight, out height, node, options))
+            {
+                return false;
+            }
+            data.SetSignalHeight(height);
+        }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingBack))
+        {
+            if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingBack, out height, node, options))
+            {
+                return false;
+            }
+            data.SetLevellingBack(height);
+        }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingSide))
+        {
+            if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingSide, out height, node, options))
+            {
+                return false;
+            }
+            data.SetLevellingSide(height);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Checks a measurement that was read leniently: its fields are read again with the given
+    /// (stricter) options, so a value that does not parse marks its field and refuses.
+    /// </summary>
+    public bool ValidateMeasurement(ControlGroup group, GMeasData data, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return ReadMeasurement(data, group, ComponentBase.ValidationOption.None, options, node);
+    }
+
+    /// <summary>
+    /// Reads a point id into a point: the id of the group (as TryGetPointId reads it) becomes the
+    /// point's id; false, with the field marked, when there is none to read.
+    /// </summary>
+    public bool ReadPntId(ControlGroup group, GPoint point, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        GPntId id;
+        if (!TryGetPointId(group, out id, node, options))
+        {
+            return false;
+        }
+        point.SetPntId(id);
+        return true;
+    }
+
+    /// <summary>
+    /// Reads a coordinate from a field of a group; its kind follows the field (X, Y, Z, latitude,
+    /// longitude, height: FieldFormWindow.ToCoordinateType). A coordinate the page put there is
+    /// given back as it is; a text that is no coordinate marks the field and gives a coordinate
+    /// without value.
+    /// </summary>
+    public GCoordinate ParseCoordinate(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        ControlBinding binding = new ControlBinding(group, part);
+        if (GetFieldValue(binding) is GCoordinate shown)
+        {
+            return shown;
+        }
+        GCoordinate.CoordinateType type = ToCoordinateType(part);
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
+        GCoordinate coordinate;
+        if (!GetFormatter().TryParseCoordinate(type, text, out coordinate, options))
+        {
+            SetError(binding, text);
+            return new GCoordinate(type);
+        }
+        ClearError(binding);
+        return coordinate;
+    }
+
+    /// <summary>
+    /// Reads the record fields of a group that are not check boxes into a record: the date observed
+    /// (kept when the field is empty). False, with the field marked, when the date cannot be read.
+    /// </summary>
+    public bool ReadControlFlags(ControlGroup group, GDataObject record, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        if (IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DateObserved))
+        {
+            return true;
+        }
+        ControlBinding binding = new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DateObserved);
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
+        DateTime observed;
+        if (!GetFormatter().TryParseDate(text, out observed, options))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        record.SetRetiredAt(observed);
+        return true;
+    }
+
+    /// <summary>
+    /// Reads the coordinates of a group into a geometry: X, Y and Z, each as ParseCoordinate reads it;
+    /// an empty field leaves its coordinate as it is. False at the first coordinate that cannot be
+    /// read.
+    /// </summary>
+    public bool ReadGeometry(ControlGroup group, GPntGeometry geometry, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        GCoordinate coordinate;
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X))
+        {
+            coordinate = ParseCoordinate(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X, node, options);
+            if (!coordinate.HasValue())
+            {
+                return false;
+            }
+            geometry.SetX(coordinate);
+        }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y))
+        {
+            coordinate = ParseCoordinate(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y, node, options);
+            if (!coordinate.HasValue())
+            {
+                return false;
+            }
+            geometry.SetY(coordinate);
+        }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z))
+        {
+            coordinate = ParseCoordinate(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, node, options);
+            if (!coordinate.HasValue())
+            {
+                return false;
+            }
+            geometry.SetZ(coordinate);
+        }
+        return true;
+    }
+
+    /// <summary>
     /// Reads the prefix typed in the group's prefix field.
     /// </summary>
     public bool TryGetNumPrefix(ControlGroup group, out GNumPrefix prefix, ValueFormatter.ParseOptions options)
@@ -215,6 +434,27 @@ public abstract partial class PageBase
     }
 
     /// <summary>
+    /// Reads a chainage: the one shown in the field, or the text typed there, read by the formatter.
+    /// </summary>
+    public bool TryReadChainage(ControlBinding binding, out GChainage chainage, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        object value = GetFieldValue(binding);
+        if (value is GChainage shown)
+        {
+            chainage = shown;
+            return true;
+        }
+        string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
+        if (!GetFormatter().TryParseChainage(text, out chainage, options))
+        {
+            SetError(binding, text);
+            return false;
+        }
+        ClearError(binding);
+        return true;
+    }
+
+    /// <summary>
     /// The distance of the field, or an unset distance when it cannot be read (the field is then
     /// marked with an error).
     /// </summary>
@@ -306,6 +546,17 @@ public abstract partial class PageBase
         GDistance distance;
         TryReadDistance(binding, out distance, node, options);
         return distance;
+    }
+
+    /// <summary>
+    /// The height of the field, or an unset height when it cannot be read (the field is then marked
+    /// with an error).
+    /// </summary>
+    public GHeight ReadHeight(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        GHeight height;
+        TryReadHeight(group, part, out height, node, options);
+        return height;
     }
 
     /// <summary>

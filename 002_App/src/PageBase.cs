@@ -115,18 +115,94 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
+    /// The control joined to the binding (RegisterBinding or a tagged control), or null when the
+    /// page has none; no field is made for an unknown binding.
+    /// </summary>
+    public FrameworkElement FindControl(ControlBinding binding)
+    {
+        Field field;
+        return fields.TryGetValue(binding, out field) ? field.Element : null;
+    }
+
+    /// <summary>
     /// Joins a control to a binding: the control shows the binding's field from now on and is
     /// tagged with the binding (BindingSet.Apply finds it by that tag).
     /// </summary>
     public void RegisterBinding(ControlBinding binding, FrameworkElement element)
     {
         Field field = GetField(binding);
+        bool joined = field.Element == element;
         field.Element = element;
         if (element != null)
         {
             element.Tag = binding;
+            if (!joined)
+            {
+                HandOn(binding, field, element);
+            }
         }
         Show(field);
+    }
+
+    /// <summary>
+    /// True while the page writes its fields into their controls, so the controls' own change
+    /// events are not handed back to the page.
+    /// </summary>
+    private bool showing;
+
+    /// <summary>
+    /// Hands what the user does with a joined control to the page's messages: the OK button confirms
+    /// the page (ConfirmPage), the cancel button closes it, any other button or check box sends a
+    /// Click, a list its SelectionChanged (with the index); a check box and a list first keep their
+    /// new state in the field.
+    /// </summary>
+    private void HandOn(ControlBinding binding, Field field, FrameworkElement element)
+    {
+        if (element is ToggleButton toggle)
+        {
+            toggle.Click += (sender, e) =>
+            {
+                field.Checked = toggle.IsChecked;
+                BuildNode node = new BuildNode(EventKind.Click, sender);
+                node.SetSource(binding);
+                Dispatch(node);
+            };
+        }
+        else if (element is ButtonBase button)
+        {
+            button.Click += (sender, e) =>
+            {
+                if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk)
+                {
+                    Dispatch(new BuildNode(EventKind.Confirm, sender));
+                }
+                else if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCancel)
+                {
+                    Close();
+                }
+                else
+                {
+                    BuildNode node = new BuildNode(EventKind.Click, sender);
+                    node.SetSource(binding);
+                    Dispatch(node);
+                }
+            };
+        }
+        else if (element is Selector selector)
+        {
+            selector.SelectionChanged += (sender, e) =>
+            {
+                if (showing)
+                {
+                    return;
+                }
+                field.SelectedIndex = selector.SelectedIndex;
+                BuildNode node = new BuildNode(EventKind.SelectionChanged, sender);
+                node.SetSource(binding);
+                node.SetIndex(selector.SelectedIndex);
+                Dispatch(node);
+            };
+        }
     }
 
     /// <summary>
@@ -167,7 +243,20 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         view.AttachPanel(panel);
     }
 
-    private static void Show(Field field)
+    private void Show(Field field)
+    {
+        showing = true;
+        try
+        {
+            ShowField(field);
+        }
+        finally
+        {
+            showing = false;
+        }
+    }
+
+    private static void ShowField(Field field)
     {
         FrameworkElement element = field.Element;
         if (element == null)
@@ -205,12 +294,21 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     public bool IsChecked(ControlBinding binding)
     {
-        return GetField(binding).Checked == true;
+        return GetChecked(binding) == true;
     }
 
+    /// <summary>
+    /// The check state; a joined check box or radio button is read back first (a radio button the
+    /// user's choice of another one unchecked is seen so).
+    /// </summary>
     public bool? GetChecked(ControlBinding binding)
     {
-        return GetField(binding).Checked;
+        Field field = GetField(binding);
+        if (field.Element is ToggleButton toggle)
+        {
+            field.Checked = toggle.IsChecked;
+        }
+        return field.Checked;
     }
 
     /// <summary>
@@ -317,6 +415,15 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return GetField(binding).Error;
     }
 
+    /// <summary>
+    /// Shows (true) or collapses (false) the control of the binding (MeasureWindow shows its
+    /// distance and angle values).
+    /// </summary>
+    public void ShowField(ControlBinding binding, bool visible)
+    {
+        SetVisibility(binding, visible ? Visibility.Visible : Visibility.Collapsed);
+    }
+
     public void SetVisibility(ControlBinding binding, Visibility visibility)
     {
         Field field = GetField(binding);
@@ -327,6 +434,83 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     public void SetVisibility(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, Visibility visibility)
     {
         SetVisibility(new ControlBinding(group, part), visibility);
+    }
+
+    /// <summary>
+    /// Shows or hides one column (control) of a group; a hidden column takes no room.
+    /// </summary>
+    public void SetColumnVisibility(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, bool visible)
+    {
+        SetVisibility(new ControlBinding(group, part), visible ? Visibility.Visible : Visibility.Collapsed);
+    }
+
+    /// <summary>
+    /// Lets a field take dropped data (a point or source dragged onto it) or not.
+    /// </summary>
+    public void SetReceptionEnabled(ControlBinding binding, bool enabled)
+    {
+        FrameworkElement element = ResolveElement(binding);
+        if (element != null)
+        {
+            element.AllowDrop = enabled;
+        }
+    }
+
+    /// <summary>
+    /// Moves the keyboard focus into a group: to its first control (in the order the page joined
+    /// them) that can take it.
+    /// </summary>
+    public void FocusGroup(ControlGroup group)
+    {
+        foreach (KeyValuePair<ControlBinding, Field> entry in fields)
+        {
+            FrameworkElement element = entry.Value.Element;
+            if (entry.Key.Key() == group && element != null && element.Focusable && element.IsEnabled && element.Focus())
+            {
+                return;
+            }
+        }
+    }
+
+    private bool defaultState = true;
+
+    /// <summary>
+    /// Whether the page's data is as it was loaded (true) or has been changed since (false): the
+    /// pages clear it after they add or remove rows and set it after they load their data.
+    /// </summary>
+    public void SetDefaultState(bool value)
+    {
+        defaultState = value;
+    }
+
+    public bool IsDefaultState()
+    {
+        return defaultState;
+    }
+
+    /// <summary>
+    /// True when the page holds changes since it was loaded.
+    /// </summary>
+    public bool HasChanges()
+    {
+        return !defaultState;
+    }
+
+    private bool addEnabled = true;
+
+    /// <summary>
+    /// Whether the page offers adding a record. PointEditor clears it in its constructor (it adds
+    /// points itself in ResolvePointOperation); nothing in the sources reads it back, so the flag
+    /// is only kept and reported by IsAddEnabled.
+    /// </summary>
+    public void SetAddEnabled(bool value)
+    {
+        addEnabled = value;
+    }
+
+    public bool IsAddEnabled()
+    {
+        return addEnabled;
     }
 
     /// <summary>
@@ -533,9 +717,78 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return index >= 0 && index < items.Count ? items[index] : null;
     }
 
+    /// <summary>
+    /// The selected items of a list: every item selected in a list box, else the one selected item
+    /// (an empty list when nothing is selected).
+    /// </summary>
+    public IList<object> GetSelectedItems(ControlBinding binding)
+    {
+        if (GetField(binding).Element is ListBox listBox)
+        {
+            return listBox.SelectedItems.Cast<object>().ToList();
+        }
+        object item = GetSelectedItem(binding);
+        return item == null ? new List<object>() : new List<object> { item };
+    }
+
     public object GetSelectedValue(ControlBinding binding)
     {
         return GetSelectedItem(binding);
+    }
+
+    /// <summary>
+    /// The selected row of a list, counted from 1 (0 when no row is selected): LineDistancePage
+    /// subtracts one to get the entry index. A list panel of the binding's group is asked for its
+    /// grid's selection; any other list gives its own selected index.
+    /// </summary>
+    public int GetSelectedRow(ControlBinding binding)
+    {
+        ListPanel panel = App.Views.DialogHelper.FindElementByGroup(this, binding.Key(), App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList) as ListPanel;
+        int index = panel != null ? panel.GetGrid().GetSelectedIndex() : GetSelectedIndex(binding);
+        return index < 0 ? 0 : index + 1;
+    }
+
+    /// <summary>
+    /// Scrolls the list panel of the group so that the item is shown; a null item means the
+    /// selected row. Nothing happens when the group has no list panel or nothing is selected.
+    /// </summary>
+    public void ScrollIntoView(ControlGroup group, object item)
+    {
+        ListPanel panel = App.Views.DialogHelper.FindElementByGroup(this, group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList) as ListPanel;
+        if (panel == null)
+        {
+            return;
+        }
+        object target = item ?? panel.GetGrid().GetSelectedItem();
+        ListBox list = FindListBox(panel.GetGrid().GetView());
+        if (target != null && list != null)
+        {
+            list.ScrollIntoView(target);
+        }
+    }
+
+    private static ListBox FindListBox(DependencyObject root)
+    {
+        if (root == null)
+        {
+            return null;
+        }
+        if (root is ListBox list)
+        {
+            return list;
+        }
+        foreach (object child in LogicalTreeHelper.GetChildren(root))
+        {
+            if (child is DependencyObject element)
+            {
+                ListBox found = FindListBox(element);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+        }
+        return null;
     }
 
     /// <summary>
@@ -3367,6 +3620,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     public virtual string ModuleName => null;
 
+    public virtual string PageTitle => null;
+
     public virtual List<string> ModeNames => null;
 
     public virtual string ConfigKey => null;
@@ -3392,12 +3647,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     private void OnPageLoaded(object sender, RoutedEventArgs e)
     {
         JoinTaggedControls(this);
-        string title = PageTitle();
+        string title = FindTitle();
         if (title != null)
         {
             base.Title = title;
         }
-        BindingSet bindings = PageBindings();
+        BindingSet bindings = FindBindings();
         if (bindings != null)
         {
             bindings.Apply(this);
@@ -3416,15 +3671,15 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// <summary>
     /// The first title a page gives under one of its names.
     /// </summary>
-    public string PageTitle()
+    public string FindTitle()
     {
-        return Caption() ?? ContentTitle() ?? DisplayName() ?? GetCaption() ?? GetActiveFormCaption() ?? GetActiveFormName() ?? GetComponentName() ?? GetDisplayName() ?? GetDisplayText() ?? GetFilterName() ?? GetHeadText() ?? GetPageName() ?? GetPageTitle() ?? GetTitle() ?? GetToolName() ?? GetViewName() ?? Title() ?? ModuleName;
+        return Caption() ?? ContentTitle() ?? DisplayName() ?? GetCaption() ?? GetActiveFormCaption() ?? GetActiveFormName() ?? GetComponentName() ?? GetDisplayName() ?? GetDisplayText() ?? GetFilterName() ?? GetHeadText() ?? GetPageName() ?? GetPageTitle() ?? GetTitle() ?? GetToolName() ?? GetViewName() ?? Title() ?? PageTitle ?? ModuleName;
     }
 
     /// <summary>
     /// The command descriptors a page gives under one of its names.
     /// </summary>
-    public BindingSet PageBindings()
+    public BindingSet FindBindings()
     {
         return Bindings() ?? BuildSchema() ?? BuildColumns() ?? GetColumnSet() ?? Columns() ?? CommandBindings() ?? GetBindingMap() ?? GetBindingSchema() ?? GetBindings() ?? GetColumnDefinitions() ?? GetColumnLayout() ?? GetColumns() ?? GetCommandBindings() ?? GetCommandTable() ?? GetCommands() ?? GetControlBindings() ?? GetDataBindings() ?? GetFieldBindings() ?? GetFieldDefinitions() ?? GetFieldMaps() ?? GetHost() ?? GetInputBindings() ?? GetItemSource() ?? GetPorts() ?? GetProperties() ?? GetToolbarItems() ?? Tools ?? GetLayout ?? FieldDefinitions;
     }
@@ -3574,6 +3829,24 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
+    /// The key handler of the measurement pages (their PreviewKeyDown): Enter moves the keyboard
+    /// focus on to the next field, so a row is typed in without the mouse. The column set is the
+    /// page's shown columns (the focus move visits only visible, enabled controls).
+    /// </summary>
+    internal void HandleKeyDown(object sender, System.Windows.Input.KeyEventArgs e, ItemArrayHolder columns)
+    {
+        if (e.Key != System.Windows.Input.Key.Enter)
+        {
+            return;
+        }
+        UIElement focused = System.Windows.Input.Keyboard.FocusedElement as UIElement;
+        if (focused != null && focused.MoveFocus(new System.Windows.Input.TraversalRequest(System.Windows.Input.FocusNavigationDirection.Next)))
+        {
+            e.Handled = true;
+        }
+    }
+
+    /// <summary>
     /// Brings the controls' state up to date after a value or selection changed.
     /// </summary>
     internal void UpdateView(BuildNode node)
@@ -3603,7 +3876,34 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// </summary>
     internal ResultCode ConfirmPage(BuildNode node)
     {
-        if (!(ApplyChanges(node) &&
+        if (!RunSaveHooks(node))
+        {
+            return ResultCode.NeedMore;
+        }
+        ResultCode result = ResultCode.Close;
+        foreach (string name in finishHooks)
+        {
+            if (IsOverridden(name))
+            {
+                result = (ResultCode)GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(BuildNode) }, null).Invoke(this, new object[] { node });
+            }
+        }
+        CommitSettings(node);
+        OnFinish(node);
+        if (result != ResultCode.KeepOpen && result != ResultCode.NeedMore && result != ResultCode.Continue)
+        {
+            Close();
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// The save hooks in their order: the page reads, checks and stores its values; false as soon as
+    /// one refuses.
+    /// </summary>
+    private bool RunSaveHooks(BuildNode node)
+    {
+        return ApplyChanges(node) &&
             ApplyControlSelection(node) &&
             ApplyDistanceInput(node) &&
             ApplyFilter(node) &&
@@ -3658,25 +3958,21 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             ValidatePage(node) &&
             ValidatePointId(node) &&
             ValidateSignal(node) &&
-            ValidateStationInput(node)))
+            ValidateStationInput(node);
+    }
+
+    /// <summary>
+    /// Runs a tool page's job once without closing it: the save hooks read and check its fields, the
+    /// run hook computes, and after a successful run the result hook shows (and stores) the result.
+    /// </summary>
+    internal bool ExecuteInput(BuildNode node)
+    {
+        if (!RunSaveHooks(node) || !ProcessInput(node))
         {
-            return ResultCode.NeedMore;
+            return false;
         }
-        ResultCode result = ResultCode.Close;
-        foreach (string name in finishHooks)
-        {
-            if (IsOverridden(name))
-            {
-                result = (ResultCode)GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(BuildNode) }, null).Invoke(this, new object[] { node });
-            }
-        }
-        CommitSettings(node);
-        OnFinish(node);
-        if (result != ResultCode.KeepOpen && result != ResultCode.NeedMore && result != ResultCode.Continue)
-        {
-            Close();
-        }
-        return result;
+        OnPointAccepted(node);
+        return true;
     }
 
     private static readonly string[] finishHooks = { "Apply", "ApplyReport", "ApplyResult", "CancelEdit", "CheckSettings", "CollectSelected", "CommitPoint", "CompleteEdit", "ConfirmAndClose", "ConfirmClose", "ConfirmResult", "Execute", "Finish", "FinishEditing", "FinishFilter", "GetApplyResult", "GetResult", "GetDialogResult", "GetHandlingResult", "GetNavigationResult", "GetNextPage", "OnApply", "OnCloseRequested", "OnNavigate", "OnSave", "OpenSelected", "PersistSettings", "ProcessSelection", "ResolveNavigation", "ResolvePointOperation", "ResolveResult", "ResolveSelection", "RunCalculation", "SaveAndClose", "SaveCoordinates", "SaveMeasurement", "TryClose", "ValidateAndConfirm", "ValidateClose", "ValidateSelection", "ValidateState", "__na5bc219ef0793034d1f8e6c3" };

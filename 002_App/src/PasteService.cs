@@ -70,7 +70,7 @@ public static class PasteService
 
         if (s.GetKind() > 5000)
         {
-            ds.GetIndexes().aoiq();
+            ds.GetIndexes().Clear();
         }
 
         CoordinateContext u = new CoordinateContext();

@@ -161,7 +161,7 @@ public sealed partial class PointCodeTable
     /// </summary>
     public char[] GetSeparatorChars()
     {
-        return AppHost.GetUserSettings().snv().fiw();
+        return AppHost.GetUserSettings().GetCodeSettings().GetSeparatorChars();
     }
 
     /// <summary>
@@ -169,9 +169,9 @@ public sealed partial class PointCodeTable
     /// </summary>
     public string GetSeparator()
     {
-        if (AppHost.GetUserSettings().snv().aowl != null)
+        if (AppHost.GetUserSettings().GetCodeSettings().Separator != null)
         {
-            return AppHost.GetUserSettings().snv().aowl;
+            return AppHost.GetUserSettings().GetCodeSettings().Separator;
         }
         return CacheDecoder.LookupString(1405707080);
     }

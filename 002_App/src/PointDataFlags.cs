@@ -3,6 +3,43 @@ using Zalsatra.Core.Data.DataSource;
 
 public abstract partial class PointDataFlags : SourceSearchBase
 {
+	/// <summary>
+	/// What a point editor of this kind does with the points (the point settings window's
+	/// choice, the reference rewriter of the sum points dialog).
+	/// </summary>
+	public enum PointAction
+	{
+		Apply,
+		Edit,
+		Copy,
+		Renumber,
+		Rewrite
+	}
+
+	/// <summary>
+	/// The options of a point edit, set by the dialogs from their check boxes; SelectedOnly limits
+	/// a walk of the primary source to the selected points.
+	/// </summary>
+	[System.Flags]
+	public enum BaseFlags
+	{
+		None = 0,
+		SelectedOnly = 1 << 0,
+		Overwrite = 1 << 1,
+		Changed = 1 << 2,
+		FirstFlag = 1 << 3,
+		SecondFlag = 1 << 4,
+		Note = 1 << 5,
+		Prefix = 1 << 6,
+		Number = 1 << 7,
+		Elevation = 1 << 8,
+		ElevationValue = 1 << 9,
+		FlagEnabled = 1 << 10,
+		OptionZero = 1 << 11,
+		OptionOne = 1 << 12,
+		OptionTwo = 1 << 13
+	}
+
 	private long id;
 
 	private string label;
@@ -19,9 +56,9 @@ public abstract partial class PointDataFlags : SourceSearchBase
 
 	private string tag;
 
-	private mz primaryRecord;
+	private GDataObject primaryRecord;
 
-	private mz secondaryRecord;
+	private GDataObject secondaryRecord;
 
 	private GPntId originPoint;
 
@@ -133,22 +170,22 @@ public abstract partial class PointDataFlags : SourceSearchBase
 		tag = value;
 	}
 
-	protected mz GetPrimaryRecord()
+	protected GDataObject GetPrimaryRecord()
 	{
 		return primaryRecord;
 	}
 
-	protected void SetPrimaryRecord(mz value)
+	protected void SetPrimaryRecord(GDataObject value)
 	{
 		primaryRecord = value;
 	}
 
-	protected mz GetSecondaryRecord()
+	protected GDataObject GetSecondaryRecord()
 	{
 		return secondaryRecord;
 	}
 
-	protected void SetSecondaryRecord(mz value)
+	protected void SetSecondaryRecord(GDataObject value)
 	{
 		secondaryRecord = value;
 	}

@@ -255,14 +255,14 @@ public sealed class PointEditOperation : BuilderOptions
     private static GCoordinate ApplyAxis(GCoordinate coordinate, AxisSet axis, FormulaEvaluator evaluator, GPoint point)
     {
         GCoordinate result = coordinate;
-        // An axis whose qtf() is false leaves the coordinate unchanged.
-        if (!axis.qtf())
+        // An axis that is not active leaves the coordinate unchanged.
+        if (!axis.IsActive())
         {
             return result;
         }
-        if (string.IsNullOrEmpty(axis.qtg()))
+        if (string.IsNullOrEmpty(axis.GetLabel()))
         {
-            if (axis.qti() == CategoryCode.son)
+            if (axis.GetState() == CategoryCode.son)
             {
                 result = new GCoordinate(coordinate.CoordinateKind());
             }
@@ -271,8 +271,8 @@ public sealed class PointEditOperation : BuilderOptions
         {
             try
             {
-                double value = evaluator.EvaluateMeasure(axis.qtg(), point);
-                switch (axis.qti())
+                double value = evaluator.EvaluateMeasure(axis.GetLabel(), point);
+                switch (axis.GetState())
                 {
                     case CategoryCode.son:
                         result = new GCoordinate(coordinate.CoordinateKind(), value);
@@ -308,9 +308,9 @@ public sealed class PointEditOperation : BuilderOptions
     /// </summary>
     private static bool ApplyAttributeSet(GPntGeometry geometry, AttributeSet attributes, FormulaEvaluator evaluator, GPoint point)
     {
-        geometry.ankz(ApplyAxis(geometry.GetCoordinateA(), attributes.npe(), evaluator, point));
-        geometry.anla(ApplyAxis(geometry.GetCoordinateB(), attributes.npg(), evaluator, point));
-        geometry.anlb(ApplyAxis(geometry.GetCoordinateC(), attributes.npi(), evaluator, point));
+        geometry.ankz(ApplyAxis(geometry.GetCoordinateA(), attributes.GetPoint1(), evaluator, point));
+        geometry.anla(ApplyAxis(geometry.GetCoordinateB(), attributes.GetPoint2(), evaluator, point));
+        geometry.anlb(ApplyAxis(geometry.GetCoordinateC(), attributes.GetPoint3(), evaluator, point));
         return true;
     }
 

@@ -10,6 +10,7 @@ public sealed class PointGroupState
     private bool _isValid;
     private bool _isActive;
     private bool _isEnabled = true;
+    private bool _isLocked;
     private WeightRange[] _points = new WeightRange[GPoint.GeometryCount];
 
     public PointGroupState()
@@ -58,6 +59,45 @@ public sealed class PointGroupState
     public void SetIsActive(bool value)
     {
         _isActive = value;
+    }
+
+    /// <summary>
+    /// The side lock of the coordinate page (which side wins is kept for the next points).
+    /// </summary>
+    public bool IsLocked()
+    {
+        return _isLocked;
+    }
+
+    public void SetLocked(bool value)
+    {
+        _isLocked = value;
+    }
+
+    /// <summary>
+    /// Split mode: plane coordinates and heights follow separate tables, i.e. some range's max
+    /// side (heights) differs from its min side (plane); otherwise the max side mirrors the min
+    /// side, as the coordinate page writes it outside split mode.
+    /// </summary>
+    public bool IsSplit()
+    {
+        foreach (WeightRange range in _points)
+        {
+            if (range != null && (range.GetMaxIndex() != range.GetMinIndex() || range.GetMaxBound() != range.GetMinBound()))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// A merged point is written back through the cursor only while the group is enabled (the
+    /// group starts enabled).
+    /// </summary>
+    public bool RequiresValidation()
+    {
+        return GetIsEnabled();
     }
 
     public WeightRange[] GetPoints()

@@ -1000,10 +1000,25 @@ public sealed class PointImportParser : FieldParserBase, IRepository
 
 public sealed class PointImportBatch
 {
+    /// <summary>
+    /// Bits of a batch. Unresolved is the parser's own; the others are the options its readers
+    /// test (the import dialog's Option2/Option3 and the two skips it saves in the import settings,
+    /// the text writer's geometric split and prefix options, the ODBC reader's update/replace).
+    /// Which of them share a bit is not in the sources, so each has its own.
+    /// </summary>
     public enum ImportFlags
     {
         None = 0,
-        Unresolved = 2
+        Unresolved = 2,
+        Option2 = 4,
+        Option3 = 8,
+        SkipOption4 = 16,
+        SkipOption5 = 32,
+        GeometricSplit = 64,
+        OptionA = 128,
+        OptionB = 256,
+        Update = 512,
+        Replace = 1024
     }
 
     internal sealed class ImportedPoint

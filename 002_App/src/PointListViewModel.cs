@@ -24,22 +24,22 @@ public class PointListViewModel : LoadableView
     }
 
     /// <summary>
-    /// The second check can never be true, because InvalidValue has just been replaced; the chosen
+    /// The second check can never be true, because None (no view mode) has just been replaced; the chosen
     /// mode is not stored.
     /// </summary>
     public PointListViewModel(ListViewMode listViewType)
     {
-        if (listViewType == ListViewMode.InvalidValue)
+        if (listViewType == ListViewMode.None)
         {
             listViewType = ListViewMode.BaseListView;
         }
 
-        if (listViewType == ListViewMode.InvalidValue)
+        if (listViewType == ListViewMode.None)
         {
             Logger.Log(CacheDecoder.LookupString(1405758693));
         }
 
-        SetModel(DataTableFactory.Create(null));
+        SetModel(EditorFactory.Create(null));
     }
 
     public ISpreadsheetEditor GetModel()
@@ -150,14 +150,14 @@ public class PointListViewModel : LoadableView
     /// </summary>
     private void AttachButtons(ComponentBase win)
     {
-        ButtonPage addPage = win.FindElement(GetSelectionItem().GetGroup(), DialogDataType.BtnAdd, null) as ButtonPage;
+        ButtonPage addPage = win.ResolveElement(GetSelectionItem().GetGroup(), DialogDataType.BtnAdd, null) as ButtonPage;
 
         if (addPage != null)
         {
             ((ButtonBase)addPage.FocusTarget).Click += OnAddButtonClick;
         }
 
-        ButtonPage removePage = win.FindElement(GetSelectionItem().GetGroup(), DialogDataType.BtnRemove, null) as ButtonPage;
+        ButtonPage removePage = win.ResolveElement(GetSelectionItem().GetGroup(), DialogDataType.BtnRemove, null) as ButtonPage;
 
         if (removePage != null)
         {

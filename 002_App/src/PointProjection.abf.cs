@@ -92,7 +92,7 @@ internal sealed class PointProjection : DrawingElement
         {
             SetMessage(Messages.Message186());
             GetReference().WriteRaw(Messages.Message188(), ActionMode.None);
-            GetReference().SetCompact(false);
+            GetReference().GetTranslator().SetCompactOutput(false);
             // Given points appear once, in the first section only.
             if (GetReference().IsLicensed())
             {

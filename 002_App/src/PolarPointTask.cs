@@ -114,7 +114,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 			GetReference().TryWriteRow(Messages.Message174(),null);
 			showHeights=true;
 		}
-		if(AppHost.GetUserSettings().snw().apjk)
+		if(AppHost.GetUserSettings().GetProtocolColumns().OmitHeights)
 			showHeights=false;
 		GetReference().SetFieldKind(PolarColumn.PntId,ColumnKind.PntId,null);
 		GetReference().SetFieldKind(PolarColumn.X,ColumnKind.Coord_X,null);

@@ -50,7 +50,7 @@ public static class PrinterHelper {
         string key;
         string value;
         string cfgLine;
-        var cfgPath = AppHost.GetCommands().ggw() + CacheDecoder.LookupString(1405779219);
+        var cfgPath = AppHost.GetCommands().GetConfigFolder() + CacheDecoder.LookupString(1405779219);
         if (!File.Exists(cfgPath)) {
             Logger.Log(CacheDecoder.LookupString(1405779325), cfgPath);
             return true;
@@ -328,7 +328,7 @@ public static class PrinterHelper {
     
     private static bool TryLoadOfflineLicense() {
         try {
-            var licensePath = AppHost.GetCommands().ggv().tqq(new PathSegment(CacheDecoder.LookupString(1405764115)));
+            var licensePath = AppHost.GetCommands().GetBaseFolder().Combine(new PathSegment(CacheDecoder.LookupString(1405764115)));
             if (!File.Exists(licensePath.aoka())) {
                 return false;
             }

@@ -31,4 +31,25 @@ public class ProgressView : UserControl
         bar.Items.Add(new StatusBarItem { Content = SelectedItemsCount });
         Content = bar;
     }
+
+    /// <summary>
+    /// The start-up demonstration of the debug layout (MainWindow8.RunStartupSequence): the status bar
+    /// shows a running background progress bar, taken off again by Shutdown.
+    /// </summary>
+    public void RunDemo()
+    {
+        BackgroundProgress.Children.Add(new ProgressBar { IsIndeterminate = true, Width = 100, Height = 12 });
+    }
+
+    /// <summary>
+    /// Closing the main window: the background progress visuals and the visual standing in for the
+    /// general message are taken off, and the general message shows again.
+    /// </summary>
+    public void Shutdown()
+    {
+        BackgroundProgress.Children.Clear();
+        PlaceHolder.Children.Clear();
+        PlaceHolder.Visibility = Visibility.Collapsed;
+        Message2.Visibility = Visibility.Visible;
+    }
 }

@@ -77,6 +77,18 @@ public sealed class ProjectSettings
 	private readonly CheckSettings checks = new CheckSettings();
 	private readonly DisplaySettings displaySettings = new DisplaySettings();
 	private readonly ConnectionSettings connectionSettings = new ConnectionSettings();
+	private readonly OptionsSettings options = new OptionsSettings();
+	private readonly LicenseInfo licenseInfo = new LicenseInfo();
+	private LicenseFeatures features;
+	private readonly ProtocolColumnSettings protocolColumns = new ProtocolColumnSettings();
+	private readonly StationAdjustmentSettings adjustmentSettings = new StationAdjustmentSettings();
+	private readonly LevelingSettings levelingSettings = new LevelingSettings();
+	private readonly UpdateSettings updateSettings = new UpdateSettings();
+	private readonly CodeSettings codeSettings = new CodeSettings();
+	private readonly DataSettings dataSettings = new DataSettings();
+	private readonly GeneralSettings generalSettings = new GeneralSettings();
+	private readonly WindowLayoutSettings layoutSettings = new WindowLayoutSettings();
+	private readonly WindowSettings windowSettings = new WindowSettings();
 
 	public GPathName GetFilePath()
 	{
@@ -506,5 +518,69 @@ public sealed class ProjectSettings
 	public ConnectionSettings GetConnectionSettings()
 	{
 		return connectionSettings;
+	}
+
+	public OptionsSettings GetOptions()
+	{
+		return options;
+	}
+
+	public LicenseInfo GetLicenseInfo()
+	{
+		return licenseInfo;
+	}
+
+	public ProtocolColumnSettings GetProtocolColumns()
+	{
+		return protocolColumns;
+	}
+
+	public StationAdjustmentSettings GetAdjustmentSettings()
+	{
+		return adjustmentSettings;
+	}
+
+	public LevelingSettings GetLevelingSettings()
+	{
+		return levelingSettings;
+	}
+
+	public GeneralSettings GetGeneralSettings()
+	{
+		return generalSettings;
+	}
+
+	public WindowLayoutSettings GetLayoutSettings()
+	{
+		return layoutSettings;
+	}
+
+	public WindowSettings GetWindowSettings()
+	{
+		return windowSettings;
+	}
+
+	public UpdateSettings GetUpdateSettings()
+	{
+		return updateSettings;
+	}
+
+	public CodeSettings GetCodeSettings()
+	{
+		return codeSettings;
+	}
+
+	public DataSettings GetDataSettings()
+	{
+		return dataSettings;
+	}
+
+	public LicenseFeatures GetFeatures()
+	{
+		if (features == null)
+		{
+			features = new LicenseFeatures(licenseInfo);
+		}
+		return features;
 	}
 }

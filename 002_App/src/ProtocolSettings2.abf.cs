@@ -19,6 +19,7 @@ public sealed class ProtocolSettings2 : ConfigurableItem
     private bool covMatrix = false;
     private bool adjustedValues = false;
     private bool memoryUsage = false;
+    private bool enabled = false;
 
     public ProtocolSettings2(SyncService service) : base(service)
     {
@@ -134,6 +135,20 @@ public sealed class ProtocolSettings2 : ConfigurableItem
         }
         set {
             memoryUsage = value;
+        }
+    }
+
+    /// <summary>
+    /// Whether the adjustment writes its protocol (ReportBuilder2.IsFlagged).
+    /// </summary>
+    [Setting(Key = "Enabled", DefaultValue = "1")]
+    public bool Enabled
+    {
+        get {
+            return enabled;
+        }
+        set {
+            enabled = value;
         }
     }
 }

@@ -4,6 +4,9 @@ using System.Linq;
 using System.Text;
 
 using Zalsatra.Core.BaseTypes;
+using ImportStatus = MeasurementImporter2.ImportStatus;
+using LogOptions = Logger.LogOptions;
+using ParseOptions = ValueFormatter.ParseOptions;
 
 /// <summary>
 /// Trida reprezentujici format tisku dodavky
@@ -231,11 +234,11 @@ public sealed partial class RecordFormatter
 			string sPrec = null;
 			// Precision may follow a colon or, when no second colon is present, a dot, so both
 			// ":10:3" and ":10.3" give width 10 and 3 decimals.
-			ll = p.zxr(':', ColumnDescriptor.bqm.fgi); if (ll < 0) ll = p.zxr('.', ColumnDescriptor.bqm.fgi);
+			ll = p.IndexOfChar(':', ColumnDescriptor.SearchDirection.Forward); if (ll < 0) ll = p.IndexOfChar('.', ColumnDescriptor.SearchDirection.Forward);
 			if (ll >= 0)
 			{
-				sPrec = (string)p.zxl(ll + 1, -1);
-				p = p.zxd(ll);
+				sPrec = (string)p.Substring(ll + 1, -1);
+				p = p.Left(ll);
 			}
 			fWarnErr.SetWidth(0); if (!String.IsNullOrWhiteSpace((string)p))
 			{
@@ -382,9 +385,9 @@ public sealed partial class RecordFormatter
 		System.Text.StringBuilder hFormName = new System.Text.StringBuilder(GetFormatString());
 		hFormName.Replace(CacheDecoder.LookupString(1405717453), CacheDecoder.LookupString(1405699715));
 		ColumnDescriptor wFormName = (ColumnDescriptor)hFormName.ToString();
-		wFormName.zxs();
+		wFormName.Trim();
 		j = 0;
-		int i = wFormName.zwt();
+		int i = wFormName.GetLength();
 		FieldDescriptor3[] docChar = docCharArr();
 		FormFlags = 0;
 		j = 0;
@@ -681,7 +684,7 @@ public sealed partial class RecordFormatter
 					wGeoResultType = GCoordinate.CoordinateType.TypeY;
 				else if ((wAddLabel.GetFlags() & FormatFlags.LF_COORD_Z) != 0)
 					wGeoResultType = GCoordinate.CoordinateType.TypeZ;
-				GCoordinate wGeoZbrComp = AppHost.GetUserSettings().sno().aaaf(new GCoordinate(wGeoResultType, wCRD_FormItem.GetNumeric()));
+				GCoordinate wGeoZbrComp = AppHost.GetUserSettings().sno().ReduceCoordinate(new GCoordinate(wGeoResultType, wCRD_FormItem.GetNumeric()));
 				wCRD_FormItem.SetNumeric((double)wGeoZbrComp);
 			}
 			// With the \0 switch a missing value is printed as zero rather than left blank.
@@ -698,13 +701,13 @@ public sealed partial class RecordFormatter
 				if (wAddLabel.IsAngleLabel())
 				{
 					wAngleUnits_decDegYpsilon = GetUnitProvider().GetDisplaySettings().DistanceFormat;
-					number = new GAngle(wCRD_FormItem.GetNumeric()).anbj(
+					number = new GAngle(wCRD_FormItem.GetNumeric()).ToUnit(
 						wAddLabel.ResolveAngleFormat(wAngleUnits_decDegYpsilon));
 				}
 				else if (wAddLabel.IsAngleMeasure())
 				{
 					wAngleUnits_decDegYpsilon = GetUnitProvider().GetDisplaySettings().AngleFormat;
-					number = new GAngle(wCRD_FormItem.GetNumeric()).anbj(
+					number = new GAngle(wCRD_FormItem.GetNumeric()).ToUnit(
 						wAddLabel.ResolveAngleFormat(wAngleUnits_decDegYpsilon));
 				}
 				if ((wAddLabel.GetFlags() & FormatFlags.LF_NUMBER) != 0)
@@ -746,7 +749,7 @@ public sealed partial class RecordFormatter
 					string w;
 					// recodovani textu pro tisk
 					if ((wAddLabel.GetFlags() & FormatFlags.LF_CODE) != 0)
-						w = CodeTableRegistry.GetCodeTable().lim(wCRD_FormItem.GetText());
+						w = CodeTableRegistry.GetCodeTable().ComposeCode(wCRD_FormItem.GetText());
 					else w = wCRD_FormItem.GetText();
 					// Empty type or precision text is replaced with a fixed placeholder so the
 					// one-character column is still filled.
@@ -882,7 +885,7 @@ public sealed partial class RecordFormatter
 		int k = 0;
 		if (!format)
 		{
-			state.GetSettings().eja(ImportStatus.FormatNotDefined);
+			state.GetSettings().SetImportResult(ImportStatus.FormatNotDefined);
 			return FormatResult.fmFormatNotSpecified;
 		}
 		fields.ResetAll();
@@ -921,7 +924,7 @@ public sealed partial class RecordFormatter
 			if (wCRD_FormItem == null)
 			{
 				Logger.Log(CacheDecoder.LookupString(1405716794), wAddLabel.GetLabel().gen(), null, LogOptions.None);
-				state.GetSettings().eja(ImportStatus.UnknownField);
+				state.GetSettings().SetImportResult(ImportStatus.UnknownField);
 				return FormatResult.fmUndefinedLabel;
 			}
 			FieldDescriptor3 label = wAddLabel.GetLabel();
@@ -960,22 +963,22 @@ public sealed partial class RecordFormatter
 				GPntId pntId;
 				if (!GetUnitProvider().TryParsePointId(value.ToString(), out pntId, ParseOptions.Quiet))
 				{
-					state.GetSettings().eiw(value.ToString());
-					state.GetSettings().eja(ImportStatus.InvalidNumber);
+					state.GetSettings().SetCurrentLine(value.ToString());
+					state.GetSettings().SetImportResult(ImportStatus.InvalidNumber);
 					return FormatResult.fmWrongNumber;
 				}
 				fields[FormCardField.FORMCRD_PNTID].SetPointId(pntId);
 				if (!pntId.HasSuffix())
 				{
-					if (pntId.GetNumPrefix().anjh())
+					if (pntId.GetNumPrefix().HasValue())
 					{
 						FormFieldValue prefix = fields[FormCardField.FORMCRD_NUMPREFIX];
 						if (prefix != null)
-							prefix.SetNumeric(pntId.GetNumPrefix().anjn());
+							prefix.SetNumeric(pntId.GetNumPrefix().GetValue());
 					}
 					FormFieldValue num = fields[FormCardField.FORMCRD_NUM];
 					if (num != null)
-						num.SetNumeric(pntId.GetNumber().anih());
+						num.SetNumeric(pntId.GetNumber().GetValue());
 				}
 				done = true;
 			}
@@ -1036,8 +1039,8 @@ public sealed partial class RecordFormatter
 					// text.
 					if (!GetUnitProvider().IsValidNumber(value.ToString(), scan, ParseOptions.Plain))
 					{
-						state.GetSettings().eiw(value.ToString());
-						state.GetSettings().eja(ImportStatus.InvalidNumber);
+						state.GetSettings().SetCurrentLine(value.ToString());
+						state.GetSettings().SetImportResult(ImportStatus.InvalidNumber);
 						return FormatResult.fmWrongNumber;
 					}
 					try
@@ -1046,8 +1049,8 @@ public sealed partial class RecordFormatter
 					}
 					catch
 					{
-						state.GetSettings().eiw(value.ToString());
-						state.GetSettings().eja(ImportStatus.InvalidNumber);
+						state.GetSettings().SetCurrentLine(value.ToString());
+						state.GetSettings().SetImportResult(ImportStatus.InvalidNumber);
 						return FormatResult.fmWrongNumber;
 					}
 				}
@@ -1063,7 +1066,7 @@ public sealed partial class RecordFormatter
 		FormFieldValue prefix = fields[FormCardField.FORMCRD_NUMPREFIX];
 		// Lines that do not give a prefix take the default prefix from the user settings.
 		if (!prefix.IsSet())
-			prefix.SetNumeric(AppHost.GetUserSettings().sno().aaad().anjn());
+			prefix.SetNumeric(AppHost.GetUserSettings().sno().GetNumberPrefix().GetValue());
 		return true;
 	}
 
@@ -1083,15 +1086,15 @@ public sealed partial class RecordFormatter
 		}
 		else
 		{
-			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(point.PntId().GetNumPrefix().anjn());
-			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(point.PntId().GetNumber().anih());
+			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(point.PntId().GetNumPrefix().GetValue());
+			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(point.PntId().GetNumber().GetValue());
 		}
 		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full).Trim());
 		GetFields()[FormCardField.FORMCRD_FSU].SetNumeric((int)point.PntId().GetCadastreNo());
-		GetFields()[FormCardField.FORMCRD_ZPMZ].SetNumeric(point.PntId().GetZpmzNo().antq());
+		GetFields()[FormCardField.FORMCRD_ZPMZ].SetNumeric(point.PntId().GetZpmzNo().Value());
 		GetFields()[FormCardField.FORMCRD_FSU_MER].SetNumeric((int)point.GetCadastreNo());
 		GetFields()[FormCardField.FORMCRD_ZPMZ_MER].SetNumeric((int)point.GetZpmzNo());
-		GetFields()[FormCardField.FORMCRD_CODE].SetText(point.IsPntCodeValid() ? point.GetCode().__n1c2bf59545a5cac40eaeb538() : string.Empty);
+		GetFields()[FormCardField.FORMCRD_CODE].SetText(point.IsPntCodeValid() ? point.GetCode().GetText() : string.Empty);
 		GetFields()[FormCardField.FORMCRD_NOTE].SetText(point.HasNote2() ? point.GetNote() : string.Empty);
 		GPntType type = point.GetType();
 		if (type.HasValue())
@@ -1177,20 +1180,20 @@ public sealed partial class RecordFormatter
 		}
 		else
 		{
-			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(meas.PntId().GetNumPrefix().anjn());
-			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(meas.PntId().GetNumber().anih());
+			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(meas.PntId().GetNumPrefix().GetValue());
+			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(meas.PntId().GetNumber().GetValue());
 		}
 		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format((IKeyedItem)meas.PntId(), ValueFormatter.FormatOptions.Full).Trim());
 		GetFields()[FormCardField.FORMMEAS_FSU].SetNumeric((int)meas.PntId().GetCadastreNo());
-		GetFields()[FormCardField.FORMMEAS_ZPMZ].SetNumeric(meas.PntId().GetZpmzNo().antq());
-		GetFields()[FormCardField.FORMCRD_CODE].SetText(meas.IsPntCodeValid() ? meas.GetCode().__n1c2bf59545a5cac40eaeb538() : string.Empty);
+		GetFields()[FormCardField.FORMMEAS_ZPMZ].SetNumeric(meas.PntId().GetZpmzNo().Value());
+		GetFields()[FormCardField.FORMCRD_CODE].SetText(meas.IsPntCodeValid() ? meas.GetCode().GetText() : string.Empty);
 		GetFields()[FormCardField.FORMCRD_NOTE].SetText(meas.HasNote2() ? meas.GetNote() : string.Empty);
 		if (meas.ange())
 			GetFields()[FormCardField.FORMMEAS_HZ].SetNumeric((double)meas.angc());
 		if (meas.angh())
 			GetFields()[FormCardField.FORMMEAS_Z].SetNumeric((double)meas.angf());
 		if (meas.angk())
-			GetFields()[FormCardField.FORMMEAS_D].SetNumeric(meas.angi().anex(GetUnitProvider().GetDisplaySettings().LengthUnit));
+			GetFields()[FormCardField.FORMMEAS_D].SetNumeric(meas.angi().ConvertTo(GetUnitProvider().GetDisplaySettings().LengthUnit));
 		if (meas.angp())
 			GetFields()[FormCardField.FORMMEAS_DH].SetNumeric((double)meas.angn());
 		if (meas.angs())
@@ -1343,7 +1346,7 @@ public sealed partial class RecordFormatter
 		/// </summary>
 		public string Describe()
 		{
-			return string.Format(CacheDecoder.LookupString(1405717310), GetLabel().gep(), GetFlags());
+			return string.Format(CacheDecoder.LookupString(1405717310), GetLabel().gel(), GetFlags());
 		}
 
 		private static int value(int l) { return l; }
@@ -1370,6 +1373,18 @@ public sealed partial class RecordFormatter
 		fmCodeEmpty,
 		fmUnknownCode,
 		fmUndefined
+	}
+	/// <summary>
+	/// Options of a whole format, set by its leading backslash switches (\f, \0, \r, \s, \d).
+	/// </summary>
+	[Flags]
+	private enum CompileFlags
+	{
+		FSF_Tape = 1,
+		FSF_LeadZeros = 2,
+		FSF_RightField = 4,
+		FSF_AlignFull = 8,
+		FSF_DecimalTermInComma = 16
 	}
 	/// <summary>
 	/// Priznaky pro formatovaci znaky

@@ -19,6 +19,10 @@ public sealed partial class ReductionSettings : global::ConfigurableItem
 
 	private bool extendPrefix;
 
+	private double reductionFactor = 1d;
+
+	private string reductionText;
+
 	/// <summary>
 	/// Starts with a non-null prefix so that callers of GetNumberPrefix get an object.
 	/// </summary>
@@ -152,6 +156,57 @@ public sealed partial class ReductionSettings : global::ConfigurableItem
 	public void SetNumberPrefix(global::Zalsatra.Core.BaseTypes.GNumPrefix prefix)
 	{
 		DefaultNumberPrefix = prefix;
+	}
+
+	/// <summary>
+	/// The scale reduction of the toolbar's reduction box (ReductionToolbar): the factor and the
+	/// text it is shown with.
+	/// </summary>
+	[global::SettingAttribute(DisplayName = "ReductionFactor", Category = "Formats")]
+	public double ReductionFactor
+	{
+		get
+		{
+			return reductionFactor;
+		}
+		set
+		{
+			reductionFactor = value;
+		}
+	}
+
+	[global::SettingAttribute(DisplayName = "ReductionText", Category = "Formats")]
+	public string ReductionText
+	{
+		get
+		{
+			return reductionText;
+		}
+		set
+		{
+			reductionText = value;
+		}
+	}
+
+	public void SetReduction(double factor, string text)
+	{
+		ReductionFactor = factor;
+		ReductionText = text;
+	}
+
+	/// <summary>
+	/// Reads a typed reduction with the program's number reading; the text is kept trimmed. False
+	/// when the text is no number.
+	/// </summary>
+	public bool TryParseReduction(string text, out double factor, out string normalizedText)
+	{
+		normalizedText = null;
+		if (!global::GeometryFactory.GetFormatter().TryParseDouble(text == null ? null : text.Trim(), out factor, global::ValueFormatter.ParseOptions.None))
+		{
+			return false;
+		}
+		normalizedText = text.Trim();
+		return true;
 	}
 
 	public override void OnBeforeSave()

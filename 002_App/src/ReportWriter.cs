@@ -67,10 +67,10 @@ public static class ReportWriter
     {
         // Column 1 gets the face-one point ID before the angle-only check, so the ID appears in
         // either kind of row.
-        recorder.SetValue(1, (IKeyedItem)state.GetFacePoints1().GetMeasData().PntId());
-        GMeasData face1 = state.GetFacePoints1().GetMeasData();
-        GMeasData face2 = state.GetFacePoints2().GetMeasData();
-        GMeasData result = state.GetResultPoints1().GetMeasData();
+        recorder.SetValue(1, (IKeyedItem)state.GetFacePoints1().GetMeasurement().PntId());
+        GMeasData face1 = state.GetFacePoints1().GetMeasurement();
+        GMeasData face2 = state.GetFacePoints2().GetMeasurement();
+        GMeasData result = state.GetResultPoints1().GetMeasurement();
         // Angle-only measurements produce a single row with a marker and a note, and nothing is
         // written to the other columns.
         if (state.HasAngleMeasurement())
@@ -82,11 +82,11 @@ public static class ReportWriter
         }
         // A rejected adjustment takes priority over a warning; when neither applies, column 0 is
         // left empty.
-        if (state.GetAdjustmentA().IsRejected())
+        if (state.GetAdjustmentA().HasSecondary())
         {
             recorder.SetValue(0, CacheDecoder.LookupString(1405707211));
         }
-        else if (state.GetAdjustmentA().IsWarning())
+        else if (state.GetAdjustmentA().HasTertiary())
         {
             recorder.SetValue(0, CacheDecoder.LookupString(1405709650));
         }
@@ -217,7 +217,7 @@ public static class ReportWriter
         }
         // Station and target labels come from the first item only; the others are taken to share
         // them.
-        GMeasData first = items[0].MeasData;
+        GMeasData first = items[0].Measurement;
         string stationText = recorder.GetTranslator().Format((IKeyedItem)first.GetStationId(), ValueFormatter.FormatOptions.Compact).Trim();
         recorder.WriteRaw(ResourceStrings8.StationLabel() + stationText, ActionMode.None);
         string targetText = recorder.GetTranslator().Format((IKeyedItem)first.PntId(), ValueFormatter.FormatOptions.Compact).Trim();
@@ -248,7 +248,7 @@ public static class ReportWriter
         GDistance distanceDifference;
         foreach (Item2 item in items)
         {
-            measData = item.MeasData;
+            measData = item.Measurement;
             counter++;
             // Weights that are not positive are replaced in the measurement data itself by the
             // default weight, so the change stays after the report is written.
@@ -322,12 +322,12 @@ public static class ReportWriter
                 }
             }
             // A rejected item marks the whole set as incomplete.
-            if (item.GetAdjustment().IsRejected())
+            if (item.GetOptions().HasSecondary())
             {
                 recorder.SetValue(0, CacheDecoder.LookupString(1405707211));
                 set.SetIsComplete(false);
             }
-            else if (item.GetAdjustment().IsWarning())
+            else if (item.GetOptions().HasTertiary())
             {
                 recorder.SetValue(0, CacheDecoder.LookupString(1405709650));
             }

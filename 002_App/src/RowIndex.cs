@@ -18,6 +18,11 @@ public struct RowIndex
 		return this.hasValue;
 	}
 
+	public int GetValue()
+	{
+		return this.value;
+	}
+
 	public static implicit operator RowIndex(int value)
 	{
 		return new RowIndex(value);

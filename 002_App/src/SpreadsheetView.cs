@@ -10,7 +10,7 @@ using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 
-public sealed class SpreadsheetView
+public class SpreadsheetView
 			:
 			ElementHandlerBase,
 			ISurveyEvents,
@@ -743,4 +743,44 @@ public sealed class SpreadsheetView
 		Logger.LogObject(this);
 		return scheme;
 	}
+
+	// The grid control and the survey reader call the view's jobs under these names.
+	void ISurveyEvents.SetItemPoint(CellRange2 range, IPointMeasure point) { SetItemMeasure(range, point); }
+	void ISurveyEvents.InsertEntry(IntValue column, RowIndex row, AlignmentFlags flags) { SetCellAlignment(column, row, flags); }
+	void ISurveyEvents.SetEntryStyle(IntValue column, RowIndex row, StyleOptions options) { SetCellStyle(column, row, options); }
+	void ISurveyEvents.SetEntryNote(IntValue column, RowIndex row, string note) { SetCellText(column, row, note); }
+	nint ISurveyEvents.GetNativeHandle() { return GetNativeHandle; }
+	void ISurveyEvents.SetBorderText(Border border, string text) { SetCaption(border, text); }
+	int ISpreadsheetEditor.GetRowCount() { return VisibleHeight; }
+	void ISpreadsheetEditor.SetRowCount(int value) { VisibleHeight = value; }
+	int ISpreadsheetEditor.GetColumnCount() { return VisibleWidth; }
+	void ISpreadsheetEditor.SetColumnCount(int value) { VisibleWidth = value; }
+	GridCell ISpreadsheetEditor.GetGlyph() { return Anchor; }
+	void ISpreadsheetEditor.SetGlyph(GridCell value) { Anchor = value; }
+	GridCell ISpreadsheetEditor.GetHoverGlyph() { return VisibleSize; }
+	void ISpreadsheetEditor.SetHoverGlyph(GridCell value) { VisibleSize = value; }
+	bool ISpreadsheetEditor.GetIsReadOnly() { return IsLocked; }
+	void ISpreadsheetEditor.SetIsReadOnly(bool value) { IsLocked = value; }
+	bool ISpreadsheetEditor.GetIsVisible() { return spreadsheet.Visibility == Visibility.Visible; }
+	void ISpreadsheetEditor.SetIsVisible(bool value) { spreadsheet.Visibility = value ? Visibility.Visible : Visibility.Collapsed; }
+	bool ISpreadsheetEditor.TryGetInt(IntValue column, RowIndex row, out int value) { return TryGetInteger(column, row, out value); }
+	bool ISpreadsheetEditor.TryGetDouble(IntValue column, RowIndex row, out double value) { return TryGetNumber(column, row, out value); }
+	void ISpreadsheetEditor.SetNumericValue(IntValue column, double value) { SetColumnWidth(column, value); }
+	void ISpreadsheetEditor.SetCellFormat(IntValue column, RowIndex row, CellKind kind) { ScrollCell(column, row, kind); }
+	void ISpreadsheetEditor.SetHeaderText(IntValue column, RowIndex row, string text) { OffsetCell(column, row, text); }
+	void ISpreadsheetEditor.SetCellValue(IntValue column, RowIndex row, double value) { SetCellNumber(column, row, value); }
+	void ISpreadsheetEditor.SetCellString(IntValue column, RowIndex row, string text) { SetCellValue(column, row, text); }
+	void ISpreadsheetEditor.SetCellInt(IntValue column, RowIndex row, int value) { SetCellInteger(column, row, value); }
+	void ISpreadsheetEditor.ClearCell(IntValue column, RowIndex row) { SetCellValue(column, row, string.Empty); }
+	int ISpreadsheetEditor.GetCellIntWithDefault(IntValue column, RowIndex row, string text, int defaultValue) { return SearchValue(column, row, text, defaultValue); }
+	bool ISpreadsheetEditor.IsCellEqual(IntValue column, RowIndex row, int value) { return ValidateValue(column, row, value); }
+	void ISpreadsheetEditor.MoveCursor(int row, int column) { SetOffsets(row, column); }
+	void ISpreadsheetEditor.SetRowText(ChangeKind2 kind, int index, string text) { SetRelativeCell(kind, index, text); }
+	void ISpreadsheetEditor.ClearSelection() { Tick(); }
+	void ISpreadsheetEditor.ResetLayout() { ResetWorkbook(); }
+	RowIndex ISpreadsheetEditor.ResolveIndex(RowIndex? index) { return DefaultHeight(index); }
+	void ISpreadsheetEditor.SelectColumn(RowIndex column) { SetDefaultHeight(column); }
+	void ISpreadsheetEditor.SetCellState(IntValue column, RowIndex row, CellMode mode) { SetCellData(column, row, mode); }
+	void ISpreadsheetEditor.SetCellStyle(CellRange2 range, CellStyle3 style) { SetCellFontStyle(range, style); }
+	void ISpreadsheetEditor.ResetColumn(RowIndex column) { SetDefaultHeight(column); }
 }

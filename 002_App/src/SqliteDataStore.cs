@@ -1048,7 +1048,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 // source keeps its current value.
                 if (TryReadSetting(CacheDecoder.LookupString(1405743102), out flag))
                 {
-                        source.nkc(flag);
+                        source.SetSelectionFlag(flag);
                 }
                 bool loaded;
                 if (TryReadSetting(CacheDecoder.LookupString(1405743046), out loaded))
@@ -2112,7 +2112,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                 CacheableSource cacheable = source as CacheableSource;
                                 if (cacheable != null)
                                 {
-                                        WriteSetting(CacheDecoder.LookupString(1405743102), cacheable.nkb());
+                                        WriteSetting(CacheDecoder.LookupString(1405743102), cacheable.GetSelectionFlag());
                                         WriteSetting(CacheDecoder.LookupString(1405743046), cacheable.IsLoaded());
                                 }
                                 scope.IsDisposed();

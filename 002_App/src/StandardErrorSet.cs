@@ -11,6 +11,8 @@ public sealed class StandardErrorSet : NumericPair
 
   private double scale;
 
+  private GNumericItem correction;
+
   /// <summary>
   /// Both numbers start at zero, and both items stay null until set.
   /// </summary>
@@ -29,6 +31,32 @@ public sealed class StandardErrorSet : NumericPair
   public Int64 GetItemCount() => this.itemCount;
 
   public void SetItemCount(Int64 value) => this.itemCount = value;
+
+  /// <summary>
+  /// The two values of the statistic as numbers: the first (a priori) and the second (a posteriori)
+  /// standard deviation, as the station report prints them; GetValue is the first, the expected one.
+  /// </summary>
+  public double GetFirstValue() => GetFirst().GetValue();
+
+  public double GetSecondValue() => GetSecond().GetValue();
+
+  public double GetValue() => GetFirstValue();
+
+  /// <summary>
+  /// The configured correction of the measured values (collimation / index error) that the station
+  /// calculation takes off a half face difference; unset until configured.
+  /// </summary>
+  public GNumericItem GetCorrection() => this.correction;
+
+  public void SetCorrection(GNumericItem value) => this.correction = value;
+
+  /// <summary>
+  /// The two limits a classified value is held against: the lower item warns, the upper item is the
+  /// error limit.
+  /// </summary>
+  public GNumericItem GetWarningLimit() => GetLowerItem();
+
+  public GNumericItem GetErrorLimit() => GetUpperItem();
 
   public double GetScale() => this.scale;
 

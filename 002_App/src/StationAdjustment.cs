@@ -186,7 +186,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			}
 			if (AppHost.GetMeasurementConverter().ReportMissingAngles(measData))
 			{
-				measData.anhk();
+				measData.ClearDistance();
 			}
 			AppHost.GetMeasurementConverter().NormalizeFace2Angles(measData);
 			if (AppHost.GetUserSettings().GetCalculationSettings().RoundInputData)
@@ -351,7 +351,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		{
 			// Listeners hear ComputationStarted before the early-exit checks, so a start event can
 			// arrive with no matching ComputationFinished when Compute returns false early.
-			this.GetListener().ikh(new BuildNode(EventKind.ComputationStarted, this));
+			(this.GetListener() as PageBase)?.RaiseEvent(new BuildNode(EventKind.ComputationStarted, this));
 		}
 		this.SetIsComputed(false);
 		// No observations or the Suspended option ends the computation with results already
@@ -548,8 +548,8 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		} // if ((this.GetFlags2() & CalcOptions.SkipTolerance) == 0)
 		if (!(this.GetListener() is null))
 		{
-			this.GetListener().ikh(new BuildNode(EventKind.ComputationFinished, this));
-			this.GetListener().__n553d9cd10ea48150f1318d2b();
+			(this.GetListener() as PageBase)?.RaiseEvent(new BuildNode(EventKind.ComputationFinished, this));
+			(this.GetListener() as PageBase)?.RefreshView();
 		}
 		return this.isComputed;
 	} // public bool Compute()
@@ -846,5 +846,9 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		Deferred = 1 << 4,
 		Suspended = 1 << 5,
 		MODIFY = 1 << 6,
+		// The station editor's view options on its adjustment (StationEditorPage): the station row
+		// is shown, and the orientation on top of it.
+		ShowStation = 1 << 7,
+		Orientation = 1 << 8,
 	}
 } // public sealed partial class StationAdjustment

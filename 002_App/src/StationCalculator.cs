@@ -110,14 +110,14 @@ public sealed partial class StationCalculator : SourceSearchBase
                         DataRequest request = new DataRequest();
                         request.SetPointId(meas.GetPntId());
                         request.SetDrawFlags(DrawFlags.Points);
-                        if (AppHost.GetMessageHub().FindMatches(request))
+                        if (AppHost.GetMessageHub().FeedMeasurement(request))
                         {
                             matched = true;
                             changed = true;
                         }
                     }
                     if (!matched && (context.GetSource() & ObjectHandle.Code) != 0
-                        && CodeTableRegistry.GetCodeTable().ContainsCode(meas.GetCode(), AppHost.GetUserSettings().GetCodeSettings().OrientationCodes))
+                        && CodeTableRegistry.GetCodeTable().ContainsAnyPart(meas.GetCode(), AppHost.GetUserSettings().GetCodeSettings().OrientationCodes))
                     {
                         matched = true;
                         changed = true;
@@ -142,7 +142,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                             changed = true;
                         }
                         if (!matched && (context.GetSource() & ObjectHandle.PrefixRange) != 0
-                            && meas.GetPntId().GetPrefix() >= context.GetPrimaryPrefix())
+                            && meas.GetPntId().GetPrefix().GetValue() >= context.GetPrimaryPrefix().GetValue())
                         {
                             matched = true;
                             changed = true;
@@ -152,7 +152,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                     if (changed)
                     {
                         if (matched)
-                            meas.SetAttribute(DataObjectAttributes.Orientation);
+                            meas.AddAttribute(DataObjectAttributes.Orientation);
                         if (!cursor.Update(meas, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                             return false;
                     }
@@ -380,22 +380,22 @@ public sealed partial class StationCalculator : SourceSearchBase
 
         PointMeasurementState state = new PointMeasurementState();
         if (hzDifference.HasValue())
-            state.GetAdjustmentA().SetGroupA(RegionClassifier.Classify((double)hzDifference, (double)hzResidual, exportState.GetSettings().GetHzStatistics(), setup.DistanceStats()));
+            state.GetAdjustmentA().SetGroupA(RegionClassifier.Classify((double)hzDifference, (double)hzResidual, exportState.GetSettings().GetFirstStore(), setup.DistanceStats()));
         if (zDifference.HasValue())
-            state.GetAdjustmentA().SetGroupB(RegionClassifier.Classify((double)zDifference, (double)zResidual, exportState.GetSettings().GetZStatistics(), setup.AngleStats()));
+            state.GetAdjustmentA().SetGroupB(RegionClassifier.Classify((double)zDifference, (double)zResidual, exportState.GetSettings().GetSecondStore(), setup.AngleStats()));
         if (distancesAveraged)
         {
             if (mixedDistanceTypes)
             {
                 ItemUpdater.AddWarning(this, ErrorIds.MixedDistanceTypes(), measurements[0].GetPntId());
                 state.GetAdjustmentA().GetGroupC().SetState(StateKind.Error);
-                RunningStatistics statistics = exportState.GetSettings().GetDistanceStatistics();
+                RunningStatistics statistics = exportState.GetSettings().GetThirdStore();
                 int count = statistics.GetCountE();
                 statistics.SetCountE(count + 1);
             }
             else
             {
-                state.GetAdjustmentA().SetGroupC(RegionClassifier.Classify((double)distanceDifference, (double)distanceDifference, exportState.GetSettings().GetDistanceStatistics(), setup.DistanceAccuracy()));
+                state.GetAdjustmentA().SetGroupC(RegionClassifier.Classify((double)distanceDifference, (double)distanceDifference, exportState.GetSettings().GetThirdStore(), setup.DistanceAccuracy()));
             }
         }
 
@@ -432,15 +432,15 @@ public sealed partial class StationCalculator : SourceSearchBase
 
         // The report rows are filled before the merged record is built. merged is the same object
         // as measurements[0], so the result row uses a clone to keep its own values.
-        state.GetFacePoints1().SetValue(measurements[order[0]]);
-        state.GetFacePoints2().SetValue(measurements[order[1]]);
-        state.GetResultPoints1().SetValue(measurements[order[0]].Clone());
-        state.GetResultPoints1().GetValue().SetHzAngle(hzResult);
-        state.GetResultPoints1().GetValue().SetZAngle(zResult);
+        state.GetFacePoints1().SetMeasurement(measurements[order[0]]);
+        state.GetFacePoints2().SetMeasurement(measurements[order[1]]);
+        state.GetResultPoints1().SetMeasurement(measurements[order[0]].Clone());
+        state.GetResultPoints1().GetMeasurement().SetHzAngle(hzResult);
+        state.GetResultPoints1().GetMeasurement().SetZAngle(zResult);
         if (distancesAveraged)
-            state.GetResultPoints1().GetValue().SetDistance(averageDistance);
+            state.GetResultPoints1().GetMeasurement().SetDistance(averageDistance);
         else
-            state.GetResultPoints1().GetValue().SetDistance(default(GDistance));
+            state.GetResultPoints1().GetMeasurement().SetDistance(default(GDistance));
         state.SetAngleA(hzDifference);
         state.SetAngleB(hzResidual);
         state.SetAngleC(zDifference);
@@ -461,7 +461,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         merged.SetZWeight((GWeight)(measurements[0].GetZWeight().GetWeightValue() + measurements[1].GetZWeight().GetWeightValue()));
         // IndexCorrected is set because face averaging already removes the zenith index error.
         // CorrectZenithIndex skips records with this flag.
-        merged.SetAttribute(DataObjectAttributes.Auxiliary | DataObjectAttributes.IndexCorrected);
+        merged.AddAttribute(DataObjectAttributes.Auxiliary | DataObjectAttributes.IndexCorrected);
         if (hasDistance)
             merged.SetDistance(averageDistance);
         if (distancesAveraged)
@@ -480,7 +480,7 @@ public sealed partial class StationCalculator : SourceSearchBase
             if (!cursors[0].Update(merged, null, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                 return false;
             cursors[0].SetAttribute(DataObjectTemporaryAttributes.Used, true);
-            return cursors[1].Delete(null, GDataSource.RefreshMode.None, GDataSource.DeleteOptions.None);
+            return cursors[1].Delete(null, NotifyMode.Immediate, DeleteOptions.None);
         }
         return true;
     }
@@ -518,7 +518,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                         break;
                     if ((GetSearchFlags() & GDataSourceCursor.SearchFlags.SkipUnselected) != 0 && !firstCursor.CurrentObject().IsSelected)
                         continue;
-                    if (firstCursor.CurrentObject().HasAttribute(DataObjectTemporaryAttributes.Used))
+                    if (firstCursor.CurrentObject().HasTemporaryAttribute(DataObjectTemporaryAttributes.Used))
                         continue;
                     IKeyedItem firstId = firstCursor.CurrentPointId();
                     GDataSourceCursor secondCursor = new GDataSourceCursor(firstCursor);
@@ -528,7 +528,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                             break;
                         if ((GetSearchFlags() & GDataSourceCursor.SearchFlags.SkipUnselected) != 0 && !secondCursor.CurrentObject().IsSelected)
                             continue;
-                        if (secondCursor.CurrentObject().HasAttribute(DataObjectTemporaryAttributes.Used))
+                        if (secondCursor.CurrentObject().HasTemporaryAttribute(DataObjectTemporaryAttributes.Used))
                             continue;
                         IKeyedItem secondId = secondCursor.CurrentPointId();
                         if (GPntId.AreEqual(firstId, secondId))
@@ -537,7 +537,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                                 return false;
                             // Once the first record has been merged it has been consumed. The
                             // search for further partners stops.
-                            if (firstCursor.CurrentObject().HasAttribute(DataObjectTemporaryAttributes.Used))
+                            if (firstCursor.CurrentObject().HasTemporaryAttribute(DataObjectTemporaryAttributes.Used))
                                 break;
                         }
                     }
@@ -668,7 +668,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                 // Normalization keeps the corrected angle inside one turn after adding or
                 // subtracting near 0 or 2π.
                 meas.SetZAngle(meas.GetZAngle().Normalize());
-                meas.SetAttribute(DataObjectAttributes.IndexCorrected);
+                meas.AddAttribute(DataObjectAttributes.IndexCorrected);
                 return DataSourceUtils.RecordAction.Modified;
             }
             return DataSourceUtils.RecordAction.Unchanged;
@@ -728,7 +728,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                 meas.SetZAngle((GAngle)(2 * Math.PI) - meas.GetZAngle());
         }
         // The flag blocks a second correction on a later run.
-        meas.SetAttribute(DataObjectAttributes.RefractionCorrected);
+        meas.AddAttribute(DataObjectAttributes.RefractionCorrected);
         GetReference().SetValue(3, refraction);
         GetReference().SetValue(4, curvature);
         GetReference().SetValue(5, refraction + curvature);
@@ -946,7 +946,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         {
             GMeasData meas = item.Measurement;
             GroupState state = new GroupState();
-            item.SetGroupState(state);
+            item.SetOptions(state);
             if (averages.GetAngleTrack().GetIsValid() && meas.HasHzAngle())
             {
                 // Residuals are the average minus the observation. Angle residuals are wrapped
@@ -991,7 +991,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         IKeyedItem pointId = cursor.CurrentPointId();
         GDataSourceCursor pointCursor = new GDataSourceCursor(cursor);
         // The cursor steps back one record so that the scan includes the current record itself.
-        pointCursor.StepBack();
+        pointCursor.TrySetCursor(pointCursor.GetCursorIndex().Previous());
         while (pointCursor.MoveNext())
         {
             if (pointCursor.CurrentObject().Matches(AttributeFilter.Station))
@@ -999,7 +999,7 @@ public sealed partial class StationCalculator : SourceSearchBase
             if (onlySelected && !pointCursor.CurrentObject().IsSelected)
                 continue;
             // Only unused records with the same point id within this station are averaged.
-            if (pointCursor.CurrentObject().HasAttribute(DataObjectTemporaryAttributes.Used) || !GPntId.AreEqual(pointCursor.CurrentPointId(), pointId))
+            if (pointCursor.CurrentObject().HasTemporaryAttribute(DataObjectTemporaryAttributes.Used) || !GPntId.AreEqual(pointCursor.CurrentPointId(), pointId))
                 continue;
             GMeasData meas = pointCursor.ReadMeasData();
             if (meas == null)
@@ -1465,7 +1465,7 @@ public sealed partial class StationCalculator : SourceSearchBase
     {
         if (cursor == null)
         {
-            cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorKind.Sorted, null);
+            cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
             cursor.MoveFirst();
         }
         // Without sorting, the cursor moves forward to the next station record. count limits the
@@ -1474,20 +1474,20 @@ public sealed partial class StationCalculator : SourceSearchBase
         {
             while (cursor.MoveNext())
             {
-                if (cursor.GetIndex().GetPosition() >= count || cursor.CurrentObject().Matches(AttributeFilter.Station))
+                if (cursor.GetCursorIndex().GetIndex() >= count || cursor.CurrentObject().Matches(AttributeFilter.Station))
                     break;
             }
         }
-        GDataSourceCursor candidate = new GDataSourceCursor(source, GDataSourceCursor.CursorKind.Sorted, null);
+        GDataSourceCursor candidate = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
         GDataSourceCursor best = null;
         IKeyedItem bestId = null;
         while (candidate.MoveNext())
         {
             // Positions at or beyond count are records appended by this copy and are never taken
             // as stations.
-            if (candidate.GetIndex().GetPosition() >= count)
+            if (candidate.GetCursorIndex().GetIndex() >= count)
                 return best;
-            if (!candidate.CurrentObject().HasAttribute(DataObjectTemporaryAttributes.Used) && candidate.CurrentObject().Matches(AttributeFilter.Station))
+            if (!candidate.CurrentObject().HasTemporaryAttribute(DataObjectTemporaryAttributes.Used) && candidate.CurrentObject().Matches(AttributeFilter.Station))
             {
                 // Without sorting the first unused station in storage order is returned. With
                 // sorting it is the one with the lowest id.
@@ -1509,14 +1509,14 @@ public sealed partial class StationCalculator : SourceSearchBase
         GDataSourceCursor best = null;
         IKeyedItem bestId = null;
         GDataSourceCursor cursor = stationCursor.Clone();
-        cursor.Rewind();
+        cursor.TrySetCursor(CursorIndex.Invalid);
         // Used records are skipped, so each point is copied once.
         cursor.AddSearchFlags(GDataSourceCursor.SearchFlags.SkipUsed);
         while (cursor.MoveNext())
         {
             if (cursor.CurrentObject().Matches(AttributeFilter.Station))
                 break;
-            if (cursor.CurrentObject().HasAttribute(DataObjectTemporaryAttributes.Used))
+            if (cursor.CurrentObject().HasTemporaryAttribute(DataObjectTemporaryAttributes.Used))
                 continue;
             // With orientation first, the orientation pass takes only orientation points and the
             // detail pass takes only the rest.
@@ -1620,7 +1620,7 @@ public sealed partial class StationCalculator : SourceSearchBase
         links.SetSecondLink(null);
         links.Links().ClearEntries();
         GDataSourceCursor cursor = links.Cursor().Clone();
-        cursor.Rewind();
+        cursor.TrySetCursor(CursorIndex.Invalid);
         while (cursor.MoveNext())
         {
             if (cursor.CurrentObject().Matches(AttributeFilter.Station))
@@ -1735,7 +1735,7 @@ public sealed partial class StationCalculator : SourceSearchBase
             return false;
         GetPrimarySource().ResetTemporaryAttributes();
         LinkSet links = new LinkSet();
-        links.SetCursor(new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorKind.Sorted, null));
+        links.SetCursor(new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null));
         links.Cursor().MoveFirst();
         while (!links.Cursor().IsAtEnd())
         {
@@ -2025,6 +2025,24 @@ public sealed partial class StationCalculator : SourceSearchBase
         NumberRange = 8,
         Prefix = 16,
         PrefixRange = 32,
+    }
+
+    /// <summary>
+    /// How CopyStations copies the stations with their points: stations in order of their ids,
+    /// the points of a station in order of their ids, and orientation points before the others.
+    /// </summary>
+    public sealed class CopyOptions
+    {
+        private bool sortStations;
+        private bool sortPoints;
+        private bool orientationFirst;
+
+        public bool GetSortStations() { return sortStations; }
+        public void SetSortStations(bool value) { sortStations = value; }
+        public bool GetSortPoints() { return sortPoints; }
+        public void SetSortPoints(bool value) { sortPoints = value; }
+        public bool GetOrientationFirst() { return orientationFirst; }
+        public void SetOrientationFirst(bool value) { orientationFirst = value; }
     }
 
     /// <summary>

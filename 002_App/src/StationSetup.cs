@@ -47,4 +47,23 @@ public sealed class StationSetup
 
     /// <summary>Centering and targeting accuracy of angles (saved under the third key).</summary>
     public StandardErrorSet AngleAccuracy() { return angleAccuracy; }
+
+    /// <summary>
+    /// What ValidateCalculation checks: None checks every set.
+    /// </summary>
+    [System.Flags]
+    public enum ValidationOptions
+    {
+        None = 0,
+    }
+
+    /// <summary>
+    /// True when the standard-error sets the station calculations classify against (face merge,
+    /// averaging: StationCalculator) are valid: the two sets of standard errors and the distance
+    /// accuracies.
+    /// </summary>
+    public bool ValidateCalculation(ValidationOptions options)
+    {
+        return DistanceStats().IsValid() && AngleStats().IsValid() && DistanceAccuracy().IsValid();
+    }
 }

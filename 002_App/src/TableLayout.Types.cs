@@ -16,6 +16,16 @@ public sealed partial class TableLayout
     }
 
     /// <summary>
+    /// The style a cell's text is asked in (SelectTypeface): the table's default, or inherited from
+    /// the cell; the typeface itself follows the cell flags.
+    /// </summary>
+    public enum TextStyle
+    {
+        Default,
+        Inherit,
+    }
+
+    /// <summary>
     /// The text style of a table cell.
     /// </summary>
     [Flags]

@@ -42,7 +42,7 @@ public sealed class ToleranceConstraint : DimensionEntity
 
 	private string GetUnitCaption()
 	{
-		return GeometryFactory.GetUnits().Translate((string)ColumnDefinition.GetFormat().FieldAt(3, CacheDecoder.LookupString(1405698156)));
+		return GeometryFactory.GetFormatter().GetMetadataValue((string)ColumnDefinition.GetFormat().FieldAt(3, CacheDecoder.LookupString(1405698156)));
 	}
 
 	/// <summary>
@@ -241,7 +241,7 @@ public sealed class ToleranceConstraint : DimensionEntity
 		// TOL_TR_ANGLE, whose value is already rescaled by the factor above and is left as
 		// computed.
 		if (binding.GetSourceInfo().GetDataType() == Zalsatra.Core.BaseTypes.DataType.Angle && kind != ToleranceKind.TOL_TR_ANGLE)
-			SetSecondValue((double)Zalsatra.Core.BaseTypes.GAngle.Normalize(GetSecondValue(), GeometryFactory.GetSettings().GetAngleFormat().GetUnit()));
+			SetSecondValue(Zalsatra.Core.BaseTypes.GAngle.ToUnit(Zalsatra.Core.BaseTypes.GAngle.Normalize(Zalsatra.Core.BaseTypes.GAngle.FromUnit(GetSecondValue(), GeometryFactory.GetSettings().AngleFormat)), GeometryFactory.GetSettings().AngleFormat));
 		// The report is skipped when the caller passes CalcOptions.NoReport, but the check still
 		// counts as evaluated.
 		if (ShouldReport(m))
@@ -298,7 +298,7 @@ public sealed class ToleranceConstraint : DimensionEntity
 		RuleSet ruleSet = new RuleSet();
 		ruleSet.AddItem(this);
 		App.Views.SelectionWindow selectionWindow = new App.Views.SelectionWindow(l, ruleSet);
-		selectionWindow.SetOwner(l?.GetReference());
+		selectionWindow.Owner = l?.GetReference()?.GetSource() as System.Windows.Window;
 		return selectionWindow.ShowDialog() == true;
 	}
 

@@ -120,7 +120,7 @@ public sealed partial class TraverseProcessor : SourceSearchBase
             // A precision that is not a precision digit cannot be mapped to a tolerance, so the
             // general default precision is used instead.
             if (!precision.IsPrecisionDigit())
-                precision = AppHost.GetUserSettings().GetGeneralSettings().DefaultPrecision;
+                precision = AppHost.GetUserSettings().GetCoordinateOptions().DefaultPrecision;
             options.SetTolerance(ValidationRules.GetPrecisionTolerance(precision));
         }
         else if (AppHost.GetUserSettings().GetComparisonSettings().ToleranceMode == TestMode.AverageTolerance)
@@ -133,7 +133,7 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                 if (reference is not null)
                     precision = reference.GetPrecision();
                 if (!precision.IsPrecisionDigit())
-                    precision = AppHost.GetUserSettings().GetGeneralSettings().DefaultPrecision;
+                    precision = AppHost.GetUserSettings().GetCoordinateOptions().DefaultPrecision;
             }
             options.SetTolerance(ValidationRules.GetPrecisionTolerance(precision));
         }
@@ -162,9 +162,9 @@ public sealed partial class TraverseProcessor : SourceSearchBase
 
         for (int i = 0; i < transform.points.GetCount(); i++)
         {
-            if (transform.points[i].IsEnabled)
+            if (transform.points[i].AllVisible)
             {
-                GPoint point = transform.points[i].TargetPoint;
+                GPoint point = transform.points[i].Point();
                 var count = stats.GetTotalCount() + 1;
                 stats.SetTotalCount(count);
 
@@ -174,11 +174,11 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                 stats.SetSumSquareY(stats.GetSumSquareY() + MathUtil.Square(point.GetYValue()));
 
                 // Tolerance must be set before EvaluateLeg, because the band thresholds read it.
-                ApplyTolerance(options, point, transform.points[i].GetSourcePoint());
+                ApplyTolerance(options, point, transform.points[i].ReferencePoint);
 
                 LegResult legResult = new LegResult();
 
-                LegOutcome outcome = EvaluateLeg(transform.points[i].StartPoint, transform.points[i].EndPoint, options, stats, legResult);
+                LegOutcome outcome = EvaluateLeg(transform.points[i].Point(), transform.points[i].ReferencePoint, options, stats, legResult);
 
                 if (outcome == LegOutcome.AboveTolerance)
                     point.SetLabel(CacheDecoder.LookupString(1405699327));
@@ -203,12 +203,12 @@ public sealed partial class TraverseProcessor : SourceSearchBase
 
         // The width is the wider of the X and distance field widths plus 4, so X, Y and sxy values
         // line up whichever is formatted longer.
-        int width = Math.Max(recorder.GetTranslator().GetFormatSettings().GetFieldWidth(DataType.X), recorder.GetTranslator().GetFormatSettings().GetFieldWidth(DataType.Distance)) + 4;
+        int width = Math.Max(recorder.GetTranslator().GetDisplaySettings().GetTotalDigits(DataType.X), recorder.GetTranslator().GetDisplaySettings().GetTotalDigits(DataType.Distance)) + 4;
 
         string text;
-        string xText = recorder.GetTranslator().FormatValue(correctionX).Trim().PadLeft(width);
-        string yText = recorder.GetTranslator().FormatValue(correctionY).Trim().PadLeft(width);
-        string errorText = recorder.GetTranslator().FormatValue(closureError).Trim().PadLeft(width);
+        string xText = recorder.GetTranslator().Format(correctionX).Trim().PadLeft(width);
+        string yText = recorder.GetTranslator().Format(correctionY).Trim().PadLeft(width);
+        string errorText = recorder.GetTranslator().Format(closureError).Trim().PadLeft(width);
 
         parser.SplitFields(axisNames);
         // When licensed, the Y axis name and value come before X; otherwise X comes first. The
@@ -222,7 +222,7 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                              errorText);
         if (correctionZ.HasValue())
         {
-            string zText = recorder.GetTranslator().FormatValue(correctionZ).Trim().PadLeft(width);
+            string zText = recorder.GetTranslator().Format(correctionZ).Trim().PadLeft(width);
             text += string.Format(CacheDecoder.LookupString(1405770654), parser.GetFields()[3], zText);
         }
 
@@ -233,7 +233,7 @@ public sealed partial class TraverseProcessor : SourceSearchBase
     /// Writes a single-leg report: both points, a synthetic point holding the deltas, then the
     /// method, the tolerance and the correction row.
     /// </summary>
-    private void WriteLegReport(GraphOptions options, PointPair pair, LegResult result)
+    private void WriteLegReport(GraphOptions options, LegPoints pair, LegResult result)
     {
         GetReference().BeginRecord(ResourceStrings8.LegReportTitle());
         GetReference().TryWriteRow((ColumnDescriptor)ResourceStrings8.LegReportColumns(), null);
@@ -244,8 +244,8 @@ public sealed partial class TraverseProcessor : SourceSearchBase
         GetReference().SetFieldKind(PointColumn.Prec, ColumnKind.Prec, null);
         GetReference().SetFieldKind(PointColumn.Code, ColumnKind.Code, null);
         GetReference().WriteRecords(ActionMode.Table);
-        GetReference().WritePointData(pair.GetFirst());
-        GetReference().WritePointData(pair.GetSecond());
+        GetReference().WritePointData(pair.GetStartPoint());
+        GetReference().WritePointData(pair.GetEndPoint());
 
         // The deltas are written as a pseudo-point so that they reuse the point table's coordinate
         // columns.
@@ -262,7 +262,7 @@ public sealed partial class TraverseProcessor : SourceSearchBase
         TextTable table = new TextTable();
 
         table.AddEntry(ResourceStrings8.MethodLabel(), (options.GetFlags() & LabelFlags.UseLocateNormal) != 0 ? ResourceStrings8.LocateNormalMethod() : ResourceStrings8.StandardMethod(), DataType.Unset, CellFlags.Normal);
-        table.AddEntry(ResourceStrings8.ToleranceLabel(), GetReference().GetTranslator().FormatValue(new GCoordinate(GCoordinate.CoordinateType.TypeX, options.GetTolerance())), DataType.Unset, CellFlags.Normal);
+        table.AddEntry(ResourceStrings8.ToleranceLabel(), GetReference().GetTranslator().Format(new GCoordinate(GCoordinate.CoordinateType.TypeX, options.GetTolerance())), DataType.Unset, CellFlags.Normal);
 
         WriteTraverseRow(GetReference(), table, ResourceStrings8.ClosureRowLabel(), ResourceStrings8.ClosureAxesLabel(), result.GetCorrectionX(), result.GetCorrectionY(), result.GetClosureError(), result.GetCorrectionZ());
         GetReference().ApplyLayout(table, FormatOptions.KeyValue);
@@ -272,15 +272,15 @@ public sealed partial class TraverseProcessor : SourceSearchBase
     /// Evaluates one point pair on its own, with fresh stats, and writes its report. The outcome is
     /// available through the returned result.
     /// </summary>
-    public LegResult CalculateLeg(GraphOptions options, PointPair pair)
+    public LegResult CalculateLeg(GraphOptions options, LegPoints pair)
     {
         LegResult result = new LegResult();
 
-        ApplyTolerance(options, pair.GetFirst(), pair.GetSecond());
+        ApplyTolerance(options, pair.GetStartPoint(), pair.GetEndPoint());
 
         ChartLabelBuilder stats = new ChartLabelBuilder();
 
-        EvaluateLeg(pair.GetFirst(), pair.GetSecond(), options, stats, result);
+        EvaluateLeg(pair.GetStartPoint(), pair.GetEndPoint(), options, stats, result);
         WriteLegReport(options, pair, result);
 
         return result;
@@ -326,9 +326,9 @@ public sealed partial class TraverseProcessor : SourceSearchBase
         CreateDefault();
 
         GetReference().BeginRecord(ResourceStrings8.ComparisonTitle());
-        GetReference().WriteRaw(ResourceStrings8.TestedSourceLabel() + GetReference().GetTranslator().FormatValue((IFileLocator)sources.GetPrimary()), ActionMode.Plain);
+        GetReference().WriteRaw(ResourceStrings8.TestedSourceLabel() + GetReference().GetTranslator().Format((IFileLocator)sources.GetPrimary()), ActionMode.Plain);
         if (sources.GetSecondary() is not null)
-            GetReference().WriteRaw(ResourceStrings8.ReferenceSourceLabel() + GetReference().GetTranslator().FormatValue((IFileLocator)sources.GetSecondary()), ActionMode.Plain);
+            GetReference().WriteRaw(ResourceStrings8.ReferenceSourceLabel() + GetReference().GetTranslator().Format((IFileLocator)sources.GetSecondary()), ActionMode.Plain);
         GetReference().TryWriteRow((ColumnDescriptor)ResourceStrings8.ComparisonColumns(), null);
 
         GetReference().SetFieldKind(ReportColumn.PntId, ColumnKind.PntId, null);
@@ -423,7 +423,7 @@ public sealed partial class TraverseProcessor : SourceSearchBase
         GDataSource reference;
         DrawFlags drawFlags;
 
-        GDistance sumDistance = new GDistance(0);
+        GDistance sumDistance = new GDistance(0d);
         LegResult legResult;
 
         stats.SetRowCount(0);
@@ -453,10 +453,10 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                 // deviations stay marked.
                 if ((options.GetFlags() & (LabelFlags.MarkDeviations | LabelFlags.MarkUnmatched)) > 0)
                 {
-                    cursor.SetObjectMark(GDataObject.MarkState.Unmarked, ObjectFlags.All);
+                    cursor.Select(GDataObject.ElementSelectionStates.Unselected, ObjectFlags.All);
                 }
 
-                point = cursor.GetFullPoint();
+                point = cursor.GetCoordsObject();
                 GPoint match = null;
                 if (point is null) return false;
 
@@ -504,17 +504,17 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                     {
                         DataRequest request = new DataRequest(drawFlags);
 
-                        request.SetPntId(point.GetId());
+                        request.SetPointId(point.GetId());
                         if (reference.FindMatches(request))
                         {
                             if (request.GetMatchCount() == 1)
                             {
-                                match = request.GetMatches()[0].GetFullPoint().GetTypedItem();
+                                match = request.GetMatches()[0].GetCoordsObject().GetTypedItem();
                                 matchCount = 1;
 
                                 // The matched reference point is also marked Used.
                                 GDataSourceCursor matchCursor = new GDataSourceCursor(reference);
-                                matchCursor.MoveTo(request.GetMatchPosition());
+                                matchCursor.TrySetCursor(request.GetMatchIndex());
                                 matchCursor.SetTemporaryAttribute(DataObjectTemporaryAttributes.Used, true);
                             }
                         }
@@ -543,14 +543,14 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                     GetReference().SetValue(ReportColumn.Note, note);
 
                     if ((options.GetFlags() & LabelFlags.MarkUnmatched) > 0)
-                        cursor.SetObjectMark(GDataObject.MarkState.Marked, ObjectFlags.All);
+                        cursor.Select(GDataObject.ElementSelectionStates.Selected, ObjectFlags.All);
                 }
                 else if (matchCount > 1)
                 {
                     stats.SetRowCount(stats.GetRowCount() + 1);
                     GetReference().SetValue(ReportColumn.Note, ResourceStrings8.AmbiguousNote());
                     if ((options.GetFlags() & LabelFlags.MarkUnmatched) > 0)
-                        cursor.SetObjectMark(GDataObject.MarkState.Marked, ObjectFlags.All);
+                        cursor.Select(GDataObject.ElementSelectionStates.Selected, ObjectFlags.All);
                 }
                 else
                 {
@@ -569,10 +569,10 @@ public sealed partial class TraverseProcessor : SourceSearchBase
 
                         outcome = EvaluateLeg(point, match, options, stats, legResult);
 
-                        testSum.SetX(testSum.GetCoordinateA() + point.GetCoordinateA());
-                        testSum.SetY(testSum.GetCoordinateB() + point.GetCoordinateB());
-                        referenceSum.SetX(referenceSum.GetCoordinateA() + match.GetCoordinateA());
-                        referenceSum.SetY(referenceSum.GetCoordinateB() + match.GetCoordinateB());
+                        testSum.SetXValue(testSum.GetCoordinateA() + point.GetCoordinateA());
+                        testSum.SetYValue(testSum.GetCoordinateB() + point.GetCoordinateB());
+                        referenceSum.SetXValue(referenceSum.GetCoordinateA() + match.GetCoordinateA());
+                        referenceSum.SetYValue(referenceSum.GetCoordinateB() + match.GetCoordinateB());
 
                         sumDx += legResult.GetDeltaX();
                         sumDy += legResult.GetDeltaY();
@@ -616,7 +616,7 @@ public sealed partial class TraverseProcessor : SourceSearchBase
 
                         if (mark)
                         {
-                            cursor.SetObjectMark(GDataObject.MarkState.Marked, ObjectFlags.All);
+                            cursor.Select(GDataObject.ElementSelectionStates.Selected, ObjectFlags.All);
                         }
 
                         GetReference().SetValue(ReportColumn.DiffX, legResult.GetDeltaX());
@@ -640,8 +640,8 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                         // MeanX accumulates squared height differences, and WarningCount counts
                         // height pairs. Both divide the Z averages.
                         stats.SetMeanX(stats.GetMeanX() + MathUtil.Square(dz));
-                        testSum.SetZ(testSum.GetCoordinateC() + point.GetCoordinateC());
-                        referenceSum.SetZ(referenceSum.GetCoordinateC() + match.GetCoordinateC());
+                        testSum.SetZValue(testSum.GetCoordinateC() + point.GetCoordinateC());
+                        referenceSum.SetZValue(referenceSum.GetCoordinateC() + match.GetCoordinateC());
                         stats.SetWarningCount(stats.GetWarningCount() + 1);
 
                         GetReference().SetValue(ReportColumn.DiffZ, dz);
@@ -684,10 +684,10 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                 sumDy = sumDy / stats.GetTotalCount();
                 sumDistance = sumDistance / stats.GetTotalCount();
 
-                testSum.SetX(testSum.GetCoordinateA() / stats.GetTotalCount());
-                testSum.SetY(testSum.GetCoordinateB() / stats.GetTotalCount());
-                referenceSum.SetX(referenceSum.GetCoordinateA() / stats.GetTotalCount());
-                referenceSum.SetY(referenceSum.GetCoordinateB() / stats.GetTotalCount());
+                testSum.SetXValue(testSum.GetCoordinateA() / stats.GetTotalCount());
+                testSum.SetYValue(testSum.GetCoordinateB() / stats.GetTotalCount());
+                referenceSum.SetXValue(referenceSum.GetCoordinateA() / stats.GetTotalCount());
+                referenceSum.SetYValue(referenceSum.GetCoordinateB() / stats.GetTotalCount());
 
                 // PntId switches to text to hold the average label.
                 GetReference().SetFieldKind(ReportColumn.PntId, ColumnKind.Text, null);
@@ -698,8 +698,8 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                 if (stats.GetWarningCount() > 0)
                 {
                     sumDz = sumDz / stats.GetWarningCount();
-                    testSum.SetZ(testSum.GetCoordinateC() / stats.GetWarningCount());
-                    referenceSum.SetZ(referenceSum.GetCoordinateC() / stats.GetWarningCount());
+                    testSum.SetZValue(testSum.GetCoordinateC() / stats.GetWarningCount());
+                    referenceSum.SetZValue(referenceSum.GetCoordinateC() / stats.GetWarningCount());
                     GetReference().SetValue(ReportColumn.TestZ, (double)testSum.GetCoordinateC() - (double)referenceSum.GetCoordinateC());
                 }
 

@@ -97,12 +97,12 @@ public abstract partial class ViewBase2 : PageBase
 			}
 			if ((GetNavigationState().GetNavigationFlags() & LayoutFlags.EnterConfirms) != 0)
 			{
-				ikr(new BuildNode(EventKind.Confirm));
+				Dispatch(new BuildNode(EventKind.Confirm));
 				m.Handled = true;
 			}
 			else if ((GetNavigationState().GetNavigationFlags() & LayoutFlags.EnterMovesNext) != 0)
 			{
-				ikh((BuildNode)EventKind.MoveNext);
+				PostEvent((BuildNode)EventKind.MoveNext);
 				m.Handled = true;
 			}
 		}
@@ -115,11 +115,11 @@ public abstract partial class ViewBase2 : PageBase
 	[MarkerAttribute(2)]
 	internal void ApplyPointSelection(ControlGroup l, IKeyedItem m)
 	{
-		cvc(l);
+		ClearGroup(l);
 		PointId pointId;
 		if (m == null)
 		{
-			if (!cuy(l, out pointId, null, ValueFormatter.ParseOptions.AnyPoint))
+			if (!TryGetPointId(l, out pointId, null, ValueFormatter.ParseOptions.AnyPoint))
 			{
 				return;
 			}
@@ -129,9 +129,9 @@ public abstract partial class ViewBase2 : PageBase
 			pointId = m.GetPointId();
 		}
 		pointId = pointId.Next();
-		cvh(l, pointId);
-		iio(l, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, true);
-		cuk(l, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, true);
+		SetPrefixAndNum(l, pointId);
+		SetEnabled(l, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, true);
+		SetFieldModified(l, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, true);
 	}
 
 	/// <summary>

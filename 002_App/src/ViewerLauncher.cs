@@ -30,7 +30,7 @@ public static partial class ViewerLauncher
             arguments.Append(CacheDecoder.LookupString(1405684509)).Append(labels.GetLegend()).Append('"');
             arguments.Append(CacheDecoder.LookupString(1405684498)).Append(labels.GetPrefix()).Append('"');
             arguments.Append(CacheDecoder.LookupString(1405684579)).Append(labels.GetSource()).Append('"');
-            arguments.Append(CacheDecoder.LookupString(1405684555)).Append(labels.GetFormat().GetCode()).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684555)).Append(labels.GetFormat().GetName()).Append('"');
             arguments.Append(CacheDecoder.LookupString(1405684564)).Append((string)id).Append('"');
             // Only one mode argument is added. File mode formats the text as a path argument
             // instead of wrapping it in quotes, and an unknown mode is logged and skipped.
@@ -60,7 +60,7 @@ public static partial class ViewerLauncher
                         arguments.Append(CacheDecoder.LookupString(1405684283)).Append(text).Append('"');
                         break;
                     case ViewerMode.File:
-                        arguments.Append(CacheDecoder.LookupString(1405684225)).Append(new PathName(text).ToArgument());
+                        arguments.Append(CacheDecoder.LookupString(1405684225)).Append("\"" + PathUtil.TrimSeparator(new PathName(text).ToString()) + "\"");
                         break;
                     default:
                         Logger.Log(CacheDecoder.LookupString(1405684333));

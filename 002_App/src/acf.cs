@@ -16,6 +16,7 @@ public class acf
     private bool editable;
     private bool readOnly;
     private bool? multiSelect;
+    private bool numbered;
 
     public EntryCollection GetItems()
     {
@@ -122,5 +123,18 @@ public class acf
     public void SetMultiSelect(bool value)
     {
         multiSelect = value;
+    }
+
+    /// <summary>
+    /// Whether the list shows its rows numbered in their order (the polygon point list of Codec24).
+    /// </summary>
+    public bool IsNumbered()
+    {
+        return numbered;
+    }
+
+    public void SetNumbered(bool value)
+    {
+        numbered = value;
     }
 }

@@ -100,7 +100,7 @@ public sealed class NumberRecord : RecordBase2, IComparable
         }
 
         // Records sort by their prefixes; a missing prefix throws.
-        return GetPrefix()!.CompareTo(other.GetPrefix());
+        return GetPrefix()!.Value.GetValue().CompareTo(other.GetPrefix()!.Value.GetValue());
     }
 
     /// <summary>
@@ -112,9 +112,9 @@ public sealed class NumberRecord : RecordBase2, IComparable
         => type switch
         {
             ColumnKind.Custom1 => GetIndex().ToString(),
-            ColumnKind.Custom2 => GetPrefix()!.GetFullNumber().ToString(),
-            ColumnKind.Custom3 => GetPrefix()!.GetPrefix().GetText().ToString(),
-            ColumnKind.Custom4 => GetPrefix()!.GetNumber().GetValue().ToString(),
+            ColumnKind.Custom2 => GetPrefix()!.Value.GetValue().ToString(),
+            ColumnKind.Custom3 => GetPrefix()!.Value.GetCadastreNo().ToText(),
+            ColumnKind.Custom4 => GetPrefix()!.Value.GetZoneNumber().ToText(),
             ColumnKind.Custom5 => GetValue()!.ToString(),
             ColumnKind.Custom6 => GetTotal()!.ToString(),
             ColumnKind.Custom7 => GetLabel(),

@@ -481,13 +481,13 @@ internal sealed class PositionSolver : ModelBase
         {
             TextTable wdw = new TextTable(Messages.Message012());
             string pnt;
-            // Axis order of the centre follows the translator so it matches how coordinates are
-            // displayed elsewhere.
-            if (GetReference().GetTranslator().SwapAxes())
+            // Axis order of the centre follows the display's axis direction (inverted axes write
+            // Y before X), so it matches how coordinates are shown elsewhere.
+            if ((AppHost.GetUserSettings().GetDisplay().PlotAxes == AxisDirection.Inverted))
                 pnt = GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateB()).Trim() + CacheDecoder.LookupString(1405709714) + GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateA()).Trim();
             else
                 pnt = GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateA()).Trim() + CacheDecoder.LookupString(1405709714) + GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateB()).Trim();
-            wdw.AddEntry(GetReference().GetTranslator().SwapAxes() ? Messages.Message014() : Messages.Message013(), pnt, Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
+            wdw.AddEntry((AppHost.GetUserSettings().GetDisplay().PlotAxes == AxisDirection.Inverted) ? Messages.Message014() : Messages.Message013(), pnt, Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
             wdw.AddEntry(Messages.Message016(), GetReference().GetTranslator().Format(state.GetSolution().GetDistance()).Trim(), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
             wdw.AddEntry(Messages.Message015(), CacheDecoder.LookupString(1405699533) + GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateA()).Trim() + CacheDecoder.LookupString(1405699521) + GetReference().GetTranslator().Format(state.GetSolution().GetPoint().GetCoordinateB()).Trim() + CacheDecoder.LookupString(1405699539) + GetReference().GetTranslator().Format(state.GetSolution().GetDistance()).Trim() + CacheDecoder.LookupString(1405699360), Zalsatra.Core.BaseTypes.DataType.Unset, CellFlags.None);
             GetReference().ApplyLayout(wdw, FormatOptions.None);

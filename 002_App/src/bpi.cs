@@ -685,8 +685,8 @@ public sealed class FormulaEvaluator : IFilterable
     {	if ( m.IsEmpty() && !m.HasSuffix() )
 		{	l.variables.Add( VariableNames.SymbolicName, m.GetNumber().GetValue().ToString() );
 		}
-	    if( m.GetSubstrate().HasValue())
-		{	l.variables.Add( VariableNames.Substrate, m.GetSubstrate().GetValue().ToString() );
+	    if( m.GetNumPrefix().HasValue())
+		{	l.variables.Add( VariableNames.Substrate, m.GetNumPrefix().GetValue().ToString() );
 		}
 		else
 		{	l.variables.Add( VariableNames.Substrate, VariableNames.SubstrateNull );
@@ -738,7 +738,7 @@ public sealed class FormulaEvaluator : IFilterable
 		{	m_Evaluator.variables.Add( VariableNames.CoordA3, FormatAngle((double) m.GetVAngle() ) );
 		}
 	    if ( m.HasOffset())
-		{	m_Evaluator.variables.Add( VariableNames.Measure5, FormatValue((double) m.GetOffset() ) );
+		{	m_Evaluator.variables.Add( VariableNames.Measure5, FormatValue((double) m.GetOffsetXY() ) );
 		}
 	    return Evaluate( l, out r );
     }

@@ -400,7 +400,13 @@ public sealed class PointCollection
     public void SortBy(Zalsatra.Core.Data.Index.TableOrderingInfo ordering)
     {
         PointCollection.SortContext context = new PointCollection.SortContext();
-        context.comparer = new Zalsatra.Core.Data.DataComparer(ordering.GetColumns());
+        // The ordering's primary key decides; its secondary key, when set, breaks ties (as
+        // DataSourceIndex orders).
+        context.comparer = new Zalsatra.Core.Data.DataComparer(ordering.GetPrimaryType(), ordering.GetPrimaryFlags());
+        if (ordering.GetSecondaryType() != Zalsatra.Core.BaseTypes.DataType.Unset)
+        {
+            context.secondary = new Zalsatra.Core.Data.DataComparer(ordering.GetSecondaryType(), ordering.GetSecondaryFlags());
+        }
         GetPoints().Sort(context.Compare);
     }
 
@@ -410,6 +416,7 @@ public sealed class PointCollection
     private sealed class SortContext
     {
         public Zalsatra.Core.Data.DataComparer comparer;
+        public Zalsatra.Core.Data.DataComparer secondary;
 
         public SortContext()
         {
@@ -417,7 +424,12 @@ public sealed class PointCollection
 
         internal int Compare(IFullPointRecord first, IFullPointRecord second)
         {
-            return comparer.Compare(first, second);
+            int result = comparer.Compare(first, second);
+            if (result == 0 && secondary != null)
+            {
+                result = secondary.Compare(first, second);
+            }
+            return result;
         }
     }
 }
@@ -581,7 +593,8 @@ public sealed class PagePaginator : ReportPaginator2
             // side, so grid lines on the edge are not cut off.
             System.Windows.Media.RectangleGeometry clip = new System.Windows.Media.RectangleGeometry(new System.Windows.Rect(layout.LeftOffset - border, layout.ContentTop - border, layout.RenderSize.Width - layout.LeftOffset - layout.RightMargin + 2d * border, layout.RenderSize.Height - layout.ContentTop - layout.BottomMargin + 2d * border));
             canvas.Clip = clip;
-            sourceViewModel.viewer.GetRenderer().BeginPage(layout);
+            sourceViewModel.viewer.GetGridControl().DrawFrame(layout);
+            sourceViewModel.viewer.GetGridControl().DrawRowLabels(layout);
             rowTop = layout.RowBottom;
             double tableTop = rowTop;
             // At most rowsPerPage cursor positions are examined. Rows that are not visible still
@@ -607,7 +620,7 @@ public sealed class PagePaginator : ReportPaginator2
                             break;
                         }
 
-                        sourceViewModel.viewer.GetRenderer().DrawRow(layout, cursor, point, rowTop);
+                        sourceViewModel.viewer.GetGridControl().DrawRow(layout, cursor, point, rowTop);
                         rowTop += layout.RowHeight;
                     }
 
@@ -622,7 +635,7 @@ public sealed class PagePaginator : ReportPaginator2
 
             // EndPage receives both the table top and the final row bottom, so the grid spans only
             // the rows that were actually drawn.
-            sourceViewModel.viewer.GetRenderer().EndPage(layout, tableTop, rowTop);
+            sourceViewModel.viewer.GetGridControl().DrawVerticalGuides(layout, tableTop, rowTop);
             page = CreatePage(canvas, pageNumber);
         }
 

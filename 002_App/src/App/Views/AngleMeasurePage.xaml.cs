@@ -60,7 +60,7 @@ namespace App.Views
 				AppHelpers.TestPointById(this, 5002L, ElementIds.OrientationGroup);
 				// The orientation reading is zeroed before the orientation is applied and then
 				// reset, so each new stage zero starts from a blank orientation.
-				SetFieldValue(ElementIds.OrientationGroup, FieldKeys.HzAngle, new GAngle(0d));
+				SetMeasure(ElementIds.OrientationGroup, FieldKeys.HzAngle, new GAngle(0d));
 				OrientationHelper.TryApplyOrientation(this, task.context.pointList, ElementIds.OrientationGroup);
 				// The orientation is reset after being applied and then refreshed, so the display
 				// shows the cleared state.
@@ -85,7 +85,7 @@ namespace App.Views
 		{
 			// Only the second source is released here; the first is looked up by FindDataSource
 			// rather than created by this page.
-			AppHost.GetActiveDocument().ReleaseSource(GetSources()[1]);
+			AppHelpers.RemoveSource(GetSources()[1]);
 		}
 		
 		[System.Runtime.CompilerServices.SpecialName]
@@ -197,7 +197,7 @@ namespace App.Views
 			GeometryOps.TryBearingAndDistance((IFullPointRecord)m, (IFullPointRecord)r, out x, out y, CalcOptions.None);
 			SetMeasure(ElementIds.OrientationGroup, y);
 			t = default(GAngle);
-			if (task.context.pointList.IsKnown())
+			if (task.context.pointList.GetIsComputed())
 			{
 				if (x.IsDefined())
 				{
@@ -205,7 +205,7 @@ namespace App.Views
 					// the known orientation, normalized. For example, a bearing of 350 and an
 					// orientation of 20 gives -30, which normalizes to 330 if normalization wraps
 					// into one full turn.
-					t = (x - task.context.pointList.GetAngle()).Normalize();
+					t = (x - task.context.pointList.GetOrientation()).Normalize();
 				}
 			}
 			else
@@ -215,7 +215,7 @@ namespace App.Views
 				// bearing, the angle stays default instead.
 				t = new GAngle(0d);
 			}
-			SetFieldValue(ElementIds.OrientationGroup, FieldKeys.HzAngle, t);
+			SetMeasure(ElementIds.OrientationGroup, FieldKeys.HzAngle, t);
 		}
 		
 		internal override bool ApplyInputs(BuildNode node)
@@ -247,8 +247,8 @@ namespace App.Views
 			task.SetIsActive(IsChecked(ElementIds.ActiveOption));
 			// The station height is read strictly with no build node. The target height may be
 			// empty.
-			task.context.SetStationHeight(ReadValue(ElementIds.StationGroup, FieldKeys.SignalHeight, (BuildNode)null, ValueFormatter.ParseOptions.Strict));
-			task.context.SetTargetHeight(ReadValue(ElementIds.ResultGroup, FieldKeys.SignalHeight, node, ValueFormatter.ParseOptions.AllowEmpty));
+			task.context.SetEndHeight(ReadHeight(ElementIds.StationGroup, FieldKeys.SignalHeight, (BuildNode)null, ValueFormatter.ParseOptions.Strict));
+			task.context.SetStartHeight(ReadHeight(ElementIds.ResultGroup, FieldKeys.SignalHeight, node, ValueFormatter.ParseOptions.AllowEmpty));
 			// When the task is active the target point is not read from the page. Otherwise a
 			// missing or invalid target aborts the apply.
 			if (!task.GetIsActive() && !TryReadPoint(ElementIds.ResultGroup, task.context.currentPoint, node, ValueFormatter.ParseOptions.Strict))
@@ -282,18 +282,18 @@ namespace App.Views
 		
 		internal override void PublishResults(BuildNode node)
 		{
-			SetFieldValue(ElementIds.ResultGroup, FieldKeys.Dist, task.state.measure.GetDistance());
-			SetFieldValue(ElementIds.ResultGroup, FieldKeys.HzAngle, task.state.measure.GetHzAngle());
+			SetMeasure(ElementIds.ResultGroup, FieldKeys.Dist, task.state.measure.GetDistance());
+			SetMeasure(ElementIds.ResultGroup, FieldKeys.HzAngle, task.state.measure.GetHzAngle());
 			// Only one of height difference or zenith angle is published, matching the angle mode
 			// chosen in ApplyInputs.
 			if (task.GetAngleMode() == PolarPointTask.AngleMode.HeightDifference)
 			{
-				SetFieldValue(ElementIds.ResultGroup, FieldKeys.HeightDifference, task.state.measure.GetHeightDifference());
+				SetMeasure(ElementIds.ResultGroup, FieldKeys.HeightDifference, task.state.measure.GetHeightDifference());
 				return;
 			}
 			if (task.GetAngleMode() == PolarPointTask.AngleMode.ZenithAngle)
 			{
-				SetFieldValue(ElementIds.ResultGroup, FieldKeys.ZAngle, task.state.measure.GetZenithAngle());
+				SetMeasure(ElementIds.ResultGroup, FieldKeys.ZAngle, task.state.measure.GetZenithAngle());
 			}
 		}
 		

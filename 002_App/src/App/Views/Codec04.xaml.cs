@@ -94,7 +94,7 @@ namespace App.Views
             // NotifyResults is needed for the command to report through OnResult. Both are set
             // again on every run.
             command.ResultCallback = new LevelingCommand.ResultHandler(OnResult);
-            command.Options |= CalcOptions.NotifyResults;
+            command.SetFlags(command.GetFlags2() | CalcOptions.NotifyResults);
             return command.TryProcess(node);
         }
 

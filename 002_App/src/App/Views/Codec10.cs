@@ -69,7 +69,7 @@ namespace App.Views
       AppHelpers.TestPointById(this, 21L, OffsetKeys.ThirdRowIndex);
       AppHelpers.TestPointById(this, 29L, OffsetKeys.FourthRowIndex);
       SetPrefixAndNum(OffsetKeys.PointRowIndex, new GPntId(50));
-      UpdatePreview(null);
+      UpdateView(null);
       return true;
     }
 
@@ -172,7 +172,7 @@ namespace App.Views
           {
             offset = (GDistance)(-(double)offset);
             SetMeasure(side, ControlId.OffsetPerp, offset);
-            UpdatePreview(i_Node);
+            UpdateView(i_Node);
           }
         }
       }

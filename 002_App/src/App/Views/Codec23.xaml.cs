@@ -57,7 +57,7 @@ namespace App.Views
             AppHelpers.TestPointById(this, 19L, Columns2.ColumnY);
             AppHelpers.TestPointById(this, 21L, Columns2.ColumnZ);
             AppHelpers.TestPointById(this, 7L, Columns2.ColumnPoint);
-            UpdatePreview(null);
+            UpdateView(null);
             return true;
         }
 

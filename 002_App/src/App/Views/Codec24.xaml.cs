@@ -66,7 +66,7 @@ namespace App.Views {
         /// After the point file is opened, row 1 is made current in the point list.
         /// </summary>
         public override bool HandleActivate (int mode) {
-            OpenFile (AppHelpers.GetSecondaryKey ().Combine (new PathSegment (CacheDecoder.LookupString (1405746491))), null);
+            g_areaTool.LoadFrom (AppHelpers.GetSecondaryKey ().Combine (new PathSegment (CacheDecoder.LookupString (1405746491))));
             g_listView.SetCurrentIndex (1);
             return true;
         }
@@ -120,9 +120,9 @@ namespace App.Views {
 
         internal override void HandleCommand (BuildNode node) {
             if (node.GetKey() == EventKind.Update) {
-                SetText (PointEditorIds.XEditId, g_areaTool.Report.GetXText ());
-                SetText (PointEditorIds.YEditId, g_areaTool.Report.GetYText ());
-                SetAreaValue (PointEditorIds.AdjustGroup, g_cogoPosAreaChange);
+                SetText (PointEditorIds.XEditId, g_areaTool.Report.GetTitle ());
+                SetText (PointEditorIds.YEditId, g_areaTool.Report.GetSubtitle ());
+                SetMeasure (PointEditorIds.AdjustGroup, g_cogoPosAreaChange);
             }
 
             // The index is bounds-checked first, so a selection event outside the list changes
@@ -154,14 +154,14 @@ namespace App.Views {
                 // same area cannot be added or subtracted twice in a row. For example, with an
                 // area of 120, plus gives a change of 120 and minus then brings it back to 0.
                 if (node.GetSource ().Key () == PointEditorIds.AdjustGroup) {
-                    if (node.GetSource () == PointEditorIds.PlusButtonId && g_areaTool.CanAdjust ()) {
+                    if (node.GetSource () == PointEditorIds.PlusButtonId && g_areaTool.GetPhase () == DrawingElement.CalcResult.Success) {
                         g_cogoPosAreaChange += g_areaTool.Totals.GetArea ();
                         SetEnabled (PointEditorIds.PlusButtonId, false);
                         SetEnabled (PointEditorIds.MinusButtonId, true);
                         RaiseEvent ((BuildNode) EventKind.Update);
                     }
 
-                    if (node.GetSource () == PointEditorIds.MinusButtonId && g_areaTool.CanAdjust ()) {
+                    if (node.GetSource () == PointEditorIds.MinusButtonId && g_areaTool.GetPhase () == DrawingElement.CalcResult.Success) {
                         g_cogoPosAreaChange -= g_areaTool.Totals.GetArea ();
                         SetEnabled (PointEditorIds.PlusButtonId, true);
                         SetEnabled (PointEditorIds.MinusButtonId, false);
@@ -193,8 +193,8 @@ namespace App.Views {
         /// text back into the edits.
         /// </summary>
         internal override bool CommitInputs (BuildNode node) {
-            g_areaTool.Report.SetXText (GetText (PointEditorIds.XEditId, ValueFormatter.ParseOptions.Coordinates, (BuildNode) null));
-            g_areaTool.Report.SetYText (GetText (PointEditorIds.YEditId, ValueFormatter.ParseOptions.Coordinates, (BuildNode) null));
+            g_areaTool.Report.SetTitle (GetText (PointEditorIds.XEditId, ValueFormatter.ParseOptions.Coordinates, (BuildNode) null));
+            g_areaTool.Report.SetSubtitle (GetText (PointEditorIds.YEditId, ValueFormatter.ParseOptions.Coordinates, (BuildNode) null));
             return true;
         }
 
@@ -223,7 +223,7 @@ namespace App.Views {
         }
 
         internal override void OnEnd (BuildNode node) {
-            SetAreaValue (PointEditorIds.AreaOutputId, g_areaTool.Totals.GetArea ());
+            SetMeasure (PointEditorIds.AreaOutputId, g_areaTool.Totals.GetArea ());
         }
 
         /// <summary>

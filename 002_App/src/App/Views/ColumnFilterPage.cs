@@ -81,7 +81,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       GetSources().SetAt(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405751550)));
       return true; }
     public override void OnDeactivated() {
-      AppHost.GetActiveDocument().ReleaseSource(GetSources()[0]); }
+      AppHelpers.RemoveSource(GetSources()[0]); }
     public override BindingSet GetColumns() => LayerParams;
     internal override void OnInitialize(BuildNode message) { }
     private void SelectMatching() {

@@ -79,7 +79,7 @@ namespace App.Views
             SaveProfile();
             CadastreSettings settings = AppHost.GetUserSettings().GetCadastreSettings();
             settings.SetModified(true);
-            settings.TestCadastreTols = ReadChoice(ControlIds.PageGroup1101Control1);
+            settings.TestCadastreTols = IsChecked(ControlIds.PageGroup1101Control1);
             string profileName = GetSelectedItem(ControlIds.PageGroup1102Control1) as string;
             AppHost.GetUserSettings().SetActiveSettings(ToleranceFactory.ChangeToActualSystem(profileName));
             // TolSet is what RefreshProfiles matches against to preselect the active profile on
@@ -99,10 +99,10 @@ namespace App.Views
             }
             // The four reset targets are cleared before reloading, so fields the profile has no
             // entry for stay reset instead of keeping the previous profile's text.
-            ResetControl(ControlIds.ResetTargetOne);
-            ResetControl(ControlIds.ResetTargetTwo);
-            ResetControl(ControlIds.ResetTargetThree);
-            ResetControl(ControlIds.ResetTargetFour);
+            ClearGroup(ControlIds.PageGroup1103);
+            ClearGroup(ControlIds.PageGroup1104);
+            ClearGroup(ControlIds.PageGroup1105);
+            ClearGroup(ControlIds.PageGroup1106);
             profileName = GetSelectedItem(ControlIds.PageGroup1102Control1) as string;
             SetText(ControlIds.PageGroup1102Edit1, profileName);
             // The profile name comes from the current selection and may be null when nothing is
@@ -147,30 +147,28 @@ namespace App.Views
         private bool LoadDxfSettings()
         {
             DxfSettings dxf = AppHost.GetUserSettings().GetDxfSettings();
-            // Both settings objects are marked modified before reading, so they stay flagged even
-            // when a read throws partway and the method returns false with only some values
-            // assigned.
+            // The settings are marked modified before reading, so they stay flagged even when a
+            // read throws partway and the method returns false with only some values assigned.
             dxf.SetModified(true);
-            AppHost.GetUserSettings().GetDxfLayerSettings().SetModified(true);
             // Any failed read, such as a value that ReadNumber cannot parse, aborts the remaining
             // assignments and is reported only through the false result.
             try
             {
-                dxf.Version = ReadChoice(ControlIds.PageGroup1301Control1);
-                dxf.Units = ReadChoice(ControlIds.PageGroup1301Control2);
-                dxf.Scale = ReadChoice(ControlIds.PageGroup1301Control3);
-                dxf.Precision = ReadChoice(ControlIds.PageGroup1301Control4);
-                dxf.OffsetX = GetNumber(ControlIds.PageGroup1301Edit1, ValueFormatter.ParseOptions.Any);
-                dxf.OffsetY = GetNumber(ControlIds.PageGroup1301Edit2, ValueFormatter.ParseOptions.Any);
-                dxf.OffsetZ = GetNumber(ControlIds.PageGroup1301Edit3, ValueFormatter.ParseOptions.Any);
-                AppHost.GetUserSettings().GetDxfLayerSettings().LayerOne = ReadValue(ControlIds.PageGroup1302Edit1);
-                AppHost.GetUserSettings().GetDxfLayerSettings().LayerTwo = ReadValue(ControlIds.PageGroup1302Edit2);
-                AppHost.GetUserSettings().GetDxfLayerSettings().LayerThree = ReadValue(ControlIds.PageGroup1302Edit3);
-                AppHost.GetUserSettings().GetDxfLayerSettings().LayerFour = ReadValue(ControlIds.PageGroup1302Edit4);
-                dxf.Tolerance = GetNumber(ControlIds.PageGroup1303Edit10, ValueFormatter.ParseOptions.Any);
-                dxf.FlagOne = ReadValue(ControlIds.PageGroup1303Edit1);
-                dxf.FlagTwo = ReadValue(ControlIds.PageGroup1303Edit2);
-                dxf.FlagThree = ReadValue(ControlIds.PageGroup1303Edit3);
+                dxf.CheckAddModelProperties = IsChecked(ControlIds.PageGroup1301Control1);
+                dxf.RemoveExtDXF = IsChecked(ControlIds.PageGroup1301Control2);
+                dxf.SetDimLinetype = IsChecked(ControlIds.PageGroup1301Control3);
+                dxf.SetProperLinetype = IsChecked(ControlIds.PageGroup1301Control4);
+                dxf.DimLTypePattern = GetNumber(ControlIds.PageGroup1301Edit1, ValueFormatter.ParseOptions.Any);
+                dxf.DimLtypeSpecExpr = GetNumber(ControlIds.PageGroup1301Edit2, ValueFormatter.ParseOptions.Any);
+                dxf.DimLtypeTxtExpr = GetNumber(ControlIds.PageGroup1301Edit3, ValueFormatter.ParseOptions.Any);
+                dxf.LtNameCenter = GetText(ControlIds.PageGroup1302Edit1, ValueFormatter.ParseOptions.Unspecified, null);
+                dxf.LtNameHidden = GetText(ControlIds.PageGroup1302Edit2, ValueFormatter.ParseOptions.Unspecified, null);
+                dxf.LtNamePhantom = GetText(ControlIds.PageGroup1302Edit3, ValueFormatter.ParseOptions.Unspecified, null);
+                dxf.LtNameDashdot = GetText(ControlIds.PageGroup1302Edit4, ValueFormatter.ParseOptions.Unspecified, null);
+                dxf.LinetypeTableSystemPattern = GetNumber(ControlIds.PageGroup1303Edit10, ValueFormatter.ParseOptions.Any);
+                dxf.LinetypeTableSystemCenterRelLengths = GetText(ControlIds.PageGroup1303Edit1, ValueFormatter.ParseOptions.Unspecified, null);
+                dxf.LinetypeTableSystemPhantomRelLengths = GetText(ControlIds.PageGroup1303Edit2, ValueFormatter.ParseOptions.Unspecified, null);
+                dxf.LinetypeTableSystemDashdotRelLengths = GetText(ControlIds.PageGroup1303Edit3, ValueFormatter.ParseOptions.Unspecified, null);
             }
             catch
             {
@@ -237,7 +235,7 @@ namespace App.Views
                 // entries.
                 SetText(ControlIds.PageGroup505Edit1, ItemNames[(int)command.GetSource().Scope() - (int)ControlIds.PageGroup505Control5.Scope()]);
             }
-            if (ControlBinding.IsGrouped(command.GetSource()))
+            if (ControlBinding.IsValid(command.GetSource()))
             {
                 OperationRequest[] groupHandlers = Handlers;
                 for (int index = 0; index < groupHandlers.Length; index = index + 1)

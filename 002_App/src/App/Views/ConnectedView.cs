@@ -147,18 +147,18 @@ namespace App.Views
 			}));
 			this.Handlers[10] = new OperationRequest(ConnectedView.ControlIds.PageGroup1000Tab10, ResourceLookup.LookupString(1405754647), new OperationRequest.CancelCheck(delegate()
 			{
-				// The report is saved before the drawing file is touched, so it is stored even if
+				// The report is saved before the report name is touched, so it is stored even if
 				// the label below fails to compile.
 				this.SaveReport();
-				DisplaySettings display = AppHost.GetUserSettings().GetDisplaySettings();
+				InstrumentSettings display = AppHost.GetUserSettings().GetInstrumentSettings();
 				display.SetModified(true);
-				// The drawing file is cleared first. An empty selection, a compile failure or an
+				// The report name is cleared first. An empty selection, a compile failure or an
 				// exception therefore leaves it empty rather than pointing at the previous file.
-				display.DrawingFile = string.Empty;
+				display.ReportName = string.Empty;
 				string fileName = this.GetSelectedValue(ConnectedView.ControlIds.PageGroup1001Edit1) as string;
 				if (string.IsNullOrEmpty(fileName))
 				{
-					// No file selected counts as a successful apply, with the drawing file
+					// No file selected counts as a successful apply, with the report name
 					// cleared.
 					return true;
 				}
@@ -171,8 +171,8 @@ namespace App.Views
 						// still returns true.
 						return false;
 					}
-					display.DrawingFile = result.GetHeader();
-					ClipboardHelper.Refresh();
+					display.ReportName = result.GetHeader();
+					ClipboardHelper.CanUseGates();
 				}
 				catch
 				{
@@ -193,10 +193,10 @@ namespace App.Views
 				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit1, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLTypePattern), Array.Empty<object>()));
 				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit2, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLtypeSpecExpr), Array.Empty<object>()));
 				this.SetText(ConnectedView.ControlIds.PageGroup1301Edit3, string.Format(string.Format(ResourceLookup.LookupString(1405754398), dxfsettings.DimLtypeTxtExpr), Array.Empty<object>()));
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit1, AppHost.GetUserSettings().GetLinetypeSettings().LtNameCenter);
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit2, AppHost.GetUserSettings().GetLinetypeSettings().LtNameHidden);
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit3, AppHost.GetUserSettings().GetLinetypeSettings().LtNamePhantom);
-				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit4, AppHost.GetUserSettings().GetLinetypeSettings().LtNameDashdot);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit1, dxfsettings.LtNameCenter);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit2, dxfsettings.LtNameHidden);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit3, dxfsettings.LtNamePhantom);
+				this.SetText(ConnectedView.ControlIds.PageGroup1302Edit4, dxfsettings.LtNameDashdot);
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit10, string.Format(string.Format(ResourceLookup.LookupString(1405754387), dxfsettings.LinetypeTableSystemPattern), Array.Empty<object>()));
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit1, dxfsettings.LinetypeTableSystemCenterRelLengths);
 				this.SetText(ConnectedView.ControlIds.PageGroup1303Edit2, dxfsettings.LinetypeTableSystemPhantomRelLengths);

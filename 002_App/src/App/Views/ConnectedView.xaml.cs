@@ -20,12 +20,12 @@ namespace App.Views
             try {
                 // Each decimal count is clamped to zero through the maximum precision of its own
                 // data type, so every field is bounded separately.
-                Stg.DecimalsX = GetFormatter().CheckRange(ReadInt32(ControlIds.PageGroup201Edit1, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.X].GetMaxPrecision());
-                Stg.DecimalsZ = GetFormatter().CheckRange(ReadInt32(ControlIds.PageGroup201Edit2, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.Z].GetMaxPrecision());
-                Stg.DecimalsDistance = GetFormatter().CheckRange(ReadInt32(ControlIds.PageGroup201Edit3, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.Distance].GetMaxPrecision());
-                Stg.DecimalsAngle = GetFormatter().CheckRange(ReadInt32(ControlIds.PageGroup201Edit4, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.HzAngle].GetMaxPrecision());
-                Stg.DecimalsArea = GetFormatter().CheckRange(ReadInt32(ControlIds.PageGroup201Edit5, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.Area].GetMaxPrecision());
-                Stg.DecimalsVolume = GetFormatter().CheckRange(ReadInt32(ControlIds.PageGroup201Edit6, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.Volume].GetMaxPrecision());
+                Stg.CoordinateDecimals = GetFormatter().CheckRange(ReadInt(ControlIds.PageGroup201Edit1, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.X].GetDecimalPlaces());
+                Stg.HeightDecimals = GetFormatter().CheckRange(ReadInt(ControlIds.PageGroup201Edit2, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.Z].GetDecimalPlaces());
+                Stg.DistanceDecimals = GetFormatter().CheckRange(ReadInt(ControlIds.PageGroup201Edit3, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.Distance].GetDecimalPlaces());
+                Stg.AngleDecimals = GetFormatter().CheckRange(ReadInt(ControlIds.PageGroup201Edit4, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.HzAngle].GetDecimalPlaces());
+                Stg.AreaDecimals = GetFormatter().CheckRange(ReadInt(ControlIds.PageGroup201Edit5, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.Area].GetDecimalPlaces());
+                Stg.VolumeDecimals = GetFormatter().CheckRange(ReadInt(ControlIds.PageGroup201Edit6, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.Volume].GetDecimalPlaces());
 
                 // Starts from the current prefix length so that an empty field leaves it
                 // unchanged.
@@ -64,70 +64,70 @@ namespace App.Views
                     EventBus.Raise(NotificationKind.MetadataChanged, null);
                 }
 
-                Stg.DisplayFlag1 = IsChecked(ControlIds.PageGroup202Control1);
-                Stg.DisplayFlag2 = IsChecked(ControlIds.PageGroup202Control2);
-                Stg.DisplayFlag3 = IsChecked(ControlIds.PageGroup202Control3);
-                Stg.DisplayFlag4 = IsChecked(ControlIds.PageGroup202Control4);
-                Stg.DisplayFlag5 = IsChecked(ControlIds.PageGroup202Control5);
-                Stg.DisplayFlag6 = IsChecked(ControlIds.PageGroup202Control6);
-                Stg.DisplayFlag7 = IsChecked(ControlIds.PageGroup202Control7);
-                Stg.DisplayFlag8 = IsChecked(ControlIds.PageGroup202Control8);
+                Stg.FlagA = IsChecked(ControlIds.PageGroup202Control1);
+                Stg.IsLocked = IsChecked(ControlIds.PageGroup202Control2);
+                Stg.IsVisible = IsChecked(ControlIds.PageGroup202Control3);
+                Stg.UseDefault = IsChecked(ControlIds.PageGroup202Control4);
+                Stg.OmitUnitHeight = IsChecked(ControlIds.PageGroup202Control5);
+                Stg.OmitDefaultDistrict = IsChecked(ControlIds.PageGroup202Control6);
+                Stg.KeepDefaultZone = IsChecked(ControlIds.PageGroup202Control7);
+                Stg.ScaleApplied = IsChecked(ControlIds.PageGroup202Control8);
                 // The scale factor is limited to 0.999 through 1.001, a band of plus or minus
                 // 0.001 around 1.
-                Stg.SetScaleFactor(GetFormatter().CheckRange(GetNumber(ControlIds.PageGroup203Edit1, ValueFormatter.ParseOptions.Standard), 0.999, 1.001), string.Empty);
+                Stg.ScaleFactor = GetFormatter().CheckRange(GetNumber(ControlIds.PageGroup203Edit1, ValueFormatter.ParseOptions.Standard), 0.999, 1.001);
 
                 // Only the second radio button selects feet; any other state, including none
                 // checked, saves metres.
                 if (IsChecked(ControlIds.PageGroup204Control2)) {
-                    Stg.LengthUnits = DistanceUnit.Feet;
+                    Stg.DistanceUnit = DistanceUnit.Feet;
                 }
                 else {
-                    Stg.LengthUnits = DistanceUnit.Metres;
+                    Stg.DistanceUnit = DistanceUnit.Metres;
                 }
 
                 if (IsChecked(ControlIds.PageGroup205Control2)) {
-                    Stg.AngleUnits = AngleUnit.Dms;
+                    Stg.AngleUnit = AngleUnit.Dms;
                 }
                 else if (IsChecked(ControlIds.PageGroup205Control3)) {
-                    Stg.AngleUnits = AngleUnit.DegDecimal;
+                    Stg.AngleUnit = AngleUnit.DegDecimal;
                 }
                 else if (IsChecked(ControlIds.PageGroup205Control5)) {
-                    Stg.AngleUnits = AngleUnit.Rad;
+                    Stg.AngleUnit = AngleUnit.Rad;
                 }
                 else {
-                    Stg.AngleUnits = AngleUnit.Gon;
+                    Stg.AngleUnit = AngleUnit.Gon;
                 }
 
                 if (IsChecked(ControlIds.PageGroup206Control3)) {
-                    Stg.SlopeUnits = AngleUnit.DegDecimal;
+                    Stg.GeographicUnit = AngleUnit.DegDecimal;
                 }
                 else if (IsChecked(ControlIds.PageGroup206Control4)) {
-                    Stg.SlopeUnits = AngleUnit.DmsSpaced;
+                    Stg.GeographicUnit = AngleUnit.DmsSpaced;
                 }
                 else {
-                    Stg.SlopeUnits = AngleUnit.Dms;
+                    Stg.GeographicUnit = AngleUnit.Dms;
                 }
 
-                Stg.DecimalsB = GetFormatter().CheckRange(ReadInt32(ControlIds.PageGroup206Edit1, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.B].GetMaxPrecision());
-                Stg.FormatFlag1 = IsChecked(ControlIds.PageGroup207Control1);
-                Stg.FormatFlag2 = IsChecked(ControlIds.PageGroup207Control2);
-                Stg.FormatFlag3 = IsChecked(ControlIds.PageGroup207Control3);
+                Stg.GeographicDecimals = GetFormatter().CheckRange(ReadInt(ControlIds.PageGroup206Edit1, ValueFormatter.ParseOptions.Standard), 0, AppHost.GetFormatSettings()[DataType.B].GetDecimalPlaces());
+                Stg.AutoZoom = IsChecked(ControlIds.PageGroup207Control1);
+                Stg.CapturedPointsAdmin = IsChecked(ControlIds.PageGroup207Control2);
+                Stg.AutoConnect = IsChecked(ControlIds.PageGroup207Control3);
 
                 OdbcSettings Export = AppHost.GetUserSettings().GetOdbcSettings();
                 Export.ExportCheckCoords = IsChecked(ControlIds.PageGroup208Control1);
                 Export.ExportCheckNums = IsChecked(ControlIds.PageGroup208Control2);
                 Export.ExportAddMerNums = IsChecked(ControlIds.PageGroup208Control3);
 
-                Stg.ViewFlag1 = IsChecked(ControlIds.PageGroup209Control1);
+                Stg.ShowMarkerLabels = IsChecked(ControlIds.PageGroup209Control1);
                 if (IsChecked(ControlIds.PageGroup209Control2)) {
                     Stg.Mode = InstrumentSettings.MeasureMode.Automatic;
                 }
                 else {
                     Stg.Mode = InstrumentSettings.MeasureMode.Manual;
                 }
-                Stg.ViewFlag2 = IsChecked(ControlIds.PageGroup209Control3);
-                Stg.ViewFlag3 = IsChecked(ControlIds.PageGroup209Control4);
-                Stg.ViewFlag4 = IsChecked(ControlIds.PageGroup210Control1);
+                Stg.UseCapitalization = IsChecked(ControlIds.PageGroup209Control3);
+                Stg.VisualizeSignificance = IsChecked(ControlIds.PageGroup209Control4);
+                Stg.ShowVectorTriangle = IsChecked(ControlIds.PageGroup210Control1);
 
                 // ReductionsChanged is published on every successful save, whether or not a
                 // reduction value changed.
@@ -333,22 +333,24 @@ namespace App.Views
         }
 
         /// <summary>
-        /// Loads the recording-device settings into the measurement page.
+        /// Loads the recording-device settings into the measurement page; the scales, swap, zero
+        /// heights, slope distance and height check formula are the measurement import's own.
         /// </summary>
         private void FillMeasurementPanel()
         {
             RecDeviceSettings Dev = AppHost.GetUserSettings().GetRecDeviceSettings();
+            MeasurementImportSettings Import = AppHost.GetUserSettings().GetImportSettings();
             SetText(ControlIds.PageGroup501Edit2, Dev.RecExtension);
             SetNumber(ControlIds.PageGroup501Edit1, Dev.RecDummyLines);
             // The coordinate coefficients are shown with 12 decimals.
-            SetNumber(ControlIds.PageGroup502Edit1, (GNumericItem)Dev.RecCoordCoeffX, 12);
-            SetNumber(ControlIds.PageGroup502Edit2, (GNumericItem)Dev.RecCoordCoeffY, 12);
-            SetNumber(ControlIds.PageGroup502Edit3, (GNumericItem)Dev.RecCoordCoeffZ, 12);
-            SetChecked(ControlIds.PageGroup502Control1, Dev.RecSwapXY);
-            SetChecked(ControlIds.PageGroup502Control2, Dev.RecZeroHeights);
+            SetNumber(ControlIds.PageGroup502Edit1, (GNumericItem)Import.XScale, 12);
+            SetNumber(ControlIds.PageGroup502Edit2, (GNumericItem)Import.YScale, 12);
+            SetNumber(ControlIds.PageGroup502Edit3, (GNumericItem)Import.ZScale, 12);
+            SetChecked(ControlIds.PageGroup502Control1, Import.SwapXY);
+            SetChecked(ControlIds.PageGroup502Control2, Import.AllowZeroHeight);
             SetNumber(ControlIds.PageGroup503HeightDifference, Dev.RecDefaultSignalHeight);
 
-            if (Dev.DistanceType == GMeasData.DistanceKind.DST_SLOPE) {
+            if (Import.UseSlopeDistance) {
                 SetChecked(ControlIds.PageGroup504Control2, true);
             }
             else {
@@ -381,8 +383,8 @@ namespace App.Views
                 SetChecked(ControlIds.PageGroup506Control1, true);
             }
 
-            SetChecked(ControlIds.PageGroup502Control2, Dev.RecZeroHeights);
-            SetText(ControlIds.PageGroup507Edit1, Dev.RecSignalCheckFormula);
+            SetChecked(ControlIds.PageGroup502Control2, Import.AllowZeroHeight);
+            SetText(ControlIds.PageGroup507Edit1, Import.HeightCheckFormula);
         }
 
         /// <summary>
@@ -392,25 +394,22 @@ namespace App.Views
         private bool ReadMeasurementPanel()
         {
             RecDeviceSettings Dev = AppHost.GetUserSettings().GetRecDeviceSettings();
+            MeasurementImportSettings Import = AppHost.GetUserSettings().GetImportSettings();
             Dev.SetModified(true);
+            Import.SetModified(true);
             try {
                 Dev.RecExtension = GetText(ControlIds.PageGroup501Edit2, ValueFormatter.ParseOptions.Standard, null);
                 Dev.RecDummyLines = ReadInt(ControlIds.PageGroup501Edit1, ValueFormatter.ParseOptions.Standard);
-                Dev.RecCoordCoeffX = GetNumber(ControlIds.PageGroup502Edit1, ValueFormatter.ParseOptions.Standard);
-                Dev.RecCoordCoeffY = GetNumber(ControlIds.PageGroup502Edit2, ValueFormatter.ParseOptions.Standard);
-                Dev.RecCoordCoeffZ = GetNumber(ControlIds.PageGroup502Edit3, ValueFormatter.ParseOptions.Standard);
-                Dev.RecSwapXY = IsChecked(ControlIds.PageGroup502Control1);
-                Dev.RecZeroHeights = IsChecked(ControlIds.PageGroup502Control2);
+                Import.XScale = GetNumber(ControlIds.PageGroup502Edit1, ValueFormatter.ParseOptions.Standard);
+                Import.YScale = GetNumber(ControlIds.PageGroup502Edit2, ValueFormatter.ParseOptions.Standard);
+                Import.ZScale = GetNumber(ControlIds.PageGroup502Edit3, ValueFormatter.ParseOptions.Standard);
+                Import.SwapXY = IsChecked(ControlIds.PageGroup502Control1);
+                Import.AllowZeroHeight = IsChecked(ControlIds.PageGroup502Control2);
                 // The signal height is read with length parsing, unlike the plain numeric fields
                 // above.
-                Dev.RecDefaultSignalHeight = ReadLength(ControlIds.PageGroup503HeightDifference, null, ValueFormatter.ParseOptions.Length);
+                Dev.RecDefaultSignalHeight = GetDistance(ControlIds.PageGroup503HeightDifference, ValueFormatter.ParseOptions.Length, null);
 
-                if (IsChecked(ControlIds.PageGroup504Control2)) {
-                    Dev.DistanceType = GMeasData.DistanceKind.DST_SLOPE;
-                }
-                else {
-                    Dev.DistanceType = GMeasData.DistanceKind.DST_HORIZONTAL;
-                }
+                Import.UseSlopeDistance = IsChecked(ControlIds.PageGroup504Control2);
 
                 Dev.ReductionExtendPrefix = IsChecked(ControlIds.PageGroup505Control3);
                 Dev.RecDistRedFormula = GetText(ControlIds.PageGroup505Edit1, ValueFormatter.ParseOptions.Standard, null);
@@ -428,8 +427,8 @@ namespace App.Views
                     Dev.AngleUnits = AngleUnit.Gon;
                 }
 
-                Dev.RecZeroHeights = IsChecked(ControlIds.PageGroup502Control2);
-                Dev.RecSignalCheckFormula = GetText(ControlIds.PageGroup507Edit1, ValueFormatter.ParseOptions.Standard, null);
+                Import.AllowZeroHeight = IsChecked(ControlIds.PageGroup502Control2);
+                Import.HeightCheckFormula = GetText(ControlIds.PageGroup507Edit1, ValueFormatter.ParseOptions.Standard, null);
             }
             catch {
                 return false;

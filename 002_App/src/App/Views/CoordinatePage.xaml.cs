@@ -520,7 +520,7 @@ namespace App.Views
                 if (show)
                 {
                     primaryTable.ResolveIndex(null, SelectionInfo.None);
-                    ColumnDescriptor label = (ColumnDescriptor)GeometryValidator.GetLabel(GetPointContext().GetMaxPoint(), i);
+                    ColumnDescriptor label = (ColumnDescriptor)GeometryValidator.GetSourceLabel(GetPointContext().GetMaxPoint(), i);
                     primaryTable.SetCellText(nameColumn, row, (string)label);
                     primaryTable.SetCellFormat(sourceColumn, row, CellKind.ComboBox);
                     primaryTable.SetCellFormat(boundColumn, row, CellKind.ComboBox);
@@ -556,7 +556,7 @@ namespace App.Views
                     // A read-only min point or a frozen data source offers only a single bound
                     // entry, value 0. ParseBound then yields None for that row, so no bound can be
                     // set.
-                    if (GetPointContext().GetMinPoint().IsReadOnly())
+                    if (GetPointContext().GetMinPoint().IsFixed())
                     {
                         primaryTable.GetCellIntWithDefault(boundColumn, row, Strings.FixedText(), 0);
                         primaryTable.IsCellEqual(boundColumn, row, 0);
@@ -607,7 +607,7 @@ namespace App.Views
                 if (GetPointContext().GetMaxPoint().GetGeometryAt(i).HasAngle())
                 {
                     secondaryTable.ResolveIndex(null, SelectionInfo.None);
-                    ColumnDescriptor label = (ColumnDescriptor)GeometryValidator.GetLabel(GetPointContext().GetMaxPoint(), i);
+                    ColumnDescriptor label = (ColumnDescriptor)GeometryValidator.GetSourceLabel(GetPointContext().GetMaxPoint(), i);
                     secondaryTable.SetCellText(nameColumn, row, (string)label);
                     secondaryTable.SetCellFormat(sourceColumn, row, CellKind.ComboBox);
                     secondaryTable.SetCellFormat(boundColumn, row, CellKind.ComboBox);
@@ -635,7 +635,7 @@ namespace App.Views
                     {
                         secondaryTable.IsCellEqual(sourceColumn, row, selected);
                     }
-                    if (GetPointContext().GetMinPoint().IsReadOnly())
+                    if (GetPointContext().GetMinPoint().IsFixed())
                     {
                         secondaryTable.GetCellIntWithDefault(boundColumn, row, Strings.FixedText(), 0);
                         secondaryTable.IsCellEqual(boundColumn, row, 0);
@@ -697,7 +697,7 @@ namespace App.Views
             // The page is restricted when a selection exists or a point number is entered. In that
             // case the tables are hidden, weighting is disabled and unchecked, and the side
             // options are set from the stored rules and hidden.
-            bool hasFilter = GetSelections()[0] != null;
+            bool hasFilter = GetSources()[0] != null;
             bool hasNum = !IsFieldEmpty(PageKeys.PointGroup, FieldKind.Num);
             bool restricted = hasFilter || hasNum;
             bool showTables = !(hasFilter || hasNum);
@@ -880,11 +880,11 @@ namespace App.Views
             }
             // A selection takes precedence for the scope. With a selection or with no point
             // number, scope is Selected; with a point number and no selection, it is All.
-            if (GetSelections()[0] != null)
+            if (GetSources()[0] != null)
             {
                 GetPointContext().SetSource(GetPointContext().GetSource() | GDataSource.SourceKind.FromFilter);
                 GetPointContext().SetSource(GetPointContext().GetSource() & ~GDataSource.SourceKind.UseWeights);
-                GetPointContext().SetFilter(GetSelections()[0] as CacheableSource);
+                GetPointContext().SetFilter(GetSources()[0] as CacheableSource);
                 GetPointContext().SetScope(PointContext.ItemScope.Selected);
             }
             else if (pointId.IsEmpty())

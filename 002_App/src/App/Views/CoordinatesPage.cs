@@ -99,8 +99,8 @@ namespace App.Views
             {
                 // Both flags follow the load state, so an unloaded source clears them rather than
                 // leaving stale values from an earlier load.
-                dataList.GetSelectionModel().SetValue(DataType.X2, isLoaded);
-                dataList.GetSelectionModel().SetValue(DataType.Y2, isLoaded);
+                dataList.GetSelectionModel().SetTypeFlag(DataType.X2, isLoaded);
+                dataList.GetSelectionModel().SetTypeFlag(DataType.Y2, isLoaded);
                 dataList.RefreshStatus();
             }
 

@@ -63,7 +63,7 @@ namespace App.Views
 
         internal override void LoadDataSources(CommandArgs l)
         {
-            DataSourceAdapter s = AppHost.GetMessageHub().GetSelectedAdapter();
+            DataSourceAdapter s = AppHost.GetMessageHub().GetProjectDataSource();
             if (s != null)
             {
                 foreach (GDataSource ds in AppHost.GetMessageHub().GetDataSources().Where(source => source.GetContentsType() != GDataSource.DataContentsTypes.Project && !source.IsValid()))
@@ -89,7 +89,7 @@ namespace App.Views
 
         internal override ResultCode CollectSelected(CommandArgs l)
         {
-            foreach (DataSourceHolder ls in ijb(ListBindings.GetListBoxBinding()))
+            foreach (DataSourceHolder ls in GetSelectedItems(ListBindings.GetListBoxBinding()))
             {
                 if (ls == null) continue;
                 if (ls.GetDataSource() != null) GetDataSources().Add(ls.GetDataSource());

@@ -392,7 +392,7 @@ namespace App.Views
                 if (data.GetDataPresent("Coords-SingleTuple"))
                 {
                     DataTransferRequest request = (DataTransferRequest)data.GetData("Coords-SingleTuple");
-                    GDataSourceCursor cursor = new GDataSourceCursor(request.GetSource(), GDataSourceCursor.AnchoringPosition.First, null);
+                    GDataSourceCursor cursor = new GDataSourceCursor(request.GetDataSource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
                     // Only the selected rows of the sending source are visited by this cursor.
                     cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
 
@@ -695,7 +695,7 @@ namespace App.Views
         {
             // On screen, the heading band of the active data source is highlighted.
             if (table.Mode == TableLayout.LayoutMode.Screen &&
-                GetController().GetDataSource() == AppHost.GetMessageHub().GetActiveDataSource())
+                GetController().GetDataSource() == AppHost.GetMessageHub().GetCurrentDataSource())
             {
                 Rect rectangle = new Rect(0d, 0d, base.ActualWidth, table.RowBottom);
                 table.Drawing.DrawRectangle(TableLayout.GetHighlightBrush(), null, rectangle);
@@ -1053,19 +1053,19 @@ namespace App.Views
 
             if (column.GetDataType() == DataType.LevelBack)
             {
-                table.DrawCell.Invoke(item, column, GetFormatter().Format(item.GetLevelBack()), top, formatType, null);
+                table.DrawCell.Invoke(item, column, GetFormatter().Format(item.GetLevellingBack()), top, formatType, null);
                 return;
             }
 
             if (column.GetDataType() == DataType.LevelFwd)
             {
-                table.DrawCell.Invoke(item, column, GetFormatter().Format(item.GetLevelFwd()), top, formatType, null);
+                table.DrawCell.Invoke(item, column, GetFormatter().Format(item.GetLevellingFwd()), top, formatType, null);
                 return;
             }
 
             if (column.GetDataType() == DataType.LevelSide)
             {
-                table.DrawCell.Invoke(item, column, GetFormatter().Format(item.GetLevelSide()), top, formatType, null);
+                table.DrawCell.Invoke(item, column, GetFormatter().Format(item.GetLevellingSide()), top, formatType, null);
                 return;
             }
 
@@ -1204,7 +1204,7 @@ namespace App.Views
                 {
                     FillHighlightedRow(top);
                 }
-                if (record.IsDeactivated())
+                if (((IPointData)record).HasAttribute(DataObjectAttributes.Deactivated))
                 {
                     DrawBadge(top, ColumnLayout.PointMarkSection, 0);
                 }
@@ -1507,7 +1507,7 @@ namespace App.Views
 
             GDataSourceCursor cursor = new GDataSourceCursor(
                 GetController().GetDataSource(),
-                GDataSourceCursor.AnchoringPosition.Fixed,
+                GDataSourceCursor.CursorTypes.FullCursor,
                 GetController().GetDataSourceIndex());
             cursor.SetPosition(GetController().CurrentCursor);
 
@@ -1624,13 +1624,13 @@ namespace App.Views
                     if (shouldDoStartDrag2 == true)
                     {
                         DataTransferRequest newRequest = new DataTransferRequest();
-                        newRequest.SetSource(GetController().GetDataSource());
+                        newRequest.SetDataSource(GetController().GetDataSource());
                         var request = newRequest;
-                        if (request.GetSource().HasContents(GDataSource.DataContentsTypes.Coords))
+                        if (request.GetDataSource().HasContents(GDataSource.DataContentsTypes.Coords))
                         {
                             DragDropHelper.SetData("Coords-SingleTuple", request);
                         }
-                        if (request.GetSource().HasContents(GDataSource.DataContentsTypes.MeasClass))
+                        if (request.GetDataSource().HasContents(GDataSource.DataContentsTypes.MeasClass))
                         {
                             DragDropHelper.SetData("Coords-MultiMeas", request);
                         }
@@ -1722,7 +1722,7 @@ namespace App.Views
             // 120) = -3, so the cursor moves three rows up. Multiplying before dividing lets a
             // partial delta of 40 still move one row.
             int rows = -(e.Delta * SystemParameters.WheelScrollLines / 120);
-            GetController().MoveCursor(GridViewer.CursorMoveKind.ByRows, rows);
+            GetController().MoveCursor(GridViewer.CursorMoveKind.ScrollLines, rows);
         }
     }
 }

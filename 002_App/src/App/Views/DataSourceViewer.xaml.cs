@@ -62,7 +62,7 @@ namespace App.Views
 
         internal override void PopulateControls(CommandArgs l)
         {
-            iit(GetSources()[0]);
+            SetDataSource(GetSources()[0]);
 
             // ЗАПОЛНЕНИЕ СВОЙСТВ ДИАЛОГА
             SetChecked(FieldBindings.Control1FlagBinding, !AppHost.GetUserSettings().GetMeasDataSettings().MarkUpdateAll);
@@ -71,15 +71,15 @@ namespace App.Views
             SetChecked(FieldBindings.Control1Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByStations);
             SetChecked(FieldBindings.Control2Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByCoords);
             SetChecked(FieldBindings.Control3Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByCode);
-            if (AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNum.anid()) {
+            if (AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNum.HasValue()) {
                 SetChecked(FieldBindings.Control4Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByMinNum);
                 SetNumField(FieldBindings.NumericValueKey, AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNum);
             }
-            if (AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNumPrefix.anjh()) {
+            if (AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNumPrefix.HasValue()) {
                 SetChecked(FieldBindings.Control6Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByMinNumPrefix);
                 SetPrefixField(FieldBindings.NumericValueKey, AppHost.GetUserSettings().GetMeasDataSettings().MarkMinNumPrefix);
             }
-            if (AppHost.GetUserSettings().GetMeasDataSettings().MarkNumPrefix.anjh()) {
+            if (AppHost.GetUserSettings().GetMeasDataSettings().MarkNumPrefix.HasValue()) {
                 SetChecked(FieldBindings.Control5Binding, AppHost.GetUserSettings().GetMeasDataSettings().MarkByNumPrefix);
                 SetPrefixField(FieldBindings.DistanceKey, AppHost.GetUserSettings().GetMeasDataSettings().MarkNumPrefix);
             }
@@ -95,7 +95,7 @@ namespace App.Views
 
                 if (l.GetSource() == FieldBindings.Button1Binding) {
                     ConnectedView view = new ConnectedView();
-                    view.SelectPage(ConnectedView.ControlIds.akee);
+                    view.SelectPage(ConnectedView.ControlIds.PageGroup300Tab3);
                     view.ShowDialog();
                 }
             }

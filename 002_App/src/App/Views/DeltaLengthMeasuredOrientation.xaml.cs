@@ -84,7 +84,7 @@ namespace App.Views
 			AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.High);
 			m_dataSource = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731364));
 			m_stationSource = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731381));
-			AppHost.GetMessageHub().RegisterSource(m_dataSource);
+			AppHost.GetMessageHub().RegisterDataSource(m_dataSource);
 			AppHost.GetUserSettings().GetViewOptions().ShowLabels = false;
 
 			KeyBinding2 keyBinding = new KeyBinding2();
@@ -145,8 +145,8 @@ namespace App.Views
 		{
 			// Both sources are handed back to the active document before the coordinate source is
 			// reinitialized.
-			AppHost.GetActiveDocument().ReleaseSource(m_dataSource);
-			AppHost.GetActiveDocument().ReleaseSource(m_stationSource);
+			AppHelpers.RemoveSource(m_dataSource);
+			AppHelpers.RemoveSource(m_stationSource);
 			AppHelpers.InitializeCoordsSource();
 		}
 

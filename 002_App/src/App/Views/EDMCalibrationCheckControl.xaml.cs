@@ -63,7 +63,7 @@ namespace App.Views
 
         public override void AttachTarget()
         {
-            AppHost.GetActiveDocument().AttachDataSource(GetDataSources()[1]);
+            AppHost.GetActiveDocument().OpenAccessor(GetDataSources()[1], null);
         }
 
         public override BindingSet GetBindings()
@@ -145,8 +145,8 @@ namespace App.Views
 
         internal override void UpdateResultView(CommandArgs args)
         {
-            SetFieldValue(PageKeys.ResultPointKey, ControlNames.OrthogonalRad, task.results.Orthogonal.GetRadial());
-            SetFieldValue(PageKeys.ResultPointKey, ControlNames.OrthogonalPerp, task.results.Orthogonal.GetPerpendicular());
+            SetMeasure(PageKeys.ResultPointKey, ControlNames.OrthogonalRad, task.results.measureData.GetOrthogonalRad());
+            SetMeasure(PageKeys.ResultPointKey, ControlNames.OrthogonalPerp, task.results.measureData.GetOrthogonalPerp());
         }
 
         public override void Commit(CommandArgs2 args)

@@ -63,7 +63,7 @@ namespace App.Views {
             }
         }
         internal override bool PrepareSource(BuildNode node) {
-            rewriter.SetSource(GetSources()[0]);
+            rewriter.SetPrimarySource(GetSources()[0]);
             rewriter.SetFilter(null);
             if (IsChecked(EditSumPointsDialog.ReportFieldKeys.SecondOption)) {
                 ReferenceRewriter current = rewriter;
@@ -83,8 +83,8 @@ namespace App.Views {
                 return ResultCode.Error;
             }
             rewriter.SetKind(PointDataFlags.PointAction.Rewrite);
-            rewriter.SetSource(GetSources()[0]);
-            rewriter.SetTarget(TargetFactory.Create(this, content.GetContent(), TargetFactory.TargetKind.Text));
+            rewriter.SetPrimarySource(GetSources()[0]);
+            rewriter.SetTarget(new TextEditorHost(this, content.GetEditor(), default(MessageTypes.Severity)));
             originalText = rewriter.GetTarget().GetText();
             rewriter.RewriteReferences();
             ValidateInputs();

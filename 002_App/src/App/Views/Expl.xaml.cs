@@ -17,7 +17,7 @@ namespace App.Views
 		{
 			InitializeComponent();
 			this.TextEditor.TextChanged += new EventHandler(this.TextEditorTextChanged);
-			this.action = GridTextBinder.Bind(this, this.ResolveElement(EditorIds.EditBinding), GridTextBinder.SplitMode.Lines);
+			this.action = new TextEditorHost(this, this.TextEditor, default(MessageTypes.Severity));
 		}
 
 		public ItemTextEditor(PointSetDocument projectText) : this()

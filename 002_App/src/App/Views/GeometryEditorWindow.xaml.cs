@@ -193,7 +193,7 @@ namespace App.Views
             if (_pointView.RemoveItemAt(index) == true)
             {
                 SetUnchanged(false);
-                Recompute(null);
+                UpdateView(null);
                 _pointView.SetFlagsAndIndex(index);//updatne aktualzni bod
             }
         }
@@ -238,7 +238,7 @@ namespace App.Views
             {
                 // Changing the transformation kind starts a recomputation at once.
                 if (args.GetSource() == ElementKeys.ControlOneTarget)
-                    Recompute(null);
+                    UpdateView(null);
                 if (args.GetSource() == ElementKeys.PointListTarget)
                 {
                     ClearGroup(ElementKeys.PointSource);
@@ -406,7 +406,7 @@ namespace App.Views
         public override void ApplyChange(PointRecorder2 change)
         {
             _adjustment.UpdatePoints(change);
-            Recompute(null);
+            UpdateView(null);
         }
     }
 }

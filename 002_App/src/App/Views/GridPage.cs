@@ -67,7 +67,7 @@ namespace App.Views
             InitResultGrid(GridControlIds.ResultGroup, new GPntId(5010));
             // Passing null lets the command recompute from whatever the tests above filled in
             // before anything is drawn.
-            UpdateCommand(null);
+            UpdateView(null);
             return true;
         }
 
@@ -182,6 +182,34 @@ namespace App.Views
         }
 
         #endregion
+
+        /// <summary>
+        /// The result group starts with the given point id in its number field.
+        /// </summary>
+        private void InitResultGrid(ControlGroup group, GPntId firstId)
+        {
+            SetPrefixAndNum(group, firstId);
+        }
+
+        /// <summary>
+        /// A field of the result group takes part in the result (it is shown).
+        /// </summary>
+        private void AddColumn(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd field)
+        {
+            SetVisibility(group, field, System.Windows.Visibility.Visible);
+        }
+
+        /// <summary>
+        /// The result point takes the point id entered in the result group.
+        /// </summary>
+        private void WritePoint(ControlGroup group, GPoint point, BuildNode msg, ValueFormatter.ParseOptions options)
+        {
+            GPntId id;
+            if (TryGetPointId(group, out id, msg, options))
+            {
+                point.SetPntId(id);
+            }
+        }
 
         /// <summary>
         /// Control ids for this page. Each group number must match a control group in the page

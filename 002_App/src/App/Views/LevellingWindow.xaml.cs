@@ -44,7 +44,7 @@ public sealed partial class LevellingWindow : PageBase
     public LevellingWindow( )
     {
       InitializeComponent();
-      initializeLayout( false );
+      ResizeMode = ResizeMode.NoResize;
       BindSource( LevellingFieldKeys.CommandGroup, GDataSource.DataContentsTypes.Levelling, ExportSourceInfo.BindingMode.Default );
       // Focus is restored only if an earlier window recorded a binding through CaptureSelection.
       if( lastBinding != null ) { FocusElement( lastBinding, true ); }
@@ -59,7 +59,7 @@ public sealed partial class LevellingWindow : PageBase
       ParameterUtils.WriteFlags( this, columns, null );
 
       // Hot keys act only in view mode; in plot mode the key press is left alone.
-      PreviewKeyDown += new KeyEventHandler( (l,m) => { if( GetMode() == LevellingMode.View ) handleHotKey( l, m, columns ); } );
+      PreviewKeyDown += new KeyEventHandler( (l,m) => { if( GetMode() == LevellingMode.View ) HandleKeyDown( l, m, columns ); } );
     }
 
     /// <summary>
@@ -153,7 +153,7 @@ public sealed partial class LevellingWindow : PageBase
     /// <summary>
     /// Needs SearchDocument to be assigned before a measurement is saved.
     /// </summary>
-    private StorageIndex si_() { return SearchDocument.CurrentIndex() ; }
+    private StorageIndex si_() { return SearchDocument.GetStorageIndex() ; }
 
     public void ApplyMode(LevellingMode newMode)
     {
@@ -234,7 +234,7 @@ public sealed partial class LevellingWindow : PageBase
       // Reads leniently first so partly typed values still land in the measurement, then validates
       // strictly.
       ReadMeasurement( GetMeasurement(), LevellingFieldKeys.MeasureGroup, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Lenient, null );
-      if( !validateFields( LevellingFieldKeys.MeasureGroup, GetMeasurement(), args, ValueFormatter.ParseOptions.None ) ) { return false; }
+      if( !ValidateMeasurement( LevellingFieldKeys.MeasureGroup, GetMeasurement(), args, ValueFormatter.ParseOptions.None ) ) { return false; }
       // The combined point type is dropped each time, so only the station box decides whether the
       // station attribute is added.
       GetMeasurement().RemoveAttribute(DataObjectAttributes.Combined_PointType);
@@ -253,13 +253,13 @@ public sealed partial class LevellingWindow : PageBase
       {
         if (ds0() != null)
         {
-          StorageIndex si = ds0().InsertObject( GetMeasurement().ToDataObject(), null, si_(), GDataSource.SourceKind.Levelling );
+          StorageIndex si = ds0().InsertObject( GetMeasurement(), null, si_(), GDataSource.SourceKind.Levelling );
           if (si.IsValid())
           {
             // After a good insert the cursor moves past the new record and the point id is
             // increased, so the next entry gets the following number, e.g. 18 becomes 19.
-            si=si.Next(); SearchDocument.MoveTo(si);
-            GetMeasurement().SetPointId( GetMeasurement().GetPointId().Increment() );
+            si=si.Next(); SearchDocument.SetStorageIndex2(si);
+            GetMeasurement().SetPointId( GetMeasurement().GetPointId().GetNext() );
             SetPrefixAndNum( LevellingFieldKeys.MeasureGroup, GetMeasurement().GetPointId() );
           }
         }

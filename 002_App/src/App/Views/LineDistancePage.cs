@@ -339,7 +339,7 @@ namespace App.Views {
             public SortComparer() {
             }
             internal int CompareByPoint(MeasureRow left, MeasureRow right) {
-                return (left as ModelBase.PointDistanceItem).Point().PntId().Compare((right as ModelBase.PointDistanceItem).Point().PntId(), SortFlags);
+                return (left as ModelBase.PointDistanceItem).Point().PntId().CompareWithOptions((right as ModelBase.PointDistanceItem).Point().PntId(), SortFlags);
             }
             internal int CompareByDistance(MeasureRow left, MeasureRow right) {
                 return (left as ModelBase.PointDistanceItem).GetDistance().CompareTo3((right as ModelBase.PointDistanceItem).GetDistance(), SortFlags);

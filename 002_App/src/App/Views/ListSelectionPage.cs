@@ -67,9 +67,9 @@ public sealed class ListSelectionPage : DialogPage, System.Windows.Markup.ICompo
       if (message.GetKey() == EventKind.ButtonClick && message.GetSource() == SelectionIds.EditButton) {
         ConnectedView StackDataO = new ConnectedView();
         if (StackCoordsData()) {
-          StackDataO.SelectPage(ConnectedView.ControlIds.CoordsPage); }
+          StackDataO.SelectPage(ConnectedView.ControlIds.PageGroup400Tab4); }
         else  {
-          StackDataO.SelectPage(ConnectedView.ControlIds.DataPage); };
+          StackDataO.SelectPage(ConnectedView.ControlIds.PageGroup500Tab5); };
 
         StackDataO.ShowDialog();
         ReloadDataStack(); } }

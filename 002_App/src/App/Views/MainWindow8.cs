@@ -118,7 +118,7 @@ namespace App.Views
 			DocumentManager.SetHost(EngineRegistry.GetOrCreate(this));
 			AppHost.SetSelection(DocumentManager.GetHost());
 			DocumentManager.AttachToGrid(StatusGrid);
-			DocumentManager.GetHost().Activate();
+			DocumentManager.GetHost().Activate(null);
 			FieldFormWindow.AttachHotspot(this, new DragDropInfo(dataSourceGroup, BindingMode.DataSource));
 			FieldFormWindow.AttachHotspot(this, new DragDropInfo(pointGroup, BindingMode.Point));
 			AllowDrop = true;
@@ -211,6 +211,15 @@ namespace App.Views
 			MenuGrid.Visibility = Visibility.Collapsed;
 		}
 
+		/// <summary>
+		/// The commands of the menu and the ribbon are asked again whether they can run, so the one
+		/// that is about to show has its items enabled as the current state allows.
+		/// </summary>
+		private void UpdateMenuState()
+		{
+			CommandManager.InvalidateRequerySuggested();
+		}
+
 		public void HandleClick(object sender, RoutedEventArgs e)
 		{
 			commandBindings.OnClick(sender, e);
@@ -288,7 +297,7 @@ namespace App.Views
 		{
 			AppHost.GetViewState().HandleCommand(AppHost.GetUserSettings().GetDisplaySettings().UseClassicMenu ? DisplayState.DisplayStateFlag.Menu : DisplayState.DisplayStateFlag.Ribbon);
 			RestoreWindowLayout();
-			DocumentManager.GetHost().Navigate(LookupMode.Start, null, null);
+			DocumentManager.GetHost().CanApply(LookupMode.Start, null, null);
 			AppHost.GetMessageHub().SetCurrentDataSource(null);
 			AppHost.GetMessageHub().ApplyLayout(AppHost.GetUserSettings().GetLayoutSettings().Layout);
 			AppHost.SetRunState(AppHost.ApplicationMode.Running);

@@ -20,7 +20,7 @@ namespace App.Views
         {
             InitializeComponent();
             SetModel(adjustTool);
-            SetDocument(HostFlags.Detached);
+            SetDocument(HostRouter.HostFlags.Detached);
             SetDropMode(DragDropHelper.DropMode.Points);
 			ShowField(PropertyKeys.CalculatedDistanceValue, true);
 			ShowField(PropertyKeys.HzAngleValue, true);

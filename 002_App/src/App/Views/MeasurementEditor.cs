@@ -62,7 +62,7 @@ namespace App.Views
 
             // If a target binding has been captured, attach to it
             if (targetBinding != null)
-                Attach(targetBinding, true);
+                FocusElement(targetBinding, true);
         }
 
         public override string GetTitle()
@@ -189,7 +189,7 @@ namespace App.Views
         {
             // The captured binding is stored in a static field, so every MeasurementEditor created
             // afterwards attaches to it in its constructor.
-            targetBinding = CreateTarget();
+            targetBinding = GetFocusedBinding();
             return true;
         }
 
@@ -202,7 +202,7 @@ namespace App.Views
             // other key, or with no measurement, the fields keep their current contents.
             if (args.GetKey() == default && GetMeasurement() != null)
             {
-                GDataSource dataSource = GetMeasurement().DataSource as GDataSource;
+                GDataSource dataSource = GetMeasurement().Geometry() as GDataSource;
 
                 // Date of observation
                 ClearField(MeasurementProperties.DateObservedBinding);
@@ -238,10 +238,10 @@ namespace App.Views
         internal override bool TryApply(CommandArgs args)
         {
             // The number must be valid
-            if (!ValidatePointNumber(GetMeasurement(), MeasurementProperties.DistanceGroup, ObjectStore.ValidationOption.None, ValueFormatter.ParseOptions.PointNumber, args))
+            if (!ReadMeasurement(GetMeasurement(), MeasurementProperties.DistanceGroup, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.PointNumber, args))
                 return false;
 
-            if (!ValidateCode(MeasurementProperties.DistanceGroup, GetMeasurement(), args, ValueFormatter.ParseOptions.None))
+            if (!ValidateMeasurement(MeasurementProperties.DistanceGroup, GetMeasurement(), args, ValueFormatter.ParseOptions.None))
                 return false;
 
             // Read offsets
@@ -276,7 +276,7 @@ namespace App.Views
             else
                 return false;
 
-            GetMeasurement().SetAttributes(DataObjectAttributes.Deactivated, IsChecked(MeasurementProperties.DeactivatedButtonBinding));
+            GetMeasurement().SetAttribute(DataObjectAttributes.Deactivated, IsChecked(MeasurementProperties.DeactivatedButtonBinding));
 
             // All point-type flags are cleared before Station and Orientation are set again;
             // without this, a measurement that changes from station to orientation would keep both
@@ -333,7 +333,7 @@ namespace App.Views
             // This check reads ScaleNotCorrected after the Control2Binding step above has set or
             // cleared it, so this block runs only when that box is unchecked and the scale box is
             // checked; moving the block earlier would test the value stored before the edit.
-            if (orientationControl2 && GetMeasurement().HasDistance && GetMeasurement().IsAttributeSet(DataObjectAttributes.ScaleNotCorrected))
+            if (orientationControl2 && GetMeasurement().HasDistance() && GetMeasurement().IsAttributeSet(DataObjectAttributes.ScaleNotCorrected))
             {
                 // Correct the distance with the current scale factor
                 GMeasData scaled = GetMeasurement();
@@ -341,7 +341,7 @@ namespace App.Views
                 // is cleared right after, so applying again on a later edit does not multiply the
                 // distance twice. Example: with a distance of 100.000 and a factor of 0.9996, the
                 // stored distance becomes 99.960.
-                scaled.Distance = (GDistance)((double)scaled.Distance * AppHost.GetSession().GetProjection().GetScaleFactor());
+                scaled.Distance = (GDistance)((double)scaled.Distance * AppHost.GetUserSettings().GetLineOptions().GetScaleFactor());
 
                 GetMeasurement().ResetAttributes(DataObjectAttributes.ScaleNotCorrected);
             }

@@ -91,7 +91,7 @@ namespace App.Views
         {
             // Each radio group below checks exactly one button. The else branches give any value
             // not tested explicitly a defined button, and SaveToSettings reads that button back.
-            GeneralSettings settings = AppHost.GetUserSettings().GetGeneral();
+            GeneralSettings settings = AppHost.GetUserSettings().GetGeneralSettings();
             if (settings.Units == GeneralSettings.CoordinateMode.Metric)
             {
                 SetChecked(ConnectedView.ControlIds.PageGroup102Control1, true);
@@ -186,7 +186,7 @@ namespace App.Views
         /// </summary>
         private bool SaveToSettings()
         {
-            GeneralSettings settings = AppHost.GetUserSettings().GetGeneral();
+            GeneralSettings settings = AppHost.GetUserSettings().GetGeneralSettings();
 
             // Both settings objects are marked modified before any value is written.
             settings.SetModified(true);
@@ -210,9 +210,9 @@ namespace App.Views
             }
 
             settings.UseProjections = IsChecked(ConnectedView.ControlIds.PageGroup102Control4);
-            // The comparer is created after Units and UseProjections are assigned, so it reflects
-            // the new values.
-            AppHost.ApplyDefaultComparer(settings.CreateComparer());
+            // The default comparer is applied again from the data options' ordering after Units
+            // and UseProjections are assigned.
+            AppHost.ApplyDefaultComparer(AppHost.GetUserSettings().GetDataOptions().GetOrderingKey());
 
             // This holds the previous value, captured before the assignment below. The notice
             // appears only when the user toggled numbering.
@@ -248,7 +248,7 @@ namespace App.Views
             if (addEast != settings.AddEastOffset)
             {
                 settings.AddEastOffset = addEast;
-                AppHost.GetUserSettings().GetGeneral().ApplyOffsets();
+                AppHost.GetUserSettings().GetGeneralSettings().ApplyOffsets();
             }
             // This repeats the assignment so the flag matches addEast on both paths, whether it
             // changed or not.
@@ -281,8 +281,6 @@ namespace App.Views
             {
                 settings.Levelling = GeneralSettings.LevelMode.NoMinuteStationPoint;
             }
-            // A ColorValue is rebuilt from each colour field's text on every save, whether or not
-            // the text changed.
             settings.WorkerName = GetText(ConnectedView.ControlIds.PageGroup105Edit1, ValueFormatter.ParseOptions.Unspecified, null);
             settings.EditAfterStart = IsChecked(ConnectedView.ControlIds.PageGroup106Control1);
             settings.EditAfterEachObservation = IsChecked(ConnectedView.ControlIds.PageGroup106Control2);
@@ -291,13 +289,15 @@ namespace App.Views
 
             //end gui preference settings
 
-            settings.ProjectCoordsColor = new ColorValue(GetText(ConnectedView.ControlIds.PageGroup108Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            // Each colour is read back from its colour field's text on every save, whether or not
+            // the text changed.
+            settings.ProjectCoordsColor = GetText(ConnectedView.ControlIds.PageGroup108Edit1, ValueFormatter.ParseOptions.Unspecified, null);
             // Each colour edit is paired with its data source: 108 project coordinates, 109 active
             // coordinates, 110 polar, 111 orthogonal, 112 levelling.
-            settings.ActiveCoordsColor = new ColorValue(GetText(ConnectedView.ControlIds.PageGroup109Edit1, ValueFormatter.ParseOptions.Unspecified, null));
-            settings.PolarColor = new ColorValue(GetText(ConnectedView.ControlIds.PageGroup110Edit1, ValueFormatter.ParseOptions.Unspecified, null));
-            settings.OrthogonalColor = new ColorValue(GetText(ConnectedView.ControlIds.PageGroup111Edit1, ValueFormatter.ParseOptions.Unspecified, null));
-            settings.LevellingColor = new ColorValue(GetText(ConnectedView.ControlIds.PageGroup112Edit1, ValueFormatter.ParseOptions.Unspecified, null));
+            settings.ActiveCoordsColor = GetText(ConnectedView.ControlIds.PageGroup109Edit1, ValueFormatter.ParseOptions.Unspecified, null);
+            settings.PolarColor = GetText(ConnectedView.ControlIds.PageGroup110Edit1, ValueFormatter.ParseOptions.Unspecified, null);
+            settings.OrthogonalColor = GetText(ConnectedView.ControlIds.PageGroup111Edit1, ValueFormatter.ParseOptions.Unspecified, null);
+            settings.LevellingColor = GetText(ConnectedView.ControlIds.PageGroup112Edit1, ValueFormatter.ParseOptions.Unspecified, null);
             settings.Editor = GetText(ConnectedView.ControlIds.PageGroup120Edit1, ValueFormatter.ParseOptions.Unspecified, null);
 
             // Second pass
@@ -348,42 +348,42 @@ namespace App.Views
             SetTxtToButton(ConnectedView.ControlIds.PageGroup108Button3);
             // Project coordinates use CurrentProjectCoordDirectoryGPath. The groups below use the
             // Active paths: plain, polar, orthogonal and height.
-            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().CurrentProjectCoordDirectoryGPath()) == false)
+            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneralSettings().CurrentProjectCoordDirectoryGPath()) == false)
             {
-                SetItem(ConnectedView.ControlIds.PageGroup108Button2, Strings.PathAssigned());
-                SetItem(ConnectedView.ControlIds.PageGroup108Button3, Strings.PathAssigned());
+                SetText(ConnectedView.ControlIds.PageGroup108Button2, Strings.PathAssigned());
+                SetText(ConnectedView.ControlIds.PageGroup108Button3, Strings.PathAssigned());
             }
 
             SetTxtToButton(ConnectedView.ControlIds.PageGroup109Button2);
             SetTxtToButton(ConnectedView.ControlIds.PageGroup109Button3);
-            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryGPath()) == false)
+            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryGPath()) == false)
             {
-                SetItem(ConnectedView.ControlIds.PageGroup109Button2, Strings.PathAssigned());
-                SetItem(ConnectedView.ControlIds.PageGroup109Button3, Strings.PathAssigned());
+                SetText(ConnectedView.ControlIds.PageGroup109Button2, Strings.PathAssigned());
+                SetText(ConnectedView.ControlIds.PageGroup109Button3, Strings.PathAssigned());
             }
 
             SetTxtToButton(ConnectedView.ControlIds.PageGroup110Button2);
             SetTxtToButton(ConnectedView.ControlIds.PageGroup110Button3);
-            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryPolarGPath()) == false)
+            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryPolarGPath()) == false)
             {
-                SetItem(ConnectedView.ControlIds.PageGroup110Button2, Strings.PathAssigned());
-                SetItem(ConnectedView.ControlIds.PageGroup110Button3, Strings.PathAssigned());
+                SetText(ConnectedView.ControlIds.PageGroup110Button2, Strings.PathAssigned());
+                SetText(ConnectedView.ControlIds.PageGroup110Button3, Strings.PathAssigned());
             }
 
             SetTxtToButton(ConnectedView.ControlIds.PageGroup111Button2);
             SetTxtToButton(ConnectedView.ControlIds.PageGroup111Button3);
-            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryOrthoGPath()) == false)
+            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryOrthoGPath()) == false)
             {
-                SetItem(ConnectedView.ControlIds.PageGroup111Button2, Strings.PathAssigned());
-                SetItem(ConnectedView.ControlIds.PageGroup111Button3, Strings.PathAssigned());
+                SetText(ConnectedView.ControlIds.PageGroup111Button2, Strings.PathAssigned());
+                SetText(ConnectedView.ControlIds.PageGroup111Button3, Strings.PathAssigned());
             }
 
             SetTxtToButton(ConnectedView.ControlIds.PageGroup112Button2);
             SetTxtToButton(ConnectedView.ControlIds.PageGroup112Button3);
-            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryHeightGPath()) == false)
+            if (GPathCommonBase.IsNullOrEmpty(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryHeightGPath()) == false)
             {
-                SetItem(ConnectedView.ControlIds.PageGroup112Button2, Strings.PathAssigned());
-                SetItem(ConnectedView.ControlIds.PageGroup112Button3, Strings.PathAssigned());
+                SetText(ConnectedView.ControlIds.PageGroup112Button2, Strings.PathAssigned());
+                SetText(ConnectedView.ControlIds.PageGroup112Button3, Strings.PathAssigned());
             }
         }
 
@@ -393,11 +393,11 @@ namespace App.Views
         /// </summary>
         private void RefreshDataSources()
         {
-            SetColorItem(ConnectedView.ControlIds.PageGroup108Edit1, AppHost.GetUserSettings().GetGeneral().ProjectCoordsColor);
-            SetColorItem(ConnectedView.ControlIds.PageGroup109Edit1, AppHost.GetUserSettings().GetGeneral().ActiveCoordsColor);
-            SetColorItem(ConnectedView.ControlIds.PageGroup110Edit1, AppHost.GetUserSettings().GetGeneral().PolarColor);
-            SetColorItem(ConnectedView.ControlIds.PageGroup111Edit1, AppHost.GetUserSettings().GetGeneral().OrthogonalColor);
-            SetColorItem(ConnectedView.ControlIds.PageGroup112Edit1, AppHost.GetUserSettings().GetGeneral().LevellingColor);
+            SetText(ConnectedView.ControlIds.PageGroup108Edit1, AppHost.GetUserSettings().GetGeneralSettings().ProjectCoordsColor);
+            SetText(ConnectedView.ControlIds.PageGroup109Edit1, AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordsColor);
+            SetText(ConnectedView.ControlIds.PageGroup110Edit1, AppHost.GetUserSettings().GetGeneralSettings().PolarColor);
+            SetText(ConnectedView.ControlIds.PageGroup111Edit1, AppHost.GetUserSettings().GetGeneralSettings().OrthogonalColor);
+            SetText(ConnectedView.ControlIds.PageGroup112Edit1, AppHost.GetUserSettings().GetGeneralSettings().LevellingColor);
             RefreshPathStates();
         }
 
@@ -430,96 +430,96 @@ namespace App.Views
                     {
                         // Pick, clear and open follow the same pattern for each data source. Pick
                         // and clear then refresh the captions. Open leaves the view unchanged.
-                        AppHost.GetUserSettings().GetGeneral().AcceptCurrentProjectCoordDirectoryGPath(PickDataFile(GDataSource.DataContentsTypes.Coords));
+                        AppHost.GetUserSettings().GetGeneralSettings().AcceptCurrentProjectCoordDirectoryGPath(PickDataFile(GDataSource.DataContentsTypes.Coords));
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup108Button3)
                     {
-                        AppHost.GetUserSettings().GetGeneral().AcceptCurrentProjectCoordDirectoryGPath(null);
+                        AppHost.GetUserSettings().GetGeneralSettings().AcceptCurrentProjectCoordDirectoryGPath(null);
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup108Button2)
                     {
                         // The stored path is passed as it is, including when none is assigned.
-                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneral().CurrentProjectCoordDirectoryGPath(), null, null, null);
+                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneralSettings().CurrentProjectCoordDirectoryGPath(), null, null, null);
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button1)
                     {
-                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryGPath(PickDataFile(GDataSource.DataContentsTypes.Coords));
+                        AppHost.GetUserSettings().GetGeneralSettings().AcceptActiveCoordDirectoryGPath(PickDataFile(GDataSource.DataContentsTypes.Coords));
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button3)
                     {
-                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryGPath(null);
+                        AppHost.GetUserSettings().GetGeneralSettings().AcceptActiveCoordDirectoryGPath(null);
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button2)
                     {
-                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryGPath(), null, null, null);
+                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryGPath(), null, null, null);
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button1)
                     {
-                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryPolarGPath(PickDataFile(GDataSource.DataContentsTypes.Polar));
+                        AppHost.GetUserSettings().GetGeneralSettings().AcceptActiveCoordDirectoryPolarGPath(PickDataFile(GDataSource.DataContentsTypes.Polar));
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button3)
                     {
-                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryPolarGPath(null);
+                        AppHost.GetUserSettings().GetGeneralSettings().AcceptActiveCoordDirectoryPolarGPath(null);
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button2)
                     {
-                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryPolarGPath(), null, null, null);
+                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryPolarGPath(), null, null, null);
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button1)
                     {
-                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryOrthoGPath(PickDataFile(GDataSource.DataContentsTypes.Orthogonal));
+                        AppHost.GetUserSettings().GetGeneralSettings().AcceptActiveCoordDirectoryOrthoGPath(PickDataFile(GDataSource.DataContentsTypes.Orthogonal));
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button3)
                     {
-                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryOrthoGPath(null);
+                        AppHost.GetUserSettings().GetGeneralSettings().AcceptActiveCoordDirectoryOrthoGPath(null);
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button2)
                     {
-                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryOrthoGPath(), null, null, null);
+                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryOrthoGPath(), null, null, null);
                         return;
                     }
                     // LevellingLoad is the pick button of the levelling group, paired with
                     // PageGroup112Button2 and PageGroup112Button3.
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup112Button1)
                     {
-                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryHeightGPath(PickDataFile(GDataSource.DataContentsTypes.Levelling));
+                        AppHost.GetUserSettings().GetGeneralSettings().AcceptActiveCoordDirectoryHeightGPath(PickDataFile(GDataSource.DataContentsTypes.Levelling));
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup112Button3)
                     {
-                        AppHost.GetUserSettings().GetGeneral().AcceptActiveCoordDirectoryHeightGPath(null);
+                        AppHost.GetUserSettings().GetGeneralSettings().AcceptActiveCoordDirectoryHeightGPath(null);
                         RefreshDataSources();
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup112Button2)
                     {
-                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneral().ActiveCoordDirectoryHeightGPath(), null, null, null);
+                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryHeightGPath(), null, null, null);
                     }
                 }
             }
         }
         /// <summary>
-        /// Fills the display page from DisplaySettings and ProjectOptions.
+        /// Fills the display page from the instrument (line) settings and the ODBC export settings.
         /// </summary>
         private void LoadDisplayValues() 
         {
@@ -530,37 +530,37 @@ namespace App.Views
                 ((UIElement)ResolveElement(ConnectedView.ControlIds.PageGroup211Control1)).Visibility = Visibility.Collapsed;
             }
 
-            DisplaySettings display = AppHost.GetUserSettings().GetDisplay();
+            InstrumentSettings display = AppHost.GetUserSettings().GetInstrumentSettings();
 
-            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit1, display.PlotThreshold);
-            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit2, display.LabelThreshold);
-            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit3, display.TitleThreshold);
-            // Edit4 shows CaptionThreshold and sits between Edit3 and Edit5 of group 201.
-            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit4, display.CaptionThreshold);
-            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit5, display.VectorThreshold);
-            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit6, display.StationThreshold);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit1, display.CoordinateDecimals);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit2, display.HeightDecimals);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit3, display.DistanceDecimals);
+            // Edit4 shows the angle decimals and sits between Edit3 and Edit5 of group 201.
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit4, display.AngleDecimals);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit5, display.AreaDecimals);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup201Edit6, display.VolumeDecimals);
 
             // These two fields show the current global precision digit counts, not values from
-            // DisplaySettings.
+            // the instrument settings.
             SetNumberItem(ConnectedView.ControlIds.PageGroup211Edit1, GNumPrefix.PrecisionDigits());
             SetNumberItem(ConnectedView.ControlIds.PageGroup211Edit2, GNum.RealPrecisionDigits());
 
-            SetChecked(ConnectedView.ControlIds.PageGroup202Control1, display.RoundAsRead);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control1, display.FlagA);
 
-            SetChecked(ConnectedView.ControlIds.PageGroup202Control2, display.ShowTriviality);
-            SetChecked(ConnectedView.ControlIds.PageGroup202Control3, display.ShowFeet);
-            SetChecked(ConnectedView.ControlIds.PageGroup202Control4, display.ShowNorthY);
-            SetChecked(ConnectedView.ControlIds.PageGroup202Control5, display.ShowSurveyOffice);
-            SetChecked(ConnectedView.ControlIds.PageGroup202Control6, display.ShowSurveyExecutor);
-            SetChecked(ConnectedView.ControlIds.PageGroup202Control7, display.ShowSurveyDate);
-            SetChecked(ConnectedView.ControlIds.PageGroup202Control8, display.ShowSurveyMemo);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control2, display.IsLocked);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control3, display.IsVisible);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control4, display.UseDefault);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control5, display.OmitUnitHeight);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control6, display.OmitDefaultDistrict);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control7, display.KeepDefaultZone);
+            SetChecked(ConnectedView.ControlIds.PageGroup202Control8, display.ScaleApplied);
 
-            // The uncertainty is shown with 14 as the extra argument. This is the only number
+            // The scale factor is shown with 14 as the extra argument. This is the only number
             // field here given one.
-            SetNumberItem(ConnectedView.ControlIds.PageGroup203Edit1, display.ObservationUncertainty(), 14);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup203Edit1, display.ScaleFactor, 14);
 
             // Any unit other than Feet shows as the first button.
-            if (display.DistanceUnit == LengthUnit.Feet)
+            if (display.DistanceUnit == DistanceUnit.Feet)
             {
                 SetChecked(ConnectedView.ControlIds.PageGroup204Control2, true);
             }
@@ -570,15 +570,15 @@ namespace App.Views
             }
 
             // Angle formats that are not tested explicitly fall back to Control1.
-            if (display.AngleUnits == AngleFormat.Dms)
+            if (display.AngleUnit == AngleUnit.Dms)
             {
                 SetChecked(ConnectedView.ControlIds.PageGroup205Control2, true);
             }
-            else if (display.AngleUnits == AngleFormat.DegDecimal)
+            else if (display.AngleUnit == AngleUnit.DegDecimal)
             {
                 SetChecked(ConnectedView.ControlIds.PageGroup205Control3, true);
             }
-            else if (display.AngleUnits == AngleFormat.Rad)
+            else if (display.AngleUnit == AngleUnit.Rad)
             {
                 SetChecked(ConnectedView.ControlIds.PageGroup205Control5, true);
             }
@@ -589,11 +589,11 @@ namespace App.Views
 
             // The azimuth group has no Dms or Rad branch. Every value except DegDecimal and
             // DmsSpaced shows as Control2.
-            if (display.AzimuthUnits == AngleFormat.DegDecimal)
+            if (display.GeographicUnit == AngleUnit.DegDecimal)
             {
                 SetChecked(ConnectedView.ControlIds.PageGroup206Control3, true);
             }
-            else if (display.AzimuthUnits == AngleFormat.DmsSpaced)
+            else if (display.GeographicUnit == AngleUnit.DmsSpaced)
             {
                 SetChecked(ConnectedView.ControlIds.PageGroup206Control4, true);
             }
@@ -602,20 +602,20 @@ namespace App.Views
                 SetChecked(ConnectedView.ControlIds.PageGroup206Control2, true);
             }
 
-            SetNumberItem(ConnectedView.ControlIds.PageGroup206Edit1, display.MarkerPoints);
+            SetNumberItem(ConnectedView.ControlIds.PageGroup206Edit1, display.GeographicDecimals);
             SetChecked(ConnectedView.ControlIds.PageGroup207Control1, display.AutoZoom);
             SetChecked(ConnectedView.ControlIds.PageGroup207Control2, display.CapturedPointsAdmin);
             SetChecked(ConnectedView.ControlIds.PageGroup207Control3, display.AutoConnect);
 
-            ProjectOptions options = AppHost.GetUserSettings().GetProjectOptions();
+            OdbcSettings options = AppHost.GetUserSettings().GetOdbcSettings();
             SetChecked(ConnectedView.ControlIds.PageGroup208Control1, options.ExportCheckCoords);
             SetChecked(ConnectedView.ControlIds.PageGroup208Control2, options.ExportCheckNums);
             SetChecked(ConnectedView.ControlIds.PageGroup208Control3, options.ExportAddMerNums);
 
             SetChecked(ConnectedView.ControlIds.PageGroup209Control1, display.ShowMarkerLabels);
 
-            // The box is checked only for MetresOnly. Every other length mode shows it unchecked.
-            SetChecked(ConnectedView.ControlIds.PageGroup209Control2, display.LengthMode == DisplaySettings.LengthDisplayMode.MetresOnly);
+            // The box is checked only for the automatic mode. The manual mode shows it unchecked.
+            SetChecked(ConnectedView.ControlIds.PageGroup209Control2, display.Mode == InstrumentSettings.MeasureMode.Automatic);
 
             SetChecked(ConnectedView.ControlIds.PageGroup209Control3, display.UseCapitalization);
             SetChecked(ConnectedView.ControlIds.PageGroup209Control4, display.VisualizeSignificance);

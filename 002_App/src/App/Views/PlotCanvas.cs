@@ -143,7 +143,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         dy =  (plotX - CenterX) * Scale;
         // With the inverted setting both screen offsets flip sign, so the view is turned 180
         // degrees about the origin. ToPlot and ZoomAt must apply the same flip.
-        AxisDirection orientation = AppHost.GetUserSettings().snk().aouf;
+        AxisDirection orientation = AppHost.GetUserSettings().GetDisplaySettings().PlotAxes;
         if (orientation != AxisDirection.Inverted) {
             screenX = GetOriginX () + dx;
             screenY = GetOriginY () + dy;
@@ -164,7 +164,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
 
         dx =  (screenY - GetOriginY ()) / Scale;
         dy = -(screenX - GetOriginX ()) / Scale;
-        AxisDirection orientation = AppHost.GetUserSettings().snk().aouf;
+        AxisDirection orientation = AppHost.GetUserSettings().GetDisplaySettings().PlotAxes;
         if (orientation != AxisDirection.Inverted) {
             plotX = CenterX + dx;
             plotY = CenterY + dy;
@@ -204,7 +204,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         double dy = -(screenX - GetOriginX ()) * (coeff - 1.0) / Scale;
         // Same sign flip as ToScreen, otherwise the cursor point would drift away under the
         // inverted setting.
-        if (AppHost.GetUserSettings().snk().aouf == AxisDirection.Inverted) {
+        if (AppHost.GetUserSettings().GetDisplaySettings().PlotAxes == AxisDirection.Inverted) {
             dx *= -1.0;
             dy *= -1.0;
         }
@@ -448,7 +448,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
                 maxY = System.Math.Max (maxY, items[t].GetRecord().GetDescriptor().Point().GetYValue()+ length*symbolScale);
             }
         }
-        AxisDirection orientation = AppHost.GetUserSettings().snk().aouf;
+        AxisDirection orientation = AppHost.GetUserSettings().GetDisplaySettings().PlotAxes;
         // Extra room of 2.1 symbol sizes is added at the far X end, where RenderAll places the
         // scale legend. Under the inverted setting that end is minX.
         if (orientation != AxisDirection.Inverted) {
@@ -821,7 +821,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
             double xx, yy;
             xx = System.Math.Sin ((double)(angle+(GAngle)0.3490658503988659))*deltaX*headScaleX;
             yy = System.Math.Cos ((double)(angle+(GAngle)0.3490658503988659))*deltaX*headScaleY;
-            orientation = AppHost.GetUserSettings().snk().aouf;
+            orientation = AppHost.GetUserSettings().GetDisplaySettings().PlotAxes;
             // The head offsets flip with the inverted setting, like ToScreen, so the head stays on
             // the tip.
             if (orientation != AxisDirection.Inverted) {
@@ -835,7 +835,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
 
             xx = System.Math.Sin ((double)(angle-(GAngle)0.3490658503988659))*deltaX*headScaleX;
             yy = System.Math.Cos ((double)(angle-(GAngle)0.3490658503988659))*deltaX*headScaleY;
-            orientation = AppHost.GetUserSettings().snk().aouf;
+            orientation = AppHost.GetUserSettings().GetDisplaySettings().PlotAxes;
             if (orientation != AxisDirection.Inverted) {
                 x1 = x2-xx; y1 = y2+yy;
             } else {
@@ -917,7 +917,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
                     // the bounds. With margin 40, Scale 2 and number 3 the shift is (120 − 80) / 2
                     // = 20 plot units from minX.
                     double dx = ((items[t].GetRecord().GetAttributes().GetLegendIndex() * margin - (2*margin))/Scale);
-                    AxisDirection orientation = AppHost.GetUserSettings().snk().aouf;
+                    AxisDirection orientation = AppHost.GetUserSettings().GetDisplaySettings().PlotAxes;
                     if (orientation != AxisDirection.Inverted) {
                         items[t].GetRecord().GetAttributes().GetAnchor().SetXValue(minX);
                         items[t].GetRecord().GetAttributes().GetAnchor().SetYValue((minY+maxY)/2.0);
@@ -941,7 +941,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
             new_design.GetRecord().SetSource(new GeometryPoint());
             new_design.SetCategory(ViewerCommands.ObjectKind.Ellipse);
 
-            AxisDirection orientation = AppHost.GetUserSettings().snk().aouf;
+            AxisDirection orientation = AppHost.GetUserSettings().GetDisplaySettings().PlotAxes;
             if (orientation != AxisDirection.Inverted) {
                 new_design.GetRecord().GetSource().GetGeometry().SetXValue(maxX-maxEllipseSize*ellipseScale);
                 new_design.GetRecord().GetSource().GetGeometry().SetYValue(minY+maxEllipseSize*ellipseScale);
@@ -964,7 +964,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
             new_design = new SurveyRecord ();
             new_design.GetRecord().SetDescriptor(new PointRecord2());
 
-            AxisDirection orientation = AppHost.GetUserSettings().snk().aouf;
+            AxisDirection orientation = AppHost.GetUserSettings().GetDisplaySettings().PlotAxes;
             if (orientation != AxisDirection.Inverted) {
                 new_design.GetRecord().GetDescriptor().Point().SetXValue(maxX-maxVectorLength*vectorScale);
                 new_design.GetRecord().GetDescriptor().Point().SetYValue(minY+maxVectorLength*vectorScale);

@@ -140,11 +140,11 @@ namespace App.Views {
             if (args.GetKey() == EventKind.Changed) {
                 if (args.GetSource() == ElementKeys.autoRefreshKey)
                     ikh((BuildNode)EventKind.StateChanged);
-                if (args.GetSource().msi() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnAdd) {
+                if (args.GetSource().Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnAdd) {
                     ikh((BuildNode)EventKind.PointPicked);
                     FocusElement(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, true);
                 }
-                if (args.GetSource().msi() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnRemove) {
+                if (args.GetSource().Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnRemove) {
                     int index = pointList.GetCurrentIndex();
                     if (pointList.RemoveItemAt(index)) {
                         __nc417bfd3f633f9a5e50ea176(false);

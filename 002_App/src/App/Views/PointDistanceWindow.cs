@@ -40,7 +40,7 @@ namespace App.Views
         {
             this.InitializeComponent();
 
-            base.InitCmdMode(this.m_Arg);
+            base.SetModel(this.m_Arg);
 
             // Both coordinate slots take coordinate data only.
             this.RegisterSource(BindingKeys.PrimaryCoordsSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);

@@ -523,6 +523,36 @@ namespace App.Views
 
 
         #endregion
+
+        #region Current point
+
+        /// <summary>
+        /// The point shown for editing (GridViewer hands it in before ShowDialog and reads it
+        /// back after OK). The dialog keeps that same object; the sources do not say more.
+        /// </summary>
+        internal void SetCurrentPoint(GPoint point)
+        {
+            currentPoint = point;
+        }
+
+        /// <summary>The point edited by the dialog (the one handed to SetCurrentPoint).</summary>
+        internal GPoint GetCurrentPoint() => currentPoint;
+
+        /// <summary>
+        /// Whether the info part is enabled (GridViewer passes whether the source is loaded). The
+        /// flag is kept; the dialog names no info part, so nothing else follows from it.
+        /// </summary>
+        internal void SetInfoEnabled(bool enabled)
+        {
+            infoEnabled = enabled;
+        }
+
+        internal bool IsInfoEnabled() => infoEnabled;
+
+        private GPoint currentPoint;
+        private bool infoEnabled;
+
+        #endregion
         #endregion
 
         #region ML Fields

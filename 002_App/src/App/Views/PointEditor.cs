@@ -55,7 +55,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
         ParameterUtils.WriteFlags(this, columns, null);
         this.PreviewKeyDown += delegate(System.Object sender, System.Windows.Input.KeyEventArgs e)
         {
-            HandlePreviewKeyDown(sender, e, columns);
+            HandleKeyDown(sender, e, columns);
         }
         ;
         AddChangedHandler(new EventHandler<ObjectEventArgs>(OnPointPicked));
@@ -115,7 +115,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
             ClearField(PointEditor.Fields.DateObservedBinding);
             if (GetCurrentPointDataSource() != null && !GetCurrentPointDataSource().HasDefinition(ItemKind.DateObserved)) { SetReadOnly(PointEditor.Fields.DateObservedBinding, Strings.NotStoredInSource()); };
             ClearField(PointEditor.Fields.NoteBinding);
-            if (GetCurrentPointDataSource() != null && !GetCurrentPointDataSource().HasDefinition(ItemKind.Note)) { SetColumnVisibility(PointEditor.Fields.PointDetails, PointEditor.Fields.NoteBinding.GetConfigKey(), false); SetReadOnly(PointEditor.Fields.NoteBinding, Strings.NotStoredInSource()); SetReceptionEnabled(PointEditor.Fields.NoteBinding, false); };
+            if (GetCurrentPointDataSource() != null && !GetCurrentPointDataSource().HasDefinition(ItemKind.Note)) { SetColumnVisibility(PointEditor.Fields.PointDetails, PointEditor.Fields.NoteBinding.Scope(), false); SetReadOnly(PointEditor.Fields.NoteBinding, Strings.NotStoredInSource()); SetReceptionEnabled(PointEditor.Fields.NoteBinding, false); };
             ClearField(PointEditor.Fields.OkButtonBinding);
             if (GetCurrentPointDataSource() == null) { SetEnabled(PointEditor.Fields.OkButtonBinding, false, Strings.NoTargetSource()); };
         }
@@ -233,7 +233,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
         }
         else
         {
-            currentPoint.GetSecondaryGeometry().SetX(ReadLength(PointEditor.Fields.CoordinateGroup, FieldNames.X, null, ValueFormatter.ParseOptions.Quiet));
+            currentPoint.GetSecondaryGeometry().SetX(ParseCoordinate(PointEditor.Fields.CoordinateGroup, FieldNames.X, null, ValueFormatter.ParseOptions.Quiet));
             coordinate = currentPoint.GetSecondaryGeometry().GetCoordinateA();
             if (!coordinate.HasValue())
             {
@@ -246,7 +246,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
         }
         else
         {
-            currentPoint.GetSecondaryGeometry().SetY(ReadLength(PointEditor.Fields.CoordinateGroup, FieldNames.Y, null, ValueFormatter.ParseOptions.Quiet));
+            currentPoint.GetSecondaryGeometry().SetY(ParseCoordinate(PointEditor.Fields.CoordinateGroup, FieldNames.Y, null, ValueFormatter.ParseOptions.Quiet));
             coordinate = currentPoint.GetSecondaryGeometry().GetCoordinateB();
             if (!coordinate.HasValue())
             {
@@ -259,7 +259,7 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
         }
         else
         {
-            currentPoint.GetSecondaryGeometry().SetZ(ReadLength(PointEditor.Fields.CoordinateGroup, FieldNames.Z, null, ValueFormatter.ParseOptions.Quiet));
+            currentPoint.GetSecondaryGeometry().SetZ(ParseCoordinate(PointEditor.Fields.CoordinateGroup, FieldNames.Z, null, ValueFormatter.ParseOptions.Quiet));
             coordinate = currentPoint.GetSecondaryGeometry().GetCoordinateC();
             if (!coordinate.HasValue())
             {

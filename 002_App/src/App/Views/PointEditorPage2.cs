@@ -19,7 +19,7 @@ namespace App.Views
         public PointEditorPage2()
         {
             InitializeComponent();
-            InitStarMenu(DragDropHelper.PageState.DLG_PT2_BLGP);
+            SetPageState(DragDropHelper.PageState.DLG_PT2_BLGP);
             ResetBase();
         }
 
@@ -104,7 +104,7 @@ namespace App.Views
                 ControlGroup row = (ControlGroup)(Columns.RangeFrom.GetValue() + i);
                 SetPrefixAndNum(row, (IKeyedItem)getDialogData().GetPoints()[i].GetId());
                 SetCadastreField(row, getDialogData().GetPoints()[i].GetCadastreNo());
-                SetZpmzField(row, getDialogData().GetPoints()[i].GetZoneNumber());
+                SetZpmzField(row, getDialogData().GetPoints()[i].GetZpmzNo());
                 SetPrecField(row, getDialogData().GetPoints()[i].GetPrecision());
                 SetPntGeometry(row, getDialogData().GetPoints()[i].GetGeometry());
             }
@@ -174,8 +174,8 @@ namespace App.Views
             // they are.
             if (args.GetSource() == Columns.PresetClear)
             {
-                SetGeometryType(Columns.RangeFrom, GPntGeometry.GeometryType.Undefined);
-                SetGeometryType(Columns.RangeTo, GPntGeometry.GeometryType.Undefined);
+                ClearGeometry(Columns.RangeFrom, GPntGeometry.CreationFlags.Undefined);
+                ClearGeometry(Columns.RangeTo, GPntGeometry.CreationFlags.Undefined);
             }
         }
 
@@ -209,7 +209,7 @@ namespace App.Views
                 {
                     return false;
                 }
-                getDialogData().GetPoints()[i].SetZoneNumber(zoneNumber);
+                getDialogData().GetPoints()[i].SetZpmzNo(zoneNumber);
 
                 GPntPrec precision;
                 if (!TryReadPrecision(row, out precision, args, ValueFormatter.ParseOptions.Silent))

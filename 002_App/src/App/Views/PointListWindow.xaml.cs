@@ -152,7 +152,7 @@ namespace App.Views
                 ElementRegistry.Register(GetHost());
             }
             RefreshView();
-            ActivateGroup(ControlStates.EditingState);
+            FocusGroup(ControlStates.EditingState);
         }
 
         internal override void OnDeactivated(BuildNode args)
@@ -165,13 +165,13 @@ namespace App.Views
 
         public override void OnRestart(BuildNode args)
         {
-            ActivateGroup(ControlStates.NormalState);
+            FocusGroup(ControlStates.NormalState);
             Recalculate(null);
         }
 
         internal override void OnRefresh(BuildNode args)
         {
-            ActivateGroup(ControlStates.EditingState);
+            FocusGroup(ControlStates.EditingState);
             SetFieldValue(ControlStates.ResultEditBox, CacheDecoder.LookupString(1405709008));
         }
 
@@ -351,7 +351,7 @@ namespace App.Views
             // A point without an angle value is refused and the Z field is marked as missing.
             if (!point.HasAngle())
             {
-                MarkMissing(ControlStates.NormalState, ControlIds.Z);
+                SetError(new ControlBinding(ControlStates.NormalState, ControlIds.Z), string.Empty);
                 return -1;
             }
             ModelBase.PointDistanceItem item = new ModelBase.PointDistanceItem();

@@ -145,7 +145,7 @@ namespace App.Views
       public void SetMeasurement(GMeasData measuredItem)
       {
         this.m_MeasuredItem = measuredItem;
-        RefillIndicationViews((CommandArgs)CommandId.None);
+        UpdateControlStates((CommandArgs)CommandId.None);
       }
 
       /// <summary>
@@ -158,7 +158,7 @@ namespace App.Views
       }
       private StorageIndex StIndex
       {
-        get { return Storage.GetIndex(); }
+        get { return Storage.GetStorageIndex(); }
       }
 
       public void UpdateVisibility(DisplayMode mode)
@@ -197,7 +197,7 @@ namespace App.Views
         // The checkbox states are the inverse of stored attributes. HorizontalDistance is checked
         // when the item has no scale, and DistanceScale is checked when ScaleNotCorrected is
         // absent. ValidateAndSave writes them back with the same inversion.
-        SetChecked(ControlNames.HorizontalDistanceBinding, !m_MeasuredItem.HasScale());
+        SetChecked(ControlNames.HorizontalDistanceBinding, !m_MeasuredItem.IsSlopeDistance());
         SetChecked(ControlNames.DistanceScaleBinding, !m_MeasuredItem.HasAttribute(DataObjectAttributes.ScaleNotCorrected));
 
         // Station takes priority over Orientation. If neither is set, DetailPoint is the one
@@ -274,7 +274,7 @@ namespace App.Views
         // first, then the view values, then the offsets.
         if (!ReadMeasurement(GetMeasurement(), ControlNames.PointKey, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.PointIdentity, null)) return false;
 
-        if (!CheckIndViewItem(ControlNames.PointKey, GetMeasurement(), args, ValueFormatter.ParseOptions.None)) return false;
+        if (!ValidateMeasurement(ControlNames.PointKey, GetMeasurement(), args, ValueFormatter.ParseOptions.None)) return false;
 
         if (!TryReadDistance(ControlNames.PointKey, Fields.OffsetRad, out GDistance pof1, args, ValueFormatter.ParseOptions.Optional)) return false;
         if (!TryReadDistance(ControlNames.PointKey, Fields.OffsetPerp, out GDistance pof2, args, ValueFormatter.ParseOptions.Optional)) return false;
@@ -325,7 +325,7 @@ namespace App.Views
           if (si.IsValid())
           {
             si = si.Next();
-            Storage.SetIndex(si);
+            Storage.SetStorageIndex2(si);
             GetMeasurement().SetPointId(GetMeasurement().GetPointId().Next());
             SetPrefixAndNum(ControlNames.PointKey, GetMeasurement().GetPointId());
           }

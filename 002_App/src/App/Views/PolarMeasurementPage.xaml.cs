@@ -86,17 +86,19 @@ namespace App.Views
         {
             if (GetHost() != null)
             {
-                var mode = GDataSource.DisplayMode.None;
+                // The three modes are ApplyVisibility's three actions in their order (show all, hide
+                // the selected records, hide the others); none checked applies nothing.
+                GDataSource.VisibilityAction? mode = null;
 
                 if (IsChecked(ColumnKeys.Mode1Key))
-                    mode = GDataSource.DisplayMode.Mode1;
+                    mode = GDataSource.VisibilityAction.ShowAll;
                 else if (IsChecked(ColumnKeys.Mode2Key))
-                    mode = GDataSource.DisplayMode.Mode2;
+                    mode = GDataSource.VisibilityAction.HideSelected;
                 else if (IsChecked(ColumnKeys.Mode3Key))
-                    mode = GDataSource.DisplayMode.Mode3;
+                    mode = GDataSource.VisibilityAction.HideAll;
 
-                if (mode != GDataSource.DisplayMode.None)
-                    GetHost().GetDataSource().ApplyVisibility(mode);
+                if (mode != null)
+                    GetHost().GetDataSource().ApplyVisibility(mode.Value);
                 
                 var viewModel = GetHost() as DataSourceViewModel;
                 var filter = viewModel.GetSelectionModel();

@@ -33,7 +33,7 @@ namespace App.Views
             FieldFormWindow.AttachHotspot(this, new DragDropInfo(Commands.StationPointId, BindingMode.Point));
             FieldFormWindow.AttachHotspot(this, new DragDropInfo(Commands.TargetPointId, BindingMode.Orientation));
             FieldFormWindow.AttachHotspot(this, new DragDropInfo(Commands.Measurement, BindingMode.Measurement));
-            SetMeasurementColumn(Commands.Measurement);
+            SetResultGroup(Commands.Measurement);
             OrientationHelper.AddOrientation(this, measurement, Commands.StationPointId, Commands.TargetPointId, measurement.Input.Session);
             measurement.Input.Session.SetParent(measurement);
         }
@@ -186,7 +186,7 @@ namespace App.Views
 
         internal override void ResetGraphic(BuildNode l)
         {
-            SetGeometry(Commands.Measurement, GPntGeometry.GeometryKind.None);
+            ClearGeometry(Commands.Measurement, GPntGeometry.CreationFlags.None);
         }
 
         internal override bool ProcessInput(BuildNode l)
@@ -208,20 +208,20 @@ namespace App.Views
             if (storeResult)
             {
                 // On success a journal boundary is marked and the point is flagged as stored.
-                if (AppHost.GetMessageHub().StorePoint(measurement.Result.Point, null, measurement, l, null))
+                if (AppHost.GetMessageHub().StoreCoordinate(measurement.Result.Point, null, measurement, l, null))
                 {
                     ChangeJournal.MarkBoundary(null);
                     pointStored = true;                
                 }
                 else
                 {
-                    // If storing fails and an event is present, it is re-enabled and the selection
-                    // view opens on the measurement's reference. With a null event nothing further
-                    // happens.
+                    // If storing fails and an event is present, it is re-enabled and the report
+                    // manager opens on the measurement's reference. With a null event nothing
+                    // further happens.
                     if (l != null)
                     {
                         l.SetEnabled(true);
-                        SelectionView.Show(measurement.GetReference());
+                        ReportManager.ShowReportManagerForSource(measurement.GetReference());
                     }
                 }
             }

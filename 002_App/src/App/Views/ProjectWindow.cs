@@ -1,10 +1,11 @@
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 using AttachMode = ToolTipHelper.BindingMode;
+using ControlKey = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
 using DataMode = ExportSourceInfo.BindingMode;
 using MeasureFlags = ValueFormatter.ParseOptions;
-using PointAction = App.Views.PointFlags.PointAction;
-using PointFlag = App.Views.PointFlags.PointFlag;
+using PointAction = SelectionMode;
+using PointFlag = SelectionOptions;
 
 namespace App.Views
 {
@@ -19,7 +20,7 @@ namespace App.Views
         /// The page uses this one writer for all actions, so its sources, points and options
         /// persist between clicks until the next read overwrites them.
         /// </summary>
-        private readonly PointWriter _pt = new();
+        private readonly PointRangeSelector _pt = new();
 
         public ProjectWindow()
         {
@@ -31,8 +32,8 @@ namespace App.Views
             RegisterSource(ControlIds.PolarGroup, GDataSource.DataContentsTypes.ListClass, DataMode.Default);
             // Both tabs are linked with BindingMode.Linked. These are the coordinate slots the two
             // reference points are read from.
-            this.AddLink(new ColumnLink(ControlIds.CoordsTab, BindingMode.Linked));
-            this.AddLink(new ColumnLink(ControlIds.PolarTab, BindingMode.Linked));
+            this.AttachHotspot(new ColumnLink(ControlIds.CoordsTab, BindingMode.Linked));
+            this.AttachHotspot(new ColumnLink(ControlIds.PolarTab, BindingMode.Linked));
         }
 
         /// <summary>
@@ -105,7 +106,7 @@ namespace App.Views
             // Reference point stuff
             GetDataSources().SetDataSource(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords));
             GetDataSources().SetDataSource(1, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
-            DisplayIcon(ControlIds.PolarHotspot, true);
+            SetVisibility(ControlIds.PolarHotspot, System.Windows.Visibility.Visible);
             SetRowCaption(ControlIds.FirstRowGroup, ControlKey.Num, ResourceLookup.LookupString(1405735132));
             SetRowCaption(ControlIds.SecondRowGroup, ControlKey.Num, ResourceLookup.LookupString(1405735126));
 
@@ -133,57 +134,57 @@ namespace App.Views
         /// <param name="i_pTab">the command arguments</param>
         internal override void HandleCommand(CommandArgs i_pTab)
         {
-            if (i_pTab.GetFirst() == CommandId.Refresh)
+            if (i_pTab.GetKey() == CommandId.Refresh)
             {
                 // Every face is cleared before the checks below add texts, so each refresh starts
                 // from empty faces and shows only the messages for the current sources.
-                FaceClear(ControlIds.CoordsButton1);                // Buttons
-                FaceClear(ControlIds.CoordsButton2);
-                FaceClear(ControlIds.ButtonRowCOk);
-                FaceClear(ControlIds.ButtonRowCButton1);
-                FaceClear(ControlIds.ButtonRowCButton2);
-                FaceClear(ControlIds.ButtonRowCButton3);
-                FaceClear(ControlIds.ButtonRowCButton4);
-                FaceClear(ControlIds.ButtonRowCButton5);
-                FaceClear(ControlIds.ButtonRowCButton6);
-                FaceClear(ControlIds.ButtonRowCButton7);
-                FaceClear(ControlIds.ButtonRowCButton8);
-                FaceClear(ControlIds.AltButton1);
-                FaceClear(ControlIds.AltButton2);
-                FaceClear(ControlIds.AltButton3);
+                EnableControl(ControlIds.CoordsButton1);                // Buttons
+                EnableControl(ControlIds.CoordsButton2);
+                EnableControl(ControlIds.ButtonRowCOk);
+                EnableControl(ControlIds.ButtonRowCButton1);
+                EnableControl(ControlIds.ButtonRowCButton2);
+                EnableControl(ControlIds.ButtonRowCButton3);
+                EnableControl(ControlIds.ButtonRowCButton4);
+                EnableControl(ControlIds.ButtonRowCButton5);
+                EnableControl(ControlIds.ButtonRowCButton6);
+                EnableControl(ControlIds.ButtonRowCButton7);
+                EnableControl(ControlIds.ButtonRowCButton8);
+                EnableControl(ControlIds.AltButton1);
+                EnableControl(ControlIds.AltButton2);
+                EnableControl(ControlIds.AltButton3);
 
                 // Without a coordinate source, every action button and OK are marked, because all
                 // of them work on data source 0.
                 if (GetGroupSource(ControlIds.CoordsGroup) == null)
                 {
-                    FaceAdd(ControlIds.CoordsButton1, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.CoordsButton2, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.ButtonRowCOk, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.ButtonRowCButton1, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.ButtonRowCButton2, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.ButtonRowCButton3, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.ButtonRowCButton4, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.ButtonRowCButton5, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.ButtonRowCButton6, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.ButtonRowCButton7, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.ButtonRowCButton8, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.AltButton1, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.AltButton2, Strings.NoSourceSelected());
-                    FaceAdd(ControlIds.AltButton3, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.CoordsButton1, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.CoordsButton2, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.ButtonRowCOk, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.ButtonRowCButton1, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.ButtonRowCButton2, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.ButtonRowCButton3, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.ButtonRowCButton4, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.ButtonRowCButton5, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.ButtonRowCButton6, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.ButtonRowCButton7, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.ButtonRowCButton8, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.AltButton1, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.AltButton2, Strings.NoSourceSelected());
+                    DisableControl(ControlIds.AltButton3, Strings.NoSourceSelected());
                 }
 
                 // The alt buttons also need the list group source. When both sources are missing,
                 // they receive both messages.
                 if (GetGroupSource(ControlIds.PolarGroup) == null)
                 {
-                    FaceAdd(ControlIds.AltButton1, Strings.NoListSelected());
-                    FaceAdd(ControlIds.AltButton2, Strings.NoListSelected());
-                    FaceAdd(ControlIds.AltButton3, Strings.NoListSelected());
+                    DisableControl(ControlIds.AltButton1, Strings.NoListSelected());
+                    DisableControl(ControlIds.AltButton2, Strings.NoListSelected());
+                    DisableControl(ControlIds.AltButton3, Strings.NoListSelected());
                 }
             }
             // Clicks from controls not listed here, including the option buttons and OK, fall
             // through without any action.
-            if (i_pTab.GetFirst() == CommandId.Click)
+            if (i_pTab.GetKey() == CommandId.Click)
             {
                 if (i_pTab.GetSource() == ControlIds.ButtonRowCButton1) OnActionButton1Clicked();
                 else if (i_pTab.GetSource() == ControlIds.ButtonRowCButton2) OnActionButton2Clicked();
@@ -209,8 +210,8 @@ namespace App.Views
         {
             // Data source 0 is the source and data source 1 is the target. SetupFields assigns
             // index 0 to the Coords default and index 1 to the Polar default.
-            _pt.SetSource(GetDataSources()[0]);
-            _pt.SetTargetSource(GetDataSources()[1]);
+            _pt.SetPrimarySource(GetDataSources()[0]);
+            _pt.SetSecondarySource(GetDataSources()[1]);
             // The three filter values are handed to the writer as text, exactly as read from the
             // edit group.
             _pt.SetNumericValue(GetText(ControlIds.EditGroup, ControlKey.Edit1, MeasureFlags.Default, null));
@@ -276,11 +277,11 @@ namespace App.Views
             PointFlag l_flags = PointFlag.None;
             {
                 // Row A always yields exactly one mode flag. Button2 wins over Button3, and if
-                // neither is checked the result is Mode1, so the state of Button1 itself is never
+                // neither is checked the result is MatchAll, so the state of Button1 itself is never
                 // read.
-                if (IsChecked(ControlIds.ButtonRowAButton2)) l_flags |= PointFlag.Mode2;
-                else if (IsChecked(ControlIds.ButtonRowAButton3)) l_flags |= PointFlag.Mode3;
-                else l_flags |= PointFlag.Mode1;
+                if (IsChecked(ControlIds.ButtonRowAButton2)) l_flags |= PointFlag.MatchAny;
+                else if (IsChecked(ControlIds.ButtonRowAButton3)) l_flags |= PointFlag.Invert;
+                else l_flags |= PointFlag.MatchAll;
 
                 // Row B always yields exactly one of NewSelection or AddToSelection, so the result
                 // carries one mode flag and one selection flag.
@@ -312,7 +313,7 @@ namespace App.Views
         {
             // OK runs the Apply action on the writer's current state and then always closes the
             // page. No fields are read here.
-            _pt.SetSelectionMode(PointAction.Apply);
+            _pt.SetSelectionMode(PointAction.Custom);
             _pt.Execute();
             return ResultCode.Close;
         }
@@ -321,22 +322,22 @@ namespace App.Views
         {
             // Actions 1 to 3 read no fields. They only set the source and the mode, so they run
             // with whatever points, filters and options the writer holds from its last read.
-            _pt.SetSource(GetDataSources()[0]);
-            _pt.SetSelectionMode(PointAction.Select);
+            _pt.SetPrimarySource(GetDataSources()[0]);
+            _pt.SetSelectionMode(PointAction.SelectionSelected);
             _pt.Execute();
         }
 
         private void OnActionButton2Clicked()
         {
-            _pt.SetSource(GetDataSources()[0]);
-            _pt.SetSelectionMode(PointAction.Deselect);
+            _pt.SetPrimarySource(GetDataSources()[0]);
+            _pt.SetSelectionMode(PointAction.SelectionNotSelected);
             _pt.Execute();
         }
 
         private void OnActionButton3Clicked()
         {
-            _pt.SetSource(GetDataSources()[0]);
-            _pt.SetSelectionMode(PointAction.Invert);
+            _pt.SetPrimarySource(GetDataSources()[0]);
+            _pt.SetSelectionMode(PointAction.SelectionToggled);
             _pt.Execute();
         }
 
@@ -345,56 +346,56 @@ namespace App.Views
             // Actions 4 to 8 and the alt actions first refresh the writer from the controls and
             // then run, whether or not the read succeeded.
             ReadPointData(i_pArgs);
-            _pt.SetSelectionMode(PointAction.RowAction1);
+            _pt.SetSelectionMode(PointAction.AttrDeactivated);
             _pt.Execute();
         }
 
         private void OnActionButton5Clicked(CommandArgs i_pArgs)
         {
             ReadPointData(i_pArgs);
-            _pt.SetSelectionMode(PointAction.RowAction2);
+            _pt.SetSelectionMode(PointAction.AttrHighlighted);
             _pt.Execute();
         }
 
         private void OnActionButton6Clicked(CommandArgs i_pArgs)
         {
             ReadPointData(i_pArgs);
-            _pt.SetSelectionMode(PointAction.RowAction3);
+            _pt.SetSelectionMode(PointAction.AttrLocked);
             _pt.Execute();
         }
 
         private void OnActionButton7Clicked(CommandArgs i_pArgs)
         {
             ReadPointData(i_pArgs);
-            _pt.SetSelectionMode(PointAction.RowAction4);
+            _pt.SetSelectionMode(PointAction.AttrOrientation);
             _pt.Execute();
         }
 
         private void OnActionButton8Clicked(CommandArgs i_pArgs)
         {
             ReadPointData(i_pArgs);
-            _pt.SetSelectionMode(PointAction.RowAction5);
+            _pt.SetSelectionMode(PointAction.AttrStation);
             _pt.Execute();
         }
 
         public void OnAltButton1Clicked(CommandArgs i_pArgs)
         {
             ReadPointData(i_pArgs);
-            _pt.SetSelectionMode(PointAction.AltAction1);
+            _pt.SetSelectionMode(PointAction.MatchFound);
             _pt.Execute();
         }
 
         public void OnAltButton2Clicked(CommandArgs i_pArgs)
         {
             ReadPointData(i_pArgs);
-            _pt.SetSelectionMode(PointAction.AltAction2);
+            _pt.SetSelectionMode(PointAction.MatchMissing);
             _pt.Execute();
         }
 
         public void OnAltButton3Clicked(CommandArgs i_pArgs)
         {
             ReadPointData(i_pArgs);
-            _pt.SetSelectionMode(PointAction.AltAction3);
+            _pt.SetSelectionMode(PointAction.MatchSelected);
             _pt.Execute();
         }
 

@@ -96,7 +96,7 @@ namespace App.Views
             // shorter text is returned unchanged.
             if (text.Length == GCadastreNo.Digits)
             {
-                if (_nPrefixConverter.GetDisplaySettings().PadSuffix())
+                if (_nPrefixConverter.GetDisplaySettings().IsAutoRounded)
                 {
                     return text + CacheDecoder.LookupString(1405699972);
                 }

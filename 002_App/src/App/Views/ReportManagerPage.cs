@@ -58,7 +58,7 @@ namespace App.Views
 
             SetChecked(Commands.SettingToggle, AppState.GetFlagD());
 
-            new TextEditorHost(this, ResolveElement(EditorBinding), EditorHostSettings.HostMode.Embedded);
+            new TextEditorHost(this, ResolveElement(EditorBinding), MessageTypes.Severity.Critical);
 
             // The current editor font is applied once here, since the subscription only reacts to
             // later font changes.

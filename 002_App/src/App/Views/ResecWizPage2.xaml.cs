@@ -100,7 +100,7 @@ namespace App.Views
       if (mainWindow is not null)
       {
         BuildNode noc = new BuildNode(EventKind.DataChanged, s);
-        mainWindow.Notify(noc);
+        (mainWindow as PageBase)?.RaiseEvent(noc);
       }
       // Orientation is reset only for an active point set. This runs even when no host window was
       // found, in which case a null window is passed.
@@ -131,7 +131,7 @@ namespace App.Views
       ControlGroup group = DialogProperties.GetDialogGroup(this);
       BuildNode node = new BuildNode(EventKind.ViewRefresh, GetCurrentPointSet());
       node.SetSource(new ControlBinding(group, DialogProperties.GetDialogDataType(this)));
-      mainWindow.Notify(node);
+      (mainWindow as PageBase)?.RaiseEvent(node);
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ namespace App.Views
         SetSelectedIndex(GetColumns().GetItems().GetCount() - 1);
         RefreshView();
         // The group is updated after the view refresh has been posted.
-        mainWindow.UpdateGroup(group, IdKind.Num, true);
+        mainWindow.FocusElement(group, GColumn.Num, true);
       }
     }
 
@@ -208,7 +208,7 @@ namespace App.Views
         // happens only when a host window exists and the page belongs to a real dialog group.
         if (mainWindow is not null && group != ControlGroup.GetNone())
         {
-          mainWindow.ClearMarkers(group);
+          (mainWindow as PageBase)?.ClearGroup(group);
           mainWindow.SetPointRecord(group, observation.Point());
           mainWindow.SetMeasureRecord(group, observation.GetMeasData());
         }

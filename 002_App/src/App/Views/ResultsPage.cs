@@ -65,8 +65,8 @@ namespace App.Views
 
 			PointObject angleItem = new PointObject(DimensionKind.Horizontal, (ItemId)12);
 			angleItem.SetDataType(DataType.Angle);
-			angleItem.SetFirstValue((double)new GAngle((double)GAngle.FromValue(-0.0175)));
-			angleItem.SetSecondValue((double)new GAngle((double)GAngle.FromValue(0.0071)));
+			angleItem.SetFirstValue((double)new GAngle((double)GAngle.FromUnit(-0.0175, AppHost.GetUserSettings().GetLineOptions().AngleUnit)));
+			angleItem.SetSecondValue((double)new GAngle((double)GAngle.FromUnit(0.0071, AppHost.GetUserSettings().GetLineOptions().AngleUnit)));
 			angleItem.SetText(ErrorMessages2.GetMessage29());
 			angleItem.SetStyle(OkoRule.OKO_2_5_1_1_b);
 			PointObject first = angleItem;

@@ -16,15 +16,15 @@ namespace App.Views {
             grid = new GridView2();
             grid.SetDescriptor((ColumnDescriptor) Strings.ahci());
             grid.SetAutoColumns(false);
-            grid.GetColumns().Add(new ColumnSpec(PointField.Custom1, ColumnSpec.ColumnSpecKind.TaPoQ));
-            grid.GetColumns().Add(new ColumnSpec(PointField.Custom2, ColumnSpec.ColumnSpecKind.TaPoQ));
-            grid.GetColumns().Add(new ColumnSpec(PointField.Custom3, ColumnSpec.ColumnSpecKind.TaPoNo));
-            grid.GetColumns().Add(new ColumnSpec(PointField.Custom4, ColumnSpec.ColumnSpecKind.TaPoNo));
-            grid.GetColumns().Add(new ColumnSpec(PointField.Custom5, ColumnSpec.ColumnSpecKind.TaNo | ColumnSpec.ColumnSpecKind.TaText));
-            grid.GetColumns().Add(new ColumnSpec(PointField.Custom6, ColumnSpec.ColumnSpecKind.TaNo | ColumnSpec.ColumnSpecKind.TaData));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.Custom1, GridColumn.BindingMode.PointNumber));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.Custom2, GridColumn.BindingMode.PointNumber));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.Custom3, GridColumn.BindingMode.Text));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.Custom4, GridColumn.BindingMode.Text));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.Custom5, GridColumn.BindingMode.Measure));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.Custom6, GridColumn.BindingMode.Remark));
             grid.SetItems(providers);
-            if (ProfileStore.ywk() != null) {
-                cvd(ElementIds.LabelId, ProfileStore.ywk().abia());
+            if (ToleranceFactory.GetActiveSystem() != null) {
+                SetText(ElementIds.LabelId, ToleranceFactory.GetActiveSystem().abia());
             }
             bool hasFirstPoint = false;
             bool hasSecondPoint = false;

@@ -30,10 +30,10 @@ namespace App.Views
 
             // Groups 609 to 612 are cleared before loading so no accuracy values from the last
             // setup remain. If nothing is selected, they stay empty.
-            ClearGroupItem(ControlIds.PageGroup602, ControlIds.PageGroup609);
-            ClearGroupItem(ControlIds.PageGroup602, ControlIds.PageGroup610);
-            ClearGroupItem(ControlIds.PageGroup602, ControlIds.PageGroup611);
-            ClearGroupItem(ControlIds.PageGroup602, ControlIds.PageGroup612);
+            ClearGroup(ControlIds.PageGroup609);
+            ClearGroup(ControlIds.PageGroup610);
+            ClearGroup(ControlIds.PageGroup611);
+            ClearGroup(ControlIds.PageGroup612);
 
             name = GetSelectedItem(ControlIds.PageGroup601Control1) as string;
             if (!string.IsNullOrEmpty(name))
@@ -167,9 +167,9 @@ namespace App.Views
         {
             GeneralOptions options = AppHost.GetUserSettings().GetGeneralOptions();
             SetPath(ControlIds.PageGroup701Edit1, AppHost.GetUserSettings().GetGeneralOptions().CodeTablePath);
-            SetChecked(ControlIds.PageGroup701Check1, CodeTableRegistry.GetCodeTable().IsEnabled());
+            SetChecked(ControlIds.PageGroup701Control1, CodeTableRegistry.GetCodeTable().IsEnabled());
             SetPath(ControlIds.PageGroup702Edit1, AppHost.GetUserSettings().GetGeneralOptions().TypeTablePath);
-            SetChecked(ControlIds.PageGroup702Check1, CodeTableRegistry.GetTypeTable().IsEnabled());
+            SetChecked(ControlIds.PageGroup702Control1, CodeTableRegistry.GetTypeTable().IsEnabled());
             SetChecked(ControlIds.PageGroup703Control1, options.FirstFlag);
             SetChecked(ControlIds.PageGroup703Control2, options.SecondFlag);
             SetChecked(ControlIds.PageGroup703Control3, options.ThirdFlag);
@@ -203,14 +203,14 @@ namespace App.Views
             {
                 // The table enable flags go straight to the registry and take effect at once,
                 // before the remaining fields are validated.
-                CodeTableRegistry.GetCodeTable().SetEnabled(IsChecked(ControlIds.PageGroup701Check1));
-                CodeTableRegistry.GetTypeTable().SetEnabled(IsChecked(ControlIds.PageGroup702Check1));
+                CodeTableRegistry.GetCodeTable().SetEnabled(IsChecked(ControlIds.PageGroup701Control1));
+                CodeTableRegistry.GetTypeTable().SetEnabled(IsChecked(ControlIds.PageGroup702Control1));
                 options.FirstFlag = IsChecked(ControlIds.PageGroup703Control1);
                 options.SecondFlag = IsChecked(ControlIds.PageGroup703Control2);
                 options.ThirdFlag = IsChecked(ControlIds.PageGroup703Control3);
                 // Strict parsing plus CheckRange limits the value to 0..50. For example, 60 or
                 // non-numeric text throws into the catch below and the method returns false.
-                options.LimitValue = GetFormatter().CheckRange(GetInteger(ControlIds.PageGroup703Edit1, ParseOptions.Strict), 0, 50);
+                options.LimitValue = GetFormatter().CheckRange(ReadInt(ControlIds.PageGroup703Edit1, ParseOptions.Strict), 0, 50);
                 options.FirstText = GetText(ControlIds.PageGroup703Edit2, ParseOptions.Default, (BuildNode)null);
                 options.SecondText = GetText(ControlIds.PageGroup703Edit3, ParseOptions.Default, (BuildNode)null);
             }
@@ -244,24 +244,24 @@ namespace App.Views
                             {
                                 AppHost.GetUserSettings().GetGeneralOptions().SetCodeTablePath(dialog.SelectedPath());
                                 SetPath(ControlIds.PageGroup701Edit1, AppHost.GetUserSettings().GetGeneralOptions().CodeTablePath);
-                                SetChecked(ControlIds.PageGroup701Check1, true);
+                                SetChecked(ControlIds.PageGroup701Control1, true);
                             }
                             else
                             {
                                 SetText(ControlIds.PageGroup701Edit1, string.Empty);
-                                SetChecked(ControlIds.PageGroup701Check1, false);
+                                SetChecked(ControlIds.PageGroup701Control1, false);
                             }
                         }
                         else if (CodeTableRegistry.GetTypeTable().Load(dialog.SelectedPath()))
                         {
                             AppHost.GetUserSettings().GetGeneralOptions().SetTypeTablePath(dialog.SelectedPath());
                             SetPath(ControlIds.PageGroup702Edit1, AppHost.GetUserSettings().GetGeneralOptions().TypeTablePath);
-                            SetChecked(ControlIds.PageGroup702Check1, true);
+                            SetChecked(ControlIds.PageGroup702Control1, true);
                         }
                         else
                         {
                             SetText(ControlIds.PageGroup702Edit1, string.Empty);
-                            SetChecked(ControlIds.PageGroup702Check1, false);
+                            SetChecked(ControlIds.PageGroup702Control1, false);
                         }
                         // The change is reported for both success and failure, as long as the
                         // dialog was confirmed, so listeners re-read the options either way.
@@ -276,7 +276,7 @@ namespace App.Views
                     // not reloaded from an old path.
                     AppHost.GetUserSettings().GetGeneralOptions().SetCodeTablePath(null);
                     SetText(ControlIds.PageGroup701Edit1, string.Empty);
-                    SetChecked(ControlIds.PageGroup701Check1, false);
+                    SetChecked(ControlIds.PageGroup701Control1, false);
                     SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetGeneralOptions(), null);
                 }
 
@@ -290,7 +290,7 @@ namespace App.Views
                     CodeTableRegistry.GetTypeTable().Unload();
                     AppHost.GetUserSettings().GetGeneralOptions().SetTypeTablePath(null);
                     SetText(ControlIds.PageGroup702Edit1, string.Empty);
-                    SetChecked(ControlIds.PageGroup702Check1, false);
+                    SetChecked(ControlIds.PageGroup702Control1, false);
                     SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetGeneralOptions(), null);
                 }
 
@@ -336,13 +336,13 @@ namespace App.Views
         {
             ReportSettings settings = AppHost.GetUserSettings().GetReportSettings();
             settings.SetModified(true);
-            settings.InsertPrintCheckbox0 = IsChecked(ControlIds.PageGroup801Control1);
-            settings.InsertPrintCheckbox1 = IsChecked(ControlIds.PageGroup801Control2);
-            settings.InsertPrintCheckbox2 = IsChecked(ControlIds.PageGroup801Control3);
-            settings.InsertPrintCheckbox3 = IsChecked(ControlIds.PageGroup801Control4);
-            settings.InsertPrintCheckbox5 = IsChecked(ControlIds.PageGroup801Control5);
-            settings.InsertPrintCheckbox6 = IsChecked(ControlIds.PageGroup801Control6);
-            settings.InsertPrintCheckbox4 = IsChecked(ControlIds.PageGroup801Control7);
+            settings.DimensionEq = IsChecked(ControlIds.PageGroup801Control1);
+            settings.DimDist = IsChecked(ControlIds.PageGroup801Control2);
+            settings.DimX = IsChecked(ControlIds.PageGroup801Control3);
+            settings.DimY = IsChecked(ControlIds.PageGroup801Control4);
+            settings.DimZ = IsChecked(ControlIds.PageGroup801Control5);
+            settings.DimRelative = IsChecked(ControlIds.PageGroup801Control6);
+            settings.DimAbsolute = IsChecked(ControlIds.PageGroup801Control7);
 
             // Listeners are told of the change before OnReset runs on the settings.
             EventBus.Raise(NotificationKind.ReportSettingsChanged, null);
@@ -441,7 +441,7 @@ namespace App.Views
                 }
                 // The stored name comes from the compiled header, not from the list text.
                 settings.LayoutName = formatter.GetHeader();
-                ClipboardHelper.Reset();
+                ClipboardHelper.CanUseGates();
             }
             catch (Exception ex)
             {

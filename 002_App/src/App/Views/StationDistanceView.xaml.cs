@@ -43,7 +43,7 @@ namespace App.Views
 				firstSource = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731364));
                 secondSource = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731381));
 
-                AppHost.GetMessageHub().Register(firstSource);
+                AppHost.GetMessageHub().SetCurrentDataSource(firstSource);
                 AppHost.GetUserSettings().GetEstimationSettings().EnableManualEstimation = false;
 
                 DataRequest s1dsQ = new DataRequest();
@@ -143,7 +143,7 @@ namespace App.Views
         }
         internal override void SetDefaultValue(BuildNode l)
         {
-			ClearGeometry(StationFieldKeys.MeasureKey, GPntGeometry.ClearMode.All);
+			ClearGeometry(StationFieldKeys.MeasureKey, GPntGeometry.CreationFlags.Cartesian);
         }
         internal override bool CanProcess(BuildNode l)
         {

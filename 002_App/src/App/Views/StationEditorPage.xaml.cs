@@ -23,12 +23,12 @@ namespace App.Views
       // attached.
       this.SetMode(StationEditorPage.ImportMode.Import_Coords);
       this.SetModel(this.controller);
-      this.controller.GetContext2().GetAdjustment().SetOptions(ColumnInfo.ColumnFlags.ShowStation);
-      this.AttachHotspot(new ColumnLink(ElementKeys.RootGroup, BindingMode.Source));
+      this.controller.GetContext2().GetAdjustment().SetOptions(StationAdjustment.FeatureFlag.ShowStation);
+      this.AttachHotspot(new ColumnLink(ElementKeys.RootGroup, BindingMode.DataSource));
       this.DetachHotspot(ElementKeys.PointGroup);
       StationAdjustment adjustment = this.controller.GetContext2().GetAdjustment();
       // Add the orientation flag on top of ShowStation instead of replacing it.
-      adjustment.SetOptions(adjustment.GetOptions() | ColumnInfo.ColumnFlags.Orientation);
+      adjustment.SetOptions(adjustment.GetOptions() | StationAdjustment.FeatureFlag.Orientation);
       OrientationHelper.AddOrientation(this, this.controller, ElementKeys.PointGroup, ElementKeys.RootGroup, this.controller.GetContext2().GetAdjustment());
       this.AddComboItem(ElementKeys.TransformModeControl, LocalizedStrings4.LocalizedText048());
       this.AddComboItem(ElementKeys.TransformModeControl, LocalizedStrings4.LocalizedText049());
@@ -84,7 +84,7 @@ namespace App.Views
     {
       // Set the view priority before looking up the data source, so the lookup works on single
       // views.
-      ComponentHost.SetLayerPriorityForViews((ControlFinder) this, ComponentHost.DataSourceOpenMode.UpdateSingleViews);
+      AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Normal);
       GDataSource dataSource = AppHelpers.FindDataSource(GDataSource.DataContentsTypes.Polar, ResourceLookup.LookupString(1405731035));
       DataRequest stationQuery = new DataRequest();
       stationQuery.SetPointId(new GPntId(5001));
@@ -114,6 +114,24 @@ namespace App.Views
     public override BindingSet GetBindings()
     {
       return StationEditorPage.bindings;
+    }
+
+    /// <summary>
+    /// How the page's footer buttons answer the keyboard (SetButtonLayout).
+    /// </summary>
+    public enum ButtonLayout
+    {
+      Default
+    }
+
+    /// <summary>
+    /// Default: the OK button is the dialog's default button, so Enter confirms.
+    /// </summary>
+    private void SetButtonLayout(ButtonLayout layout)
+    {
+      Button ok = DialogHelper.FindElementByGroup(this, ElementKeys.OkButton.Key(), ElementKeys.OkButton.Scope()) as Button;
+      if (ok != null)
+        ok.IsDefault = layout == ButtonLayout.Default;
     }
 
     public StationEditorPage.ImportMode GetMode()
@@ -176,7 +194,7 @@ namespace App.Views
           AdjustmentRunner2 runner = this.controller.BuildSolver(this.controller.GetContext2().GetAdjustment());
           // BuildSolver may give null, in which case nothing is run.
           if (runner != null)
-            AppHost.GetActiveTool().Run(runner);
+            AppHost.GetActiveTool().Matches(runner);
         }
       }
       // Any value change or mode selection change refreshes the view, so results follow the
@@ -248,14 +266,14 @@ namespace App.Views
       // run leaves no stale result.
       ViewerCommands.ResetDocument(null);
       this.controller.GetContext2().GetAdjustment().SetActive(false);
-      // Coordinates mode replaces the flags; the checked panel option then adds UseOption on top
-      // of them.
+      // Coordinates mode replaces the flags; the checked panel option then adds
+      // PreferSecondSolution on top of them.
       if (this.GetMode() == StationEditorPage.ImportMode.Import_Coords)
-        this.controller.SetFlags(CursorMode.CoordinatesOnly);
+        this.controller.SetFlags(CalcOptions.Planar);
       if (this.IsChecked(ElementKeys.PanelControl))
       {
         AdjustmentTool tool = this.controller;
-        tool.SetFlags(tool.GetFlags2() | CursorMode.UseOption);
+        tool.SetFlags(tool.GetFlags2() | CalcOptions.PreferSecondSolution);
       }
       bool flag = this.controller.TryProcess(args);
       // Write a report only when processing succeeded and the tool is enabled.

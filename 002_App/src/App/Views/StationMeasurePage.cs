@@ -40,7 +40,7 @@ namespace App.Views
             OrientationHelper.AddOrientation(this, tool, StationPageKeys.FirstStationRole, StationPageKeys.FirstStationLink, tool.Sides.First);
             OrientationHelper.AddOrientation(this, tool, StationPageKeys.SecondStationRole, StationPageKeys.SecondStationLink, tool.Sides.Second);
             resultsView.SetItems(tool.Output);
-            resultsView.SetSelectable(true);
+            resultsView.SetMultiSelect(true);
             resultsView.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText083());
             resultsView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.ASC));
             resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.ASC));
@@ -88,10 +88,10 @@ namespace App.Views
         /// </summary>
         public override bool LoadMeasurements(int l)
         {
-            AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.LIGHT_2);
+            AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Normal);
             pointsSource = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731364));
             measurementsSource = AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405731381));
-            AppHost.GetMessageHub().Subscribe(pointsSource);
+            AppHost.GetMessageHub().SetCurrentDataSource(pointsSource);
             DataRequest m;
             BuildNode r = new BuildNode();
             m = new DataRequest();
@@ -143,8 +143,8 @@ namespace App.Views
             SetMeasureRecord(StationPageKeys.SecondMeasurement, by);
             // Both sides share one BuildNode. Its modifier is set only after both have been
             // filled, and then it is submitted.
-            r.SetModifier(Modifiers2.EDIT_1);
-            SubmitCommand(r);
+            r.SetModifier(Modifiers2.Explicit);
+            PostEvent(r);
             return true;
         }
         public override void ReleaseSources()
@@ -168,7 +168,7 @@ namespace App.Views
         {
             if (m == StationPageKeys.PointResult && l is GPoint)
             {
-                SubmitCommand(null);
+                PostEvent(new BuildNode());
             }
             if (m == StationPageKeys.FirstMeasurement || m == StationPageKeys.SecondMeasurement)
             {

@@ -62,11 +62,31 @@ namespace App.Views
 			grid.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, (string)null, -1, GridColumn.BindingMode.Default));
 			grid.GetColumns().Add(new GridColumn(ColumnKind.DistanceError, (string)null, -1, GridColumn.BindingMode.Default));
 			AttachView(ControlIds.MainGroup, grid);
-			AttachSourceSelector(ControlIds.CoordsSourceA, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
-			AttachSourceSelector(ControlIds.CoordsSourceB, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+			BindSource(ControlIds.CoordsSourceA, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
+			BindSource(ControlIds.CoordsSourceB, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
 			AttachHotspot(new DragDropInfo(ControlIds.StartHotspotGroup, BindingMode.Point));
 			AttachHotspot(new DragDropInfo(ControlIds.EndHotspotGroup, BindingMode.Point));
 			SetDocument(task.Calibration);
+		}
+
+		// The calibration this page edits and the file it is kept in (OnInitialize sets it).
+		private CalibrationTransform document;
+
+		private Zalsatra.Core.Io.GPathName storageKey;
+
+		private void SetDocument(CalibrationTransform value)
+		{
+			document = value;
+		}
+
+		private void SetStorageKey(Zalsatra.Core.Io.GPathName value)
+		{
+			storageKey = value;
+		}
+
+		public override string GetStorageKey()
+		{
+			return storageKey?.GetPath();
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -140,14 +160,14 @@ namespace App.Views
 
 		public override void Reload(BuildNode args)
 		{
-			RefreshGroup(ControlIds.MainGroup);
+			UpdateView(null);
 			RefreshList(args);
 			RefreshView();
 		}
 
 		internal override void RefreshList(BuildNode args)
 		{
-			RefreshGroup(ControlIds.InfoGroup);
+			UpdateView(null);
 		}
 
 		public override void UpdateButtonStates()
@@ -233,7 +253,7 @@ namespace App.Views
 			}
 			if (args.GetKey() == EventKind.ValueChanged && args.GetTarget() == ControlIds.StartHotspotGroup)
 			{
-				RefreshGroup(ControlIds.EndHotspotGroup);
+				UpdateView(null);
 			}
 			if (args.GetKey() == EventKind.Reload)
 			{
@@ -309,7 +329,7 @@ namespace App.Views
 				item.ReferencePoint = gpoint2;
 				// -1 appends the new pair at the end of the list.
 				Points().InsertEntry(item, -1);
-				UpdateState(false);
+				task.Calibration.SetValidity(false);
 				RefreshView();
 			}
 			if (args.GetSource() == ControlIds.RemovePointButton)
@@ -319,7 +339,7 @@ namespace App.Views
 				int num = grid.GetCurrentIndex();
 				if (grid.RemoveItemAt(num))
 				{
-					UpdateState(false);
+					task.Calibration.SetValidity(false);
 					RefreshView();
 				}
 			}
@@ -662,7 +682,7 @@ namespace App.Views
 
 			internal int CompareByPointId(PointRecord5 left, PointRecord5 right)
 			{
-				return (left as PositionErrorInfo).Point().PntId().CompareTo((right as PositionErrorInfo).Point().PntId(), this.SortFlags);
+				return (left as PositionErrorInfo).Point().PntId().CompareWithOptions((right as PositionErrorInfo).Point().PntId(), this.SortFlags);
 			}
 
 			internal int CompareByDiffX(PointRecord5 left, PointRecord5 right)

@@ -76,13 +76,13 @@ namespace App.Views
 		private void RefreshDiagram()
 		{
 			diagram = shellWindow.GetShellModel();
-			diagram.SetFormatter(GetFormatter());
+			diagram.SetContext(GetFormatter());
 			diagram.SetDimensions(new GridCell((IntValue)1, (RowIndex)1));
 		}
 
         public override void ResetInputs(BuildNode node)
 		{
-			diagram.Clear();
+			diagram.ResetLayout();
 
 			groups = null;
 		}
@@ -174,25 +174,25 @@ namespace App.Views
 		{
 			IntValue column = firstSetColumn + setIndex * 2;
 
-			foreach (PointMeasurementState point in station.GetCurrentGroup().GetPoints())
+			foreach (PointMeasurementState point in station.GetCurrentGroup().Items())
 			{
-				PointMeasurementState state = station.GetGroups()[setIndex].FindPoint(point);
+				PointMeasurementState state = station.GetGroups()[setIndex].Find(point);
 				if (state != null && state.IsFace1And2Known())
 				{
-					diagram.SetValue(column, row, state.GetFacePoints1().GetFirst().GetAngle());
-					diagram.SetValue(column, row + 1, state.GetFacePoints2().GetFirst().GetAngle());
+					diagram.SetValue(column, row, state.GetFacePoints1().GetMeasurement().GetHzAngle());
+					diagram.SetValue(column, row + 1, state.GetFacePoints2().GetMeasurement().GetHzAngle());
 
 					if (collection.GetIsActive())
 					{
-						if (state.GetResultPoints1().GetFirst().HasAngle())
+						if (state.GetResultPoints1().GetMeasurement().HasHzAngle())
 						{
-							diagram.SetValue(column + 1, row, state.GetResultPoints1().GetFirst().GetAngle());
+							diagram.SetValue(column + 1, row, state.GetResultPoints1().GetMeasurement().GetHzAngle());
 						}
 					}
 
-					if (state.GetResultPoints2().GetFirst().HasAngle())
+					if (state.GetResultPoints2().GetMeasurement().HasHzAngle())
 					{
-						diagram.SetValue(column + 1, row + 1, state.GetResultPoints2().GetFirst().GetAngle());
+						diagram.SetValue(column + 1, row + 1, state.GetResultPoints2().GetMeasurement().GetHzAngle());
 
 						diagram.SetCellStyle(column + 1, row + 1, CellStyle3.Emphasis);
 					}
@@ -221,13 +221,13 @@ namespace App.Views
 					return;
 				}
 
-				for (int index = 0; index < station.GetCurrentGroup().GetPoints().Count; index++)
+				for (int index = 0; index < station.GetCurrentGroup().Items().Count; index++)
 				{
-					PointMeasurementState point = station.GetCurrentGroup().GetPoints()[index];
+					PointMeasurementState point = station.GetCurrentGroup().Items()[index];
 
-					if (!(station.GetCurrentGroup().IsClosed() && index == station.GetCurrentGroup().GetPoints().Count - 1))
+					if (!(station.GetCurrentGroup().HasSameEndpoints() && index == station.GetCurrentGroup().Items().Count - 1))
 					{
-						if (!target.AddObject(point.GetResultPoints3().GetFirst(), null, Zalsatra.Core.Data.DataSource.GDataSource.SourceKind.PointsOnly, null))
+						if (!target.AddObject(point.GetResultPoints3().GetMeasurement(), null, Zalsatra.Core.Data.DataSource.GDataSource.SourceKind.PointsOnly, null))
 						{
 							return;
 						}
@@ -238,27 +238,27 @@ namespace App.Views
 
 		private void FillPointHeader(ValueFormatter formatter, RowIndex row, PointMeasurementState point)
 		{
-			diagram.SetText(pointColumn, row, formatter.Format((IKeyedItem)point.GetPointId(), ValueFormatter.FormatOptions.Standard));
+			diagram.SetLabel(pointColumn, row, formatter.Format((IKeyedItem)point.GetPointId(), ValueFormatter.FormatOptions.Standard));
 			diagram.SetStyle(pointColumn, row, AlignmentFlags.Center);
 			diagram.SetCellStyle(pointColumn, row, CellStyle3.Emphasis);
 			diagram.RemoveSpan(new CellRange2(pointColumn, row, pointColumn, row + 1));
 
 			diagram.SetStyle(labelColumn, row, AlignmentFlags.Center);
-			diagram.SetText(labelColumn, row, CacheDecoder.LookupString(1405646699));
+			diagram.SetLabel(labelColumn, row, CacheDecoder.LookupString(1405646699));
 
 			diagram.SetStyle(labelColumn, row + 1, AlignmentFlags.Center);
-			diagram.SetText(labelColumn, row + 1, CacheDecoder.LookupString(1405752743));
+			diagram.SetLabel(labelColumn, row + 1, CacheDecoder.LookupString(1405752743));
 		}
 
 		private void FillResultColumn(ValueFormatter formatter, RowIndex row, StationGroup station, GroupCollection collection)
 		{
 			IntValue column = firstSetColumn + collection.GetMaxGroupSize() * 2;
 
-			foreach (PointMeasurementState point in station.GetCurrentGroup().GetPoints())
+			foreach (PointMeasurementState point in station.GetCurrentGroup().Items())
 			{
-				if (point.GetResultPoints3().GetFirst().HasAngle())
+				if (point.GetResultPoints3().GetMeasurement().HasHzAngle())
 				{
-					diagram.SetValue(column, row + 1, point.GetResultPoints3().GetFirst().GetAngle());
+					diagram.SetValue(column, row + 1, point.GetResultPoints3().GetMeasurement().GetHzAngle());
 					diagram.SetCellStyle(column, row + 1, CellStyle3.Emphasis);
 				}
 
@@ -272,12 +272,12 @@ namespace App.Views
 			{
 				diagram.SetCellStyle(stationColumn, row, CellStyle3.Emphasis);
 				diagram.SetStyle(stationColumn, row, AlignmentFlags.Center);
-				diagram.SetText(stationColumn, row, ResourceStrings8.StationCaption());
+				diagram.SetLabel(stationColumn, row, ResourceStrings8.StationCaption());
 				diagram.RemoveSpan(new CellRange2(stationColumn, row, stationColumn, row + 1));
 
 				diagram.SetCellStyle(pointColumn, row, CellStyle3.Emphasis);
 				diagram.SetStyle(pointColumn, row, AlignmentFlags.Center);
-				diagram.SetText(pointColumn, row, ResourceStrings8.PointCaption());
+				diagram.SetLabel(pointColumn, row, ResourceStrings8.PointCaption());
 				diagram.RemoveSpan(new CellRange2(pointColumn, row, pointColumn, row + 1));
 
 				int set = 0;
@@ -288,16 +288,16 @@ namespace App.Views
 
 					diagram.SetCellStyle(column, row, CellStyle3.Emphasis);
 					diagram.SetStyle(column, row, AlignmentFlags.Center);
-					diagram.SetText(column, row, string.Format(ResourceStrings8.SetCaptionFormat(), set + 1));
+					diagram.SetLabel(column, row, string.Format(ResourceStrings8.SetCaptionFormat(), set + 1));
 					diagram.RemoveSpan(new CellRange2(column, row, column, row + 1));
 
 					diagram.SetCellStyle(column + 1, row, CellStyle3.Emphasis);
 					diagram.SetStyle(column + 1, row, AlignmentFlags.Center);
-					diagram.SetText(column + 1, row, ResourceStrings8.DirectionCaption());
+					diagram.SetLabel(column + 1, row, ResourceStrings8.DirectionCaption());
 
 					diagram.SetCellStyle(column + 1, row + 1, CellStyle3.Emphasis);
 					diagram.SetStyle(column + 1, row + 1, AlignmentFlags.Center);
-					diagram.SetText(column + 1, row + 1, ResourceStrings8.ReducedCaption());
+					diagram.SetLabel(column + 1, row + 1, ResourceStrings8.ReducedCaption());
 
 					diagram.AddCaption(new CellRange2(column + 1, row, column + 1, (RowIndex)lastRow),
 						Side.Right, CellBorderStyle2.SS_BORDERSTYLE_FINE_SOLID);
@@ -307,7 +307,7 @@ namespace App.Views
 
 				diagram.SetCellStyle(resultColumn, row + 1, CellStyle3.Emphasis);
 				diagram.SetStyle(resultColumn, row + 1, AlignmentFlags.Center);
-				diagram.SetText(resultColumn, row + 1, ResourceStrings8.MeanCaption());
+				diagram.SetLabel(resultColumn, row + 1, ResourceStrings8.MeanCaption());
 
 				IntValue endColumn;
 				diagram.AddCaption(new CellRange2(stationColumn, row + 1, endColumn = resultColumn, row + 1), Side.Bottom, CellBorderStyle2.SS_BORDERSTYLE_THICK);
@@ -325,7 +325,7 @@ namespace App.Views
 			}
 
 			DiagramControl control = shellWindow.GetShellModel();
-			control.Clear();
+			control.ResetLayout();
 
 			if (!(collection.GetGroups().Count >= 1))
 			{
@@ -347,7 +347,7 @@ namespace App.Views
 
 			foreach (StationGroup station in collection.GetGroups())
 			{
-				control.SetText(stationColumn, row, formatter.Format((IKeyedItem)station.GetStationId(), ValueFormatter.FormatOptions.Standard));
+				control.SetLabel(stationColumn, row, formatter.Format((IKeyedItem)station.GetStationId(), ValueFormatter.FormatOptions.Standard));
 				control.SetCellStyle(stationColumn, row, CellStyle3.Emphasis);
 				control.SetStyle(stationColumn, row, AlignmentFlags.Center);
 
@@ -356,7 +356,7 @@ namespace App.Views
 
 				RowIndex pointRow = row;
 
-				foreach (PointMeasurementState point in station.GetCurrentGroup().GetPoints())
+				foreach (PointMeasurementState point in station.GetCurrentGroup().Items())
 				{
 					FillPointHeader(formatter, pointRow, point);
 
@@ -369,9 +369,9 @@ namespace App.Views
 				}
 
 				FillResultColumn(formatter, row, station, collection);
-				control.RemoveSpan(new CellRange2(stationColumn, row, stationColumn, row + station.GetCurrentGroup().GetPoints().Count * 2 - 1));
+				control.RemoveSpan(new CellRange2(stationColumn, row, stationColumn, row + station.GetCurrentGroup().Items().Count * 2 - 1));
 
-				row += station.GetCurrentGroup().GetPoints().Count * 2;
+				row += station.GetCurrentGroup().Items().Count * 2;
 			}
 
 			{

@@ -160,7 +160,7 @@ namespace App.Views
 					int index = this.grid.GetCurrentIndex();
 					if (this.grid.RemoveItemAt(index))
 					{
-						this.SetModified(false);
+						this.SetDefaultState(false);
 						this.RefreshView(null);
 						this.grid.SetFlagsAndIndex(-1);
 					}

@@ -71,8 +71,8 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
             this.SetEnabled(FieldRegistry.Control6Property, true);
             this.SetEnabled(FieldRegistry.Control2Property, true);
             this.UpdateFieldStates();
-            this.SetFieldValue(FieldRegistry.Edit4Property, new GAngle((double)GAngle.FromValue(15.3642)));
-            this.SetFieldValue(FieldRegistry.Edit6Property, new GAngle((double)GAngle.FromValue(94.2781)));
+            this.SetFieldValue(FieldRegistry.Edit4Property, new GAngle((double)GAngle.FromUnit(15.3642, AppHost.GetUserSettings().GetLineOptions().AngleUnit)));
+            this.SetFieldValue(FieldRegistry.Edit6Property, new GAngle((double)GAngle.FromUnit(94.2781, AppHost.GetUserSettings().GetLineOptions().AngleUnit)));
             this.SetFieldValue(FieldRegistry.Edit2Property, new GDistance(36.548));
             this.Recalculate();
             return true;
@@ -235,7 +235,7 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
         
         internal override bool CanHandle(BuildNode args)
         {
-            if (!this.command.IsSolvable() && args.GetCode() == 0)
+            if (!this.command.IsSolvable() && args.GetModifier() == 0)
             {
 
                 return false;

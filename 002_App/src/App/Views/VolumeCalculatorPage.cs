@@ -29,8 +29,8 @@ namespace App.Views {
 
         public VolumeCalculatorPage() {
             this.InitializeComponent();
-            this.ige(this.document);
-            this.igg(DragDropHelper.ahn.adwo);
+            this.SetModel(this.document);
+            this.SetDropMode(DragDropHelper.DropMode.Points);
             this.SetDocument(HostRouter.HostFlags.aec);
             this.pointsView = new ItemCollectionView();
             this.pointsView.SetItems(this.document.fdn);
@@ -46,11 +46,11 @@ namespace App.Views {
             this.trianglesView.GetColumns().Add(new GridColumn(ColumnKind.PntId2, null, -1, GridColumn.BindingMode.xwt));
             this.trianglesView.GetColumns().Add(new GridColumn(ColumnKind.PntId3, null, -1, GridColumn.BindingMode.xwt));
             this.AttachView(ControlKeys.ButtonPanel, this.trianglesView);
-            this.AttachHotspot(new DragDropInfo(ControlKeys.PointPanel, BindingMode.bnq));
-            this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint1Panel, BindingMode.bnq));
-            this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint2Panel, BindingMode.bnq));
-            this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint3Panel, BindingMode.bnq));
-            this.SetMeasure(ControlKeys.DistanceEditBinding, (GNumericItem)AppHost.GetUserSettings().snm().apdf, 1);
+            this.AttachHotspot(new DragDropInfo(ControlKeys.PointPanel, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint1Panel, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint2Panel, BindingMode.Point));
+            this.AttachHotspot(new DragDropInfo(ControlKeys.TrianglePoint3Panel, BindingMode.Point));
+            this.SetMeasure(ControlKeys.DistanceEditBinding, (GNumericItem)AppHost.GetUserSettings().GetCalculationSettings().VolumeMaxTriangleHeightRatio, 1);
         }
 
         private static readonly BindingSet bindings = new BindingSet(new CommandDescriptor[] {
@@ -73,17 +73,28 @@ namespace App.Views {
 
         public override bool ProcessStep(int l) {
             if (l == 0) {
-                AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.akb);
-                this.ikl(AppHelpers.GetSecondaryKey().tqq(new PathSegment(CacheDecoder.LookupString(1405734545))));
+                AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Normal);
+                this.SetStorageKey(AppHelpers.GetSecondaryKey().Combine(new PathSegment(CacheDecoder.LookupString(1405734545))));
             }
             if (l == 1) {
-                this.SetMeasure(ControlKeys.DistanceEditBinding, new GDistance(10));
+                this.SetMeasure(ControlKeys.DistanceEditBinding, new GDistance(10d));
                 this.EraseTriangles();
             }
             this.pointsView.SetCurrentIndex(0);
             this.trianglesView.SetCurrentIndex(0);
-            this.__nc417bfd3f633f9a5e50ea176(true);
+            this.SetDefaultState(true);
             return true;
+        }
+
+        // The file the page's document is kept in (ProcessStep sets it).
+        private GPathName storageKey;
+
+        private void SetStorageKey(GPathName value) {
+            this.storageKey = value;
+        }
+
+        public override string GetStorageKey() {
+            return this.storageKey?.GetPath();
         }
 
         public override BindingSet GetBindings() {
@@ -92,24 +103,24 @@ namespace App.Views {
 
         private bool AddPoint(Zalsatra.Core.BaseTypes.GPoint l) {
             if (!l.HasAngle()) {
-                AppHost.ShowErrorMessage(LogLevel3.xhv, global::LocalizedStrings.ResourceString184(), null, null, MessageOptions.ype);
+                AppHost.ShowErrorMessage(LogLevel3.Error, global::LocalizedStrings.ResourceString184(), null, null, MessageOptions.None);
                 this.FocusElement(ControlKeys.PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, true);
                 return false;
             }
             PointRecord5 l2 = new PointRecord5();
             l2.SetPoint(l);
-            this.document.fdn.deu(l2, -1);
+            this.document.fdn.InsertEntry(l2, -1);
             return true;
         }
 
         private bool PickPoint(BuildNode l) {
-            Zalsatra.Core.BaseTypes.GPoint l2 = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.xqt);
-            if (!this.ili(ControlKeys.PointPanel, l2, l, ValueFormatter.ParseOptions.curCROSS)) {
+            Zalsatra.Core.BaseTypes.GPoint l2 = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
+            if (!this.TryReadPoint(ControlKeys.PointPanel, l2, l, ValueFormatter.ParseOptions.curCROSS)) {
                 return false;
             }
             this.AddPoint(l2);
             this.pointsView.SetFlagsAndIndex(-1);
-            this.dyv(ControlKeys.PointPanel, l2.PntId());
+            this.ApplyPointSelection(ControlKeys.PointPanel, l2.PntId());
             return true;
         }
 
@@ -117,8 +128,8 @@ namespace App.Views {
             DocumentModel.TriangleRecord l2 = new DocumentModel.TriangleRecord();
             int i;
             for (i = 0; i < 3; i++) {
-                Zalsatra.Core.BaseTypes.GPoint l3 = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.xqt);
-                if (!this.ili(new ControlGroup(ControlKeys.TrianglePoint1Panel.ekm() + i), l3, l, ValueFormatter.ParseOptions.curCROSS)) {
+                Zalsatra.Core.BaseTypes.GPoint l3 = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
+                if (!this.TryReadPoint(new ControlGroup(ControlKeys.TrianglePoint1Panel.GetValue() + i), l3, l, ValueFormatter.ParseOptions.curCROSS)) {
                     return false;
                 }
                 if (!l3.HasAngle()) {
@@ -135,7 +146,7 @@ namespace App.Views {
         private void RemoveSelectedTriangle() {
             int l = this.trianglesView.GetCurrentIndex();
             if (this.trianglesView.RemoveItemAt(l)) {
-                this.__nc417bfd3f633f9a5e50ea176(false);
+                this.SetDefaultState(false);
                 this.trianglesView.SetFlagsAndIndex(-1);
             }
             this.UpdateCalculateState();
@@ -146,16 +157,16 @@ namespace App.Views {
                 return;
             }
             this.document.fdz();
-            this.__nc417bfd3f633f9a5e50ea176(false);
+            this.SetDefaultState(false);
             this.trianglesView.SetFlagsAndIndex(-1);
             this.UpdateCalculateState();
-            ikq(CommandId.ClearTriangles);
+            UpdateView(CommandId.ClearTriangles);
         }
 
         public override void UpdateCalculateState() {
-            iif(ControlKeys.CalculateButtonBinding);
-            if (this.document.fdo.del() == 0) {
-                iie(ControlKeys.CalculateButtonBinding, global::LocalizedStrings.ResourceString059());
+            ClearError(ControlKeys.CalculateButtonBinding);
+            if (this.document.fdo.GetCount() == 0) {
+                SetError(ControlKeys.CalculateButtonBinding, global::LocalizedStrings.ResourceString059());
             }
         }
 
@@ -165,10 +176,10 @@ namespace App.Views {
                 this.SetMeasure(ControlKeys.ZValueBinding, document.fdl.ffb());
             }
             if (l.GetKey() == CommandId.SelectionChanged) {
-                if (l.GetSource() == ControlKeys.PointListBinding && l.GetIndex() >= 0 && l.GetIndex() < document.fdn.del()) {
+                if (l.GetSource() == ControlKeys.PointListBinding && l.GetIndex() >= 0 && l.GetIndex() < document.fdn.GetCount()) {
                     SetPointRecord(ControlKeys.PointPanel, document.fdn[l.GetIndex()].Point());
                 }
-                if (l.GetSource() == ControlKeys.TriangleListBinding && l.GetIndex() >= 0 && l.GetIndex() < document.fdo.del()) {
+                if (l.GetSource() == ControlKeys.TriangleListBinding && l.GetIndex() >= 0 && l.GetIndex() < document.fdo.GetCount()) {
                     DocumentModel.TriangleRecord l2 = document.fdo[l.GetIndex()] as DocumentModel.TriangleRecord;
                     SetPointRecord(ControlKeys.TrianglePoint1Panel, l2.fep[0]);
                     SetPointRecord(ControlKeys.TrianglePoint2Panel, l2.fep[1]);
@@ -181,12 +192,12 @@ namespace App.Views {
             }
             if (l.GetKey() == CommandId.Click) {
                 if (l.GetSource() == ControlKeys.AddPointButtonBinding) {
-                    ikh(CommandId.AddPoint);
+                    PostEvent(CommandId.AddPoint);
                 }
                 if (l.GetSource() == ControlKeys.RemovePointButtonBinding) {
                     int l2 = this.pointsView.GetCurrentIndex();
                     if (this.pointsView.RemoveItemAt(l2)) {
-                        this.__nc417bfd3f633f9a5e50ea176(false);
+                        this.SetDefaultState(false);
                         this.pointsView.SetFlagsAndIndex(-1);
                     }
                 }
@@ -210,17 +221,19 @@ namespace App.Views {
         }
 
         internal override bool TryReadDistance(BuildNode l) {
-            document.fdl.ffa(ikz(ControlKeys.EditDistanceBinding, ValueFormatter.ParseOptions.curCROSS));
-            document.fdl.ffc(ilw(ControlKeys.ZValueBinding, l, ValueFormatter.ParseOptions.curCROSS));
+            document.fdl.ffa(GetText(ControlKeys.EditDistanceBinding, ValueFormatter.ParseOptions.curCROSS));
+            GHeight reference;
+            TryReadHeight(ControlKeys.ZValueBinding, out reference, l, ValueFormatter.ParseOptions.curCROSS);
+            document.fdl.ffc(reference);
             if (!document.fdl.ffb().IsReady()) {
                 return false;
             }
             {
-                GNumericItem l2 = ilx(ControlKeys.DistanceEditBinding, ValueFormatter.ParseOptions.curREAL);
-                if (!l2.IsReady()) {
+                double l2;
+                if (!this.TryGetDouble(ControlKeys.DistanceEditBinding, out l2, ValueFormatter.ParseOptions.curREAL)) {
                     return false;
                 }
-                AppHost.GetUserSettings().snm().apdf = (double)l2;
+                AppHost.GetUserSettings().GetCalculationSettings().VolumeMaxTriangleHeightRatio = l2;
                 return true;
             }
         }
@@ -228,12 +241,12 @@ namespace App.Views {
         public override void __n59b5bcea6b0f68812d6cb72d(BuildNode l) {
             this.pointsView.SetFlagsAndIndex(-1);
             this.trianglesView.SetFlagsAndIndex(-1);
-            this.cva(ControlKeys.PointPanel);
+            this.FocusGroup(ControlKeys.PointPanel);
             this.FocusElement(ControlKeys.EditDistanceBinding, false);
         }
 
         internal override void OnActivated(BuildNode l) {
-            this.cva(ControlKeys.ResultPanel);
+            this.FocusGroup(ControlKeys.ResultPanel);
         }
 
         internal override bool OnLoadRequest(BuildNode l) {
@@ -254,15 +267,15 @@ namespace App.Views {
                 return false;
             }
             if (m == ControlKeys.PointPanel) {
-                if (AppHost.GetUserSettings().snm().apcq) {
-                    AppHost.GetMeasurementConverter().xcd(l2);
+                if (AppHost.GetUserSettings().GetCalculationSettings().RoundInputData) {
+                    AppHost.GetMeasurementConverter().ConvertPointAngles(l2, -1, -1);
                 }
                 if (!AddPoint(l2)) {
                     r.SetIsVisible(true);
                 }
-                if ((r.GetFlags() & (DragDropHelper.ModeFlags.adwr | DragDropHelper.ModeFlags.adwq | DragDropHelper.ModeFlags.adwp)) != 0) {
+                if (r.GetFlags() != DragDropHelper.ModeFlags.None) {
                     this.pointsView.SetFlagsAndIndex(-1);
-                    dyv(ControlKeys.PointPanel, l2.PntId());
+                    ApplyPointSelection(ControlKeys.PointPanel, l2.PntId());
                 }
             }
             return false;
@@ -278,7 +291,7 @@ namespace App.Views {
 
         public override void OnPointsImported(CommandArgs2 l) {
             document.fef(l);
-            ikq(CommandId.ImportPoints);
+            UpdateView(CommandId.ImportPoints);
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -163,6 +163,11 @@ namespace App.Views
         DateCreated,
         DateModified,
         CoordWeightXY,
-        CoordWeightZ
+        CoordWeightZ,
+        BtnApply,
+        BtnShowInfo,
+        IconStatus,
+        CoordinateDifference,
+        Button11
     }
 }

@@ -26,8 +26,8 @@ namespace App.Views
             // The edit shows the stored value aozn as an X coordinate. It is written back only in
             // automatic mode and only when parsing succeeds, as in ApplyChanges.
             SetCoordinateField(
-            ControlMap.ValueEdit.msh(), new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, AppHost.GetUserSettings().snt().aozn), 
-            ControlMap.ValueEdit.msi());
+            ControlMap.ValueEdit.Key(), new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, AppHost.GetUserSettings().snt().aozn), 
+            ControlMap.ValueEdit.Scope());
             // All three database notifications share one handler. Each one re-reads the controller
             // and refreshes the enabled states.
             EventBus.Subscribe(NotificationKind.DatabaseConnected, this, this.OnDatabaseStateChanged, 0);
@@ -406,11 +406,11 @@ namespace App.Views
             {
                 // Calls with the same true argument only follow a successful save. Removing or
                 // reloading rows calls it with false.
-                if ((node.GetSource().msi() == ControlId.BtnSaveToFile) && (pointStore.SaveFile(null)))
+                if ((node.GetSource().Scope() == ControlId.BtnSaveToFile) && (pointStore.SaveFile(null)))
                 {
                     __nc417bfd3f633f9a5e50ea176(true);
                 }
-                if (node.GetSource().msi() == ControlId.BtnRemove)
+                if (node.GetSource().Scope() == ControlId.BtnRemove)
                 {
                     // The index is read before removal and passed back to ijh afterwards. The view
                     // refreshes only when removal succeeds, so a failed removal leaves the grid as

@@ -224,7 +224,7 @@ namespace App.Views
 		{
 			var itemIndex = _mContentsDefinition.IndexOf(name);
 			if (itemIndex >= 0) return new ControlBinding(ControlIdDataSource, (ControlId) (itemIndex + HeaderIdMin));
-			return ControlBinding.Empty;
+			return ControlBinding.Unset;
 		}
 
 		private static ControlBinding GetFieldBinding(int itemIndex)
@@ -333,7 +333,7 @@ namespace App.Views
 			Grid.SetRow(button, row);
 			Grid.SetColumn(button, column);
 			button.SetValue(DialogProperties.DialogGroupIdProperty, binding.GetGroup().GetNumber());
-			button.SetValue(DialogProperties.DialogDataTypeProperty, binding.GetControlId());
+			button.SetValue(DialogProperties.DialogDataTypeProperty, binding.Scope());
 			RegisterBinding(DialogProperties.GetDialogBinding(button), button);
 			return button;
 		}
@@ -357,7 +357,7 @@ namespace App.Views
 		private string GetFieldValue(int index)
 		{
 			var binding = GetFieldBinding(index);
-			if (binding.IsEmpty())
+			if (binding.IsNeutral())
 				return string.Empty;
 			var field = _mContentsDefinition.GetFields()[index];
 			if (field != null && field.GetSourceKind() == ConfigEntry.SourceKind.List)

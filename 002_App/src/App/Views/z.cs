@@ -160,14 +160,14 @@ namespace App.Views {
 					insertIndex = GetSelectedIndex(PointEditorControlIds.PointListKey);
 					InsertPoint(point, insertIndex);
 					pointsView.SetFlagsAndIndex(insertIndex + 1);
-					SetModified(false);
+					SetDefaultState(false);
 				}
 
 				if (args.GetSource() == PointEditorControlIds.RemovePointKey) {
 					removeIndex = GetSelectedIndex(PointEditorControlIds.PointListKey);
 					if (pointsView.RemoveItemAt(removeIndex)) {
 						pointsView.SetFlagsAndIndex(removeIndex);
-						SetModified(false);
+						SetDefaultState(false);
 					}
 				}
 
@@ -186,7 +186,7 @@ namespace App.Views {
 				if (args.GetSource() == PointEditorControlIds.Button2Key) {
 					runner = traverse.CreateAdjustment();
 					if (runner != null) {
-						AppHost.GetActiveTool().Execute(runner);
+						AppHost.GetActiveTool().Matches(runner);
 					}
 				}
 			}

@@ -17,7 +17,8 @@ namespace Zalsatra.Core.BaseTypes
         public enum FaceOrientation
         {
             Face1 = 0,
-            Face2
+            Face2,
+            Unknown
         }
 
         /// <summary>
@@ -211,6 +212,11 @@ namespace Zalsatra.Core.BaseTypes
         public bool HasZenithAngle() { return _zAngle.IsSet(); }
         public bool HasZenith() { return _zAngle.IsSet(); }
         public bool HasVAngle() { return _zAngle.IsSet(); }
+        /// <summary>
+        /// True when the horizontal or the zenith angle of the measurement is not set
+        /// (AppHost.MeasurementConverter.ReportMissingAngles).
+        /// </summary>
+        public bool HasMissingAngles() { return !_hzAngle.IsSet() || !_zAngle.IsSet(); }
         public void SetZAngle(GAngle a) { _zAngle = a; }
         public void SetZenithAngle(GAngle a) { _zAngle = a; }
         public void SetVerticalAngle(GAngle a) { _zAngle = a; }
@@ -421,6 +427,12 @@ namespace Zalsatra.Core.BaseTypes
         /// </summary>
         public GDistance GetOffsetZ() { return _offsetVertical; }
         public void SetOffsetZ(GDistance d) { _offsetVertical = d; }
+
+        /// <summary>
+        /// The offset of the measurement as one value (the expression variable of bpi): the transverse
+        /// (horizontal) offset, as GetOffsetXY.
+        /// </summary>
+        public GDistance GetOffset() { return _offsetTransverse; }
 
         public bool HasOffset()
         {

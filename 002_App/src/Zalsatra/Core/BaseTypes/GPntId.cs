@@ -11,6 +11,17 @@ namespace Zalsatra.Core.BaseTypes
     /// </summary>
     public sealed partial class GPntId
     {
+        private static long lastNewId;
+
+        /// <summary>
+        /// A new id number for a point that has none (ViewerCommands gives one to every point it
+        /// queues): 1, 2, 3, ... for the run of the program, never the same twice.
+        /// </summary>
+        public static long NewId()
+        {
+            return System.Threading.Interlocked.Increment(ref lastNewId);
+        }
+
         /// <summary>
         /// Kind of an id.
         /// </summary>

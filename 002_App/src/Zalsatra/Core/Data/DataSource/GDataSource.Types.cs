@@ -79,6 +79,18 @@ namespace Zalsatra.Core.Data.DataSource
         }
 
         /// <summary>
+        /// Which view of a measurement source is current: the polar measurements, or the coordinates
+        /// or the heights computed from them (CalcWorkflow switches it while it sets up the column
+        /// configurations of each view).
+        /// </summary>
+        public enum ViewMode
+        {
+            Polar = 0,
+            Coords,
+            Heights
+        }
+
+        /// <summary>
         /// What ApplyVisibility does with the records that are no stations: show all, hide the
         /// selected ones, or hide all of them.
         /// </summary>

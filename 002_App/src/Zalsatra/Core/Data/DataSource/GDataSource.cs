@@ -38,6 +38,7 @@ namespace Zalsatra.Core.Data.DataSource
 		bool mIsLocked;
 		bool mIsChanged;
 		bool mIsLoaded;
+		ViewMode mViewMode; // the current view of a measurement source
 		bool mIsFrozen;
 		DateTime _mLastSaved;
 		[NonSerialized]
@@ -1943,6 +1944,19 @@ namespace Zalsatra.Core.Data.DataSource
 			if ((crsIter.GetAttributes() & DataObjectAttributes.Hidden) != 0)
 				return true;
 			return false;
+		}
+
+		/// <summary>
+		/// Makes the given view of the source current (the polar, coordinate or height view).
+		/// </summary>
+		public void ApplyVisibility(ViewMode mode)
+		{
+			mViewMode = mode;
+		}
+
+		public ViewMode GetViewMode()
+		{
+			return mViewMode;
 		}
 
 		/// <summary>

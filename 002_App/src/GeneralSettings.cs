@@ -1,0 +1,347 @@
+using Zalsatra.Core.Io;
+
+/// <summary>
+/// The general options of the user settings (ProjectSettings.GetGeneralSettings): whether the program
+/// asks its confirmations (ConfirmationDialog stores the opposite of its skip box here; the main
+/// window saves the group on closing), and the first page of the settings dialog (ConnectedView:
+/// units, point numbers, offsets, input preferences, colours and files of the data sources, overtype).
+/// </summary>
+[Setting(apal = "GeneralSettings")]
+public sealed class GeneralSettings : ConfigurableItem
+{
+    private bool askConfirmation = true;
+
+    [Setting(apan = "AskConfirmation")]
+    public bool AskConfirmation
+    {
+        get { return askConfirmation; }
+        set { askConfirmation = value; }
+    }
+
+    /// <summary>The coordinate system kind of the settings dialog's first page (group 102).</summary>
+    public enum CoordinateMode
+    {
+        Metric,
+        Cadastral,
+        Imperial
+    }
+
+    /// <summary>Which levelling minutes are kept (group 105): per station, per point or none.</summary>
+    public enum LevelMode
+    {
+        NoMinuteStationPoint,
+        MinuteStation,
+        MinutePoint
+    }
+
+    private CoordinateMode units = CoordinateMode.Metric;
+    [Setting(apan = "Units")]
+    public CoordinateMode Units
+    {
+        get { return units; }
+        set { units = value; }
+    }
+
+    private bool useProjections;
+    [Setting(apan = "UseProjections")]
+    public bool UseProjections
+    {
+        get { return useProjections; }
+        set { useProjections = value; }
+    }
+
+    private bool showPointNumbers;
+    [Setting(apan = "ShowPointNumbers")]
+    public bool ShowPointNumbers
+    {
+        get { return showPointNumbers; }
+        set { showPointNumbers = value; }
+    }
+
+    private ProjectionMode stationDisplay = ProjectionMode.Visible;
+    [Setting(apan = "StationDisplay")]
+    public ProjectionMode StationDisplay
+    {
+        get { return stationDisplay; }
+        set { stationDisplay = value; }
+    }
+
+    private bool addEastOffset;
+    [Setting(apan = "AddEastOffset")]
+    public bool AddEastOffset
+    {
+        get { return addEastOffset; }
+        set { addEastOffset = value; }
+    }
+
+    private bool subtractOffsets;
+    [Setting(apan = "SubtractOffsets")]
+    public bool SubtractOffsets
+    {
+        get { return subtractOffsets; }
+        set { subtractOffsets = value; }
+    }
+
+    private bool heightAsZ;
+    [Setting(apan = "HeightAsZ")]
+    public bool HeightAsZ
+    {
+        get { return heightAsZ; }
+        set { heightAsZ = value; }
+    }
+
+    private bool heightAsH;
+    [Setting(apan = "HeightAsH")]
+    public bool HeightAsH
+    {
+        get { return heightAsH; }
+        set { heightAsH = value; }
+    }
+
+    private bool swapEastNorth;
+    [Setting(apan = "SwapEastNorth")]
+    public bool SwapEastNorth
+    {
+        get { return swapEastNorth; }
+        set { swapEastNorth = value; }
+    }
+
+    private bool decimalComma;
+    [Setting(apan = "DecimalComma")]
+    public bool DecimalComma
+    {
+        get { return decimalComma; }
+        set { decimalComma = value; }
+    }
+
+    private LevelMode levelling = LevelMode.NoMinuteStationPoint;
+    [Setting(apan = "Levelling")]
+    public LevelMode Levelling
+    {
+        get { return levelling; }
+        set { levelling = value; }
+    }
+
+    private string workerName = string.Empty;
+    [Setting(apan = "WorkerName")]
+    public string WorkerName
+    {
+        get { return workerName; }
+        set { workerName = value; }
+    }
+
+    private bool editAfterStart;
+    [Setting(apan = "EditAfterStart")]
+    public bool EditAfterStart
+    {
+        get { return editAfterStart; }
+        set { editAfterStart = value; }
+    }
+
+    private bool editAfterEachObservation;
+    [Setting(apan = "EditAfterEachObservation")]
+    public bool EditAfterEachObservation
+    {
+        get { return editAfterEachObservation; }
+        set { editAfterEachObservation = value; }
+    }
+
+    private bool keepAddingSites;
+    [Setting(apan = "KeepAddingSites")]
+    public bool KeepAddingSites
+    {
+        get { return keepAddingSites; }
+        set { keepAddingSites = value; }
+    }
+
+    private bool openAll;
+    [Setting(apan = "OpenAll")]
+    public bool OpenAll
+    {
+        get { return openAll; }
+        set { openAll = value; }
+    }
+
+    private string projectCoordsColor = string.Empty;
+    [Setting(apan = "ProjectCoordsColor")]
+    public string ProjectCoordsColor
+    {
+        get { return projectCoordsColor; }
+        set { projectCoordsColor = value; }
+    }
+
+    private string activeCoordsColor = string.Empty;
+    [Setting(apan = "ActiveCoordsColor")]
+    public string ActiveCoordsColor
+    {
+        get { return activeCoordsColor; }
+        set { activeCoordsColor = value; }
+    }
+
+    private string polarColor = string.Empty;
+    [Setting(apan = "PolarColor")]
+    public string PolarColor
+    {
+        get { return polarColor; }
+        set { polarColor = value; }
+    }
+
+    private string orthogonalColor = string.Empty;
+    [Setting(apan = "OrthogonalColor")]
+    public string OrthogonalColor
+    {
+        get { return orthogonalColor; }
+        set { orthogonalColor = value; }
+    }
+
+    private string levellingColor = string.Empty;
+    [Setting(apan = "LevellingColor")]
+    public string LevellingColor
+    {
+        get { return levellingColor; }
+        set { levellingColor = value; }
+    }
+
+    private string editor = string.Empty;
+    [Setting(apan = "Editor")]
+    public string Editor
+    {
+        get { return editor; }
+        set { editor = value; }
+    }
+
+    private bool overtypePoints;
+    [Setting(apan = "OvertypePoints")]
+    public bool OvertypePoints
+    {
+        get { return overtypePoints; }
+        set { overtypePoints = value; }
+    }
+
+    private bool overtypeLines;
+    [Setting(apan = "OvertypeLines")]
+    public bool OvertypeLines
+    {
+        get { return overtypeLines; }
+        set { overtypeLines = value; }
+    }
+
+    private bool addStations;
+    [Setting(apan = "AddStations")]
+    public bool AddStations
+    {
+        get { return addStations; }
+        set { addStations = value; }
+    }
+
+    private bool overtypeStations;
+    [Setting(apan = "OvertypeStations")]
+    public bool OvertypeStations
+    {
+        get { return overtypeStations; }
+        set { overtypeStations = value; }
+    }
+
+    private GPathName currentProjectCoordDirectory;
+    [Setting(apan = "CurrentProjectCoordDirectory")]
+    public GPathName CurrentProjectCoordDirectory
+    {
+        get { return currentProjectCoordDirectory; }
+        set { currentProjectCoordDirectory = value; }
+    }
+
+    /// <summary>The file of the project coordinates (group 108); null when none is assigned.</summary>
+    public GPathName CurrentProjectCoordDirectoryGPath()
+    {
+        return CurrentProjectCoordDirectory;
+    }
+
+    public void AcceptCurrentProjectCoordDirectoryGPath(GPathName path)
+    {
+        CurrentProjectCoordDirectory = path;
+    }
+
+    private GPathName activeCoordDirectory;
+    [Setting(apan = "ActiveCoordDirectory")]
+    public GPathName ActiveCoordDirectory
+    {
+        get { return activeCoordDirectory; }
+        set { activeCoordDirectory = value; }
+    }
+
+    /// <summary>The file of the active coordinates (group 109); null when none is assigned.</summary>
+    public GPathName ActiveCoordDirectoryGPath()
+    {
+        return ActiveCoordDirectory;
+    }
+
+    public void AcceptActiveCoordDirectoryGPath(GPathName path)
+    {
+        ActiveCoordDirectory = path;
+    }
+
+    private GPathName activeCoordDirectoryPolar;
+    [Setting(apan = "ActiveCoordDirectoryPolar")]
+    public GPathName ActiveCoordDirectoryPolar
+    {
+        get { return activeCoordDirectoryPolar; }
+        set { activeCoordDirectoryPolar = value; }
+    }
+
+    /// <summary>The file of the polar data (group 110); null when none is assigned.</summary>
+    public GPathName ActiveCoordDirectoryPolarGPath()
+    {
+        return ActiveCoordDirectoryPolar;
+    }
+
+    public void AcceptActiveCoordDirectoryPolarGPath(GPathName path)
+    {
+        ActiveCoordDirectoryPolar = path;
+    }
+
+    private GPathName activeCoordDirectoryOrtho;
+    [Setting(apan = "ActiveCoordDirectoryOrtho")]
+    public GPathName ActiveCoordDirectoryOrtho
+    {
+        get { return activeCoordDirectoryOrtho; }
+        set { activeCoordDirectoryOrtho = value; }
+    }
+
+    /// <summary>The file of the orthogonal data (group 111); null when none is assigned.</summary>
+    public GPathName ActiveCoordDirectoryOrthoGPath()
+    {
+        return ActiveCoordDirectoryOrtho;
+    }
+
+    public void AcceptActiveCoordDirectoryOrthoGPath(GPathName path)
+    {
+        ActiveCoordDirectoryOrtho = path;
+    }
+
+    private GPathName activeCoordDirectoryHeight;
+    [Setting(apan = "ActiveCoordDirectoryHeight")]
+    public GPathName ActiveCoordDirectoryHeight
+    {
+        get { return activeCoordDirectoryHeight; }
+        set { activeCoordDirectoryHeight = value; }
+    }
+
+    /// <summary>The file of the levelling data (group 112); null when none is assigned.</summary>
+    public GPathName ActiveCoordDirectoryHeightGPath()
+    {
+        return ActiveCoordDirectoryHeight;
+    }
+
+    public void AcceptActiveCoordDirectoryHeightGPath(GPathName path)
+    {
+        ActiveCoordDirectoryHeight = path;
+    }
+
+    /// <summary>
+    /// The east offset changes how coordinates are shown, so open views are told to redisplay them.
+    /// </summary>
+    public void ApplyOffsets()
+    {
+        EventBus.Raise(NotificationKind.DisplayFormatsChanged, this);
+    }
+}

@@ -1,0 +1,78 @@
+using Zalsatra.Core.BaseTypes;
+using App.Views;
+
+/// <summary>
+/// The point rows of a page (the point selection page, ProjectWindow): a row's point id, its
+/// attributes (code, type, precision, origin), its coordinates and a number of a slot, each read
+/// into a point with the program's formatter; an empty field leaves its value as it is.
+/// </summary>
+public abstract partial class PageBase
+{
+    public bool ReadPointId(ControlGroup group, out PointId id, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return TryGetPointId(group, out id, node, options);
+    }
+
+    /// <summary>
+    /// False at the first attribute that cannot be read (its field is marked).
+    /// </summary>
+    public bool ReadPointAttributes(ControlGroup group, GPoint point, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code))
+        {
+            point.SetPntCode(new GPntCode(GetText(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code, options, node)));
+        }
+        GPntType type;
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Type))
+        {
+            if (!TryReadType(group, out type, node, options))
+                return false;
+            point.SetPntType(type);
+        }
+        GPntPrec precision;
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec))
+        {
+            if (!TryReadPrecision(group, out precision, node, options))
+                return false;
+            point.SetPrecision(precision);
+        }
+        GPntOrigin origin;
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Origin))
+        {
+            if (!TryReadOrigin(group, out origin, node, options))
+                return false;
+            point.SetOrigin(origin);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// The X, Y and Z of a group into the point's primary geometry, as ReadGeometry reads them.
+    /// </summary>
+    public bool ReadCoordinates(ControlGroup group, GPoint point, BuildNode node, ValueFormatter.ParseOptions options)
+    {
+        return ReadGeometry(group, point.GetPrimaryGeometry(), node, options);
+    }
+
+    /// <summary>
+    /// A number of a slot; an empty field gives an empty number. False, with the field marked, when
+    /// the text is no number.
+    /// </summary>
+    public bool ReadNumber(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GNumericItem value, ValueFormatter.ParseOptions options)
+    {
+        if (IsFieldEmpty(group, part))
+        {
+            value = new GNumericItem();
+            return true;
+        }
+        return TryReadTyped(group, part, out value, null, (string text, out GNumericItem number) => GetFormatter().TryParseNumericItem(text, out number, options));
+    }
+
+    /// <summary>
+    /// The caption of a row, shown in the field of the given slot.
+    /// </summary>
+    public void SetRowCaption(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, string caption)
+    {
+        SetText(new ControlBinding(group, part), caption);
+    }
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// The window layout of the user settings (ProjectSettings.GetLayoutSettings): the saved layout the
+/// main window applies when it is loaded and saves on closing (empty = the default layout).
+/// </summary>
+[Setting(apal = "LayoutSettings")]
+public sealed class WindowLayoutSettings : ConfigurableItem
+{
+    private string layout;
+
+    [Setting(apan = "Layout")]
+    public string Layout
+    {
+        get { return layout; }
+        set { layout = value; }
+    }
+
+    /// <summary>Back to the default layout (the Reset layout command); saved with the group.</summary>
+    public void Reset()
+    {
+        layout = null;
+        SetModified(true);
+    }
+}

@@ -1,0 +1,94 @@
+using System.IO;
+using Xunit;
+using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Io;
+
+namespace Zalsatra.Tests.ViewsC
+{
+    public class DocumentModelTests
+    {
+        private static GPoint Pt(long id, double x, double y, double z)
+        {
+            GPoint p = new GPoint(GDataObject.CreationOptions.None);
+            p.SetPntId(new GPntId(id));
+            p.SetXValue(x);
+            p.SetYValue(y);
+            p.SetZValue(z);
+            return p;
+        }
+
+        // A 10 x 10 square at height 2, split into two triangles by hand.
+        private static DocumentModel Square(double reference)
+        {
+            DocumentModel doc = new DocumentModel();
+            GPoint[] p = { Pt(1, 0, 0, 2), Pt(2, 10, 0, 2), Pt(3, 10, 10, 2), Pt(4, 0, 10, 2) };
+            foreach (GPoint point in p)
+            {
+                PointRecord5 entry = new PointRecord5();
+                entry.SetPoint(point);
+                doc.fdn.InsertEntry(entry, -1);
+            }
+            DocumentModel.TriangleRecord a = new DocumentModel.TriangleRecord();
+            a.fep[0] = p[0]; a.fep[1] = p[1]; a.fep[2] = p[2];
+            DocumentModel.TriangleRecord b = new DocumentModel.TriangleRecord();
+            b.fep[0] = p[0]; b.fep[1] = p[2]; b.fep[2] = p[3];
+            doc.fdv(a);
+            doc.fdv(b);
+            doc.fdl.ffc(new GHeight(reference));
+            return doc;
+        }
+
+        [Fact]
+        public void VolumeAndAreaArePrismsOverTheReference()
+        {
+            DocumentModel doc = Square(0d);
+            doc.fdw();
+            Assert.Equal(200d, (double)doc.fdm.fen(), 6);
+            Assert.Equal(100d, (double)doc.fdm.fej(), 6);
+
+            // Above the surface the volume counts negative: (2 - 5) * 100.
+            DocumentModel below = Square(5d);
+            below.fdw();
+            Assert.Equal(-300d, (double)below.fdm.fen(), 6);
+        }
+
+        [Fact]
+        public void TriangulationCoversTheSquareAroundACentrePoint()
+        {
+            DocumentModel doc = new DocumentModel();
+            foreach (GPoint point in new[] { Pt(1, 0, 0, 2), Pt(2, 10, 0, 2), Pt(3, 10, 10, 2), Pt(4, 0, 10, 2), Pt(5, 5, 5, 4) })
+            {
+                PointRecord5 entry = new PointRecord5();
+                entry.SetPoint(point);
+                doc.fdn.InsertEntry(entry, -1);
+            }
+            doc.fdl.ffc(new GHeight(0d));
+            doc.fec();
+            doc.fdw();
+            // Four triangles from the centre to each side: 4 x 25 m2, mean height (2 + 2 + 4) / 3.
+            Assert.Equal(4, doc.fdo.GetCount());
+            Assert.Equal(100d, (double)doc.fdm.fej(), 6);
+            Assert.Equal(800d / 3d, (double)doc.fdm.fen(), 6);
+        }
+
+        [Fact]
+        public void SavedDocumentOpensWithTheSamePointsTrianglesAndReference()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "vc2-volume-" + System.Guid.NewGuid().ToString("N") + ".txt");
+            try
+            {
+                Assert.True(Square(1d).fee(new GPathName(file), ContentBox.None));
+                DocumentModel opened = new DocumentModel();
+                Assert.True(opened.fed(new GPathName(file)));
+                Assert.Equal(4, opened.fdn.GetCount());
+                Assert.Equal(2, opened.fdo.GetCount());
+                opened.fdw();
+                Assert.Equal(100d, (double)opened.fdm.fen(), 6);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
