@@ -299,7 +299,7 @@ public sealed class MessageCommand : IMatcher
 
     public bool Matches(AdjustmentRunner2 runner)
     {
-        ElementRegistry.Register(new AdjustmentMessage(runner, null));
+        ElementRegistry.Register(new HostWindow(runner, null));
         return true;
     }
 }

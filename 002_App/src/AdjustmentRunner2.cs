@@ -488,12 +488,14 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     }
 
     private void WriteStatistics() {
+        // Matrix's memory statistics: the most matrices held at once, the largest matrix (bytes,
+        // rows x columns) and the peak memory, then the time of the run.
         if (GetProject().GetContext().MemoryUsage) {
             TextTable table = new TextTable();
             table.SetCaption(ResourceStrings3.GetResourceText079());
-            table.AddEntry(ResourceStrings3.GetResourceText075(), string.Format(CacheDecoder.LookupString(1405702408), Matrix.GetStatistics().GetUnknowns()), CellFlags.Bold, CacheDecoder.LookupString(1405699377));
-            table.AddEntry(ResourceStrings3.GetResourceText077(), string.Format(CacheDecoder.LookupString(1405702428), string.Format(CacheDecoder.LookupString(1405702408), Matrix.GetStatistics().GetEquations()), Matrix.GetStatistics().GetRows(), Matrix.GetStatistics().GetColumns()), CellFlags.Bold, CacheDecoder.LookupString(1405699377));
-            table.AddEntry(ResourceStrings3.GetResourceText078(), string.Format(CacheDecoder.LookupString(1405702408), Matrix.GetStatistics().GetNonZeroCount()), DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings3.GetResourceText075(), string.Format(CacheDecoder.LookupString(1405702408), Matrix.GetStatistics().GetWarnings()), CellFlags.Bold, CacheDecoder.LookupString(1405699377));
+            table.AddEntry(ResourceStrings3.GetResourceText077(), string.Format(CacheDecoder.LookupString(1405702428), string.Format(CacheDecoder.LookupString(1405702408), Matrix.GetStatistics().GetElapsedTicks()), Matrix.GetStatistics().GetSkipped(), Matrix.GetStatistics().GetPasses()), CellFlags.Bold, CacheDecoder.LookupString(1405699377));
+            table.AddEntry(ResourceStrings3.GetResourceText078(), string.Format(CacheDecoder.LookupString(1405702408), Matrix.GetStatistics().GetReadCount()), DataType.Unset, CellFlags.None);
             if (Matrix.GetStatistics().GetTimer() != null) {
                 Matrix.GetStatistics().GetTimer().Stop();
                 TimeSpan elapsed = Matrix.GetStatistics().GetTimer().Elapsed;

@@ -253,9 +253,9 @@ public static partial class AppHelpers
 	public static GDataSource CreateSourceFromKey(string s)
 	{
 		// создать
-		GDataSource result = AppHost.GetMessageHub().CreateDataSource(AppHelpers.GetSecondaryKey().Combine(new PathSegment(s)));
+		GDataSource result = AppHost.GetMessageHub().GetOrCreateDataSource(AppHelpers.GetSecondaryKey().Combine(new PathSegment(s)), null, null, null);
 		// Assumes the new source has at least one item; an empty source throws here.
-		AppHost.GetSelection().Select(result.GetItems()[0], WindowFlags.None);
+		AppHost.GetSelection().SetValidation(result.GetItems()[0], IValidatable.WindowFlags.None);
 		return result;
 	}
 
@@ -452,7 +452,7 @@ public static partial class AppHelpers
 	{
 		// The as-cast gives null when the found object is not a FrameworkElement, and the adorner
 		// constructor and layer lookup then fail.
-		FrameworkElement element = ServiceHolder2.GetDefaultService().FindElement(innerForm, centring.GetHorzInFrame(), centring.GetVertInFrame()) as FrameworkElement;
+		FrameworkElement element = ServiceHolder2.GetDefaultService().FindElement(innerForm, centring.GetGroup(), centring.GetColumn()) as FrameworkElement;
 
 		//Создаем инструмент
 		SelectionAdorner adorner = new SelectionAdorner(element, type, color == null ? Brushes.Red : color);
@@ -485,7 +485,7 @@ public static partial class AppHelpers
 	/// </summary>
 	public static void RemoveAdornerForModel(App.Views.ViewBase innerForm, ControlBinding centring, IAdornerHandle foregroundAdorner)
 	{
-		FrameworkElement element = ServiceHolder2.GetDefaultService().FindElement(innerForm, centring.GetHorzInFrame(), centring.GetVertInFrame()) as FrameworkElement;
+		FrameworkElement element = ServiceHolder2.GetDefaultService().FindElement(innerForm, centring.GetGroup(), centring.GetColumn()) as FrameworkElement;
 
 		Adorner adorner = foregroundAdorner as Adorner;
 

@@ -35,6 +35,12 @@ public sealed class ApplicationService : DataBinder
         return App.Views.DialogHelper.FindElementOfType(owner, type, group);
     }
 
+    /// <summary>The element tagged with the group and column slot inside the owner (DialogHelper's tags).</summary>
+    public override object CreateControl(object owner, ControlGroup group, GColumn column)
+    {
+        return App.Views.DialogHelper.FindElementByGroup(owner, group, column);
+    }
+
     public override string GetText(object target)
     {
         switch (target)

@@ -36,5 +36,7 @@ public enum BindingMode
     Editable = ReadWrite,
     Station = STATION,
     Source = DataSource,
-    Write = Output
+    Write = Output,
+    Target = Point,
+    SingleSelect = Point
 }

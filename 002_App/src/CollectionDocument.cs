@@ -56,12 +56,4 @@ public sealed class CollectionDocument : DataSourceViewModel
 	{
 		layout.ColumnTypes = GetDataTypes( this );
 	}
-
-	/// <summary>
-	/// Number of rows that the table shows.
-	/// </summary>
-	public override int GetItemCount()
-	{
-		return (int)GetDataSource().CountItems( DataScope.Visible );
-	}
 }

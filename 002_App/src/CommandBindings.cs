@@ -809,7 +809,7 @@ internal sealed class CommandBindings
             if (dialog.SaveFile(document))
             {
                 document.SetPath(dialog.GetFileName());
-                document.SetFormatName(document.ToPlainView().GetContent());
+                document.SetSelectedName(document.ToPlainView().GetContent());
                 source.ReadDocument(document);
                 accessor.GetDataSource().SetConfig(document);
                 // The export folder is stored apart from LastOpenFolder, yet the default file name
@@ -1309,32 +1309,32 @@ internal sealed class CommandBindings
     }
     public void AddSelectedItems(object s, ExecutedRoutedEventArgs e)
     {
-        DataSourceAdapter adapter = AppHost.GetMessageHub().GetSelectedAdapter();
+        DataSourceAdapter adapter = AppHost.GetMessageHub().GetProjectDataSource();
         if (adapter != null)
         {
             DataSourceListPage dialog = new DataSourceListPage();
             if (dialog.ShowDialog() == true)
             {
                 foreach (GDataSource source in dialog.GetDataSources())
-                { adapter.Add(source); }
+                { adapter.AddDataSource(source); }
             }
         }
     }
     public void RemoveSelectedItem(object s, ExecutedRoutedEventArgs e)
     {
-        DataSourceAdapter adapter = AppHost.GetMessageHub().GetSelectedAdapter();
+        DataSourceAdapter adapter = AppHost.GetMessageHub().GetProjectDataSource();
         if (adapter != null)
         {
             // The tree node arrives as the command parameter; any other parameter type does
             // nothing.
             DataSourceTreeView.DataItemNode node = e.Parameter as DataSourceTreeView.DataItemNode;
             if (node != null)
-            { adapter.Remove(node.GetDataItem()); }
+            { adapter.RemoveEntry(node.GetDataItem()); }
         }
     }
     public void ShowSelectedItem(object s, ExecutedRoutedEventArgs e)
     {
-        if (AppHost.GetMessageHub().GetSelectedAdapter() != null)
+        if (AppHost.GetMessageHub().GetProjectDataSource() != null)
         {
             DataSourceTreeView.DataItemNode node = e.Parameter as DataSourceTreeView.DataItemNode;
             if (node != null)

@@ -47,4 +47,74 @@ public partial class ComponentBase : FieldFormWindow
     {
         dropState = value;
     }
+
+    /// <summary>
+    /// The window's caption (the text of a form, as AppHelpers.ShowSymbolText sets it on the viewer).
+    /// </summary>
+    public void SetText(string text)
+    {
+        Title = text;
+    }
+
+    /// <summary>
+    /// Hands a message to the window's page handlers now (HostRouter publishes the captured
+    /// instrument reading to the target window); a window that is no page has no handlers.
+    /// </summary>
+    internal void Publish(BuildNode node)
+    {
+        PageBase page = this as PageBase;
+        if (page != null)
+        {
+            page.Dispatch(node);
+        }
+    }
+
+    /// <summary>
+    /// Hands a message on to the window's page handlers after the current message is done.
+    /// </summary>
+    internal void Forward(BuildNode node)
+    {
+        PageBase page = this as PageBase;
+        if (page != null)
+        {
+            page.PostEvent(node);
+        }
+    }
+
+    /// <summary>
+    /// Submits the window's page as if confirmed (null: a plain confirm).
+    /// </summary>
+    internal void Submit(BuildNode node)
+    {
+        PageBase page = this as PageBase;
+        if (page != null)
+        {
+            page.Dispatch(node ?? new BuildNode(EventKind.Confirm));
+        }
+    }
+
+    /// <summary>The enabled flags of the window's controls, kept per group and scope (ParameterUtils' flag exchange).</summary>
+    private readonly System.Collections.Generic.Dictionary<(ControlGroup, DialogElementType), bool> controlFlags = new System.Collections.Generic.Dictionary<(ControlGroup, DialogElementType), bool>();
+
+    public void SetFlag(ControlGroup group, DialogElementType scope, bool enabled)
+    {
+        controlFlags[(group, scope)] = enabled;
+    }
+
+    /// <summary>The kept flag of the group's control; false when none was set.</summary>
+    public bool GetFlag(ControlGroup group, DialogElementType scope)
+    {
+        bool enabled;
+        return controlFlags.TryGetValue((group, scope), out enabled) && enabled;
+    }
+
+    /// <summary>Enables or disables the control bound to the binding (none: nothing to do).</summary>
+    public void SetAssigned(ControlBinding binding, bool active)
+    {
+        FrameworkElement element = App.Views.DialogHelper.FindElementByGroup(this, binding.Key(), binding.Scope());
+        if (element != null)
+        {
+            element.IsEnabled = active;
+        }
+    }
 }

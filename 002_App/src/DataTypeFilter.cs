@@ -10,12 +10,13 @@ public class DataTypeFilter : ContentsDescriptor
 {
 	private readonly Dictionary<DataType, bool> flags = new Dictionary<DataType, bool>();
 	private bool filterEnabled;
+	private GDataSource.VisibilityMode style = GDataSource.VisibilityMode.ShowAll;
 
 	public DataTypeFilter(GDataSource.DataContentsTypes contentsType) : base(contentsType)
 	{
 	}
 
-	/// <summary>A copy of another filter: its contents type, its flags and its selection switch.</summary>
+	/// <summary>A copy of another filter: its contents type, its flags, its selection switch and its style.</summary>
 	public DataTypeFilter(DataTypeFilter other) : base(other.GetContentsType())
 	{
 		foreach (KeyValuePair<DataType, bool> pair in other.flags)
@@ -23,6 +24,7 @@ public class DataTypeFilter : ContentsDescriptor
 			this.flags[pair.Key] = pair.Value;
 		}
 		this.filterEnabled = other.filterEnabled;
+		this.style = other.style;
 	}
 
 	/// <summary>The flag as set for the type; false for a type never set.</summary>
@@ -40,6 +42,17 @@ public class DataTypeFilter : ContentsDescriptor
 	public bool IsTypeAllowed(DataType type)
 	{
 		return !this.flags.TryGetValue(type, out bool value) || value;
+	}
+
+	/// <summary>Which records the view shows (all, the visible, the hidden), as the show-hidden command last set it.</summary>
+	public GDataSource.VisibilityMode GetStyle()
+	{
+		return this.style;
+	}
+
+	public void SetStyle(GDataSource.VisibilityMode value)
+	{
+		this.style = value;
 	}
 
 	/// <summary>True when only the selected objects are taken.</summary>

@@ -219,8 +219,9 @@ public sealed class DocumentModel : DrawingElement
             minX = Math.Min(minX, x[i]); maxX = Math.Max(maxX, x[i]);
             minY = Math.Min(minY, y[i]); maxY = Math.Max(maxY, y[i]);
         }
-        // A super triangle around all points; its corners are n, n+1, n+2.
-        double d = Math.Max(maxX - minX, maxY - minY) * 20d + 1d;
+        // A super triangle around all points (far enough out that no hull triangle is lost); its
+        // corners are n, n+1, n+2.
+        double d = Math.Max(maxX - minX, maxY - minY) * 1000d + 1d;
         double mx = (minX + maxX) / 2d, my = (minY + maxY) / 2d;
         x[n] = mx - d; y[n] = my - d;
         x[n + 1] = mx + d; y[n + 1] = my - d;

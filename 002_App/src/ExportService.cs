@@ -20,7 +20,7 @@ public sealed class ExportService
     /// </summary>
     public ExportService(ContentDocument _Document)
     {
-        BindingDescriptor binding = _Document.GetCurrentBinding() as BindingDescriptor;
+        BindingDescriptor binding = _Document.GetView() as BindingDescriptor;
         SetProcessor(Activator.CreateInstance(binding.GetValueType2()) as IPointValidator);
     }
 
@@ -31,9 +31,9 @@ public sealed class ExportService
     public ExportService(ContentDocument _Document, UniqueId _BindingId)
     {
         int index = -1;
-        for (int i = 0; i < _Document.GetFields().GetItems().Count; i++)
+        for (int i = 0; i < _Document.GetCodeGroup().GetEntries().Count; i++)
         {
-            if (_Document.GetFields().GetItems()[i].GetBinding() == _BindingId)
+            if (_Document.GetCodeGroup().GetEntries()[i].GetBinding() == _BindingId)
             {
                 // With duplicate bindings this logs and keeps going, so the last matching field
                 // wins.
@@ -45,8 +45,8 @@ public sealed class ExportService
             }
         }
         // When no field matches, the index stays at -1 and is still passed on.
-        _Document.SetCurrentIndex(index);
-        BindingDescriptor binding = _Document.GetCurrentBinding() as BindingDescriptor;
+        _Document.SetFilterIndex(index);
+        BindingDescriptor binding = _Document.GetView() as BindingDescriptor;
         // A binding without a value type logs and returns early, so GetProcessor then returns
         // null.
         if (binding.GetValueType2() == null)
@@ -83,11 +83,11 @@ public sealed class ExportService
             if (AppHost.GetUserSettings().GetExportSettings().NormalizeCoordinates)
             {
                 if (pt.HasCoordinateA())
-                    pt.SetXValue((double)AppHost.GetUserSettings().GetNumberFormat().Normalize(pt.GetCoordinateA()));
+                    pt.SetXValue((double)AppHost.GetUserSettings().GetCoordinateOptions().ReduceCoordinate(pt.GetCoordinateA()));
                 if (pt.HasCoordinateB())
-                    pt.SetXValue((double)AppHost.GetUserSettings().GetNumberFormat().Normalize(pt.GetCoordinateB()));
+                    pt.SetYValue((double)AppHost.GetUserSettings().GetCoordinateOptions().ReduceCoordinate(pt.GetCoordinateB()));
                 if (pt.HasAngle())
-                    pt.SetXValue((double)AppHost.GetUserSettings().GetNumberFormat().Normalize(pt.GetCoordinateC()));
+                    pt.SetZValue((double)AppHost.GetUserSettings().GetCoordinateOptions().ReduceCoordinate(pt.GetCoordinateC()));
                 // MeasureMode and code conversion are only applied when NormalizeCoordinates is
                 // on.
                 switch (AppHost.GetUserSettings().GetExportSettings().MeasureMode)
@@ -105,7 +105,7 @@ public sealed class ExportService
                         break;
                 }
                 if (AppHost.GetUserSettings().GetExportSettings().ConvertCodes)
-                    pt.SetPntCode((GPntCode)AppHost.GetUiState().ConvertCode(pt.GetCode()));
+                    pt.SetPntCode((GPntCode)AppHost.GetUiState().GetCodeName(pt.GetCode()));
                 else
                     pt.SetPntCode(null);
             }
@@ -118,7 +118,7 @@ public sealed class ExportService
     /// </summary>
     public bool WriteFlatRecords(ViewContext _Context, FileHandle _File)
     {
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)_Context.GetLayout().GetDataSource(), GDataSourceCursor.CursorMode.Selecting, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)_Context.GetLayout().GetDataSource(), GDataSourceCursor.eOptions.eOptions_none, (DataSourceIndex)null);
         if ((_Context.GetLayout().GetContainer() & ContentBox.Selected) != 0)
         {
             cursor.AddSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -208,7 +208,7 @@ public sealed class ExportService
     /// </summary>
     public bool WriteGroupedRecords(ViewContext _Context, FileHandle _File)
     {
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)_Context.GetLayout().GetDataSource(), GDataSourceCursor.CursorMode.Selecting, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)_Context.GetLayout().GetDataSource(), GDataSourceCursor.eOptions.eOptions_none, (DataSourceIndex)null);
         AttributeFilter section = AttributeFilter.None;
         while (cursor.Next())
         {
@@ -356,12 +356,12 @@ public sealed class ExportService
     }
 
     /// <summary>
-    /// Fails at once when another operation is already using the document's file path; otherwise
+    /// Fails at once when a data source is open at the document's file path; otherwise
     /// returns whether the export finished.
     /// </summary>
     public bool RunExport(ContentDocument _Document)
     {
-        if (AppHost.GetMessageHub().FindOperation(_Document.GetFilePath()) != null)
+        if (AppHost.GetMessageHub().FindDataSource(_Document.GetFilePath()) != null)
         {
             AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString093(), _Document.GetFilePath().AsPath(), null, MessageOptions.Persistent);
             return false;

@@ -26,7 +26,7 @@ public sealed class GeneralSettings : ConfigurableItem
         Imperial
     }
 
-    /// <summary>Which levelling minutes are kept (group 105): per station, per point or none.</summary>
+    /// <summary>The levelling mode of group 105: by station, by point or neither.</summary>
     public enum LevelMode
     {
         NoMinuteStationPoint,
@@ -342,6 +342,6 @@ public sealed class GeneralSettings : ConfigurableItem
     /// </summary>
     public void ApplyOffsets()
     {
-        EventBus.Raise(NotificationKind.DisplayFormatsChanged, this);
+        EventBus.Raise(NotificationKind.DisplayFormatsChanged, null);
     }
 }

@@ -424,8 +424,8 @@ internal sealed class Importer : TextFormatBase, IPointValidator
         }
         // The template itself is never edited; all writing goes to this copy. File.Copy without an
         // overwrite flag throws when the target file already exists.
-        File.Copy(SourcePath.GetFullPath(), view.GetLayout().GetTargetPath().GetFullPath());
-        this.writer = new ExcelSheetWriter(view.GetLayout().GetTargetPath().GetFullPath());
+        File.Copy(SourcePath.GetFullPath(), view.GetLayout().GetPath().GetFullPath());
+        this.writer = new ExcelSheetWriter(view.GetLayout().GetPath().GetFullPath());
         this.editor = new EditorCommands(this.writer);
         this.context = this.LocateFields(view);
         if (this.context == null)
@@ -436,7 +436,7 @@ internal sealed class Importer : TextFormatBase, IPointValidator
         // row's cells over each of them, from the first to the last column of the selection.
         // Example: with the template on row 5 and rowCount 3, rows 6 to 8 are inserted and each
         // receives a copy of row 5.
-        int rowCount = view.GetLayout().GetRowCount();
+        int rowCount = view.GetLayout().GetSortIndex();
         this.editor.Insert(this.context.GetCurrentState() + 1, rowCount);
         for (int i = 0; i < rowCount; i = i + 1)
         {
@@ -644,7 +644,7 @@ internal sealed class Importer : TextFormatBase, IPointValidator
             }
             // The pointer moves down after every record, whether it was a point, a measurement or
             // another type, so each record keeps its own row.
-            this.context.SetCurrentState(this.context.GetCurrentState().Next());
+            this.context.SetCurrentState(this.context.GetCurrentState() + 1);
         }
 
         return true;
@@ -951,7 +951,7 @@ public sealed class CadastreRecord : RecordBase2, System.IComparable
             case ColumnKind.Custom1:
                 return this.Number().ToString();
             case ColumnKind.Custom2:
-                return this.CadastreNo().GetBaseNumber().ToString();
+                return this.CadastreNo().GetValue().ToString();
             case ColumnKind.Custom3:
                 return this.Label();
             default:

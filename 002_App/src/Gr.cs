@@ -229,6 +229,31 @@ public abstract class DataBinder
     /// Loads the editor control's text again after the shown document changed (ReportManagerPage).
     /// </summary>
     public abstract void ReloadEditor(object target);
+    /// <summary>
+    /// The control of a field slot (group and column) inside the owner (FieldFormWindow.ResolveElement);
+    /// null when the owner has none.
+    /// </summary>
+    public abstract object CreateControl(object owner, ControlGroup group, GColumn column);
+
+    /// <summary>The control of the slot inside the owner (AppHelpers' adorners): CreateControl's lookup.</summary>
+    public object FindElement(object owner, ControlGroup group, GColumn column)
+    {
+        return CreateControl(owner, group, column);
+    }
+
+    /// <summary>True when the element is the container itself or lies inside it (ParameterUtils: the focused element).</summary>
+    public bool ContainsElement(object container, object element)
+    {
+        if (container == null || element == null)
+        {
+            return false;
+        }
+        if (object.ReferenceEquals(container, element))
+        {
+            return true;
+        }
+        return container is System.Windows.Media.Visual visual && element is DependencyObject child && visual.IsAncestorOf(child);
+    }
 
     protected DataBinder()
     {

@@ -150,6 +150,11 @@ public class GridColumn
         sortOrder = value;
     }
 
+    public ColumnDataType GetSortState()
+    {
+        return GetSortOrder();
+    }
+
     public ColumnDataType jtz()
     {
         return GetSortOrder();

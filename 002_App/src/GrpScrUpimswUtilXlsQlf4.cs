@@ -120,6 +120,19 @@ public sealed class ViewBinding
     {
         controller = l;
     }
+
+    /// <summary>The source of the dragged rows (set when a table drag starts, read on drop).</summary>
+    private Zalsatra.Core.Data.DataSource.GDataSource source;
+
+    public Zalsatra.Core.Data.DataSource.GDataSource GetSource()
+    {
+        return source;
+    }
+
+    public void SetSource(Zalsatra.Core.Data.DataSource.GDataSource l)
+    {
+        source = l;
+    }
 }
 
 public abstract class WindowManagerBase : IFieldValidator, IDisposable
@@ -145,8 +158,14 @@ public abstract class WindowManagerBase : IFieldValidator, IDisposable
     public abstract WindowInfo FindView(IDataSourceAccessor p0);
     public abstract void Dispose();
     public abstract void Arrange(ArrangeMode p0);
-    /// <summary>Saves the engine's window state (the main window calls it on closing).</summary>
-    public abstract void SaveState();
+    /// <summary>
+    /// Saves the engine's window state (the main window calls it on closing): the main window's
+    /// layout, which RestoreLayout reads back when the window is loaded.
+    /// </summary>
+    public virtual void SaveState()
+    {
+        SaveLayout();
+    }
     /// <summary>Releases the engine's hold on a view; null releases every view (the main window, on closing with a stored session).</summary>
     public abstract void Release(DataSourceView p0);
     protected WindowManagerBase()

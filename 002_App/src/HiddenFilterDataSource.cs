@@ -9,8 +9,22 @@ using Zalsatra.Core.BaseTypes;
 public abstract class HiddenFilterDataSource : GDataSource
 {
     public abstract bool CanSelect(GDataSourceCursor cursor, GStorageEngineId engineId);
+    private GDataSource.VisibilityMode visibilityMode = GDataSource.VisibilityMode.ShowAll;
     protected HiddenFilterDataSource()
     {
+    }
+    /// <summary>
+    /// Which records the views of the source show (the show-hidden command cycles all, the
+    /// visible ones, the hidden ones); the views are told that the contents to show changed.
+    /// </summary>
+    public void ApplyVisibility(GDataSource.VisibilityMode mode)
+    {
+        visibilityMode = mode;
+        NotifyContentsChanged();
+    }
+    public GDataSource.VisibilityMode GetVisibilityMode()
+    {
+        return visibilityMode;
     }
     [System.Runtime.CompilerServices.SpecialName]
     public override bool IsReadOnly()

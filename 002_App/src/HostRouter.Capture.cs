@@ -14,7 +14,7 @@ public static partial class HostRouter
     /// capture button; Off releases the target when it is that group of that window and lets the
     /// button up.
     /// </summary>
-    static void SetCapture(FieldFormWindow aWindow, ControlGroup aGroup, CaptureMode aMode)
+    internal static void SetCapture(FieldFormWindow aWindow, ControlGroup aGroup, CaptureMode aMode)
     {
         System.Windows.Controls.Primitives.ToggleButton button =
             ElementFinder.FindElementByGroup(aWindow, aGroup, FieldKind.BtnMouseCapture) as System.Windows.Controls.Primitives.ToggleButton;

@@ -90,7 +90,7 @@ public static partial class HostRouter
   {
     if (sTarget == null)
     {
-      ItemUpdater.ShowMessage(LocalizedStrings3.GetText28(), ErrorIds.NoTarget(), ReportKind.Warning, ReportTarget.Dialog);
+      AppHost.ShowErrorMessage(LogLevel3.Warning, LocalizedStrings3.GetText28(), ErrorIds.NoTarget(), null, MessageOptions.None);
       return false;
     }
 

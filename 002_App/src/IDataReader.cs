@@ -16,4 +16,12 @@ public interface IDataReader : IDisposable {
     System.Nullable<int> GetInt(int column);
     System.Nullable<double> GetDouble(int column);
     System.Nullable<System.DateTime> GetDate(int column);
+    /// <summary>
+    /// Set by the reader's user when it reads the alias table (OdbcDatabase).
+    /// </summary>
+    bool IsDirty();
+    /// <summary>
+    /// Steps to the next row and reads its elements; null past the last row.
+    /// </summary>
+    ElementSet ReadNext(QueryOptions options) => MoveNext() ? GetElements(options) : null;
 }

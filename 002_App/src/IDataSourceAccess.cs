@@ -72,4 +72,11 @@ public interface IDataSourceAccess : IDisposable
 	/// format is not stored); null when the engine stores every kind of item (SQLite store, project file).
 	/// </summary>
 	SourceInfo2 GetSourceInfo() => null;
+
+	/// <summary>
+	/// A stored item is about to be replaced by a changed copy (CacheableSource.UpdateCore): an engine that
+	/// keeps its own copy of stored rows drops it here. None of the program's engines (SQLite store, data
+	/// file, project file, text) keeps such a copy, so by default there is nothing to drop.
+	/// </summary>
+	void Invalidate(GDataObject item) { }
 }

@@ -49,6 +49,11 @@ public interface IPointGeometryView
 
 	GPntGeometry GetGeometry();
 
+	/// <summary>
+	/// True when the geometry's planar position is known (GPntGeometry: X and Y).
+	/// </summary>
+	bool IsValid();
+
 	// Other names the callers use (default bodies, so implementers need not write them).
 	bool HasCoordinateA() => GetCoordinateA().HasValue();
 

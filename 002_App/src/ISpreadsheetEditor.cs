@@ -43,4 +43,9 @@ public interface ISpreadsheetEditor
     void SetCellState(IntValue row, RowIndex col, CellMode mode);
     void SetCellStyle(CellRange2 range, CellStyle3 style);
     void ResetColumn(RowIndex col);
+    /// <summary>The selected row of the list (PointListViewModel's selection), -1 when none.</summary>
+    int GetSelectedIndex();
+    void SetSelectedIndex(int value);
+    /// <summary>The value of the selected item (null when none).</summary>
+    object GetValue();
 }

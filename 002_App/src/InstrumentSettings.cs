@@ -220,7 +220,10 @@ public sealed class InstrumentSettings : ConfigurableItem
     public enum MeasureMode
     {
         Manual,
-        Automatic
+        Automatic,
+        AlwaysZero,
+        ZeroIfMissing,
+        Reset
     }
 
     private MeasureMode mode = MeasureMode.Manual;

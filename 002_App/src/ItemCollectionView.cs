@@ -85,6 +85,33 @@ public sealed class ItemCollectionView : SimpleTask
         return count;
     }
 
+    /// <summary>
+    /// The selected records of the list (those whose AllVisible flag is set, as CountSelected counts
+    /// them); Clear unselects them all.
+    /// </summary>
+    public ItemSelection GetSelection()
+    {
+        return new ItemSelection(this);
+    }
+
+    public sealed class ItemSelection
+    {
+        private readonly ItemCollectionView view;
+
+        internal ItemSelection(ItemCollectionView view)
+        {
+            this.view = view;
+        }
+
+        public void Clear()
+        {
+            foreach (PointRecord5 record in view.GetItems().GetEntries())
+            {
+                record.AllVisible = false;
+            }
+        }
+    }
+
     public int GetTotalCount()
     {
         return this.GetItems().GetCount();

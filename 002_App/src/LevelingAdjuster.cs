@@ -424,24 +424,24 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         // freedom give a band from 0.5 to 1.5. Each bound is then clamped at zero. Columns is
         // non-zero here only because CheckRedundancy already rejected zero.
         range = Math.Sqrt(2.0 / state.Columns);
-        state.GetAttributes().ffm(1.0 + range);
-        state.GetAttributes().ffk(1.0 - range);
-        if (state.GetAttributes().ffj() < 0.0)
-            state.GetAttributes().ffk(0.0);
-        if (state.GetAttributes().ffl() < 0.0)
-            state.GetAttributes().ffm(0.0);
+        state.GetAttributes().SetUpperBound(1.0 + range);
+        state.GetAttributes().SetLowerBound(1.0 - range);
+        if (state.GetAttributes().GetLowerBound() < 0.0)
+            state.GetAttributes().SetLowerBound(0.0);
+        if (state.GetAttributes().GetUpperBound() < 0.0)
+            state.GetAttributes().SetUpperBound(0.0);
         if (!MathUtil.IsNearZero(GetDataSet().GetOptions().StdErrHeight, 1E-8)) {
             double ratio = state.Scale / document.OriginY;
-            state.GetAttributes().ffi(ratio);
-            table.AddEntry(ResourceStrings3.GetResourceText127(), state.GetAttributes().ffn(), DataType.Unset, CellFlags.None);
-            if (state.GetAttributes().ffp()) {
-                string message = string.Format(ErrorMessages.nqx(), state.GetAttributes().ffn(),
-                        state.GetAttributes().ffq());
+            state.GetAttributes().SetRatio(ratio);
+            table.AddEntry(ResourceStrings3.GetResourceText127(), state.GetAttributes().FormatRatio(), DataType.Unset, CellFlags.None);
+            if (state.GetAttributes().IsOutside()) {
+                string message = string.Format(ErrorMessages.nqx(), state.GetAttributes().FormatRatio(),
+                        state.GetAttributes().FormatInterval());
                 AppHost.ShowErrorMessage(LogLevel3.Warning, message, null, null, MessageOptions.None);
             }
         }
 
-        table.AddEntry(ResourceStrings3.GetResourceText121(), state.GetAttributes().ffq(), DataType.Unset, CellFlags.None);
+        table.AddEntry(ResourceStrings3.GetResourceText121(), state.GetAttributes().FormatInterval(), DataType.Unset, CellFlags.None);
         if (!IsFlagged()) {
             value = state.Rows - state.Columns;
             table.AddEntry(ResourceStrings3.GetResourceText122(), state.Opacity.ToString(CacheDecoder.LookupString(1405701953)) + CacheDecoder.LookupString(1405707080) +

@@ -106,14 +106,14 @@ public sealed class MeasurementSheet : SheetBase
     {
         SetStyleAt(MeasurementSheet.ColumnIds.inputColBackPntId, row, AlignmentFlags.Right);
         ValueFormatter formatter = GeometryFactory.GetFormatter();
-        FormatHeightCell(MeasurementSheet.ColumnIds.XRefColumn, row, formatter, AlignmentFlags.Right);
-        FormatHeightCell(MeasurementSheet.ColumnIds.inputColDh_b, row, formatter, AlignmentFlags.Right);
-        FormatHeightCell(MeasurementSheet.ColumnIds.inputColDh_f, row, formatter, AlignmentFlags.Right);
-        FormatHeightCell(MeasurementSheet.ColumnIds.inputColZtarget, row, formatter, AlignmentFlags.Right);
-        FormatHeightCell(MeasurementSheet.ColumnIds.inputColWantedDz, row, formatter, AlignmentFlags.Right);
-        FormatHeightCell(MeasurementSheet.ColumnIds.inputColZ, row, formatter, AlignmentFlags.Right);
+        SetHeightFormat(MeasurementSheet.ColumnIds.XRefColumn, row, formatter, AlignmentFlags.Right);
+        SetHeightFormat(MeasurementSheet.ColumnIds.inputColDh_b, row, formatter, AlignmentFlags.Right);
+        SetHeightFormat(MeasurementSheet.ColumnIds.inputColDh_f, row, formatter, AlignmentFlags.Right);
+        SetHeightFormat(MeasurementSheet.ColumnIds.inputColZtarget, row, formatter, AlignmentFlags.Right);
+        SetHeightFormat(MeasurementSheet.ColumnIds.inputColWantedDz, row, formatter, AlignmentFlags.Right);
+        SetHeightFormat(MeasurementSheet.ColumnIds.inputColZ, row, formatter, AlignmentFlags.Right);
         SetStyle(MeasurementSheet.ColumnIds.ResultStateColumn, row, AlignmentFlags.Center);
-        FormatDistanceCell(MeasurementSheet.ColumnIds.inputColDiffDist, row, formatter);
+        SetDistanceFormat(MeasurementSheet.ColumnIds.inputColDiffDist, row, formatter);
         SetStyle(MeasurementSheet.ColumnIds.inputColPntCode, row, AlignmentFlags.Center);
     }
 
@@ -225,9 +225,9 @@ public sealed class MeasurementSheet : SheetBase
         // newly added last row.
         RowIndex row = ResolveIndex(null, SelectionInfo.ExpandDown) - 1;
         SetValue(MeasurementSheet.ColumnIds.inputColBackPntId, row, data.GetPntId(), AlignmentFlags.Right);
-        SetHeightDifference(MeasurementSheet.ColumnIds.XRefColumn, row, data.GetHeightDiff());
-        SetHeightDifference(MeasurementSheet.ColumnIds.inputColDh_b, row, data.GetBackHeightDiff());
-        SetHeightDifference(MeasurementSheet.ColumnIds.inputColDh_f, row, data.GetForeHeightDiff());
+        SetHeight(MeasurementSheet.ColumnIds.XRefColumn, row, data.GetHeightDiff());
+        SetHeight(MeasurementSheet.ColumnIds.inputColDh_b, row, data.GetBackHeightDiff());
+        SetHeight(MeasurementSheet.ColumnIds.inputColDh_f, row, data.GetForeHeightDiff());
         SetDistance(MeasurementSheet.ColumnIds.inputColDiffDist, row, data.GetDistance());
         SetValue(MeasurementSheet.ColumnIds.inputColZtarget, row, data.GetKnownHeight());
         SetValue(MeasurementSheet.ColumnIds.inputColWantedDz, row, data.GetHeight());
@@ -241,7 +241,7 @@ public sealed class MeasurementSheet : SheetBase
             return false;
         GMeasData dataItem;
         var cursor = new GDataSourceCursor(
-            (IFileLocator)data, GDataSourceCursor.CursorOptions.None, (DataSourceIndex)null);
+            (IFileLocator)data, GDataSourceCursor.eOptions.eOptions_none, (DataSourceIndex)null);
         // A positive kind restricts the import to selected items of the data source.
         if (data.GetKind() > 0)
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);

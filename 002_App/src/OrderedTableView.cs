@@ -60,14 +60,6 @@ public sealed class OrderedTableView : DataSourceViewModel
 	}
 
 	/// <summary>
-	/// Number of rows that the table shows.
-	/// </summary>
-	public override int GetItemCount()
-	{
-		return (int)GetDataSource().CountItems( DataScope.Visible );
-	}
-
-	/// <summary>
 	/// Orders the rows anew and redraws the table.
 	/// </summary>
 	public void SetOrdering( TableOrderingInfo ordering )

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using App.Views;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
+// The fields of a point list group under the name this helper gives the binding scope enum.
+using PointListField = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
 
 public static class OrientationHelper
 {
@@ -11,9 +13,9 @@ public static class OrientationHelper
     /// The adjustment is added to the component's list only when a list view exists for the list
     /// group; otherwise it is just logged.
     /// </summary>
-    internal static void AddOrientation(ComponentBase component, DrawingElement element, ControlGroup sourceGroup, ControlGroup listGroup, StationAdjustment adjustment)
+    internal static void AddOrientation(PageBase component, DrawingElement element, ControlGroup sourceGroup, ControlGroup listGroup, StationAdjustment adjustment)
     {
-        adjustment.SetOwner(element);
+        adjustment.SetParent(element);
         if (component.GetAdjustments() == null)
             component.SetAdjustments(new List<StationAdjustment>());
 
@@ -21,12 +23,12 @@ public static class OrientationHelper
         adjustment.SetReferenceA(sourceGroup);
         adjustment.SetReferenceB(listGroup);
 
-        PointListView2 view = component.FindControl(typeof(PointListView2), listGroup) as PointListView2;
+        PointListView2 view = component.ResolveElement(typeof(PointListView2), listGroup) as PointListView2;
         if (view != null)
         {
             view.SetCurrentPointSet(adjustment);
             view.BuildOptionItems(adjustment);
-            component.RegisterBinding(new ControlBinding(listGroup, PointListField.PolarOrientation), view.GetHostControl());
+            component.RegisterBinding(new ControlBinding(listGroup, PointListField.PolarOrientation), view);
             component.GetAdjustments().Add(adjustment);
         }
         else
@@ -36,7 +38,7 @@ public static class OrientationHelper
 
         // The Y field and the add-orientation button are refreshed in every case, even when no
         // view was found.
-        component.GetBindings().Refresh(new[]
+        component.RefreshBindings(new[]
         {
             new ControlBinding(listGroup, PointListField.Y),
             new ControlBinding(listGroup, PointListField.BtnAddOrientation)
@@ -47,7 +49,7 @@ public static class OrientationHelper
     /// With fixed coordinates and an empty X or Y field, the point is marked unused and invalid
     /// instead of being read. In every other case a failed point read aborts.
     /// </summary>
-    internal static bool ApplyOrientation(ComponentBase component, MeasureErrorState state, ControlGroup group, StationAdjustment.FeatureFlag flags, BuildNode node)
+    internal static bool ApplyOrientation(PageBase component, MeasureErrorState state, ControlGroup group, StationAdjustment.FeatureFlag flags, BuildNode node)
     {
         bool skipPoint = false;
         if (component.IsFieldEmpty(group, PointListField.X) || component.IsFieldEmpty(group, PointListField.Y))
@@ -58,10 +60,10 @@ public static class OrientationHelper
 
         if (skipPoint)
         {
-            state.UsePoint = false;
-            state.SetPointValid(false);
+            state.AllVisible = false;
+            state.SetPointsVisible(false);
         }
-        else if (!component.ReadPoint(group, state.Point(), node, ValueFormatter.ParseOptions.Optional))
+        else if (!component.TryReadPoint(group, state.Point(), node, ValueFormatter.ParseOptions.Optional))
         {
             return false;
         }
@@ -80,7 +82,7 @@ public static class OrientationHelper
     /// The observation is added and the adjustment computed only when the station and height load
     /// succeed. Returns false if any step fails.
     /// </summary>
-    internal static bool TryApplyOrientation(ComponentBase component, StationAdjustment adjustment, ControlGroup group)
+    internal static bool TryApplyOrientation(PageBase component, StationAdjustment adjustment, ControlGroup group)
     {
         if (TryLoadHeight(component, adjustment))
         {
@@ -97,32 +99,32 @@ public static class OrientationHelper
     /// <summary>
     /// A locked adjustment reads its fields without validation; an unlocked one requires them.
     /// </summary>
-    internal static bool TryLoadHeight(ComponentBase component, StationAdjustment adjustment)
+    internal static bool TryLoadHeight(PageBase component, StationAdjustment adjustment)
     {
         ValueFormatter.ParseOptions options = adjustment.GetLocked()
             ? ValueFormatter.ParseOptions.NoValidation
             : ValueFormatter.ParseOptions.Required;
 
-        if (!(component.FindControl(typeof(PointListView2), adjustment.GetReferenceB()) is PointListView2))
+        if (!(component.ResolveElement(typeof(PointListView2), adjustment.GetReferenceB()) is PointListView2))
             return false;
 
-        if (!component.ReadStation(adjustment.GetReferenceA(), adjustment.GetStation(), null, options))
+        if (!component.TryReadPoint(adjustment.GetReferenceA(), adjustment.GetStation(), null, options))
             return false;
 
         // The instrument height is reset before it is read, so a failed read leaves the default
         // value rather than the old height.
         adjustment.SetInstrumentHeight(default(GHeight));
         GHeight height;
-        if (!component.ReadHeight(adjustment.GetReferenceA(), PointListField.SignalHeight, out height, null, options))
+        if (!component.TryReadHeight(adjustment.GetReferenceA(), PointListField.SignalHeight, out height, null, options))
             return false;
 
         adjustment.SetInstrumentHeight(height);
         return true;
     }
 
-    internal static void RefreshOrientation(ComponentBase component, StationAdjustment adjustment)
+    internal static void RefreshOrientation(PageBase component, StationAdjustment adjustment)
     {
-        PointListView2 view = component.FindControl(typeof(PointListView2), adjustment.GetReferenceB()) as PointListView2;
+        PointListView2 view = component.ResolveElement(typeof(PointListView2), adjustment.GetReferenceB()) as PointListView2;
         if (view == null)
         {
             Logger.Log(CacheDecoder.LookupString(1405734226));
@@ -134,7 +136,7 @@ public static class OrientationHelper
     /// <summary>
     /// The computation and refresh run even when the station or height load fails.
     /// </summary>
-    internal static void ResetOrientation(ComponentBase component, StationAdjustment adjustment)
+    internal static void ResetOrientation(PageBase component, StationAdjustment adjustment)
     {
         TryLoadHeight(component, adjustment);
         adjustment.Compute();
@@ -145,7 +147,7 @@ public static class OrientationHelper
     /// Returns true for the first adjustment whose station group or list group matches, even if the
     /// data is not a measurement, so later adjustments are never tried.
     /// </summary>
-    internal static bool TryAssignData(ComponentBase component, GDataObject data, ControlGroup group, KeyBinding2 binding)
+    internal static bool TryAssignData(PageBase component, GDataObject data, ControlGroup group, KeyBinding2 binding)
     {
         if (component.GetAdjustments() == null)
             return false;
@@ -162,24 +164,24 @@ public static class OrientationHelper
                 // are only shown, and only in the list group.
                 if (measurement.IsHidden())
                 {
-                    GDataSourceCursor cursor = GDataSourceCursor.FromObject(data);
+                    GDataSourceCursor cursor = GDataSourceCursor.CursorFromObject(data);
                     if (cursor != null)
                     {
                         StationAdjustment.FromCursor(cursor, binding, adjustment, CalcOptions.None);
-                        component.ShowPoint(adjustment.GetReferenceA(), adjustment.GetStation());
-                        component.ShowPointId(adjustment.GetReferenceA(), measurement.PntId());
-                        component.ShowHeight(adjustment.GetReferenceA(), PointListField.SignalHeight, adjustment.GetInstrumentHeight());
+                        component.SetPointGeometry(adjustment.GetReferenceA(), adjustment.GetStation());
+                        component.SetPrefixAndNum(adjustment.GetReferenceA(), measurement.PntId());
+                        component.SetMeasure(new ControlBinding(adjustment.GetReferenceA(), PointListField.SignalHeight), adjustment.GetInstrumentHeight());
 
                         // Without Deferred the station is looked up and recomputed right away, and
                         // a missing point falls back to an empty GPoint. With Deferred a
                         // StationChanged node is queued instead.
                         if ((adjustment.GetOptions() & StationAdjustment.FeatureFlag.Deferred) == 0)
                         {
-                            adjustment.SetStation(AppHost.GetMessageHub().FindPoint(measurement.PntId(), binding, DrawFlags.None));
+                            adjustment.SetStation(AppHost.GetMessageHub().ResolvePoint(measurement.PntId(), binding, DrawFlags.None));
                             if (adjustment.GetStation() == null)
                                 adjustment.SetStation(new GPoint(GDataObject.CreationOptions.None));
 
-                            component.ShowPoint(adjustment.GetReferenceA(), adjustment.GetStation());
+                            component.SetPointGeometry(adjustment.GetReferenceA(), adjustment.GetStation());
                             adjustment.Compute();
                             RefreshOrientation(component, adjustment);
                         }
@@ -187,13 +189,13 @@ public static class OrientationHelper
                         {
                             BuildNode node = new BuildNode(EventKind.StationChanged, adjustment);
                             node.SetSource(null);
-                            component.QueueNode(node);
+                            component.PostEvent(node);
                         }
                     }
                 }
                 else if (group == adjustment.GetReferenceB())
                 {
-                    component.ShowMeasurement(group, measurement);
+                    component.SetMeasureRecord(group, measurement);
                 }
             }
             return true;
@@ -201,7 +203,7 @@ public static class OrientationHelper
         return false;
     }
 
-    internal static void SortByColumn(ComponentBase component, StationAdjustment adjustment, ColumnBinding binding)
+    internal static void SortByColumn(PageBase component, StationAdjustment adjustment, ColumnBinding binding)
     {
         SortComparers comparers = new SortComparers();
         GridColumn column = binding?.Column;
@@ -251,7 +253,7 @@ public static class OrientationHelper
 
         internal int CompareById(MeasureErrorState left, MeasureErrorState right)
         {
-            return left.Point().PntId().CompareTo(right.Point().PntId(), mode);
+            return GPntId.Compare(left.Point().PntId(), right.Point().PntId());
         }
 
         internal int CompareHzAngle(MeasureErrorState left, MeasureErrorState right)
@@ -266,7 +268,7 @@ public static class OrientationHelper
 
         internal int CompareDistanceError(MeasureErrorState left, MeasureErrorState right)
         {
-            return left.GetDistanceError().CompareTo(right.GetDistanceError(), mode);
+            return left.GetDistanceError().CompareTo3(right.GetDistanceError(), mode);
         }
 
         internal int CompareHeightError(MeasureErrorState left, MeasureErrorState right)

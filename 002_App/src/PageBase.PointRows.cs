@@ -2,12 +2,28 @@ using Zalsatra.Core.BaseTypes;
 using App.Views;
 
 /// <summary>
-/// The point rows of a page (the point selection page, ProjectWindow): a row's point id, its
+/// The point rows of a page (the point selection page ProjectWindow; the orientation pages): a row's point id, its
 /// attributes (code, type, precision, origin), its coordinates and a number of a slot, each read
 /// into a point with the program's formatter; an empty field leaves its value as it is.
 /// </summary>
 public abstract partial class PageBase
 {
+    private System.Collections.Generic.List<StationAdjustment> adjustments;
+
+    /// <summary>
+    /// The orientation adjustments wired to the page's station and list groups
+    /// (OrientationHelper.AddOrientation); null until the first is added.
+    /// </summary>
+    public System.Collections.Generic.List<StationAdjustment> GetAdjustments()
+    {
+        return adjustments;
+    }
+
+    public void SetAdjustments(System.Collections.Generic.List<StationAdjustment> value)
+    {
+        adjustments = value;
+    }
+
     public bool ReadPointId(ControlGroup group, out PointId id, BuildNode node, ValueFormatter.ParseOptions options)
     {
         return TryGetPointId(group, out id, node, options);

@@ -36,6 +36,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         public Visibility Visibility = Visibility.Visible;
         public FrameworkElement Element;
         /// <summary>
+        /// True while the page has the control's events switched off (EnableNotifications).
+        /// </summary>
+        public bool Muted;
+        /// <summary>
         /// The text last written to the field's text box, and whether the user has edited it since
         /// the page filled it.
         /// </summary>
@@ -115,6 +119,99 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
+    /// A control of a Tab-navigation group: its dialog group and slot.
+    /// </summary>
+    public sealed class NavigationColumn
+    {
+        private readonly ControlGroup group;
+        private readonly GColumn field;
+
+        public NavigationColumn(ControlGroup group, GColumn field)
+        {
+            this.group = group;
+            this.field = field;
+        }
+
+        public ControlGroup GetName() => group;
+
+        public GColumn GetField() => field;
+    }
+
+    /// <summary>
+    /// The page's navigation groups: each an ordered row of columns through which
+    /// ParameterUtils.TryNavigateToNextField moves the focus. A page registers its groups with
+    /// AddNavigationColumns; none registered means no navigation.
+    /// </summary>
+    public sealed class NavigationPanel
+    {
+        private readonly List<NavigationColumn[]> groups = new List<NavigationColumn[]>();
+
+        public bool IsEmpty() => groups.Count == 0;
+
+        public IList<NavigationColumn[]> GetNavigationColumns() => groups;
+
+        public void AddNavigationColumns(params NavigationColumn[] columns)
+        {
+            groups.Add(columns);
+        }
+    }
+
+    private readonly NavigationPanel navigationPanel = new NavigationPanel();
+
+    public NavigationPanel GetPanel() => navigationPanel;
+
+    /// <summary>
+    /// Focuses the column's control (its text selected when selectText); false when the page has
+    /// no such control.
+    /// </summary>
+    public bool FocusColumn(NavigationColumn column, bool selectText)
+    {
+        if (App.Views.DialogHelper.FindElementByGroup(this, column.GetName(), column.GetField()) == null)
+        {
+            return false;
+        }
+        FocusElement(column.GetName(), column.GetField(), selectText);
+        return true;
+    }
+
+    /// <summary>
+    /// Switches the hand-on of the control's events to the page off (false) and on again (true);
+    /// while off, the control still keeps its new state in the field.
+    /// </summary>
+    public void EnableNotifications(ControlBinding binding, bool enabled)
+    {
+        GetField(binding).Muted = !enabled;
+    }
+
+    /// <summary>
+    /// Enables the control only when the source stores the item kind; otherwise (no source, or the
+    /// item not stored) it is disabled with the "not stored in the source" hint.
+    /// </summary>
+    public void UpdateItemAvailability(GDataSource source, ControlBinding binding, ItemKind kind)
+    {
+        if (source != null && source.HasDefinition(kind))
+        {
+            EnableControl(binding);
+        }
+        else
+        {
+            DisableControl(binding, Strings.NotStoredInSource());
+        }
+    }
+
+    /// <summary>
+    /// Shows the listed fields in their controls again (value, check, list, enabled state, hint,
+    /// visibility) - OrientationHelper after it joined a new orientation view to a group.
+    /// </summary>
+    public void RefreshBindings(params ControlBinding[] bindings)
+    {
+        foreach (ControlBinding binding in bindings)
+        {
+            Show(GetField(binding));
+        }
+    }
+
+    /// <summary>
     /// The control joined to the binding (RegisterBinding or a tagged control), or null when the
     /// page has none; no field is made for an unknown binding.
     /// </summary>
@@ -163,6 +260,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             toggle.Click += (sender, e) =>
             {
                 field.Checked = toggle.IsChecked;
+                if (field.Muted)
+                {
+                    return;
+                }
                 BuildNode node = new BuildNode(EventKind.Click, sender);
                 node.SetSource(binding);
                 Dispatch(node);
@@ -172,6 +273,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         {
             button.Click += (sender, e) =>
             {
+                if (field.Muted)
+                {
+                    return;
+                }
                 if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk)
                 {
                     Dispatch(new BuildNode(EventKind.Confirm, sender));
@@ -197,6 +302,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                     return;
                 }
                 field.SelectedIndex = selector.SelectedIndex;
+                if (field.Muted)
+                {
+                    return;
+                }
                 BuildNode node = new BuildNode(EventKind.SelectionChanged, sender);
                 node.SetSource(binding);
                 node.SetIndex(selector.SelectedIndex);
@@ -494,6 +603,69 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     public bool HasChanges()
     {
         return !defaultState;
+    }
+
+    /// <summary>
+    /// Selects a tab of the page's tab control: ControlGroup.None the first tab control, else the one
+    /// tagged with the group; an index outside its tabs changes nothing. (Codec15 keeps the same
+    /// helper privately.)
+    /// </summary>
+    public void SelectTab(ControlGroup group, int index)
+    {
+        TabControl tabs = FindTabControl(this, group);
+        if (tabs != null && index >= 0 && index < tabs.Items.Count)
+        {
+            tabs.SelectedIndex = index;
+        }
+    }
+
+    private static TabControl FindTabControl(DependencyObject root, ControlGroup group)
+    {
+        foreach (object child in LogicalTreeHelper.GetChildren(root))
+        {
+            if (child is DependencyObject node)
+            {
+                if (node is TabControl found && (group.IsEmpty() || App.Views.DialogHelper.GetDialogGroup(node) == group))
+                {
+                    return found;
+                }
+                TabControl tabs = FindTabControl(node, group);
+                if (tabs != null)
+                {
+                    return tabs;
+                }
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Opens the file kept at the page's default place through the page's OpenPath, when the file
+    /// exists (Codec15's LoadLayout does the same with its TryOpenPath).
+    /// </summary>
+    public void LoadPath(Zalsatra.Core.Io.GPathName path, BuildNode node)
+    {
+        if (System.IO.File.Exists(path.GetPath()))
+        {
+            OpenPath(path, node);
+        }
+    }
+
+    private PointRecorder recorder;
+
+    /// <summary>
+    /// The protocol recorder the page's job writes to (PointInputPage sets a new one, then its
+    /// processor's); null until SetRecorder. ViewBase2 and EditorWindowBase still keep a copy of
+    /// their own under the same names.
+    /// </summary>
+    public PointRecorder GetRecorder()
+    {
+        return recorder;
+    }
+
+    public void SetRecorder(PointRecorder value)
+    {
+        recorder = value;
     }
 
     private bool addEnabled = true;

@@ -233,27 +233,27 @@ public class PointListViewModel : LoadableView
 
     public virtual void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        ComponentBase win = Window.GetWindow((DependencyObject)this) as ComponentBase;
+        PageBase win = Window.GetWindow((DependencyObject)this) as PageBase;
 
         if (win != null)
         {
             BuildNode npe = new BuildNode(EventKind.SelectionChanged, sender);
             npe.SetIndex(GetSelectedIndex());
             npe.SetSource(GetSelectionItem());
-            win.DispatchNode(npe);
+            win.Dispatch(npe);
         }
     }
 
     public virtual void OnMoveRequested(object sender, RoutedEventArgs e)
     {
-        ComponentBase win = Window.GetWindow((DependencyObject)this) as ComponentBase;
+        PageBase win = Window.GetWindow((DependencyObject)this) as PageBase;
 
         if (win != null)
         {
             BuildNode npe = new BuildNode(EventKind.MoveRequested, sender);
             npe.SetIndex(GetSelectedIndex());
             npe.SetSource(GetSelectionItem());
-            win.DispatchNode(npe);
+            win.Dispatch(npe);
         }
     }
 
@@ -263,7 +263,7 @@ public class PointListViewModel : LoadableView
     /// </summary>
     public virtual void OnColumnHeaderClick(object sender, RoutedEventArgs e)
     {
-        ComponentBase win = Window.GetWindow((DependencyObject)this) as ComponentBase;
+        PageBase win = Window.GetWindow((DependencyObject)this) as PageBase;
 
         if (win != null)
         {
@@ -310,7 +310,7 @@ public class PointListViewModel : LoadableView
 
             // The sort is applied even when the click did not come from a list column header, with
             // no column set on the parameters.
-            win.ApplyColumnSort(Parameters);
+            win.ApplySort(Parameters);
         }
     }
 }

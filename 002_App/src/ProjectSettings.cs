@@ -23,6 +23,7 @@ public sealed class ProjectSettings
 	private readonly RecDeviceSettings printOptions = new RecDeviceSettings();
 	private readonly kk viewOptions = new kk();
 	private readonly ReportSettings reportSettings = new ReportSettings();
+	private readonly ExportDataSettings exportSettings = new ExportDataSettings();
 	private readonly bwy adjustOptions = new bwy();
 	private readonly ala stationOptions = new ala();
 	private readonly RecentFilesSettings gridOptions = new RecentFilesSettings();
@@ -89,6 +90,8 @@ public sealed class ProjectSettings
 	private readonly GeneralSettings generalSettings = new GeneralSettings();
 	private readonly WindowLayoutSettings layoutSettings = new WindowLayoutSettings();
 	private readonly WindowSettings windowSettings = new WindowSettings();
+	private readonly ConfigPageSettings pageSettings = new ConfigPageSettings();
+	private readonly PointDataSettings pointDataSettings = new PointDataSettings();
 
 	public GPathName GetFilePath()
 	{
@@ -163,6 +166,11 @@ public sealed class ProjectSettings
 	public ReportSettings GetReportSettings()
 	{
 		return reportSettings;
+	}
+
+	public ExportDataSettings GetExportSettings()
+	{
+		return exportSettings;
 	}
 
 	public bwy GetAdjustOptions()
@@ -582,5 +590,16 @@ public sealed class ProjectSettings
 			features = new LicenseFeatures(licenseInfo);
 		}
 		return features;
+	}
+
+	public ConfigPageSettings GetPageSettings()
+	{
+		return pageSettings;
+	}
+
+	/// <summary>The point data options of PointSettingsWindow (GetPointSettings is the ReductionSettings group).</summary>
+	public PointDataSettings PointSettings
+	{
+		get { return pointDataSettings; }
 	}
 }

@@ -5,6 +5,7 @@
 
 public sealed class ProtocolSettings2 : ConfigurableItem
 {
+    private bool showIterations;
     /// <summary>
     /// Field defaults are false, whereas the setting defaults for most keys are "1"; the loaded
     /// value decides.
@@ -149,6 +150,20 @@ public sealed class ProtocolSettings2 : ConfigurableItem
         }
         set {
             enabled = value;
+        }
+    }
+
+    /// <summary>
+    /// Whether the protocol lists the iterations (AdjustmentRunner2.ConfigureReportOptions clears it
+    /// for a loaded project); not stored, and no report of this version reads it.
+    /// </summary>
+    public bool ShowIterations
+    {
+        get {
+            return showIterations;
+        }
+        set {
+            showIterations = value;
         }
     }
 }

@@ -19,6 +19,14 @@ public sealed class ProxyTypes : ConfigurableItem
         Manual
     }
 
+    /// <summary>The choice of PointSettingsWindow's three option boxes (PointDataSettings.Mode).</summary>
+    public enum OptionMode
+    {
+        First,
+        Second,
+        Third
+    }
+
     /// <summary>Highlighted points sort before the others.</summary>
     private bool highlightedFirst;
     [Setting(apan = "HighlightedFirst")]

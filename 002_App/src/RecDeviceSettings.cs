@@ -6,7 +6,7 @@ using Zalsatra.Core.BaseTypes;
 /// file extension, dummy lines, default signal height, distance reduction formula, angle unit).
 /// </summary>
 [Setting(apal = "PrintOptions")]
-public sealed class RecDeviceSettings : ConfigurableItem
+public sealed partial class RecDeviceSettings : ConfigurableItem
 {
     private bool selectedOnly;
     [Setting(apan = "SelectedOnly")]

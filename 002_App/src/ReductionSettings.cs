@@ -23,6 +23,8 @@ public sealed partial class ReductionSettings : global::ConfigurableItem
 
 	private string reductionText;
 
+	private bool useSecondaryHeight;
+
 	/// <summary>
 	/// Starts with a non-null prefix so that callers of GetNumberPrefix get an object.
 	/// </summary>
@@ -185,6 +187,22 @@ public sealed partial class ReductionSettings : global::ConfigurableItem
 		set
 		{
 			reductionText = value;
+		}
+	}
+
+	/// <summary>
+	/// Which height the coordinate page works with (CoordinatePage: the "height one" box).
+	/// </summary>
+	[global::SettingAttribute(DisplayName = "UseSecondaryHeight", Category = "Formats")]
+	public bool UseSecondaryHeight
+	{
+		get
+		{
+			return useSecondaryHeight;
+		}
+		set
+		{
+			useSecondaryHeight = value;
 		}
 	}
 

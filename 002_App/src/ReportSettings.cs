@@ -3,7 +3,7 @@
 /// report page of the settings dialog (ConnectedView, group 801).
 /// </summary>
 [Setting(apal = "ReportSettings")]
-public sealed class ReportSettings : ConfigurableItem
+public sealed partial class ReportSettings : ConfigurableItem
 {
     private bool isEnabled;
     [Setting(apan = "IsEnabled")]

@@ -49,6 +49,10 @@ public sealed class RunStatistics
 
   private string fileName = CacheDecoder.LookupString(1405776571);
 
+  private string name;
+
+  private string description;
+
   public double GetTolerance()
   {
     return tolerance;
@@ -87,6 +91,29 @@ public sealed class RunStatistics
   public void SetFileName(string value)
   {
     fileName = value;
+  }
+
+  /// <summary>
+  /// The name and description of the run (AdjustmentRunner2 names it before the statistics start).
+  /// </summary>
+  public string GetName()
+  {
+    return name;
+  }
+
+  public void SetName(string value)
+  {
+    name = value;
+  }
+
+  public string GetDescription()
+  {
+    return description;
+  }
+
+  public void SetDescription(string value)
+  {
+    description = value;
   }
 
   public MatrixStatus GetSession()

@@ -783,4 +783,8 @@ public class SpreadsheetView
 	void ISpreadsheetEditor.SetCellState(IntValue column, RowIndex row, CellMode mode) { SetCellData(column, row, mode); }
 	void ISpreadsheetEditor.SetCellStyle(CellRange2 range, CellStyle3 style) { SetCellFontStyle(range, style); }
 	void ISpreadsheetEditor.ResetColumn(RowIndex column) { SetDefaultHeight(column); }
+	int selectedIndex = -1;
+	int ISpreadsheetEditor.GetSelectedIndex() { return selectedIndex; }
+	void ISpreadsheetEditor.SetSelectedIndex(int value) { selectedIndex = value; }
+	object ISpreadsheetEditor.GetValue() { return selectedIndex < 0 ? null : GetCellText(0, selectedIndex); }
 }

@@ -58,6 +58,17 @@ public sealed class StandardErrorSet : NumericPair
 
   public GNumericItem GetErrorLimit() => GetUpperItem();
 
+  /// <summary>
+  /// The same two limits as the settings dialog edits them (minimum = warning, maximum = error).
+  /// </summary>
+  public GNumericItem GetMinimum() => GetLowerItem();
+
+  public void SetMinimum(GNumericItem value) => SetLowerItem(value);
+
+  public GNumericItem GetMaximum() => GetUpperItem();
+
+  public void SetMaximum(GNumericItem value) => SetUpperItem(value);
+
   public double GetScale() => this.scale;
 
   public void SetScale(double value) => this.scale = value;

@@ -13,6 +13,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 	private ControlGroup referenceB;
 	private bool active;
 	private bool locked;
+	private bool required = true;
 	internal List<MeasureErrorState> Observations;
 	private bool isComputed;
 	private GAngle orientation;
@@ -42,6 +43,9 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 	public void SetActive(bool value) { this.active = value; }
 	public bool GetLocked() { return this.locked; }
 	public void SetLocked(bool value) { this.locked = value; }
+	// Whether the orientation must be given (a traverse may leave its start or end orientation out).
+	public bool IsRequired() { return this.required; }
+	public void SetRequired(bool value) { this.required = value; }
 
 	public bool HasStation()
 	{

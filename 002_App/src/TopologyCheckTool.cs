@@ -1471,6 +1471,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
     [System.Flags]
     public enum SearchOptions
     {
+        None = 0,
         SelectedOnly = 1 << 0,
         CheckTime = 1 << 1,
         RepeatSiderealDay = 1 << 2,

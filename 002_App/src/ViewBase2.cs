@@ -55,6 +55,18 @@ public abstract partial class ViewBase2 : PageBase
 		igk(FocusMode.Content);
 	}
 
+	/// <summary>
+	/// Loads the page from a file (ViewLauncher opens a tool page for a file of its extension). The
+	/// pages override this job under several hook names (Codec24 OnOpen, VolumeCalculatorPage
+	/// TryOpenFile, TransformEditorWindow and PointListView LoadFile, Codec15 TryOpenPath); each
+	/// base hook refuses, so the page's own one does the loading.
+	/// </summary>
+	public bool Open(FileHandle file, BuildNode node)
+	{
+		Zalsatra.Core.Io.GPathName path = file.GetPathName();
+		return OnOpen(path, node) || TryOpenFile(path, node) || LoadFile(path, node) || TryOpenPath(path, node);
+	}
+
 	public void SetNavigationTarget(ControlBinding l, LayoutFlags m)
 	{
 		GetNavigationState().SetSelectedItem(l);
@@ -63,7 +75,7 @@ public abstract partial class ViewBase2 : PageBase
 
 	public override void ApplyDefaultBehavior(BuildNode l)
 	{
-		l.xsf();
+		l.GetKey();
 	}
 
 	/// <summary>

@@ -100,7 +100,8 @@ public sealed class ViewLauncher : FieldParserBase, IRepository
     /// </summary>
     public override IFileLocator CreateItem(ViewBase3 view)
     {
-        FileExtension extension = view.GetModel().GetFile().Extension;
+        FileHandle file = ((DocumentState)view).GetFile();
+        FileExtension extension = file.GetPathName().GetExtension();
         ViewMapping mapping = m_mappings
             .Where(item => string.Equals(item.name, extension.GetPath(), StringComparison.InvariantCultureIgnoreCase))
             .FirstOrDefault();
@@ -111,7 +112,7 @@ public sealed class ViewLauncher : FieldParserBase, IRepository
 
         ViewBase2 window = Activator.CreateInstance(mapping.viewType) as ViewBase2;
         window.Show();
-        window.Open(view.GetModel().GetFile(), null);
+        window.Open(file, null);
         return null;
     }
 

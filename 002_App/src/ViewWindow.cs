@@ -22,7 +22,7 @@ public sealed class ViewWindow : ShellWindow, IDisplayNamed
         SetWindow(window);
         // Completion of the point-list command calls OnCompleted, which marks the document dirty
         // or clean.
-        SetSettings(new ModuleInfo(ModuleId.MODULE_PLANE, (int)PlaneCommand.PointList, new BoolChangedHandler(OnCompleted)));
+        SetSettings(new ModuleInfo(ModuleId.MODULE_PLANE, (int)RetryPolicy.DefaultStep, new BoolChangedHandler(OnCompleted)));
         SaveDocument();
         window.Show();
     }

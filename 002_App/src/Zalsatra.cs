@@ -36,6 +36,8 @@ public sealed partial class MeasurementSettings : IDataViewHost, System.IDisposa
     /// Feeds only CountText. The setter rebuilds all format strings.
     /// </summary>
     private int decimalPlaces = 8;
+    private int zIndex;
+    private int defaultZIndex;
     /// <summary>
     /// The flags are set before Refresh so the format strings exist right after construction. The
     /// IsMetric setter also writes the Type minimum into Values.
@@ -358,6 +360,22 @@ public sealed partial class MeasurementSettings : IDataViewHost, System.IDisposa
     public void SetDistancePreciseError(int places) {
         SetDataValue(Zalsatra.Core.BaseTypes.DataType.DistancePreciseError, new System.Nullable<int>(places));
         UpdateFormatStrings();
+    }
+    /// <summary>
+    /// The layer priority the display draws its points with, and the priority a reset returns to
+    /// (AppHelpers.SetLayerPriority sets both).
+    /// </summary>
+    public int GetZIndex() {
+        return zIndex;
+    }
+    public void SetZIndex(int value) {
+        zIndex = value;
+    }
+    public int GetDefaultZIndex() {
+        return defaultZIndex;
+    }
+    public void SetDefaultZIndex(int value) {
+        defaultZIndex = value;
     }
     public int DecimalPlaces {
         get { return decimalPlaces; }

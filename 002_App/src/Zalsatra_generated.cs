@@ -20,7 +20,7 @@ public sealed class NullModelView : DataSourceView
   {
   }
 
-  public override void __n251976595931641abc54fdea()
+  public override void Reset()
   {
   }
 
@@ -32,7 +32,7 @@ public sealed class NullModelView : DataSourceView
   {
   }
 
-  public override int __ncfb175f081186ceaab923d06()
+  public override int GetItemCount()
   {
     return 0;
   }

@@ -117,7 +117,7 @@ public abstract class DataSourceViewModel : DataSourceView
 	/**
 	 * @{inheritdoc}
 	 */
-	public override void __n251976595931641abc54fdea()
+	public override void Reset()
 	{
 		// Načtení záznamů.
 		viewer.InitializeScrollRange();
@@ -139,9 +139,9 @@ public abstract class DataSourceViewModel : DataSourceView
 		try
 		{
 			AppHost.GetReportWriter()
-				.__ncacca6e9c4ce38069425e2e0( StatusTypes.StatusKind.ItemsCount, this.GetDataSource().CountItems( DataScope.All ).ToString() );
+				.ReportText( StatusTypes.StatusKind.ItemsCount, this.GetDataSource().CountItems( DataScope.All ).ToString() );
 			AppHost.GetReportWriter()
-				.__ncacca6e9c4ce38069425e2e0( StatusTypes.StatusKind.SelectedItemsCount, this.GetDataSource().GetKind().ToString() );
+				.ReportText( StatusTypes.StatusKind.SelectedItemsCount, this.GetDataSource().GetKind().ToString() );
 		}
 		catch {}
 	}
@@ -184,7 +184,7 @@ public abstract class DataSourceViewModel : DataSourceView
 			}
 			else if (l.IsOrthogonalOnly())
 			{
-				dia = new dje_zUK4RAFNFAY5F3LGEFG3L56SXFV2W7CPK8U38T782WAR2UT2_ejd( m );
+				dia = new OrthogonalDataPage( m );
 			}
 			else if (l.IsLevellingOnly())
 			{
@@ -389,7 +389,7 @@ public abstract class DataSourceViewModel : DataSourceView
 	/**
 	 * @{inheritdoc}
 	 */
-	public override int __ncfb175f081186ceaab923d06()
+	public override int GetItemCount()
 	{
 		// Starts with one row, and the related parcel flag adds a second one.
 		int rowspan = 1;

@@ -166,7 +166,7 @@ public static class CommandRouter {
 	}
 
 	public static void PostMessage(string className) {
-		MessageBus.eat(new NameHolder(className));
+		MessageBus.Enqueue(new NameHolder(className));
 	}
 
 	public static bool EqualsIgnoreCase(string a, string b) => String.Compare(a, b, true) == 0;
@@ -203,7 +203,7 @@ public static class CommandRouter {
 
 				// Success needs both a dispatched record and a false result from the instrument
 				// check.
-				return HostRouter.TryDispatch(coords) && !coords.GetInstrument().xsh();
+				return HostRouter.TryDispatch(coords) && !coords.GetInstrument().IsEnabled();
 			}
 			else if (EqualsIgnoreCase(cmd, CacheDecoder.LookupString(1405705720))) {
 				Application.Current.Shutdown();
@@ -320,7 +320,7 @@ public static class CommandRouter {
 					// Pending changes on the opened source are dropped before it is handed to the
 					// active document.
 					ds.DiscardChanges();
-					AppHost.GetActiveDocument().__n0b6b398af7a1d18a0432a2e6(ds, null);
+					AppHost.GetActiveDocument().OpenAccessor(ds, null);
 				}
 
 				// True is returned once connected even when no source could be opened.

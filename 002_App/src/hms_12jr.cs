@@ -4,7 +4,7 @@ internal class PointRecord3
     private Zalsatra.Core.BaseTypes.GPntGeometry geometry;
     private double distance;
     private double offset;
-    private js attributes = new js();
+    private SigmaInterval attributes = new SigmaInterval();
 
     public PointRecord3()
     {
@@ -30,12 +30,12 @@ internal class PointRecord3
         this.geometry = value;
     }
 
-    public js GetAttributes()
+    public SigmaInterval GetAttributes()
     {
         return this.attributes;
     }
 
-    public void SetAttributes(js value)
+    public void SetAttributes(SigmaInterval value)
     {
         this.attributes = value;
     }

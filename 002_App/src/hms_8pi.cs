@@ -205,7 +205,7 @@ public sealed partial class TableLayout
         this.RowTop = this.BaseY;
         if (Mode == LayoutMode.selected_objects)
         {
-            this.RowTop += (double)model.__ncfb175f081186ceaab923d06() * this.RowSpacing;
+            this.RowTop += (double)model.GetItemCount() * this.RowSpacing;
         }
 
         this.RowBottom = this.RowTop + this.RowSpacing;
@@ -237,7 +237,7 @@ public sealed partial class TableLayout
         {
             // The plus one leaves room for the header row above the counted rows, because
             // RowBottom adds no header row here.
-            this.RowTop += (double)(source.__ncfb175f081186ceaab923d06() + 1) * this.RowSpacing;
+            this.RowTop += (double)(source.GetItemCount() + 1) * this.RowSpacing;
         }
 
         this.RowBottom = this.RowTop;

@@ -59,7 +59,7 @@ namespace App.Views {
   }
   public override bool InitializeDefaults(int mode) {
    AppHelpers.SetLayerPriorityForViews((FieldFormWindow)this, AppHelpers.LayerPriority.Default);
-   SetImage(AppHelpers.GetSecondaryKey().Load(new PathSegment(CacheDecoder.LookupString(1405731926))));
+   SetImage(AppHelpers.GetSecondaryKey().Combine(new PathSegment(CacheDecoder.LookupString(1405731926))));
    _grid.SetCurrentIndex(0);
    SetPrefixAndNum(PageKeys.MeasureObjects, new GPntId(new GNumPrefix(73965100137L), new GNum(1)));
    SetMeasure(PageKeys.MeasureObjects, ControlName.OrthogonalRad, new GDistance(5.48));

@@ -1,4 +1,5 @@
 using System;
+using ParseOptions = ValueFormatter.ParseOptions;
 
 namespace App.Views
 {

@@ -82,7 +82,7 @@ namespace App.Views
             m_oRPropData_set(new AlignmentCalculator());
             // Each failure is logged and returns false before any cell is touched, leaving the
             // view as it was.
-            if (!m_oRPropData.LoadFromPath(AppHelpers.GetSecondaryKey().ResolvePath(new PathSegment(CacheDecoder.LookupString(1405804620)))))
+            if (!m_oRPropData.LoadFromPath(AppHelpers.GetSecondaryKey().Combine(new PathSegment(CacheDecoder.LookupString(1405804620)))))
             {
                 Logger.Log(CacheDecoder.LookupString(1405806276));
                 return false;
@@ -99,7 +99,7 @@ namespace App.Views
             center.SetXValue(1072444.211);
             center.SetYValue(836920.631);
             SetPointRecord(ColumnBindings.PointGroup, center);
-            SetCellValue(ColumnBindings.PointGroup, new GDistance(20));
+            SetCellValue(ColumnBindings.PointGroup, new GDistance(20d));
 
             RequestRefresh(null);
 

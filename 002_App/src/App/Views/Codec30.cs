@@ -9,17 +9,17 @@ namespace App.Views{
         private bool contentLoaded;
         private readonly string displayName = ResourceLookup.LookupString(1405732960);
         private readonly string displayText = ResourceLookup.LookupString(1405732979);
-        private readonly ChartHost chartHost = new ChartHost();
+        private readonly AdjustmentTool chartHost = new AdjustmentTool();
         public Codec30() {
             this.InitializeComponent();
-            AttachTool(this.chartHost);
-      chartHost.GetModel().GetAdjustment().SetOptions(ColumnInfo.ColumnFlags.StationFixed);
+            SetModel(this.chartHost);
+      chartHost.GetContext2().GetAdjustment().SetOptions(StationAdjustment.FeatureFlag.ShowStation);
             this.AttachHotspot(new ColumnLink(SignalKeys.PrimaryChannel, BindingMode.ReadOnly));
             this.AttachHotspot(new ColumnLink(SignalKeys.SecondaryChannel, BindingMode.Editable));
             this.DetachHotspot(SignalKeys.SecondaryChannel);
-      ColumnInfo adjustment = chartHost.GetModel().GetAdjustment();
-      adjustment.SetOptions(adjustment.GetOptions() | ColumnInfo.ColumnFlags.InstrumentHeight);
-            TableBinder.AddOrientation(this, this.chartHost, SignalKeys.SecondaryChannel, SignalKeys.PrimaryChannel, chartHost.GetModel().GetAdjustment());
+      StationAdjustment adjustment = chartHost.GetContext2().GetAdjustment();
+      adjustment.SetOptions(adjustment.GetOptions() | StationAdjustment.FeatureFlag.Orientation);
+            OrientationHelper.AddOrientation(this, this.chartHost, SignalKeys.SecondaryChannel, SignalKeys.PrimaryChannel, chartHost.GetContext2().GetAdjustment());
         }
         [System.Runtime.CompilerServices.SpecialName]
         public override string GetDisplayName() {
@@ -30,16 +30,16 @@ namespace App.Views{
             return this.displayText;
         }
         public override bool LoadStationData(int l) {
-            AppHelpers.SetLayerPriorityForViews(this, ComponentHost.DataSourceOpenMode.Read);
+            AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Normal);
             var DataSource = AppHelpers.FindDataSource(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Polar, ResourceLookup.LookupString(1405731035));
-            var StationData = new DataQuery();
-            StationData.SetPointId(new Zalsatra.Core.BaseTypes.PointId(5001));
+            var StationData = new DataRequest();
+            StationData.SetPointId(new Zalsatra.Core.BaseTypes.GPntId(5001));
             StationData.SetAttributes(Zalsatra.Core.BaseTypes.DataObjectAttributes.Station);
             DataSource.FindStationMatches(StationData);
-            var PartialData = new SignalBuffer();
-            ColumnInfo.FromCursor(StationData.GetResults()[0], PartialData, this.chartHost.GetModel().GetAdjustment(), CursorMode.Default);
-       this.SetPointRecord(SignalKeys.SecondaryChannel, this.chartHost.GetModel().GetAdjustment().GetStation());
-       this.SetMeasure(SignalKeys.SecondaryChannel, MeasureField.SignalHeight, this.chartHost.GetModel().GetAdjustment().GetInstrumentHeight());
+            var PartialData = new KeyBinding2();
+            StationAdjustment.FromCursor(StationData.GetResults()[0], PartialData, this.chartHost.GetContext2().GetAdjustment(), CalcOptions.None);
+       this.SetPointRecord(SignalKeys.SecondaryChannel, this.chartHost.GetContext2().GetAdjustment().GetStation());
+       this.SetMeasure(SignalKeys.SecondaryChannel, FieldId.SignalHeight, this.chartHost.GetContext2().GetAdjustment().GetInstrumentHeight());
        this.UpdateView(null);
             return true;
         }
@@ -62,30 +62,30 @@ namespace App.Views{
         }
         internal override bool ValidateSignal(CommandArgs InputControl) {
             InitializeSignalHeight(InputControl);
-            if (!ValidatePoint(SignalKeys.SecondaryChannel, chartHost.GetModel().GetAdjustment().GetStation(), null, ValueFormatter.ParseOptions.Quiet)) {
+            if (!TryReadPoint(SignalKeys.SecondaryChannel, chartHost.GetContext2().GetAdjustment().GetStation(), null, ValueFormatter.ParseOptions.Quiet)) {
                 return false;
             }
-            chartHost.GetModel().GetAdjustment().SetInstrumentHeight(ReadHeight(SignalKeys.SecondaryChannel, MeasureField.SignalHeight, InputControl, ValueFormatter.ParseOptions.Quiet));
-            if (!chartHost.GetModel().GetAdjustment().GetInstrumentHeight().IsEmpty()) {
+            chartHost.GetContext2().GetAdjustment().SetInstrumentHeight(ReadHeight(SignalKeys.SecondaryChannel, FieldId.SignalHeight, InputControl, ValueFormatter.ParseOptions.Quiet));
+            if (chartHost.GetContext2().GetAdjustment().GetInstrumentHeight().IsReady()) {
                 return false;
             }
-            chartHost.GetModel().GetAdjustment().SetInstrumentHeight(ReadHeight(SignalKeys.SecondaryChannel, MeasureField.SignalHeight, (CommandArgs)null, ValueFormatter.ParseOptions.Quiet));
+            chartHost.GetContext2().GetAdjustment().SetInstrumentHeight(ReadHeight(SignalKeys.SecondaryChannel, FieldId.SignalHeight, (CommandArgs)null, ValueFormatter.ParseOptions.Quiet));
             return true;
         }
         public override void ClearFields(CommandArgs InputControl) {
-            ResetField(SignalKeys.PrimaryChannel);
-            ResetField(SignalKeys.SecondaryChannel);
+            ClearGroup(SignalKeys.PrimaryChannel);
+            ClearGroup(SignalKeys.SecondaryChannel);
         }
         internal override void InitializeSignalHeight(CommandArgs InputControl) {
-            ClearField(SignalKeys.SecondaryChannel, MeasureField.Z);
+            ClearField(SignalKeys.SecondaryChannel, FieldId.Z);
         }
         internal override bool ForwardInput(CommandArgs InputControl) {
-            chartHost.GetModel().GetAdjustment().SetActive(false);
-            return this.chartHost.HandleInput(InputControl);
+            chartHost.GetContext2().GetAdjustment().SetActive(false);
+            return this.chartHost.TryProcess(InputControl);
         }
         internal override void RefreshSignal(CommandArgs InputControl) {
-       SetPointRecord(SignalKeys.SecondaryChannel, this.chartHost.GetModel().GetAdjustment().GetStation());
-            TableBinder.RefreshOrientation(this,this.chartHost.GetModel().GetAdjustment());
+       SetPointRecord(SignalKeys.SecondaryChannel, this.chartHost.GetContext2().GetAdjustment().GetStation());
+            OrientationHelper.RefreshOrientation(this,this.chartHost.GetContext2().GetAdjustment());
         }
         [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         [System.Diagnostics.DebuggerNonUserCode]

@@ -254,5 +254,15 @@ namespace App.Views {
         public static string LocalizedText35() {
             return GetResourceManager().GetString(CacheDecoder.LookupString(1405788435), resourceCulture);
         }
+        
+        /// <summary>
+        /// The base title of the point-list window (ViewWindow); the generator's resource name is
+        /// the property name.
+        /// </summary>
+        public static string PointListTitle {
+            get {
+                return GetResourceManager().GetString("PointListTitle", resourceCulture);
+            }
+        }
     }
 }

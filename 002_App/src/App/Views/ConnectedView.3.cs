@@ -9,13 +9,13 @@ namespace App.Views
         {
             ClearItems(ControlIds.PageGroup1102Control1);
             List<string> names = ToleranceFactory.GetSystemNames();
-            // Stays -1 when no stored name equals TolSet, which is passed to SelectItem as the "no
+            // Stays -1 when no stored name equals SystemName, which is passed to SelectItem as the "no
             // match" index.
             int selected = -1;
             for (int index = 0; index < names.Count; index = index + 1)
             {
                 string name = names[index];
-                if (name == AppHost.GetUserSettings().GetCadastreSettings().TolSet)
+                if (name == AppHost.GetUserSettings().GetToleranceCheckSettings().SystemName)
                 {
                     selected = index;
                 }
@@ -77,14 +77,14 @@ namespace App.Views
             // the selection read below normally names the profile just saved. If the edit box is
             // empty, nothing is saved and the previous selection is used.
             SaveProfile();
-            CadastreSettings settings = AppHost.GetUserSettings().GetCadastreSettings();
+            ToleranceCheckSettings settings = AppHost.GetUserSettings().GetToleranceCheckSettings();
             settings.SetModified(true);
-            settings.TestCadastreTols = IsChecked(ControlIds.PageGroup1101Control1);
+            settings.CheckTolerances = IsChecked(ControlIds.PageGroup1101Control1);
             string profileName = GetSelectedItem(ControlIds.PageGroup1102Control1) as string;
             AppHost.GetUserSettings().SetActiveSettings(ToleranceFactory.ChangeToActualSystem(profileName));
-            // TolSet is what RefreshProfiles matches against to preselect the active profile on
-            // the next refresh.
-            settings.TolSet = profileName;
+            // SystemName is what RefreshProfiles matches against to preselect the active profile
+            // on the next refresh (and the system ToleranceFactory.Initialize activates).
+            settings.SystemName = profileName;
             return true;
         }
         [Marker(2)]
@@ -140,7 +140,7 @@ namespace App.Views
                 }
                 if (command.GetSource() == ControlIds.PageGroup1101Button1)
                 {
-                    new ConfigDialog().ShowDialog();
+                    new ConfigPage().ShowDialog();
                 }
             }
         }

@@ -32,7 +32,7 @@ namespace App.Views
 				bool result;
 				try
 				{
-					string prefixText = this.GetValue(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.Prefix), MeasureFlags.PrefixText, (CommandArgs)null);
+					string prefixText = this.GetText(new ControlBinding(ConnectedView.ControlIds.PageGroup401, CoordinateField.Prefix), MeasureFlags.PrefixDefaults, null);
 					// The extend-prefix checkbox is stored before the prefix text is parsed, so it
 					// is kept even when the prefix turns out to be invalid and apply returns
 					// false.
@@ -229,8 +229,8 @@ namespace App.Views
 			}
 			// The editors are attached after InitializeComponent because FindControl needs the
 			// controls to exist.
-			this.layoutEditor = new TextEditorHost(this, this.ResolveElement(ConnectedView.ControlIds.PageGroup902Edit1), EditorSetup.Mode.Layout);
-			this.advancedCommand = new TextEditorHost(this, this.ResolveElement(ConnectedView.ControlIds.PageGroup1002Edit1), EditorSetup.Mode.Report);
+			this.layoutEditor = new TextEditorHost(this, this.ResolveElement(ConnectedView.ControlIds.PageGroup902Edit1), MessageTypes.Severity.Error);
+			this.advancedCommand = new TextEditorHost(this, this.ResolveElement(ConnectedView.ControlIds.PageGroup1002Edit1), MessageTypes.Severity.Critical);
 		}
 
 		

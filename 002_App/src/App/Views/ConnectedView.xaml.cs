@@ -341,14 +341,14 @@ namespace App.Views
             RecDeviceSettings Dev = AppHost.GetUserSettings().GetRecDeviceSettings();
             MeasurementImportSettings Import = AppHost.GetUserSettings().GetImportSettings();
             SetText(ControlIds.PageGroup501Edit2, Dev.RecExtension);
-            SetNumber(ControlIds.PageGroup501Edit1, Dev.RecDummyLines);
+            SetFieldValue(ControlIds.PageGroup501Edit1, Dev.RecDummyLines);
             // The coordinate coefficients are shown with 12 decimals.
             SetNumber(ControlIds.PageGroup502Edit1, (GNumericItem)Import.XScale, 12);
             SetNumber(ControlIds.PageGroup502Edit2, (GNumericItem)Import.YScale, 12);
             SetNumber(ControlIds.PageGroup502Edit3, (GNumericItem)Import.ZScale, 12);
             SetChecked(ControlIds.PageGroup502Control1, Import.SwapXY);
             SetChecked(ControlIds.PageGroup502Control2, Import.AllowZeroHeight);
-            SetNumber(ControlIds.PageGroup503HeightDifference, Dev.RecDefaultSignalHeight);
+            SetFieldValue(ControlIds.PageGroup503HeightDifference, Dev.RecDefaultSignalHeight);
 
             if (Import.UseSlopeDistance) {
                 SetChecked(ControlIds.PageGroup504Control2, true);

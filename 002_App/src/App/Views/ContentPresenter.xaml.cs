@@ -1,3 +1,4 @@
+using ParseOptions = ValueFormatter.ParseOptions;
 namespace App.Views
 {
     public sealed class ResultPage : EditPageBase, System.Windows.Markup.IComponentConnector

@@ -307,7 +307,7 @@ namespace App.Views
             TaskSettings dataObject = data.GetData("Coords-ZalsatraDataObject") as TaskSettings;
             // Drops coming from this view's own data source are refused, so a row is never moved
             // onto itself.
-            if (dataObject.GetSettings().GetSource() == this.GetController().GetDataSource())
+            if (dataObject.GetSettings().GetModel() == this.GetController().GetDataSource())
             {
                 return false;
             }
@@ -320,7 +320,7 @@ namespace App.Views
             // into this view's data source with the given kind.
             if ((dataObject.GetBaseFile() & ItemFlags.Linked) != 0)
             {
-                if (!AppHost.GetMessageHub().InsertObject(this.GetController().GetDataSource(), item.GetTypedItem(), context, null, null, null))
+                if (!AppHost.GetMessageHub().StoreCoordinate(this.GetController().GetDataSource(), item.GetTypedItem() as GPoint, context, null, null, null))
                 {
                     return false;
                 }
@@ -347,7 +347,7 @@ namespace App.Views
             TaskSettings dataObject = data.GetData("Coords-ZalsatraDataObject") as TaskSettings;
             // Dropping onto the source the drag came from does nothing, which matches CanDrop
             // refusing it.
-            if (dataObject.GetSettings().GetSource() == this.GetController().GetDataSource())
+            if (dataObject.GetSettings().GetModel() == this.GetController().GetDataSource())
             {
                 e.Handled = true;
                 return;
@@ -357,9 +357,9 @@ namespace App.Views
 
             // The sender's coordinate context is used when it has one. Otherwise a fresh context
             // is used.
-            if (dataObject?.GetSettings()?.GetContext() != null)
+            if (dataObject?.GetSettings()?.GetController() != null)
             {
-                context = dataObject?.GetSettings()?.GetContext();
+                context = dataObject?.GetSettings()?.GetController();
             }
 
             new SessionState();
@@ -384,9 +384,9 @@ namespace App.Views
                     }
                     // The source point is deleted by its storage index only after it was added
                     // here, so a failed add leaves the source untouched.
-                    if (!isLocked && dataObject.GetSettings().GetSource() is GDataSource sourceDataSource)
+                    if (!isLocked && dataObject.GetSettings().GetModel() is GDataSource sourceDataSource)
                     {
-                        sourceDataSource.DeleteAt(gPoint.GetStorageIndex(), null, GDataSource.DeleteOptions.None, GDataSource.NotifyOptions.None);
+                        sourceDataSource.DeleteAt(gPoint.GetStorageIndex(), null, NotifyMode.Immediate, DeleteOptions.None);
                     }
                 }
                 if (data.GetDataPresent("Coords-SingleTuple"))
@@ -425,7 +425,7 @@ namespace App.Views
                             transaction.Dispose();
                         }
                     }
-                    if (!isLocked && dataObject.GetSettings().GetSource() is GDataSource sourceDataSource)
+                    if (!isLocked && dataObject.GetSettings().GetModel() is GDataSource sourceDataSource)
                     {
                         sourceDataSource.ClearSelection();
                     }
@@ -628,8 +628,8 @@ namespace App.Views
             }
 
             string leftText = string.Format(LocalizedStrings3.GetText01(),
-                GlobalState.Instance.Title,
-                GlobalState.Instance.Subtitle);
+                GlobalState.Instance.PrimaryText,
+                GlobalState.Instance.SecondaryText);
             string rightText = string.Format(LocalizedStrings3.GetText12(), table.ColumnIndex, table.RowIndex);
 
             double num = table.ContentTop + table.TextPadding;
@@ -1595,8 +1595,8 @@ namespace App.Views
 
             TaskSettings dataObject = new TaskSettings();
             dataObject.SetIsEnabled(true);
-            dataObject.GetSettings().SetSource(GetController().GetDataSource());
-            dataObject.GetSettings().SetOwner(this);
+            dataObject.GetSettings().SetModel(GetController().GetDataSource());
+            dataObject.GetSettings().SetView(this);
 
             if (e.LeftButton == MouseButtonState.Pressed)
             {

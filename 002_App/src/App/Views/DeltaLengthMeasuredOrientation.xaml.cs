@@ -170,7 +170,7 @@ namespace App.Views
 					// result object is not overwritten in place.
 					m_tool.Result.Point = new GPoint(GDataObject.CreationOptions.None);
 					AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(m_tool.Result.Point, point as GMeasData);
-					CompleteMeasurement(state, args);
+					UpdateView(null);
 				}
 			}
 			return true;

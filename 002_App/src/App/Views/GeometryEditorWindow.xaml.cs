@@ -126,7 +126,7 @@ namespace App.Views
             EnableControl(ElementKeys.KeyShowButtonTarget);
             // Calculate and key-show are enabled first and disabled only when the transform
             // settings are not defined, so both always get a state and the same reason text.
-            if (!_adjustment.TransformSettings.IsDefined())
+            if (_adjustment.Calibration.transformKind == TransformKind.XF_NONE)
             {
                 DisableControl(ElementKeys.CalculateButtonTarget, global::LocalizedStrings.ResourceString252());
                 DisableControl(ElementKeys.KeyShowButtonTarget, global::LocalizedStrings.ResourceString252());
@@ -179,7 +179,7 @@ namespace App.Views
             PostEvent(new BuildNode(EventKind.Confirm));
             // The row after the inserted item gets selected, so the next add goes in after the new
             // point.
-            SelectRow(_pointView, position + 1);
+            _pointView.SetFlagsAndIndex(position + 1);
             SetUnchanged(false);
             SetPrefixAndNum(ElementKeys.PointSource, point.PntId());
             return true;
@@ -205,7 +205,7 @@ namespace App.Views
             {
                 // A refresh only syncs the combo box to the stored transformation kind: 0 for
                 // identity, 1 for every other kind.
-                if (_adjustment.TransformSettings.Kind == TransformKind.XF_IDENT)
+                if (_adjustment.Calibration.transformKind == TransformKind.XF_IDENT)
                 {
                     SetSelectedIndex(ElementKeys.ControlOneTarget, 0);
                     return;
@@ -273,7 +273,7 @@ namespace App.Views
                 if (args.GetSource().Scope() == ControlKind.BtnKeyShow)
                 {
                     CoordinateDialog dlg = new CoordinateDialog();
-                    dlg.Initialize(_adjustment.TransformSettings);
+                    dlg.SetTransform(_adjustment.Calibration);
                     dlg.ShowDialog();
                 }
             }
@@ -302,7 +302,7 @@ namespace App.Views
             }
             // Once a result is computed and there is more than one point, the last point is always
             // unflagged, whatever the exclusion rule gave it.
-            if (GetPoints().GetCount() > 1 && _adjustment.Result.IsComputed)
+            if (GetPoints().GetCount() > 1 && _adjustment.Result.IsClosed)
             {
                 GetPoints().GetPoint(GetPoints().GetCount() - 1).IsFlagged = false;
             }
@@ -317,8 +317,8 @@ namespace App.Views
         {
             UpdatePointFlags();
             if (GetSelectedIndex(ElementKeys.ControlOneTarget) == 0)
-                _adjustment.TransformSettings.Kind = TransformKind.XF_IDENT;//identitni transformace
-            else { _adjustment.TransformSettings.Kind = TransformKind.XF_ISOTROPIC; }//proporcni projekce
+                _adjustment.Calibration.transformKind = TransformKind.XF_IDENT;//identitni transformace
+            else { _adjustment.Calibration.transformKind = TransformKind.XF_ISOTROPIC; }//proporcni projekce
 
             return true;
         }
@@ -351,7 +351,7 @@ namespace App.Views
             Visibility visibility;
             // The summary is formatted only when a result exists. Otherwise the old text stays in
             // the hidden field until ResetView clears it.
-            if (_adjustment.Result.IsComputed)
+            if (_adjustment.Result.IsClosed)
             {
                 visibility = Visibility.Visible;
                 string summary = string.Format(GetPrimarySettings().GetMetadataValue(LocalizedStrings4.LocalizedText073()),

@@ -53,11 +53,11 @@ namespace App.Views
 
         internal override void LoadSettings(CommandArgs args)
         {
-            SetText(firstField, AppHost.GetSession().GetPageSettings().FirstValue);
-            SetText(secondField, AppHost.GetSession().GetPageSettings().SecondValue);
-            SetText(thirdField, AppHost.GetSession().GetPageSettings().ThirdValue);
-            SetText(fourthField, AppHost.GetSession().GetPageSettings().FourthValue);
-            SetChecked(optionCheck, new bool?(AppHost.GetSession().GetPageSettings().OptionEnabled));
+            SetText(firstField, AppHost.GetUserSettings().GetPageSettings().FirstValue);
+            SetText(secondField, AppHost.GetUserSettings().GetPageSettings().SecondValue);
+            SetText(thirdField, AppHost.GetUserSettings().GetPageSettings().ThirdValue);
+            SetText(fourthField, AppHost.GetUserSettings().GetPageSettings().FourthValue);
+            SetChecked(optionCheck, new bool?(AppHost.GetUserSettings().GetPageSettings().OptionEnabled));
             if (projectManager != null)
             {
                 foreach (ProjectReference project in projectManager.GetProjects())
@@ -67,7 +67,7 @@ namespace App.Views
                         AddItem(projectField, project.GetName());
                     }
                 }
-                SelectItem(projectField, AppHost.GetSession().GetPageSettings().ProjectName);
+                SelectItem(projectField, AppHost.GetUserSettings().GetPageSettings().ProjectName);
             }
         }
 
@@ -92,18 +92,18 @@ namespace App.Views
 
         internal override bool SaveSettings(CommandArgs args)
         {
-            AppHost.GetSession().GetPageSettings().FirstValue = GetText(firstField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppHost.GetSession().GetPageSettings().SecondValue = GetText(secondField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppHost.GetSession().GetPageSettings().ThirdValue = GetText(thirdField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppHost.GetSession().GetPageSettings().FourthValue = GetText(fourthField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppHost.GetSession().GetPageSettings().OptionEnabled = IsChecked(optionCheck);
-            AppHost.GetSession().GetPageSettings().ProjectName = GetText(projectField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetUserSettings().GetPageSettings().FirstValue = GetText(firstField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetUserSettings().GetPageSettings().SecondValue = GetText(secondField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetUserSettings().GetPageSettings().ThirdValue = GetText(thirdField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetUserSettings().GetPageSettings().FourthValue = GetText(fourthField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetUserSettings().GetPageSettings().OptionEnabled = IsChecked(optionCheck);
+            AppHost.GetUserSettings().GetPageSettings().ProjectName = GetText(projectField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
             return true;
         }
 
         internal override ResultCode PersistSettings(CommandArgs args)
         {
-            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetSession().GetPageSettings(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPageSettings(), null);
             return ResultCode.Success;
         }
 

@@ -59,7 +59,7 @@ namespace App.Views
             {
                 AppHelpers.TestPointById(this, 5001L, Elements.StartButton);
                 AppHelpers.TestPointById(this, 5003L, Elements.ResetButton);
-                SelectPoint(null);
+                Recalculate(null);
             }
             if (command == 1)
             {
@@ -67,7 +67,7 @@ namespace App.Views
             }
             if (command == 2)
             {
-                HostRouter.StartCapture(this, Elements.StartButton, HostRouter.CaptureMode.Mouse);
+                HostRouter.SetCapture(this, Elements.StartButton, HostRouter.CaptureMode.On);
             }
             return true;
         }

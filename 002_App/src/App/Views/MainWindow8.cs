@@ -198,8 +198,24 @@ namespace App.Views
 		/// Shows either the classic menu grid or the ribbon grid; both sit in row 0, so exactly one
 		/// of them is visible after this call.
 		/// </summary>
+		/// <summary>
+		/// The point edit mode the settings send (Add or Overtype); kept by the window, it does
+		/// not switch the menu and ribbon grids.
+		/// </summary>
+		private DisplayState.DisplayStateFlag editMode = DisplayState.DisplayStateFlag.Add;
+
+		public DisplayState.DisplayStateFlag GetEditMode()
+		{
+			return editMode;
+		}
+
 		public void HandleCommand(DisplayState.DisplayStateFlag flag)
 		{
+			if (flag == DisplayState.DisplayStateFlag.Add || flag == DisplayState.DisplayStateFlag.Overtype)
+			{
+				editMode = flag;
+				return;
+			}
 			UpdateMenuState();
 			if (flag == DisplayState.DisplayStateFlag.Menu)
 			{
@@ -296,7 +312,7 @@ namespace App.Views
 		public void OnLoaded(object sender, RoutedEventArgs e)
 		{
 			AppHost.GetViewState().HandleCommand(AppHost.GetUserSettings().GetDisplaySettings().UseClassicMenu ? DisplayState.DisplayStateFlag.Menu : DisplayState.DisplayStateFlag.Ribbon);
-			RestoreWindowLayout();
+			DocumentManager.GetHost().RestoreLayout();
 			DocumentManager.GetHost().CanApply(LookupMode.Start, null, null);
 			AppHost.GetMessageHub().SetCurrentDataSource(null);
 			AppHost.GetMessageHub().ApplyLayout(AppHost.GetUserSettings().GetLayoutSettings().Layout);

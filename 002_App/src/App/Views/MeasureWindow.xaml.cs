@@ -151,7 +151,7 @@ namespace App.Views
 			// long as OpenTab keeps it open.
 			if(step == 2)
 			{
-				ComponentBase form = ReportManager.ShowReportManager(adjustTool.GetStatus());
+				ComponentBase form = ReportManager.ShowReportManagerFor(adjustTool.GetStatus());
 				
 				form.Focus();
 				form.OpenTab(GetStepNames()[step]);
@@ -210,7 +210,7 @@ namespace App.Views
 			
 			if(step == 5)
 			{
-				ComponentBase form = ReportManager.ShowReportManager(adjustTool.GetStatus());
+				ComponentBase form = ReportManager.ShowReportManagerFor(adjustTool.GetStatus());
 				form.Focus();
 				form.OpenTab(GetStepNames()[step]);
 				
@@ -416,7 +416,7 @@ namespace App.Views
 					ApplyRow(node);
 					return;
 				}
-				ForwardEvent((BuildNode)EventKind.Unhandled);
+				PostEvent((BuildNode)EventKind.Unhandled);
 			}
 		}
 		

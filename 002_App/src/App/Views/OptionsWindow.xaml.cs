@@ -304,7 +304,7 @@ namespace App.Views
             settings.OvertypePoints = IsChecked(ConnectedView.ControlIds.PageGroup121Button2);
             // The view's edit mode is switched right away, so the point overtype choice applies
             // without a reload.
-            AppHost.GetViewState().SetEditMode(settings.OvertypePoints ? DisplayState.DisplayStateFlag.Overtype : DisplayState.DisplayStateFlag.Add);
+            AppHost.GetViewState().HandleCommand(settings.OvertypePoints ? DisplayState.DisplayStateFlag.Overtype : DisplayState.DisplayStateFlag.Add);
 
             settings.OvertypeLines = IsChecked(ConnectedView.ControlIds.PageGroup122Button2);
 
@@ -320,19 +320,19 @@ namespace App.Views
         /// Shows an open-file dialog for the given content type, starting in the configured data
         /// directory.
         /// </summary>
-        [Threading(2)]
+        [Marker(2)]
         private static GPathName PickDataFile(GDataSource.DataContentsTypes contentsType)
         {
-            FileDialogHelper dialog = new FileDialogHelper(AppFiles.DialogKind.DataFile);
+            FileOpenTool dialog = new FileOpenTool(global::DialogBase.DialogKind.DataFile);
 
             dialog.SetInitialDirectory(AppHost.GetUserSettings().GetFolders().DataDirectory);
-            dialog.SetTitle(CurrentUser2.ResourceText066());
+            dialog.SetTitle(ResourceStrings.ResourceText066());
 
             // A cancelled dialog returns null. The pick handlers pass that result straight on, and
             // null is the same value the clear buttons pass.
-            if (dialog.ShowOpenDialog(new DataSourceRequest(contentsType, ResultKind.ResultKindFlags.AllFiles), null))
+            if (dialog.ShowOpenDialog(new ExporterCatalog(contentsType, FieldDescriptor.ColumnFlags.Number), null))
             {
-                return dialog.GetPath();
+                return dialog.GetCurrentFile().GetPath();
             }
             return null;
         }
@@ -412,7 +412,7 @@ namespace App.Views
                 if (args.GetSource() == ConnectedView.ControlIds.PageGroup104Button1)
                 {
                     // The catalog starts from the currently stored font name.
-                    FontCatalog fonts = new FontCatalog(AppHost.GetUserSettings().GetFontSettings().FontName);
+                    FontPicker fonts = new FontPicker(AppHost.GetUserSettings().GetFontSettings().NormalFont);
                     // Storing and the notification happen only when the font dialog is confirmed.
                     // A cancelled dialog falls through and does nothing.
                     if (fonts.ShowFontDialog())
@@ -443,7 +443,7 @@ namespace App.Views
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup108Button2)
                     {
                         // The stored path is passed as it is, including when none is assigned.
-                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneralSettings().CurrentProjectCoordDirectoryGPath(), null, null, null);
+                        AppHost.GetMessageHub().GetOrCreateDataSource(AppHost.GetUserSettings().GetGeneralSettings().CurrentProjectCoordDirectoryGPath(), null, null, null);
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button1)
@@ -460,7 +460,7 @@ namespace App.Views
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup109Button2)
                     {
-                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryGPath(), null, null, null);
+                        AppHost.GetMessageHub().GetOrCreateDataSource(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryGPath(), null, null, null);
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button1)
@@ -477,7 +477,7 @@ namespace App.Views
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup110Button2)
                     {
-                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryPolarGPath(), null, null, null);
+                        AppHost.GetMessageHub().GetOrCreateDataSource(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryPolarGPath(), null, null, null);
                         return;
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button1)
@@ -494,7 +494,7 @@ namespace App.Views
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup111Button2)
                     {
-                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryOrthoGPath(), null, null, null);
+                        AppHost.GetMessageHub().GetOrCreateDataSource(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryOrthoGPath(), null, null, null);
                         return;
                     }
                     // LevellingLoad is the pick button of the levelling group, paired with
@@ -513,7 +513,7 @@ namespace App.Views
                     }
                     if (args.GetSource() == ConnectedView.ControlIds.PageGroup112Button2)
                     {
-                        AppHost.GetMessageHub().OpenFile(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryHeightGPath(), null, null, null);
+                        AppHost.GetMessageHub().GetOrCreateDataSource(AppHost.GetUserSettings().GetGeneralSettings().ActiveCoordDirectoryHeightGPath(), null, null, null);
                     }
                 }
             }
@@ -525,7 +525,7 @@ namespace App.Views
         {
             // When the environment check is disabled, this control is collapsed, so it takes no
             // layout space.
-            if (!EnvironmentCheck.GetIsEnabled())
+            if (!AppState.GetIsEnabled())
             {
                 ((UIElement)ResolveElement(ConnectedView.ControlIds.PageGroup211Control1)).Visibility = Visibility.Collapsed;
             }

@@ -23,17 +23,17 @@ namespace App.Views {
             this.SetModel(distanceCheck); 
                    
             // Initialize point list grid.
-            pointList.kvj(distanceCheck.Rows);
-            pointList.kvg(LocalizedStrings4.LocalizedText065());
-            pointList.kvq(true);
+            pointList.SetItems(distanceCheck.Rows);
+            pointList.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText065());
+            pointList.SetAutoColumns(true);
 
-            pointList.kvh().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
-            pointList.kvh().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
-            pointList.kvh().Add(new GridColumn(ColumnKind.DistanceError, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.DistanceError, null, -1, GridColumn.BindingMode.Default));
 
-            ijg(ElementKeys.pointGroupId, pointList);
+            AttachView(ElementKeys.pointGroupId, pointList);
             this.AttachHotspot(new DragDropInfo(ElementKeys.pointGroupId, BindingMode.OneWay));
-            dyt(new ControlBinding(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist), ViewBase2.LayoutFlags.InitialFocus);
+            SetNavigationTarget(new ControlBinding(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist), ViewBase2.LayoutFlags.InitialFocus);
         }
 
         // ____________________________ Configuration __________________________
@@ -68,27 +68,27 @@ namespace App.Views {
             // Load data.
             AppHost.GetMessageHub().SetCurrentDataSource(dataSource);
             AppHelpers.TestPointById(this, 625141042130469L, ElementKeys.pointGroupId);
-            ikh((BuildNode)EventKind.PointPicked);
+            RaiseEvent((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130467L, ElementKeys.pointGroupId);
             this.SetMeasure(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(2.28));
-            ikh((BuildNode)EventKind.PointPicked);
+            RaiseEvent((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130462L, ElementKeys.pointGroupId);
             this.SetMeasure(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(4.32));
-            ikh((BuildNode)EventKind.PointPicked);
+            RaiseEvent((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130452L, ElementKeys.pointGroupId);
             this.SetMeasure(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(3.48));
-            ikh((BuildNode)EventKind.PointPicked);
+            RaiseEvent((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130430L, ElementKeys.pointGroupId);
             this.SetMeasure(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(3.12));
-            ikh((BuildNode)EventKind.PointPicked);
+            RaiseEvent((BuildNode)EventKind.PointPicked);
             AppHelpers.TestPointById(this, 625141042130425L, ElementKeys.pointGroupId);
             this.SetMeasure(ElementKeys.pointGroupId, new Zalsatra.Core.BaseTypes.GDistance(2.41));
-            ikh((BuildNode)EventKind.PointPicked);
+            RaiseEvent((BuildNode)EventKind.PointPicked);
 
-            this.ikq(null);
+            this.UpdateView(null);
             pointList.SetCurrentIndex(0);
 
-            __nc417bfd3f633f9a5e50ea176(true);
+            SetDefaultState(true);
 
             return true;
         }
@@ -107,21 +107,21 @@ namespace App.Views {
         // ______________________________ Processing ___________________________
 
         internal override void HandleInitialized(BuildNode args) {
-            iir(ElementKeys.autoRefreshKey, false);
-            ikh((BuildNode)EventKind.StateChanged);
+            SetCheckedNoNotify(ElementKeys.autoRefreshKey, false);
+            RaiseEvent((BuildNode)EventKind.StateChanged);
         }
 
         internal override void HandleInput(BuildNode args) {
             if (args.GetKey() == EventKind.StateChanged) {
                 bool enabled = IsChecked(ElementKeys.autoRefreshKey);
                 for (dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd id = dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2; (int)id <= 92; id++)
-                    ijl(ElementKeys.pointGroupId, id, enabled);
+                    SetEnabled(ElementKeys.pointGroupId, id, enabled);
             }
             if (args.GetKey() == EventKind.CommandExecuted) {
                 var point = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
-                if (ili(ElementKeys.pointGroupId, point, args, ValueFormatter.ParseOptions.Coordinates)) {
-                    int index = iiz(ElementKeys.pointListKey) - 1; if (index < 0 || index > distanceCheck.Rows.del()) return;
-                    var distance = GeometryOps.Distance((IFullPointRecord)distanceCheck.Rows.xun(index).Point(), (IFullPointRecord)point);
+                if (TryReadPoint(ElementKeys.pointGroupId, point, args, ValueFormatter.ParseOptions.Coordinates)) {
+                    int index = GetSelectedRow(ElementKeys.pointListKey) - 1; if (index < 0 || index > distanceCheck.Rows.GetSize()) return;
+                    var distance = GeometryOps.Distance((IFullPointRecord)distanceCheck.Rows.GetRow(index).Point(), (IFullPointRecord)point);
                     if (distance.IsReady())
                         SetMeasure(ElementKeys.pointGroupId, distance);
                 }
@@ -129,9 +129,9 @@ namespace App.Views {
             }
             if (args.GetKey() == EventKind.SelectionChanged) {
                 if (args.GetSource() == ElementKeys.pointListKey) {
-                    if (args.GetIndex() >= 0 && args.GetIndex() < distanceCheck.Rows.del()) {
-                        SetPointRecord(ElementKeys.pointGroupId, distanceCheck.Rows.xun(args.GetIndex()).Point());
-                        this.SetMeasure(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, distanceCheck.Rows.xun(args.GetIndex()).MeasuredDistance);
+                    if (args.GetIndex() >= 0 && args.GetIndex() < distanceCheck.Rows.GetSize()) {
+                        SetPointRecord(ElementKeys.pointGroupId, distanceCheck.Rows.GetRow(args.GetIndex()).Point());
+                        this.SetMeasure(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, distanceCheck.Rows.GetRow(args.GetIndex()).MeasuredDistance);
                     } else
                         ClearGroup(ElementKeys.pointGroupId);
                 }
@@ -139,41 +139,41 @@ namespace App.Views {
 
             if (args.GetKey() == EventKind.Changed) {
                 if (args.GetSource() == ElementKeys.autoRefreshKey)
-                    ikh((BuildNode)EventKind.StateChanged);
+                    RaiseEvent((BuildNode)EventKind.StateChanged);
                 if (args.GetSource().Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnAdd) {
-                    ikh((BuildNode)EventKind.PointPicked);
+                    RaiseEvent((BuildNode)EventKind.PointPicked);
                     FocusElement(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, true);
                 }
                 if (args.GetSource().Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnRemove) {
                     int index = pointList.GetCurrentIndex();
                     if (pointList.RemoveItemAt(index)) {
-                        __nc417bfd3f633f9a5e50ea176(false);
-                        this.ikq(null);
+                        SetDefaultState(false);
+                        this.UpdateView(null);
                         pointList.SetFlagsAndIndex(index);
                     }
                 }
                 if (args.GetSource() == ElementKeys.appendKey) {
                     if (AppHost.GetLogger().FindWindow(typeof(PointListView)) is PointListView transcript) {
                         transcript.ReloadPoints(distanceCheck.Rows);
-                        __nc417bfd3f633f9a5e50ea176(true);
+                        SetDefaultState(true);
                     }
                 }
             }
 
             if (args.GetKey() == EventKind.PointPicked) {
                 var co_pos = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
-                if (!ili(ElementKeys.pointGroupId, co_pos, args, ValueFormatter.ParseOptions.Coordinates))
+                if (!TryReadPoint(ElementKeys.pointGroupId, co_pos, args, ValueFormatter.ParseOptions.Coordinates))
                     return;
 
-                var value = ill(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, args, ValueFormatter.ParseOptions.Distance);
+                var value = ReadDistance(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, args, ValueFormatter.ParseOptions.Distance);
 
                 // Append to the list view.
                 var chord = new DistanceCheck.DistanceRow();
                 chord.SetPoint(co_pos);
                 chord.MeasuredDistance = value;
-                int index = iiz(ElementKeys.pointListKey); if (index < 0 || index > distanceCheck.Rows.del()) index = -1;
-                distanceCheck.Rows.des(chord, index);
-                this.ikq(null);
+                int index = GetSelectedRow(ElementKeys.pointListKey); if (index < 0 || index > distanceCheck.Rows.GetSize()) index = -1;
+                distanceCheck.Rows.InsertEntry(chord, index);
+                this.UpdateView(null);
                 if (index < 0) index = 0;
                 pointList.SetFlagsAndIndex(index + 1);
 
@@ -181,31 +181,31 @@ namespace App.Views {
                 ClearGroup(ElementKeys.pointGroupId);
 
                 // Update PntId.
-                var pnt_id = co_pos.PntId().annv();
+                var pnt_id = co_pos.PntId().GetNextId();
                 SetPrefixAndNum(ElementKeys.pointGroupId, pnt_id);
 
                 FocusElement(new ControlBinding(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num), true);
 
-                __nc417bfd3f633f9a5e50ea176(false);
+                SetDefaultState(false);
             }
         }
 
         internal override bool TryUpdateSelection(BuildNode args) {
-            distanceCheck.Settings.xuu(IsChecked(ElementKeys.pointIdKey));
-            distanceCheck.Settings.xuw(IsChecked(ElementKeys.autoRefreshKey));
-            if(distanceCheck.Settings.xuv()) {
+            distanceCheck.Settings.SetUseDefaultPrecision(IsChecked(ElementKeys.pointIdKey));
+            distanceCheck.Settings.SetUseCustomPrecision(IsChecked(ElementKeys.autoRefreshKey));
+            if(distanceCheck.Settings.UseCustomPrecision()) {
                 if(IsChecked(ElementKeys.modeOneKey) == true)
-                    distanceCheck.Settings.xuy(SelectionState.ModeOne);
+                    distanceCheck.Settings.SetCustomPrecision(SelectionState.ModeOne);
                 else if (IsChecked(ElementKeys.modeTwoKey) == true)
-                    distanceCheck.Settings.xuy(SelectionState.ModeTwo);
+                    distanceCheck.Settings.SetCustomPrecision(SelectionState.ModeTwo);
                 else 
                 if (IsChecked(ElementKeys.modeThreeKey) == true)
-                    distanceCheck.Settings.xuy(SelectionState.ModeThree);
+                    distanceCheck.Settings.SetCustomPrecision(SelectionState.ModeThree);
                 else 
                 if(IsChecked(ElementKeys.modeFourKey) == true)
-                    distanceCheck.Settings.xuy(SelectionState.ModeFour);
+                    distanceCheck.Settings.SetCustomPrecision(SelectionState.ModeFour);
                 else 
-                    distanceCheck.Settings.xuy(SelectionState.Default);
+                    distanceCheck.Settings.SetCustomPrecision(SelectionState.Default);
             }
             return true;
         }
@@ -219,7 +219,7 @@ namespace App.Views {
         // _____________________ Input and Output Processing ____________________
 
         internal override bool HandlePointerEvent(BuildNode args) {
-            distanceCheck.Mode = DistanceCheck.CheckMode.Default;
+            distanceCheck.Mode = DistanceCheck.CheckMode.Distances;
 
             return distanceCheck.TryProcess(args);
         }
@@ -227,7 +227,7 @@ namespace App.Views {
 
         public override void HandleCommand(PointRecorder2 recorder) {
             distanceCheck.SnapPoints(recorder);
-            ikq(null);
+            UpdateView(null);
         }
 
         [System.Diagnostics.DebuggerNonUserCode()]

@@ -224,7 +224,7 @@ namespace App.Views
                 _dsCalcNoticePnt = AppHelpers.CreateSourceFromKey("CalcStdNoticePnt") as CacheableSource;
                 // The Excel source selects all its points before use, and this mode also gets a
                 // default start point number of 5000.
-                _dsCalcNoticePnt.SelectAll(GDataObject.SelectKind.All);
+                _dsCalcNoticePnt.SelectAll(GDataObject.ElementSelectionStates.Selected);
                 CalcWorkflow.ConfigureColumn(_dsCalcNoticePnt, _items[tag] + "を選択してください。", IValidatable.WindowFlags.None);
                 GetSources().SetAt(0, _dsCalcNoticePnt);
                 SetPrefixAndNum(BindingKeys.ButtonGroupSlot, new GPntId(5000));
@@ -305,6 +305,18 @@ namespace App.Views
         /// <summary>
         /// Clears results and, if a primary source is set, raises Refresh to run the check again.
         /// </summary>
+        /// <summary>
+        /// The results are the tool's point groups and the points of the chosen group: both lists
+        /// are emptied and both grids lose their selection.
+        /// </summary>
+        private void ClearResults()
+        {
+            m_Arg.GetGroups().ClearEntries();
+            _pl2.GetItems().ClearEntries();
+            _pl1.SetFlagsAndIndex(-1);
+            _pl2.SetFlagsAndIndex(-1);
+        }
+
         internal void ResetProcessing(BuildNode e)
         {
             ClearResults();
@@ -434,16 +446,16 @@ namespace App.Views
             // flag from an earlier save survives.
             m_Arg.SetPrimarySource(GetSources()[0]);
             m_Arg.SetSecondarySource(GetSources()[1]);
-            m_Arg.SetSearchOptions(TopologyCheckTool.SearchOptionFlags.None);
+            m_Arg.SetSearchOptions(TopologyCheckTool.SearchOptions.None);
 
-            if (IsSelectionMode())
+            if (IsSelectedOnly())
             {
-                m_Arg.SetSearchOptions(m_Arg.GetSearchOptions() | TopologyCheckTool.SearchOptionFlags.SelectedOnly);
+                m_Arg.SetSearchOptions(m_Arg.GetSearchOptions() | TopologyCheckTool.SearchOptions.SelectedOnly);
             }
 
             if (IsChecked(BindingKeys.Check1Binding))
             {
-                m_Arg.SetSearchOptions(m_Arg.GetSearchOptions() | TopologyCheckTool.SearchOptionFlags.ByDate);
+                m_Arg.SetSearchOptions(m_Arg.GetSearchOptions() | TopologyCheckTool.SearchOptions.CheckTime);
                 AppHost.GetUserSettings().GetDistanceCheckSettings().Check1IsChecked = true;
             }
             else
@@ -453,7 +465,7 @@ namespace App.Views
 
             if (IsChecked(BindingKeys.Check2Binding))
             {
-                m_Arg.SetSearchOptions(m_Arg.GetSearchOptions() | TopologyCheckTool.SearchOptionFlags.ByDateOption1);
+                m_Arg.SetSearchOptions(m_Arg.GetSearchOptions() | TopologyCheckTool.SearchOptions.RepeatSiderealDay);
                 AppHost.GetUserSettings().GetDistanceCheckSettings().Check2IsChecked = true;
             }
             else
@@ -463,7 +475,7 @@ namespace App.Views
 
             if (IsChecked(BindingKeys.Check3Binding))
             {
-                m_Arg.SetSearchOptions(m_Arg.GetSearchOptions() | TopologyCheckTool.SearchOptionFlags.ByDateOption2);
+                m_Arg.SetSearchOptions(m_Arg.GetSearchOptions() | TopologyCheckTool.SearchOptions.RepeatGlonassCycle);
                 AppHost.GetUserSettings().GetDistanceCheckSettings().Check3IsChecked = true;
             }
             else
@@ -505,34 +517,34 @@ namespace App.Views
 
             if (IsChecked(BindingKeys.Mode2Binding))
             {
-                m_Arg.SetSearchMode(TopologyCheckTool.SearchModes.Mode2);
+                m_Arg.SetSearchMode(TopologyCheckTool.SearchMode.NamePrefix);
                 AppHost.GetUserSettings().GetDistanceCheckSettings().Button2IsChecked = true;
             }
             else if (IsChecked(BindingKeys.Mode3Binding))
             {
-                // Mode3 button maps to SearchModes.Mode4, not Mode3; the button numbers and search
-                // mode numbers differ, so match them by this table and not by name.
-                m_Arg.SetSearchMode(TopologyCheckTool.SearchModes.Mode4);
+                // The Mode3 button maps to SearchMode.Code; the button numbers and the search
+                // modes differ, so match them by this table and not by name.
+                m_Arg.SetSearchMode(TopologyCheckTool.SearchMode.Code);
                 AppHost.GetUserSettings().GetDistanceCheckSettings().Button3IsChecked = true;
             }
             else if (IsChecked(BindingKeys.Mode5Binding))
             {
-                // The Mode5 button maps to SearchModes.Mode3 and the Mode4 button to
-                // SearchModes.Mode5; the remembered Button flags follow the button, not the search
-                // mode.
-                m_Arg.SetSearchMode(TopologyCheckTool.SearchModes.Mode3);
+                // The Mode5 button maps to SearchMode.ConsecutiveNumbers and the Mode4 button to
+                // SearchMode.SelectedPoints; the remembered Button flags follow the button, not the
+                // search mode.
+                m_Arg.SetSearchMode(TopologyCheckTool.SearchMode.ConsecutiveNumbers);
                 AppHost.GetUserSettings().GetDistanceCheckSettings().Button5IsChecked = true;
             }
             else if (IsChecked(BindingKeys.Mode4Binding))
             {
-                m_Arg.SetSearchMode(TopologyCheckTool.SearchModes.Mode5);
+                m_Arg.SetSearchMode(TopologyCheckTool.SearchMode.SelectedPoints);
                 AppHost.GetUserSettings().GetDistanceCheckSettings().Button4IsChecked = true;
 
                 m_Arg.SetStartPoint(GetFullPointId(BindingKeys.ButtonGroupSlot, e, ValueFormatter.ParseOptions.Optional));
             }
             else
             {
-                m_Arg.SetSearchMode(TopologyCheckTool.SearchModes.Mode1);
+                m_Arg.SetSearchMode(TopologyCheckTool.SearchMode.PointId);
             }
 
             // The separator is read as plain text and stored back from the tool, so the saved

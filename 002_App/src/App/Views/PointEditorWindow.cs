@@ -18,12 +18,12 @@ namespace App.Views {
             AttachHotspot(new DragDropInfo(PointEditorKeys.FirstCoordColumn, BindingMode.Target));
             AttachHotspot(new DragDropInfo(PointEditorKeys.SecondCoordColumn, BindingMode.Target));
             DetachHotspot(PointEditorKeys.DetailsColumn);
-            pointList.SetItems(traverse.CurrentLeg.Points);
-            pointList.SetAutoNumber(true);
+            pointList.SetItems(traverse.Layout.Points);
+            pointList.SetEditable(true);
             pointList.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText231());
             pointList.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
             AttachView(PointEditorKeys.PointListColumn, pointList);
-            detailList.SetItems(traverse.DetailPoints);
+            detailList.SetItems(traverse.Results);
             detailList.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText248());
             detailList.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
             detailList.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
@@ -46,12 +46,12 @@ namespace App.Views {
                 pointList.SetCurrentIndex(1);
             }
             else {
-                SelectRow(ControlGroup.GetNone(), row);
+                SelectTab(ControlGroup.GetNone(), row);
             }
             return true;
         }
         internal void UpdateEditValue() {
-            traverse.SetText(GetText(PointEditorKeys.ValueEditTarget, ValueFormatter.ParseOptions.Default, (BuildNode)null));
+            traverse.SetFilter(GetText(PointEditorKeys.ValueEditTarget, ValueFormatter.ParseOptions.Default, (BuildNode)null));
         }
         internal override bool ValidateAndRefresh(BuildNode args) {
             UpdateEditValue();
@@ -63,10 +63,10 @@ namespace App.Views {
             ClearGroup(PointEditorKeys.PointInputColumn);
             ClearGroup(PointEditorKeys.FirstCoordColumn);
             ClearGroup(PointEditorKeys.SecondCoordColumn);
-            pointList.SetFlagsAndIndex(traverse.CurrentLeg.Points.GetCurrentIndex());
-            detailList.SetFlagsAndIndex(traverse.CurrentLeg.Points.GetCurrentIndex());
+            pointList.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
+            detailList.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
         }
-        private int InsertPoint(Traverse.TargetRow row, int index) {
+        private int InsertPoint(Traverse.TraversePoint row, int index) {
             pointList.InsertItem(row, index);
             return index;
         }
@@ -79,53 +79,53 @@ namespace App.Views {
         }
         internal override void HandleCommand(BuildNode args) {
             if (args.GetKey() == EventKind.Refresh) {
-                SetFieldValue(PointEditorKeys.ValueEditTarget, traverse.GetStatusText());
+                SetFieldValue(PointEditorKeys.ValueEditTarget, traverse.GetFilter());
             }
             if (args.GetKey() == EventKind.SelectionChanged && args.GetSource() == PointEditorKeys.PointListTarget) {
                 ClearGroup(PointEditorKeys.PointInputColumn);
                 ClearGroup(PointEditorKeys.FirstCoordColumn);
                 ClearGroup(PointEditorKeys.SecondCoordColumn);
                 if (args.GetIndex() >= 0 && args.GetIndex() < pointList.GetItemCount()) {
-                    Traverse.TargetRow selectedRow = pointList[args.GetIndex()] as Traverse.TargetRow;
+                    Traverse.TraversePoint selectedRow = pointList[args.GetIndex()] as Traverse.TraversePoint;
                     if (selectedRow != null) {
                         SetPointRecord(PointEditorKeys.PointInputColumn, selectedRow.Point());
                         SetMeasure(PointEditorKeys.PointInputColumn, ControlId.SignalHeight, selectedRow.SignalHeight);
-                        SetMeasureRecord(PointEditorKeys.FirstCoordColumn, selectedRow.FirstMeasure);
-                        SetMeasureRecord(PointEditorKeys.SecondCoordColumn, selectedRow.SecondMeasure);
+                        SetMeasureRecord(PointEditorKeys.FirstCoordColumn, selectedRow.Backsight);
+                        SetMeasureRecord(PointEditorKeys.SecondCoordColumn, selectedRow.Foresight);
                     }
                 }
             }
             if (args.GetKey() == EventKind.Click) {
                 if (args.GetSource() == PointEditorKeys.AddButtonTarget) {
-                    Traverse.TargetRow newRow = new Traverse.TargetRow();
+                    Traverse.TraversePoint newRow = new Traverse.TraversePoint();
                     newRow.SetPoint(new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None));
                     Zalsatra.Core.BaseTypes.GPntId pointId;
                     if (!TryGetFullPointId(PointEditorKeys.PointInputColumn, out pointId, (BuildNode)null, ValueFormatter.ParseOptions.Default)) {
                         return;
                     }
                     newRow.Point().SetPntId(pointId);
-                    newRow.SignalHeight = GetFieldValue(PointEditorKeys.PointInputColumn, ControlId.SignalHeight, (BuildNode)null, ValueFormatter.ParseOptions.Default);
-                    newRow.Point().SetPntCode(GetPointCode(PointEditorKeys.PointInputColumn, null));
-                    if (!ReadMeasurement(newRow.FirstMeasure, PointEditorKeys.FirstCoordColumn, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
+                    newRow.SignalHeight = ReadDistance(PointEditorKeys.PointInputColumn, ControlId.SignalHeight, (BuildNode)null, ValueFormatter.ParseOptions.Default);
+                    newRow.Point().SetPntCode(new Zalsatra.Core.BaseTypes.GPntCode(GetText(PointEditorKeys.PointInputColumn, ControlId.Code, ValueFormatter.ParseOptions.Default, null)));
+                    if (!ReadMeasurement(newRow.Backsight, PointEditorKeys.FirstCoordColumn, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
                         return;
                     }
-                    if (!ReadMeasurement(newRow.SecondMeasure, PointEditorKeys.SecondCoordColumn, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
+                    if (!ReadMeasurement(newRow.Foresight, PointEditorKeys.SecondCoordColumn, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
                         return;
                     }
                     int insertAt = GetSelectedIndex(PointEditorKeys.PointListTarget);
                     InsertPoint(newRow, insertAt);
                     pointList.SetFlagsAndIndex(insertAt + 1);
-                    RefreshState(false);
+                    SetDefaultState(false);
                 }
                 if (args.GetSource() == PointEditorKeys.RemoveButtonTarget) {
                     int removeAt = GetSelectedIndex(PointEditorKeys.PointListTarget);
                     if (pointList.RemoveItemAt(removeAt)) {
                         pointList.SetFlagsAndIndex(removeAt);
-                        RefreshState(false);
+                        SetDefaultState(false);
                     }
                 }
                 if (args.GetSource() == PointEditorKeys.OkButtonTarget) {
-                    bool? result = new PointSearchDialog() { Selection = traverse.CurrentLeg }.ShowDialog();
+                    bool? result = new PointSearchDialog() { Selection = traverse.Layout }.ShowDialog();
                     if (result == true) {
                         ShowStations();
                         UpdateEditValue();
@@ -137,7 +137,7 @@ namespace App.Views {
             }
         }
         internal override bool OpenPath(Zalsatra.Core.Io.GPathName path, BuildNode args = null) {
-            if (traverse.Open(path)) {
+            if (traverse.Load(path)) {
                 ShowStations();
                 return true;
             }
@@ -147,18 +147,18 @@ namespace App.Views {
             if (!ValidateAndRefresh((BuildNode)EventKind.Validate)) {
                 return false;
             }
-            return traverse.CanOpen(path);
+            return traverse.Save(path);
         }
         internal override bool CommitData(BuildNode args) {
-            traverse.CurrentLeg.State = Traverse.LegState.Computed;
+            traverse.Layout.State = Traverse.LegState.Computed;
             bool result = traverse.TryProcess(args);
-            SelectRow(ControlGroup.GetNone(), 3);
+            SelectTab(ControlGroup.GetNone(), 3);
             return result;
         }
         internal override void ResetData(BuildNode args) {
             RaiseEvent((BuildNode)EventKind.Refresh);
-            SetMeasure(PointEditorKeys.DetailsEditTarget, traverse.Settings.MeasureCount);
-            pointList.SetFlagsAndIndex(traverse.CurrentLeg.Points.GetCurrentIndex());
+            SetMeasure(PointEditorKeys.DetailsEditTarget, traverse.Statistics.StationCount);
+            pointList.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
             detailList.SetFlagsAndIndex(-1);
         }
         internal override object GetSelectedPoints(ControlGroup group) {
@@ -174,13 +174,13 @@ namespace App.Views {
             return points;
         }
         public override void ApplyCoordinates(PointRecorder2 recorder) {
-            traverse.ApplyCoordinates(recorder);
+            traverse.Record(recorder);
             RefreshDisplay(null);
         }
         private void ShowStations() {
-            SetPointRecord(PointEditorKeys.FirstValueColumn, traverse.CurrentLeg.StartStation.GetRecord());
-            SetPointRecord(PointEditorKeys.SecondValueColumn, traverse.CurrentLeg.EndStation.GetRecord());
-            pointList.SetFlagsAndIndex(traverse.CurrentLeg.Points.GetCurrentIndex());
+            SetPointRecord(PointEditorKeys.FirstValueColumn, traverse.Layout.StartOrientation.GetStation());
+            SetPointRecord(PointEditorKeys.SecondValueColumn, traverse.Layout.EndOrientation.GetStation());
+            pointList.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
         }
         [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         [System.Diagnostics.DebuggerNonUserCode]

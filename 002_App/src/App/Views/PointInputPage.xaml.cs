@@ -34,7 +34,7 @@ namespace App.Views
       this.RegisterDataSource(PointInputPage.ControlIds.SourceIndex, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
       this.AttachHotspot(new DragDropInfo(PointInputPage.ControlIds.StartPoint, BindingMode.SingleSelect));
       this.AttachHotspot(new DragDropInfo(PointInputPage.ControlIds.EndPoint, BindingMode.SingleSelect));
-      this.SetCommandForm(new PointRecorder());
+      this.SetRecorder(new PointRecorder());
       this.SetModel(this.processor);
     }
 
@@ -100,7 +100,7 @@ namespace App.Views
           endPoint.SetPrecision(GPntPrec.PntPrec3);
           this.SetPointRecord(PointInputPage.ControlIds.StartPoint, startPoint);
           this.SetPointRecord(PointInputPage.ControlIds.EndPoint, endPoint);
-          this.Submit(null);
+          this.ConfirmPage(null);
         }
       }
       else
@@ -194,7 +194,7 @@ namespace App.Views
       if (this.GetSelection(PointInputPage.ControlIds.ModeIndex) == 1)
       {
         this.legResult = this.processor.CalculateLeg(this.graphOptions, this.legPoints);
-        this.SetCommandForm(this.processor.GetReference());
+        this.SetRecorder(this.processor.GetReference());
       }
       return true;
     }
@@ -326,7 +326,7 @@ namespace App.Views
         this.PrepareResultView(node);
         this.UpdateResultView(node);
       }
-      this.SetCommandForm(this.processor.GetReference());
+      this.SetRecorder(this.processor.GetReference());
       return ResultCode.Completed;
     }
 

@@ -191,7 +191,7 @@ namespace App.Views
                 {
                     // The list row is 1-based while entries are 0-based; rows outside the entry
                     // range end the handler before any distance is measured.
-                    index = GetCurrentRow(ControlStates.NormalPointList) - 1;
+                    index = GetSelectedRow(ControlStates.NormalPointList) - 1;
                     if (index < 0 || index >= fitter.entries.GetCount())
                     {
                         return;
@@ -549,7 +549,7 @@ namespace App.Views
             {
                 // Both records are cast to PointDistanceItem; the list holds only such items,
                 // added by this window.
-                return (x as ModelBase.PointDistanceItem).Point().PntId().CompareTo((y as ModelBase.PointDistanceItem).Point().PntId(), sortFlags);
+                return (x as ModelBase.PointDistanceItem).Point().PntId().CompareWithOptions((y as ModelBase.PointDistanceItem).Point().PntId(), sortFlags);
             }
 
             internal int CompareDistances(PointRecord5 x, PointRecord5 y)

@@ -113,7 +113,7 @@ namespace App.Views
                 // The first row is selected after filling, so the position and add-button state
                 // show the first reference point.
                 table.SetCurrentIndex(0);
-                draw(null);
+                Recalculate(null);
             }
 
             // "Из текущего выборочного набора"
@@ -141,10 +141,10 @@ namespace App.Views
                 }
 
                 table.SetCurrentIndex(0);
-                draw(null);
+                Recalculate(null);
             }
 
-            RepaintChangedField(true);
+            SetDefaultState(true);
             return true;
         }
 
@@ -155,20 +155,20 @@ namespace App.Views
 
         public override void RefreshPoints(BuildNode clause)
         {
-            RefreshElement(ElementKeys.PointsSource);
-            draw(null);
+            ClearGroup(ElementKeys.PointsSource);
+            Recalculate(null);
         }
 
         internal override void UpdateResults(BuildNode clause)
         {
-            RefreshElement(ElementKeys.SelectionSource);
-            RefreshElement(ElementKeys.DistanceSource);
+            ClearGroup(ElementKeys.SelectionSource);
+            ClearGroup(ElementKeys.DistanceSource);
             SetFieldValue(ElementKeys.EditRef, CacheDecoder.LookupString(1405709008));
         }
 
         internal override void RefreshSelection(BuildNode clause)
         {
-            RefreshElement(ElementKeys.SelectionSource);
+            ClearGroup(ElementKeys.SelectionSource);
         }
 
         internal override void HandleInput(BuildNode clause)
@@ -180,7 +180,7 @@ namespace App.Views
                 {
                     // The grid row index is one higher than the entry index, so one is subtracted;
                     // a row of 0 becomes -1 and is rejected by the range check.
-                    int row = GetRowIndex(ElementKeys.PointListRef) - 1;
+                    int row = GetSelectedRow(ElementKeys.PointListRef) - 1;
                     if (row < 0 || row >= data.entries.GetCount())
                     {
                         return;
@@ -198,7 +198,7 @@ namespace App.Views
 
             if (clause.GetKey() == EventKind.Refresh)
             {
-                draw(null);
+                Recalculate(null);
             }
 
             // The index is checked against the entry count before use, so a stale or negative
@@ -215,9 +215,9 @@ namespace App.Views
             {
                 if (clause.GetSource().Scope() == ControlId.BtnAdd)
                 {
-                    // Adding starts a pick step; the picked point arrives later as a PointPicked
-                    // event and is appended there.
-                    StartStep((BuildNode)EventKind.PointPicked);
+                    // Adding is posted as a PointPicked event; the PointPicked branch below
+                    // appends the point.
+                    PostEvent((BuildNode)EventKind.PointPicked);
                     FocusElement(ElementKeys.PointsSource, ControlId.Prefix, true);
                 }
 
@@ -228,17 +228,17 @@ namespace App.Views
 
                 if (clause.GetSource() == ElementKeys.RemoveButtonRef)
                 {
-                    draw(null);
+                    Recalculate(null);
                 }
             }
 
             if (clause.GetKey() == EventKind.PointPicked)
             {
                 add_point_to_control_Table(clause);
-                draw(null);
+                Recalculate(null);
                 // The view is redrawn with the new entry count so the grid shows the appended row.
                 table.SetFlagsAndIndex(data.entries.GetEntries().Count);
-                ActivateElement(ElementKeys.PointsSource, null);
+                ScrollIntoView(ElementKeys.PointsSource, null);
             }
         }
         
@@ -344,7 +344,7 @@ namespace App.Views
             item.AllVisible = IsChecked(ElementKeys.AddButtonRef);
             // An index of -1 appends the entry to the end of the list.
             data.entries.InsertEntry(item, -1);
-            RepaintChangedField(false);
+            SetDefaultState(false);
             return true;
         }
 
@@ -355,8 +355,8 @@ namespace App.Views
             int index = table.GetCurrentIndex();
             if (table.RemoveItemAt(index))
             {
-                RepaintChangedField(false);
-                draw(null);
+                SetDefaultState(false);
+                Recalculate(null);
             }
 
             return true;
@@ -412,7 +412,7 @@ namespace App.Views
             {
                 // Both items must be PointDistanceItem, or the cast yields null and the comparison
                 // throws.
-                return (first as ModelBase.PointDistanceItem).Point().PntId().CompareWith((second as ModelBase.PointDistanceItem).Point().PntId(), compareFlags);
+                return (first as ModelBase.PointDistanceItem).Point().PntId().CompareWithOptions((second as ModelBase.PointDistanceItem).Point().PntId(), compareFlags);
             }
 
             internal int CompareByDistance(PointRecord5 first, PointRecord5 second)

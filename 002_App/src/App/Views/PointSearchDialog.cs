@@ -82,9 +82,9 @@ namespace App.Views {
                     SetFieldValue(SearchDialogKeys.EditTextKey, match.ToString());
                     FocusElement(SearchDialogKeys.EditTextKey, true);
                     if (match.Cursor != null) {
-                        IPointData item = match.Cursor.GetCurrentItem();
+                        IPointData item = match.Cursor.GetItem();
                         if (item != null) {
-                            match.Cursor.GetDataSource().RefreshItems(item);
+                            match.Cursor.GetDataSource().RefreshItems((Zalsatra.Core.BaseTypes.GDataObject)item);
                         }
                     }
                 }

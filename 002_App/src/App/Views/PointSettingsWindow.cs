@@ -201,7 +201,7 @@ namespace App.Views
                 {
                     if (ShowValueDialog() == true)
                     {
-                        SetChecked(PropertyBindings.EnableNoteCheck, editor.GetNote().IsDefined());
+                        SetChecked(PropertyBindings.EnableNoteCheck, editor.GetAttributes().HasItems());
                     }
                 }
                 else if (node.GetSource() == PropertyBindings.EditButton)
@@ -260,7 +260,7 @@ namespace App.Views
                 {
                     // Checking the note box with no note yet opens the editor at once. A cancel
                     // leaves the box checked while the note is still undefined.
-                    if (IsChecked(node.GetSource()) && !editor.GetNote().IsDefined())
+                    if (IsChecked(node.GetSource()) && !editor.GetAttributes().HasItems())
                     {
                         ShowValueDialog();
                     }
@@ -411,7 +411,7 @@ namespace App.Views
                     // Keeps the prefix already chosen above and takes only the number from the
                     // parsed point id. For that reason the prefix block must run before this one.
                     editor.SetPointId(new GPntId(editor.GetPointId().GetPrefix(), pointId.GetNumber()));
-                    editor.SetElevation(GetValue(PropertyBindings.ElevationEdit, ValueFormatter.ParseOptions.Strict));
+                    editor.SetElevation(ReadInt(PropertyBindings.ElevationEdit, ValueFormatter.ParseOptions.Strict));
                 }
             }
             if (IsChecked(PropertyBindings.UseElevationValueCheck))
@@ -429,7 +429,7 @@ namespace App.Views
             AppHost.GetUserSettings().PointSettings.UseOptions = false;
             // The option value is stored and handed to the editor even when the options box is
             // unchecked.
-            AppHost.GetUserSettings().PointSettings.OptionValue = ReadValue(PropertyBindings.OptionValueEdit, ValueFormatter.ParseOptions.Strict, null);
+            AppHost.GetUserSettings().PointSettings.OptionValue = GetText(PropertyBindings.OptionValueEdit, ValueFormatter.ParseOptions.Strict, null);
             editor.SetOptionValue(AppHost.GetUserSettings().PointSettings.OptionValue);
             if (IsChecked(PropertyBindings.UseOptionsCheck))
             {
@@ -469,7 +469,7 @@ namespace App.Views
         /// </summary>
         internal override ResultCode ConfirmAndClose(BuildNode node)
         {
-            editor.SetAction(PointDataFlags.PointAction.Apply);
+            editor.SetKind(PointDataFlags.PointAction.Apply);
             editor.Execute();
             return ResultCode.Handled;
         }
@@ -484,7 +484,7 @@ namespace App.Views
         /// </summary>
         protected bool? ShowValueDialog()
         {
-            ItemTextEditor dialog = new ItemTextEditor(editor.GetNote());
+            ItemTextEditor dialog = new ItemTextEditor(editor.GetAttributes());
             return dialog.ShowDialog();
         }
 
@@ -496,7 +496,7 @@ namespace App.Views
         {
             if (SaveValues((BuildNode)EventKind.ActionRequested))
             {
-                editor.SetAction(PointDataFlags.PointAction.Edit);
+                editor.SetKind(PointDataFlags.PointAction.Edit);
                 editor.Execute();
             }
         }
@@ -505,7 +505,7 @@ namespace App.Views
         {
             if (SaveValues((BuildNode)EventKind.ActionRequested))
             {
-                editor.SetAction(PointDataFlags.PointAction.Copy);
+                editor.SetKind(PointDataFlags.PointAction.Copy);
                 editor.Execute();
             }
         }
@@ -514,7 +514,7 @@ namespace App.Views
         {
             if (SaveValues((BuildNode)EventKind.ActionRequested))
             {
-                editor.SetAction(PointDataFlags.PointAction.Renumber);
+                editor.SetKind(PointDataFlags.PointAction.Renumber);
                 editor.Execute();
             }
         }

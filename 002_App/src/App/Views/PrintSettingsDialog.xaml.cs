@@ -102,7 +102,7 @@ public sealed partial class PrinterSettingsPage : DataSourcePageBase
   {
     if (l.GetKey() == EventKind.SPropertiesChanged)
     {
-      PrintOptions options = AppHost.GetUserSettings().GetPrintOptions();
+      RecDeviceSettings options = AppHost.GetUserSettings().GetPrintOptions();
 
       // The list is cleared before refilling, so repeated property events don't duplicate printer
       // names.
@@ -187,7 +187,7 @@ public sealed partial class PrinterSettingsPage : DataSourcePageBase
   /// </summary>
   internal override bool SaveValues(BuildNode l)
   {
-    PrintOptions ls = AppHost.GetUserSettings().GetPrintOptions();
+    RecDeviceSettings ls = AppHost.GetUserSettings().GetPrintOptions();
 
     try
     {

@@ -104,7 +104,7 @@ namespace App.Views
     {
       if (args.GetKey() == EventKind.Load)
       {
-        PrintOptions options = AppHost.GetUserSettings().GetPrintOptions();
+        RecDeviceSettings options = AppHost.GetUserSettings().GetPrintOptions();
         // Clears the list before refilling it, so a repeated Load does not list each installed
         // printer twice.
         this.ClearItems(PrintSettingsWindow.BindingMap.PrinterNameItem);
@@ -174,7 +174,7 @@ namespace App.Views
     /// </summary>
     internal override bool TryApplySettings(BuildNode args)
     {
-      PrintOptions options = AppHost.GetUserSettings().GetPrintOptions();
+      RecDeviceSettings options = AppHost.GetUserSettings().GetPrintOptions();
       try
       {
         // A printer list with no selection yields a null printer name.

@@ -96,7 +96,7 @@ namespace App.Views
     /// <param name="e"></param>
     public void PostChangeNotice(object s, RoutedEventArgs e)
     {
-      ComponentBase mainWindow = Window.GetWindow(this) as ComponentBase;
+      PageBase mainWindow = Window.GetWindow(this) as PageBase;
       if (mainWindow is not null)
       {
         BuildNode noc = new BuildNode(EventKind.DataChanged, s);
@@ -122,7 +122,7 @@ namespace App.Views
 
     public void RefreshView()
     {
-      ComponentBase mainWindow = Window.GetWindow(this) as ComponentBase;
+      PageBase mainWindow = Window.GetWindow(this) as PageBase;
       if (mainWindow is null)
       {
         Logger.Log(CacheDecoder.LookupString(1405763052));
@@ -140,7 +140,7 @@ namespace App.Views
     public override void OnButtonAdd(object s, RoutedEventArgs e)
     {
       // Get the window
-      ComponentBase mainWindow = Window.GetWindow(this) as ComponentBase;
+      PageBase mainWindow = Window.GetWindow(this) as PageBase;
       if (mainWindow is null)
       {
         Logger.Log(CacheDecoder.LookupString(1405763011));
@@ -178,7 +178,7 @@ namespace App.Views
         // not refreshed.
         GetCurrentPointSet().Observations.RemoveAt(index);
         GetCurrentPointSet().Compute();
-        ComponentBase mainWindow = Window.GetWindow(this) as ComponentBase;
+        PageBase mainWindow = Window.GetWindow(this) as PageBase;
         if (mainWindow is null)
         {
           Logger.Log(CacheDecoder.LookupString(1405762940));

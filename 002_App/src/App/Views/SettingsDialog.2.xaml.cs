@@ -44,24 +44,24 @@ namespace App.Views
                 // fields therefore show what was last saved, including values the save step
                 // normalised.
                 StationSetup setup = ProjectStore.LoadProject(name);
-                SetValue(ControlIds.PageGroup602HzAngle, new GAngle(setup.DistanceStats().GetDefault()));
-                SetValue(ControlIds.PageGroup603HzAngle, new GAngle(setup.DistanceStats().GetMinimum()));
-                SetValue(ControlIds.PageGroup604HzAngle, new GAngle(setup.DistanceStats().GetMaximum()));
-                SetValue(ControlIds.PageGroup605ZAngle, new GAngle(setup.AngleStats().GetDefault()));
-                SetValue(ControlIds.PageGroup606ZAngle, new GAngle(setup.AngleStats().GetMinimum()));
-                SetValue(ControlIds.PageGroup607ZAngle, new GAngle(setup.AngleStats().GetMaximum()));
-                SetValue(ControlIds.PageGroup608Edit1, setup.Orientation());
+                SetFieldValue(ControlIds.PageGroup602HzAngle, new GAngle(setup.DistanceStats().GetFirst()));
+                SetFieldValue(ControlIds.PageGroup603HzAngle, new GAngle(setup.DistanceStats().GetLowerItem()));
+                SetFieldValue(ControlIds.PageGroup604HzAngle, new GAngle(setup.DistanceStats().GetUpperItem()));
+                SetFieldValue(ControlIds.PageGroup605ZAngle, new GAngle(setup.AngleStats().GetFirst()));
+                SetFieldValue(ControlIds.PageGroup606ZAngle, new GAngle(setup.AngleStats().GetLowerItem()));
+                SetFieldValue(ControlIds.PageGroup607ZAngle, new GAngle(setup.AngleStats().GetUpperItem()));
+                SetFieldValue(ControlIds.PageGroup608Edit1, setup.Orientation());
                 // The tolerances are cast to GNumericItem and shown with one decimal. This matches
                 // the plain doubles read back in SaveFileDetails.
                 SetNumber(ControlIds.PageGroup608Edit2, (GNumericItem)setup.AngleTolerance(), 1);
                 SetNumber(ControlIds.PageGroup608Edit3, (GNumericItem)setup.DistanceTolerance(), 1);
-                SetValue(ControlIds.PageGroup609Dist, new GDistance(setup.DistanceAccuracy().GetMinimum()));
-                SetValue(ControlIds.PageGroup610Dist, new GDistance(setup.DistanceAccuracy().GetMaximum()));
+                SetFieldValue(ControlIds.PageGroup609Dist, new GDistance(setup.DistanceAccuracy().GetLowerItem()));
+                SetFieldValue(ControlIds.PageGroup610Dist, new GDistance(setup.DistanceAccuracy().GetUpperItem()));
                 // Angle accuracy is shown in height fields through a double cast. SaveFileDetails
                 // reads these same fields back with GetDistance, so both sides must keep the same
                 // unit.
-                SetValue(ControlIds.PageGroup611HeightDifference, new GHeight((double)setup.AngleAccuracy().GetMinimum()));
-                SetValue(ControlIds.PageGroup612HeightDifference, new GHeight((double)setup.AngleAccuracy().GetMaximum()));
+                SetFieldValue(ControlIds.PageGroup611HeightDifference, new GHeight((double)setup.AngleAccuracy().GetLowerItem()));
+                SetFieldValue(ControlIds.PageGroup612HeightDifference, new GHeight((double)setup.AngleAccuracy().GetUpperItem()));
             }
         }
 
@@ -107,21 +107,21 @@ namespace App.Views
                     // without a field here is not kept on save.
                     StationSetup setup = new StationSetup();
                     setup.SetName(name);
-                    setup.DistanceStats().SetDefault(GetAngle(ControlIds.PageGroup602HzAngle, null, ParseOptions.Lenient).ToNumeric());
-                    setup.DistanceStats().SetMinimum(GetAngle(ControlIds.PageGroup603HzAngle, null, ParseOptions.Lenient).ToNumeric());
-                    setup.DistanceStats().SetMaximum(GetAngle(ControlIds.PageGroup604HzAngle, null, ParseOptions.Lenient).ToNumeric());
-                    setup.AngleStats().SetDefault(GetAngle(ControlIds.PageGroup605ZAngle, null, ParseOptions.Lenient).ToNumeric());
-                    setup.AngleStats().SetMinimum(GetAngle(ControlIds.PageGroup606ZAngle, null, ParseOptions.Lenient).ToNumeric());
-                    setup.AngleStats().SetMaximum(GetAngle(ControlIds.PageGroup607ZAngle, null, ParseOptions.Lenient).ToNumeric());
+                    setup.DistanceStats().SetFirst(GetAngle(ControlIds.PageGroup602HzAngle, null, ParseOptions.Lenient).ToNumeric());
+                    setup.DistanceStats().SetLowerItem(GetAngle(ControlIds.PageGroup603HzAngle, null, ParseOptions.Lenient).ToNumeric());
+                    setup.DistanceStats().SetUpperItem(GetAngle(ControlIds.PageGroup604HzAngle, null, ParseOptions.Lenient).ToNumeric());
+                    setup.AngleStats().SetFirst(GetAngle(ControlIds.PageGroup605ZAngle, null, ParseOptions.Lenient).ToNumeric());
+                    setup.AngleStats().SetLowerItem(GetAngle(ControlIds.PageGroup606ZAngle, null, ParseOptions.Lenient).ToNumeric());
+                    setup.AngleStats().SetUpperItem(GetAngle(ControlIds.PageGroup607ZAngle, null, ParseOptions.Lenient).ToNumeric());
                     setup.SetOrientation(GetAngle(ControlIds.PageGroup608Edit1, null, ParseOptions.Lenient));
                     setup.SetAngleTolerance(GetNumber(ControlIds.PageGroup608Edit2, ParseOptions.Lenient));
                     setup.SetDistanceTolerance(GetNumber(ControlIds.PageGroup608Edit3, ParseOptions.Lenient));
-                    setup.DistanceAccuracy().SetMinimum(GetDistance(ControlIds.PageGroup609Dist, ParseOptions.Lenient, null).ToNumeric());
-                    setup.DistanceAccuracy().SetMaximum(GetDistance(ControlIds.PageGroup610Dist, ParseOptions.Lenient, null).ToNumeric());
+                    setup.DistanceAccuracy().SetLowerItem(GetDistance(ControlIds.PageGroup609Dist, ParseOptions.Lenient, null).ToNumeric());
+                    setup.DistanceAccuracy().SetUpperItem(GetDistance(ControlIds.PageGroup610Dist, ParseOptions.Lenient, null).ToNumeric());
                     // Height fields are read through GetDistance. This mirrors the GHeight display
                     // in ShowFileDetails.
-                    setup.AngleAccuracy().SetMinimum(GetDistance(ControlIds.PageGroup611HeightDifference, ParseOptions.Lenient, null).ToNumeric());
-                    setup.AngleAccuracy().SetMaximum(GetDistance(ControlIds.PageGroup612HeightDifference, ParseOptions.Lenient, null).ToNumeric());
+                    setup.AngleAccuracy().SetLowerItem(GetDistance(ControlIds.PageGroup611HeightDifference, ParseOptions.Lenient, null).ToNumeric());
+                    setup.AngleAccuracy().SetUpperItem(GetDistance(ControlIds.PageGroup612HeightDifference, ParseOptions.Lenient, null).ToNumeric());
                     ProjectStore.SaveProject(setup);
                     // The list is refilled before reselecting so that a newly created name exists
                     // in it. ShowFileDetails(name) then selects it and the selection event reloads
@@ -167,13 +167,13 @@ namespace App.Views
         {
             GeneralOptions options = AppHost.GetUserSettings().GetGeneralOptions();
             SetPath(ControlIds.PageGroup701Edit1, AppHost.GetUserSettings().GetGeneralOptions().CodeTablePath);
-            SetChecked(ControlIds.PageGroup701Control1, CodeTableRegistry.GetCodeTable().IsEnabled());
+            SetChecked(ControlIds.PageGroup701Control1, CodeTableRegistry.GetCodeTable().IsActive());
             SetPath(ControlIds.PageGroup702Edit1, AppHost.GetUserSettings().GetGeneralOptions().TypeTablePath);
-            SetChecked(ControlIds.PageGroup702Control1, CodeTableRegistry.GetTypeTable().IsEnabled());
+            SetChecked(ControlIds.PageGroup702Control1, CodeTableRegistry.GetTypeTable().IsActive());
             SetChecked(ControlIds.PageGroup703Control1, options.FirstFlag);
             SetChecked(ControlIds.PageGroup703Control2, options.SecondFlag);
             SetChecked(ControlIds.PageGroup703Control3, options.ThirdFlag);
-            SetValue(ControlIds.PageGroup703Edit1, options.LimitValue);
+            SetFieldValue(ControlIds.PageGroup703Edit1, options.LimitValue);
             SetText(ControlIds.PageGroup703Edit2, options.FirstText);
             SetText(ControlIds.PageGroup703Edit3, options.SecondText);
 
@@ -203,8 +203,8 @@ namespace App.Views
             {
                 // The table enable flags go straight to the registry and take effect at once,
                 // before the remaining fields are validated.
-                CodeTableRegistry.GetCodeTable().SetEnabled(IsChecked(ControlIds.PageGroup701Control1));
-                CodeTableRegistry.GetTypeTable().SetEnabled(IsChecked(ControlIds.PageGroup702Control1));
+                CodeTableRegistry.GetCodeTable().SetActive(IsChecked(ControlIds.PageGroup701Control1));
+                CodeTableRegistry.GetTypeTable().SetActive(IsChecked(ControlIds.PageGroup702Control1));
                 options.FirstFlag = IsChecked(ControlIds.PageGroup703Control1);
                 options.SecondFlag = IsChecked(ControlIds.PageGroup703Control2);
                 options.ThirdFlag = IsChecked(ControlIds.PageGroup703Control3);
@@ -240,9 +240,9 @@ namespace App.Views
                             // The path is stored only after a successful load. On failure the
                             // field and check box are cleared, but the previously stored path is
                             // left untouched.
-                            if (CodeTableRegistry.GetCodeTable().Load(dialog.SelectedPath()))
+                            if (CodeTableRegistry.GetCodeTable().LoadFromFile(dialog.GetCurrentFile().GetPath()))
                             {
-                                AppHost.GetUserSettings().GetGeneralOptions().SetCodeTablePath(dialog.SelectedPath());
+                                AppHost.GetUserSettings().GetGeneralOptions().SetCodeTablePath(dialog.GetCurrentFile().GetPath());
                                 SetPath(ControlIds.PageGroup701Edit1, AppHost.GetUserSettings().GetGeneralOptions().CodeTablePath);
                                 SetChecked(ControlIds.PageGroup701Control1, true);
                             }
@@ -252,9 +252,9 @@ namespace App.Views
                                 SetChecked(ControlIds.PageGroup701Control1, false);
                             }
                         }
-                        else if (CodeTableRegistry.GetTypeTable().Load(dialog.SelectedPath()))
+                        else if (CodeTableRegistry.GetTypeTable().LoadFromFile(dialog.GetCurrentFile().GetPath()))
                         {
-                            AppHost.GetUserSettings().GetGeneralOptions().SetTypeTablePath(dialog.SelectedPath());
+                            AppHost.GetUserSettings().GetGeneralOptions().SetTypeTablePath(dialog.GetCurrentFile().GetPath());
                             SetPath(ControlIds.PageGroup702Edit1, AppHost.GetUserSettings().GetGeneralOptions().TypeTablePath);
                             SetChecked(ControlIds.PageGroup702Control1, true);
                         }
@@ -271,7 +271,7 @@ namespace App.Views
 
                 if (args.GetSource() == ControlIds.PageGroup701Button2)
                 {
-                    CodeTableRegistry.GetCodeTable().Unload();
+                    CodeTableRegistry.GetCodeTable().Reset();
                     // The stored path is reset to null together with the unload, so the table is
                     // not reloaded from an old path.
                     AppHost.GetUserSettings().GetGeneralOptions().SetCodeTablePath(null);
@@ -282,12 +282,12 @@ namespace App.Views
 
                 if (args.GetSource() == ControlIds.PageGroup701Button3)
                 {
-                    FileAccessHelper.ReadTextFromPath(CodeTableRegistry.GetCodeTable().GetPath());
+                    FileAccessHelper.ReadTextFromPath(CodeTableRegistry.GetCodeTable().GetSourcePath());
                 }
 
                 if (args.GetSource() == ControlIds.PageGroup702Button2)
                 {
-                    CodeTableRegistry.GetTypeTable().Unload();
+                    CodeTableRegistry.GetTypeTable().Reset();
                     AppHost.GetUserSettings().GetGeneralOptions().SetTypeTablePath(null);
                     SetText(ControlIds.PageGroup702Edit1, string.Empty);
                     SetChecked(ControlIds.PageGroup702Control1, false);
@@ -296,7 +296,7 @@ namespace App.Views
 
                 if (args.GetSource() == ControlIds.PageGroup702Button3)
                 {
-                    FileAccessHelper.ReadTextFromPath(CodeTableRegistry.GetTypeTable().GetPath());
+                    FileAccessHelper.ReadTextFromPath(CodeTableRegistry.GetTypeTable().GetSourcePath());
                 }
 
                 if (args.GetSource() == ControlIds.PageGroup704Button1)
@@ -307,16 +307,16 @@ namespace App.Views
                         // The exporter is created by reflection from the node's type. A type that
                         // does not implement IExportOperations yields null and the export is
                         // skipped.
-                        IExportOperations exporter = Activator.CreateInstance(node.GetExporterType()) as IExportOperations;
+                        IExportOperations exporter = Activator.CreateInstance(node.GetItemType()) as IExportOperations;
                         if (exporter != null)
                         {
                             // The stored export path is passed on only when that file exists.
-                            // Otherwise Run proceeds without it.
+                            // Otherwise the export is finished without it.
                             if (File.Exists(AppHost.GetUserSettings().GetGeneralOptions().ExportPath.GetFullPath()))
                             {
                                 exporter.ExportTo(node, AppHost.GetUserSettings().GetGeneralOptions().ExportPath);
                             }
-                            exporter.Run(node);
+                            exporter.Finish();
                         }
                     }
                 }
@@ -747,8 +747,8 @@ namespace App.Views
         /// </summary>
         private void LoadStartupOptions()
         {
-            CadastreSettings settings = AppHost.GetUserSettings().GetCadastreSettings();
-            SetChecked(ControlIds.PageGroup1101Control1, settings.TestCadastreTols);
+            ToleranceCheckSettings settings = AppHost.GetUserSettings().GetToleranceCheckSettings();
+            SetChecked(ControlIds.PageGroup1101Control1, settings.CheckTolerances);
             RefreshProfiles();
         }
 

@@ -26,7 +26,7 @@ namespace App.Views
             SetText(Labels.ModelLabel, GlobalState.Instance.Model.ToString());
             SetText(Labels.BuildLabel, GlobalState.Instance.GetBuildText());
             SetText(Labels.UserLabel, AppHost.GetUserSettings().GetProfile().UserName);
-            SetText(Labels.SoftwareLabel, AppHost.GetCommands().GetProduct().GetName());
+            SetText(Labels.SoftwareLabel, GlobalState.Instance.ProductName);
 
             SetPath(Labels.GpsLabel, SettingsManager.GetSettingsPath());
 
@@ -34,11 +34,11 @@ namespace App.Views
             SetText(Labels.BuildDateLabel, rd.ToString("dd.MM.yyyy HH:mm"));
             SetText(Labels.ModifiedDateLabel, rd.ToString("HH:mm:ss"));
 
-            var re = PrinterHelper.GetRegistrationDate();
+            var re = PrinterHelper.GetExpiryDate();
             SetText(Labels.ExpiryLabel, re.HasValue ? re.Value.ToString("dd.MM.yyyy HH:mm") : "(no registration)");
 
-            SetText(Labels.StatusLabel, PrinterHelper.IsRegistered() ? Strings.Registered() : Strings.Unregistered());
-            SetText(Labels.LogLabel, Logger.GetLogWriter() == null ? "(none)" : Logger.GetLogWriter().UniqueName);
+            SetText(Labels.StatusLabel, !PrinterHelper.NeedsActivation() ? Strings.Registered() : Strings.Unregistered());
+            SetText(Labels.LogLabel, Logger.GetLogWriter() == null ? "(none)" : Logger.GetLogWriter().GetSource());
         }
 
     private static readonly BindingSet columnSet = new BindingSet(new CommandDescriptor[]

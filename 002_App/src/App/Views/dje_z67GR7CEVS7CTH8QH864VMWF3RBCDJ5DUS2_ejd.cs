@@ -96,6 +96,7 @@ namespace App.Views
         LabelY,
         ZpmzNo,
         BtnAddOrientation,
+        PolarOrientation,
         BtnCancel,
         BtnNo,
         BtnYes,

@@ -47,7 +47,7 @@ namespace App.Views
 			_mProject = project;
 			if (_mProject == null)
 				return;
-			if (initialDataSource.GetIsIdValid())
+			if (initialDataSource.IsValid())
 				SetCurrentRecordId((string) initialDataSource);
 			else
 				SetCurrentRecordId(AppHost.GetUserSettings().GetEditorSettings().LastDatabaseId);

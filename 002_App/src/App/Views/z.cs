@@ -11,8 +11,7 @@ namespace App.Views {
 		public Codec15() {
 			InitializeComponent();
 			SetModel(traverse);
-			SetInitialState(DragDropHelper.PageState.Expanded);
-			SetState(DragDropHelper.PageState.Expanded);
+			SetPageState(DragDropHelper.PageState.Expanded);
 			this.AttachHotspot(new DragDropInfo(PointEditorControlIds.StartPointGroup, BindingMode.Point));
 			this.AttachHotspot(new DragDropInfo(PointEditorControlIds.StartOrientationGroup, BindingMode.Orientation));
 			this.AttachHotspot(new DragDropInfo(PointEditorControlIds.EndPointGroup, BindingMode.Point));
@@ -69,10 +68,26 @@ namespace App.Views {
 			return true;
 		}
 
+		// Fills a combo with the fields of a list text (the list separator the grids use) and selects one.
+		private void FillCombo(ControlBinding binding, ColumnDescriptor items, int selected) {
+			string separator = CacheDecoder.LookupString(1405698156);
+			for (int i = 0; i < items.CountFields(separator); i++) {
+				AddComboItem(binding, (string)items.FieldAt(i, separator));
+			}
+			SetSelectedIndex(binding, selected);
+		}
+
+		// Opens the traverse kept at the page's default place, when there is one.
+		private void LoadLayout(Zalsatra.Core.Io.GPathName path, BuildNode args) {
+			if (System.IO.File.Exists(path.GetPath())) {
+				TryOpenPath(path, args);
+			}
+		}
+
 		internal void LoadModel() {
 			traverse.Kind = (Traverse.TraverseKind)GetSelectedIndex(PointEditorControlIds.Control1Key);
 			traverse.AdjustmentMethod = GetSelectedIndex(PointEditorControlIds.SettingsControl1Key);
-			traverse.ComputeHeights = GetChecked(PointEditorControlIds.Control2Key);
+			traverse.ComputeHeights = IsChecked(PointEditorControlIds.Control2Key);
 			traverse.SetFilter(GetText(PointEditorControlIds.Edit1Field, ValueFormatter.ParseOptions.Default, (BuildNode)null));
 		}
 
@@ -147,13 +162,13 @@ namespace App.Views {
 					}
 
 					point.Point().SetPntId(pointId);
-					point.SignalHeight = GetMeasure(PointEditorControlIds.PointGroup, FieldName.SignalHeight, (BuildNode)null, ValueFormatter.ParseOptions.Default);
-					point.Point().SetPntCode(GetPointCode(PointEditorControlIds.PointGroup, null));
-					if (!TryReadMeasure(point.Backsight, PointEditorControlIds.BacksightGroup, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
+					point.SignalHeight = ReadDistance(PointEditorControlIds.PointGroup, FieldName.SignalHeight, (BuildNode)null, ValueFormatter.ParseOptions.Default);
+					point.Point().SetPntCode(new Zalsatra.Core.BaseTypes.GPntCode(GetText(PointEditorControlIds.PointGroup, FieldName.Code, ValueFormatter.ParseOptions.Default, null)));
+					if (!ReadMeasurement(point.Backsight, PointEditorControlIds.BacksightGroup, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
 						return;
 					}
 
-					if (!TryReadMeasure(point.Foresight, PointEditorControlIds.ForesightGroup, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
+					if (!ReadMeasurement(point.Foresight, PointEditorControlIds.ForesightGroup, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
 						return;
 					}
 
@@ -250,8 +265,8 @@ namespace App.Views {
 		}
 
 		private void UpdateOrientationControls() {
-			SetPointRecord(PointEditorControlIds.StartPointGroup, traverse.Layout.StartOrientation.GetPoint());
-			SetPointRecord(PointEditorControlIds.EndPointGroup, traverse.Layout.EndOrientation.GetPoint());
+			SetPointRecord(PointEditorControlIds.StartPointGroup, traverse.Layout.StartOrientation.GetStation());
+			SetPointRecord(PointEditorControlIds.EndPointGroup, traverse.Layout.EndOrientation.GetStation());
 			pointsView.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
 		}
 		
@@ -454,7 +469,7 @@ namespace App.Views {
 					FileOpenTool tool = new FileOpenTool(global::DialogBase.DialogKind.Unknown);
 					tool.SetTitle(ResourceStrings.ResourceText081());
 					tool.SetMultiselect(false);
-					if (tool.ShowOpenDialog(ServiceHolder.GetInstance(), GetSelectedPath())) {
+					if (tool.ShowOpenDialog(ServiceHolder.GetInstance().GetCodeGroup(), GetSelectedPath())) {
 						SetSelectedPath(tool.GetFileName());
 					}
 				} else if (args.GetSource() == PathControlIds.OpenButton) {

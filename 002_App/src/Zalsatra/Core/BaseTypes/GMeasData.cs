@@ -314,6 +314,20 @@ namespace Zalsatra.Core.BaseTypes
         }
 
         /// <summary>
+        /// Vertical distance: the slope distance times the cosine of the zenith angle (a horizontal
+        /// distance d gives d / tan z). Unset without a distance or without a zenith angle.
+        /// </summary>
+        public GDistance GetVerticalDistance()
+        {
+            GDistance slope = GetSlopeDistance();
+            if (!slope.IsReady() || !_zAngle.IsSet())
+            {
+                return default(GDistance);
+            }
+            return new GDistance(slope.GetValue() * Math.Cos(_zAngle.GetValue()));
+        }
+
+        /// <summary>
         /// Slope distance: the distance itself, or the horizontal distance divided by sin z.
         /// Unset when a horizontal distance has no usable zenith angle.
         /// </summary>

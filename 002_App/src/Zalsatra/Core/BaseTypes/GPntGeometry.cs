@@ -25,6 +25,14 @@ namespace Zalsatra.Core.BaseTypes
             ZeroData
         }
 
+        /// <summary>
+        /// The precision (decimal places, GPntPrec) a new empty geometry starts with.
+        /// </summary>
+        public enum Precision
+        {
+            Tenth = 1
+        }
+
         private GCoordinate _a = new GCoordinate(GCoordinate.CoordinateType.TypeX);
         private GCoordinate _b = new GCoordinate(GCoordinate.CoordinateType.TypeY);
         private GCoordinate _c = new GCoordinate(GCoordinate.CoordinateType.TypeZ);
@@ -41,6 +49,14 @@ namespace Zalsatra.Core.BaseTypes
 
         public GPntGeometry() : this(CreationFlags.Empty)
         {
+        }
+
+        /// <summary>
+        /// An empty geometry with the given precision.
+        /// </summary>
+        public GPntGeometry(Precision precision) : this(CreationFlags.Empty)
+        {
+            _precision = new GPntPrec((int)precision);
         }
 
         /// <summary>

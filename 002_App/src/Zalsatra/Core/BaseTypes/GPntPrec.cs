@@ -27,6 +27,16 @@ namespace Zalsatra.Core.BaseTypes
         public static readonly GPntPrec PntPrec3 = new GPntPrec(3);
         public static readonly GPntPrec Tacheometry = PntPrec3;
 
+        /// <summary>
+        /// A precision by its digit (PointDistanceWindow's choice of digits); Digit0 is the unset value.
+        /// </summary>
+        public static readonly GPntPrec Digit0 = new GPntPrec(0);
+        public static readonly GPntPrec Digit1 = new GPntPrec(1);
+        public static readonly GPntPrec Digit2 = new GPntPrec(2);
+        public static readonly GPntPrec Digit3 = new GPntPrec(3);
+        public static readonly GPntPrec Digit4 = new GPntPrec(4);
+        public static readonly GPntPrec Digit5 = new GPntPrec(5);
+
         #region Constructors
 
         /// <summary>

@@ -594,6 +594,14 @@ namespace Zalsatra.Core.BaseTypes
             return GetActiveGeometry().IsFixed();
         }
 
+        /// <summary>
+        /// True when the active geometry is valid (its planar position is known).
+        /// </summary>
+        public bool IsValid()
+        {
+            return GetActiveGeometry().IsValid();
+        }
+
         public bool IsFree()
         {
             return GetActiveGeometry().IsFree();

@@ -58,6 +58,7 @@ namespace Zalsatra.Core.Data.DataSource
             /// The source contains only measurements.
             /// </summary>
             MeasClass = Polar | Orthogonal | Levelling,
+            XY = Coords,
             /// <summary>
             /// The source manipulates data in a list.
             /// </summary>
@@ -76,6 +77,17 @@ namespace Zalsatra.Core.Data.DataSource
             Forward = 0,
             Backward,
             Back = Backward
+        }
+
+        /// <summary>
+        /// Which records a hidden-record filter lets the view show: all, only the visible ones, or only
+        /// the hidden ones (the show-hidden command steps through them in this order).
+        /// </summary>
+        public enum VisibilityMode
+        {
+            ShowAll = 0,
+            ShowVisible,
+            ShowHidden
         }
 
         /// <summary>

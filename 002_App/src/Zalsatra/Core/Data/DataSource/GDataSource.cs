@@ -39,6 +39,7 @@ namespace Zalsatra.Core.Data.DataSource
 		bool mIsChanged;
 		bool mIsLoaded;
 		ViewMode mViewMode; // the current view of a measurement source
+		bool mIsActive = true; // false once the source is being removed from its document
 		bool mIsFrozen;
 		DateTime _mLastSaved;
 		[NonSerialized]
@@ -1957,6 +1958,20 @@ namespace Zalsatra.Core.Data.DataSource
 		public ViewMode GetViewMode()
 		{
 			return mViewMode;
+		}
+
+		/// <summary>
+		/// A source is active from its creation; AppHelpers.RemoveSource deactivates it before the
+		/// document closes it.
+		/// </summary>
+		public bool IsActive()
+		{
+			return mIsActive;
+		}
+
+		public void SetActive(bool value)
+		{
+			mIsActive = value;
 		}
 
 		/// <summary>
