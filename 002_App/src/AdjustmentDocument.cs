@@ -151,6 +151,16 @@ public sealed class AdjustmentDocument : IExportOperations
         return true;
     }
 
+    bool IExportOperations.CanExport(DocumentNode node)
+    {
+        return this.ShowEditor(node);
+    }
+
+    bool IExportOperations.ExportPoint(IFullPointRecord point)
+    {
+        return this.ProcessPoint(point);
+    }
+
     public bool ExportItem(IFlagSettings settings, DocumentNode node, GPathName path, PointRecorder recorder)
     {
         if (settings == null)
@@ -244,7 +254,7 @@ public sealed class AdjustmentDocument : IExportOperations
             {
                 return false;
             }
-            path = openTool.GetPath();
+            path = openTool.GetFileName();
         }
         using (FileHandle handle = new FileHandle(path))
         {
@@ -309,12 +319,12 @@ public sealed class AdjustmentDocument : IExportOperations
         {
             SaveDialogHandler saveDialog = new SaveDialogHandler(DialogBase.DialogKind.CalculationFile);
             saveDialog.SetTitle(ResourceStrings.ResourceText074());
-            saveDialog.SetPath(path);
+            saveDialog.SetFileName(path);
             if (!saveDialog.SaveFile(new ContentDocument(AdjustmentDocument.GetFileTypes())))
             {
                 return false;
             }
-            path = saveDialog.GetPath();
+            path = saveDialog.GetFileName();
         }
         using (FileHandle handle = new FileHandle(path))
         {
@@ -340,7 +350,7 @@ public sealed class AdjustmentDocument : IExportOperations
                 FileHeader header = new FileHeader();
                 header.SetFileType(CacheDecoder.LookupString(1405728813));
                 header.SetFileVersion(CacheDecoder.LookupString(1405728803));
-                if (!ini.WriteSettings(header))
+                if (!RecordFormat.WriteRecordHeader(ini, header))
                 {
                     return false;
                 }

@@ -648,21 +648,18 @@ internal sealed class CommandBindings
     private void New_Executed(object s, RoutedEventArgs e)
     {
         AppHost.OnExecutedCommand(s, e);
-        NewDataSourceDialog dialog = new NewDataSourceDialog();
+        ContentsSelectionWindow dialog = new ContentsSelectionWindow();
         dialog.ShowDialog();
         // A zero contents type is taken to mean the dialog was cancelled, and then no source is
         // created.
         if (dialog.ContentsType != 0)
         {
-            GDataSource.CreateFlags flags = 0;
-            // Exactly one of the two create flags is always set, chosen by the dialog's static
-            // mode setting.
-            if (NewDataSourceDialog.UseAlternateMode)
-            { flags |= GDataSource.CreateFlags.Alternate; }
-            else
-            { flags |= GDataSource.CreateFlags.Standard; }
+            GDataSource.CreationFlags flags = 0;
+            // The create flag follows the dialog's static automatic-update setting.
+            if (ContentsSelectionWindow.g_AutoUpdateChecked)
+            { flags |= GDataSource.CreationFlags.UpdateTimeStamp; }
             GDataSource source = AppHost.GetActiveDocument().CreateDataSource(dialog.ContentsType, flags);
-            if (dialog.ClearAfterCreate)
+            if (dialog.IsCoordsMode)
             {
                 (source as CacheableSource)?.SetCacheEnabled(true);
                 DocumentManager.ClearCoordinates(source);

@@ -20,6 +20,15 @@ public static partial class DatabaseManager
         projectManager = null;
     }
 
+    /// <summary>
+    /// The project manager of the connected database (the database settings view reads it); null
+    /// while not connected.
+    /// </summary>
+    public static ProjectManager GetProjectManager()
+    {
+        return projectManager;
+    }
+
     public static bool IsConnected()
     {
         return projectManager != null && projectManager.IsLoaded();

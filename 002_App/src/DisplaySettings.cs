@@ -4,7 +4,8 @@ using Zalsatra.Core.Settings;
 /// The display options of the user settings (ProjectSettings.GetDisplaySettings / GetDisplay): whether
 /// tooltips are shown (ToolTipHelper hides them when off), the font of the plot view (MainWindow2's font
 /// command) and of reports (PrintSettingsPage), whether visible records of a list are highlighted
-/// (BrushHolder), whether the main window shows the classic menu instead of the ribbon (MainWindow8),
+/// (BrushHolder) and, with it, whether the main source's grid gets the selection background (TableLayout),
+/// whether the main window shows the classic menu instead of the ribbon (MainWindow8),
 /// the columns of the point editor's popup (PointEditor), whether a levelling run shows its result
 /// tables (LevelingCommand) and the orientation of the plot's axes (PlotCanvas).
 /// </summary>
@@ -19,6 +20,7 @@ public sealed partial class DisplaySettings : ConfigurableItem
     private ParameterFlags popupFlags;
     private bool showResultTables;
     private AxisDirection plotAxes = AxisDirection.Normal;
+    private bool highlightMainSource;
 
     [Setting(apan = "ShowToolTips")]
     public bool ShowToolTips
@@ -74,5 +76,16 @@ public sealed partial class DisplaySettings : ConfigurableItem
     {
         get { return plotAxes; }
         set { plotAxes = value; }
+    }
+
+    /// <summary>
+    /// Together with HighlightVisible: the grid of the main data source is painted with the selection
+    /// background (TableLayout).
+    /// </summary>
+    [Setting(apan = "HighlightMainSource")]
+    public bool HighlightMainSource
+    {
+        get { return highlightMainSource; }
+        set { highlightMainSource = value; }
     }
 }

@@ -5,12 +5,12 @@ public sealed class ElementList : EntryCollection
     }
 
     /// <summary>
-    /// Throws if the entry at i is not a Traverse.Node.
+    /// Throws if the entry at i is not a Traverse.TraversePoint.
     /// </summary>
-    internal Traverse.Node this[int i]
+    internal Traverse.TraversePoint this[int i]
     {
         get {
-            return (Traverse.Node)this.GetEntries()[i];
+            return (Traverse.TraversePoint)this.GetEntries()[i];
         }
     }
 }

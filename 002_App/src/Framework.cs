@@ -93,7 +93,7 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 			entry.SetBinding(bindingId);
 			entry.SetContent(CacheDecoder.LookupString(1405647810));
 			entry.SetIndex(3010);
-			entry.plr(true);
+			entry.SetShowInBatchInterfaces(true);
 			list.Add(entry);
 			items = list;
 		}
@@ -117,7 +117,7 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 		{
 			// The formatter is loaded lazily and compiled once; the compile result is kept in
 			// isCompiled and checked on each parse.
-			formatter = LabelStorage.LoadLabel(AppHost.GetUserSettings().GetLineOptions().aoxc, RecordFormatter.FormatHost.key_in);
+			formatter = LabelStorage.LoadLabel(AppHost.GetUserSettings().GetLineOptions().KeyInName, RecordFormatter.FormatHost.key_in);
 			isCompiled = formatter.Compile();
 		}
 
@@ -173,7 +173,7 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 		}
 		else
 		{
-			point.SetPntId(nextPntId.__n3e57622bf8d4fc48f9a7833c());
+			point.SetPntId(nextPntId.Copy());
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_FSU_MER))
@@ -386,16 +386,16 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 
 		// A point that is not fixed but satisfies this check is marked as having a geographic
 		// position before it is handed on.
-		if (point.__n5a9ade2ecde839508d410fd2() && !point.IsFixed())
+		if (point.IsGeographicDefined() && !point.IsFixed())
 		{
 			point.SetGeographicPosition(true);
 		}
 
-		m.GetSettings().GetPrimaryMeasData().xvt(point);
+		m.GetSettings().GetPrimaryMeasData().SetPoint(point);
 
 		// Points that are fixed, geographic or free are passed to the settings callback, which may
 		// cancel the import; any other point brings up the option popup.
-		if (point.IsFixed() || point.__n5a9ade2ecde839508d410fd2() || point.IsFree())
+		if (point.IsFixed() || point.IsGeographicDefined() || point.IsFree())
 		{
 			if (!m.GetSettings().GetPointMode()(m, null))
 			{
@@ -591,7 +591,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			this.ShowPreview();
 		}
 
-		if (!fcw.uba())
+		if (!Calibration.IsTransformValid())
 		{
 			SetPhase(DrawingElement.CalcResult.store_record_error);
 			if (key != null && key.GetModifier() == Modifiers2.Enter)

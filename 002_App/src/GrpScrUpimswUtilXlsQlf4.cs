@@ -120,19 +120,6 @@ public sealed class ViewBinding
     {
         controller = l;
     }
-
-    /// <summary>The source of the dragged rows (set when a table drag starts, read on drop).</summary>
-    private Zalsatra.Core.Data.DataSource.GDataSource source;
-
-    public Zalsatra.Core.Data.DataSource.GDataSource GetSource()
-    {
-        return source;
-    }
-
-    public void SetSource(Zalsatra.Core.Data.DataSource.GDataSource l)
-    {
-        source = l;
-    }
 }
 
 public abstract class WindowManagerBase : IFieldValidator, IDisposable

@@ -251,6 +251,15 @@ public sealed class InstrumentSettings : ConfigurableItem
         set { reportName = value; }
     }
 
+    /// <summary>The name of the key-in format (RecordFormatter.FormatHost.key_in) that Framework parses typed lines with.</summary>
+    private string keyInName = string.Empty;
+    [Setting(apan = "KeyInName")]
+    public string KeyInName
+    {
+        get { return keyInName; }
+        set { keyInName = value; }
+    }
+
     public bool IsScaleApplied()
     {
         return ScaleApplied;

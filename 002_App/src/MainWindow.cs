@@ -774,7 +774,7 @@ public sealed class MainWindow : ShellWindow, IDisplayNamed
 
         var dd = new BatchExecutor
         {
-            writer = new ExportOptions2()
+            writer = new ExcelReportWriter()
         };
         dd.SetSubtitle(CacheDecoder.LookupString(1405812607));
         return dd.Prepare(new DiagramControl[] { NativeWindowState.GetWindow() });
@@ -793,7 +793,7 @@ public sealed class MainWindow : ShellWindow, IDisplayNamed
 
         var dd = new BatchExecutor
         {
-            writer = new ExportOptions2()
+            writer = new ExcelReportWriter()
         };
         dd.SetSubtitle(CacheDecoder.LookupString(1405812564));
         return dd.Prepare(new DiagramControl[] { ToolbarItem14, ToolbarItem16, ToolbarItem21, ToolbarItem23, ToolbarItem24, ToolbarItem25 });

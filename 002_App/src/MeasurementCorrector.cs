@@ -34,32 +34,32 @@ public sealed class MeasurementCorrector : BuilderOptions
         // refused with an input error before anything is converted, so measData is left untouched.
         if (AppHost.GetUserSettings().GetGeneralEnviroSettings().AngleDispMode == AngleUnit.Dms)
         {
-            if (state.HorizontalSet().GetValueType() == CategoryCode.Dms
-                || state.HorizontalSet().GetValueType() == CategoryCode.Dmsf
-                || state.VerticalSet().GetValueType() == CategoryCode.Dms
-                || state.VerticalSet().GetValueType() == CategoryCode.Dmsf)
+            if (state.HorizontalSet().GetState() == CategoryCode.Dms
+                || state.HorizontalSet().GetState() == CategoryCode.Dmsf
+                || state.VerticalSet().GetState() == CategoryCode.Dms
+                || state.VerticalSet().GetState() == CategoryCode.Dmsf)
             {
                 AppHost.ShowErrorMessage(LogLevel3.InputMistake, LocalizedStrings.ResourceString091(), null, null, MessageOptions.None);
                 return false;
             }
         }
 
-        GAngle angle = measData.GetAngle();
+        GAngle angle = measData.GetHzAngle();
         GNumericItem convertedValue;
 
         if (!ConvertRLDataBlock(angle.ToNumeric(), DataType.Angle, state.HorizontalSet(), evaluator, compMeasData, out convertedValue))
         {
             return false;
         }
-        measData.SetAngle(GAngle.FromNumeric(convertedValue));
+        measData.SetHzAngle(GAngle.FromNumeric(convertedValue));
 
-        angle = measData.GetAngle1();
+        angle = measData.GetZAngle();
         GNumericItem convertedValue1;
         if (!ConvertRLDataBlock(angle.ToNumeric(), DataType.Angle, state.VerticalSet(), evaluator, compMeasData, out convertedValue1))
         {
             return false;
         }
-        measData.SetAngle1(GAngle.FromNumeric(convertedValue1));
+        measData.SetZAngle(GAngle.FromNumeric(convertedValue1));
 
         GDistance distance = measData.GetDistance();
         GNumericItem convertedValue2;
@@ -72,13 +72,13 @@ public sealed class MeasurementCorrector : BuilderOptions
         // number alone.
         measData.SetDistance(new GDistance(GDistance.FromNumeric(convertedValue2), measData.GetDistance().Attributes()));
 
-        GHeight depth = measData.GetDepth();
+        GHeight depth = measData.GetInstrumentHeight();
         GNumericItem convertedValue3;
         if (!ConvertRLDataBlock(depth.ToNumeric(), DataType.Height, state.HeightSet(), evaluator, compMeasData, out convertedValue3))
         {
             return false;
         }
-        measData.SetDepth(GHeight.FromNumeric(convertedValue3));
+        measData.SetInstrumentHeight(GHeight.FromNumeric(convertedValue3));
 
         GHeight height = measData.GetHeight();
         GNumericItem convertedValue4;
@@ -109,6 +109,80 @@ public sealed class MeasurementCorrector : BuilderOptions
     }
 
     /// <summary>
+    /// Converts one value through a value set, as the point edit applies an axis: an inactive set
+    /// keeps the value; an empty formula clears the value in Set mode; else the formula is
+    /// evaluated on the measurement and sets (son), multiplies (sop) or adds to (soo) the value.
+    /// False when the formula cannot be evaluated.
+    /// </summary>
+    private static bool ConvertRLDataBlock(GNumericItem value, DataType type, AxisSet set, FormulaEvaluator evaluator, GMeasData compMeasData, out GNumericItem convertedValue)
+    {
+        convertedValue = value;
+        if (!set.IsActive())
+        {
+            return true;
+        }
+        if (String.IsNullOrEmpty(set.GetLabel()))
+        {
+            if (set.GetState() == CategoryCode.son)
+            {
+                convertedValue = new GNumericItem();
+            }
+            return true;
+        }
+        double result;
+        if (evaluator == null || !evaluator.EvaluateMeasData(set.GetLabel(), compMeasData, out result))
+        {
+            return false;
+        }
+        switch (set.GetState())
+        {
+            case CategoryCode.son:
+                convertedValue = new GNumericItem(result);
+                break;
+            case CategoryCode.sop:
+                if (value.IsReady())
+                {
+                    convertedValue = new GNumericItem(value.GetValue() * result);
+                }
+                break;
+            case CategoryCode.soo:
+                if (value.IsReady())
+                {
+                    convertedValue = new GNumericItem(value.GetValue() + result);
+                }
+                break;
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Writes the settings' code to the measurement. With a result (the code holds special
+    /// characters), the names between them are replaced by the measurement's written values.
+    /// </summary>
+    private static void ConvertAlgomatDataAzimuthValue(GMeasData measData, AdjustmentState state, TextParser result)
+    {
+        GPntCode code = state.GetPoint();
+        if (result != null && GPntCode.IsDefined(code))
+        {
+            code = (GPntCode)result.SubstituteChars(code.GetCode());
+        }
+        measData.SetPntCode(code);
+    }
+
+    /// <summary>
+    /// Writes the settings' notes to the measurement, with the names replaced as for the code.
+    /// </summary>
+    private static void ConvertAlgomatDataOriAzimuthValue(GMeasData measData, AdjustmentState state, TextParser result)
+    {
+        string notes = state.GetNotes();
+        if (result != null && !String.IsNullOrWhiteSpace(notes))
+        {
+            notes = result.SubstituteChars(notes);
+        }
+        measData.SetNote(notes);
+    }
+
+    /// <summary>
     /// Returns a TextParser holding the written measurement only when the point code or the notes
     /// contain a special character; otherwise it returns null, and the azimuth conversions get
     /// null.
@@ -118,7 +192,7 @@ public sealed class MeasurementCorrector : BuilderOptions
         bool isResultNeeded = false;
 
         // The code is only checked when the configured point is a point number.
-        if (GPntCode.IsPointNo(GetSettings().GetPoint()) && TextParser.ContainsAnySpecialChar(GetSettings().GetPoint().GetCode()))
+        if (GPntCode.IsDefined(GetSettings().GetPoint()) && TextParser.ContainsAnySpecialChar(GetSettings().GetPoint().GetCode()))
         {
             isResultNeeded = true;
         }
@@ -245,7 +319,7 @@ public sealed class MeasurementCorrector : BuilderOptions
 
         if (flags.HasFlag(AttributeFlags.PointId))
         {
-            measData.SetPntId(new GPntId(measData.PntId(), GetSettings().PointId().GetId()));
+            measData.SetPntId(new GPntId(measData.PntId(), GetSettings().PointId().GetNumPrefix()));
         }
 
         if (flags.HasFlag(AttributeFlags.Azimuth))

@@ -608,7 +608,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         filter.SetMeasData(measData);
 
         filter.SetDistances(new DistanceData());
-        filter.SetPending(false);
+        filter.SetIsActive(false);
     }
 
     private static string TranslateCode(string code)
@@ -645,7 +645,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             point.SetPntCode((GPntCode)TranslateCode(point.GetCode().GetCode()));
 
             // Only fixed, free and detail points are kept. Any other point is skipped.
-            if (!point.IsFixed() && !point.IsFree() && !point.IsDetail())
+            if (!point.IsFixed() && !point.IsFree() && !point.MatchesFilter(AttributeFilter.Detail))
             {
                 return ImportStatus.ContinueSkip;
             }

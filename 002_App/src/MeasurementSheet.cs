@@ -170,7 +170,7 @@ public sealed class MeasurementSheet : SheetBase
 
     public void InitializeSheet()
     {
-        base.PerformFinishing();
+        base.CustomSetup();
     }
 
     /// <summary>
@@ -267,7 +267,7 @@ public sealed class MeasurementSheet : SheetBase
             // The known height is taken from the project point only when it has an angle;
             // otherwise the target height stays unset.
             if (point != null && point.HasAngle())
-                rec.SetKnownHeight((GHeight)point.GetCoordinateC().AsNumeric());
+                rec.SetKnownHeight(GHeight.FromNumeric(point.GetCoordinateC().AsNumericItem()));
             WriteEntry(rec);
             SetLocked(true);
             sentenceCounter++;
@@ -291,7 +291,7 @@ public sealed class MeasurementSheet : SheetBase
         {
             ColumnDescriptor id = (ColumnDescriptor)GetCellText(
                 MeasurementSheet.ColumnIds.inputColBackPntId, row);
-            if (id.IsValid())
+            if (id.HasValue())
             {
                 GPoint backPnt = new GPoint(GDataObject.CreationOptions.None);
                 if (GetContext().TryParsePointId((string)id, out GPntId pointId, ValueFormatter.ParseOptions.AnyFormat))

@@ -619,6 +619,16 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         }
     }
 
+    /// <summary>
+    /// The selected tab of the tab control tagged with the group (ControlGroup.None: the first one);
+    /// -1 when the page has no such tab control.
+    /// </summary>
+    public int GetSelectedTab(ControlGroup group)
+    {
+        TabControl tabs = FindTabControl(this, group);
+        return tabs != null ? tabs.SelectedIndex : -1;
+    }
+
     private static TabControl FindTabControl(DependencyObject root, ControlGroup group)
     {
         foreach (object child in LogicalTreeHelper.GetChildren(root))

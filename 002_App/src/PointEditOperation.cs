@@ -21,15 +21,15 @@ public sealed class PointEditOperation : BuilderOptions
     }
 
     /// <summary>
-    /// Returns an exported copy of the point only when its code (if ankn allows one) or the state's
+    /// Returns an exported copy of the point only when its code (if one is defined) or the state's
     /// notes contain special characters; otherwise it returns null, and lgn and lgp receive that
     /// null.
     /// </summary>
     protected TextParser BuildPointHit(GPoint point)
     {
         bool hasSpecialChars = false;
-        // Checks the code only when ankn accepts the point.
-        if (GPntCode.ankn(GetState().GetPoint())
+        // Checks the code only when the state has one.
+        if (GPntCode.IsDefined(GetState().GetPoint())
             && TextParser.ContainsAnySpecialChar(GetState().GetPoint().GetCode()))
         {
             hasSpecialChars = true;
@@ -63,7 +63,7 @@ public sealed class PointEditOperation : BuilderOptions
         if (holder != null)
         {
             evaluator = holder.GetPayload();
-            holder.fco(GDataSource.cgc.ful);
+            holder.setChangeRefPolicy(GDataSource.StoreOptions.None);
         }
         GPoint item;
         // The parser is built before any flag is changed, so it reflects the point's code and
@@ -78,9 +78,9 @@ public sealed class PointEditOperation : BuilderOptions
             }
             if (holder != null)
             {
-                // Any change to the lock flag sends the fur notification on top of the ful one
-                // sent above.
-                holder.fco(GDataSource.cgc.fur);
+                // Any change to the lock flag makes the save ignore the lock, on top of the plain policy
+                // set above.
+                holder.setChangeRefPolicy(GDataSource.StoreOptions.IgnoreLock);
             }
         }
         if (GetState().GetSourceRef().HasFlag(AttributeFlags.dwf))
@@ -91,7 +91,7 @@ public sealed class PointEditOperation : BuilderOptions
             }
             if (holder != null)
             {
-                holder.fco(GDataSource.cgc.fur);
+                holder.setChangeRefPolicy(GDataSource.StoreOptions.IgnoreLock);
             }
         }
         if (GetState().GetSourceRef().HasFlag(AttributeFlags.dwj)
@@ -162,17 +162,17 @@ public sealed class PointEditOperation : BuilderOptions
         item = point.GetTypedItem();
         ApplyAttributeSet(geometry, GetState().GetPrimaryAttributes(), evaluator, item);
         int startIndex = 0;
-        if (dbs().IsLoaded())
+        if (GetSource().IsLoaded())
         {
             ApplyAttributeSet(point.GetSecondaryGeometry(), GetState().GetSecondaryAttributes(), evaluator, item);
             startIndex = 3;
         }
         if (GetState().GetSourceRef().HasFlag(AttributeFlags.dwv))
         {
-            // Height precision is written to the secondary geometry even when dbs() is not loaded.
+            // Height precision is written to the secondary geometry even when the source has no secondary coordinates loaded.
             point.GetSecondaryGeometry().ankx(GetState().GetHeightPrecision());
         }
-        // Extra values run from startIndex to GPoint.ExtendedInfoCount; when dbs() is loaded the first three
+        // Extra values run from startIndex to GPoint.ExtendedInfoCount; when the source has secondary coordinates the first three
         // slots are left out of this loop, since the secondary geometry was already set from its
         // own attribute set.
         for (index = startIndex; index < GPoint.ExtendedInfoCount; index++)
@@ -308,34 +308,34 @@ public sealed class PointEditOperation : BuilderOptions
     /// </summary>
     private static bool ApplyAttributeSet(GPntGeometry geometry, AttributeSet attributes, FormulaEvaluator evaluator, GPoint point)
     {
-        geometry.ankz(ApplyAxis(geometry.GetCoordinateA(), attributes.GetPoint1(), evaluator, point));
-        geometry.anla(ApplyAxis(geometry.GetCoordinateB(), attributes.GetPoint2(), evaluator, point));
-        geometry.anlb(ApplyAxis(geometry.GetCoordinateC(), attributes.GetPoint3(), evaluator, point));
+        geometry.SetCoordinateA(ApplyAxis(geometry.GetCoordinateA(), attributes.GetPoint1(), evaluator, point));
+        geometry.SetCoordinateB(ApplyAxis(geometry.GetCoordinateB(), attributes.GetPoint2(), evaluator, point));
+        geometry.SetCoordinateC(ApplyAxis(geometry.GetCoordinateC(), attributes.GetPoint3(), evaluator, point));
         return true;
     }
 
-    public override DataObjectResult ExecuteOperation(GDataObject dataObject, DataObjectContext context)
+    public override DataObjectResult Process(GDataObject dataObject, DataObjectContext context)
     {
         // A non-point object gives null here, and the modes that use the point are not guarded
         // against that.
         GPoint point = dataObject as GPoint;
-        if (lgj() == BuilderOptions.BuilderMode.eqa)
+        if (GetStatus() == BuilderOptions.BuilderMode.INSERT)
         {
             ApplyAttributes(point, context as RecordHolder);
         }
-        else if (lgj() == BuilderOptions.BuilderMode.dbl)
+        else if (GetStatus() == BuilderOptions.BuilderMode.CHANGE_P1)
         {
             SwapCoordinates(point);
         }
-        else if (lgj() == BuilderOptions.BuilderMode.daj)
+        else if (GetStatus() == BuilderOptions.BuilderMode.CHANGE_P2)
         {
             NegateCoordinates(point);
         }
-        else if (lgj() == BuilderOptions.BuilderMode.cap)
+        else if (GetStatus() == BuilderOptions.BuilderMode.CHANGE_P3)
         {
             lgr(point);
         }
-        else if (lgj() == BuilderOptions.BuilderMode.gsk)
+        else if (GetStatus() == BuilderOptions.BuilderMode.CHANGE_P4)
         {
             lgs(point);
         }
@@ -343,7 +343,7 @@ public sealed class PointEditOperation : BuilderOptions
         return DataObjectResult.dwz;
     }
 
-    public override void __nddd2ce9914a5ba6feea4f568()
+    public override void Reset()
     {
     }
 }

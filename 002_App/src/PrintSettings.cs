@@ -1,6 +1,8 @@
 /// <summary>
 /// The print options of the user settings (ProjectSettings.GetPrintSettings): the page margins and bold
-/// headings of ReportPaginator, and the columns DataSourceView prints for coordinates and for measurements.
+/// headings of ReportPaginator, the columns DataSourceView prints for coordinates and for measurements, and
+/// how a source printed to a report marks its points (DataSourceViewModel.BuildMeasurementLayer: rounded
+/// values, the P and A marks, O left out with A); no page edits these four yet.
 /// </summary>
 [Setting(apal = "PrintSettings")]
 public sealed class PrintSettings : ConfigurableItem
@@ -12,6 +14,10 @@ public sealed class PrintSettings : ConfigurableItem
     private bool boldHeadings;
     private AttributeCatalog.CurveSpec pointHeader;
     private AttributeCatalog.CurveSpec measurementHeader;
+    private bool printAutoRounded;
+    private bool printMarkP;
+    private bool printMarkA;
+    private bool printOmitO;
 
     [Setting(apan = "MarginLeft")]
     public double MarginLeft
@@ -60,5 +66,33 @@ public sealed class PrintSettings : ConfigurableItem
     {
         get { return measurementHeader; }
         set { measurementHeader = value; }
+    }
+
+    [Setting(apan = "PrintAutoRounded")]
+    public bool PrintAutoRounded
+    {
+        get { return printAutoRounded; }
+        set { printAutoRounded = value; }
+    }
+
+    [Setting(apan = "PrintMarkP")]
+    public bool PrintMarkP
+    {
+        get { return printMarkP; }
+        set { printMarkP = value; }
+    }
+
+    [Setting(apan = "PrintMarkA")]
+    public bool PrintMarkA
+    {
+        get { return printMarkA; }
+        set { printMarkA = value; }
+    }
+
+    [Setting(apan = "PrintOmitO")]
+    public bool PrintOmitO
+    {
+        get { return printOmitO; }
+        set { printOmitO = value; }
     }
 }

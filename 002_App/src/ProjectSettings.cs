@@ -602,4 +602,10 @@ public sealed class ProjectSettings
 	{
 		get { return pointDataSettings; }
 	}
+
+	/// <summary>The reduction group under the name AngleDialog uses.</summary>
+	public ReductionSettings GetSection()
+	{
+		return GetReductionSettings();
+	}
 }

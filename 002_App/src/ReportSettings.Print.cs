@@ -1,5 +1,6 @@
 /// <summary>
-/// The printer and margins of the report pages (PrintSettingsPage).
+/// The printer and margins of the report pages (PrintSettingsPage); the margins are those of the
+/// print settings, which the report paginator lays the pages out with.
 /// </summary>
 public sealed partial class ReportSettings
 {
@@ -11,36 +12,28 @@ public sealed partial class ReportSettings
         set { printerName = value; }
     }
 
-    private double topMargin;
-    [Setting(apan = "TopMargin")]
     public double TopMargin
     {
-        get { return topMargin; }
-        set { topMargin = value; }
+        get { return AppHost.GetUserSettings().GetPrintSettings().MarginTop; }
+        set { AppHost.GetUserSettings().GetPrintSettings().MarginTop = value; }
     }
 
-    private double leftMargin;
-    [Setting(apan = "LeftMargin")]
     public double LeftMargin
     {
-        get { return leftMargin; }
-        set { leftMargin = value; }
+        get { return AppHost.GetUserSettings().GetPrintSettings().MarginLeft; }
+        set { AppHost.GetUserSettings().GetPrintSettings().MarginLeft = value; }
     }
 
-    private double bottomMargin;
-    [Setting(apan = "BottomMargin")]
     public double BottomMargin
     {
-        get { return bottomMargin; }
-        set { bottomMargin = value; }
+        get { return AppHost.GetUserSettings().GetPrintSettings().MarginBottom; }
+        set { AppHost.GetUserSettings().GetPrintSettings().MarginBottom = value; }
     }
 
-    private double rightMargin;
-    [Setting(apan = "RightMargin")]
     public double RightMargin
     {
-        get { return rightMargin; }
-        set { rightMargin = value; }
+        get { return AppHost.GetUserSettings().GetPrintSettings().MarginRight; }
+        set { AppHost.GetUserSettings().GetPrintSettings().MarginRight = value; }
     }
 
     private bool autoFit;

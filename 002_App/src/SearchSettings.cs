@@ -13,4 +13,15 @@ public sealed class SearchSettings : ConfigurableItem
         get { return preferCompleteNumbers; }
         set { preferCompleteNumbers = value; }
     }
+
+    /// <summary>
+    /// Whether the station search adds a single candidate at once (PointSearchDialog).
+    /// </summary>
+    private bool autoAddSingle;
+    [Setting(apan = "AutoAddSingle")]
+    public bool AutoAddSingle
+    {
+        get { return autoAddSingle; }
+        set { autoAddSingle = value; }
+    }
 }

@@ -38,6 +38,8 @@ public sealed partial class MeasurementSettings : IDataViewHost, System.IDisposa
     private int decimalPlaces = 8;
     private int zIndex;
     private int defaultZIndex;
+    private int maxFileLines;
+    private int continueOnErrorCount;
     /// <summary>
     /// The flags are set before Refresh so the format strings exist right after construction. The
     /// IsMetric setter also writes the Type minimum into Values.
@@ -360,6 +362,22 @@ public sealed partial class MeasurementSettings : IDataViewHost, System.IDisposa
     public void SetDistancePreciseError(int places) {
         SetDataValue(Zalsatra.Core.BaseTypes.DataType.DistancePreciseError, new System.Nullable<int>(places));
         UpdateFormatStrings();
+    }
+    /// <summary>
+    /// The import limits handed to an import run with these settings (MeasurementImporter2): the most
+    /// lines read from a file, and how many faulty lines the run goes on after.
+    /// </summary>
+    public int GetMaxFileLines() {
+        return maxFileLines;
+    }
+    public void SetMaxFileLines(int value) {
+        maxFileLines = value;
+    }
+    public int GetContinueOnErrorCount() {
+        return continueOnErrorCount;
+    }
+    public void SetContinueOnErrorCount(int value) {
+        continueOnErrorCount = value;
     }
     /// <summary>
     /// The layer priority the display draws its points with, and the priority a reset returns to

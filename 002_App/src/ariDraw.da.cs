@@ -211,21 +211,21 @@ public abstract class DataSourceViewModel : DataSourceView
 		PointRecorder recorder = new PointRecorder();
 
 		recorder.SetTranslator( recorder.GetTranslator().Clone() );
-		recorder.GetTranslator().GetDisplaySettings().IsAutoRounded = AppHost.GetUserSettings().snn().aowy;
+		recorder.GetTranslator().GetDisplaySettings().IsAutoRounded = AppHost.GetUserSettings().GetPrintSettings().PrintAutoRounded;
 
-		if (AppHost.GetUserSettings().snn().aoxm)
+		if (AppHost.GetUserSettings().GetPrintSettings().PrintMarkP)
 		{
 			MeasurementSettings settings = recorder.GetTranslator().GetDisplaySettings();
 			settings.DisplayMode = settings.DisplayMode | DisplayFlags.P;
 		}
 
-		if (AppHost.GetUserSettings().snn().aoxl)
+		if (AppHost.GetUserSettings().GetPrintSettings().PrintMarkA)
 		{
 			MeasurementSettings settings = recorder.GetTranslator().GetDisplaySettings();
 			settings.DisplayMode = settings.DisplayMode | DisplayFlags.A;
 
 			// Flag O is added only together with A, and only when aoxn is off.
-			if (!AppHost.GetUserSettings().snn().aoxn)
+			if (!AppHost.GetUserSettings().GetPrintSettings().PrintOmitO)
 			{
 				MeasurementSettings settings2 = recorder.GetTranslator().GetDisplaySettings();
 				settings2.DisplayMode = settings2.DisplayMode | DisplayFlags.O;

@@ -336,8 +336,8 @@ public static class CommandRouter {
 		if (cmd.ToUpper() == CacheDecoder.LookupString(1405705225)) {
 			PointListView view = AppHost.GetLogger().OpenWindow(typeof(PointListView)) as PointListView;
 			if (view != null) {
-				view.pointStore.xub(args);
-				view.ikq(null);
+				view.pointStore.AddRow(args);
+				view.UpdateView(null);
 			}
 
 			return true;
@@ -406,7 +406,7 @@ public static class CommandRouter {
 
 		// A message needs a non-blank line; the layer may stay null.
 		if (!string.IsNullOrWhiteSpace(line)) {
-			ItemUpdater.acbl(layer, line, adl.gkd, di.hst);
+			AppHost.ShowErrorMessage(LogLevel3.Info, line, layer, null, MessageOptions.None);
 			return true;
 		}
 

@@ -59,11 +59,11 @@ public sealed partial class TableLayout
         Mode = mode;
         if (mode == LayoutMode.selected_objects)
         {
-            FontSettings = AppHost.GetUserSettings().sod().apeq;
+            FontSettings = AppHost.GetUserSettings().GetFontSettings().PrintFont;
         }
         else
         {
-            FontSettings = AppHost.GetUserSettings().sod().apep;
+            FontSettings = AppHost.GetUserSettings().GetFontSettings().ScreenFont;
         }
 
         BorderPen = new System.Windows.Media.Pen((System.Windows.Media.Brush)System.Windows.Media.Brushes.Black, PenWidth);
@@ -77,7 +77,7 @@ public sealed partial class TableLayout
 
     public static System.Windows.Media.Brush GetHighlightBrush()
     {
-        if (!AppHost.GetUserSettings().snk().aouj)
+        if (!AppHost.GetUserSettings().GetDisplaySettings().HighlightVisible)
         {
             return WhiteBrush;
         }
@@ -87,7 +87,7 @@ public sealed partial class TableLayout
 
     public static System.Windows.Media.Brush GetSelectionBrush()
     {
-        if (!AppHost.GetUserSettings().snk().aouj || !AppHost.GetUserSettings().snk().aouk)
+        if (!AppHost.GetUserSettings().GetDisplaySettings().HighlightVisible || !AppHost.GetUserSettings().GetDisplaySettings().HighlightMainSource)
         {
             return WhiteBrush;
         }
@@ -288,8 +288,8 @@ public sealed partial class TableLayout
             if ((int)columnType >= 52 && (int)columnType <= 55)
             {
                 int unitIndex = (int)columnType - 52;
-                column.SetWidth(model.GetDataSource().GetGeometryNames().qwi()[unitIndex].tzy());
-                string unitText = model.GetDataSource().GetGeometryNames().qwi()[unitIndex].tzs();
+                column.SetWidth(model.GetDataSource().GetGeometryNames().GetSettings()[unitIndex].GetTotalPages());
+                string unitText = model.GetDataSource().GetGeometryNames().GetSettings()[unitIndex].GetLabel();
                 if (!string.IsNullOrWhiteSpace(unitText))
                 {
                     column.SetText(unitText);
@@ -378,7 +378,7 @@ public sealed partial class TableLayout
         }
         else
         {
-            this.Columns.GetItems()[0].SetLeftPadding((int)view.GetLayout().mra());
+            this.Columns.GetItems()[0].SetLeftPadding((int)view.GetLayout().GetWidth());
         }
 
         for (int index = 0; index < this.Columns.GetItems().Count; index++)
@@ -534,7 +534,7 @@ internal sealed class PointFilters
     {
         public static PointFilters.FilterList Load(ProjectManager project, string tableName)
         {
-            if (!project.__nd48bcbd550126194b836cbe5())
+            if (!project.HasDatabase())
             {
                 return null;
             }

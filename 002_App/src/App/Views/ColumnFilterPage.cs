@@ -18,7 +18,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
     ///<SummaryMetadata>Конструктор класса</SummaryMetadata>
     public ColumnFilterPage() {
       InitializeComponent();
-      SetLayerWork(_laywork);
+      SetModel(_laywork);
       BindDataSource(ControlIds.RootGroup, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.Undefined);
       ItemCollectionView headers = new ItemCollectionView();
       headers.SetItems(_laywork.GetPickers().HeaderSettings());
@@ -28,7 +28,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       lheaders.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
       lheaders.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
       lheaders.GetColumns().Add(new GridColumn(ColumnKind.Custom3, null, -1, GridColumn.BindingMode.Default));
-      AddWProp(ControlIds.ColumnGroupA, lheaders);
+      AttachView(ControlIds.ColumnGroupA, lheaders);
       ItemCollectionView HeadDatum = new ItemCollectionView();
       HeadDatum.SetItems(_laywork.GetPickers().DatumSettings());
       HeadDatum.SetDescriptor((ColumnDescriptor)LocalizedStrings5.DatumColumns());
@@ -41,7 +41,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom5, null, -1, GridColumn.BindingMode.Default));
       lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom6, null, -1, GridColumn.BindingMode.Default));
       lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom7, null, -1, GridColumn.BindingMode.Default));
-      AddWProp(ControlIds.ColumnGroupB, lhdatum);
+      AttachView(ControlIds.ColumnGroupB, lhdatum);
       ItemCollectionView HeadDgdg = new ItemCollectionView();
       HeadDgdg.SetItems(_laywork.GetPickers().GroupSettings());
       HeadDgdg.SetDescriptor((ColumnDescriptor)LocalizedStrings5.GroupColumns());
@@ -49,7 +49,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
       lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
       lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
-      AddWProp(ControlIds.ColumnGroupC, lhdgdg);
+      AttachView(ControlIds.ColumnGroupC, lhdgdg);
       ItemCollectionView HeadDate = new ItemCollectionView();
       HeadDate.SetItems(_laywork.GetPickers().PrecisionSettings());
       HeadDate.SetDescriptor((ColumnDescriptor)LocalizedStrings5.PrecisionColumns());
@@ -57,7 +57,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       lhheights.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
       lhheights.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
       lhheights.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
-      AddWProp(ControlIds.ColumnGroupD, lhheights);
+      AttachView(ControlIds.ColumnGroupD, lhheights);
       ItemCollectionView HeadColor = new ItemCollectionView();
       HeadColor.SetItems(_laywork.GetPickers().TypeSettings());
       HeadColor.SetDescriptor((ColumnDescriptor)LocalizedStrings5.TypeColumns());
@@ -65,7 +65,7 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       lhcolors.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
       lhcolors.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
       lhcolors.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
-      AddWProp(ControlIds.ColumnGroupE, lhcolors); }
+      AttachView(ControlIds.ColumnGroupE, lhcolors); }
     private static readonly BindingSet LayerParams = new BindingSet(new CommandDescriptor[] {
         new CommandDescriptor(ControlIds.ContentBinding, ResourceStrings6.ContentTitle(), ToolTipHelper.BindingMode.Default),
         new CommandDescriptor(ControlIds.DetailBinding, ResourceStrings6.DetailTitle(), ToolTipHelper.BindingMode.Default),
@@ -100,31 +100,31 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
         ItemIsVisible = false;
 
         foreach (PointRecord5 PPItem in
-          lheaders.GetItems().Where(l => l.AllVisible)) {
+          lheaders.GetItems().GetEntries().Where(l => l.AllVisible)) {
           if ((int)item3.GetCadastreNo() == (int)(PPItem as CadastreRecord).CadastreNo()) {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
-          lhdatum.GetItems().Where(l => l.AllVisible)) {
-          if (item3.GetNumPrefix() == (PPItem as NumberRecord).GetPrefix()) {
+          lhdatum.GetItems().GetEntries().Where(l => l.AllVisible)) {
+          if (GNumPrefix.AreEqual(item3.GetNumPrefix(), (PPItem as NumberRecord).GetPrefix())) {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
-          lhdgdg.GetItems().Where(l => l.AllVisible)) {
+          lhdgdg.GetItems().GetEntries().Where(l => l.AllVisible)) {
           if (item1 == null) {
             item1 = datasource.GetItem(); }
-          if (CodeTableRegistry.GetCodeTable().CodesEqual(item1.GetCode(), (PPItem as SortableCode).GetCode().GetCode())) {
+          if (CodeTableRegistry.GetCodeTable().HasExactPart(item1.GetCode(), (PPItem as SortableCode).GetCode().GetCode())) {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
-          lhheights.GetItems().Where(l => l.AllVisible)) {
+          lhheights.GetItems().GetEntries().Where(l => l.AllVisible)) {
           if (item2 == null) {
             item2 = datasource.GetFullRecord(); }
           if (item2.GetPrecisionAlt() == (PPItem as SortKey).GetPrecision()) {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
-          lhcolors.GetItems().Where(l => l.AllVisible)) {
+          lhcolors.GetItems().GetEntries().Where(l => l.AllVisible)) {
           if (item2 == null) {
             item2 = datasource.GetFullRecord(); }
           if (item2.GetType() == (PPItem as IndexedPntType).GetPntType()) {

@@ -213,7 +213,7 @@ namespace App.Views
             parentQuestioner.SetOptions(BuilderOptions.BuilderOption.None);
             AdjustmentState primaryBundle = parentQuestioner.GetSettings();
             // Replace is OR'd onto the None set above, so it is the only option that can be on.
-            if (IsReplaceRequested())
+            if (HasSelection())
             {
                 MeasurementCorrector r = parentQuestioner;
                 r.SetOptions(r.GetOptions() | BuilderOptions.BuilderOption.Replace);
@@ -222,13 +222,13 @@ namespace App.Views
             // ticked. Unticked parts stay at whatever GetSettings returned.
             if (IsChecked(ElementIds.ItemNode, ControlKind.Control1))
             {
-                primaryBundle.StationSet().SetCode(GetText(ElementIds.ItemEditField));
-                primaryBundle.StationSet().SetCategory(GetToggleMode(ElementIds.ItemNode));
+                primaryBundle.StationSet().SetLabel(GetText(ElementIds.ItemEditField));
+                primaryBundle.StationSet().SetState(GetToggleMode(ElementIds.ItemNode));
             }
             if (IsChecked(ElementIds.SubItemNode, ControlKind.Control1))
             {
-                primaryBundle.TargetSet().SetCode(GetText(ElementIds.SubItemEditField));
-                primaryBundle.TargetSet().SetCategory(GetToggleMode(ElementIds.SubItemNode));
+                primaryBundle.TargetSet().SetLabel(GetText(ElementIds.SubItemEditField));
+                primaryBundle.TargetSet().SetState(GetToggleMode(ElementIds.SubItemNode));
             }
             if (IsChecked(ElementIds.CodeNode, ControlKind.Control1))
             {

@@ -219,10 +219,10 @@ namespace App.Views {
 		/// leaves the previous outputs on screen.
 		/// </summary>
 		internal override void UpdateOutputs(CommandArgs args) {
-			if (this.command.State.Result.GetStatus().IsValid()) {
-				this.SetPointRecord(Keys.StartKey, this.command.State.Result.GetStartPoint());
-				this.SetPointRecord(Keys.EndKey, this.command.State.Result.GetEndPoint());
-				double d = this.command.State.Result.GetLength();
+			if (this.command.State.Segment.Model().IsActive()) {
+				this.SetPointRecord(Keys.StartKey, this.command.State.Segment.Start());
+				this.SetPointRecord(Keys.EndKey, this.command.State.Segment.End());
+				double d = (double)GeometryOps.Distance((IFullPointRecord)this.command.State.Segment.Start(), (IFullPointRecord)this.command.State.Segment.End());
 				string s = d.ToString(ResourceLookup.LookupString(1405707371));
 				this.SetFieldValue(Keys.DistanceTextBinding, s);
 			}

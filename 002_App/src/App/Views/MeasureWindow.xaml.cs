@@ -91,8 +91,8 @@ namespace App.Views
 				Hide();
 				SetLeftSource(AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405732719)));
 				// Assumes the created source has at least one item; an empty source throws here.
-				AppHost.GetSelection().OpenItem(GetLeftSource().GetItems()[0], WindowFlags.None);
-				AppHost.GetSelection().RunStep(GetLeftSource().GetItems()[0], GetStepNames()[step]);
+				AppHost.GetSelection().SetValidation(GetLeftSource().GetItems()[0], IValidatable.WindowFlags.None);
+				AppHost.GetSelection().IsValidValue(GetLeftSource().GetItems()[0], GetStepNames()[step]);
 				Show();
 				
 				return false;
@@ -138,7 +138,7 @@ namespace App.Views
 				
 				AddRow(node);
 				// GetRow(0) assumes AddRow succeeded; if the read failed the list is still empty.
-				adjustTool.Rows.GetRow(0).Precision = GPntPrec.Dbl;
+				adjustTool.Rows.GetRow(0).Precision = GPntPrec.Tacheometry;
 				
 				RefreshView(null);
 				
@@ -164,8 +164,8 @@ namespace App.Views
 			{
 				Hide();
 				SetRightSource(AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405732481)));
-				AppHost.GetSelection().OpenItem(GetRightSource().GetItems()[0], WindowFlags.None);
-				AppHost.GetSelection().RunStep(GetRightSource().GetItems()[0], GetStepNames()[step]);
+				AppHost.GetSelection().SetValidation(GetRightSource().GetItems()[0], IValidatable.WindowFlags.None);
+				AppHost.GetSelection().IsValidValue(GetRightSource().GetItems()[0], GetStepNames()[step]);
 				Show();				
 				return false;
 			}
@@ -199,7 +199,7 @@ namespace App.Views
 				SetCheckedNoNotify(PropertyKeys.Control2Value, true);
 				
 				AddRow(node);
-				adjustTool.Rows.GetRow(0).Precision = GPntPrec.Dbl;
+				adjustTool.Rows.GetRow(0).Precision = GPntPrec.Tacheometry;
 				
 				RefreshView(null);
 				
@@ -262,11 +262,11 @@ namespace App.Views
 			
 			if(IsChecked(PropertyKeys.Control1Value))
 			{
-				row.Kind = PointAdjustTool.AdjustKind.First;
+				row.Kind = PointAdjustTool.AdjustmentKind.Point_up;
 			}
 			else
 			{
-				row.Kind = PointAdjustTool.AdjustKind.Second;
+				row.Kind = PointAdjustTool.AdjustmentKind.Point_side;
 			}
 			
 			return true;
@@ -291,11 +291,11 @@ namespace App.Views
 			// row.
 			if(IsChecked(PropertyKeys.Control2Value))
 			{
-				row.Kind = PointAdjustTool.AdjustKind.Second;
+				row.Kind = PointAdjustTool.AdjustmentKind.Point_side;
 			}
 			else
 			{
-				row.Kind = PointAdjustTool.AdjustKind.First;
+				row.Kind = PointAdjustTool.AdjustmentKind.Point_up;
 			}
 			
 			// A selected index from 0 to Count inclusive inserts at that spot; anything else
@@ -371,7 +371,7 @@ namespace App.Views
 					SetMeasure(PropertyKeys.CalculatedDistanceValue, row.CalculatedDistance);
 					
 					// Only the matching option is set to checked; the other is left as it is.
-					if(row.Kind == PointAdjustTool.AdjustKind.First)
+					if(row.Kind == PointAdjustTool.AdjustmentKind.Point_up)
 					{
 						SetChecked(PropertyKeys.Control1Value, true);
 					}

@@ -31,7 +31,7 @@ namespace App.Views
                     new ControlBinding(FieldKeys.PointXKey, ControlPart.LabelX),
                     new ControlBinding(FieldKeys.PointYKey, ControlPart.LabelY));
 
-            SetSource(GetStudioDialog()[0]);
+            SetCurrentSource(GetSources()[0]);
 
             SetCheckedNoNotify(FieldKeys.ConfirmChoice1, null);
             SetCheckedNoNotify(FieldKeys.ConfirmChoice2, null);
@@ -47,16 +47,16 @@ namespace App.Views
                 SetCheckedNoNotify(new ControlBinding((ControlGroup)l, ControlPart.Control1), false);
             }
 
-            // The cadastre and zone fields are pre-filled from the application command settings
+            // The cadastre and zone fields are pre-filled from the default number prefix of the point settings
             // only when such a code exists. Each field is pre-filled only if its own value is
             // present.
-            if (AppHost.GetUserSettings().GetCommands().GetAppCommands().HasCod())
+            if (AppHost.GetUserSettings().GetPointSettings().GetNumberPrefix().IsAssigned())
             {
-                GCadastreNo cap = AppHost.GetUserSettings().GetCommands().GetAppCommands().GetCod();
-                if (cap.HasNumber())
+                GCadastreNo cap = AppHost.GetUserSettings().GetPointSettings().GetNumberPrefix().GetCadastreNo();
+                if (cap.HasValue())
                     SetCadastreField(FieldKeys.CadastreKey, cap);
 
-                GZoneNumber zpmz = AppHost.GetUserSettings().GetCommands().GetAppCommands().GetZpmz();
+                GZoneNumber zpmz = AppHost.GetUserSettings().GetPointSettings().GetNumberPrefix().GetZoneNumber();
                 if (zpmz.HasValue())
                     SetZpmzField(FieldKeys.ZpmzKey, zpmz);
             }
@@ -71,14 +71,14 @@ namespace App.Views
         #region Dialog Init
 
         /// <summary>
-        /// Runs after the controls exist. It raises the view's layer priority, joins the default
-        /// message channel and checks the precision row with a default value of 3.
+        /// Runs after the controls exist. It raises the view's layer priority, takes the current data
+        /// source into the dialog's source slot and checks the precision row with a default value of 3.
         /// </summary>
         public override bool OnInitialized(int nCtrlIndex)
         {
             AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.High);
 
-            ConnectChannel(0, AppHost.GetMessageHub().GetDefaultChannel());
+            GetSources().SetSource(0, AppHost.GetMessageHub().GetCurrentDataSource());
 
             SetChecked(new ControlBinding(FieldKeys.PrecisionKey, ControlPart.Control1), true);
 
@@ -157,7 +157,7 @@ namespace App.Views
         {
             // Editability is checked on the first dialog item only. The OK, code and action
             // buttons all follow it and show the read-only hint when disabled.
-            bool hq = GetStudioDialog().CanEdit(0);
+            bool hq = GetSources().IsDefined(0) && GetSources()[0].CanModify();
 
             SetEnabled(FieldKeys.OkButton, hq, Strings.ReadOnlyHint());
             SetEnabled(FieldKeys.CodeButton1, hq, Strings.ReadOnlyHint());
@@ -184,7 +184,7 @@ namespace App.Views
                 ClearError(FieldKeys.NoteHint);
                 // The note hint is shown only when a first item exists and it has no note
                 // definition.
-                if (GetStudioDialog()[0] != null && !GetStudioDialog()[0].HasDefinition(ItemKind.Note))
+                if (GetSources()[0] != null && !GetSources()[0].HasDefinition(ItemKind.Note))
                     SetError(FieldKeys.NoteHint, Strings.NoteMissingHint());
             }
 
@@ -284,14 +284,14 @@ namespace App.Views
             PointEditDialog zo = this;
 
             PointEditOperation vy = new PointEditOperation();
-            vy.Attach(GetStudioDialog()[0]);
+            vy.SetSource(GetSources()[0]);
             vy.SetOptions(BuilderOptions.BuilderOption.None);
             zo.operation = vy;
 
             PointInfo bu = operation.GetState();
             // Batch mode is ORed onto the None options set just above, so it is the only option
             // flag present.
-            if (IsBatch())
+            if (IsSelectedOnly())
             {
                 PointEditOperation mh = operation;
                 mh.SetOptions(mh.GetOptions() | BuilderOptions.BuilderOption.BATCH);
@@ -360,25 +360,25 @@ namespace App.Views
             // checked. Unchecked rows keep whatever GetState returned.
             if (IsChecked(FieldKeys.PointXKey, ControlPart.Control1))
             {
-                bu.GetPrimaryAttributes().GetPoint1().SetText(GetText(FieldKeys.PointXKey, ControlPart.Edit));
-                bu.GetPrimaryAttributes().GetPoint1().SetCategory(GetFieldState(FieldKeys.PointXKey));
+                bu.GetPrimaryAttributes().GetPoint1().SetLabel(GetText(FieldKeys.PointXKey, ControlPart.Edit));
+                bu.GetPrimaryAttributes().GetPoint1().SetState(GetFieldState(FieldKeys.PointXKey));
             }
             if (IsChecked(FieldKeys.PointYKey, ControlPart.Control1))
             {
-                bu.GetPrimaryAttributes().GetPoint2().SetText(GetText(FieldKeys.PointYKey, ControlPart.Edit));
-                bu.GetPrimaryAttributes().GetPoint2().SetCategory(GetFieldState(FieldKeys.PointYKey));
+                bu.GetPrimaryAttributes().GetPoint2().SetLabel(GetText(FieldKeys.PointYKey, ControlPart.Edit));
+                bu.GetPrimaryAttributes().GetPoint2().SetState(GetFieldState(FieldKeys.PointYKey));
             }
             if (IsChecked(FieldKeys.PointZKey, ControlPart.Control1))
             {
-                bu.GetPrimaryAttributes().GetPoint3().SetText(GetText(FieldKeys.PointZKey, ControlPart.Edit));
-                bu.GetPrimaryAttributes().GetPoint3().SetCategory(GetFieldState(FieldKeys.PointZKey));
+                bu.GetPrimaryAttributes().GetPoint3().SetLabel(GetText(FieldKeys.PointZKey, ControlPart.Edit));
+                bu.GetPrimaryAttributes().GetPoint3().SetState(GetFieldState(FieldKeys.PointZKey));
             }
 
             // Vertex rows are reached as VertexKey1's index plus an offset. This needs
-            // GPoint.PointCount contiguous groups starting at index 4, and FieldKeys defines four
+            // GPoint.ExtendedInfoCount contiguous groups starting at index 4, and FieldKeys defines four
             // of them (4 to 7). Each flag is cleared first, so an unchecked row is always marked
             // invalid and never keeps a stale value.
-            for (int il = 0; il < GPoint.PointCount; ++il)
+            for (int il = 0; il < GPoint.ExtendedInfoCount; ++il)
             {
                 bu.GetValidFlags()[il] = false;
                 if (IsChecked((ControlGroup)(il + FieldKeys.VertexKey1.GetIndex()), ControlPart.Control1))
@@ -395,7 +395,7 @@ namespace App.Views
             if (IsChecked(FieldKeys.CodeKey, ControlPart.Control1))
             {
                 bu.SetSourceRef(bu.GetSourceRef() | AttributeFlags.Code);
-                bu.SetPoint(ReadPointCode(FieldKeys.CodeKey, hq));
+                bu.SetPoint(new GPntCode(GetText(FieldKeys.CodeKey, ControlPart.Code, ValueFormatter.ParseOptions.Default, hq)));
             }
 
             if (IsChecked(FieldKeys.RangeKey, ControlPart.Control1))
@@ -410,7 +410,7 @@ namespace App.Views
             if (IsChecked(FieldKeys.NoteKey, ControlPart.Control1))
             {
                 bu.SetSourceRef(bu.GetSourceRef() | AttributeFlags.Note);
-                bu.SetNotes(ReadNote(FieldKeys.NoteKey, hq));
+                bu.SetNotes(GetText(FieldKeys.NoteKey, ControlPart.Note, ValueFormatter.ParseOptions.Default, hq));
             }
 
             if (IsChecked(FieldKeys.TypeKey, ControlPart.Control1))
@@ -475,7 +475,7 @@ namespace App.Views
         internal override ResultCode CompleteEdit(BuildNode hq)
         {
             operation.SetMode(BuilderOptions.BuilderMode.INSERT);
-            operation.Execute();
+            operation.Run();
 
             return ResultCode.BTN_ACCEPT;
         }
@@ -490,7 +490,7 @@ namespace App.Views
             if (CollectInput(hq))
             {
                 operation.SetMode(BuilderOptions.BuilderMode.CHANGE_P1);
-                operation.Execute();
+                operation.Run();
             }
         }
 
@@ -499,7 +499,7 @@ namespace App.Views
             if (CollectInput(hq))
             {
                 operation.SetMode(BuilderOptions.BuilderMode.CHANGE_P2);
-                operation.Execute();
+                operation.Run();
             }
         }
 
@@ -508,7 +508,7 @@ namespace App.Views
             if (CollectInput(hq))
             {
                 operation.SetMode(BuilderOptions.BuilderMode.CHANGE_P3);
-                operation.Execute();
+                operation.Run();
             }
         }
 
@@ -517,7 +517,7 @@ namespace App.Views
             if (CollectInput(hq))
             {
                 operation.SetMode(BuilderOptions.BuilderMode.CHANGE_P4);
-                operation.Execute();
+                operation.Run();
             }
         }
 

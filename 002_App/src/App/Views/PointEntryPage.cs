@@ -214,9 +214,9 @@ namespace App.Views
                         if (Keys.MeasureGroups.Contains(binding.Target.Key()))
                         {
                             // Together with the edit field, all kind options from Control2 through
-                            // LastControl in a measure group are enabled or disabled. This keeps
+                            // Control5 in a measure group are enabled or disabled. This keeps
                             // the kind choice usable exactly when the group's value is taken.
-                            for (var type = ControlTypes.Control2; type <= ControlTypes.LastControl; type++)
+                            for (var type = ControlTypes.Control2; type <= ControlTypes.Control5; type++)
                                 SetEnabled(new ControlBinding(binding.Target.Key(), type), enabled, null);
                         }
                     }
@@ -268,28 +268,28 @@ namespace App.Views
             // Unchecked groups leave the corresponding value in the record untouched.
             if (IsChecked(Keys.HorizontalGroup, ControlTypes.Control1))
             {
-                state.HorizontalSet().SetValue(GetText(new ControlBinding(Keys.HorizontalGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
-                state.HorizontalSet().SetKind(getMeasureKind(Keys.HorizontalGroup));
+                state.HorizontalSet().SetLabel(GetText(new ControlBinding(Keys.HorizontalGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
+                state.HorizontalSet().SetState(getMeasureKind(Keys.HorizontalGroup));
             }
             if (IsChecked(Keys.VerticalGroup, ControlTypes.Control1))
             {
-                state.VerticalSet().SetValue(GetText(new ControlBinding(Keys.VerticalGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
-                state.VerticalSet().SetKind(getMeasureKind(Keys.VerticalGroup));
+                state.VerticalSet().SetLabel(GetText(new ControlBinding(Keys.VerticalGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
+                state.VerticalSet().SetState(getMeasureKind(Keys.VerticalGroup));
             }
             if (IsChecked(Keys.DistanceGroup, ControlTypes.Control1))
             {
-                state.DistanceSet().SetValue(GetText(new ControlBinding(Keys.DistanceGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
-                state.DistanceSet().SetKind(getMeasureKind(Keys.DistanceGroup));
+                state.DistanceSet().SetLabel(GetText(new ControlBinding(Keys.DistanceGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
+                state.DistanceSet().SetState(getMeasureKind(Keys.DistanceGroup));
             }
             if (IsChecked(Keys.HeightGroup, ControlTypes.Control1))
             {
-                state.HeightSet().SetValue(GetText(new ControlBinding(Keys.HeightGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
-                state.HeightSet().SetKind(getMeasureKind(Keys.HeightGroup));
+                state.HeightSet().SetLabel(GetText(new ControlBinding(Keys.HeightGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
+                state.HeightSet().SetState(getMeasureKind(Keys.HeightGroup));
             }
             if (IsChecked(Keys.CoordGroup, ControlTypes.Control1))
             {
-                state.CoordSet().SetValue(GetText(new ControlBinding(Keys.CoordGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
-                state.CoordSet().SetKind(getMeasureKind(Keys.CoordGroup));
+                state.CoordSet().SetLabel(GetText(new ControlBinding(Keys.CoordGroup, ControlTypes.Edit), ValueFormatter.ParseOptions.Default, null));
+                state.CoordSet().SetState(getMeasureKind(Keys.CoordGroup));
             }
 
             if (IsChecked(Keys.PntId, ControlTypes.Control1))

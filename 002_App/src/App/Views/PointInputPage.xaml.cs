@@ -78,13 +78,13 @@ namespace App.Views
       {
         if (n == 0)
         {
-          this.ShowStep(ControlGroup.GetAll(), n);
+          this.SelectTab(ControlGroup.GetNone(), n);
           this.GetDataSources().SetSource(0, AppHelpers.FindDefaultSource(Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords));
           this.GetDataSources().SetSource(1, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405751968)));
         }
         else if (n == 1)
         {
-          this.ShowStep(ControlGroup.GetAll(), n);
+          this.SelectTab(ControlGroup.GetNone(), n);
           AppHelpers.PumpDispatcher(this);
           GPoint startPoint = new GPoint(GDataObject.CreationOptions.None);
           startPoint.SetPntId(new GPntId(129));
@@ -191,7 +191,7 @@ namespace App.Views
 
     internal override bool CommitCalculation(BuildNode node)
     {
-      if (this.GetSelection(PointInputPage.ControlIds.ModeIndex) == 1)
+      if (this.GetSelectedTab(PointInputPage.ControlIds.ModeIndex) == 1)
       {
         this.legResult = this.processor.CalculateLeg(this.graphOptions, this.legPoints);
         this.SetRecorder(this.processor.GetReference());
@@ -296,7 +296,7 @@ namespace App.Views
       AppHost.GetUserSettings().GetTraverseSettings().CrtListStake = (this.graphOptions.GetFlags() & LabelFlags.ListStake) != LabelFlags.None;
       AppHost.GetUserSettings().GetTraverseSettings().CrtListOrthogonal = (this.graphOptions.GetFlags() & LabelFlags.ListOrthogonal) != LabelFlags.None;
       SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetTraverseSettings(), null);
-      if (this.GetSelection(PointInputPage.ControlIds.ModeIndex) == 0)
+      if (this.GetSelectedTab(PointInputPage.ControlIds.ModeIndex) == 0)
       {
         this.sourcePair.SetPrimary(this.GetDataSources()[0]);
         this.sourcePair.SetSecondary(this.GetDataSources()[1]);
@@ -306,7 +306,7 @@ namespace App.Views
           return false;
         }
       }
-      else if (this.GetSelection(PointInputPage.ControlIds.ModeIndex) == 1)
+      else if (this.GetSelectedTab(PointInputPage.ControlIds.ModeIndex) == 1)
       {
         if (!this.TryReadPoint(PointInputPage.ControlIds.StartPoint, this.legPoints.GetStartPoint(), node, ValueFormatter.ParseOptions.DataMask | ValueFormatter.ParseOptions.SurfaceMask | ValueFormatter.ParseOptions.ArticulationMask | ValueFormatter.ParseOptions.ContourMask))
           return false;
@@ -318,7 +318,7 @@ namespace App.Views
 
     internal override ResultCode RunCalculation(BuildNode node)
     {
-      if (this.GetSelection(PointInputPage.ControlIds.ModeIndex) == 0)
+      if (this.GetSelectedTab(PointInputPage.ControlIds.ModeIndex) == 0)
         this.processor.RunClosureReport(this.graphOptions, this.labelBuilder, this.sourcePair);
       else
       {
@@ -330,9 +330,18 @@ namespace App.Views
       return ResultCode.Completed;
     }
 
+    /// <summary>
+    /// Empties the two result groups before a new leg result is shown, as ResetFields empties them.
+    /// </summary>
+    private void PrepareResultView(BuildNode node)
+    {
+      this.ClearGroup(PointInputPage.ControlIds.ResultOutputA);
+      this.ClearGroup(PointInputPage.ControlIds.ResultOutputB);
+    }
+
     internal override void UpdateResultView(BuildNode node)
     {
-      if (this.GetSelection(PointInputPage.ControlIds.ModeIndex) != 1)
+      if (this.GetSelectedTab(PointInputPage.ControlIds.ModeIndex) != 1)
         return;
       ImageToggleWindow statusIcon = this.ResolveElement(PointInputPage.ControlIds.StatusIcon) as ImageToggleWindow;
       statusIcon.SetToggleState(new bool?(false));
@@ -344,7 +353,7 @@ namespace App.Views
       this.SetCoordinateDifference(PointInputPage.ControlIds.ResultOutputB, this.legResult.GetCorrectionX());
       this.SetCoordinateDifference(PointInputPage.ControlIds.ResultOutputB, this.legResult.GetCorrectionY());
       this.SetCoordinateField(PointInputPage.ControlIds.ResultOutputB, this.legResult.GetClosureError(), ControlKind.CoordinateDifference);
-      if (this.legResult.GetOutcome() == TraverseProcessor.Outcome.ResultOK || this.legResult.GetOutcome() == TraverseProcessor.Outcome.Warning)
+      if (this.legResult.GetOutcome() == TraverseProcessor.LegOutcome.LocateNormal || this.legResult.GetOutcome() == TraverseProcessor.LegOutcome.AboveTolerance)
       {
         statusIcon.SetToggleState(new bool?(true));
       }

@@ -245,7 +245,7 @@ namespace App.Views
                 else if (args.GetSource() == ControlStates.ShowInfoButton && fitter.IsReady())
                 {
                     ChannelPanel panel = new ChannelPanel();
-                    panel.SetSourceModel(fitter.Results.Summary.SourceModel);
+                    panel.SetSourceModel(fitter.Results.Result.Plane);
                     panel.ShowDialog();
                 }
             }
@@ -333,7 +333,7 @@ namespace App.Views
                 fitter.Settings.Shift = PlaneFitter.ShiftMode.None;
             }
 
-            fitter.Settings.SourceName = GetText(ControlStates.NormalEditBox, ValueFormatter.ParseOptions.Point, null);
+            fitter.Settings.Title = GetText(ControlStates.NormalEditBox, ValueFormatter.ParseOptions.Point, null);
             return true;
         }
 
@@ -449,7 +449,7 @@ namespace App.Views
             {
                 // The deviation is formatted only after a successful run, because Results is read
                 // only when TryProcess returned true.
-                string deviation = fitter.Results.Summary.Deviation.ToString(CacheDecoder.LookupString(1405707371));
+                string deviation = fitter.Results.Result.Residual.ToString(CacheDecoder.LookupString(1405707371));
                 SetFieldValue(ControlStates.ResultEditBox, deviation);
             }
             return ret;

@@ -251,7 +251,7 @@ namespace App.Views
             if (!TryReadDistance(ElementKeys.PointsSource, ControlId.Dist, out GDistance result, clause, ValueFormatter.ParseOptions.Required))
                 return false;
 
-            data.Settings.GetUserData().UpdateMinDistance(result);
+            data.Settings.GetSettings().SetDistance(result);
             return true;
         }
 
@@ -272,12 +272,12 @@ namespace App.Views
         {
             // Nothing is shown until the solver has a valid solution, so the previous values stay
             // on screen.
-            if (data.State.Result.GetSolution().IsValid())
+            if (data.State.Current.GetSolution().IsFlagged())
             {
-                SetPointRecord(ElementKeys.DistanceSource, data.State.Result.GetSolution().GetPoint());
-                SetMeasure(ElementKeys.DistanceSource, data.State.Result.GetSolution().GetDistance());
+                SetPointRecord(ElementKeys.DistanceSource, data.State.Current.GetSolution().GetPoint());
+                SetMeasure(ElementKeys.DistanceSource, data.State.Current.GetSolution().GetDistance());
                 // The deviation is shown with two decimals, so 0.0349 appears as "0.03".
-                double dist = data.State.Result.GetDeviation();
+                double dist = data.State.Current.GetResidualSum();
                 var distanceText = dist.ToString("0.00");
                 SetFieldValue(ElementKeys.EditRef, distanceText);
             }

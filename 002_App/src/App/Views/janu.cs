@@ -6,6 +6,9 @@ namespace App.Views
     {
         private bool contentLoaded;
 
+        // The database controller the view validates with (DatabaseManager hands it in).
+        private ProjectManager controller;
+
         private readonly string titleKey = CacheDecoder.LookupString(1405738862);
         private readonly string viewName = CacheDecoder.LookupString(1405738878);
         public DatabaseSettingsView()
@@ -13,20 +16,20 @@ namespace App.Views
             InitializeComponent();
             // The data source group is set up for coordinate contents before the radio states are
             // read from the user settings.
-            iml(
+            RegisterSource(
             ControlMap.DataSourceGroup, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
             // Manual and Automatic are loaded as opposite states of the same flag aozm, so exactly
             // one of them starts checked. ThirdButton and FourthButton pair on jlo() in the same
             // way.
-            SetChecked(ControlMap.ManualButton, AppHost.GetUserSettings().snt().aozm);
-            SetChecked(ControlMap.AutomaticButton, !AppHost.GetUserSettings().snt().aozm);
-            SetChecked(ControlMap.ThirdButton, !AppHost.GetUserSettings().snt().jlo());
-            SetChecked(ControlMap.FourthButton, AppHost.GetUserSettings().snt().jlo());
-            SetChecked(ControlMap.TenthButton, AppHost.GetUserSettings().snt().aozo);
+            SetChecked(ControlMap.ManualButton, AppHost.GetUserSettings().GetProjectSettings().ManualMatch);
+            SetChecked(ControlMap.AutomaticButton, !AppHost.GetUserSettings().GetProjectSettings().ManualMatch);
+            SetChecked(ControlMap.ThirdButton, !AppHost.GetUserSettings().GetProjectSettings().SearchSecondary);
+            SetChecked(ControlMap.FourthButton, AppHost.GetUserSettings().GetProjectSettings().SearchSecondary);
+            SetChecked(ControlMap.TenthButton, AppHost.GetUserSettings().GetProjectSettings().CompleteOnly);
             // The edit shows the stored value aozn as an X coordinate. It is written back only in
             // automatic mode and only when parsing succeeds, as in ApplyChanges.
             SetCoordinateField(
-            ControlMap.ValueEdit.Key(), new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, AppHost.GetUserSettings().snt().aozn), 
+            ControlMap.ValueEdit.Key(), new Zalsatra.Core.BaseTypes.GCoordinate(Zalsatra.Core.BaseTypes.GCoordinate.CoordinateType.TypeX, AppHost.GetUserSettings().GetProjectSettings().SearchTolerance), 
             ControlMap.ValueEdit.Scope());
             // All three database notifications share one handler. Each one re-reads the controller
             // and refreshes the enabled states.
@@ -66,36 +69,36 @@ namespace App.Views
 
         internal ProjectManager GetController()
         {
-            return aeeh;
+            return controller;
         }
         internal void SetController(ProjectManager controller)
         {
-            aeeh = controller;
+            this.controller = controller;
         }
         public void OnDatabaseStateChanged(object sender, ChangeArgs e)
         {
-            SetController(DatabaseManager.nga);
+            SetController(DatabaseManager.GetProjectManager());
             UpdateControlStates();
         }
         internal override bool ApplyChanges(BuildNode node)
         {
             // The settings are written before any export flags are built. The click handler reads
             // the flags back from the settings, not from the controls.
-            AppHost.GetUserSettings().snt().aozm = IsChecked(ControlMap.ManualButton);
-            AppHost.GetUserSettings().snt().jlp(IsChecked(ControlMap.FourthButton));
+            AppHost.GetUserSettings().GetProjectSettings().ManualMatch = IsChecked(ControlMap.ManualButton);
+            AppHost.GetUserSettings().GetProjectSettings().SearchSecondary = IsChecked(ControlMap.FourthButton);
             double value;
             // In manual mode the value edit is ignored. When parsing fails, the old stored value
             // stays and ApplyChanges still returns true.
-            if (!AppHost.GetUserSettings().snt().aozm && iik(
+            if (!AppHost.GetUserSettings().GetProjectSettings().ManualMatch && TryGetDouble(
 
              ControlMap.ValueEdit, out  value, ValueFormatter.ParseOptions.AllUnits))
             {
-                  AppHost.GetUserSettings().snt().aozn = value;
+                  AppHost.GetUserSettings().GetProjectSettings().SearchTolerance = value;
             }
-            AppHost.GetUserSettings().snt().aozo = IsChecked(ControlMap.TenthButton);
+            AppHost.GetUserSettings().GetProjectSettings().CompleteOnly = IsChecked(ControlMap.TenthButton);
             // Once all fields are set, the change tracker is told that the settings object
             // changed.
-            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().snt(), null);
+            SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetProjectSettings(), null);
             return true;
         }
         /// <summary>
@@ -111,25 +114,25 @@ namespace App.Views
             }
 
 
-            ijl(ControlMap.ThirdButton, enabled);
-            ijl(ControlMap.FourthButton, enabled);
+            SetEnabled(ControlMap.ThirdButton, enabled);
+            SetEnabled(ControlMap.FourthButton, enabled);
 
 
-            ijl(ControlMap.StatusLabel, enabled);
+            SetEnabled(ControlMap.StatusLabel, enabled);
 
-            ijl(ControlMap.ValueEdit, enabled);
+            SetEnabled(ControlMap.ValueEdit, enabled);
             EnableControl(ControlMap.CancelButton);
             EnableControl(ControlMap.ConfirmButton);
             // Both checks below can apply. When both do, the controller message is set second, so
             // it is the one that remains.
-            if (imk(ControlMap.DataSourceGroup) == null)
+            if (GetBoundSource(ControlMap.DataSourceGroup) == null)
             {
                 DisableControl(ControlMap.CancelButton, Strings.ahhj());
                 DisableControl(ControlMap.ConfirmButton, Strings.ahhj());
             }
             // The two action buttons get the same message here, either when there is no controller
             // or when the controller check fails.
-            if ((GetController() == null) || (!GetController().__nd48bcbd550126194b836cbe5()))
+            if ((GetController() == null) || (!GetController().HasDatabase()))
             {
                 DisableControl(ControlMap.CancelButton, Strings.ahhg());
                 DisableControl(ControlMap.ConfirmButton, Strings.ahhg());
@@ -161,31 +164,31 @@ namespace App.Views
                     // The base flag is Manual or FixedValue, and Confirm or Cancel is then added
                     // to it. Secondary and Extended are added only when their settings are set.
                     ProjectManager.ExportFlags flags;
-                    if (AppHost.GetUserSettings().snt().aozm)
+                    if (AppHost.GetUserSettings().GetProjectSettings().ManualMatch)
                     {
-                        flags = ProjectManager.ExportFlags.Manual;
+                        flags = ProjectManager.ExportFlags.MatchById;
                     }
                     else
                     {
-                        flags = ProjectManager.ExportFlags.FixedValue;
+                        flags = ProjectManager.ExportFlags.None;
                     }
                     if (node.GetSource() == ControlMap.ConfirmButton)
                     {
 
-                        flags = flags | ProjectManager.ExportFlags.Confirm;
+                        flags = flags | ProjectManager.ExportFlags.WriteToDatabase;
                     }
                     else
                     {
-          flags = flags | ProjectManager.ExportFlags.Cancel;
+          flags = flags | ProjectManager.ExportFlags.None;
 
                     }
-                    if (AppHost.GetUserSettings().snt().jlo())
+                    if (AppHost.GetUserSettings().GetProjectSettings().SearchSecondary)
                     {
                         flags = flags | ProjectManager.ExportFlags.Secondary;
                     }
-                    if (AppHost.GetUserSettings().snt().aozo)
+                    if (AppHost.GetUserSettings().GetProjectSettings().CompleteOnly)
                     {
-                        flags = flags | ProjectManager.ExportFlags.Extended;
+                        flags = flags | ProjectManager.ExportFlags.CompleteOnly;
                     }
 
 
@@ -265,17 +268,17 @@ namespace App.Views
         {
             InitializeComponent();
             SetModel(pointStore);
-            grid.kvj(pointStore.Rows);
-            grid.kvg(LocalizedStrings4.LocalizedText068());
+            grid.SetItems(pointStore.Rows);
+            grid.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText068());
             // The order in which columns are added is relied on by index elsewhere: HandleCommand
-            // takes grid.kvh()[4] as the error column.
-            grid.kvh().Add(new GridColumn(ColumnKind.CompletePntId));
-            grid.kvh().Add(new GridColumn(ColumnKind.CompletePntId2));
-            grid.kvh().Add(new GridColumn(ColumnKind.Distance));
-            grid.kvh().Add(new GridColumn(ColumnKind.Distance2));
-            grid.kvh().Add(new GridColumn(ColumnKind.DistanceError));
-            grid.kvh().Add(new GridColumn(ColumnKind.DistanceTol));
-            ijg(ListControlMap.PointGroup, grid);
+            // takes grid.GetColumns()[4] as the error column.
+            grid.GetColumns().Add(new GridColumn(ColumnKind.CompletePntId));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.CompletePntId2));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.Distance));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.Distance2));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.DistanceError));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.DistanceTol));
+            AttachView(ListControlMap.PointGroup, grid);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public override System.Collections.Generic.List<string> GetColumnHeaders()
@@ -296,8 +299,8 @@ namespace App.Views
                 case 0:
                     {
                         AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Normal);
-                        ikl(AppHelpers.GetSecondaryKey().tqq(new PathSegment(CacheDecoder.LookupString(1405731619))), null);
-                        ikq(null);
+                        LoadFile(AppHelpers.GetSecondaryKey().Combine(new PathSegment(CacheDecoder.LookupString(1405731619))), null);
+                        UpdateView(null);
                         grid.SetCurrentIndex(0);
                     }
                     break;
@@ -309,7 +312,7 @@ namespace App.Views
                     {
                         ColumnBinding binding = new ColumnBinding();
                         binding.SetSource(ListControlMap.PointListControl);
-                        GridColumn column = grid.kvh()[4];
+                        GridColumn column = grid.GetColumns()[4];
                         binding.Column = column;
                         column.jua(ColumnDataType.Descending);
                         ApplySort(binding);
@@ -333,8 +336,8 @@ namespace App.Views
                 // existing rows, which are not cleared first.
                 pointStore.Rows.InsertEntry(segments[i], -1);
             }
-            ikq(null);
-            __nc417bfd3f633f9a5e50ea176(false);
+            UpdateView(null);
+            SetDefaultState(false);
         }
 
         private bool ShowDistanceReport()
@@ -346,19 +349,19 @@ namespace App.Views
             recorder.BeginRecord(Messages.Message061());
             recorder.TryWriteRow(Messages.Message062(), null);
 
-            recorder.SetFieldKind(ListColumn.PntId, ColumnKind.PntId);
-            recorder.SetFieldKind(ListColumn.Distance, ColumnKind.Distance);
+            recorder.SetFieldKind(ListColumn.PntId, ColumnKind.PntId, null);
+            recorder.SetFieldKind(ListColumn.Distance, ColumnKind.Distance, null);
             recorder.WriteRecords(ActionMode.Report);
             bool newChain = true;
             // Starts true so the first row opens a chain; after every row it is reset to false.
             for (int row = 0; row < pointStore.Rows.GetCount(); ++row)
             {
-                recorder.SetValue(ListColumn.PntId, pointStore.Rows.GetRow(row).Point().ancu());
+                recorder.SetValue(ListColumn.PntId, pointStore.Rows.GetRow(row).Point().PntId());
                 // A row whose start point differs from the previous row's end point begins a new
                 // chain. For example, rows A→B, B→C, D→E print as one chain A, B, C, then a blank
                 // line and a second chain D, E.
                 if (row > 0)
-                    if (!Zalsatra.Core.BaseTypes.GPntId.annp(pointStore.Rows.GetRow(row).Point().ancu(), pointStore.Rows.GetRow(row - 1).EndPoint.ancu()))
+                    if (!Zalsatra.Core.BaseTypes.GPntId.AreEqual(pointStore.Rows.GetRow(row).Point().PntId(), pointStore.Rows.GetRow(row - 1).EndPoint.PntId()))
                     {
                         newChain = true;
                         recorder.WriteBlankLines(1);
@@ -370,21 +373,21 @@ namespace App.Views
                     recorder.FlushRecords(null);
                 }
 
-                recorder.SetValue(ListColumn.PntId, pointStore.Rows.GetRow(row).EndPoint.ancu());
+                recorder.SetValue(ListColumn.PntId, pointStore.Rows.GetRow(row).EndPoint.PntId());
 
                 // When the measured distance fails this check, the distance column switches to
                 // text and shows a message instead of a number. The field kind is set back to
                 // Distance on the next row that passes, because the column kind carries over
                 // between rows.
-                if (pointStore.Rows.GetRow(row).MeasuredDistance.__nbdc62f64b434ad1281e73419())
+                if (pointStore.Rows.GetRow(row).MeasuredDistance.IsReady())
                 {
-                    recorder.SetFieldKind(ListColumn.Distance, ColumnKind.Distance);
+                    recorder.SetFieldKind(ListColumn.Distance, ColumnKind.Distance, null);
                     recorder.SetValue(ListColumn.Distance, pointStore.Rows.GetRow(row).MeasuredDistance);
                 }
                 else
                 {
-                    recorder.SetFieldKind(ListColumn.Distance, ColumnKind.Text);
-                    recorder.SetFieldInt(ListColumn.Distance, 2);
+                    recorder.SetFieldKind(ListColumn.Distance, ColumnKind.Text, null);
+                    recorder.SetFieldInt(ListColumn.Distance, 2, null);
                     recorder.SetValue(ListColumn.Distance, Messages.Message045());
                 }
                 recorder.FlushRecords(null);
@@ -392,7 +395,7 @@ namespace App.Views
             }
             recorder.WriteTrailer(ActionMode.Report);
 
-            ReportManager.ShowReportManagerForItem(recorder.GetStatus());
+            ReportManager.ShowReportManagerFor(recorder.GetStatus());
             return true;
         }
 
@@ -408,7 +411,7 @@ namespace App.Views
                 // reloading rows calls it with false.
                 if ((node.GetSource().Scope() == ControlId.BtnSaveToFile) && (pointStore.SaveFile(null)))
                 {
-                    __nc417bfd3f633f9a5e50ea176(true);
+                    SetDefaultState(true);
                 }
                 if (node.GetSource().Scope() == ControlId.BtnRemove)
                 {
@@ -418,8 +421,8 @@ namespace App.Views
                     int index = grid.GetCurrentIndex();
                     if (grid.RemoveItemAt(index))
                     {
-                        __nc417bfd3f633f9a5e50ea176(false);
-                        ikq(null);
+                        SetDefaultState(false);
+                        UpdateView(null);
                         grid.SetFlagsAndIndex(index);
                     }
                 }
@@ -452,32 +455,32 @@ namespace App.Views
                         // Every row is cast to DistanceRow. This assumes the grid holds only
                         // distance rows, so any other PointRecord5 in the list would throw during
                         // the sort.
-                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).Point().ancu().anoe(((DistanceCheck.DistanceRow)proB).Point().ancu(), proSortArgs); });
+                        grid.GetItems().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).Point().PntId().CompareWithOptions(((DistanceCheck.DistanceRow)proB).Point().PntId(), proSortArgs); });
                         break;
                     }
                 case ColumnKind.PntId2:
                     {
-                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).EndPoint.ancu().anoe(((DistanceCheck.DistanceRow)proB).EndPoint.ancu(), proSortArgs); });
+                        grid.GetItems().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).EndPoint.PntId().CompareWithOptions(((DistanceCheck.DistanceRow)proB).EndPoint.PntId(), proSortArgs); });
                         break;
                     }
                 case ColumnKind.Distance:
                     {
-                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).CalculatedDistance.aney(((DistanceCheck.DistanceRow)proB).CalculatedDistance, proSortArgs); });
+                        grid.GetItems().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).CalculatedDistance.CompareTo3(((DistanceCheck.DistanceRow)proB).CalculatedDistance, proSortArgs); });
                         break;
                     }
                 case ColumnKind.Distance2:
                     {
-                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).MeasuredDistance.aney(((DistanceCheck.DistanceRow)proB).MeasuredDistance, proSortArgs); });
+                        grid.GetItems().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).MeasuredDistance.CompareTo3(((DistanceCheck.DistanceRow)proB).MeasuredDistance, proSortArgs); });
                         break;
                     }
                 case ColumnKind.DistanceError:
                     {
-                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).DistanceError2.aney(((DistanceCheck.DistanceRow)proB).DistanceError2, proSortArgs); });
+                        grid.GetItems().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).DistanceError2.CompareTo3(((DistanceCheck.DistanceRow)proB).DistanceError2, proSortArgs); });
                         break;
                     }
                 case ColumnKind.DistanceTol:
                     {
-                        grid.kvi().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).Tolerance.aney(((DistanceCheck.DistanceRow)proB).Tolerance, proSortArgs); });
+                        grid.GetItems().GetEntries().Sort(delegate (PointRecord5 proA, PointRecord5 proB) { return ((DistanceCheck.DistanceRow)proA).Tolerance.CompareTo3(((DistanceCheck.DistanceRow)proB).Tolerance, proSortArgs); });
                         break;
                     }
             }
@@ -487,13 +490,13 @@ namespace App.Views
         }
         internal override bool ApplyChanges(BuildNode node)
         {
-            pointStore.Settings.xuu(IsChecked(ListControlMap.GridControl));
+            pointStore.Settings.SetUseDefaultPrecision(IsChecked(ListControlMap.GridControl));
             return true;
         }
         public override void __n59b5bcea6b0f68812d6cb72d(BuildNode node)
         {
             grid.SetFlagsAndIndex(0);
-            __nc417bfd3f633f9a5e50ea176(true);
+            SetDefaultState(true);
         }
 
         /// <summary>
@@ -502,7 +505,7 @@ namespace App.Views
         /// </summary>
         internal override bool HandleAppend(BuildNode node)
         {
-            pointStore.Mode = DistanceCheck.CheckMode.Append;
+            pointStore.Mode = DistanceCheck.CheckMode.TwoPointDistance;
             pointStore.TryProcess(node);
             grid.SetFlagsAndIndex(pointStore.Rows.GetEntries().Count);
             return true;
@@ -515,7 +518,7 @@ namespace App.Views
         public override void OnPointUpdated(PointRecorder2 recorder)
         {
             pointStore.SnapPoints(recorder);
-            ikq(null);
+            UpdateView(null);
         }
 
         [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]

@@ -239,8 +239,8 @@ namespace App.Views
 			parser.Parse(condition);
 			if (parser.GetPairs().Count > 0)
 			{
-				var name = parser.GetPairs()[0].GetName();
-				var expected = parser.GetPairs()[0].GetValue();
+				var name = parser.GetPairs()[0].GetBaseName();
+				var expected = parser.GetPairs()[0].GetDetail();
 				return ValidateField(name, out var actual) && actual == expected;
 			}
 			return false;
@@ -402,7 +402,7 @@ namespace App.Views
 				}
 				return true;
 			}
-			if (field.GetFormat() == FieldDataType.Real)
+			if (field.GetFormat() == FieldDataType.Number)
 			{
 				if (string.IsNullOrWhiteSpace(text))
 					text = CacheDecoder.LookupString(1405707109);

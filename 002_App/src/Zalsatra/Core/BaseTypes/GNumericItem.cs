@@ -8,7 +8,7 @@ namespace Zalsatra.Core.BaseTypes
     /// weights. default(GNumericItem) is unset.
     /// </summary>
     [Serializable]
-    public struct GNumericItem
+    public struct GNumericItem : IScalarProvider
     {
         private readonly double _value;
         private readonly bool _isSet;
