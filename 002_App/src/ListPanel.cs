@@ -53,6 +53,17 @@ public class ListPanel : UserControl
         return columns;
     }
 
+    /// <summary>
+    /// Every column of the grid goes back to unsorted, the order a header click starts from.
+    /// </summary>
+    public void ResetColumnSorts()
+    {
+        foreach (ListColumn column in ((SelectableListView)grid).GetListColumns())
+        {
+            column.ColumnInfo.SetSortOrder(ColumnDataType.None);
+        }
+    }
+
     public void SetColumns(ItemCollectionView value)
     {
         columns = value;

@@ -407,7 +407,7 @@ public sealed class PointMeasurementState
             // The height difference is averaged the same way as the distance.
             this.SetHeightA((Zalsatra.Core.BaseTypes.GHeight)(0.5 * (double)(this.GetFacePoints2().GetMeasurement().GetHeightDifference() - this.GetFacePoints1().GetMeasurement().GetHeightDifference())));
             this.GetResultPoints1().GetMeasurement().SetHeightDifference(this.GetFacePoints1().GetMeasurement().GetHeightDifference() + this.GetHeightA());
-            this.GetAdjustmentA().SetGroupD(RegionClassifier.Classify((double)this.GetHeightA(), (double)this.GetHeightA(), stores.GetFourthStore(), context.GetToleranceSettings().GetHeightTolerance()));
+            this.GetAdjustmentA().SetGroupD(RegionClassifier.Classify((double)this.GetHeightA(), (double)this.GetHeightA(), stores.GetFourthStore(), context.GetToleranceSettings().AngleAccuracy()));
         }
         else
         {

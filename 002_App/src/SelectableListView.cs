@@ -112,6 +112,22 @@ public sealed class SelectableListView : SelectableControlBase, IListControlHost
 		}
 	}
 
+	/// <summary>
+	/// The list columns of the grid, as ListPanel built them.
+	/// </summary>
+	public System.Collections.Generic.IEnumerable<ListColumn> GetListColumns()
+	{
+		System.Windows.Controls.GridView gridView = listView.View as System.Windows.Controls.GridView;
+		if (gridView == null) {
+			yield break;
+		}
+		foreach (System.Windows.Controls.GridViewColumn column in gridView.Columns) {
+			if (column is ListColumn listColumn) {
+				yield return listColumn;
+			}
+		}
+	}
+
 	public static void FixNaNColumnWidths(System.Windows.Controls.GridView gridView)
 	{
 		foreach (System.Windows.Controls.GridViewColumn gridViewColumn in gridView.Columns) {
