@@ -9,6 +9,27 @@ using System.Windows.Controls;
 
 namespace App.Views {
     public sealed class DialogHelper : DependencyObject {
+        /// <summary>
+        /// The OK and Cancel row of a dialog built in code, right-aligned: OK is the default button
+        /// and confirms the dialog, Cancel closes it.
+        /// </summary>
+        public static StackPanel CreateOkCancelButtons(Window dialog) {
+            Button ok = new Button();
+            ok.Content = ResourceStrings6.OkLabel();
+            ok.IsDefault = true;
+            ok.Click += (sender, e) => dialog.DialogResult = true;
+            Button cancel = new Button();
+            cancel.Content = ResourceStrings6.CancelLabel();
+            cancel.IsCancel = true;
+
+            StackPanel buttons = new StackPanel();
+            buttons.Orientation = Orientation.Horizontal;
+            buttons.HorizontalAlignment = HorizontalAlignment.Right;
+            buttons.Children.Add(ok);
+            buttons.Children.Add(cancel);
+            return buttons;
+        }
+
         public DialogHelper() {
         }
 

@@ -17,19 +17,7 @@ namespace App.Views
             TextBlock line = new TextBlock();
             line.Text = impStatus.GetSettings().GetCurrentLine();
 
-            Button ok = new Button();
-            ok.Content = ResourceStrings6.OkLabel();
-            ok.IsDefault = true;
-            ok.Click += (sender, e) => DialogResult = true;
-            Button cancel = new Button();
-            cancel.Content = ResourceStrings6.CancelLabel();
-            cancel.IsCancel = true;
-
-            StackPanel buttons = new StackPanel();
-            buttons.Orientation = Orientation.Horizontal;
-            buttons.HorizontalAlignment = HorizontalAlignment.Right;
-            buttons.Children.Add(ok);
-            buttons.Children.Add(cancel);
+            StackPanel buttons = DialogHelper.CreateOkCancelButtons(this);
 
             DockPanel root = new DockPanel();
             DockPanel.SetDock(buttons, Dock.Bottom);

@@ -27,19 +27,7 @@ namespace App.Views
             TextBlock offset = new TextBlock();
             offset.Text = formatter.Format(links.AngleOffset());
 
-            Button ok = new Button();
-            ok.Content = ResourceStrings6.OkLabel();
-            ok.IsDefault = true;
-            ok.Click += (sender, e) => DialogResult = true;
-            Button cancel = new Button();
-            cancel.Content = ResourceStrings6.CancelLabel();
-            cancel.IsCancel = true;
-
-            StackPanel buttons = new StackPanel();
-            buttons.Orientation = Orientation.Horizontal;
-            buttons.HorizontalAlignment = HorizontalAlignment.Right;
-            buttons.Children.Add(ok);
-            buttons.Children.Add(cancel);
+            StackPanel buttons = DialogHelper.CreateOkCancelButtons(this);
 
             DockPanel root = new DockPanel();
             DockPanel.SetDock(buttons, Dock.Bottom);
