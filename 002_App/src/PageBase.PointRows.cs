@@ -2,9 +2,9 @@ using Zalsatra.Core.BaseTypes;
 using App.Views;
 
 /// <summary>
-/// The point rows of a page (the point selection page ProjectWindow; the orientation pages): a row's point id, its
-/// attributes (code, type, precision, origin), its coordinates and a number of a slot, each read
-/// into a point with the program's formatter; an empty field leaves its value as it is.
+/// The point rows of a page (the point selection page ProjectWindow; the orientation pages): a row's
+/// attributes (code, type, precision, origin) and a number of a slot, each read with the program's
+/// formatter; an empty field leaves its value as it is.
 /// </summary>
 public abstract partial class PageBase
 {
@@ -22,11 +22,6 @@ public abstract partial class PageBase
     public void SetAdjustments(System.Collections.Generic.List<StationAdjustment> value)
     {
         adjustments = value;
-    }
-
-    public bool ReadPointId(ControlGroup group, out PointId id, BuildNode node, ValueFormatter.ParseOptions options)
-    {
-        return TryGetPointId(group, out id, node, options);
     }
 
     /// <summary>
@@ -63,14 +58,6 @@ public abstract partial class PageBase
     }
 
     /// <summary>
-    /// The X, Y and Z of a group into the point's primary geometry, as ReadGeometry reads them.
-    /// </summary>
-    public bool ReadCoordinates(ControlGroup group, GPoint point, BuildNode node, ValueFormatter.ParseOptions options)
-    {
-        return ReadGeometry(group, point.GetPrimaryGeometry(), node, options);
-    }
-
-    /// <summary>
     /// A number of a slot; an empty field gives an empty number. False, with the field marked, when
     /// the text is no number.
     /// </summary>
@@ -82,13 +69,5 @@ public abstract partial class PageBase
             return true;
         }
         return TryReadTyped(group, part, out value, null, (string text, out GNumericItem number) => GetFormatter().TryParseNumericItem(text, out number, options));
-    }
-
-    /// <summary>
-    /// The caption of a row, shown in the field of the given slot.
-    /// </summary>
-    public void SetRowCaption(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, string caption)
-    {
-        SetText(new ControlBinding(group, part), caption);
     }
 }

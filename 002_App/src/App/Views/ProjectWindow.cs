@@ -107,8 +107,8 @@ namespace App.Views
             GetDataSources().SetDataSource(0, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Coords));
             GetDataSources().SetDataSource(1, AppHelpers.FindDefaultSource(GDataSource.DataContentsTypes.Polar));
             SetVisibility(ControlIds.PolarHotspot, System.Windows.Visibility.Visible);
-            SetRowCaption(ControlIds.FirstRowGroup, ControlKey.Num, ResourceLookup.LookupString(1405735132));
-            SetRowCaption(ControlIds.SecondRowGroup, ControlKey.Num, ResourceLookup.LookupString(1405735126));
+            SetText(new ControlBinding(ControlIds.FirstRowGroup, ControlKey.Num), ResourceLookup.LookupString(1405735132));
+            SetText(new ControlBinding(ControlIds.SecondRowGroup, ControlKey.Num), ResourceLookup.LookupString(1405735126));
 
             // Setup always reports success.
             return true;
@@ -235,7 +235,7 @@ namespace App.Views
                 // the failure. The sources and filter values are already replaced, the current
                 // point is a fresh GPoint, and the second point may still hold an earlier read.
                 // The selection options are not updated.
-                if (!ReadPointId(l_row, out PointId l_pid, i_pArgs, MeasureFlags.Default | MeasureFlags.Strict))
+                if (!TryGetPointId(l_row, out PointId l_pid, i_pArgs, MeasureFlags.Default | MeasureFlags.Strict))
                     return false;
                 _pt.GetPoints()[ctrl].SetPntId(l_pid);
 
@@ -245,7 +245,7 @@ namespace App.Views
                 // Coordinates use the same offset scheme: slot 17 + ctrl gives CoordsTab for the
                 // first point and PolarTab (18) for the second. Unlike the id and attribute reads,
                 // this read does not pass MeasureFlags.Strict.
-                if (!ReadCoordinates(new ColumnSlot(ControlIds.CoordsTab.GetValue() + ctrl), _pt.GetPoints()[ctrl], null, MeasureFlags.Default))
+                if (!ReadGeometry(new ColumnSlot(ControlIds.CoordsTab.GetValue() + ctrl), _pt.GetPoints()[ctrl].GetPrimaryGeometry(), null, MeasureFlags.Default))
                     return false;
 
                 // Extended values come from slot 12 + ctrl, so ThirdRowGroup for the first point
