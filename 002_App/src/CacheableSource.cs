@@ -541,7 +541,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 				if (context != null)
 				{
 					context.SetParseMode(ParseMode.Drop);
-					context.GetView().Close(true);
+					context.GetBinding().SetEnabled(true);
 				}
 
 				return StorageIndex.Empty;
@@ -824,7 +824,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 					primaryLoader = new PluginLoader(GetContentsType(), mode);
 
 				loader = primaryLoader;
-				loader.SetBaseConfiguration(AppHost.GetUserSettings().GetContentSettings().PrimaryConfiguration);
+				loader.SetGroupName(AppHost.GetUserSettings().GetContentSettings().PrimaryConfiguration);
 				break;
 			}
 			case PluginLoader.LoadMode.Undefined:
@@ -833,7 +833,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 					secondaryLoader = new PluginLoader(GetContentsType(), mode);
 
 				loader = secondaryLoader;
-				loader.SetBaseConfiguration(AppHost.GetUserSettings().GetContentSettings().SecondaryConfiguration);
+				loader.SetGroupName(AppHost.GetUserSettings().GetContentSettings().SecondaryConfiguration);
 				break;
 			}
 			default:
@@ -857,10 +857,10 @@ public sealed class CacheableSource : HiddenFilterDataSource
 			switch (document.GetContentKind())
 			{
 				case PluginLoader.LoadMode.DataContainer:
-					AppHost.GetUserSettings().GetContentSettings().PrimaryConfiguration = document.ToPlainView().Serialize();
+					AppHost.GetUserSettings().GetContentSettings().PrimaryConfiguration = document.ToPlainView().ToString();
 					break;
 				case PluginLoader.LoadMode.Undefined:
-					AppHost.GetUserSettings().GetContentSettings().SecondaryConfiguration = document.ToPlainView().Serialize();
+					AppHost.GetUserSettings().GetContentSettings().SecondaryConfiguration = document.ToPlainView().ToString();
 					break;
 				default:
 					Logger.Log(CacheDecoder.LookupString(1405694013), this, null, Logger.LogOptions.None);

@@ -633,7 +633,7 @@ internal sealed class CommandBindings
     {
         AppHost.OnExecutedCommand(s, e);
         if (DatabaseManager.IsConnected())
-        { DatabaseManager.Database.Synchronize(); }
+        { DatabaseManager.GetProjectManager().ChangeDatabase(); }
     }
     private void ToggleReportManager_Executed(object s, RoutedEventArgs e)
     {
@@ -661,7 +661,7 @@ internal sealed class CommandBindings
             GDataSource source = AppHost.GetActiveDocument().CreateDataSource(dialog.ContentsType, flags);
             if (dialog.IsCoordsMode)
             {
-                (source as CacheableSource)?.SetCacheEnabled(true);
+                (source as CacheableSource)?.ApplyCoordinateMode(true);
                 DocumentManager.ClearCoordinates(source);
             }
         }
@@ -850,9 +850,9 @@ internal sealed class CommandBindings
             ComponentBase dialog = null;
             // Sources that are neither coordinates nor measurements show no dialog.
             if (source.IsCoordinates())
-            { dialog = new CoordinateCheckDialog(source); }
+            { dialog = new DataSourceEditor2(source); }
             else if (source.IsPolarOrOrthogonalOrLevelling())
-            { dialog = new MeasurementCheckDialog(source); }
+            { dialog = new ObservationDataPage(source); }
             if (dialog != null)
             { dialog.ShowDialog(); }
         }
@@ -1106,7 +1106,7 @@ internal sealed class CommandBindings
             // The task type is registered before the report is built, so it has to be in place
             // before Prepare runs.
             Registrar.GetOrCreate(typeof(DeviceQueryTask));
-            ReportData report = new ReportData(DatabaseManager.Database);
+            ReportData report = new ReportData(DatabaseManager.GetProjectManager());
             if (report.Prepare())
             { ElementRegistry.Register(report); }
         }
@@ -1159,7 +1159,7 @@ internal sealed class CommandBindings
         AppHost.OnExecutedCommand(s, e);
         try
         {
-            ElementRegistry.Register(new SketchWindow(null, null));
+            ElementRegistry.Register(new HostWindow(null, null));
         }
         catch (Exception ex) when (!AppState.DisabledFeatures.Enabled)
         {
@@ -1267,12 +1267,13 @@ internal sealed class CommandBindings
     private void SelectRecord_Executed(object s, ExecutedRoutedEventArgs e)
     {
         AppHost.OnExecutedCommand(s, e);
-        RecordSelectDialog dialog = new RecordSelectDialog();
+        // The dialog lists the records of the connected database's project; without it the list stays empty.
+        RecordSelectDialog dialog = new RecordSelectDialog(DatabaseManager.GetProjectManager(), (Zalsatra.Core.BaseTypes.GDbId)(string)null);
         dialog.ShowDialog();
-        // DialogResult is a nullable bool; only an explicit true loads the record, so closing the
-        // dialog is treated as cancel.
+        // DialogResult is a nullable bool; only an explicit true (the dialog has opened the chosen
+        // record) reloads the data store, so closing the dialog is treated as cancel.
         if (dialog.DialogResult == true)
-        { AppHost.GetDataStore().Load(dialog.GetRecord().GetId(), true); }
+        { AppHost.GetDataStore().Reload(GDataSource.RefreshMode.Full); }
     }
     /// <summary>
     /// A click on a control that carries a command (ribbon and menu items bound in the markup) runs

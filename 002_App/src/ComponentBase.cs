@@ -57,6 +57,41 @@ public partial class ComponentBase : FieldFormWindow
     }
 
     /// <summary>
+    /// Brings the tab whose header is the given text to the front (MeasureWindow's demo steps open
+    /// the report manager's tab of the step); a window without such a tab stays as it is.
+    /// </summary>
+    public void OpenTab(string header)
+    {
+        System.Windows.Controls.TabItem tab = FindTab(this, header);
+        if (tab != null)
+        {
+            tab.IsSelected = true;
+        }
+    }
+
+    private static System.Windows.Controls.TabItem FindTab(DependencyObject root, string header)
+    {
+        System.Windows.Controls.TabItem tab = root as System.Windows.Controls.TabItem;
+        if (tab != null && tab.Header != null && tab.Header.ToString() == header)
+        {
+            return tab;
+        }
+        foreach (object child in LogicalTreeHelper.GetChildren(root))
+        {
+            DependencyObject element = child as DependencyObject;
+            if (element != null)
+            {
+                System.Windows.Controls.TabItem found = FindTab(element, header);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
     /// Hands a message to the window's page handlers now (HostRouter publishes the captured
     /// instrument reading to the target window); a window that is no page has no handlers.
     /// </summary>

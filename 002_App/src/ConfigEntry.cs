@@ -32,6 +32,13 @@ public sealed class ConfigEntry
 	private SourceKind sourceKind;
 	private Type targetType;
 	private FieldDataType format;
+	private string minimum;
+	private string maximum;
+	private string condition;
+	private bool isPrivate;
+	private string query;
+	private string items;
+	private string itemQuery;
 
 	public ConfigEntry(DateValue context)
 	{
@@ -138,6 +145,63 @@ public sealed class ConfigEntry
 		return this.format;
 	}
 
+	/// <summary>The least value of a number field (RecordEditor checks the input), empty for none.</summary>
+	public string GetCategory()
+	{
+		return this.minimum;
+	}
+
+	/// <summary>The greatest value of a number field, empty for none.</summary>
+	public string GetLabel()
+	{
+		return this.maximum;
+	}
+
+	/// <summary>
+	/// The condition "field=value" under which the field can be edited (RecordEditor enables it
+	/// only while the named field holds the value), empty when it is always editable.
+	/// </summary>
+	public string GetTarget()
+	{
+		return this.condition;
+	}
+
+	/// <summary>A field the program fills itself; RecordEditor never lets it be edited.</summary>
+	public bool IsPrivate()
+	{
+		return this.isPrivate;
+	}
+
+	/// <summary>
+	/// The statement that reads the value of a protected field for a record (its record id put in
+	/// by RecordEditor), empty for none.
+	/// </summary>
+	public string GetTitle()
+	{
+		return this.query;
+	}
+
+	/// <summary>The fixed choices of a list field, separated by ProjectManager.ListSeparator.</summary>
+	public string GetDescription()
+	{
+		return this.items;
+	}
+
+	/// <summary>
+	/// The statement that reads the choices of a list field (value and text of each) when it has
+	/// no fixed choices.
+	/// </summary>
+	public string GetId()
+	{
+		return this.itemQuery;
+	}
+
+	/// <summary>The column name after the table's name, "pts.x" for column x of table pts.</summary>
+	public string BuildFullName()
+	{
+		return this.context == null ? GetAlias() : this.context.GetTableName() + "." + GetAlias();
+	}
+
 	public void SetFormat(FieldDataType value)
 	{
 		this.format = value;
@@ -162,8 +226,8 @@ public sealed class ConfigEntry
 
 	/// <summary>
 	/// A field from its element of the projects file: attributes name, alias, path, group, text,
-	/// source (Text, List, Check) and the yes/no switches required, public, protected, static,
-	/// hidden and internal ("1" or "true").
+	/// source (Text, List, Check), min, max, condition, query, items, itemquery and the yes/no
+	/// switches required, public, protected, static, hidden, internal and private ("1" or "true").
 	/// </summary>
 	public static ConfigEntry ReadFromElement(DateValue table, XElement element)
 	{
@@ -179,6 +243,13 @@ public sealed class ConfigEntry
 		field.isStatic = IsSet(element, "static");
 		field.isHidden = IsSet(element, "hidden");
 		field.isInternal = IsSet(element, "internal");
+		field.isPrivate = IsSet(element, "private");
+		field.minimum = (string)element.Attribute("min");
+		field.maximum = (string)element.Attribute("max");
+		field.condition = (string)element.Attribute("condition");
+		field.query = (string)element.Attribute("query");
+		field.items = (string)element.Attribute("items");
+		field.itemQuery = (string)element.Attribute("itemquery");
 		if (Enum.TryParse((string)element.Attribute("source"), true, out SourceKind kind))
 		{
 			field.sourceKind = kind;

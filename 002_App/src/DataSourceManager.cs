@@ -1124,6 +1124,67 @@ public sealed partial class DataSourceManager
     }
 
     /// <summary>
+    /// Applies the saved window layout of the user settings (the main window, when loaded): a
+    /// layout that names an arrangement (tile horizontally, tile vertically, cascade) arranges the
+    /// open data source windows so; an empty layout (the default, after Reset layout) leaves them
+    /// as they were opened.
+    /// </summary>
+    public void ApplyLayout(string layout)
+    {
+        WindowManagerBase.ArrangeMode mode;
+        if (!string.IsNullOrEmpty(layout) && Enum.TryParse(layout, true, out mode) && Enum.IsDefined(typeof(WindowManagerBase.ArrangeMode), mode))
+        {
+            DocumentManager.GetHost().Arrange(mode);
+        }
+    }
+
+    /// <summary>
+    /// The list commands (CommandBindings: Coordinate, Polar and Levelling list): with no source a
+    /// new, unnamed list of the contents type opens in a window of its own (as the New command makes
+    /// one); with a source (the current view's, of that contents type) another window opens on the
+    /// same list.
+    /// </summary>
+    public void OpenCoordinateList(GDataSource source)
+    {
+        OpenList(GDataSource.DataContentsTypes.Coords, source);
+    }
+
+    public void OpenPolarList(GDataSource source)
+    {
+        OpenList(GDataSource.DataContentsTypes.Polar, source);
+    }
+
+    public void OpenLevellingList(GDataSource source)
+    {
+        OpenList(GDataSource.DataContentsTypes.Levelling, source);
+    }
+
+    private void OpenList(GDataSource.DataContentsTypes contentsType, GDataSource source)
+    {
+        if (source == null)
+        {
+            AppHost.GetActiveDocument().CreateDataSource(contentsType, GDataSource.CreationFlags.UpdateTimeStamp);
+            return;
+        }
+        DocumentManager.Open(source, null);
+    }
+
+    /// <summary>
+    /// Shows the properties of the source of the current view (the Properties command); nothing
+    /// while no view is open.
+    /// </summary>
+    public void ShowProperties()
+    {
+        GDataSource source = AppHost.CurrentDataSource;
+        if (source != null)
+        {
+            SourcePropertiesWindow window = new SourcePropertiesWindow(source);
+            window.Owner = AppHost.GetMainWindow();
+            window.ShowDialog();
+        }
+    }
+
+    /// <summary>
     /// 全データソースを閉じる
     /// </summary>
     public bool CloseAllDataSources()

@@ -125,7 +125,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
         DragDropInfo dragDropInfo = new DragDropInfo(ControlGroup.GetDefault(), BindingMode.Move);
         // Registration is done before the tree exists, so drops land on the grid container and
         // work even over the empty area below the tree items.
-        DragDropHelper.Register(this, mainPanel, dragDropInfo);
+        DragDropHelper.Attach(this, mainPanel, dragDropInfo);
 
         // A single star-sized row lets the tree fill the whole panel height.
         RowDefinition row = new RowDefinition();
@@ -261,7 +261,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
                 doc.SetDataItem(docData);
                 doc.Header = PathUtil.RelativePath(docData.GetLocation().GetFilePath()
                                                    , basePath
-                                                   , PathUtil.PathFormat.FullName);
+                                                   , PathUtil.RelativeMode.Relative);
 
                 doc.MouseDoubleClick += new MouseButtonEventHandler(OnItem_LeftMouseButtonDoubleClicked);
                 // ShowItemMenu sets Handled, which stops the header's right-click handler on the
@@ -308,7 +308,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
     {
         DataItemNode? data = sender as DataItemNode;
         if (data != null)
-            DocumentActions.ShowDocument(data.GetDataItem());
+            DataItemViewer.Open(data.GetDataItem());
 
         // Marked handled even when the sender is not a node, so parent items do not react to the
         // same double-click.
@@ -323,7 +323,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
     /// <param name="e">Event arguments.</param>
     private static void OnItem_RightMouseButtonUp(object sender, MouseButtonEventArgs e)
     {
-        // The sender is passed unchanged as the command parameter, so ExportDocument receives
+        // The sender is passed unchanged as the command parameter, so the export command receives
         // either the TreeView or a group header here.
         FrameworkElement? feSender = sender as FrameworkElement;
         if (feSender != null)
@@ -336,7 +336,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
             items.Add(new MenuItem
             {
                 Header = LocalizedStrings.Export(),
-                Command = AppCommands.ExportDocument,
+                Command = Descriptors.Probe86,
                 CommandParameter = sender
             });
 
@@ -470,7 +470,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
                 items.Add(new MenuItem
                 {
                     Header = LocalizedStrings.Show(),
-                    Command = AppCommands.DocumentShow,
+                    Command = WindowDescriptors.ShowItem,
                     CommandParameter = this
                 });
 
@@ -478,7 +478,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
                 contextMenu.Items.Add(new MenuItem
                 {
                     Header = LocalizedStrings.ImportToCartography(),
-                    Command = AppCommands.CallCartographyFrame,
+                    Command = Descriptors.Probe68,
                     CommandParameter = this
                 });
 
@@ -489,7 +489,7 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
                 contextMenu.Items.Add(new MenuItem
                 {
                     Header = LocalizedStrings.Export(),
-                    Command = AppCommands.ExportDocument,
+                    Command = Descriptors.Probe86,
                     CommandParameter = this
                 });
 

@@ -36,7 +36,7 @@ public static partial class DatabaseManager
 
     public static bool HasPendingChanges()
     {
-        return projectManager != null && projectManager.HasChanges();
+        return projectManager != null && projectManager.HasDatabase();
     }
 
     public static string GetDefaultFolderName()
@@ -52,7 +52,7 @@ public static partial class DatabaseManager
             if (!projectManager.Open()) {
                 return false;
             }
-            projectManager.Synchronize();
+            projectManager.ChangeDatabase();
             EventBus.Raise(NotificationKind.DatabaseConnected, null);
             return true;
         } catch (Exception arg) {
@@ -82,8 +82,8 @@ public static partial class DatabaseManager
             if (!string.IsNullOrWhiteSpace(projectManager?.GetContainer()?.GetSource())) {
                 target.Matches(string.Concat(CacheDecoder.LookupString(1405696580), projectManager.GetContainer().GetSource(), CacheDecoder.LookupString(1405703542)));
             }
-            if (!string.IsNullOrWhiteSpace(projectManager?.CurrentProject()?.GetOwnerName())) {
-                target.Matches(string.Concat(CacheDecoder.LookupString(1405696594), projectManager.CurrentProject().GetOwnerName(), CacheDecoder.LookupString(1405703542)));
+            if (!string.IsNullOrWhiteSpace(projectManager?.CurrentProject()?.GetOptions()?.GetDatabaseName())) {
+                target.Matches(string.Concat(CacheDecoder.LookupString(1405696594), projectManager.CurrentProject().GetOptions().GetDatabaseName(), CacheDecoder.LookupString(1405703542)));
             }
             GDbId? dbId = projectManager?.GetDbId();
             if (!string.IsNullOrWhiteSpace(dbId.HasValue ? (string)dbId.GetValueOrDefault() : null)) {
@@ -110,7 +110,7 @@ public static partial class DatabaseManager
         if (!DatabaseManager.IsConnected()) {
             return DatabaseManager.Connect();
         }
-        return projectManager.Synchronize();
+        return projectManager.ChangeDatabase();
     }
 
     public static GDataSource OpenSource(string s)
@@ -127,14 +127,14 @@ public static partial class DatabaseManager
     public static void AddSource(GDataSource aSource)
     {
         if (DatabaseManager.IsConnected()) {
-            projectManager.AddSource(aSource);
+            projectManager.ExportPoints(aSource);
         }
     }
 
     public static void RemoveSource(GDataSource aSource)
     {
         if (DatabaseManager.IsConnected()) {
-            projectManager.RemoveSource(aSource);
+            projectManager.SaveChanges(aSource);
         }
     }
 
@@ -150,13 +150,13 @@ public static partial class DatabaseManager
 
     public static bool CanUse(IFullPointRecord aRecord, PointRecorder aRecorder)
     {
-        return DatabaseManager.IsConnected() && projectManager.CanUse(aRecord, aRecorder);
+        return DatabaseManager.IsConnected() && projectManager.StorePoint(aRecord, aRecorder);
     }
 
     public static void DeleteSource(GDataSource aSource)
     {
         if (DatabaseManager.IsConnected()) {
-            projectManager.DeleteSource(aSource);
+            projectManager.DeleteRemovedPoints(aSource);
         }
     }
 

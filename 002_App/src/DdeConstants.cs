@@ -23,6 +23,10 @@ internal static class DdeConstants
     /// <summary>The topic on which the program takes control commands.</summary>
     public const string ControlTopic = "Control";
 
+    /// <summary>The control command that hands a point (its text after the command) to the window
+    /// that captures the measured values (CommandRouter.Execute, HostRouter.TryDispatch).</summary>
+    public const string PointCommand = "POINT";
+
     private static DdeSessionServer server;
 
     public static void Attach(Window owner)

@@ -381,13 +381,13 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
         SetLocked(true);
     }
 
-    public void InsertColumn(InsertMode mode)
+    public void InsertColumn(RowOwner mode)
     {
         GridCell cell = GetHoverGlyph();
         RowIndex row = cell.Row;
         // The insert is applied before the state change is raised, so handlers see the grid with
         // the insert already applied.
-        ApplyInsert(row, InsertMode.None);
+        ResolveIndex(row, SelectionInfo.None);
         RaiseStateChanged(new RowContext(this, row, mode));
         SetLocked(true);
     }
@@ -678,7 +678,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
         copy.ClearSelection();
         copy.SetFormat(new ItemHolder2());
         RowIndex row = copy.GetActiveColumn();
-        double height = view.GetPage().GetSettings().GetTopMargin();
+        double height = view.GetTransform().GetMargins().GetTop();
         Item page = new Item();
         page.SetFirstRow(row);
         for (; (int)row < copy.GetColumnCount(); row++)
@@ -686,7 +686,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
             height += copy.GetScaledRowSize(row);
             // The row that overflows closes the current page at the row before it and opens the
             // next page.
-            if (height > view.GetPage().GetSettings().GetPageSize().Height - view.GetPage().GetSettings().GetBottomMargin())
+            if (height > view.GetTransform().GetMargins().GetSize().Height - view.GetTransform().GetMargins().GetBottom())
             {
                 page.SetLastRow(row - 1);
                 copy.Format().GetItems().Add(page);
@@ -700,7 +700,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
                 page = new Item();
                 page.SetFirstRow(row);
                 // The new page starts from the top margin plus the row that did not fit.
-                height = view.GetPage().GetSettings().GetTopMargin();
+                height = view.GetTransform().GetMargins().GetTop();
                 height += copy.GetScaledRowSize(row);
             }
         }

@@ -22,6 +22,18 @@ public sealed class DocumentManager : IDataSourceFactory {
 			DocumentManager.GetHost().Redraw(accessor);
 		}
 	}
+	/// <summary>
+	/// The engine lets go of every view of the source (its pane leaves the document area); neither
+	/// the views nor the source are closed, so the source stays open for the caller (an import hands
+	/// back the source it filled). A source with no view is left as it is.
+	/// </summary>
+	public void DetachDataSource(Zalsatra.Core.Data.DataSource.GDataSource source) {
+		foreach (DataSourceView shown in System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(DocumentManager.GetDocuments(), (DataSourceView view) => {
+			return view.GetDataSource() == source;
+		}))) {
+			DocumentManager.GetHost().Release(shown);
+		}
+	}
 	public IDataSourceAccessor OpenAccessor(Zalsatra.Core.Data.DataSource.GDataSource source, AccessorOptions options = null) {
 		if (source != null) {
 			DataSourceView view = DocumentManager.CreateDocument(source, options);

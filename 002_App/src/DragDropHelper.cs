@@ -95,6 +95,7 @@ public static class DragDropHelper
     }
 
     private static readonly List<DropTarget> targets = new List<DropTarget>();
+    private static readonly MeCollection windowHolders = new MeCollection();
     private static DataObject pendingData;
     private static DragDropEffects allowedEffects = DragDropEffects.Copy;
 
@@ -282,6 +283,23 @@ public static class DragDropHelper
         }
         DataObject data = e.Data as DataObject;
         return data != null && target.Handler.CanDrop(new DropContext(), data, target.Info.GetEffects(), target.Element);
+    }
+
+    /// <summary>
+    /// The holder of an outside window (a list of another program that takes drops) whose title is
+    /// the name, compared without case as the commands are; null when none is held
+    /// (CommandRouter.AttachHandle hands it the window handle).
+    /// </summary>
+    public static IWindowHandleHolder FindWindowHolder(string title)
+    {
+        foreach (IWindowHandleHolder holder in windowHolders)
+        {
+            if (string.Equals(holder.GetTitle(), title, StringComparison.OrdinalIgnoreCase))
+            {
+                return holder;
+            }
+        }
+        return null;
     }
 
     private static void RemoveAt(int index)

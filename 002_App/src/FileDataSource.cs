@@ -37,14 +37,14 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
     }
 
     /// <summary>
-    /// Creates a ProjectFile on first use, then on every call points it at the current file
+    /// Creates a RegistryStore on first use, then on every call points it at the current file
     /// handle's path, so callers always get contents bound to the latest path.
     /// </summary>
     public IProjectFileService GetContents()
     {
         if (f_Contents == null)
         {
-            f_Contents = new ProjectFile();
+            f_Contents = new RegistryStore();
         }
         f_Contents.SetProjectPath(new GPathName(this.GetSourceName()));
         return f_Contents;
@@ -157,11 +157,11 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
             // property sync below act on the settings file.
             context.SetProjection(this.GetContents());
             SettingsManager.SaveProfile(context, null);
-            SyncService.ApplyProperties(context, context.GetProjection(), adapter.GetConfiguration());
+            SyncService.ApplyProperties(context, context.GetProjection(), adapter.GetSettings());
             // Items are read after the configuration is applied, so that each stored path can be
             // resolved against the adapter's directory.
             this.ReadAllItems(adapter);
-            AppHost.GetSelection().Open(LookupMode.File, this.GetContents(), options);
+            AppHost.GetSelection().CanApply(LookupMode.File, this.GetContents(), options);
         }
         catch (Exception x)
         {
@@ -181,7 +181,7 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
     {
         IProjectFileService contents = this.GetContents();
         string key = string.Format(CacheDecoder.LookupString(1405739195), index);
-        string value = contents.ReadValue(null, key, CacheDecoder.LookupString(1405739145));
+        string value = contents.ResolvePath(null, key, CacheDecoder.LookupString(1405739145));
         if (string.IsNullOrWhiteSpace(value))
         {
             return false;
@@ -271,11 +271,11 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
                 {
                     return false;
                 }
-                // The header file is closed before ProjectFile opens the same path for writing the
+                // The header file is closed before RegistryStore opens the same path for writing the
                 // settings.
                 file.Close();
 
-                ProjectFile projectFile = new ProjectFile();
+                RegistryStore projectFile = new RegistryStore();
                 projectFile.SetProjectPath(document.GetPathName());
                 DocumentContext context = new DocumentContext();
                 context.SetOptions(SettingAttribute.AttributeKind.Project);
@@ -283,7 +283,7 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
                 // Settings are synced and the configuration processed before the items are
                 // written, so the items end up in the same file.
                 SettingsManager.GetChangeTracker().Synchronize(context);
-                adapter.Synchronizer.ProcessItem(adapter.GetConfiguration(), context);
+                adapter.m_dbSettings.NotifyChanged(adapter.GetSettings(), context);
                 FileDataSource.WriteItems(adapter, context.GetProjection());
                 // Later reads and removals then use the file that was just written.
                 this.SetContents(projectFile);
@@ -335,8 +335,8 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
     {
         IProjectFileService contents = (dataSrc.GetEngine() as FileDataSource).GetContents();
         FileDataSource.WriteItems(dataSrc as DataSourceAdapter, contents);
-        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetActiveProfile(), null);
-        AppHost.GetSelection().Update(contents);
+        SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetProjectSettings(), null);
+        AppHost.GetSelection().IsAllowed(contents);
         return true;
     }
 

@@ -60,7 +60,7 @@ public sealed class ReportContext
 	{
 		// firstObject and secondObject must be set before this is called, because both are
 		// dereferenced.
-		return String.Format(CacheDecoder.LookupString(1405743421), new object[] { currentProject, firstObject.PntId().anob(), firstObject.__n345c4b23d8ae10cbcadeee79(), secondObject.__n345c4b23d8ae10cbcadeee79() });
+		return String.Format(CacheDecoder.LookupString(1405743421), new object[] { currentProject, firstObject.PntId().GetDisplayText(), firstObject.GetEngineId(), secondObject.GetEngineId() });
 	}
 }
 
@@ -504,6 +504,36 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 		GetReference().SetValue(Column.OrthoRadReverse, reverseDistance);
 		measData.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
 		GetReference().WritePointData(point);
+	}
+
+	/// <summary>
+	/// Matches the task's points (start, end and offset point) through the recorder of a store, as
+	/// the other tasks record theirs; a cancel stops at once.
+	/// </summary>
+	public bool Record(PointRecorder2 recorder, KeyBinding2 binding)
+	{
+		GPoint point = points.startPoint;
+		if (recorder.MatchPoint(ref point, binding) == PointRecorder2.MatchResult.Cancelled)
+		{
+			return false;
+		}
+
+		points.startPoint = point;
+		point = points.endPoint;
+		if (recorder.MatchPoint(ref point, binding) == PointRecorder2.MatchResult.Cancelled)
+		{
+			return false;
+		}
+
+		points.endPoint = point;
+		point = points.offsetPoint;
+		if (recorder.MatchPoint(ref point, binding) == PointRecorder2.MatchResult.Cancelled)
+		{
+			return false;
+		}
+
+		points.offsetPoint = point;
+		return true;
 	}
 
 	public void ShowPreview()

@@ -175,7 +175,7 @@ internal static class ProjectFileIo
 			}
 		}
 
-		if (!gdistanceat_Result.GetFirstDistance().IsEmpty())
+		if (!gdistanceat_Result.GetFirstDistance().IsReady())
 			return null;
 
 		return gdistanceat_Result;
@@ -196,9 +196,9 @@ internal static class ProjectFileIo
 			if (item.GetBaseName() == CacheDecoder.LookupString(1405699099))
 				gheightat_Result.Point().SetPntId(GetFormatter().ParsePointId(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405703094))
-				gheightat_Result.fga(GetFormatter().ParseHeight(item.GetDetail(), ValueFormatter.ParseOptions.Default));
+				gheightat_Result.SetFirstHeightDifference(GetFormatter().ParseHeight(item.GetDetail(), ValueFormatter.ParseOptions.Default));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405699601))
-				gheightat_Result.fge(GetFormatter().ParseDistance(item.GetDetail(), ValueFormatter.ParseOptions.AllowEmpty));
+				gheightat_Result.SetDistance(GetFormatter().ParseDistance(item.GetDetail(), ValueFormatter.ParseOptions.AllowEmpty));
 			else if (item.GetBaseName() == CacheDecoder.LookupString(1405701186))
 			{
 				int num;
@@ -209,7 +209,7 @@ internal static class ProjectFileIo
 			}
 		}
 
-		if (!gheightat_Result.ffz().IsEmpty())
+		if (!gheightat_Result.GetFirstHeightDifference().IsReady())
 			return null;
 
 		return gheightat_Result;
@@ -266,7 +266,7 @@ internal static class ProjectFileIo
 							// A negative result from adding a point aborts the whole load with
 							// false. Lines that fail to parse return null and are skipped, so one
 							// bad line does not stop the rest.
-							if (g != null && runner.GetNetwork().ebg().deu(g, -3) < 0)
+							if (g != null && runner.GetNetwork().GetObservations().UpsertEntry(g, -3) < 0)
 								return false;
 						}
 					}
@@ -277,7 +277,7 @@ internal static class ProjectFileIo
 						while ((text = pristinefileutility.ReadNextLine()) != null)
 						{
 							StationAngles h = ParseAngleRecord(text, parmshelper);
-							if (h != null && runner.GetNetwork().ebh().pij(runner, h) < 0)
+							if (h != null && runner.GetNetwork().GetDirections().InsertSorted(runner, h) < 0)
 								return false;
 						}
 					}
@@ -288,7 +288,7 @@ internal static class ProjectFileIo
 						while ((text = pristinefileutility.ReadNextLine()) != null)
 						{
 							DistancePair g = ParseDistanceRecord(text, parmshelper);
-							if (g != null && runner.GetNetwork().ebi().eqp(runner, g) < 0)
+							if (g != null && runner.GetNetwork().GetTargets().AddDistance(runner, g) < 0)
 								return false;
 						}
 					}
@@ -299,7 +299,7 @@ internal static class ProjectFileIo
 						while ((text = pristinefileutility.ReadNextLine()) != null)
 						{
 							AuxiliaryObservation h = ParseHeightRecord(text, parmshelper);
-							if (h != null && runner.GetNetwork().ebj().mro(runner, h) < 0)
+							if (h != null && runner.GetNetwork().GetCodes().AddHeightDifference(runner, h) < 0)
 								return false;
 						}
 					}
@@ -317,8 +317,8 @@ internal static class ProjectFileIo
 
 	internal static double GetNumericValue(GNumericItem item)
 	{
-		if (item.IsEmpty())
-			return item.__na19cdbfd678ebbb5a0387fea();
+		if (item.IsReady())
+			return item.GetValue();
 
 		return 0.0;
 	}
@@ -367,12 +367,12 @@ internal static class ProjectFileIo
 					pristinefileheaderitem_Station.SetFileVersion(CacheDecoder.LookupString(1405703134));
 					// The header value written here depends on whether any height observations
 					// exist.
-					if (runner.GetNetwork().ebj().del() > 0)
-						pristinefileheaderitem_Station.acan(CacheDecoder.LookupString(1405702956));
+					if (runner.GetNetwork().GetCodes().GetCount() > 0)
+						pristinefileheaderitem_Station.CreateTime = CacheDecoder.LookupString(1405702956);
 					else
-						pristinefileheaderitem_Station.acan(CacheDecoder.LookupString(1405702949));
-					pristinefileheaderitem_Station.acap(1);
-					if (!pristinefileutility.WriteSettings(pristinefileheaderitem_Station))
+						pristinefileheaderitem_Station.CreateTime = CacheDecoder.LookupString(1405702949);
+					pristinefileheaderitem_Station.ExportCode = 1;
+					if (!RecordFormat.WriteRecordHeader(pristinefileutility, pristinefileheaderitem_Station))
 						return false;
 
 					// Blank lines separate the sections. The settings section comes first, then
@@ -402,9 +402,9 @@ internal static class ProjectFileIo
 					pristinefileutility.WriteLine(CacheDecoder.LookupString(1405702708), drawParameters.UseWeightsFromObservation ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
 					pristinefileutility.WriteLine(string.Empty);
 					pristinefileutility.WriteSection(CacheDecoder.LookupString(1405703055));
-					for (int i = 0; i < runner.GetNetwork().ebg().del(); i++)
+					for (int i = 0; i < runner.GetNetwork().GetObservations().GetCount(); i++)
 					{
-						PointRecord4 gpoint3dat = runner.GetNetwork().ebg()[i];
+						PointRecord4 gpoint3dat = runner.GetNetwork().GetObservations()[i];
 						string text;
 						string text2;
 						// The position and height parts are each written only when the point has
@@ -430,7 +430,7 @@ internal static class ProjectFileIo
 					if (runner.GetProject().GetEditable())
 					{
 						pristinefileutility.WriteSection(CacheDecoder.LookupString(1405702566));
-						foreach (PointRecord4 gpoint3dat2 in runner.GetNetwork().ebg().dej())
+						foreach (PointRecord4 gpoint3dat2 in runner.GetNetwork().GetObservations().GetEntries())
 						{
 							if (gpoint3dat2.AllVisible)
 							{
@@ -460,12 +460,12 @@ internal static class ProjectFileIo
 
 					// Observation sections are written only when they have entries. The reader
 					// skips sections that are missing.
-					if (runner.GetNetwork().ebh().del() > 0)
+					if (runner.GetNetwork().GetDirections().GetCount() > 0)
 					{
 						pristinefileutility.WriteSection(CacheDecoder.LookupString(1405703056));
-						for (int i = 0; i < runner.GetNetwork().ebh().del(); i++)
+						for (int i = 0; i < runner.GetNetwork().GetDirections().GetCount(); i++)
 						{
-							StationAngles gangleat = runner.GetNetwork().ebh()[i];
+							StationAngles gangleat = runner.GetNetwork().GetDirections()[i];
 							string text5;
 							// When auto-apply is on, the first angle is left out of the line. The
 							// reader then finds no angle, so the line's acceptance depends on the
@@ -484,12 +484,12 @@ internal static class ProjectFileIo
 						pristinefileutility.WriteLine(string.Empty);
 					}
 
-					if (runner.GetNetwork().ebi().del() > 0)
+					if (runner.GetNetwork().GetTargets().GetCount() > 0)
 					{
 						pristinefileutility.WriteSection(CacheDecoder.LookupString(1405703147));
-						for (int i = 0; i < runner.GetNetwork().ebi().del(); i++)
+						for (int i = 0; i < runner.GetNetwork().GetTargets().GetCount(); i++)
 						{
-							DistancePair gdistanceat = runner.GetNetwork().ebi()[i];
+							DistancePair gdistanceat = runner.GetNetwork().GetTargets()[i];
 							string text6;
 							if (runner.GetProject().GetOptions().GetAutoApply())
 								text6 = string.Empty;
@@ -501,18 +501,18 @@ internal static class ProjectFileIo
 						}
 					}
 
-					if (runner.GetNetwork().ebj().del() > 0)
+					if (runner.GetNetwork().GetCodes().GetCount() > 0)
 					{
 						pristinefileutility.WriteSection(CacheDecoder.LookupString(1405703163));
-						foreach (AuxiliaryObservation gheightat in runner.GetNetwork().ebj().dej())
+						foreach (AuxiliaryObservation gheightat in runner.GetNetwork().GetCodes().GetEntries())
 						{
 							string text7;
 							if (runner.GetProject().GetOptions().GetAutoApply())
 								text7 = string.Empty;
 							else
-								text7 = CacheDecoder.LookupString(1405702460) + parmshelper.Format(gheightat.ffz());
+								text7 = CacheDecoder.LookupString(1405702460) + parmshelper.Format(gheightat.GetFirstHeightDifference());
 
-							string text24 = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gheightat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gheightat.Point().PntId(), ValueFormatter.FormatOptions.Plain) + text7 + CacheDecoder.LookupString(1405702447) + parmshelper.Format(gheightat.fgd()) + CacheDecoder.LookupString(1405702736) + (gheightat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
+							string text24 = CacheDecoder.LookupString(1405702604) + parmshelper.Format(gheightat.GetAnchorPoint(), ValueFormatter.FormatOptions.Plain) + CacheDecoder.LookupString(1405702592) + parmshelper.Format(gheightat.Point().PntId(), ValueFormatter.FormatOptions.Plain) + text7 + CacheDecoder.LookupString(1405702447) + parmshelper.Format(gheightat.GetDistance()) + CacheDecoder.LookupString(1405702736) + (gheightat.AllVisible ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
 							pristinefileutility.WriteLine(text24);
 						}
 					}

@@ -22,7 +22,7 @@ public static class HelpOpener
 			// The help file is copied to a temporary directory under a name built from the three
 			// values of GlobalState.
 			PathName path = PathUtil.GetTempSubdirectory( null );
-			PathSegment name = new PathSegment( string.Format( CacheDecoder.LookupString( 1405714977 ), GlobalState.Instance.rho, GlobalState.Instance.rhp, GlobalState.Instance.rhq ),
+			PathSegment name = new PathSegment( string.Format( CacheDecoder.LookupString( 1405714977 ), GlobalState.Instance.Major, GlobalState.Instance.Minor, GlobalState.Instance.Revision ),
 				new FileExtension( CacheDecoder.LookupString( 1405714952 ) ) );
 			Zalsatra.Core.Io.GPathName help = path.Combine( name );
 

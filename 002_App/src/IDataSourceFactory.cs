@@ -16,4 +16,9 @@ public interface IDataSourceFactory
 	bool CloseSource(GDataSource l);
 
 	void Unload(GDataSource l);
+
+	/// <summary>
+	/// Takes the views of the source out of the document area without closing them or the source.
+	/// </summary>
+	void DetachDataSource(GDataSource l);
 }

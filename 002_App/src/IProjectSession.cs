@@ -31,4 +31,10 @@ internal interface IProjectSession : IDisposable {
     /// Reads a point from the reader.
     /// </summary>
     GPoint ReadPoint(IDataReader reader);
+    /// <summary>
+    /// Whether the table is there (its fields read into the definition); the definition of the
+    /// table of a tag, or null when there is none.
+    /// </summary>
+    bool CheckTable(DateValue table, QueryOptions options);
+    DateValue? CheckTable(string tag, QueryOptions options);
 }

@@ -8,7 +8,7 @@ public sealed class ItemSequence : IEntityDescriptor
     public ItemSequence(BaseProjectController p_Controller, int p_Count)
     {
         SetController(p_Controller);
-        mv_Parent = p_Controller.GetModel().GetRoot();
+        mv_Parent = ((ProjectManager)p_Controller).GetContext();
         SetItems(new Binding2[p_Count]);
     }
 

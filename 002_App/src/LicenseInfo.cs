@@ -9,4 +9,13 @@ public sealed class LicenseInfo
     {
         get { return !PrinterHelper.NeedsActivation(); }
     }
+
+    /// <summary>
+    /// The licensee the report pages print under their header: the label of the licence settings
+    /// (PrinterHelper.GetLicenseLabel), only while the licence is valid; no name otherwise.
+    /// </summary>
+    public string LicenseeName
+    {
+        get { return IsValid ? PrinterHelper.GetLicenseLabel() : string.Empty; }
+    }
 }

@@ -361,15 +361,15 @@ public sealed class MeasurementCorrector : BuilderOptions
         }
         else if (GetStatus() == BuilderMode.Left)
         {
-            ConvertAlgomatInspectorLeftRow(measData);
+            ConvertAlgomatDataAzimuthValue(measData, GetSettings(), CreateResult(measData));
         }
         else if (GetStatus() == BuilderMode.Right)
         {
-            ConvertAlgomatInspectorRightRow(measData);
+            ConvertAlgomatDataOriAzimuthValue(measData, GetSettings(), CreateResult(measData));
         }
         else if (GetStatus() == BuilderMode.OK)
         {
-            ConvertAlgomatInspectorOkRow(measData);
+            ConvertAlgomatDataRlCompValue(measData, GetSettings(), evaluator, measData.GetTypedItem());
         }
 
         // Any status other than Observer, and an Observer row that converts without error, reports

@@ -152,7 +152,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 {
                     if (!_mImportData.GetCache().IsHeightRangeSet())
                     {
-                        AppHost.GetActiveDocument().DetachDataSource(GetDataSource(), null);
+                        AppHost.GetActiveDocument().DetachDataSource(GetDataSource());
                     }
                 }
 

@@ -474,7 +474,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			Logger.Log(CacheDecoder.LookupString(1405684991));
 			return null;
 		}
-		bool joinSecond = manager.CurrentProject().GetSource().sfj() && !ReferenceEquals(secondTable, table);
+		bool joinSecond = manager.CurrentProject().GetSource().IsReadOnly() && !ReferenceEquals(secondTable, table);
 		OdbcRecordReader reader = new OdbcRecordReader(this);
 		reader.MergeDataSet(table);
 		if (joinSecond)

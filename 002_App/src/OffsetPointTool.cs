@@ -344,6 +344,25 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
         }
     }
 
+    /// <summary>
+    /// Lets the recorder replace the measured point of each pair (as StationAdjustment's
+    /// TransformPoints does with its observations). A Cancel stops midway and gives false; the pairs
+    /// already handled keep their new points.
+    /// </summary>
+    public bool ApplyEdit(PointRecorder2 recorder, KeyBinding2 keyBinding)
+    {
+        foreach (PointRecord5 entry in Calibration.points.GetEntries())
+        {
+            GPoint point = entry.Point();
+            if (recorder.MatchPoint(ref point, keyBinding) == PointRecorder2.MatchResult.Cancelled)
+            {
+                return false;
+            }
+            entry.SetPoint(point);
+        }
+        return true;
+    }
+
     public void WriteHeaderRow()
     {
         GetReference().WriteRaw(Messages.Message068(), ActionMode.None);

@@ -27,7 +27,7 @@ public static class PasteService
             // file.
             r.xgt();
 
-            MeasurementImporter2 importer = new MeasurementImporter2(GDataSource.GetCoordinatesShortFormat().GetEntries().Find((FieldDescriptor f) => f.GetContent() == aeo.lnf()) as ArchiveEntry);
+            MeasurementImporter2 importer = new MeasurementImporter2(GDataSource.GetCoordinatesShortFormat().GetEntries().Find((FieldDescriptor f) => f.GetContent() == PointTextFormatter.GetTextContentName()) as ArchiveEntry);
 
             DataKey t = new DataKey();
             importer.SetDataSource(ds);

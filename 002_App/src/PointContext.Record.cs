@@ -54,4 +54,14 @@ public sealed partial class PointContext
     {
         zoneNumber = value;
     }
+
+    /// <summary>
+    /// Whether the context stands for a project point: it holds the database id and the record read
+    /// for it (ProjectManager.CreateContext). ItemSequence.IsEmpty hands it on, and SaveChanges and
+    /// DeleteRemovedPoints go on only while it is true.
+    /// </summary>
+    public bool IsEmpty()
+    {
+        return dbId != (GDbId)(string)null && record != null;
+    }
 }

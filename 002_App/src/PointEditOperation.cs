@@ -230,6 +230,67 @@ public sealed class PointEditOperation : BuilderOptions
         }
     }
 
+    /// <summary>
+    /// The state's code is written to the point; where the exported copy (parser) is given, the
+    /// code's variables are first filled in from the point.
+    /// </summary>
+    private void lgn(GPoint point, PointInfo state, TextParser parser)
+    {
+        if (parser != null && GPntCode.IsDefined(state.GetPoint()))
+        {
+            point.SetPntCodeFromString(parser.ExpandVariables(state.GetPoint().GetCode()));
+        }
+        else
+        {
+            point.SetPntCode(state.GetPoint());
+        }
+    }
+
+    /// <summary>
+    /// The state's description becomes the point's label.
+    /// </summary>
+    private void lgo(GPoint point, PointInfo state)
+    {
+        point.SetLabel(state.GetDescription());
+    }
+
+    /// <summary>
+    /// The state's notes are written to the point; where the exported copy (parser) is given, the
+    /// notes' variables are first filled in from the point.
+    /// </summary>
+    private void lgp(GPoint point, PointInfo state, TextParser parser)
+    {
+        if (parser != null && !string.IsNullOrWhiteSpace(state.GetNotes()))
+        {
+            point.SetNote(parser.ExpandVariables(state.GetNotes()));
+        }
+        else
+        {
+            point.SetNote(state.GetNotes());
+        }
+    }
+
+    /// <summary>
+    /// The third edit: X and Y are swapped and then both negated (the turn between the surveying
+    /// and the mathematical axes).
+    /// </summary>
+    private void lgr(GPoint point)
+    {
+        SwapCoordinates(point);
+        NegateCoordinates(point);
+    }
+
+    /// <summary>
+    /// The fourth edit: the height (C) is negated where the point has one.
+    /// </summary>
+    private void lgs(GPoint point)
+    {
+        if (point.HasAngle())
+        {
+            point.SetZValue(-(double)point.GetCoordinateC());
+        }
+    }
+
     private void SwapCoordinates(GPoint point)
     {
         point.SwapXY();

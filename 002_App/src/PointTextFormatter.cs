@@ -13,6 +13,85 @@ public sealed class PointTextFormatter : TextFormatBase, IPointValidator
     public static readonly UniqueId PointFormat = new UniqueId();
 
     /// <summary>
+    /// How FormatText writes a line; None writes the record as it stands.
+    /// </summary>
+    [System.Flags]
+    public enum TextOptions
+    {
+        None = 0,
+    }
+
+    /// <summary>
+    /// The content name of the text coordinates format that this formatter describes (the one
+    /// the clipboard's text is written in and read back with).
+    /// </summary>
+    public static string GetTextContentName()
+    {
+        return new PointTextFormatter().GetMessage().orq()[0].GetContent();
+    }
+
+    /// <summary>
+    /// One clipboard text line of a point: its id, then B, A, C and the precision digit, those the
+    /// point has and the filter shows, each behind a separator, ending with the line end (the
+    /// order of the prompt line of TryValidate). The point is not changed.
+    /// </summary>
+    public static string FormatText(GPoint point, DataTypeFilter filter, ValueFormatter formatter, TextOptions options)
+    {
+        if (point == null) return null;
+        StringBuilder sb = new StringBuilder();
+        AppendField(sb, formatter.Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full));
+        if (point.HasCoordinateB() && IsShown(filter, DataType.Y))
+            AppendField(sb, formatter.Format(point.GetCoordinateB()));
+        if (point.HasCoordinateA() && IsShown(filter, DataType.X))
+            AppendField(sb, formatter.Format(point.GetCoordinateA()));
+        if (point.HasAngle() && IsShown(filter, DataType.Z))
+            AppendField(sb, formatter.Format(point.GetCoordinateC()));
+        if (point.GetPrecision() != null && point.GetPrecision().IsPrecisionDigit() && IsShown(filter, DataType.Prec))
+            AppendField(sb, formatter.Format(point.GetPrecision()));
+        sb.Append(CacheDecoder.LookupString(1405699715));
+        return sb.ToString();
+    }
+
+    /// <summary>
+    /// One clipboard text line of a measurement: the target's id, then the horizontal angle, the
+    /// zenith angle, the distance, the target height and the height difference, those it has and
+    /// the filter shows (the order of RecordFormat.FormatMeasData), ending with the line end.
+    /// </summary>
+    public static string FormatText(GMeasData data, DataTypeFilter filter, ValueFormatter formatter, TextOptions options)
+    {
+        if (data == null) return null;
+        StringBuilder sb = new StringBuilder();
+        AppendField(sb, formatter.Format((IKeyedItem)data.PntId(), ValueFormatter.FormatOptions.Full));
+        if (data.HasHzAngle() && IsShown(filter, DataType.HzAngle))
+            AppendField(sb, formatter.Format(data.GetHzAngle()));
+        if (data.HasZenithAngle() && IsShown(filter, DataType.ZAngle))
+            AppendField(sb, formatter.Format(data.GetZenithAngle()));
+        if (data.HasDistance() && IsShown(filter, DataType.Distance))
+            AppendField(sb, formatter.Format(data.GetDistance()));
+        if (data.HasTargetHeight() && IsShown(filter, DataType.SignalHeight))
+            AppendField(sb, formatter.Format(data.GetTargetHeight()));
+        if (data.HasHeightDifference() && IsShown(filter, DataType.HeightDifference))
+            AppendField(sb, formatter.Format(data.GetHeightDifference()));
+        sb.Append(CacheDecoder.LookupString(1405699715));
+        return sb.ToString();
+    }
+
+    private static bool IsShown(DataTypeFilter filter, DataType type)
+    {
+        return filter == null || filter.IsTypeAllowed(type);
+    }
+
+    /// <summary>
+    /// A separator is put in front of every piece except the first (as AppendNotEmpty does).
+    /// </summary>
+    private static void AppendField(StringBuilder sb, string text)
+    {
+        if (sb.Length > 0)
+            sb.Append(CacheDecoder.LookupString(1405721312));
+        sb.Append(text);
+    }
+
+    /// <summary>
     /// Method to return object containing information about the command
     /// </summary>
     public FilterBuilder GetMessage()
@@ -67,7 +146,7 @@ public sealed class PointTextFormatter : TextFormatBase, IPointValidator
         {
             if (p_MenuData.GetPalette() == CursorPhase.First)
             {
-                string t_NameOfFirstElement = p_MenuData.GetLayout().GetTypeId().GetJobName().GetText().ToUpper();
+                string t_NameOfFirstElement = p_MenuData.GetLayout().GetTitle().ToUpper();
                 p_Comment = string.Format(CacheDecoder.LookupString(1405722283), t_NameOfFirstElement);
 
                 return true;

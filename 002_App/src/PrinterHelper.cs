@@ -43,6 +43,11 @@ public static class PrinterHelper {
         return null;
     }
     
+    /// <summary>
+    /// The label the licence settings give the licensee (LicenseInfo.LicenseeName reads it only
+    /// while the licence is valid).
+    /// </summary>
+    public static string GetLicenseLabel() => context.GetDefaultLabel();
     public static bool IsReady() => isReady;
     private static void SetReady(bool ready) => isReady = ready;
     public static bool LoadSettings() {
@@ -174,14 +179,14 @@ public static class PrinterHelper {
 
         if (!string.IsNullOrEmpty(message)) {
             message = message + CacheDecoder.LookupString(1405700356) + MessageResources2.nco();
-            AppHost.ShowErrorMessage(LogLevel3.bno, message);
+            AppHost.ShowErrorMessage(LogLevel3.Error, message, null, null, MessageOptions.None);
         }
 
         return null;
     }
     
     internal static bool IsProviderAvailable(IEditSession? candidate) {
-        if (session == null) {
+        if (candidate == null) {
             return false;
         }
 
@@ -238,7 +243,7 @@ public static class PrinterHelper {
         }
 
         Logger.WriteLog(CacheDecoder.LookupString(1405764249));
-        if (candidate.__nfa83d9015f496c4f35faed20(1)) {
+        if (candidate.HasItem(1)) {
             failureCount = 0;
             return;
         }
@@ -257,7 +262,7 @@ public static class PrinterHelper {
             });
         }
 
-        AppHost.ShowErrorMessage(LogLevel3.bno, MessageResources2.ncv());
+        AppHost.ShowErrorMessage(LogLevel3.Error, MessageResources2.ncv(), null, null, MessageOptions.None);
         if (AppHost.GetMainWindow() != null) {
             AppHost.RunOnUiThread(static () => { AppHost.GetMainWindow().IsEnabled = true; });
         }
@@ -339,7 +344,7 @@ public static class PrinterHelper {
                 return false;
             }
 
-            return ApplyOfflineLicense(TextCodec.had(content));
+            return ApplyOfflineLicense(TextCodec.Decode(content));
         }
         catch {
             return false;
@@ -373,7 +378,7 @@ public static class PrinterHelper {
 
         var unlocked = false;
         if (session != null) {
-            if (session.GetState().kwf(module)) {
+            if (session.GetState().HasModule(module)) {
                 unlocked = true;
             }
             else {
@@ -388,7 +393,7 @@ public static class PrinterHelper {
     private static int GetRemainingUses() {
         var remaining = 0;
         if (session != null) {
-            session.TryGetItem(Account.bus, out remaining);
+            session.TryGetItem(Account.Limit, out remaining);
         }
 
         return remaining;
@@ -409,11 +414,11 @@ public static class PrinterHelper {
             if (daysLeft < 0) {
                 AppHost.NoOpShutdown();
                 if (DeviceSettings.GetIsEnabled()) {
-                    AppHost.ShowErrorMessage(LogLevel3.bno, MessageResources2.ncf());
+                    AppHost.ShowErrorMessage(LogLevel3.Error, MessageResources2.ncf(), null, null, MessageOptions.None);
                     return true;
                 }
                 
-                AppHost.ShowErrorMessage(LogLevel3.bnp, MessageResources2.nci());
+                AppHost.ShowErrorMessage(LogLevel3.Warning, MessageResources2.nci(), null, null, MessageOptions.None);
                 EnableExpiredMode();
                 return false;
             }
@@ -421,7 +426,7 @@ public static class PrinterHelper {
             if (daysLeft < 30) {
                 AppHost.NoOpShutdown();
                 var expiryText = expiry.ToString(CacheDecoder.LookupString(1405723250));
-                AppHost.ShowErrorMessage(LogLevel3.bnp, MessageResources2.ncj(), expiryText);
+                AppHost.ShowErrorMessage(LogLevel3.Warning, MessageResources2.ncj(), expiryText, null, MessageOptions.None);
             }
         }
 
@@ -449,14 +454,14 @@ public static class PrinterHelper {
     public static void Shutdown() {
         if (IsProviderAvailable(session)) {
             foreach (var entry in session.GetState().ToList()) {
-                if (entry.rot().GetModuleKind() == 0) {
-                    UpdateRunTime(session, entry.rot());
+                if (entry.GetModule().GetModuleKind() == 0) {
+                    UpdateRunTime(session, entry.GetModule());
                 }
 
-                ReleaseLicense(entry.rot());
+                ReleaseLicense(entry.GetModule());
             }
 
-            session.__n4adca4e8fd6d141958aa6cdc();
+            session.Reset();
         }
 
         wakeEvent.Set();
@@ -475,7 +480,7 @@ public static class PrinterHelper {
 
         if (IsProviderAvailable(candidate)) {
             int level;
-            if (candidate.TryFindItem(module, out level) != buy.None) {
+            if (candidate.TryFindItem(module, out level) != SearchResult.Success) {
                 return false;
             }
 
@@ -496,14 +501,14 @@ public static class PrinterHelper {
                 AppHost.NoOpShutdown();
                 bool? confirmed = false;
                 AppHost.GetUiDispatcher().Invoke(() => {
-                    var dialog = new dje_zPBERAKD8AC8CVNQXF5JNEWM3H9QESPQZNX_ejd(candidate);
+                    var dialog = new PrintJobWindow(candidate);
                     confirmed = dialog.ShowDialog();
                 });
                 if (confirmed != true) {
                     return false;
                 }
 
-                if (candidate.TryFindItem(module, out level) != buy.None) {
+                if (candidate.TryFindItem(module, out level) != SearchResult.Success) {
                     return false;
                 }
             }
@@ -513,9 +518,9 @@ public static class PrinterHelper {
     }
 
     internal static ValueSet? ParseFeatureKey(string? featureKey) {
-        var feature = FeatureFactory.moe(string.Concat(featureKey.Where(static character => !char.IsWhiteSpace(character))));
+        var feature = FeatureFactory.Parse(string.Concat(featureKey.Where(static character => !char.IsWhiteSpace(character))));
         if (feature == null) {
-            AppHost.ShowErrorMessage(LogLevel3.bnn, MessageResources2.ncs());
+            AppHost.ShowErrorMessage(LogLevel3.InputMistake, MessageResources2.ncs(), null, null, MessageOptions.None);
         }
 
         return feature;
@@ -527,7 +532,7 @@ public static class PrinterHelper {
         }
 
         int retries;
-        if (candidate.TryGetItem(Account.bwj, out retries) == buy.None) {
+        if (candidate.TryGetItem(Account.Number, out retries) == SearchResult.Success) {
             GlobalState.Instance.Retries = retries;
         }
 
@@ -536,11 +541,11 @@ public static class PrinterHelper {
     
     private static bool IncrementStartCount(IEditSession? candidate) {
         int startCount;
-        if (!IsProviderAvailable(candidate) || candidate.TryGetItem(Account.bwk, out startCount) != buy.None) {
+        if (!IsProviderAvailable(candidate) || candidate.TryGetItem(Account.Counter, out startCount) != SearchResult.Success) {
             return false;
         }
 
-        candidate.GetItem(Account.bwk, ++startCount);
+        candidate.GetItem(Account.Counter, ++startCount);
         return true;
     }
     
@@ -554,13 +559,13 @@ public static class PrinterHelper {
         var runTime = now - startTime.ToUniversalTime();
         int lowPart;
         int highPart;
-        if (candidate.TryGetItem(Account.byq, out lowPart) != buy.None || candidate.TryGetItem(Account.byr, out highPart) != buy.None) {
+        if (candidate.TryGetItem(Account.TimeLow, out lowPart) != SearchResult.Success || candidate.TryGetItem(Account.TimeHigh, out highPart) != SearchResult.Success) {
             return false;
         }
 
         long totalMinutes = highPart << 16 | lowPart;
         totalMinutes += (int)Math.Round(runTime.TotalMinutes);
-        return candidate.GetItem(Account.byq, (int)(totalMinutes & 0xFFFFL)) == buy.None && candidate.GetItem(Account.byr, (int)(totalMinutes >> 16)) == buy.None;
+        return candidate.GetItem(Account.TimeLow, (int)(totalMinutes & 0xFFFFL)) == SearchResult.Success && candidate.GetItem(Account.TimeHigh, (int)(totalMinutes >> 16)) == SearchResult.Success;
     }
 
     internal static bool HasPermission(string? featureKey, SearchMode mode) {
@@ -569,10 +574,25 @@ public static class PrinterHelper {
             return false;
         }
 
-        return session?.GetProcessor() != null && session.GetProcessor().__n98b5816cbed6002b02d78f95(feature, mode);
+        return session?.GetProcessor() != null && session.GetProcessor().Search(feature, mode);
     }
 
-    public static void ShowActivationDialog() => new dje_zPBERAKD8AC8CVNQXF5JNEWM3H9QESPQZNX_ejd(session).ShowDialog();
+    /// <summary>
+    /// Lets the user choose the printer in the print dialog and keeps the choice where the report
+    /// pages take their printer from (ReportSettings.PrinterName, as the print settings page keeps it).
+    /// </summary>
+    public static void SelectPrinter() {
+        var reportSettings = AppHost.GetUserSettings().GetReportSettings();
+        var printDialog = new System.Windows.Controls.PrintDialog();
+        if (printDialog.ShowDialog() != true || printDialog.PrintQueue == null) {
+            return;
+        }
+
+        reportSettings.PrinterName = printDialog.PrintQueue.FullName;
+        SettingsManager.GetChangeTracker().NotifyChanged(reportSettings, null);
+    }
+
+    public static void ShowActivationDialog() => new PrintJobWindow(session).ShowDialog();
     public static void ShowRenewalDialog() => new DeviceInfoDialog(session).ShowDialog();
 
     internal static void SetStoreValue(Account account, int value) {

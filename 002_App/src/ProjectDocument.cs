@@ -1,6 +1,9 @@
 /// <summary>
-/// The project document that a database profile belongs to; a profile only keeps it.
+/// The kind of project document a database profile belongs to (ProfileSettings.GetDocument):
+/// ProjectManager works a read-only one in its read-only mode.
 /// </summary>
-public sealed class ProjectDocument
+public enum ProjectDocument
 {
+    None = 0,
+    ReadOnly = 1
 }

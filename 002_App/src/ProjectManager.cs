@@ -94,6 +94,12 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     internal static readonly string ConfigFileName;
 
+    /// <summary>
+    /// The separator of the lists the project's texts hold (statements, choices); the same one
+    /// RunInitScripts splits the initial statements with.
+    /// </summary>
+    internal static readonly string ListSeparator;
+
     private readonly GPathName projectFilePath;
 
     private readonly List<ProjectReference> projects;
@@ -211,6 +217,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             new SettingEntry() { Name = CacheDecoder.LookupString(1405698041), IsEncrypted = true, Value = CacheDecoder.LookupString(1405698011) }
         };
         ConfigFileName = CacheDecoder.LookupString(1405697842);
+        ListSeparator = CacheDecoder.LookupString(1405712768);
     }
 
     #endregion
@@ -286,7 +293,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             Logger.Log(CacheDecoder.LookupString(1405697764));
             return false;
         }
-        return CurrentProject().GetOptions().Profile.GetDocument() == DocumentKind.ReadOnly;
+        return CurrentProject().GetOptions().Profile.GetDocument() == ProjectDocument.ReadOnly;
     }
 
 
@@ -361,7 +368,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             }
             if (string.IsNullOrWhiteSpace(labels.GetHeader()))
             {
-                labels.SetHeader(AppHost.GetUserSettings().GetProjectSettings().ProjectName);
+                labels.SetHeader(AppHost.GetUserSettings().GetPageSettings().ProjectName);
             }
             if (string.IsNullOrEmpty(labels.GetHeader()))
             {
@@ -371,7 +378,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             SetCurrentProject(FindProjectByName(labels.GetHeader()));
             if (CurrentProject() == null)
             {
-                Logger.Log(CacheDecoder.LookupString(1405697754), AppHost.GetUserSettings().GetProjectSettings().ProjectName, (object)null, (Exception)null, Logger.LogOptions.None);
+                Logger.Log(CacheDecoder.LookupString(1405697754), AppHost.GetUserSettings().GetPageSettings().ProjectName, (object)null, (Exception)null, Logger.LogOptions.None);
                 return OpenResult.Failed;
             }
             SetContainer(labels);
@@ -439,28 +446,28 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         }
         MarkUsedDataSources();
         VerifyRegistry();
-        ProjectSelectionDialog dialog = new ProjectSelectionDialog(this);
+        ConfigPage dialog = new ConfigPage(this);
         bool? accepted = dialog.ShowDialog();
         if (accepted != true)
         {
             return false;
         }
-        if (string.IsNullOrEmpty(AppHost.GetUserSettings().GetProjectSettings().ProjectName))
+        if (string.IsNullOrEmpty(AppHost.GetUserSettings().GetPageSettings().ProjectName))
         {
             AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString076(), null, null, MessageOptions.None);
             return false;
         }
-        SetCurrentProject(FindProjectByName(AppHost.GetUserSettings().GetProjectSettings().ProjectName));
+        SetCurrentProject(FindProjectByName(AppHost.GetUserSettings().GetPageSettings().ProjectName));
         if (CurrentProject() == null)
         {
-            Logger.Log(CacheDecoder.LookupString(1405697595), AppHost.GetUserSettings().GetProjectSettings().ProjectName, (object)null, (Exception)null, Logger.LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405697595), AppHost.GetUserSettings().GetPageSettings().ProjectName, (object)null, (Exception)null, Logger.LogOptions.None);
             return false;
         }
         ColumnLabels labels = new ColumnLabels();
-        labels.SetPrefix(AppHost.GetUserSettings().GetProjectSettings().Prefix);
-        labels.SetPlaceholder(AppHost.GetUserSettings().GetProjectSettings().Placeholder);
-        labels.SetCaption(AppHost.GetUserSettings().GetProjectSettings().Caption);
-        labels.SetLegend(AppHost.GetUserSettings().GetProjectSettings().Legend);
+        labels.SetPrefix(AppHost.GetUserSettings().GetPageSettings().FirstValue);
+        labels.SetPlaceholder(AppHost.GetUserSettings().GetPageSettings().SecondValue);
+        labels.SetCaption(AppHost.GetUserSettings().GetPageSettings().ThirdValue);
+        labels.SetLegend(AppHost.GetUserSettings().GetPageSettings().FourthValue);
         bool opened = false;
         using (ReportPage page = new ReportPage())
         {
@@ -620,7 +627,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     private string GetSchemaVersion(ProjectReference project)
     {
-        if (project.GetSource().Name().Equals(KnownSources.Primary, StringComparison.InvariantCultureIgnoreCase))
+        if (project.GetSource().Name().Equals(CodeString.PrimaryKey, StringComparison.InvariantCultureIgnoreCase))
         {
             return QueryValue(CacheDecoder.LookupString(1405697281), QueryOptions.Optional);
         }
@@ -818,7 +825,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     {
         if (!IsConnected())
         {
-            return OpenDefaultDatabase();
+            return Open();
         }
         if (!CheckSchemaVersion())
         {
@@ -1131,7 +1138,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     public void VerifyRegistry()
     {
-        if (!PrinterHelper.IsDisabled())
+        if (!PrinterHelper.CanUseOffline())
         {
             CheckRegistryVersion(CacheDecoder.LookupString(1405682278), CacheDecoder.LookupString(1405682290), DeviceSettings.GetPath(), true);
         }
@@ -1538,6 +1545,42 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     }
 
 
+    /// <summary>
+    /// Opens the points of the selected database as a new coordinate source: the points the shared
+    /// batch of the range page (PointEditorPage2) selects, read from the main table or, given a
+    /// name, from the table of that name with the main table's layout (OdbcDatabase's alias). Null
+    /// when no database is selected or the points could not be read.
+    /// </summary>
+    public GDataSource LoadSource(string alias)
+    {
+        if (!HasDatabase() || !AppHost.HasActiveDocument())
+        {
+            return null;
+        }
+        // The loaded points are bound to the database's context (ItemSequence takes it as parent;
+        // SaveChanges and DeleteRemovedPoints write through it).
+        SetContext(CreateContext((string)GetDbId()));
+        if (GetContext() == null)
+        {
+            return null;
+        }
+        PointImportBatch batch = PointEditorPage2.getDialogData();
+        batch.SetSource(alias);
+        GDataSource source = AppHost.GetActiveDocument().CreateDataSource(GDataSource.DataContentsTypes.Coords, GDataSource.CreationFlags.UpdateTimeStamp);
+        if (source == null)
+        {
+            return null;
+        }
+        if (!LoadPoints(batch, source))
+        {
+            AppHelpers.RemoveSource(source);
+            return null;
+        }
+        return source;
+    }
+
+
+
     private ElementSet ReadRecord(GDbId dbId)
     {
         ValidationReport filter = ValidationReport.CreateForField(dbId, CurrentProject().GetSource().FindNamedItem());
@@ -1631,6 +1674,15 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     }
 
 
+    /// <summary>
+    /// The id as it is written to the record: its prefix rebuilt from its cadastre and zone parts.
+    /// </summary>
+    private static GPntId NormalizeId(GPntId id)
+    {
+        return new GPntId(id, id.GetNumPrefix().GetNormalized());
+    }
+
+
     private EntryList BuildFieldValues(ServiceContext setup, GPoint point, FieldFlags flags)
     {
         EntryList entries = new EntryList();
@@ -1711,7 +1763,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         }
         EntryList entries = BuildFieldValues(setup, point, flags);
         ValidationReport filter = BuildRecordFilter(setup, dbId, context.GetDbId());
-        new SessionGuard(this, CurrentProject());
+        new ExportJob(this, CurrentProject());
         int count = (GetSession() as OdbcDatabase).ExecuteUpdate(setup.GetHostInfo(), entries, filter);
         if (count > 1)
         {
@@ -1762,6 +1814,27 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     }
 
 
+    /// <summary>
+    /// A point goes to the database only with a fixed position and a valid id; what it lacks is
+    /// written to the report.
+    /// </summary>
+    private bool CheckPoint(GPoint point, PointRecorder recorder)
+    {
+        string label = string.Format(ReportResources.ResourceText048(), (object)recorder.GetTranslator().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full));
+        if (!point.IsFixed())
+        {
+            recorder.WriteRaw(string.Concat(label, ReportResources.ResourceText053()), ActionMode.Default);
+            return false;
+        }
+        if (!GPntId.IsValid(point.PntId()))
+        {
+            recorder.WriteRaw(string.Concat(label, ReportResources.ResourceText054()), ActionMode.Default);
+            return false;
+        }
+        return true;
+    }
+
+
     private bool InsertPoint(PointContext context, ServiceContext setup, GPoint point, ref GDbId dbId, PointRecorder recorder)
     {
         try
@@ -1805,7 +1878,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             {
                 entries.AddEntry(setup.GetSlot01(), dbId.ToString());
             }
-            new SessionGuard(this, CurrentProject());
+            new ExportJob(this, CurrentProject());
             if ((GetSession() as OdbcDatabase).ExecuteInsert(setup.GetHostInfo(), entries))
             {
                 if (!dbId.IsValid())
@@ -1962,7 +2035,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                     {
                         break;
                     }
-                    if (ExportPoint(point, recorder))
+                    if (StorePoint(point, recorder))
                     {
                         count++;
                     }
@@ -2001,6 +2074,24 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     {
         ValidationReport filter = BuildRecordFilter(setup, dbId, contextId);
         return QueryValue(string.Concat(CacheDecoder.LookupString(1405683347), setup.GetHostInfo().GetTableName()), filter, QueryOptions.None) != CacheDecoder.LookupString(1405707109);
+    }
+
+
+    /// <summary>
+    /// A record is the project's own unless its stored point type is '2' (a point taken over from
+    /// elsewhere): only own records get new coordinates and may be deleted.
+    /// </summary>
+    private bool IsOwnRecord(GDbId dbId)
+    {
+        ServiceContext setup = CurrentProject().GetSource().PrimarySetup();
+        if (setup.GetSlot12() == null)
+        {
+            return true;
+        }
+        ValidationReport filter = BuildRecordFilter(setup, dbId, GetDbId());
+        string query = string.Format(CacheDecoder.LookupString(1405683421), (object)setup.GetSlot12().GetAlias(), (object)setup.GetHostInfo().GetTableName());
+        string pointType = QueryValue(query, filter, QueryOptions.None);
+        return string.IsNullOrEmpty(pointType) || (GPntType)pointType != (GPntType)'2';
     }
 
 
@@ -2186,7 +2277,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                     if (UpdateStoredPoint(context, point, point.GetDbId(), recorder))
                     {
                         point.SetChangedAgainstDb(false);
-                        cursor.UpdateObject(point, transaction, GDataSource.UpdateMode.Default, GDataSource.UpdateScope.All);
+                        cursor.Update(point, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None);
                         count++;
                     }
                 }
@@ -2618,7 +2709,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                                     stored.SetNote(point.GetNote());
                                     stored.SetHighlighted(point.IsHighlighted());
                                     stored.SetLocked(point.IsLocked());
-                                    updated = cursor.UpdateObject(stored, transaction, GDataSource.UpdateMode.Default, GDataSource.UpdateScope.None);
+                                    updated = cursor.Update(stored, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None);
                                     cursor.SetAttribute(DataObjectAttributes.ChangedAgainstDb, false);
                                 }
                                 if (updated)

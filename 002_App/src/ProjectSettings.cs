@@ -35,6 +35,7 @@ public sealed class ProjectSettings
 	private readonly GraphSettings graphSettings = new GraphSettings();
 	private readonly ToolbarCombos history = new ToolbarCombos();
 	private readonly ColumnLayoutSettings columnLayouts = new ColumnLayoutSettings();
+	private readonly ContentSettings contentSettings = new ContentSettings();
 	private readonly SearchSettings searchOptions = new SearchSettings();
 	private readonly IntegrationSettings integrationSettings = new IntegrationSettings();
 	private readonly DistanceCheckSettings distanceCheckSettings = new DistanceCheckSettings();
@@ -236,6 +237,11 @@ public sealed class ProjectSettings
 	public ColumnLayoutSettings GetColumnLayouts()
 	{
 		return columnLayouts;
+	}
+
+	public ContentSettings GetContentSettings()
+	{
+		return contentSettings;
 	}
 
 	public SearchSettings GetSearchOptions()

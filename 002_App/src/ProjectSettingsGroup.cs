@@ -22,6 +22,9 @@ public sealed class ProjectSettingsGroup : ConfigurableItem
     private bool checkDuplicateIds;
     private bool fillCadastreData;
     private double searchTolerance;
+    private bool manualMatch;
+    private bool searchSecondary;
+    private bool completeOnly;
 
     [Setting(apan = "ProjectName")]
     public string ProjectName
@@ -119,5 +122,32 @@ public sealed class ProjectSettingsGroup : ConfigurableItem
     {
         get { return searchTolerance; }
         set { searchTolerance = value; }
+    }
+
+    /// <summary>
+    /// The database comparison of DatabaseSettingsView: points matched by their number (manual)
+    /// instead of by position within the search tolerance (automatic).
+    /// </summary>
+    [Setting(apan = "ManualMatch")]
+    public bool ManualMatch
+    {
+        get { return manualMatch; }
+        set { manualMatch = value; }
+    }
+
+    /// <summary>Whether the comparison searches the secondary coordinates too.</summary>
+    [Setting(apan = "SearchSecondary")]
+    public bool SearchSecondary
+    {
+        get { return searchSecondary; }
+        set { searchSecondary = value; }
+    }
+
+    /// <summary>Whether the comparison takes complete points only.</summary>
+    [Setting(apan = "CompleteOnly")]
+    public bool CompleteOnly
+    {
+        get { return completeOnly; }
+        set { completeOnly = value; }
     }
 }

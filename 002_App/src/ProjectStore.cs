@@ -28,9 +28,9 @@ public static class ProjectStore
         // is never listed.
         foreach (string key in keys)
         {
-            if (key.Contains(TheodoliteConfig.LookupKeyFirst))
+            if (key.Contains(CodeString.PrimaryKey))
             {
-                int index = key.IndexOf(TheodoliteConfig.LookupKeyFirst, StringComparison.Ordinal);
+                int index = key.IndexOf(CodeString.PrimaryKey, StringComparison.Ordinal);
                 if (index > 0)
                 {
                     names.Add(key.Substring(0, index)); // Just the name of the definition
@@ -64,15 +64,15 @@ public static class ProjectStore
             }
             if (setting.Key == CacheDecoder.LookupString(1405715752))
             {
-                cfg.SetBaseError((GNumericItem)RecordFormat.ParseDouble(setting.Value));
+                cfg.SetFirst((GNumericItem)RecordFormat.ParseDouble(setting.Value));
             }
             else if (setting.Key == CacheDecoder.LookupString(1405715746))
             {
-                cfg.SetCentering((GNumericItem)RecordFormat.ParseDouble(setting.Value));
+                cfg.SetSecond((GNumericItem)RecordFormat.ParseDouble(setting.Value));
             }
             else if (setting.Key == CacheDecoder.LookupString(1405715765))
             {
-                cfg.SetTargeting((GNumericItem)RecordFormat.ParseDouble(setting.Value));
+                cfg.SetLowerItem((GNumericItem)RecordFormat.ParseDouble(setting.Value));
             }
             else if (setting.Key == CacheDecoder.LookupString(1405744080))
             {
@@ -109,19 +109,19 @@ public static class ProjectStore
             }
             else if (setting.Key == CacheDecoder.LookupString(1405715831))
             {
-                setup.DistanceAccuracy().SetCentering((GNumericItem)RecordFormat.ParseDouble(setting.Value));
+                setup.DistanceAccuracy().SetSecond((GNumericItem)RecordFormat.ParseDouble(setting.Value));
             }
             else if (setting.Key == CacheDecoder.LookupString(1405715782))
             {
-                setup.DistanceAccuracy().SetTargeting((GNumericItem)RecordFormat.ParseDouble(setting.Value));
+                setup.DistanceAccuracy().SetLowerItem((GNumericItem)RecordFormat.ParseDouble(setting.Value));
             }
             else if (setting.Key == CacheDecoder.LookupString(1405715797))
             {
-                setup.AngleAccuracy().SetCentering((GNumericItem)RecordFormat.ParseDouble(setting.Value));
+                setup.AngleAccuracy().SetSecond((GNumericItem)RecordFormat.ParseDouble(setting.Value));
             }
             else if (setting.Key == CacheDecoder.LookupString(1405715626))
             {
-                setup.AngleAccuracy().SetTargeting((GNumericItem)RecordFormat.ParseDouble(setting.Value));
+                setup.AngleAccuracy().SetLowerItem((GNumericItem)RecordFormat.ParseDouble(setting.Value));
             }
         }
     }
@@ -136,12 +136,12 @@ public static class ProjectStore
         if (kind == CoordinateKind.Distance)
         {
             errors = setup.DistanceStats();
-            suffix = TheodoliteConfig.LookupKeyFirst;
+            suffix = CodeString.PrimaryKey;
         }
         else if (kind == CoordinateKind.Angle)
         {
             errors = setup.AngleStats();
-            suffix = TheodoliteConfig.LookupKeySecond;
+            suffix = CodeString.SecondaryKey;
         }
         else
         {
@@ -157,9 +157,9 @@ public static class ProjectStore
         string value = string.Format(CacheDecoder.LookupString(1405715602), new object[]
         {
             1,
-            errors.GetBaseError().GetValue(),
-            errors.GetCentering().GetValue(),
-            errors.GetTargeting().GetValue(),
+            errors.GetFirst().GetValue(),
+            errors.GetSecond().GetValue(),
+            errors.GetLowerItem().GetValue(),
             0,
             errors.GetItemCount(),
             errors.GetScale()
@@ -172,16 +172,16 @@ public static class ProjectStore
     /// </summary>
     private static bool SaveSetup(StationSetup setup)
     {
-        string key = setup.Name() + TheodoliteConfig.LookupKeyThird;
+        string key = setup.Name() + CodeString.TertiaryKey;
         string value = string.Format(CacheDecoder.LookupString(1405715492), new object[]
         {
             (double)setup.Orientation(),
             setup.AngleTolerance(),
             setup.DistanceTolerance(),
-            setup.DistanceAccuracy().GetCentering().GetValue(),
-            setup.DistanceAccuracy().GetTargeting().GetValue(),
-            setup.AngleAccuracy().GetCentering().GetValue(),
-            setup.AngleAccuracy().GetTargeting().GetValue()
+            setup.DistanceAccuracy().GetSecond().GetValue(),
+            setup.DistanceAccuracy().GetLowerItem().GetValue(),
+            setup.AngleAccuracy().GetSecond().GetValue(),
+            setup.AngleAccuracy().GetLowerItem().GetValue()
         });
         return SettingsManager.WriteValue(key, CacheDecoder.LookupString(1405715934), value);
     }
@@ -196,14 +196,14 @@ public static class ProjectStore
         // exist.
         setup.SetName(cfgName);
 
-        string distanceSettings = SettingsManager.ReadValue(cfgName + TheodoliteConfig.LookupKeyFirst, CacheDecoder.LookupString(1405715934));
+        string distanceSettings = SettingsManager.ReadValue(cfgName + CodeString.PrimaryKey, CacheDecoder.LookupString(1405715934));
         // The distance defaults are 0.01 and 0.05; the angle defaults below are 0.02 and 0.05.
         setup.SetDistanceStats(LoadStandardErrors(distanceSettings, (GAngle)0.01, (GAngle)0.05));
 
-        string angleSettings = SettingsManager.ReadValue(cfgName + TheodoliteConfig.LookupKeySecond, CacheDecoder.LookupString(1405715934));
+        string angleSettings = SettingsManager.ReadValue(cfgName + CodeString.SecondaryKey, CacheDecoder.LookupString(1405715934));
         setup.SetAngleStats(LoadStandardErrors(angleSettings, (GAngle)0.02, (GAngle)0.05));
 
-        string setupSettings = SettingsManager.ReadValue(cfgName + TheodoliteConfig.LookupKeyThird, CacheDecoder.LookupString(1405715934));
+        string setupSettings = SettingsManager.ReadValue(cfgName + CodeString.TertiaryKey, CacheDecoder.LookupString(1405715934));
         LoadSetup(setup, setupSettings);
 
         return setup;
@@ -226,9 +226,9 @@ public static class ProjectStore
     {
         // Writing null to each of the three keys removes the project. The result is true whether
         // or not the keys existed.
-        SettingsManager.WriteValue(cfgName + TheodoliteConfig.LookupKeyFirst, CacheDecoder.LookupString(1405715934), null);
-        SettingsManager.WriteValue(cfgName + TheodoliteConfig.LookupKeySecond, CacheDecoder.LookupString(1405715934), null);
-        SettingsManager.WriteValue(cfgName + TheodoliteConfig.LookupKeyThird, CacheDecoder.LookupString(1405715934), null);
+        SettingsManager.WriteValue(cfgName + CodeString.PrimaryKey, CacheDecoder.LookupString(1405715934), null);
+        SettingsManager.WriteValue(cfgName + CodeString.SecondaryKey, CacheDecoder.LookupString(1405715934), null);
+        SettingsManager.WriteValue(cfgName + CodeString.TertiaryKey, CacheDecoder.LookupString(1405715934), null);
 
         return true;
     }

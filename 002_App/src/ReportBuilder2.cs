@@ -185,9 +185,9 @@ internal class ReportBuilder2
         if (!GetDataSet().GetSavable())
         {
             TextTable table = new TextTable();
-            table.AddEntry(ResourceStrings3.GetResourceText058(), GetDataSet().GetOptions().Name, DataType.Unset, CellFlags.None);
-            table.AddEntry(ResourceStrings3.GetResourceText057(), GetDataSet().GetOptions().Description, DataType.Unset, CellFlags.None);
-            table.AddEntry(ResourceStrings3.GetResourceText059(), GetDataSet().GetOptions().Remark, DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings3.GetResourceText058(), GetDataSet().GetOptions().headerTitle, DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings3.GetResourceText057(), GetDataSet().GetOptions().headerAuthor, DataType.Unset, CellFlags.None);
+            table.AddEntry(ResourceStrings3.GetResourceText059(), GetDataSet().GetOptions().headerNote, DataType.Unset, CellFlags.None);
             writer.ApplyLayout(table, FormatOptions.None);
             writer.WriteBlankLines(1);
         }
@@ -197,10 +197,10 @@ internal class ReportBuilder2
     {
         if (!GetDataSet().GetSavable())
         {
-            writer.WriteRaw(string.Format(ResourceStrings3.GetResourceText089(), GetDataSet().GetOptions().StartTime.ToString(AdjustmentRunner2.LookupKeyOne)), ActionMode.None);
-            writer.WriteRaw(string.Format(ResourceStrings3.GetResourceText096(), GetDataSet().GetOptions().Sigma.ToString(CacheDecoder.LookupString(1405707371))), ActionMode.None);
-            writer.WriteRaw(string.Format(ResourceStrings3.GetResourceText093(), GetDataSet().GetOptions().Correction.ToString(CacheDecoder.LookupString(1405707371))), ActionMode.None);
-            writer.WriteRaw(string.Format(ResourceStrings3.GetResourceText090(), GetDataSet().GetOptions().EndTime.ToString(AdjustmentRunner2.LookupKeyOne)), ActionMode.None);
+            writer.WriteRaw(string.Format(ResourceStrings3.GetResourceText089(), GetDataSet().GetOptions().Alpha.ToString(AdjustmentRunner2.LookupKeyOne)), ActionMode.None);
+            writer.WriteRaw(string.Format(ResourceStrings3.GetResourceText096(), GetDataSet().GetOptions().auxDistanceB.ToString(CacheDecoder.LookupString(1405707371))), ActionMode.None);
+            writer.WriteRaw(string.Format(ResourceStrings3.GetResourceText093(), GetDataSet().GetOptions().auxDistanceA.ToString(CacheDecoder.LookupString(1405707371))), ActionMode.None);
+            writer.WriteRaw(string.Format(ResourceStrings3.GetResourceText090(), GetDataSet().GetOptions().Beta.ToString(AdjustmentRunner2.LookupKeyOne)), ActionMode.None);
         }
     }
 }

@@ -277,12 +277,12 @@ public static class ReportWriter
             if (measData.HasHz())
             {
                 recorder.SetValue(2, measData.GetHz());
-                if (set.GetAngleTrack().HasValue())
+                if (set.GetAngleTrack().GetIsValid())
                 {
                     recorder.SetValue(3, measData.GetHzWeight());
                     // The deviation is mean minus observed; normalizing keeps the angle in range,
                     // for example across the zero direction.
-                    difference = (GAngle)set.GetAngleTrack().GetValue() - measData.GetHz();
+                    difference = (GAngle)set.GetAngleTrack().GetHeading() - measData.GetHz();
                     hzDifference = difference.Normalize();
                     recorder.SetValue(4, hzDifference);
                 }
@@ -290,10 +290,10 @@ public static class ReportWriter
             if (measData.HasZenith())
             {
                 recorder.SetValue(5, measData.GetZenith());
-                if (set.GetHeightTrack().HasValue())
+                if (set.GetHeightTrack().GetIsValid())
                 {
                     recorder.SetValue(6, measData.GetZenithWeight());
-                    difference = (GAngle)set.GetHeightTrack().GetValue() - measData.GetZenith();
+                    difference = (GAngle)set.GetHeightTrack().GetHeading() - measData.GetZenith();
                     zenithDifference = difference.Normalize();
                     recorder.SetValue(7, zenithDifference);
                 }
@@ -301,21 +301,21 @@ public static class ReportWriter
             if (measData.HasDistance())
             {
                 recorder.SetValue(8, measData.GetDistance());
-                if (set.GetDistanceTrack().HasValue())
+                if (set.GetDistanceTrack().GetIsValid())
                 {
                     recorder.SetValue(9, measData.GetDistanceWeight());
                     // Distance and height deviations are plain differences and are not normalized.
-                    distanceDifference = (GDistance)set.GetDistanceTrack().GetValue() - measData.GetDistance();
+                    distanceDifference = (GDistance)set.GetDistanceTrack().GetHeading() - measData.GetDistance();
                     recorder.SetValue(10, distanceDifference);
                 }
             }
             if (measData.HasHeightDiff())
             {
                 recorder.SetValue(11, measData.GetHeightDiff());
-                if (set.GetCoordinateTrack().HasValue())
+                if (set.GetCoordinateTrack().GetIsValid())
                 {
                     recorder.SetValue(12, measData.GetHeightWeight());
-                    heightDifference = (GHeight)set.GetCoordinateTrack().GetValue() - measData.GetHeightDiff();
+                    heightDifference = (GHeight)set.GetCoordinateTrack().GetHeading() - measData.GetHeightDiff();
                     recorder.SetValue(13, heightDifference);
                     // The return value is not used, so this call has no effect on the table.
                     RegionClassifier.Classify((double)heightDifference, (double)heightDifference, styles.GetQuaternary(), stationSetup.AngleAccuracy());
@@ -336,21 +336,21 @@ public static class ReportWriter
         // Averages row: only the means that are present, placed under the matching value columns.
         recorder.WriteTrailer(ActionMode.LineBreak);
         recorder.SetTextValue(1, ResourceStrings8.AverageLabel());
-        if (set.GetAngleTrack().HasValue())
+        if (set.GetAngleTrack().GetIsValid())
         {
-            recorder.SetValue(2, set.GetAngleTrack().GetValue());
+            recorder.SetValue(2, set.GetAngleTrack().GetHeading());
         }
-        if (set.GetHeightTrack().HasValue())
+        if (set.GetHeightTrack().GetIsValid())
         {
-            recorder.SetValue(5, set.GetHeightTrack().GetValue());
+            recorder.SetValue(5, set.GetHeightTrack().GetHeading());
         }
-        if (set.GetDistanceTrack().HasValue())
+        if (set.GetDistanceTrack().GetIsValid())
         {
-            recorder.SetValue(8, set.GetDistanceTrack().GetValue());
+            recorder.SetValue(8, set.GetDistanceTrack().GetHeading());
         }
-        if (set.GetCoordinateTrack().HasValue())
+        if (set.GetCoordinateTrack().GetIsValid())
         {
-            recorder.SetValue(11, set.GetCoordinateTrack().GetValue());
+            recorder.SetValue(11, set.GetCoordinateTrack().GetHeading());
         }
         recorder.FlushRecords(null);
         recorder.WriteBlankLines(1);

@@ -50,7 +50,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
         {
             return false;
         }
-        return cacheableSource.nkn(doEnsureConnectivity);
+        return cacheableSource.ApplyCoordinateMode(doEnsureConnectivity);
     }
 
     /// <summary>
@@ -107,7 +107,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
                     // A false from func leaves the point unwritten. The first failed write ends
                     // the loop, so later points stay unchanged.
                     if (func(nextPoint))
-                        if (! measCursor.Validate(nextPoint, genCon, GDataSource.cgb.Replace, 0))
+                        if (! measCursor.Validate(nextPoint, genCon, NotifyMode.Deferred, 0))
                             break;
                 }
 
@@ -122,7 +122,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
 
     public bool CommitPoints(GDataSource dataSource)
     {
-        return ForEachPoint(dataSource, p => { p.GetPrimaryGeometry().anlx(); return true; });
+        return ForEachPoint(dataSource, p => { p.GetPrimaryGeometry().ClearPosition(); return true; });
     }
 
     /// <summary>
@@ -132,7 +132,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
     {
         bool retVal = ForEachPoint(dataSource, (point) =>
         {
-            point.GetSecondaryGeometry().anlx();
+            point.GetSecondaryGeometry().ClearPosition();
             return true;
         });
         if (retVal && (! dataSource.HasSelection()))
@@ -151,7 +151,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
         return ForEachPoint(dataSource, p =>
         {
             if (p.GetSecondaryGeometry().IsFixed() && MathUtil.IsNearZero((double)p.GetSecondaryGeometry().GetCoordinateA(), 1e-08) && MathUtil.IsNearZero((double)p.GetSecondaryGeometry().GetCoordinateB(), 1e-08))
-                { p.GetSecondaryGeometry().anlx(); return true; } return false;
+                { p.GetSecondaryGeometry().ClearPosition(); return true; } return false;
         });
     }
 
@@ -214,7 +214,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
     public bool FilterByMs(GDataSource dataSource)
     {
         TryApplyFlag(dataSource, true);
-        return ForEachPoint(dataSource, p => GeometryValidator.ghh(p));
+        return ForEachPoint(dataSource, p => GeometryValidator.NormalizePrecisionFlags(p));
     }
 
     public bool CheckPointState(GDataSource dataSource)
@@ -236,7 +236,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
         {
             if (point.GetPrimaryGeometry().GetPrecision().IsPrecisionDigit())
             {
-                point.GetPrimaryGeometry().anlz(); return true;
+                point.GetPrimaryGeometry().ClearPrecision(); return true;
             }
             return false;
         });
@@ -248,7 +248,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
         {
             if (point.GetSecondaryGeometry().GetPrecision().IsPrecisionDigit())
             {
-                point.GetSecondaryGeometry().anlz(); return true;
+                point.GetSecondaryGeometry().ClearPrecision(); return true;
             }
             return false;
         });
@@ -263,7 +263,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
         {
             if (point.IsAuxiliary())
             {
-                point.GetPrimaryGeometry().anlt(); return true;
+                point.GetPrimaryGeometry().ClearHeight(); return true;
             }
             return false;
         });
@@ -337,13 +337,13 @@ public sealed partial class SelectionEditor : SourceSearchBase
                     // An unfixed orientation point is reported, but its geometry is still copied.
                     if (! orientationPoint.IsFixed())
                     {
-                        ItemUpdater.acbl(ErrorIds.lev(), orientationPoint.PntId());
+                        ItemUpdater.ReportError(ErrorIds.lev(), orientationPoint.PntId());
                     }
 
                     toBeOrientedPoint.CopyActiveGeometryFrom(orientationPoint);
 
                     // Any failed write ends the whole loop, not just this point.
-                    if (! measCursor.Validate(toBeOrientedPoint, genCon, GDataSource.cgb.ocj, 0))
+                    if (! measCursor.Validate(toBeOrientedPoint, genCon, NotifyMode.Final, 0))
                     {
                         break;
                     }
@@ -370,7 +370,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
         }
 
         // A null document coordinate source ends the method before any prompt.
-        GDataSource gPntIdCacheDataSource = AppHost.GetActiveDocument().__n7d79c86fe2016f9f2523e796(GDataSource.DataContentsTypes.Coords, 0);
+        GDataSource gPntIdCacheDataSource = AppHost.GetActiveDocument().CreateDataSource(GDataSource.DataContentsTypes.Coords, 0);
         if (gPntIdCacheDataSource == null)
         {
             return false;
@@ -459,7 +459,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
             {
                 if (gPoint.HasPoint())
                 {
-                    if (!(gPoint.GetExtendedA().__n6b02307cb294445f67f8d06f(gPoint.GetExtendedB())))
+                    if (!(gPoint.GetExtendedA().Equals(gPoint.GetExtendedB())))
                     {
                         pointCursor.Select(GDataObject.ElementSelectionStates.Selected, ObjectFlags.None);
                     }

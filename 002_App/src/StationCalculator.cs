@@ -1807,6 +1807,76 @@ public sealed partial class StationCalculator : SourceSearchBase
     }
 
     /// <summary>
+    /// Writes the list of the primary source's records to the polar export file
+    /// (PolarExportSettings.GetExportTarget, set by FilterPage): one line a record, tab-separated,
+    /// the columns the flags choose (FilterPage sets one flag a ticked column) in the order of
+    /// CalcFlags, then the horizontal direction, zenith angle and distance. False without a usable
+    /// source or target file, or when the file cannot be written (logged).
+    /// </summary>
+    public bool Run()
+    {
+        if (!CheckDataSource(GetPrimarySource()))
+            return false;
+        string path = AppHost.GetUserSettings().GetPolarExportSettings().GetExportTarget().GetPath();
+        if (string.IsNullOrWhiteSpace(path))
+            return false;
+        ValueFormatter formatter = GeometryFactory.GetFormatter();
+        string equipment = AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().Name();
+        GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.CursorTypes.SearchCursor, null);
+        cursor.SetSearchFlags(GetSearchFlags());
+        try
+        {
+            using (System.IO.StreamWriter writer = new System.IO.StreamWriter(path, false))
+            {
+                while (cursor.MoveNext())
+                {
+                    GMeasData meas = cursor.ReadMeasData();
+                    if (meas == null)
+                        return false;
+                    List<string> fields = new List<string>();
+                    DateTime observed = meas.GetObserved();
+                    bool dated = GDataObject.IsValidDate(observed);
+                    if ((GetFlags() & CalcFlags.Number) != 0)
+                        fields.Add(formatter.Format(meas.PntId().GetNumber()));
+                    if ((GetFlags() & CalcFlags.Name) != 0)
+                        fields.Add(formatter.Format(meas.PntId(), ValueFormatter.FormatOptions.Compact).Trim());
+                    if ((GetFlags() & CalcFlags.Code) != 0)
+                        fields.Add(meas.IsPntCodeValid() ? formatter.Format(meas.GetCode()) : string.Empty);
+                    if ((GetFlags() & CalcFlags.Description) != 0)
+                        fields.Add(meas.HasNote2() ? meas.GetNote() : string.Empty);
+                    if ((GetFlags() & CalcFlags.Zone) != 0)
+                        fields.Add(formatter.Format(meas.PntId().GetZpmzNo()));
+                    if ((GetFlags() & CalcFlags.EquipmentName) != 0)
+                        fields.Add(equipment ?? string.Empty);
+                    if ((GetFlags() & CalcFlags.EquipmentHeight) != 0)
+                        fields.Add(meas.HasInstrumentHeight() ? formatter.Format(meas.GetInstrumentHeight()) : string.Empty);
+                    if ((GetFlags() & CalcFlags.HeightFromDescriptions) != 0)
+                        fields.Add(meas.HasTargetHeight() ? formatter.Format(meas.GetTargetHeight()) : string.Empty);
+                    if ((GetFlags() & CalcFlags.ObservationDate) != 0)
+                        fields.Add(dated ? observed.ToString("d", System.Globalization.CultureInfo.CurrentCulture) : string.Empty);
+                    if ((GetFlags() & CalcFlags.ObservationTime) != 0)
+                        fields.Add(dated ? observed.ToString("T", System.Globalization.CultureInfo.CurrentCulture) : string.Empty);
+                    fields.Add(meas.HasHzAngle() ? formatter.Format(meas.GetHzAngle()) : string.Empty);
+                    fields.Add(meas.HasZAngle() ? formatter.Format(meas.GetZAngle()) : string.Empty);
+                    fields.Add(meas.HasDistance() ? formatter.Format(meas.GetDistance()) : string.Empty);
+                    writer.WriteLine(string.Join("\t", fields));
+                }
+            }
+        }
+        catch (System.IO.IOException ex)
+        {
+            Logger.Log(path, ex, Logger.LogOptions.None);
+            return false;
+        }
+        catch (UnauthorizedAccessException ex)
+        {
+            Logger.Log(path, ex, Logger.LogOptions.None);
+            return false;
+        }
+        return true;
+    }
+
+    /// <summary>
     /// Executes calculations
     /// </summary>
     public bool ExecuteCalculation()

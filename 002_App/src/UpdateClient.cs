@@ -259,12 +259,12 @@ public sealed partial class UpdateClient : EmptyBase
             format = CacheDecoder.LookupString(1405776219);
         }
 
-        if (!string.IsNullOrWhiteSpace(GlobalState.Instance.rht))
+        if (!string.IsNullOrWhiteSpace(GlobalState.Instance.Header))
         {
-            format = format + GlobalState.Instance.rht.ToLower() + CacheDecoder.LookupString(1405701933);
+            format = format + GlobalState.Instance.Header.ToLower() + CacheDecoder.LookupString(1405701933);
         }
 
-        return string.Format(format, (object)GlobalState.Instance.rhv.ToLower(), (object)GlobalState.Instance.rho, (object)GlobalState.Instance.rhp);
+        return string.Format(format, (object)GlobalState.Instance.Footer.ToLower(), (object)GlobalState.Instance.Major, (object)GlobalState.Instance.Minor);
     }
 
     public PathName GetVersionDirectory()
@@ -280,10 +280,10 @@ public sealed partial class UpdateClient : EmptyBase
     public bool IsUpdateAvailable()
     {
         // upgrade if version is later
-        if (GlobalState.Instance.rho == this.GetProductId() && GlobalState.Instance.rhp == this.GetChannelId())
+        if (GlobalState.Instance.Major == this.GetProductId() && GlobalState.Instance.Minor == this.GetChannelId())
         {
-            if (this.GetMajorVersion() > GlobalState.Instance.rhq
-                || (this.GetMajorVersion() == GlobalState.Instance.rhq && this.GetMinorVersion() > GlobalState.Instance.rhr))
+            if (this.GetMajorVersion() > GlobalState.Instance.Revision
+                || (this.GetMajorVersion() == GlobalState.Instance.Revision && this.GetMinorVersion() > GlobalState.Instance.Timeout))
                 return true;
         }
         return false;
@@ -291,11 +291,11 @@ public sealed partial class UpdateClient : EmptyBase
 
     private static PathName GetUpdatesRoot()
     {
-        PathName simpleZalsatraPath = PathUtil.GetTempSubdirectory(null).Combine(Paths.GameFolder).Combine(new ResourcePath(CacheDecoder.LookupString(1405776032) + GlobalState.Instance.rho.ToString())).Combine(new ResourcePath(GlobalState.Instance.rhp.ToString()));
+        PathName simpleZalsatraPath = PathUtil.GetTempSubdirectory(null).Combine(Paths.GameFolder).Combine(new ResourcePath(CacheDecoder.LookupString(1405776032) + GlobalState.Instance.Major.ToString())).Combine(new ResourcePath(GlobalState.Instance.Minor.ToString()));
 
-        if (!string.IsNullOrWhiteSpace(GlobalState.Instance.rht))
+        if (!string.IsNullOrWhiteSpace(GlobalState.Instance.Header))
         {
-            simpleZalsatraPath = simpleZalsatraPath.Combine(GlobalState.Instance.rht.ToLower());
+            simpleZalsatraPath = simpleZalsatraPath.Combine(GlobalState.Instance.Header.ToLower());
         }
 
         return simpleZalsatraPath;
@@ -307,7 +307,7 @@ public sealed partial class UpdateClient : EmptyBase
     /// <returns></returns>
     public bool HasValidExecutable()
     {
-        if (!ExecutableChecker.gyh(this.GetExecutableName(), GlobalState.Instance.rhr))
+        if (!ExecutableChecker.CompNumber(this.GetExecutableName(), GlobalState.Instance.Timeout))
             return false;
 
         return true;
@@ -358,8 +358,8 @@ public sealed partial class UpdateClient : EmptyBase
                     Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405776079), (object)upgrade), null);
 
 
-                    if (upgrade.GetProductId() == GlobalState.Instance.rho
-                        && upgrade.GetChannelId() == GlobalState.Instance.rhp
+                    if (upgrade.GetProductId() == GlobalState.Instance.Major
+                        && upgrade.GetChannelId() == GlobalState.Instance.Minor
                         && (upgrade.GetMajorVersion() * 10000 + upgrade.GetMinorVersion()) > maxVersionNumber)
                     {
                         maxVersionNumber = upgrade.GetMajorVersion() * 10000 + upgrade.GetMinorVersion();

@@ -18,4 +18,13 @@ public abstract partial class ViewBase2
         FollowCursor = 32,
         FullWidth = 64,
     }
+
+    /// <summary>
+    /// Where the keyboard focus goes when the page's window has loaded (SetFocusMode).
+    /// </summary>
+    public enum FocusMode
+    {
+        Window = 0,
+        Content = 1,
+    }
 }

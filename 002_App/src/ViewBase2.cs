@@ -49,10 +49,34 @@ public abstract partial class ViewBase2 : PageBase
 
 	protected ViewBase2()
 	{
-		xtg(false);
-		ign(false);
+		ShowInTaskbar = false;
+		IsTabStop = false;
 		base.PreviewKeyDown += OnPreviewKeyDown;
-		igk(FocusMode.Content);
+		SetFocusMode(FocusMode.Content);
+	}
+
+	private FocusMode focusMode;
+
+	/// <summary>
+	/// Where the keyboard focus goes when the window has loaded: Content moves it to the first
+	/// control that takes it, so Enter (OnPreviewKeyDown) works from the start; Window leaves it.
+	/// </summary>
+	public void SetFocusMode(FocusMode mode)
+	{
+		if (focusMode != FocusMode.Content && mode == FocusMode.Content)
+		{
+			Loaded += OnLoadedFocusContent;
+		}
+		else if (focusMode == FocusMode.Content && mode != FocusMode.Content)
+		{
+			Loaded -= OnLoadedFocusContent;
+		}
+		focusMode = mode;
+	}
+
+	private void OnLoadedFocusContent(object sender, RoutedEventArgs e)
+	{
+		MoveFocus(new TraversalRequest(FocusNavigationDirection.First));
 	}
 
 	/// <summary>
@@ -102,10 +126,11 @@ public abstract partial class ViewBase2 : PageBase
 			{
 				return;
 			}
-			// For Num-scoped bindings, cur runs before the confirm or move.
+			// For Num-scoped bindings, NotifyChange (the point of the typed id fills the group) runs
+			// before the confirm or move.
 			if (binding.Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num)
 			{
-				cur(binding.Key());
+				NotifyChange(binding.Key());
 			}
 			if ((GetNavigationState().GetNavigationFlags() & LayoutFlags.EnterConfirms) != 0)
 			{

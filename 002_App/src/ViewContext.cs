@@ -79,4 +79,12 @@ public sealed class ViewContext : ViewBase3
   {
     return MessageDialogs.GetOwnerWindow();
   }
+
+  /// <summary>
+  /// The user's export settings, where a document's export options are remembered.
+  /// </summary>
+  public ExportDataSettings GetSettings()
+  {
+    return AppHost.GetUserSettings().GetExportSettings();
+  }
 }

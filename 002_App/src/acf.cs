@@ -17,6 +17,7 @@ public class acf
     private bool readOnly;
     private bool? multiSelect;
     private bool numbered;
+    private bool checkable;
 
     public EntryCollection GetItems()
     {
@@ -136,5 +137,19 @@ public class acf
     public void SetNumbered(bool value)
     {
         numbered = value;
+    }
+
+    /// <summary>
+    /// Whether the rows are checked on and off in the list (MeasureWindow's rows, taken into the
+    /// adjustment or left out through their check box column).
+    /// </summary>
+    public bool IsCheckable()
+    {
+        return checkable;
+    }
+
+    public void SetCheckable(bool value)
+    {
+        checkable = value;
     }
 }

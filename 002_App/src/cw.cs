@@ -192,7 +192,7 @@ public static class CommandRouter {
 				AppHost.ShowErrorMessage(LogLevel3.Info, input, null, null, MessageOptions.None);
 			}
 
-			if (EqualsIgnoreCase(cmd, aic.aid.mpr)) {
+			if (EqualsIgnoreCase(cmd, DdeConstants.PointCommand)) {
 				StationRecord coords = new StationRecord();
 				using (IniFile ini = new IniFile()) {
 					GPoint origin = new GPoint(GDataObject.CreationOptions.Unknown);
@@ -369,7 +369,7 @@ public static class CommandRouter {
 			}
 		}
 
-		IWindowHandleHolder menu_glist = DragDropHelper.mmn(menuName);
+		IWindowHandleHolder menu_glist = DragDropHelper.FindWindowHolder(menuName);
 		if (menu_glist != null) {
 			menu_glist.SetHandle(pSender);
 		}

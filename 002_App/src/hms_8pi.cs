@@ -645,7 +645,7 @@ internal sealed class PointFilters
                 return true;
             }
 
-            Zalsatra.Core.BaseTypes.GPntId.cfr kind = point.PntId().GetStatus();
+            Zalsatra.Core.BaseTypes.GPntId.IdStatus kind = point.PntId().GetStatus();
             int pointNumber = (int)point.PntId().GetCadastreNo();
             string rangeMessage = null;
             foreach (PointFilters.FilterEntry entry in this)
@@ -655,7 +655,7 @@ internal sealed class PointFilters
                 // changes even when it then fails.
                 if (!(entry.GetDbId() != dbId))
                 {
-                    if (kind == Zalsatra.Core.BaseTypes.GPntId.cfr.Section)
+                    if (kind == Zalsatra.Core.BaseTypes.GPntId.IdStatus.None)
                     {
                         if (pointNumber != entry.GetSection())
                         {
@@ -665,7 +665,7 @@ internal sealed class PointFilters
                         point.SetPntId(new Zalsatra.Core.BaseTypes.GPntId(point.PntId(), new Zalsatra.Core.BaseTypes.GCadastreNo((int?)entry.GetCadastreNumber())));
                     }
 
-                    if (kind == Zalsatra.Core.BaseTypes.GPntId.cfr.Number)
+                    if (kind == Zalsatra.Core.BaseTypes.GPntId.IdStatus.Short)
                     {
                         if (pointNumber != entry.GetNumber())
                         {
@@ -675,7 +675,7 @@ internal sealed class PointFilters
                         point.SetPntId(new Zalsatra.Core.BaseTypes.GPntId(point.PntId(), new Zalsatra.Core.BaseTypes.GCadastreNo((int?)entry.GetCadastreNumber())));
                     }
 
-                    if (kind == Zalsatra.Core.BaseTypes.GPntId.cfr.Cadastre && pointNumber != entry.GetCadastreNumber())
+                    if (kind == Zalsatra.Core.BaseTypes.GPntId.IdStatus.Full && pointNumber != entry.GetCadastreNumber())
                     {
                         continue;
                     }
@@ -718,7 +718,7 @@ internal sealed class PointFilters
             {
                 recorder.WriteRaw(string.Concat(prefix, rangeMessage), default(ActionMode));
             }
-            else if (kind == Zalsatra.Core.BaseTypes.GPntId.cfr.Cadastre)
+            else if (kind == Zalsatra.Core.BaseTypes.GPntId.IdStatus.Full)
             {
                 recorder.WriteRaw(string.Concat(prefix, string.Format(ReportResources.ResourceText040(), (object)pointNumber)), default(ActionMode));
             }

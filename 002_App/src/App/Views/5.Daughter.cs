@@ -23,7 +23,7 @@ namespace App.Views {
    InitializeComponent();
    SetModel(_tool);
    RegisterDataSource(PageKeys.SourceObjects, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
-   SetMessageSource(AppHost.GetMessageHub().GetCurrentSource());
+   SetDataSource(AppHost.GetMessageHub().GetCurrentDataSource());
 
    _grid.SetItems(Points());
    _grid.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText157());
@@ -37,11 +37,11 @@ namespace App.Views {
    this.AttachHotspot(new DragDropInfo(PageKeys.PointObjects, BindingMode.ReadWrite));
    this.AttachHotspot(new DragDropInfo(PageKeys.MeasureObjects, BindingMode.Write));
    DetachHotspot(PageKeys.ResultObjects);
-   SetPointList(_tool.Points);
-   SetLayoutFlags(new ControlBinding(PageKeys.MeasureObjects, ControlName.OrthogonalPerp), ViewBase2.LayoutFlags.ExpandColumn);
-   SetTabOrder(new ControlBinding[] {
-    new ControlBinding(PageKeys.PointObjects, ControlName.OrthogonalPerp),
-    PageKeys.AddButtonKey });
+   SetPointList(_tool.Calibration);
+   SetNavigationTarget(new ControlBinding(PageKeys.MeasureObjects, ControlName.OrthogonalPerp), ViewBase2.LayoutFlags.ExpandColumn);
+   GetPanel().AddNavigationColumns(
+    new NavigationColumn(PageKeys.PointObjects, ControlName.OrthogonalPerp),
+    new NavigationColumn(PageKeys.AddButtonKey.Key(), PageKeys.AddButtonKey.Scope()));
   }
 
   static readonly BindingSet _commands = new BindingSet(new CommandDescriptor[] {
@@ -59,7 +59,7 @@ namespace App.Views {
   }
   public override bool InitializeDefaults(int mode) {
    AppHelpers.SetLayerPriorityForViews((FieldFormWindow)this, AppHelpers.LayerPriority.Default);
-   SetImage(AppHelpers.GetSecondaryKey().Combine(new PathSegment(CacheDecoder.LookupString(1405731926))));
+   LoadPath(AppHelpers.GetSecondaryKey().Combine(new PathSegment(CacheDecoder.LookupString(1405731926))), null);
    _grid.SetCurrentIndex(0);
    SetPrefixAndNum(PageKeys.MeasureObjects, new GPntId(new GNumPrefix(73965100137L), new GNum(1)));
    SetMeasure(PageKeys.MeasureObjects, ControlName.OrthogonalRad, new GDistance(5.48));
@@ -74,8 +74,16 @@ namespace App.Views {
    return _commands;
   }
 
+  /// <summary>
+  /// The calibration whose pairs the page lists (TransformEditorWindow keeps its document the same
+  /// way).
+  /// </summary>
+  CalibrationTransform _pointList;
+  void SetPointList(CalibrationTransform value) {
+   _pointList = value;
+  }
   ItemCollection3 Points() {
-   return _tool.Points.Records;
+   return _tool.Calibration.points;
   }
   GDataSource GetDataSource() {
    return GetDataSources()[0];
@@ -91,8 +99,8 @@ namespace App.Views {
   }
   public void RefreshResults() {
    _tool.SetReference(new PointRecorder((IDocumentHost)_tool));
-   _tool.Points.SetChanged(false);
-   if (_tool.Points.NeedsPreparation()) {
+   _tool.Calibration.SetValidity(false);
+   if (_tool.Calibration.CanCalculate()) {
     _tool.Prepare();
    }
    // Spacing and precision are recomputed before the grid is redrawn, and button states are
@@ -109,7 +117,7 @@ namespace App.Views {
    EnableControl(PageKeys.KeySaveButtonKey);
    // Calculate, show and save are first enabled and then disabled together with the same message
    // when there are no points, so they always share one state.
-   if (!_tool.Points.HasPoints()) {
+   if (!_tool.Calibration.IsTransformValid()) {
     DisableControl(PageKeys.CalculateButtonKey, global::LocalizedStrings.ResourceString252());
     DisableControl(PageKeys.KeyShowButtonKey, global::LocalizedStrings.ResourceString252());
     DisableControl(PageKeys.KeySaveButtonKey, global::LocalizedStrings.ResourceString252());
@@ -139,13 +147,13 @@ namespace App.Views {
    }
    // Index -1 appends at the end, so the refresh below selects the new last row.
    Points().InsertEntry(info, -1);
-   if (_tool.Points.IsAutoRefresh()) {
+   if (_tool.HasValidSource()) {
     RefreshResults();
    }
    _grid.SetFlagsAndIndex(_grid.GetItems().GetCount() - 1);
-   SetModified(false);
+   SetDefaultState(false);
    // The last point number is kept for the next entry, while both offset fields are emptied.
-   SetLastPntId(PageKeys.PointObjects, point.PntId());
+   SetPrefixAndNum(PageKeys.PointObjects, point.PntId());
    ClearField(PageKeys.PointObjects, ControlName.OrthogonalRad);
    ClearField(PageKeys.PointObjects, ControlName.OrthogonalPerp);
    return true;
@@ -202,7 +210,7 @@ namespace App.Views {
    if (args.GetKey() == EventKind.ButtonClick) {
     if (args.GetSource().Scope() == ControlName.BtnKeyShow) {
      CoordinateDialog dialog = new CoordinateDialog();
-     dialog.Fill(_tool.Points);
+     dialog.SetTransform(_tool.Calibration);
      dialog.Show();
     }
     if (args.GetSource() == PageKeys.AddButtonKey) {
@@ -213,7 +221,7 @@ namespace App.Views {
      // Results are refreshed only when a row was removed. Afterwards the last row is selected, or
      // -1 is passed when the list is now empty.
      if (_grid.RemoveItemAt(index)) {
-      SetModified(false);
+      SetDefaultState(false);
       RefreshResults();
       _grid.SetFlagsAndIndex(_grid.GetItems().GetCount() - 1);
      }
@@ -240,7 +248,7 @@ namespace App.Views {
    }
    // The along and perpendicular values are read first, and X and Y are set only after all three
    // reads succeed.
-   if (!TryReadPointData(PageKeys.MeasureObjects, _tool.Origin.Point, args, ValueFormatter.ParseOptions.AnyFormat)) {
+   if (!ReadPntId(PageKeys.MeasureObjects, _tool.Origin.Point, args, ValueFormatter.ParseOptions.AnyFormat) || !ReadPointAttributes(PageKeys.MeasureObjects, _tool.Origin.Point, args, ValueFormatter.ParseOptions.AnyFormat)) {
     return false;
    }
    // The along-line value goes to X and the perpendicular value goes to Y.
@@ -263,22 +271,22 @@ namespace App.Views {
    // without a message.
    if (args.GetModifier() == Modifiers2.Confirm) {
     _advancePntId = false;
-    if (!_tool.Points.HasPoints()) {
+    if (!_tool.Calibration.IsTransformValid()) {
      AppHost.ShowErrorMessage(LogLevel3.Warning, global::LocalizedStrings.ResourceString029(), null, null, MessageOptions.None);
      return false;
     }
    }
-   if (!_tool.Points.HasPoints()) {
+   if (!_tool.Calibration.IsTransformValid()) {
     return false;
    }
-   return _tool.HandleInput(args);
+   return _tool.TryProcess(args);
   }
   internal override void UpdateCalculatedResult(BuildNode args) {
    SetPointRecord(PageKeys.ResultObjects, _tool.PendingPoint.Point);
    _tool.DrawPendingPoint();
    // Storing needs auto store on and a complete pending point. The journal boundary and the
    // advance flag are set only when TryStorePoint reports success.
-   if (_autoStore && _tool.PendingPoint.IsComplete() && AppHost.GetMessageHub().TryStorePoint(GetDataSource(), _tool.PendingPoint.Point, (CoordinateContext)null, (ElementHost)_tool, (KeyBinding2)null, (IScope)null)) {
+   if (_autoStore && _tool.PendingPoint.HasPoint() && AppHost.GetMessageHub().StoreCoordinate(GetDataSource(), _tool.PendingPoint.Point, (CoordinateContext)null, (ElementHost)_tool, (KeyBinding2)null, (IScope)null)) {
     ChangeJournal.MarkBoundary(null);
     _advancePntId = true;
    }
@@ -304,7 +312,7 @@ namespace App.Views {
    // Only enabled rows count, and rows without a precision digit are skipped. The first usable
    // value seeds the result and later ones keep the worst. With no usable rows the default value
    // is returned.
-   foreach (PointRecord5 row in Points().GetEntries().Where(x => x.IsEnabled)) {
+   foreach (PointRecord5 row in Points().GetEntries().Where(x => x.AllVisible)) {
     PositionErrorInfo info = row as PositionErrorInfo;
     if (info.Point().GetPrecision().IsPrecisionDigit()) {
      if (!prec.HasValue()) prec = info.Point().GetPrecision();
@@ -332,7 +340,7 @@ namespace App.Views {
    // Other column kinds, such as the check box, keep the current order but still refresh the grid.
    switch (kind) {
     case ColumnKind.PntId:
-     _grid.GetItems().GetEntries().Sort((x, y) => (x as PositionErrorInfo).Point().PntId().CompareTo((y as PositionErrorInfo).Point().PntId(), options));
+     _grid.GetItems().GetEntries().Sort((x, y) => (x as PositionErrorInfo).Point().PntId().CompareWithOptions((y as PositionErrorInfo).Point().PntId(), options));
      break;
     case ColumnKind.CoordDiff_X:
      _grid.GetItems().GetEntries().Sort((x, y) => (x as PositionErrorInfo).DifferencePoint.GetCoordinateA().CompareTo((y as PositionErrorInfo).DifferencePoint.GetCoordinateA(), options));

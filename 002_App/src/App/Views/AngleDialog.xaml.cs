@@ -102,36 +102,36 @@ namespace App.Views
         internal override void ShowAngles(BuildNode node)
         {
             SetItemLocalInfo(ControlIds.ValueBox1, string.Format(Ralralia.CYLERIX.OBVINO.UITablet.VirGIn.CHM.Modeling.Properties.Resources.label_CalcTheStartAngle,
-                calculator.Output.GetStartAngle()));
+                calculator.Output.GetRadius()));
             // The calculator returns these angles in radians, and they are converted to degrees
             // for display, e.g. π/4 gives 45. The start angle above is shown without this
             // conversion.
             SetItemLocalInfo(ControlIds.ValueBox2, string.Format(Ralralia.CYLERIX.OBVINO.UITablet.VirGIn.CHM.Modeling.Properties.Resources.label_KeyCgAddAngle,
-                calculator.Output.GetInitialAngle() * 180 / Math.PI));
+                calculator.Output.GetLatitude() * 180 / Math.PI));
 
             SetItemLocalInfo(ControlIds.ValueBox3, string.Format(Ralralia.CYLERIX.OBVINO.UITablet.VirGIn.CHM.Modeling.Properties.Resources.label_KeyCgAddAngle,
-                calculator.Output.GetReductionAngle() * 180 / Math.PI));
+                calculator.Output.GetLongitude() * 180 / Math.PI));
 
             SetItemLocalInfo(ControlIds.ValueBox4, string.Format(Ralralia.CYLERIX.OBVINO.UITablet.VirGIn.CHM.Modeling.Properties.Resources.label_KeyCgAddAngle,
-                calculator.Output.GetCurveAngle() * 180 / Math.PI));
+                calculator.Output.GetScaledAngle() * 180 / Math.PI));
 
 
             // A length of zero or less leaves the old text in the box and unchecks the option
             // instead, so the option cannot stay on for a curve that has no length.
-            if (calculator.Output.GetBaseCurveLength() > 0)
+            if (calculator.Output.GetScaleFactor() > 0)
             {
                 SetItemLocalInfo(ControlIds.ExtraBox1, string.Format(Ralralia.CYLERIX.OBVINO.UITablet.VirGIn.CHM.Modeling.Properties.Resources.label_CurveLen,
-                    calculator.Output.GetBaseCurveLength()));
+                    calculator.Output.GetScaleFactor()));
             }
             else
             {
                 SetChecked(ControlIds.OptionCheck1, false);
             }
 
-            if (calculator.Output.GetReductionCurveLength() > 0)
+            if (calculator.Output.GetRatio() > 0)
             {
                 SetItemLocalInfo(ControlIds.ExtraBox2, string.Format(Ralralia.CYLERIX.OBVINO.UITablet.VirGIn.CHM.Modeling.Properties.Resources.label_CurveLen,
-                    calculator.Output.GetReductionCurveLength()));
+                    calculator.Output.GetRatio()));
             }
             else
             {
@@ -141,10 +141,10 @@ namespace App.Views
             // The OK button is enabled only here, when a positive reduction length exists;
             // ClearEditFields disables it again, so apply stays off until a later calculation
             // yields a length.
-            if (calculator.Output.GetReductionLength() > 0)
+            if (calculator.Output.GetScaledValue() > 0)
             {
                 SetItemLocalInfo(ControlIds.ExtraBox3, string.Format(Ralralia.CYLERIX.OBVINO.UITablet.VirGIn.CHM.Modeling.Properties.Resources.label_CurveLen,
-                    calculator.Output.GetReductionLength()));
+                    calculator.Output.GetScaledValue()));
                 SetItemEnabled(ControlIds.OkButton, true);
             }
         }
@@ -171,7 +171,7 @@ namespace App.Views
             if (IsExist(ControlIds.OptionCheck1))
             {
                 calculator.Input.SetFlags(calculator.Input.GetFlags() |
-                    LambertConicTransform.ProjectionFlags.BaseCurve);
+                    LambertConicTransform.ProjectionFlags.Origin);
             }
 
             // The reduction curve is requested only when the picked point is valid; the base curve
@@ -179,14 +179,14 @@ namespace App.Views
             if (IsExist(ControlIds.OptionCheck2) && calculator.Input.GetPoint().IsValid())
             {
                 calculator.Input.SetFlags(calculator.Input.GetFlags() |
-                    LambertConicTransform.ProjectionFlags.ReductionCurve);
+                    LambertConicTransform.ProjectionFlags.Delta);
             }
 
             var temp = GetItemValue(ControlIds.ExtraBox4, ParseOptions.All, null);
 
             // The trimmed text is stored as it is, and a null from an empty box passes through as
             // null; the calculator decides how such text becomes a length.
-            calculator.Output.SetReductionLength(temp?.Trim());
+            calculator.Output.SetLabel(temp?.Trim());
 
             return true;
         }
@@ -220,7 +220,7 @@ namespace App.Views
                 // The section is updated first, then the change is announced, and only then is the
                 // same section handed to the change tracker, so listeners see the new reduction
                 // before it is recorded.
-                AppHost.GetUserSettings().GetSection().SetReduction(calculator.Output.GetReductionLength(), calculator.Output.GetPreTopLength());
+                AppHost.GetUserSettings().GetSection().SetReduction(calculator.Output.GetScaledValue(), calculator.Output.GetLabel());
                 EventBus.Raise(NotificationKind.ReductionsChanged, null);
                 SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetSection(), null);
             }

@@ -158,9 +158,10 @@ namespace App.Views
             GDistance curOffset;
             // A null result means the point could not be placed on the alignment; results and
             // recorder values are then left untouched.
-            if (m_oRPropData.FindPointOnAlignment(m_original, out curChainage, out curOffset) != null)
+            if ((m_outputCentr = m_oRPropData.FindPointOnAlignment(m_original, out curChainage, out curOffset)) != null)
             {
-                // m_outputCentr is shown and recorded as the second coordinate pair.
+                // The foot point on the alignment (m_outputCentr) is shown and recorded as the
+                // second coordinate pair.
                 SetPointRecord(ColumnBindings.ResultGroup, m_outputCentr);
                 SetCellValue(ColumnBindings.ChainageColumn, curChainage);
                 SetCellValue(ColumnBindings.OffsetColumn, curOffset);

@@ -87,8 +87,8 @@ namespace App.Views
 			AppHost.GetUserSettings().GetPointProcessingSettings().UseCenterForm = this.IsChecked(CalcFieldKeys.ThirdControlField);
 			AppHost.GetUserSettings().GetPointProcessingSettings().UseHeightForm = this.IsChecked(CalcFieldKeys.FourthControlField);
 			
-			this.command.GetSourceState().SetOverwriteExisting(AppHost.GetUserSettings().GetPointProcessingSettings().OverwriteExisting);
-			this.command.GetSourceState().SetUseMeterForm(AppHost.GetUserSettings().GetPointProcessingSettings().UseMeterForm);				
+			this.command.GetSourceState().SetSelectedOnly(AppHost.GetUserSettings().GetPointProcessingSettings().OverwriteExisting);
+			this.command.GetSourceState().SetUsedResetNeeded(AppHost.GetUserSettings().GetPointProcessingSettings().UseMeterForm);				
 			
 			this.command.GetSourceState().SetSource(this.GetDataSources()[0]);
 			this.command.GetSourceHolder().SetSource(this.GetDataSources()[1]);

@@ -264,5 +264,20 @@ namespace App.Views {
                 return GetResourceManager().GetString("PointListTitle", resourceCulture);
             }
         }
+
+        /// <summary>
+        /// The column names of the point list of PointListWindow (one field a column); the
+        /// resource name is the method name, as with PointListTitle.
+        /// </summary>
+        public static string PointListColumns() {
+            return GetResourceManager().GetString("PointListColumns", resourceCulture);
+        }
+
+        /// <summary>
+        /// The column names of the result list of PointListWindow (one field a column).
+        /// </summary>
+        public static string ResultListColumns() {
+            return GetResourceManager().GetString("ResultListColumns", resourceCulture);
+        }
     }
 }

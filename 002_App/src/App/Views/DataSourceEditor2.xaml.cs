@@ -75,7 +75,7 @@ namespace App.Views {
             if (g_DataSource != null) {
                 // When the source's engine lacks precision support, both digit fields show
                 // read-only "not available" text.
-                if (!g_DataSource.GetEngine ().GetCapabilities ().Supports (Settings2.Precision)) {
+                if (g_DataSource.GetEngine ().GetPrecisionInfo () == null) {
                     SetReadOnly (SourceEditorIds.PrimaryDigitsId, Strings.NotAvailable ());
                     SetReadOnly (SourceEditorIds.SecondaryDigitsId, Strings.NotAvailable ());
                 }
@@ -197,7 +197,7 @@ namespace App.Views {
             } else {
                 int digits;
                 if (GetValue (SourceEditorIds.PrimaryDigitsId, out digits, ValueFormatter.ParseOptions.Integer)) {
-                    GetDataSource ().GetPrecision ().SetPrimaryDigits (GetFormatter ().CheckRange (digits, 0, AppHost.GetFormatSettings () [DataType.X].GetMaxDigits ()));
+                    GetDataSource ().GetPrecision ().SetPrimaryDigits (GetFormatter ().CheckRange (digits, 0, AppHost.GetFormatSettings () [DataType.X].GetDecimalPlaces ()));
                 } else {
                     // When this returns false, the attribute and range values above have already
                     // been written to the source.
@@ -210,7 +210,7 @@ namespace App.Views {
             } else {
                 int digits;
                 if (GetValue (SourceEditorIds.SecondaryDigitsId, out digits, ValueFormatter.ParseOptions.Integer)) {
-                    GetDataSource ().GetPrecision ().SetSecondaryDigits (GetFormatter ().CheckRange (digits, 0, AppHost.GetFormatSettings () [DataType.Z].GetMaxDigits ()));
+                    GetDataSource ().GetPrecision ().SetSecondaryDigits (GetFormatter ().CheckRange (digits, 0, AppHost.GetFormatSettings () [DataType.Z].GetDecimalPlaces ()));
                 } else {
                     return false;
                 }

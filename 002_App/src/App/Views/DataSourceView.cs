@@ -1370,7 +1370,7 @@ namespace App.Views
                         if (record.HasIndex(index))
                         {
                             string text = string.Format(
-                                dataSource.GetGeometryNames().GetSettings()[index].GetFormat(),
+                                dataSource.GetGeometryNames().GetSettings()[index].GetExtraText(),
                                 record.GetExtendedInfo(index).GetValue());
                             table.DrawCell.Invoke(record, column, text, top, formatType, brush);
                         }
@@ -1401,18 +1401,18 @@ namespace App.Views
                 {
                     this.DrawBadge(top, ColumnLayout.MeasLockSection, 0);
                 }
-                // Line-start rows get a badge whose brush shows whether the line is a station
-                // orientation line, a control line or another line.
+                // Line-start rows get a badge whose brush shows the hidden state of the records
+                // after the station (unchanged, all shown or hidden), which a click on it toggles.
                 if (record.MatchesFilter(AttributeFilter.LineStart))
                 {
                     int brushIndex;
-                    GDataSource.LineKind otherKind;
-                    GDataSource.LineKind lineKind = (cursor.GetDataSource() as GDataSource_MeasData).ResolveVisibility(cursor, out otherKind);
-                    if (lineKind == GDataSource.LineKind.StationOrientationLine)
+                    GDataSource.cga otherKind;
+                    GDataSource.cga lineKind = (cursor.GetDataSource() as GDataSource_MeasData).ResolveVisibility(cursor, out otherKind);
+                    if (lineKind == GDataSource.cga.Unchanged)
                     {
                         brushIndex = ColumnLayout.StationLine;
                     }
-                    else if (lineKind == GDataSource.LineKind.ControlLine)
+                    else if (lineKind == GDataSource.cga.ShowAll)
                     {
                         brushIndex = ColumnLayout.ControlLine;
                     }

@@ -35,7 +35,7 @@ namespace App.Views
 				// preselected.
 				SetSelectedValue(AppHost.GetUserSettings().GetRecordSettings().LastRecordId);
 			}
-			table = projectManager.CurrentProject().GetDatabase().GetRecordTable();
+			table = projectManager.CurrentProject().GetSource().FindNamedItem();
 			if (table == null)
 			{
 				Logger.Log(CacheDecoder.LookupString(1405736470));
@@ -44,7 +44,7 @@ namespace App.Views
 			CreateColumns();
 			// The reader is opened before the first load; LoadRows reads it to its end, so it is
 			// not reread.
-			reader = projectManager.GetReaderFactory().OpenReader(projectManager, projectManager.CurrentProject().GetDatabase().GetRecordTable(), null, null, true);
+			reader = projectManager.GetSession().OpenReader(projectManager, projectManager.CurrentProject().GetSource().FindNamedItem(), null, null, true);
 			LoadRows(0);
 		}
 
@@ -120,14 +120,14 @@ namespace App.Views
 			reader.IsEof();
 			int i, keyIndex;
 			long highest = 0L;
-			keyIndex = projectManager.CurrentProject().GetDatabase().GetRecordTable().IndexOf(LookupKeys.LookupKeyOne);
+			keyIndex = projectManager.CurrentProject().GetSource().FindNamedItem().IndexOf(LookupKeys.LookupKeyOne);
 			RowView row;
 			PointRecord5 entry;
 			ElementSet record;
 			int selected;
 			while ((record = reader.GetElements(QueryOptions.None)) != null)
 			{
-				row = new RowView(projectManager.CurrentProject().GetDatabase().GetRecordTable());
+				row = new RowView(projectManager.CurrentProject().GetSource().FindNamedItem());
 				row.AllVisible = false;
 				row.rowData = record;
 				rows.GetItems().InsertEntry(row, -1);
@@ -179,7 +179,7 @@ namespace App.Views
 				// even if opening fails.
 				AppHost.GetUserSettings().GetRecordSettings().LastRecordId = (string)row.GetRecordId();
 				SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetRecordSettings(), null);
-				if (projectManager.OpenRecord(row.GetRecordId()))
+				if (projectManager.ChangeDatabase(row.GetRecordId()))
 				{
 					return ResultCode.Done;
 				}

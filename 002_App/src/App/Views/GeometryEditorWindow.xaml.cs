@@ -355,7 +355,7 @@ namespace App.Views
             {
                 visibility = Visibility.Visible;
                 string summary = string.Format(GetPrimarySettings().GetMetadataValue(LocalizedStrings4.LocalizedText073()),
-                    GetPrimarySettings().Format(_adjustment.Result.Scale), GetPrimarySettings().Format(_adjustment.Result.ModelScale), GetPrimarySettings().Format(_adjustment.Result.MapScale));
+                    GetPrimarySettings().Format(_adjustment.Result.ErrorTotal), GetPrimarySettings().Format(_adjustment.Result.ErrorX), GetPrimarySettings().Format(_adjustment.Result.ErrorY));
                 SetFieldValue(ElementKeys.EditOneTarget, summary);
             }
             else

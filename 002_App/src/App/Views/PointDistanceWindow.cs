@@ -194,7 +194,7 @@ namespace App.Views
                 _dsCalcBasePntOrgildCrd = AppHelpers.CreateSourceFromKey("BasePntOrgildCrd") as CacheableSource;
                 CalcWorkflow.ConfigureColumn(_dsCalcBasePntOrgildCrd, _items[tag] + "を選択してください。", IValidatable.WindowFlags.None);
                 // Only the base point source is marked temporary.
-                _dsCalcBasePntOrgildCrd.SetIsTemporary(true);
+                _dsCalcBasePntOrgildCrd.SetUnnamed(true);
                 GetSources().SetAt(0, _dsCalcBasePntOrgildCrd);
             }
             else if (tag == 1)
@@ -372,7 +372,7 @@ namespace App.Views
                     // active document is used and shown in the secondary slot.
                     if (GetSources()[1] == null)
                     {
-                        GDataSource ds = AppHost.GetActiveDocument().FindDataSource(GDataSource.DataContentsTypes.Coords, GDataSource.SearchScope.Default);
+                        GDataSource ds = AppHost.GetMessageHub().GetDataSources().Find(source => source.IsCoordinates());
                         if (ds != null)
                         {
                             m_Arg.SetSecondarySource(ds);

@@ -549,6 +549,16 @@ namespace App.Views
 
         internal bool IsInfoEnabled() => infoEnabled;
 
+        /// <summary>
+        /// Shows the axis labels of the X and Y rows (the constructor calls it only when compact
+        /// output is off).
+        /// </summary>
+        private void SetLabels(params ControlBinding[] labels)
+        {
+            foreach (ControlBinding label in labels)
+                ShowField(label, true);
+        }
+
         private GPoint currentPoint;
         private bool infoEnabled;
 

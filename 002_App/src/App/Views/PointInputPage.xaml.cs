@@ -285,7 +285,7 @@ namespace App.Views
         this.graphOptions.SetFlags(this.graphOptions.GetFlags() | LabelFlags.ListParallel);
       if (this.IsChecked(PointInputPage.ControlIds.ListOrthogonalFlag))
         this.graphOptions.SetFlags(this.graphOptions.GetFlags() | LabelFlags.ListOrthogonal);
-      if (this.IsPreviewEnabled())
+      if (this.IsPreviewEnabled(node))
         this.graphOptions.SetFlags(this.graphOptions.GetFlags() | LabelFlags.Preview);
       if (this.IsChecked(PointInputPage.ControlIds.WriteBottomFlag))
         this.graphOptions.SetFlags(this.graphOptions.GetFlags() | LabelFlags.WriteBottom);
@@ -314,6 +314,15 @@ namespace App.Views
           return false;
       }
       return true;
+    }
+
+    /// <summary>
+    /// A preview run (the page's Preview event) computes and draws without writing, like the
+    /// Preview flags of the calculators.
+    /// </summary>
+    private bool IsPreviewEnabled(BuildNode node)
+    {
+      return node != null && node.GetKey() == EventKind.Preview;
     }
 
     internal override ResultCode RunCalculation(BuildNode node)

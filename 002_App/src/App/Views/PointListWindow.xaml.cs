@@ -383,9 +383,9 @@ namespace App.Views
             {
                 // When the active layer holds a data source, its formatted name fills the source
                 // box before the point is added.
-                if (session.GetLayers().GetActive().GetSource() != null)
+                if (session.GetLayers().GetSettings().GetModel() != null)
                 {
-                    GDataSource source = session.GetLayers().GetActive().GetSource() as GDataSource;
+                    GDataSource source = session.GetLayers().GetSettings().GetModel() as GDataSource;
                     if (source != null)
                     {
                         string sourceName = fitter.GetReference().GetTranslator().Format((IFileLocator)source);

@@ -23,7 +23,7 @@ namespace App.Views
     internal PrintJobWindow(IEditSession session)
       : this()
     {
-      if (!PrinterHelper.IsAvailable(session))
+      if (!PrinterHelper.IsProviderAvailable(session))
         return;
       int packed;
       // The TryGetItem results are ignored; the sign checks below decide whether the values read
@@ -108,7 +108,7 @@ namespace App.Views
         this.DisableControl(PrintJobWindow.StatusMap.OkButton, Strings.NoSessionError());
       // ProcessorNotReady is added only when a processor exists and reports itself invalid; a
       // missing processor adds no error.
-      if (this.GetJobSettings()?.GetSession()?.GetProcessor() == null || this.GetJobSettings().GetSession().GetProcessor().IsValid())
+      if (this.GetJobSettings()?.GetSession()?.GetProcessor() == null || this.GetJobSettings().GetSession().GetProcessor().IsBusy())
         return;
       this.DisableControl(PrintJobWindow.StatusMap.OkButton, Strings.ProcessorNotReady());
     }
@@ -130,10 +130,10 @@ namespace App.Views
         AppHost.ShowErrorMessage(LogLevel3.Error, MessageResources2.NameRequired(), (string) null, (Exception) null, MessageOptions.None);
         return ResultCode.Invalid;
       }
-      ValueSet fileNameFilterValue = PrinterHelper.ParseFilter(this.GetInputName());
+      ValueSet fileNameFilterValue = PrinterHelper.ParseFeatureKey(this.GetInputName());
       // The duplicate check is skipped when the filter does not parse or no session or processor
       // is present, so such names always pass.
-      if (fileNameFilterValue != null && this.GetJobSettings().GetSession() != null && this.GetJobSettings().GetSession().GetProcessor() != null && this.GetJobSettings().GetSession().GetProcessor().Contains(fileNameFilterValue, SearchMode.Exact))
+      if (fileNameFilterValue != null && this.GetJobSettings().GetSession() != null && this.GetJobSettings().GetSession().GetProcessor() != null && this.GetJobSettings().GetSession().GetProcessor().Search(fileNameFilterValue, SearchMode.None))
       {
         AppHost.ShowErrorMessage(LogLevel3.Info, MessageResources2.NameExists(), (string) null, (Exception) null, MessageOptions.None);
         return ResultCode.Handled;

@@ -56,7 +56,7 @@ namespace App.Views
 				Logger.Log(CacheDecoder.LookupString(1405737943), CiId_ButtonUnit, null, Logger.LogOptions.None);
 				return;
 			}
-			_mContentsDefinition = _mProject.CurrentProject().GetDirectory().GetFieldTable();
+			_mContentsDefinition = _mProject.CurrentProject().GetSource().FindNamedItem();
 			if (_mContentsDefinition == null)
 			{
 				Logger.Log(CacheDecoder.LookupString(1405736470));
@@ -548,22 +548,22 @@ namespace App.Views
 		{
 			var row = (_mGrid.GetItems() as RecordRowCollection).GetRow(index);
 			var report = ValidationReport.CreateForField(row.GetRecordId(), _mContentsDefinition);
-			_mReader = _mProject.GetDataStore().OpenReader(_mProject, _mProject.CurrentProject().GetDirectory().GetFieldTable(), report, null, true);
+			_mReader = _mProject.GetSession().OpenReader(_mProject, _mProject.CurrentProject().GetSource().FindNamedItem(), report, null, true);
 			_mReader.IsEof();
 			if (_mReader.ReadNext(QueryOptions.None) == null)
 			{
 				Logger.Log(string.Format(CacheDecoder.LookupString(1405737345), row.GetRecordId()));
 				return row;
 			}
-			ResolveReferences(row.GetRecordId(), _mProject.CurrentProject().GetDirectory().GetFieldTable(), row);
+			ResolveReferences(row.GetRecordId(), _mProject.CurrentProject().GetSource().FindNamedItem(), row);
 			return row;
 		}
 
 		private void ReloadRecords()
 		{
-			var fields = _mProject.CurrentProject().GetDirectory().GetFieldTable();
+			var fields = _mProject.CurrentProject().GetSource().FindNamedItem();
 			var sortField = fields.GetFields().FirstOrDefault(field => string.Equals(field.GetAlias(), gLastIndexName, StringComparison.OrdinalIgnoreCase));
-			_mReader = _mProject.GetDataStore().OpenReader(_mProject, fields, null, sortField, !gLastIndexSortedAsc);
+			_mReader = _mProject.GetSession().OpenReader(_mProject, fields, null, sortField, !gLastIndexSortedAsc);
 			_mGrid.GetItems().ClearEntries();
 			_mReader.IsEof();
 			var maxKey = 0L;
@@ -620,7 +620,7 @@ namespace App.Views
 				}
 				else
 				{
-					foreach (var row in _mProject.GetDataStore().QueryItems(field.GetId(), QueryOptions.None))
+					foreach (var row in _mProject.QueryAll(field.GetId(), QueryOptions.None))
 						AddComboItem(binding, new KeyValueItem2(row.GetItems()[0].GetText(), row.GetItems()[1].GetText()));
 					SelectComboItem(binding, value);
 				}
@@ -630,17 +630,17 @@ namespace App.Views
 
 		private void PickRecord()
 		{
-			var dialog = new RecordPickerDialog();
+			var dialog = new RegistrationDialog();
 			if (dialog.ShowDialog() == true)
 			{
-				SetFieldValue(CacheDecoder.LookupString(1405695165), dialog.GetRecord().GetNumber());
-				SetFieldValue(CacheDecoder.LookupString(1405737408), dialog.GetRecord().GetName());
-				SetFieldValue(CacheDecoder.LookupString(1405695020), dialog.GetRecord().GetArea());
-				SetFieldValue(CacheDecoder.LookupString(1405737427), dialog.GetRecord().GetRemark());
-				SetFieldValue(CacheDecoder.LookupString(1405737275), dialog.GetRecord().GetSystem());
-				SetFieldValue(CacheDecoder.LookupString(1405737222), dialog.GetRecord().GetZone());
-				SetFieldValue(CacheDecoder.LookupString(1405737241), dialog.GetRecord().GetDatum());
-				SetFieldValue(CacheDecoder.LookupString(1405695197), dialog.GetRecord().GetReference());
+				SetFieldValue(CacheDecoder.LookupString(1405695165), dialog.GetRecord().GetTitle());
+				SetFieldValue(CacheDecoder.LookupString(1405737408), dialog.GetRecord().GetSubtitle());
+				SetFieldValue(CacheDecoder.LookupString(1405695020), dialog.GetRecord().GetPrefix());
+				SetFieldValue(CacheDecoder.LookupString(1405737427), dialog.GetRecord().GetCaption());
+				SetFieldValue(CacheDecoder.LookupString(1405737275), dialog.GetRecord().GetHeader());
+				SetFieldValue(CacheDecoder.LookupString(1405737222), dialog.GetRecord().GetFooter());
+				SetFieldValue(CacheDecoder.LookupString(1405737241), dialog.GetRecord().GetSummary());
+				SetFieldValue(CacheDecoder.LookupString(1405695197), dialog.GetRecord().GetSeparator());
 			}
 		}
 
@@ -668,7 +668,7 @@ namespace App.Views
 
 		private RecordRow CreateEmptyRow()
 		{
-			var fields = _mProject.CurrentProject().GetDirectory().GetFieldTable();
+			var fields = _mProject.CurrentProject().GetSource().FindNamedItem();
 			var row = new RecordRow(fields);
 			row.Values = new ElementSet();
 			row.Values.SetItems(new TextHolder[fields.GetFields().Count]);
@@ -814,7 +814,7 @@ namespace App.Views
 		{
 			var filters = new RuleSetProvider(GetImportFilters());
 			var dialog = new FileOpenTool(global::DialogBase.DialogKind.Unknown);
-			dialog.SetInitialFolder(gHtmlLegendDir);
+			dialog.SetInitialDirectory(gHtmlLegendDir);
 			if (!dialog.ShowOpenDialog(filters))
 				return (GDbId) (string) null;
 			var id = _mProject.ResolveDatabaseId(dialog.GetFileName(), (GDbId) (string) null);
@@ -846,12 +846,12 @@ namespace App.Views
 					return false;
 				}
 				var arguments = new StringBuilder();
-				arguments.Append('"').Append(((int) _mProject.CurrentProject().GetSettings().Mode.GetKind()).ToString()).Append('"');
-				arguments.Append(CacheDecoder.LookupString(1405737339)).Append(EscapeArgument(_mProject.GetContainer().GetServer())).Append('"');
-				arguments.Append(CacheDecoder.LookupString(1405737339)).Append(EscapeArgument(_mProject.GetContainer().GetDatabase())).Append('"');
+				arguments.Append('"').Append(((int) _mProject.CurrentProject().GetOptions().Profile.GetDocument()).ToString()).Append('"');
+				arguments.Append(CacheDecoder.LookupString(1405737339)).Append(EscapeArgument(_mProject.GetContainer().GetPrefix())).Append('"');
+				arguments.Append(CacheDecoder.LookupString(1405737339)).Append(EscapeArgument(_mProject.GetContainer().GetFooter())).Append('"');
 				arguments.Append(CacheDecoder.LookupString(1405737339)).Append(EscapeArgument(GetCurrentRecordId())).Append('"');
 				arguments.Append(CacheDecoder.LookupString(1405737339)).Append(EscapeArgument(ProxySettings.GetProxyAddress())).Append('"');
-				GPathName toolPath = AppHost.GetCommands().GetToolsFolder().Combine(CacheDecoder.LookupString(1405737292)).Combine(new PathSegment(CacheDecoder.LookupString(1405737287)));
+				GPathName toolPath = AppHost.GetCommands().GetBaseFolder().Combine(CacheDecoder.LookupString(1405737292)).Combine(new PathSegment(CacheDecoder.LookupString(1405737287)));
 				if (!CheckToolVersion(toolPath))
 					return false;
 				Registrar.GetOrCreate(typeof(AdjustmentRunner));
@@ -901,7 +901,7 @@ namespace App.Views
 		private bool InitializeRecord(GDbId id)
 		{
 			var statement = string.Concat(CacheDecoder.LookupString(1405737103), string.Format(CacheDecoder.LookupString(1405736972), id), string.Format(CacheDecoder.LookupString(1405737066), id), string.Format(CacheDecoder.LookupString(1405737066), id), string.Format(CacheDecoder.LookupString(1405738923), id));
-			return _mProject.ExecuteStatement(statement, QueryOptions.None, null);
+			return _mProject.Execute(statement, QueryOptions.None, null);
 		}
 
 		private bool SaveRecord()
@@ -1084,7 +1084,7 @@ namespace App.Views
 			}
 			AppHost.GetUserSettings().GetEditorSettings().LastDatabaseId = (string) row.GetRecordId();
 			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetEditorSettings(), null);
-			if (_mProject.IsOpen(row.GetRecordId()))
+			if (_mProject.IsCurrentDatabase(row.GetRecordId()))
 				return ResultCode.Reopen;
 			return ResultCode.Success;
 		}
@@ -1151,7 +1151,7 @@ namespace App.Views
 			{
 				if (Values != null)
 				{
-					var index = Definition.IndexOf(Definition.GetKeyField());
+					var index = Definition.IndexOf(Definition.GetKeyName());
 					if (index >= 0) return (GDbId) Values.GetItems()[index].GetText();
 				}
 				return (GDbId) (string) null;

@@ -1,0 +1,94 @@
+using System.Text;
+using System.Windows.Interop;
+using Zalsatra.Core.Io;
+
+/// <summary>
+/// The report module on the connected database (CommandBindings.Report_Executed; ShellView holds it
+/// as its controller). Prepare checks the module's licence and starts the maker's external report
+/// program on the main window and the connected database, as ReportWindowFactory (the other
+/// version's Zalsatra_generated.cs) starts it; a started report stands in ElementRegistry like the
+/// module shells, and leaving the registry releases its licence. The report program is not part
+/// of this build: where it is missing, the start fails and Prepare says so.
+/// </summary>
+public sealed class ReportData : IDisplayNamed
+{
+    private readonly ProjectManager projectManager;
+    private ModuleInfo settings;
+    private bool licensed;
+
+    public ReportData(ProjectManager manager)
+    {
+        projectManager = manager;
+        settings = new ModuleInfo(ModuleId.MODULE_GDMLINK, (int)GlobalState.Instance.Major, new BoolChangedHandler(OnLicenceChecked));
+    }
+
+    public ProjectManager GetProjectManager()
+    {
+        return projectManager;
+    }
+
+    public string GetDisplayName()
+    {
+        return nameof(ReportData);
+    }
+
+    public ModuleInfo GetSettings()
+    {
+        return settings;
+    }
+
+    public void SetSettings(ModuleInfo value)
+    {
+        settings = value;
+    }
+
+    public bool CanClose()
+    {
+        return true;
+    }
+
+    public bool Matches(string text)
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// Whether the last licence check let the module run.
+    /// </summary>
+    public bool IsLicensed()
+    {
+        return licensed;
+    }
+
+    /// <summary>
+    /// The licence check reports a refusal as true (PrinterHelper.TryUnlock).
+    /// </summary>
+    private void OnLicenceChecked(bool refused)
+    {
+        licensed = !refused;
+    }
+
+    /// <summary>
+    /// False without a connected database, when the licence check refuses the module, or when the
+    /// report program does not start (a launch result of zero or less).
+    /// </summary>
+    public bool Prepare()
+    {
+        if (projectManager == null)
+        {
+            return false;
+        }
+        licensed = PrinterHelper.TryUnlock(GetSettings());
+        if (!licensed)
+        {
+            return false;
+        }
+        // The main window handle is passed as text so the report program can attach to it.
+        string handle = new WindowInteropHelper(AppHost.GetMainWindow()).Handle.ToInt64().ToString(CacheDecoder.LookupString(1405707211));
+        GPathName exePath = AppHost.GetCommands().GetBaseFolder().Combine(new ResourcePath(CacheDecoder.LookupString(1405708108))).Combine(new PathSegment(CacheDecoder.LookupString(1405797173)));
+        StringBuilder arguments = new StringBuilder();
+        arguments.Append(CacheDecoder.LookupString(1405797120) + handle);
+        arguments.Append(string.Format(CacheDecoder.LookupString(1405797117), projectManager.GetDbId()));
+        return ProcessLauncher.RunProcess(exePath, arguments.ToString(), LaunchFlags.None) > 0;
+    }
+}
