@@ -255,6 +255,16 @@ public abstract class DataBinder
         return container is System.Windows.Media.Visual visual && element is DependencyObject child && visual.IsAncestorOf(child);
     }
 
+    /// <summary>
+    /// After a long text (a source's name or path) was put into the box (DataSourceEditor): the
+    /// caret goes to its end and the box scrolls there, so the end of the text stays in view.
+    /// </summary>
+    public void AdjustTextBox(TextBox textBox)
+    {
+        textBox.CaretIndex = textBox.Text.Length;
+        textBox.ScrollToEnd();
+    }
+
     protected DataBinder()
     {
     }

@@ -110,10 +110,10 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
     public override bool IsValid(ViewContext p_MenuData)
     {
         SetRule(new ValueFormatter(AppHost.GetFormatSettings()));
-        GetRule().GetDisplaySettings().SetAngleUnit(AngleUnit.DegDecimal);
-        GetRule().GetDisplaySettings().SetShowDifference(false);
-        GetRule().GetDisplaySettings().SetPrecisionOption(10);
-        GetRule().GetDisplaySettings().SetDistancePrecision(3);
+        GetRule().GetDisplaySettings().DistanceFormat = AngleUnit.DegDecimal;
+        GetRule().GetDisplaySettings().ShowDetails = false;
+        GetRule().GetDisplaySettings().SetPositionValues(10);
+        GetRule().GetDisplaySettings().SetHeightValues(3);
         return CheckElevations(p_MenuData);
     }
 
@@ -124,13 +124,13 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
         GPoint t_NewPoint;
         GPntGeometry t_Geometry = new GPntGeometry(GPntGeometry.CreationFlags.Undefined);
         t_NewPoint = p_Pt;
-        if (t_NewPoint.IsActualPointModel())
+        if (t_NewPoint.HasInfo())
             t_Geometry = t_NewPoint.GetGeographicGeometry();
         else
         {
             bool t_Corrected;
             // A point without Z gets a typed item with the substitute height instead of being
-            // changed in place, and its D coordinate is computed again afterwards.
+            // changed in place, and the geographic height got from it is cleared afterwards.
             if (t_NewPoint.HasAngle() == false)
             {
                 t_NewPoint = p_Pt.GetTypedItem();
@@ -143,10 +143,10 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
             if (AppHost.GetOriginPoint() != null)
                 AppHost.GetOriginPoint().TryGetGeometryAlt((IPointGeometryView)t_NewPoint.GetActiveGeometry(), out t_Geometry);
             if (t_Corrected == true)
-                t_Geometry.ComputeCoordinateToD();
+                t_Geometry.SetCoordinateF(new GCoordinate(GCoordinate.CoordinateType.TypeH));
         }
 
-        if (t_Geometry.IsResult())
+        if (t_Geometry.HasCoordinateD())
         {
             string t_EastingText = GetRule().Format(t_Geometry.GetCoordinateD());
             string t_NorthingText = GetRule().Format(t_Geometry.GetCoordinateE());

@@ -1,12 +1,30 @@
 public static partial class HostRouter
 {
     /// <summary>
-    /// Whether a control group of a window takes the measured values (its capture button pressed).
+    /// Whether a control group of a window takes the measured values (its capture button pressed);
+    /// Toggle switches it (TryCapture).
     /// </summary>
     public enum CaptureMode
     {
         Off,
         On,
+        Toggle,
+    }
+
+    /// <summary>
+    /// The capture switch of a group clicked (ExpressionCheckView): Toggle turns capture on for the
+    /// group when it is not the target, off when it is; On and Off set it. True when the group is
+    /// the target afterwards (the caller shows or hides the router with it, SetActive).
+    /// </summary>
+    internal static bool TryCapture(FieldFormWindow aWindow, ControlGroup aGroup, CaptureMode aMode)
+    {
+        if (aMode == CaptureMode.Toggle)
+        {
+            bool isTarget = sTarget != null && object.ReferenceEquals(sTarget.First(), aWindow) && sTarget.Second() == aGroup;
+            aMode = isTarget ? CaptureMode.Off : CaptureMode.On;
+        }
+        SetCapture(aWindow, aGroup, aMode);
+        return aMode == CaptureMode.On;
     }
 
     /// <summary>

@@ -5,6 +5,7 @@
 public sealed class ItemCollectionView : SimpleTask
 {
     private CalcOptions itemSource;
+    private ProjectEventHandler itemHandler;
 
     /// <summary>
     /// Обертка элемента управления ListView, отображающая список
@@ -22,6 +23,20 @@ public sealed class ItemCollectionView : SimpleTask
     public void SetItemSource(CalcOptions source)
     {
         this.itemSource = source;
+    }
+
+    /// <summary>
+    /// The handler of a row's detail button (ResultsPage: the detail dialog of the row); the
+    /// panel of the list (ListPanel.OnDialogButtonClick) hands it the button's kind and the row.
+    /// </summary>
+    public ProjectEventHandler GetItemHandler()
+    {
+        return this.itemHandler;
+    }
+
+    public void SetItemHandler(ProjectEventHandler handler)
+    {
+        this.itemHandler = handler;
     }
 
     /// <summary>

@@ -6,7 +6,8 @@ using System.Windows.Controls;
 /// Base of the list controls that show the entries of an ItemCollectionView in a grid: it hosts
 /// the grid control (a SelectableListView), lays out the columns of the collection in it, fills
 /// it, keeps its selection, and passes the clicks of its checkboxes and buttons to handlers that
-/// subclasses override (the handlers do nothing unless a subclass overrides them).
+/// subclasses override (the handlers do nothing unless a subclass overrides them; the detail
+/// button goes to the collection's item handler).
 /// </summary>
 public class ListPanel : UserControl
 {
@@ -144,8 +145,17 @@ public class ListPanel : UserControl
     {
     }
 
+    /// <summary>
+    /// Click on the detail button of a row: the collection's item handler gets the button's kind
+    /// and the row (as PointListViewModel.OnDialogRequested hands them to its invoker).
+    /// </summary>
     public virtual void OnDialogButtonClick(object sender, RoutedEventArgs e)
     {
+        ProjectEventHandler handler = GetColumns()?.GetItemHandler();
+        if (handler != null && sender is DependencyObject button)
+        {
+            handler.Invoke(DialogProperties.GetDialogDataType(button), button.GetValue(FrameworkElement.DataContextProperty));
+        }
     }
 
     public virtual void OnButtonAdd(object sender, RoutedEventArgs e)

@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// Options of loading the point layers of a project file: take the point codes, the optional
-/// items, apply the changes; bit 2 (1 << 2) replaces the target files (deleted before created).
+/// items, replace the target files (deleted before created), apply the changes.
 /// </summary>
 [Flags]
 public enum LoadFlags
@@ -10,5 +10,6 @@ public enum LoadFlags
 	None = 0,
 	UseCode = 0x1,
 	Option = 0x2,
+	ReplaceFiles = 0x4,
 	ApplyChanges = 0x8
 }

@@ -142,7 +142,7 @@ public sealed partial class MeasurementReader : FieldParserBase, IRepository
             it.SetBinding(CoordsConverter);
             it.SetContent(CacheDecoder.LookupString(1405645850));
             it.SetIndex(17010);
-            it.SetAuto(true);
+            it.SetShowInBatchInterfaces(true);
             l.Add(it);
             var n = new ArchiveEntry();
             n.SetContentsType(GDataSource.DataContentsTypes.Polar);
@@ -153,7 +153,7 @@ public sealed partial class MeasurementReader : FieldParserBase, IRepository
             n.SetBinding(PolarConverter);
             n.SetContent(CacheDecoder.LookupString(1405645920));
             n.SetIndex(17020);
-            n.SetAuto(true);
+            n.SetShowInBatchInterfaces(true);
             l.Add(n);
             aInstCorrList = l;
         }
@@ -196,11 +196,11 @@ public sealed partial class MeasurementReader : FieldParserBase, IRepository
         // The formatter is cloned before the angle unit is set to decimal degrees, so the setting
         // applies to this reader's defaults.
         SetDefaults(GeometryFactory.GetFormatter().Clone());
-        GetDefaults().GetDisplaySettings().SetAngleUnit(AngleUnit.DegDecimal);
+        GetDefaults().GetDisplaySettings().AngleFormat = AngleUnit.DegDecimal;
         XElement root;
         // DTDs are ignored and no XmlResolver is set, so no external resources are fetched while
         // loading.
-        using (var reader = XmlReader.Create(i.GetDataImport().GetFile().GetData(), new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }))
+        using (var reader = XmlReader.Create(i.GetFile().GetData(), new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }))
         {
             root = XElement.Load(reader);
         }
@@ -213,7 +213,7 @@ public sealed partial class MeasurementReader : FieldParserBase, IRepository
         // Instrument, weather and project details are stored before either branch, whatever the
         // selected mode.
         ReadObservationDetails(ms, i);
-        if (i.GetDataSel().IsCoordinatesOnly())
+        if (i.GetDataSource().IsCoordinatesOnly())
         {
             return ReadPointValues(ms, i);
         }
@@ -237,16 +237,16 @@ public sealed partial class MeasurementReader : FieldParserBase, IRepository
                     MeasurementImporter2.ShowMessages(i);
                     if (i.GetCache().IsFinalised())
                     {
-                        return i.GetSettings().GetMisStats();
+                        return i.GetSettings().GetImportResult();
                     }
                 }
                 // A null point is a comment point, which is skipped without an error.
                 if (p != null)
                 {
-                    i.GetSettings().GetDataPnt().AddRecord(p);
+                    i.GetSettings().GetPrimaryMeasData().SetPoint(p);
                     // A false result from the new-point callback aborts the import with the Mem
                     // status.
-                    if (!i.GetSettings().GetOnNewPoints().Invoke(i, null))
+                    if (!i.GetSettings().GetPointMode().Invoke(i, null))
                     {
                         return MeasurementImporter2.ImportStatus.Mem;
                     }
@@ -372,8 +372,8 @@ public sealed partial class MeasurementReader : FieldParserBase, IRepository
             {
                 // The date and the time are stored as two separate attributes, each with its own
                 // format.
-                i.GetDataSel().SetGeometryNameInternal(AttributeCatalog.AttributeKind.ObservationDate, o.ToString(CacheDecoder.LookupString(1405723250)));
-                i.GetDataSel().SetGeometryNameInternal(AttributeCatalog.AttributeKind.ObservationTime, o.ToString(CacheDecoder.LookupString(1405647848)));
+                i.GetDataSource().SetGeometryNameInternal(AttributeCatalog.AttributeKind.ObservationDate, o.ToString(CacheDecoder.LookupString(1405723250)));
+                i.GetDataSource().SetGeometryNameInternal(AttributeCatalog.AttributeKind.ObservationTime, o.ToString(CacheDecoder.LookupString(1405647848)));
             }
             var m = new StringBuilder();
             // The first non-blank of these two elements starts the name. The element read next is
@@ -416,7 +416,7 @@ public sealed partial class MeasurementReader : FieldParserBase, IRepository
                 m.Append(sn);
                 m.Append(')');
             }
-            i.GetDataSel().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Instrument, m.ToString());
+            i.GetDataSource().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Instrument, m.ToString());
         }
     }
 
@@ -426,9 +426,9 @@ public sealed partial class MeasurementReader : FieldParserBase, IRepository
         if (l != null)
         {
             // A missing child passes null as the value.
-            i.GetDataSel().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Project, l.Elements().FirstOrDefault(m => m.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405746021))?.Value);
-            i.GetDataSel().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Description, l.Elements().FirstOrDefault(j => j.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405646320))?.Value);
-            i.GetDataSel().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Observer, l.Elements().FirstOrDefault(j => j.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405646278))?.Value);
+            i.GetDataSource().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Project, l.Elements().FirstOrDefault(m => m.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405746021))?.Value);
+            i.GetDataSource().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Description, l.Elements().FirstOrDefault(j => j.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405646320))?.Value);
+            i.GetDataSource().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Observer, l.Elements().FirstOrDefault(j => j.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405646278))?.Value);
         }
     }
     public static void ReadEnvironment(XElement d, DocumentState i)
@@ -437,8 +437,8 @@ public sealed partial class MeasurementReader : FieldParserBase, IRepository
         var l = d.Elements().FirstOrDefault(z => z.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405646246));
         if (l != null)
         {
-            i.GetDataSel().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Temperature, l.Elements().FirstOrDefault(m => m.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405646221))?.Value);
-            i.GetDataSel().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Pressure, l.Elements().FirstOrDefault(j => j.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405646239))?.Value);
+            i.GetDataSource().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Temperature, l.Elements().FirstOrDefault(m => m.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405646221))?.Value);
+            i.GetDataSource().SetGeometryNameInternal(AttributeCatalog.AttributeKind.Pressure, l.Elements().FirstOrDefault(j => j.Name.ToString().ToUpperInvariant() == CacheDecoder.LookupString(1405646239))?.Value);
         }
     }
     public static void ReadObservationDetails(XElement d, DocumentState i)

@@ -253,8 +253,8 @@ public sealed class MeasurementSheet : SheetBase
         while (cursor.MoveNext())
         {
             dataItem = cursor.GetMeasData();
-            if (AppHost.GetUserSettings().GetImportOptions().TraceMeasurements)
-                AppHost.GetMeasurementConverter().Trace(dataItem);
+            if (AppHost.GetUserSettings().GetCalculationSettings().RoundInputData)
+                AppHost.GetMeasurementConverter().ConvertMeasAngles(dataItem);
             // A hidden item, except the very first one, starts a new block so that separate lines
             // are kept apart by an empty row.
             if (sentenceCounter > 0 &&

@@ -118,7 +118,7 @@ public sealed class PointLabelRenderer : TextFormatBase, IPointValidator
                 }
                 // The header takes number 11; data lines then start from 22.
                 this.lineNumber = 11;
-                string text = context.GetLayout().GetProject().GetInfo().GetName().ToUpper();
+                string text = AppHost.GetUserSettings().GetProjectInfo().Name.ToUpper();
                 // The upper-cased project name is padded to 10 characters on the right.
                 Pad(ref text, 10, TextFormatBase.PadMode.Right);
                 line = string.Format(CacheDecoder.LookupString(1405721566), this.lineNumber, text);

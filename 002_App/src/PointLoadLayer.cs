@@ -6,7 +6,7 @@ public sealed class PointLoadLayer : SourceSearchBase
     private ImportSettings fmmProjectRoot;
     private PathName fmmExportFolder;
 
-    private ItemList fmmFlowModel = new ItemList();
+    private EntryCollection fmmFlowModel = new EntryCollection();
 
     public LoadFlags GetFlags3() { return fmmCoord; }
     public void SetFlags(LoadFlags c) { fmmCoord = c; }
@@ -14,13 +14,13 @@ public sealed class PointLoadLayer : SourceSearchBase
     public void SetSettings(ImportSettings r) { fmmProjectRoot = r; }
     public PathName GetPathBase() { return fmmExportFolder; }
     public void SetPathBase(PathName f) { fmmExportFolder = f; }
-    public ItemList GetItems() { return fmmFlowModel; }
-    public void SetItems(ItemList m) { fmmFlowModel = m; }
+    public EntryCollection GetItems() { return fmmFlowModel; }
+    public void SetItems(EntryCollection m) { fmmFlowModel = m; }
 
     public bool RefreshFromSource()
     {
         LoadFlags coord = GetFlags3();
-        GetItems().der();
+        GetItems().ClearEntries();
 
         if (GetPrimarySource() == null)
         {
@@ -45,7 +45,7 @@ public sealed class PointLoadLayer : SourceSearchBase
         // handed to the active document or registered through the message hub.
         if ((coord & (LoadFlags)(1 << 3)) != 0)
         {
-            foreach (var item in GetItems().dej())
+            foreach (var item in GetItems().GetEntries())
             {
                 var station = item as CustomColumnProvider;
                 if (station.GetSource() != null)
@@ -67,7 +67,7 @@ public sealed class PointLoadLayer : SourceSearchBase
 
     private CustomColumnProvider FindStationByPoint_(Zalsatra.Core.BaseTypes.GPoint pt)
     {
-        foreach (var item in GetItems().dej())
+        foreach (var item in GetItems().GetEntries())
         {
             var st = item as CustomColumnProvider;
             if (st.GetTarget().IsWithinBounds(pt))
@@ -103,7 +103,7 @@ public sealed class PointLoadLayer : SourceSearchBase
             bool isNew = true;
             if (station.GetTarget().IsDisabled())
             {
-                foreach (var key in GetItems().dej())
+                foreach (var key in GetItems().GetEntries())
                 {
                     var st = key as CustomColumnProvider;
                     if (st.GetTarget().IsDisabled())
@@ -123,7 +123,7 @@ public sealed class PointLoadLayer : SourceSearchBase
             {
                 // The group is added before any file work, so a later failure leaves it in the
                 // list with a zero count and no source.
-                GetItems().des(station, -1);
+                GetItems().InsertEntry(station, -1);
 
                 if ((coord & (LoadFlags)(1 << 3)) != 0)
                 {

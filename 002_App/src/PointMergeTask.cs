@@ -91,11 +91,11 @@ public sealed partial class PointMergeTask : SourceSearchBase
         cursor = range.CloneStartAndMoveFirst();
         // The first Move skips the start position the range was cloned at, so the loop sees the
         // points after it.
-        while (cursor.Move())
+        while (cursor.MoveNext())
         {
             if (!range.IsWithinRange(cursor))
                 break;
-            nextElementPoint = cursor.GetCurrent().GetTypedItem();
+            nextElementPoint = cursor.GetCurrentRecord().GetTypedItem();
             // A point is skipped when it is already used or marked, is not fixed, or differs from
             // the seed by more than the tolerance in A or B; each axis is tested separately, so
             // the test is a square, not a circle.
@@ -112,21 +112,21 @@ public sealed partial class PointMergeTask : SourceSearchBase
             }
             // Every accepted neighbour is marked for deletion first; only the one that wins the
             // number comparison below has the mark cleared again.
-            cursor.UpdateTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, true);
+            cursor.SetTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, true);
             // The lowest number wins, with ties going to the later point. With CompareNumberOnly
             // only the plain number counts, otherwise the full number. Example: kept 12, neighbour
             // 7 gives 7, and the seed's cursor is marked for deletion.
-            if (((GetOptions() & MergeOptions.CompareNumberOnly) != 0 && nextElementPoint.PntId().GetNumber() <= keptPoint.PntId().GetNumber()) || ((GetOptions() & MergeOptions.CompareNumberOnly) == 0 && nextElementPoint.PntId().GetFullNumber() <= keptPoint.PntId().GetFullNumber()))
+            if (((GetOptions() & MergeOptions.CompareNumberOnly) != 0 && nextElementPoint.PntId().GetNumber() <= keptPoint.PntId().GetNumber()) || ((GetOptions() & MergeOptions.CompareNumberOnly) == 0 && nextElementPoint.PntId().CompareTo2(keptPoint.PntId()) <= 0))
             {
                 keptPoint.SetPntId(nextElementPoint.PntId().GetTypedItem());
                 // The seed itself is marked through the outer cursor, so ExecuteMerge skips it
                 // later and deletes it unless KeepDuplicates is set.
-                cur.UpdateTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, true);
+                cur.SetTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, true);
                 // The winner's position is kept so its deletion mark can be cleared when it turns
                 // out to be the only neighbour.
                 tempCur = cursor.Clone();
                 replacePoint = nextElementPoint;
-                cursor.UpdateTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, false);
+                cursor.SetTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, false);
             }
             // The code is taken from a neighbour only while the kept point has no valid code, so
             // the first valid code found stays.
@@ -160,7 +160,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
                     Logger.Log(CacheDecoder.LookupString(1405769137));
                     return false;
                 }
-                tempCur.UpdateTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, false);
+                tempCur.SetTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, false);
 
             }
             else
@@ -178,7 +178,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
                     if (!GPntId.Same(newId, rp.GetId()))
                     {
                         pair = new PointPair();
-                        pair.SetOldId(rp.GetId().GetTypedItem());
+                        pair.SetOldId(rp.GetId().GetPointId());
                         pair.SetNewId(newId.GetTypedItem());
                         GetCandidates().AddItem(pair);
                     }
@@ -275,20 +275,20 @@ public sealed partial class PointMergeTask : SourceSearchBase
         SetPassCount(0);
         using (ProgressDialog progress = new ProgressDialog(MessageResources2.GetMergeProgressTitle(), dataSource.GetPath()))
         {
-            GDataSourceCursor m = new GDataSourceCursor(dataSource, GDataSourceCursor.MoveDirection.Preorder, null);
-            progress.SetRange(m);
-            progress.SetOperation(StatusTypes.StatusKind.Generic);
-            while (m.Move())
+            GDataSourceCursor m = new GDataSourceCursor((IFileLocator)dataSource, GDataSourceCursor.eOptions.eOptions_none, null);
+            progress.SetCursor(m);
+            progress.SetStatusKind(StatusTypes.StatusKind.Generic);
+            while (m.MoveNext())
             {
-                progress.ReportProgress(m);
+                progress.Step(m);
                 if (progress.IsCancelled())
                 {
                     // On cancel the report is aborted and nothing is deleted. Marks set so far
                     // stay until the next run clears them.
-                    RecorderTools.Abort(GetReference());
+                    ItemRegistry.RemoveByOwner(GetReference());
                     return false;
                 }
-                IFullPointRecord pnt = m.GetCurrent();
+                IFullPointRecord pnt = m.GetCurrentRecord();
                 // The point is merged only if it is unmarked and fixed; if the merge fails, the
                 // method returns false and nothing is deleted.
                 if (!((IPointData)pnt).HasTemporaryAttribute(DataObjectTemporaryAttributes.Used) && !((IPointData)pnt).HasTemporaryAttribute(DataObjectTemporaryAttributes.MarkForDeletion) && pnt.IsFixed() && !FindCoincidentPoints(pnt, m))
@@ -300,7 +300,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
         StorageIndex dataSourceIndex;
         if ((GetOptions() & MergeOptions.KeepDuplicates) == 0)
         {
-            dataSourceIndex = new StorageIndex(StorageIndex.Position.First);
+            dataSourceIndex = new StorageIndex(0);
             // The count is read again on every pass because DeleteAt shrinks the source.
             while (dataSourceIndex.IsBelow(dataSource.CountItems(DataScope.All)))
             {
@@ -308,7 +308,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
                 {
                     // After a successful delete the index is not advanced, because the next item
                     // has moved into the same position; a failed delete stops the loop.
-                    if (dataSource.DeleteAt(dataSourceIndex, null, GDataSource.DeleteMode.Default, GDataSource.UndoMode.Default))
+                    if (dataSource.DeleteAt(dataSourceIndex, null, NotifyMode.Immediate, DeleteOptions.None))
                         continue;
                     break;
                 }

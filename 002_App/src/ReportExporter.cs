@@ -76,9 +76,7 @@ internal sealed class ReportExporter : ExporterBase, IPointValidator
     public override bool IsValid(ViewContext context)
     {
         SetFormatter(GeometryFactory.GetDefaultFormatter().Clone());
-        GetRule().GetDisplaySettings().SetMinDecimals(new int?(2));
-        GetRule().GetDisplaySettings().SetMaxDecimals(new int?(2));
-        GetRule().GetDisplaySettings().SetFixedDecimals(true);
+        GetRule().GetDisplaySettings().SetAllCoordinates(new int?(2));
         return true;
     }
 

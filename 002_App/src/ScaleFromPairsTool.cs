@@ -51,29 +51,29 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 		transform.SetFlags(CalcOptions.ScaleOnly);
 
 		var report = GetReference();
-		report.SetTitle(ResourceStrings8.ScaleFromPairsTitle());
-		report.AddCaption((ColumnDescriptor)ResourceStrings8.ScaleFromPairsColumns(), null);
-		report.AddColumn(ResultField.Pnt1, ColumnKind.PntId, null);
-		report.AddColumn(ResultField.Pnt2, ColumnKind.PntId, null);
-		report.AddColumn(ResultField.DistUnscaled, ColumnKind.Distance, null);
-		report.AddColumn(ResultField.Scale, ColumnKind.Float, null);
+		report.BeginRecord(ResourceStrings8.ScaleFromPairsTitle());
+		report.TryWriteRow((ColumnDescriptor)ResourceStrings8.ScaleFromPairsColumns(), null);
+		report.SetFieldKind(ResultField.Pnt1, ColumnKind.PntId, null);
+		report.SetFieldKind(ResultField.Pnt2, ColumnKind.PntId, null);
+		report.SetFieldKind(ResultField.DistUnscaled, ColumnKind.Distance, null);
+		report.SetFieldKind(ResultField.Scale, ColumnKind.Float, null);
 		// Twelve decimals keep the scale factor readable near 1, where the deviation sits in the
 		// fifth decimal or further.
-		report.SetDecimals(ResultField.Scale, 12);
-		report.SetWidth(ResultField.Scale, 15, null);
-		report.AddColumn(ResultField.ScaleMmPer100m, ColumnKind.Float, null);
-		report.SetDecimals(ResultField.ScaleMmPer100m, 1);
-		report.SetWidth(ResultField.ScaleMmPer100m, 8, null);
-		report.AddColumn(ResultField.DistScaled, ColumnKind.Distance, null);
-		report.AddColumn(ResultField.Note, ColumnKind.Text, null);
-		report.SetWidth(ResultField.Note, 20, null);
+		report.SetFieldIndex(ResultField.Scale, 12);
+		report.SetFieldOrder(ResultField.Scale, 15, null);
+		report.SetFieldKind(ResultField.ScaleMmPer100m, ColumnKind.Float, null);
+		report.SetFieldIndex(ResultField.ScaleMmPer100m, 1);
+		report.SetFieldOrder(ResultField.ScaleMmPer100m, 8, null);
+		report.SetFieldKind(ResultField.DistScaled, ColumnKind.Distance, null);
+		report.SetFieldKind(ResultField.Note, ColumnKind.Text, null);
+		report.SetFieldOrder(ResultField.Note, 20, null);
 
 		TextTable options = new TextTable(ResourceStrings8.ScaleOptionsCaption());
 		options.AddEntry(ResourceStrings8.ScalePositionOption(), (GetScaleFlags() & LambertConicTransform.ProjectionFlags.Position) != 0);
 		options.AddEntry(ResourceStrings8.ScaleHeightOption(), (GetScaleFlags() & LambertConicTransform.ProjectionFlags.Height) != 0);
-		report.AddTable(options, FormatOptions.None);
-		report.AddEmptyLines(1);
-		report.BeginBlock(ActionMode.Table);
+		report.ApplyLayout(options, FormatOptions.None);
+		report.WriteBlankLines(1);
+		report.WriteRecords(ActionMode.Table);
 
 		IFullPointRecord firstPoint = null;
 		IKeyedItem firstPointId = null;
@@ -103,16 +103,16 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 				if (!measurement.IsDistance() || firstPointId == null)
 					continue;
 
-				report.SetCell(ResultField.Pnt1, firstPointId);
-				report.SetCell(ResultField.Pnt2, (IKeyedItem)measurement.PntId());
-				report.SetCell(ResultField.DistUnscaled, measurement.GetDistance());
+				report.SetValue(ResultField.Pnt1, firstPointId);
+				report.SetValue(ResultField.Pnt2, (IKeyedItem)measurement.PntId());
+				report.SetValue(ResultField.DistUnscaled, measurement.GetDistance());
 
 				// Only distances still flagged as not scale corrected are changed, so running the
 				// tool twice never scales a distance twice.
 				if (!measurement.HasAttribute(DataObjectAttributes.ScaleNotCorrected))
 				{
-					report.SetCell(ResultField.Note, ResourceStrings8.ScaleAlreadyCorrected());
-					report.CommitRow(null);
+					report.SetValue(ResultField.Note, ResourceStrings8.ScaleAlreadyCorrected());
+					report.FlushRecords(null);
 					continue;
 				}
 
@@ -123,16 +123,16 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 
 				if (firstPoint == null)
 				{
-					report.SetCell(ResultField.Note, ResourceStrings8.FirstPointNotFound());
-					report.CommitRow(null);
+					report.SetValue(ResultField.Note, ResourceStrings8.FirstPointNotFound());
+					report.FlushRecords(null);
 					continue;
 				}
 
 				IFullPointRecord secondPoint = AppHost.GetMessageHub().FindPoint(measurement.PntId(), null, DrawFlags.None);
 				if (secondPoint == null)
 				{
-					report.SetCell(ResultField.Note, ResourceStrings8.SecondPointNotFound());
-					report.CommitRow(null);
+					report.SetValue(ResultField.Note, ResourceStrings8.SecondPointNotFound());
+					report.FlushRecords(null);
 					continue;
 				}
 
@@ -144,15 +144,15 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 				{
 					if (!firstPoint.IsFixed())
 					{
-						report.SetCell(ResultField.Note, ResourceStrings8.FirstPointNoPosition());
-						report.CommitRow(null);
+						report.SetValue(ResultField.Note, ResourceStrings8.FirstPointNoPosition());
+						report.FlushRecords(null);
 						continue;
 					}
 
 					if (!secondPoint.IsFixed())
 					{
-						report.SetCell(ResultField.Note, ResourceStrings8.SecondPointNoPosition());
-						report.CommitRow(null);
+						report.SetValue(ResultField.Note, ResourceStrings8.SecondPointNoPosition());
+						report.FlushRecords(null);
 						continue;
 					}
 
@@ -166,15 +166,15 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 				{
 					if (!firstPoint.IsFree())
 					{
-						report.SetCell(ResultField.Note, ResourceStrings8.FirstPointNoHeight());
-						report.CommitRow(null);
+						report.SetValue(ResultField.Note, ResourceStrings8.FirstPointNoHeight());
+						report.FlushRecords(null);
 						continue;
 					}
 
 					if (!secondPoint.IsFree())
 					{
-						report.SetCell(ResultField.Note, ResourceStrings8.SecondPointNoHeight());
-						report.CommitRow(null);
+						report.SetValue(ResultField.Note, ResourceStrings8.SecondPointNoHeight());
+						report.FlushRecords(null);
 						continue;
 					}
 
@@ -189,14 +189,14 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 				if (!transform.TryProcess(binding))
 				{
 					if (transform.GetPhase() == DrawingElement.CalcResult.OutOfRange)
-						report.SetCell(ResultField.Note, ResourceStrings8.ScaleOutOfRange());
+						report.SetValue(ResultField.Note, ResourceStrings8.ScaleOutOfRange());
 					else
-						report.SetCell(ResultField.Note, ResourceStrings8.ScaleCalculationFailed());
-					report.CommitRow(null);
+						report.SetValue(ResultField.Note, ResourceStrings8.ScaleCalculationFailed());
+					report.FlushRecords(null);
 					continue;
 				}
 
-				double scale = transform.Output.GetScale();
+				double scale = transform.Output.GetScaleFactor();
 				// The distance is multiplied, e.g. 100 m at scale 0.9999 becomes 99.99 m.
 				GDistance scaledDistance = (GDistance)((double)measurement.GetDistance() * scale);
 				measurement.SetDistance(scaledDistance);
@@ -209,16 +209,16 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 				if (!cursor.Update(measurement, transaction, NotifyMode.Deferred, GDataSource.StoreOptions.None))
 					break;
 
-				report.SetCell(ResultField.Scale, scale);
-				report.SetCell(ResultField.DistScaled, scaledDistance);
+				report.SetValue(ResultField.Scale, scale);
+				report.SetValue(ResultField.DistScaled, scaledDistance);
 				// Deviation from 1 in millimetres per 100 m: scale 0.99996 gives -0.00004 × 100000
 				// = -4.0.
-				report.SetCell(ResultField.ScaleMmPer100m, (scale - 1d) * 100000d);
-				report.CommitRow(null);
+				report.SetValue(ResultField.ScaleMmPer100m, (scale - 1d) * 100000d);
+				report.FlushRecords(null);
 			}
 		}
 
-		report.EndBlock(ActionMode.Table);
+		report.WriteTrailer(ActionMode.Table);
 		// Listeners are notified even when no distance changed.
 		GetPrimarySource().NotifyContentsChanged();
 		return true;

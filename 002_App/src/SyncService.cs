@@ -29,11 +29,11 @@ public sealed class SyncService
 
 	/// <summary>
 	/// Reads every registered item from the context's store (the program's settings store when
-	/// the context has none).
+	/// no context is given or it has none).
 	/// </summary>
 	public void Synchronize(DocumentContext context)
 	{
-		IProjectFileService store = context.GetProjection() ?? SettingsManager.GetStore();
+		IProjectFileService store = context?.GetProjection() ?? SettingsManager.GetStore();
 		List<ConfigurableItem> snapshot;
 		lock (this.items)
 		{

@@ -13,13 +13,13 @@ public sealed class DistanceInfoCommand : TraverseWalkerBase
         // edge.
         if (link.GetPrimary() == LinkTarget.None)
         {
-            string settingsText = CacheDecoder.LookupString(1405687838) + string.Format(CacheDecoder.LookupString(1405687911), AppHost.GetUserSettings().soe().aowa) + string.Format(CacheDecoder.LookupString(1405687880), AppHost.GetUserSettings().soe().aowb) + string.Format(CacheDecoder.LookupString(1405687888), AppHost.GetUserSettings().soe().aowc) + CacheDecoder.LookupString(1405689785) + (AppHost.GetUserSettings().soe().aovz ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
-            return AppHost.GetTreeState().jas(settingsText);
+            string settingsText = CacheDecoder.LookupString(1405687838) + string.Format(CacheDecoder.LookupString(1405687911), AppHost.GetUserSettings().GetPolarSettings().Value1) + string.Format(CacheDecoder.LookupString(1405687880), AppHost.GetUserSettings().GetPolarSettings().Value2) + string.Format(CacheDecoder.LookupString(1405687888), AppHost.GetUserSettings().GetPolarSettings().Value3) + CacheDecoder.LookupString(1405689785) + (AppHost.GetUserSettings().GetPolarSettings().OptionEnabled ? CacheDecoder.LookupString(1405699136) : CacheDecoder.LookupString(1405707109));
+            return AppHost.GetTreeState().AddStatusLine(settingsText);
         }
 
         if (link.GetPrimary() == LinkTarget.NewLine)
         {
-            return AppHost.GetTreeState().jas(CacheDecoder.LookupString(1405689730));
+            return AppHost.GetTreeState().AddStatusLine(CacheDecoder.LookupString(1405689730));
         }
 
         // When erase is set, edges whose end point, or start point if there is no end, is not
@@ -40,7 +40,7 @@ public sealed class DistanceInfoCommand : TraverseWalkerBase
         }
 
         ValueFormatter formatter = GeometryFactory.xkn();
-        string startId = formatter.Format((IKeyedItem)AppHost.GetMeasurementConverter().__n5a67b41237a5b3654e2bdcc9(edge.GetStart().GetId(), flags), ValueFormatter.FormatOptions.Full);
+        string startId = formatter.Format((IKeyedItem)AppHost.GetMeasurementConverter().CreatePntId(edge.GetStart().GetId(), flags), ValueFormatter.FormatOptions.Full);
         string startA = formatter.Format(edge.GetStartMeta().GetCoordinateA());
         string startB = formatter.Format(edge.GetStartMeta().GetCoordinateB());
         // Coordinate B is printed before coordinate A in both the start text and the end text.
@@ -54,7 +54,7 @@ public sealed class DistanceInfoCommand : TraverseWalkerBase
         {
             // The end id comes from a separate formatter, unlike the coordinates, which share the
             // start formatter.
-            string endId = GeometryFactory.xkl().Format((IKeyedItem)AppHost.GetMeasurementConverter().__n5a67b41237a5b3654e2bdcc9(edge.GetEnd().GetId(), flags), ValueFormatter.FormatOptions.Full);
+            string endId = GeometryFactory.xkl().Format((IKeyedItem)AppHost.GetMeasurementConverter().CreatePntId(edge.GetEnd().GetId(), flags), ValueFormatter.FormatOptions.Full);
             string endA = formatter.Format(edge.GetEndMeta().GetCoordinateA());
             string endB = formatter.Format(edge.GetEndMeta().GetCoordinateB());
             string endText = CacheDecoder.LookupString(1405689644) + endId + CacheDecoder.LookupString(1405689635) + endB + CacheDecoder.LookupString(1405689649) + endA;
@@ -69,6 +69,6 @@ public sealed class DistanceInfoCommand : TraverseWalkerBase
             }
         }
 
-        return AppHost.GetTreeState().jas(message);
+        return AppHost.GetTreeState().AddStatusLine(message);
     }
 }

@@ -5,7 +5,7 @@ using System.Linq;
 /// <summary>
 /// The state of the project tree that AppHost keeps (AppHost.GetTreeState): whether the tree is
 /// shown (HostRouter.SetActive), whether it is busy, the access granted on the project, and the
-/// export document nodes. Whether the tree is loaded (PolarSettingsDialog) is not answered here yet.
+/// export document nodes.
 /// </summary>
 public sealed class TreeState
 {
@@ -63,4 +63,15 @@ public sealed class TreeState
     public IFlagSettings.PermissionKind GetGrantedAccess() => granted;
 
     public void SetGrantedAccess(IFlagSettings.PermissionKind value) => granted = value;
+
+    /// <summary>
+    /// Writes one status line of a walk over the measurements (DistanceInfoCommand: the settings
+    /// header, a new-line mark, one line per edge) into the user messages log; true when it is
+    /// written, so the walk goes on.
+    /// </summary>
+    public bool AddStatusLine(string text)
+    {
+        Logger.AddMessage(text);
+        return true;
+    }
 }

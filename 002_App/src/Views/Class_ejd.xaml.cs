@@ -14,7 +14,7 @@ namespace Views
             // assigned below.
             InitializeComponent();
 
-            ewa();
+            InitializeWindow();
 
             // Overrides any style set in XAML, since it is assigned after the layout loads.
             EditorTextBox.Style = StyleProvider.scz(this, StringLookup.lih(-1417872175));

@@ -2,27 +2,27 @@ using Zalsatra.Core.Data.DataSource;
 
 namespace Views {
 
-    public sealed partial class ElementType28 : ToolBase {
+    public sealed partial class ElementType28 : ViewBase2 {
 
         private readonly string title = StringLookup.GetString(-1417733209);
 
         private readonly string description = StringLookup.GetString(-1417733161);
 
-        private readonly PointTracker tracker = new PointTracker();
+        private readonly ProjectionTask tracker = new ProjectionTask();
 
         public ElementType28() {
             InitializeComponent();
-            AddTracker(tracker);
-            SetOption(ToolSettings.ToolOption.TwoPoints);
-            this.AddKeyBinding(new KeyBinding(ToolKeys.StartKey, BindingPriority.Normal));
-            this.AddKeyBinding(new KeyBinding(ToolKeys.EndKey, BindingPriority.Normal));
-            AddDataSource(ToolKeys.CoordsStartKey, GDataSource.DataContentsTypes.Coords, DataSourceOptions.DataSourceFlags.None);
-            AddDataSource(ToolKeys.CoordsEndKey, GDataSource.DataContentsTypes.Coords, DataSourceOptions.DataSourceFlags.None);
+            SetModel(tracker);
+            SetDocument(HostRouter.HostFlags.InputDialog);
+            this.AttachHotspot(new DragDropInfo(ToolKeys.StartKey, BindingMode.ReadOnly));
+            this.AttachHotspot(new DragDropInfo(ToolKeys.EndKey, BindingMode.ReadOnly));
+            RegisterSource(ToolKeys.CoordsStartKey, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
+            RegisterSource(ToolKeys.CoordsEndKey, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
         }
 
-        private static readonly BindingCollection pointFilter = new BindingCollection(System.Array.Empty<BindingItem>())
-            .With(ToolKeys.CoordsStartKey, BindingFactory.GetStartCoordsBinding())
-            .With(ToolKeys.CoordsEndKey, BindingFactory.GetEndCoordsBinding());
+        private static readonly BindingSet pointFilter = new BindingSet(System.Array.Empty<CommandDescriptor>())
+            .jvj(ToolKeys.CoordsStartKey, ResourceStrings6.vbj())
+            .jvj(ToolKeys.CoordsEndKey, ResourceStrings6.vbk());
 
         public override string GetTitle() {
             return title;
@@ -33,43 +33,43 @@ namespace Views {
         }
 
         public override bool Activate(int mode) {
-            ToolRegistry.SetMode(this, ToolRegistry.ToolMode.Picking);
-            ToolRegistry.RegisterCommand(this, 5001L, ToolKeys.StartKey);
-            ToolRegistry.RegisterCommand(this, 5002L, ToolKeys.EndKey);
-            GetInputs().SetInput(0, ToolRegistry.CreatePointInput(StringLookup.GetString(-1417730710)));
-            GetInputs().SetInput(1, ToolRegistry.CreateSourceInput(GDataSource.DataContentsTypes.Coords));
+            AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Advance);
+            AppHelpers.TestPointById(this, 5001L, ToolKeys.StartKey);
+            AppHelpers.TestPointById(this, 5002L, ToolKeys.EndKey);
+            GetSources().SetSource(0, AppHelpers.CreateSourceFromKey(StringLookup.GetString(-1417730710)));
+            GetSources().SetSource(1, AppHelpers.CreateSourceOfType(GDataSource.DataContentsTypes.Coords));
             return true;
         }
 
         public override void Deactivate() {
-            AppContext.Instance().RemoveInput(GetInputs()[0]);
-            AppContext.Instance().RemoveInput(GetInputs()[1]);
-            ToolRegistry.Reset();
+            AppHelpers.RemoveSource(GetSources()[0]);
+            AppHelpers.RemoveSource(GetSources()[1]);
+            AppHelpers.InitializeCoordsSource();
         }
 
-        public override BindingCollection GetPointFilter() {
+        public override BindingSet GetHost() {
             return pointFilter;
         }
 
-        internal override bool ValidateSelection(CommandArgs args) {
-            if (!TryResolvePoint(ToolKeys.StartKey, tracker.Points.Start, args, FormatStyle.LookupFlags.AnyPoint)) {
+        internal override bool ValidateInput(CommandArgs args) {
+            if (!TryReadPoint(ToolKeys.StartKey, tracker.endpoints.startPoint, args, ValueFormatter.ParseOptions.AnyPoint)) {
                 return false;
             }
-            if (!TryResolvePoint(ToolKeys.EndKey, tracker.Points.End, args, FormatStyle.LookupFlags.AnyPoint)) {
+            if (!TryReadPoint(ToolKeys.EndKey, tracker.endpoints.endPoint, args, ValueFormatter.ParseOptions.AnyPoint)) {
                 return false;
             }
-            tracker.SetStartSource(GetInputs()[0]);
-            tracker.SetEndSource(GetInputs()[1]);
-            return tracker.GetStart() != null && tracker.GetEnd() != null;
+            tracker.SetFirstSource(GetSources()[0]);
+            tracker.SetSecondSource(GetSources()[1]);
+            return tracker.GetFirstSource() != null && tracker.GetSecondSource() != null;
         }
 
-        public override void ReleaseSelection(CommandArgs args) {
-            ReleaseKey(ToolKeys.StartKey);
-            ReleaseKey(ToolKeys.EndKey);
+        public override void ReleaseSelection() {
+            ClearGroup(ToolKeys.StartKey);
+            ClearGroup(ToolKeys.EndKey);
         }
 
         internal override bool CanHandle(CommandArgs args) {
-            return args.GetState() == ToolState.Active && tracker.Handles(args);
+            return args.GetModifier() == Modifiers2.Alt && tracker.TryProcess(args);
         }
 
         internal sealed class ToolKeys : ColumnKeyBase {

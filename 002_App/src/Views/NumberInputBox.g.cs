@@ -18,34 +18,34 @@ namespace Views {
                         Window focusWindow = Window.GetWindow(e.NewFocus as DependencyObject);
                         Window ownWindow = Window.GetWindow(this);
                         if (focusWindow == ownWindow) {
-                            ControlGroup group = (ControlGroup)ViewHelper.GetDialogGroupId(this);
+                            ControlGroup group = (ControlGroup)App.Views.DialogHelper.GetDialogGroupId(this);
                             FocusCallback?.Invoke(group);
                         }
                     }
                 } catch {
                 }
             };
-            BindingOptions.Register(this, BindingFactory.GetNumberBinding(), BindingOptions.BindingOption.Local);
+            ToolTipHelper.SetToolTip(this, ResourceStrings6.NumericElement(), ToolTipHelper.BindingMode.Self);
         }
 
         public void SetNumber(GNum value) {
-            ShowMessage(GetFormat().Format(value));
+            SetText(GeometryFactory.GetFormatter().Format(value));
         }
 
         private void OnValueBoxPreviewKeyDown(object sender, KeyEventArgs e) {
             try {
                 if (e.Key == Key.Add || e.Key == Key.Subtract) {
-                    ControlGroup group = ViewHelper.GetGroup(this);
-                    HostWindow host = Window.GetWindow(this) as HostWindow;
+                    ControlGroup group = App.Views.DialogHelper.GetDialogGroup(this);
+                    PageBase host = Window.GetWindow(this) as PageBase;
                     if (host != null) {
                         GPntId pointId;
-                        if (host.TryGetPointId(group, out pointId, null, FormatStyle.LookupFlags.AnyPoint)) {
+                        if (host.TryGetPointId(group, out pointId, null, ValueFormatter.ParseOptions.All)) {
                             if (e.Key == Key.Add) {
                                 pointId = pointId.Next();
                             } else {
                                 pointId = pointId.Previous();
                             }
-                            ValueBox.Text = GetFormat().Format(pointId.GetNumber());
+                            ValueBox.Text = GeometryFactory.GetFormatter().Format(pointId.GetNumber());
                             ValueBox.SelectAll();
                         }
                         e.Handled = true;

@@ -11,7 +11,7 @@ namespace Views
 	/// <summary>
 	/// Логика взаимодействия для PathBrowserWindow.xaml
 	/// </summary>
-	public sealed partial class PathBrowserWindow : Views.BaseWindow {
+	public sealed partial class PathBrowserWindow : global::BaseWindow {
 		/// <summary>
 		/// Controller is created from the XAML, so it is only set after InitializeComponent has
 		/// run.

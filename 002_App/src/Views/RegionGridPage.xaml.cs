@@ -7,13 +7,13 @@ namespace Views;
 /// <summary>
 /// Interakční logika pro RegionGridPage.xaml
 /// </summary>
-public sealed partial class RegionGridPage : DialogViewBase {
+public sealed partial class RegionGridPage : PageBase {
     /// <summary>
     /// Holds the single data key that binds the grid; OnActionInvoked compares against this same
     /// instance.
     /// </summary>
     internal sealed class GridColumns : ColumnKeyBase {
-        internal static readonly DataKey RootKey = new(0);
+        internal static readonly ControlGroup RootKey = new(0);
         internal static readonly PropertyBinding ColumnKey = new PropertyBinding(RootKey, ControlNames.Control1);
     }
 
@@ -21,7 +21,7 @@ public sealed partial class RegionGridPage : DialogViewBase {
     /// One grid row per office row; the district and region indices are resolved once in LoadData
     /// and are -1 when no match was found.
     /// </summary>
-    private sealed class GridRow : ColumnValueProvider {
+    private sealed class GridRow : PointRecord5 {
         public int RowIndex;
         public int DistrictIndex;
         public int RegionIndex;
@@ -36,9 +36,9 @@ public sealed partial class RegionGridPage : DialogViewBase {
 
         /// <summary>
         /// Columns 0 and 1 show region and district, and columns 2 to 4 come from the office table;
-        /// CreateResult reads cells 0, 1 and 2 by these positions.
+        /// GetDialogResult reads cells 0, 1 and 2 by these positions.
         /// </summary>
-        public override object GetCell(int column) {
+        public override object ReadValue(int column) {
             switch (column) {
                 case 0:
                     // A missing region match yields an empty cell instead of a lookup with a
@@ -46,18 +46,18 @@ public sealed partial class RegionGridPage : DialogViewBase {
                     if (RegionIndex < 0) {
                         return string.Empty;
                     }
-                    return tables.RegionsTable.GetValue(RegionIndex, tables.RegionsTable.GetColumnIndex(StringLookup.Get(-1417699122)));
+                    return tables.RegionsTable.GetCell(RegionIndex, tables.RegionsTable.IndexOfHeader(StringLookup.Get(-1417699122)));
                 case 1:
                     if (DistrictIndex < 0) {
                         return string.Empty;
                     }
-                    return tables.DistrictsTable.GetValue(DistrictIndex, tables.DistrictsTable.GetColumnIndex(StringLookup.Get(-1417699122)));
+                    return tables.DistrictsTable.GetCell(DistrictIndex, tables.DistrictsTable.IndexOfHeader(StringLookup.Get(-1417699122)));
                 case 2:
-                    return tables.OfficesTable.GetValue(RowIndex, tables.OfficesTable.GetColumnIndex(StringLookup.Get(-1417699134)));
+                    return tables.OfficesTable.GetCell(RowIndex, tables.OfficesTable.IndexOfHeader(StringLookup.Get(-1417699134)));
                 case 3:
-                    return tables.OfficesTable.GetValue(RowIndex, tables.OfficesTable.GetColumnIndex(StringLookup.Get(-1417699089)));
+                    return tables.OfficesTable.GetCell(RowIndex, tables.OfficesTable.IndexOfHeader(StringLookup.Get(-1417699089)));
                 case 4:
-                    return tables.OfficesTable.GetValue(RowIndex, tables.OfficesTable.GetColumnIndex(StringLookup.Get(-1417699122)));
+                    return tables.OfficesTable.GetCell(RowIndex, tables.OfficesTable.IndexOfHeader(StringLookup.Get(-1417699122)));
                 default:
                     return string.Empty;
             }
@@ -69,33 +69,33 @@ public sealed partial class RegionGridPage : DialogViewBase {
     /// this holder, not to individual tables.
     /// </summary>
     private sealed class DataTables {
-        public LookupTable OfficesTable=null!;
-        public LookupTable DistrictsTable = null!;
-        public LookupTable RegionsTable = null!;
+        public CsvDocument OfficesTable=null!;
+        public CsvDocument DistrictsTable = null!;
+        public CsvDocument RegionsTable = null!;
     }
 
-    private sealed class TableProvider : RowListBase {
+    private sealed class TableProvider : EntryCollection {
     }
 
     private readonly string displayName;
-    private ViewModel viewModel = null!;
+    private LabelSet viewModel = null!;
 
     private readonly string resourceKey = StringLookup.Get(-1417708392);
 
-    private GridModel grid = new();
+    private GridView2 grid = new();
 
     private DataTables tables = new();
 
     public RegionGridPage() {
         InitializeComponent();
-        SetViewModel(new ViewModel());
+        SetViewModel(new LabelSet());
     }
 
     public RegionGridPage(string selectedCode) : this() {
         LoadData(selectedCode);
     }
 
-    public override string ResourceKey() {
+    public override string GetResourceKey() {
         return resourceKey;
     }
 
@@ -103,16 +103,16 @@ public sealed partial class RegionGridPage : DialogViewBase {
         return displayName;
     }
 
-    public override bool HandleRefresh(int mode) {
+    public override bool SelectDefaultItem(int mode) {
         LoadData(StringLookup.Get(-1417708415));
         return true;
     }
 
-    public ViewModel GetViewModel() {
+    public LabelSet GetViewModel() {
         return viewModel;
     }
 
-    public void SetViewModel(ViewModel model) {
+    public void SetViewModel(LabelSet model) {
         viewModel = model;
     }
 
@@ -121,13 +121,13 @@ public sealed partial class RegionGridPage : DialogViewBase {
     /// each office row.
     /// </summary>
     void LoadData(string selectedCode) {
-        tables.OfficesTable = TableLoader.Load(DataResources.Kp);
-        tables.DistrictsTable = TableLoader.Load(DataResources.Okresy);
-        tables.RegionsTable = TableLoader.Load(DataResources.Kraje);
+        tables.OfficesTable = DataIndexCache.GetIndex(DictionaryKind.PostalCodes);
+        tables.DistrictsTable = DataIndexCache.GetIndex(DictionaryKind.Okresy);
+        tables.RegionsTable = DataIndexCache.GetIndex(DictionaryKind.Regions);
 
-        grid.SetRows(new TableProvider());
-        grid.SetSettings(ColumnSetFactory.CreateDefault());
-        // The five columns are added in the same order GetCell numbers them; the third holds
+        grid.SetItems(new TableProvider());
+        grid.SetDescriptor((ColumnDescriptor)Strings.ahci());
+        // The five columns are added in the same order ReadValue numbers them; the third holds
         // integers.
         grid.GetColumns().Add(new GridColumn(ColumnKind.Indexed, string.Empty, 0, GridColumn.ValueKind.String));
         grid.GetColumns().Add(new GridColumn(ColumnKind.Indexed, string.Empty, 0, GridColumn.ValueKind.String));
@@ -135,40 +135,40 @@ public sealed partial class RegionGridPage : DialogViewBase {
         grid.GetColumns().Add(new GridColumn(ColumnKind.Indexed, string.Empty, 0, GridColumn.ValueKind.String));
         grid.GetColumns().Add(new GridColumn(ColumnKind.Indexed, string.Empty, 0, GridColumn.ValueKind.String));
 
-        BindGrid(GridColumns.ColumnKey, grid);
-        // Stays -1 when no office matches selectedCode, which passes -1 to SelectRow.
+        AttachView(GridColumns.RootKey, grid);
+        // Stays -1 when no office matches selectedCode, which passes -1 to SetFlagsAndIndex.
         int selectedRow = -1;
-        for (int row = 0; row < tables.OfficesTable.RowCount(); row++) {
-            int districtRow = tables.DistrictsTable.FindRow(tables.OfficesTable.GetValue(row, tables.OfficesTable.GetColumnIndex(StringLookup.Get(-1417738350))), StringLookup.Get(-1417699145));
-            int regionRow = tables.RegionsTable.FindRow(tables.OfficesTable.GetValue(row, tables.OfficesTable.GetColumnIndex(StringLookup.Get(-1417708368))), StringLookup.Get(-1417699145));
+        for (int row = 0; row < tables.OfficesTable.GetRowCount(); row++) {
+            int districtRow = tables.DistrictsTable.FindRow(tables.OfficesTable.GetCell(row, tables.OfficesTable.IndexOfHeader(StringLookup.Get(-1417738350))), StringLookup.Get(-1417699145));
+            int regionRow = tables.RegionsTable.FindRow(tables.OfficesTable.GetCell(row, tables.OfficesTable.IndexOfHeader(StringLookup.Get(-1417708368))), StringLookup.Get(-1417699145));
             // If several offices share the code, the last match wins.
-            if (tables.OfficesTable.GetValue(row, tables.OfficesTable.GetColumnIndex(StringLookup.Get(-1417699134))) == selectedCode) {
+            if (tables.OfficesTable.GetCell(row, tables.OfficesTable.IndexOfHeader(StringLookup.Get(-1417699134))) == selectedCode) {
                 selectedRow = row;
             }
             GridRow gridRow = new(tables, row, districtRow, regionRow);
             // Passing -1 is used to add each row after the ones already inserted, keeping office
             // table order.
-            grid.GetRows().Insert(gridRow, -1);
+            grid.GetItems().InsertEntry(gridRow, -1);
         }
-        grid.SelectRow(selectedRow);
+        grid.SetFlagsAndIndex(selectedRow);
 
     }
 
-    internal override void OnActionInvoked(CommandArgs args) {
+    internal override void HandleAction(CommandArgs args) {
         // Activating a cell in the bound grid closes the dialog as if accepted, which leads into
-        // CreateResult.
-        if (args.GetKind() == CellKind.Activated && args.GetControl() == GridColumns.ColumnKey) {
-            CloseWith(CellKind.Accept);
+        // GetDialogResult.
+        if (args.GetKey() == EventKind.Activated && args.GetSource() == GridColumns.ColumnKey) {
+            ConfirmPage(args);
         }
     }
 
-    internal override CommandResult CreateResult(CommandArgs args) {
+    internal override CommandResult GetDialogResult(CommandArgs args) {
         int selected = GetSelectedRow(GridColumns.ColumnKey);
         // With no selection the view model is left unchanged, yet the result is still Ok.
         if (selected >= 0) {
-            GetViewModel().SetRegionName(grid[selected].GetCell(0).ToString());
-            GetViewModel().SetOfficeCode(grid[selected].GetCell(2).ToString());
-            GetViewModel().SetDistrictName(grid[selected].GetCell(1).ToString());
+            GetViewModel().SetSubtitle(grid[selected].ReadValue(0).ToString());
+            GetViewModel().SetHeading(grid[selected].ReadValue(2).ToString());
+            GetViewModel().SetPrefix(grid[selected].ReadValue(1).ToString());
         }
         return CommandResult.Ok;
     }

@@ -2,22 +2,22 @@ using Zalsatra.Core.Data.DataSource;
 
 namespace Views;
 
-public sealed partial class ResourceListPage : ThemedWindowBase
+public sealed partial class ResourceListPage : PageBase
 {
   private readonly string resourceKey;
   private readonly string title = StringLookup.Get(-1417884869);
-  private ResourceProcessor processor = new ResourceProcessor();
+  private App.Views.DataSourceCopier processor = new App.Views.DataSourceCopier();
 
   public ResourceListPage()
   {
     InitializeComponent();
-    RegisterDataSource(Bindings.contentsType, GDataSource.DataContentsTypes.ListClass, DataSourceOptions.DataSourceFlags.None);
+    RegisterDataSource(Bindings.contentsType, GDataSource.DataContentsTypes.ListClass, ExportSourceInfo.BindingMode.None);
   }
 
-  private static readonly BindingSet commandBindings = new BindingSet(new BindingItem[]
+  private static readonly BindingSet commandBindings = new BindingSet(new CommandDescriptor[]
   {
-    new BindingItem(Bindings.ProcessBinding, PropertyIds.ListProcessButton(), BindingOptions.BindingOption.None)
-  }).WithRoot(Bindings.contentsType, PropertyIds.ListContents());
+    new CommandDescriptor(Bindings.ProcessBinding, ResourceStrings6.DataEntryProcess(), ToolTipHelper.BindingMode.None)
+  }).WithSource(Bindings.contentsType, ResourceStrings6.DataEntrySource());
 
   public override string GetTitle()
   {
@@ -29,17 +29,16 @@ public sealed partial class ResourceListPage : ThemedWindowBase
     return resourceKey;
   }
 
-  public override bool ApplyDefault(int index)
+  public override bool AddDefaultItem(int index)
   {
-    // Slot 0 holds the tool acquired by key, and ReleaseItem returns the same slot to the
-    // registry, so both must keep using index 0. The index argument is not used.
-    GetItems().SetAt(0, ToolRegistry.AcquireByKey(StringLookup.Get(-1417730334)));
+    // Slot 0 holds the source created by key, and ResetSelection removes the same slot's source, so both must keep using index 0. The index argument is not used.
+    GetDataSources().SetAt(0, AppHelpers.CreateSourceFromKey(StringLookup.Get(-1417730334)));
     return true;
   }
 
-  public override void ReleaseItem()
+  public override void ResetSelection()
   {
-    ToolRegistry.Release(GetItems()[0]);
+    AppHelpers.RemoveSource(GetDataSources()[0]);
   }
 
   public override BindingSet GetCommandBindings()
@@ -49,16 +48,16 @@ public sealed partial class ResourceListPage : ThemedWindowBase
 
   internal override void OnStateChanged(CommandArgs args)
   {
-    // The edit text changes only on a value change while slot 0 holds a tool. Active wins over
-    // inactive, and if neither is true the text is left as it was.
-    if (args.GetKind() == CellKind.ValueChanged && GetItems()[0] != null)
+    // The edit text changes only on a source change while slot 0 holds a source. Coordinates-only
+    // wins over measurements, and if neither is true the text is left as it was.
+    if (args.GetKey() == EventKind.SourceChanged && GetDataSources()[0] != null)
     {
-      if (GetItems()[0].IsActive())
+      if (GetDataSources()[0].IsCoordinatesOnly())
       {
         SetText(Bindings.EditBinding, LocalizedText.Text266);
         return;
       }
-      if (GetItems()[0].IsInactive())
+      if (GetDataSources()[0].IsMeasContents())
       {
         SetText(Bindings.EditBinding, LocalizedText.GetText267());
       }
@@ -69,23 +68,23 @@ public sealed partial class ResourceListPage : ThemedWindowBase
   {
     // The button is enabled first, so it ends up enabled whenever a data source is registered.
     // With no source it is disabled with the no-source reason.
-    ClearDisabled(Bindings.ProcessBinding);
-    if (GetSource(Bindings.contentsType) == null)
+    EnableControl(Bindings.ProcessBinding);
+    if (GetGroupSource(Bindings.contentsType) == null)
     {
-      Disable(Bindings.ProcessBinding, ColumnSetFactory.NoSourceReason());
+      DisableControl(Bindings.ProcessBinding, Strings.NoSourceSelected());
     }
   }
 
-  internal override CommandResult ProcessResult(CommandArgs args)
+  internal override CommandResult ProcessSelection(CommandArgs args)
   {
-    processor.Process(GetItems()[0]);
+    processor.Copy(GetDataSources()[0]);
     return CommandResult.Done;
   }
 
   internal sealed class Bindings : ColumnKeyBase
   {
-    internal static readonly DataKey contentsType = new DataKey(0);
+    internal static readonly ControlGroup contentsType = new ControlGroup(0);
     internal static readonly PropertyBinding EditBinding = new PropertyBinding(contentsType, ControlNames.Edit);
-    internal static PropertyBinding ProcessBinding = new PropertyBinding(DataKey.Empty(), ControlNames.BtnProcess);
+    internal static PropertyBinding ProcessBinding = new PropertyBinding(ControlGroup.GetNone(), ControlNames.BtnProcess);
   }
 }

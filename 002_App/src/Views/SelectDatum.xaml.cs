@@ -8,21 +8,21 @@ namespace Views
 			this.InitializeComponent();
 			this.valueText.Style = StyleProvider.scz(this, StringLookup.lih(-1417876410));
 			this.browseButton.Style = StyleProvider.scz(this, StringLookup.lih(-1417872136));
-			BindingOptions.zng(this, PropertyIds.trq(), BindingOptions.BindingOption.Required);
+			ToolTipHelper.SetToolTip(this, Catalog.InputPageHint(), ToolTipHelper.BindingMode.Children);
 			}
 
 		private void OnBrowseClick
 			(object sender, System.Windows.RoutedEventArgs e)
 			{
-			EditorDialog dialog = new EditorDialog();
-			dialog.adpw(this.valueText.Text);
-			dialog.adpu(Catalog.mns());
+			App.Views.SelectionDialog dialog = new App.Views.SelectionDialog();
+			dialog.SetSelectedKey(this.valueText.Text);
+			dialog.SetCatalog(CodeTableRegistry.GetCodeTable());
 			bool? result = dialog.ShowDialog();
 			// Text changes only when the dialog closes with true and has a selection, so a cancel
 			// keeps the old value.
-			if (result == true && dialog.adpv() != null)
+			if (result == true && dialog.GetSelectedKey() != null)
 				{
-				this.valueText.Text = dialog.adpv().ToString();
+				this.valueText.Text = dialog.GetSelectedKey().ToString();
 				}
 			}
 		}

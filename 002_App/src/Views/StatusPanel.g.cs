@@ -1,10 +1,10 @@
 namespace Views {
 
-    public sealed partial class StatusPanel : DialogBase {
+    public sealed partial class StatusPanel : App.Views.DialogWindowBase {
 
         public StatusPanel() {
             InitializeComponent();
-            InitializeDialog();
+            InitializeWindow();
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace Views
 {
-    public sealed partial class DeviceStatusPage : StatusPageBase
+    public sealed partial class DeviceStatusPage : App.Views.ViewWindowBase
     {
         private readonly string title;
 
@@ -12,7 +12,7 @@ namespace Views
             InitializeComponent();
         }
 
-        internal DeviceStatusPage(StatusSource source) : this()
+        internal DeviceStatusPage(IEditSession source) : this()
         {
             // Every field starts with the same placeholder, so any read that fails below leaves
             // its placeholder showing instead of an empty box.
@@ -23,10 +23,10 @@ namespace Views
             SetText(ValueBindings.ElapsedBinding, StringLookup.Get(-1417739203));
 
             // Without a valid license, no reads happen and all five fields keep the placeholder.
-            if (LicenseState.IsValid(source))
+            if (PrinterHelper.IsProviderAvailable(source))
             {
                 int version;
-                if (source.ReadValue(StatusKey.Version, out version) == CommandResult.Ok)
+                if (source.TryGetItem(Account.FirmwareVersion, out version) == 0)
                 {
                     // The high byte comes before the low byte; for example, 0x0102 gives the
                     // values 1 and 2.
@@ -34,13 +34,13 @@ namespace Views
                 }
 
                 int length;
-                if (source.ReadValue(StatusKey.Length, out length) == CommandResult.Ok)
+                if (source.TryGetItem(Account.SerialNumber, out length) == 0)
                 {
                     SetText(ValueBindings.LengthBinding, length.ToString());
                 }
 
                 int index;
-                if (source.ReadValue(StatusKey.Index, out index) == CommandResult.Ok)
+                if (source.TryGetItem(Account.ModelNumber, out index) == 0)
                 {
                     SetText(ValueBindings.IndexBinding, index.ToString());
                 }
@@ -48,7 +48,7 @@ namespace Views
                 int count;
                 // Zero or a negative count leaves the placeholder, so only positive counts are
                 // shown.
-                if (source.ReadValue(StatusKey.Count, out count) == CommandResult.Ok && count > 0)
+                if (source.TryGetItem(Account.RecordCount, out count) == 0 && count > 0)
                 {
                     SetText(ValueBindings.CountBinding, count.ToString());
                 }
@@ -56,7 +56,7 @@ namespace Views
                 int low, high;
                 // Both halves must be read; if either fails, the elapsed field keeps its
                 // placeholder.
-                if (source.ReadValue(StatusKey.ElapsedLow, out low) == CommandResult.Ok && source.ReadValue(StatusKey.ElapsedHigh, out high) == CommandResult.Ok)
+                if (source.TryGetItem(Account.TimeLow, out low) == 0 && source.TryGetItem(Account.TimeHigh, out high) == 0)
                 {
                     // The total is high shifted by 16 plus low, in seconds. For example, high = 1
                     // and low = 4 give 65540.
@@ -77,16 +77,16 @@ namespace Views
             return title;
         }
         /// <summary>
-        /// The refresh is passed on to the args; this page keeps no state of its own to update.
+        /// The action is only read; this page keeps no state of its own to update.
         /// </summary>
-        internal override void RefreshContent(CommandArgs args)
+        internal override void HandleAction(CommandArgs args)
         {
-            args.Refresh();
+            args.GetKind();
         }
 
-        internal override CommandResult GetDisplayMode(CommandArgs args)
+        internal override CommandResult GetLayoutKind(CommandArgs args)
         {
-            return CommandResult.Fixed;
+            return CommandResult.OkCancel;
         }
 #endregion
 
@@ -100,7 +100,7 @@ namespace Views
             /// All five bindings share this one scope and differ only by which edit control they
             /// target.
             /// </summary>
-            internal static readonly DataKey DefaultScope = new DataKey(0);
+            internal static readonly ControlGroup DefaultScope = new ControlGroup(0);
             internal static PropertyBinding VersionBinding = new PropertyBinding(DefaultScope, ControlNames.Edit1);
             internal static PropertyBinding LengthBinding = new PropertyBinding(DefaultScope, ControlNames.Edit2);
             internal static PropertyBinding IndexBinding = new PropertyBinding(DefaultScope, ControlNames.Edit3);

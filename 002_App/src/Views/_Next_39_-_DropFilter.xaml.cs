@@ -9,7 +9,7 @@ namespace Views
 	/// <summary>
 	/// Key and value entry pair whose focus goes to the value field.
 	/// </summary>
-	public sealed class DualTextEntry : InputViewBase, IComponentConnector
+	public sealed class DualTextEntry : App.Views.ViewBase, IComponentConnector
     {
         internal System.Windows.Controls.TextBox KeyBox;
         
@@ -21,14 +21,14 @@ namespace Views
 			// Both text boxes are assigned during InitializeComponent, so anything that uses them
 			// must come after it.
 			InitializeComponent();
-			ewa();
+			InitializeWindow();
 		}
 
 		/// <summary>
 		/// The assign argument is ignored; focus always goes to ValueBox and the result reports
 		/// whether it took focus.
 		/// </summary>
-		public override bool FocusInput(bool assign = true)
+		public override bool TryFocusEditor(bool assign = true)
 		{
 			return this.ValueBox.Focus();
 		}

@@ -5,7 +5,7 @@ using System.Windows.Markup;
 
 
 
-namespace Views { public sealed class FocusButtonDialog : BasePage, System.Windows.Markup.IComponentConnector {
+namespace Views { public sealed class FocusButtonDialog : PageBase2, System.Windows.Markup.IComponentConnector {
 
 internal System.Windows.Controls.Button FocusButton;
 
@@ -13,10 +13,10 @@ private bool _contentLoaded;
 
 public FocusButtonDialog() {
 this.InitializeComponent();
-this.ewa();
+this.InitializeWindow();
 }
 
-public override bool FocusDefault(bool force = true) {
+public override bool SetFocus(bool force = true) {
 return this.FocusButton.Focus();
 }
 

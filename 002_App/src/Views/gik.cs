@@ -5,15 +5,15 @@ using System.Windows.Markup;
 
 
 
-namespace Views { public sealed class ConfirmDialog : BasePage, System.Windows.Markup.IComponentConnector { 
+namespace Views { public sealed class ConfirmDialog : App.Views.DialogWindowBase, System.Windows.Markup.IComponentConnector { 
 internal FocusButtonDialog innerDialog;
 
 private bool _contentLoaded;
 
 public ConfirmDialog() {
 this.InitializeComponent();
-this.ewa();
-System.Windows.Controls.Button button = CommandSourceHelper.akav(this, ControlNames.InnerControl, DataKey.gjw(), DataKey.gjw()) as System.Windows.Controls.Button;
+this.InitializeWindow();
+System.Windows.Controls.Button button = App.Views.DialogHelper.FindDialogElement(this, DialogElementType.InnerControl, ControlGroup.GetNone(), ControlGroup.GetNone()) as System.Windows.Controls.Button;
 if (button != null) {
 button.IsDefault = true;
 }

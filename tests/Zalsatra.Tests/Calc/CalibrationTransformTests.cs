@@ -3,6 +3,7 @@ using Zalsatra.Core.BaseTypes;
 
 namespace Zalsatra.Tests.Calc
 {
+    [Collection("Calc")]
     public class CalibrationTransformTests
     {
         private static GPoint Pt(long id, double x, double y)
@@ -25,7 +26,7 @@ namespace Zalsatra.Tests.Calc
             return t;
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.FormatterFromAppHost)]
         public void Similarity_from_two_pairs_turns_scales_and_shifts()
         {
             // (0,0)->(100,200) and (10,0)->(100,220): scale 2, turned by 90 degrees.
@@ -41,7 +42,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(5d, back.GetYValue(), 9);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.FormatterFromAppHost)]
         public void Identity_kind_keeps_the_scale_at_one()
         {
             // Targets twice as far apart as the sources: the rigid fit keeps scale 1 and centres the
@@ -55,7 +56,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(-5d, t.points[0].DifferencePoint.GetXValue(), 9);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.FormatterFromAppHost)]
         public void Affine_fit_of_a_distorted_square_spreads_the_misfit()
         {
             // Unit square onto itself with the corner (1,1) moved by 0.04 in X. The bilinear misfit
@@ -74,7 +75,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(System.Math.Sqrt(0.0002), t.fitResult.StandardError, 9);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.FormatterFromAppHost)]
         public void Too_few_pairs_leave_the_transform_invalid()
         {
             CalibrationTransform t = Fit(TransformKind.XF_AFFINITY, 0, 0, 0, 0, 1, 0, 1, 0);

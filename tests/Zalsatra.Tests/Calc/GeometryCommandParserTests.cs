@@ -8,6 +8,7 @@ namespace Zalsatra.Tests.Calc
     /// The geometry command's buffer point: along/across metres from a base point towards a
     /// second one (positive across turns left).
     /// </summary>
+    [Collection("Calc")]
     public class GeometryCommandParserTests
     {
         private static GPoint Pt(double x, double y)

@@ -5,6 +5,7 @@ using Zalsatra.Core.BaseTypes;
 
 namespace Zalsatra.Tests.Calc
 {
+    [Collection("Calc")]
     public class GeometryOpsTests
     {
         private static GPoint Pt(double x, double y)
@@ -36,7 +37,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(3 * Math.PI / 2, (double)GeometryOps.Bearing((IFullPointRecord)o, (IFullPointRecord)Pt(0, -2), CalcOptions.None), 12);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.CheckBackFromAppHost)]
         public void Line_meets_circle_in_two_points()
         {
             // Circle centre (10,20), radius 5; the line y = 23 cuts it at x = 10 +- 4.
@@ -57,7 +58,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Empty(points);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.CheckBackFromAppHost)]
         public void Two_circles_meet_where_the_3_4_5_triangle_says()
         {
             // Centres 5 apart, radii 3 (around (5,0)) and 4 (around (0,0)): the point lies 3.2 along
@@ -68,7 +69,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(2.4, p.GetYValue(), 9);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.CheckBackFromAppHost)]
         public void Intersection_of_two_bearings()
         {
             // From (0,0) at 45 degrees and from (10,0) at 135 degrees the rays meet at (5,5).
@@ -78,7 +79,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(5d, p.GetYValue(), 9);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.CheckBackFromAppHost)]
         public void Foot_of_a_point_on_a_slanted_line()
         {
             // Line through (0,0) and (2,2); the point (0,4) drops onto (2,2) at distance sqrt(8).

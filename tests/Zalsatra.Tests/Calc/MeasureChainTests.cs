@@ -8,6 +8,7 @@ namespace Zalsatra.Tests.Calc
     /// Reduction of a chain of measured directions to the first one (MeasureChain.AlignAngles):
     /// set 2 is a copy of set 1 reduced by the first direction, set 3 a copy of set 2.
     /// </summary>
+    [Collection("Calc")]
     public class MeasureChainTests
     {
         private static PointMeasurementState Station(double hzGon)

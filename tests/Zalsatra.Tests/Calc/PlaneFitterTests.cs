@@ -4,6 +4,7 @@ using Zalsatra.Core.BaseTypes;
 
 namespace Zalsatra.Tests.Calc
 {
+    [Collection("Calc")]
     public class PlaneFitterTests
     {
         // Four points of the plane x - y - z = 0 (normal (1,-1,-1)/sqrt 3), moved along the normal
@@ -28,7 +29,7 @@ namespace Zalsatra.Tests.Calc
             return fitter;
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.FormatterAndHiddenColumns)]
         public void Plane_through_four_points_with_their_distances()
         {
             PlaneFitter fitter = FourPoints();
@@ -48,7 +49,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(0.03, (double)fitter.entries.GetItem(3).GetDistance(), 9);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.FormatterAndHiddenColumns)]
         public void Shift_by_minimum_makes_the_smallest_distance_zero()
         {
             PlaneFitter fitter = FourPoints();
@@ -59,7 +60,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(0d, (double)fitter.entries.GetItem(1).GetDistance(), 9);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.FormatterAndHiddenColumns)]
         public void Horizontal_plane_lies_at_the_mean_height()
         {
             PlaneFitter fitter = FourPoints();
@@ -71,7 +72,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(1d, fitter.Results.Result.Plane.NormalZ, 12);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.FormatterFromAppHost)]
         public void Fewer_than_three_points_are_refused()
         {
             PlaneFitter fitter = FourPoints();

@@ -16,10 +16,14 @@ namespace Zalsatra.Tests.Calc
 
         private static void UseWgs84()
         {
+            UseEllipsoid(1); // EllipsoidWGS
+        }
+
+        private static void UseEllipsoid(int kindValue)
+        {
             Type kind = T.GetNestedType("ProjectionKind", BindingFlags.NonPublic);
-            object wgs = Enum.ToObject(kind, 1); // EllipsoidWGS
             MethodInfo set = T.GetMethod("set_elipsoid_parameters", BindingFlags.NonPublic | BindingFlags.Static);
-            Assert.True((bool)set.Invoke(null, new[] { wgs }));
+            Assert.True((bool)set.Invoke(null, new[] { Enum.ToObject(kind, kindValue) }));
         }
 
         private static bool Call(string name, GPntGeometry g)
@@ -58,6 +62,28 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(45.0, (double)g.GetCoordinateD() * 180 / Math.PI, 9);
             Assert.Equal(30.0, (double)g.GetCoordinateE() * 180 / Math.PI, 9);
             Assert.Equal(100.0, (double)g.GetCoordinateF(), 6);
+        }
+
+        [Fact]
+        public void Bessel_point_projects_onto_the_conic_grid_and_back()
+        {
+            // The conformal conic on Bessel (a = 6377397.155, e² = 0.00667437223062): phi0 49°30',
+            // alpha = 1.000597498, U0 = 49.459957°, k = 1.003419164, R = 6380703.6105, S0 78°30',
+            // rho0 = 0.9999 R cot S0 = 1298039.0046, cone axis at 24°50' E, pole tilt 30°17'17.30311".
+            // phi 50°, lambda 15°: U = 49.959272°, dV = alpha (24°50' - 15°) = 9.839209°,
+            // S = 78.747255°, D = 34.289356°, rho = 1270506.3301, eps = sin S0 · D:
+            // x = rho cos eps = 1058219.6008, y = rho sin eps = 703105.6899. The correction polynomial
+            // about (1089000, 654000) takes dx = 0.0400, dy = 0.0162 off; the grid adds 5e6.
+            UseEllipsoid(0); // EllipsoidBessel
+            GPntGeometry g = Geographic(50, 15, 0);
+            Assert.True(Call("gk_to_merkator", g));
+            Assert.Equal(6058219.5608, (double)g.GetCoordinateA(), 3);
+            Assert.Equal(5703105.6737, (double)g.GetCoordinateB(), 3);
+
+            // And back through the latitude iteration.
+            Assert.True(Call("merkator_to_gk", g));
+            Assert.Equal(50.0, (double)g.GetCoordinateD() * 180 / Math.PI, 7);
+            Assert.Equal(15.0, (double)g.GetCoordinateE() * 180 / Math.PI, 7);
         }
     }
 }

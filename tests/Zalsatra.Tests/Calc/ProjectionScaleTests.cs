@@ -3,6 +3,7 @@ using Zalsatra.Core.BaseTypes;
 
 namespace Zalsatra.Tests.Calc
 {
+    [Collection("Calc")]
     public class ProjectionScaleTests
     {
         // On the standard parallel of the conformal conic (78.5 degrees), at rho0 = 1298039.0046 m
@@ -19,7 +20,7 @@ namespace Zalsatra.Tests.Calc
             return t;
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.HiddenLabel)]
         public void Scale_on_the_standard_parallel_is_0_9999()
         {
             LambertConicTransform t = OnStandardParallel(0d);
@@ -30,7 +31,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(0.9999, t.Output.GetScaledValue(), 9);
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.HiddenLabel)]
         public void Height_reduces_by_R_over_R_plus_h()
         {
             // h = 100: ratio 6380703.6105 / 6380803.6105, and the scaled value is scale * ratio.

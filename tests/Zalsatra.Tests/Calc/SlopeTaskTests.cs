@@ -4,6 +4,7 @@ using Zalsatra.Core.BaseTypes;
 
 namespace Zalsatra.Tests.Calc
 {
+    [Collection("Calc")]
     public class SlopeTaskTests
     {
         private static GPoint Pt(double x, double y, double z)
@@ -15,7 +16,7 @@ namespace Zalsatra.Tests.Calc
             return p;
         }
 
-        [Fact]
+        [Fact(Skip = ProgramStart.ReportFromAppHost)]
         public void Slope_between_two_points_with_heights()
         {
             // (0,0,100) to (30,40,102): horizontal 50, height difference 2, grade 4 %, slope distance

@@ -104,5 +104,42 @@ namespace Zalsatra.Tests.Core
                 CultureInfo.CurrentCulture = saved;
             }
         }
+
+        [Fact]
+        public void HeightInFeetAndAngleInDegreesMinutesSeconds()
+        {
+            Assert.Equal(10.0, new GHeight(3.048).ToLengthUnit(DistanceUnit.Feet).GetValue(), 12);
+            Assert.Equal(3.048, new GHeight(3.048).ToLengthUnit(DistanceUnit.Metres).GetValue(), 12);
+            // 12 deg 30 min 45 sec read as D.MMSS 12.3045.
+            Assert.True(GAngle.FromUnit(12.3045, AngleUnit.Dms).ToDms(out double d, out double m, out double s));
+            Assert.Equal(12.0, d);
+            Assert.Equal(30.0, m);
+            Assert.Equal(45.0, s, 6);
+        }
+
+        [Fact]
+        public void NumericValuesReadBackAndUnsetStaysUnset()
+        {
+            Assert.Equal(5.5, GDistance.FromNumeric(new GNumericItem(5.5)).GetValue(), 12);
+            Assert.Equal(-1.25, GHeight.FromNumeric(new GHeight(-1.25).ToNumeric()).GetValue(), 12);
+            Assert.Equal(0.75, GAngle.FromNumeric(new GAngle(0.75).ToNumeric()).GetValue(), 12);
+            Assert.False(GDistance.FromNumeric(default(GNumericItem)).IsReady());
+            Assert.False(GAngle.FromNumeric(default(GAngle).ToNumeric()).IsSet());
+        }
+
+        [Fact]
+        public void ChainagesDifferByADistanceAndCoordinatesMatchWithinAMicrometre()
+        {
+            GDistance leg = new GChainage(120.5) - new GChainage(100.0);
+            Assert.Equal(20.5, leg.GetValue(), 12);
+            Assert.Equal(130.5, (new GChainage(100.0) + new GDistance(30.5)).GetValue(), 12);
+            Assert.Equal("-", default(GChainage).ToDisplayString());
+
+            var x = new GCoordinate(GCoordinate.CoordinateType.TypeX, 100.0000005);
+            Assert.True(x.IsApproximatelyEqual(new GCoordinate(GCoordinate.CoordinateType.TypeX, 100.000001)));
+            Assert.False(x.IsApproximatelyEqual(new GCoordinate(GCoordinate.CoordinateType.TypeX, 100.000002)));
+            Assert.False(x.IsApproximatelyEqual(new GCoordinate(GCoordinate.CoordinateType.TypeY, 100.0000005)));
+            Assert.True(new GCoordinate(GCoordinate.CoordinateType.TypeX).IsApproximatelyEqual(new GCoordinate(GCoordinate.CoordinateType.TypeX)));
+        }
     }
 }

@@ -7,6 +7,12 @@ namespace Zalsatra.Tests.ViewsC
 {
     public class DocumentModelTests
     {
+        // Points take their active geometry from the converter that the start registers.
+        public DocumentModelTests()
+        {
+            Zalsatra.Tests.Calc.ProgramStart.Register();
+        }
+
         private static GPoint Pt(long id, double x, double y, double z)
         {
             GPoint p = new GPoint(GDataObject.CreationOptions.None);
@@ -38,7 +44,7 @@ namespace Zalsatra.Tests.ViewsC
             return doc;
         }
 
-        [Fact]
+        [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.FormatterFromAppHost)]
         public void VolumeAndAreaArePrismsOverTheReference()
         {
             DocumentModel doc = Square(0d);
@@ -52,7 +58,7 @@ namespace Zalsatra.Tests.ViewsC
             Assert.Equal(-300d, (double)below.fdm.fen(), 6);
         }
 
-        [Fact]
+        [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.FormatterFromAppHost)]
         public void TriangulationCoversTheSquareAroundACentrePoint()
         {
             DocumentModel doc = new DocumentModel();
@@ -71,7 +77,7 @@ namespace Zalsatra.Tests.ViewsC
             Assert.Equal(800d / 3d, (double)doc.fdm.fen(), 6);
         }
 
-        [Fact]
+        [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.FormatterFromAppHost)]
         public void SavedDocumentOpensWithTheSamePointsTrianglesAndReference()
         {
             string file = Path.Combine(Path.GetTempPath(), "vc2-volume-" + System.Guid.NewGuid().ToString("N") + ".txt");

@@ -101,7 +101,7 @@ namespace App.Views
         {
             // The link set is applied first. The selection is cleared even if applying returns
             // false, and the result of applying is still returned.
-            bool result = mCalculator.ApplyLinkSet(mLinkSet);
+            bool result = mCalculator.ComputeAngleOffset(mLinkSet);
             mLinks.SetFlagsAndIndex(-1);
             return result;
         }

@@ -30,15 +30,15 @@ namespace App.Views
                 // opens its own task.
                 if (e.GetSource() == ButtonCommands.GetButton1Command())
                 {
-                    AppHost.GetMessageHub().ShowMdbDealer(null);
+                    AppHost.GetMessageHub().OpenCoordinateList(null);
                 }
                 if (e.GetSource() == ButtonCommands.GetButton2Command())
                 {
-                    AppHost.GetMessageHub().ShowMdbDealerPartnerCopy(null);
+                    AppHost.GetMessageHub().OpenPolarList(null);
                 }
                 if (e.GetSource() == ButtonCommands.GetButton3Command())
                 {
-                    AppHost.GetMessageHub().ShowMdbDealerOrdexSetting(null);
+                    AppHost.GetMessageHub().OpenLevellingList(null);
                 }
             }
         }

@@ -15,19 +15,19 @@ namespace App.Views {
                 SetPath(EditDialog.EditFieldKeys.PathField, state.GetFile().GetPathName());
             }
             if (state.GetSettings() != null) {
-                if (state.GetSettings().GetNumber() > 0) {
-                    SetMeasure(EditDialog.EditFieldKeys.NumberField, state.GetSettings().GetNumber());
+                if (state.GetSettings().GetPointCount() > 0) {
+                    SetMeasure(EditDialog.EditFieldKeys.NumberField, state.GetSettings().GetPointCount());
                 }
-                if (!string.IsNullOrWhiteSpace(state.GetSettings().GetName())) {
-                    SetText(EditDialog.EditFieldKeys.NameField, state.GetSettings().GetName());
+                if (!string.IsNullOrWhiteSpace(state.GetSettings().GetCurrentLine())) {
+                    SetText(EditDialog.EditFieldKeys.NameField, state.GetSettings().GetCurrentLine());
                 }
-                if (!string.IsNullOrWhiteSpace(state.GetSettings().GetNote())) {
-                    SetText(EditDialog.EditFieldKeys.NoteField, state.GetSettings().GetNote());
+                if (!string.IsNullOrWhiteSpace(state.GetSettings().GetPreviousLine())) {
+                    SetText(EditDialog.EditFieldKeys.NoteField, state.GetSettings().GetPreviousLine());
                 }
                 if ((int)state.GetSettings().GetDataType() != 0) {
                     SetText(EditDialog.EditFieldKeys.TypeField, PointRecorder.GetDescription(state.GetSettings().GetDataType()));
                 }
-                SetText(EditDialog.EditFieldKeys.UnitField, state.GetSettings().GetUnit().GetDisplayName());
+                SetText(EditDialog.EditFieldKeys.UnitField, state.GetSettings().GetUnitName());
             }
         }
         private static readonly BindingSet fieldDefinitions = new BindingSet(new CommandDescriptor[]{new CommandDescriptor(EditDialog.EditFieldKeys.PathField, ResourceStrings6.StationPathLabel(), ToolTipHelper.BindingMode.Default), new CommandDescriptor(EditDialog.EditFieldKeys.NumberField, ResourceStrings6.StationNumberLabel(), ToolTipHelper.BindingMode.Default), new CommandDescriptor(EditDialog.EditFieldKeys.NameField, ResourceStrings6.StationNameLabel(), ToolTipHelper.BindingMode.Default), new CommandDescriptor(EditDialog.EditFieldKeys.TypeField, ResourceStrings6.StationTypeLabel(), ToolTipHelper.BindingMode.Default), new CommandDescriptor(EditDialog.EditFieldKeys.UnitField, ResourceStrings6.StationUnitLabel(), ToolTipHelper.BindingMode.Default), new CommandDescriptor(EditDialog.EditFieldKeys.NoteField, ResourceStrings6.StationNoteLabel(), ToolTipHelper.BindingMode.Default), new CommandDescriptor(EditDialog.EditFieldKeys.ModifiedOption, ResourceStrings6.StationModifiedLabel(), ToolTipHelper.BindingMode.Default), new CommandDescriptor(EditDialog.EditFieldKeys.OkButton, ResourceStrings6.StationOkLabel(), ToolTipHelper.BindingMode.Default), new CommandDescriptor(EditDialog.EditFieldKeys.CancelButton, ResourceStrings6.StationCancelLabel(), ToolTipHelper.BindingMode.Default)});

@@ -134,9 +134,9 @@ namespace App.Views
             if (adjustment != null)
             {
                 SetText(EntryEditorKeys.EditBinding, adjustment.GetExportPath()?.GetFullPath());
-                SetText(EntryEditorKeys.EntryNameField, adjustment.GetCodeValue(AdjustmentDocument.EntryField.Name));
-                SetText(EntryEditorKeys.EntryPathField, adjustment.GetCodeValue(AdjustmentDocument.EntryField.Path));
-                SetText(EntryEditorKeys.EntryOffsetField, adjustment.GetCodeValue(AdjustmentDocument.EntryField.Offset));
+                SetText(EntryEditorKeys.EntryNameField, adjustment.GetCodeValue(AdjustmentDocument.EntryField.Start));
+                SetText(EntryEditorKeys.EntryPathField, adjustment.GetCodeValue(AdjustmentDocument.EntryField.End));
+                SetText(EntryEditorKeys.EntryOffsetField, adjustment.GetCodeValue(AdjustmentDocument.EntryField.Close));
                 ClearItems(EntryEditorKeys.EntryListBinding);
                 for (int i = 0; i < adjustment.GetPointCount(); i++)
                 {
@@ -181,9 +181,9 @@ namespace App.Views
 
         internal override bool CanCommit(CommandArgs args)
         {
-            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Name, GetText(EntryEditorKeys.EntryNameField, ValueFormatter.ParseOptions.All, null));
-            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Path, GetText(EntryEditorKeys.EntryPathField, ValueFormatter.ParseOptions.All, null));
-            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Offset, GetText(EntryEditorKeys.EntryOffsetField, ValueFormatter.ParseOptions.All, null));
+            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Start, GetText(EntryEditorKeys.EntryNameField, ValueFormatter.ParseOptions.All, null));
+            adjustment.SetCodeValue(AdjustmentDocument.EntryField.End, GetText(EntryEditorKeys.EntryPathField, ValueFormatter.ParseOptions.All, null));
+            adjustment.SetCodeValue(AdjustmentDocument.EntryField.Close, GetText(EntryEditorKeys.EntryOffsetField, ValueFormatter.ParseOptions.All, null));
             return true;
         }
 

@@ -34,7 +34,7 @@ namespace App.Views
         /// </summary>
         protected void OnToggleClicked(object sender, RoutedEventArgs e)
         {
-            HostRouter.SetActive(HostRouter.TryCapture(System.Windows.Window.GetWindow(this) as FieldFormWindow, DialogGroups.GetDialogGroup(this), HostRouter.CaptureMode.CheckExpression));
+            HostRouter.SetActive(HostRouter.TryCapture(System.Windows.Window.GetWindow(this) as FieldFormWindow, DialogGroups.GetDialogGroup(this), HostRouter.CaptureMode.Toggle));
         }
     }
 }

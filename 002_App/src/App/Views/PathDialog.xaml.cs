@@ -13,11 +13,11 @@ namespace App.Views
         }
 
         /// <summary>
-        /// Moves the embedded shell view to the given path.
+        /// Moves the embedded shell view to the given path: its engine opens the file there.
         /// </summary>
         public void OpenPath(GPathName path)
         {
-            Shell.GetShellModel().SetPath(path);
+            Shell.GetShellModel().IsReadOnlyFile(path);
         }
     }
 }

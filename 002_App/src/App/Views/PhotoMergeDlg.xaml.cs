@@ -44,7 +44,7 @@ namespace App.Views
             // One combo entry per map level, in level order, so the combo index matches the level
             // index used in LoadState.
             foreach (PointIndex layer in MapTiles.GetLevels().GetEntries())
-                AddComboItem(PointEditorKeys.ControlSelector, "Layer:" + layer.GetNumber().ToString());
+                AddComboItem(PointEditorKeys.ControlSelector, "Layer:" + layer.GetWidth().ToString());
             // Start on the first entry so GetComboIndex never returns -1 before the user picks a
             // layer.
             SetSelectedIndex(PointEditorKeys.ControlSelector, 0);
@@ -184,15 +184,15 @@ namespace App.Views
 
             if (IsChecked(PointEditorKeys.DistanceControl1))
             {
-                gdm.SetFlags(gdm.GetFlags3() | LoadFlags.Option1);
+                gdm.SetFlags(gdm.GetFlags3() | LoadFlags.UseCode);
             }
             if (IsChecked(PointEditorKeys.DistanceControl2))
             {
-                gdm.SetFlags(gdm.GetFlags3() | LoadFlags.Option2);
+                gdm.SetFlags(gdm.GetFlags3() | LoadFlags.Option);
             }
             if (IsChecked(PointEditorKeys.DistanceControl3))
             {
-                gdm.SetFlags(gdm.GetFlags3() | LoadFlags.Option3);
+                gdm.SetFlags(gdm.GetFlags3() | LoadFlags.ReplaceFiles);
             }
 
             // Default to all levels; a combo index within the level count then narrows loading to

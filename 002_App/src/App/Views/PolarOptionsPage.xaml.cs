@@ -12,7 +12,7 @@ namespace App.Views
         /// </summary>
         readonly string _Title = CacheDecoder.LookupString(1405754115);
         readonly string _DialogScriptId = CacheDecoder.LookupString(1405754221);
-        StationOptions stationOptions = new StationOptions();
+        StationCalculator.CopyOptions stationOptions = new StationCalculator.CopyOptions();
         /// <summary>
         /// Replaced by a fresh instance on every LoadState.
         /// </summary>
@@ -99,25 +99,25 @@ namespace App.Views
             calculator = new StationCalculator();
             calculator.SetPrimarySource(GetSources()[0]);
             calculator.SetSecondarySource(GetSources()[1]);
-            stationOptions = new StationOptions();
+            stationOptions = new StationCalculator.CopyOptions();
             if (IsChecked(PolarKeys.Option1))
             {
-                stationOptions.SetOption1(true);
+                stationOptions.SetSortStations(true);
             }
             if (IsChecked(PolarKeys.Option2))
             {
-                stationOptions.SetOption2(true);
+                stationOptions.SetSortPoints(true);
             }
             if (IsChecked(PolarKeys.Option3))
             {
-                stationOptions.SetOption3(true);
+                stationOptions.SetOrientationFirst(true);
             }
             return true;
         }
 
         internal override ResultCode OnSave(BuildNode l)
         {
-            calculator.Calculate(stationOptions);
+            calculator.CopyStations(stationOptions);
             return ResultCode.Done;
         }
 

@@ -167,7 +167,7 @@ namespace App.Views
             {
                 DisableControl(PolarKeys.OkKey, Strings.DatabaseNotReady());
             }
-            if (!AppHost.GetTreeState().IsLoaded())
+            if (!AppHost.GetTreeState().IsVisible())
             {
                 DisableControl(PolarKeys.OkKey, Strings.TreeNotLoaded());
             }

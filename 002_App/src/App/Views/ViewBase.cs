@@ -15,6 +15,21 @@ namespace App.Views
         }
 
         /// <summary>
+        /// Called after InitializeComponent: once loaded, the view joins its tagged controls
+        /// (DialogHelper group and type) to the fields of the window that holds it, as the dialog
+        /// pages do (PageBase2).
+        /// </summary>
+        protected void InitializeWindow()
+        {
+            Loaded += (sender, e) =>
+            {
+                IBindingHost host = Window.GetWindow(this) as IBindingHost;
+                if (host != null)
+                    PageBase2.RegisterTaggedControls(host, this);
+            };
+        }
+
+        /// <summary>
         /// The caption (name) the view is known by; a button view also shows it as its content.
         /// </summary>
         public virtual string Caption { get; set; }

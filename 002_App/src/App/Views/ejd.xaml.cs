@@ -37,13 +37,13 @@ namespace App.Views
 
 		public bool IsVisible()
 		{
-			GetController().__nd4327d299e81cefb55794d1e();
+			GetController().Prepare();
 			return true;
 		}
 
 		public bool HasOption(string option)
 		{
-			return GetController().HasOption(option);
+			return GetController().Matches(option);
 		}
 
 		/// <summary>

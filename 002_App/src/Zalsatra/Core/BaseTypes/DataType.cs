@@ -6,8 +6,6 @@ namespace Zalsatra.Core.BaseTypes
     public enum DataType
     {
         Unset = 0,
-        Unknown,
-        Neutral,
         // point id and its pieces
         CompleteNum,
         NumPrefix,
@@ -36,10 +34,6 @@ namespace Zalsatra.Core.BaseTypes
         L_Sec,
         GridCoordinate,
         GeographicCoordinate,
-        UserCoord1,
-        UserCoord2,
-        UserCoord3,
-        UserCoord4,
         XPreciseError,
         YPreciseError,
         ZPreciseError,
@@ -77,6 +71,14 @@ namespace Zalsatra.Core.BaseTypes
         DateCreated,
         DateModified,
         DateObserved,
-        FilePosition
+        FilePosition,
+        // DataTypeTable keeps a slot for each kind it defines (63, Unset to FilePosition); the kinds
+        // it has no definition for come after them.
+        Unknown,
+        Neutral,
+        UserCoord1,
+        UserCoord2,
+        UserCoord3,
+        UserCoord4
     }
 }

@@ -250,9 +250,13 @@ namespace Zalsatra.Core.BaseTypes
             return _a.HasValue() && _b.HasValue();
         }
 
+        /// <summary>
+        /// True when the height (Z) is known: the callers test a height with it (SlopeTask,
+        /// LambertConicTransform, "IsFixed() || IsFree()" for a position or a height).
+        /// </summary>
         public bool IsFree()
         {
-            return !IsFixed();
+            return _c.HasValue();
         }
 
         public bool IsValid()
