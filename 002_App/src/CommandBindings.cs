@@ -1297,14 +1297,6 @@ internal sealed class CommandBindings
         }
         e.Handled = true;
     }
-    /// <summary>
-    /// A command that reached the main window without a handler of its own is only recorded
-    /// (journal boundary and log), as every handler does first.
-    /// </summary>
-    public void OnExecuted(object s, ExecutedRoutedEventArgs e)
-    {
-        AppHost.OnExecutedCommand(s, e);
-    }
     public void AddSelectedItems(object s, ExecutedRoutedEventArgs e)
     {
         DataSourceAdapter adapter = AppHost.GetMessageHub().GetProjectDataSource();

@@ -18,6 +18,14 @@ public class DeviceSettings
     public int Retries = 25;
     public string Header = CacheDecoder.LookupString(1405714672);
     public string Footer = CacheDecoder.LookupString(1405714634);
+    /// <summary>The values of the information window's text (MainWindow9, in the order 1, 2, 3, 4, 8, 7, 5); their values are not in the sources.</summary>
+    public string Label1;
+    public string Label2;
+    public string Label3;
+    public string Label4;
+    public string Label5;
+    public string Label7;
+    public string Label8;
 
     public DeviceSettings()
     {
@@ -37,6 +45,43 @@ public class DeviceSettings
     public string ProductVersion
     {
         get { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}.{1}", Major, Minor); }
+    }
+
+    /// <summary>
+    /// The device the program runs on, as SystemInfoPage shows it (a plain stand-in: the computer):
+    /// the primary screen's width and height in cm (its size in device-independent units, 96 to the
+    /// inch), the screen's dots per inch, the machine's name as model and the operating system's
+    /// version as firmware.
+    /// </summary>
+    public double ScreenWidth
+    {
+        get { return System.Math.Round(System.Windows.SystemParameters.PrimaryScreenWidth / 96d * 2.54, 1); }
+    }
+
+    public double ScreenHeight
+    {
+        get { return System.Math.Round(System.Windows.SystemParameters.PrimaryScreenHeight / 96d * 2.54, 1); }
+    }
+
+    public int Dpi
+    {
+        get
+        {
+            using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero))
+            {
+                return (int)graphics.DpiX;
+            }
+        }
+    }
+
+    public string Model
+    {
+        get { return System.Environment.MachineName; }
+    }
+
+    public string Firmware
+    {
+        get { return System.Environment.OSVersion.VersionString; }
     }
 
     private static bool IsOpenCascade = false;

@@ -10,7 +10,7 @@ public sealed class LevellingSettings : ConfigurableItem
     /// </summary>
     private int m_heightDecimalPlaces = 4;
     private int m_fontSize = 8;
-    private string m_tolerationFormula = CacheDecoder.LookupString(1405796564);
+    private string m_tolerationFormula = GetDefaultTolerationFormula();
     /// <summary>
     /// This field is public and has no Setting key, so it is not read from or written to
     /// Levelling.ini.
@@ -19,6 +19,15 @@ public sealed class LevellingSettings : ConfigurableItem
 
     public LevellingSettings(SyncService service) : base(service)
     {
+    }
+
+    /// <summary>
+    /// The toleration formula the settings start with; the levelling settings page (ResultPage)
+    /// puts it back when its field was left empty.
+    /// </summary>
+    public static string GetDefaultTolerationFormula()
+    {
+        return CacheDecoder.LookupString(1405796564);
     }
 
     [Setting(Key = "HeightDecimalPlaces")]

@@ -3167,6 +3167,9 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return false;
     }
 
+    /// <summary>
+    /// Run on closing (ReleasePage), unlike the other hooks of this region.
+    /// </summary>
     public virtual bool HandleRequest(BuildNode l)
     {
         return false;
@@ -4180,6 +4183,9 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         ReleaseViews();
         ReleaseMap(node);
         ReleaseTimer(node);
+        // The viewer (MainWindow2) lets go of its ViewerCommands link here, so a closed viewer is
+        // not shown again.
+        HandleRequest(node);
     }
 
     #endregion

@@ -52,6 +52,22 @@ public sealed class ReportData : IDisplayNamed
         return true;
     }
 
+    private bool visible = true;
+
+    /// <summary>
+    /// Whether the report's host window (ShellView, IFlagSettings.IsVisible) is to be shown; a kept
+    /// flag that ShellView sets.
+    /// </summary>
+    public bool IsVisible()
+    {
+        return visible;
+    }
+
+    public void SetVisible(bool value)
+    {
+        visible = value;
+    }
+
     /// <summary>
     /// Whether the last licence check let the module run.
     /// </summary>

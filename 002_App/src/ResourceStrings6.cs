@@ -613,6 +613,7 @@ public sealed class ResourceStrings6
     public static string SelectedListLabel() => GetString(nameof(SelectedListLabel));
     public static string SelectionLabel() => GetString(nameof(SelectionLabel));
     public static string SeparatorLabel() => GetString(nameof(SeparatorLabel));
+    public static string Serious_Error_Application_Corrupted() => GetString(nameof(Serious_Error_Application_Corrupted));
     public static string SessionDefault() => GetString(nameof(SessionDefault));
     public static string SessionFull() => GetString(nameof(SessionFull));
     public static string SessionLimited() => GetString(nameof(SessionLimited));

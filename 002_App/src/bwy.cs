@@ -1,7 +1,17 @@
+using Zalsatra.Core.Io;
+
 /// <summary>
-/// A settings group of the user settings (ProjectSettings.GetAdjustOptions); nothing reads a value of it yet.
+/// A settings group of the user settings (ProjectSettings.GetAdjustOptions): the path the last
+/// adjustment export went to (EntryEditorPage).
 /// </summary>
 [Setting(apal = "AdjustOptions")]
 public sealed class bwy : ConfigurableItem
 {
+    private GPathName lastExportPath;
+    [Setting(apan = "LastExportPath")]
+    public GPathName LastExportPath
+    {
+        get { return lastExportPath; }
+        set { lastExportPath = value; }
+    }
 }

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 
 namespace Views
 {
-    public sealed partial class MeasurementDialog : DialogViewBase
+    public sealed partial class MeasurementDialog : App.Views.SettingsPageBase
     {
         private readonly string _docName = StringLookup.Get(-1417932559);
         private readonly string _blockName = StringLookup.Get(-1417932478);
@@ -15,7 +15,7 @@ namespace Views
             this.InitializeComponent();
         }
 
-        internal MeasurementDialog(MeasureResult info) : this()
+        internal MeasurementDialog(AdjustmentRunner2 info) : this()
         {
             SetDialogValues(info);
         }
@@ -24,51 +24,51 @@ namespace Views
         /// Maps dialog fields to setting property ids; StationingAzimuthErrorLimit and
         /// DistXErrorLimit are read and written in code but have no entry here.
         /// </summary>
-        private static readonly BindingSet _blockMapping = new BindingSet(new BindingItem[]{
-            new BindingItem(FieldBindings.FirstNorthing, PropertyIds.CoordinatesSystemX(), BindingOption.None),
-            new BindingItem(FieldBindings.FirstEasting, PropertyIds.CoordinatesSystemY(), BindingOption.None),
-            new BindingItem(FieldBindings.FirstHeight, PropertyIds.CoordinatesSystemZ(), BindingOption.None),
-            new BindingItem(FieldBindings.SecondNorthing, PropertyIds.PrecisionX(), BindingOption.None),
-            new BindingItem(FieldBindings.SecondEasting, PropertyIds.PrecisionY(), BindingOption.None),
-            new BindingItem(FieldBindings.HorizontalAngle, PropertyIds.HzAngle(), BindingOption.None),
-            new BindingItem(FieldBindings.Distance, PropertyIds.Dist(), BindingOption.None),
-            new BindingItem(FieldBindings.HeightDifference, PropertyIds.HeightDifference(), BindingOption.None),
-            new BindingItem(FieldBindings.AzimuthDifference, PropertyIds.AzDiff(), BindingOption.None),
-            new BindingItem(FieldBindings.ZenithDifference, PropertyIds.ZDiff(), BindingOption.None),
-            new BindingItem(FieldBindings.StationingCount, PropertyIds.StationingCount(), BindingOption.None),
-            new BindingItem(FieldBindings.ReducedPolygon, PropertyIds.ReducedPolygon(), BindingOption.None),
-            new BindingItem(FieldBindings.MaximumDifferenceBlock, PropertyIds.StationingAzimuthMaximumDifferenceError(), BindingOption.None),
-            new BindingItem(FieldBindings.PolygonLimit, PropertyIds.PolygonLimit(), BindingOption.None),
-            new BindingItem(FieldBindings.ModeButtonA, PropertyIds.NormalPolygon(), BindingOption.None),
-            new BindingItem(FieldBindings.ModeButtonB, PropertyIds.SimplePolygon(), BindingOption.None),
-            new BindingItem(FieldBindings.DistCheck, PropertyIds.DistMaximumDifference(), BindingOption.None),
-            new BindingItem(FieldBindings.DistXCheck, PropertyIds.DistXMaximumDifference(), BindingOption.None),
-            new BindingItem(FieldBindings.DistYCheck, PropertyIds.DistYMaximumDifference(), BindingOption.None)
+        private static readonly BindingSet _blockMapping = new BindingSet(new CommandDescriptor[]{
+            new CommandDescriptor(FieldBindings.FirstNorthing, ResourceStrings6.HeaderTitleText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.FirstEasting, ResourceStrings6.HeaderAuthorText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.FirstHeight, ResourceStrings6.HeaderCommentText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.SecondNorthing, ResourceStrings6.AlphaText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.SecondEasting, ResourceStrings6.BetaText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.HorizontalAngle, ResourceStrings6.DirErrFrameText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.Distance, ResourceStrings6.DstErrFrameText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.HeightDifference, ResourceStrings6.HeightErrFrameText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.AzimuthDifference, ResourceStrings6.StdErrText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.ZenithDifference, ResourceStrings6.StdDirErrText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.StationingCount, ResourceStrings6.DirMeasCountText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.ReducedPolygon, ResourceStrings6.UseWeightsFromObservationText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.MaximumDifferenceBlock, ResourceStrings6.MeasureBlockText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.PolygonLimit, ResourceStrings6.StdErrHeightText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.ModeButtonA, ResourceStrings6.WeightAbsoluteText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.ModeButtonB, ResourceStrings6.WeightRelativeText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.DistCheck, ResourceStrings6.UseDirectionErrorText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.DistXCheck, ResourceStrings6.UseDistanceErrorText(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(FieldBindings.DistYCheck, ResourceStrings6.UseDetailPointsText(), ToolTipHelper.BindingMode.None)
         });
 
-        private MeasureResult _dialogInfo = new MeasureResult();
+        private AdjustmentRunner2 _dialogInfo = new AdjustmentRunner2();
 
-        public override BindingSet ApplicationDialogBlockMapping()
+        public override BindingSet GetFieldDefinitions()
         {
             return _blockMapping;
         }
 
-        public override string ApplicationDialogName()
+        public override string GetPageTitle()
         {
             return _docName;
         }
 
-        public override string ApplicationDialogBlockName()
+        public override string GetContextName()
         {
             return _blockName;
         }
 
-        public override bool ApplicationDialogOkPressed(int dialogIndex)
+        public override bool OnPageAction(int dialogIndex)
         {
-            MeasureResult defaultInfo = new MeasureResult();
-            // Reads defaults from the settings block into a fresh MeasureResult, so a failed read
+            AdjustmentRunner2 defaultInfo = new AdjustmentRunner2();
+            // Reads defaults from the settings block into a fresh AdjustmentRunner2, so a failed read
             // leaves the values shown in the dialog untouched.
-            if (!SettingsReader.TryRead(defaultInfo, AppbarHost.GetApplicationDialogConfiguration().CreateBlockConfiguration(new PathSegment(StringLookup.Get(-1417932354)))))
+            if (!ProjectFileIo.SaveProject(defaultInfo, AppHelpers.GetSecondaryKey().Combine(new PathSegment(StringLookup.Get(-1417932354)))))
             {
                 Logger.Log(StringLookup.Get(-1417932776));
                 // Returning false after logging tells the caller the defaults could not be loaded.
@@ -82,24 +82,24 @@ namespace Views
             return true;
         }
 
-        internal override CommandResult ApplicationDialogDefaultResult(CommandArgs args)
+        internal override CommandResult GetStepAction(CommandArgs args)
         {
             return CommandResult.Default;
         }
 
-        private MeasureResult GetDialogInfo()
+        private AdjustmentRunner2 GetDialogInfo()
         {
             return _dialogInfo;
         }
 
-        private void SetDialogInfo(MeasureResult value)
+        private void SetDialogInfo(AdjustmentRunner2 value)
         {
             _dialogInfo = value;
         }
 
-        private QualitySettings CurrentSettings()
+        private AdjustmentSettings CurrentSettings()
         {
-            return GetDialogInfo().GetSettings().GetQuality();
+            return GetDialogInfo().GetProject().GetOptions();
         }
 
         /// <summary>
@@ -107,91 +107,91 @@ namespace Views
         /// false; by then the earlier fields are already written into the settings, but Apply is
         /// never reached.
         /// </summary>
-        internal override bool ApplicationDialogSave(CommandArgs args)
+        internal override bool SaveFieldValues(CommandArgs args)
         {
             // Text fields are copied as entered, with no parse check, so they can never make the
             // save fail.
-            CurrentSettings().CoordinatesSystemsX = GetText(FieldBindings.FirstNorthing, LookupFlags.ShowAllErrors, null);
-            CurrentSettings().CoordinatesSystemsY = GetText(FieldBindings.FirstEasting, LookupFlags.ShowAllErrors, null);
-            CurrentSettings().CoordinatesSystemsZ = GetText(FieldBindings.FirstHeight, LookupFlags.ShowAllErrors, null);
+            CurrentSettings().headerTitle = GetText(FieldBindings.FirstNorthing, ValueFormatter.ParseOptions.All, null);
+            CurrentSettings().headerAuthor = GetText(FieldBindings.FirstEasting, ValueFormatter.ParseOptions.All, null);
+            CurrentSettings().headerNote = GetText(FieldBindings.FirstHeight, ValueFormatter.ParseOptions.All, null);
             double precisionX;
-            if (!TryGetDouble(FieldBindings.SecondNorthing, out precisionX, LookupFlags.ShowAllErrors))
+            if (!TryGetDouble(FieldBindings.SecondNorthing, out precisionX, ValueFormatter.ParseOptions.All))
                 return false;
-            CurrentSettings().PrecisionX = precisionX;
+            CurrentSettings().Alpha = precisionX;
 
             double precisionY;
-            if (!TryGetDouble(FieldBindings.SecondEasting, out precisionY, LookupFlags.ShowAllErrors))
+            if (!TryGetDouble(FieldBindings.SecondEasting, out precisionY, ValueFormatter.ParseOptions.All))
                 return false;
-            CurrentSettings().PrecisionY = precisionY;
+            CurrentSettings().Beta = precisionY;
 
             GAngle hzAngle;
-            if (!TryGetAngle(FieldBindings.HorizontalAngle, out hzAngle, null, LookupFlags.ShowAllErrors))
+            if (!TryReadAngle(FieldBindings.HorizontalAngle, out hzAngle, null, ValueFormatter.ParseOptions.All))
                 return false;
-            CurrentSettings().HzAngle = hzAngle;
+            CurrentSettings().dirErrFrameRad = hzAngle;
 
             GDistance dist;
-            if (!TryGetDistance(FieldBindings.Distance, out dist, null, LookupFlags.ShowAllErrors))
+            if (!TryReadDistance(FieldBindings.Distance, out dist, null, ValueFormatter.ParseOptions.All))
                 return false;
-            CurrentSettings().Dist = dist;
+            CurrentSettings().DstErrFrame = dist;
 
             GHeight heightDifference;
-            if (!TryGetHeight(FieldBindings.HeightDifference, out heightDifference, null, LookupFlags.ShowAllErrors))
+            if (!TryReadHeight(FieldBindings.HeightDifference, out heightDifference, null, ValueFormatter.ParseOptions.All))
                 return false;
-            CurrentSettings().HeightDifference = heightDifference;
+            CurrentSettings().HeightErrFrame = heightDifference;
 
             double azdiff;
-            if (!TryGetDouble(FieldBindings.AzimuthDifference, out azdiff, LookupFlags.ShowAllErrors))
+            if (!TryGetDouble(FieldBindings.AzimuthDifference, out azdiff, ValueFormatter.ParseOptions.All))
                 return false;
-            // Azimuth and zenith differences are entered as plain numbers and converted with
-            // Modular200 here; SetDialogValues shows them with Modular200.ToValue, so the two
-            // conversions must stay paired.
-            CurrentSettings().AzDiff = Modular200.FromValue(azdiff);
+            // Both standard errors are entered in millimetres and stored in centimetres here;
+            // SetDialogValues shows them with CentimetresToMillimetres, so the two conversions must
+            // stay paired.
+            CurrentSettings().StdErr = ReportBuilder2.MillimetresToCentimetres(azdiff);
 
             double zdiff;
-            if (!TryGetDouble(FieldBindings.ZenithDifference, out zdiff, LookupFlags.ShowAllErrors))
+            if (!TryGetDouble(FieldBindings.ZenithDifference, out zdiff, ValueFormatter.ParseOptions.All))
                 return false;
-            CurrentSettings().ZDiff = Modular200.FromValue(zdiff);
+            CurrentSettings().StdDirErr = ReportBuilder2.MillimetresToCentimetres(zdiff);
 
             int stationingcount;
-            if (!TryGetInt(FieldBindings.StationingCount, out stationingcount, LookupFlags.ShowAllErrors))
+            if (!GetValue(FieldBindings.StationingCount, out stationingcount, ValueFormatter.ParseOptions.All))
                 return false;
-            CurrentSettings().StationingCount = stationingcount;
+            CurrentSettings().DirMeasCount = stationingcount;
 
             double dazdiff;
-            if (!TryGetDouble(FieldBindings.StationingAzimuthErrorLimit, out dazdiff, LookupFlags.ShowAllErrors))
+            if (!TryGetDouble(FieldBindings.StationingAzimuthErrorLimit, out dazdiff, ValueFormatter.ParseOptions.All))
                 return false;
-            // Error limits use the FromErrorValue/ToErrorValue pair, which is separate from
-            // FromValue/ToValue; swapping them would change what the stored number means.
-            CurrentSettings().SetStationingAzimuthMaximumDifferenceError(Modular200.FromErrorValue(dazdiff));
+            // The two distance error terms are entered in millimetres and stored in metres
+            // (MillimetresToMetres/MetresToMillimetres), unlike the centimetre pair above.
+            CurrentSettings().SetDistErrAdd(ReportBuilder2.MillimetresToMetres(dazdiff));
 
             double dxdiff;
-            if (!TryGetDouble(FieldBindings.DistXErrorLimit, out dxdiff, LookupFlags.ShowAllErrors))
+            if (!TryGetDouble(FieldBindings.DistXErrorLimit, out dxdiff, ValueFormatter.ParseOptions.All))
                 return false;
-            CurrentSettings().SetDistXMaximumDifferenceError(Modular200.FromErrorValue(dxdiff));
-            CurrentSettings().IsReducedPolygon = GetChecked(FieldBindings.ReducedPolygon);
+            CurrentSettings().SetDistErrMult(ReportBuilder2.MillimetresToMetres(dxdiff));
+            CurrentSettings().UseWeightsFromObservation = IsChecked(FieldBindings.ReducedPolygon);
 
             double polygonPremitPx;
-            if (!TryGetDouble(FieldBindings.PolygonLimit, out polygonPremitPx, LookupFlags.ShowAllErrors))
+            if (!TryGetDouble(FieldBindings.PolygonLimit, out polygonPremitPx, ValueFormatter.ParseOptions.All))
                 return false;
             // The value is entered in thousandths and stored divided by 1000; for example an entry
             // of 25 is stored as 0.025, and SetDialogValues multiplies it by 1000 again to show
             // 25.
-            CurrentSettings().PolygonPremitPx = polygonPremitPx;
-            CurrentSettings().PolygonPremitPx /= 1000.0;
+            CurrentSettings().StdErrHeight = polygonPremitPx;
+            CurrentSettings().StdErrHeight /= 1000.0;
 
-            // Anything other than button A, including neither button checked, is saved as Simple.
-            if (GetChecked(FieldBindings.ModeButtonA))
-                CurrentSettings().PolygonType = PolygonKind.Normal;
+            // Anything other than button A, including neither button checked, is saved as Relative.
+            if (IsChecked(FieldBindings.ModeButtonA))
+                CurrentSettings().WeightType = WeightModel.Absolute;
             else
-                CurrentSettings().PolygonType = PolygonKind.Simple;
+                CurrentSettings().WeightType = WeightModel.Relative;
 
-            CurrentSettings().IsDistMaximumDifference = GetChecked(FieldBindings.DistCheck);
-            CurrentSettings().IsDistXMaximumDifference = GetChecked(FieldBindings.DistXCheck);
-            CurrentSettings().IsDistYMaximumDifference = GetChecked(FieldBindings.DistYCheck);
+            CurrentSettings().useDirectionError = IsChecked(FieldBindings.DistCheck);
+            CurrentSettings().useDistanceError = IsChecked(FieldBindings.DistXCheck);
+            CurrentSettings().UseDetailPoints = IsChecked(FieldBindings.DistYCheck);
 
-            // Only reached when every field parsed, so the device gets either the full new set of
-            // values or nothing from this save.
-            DeviceInfo.Instance().Apply(CurrentSettings(), null);
+            // Only reached when every field parsed, so the change tracker hears of either the full
+            // new set of values or nothing from this save.
+            SettingsManager.GetChangeTracker().NotifyChanged(CurrentSettings(), null);
 
             return true;
         }
@@ -200,48 +200,48 @@ namespace Views
         /// Swaps the edited object first, because every CurrentSettings() call below reads from
         /// _dialogInfo.
         /// </summary>
-        private void SetDialogValues(MeasureResult dialogInfo)
+        private void SetDialogValues(AdjustmentRunner2 dialogInfo)
         {
             SetDialogInfo(dialogInfo);
 
-            SetText(FieldBindings.FirstNorthing, CurrentSettings().CoordinatesSystemsX);
-            SetText(FieldBindings.FirstEasting, CurrentSettings().CoordinatesSystemsY);
-            SetText(FieldBindings.FirstHeight, CurrentSettings().CoordinatesSystemsZ);
-            SetText(FieldBindings.SecondNorthing, CurrentSettings().PrecisionX.ToString(MeasureResult.CoordinatesFormat));
-            SetText(FieldBindings.SecondEasting, CurrentSettings().PrecisionY.ToString(MeasureResult.CoordinatesFormat));
+            SetText(FieldBindings.FirstNorthing, CurrentSettings().headerTitle);
+            SetText(FieldBindings.FirstEasting, CurrentSettings().headerAuthor);
+            SetText(FieldBindings.FirstHeight, CurrentSettings().headerNote);
+            SetText(FieldBindings.SecondNorthing, CurrentSettings().Alpha.ToString(AdjustmentRunner2.LookupKeyOne));
+            SetText(FieldBindings.SecondEasting, CurrentSettings().Beta.ToString(AdjustmentRunner2.LookupKeyOne));
 
             // These three are set through the section key and control name, while the save reads
             // them through the HorizontalAngle, Distance and HeightDifference bindings, which name
             // the same section and controls.
-            SetValue(FieldBindings.SectionKey2, ControlNames.HzAngle, CurrentSettings().HzAngle);
-            SetValue(FieldBindings.SectionKey2, ControlNames.Dist, CurrentSettings().Dist);
-            SetValue(FieldBindings.SectionKey2, ControlNames.HeightDifference, CurrentSettings().HeightDifference);
-            SetText(FieldBindings.AzimuthDifference, Modular200.ToValue(CurrentSettings().AzDiff).ToString(StringLookup.Get(-1417702110)));
-            SetText(FieldBindings.ZenithDifference, Modular200.ToValue(CurrentSettings().ZDiff).ToString(StringLookup.Get(-1417702110)));
+            SetMeasure(FieldBindings.SectionKey2, ControlNames.HzAngle, CurrentSettings().dirErrFrameRad);
+            SetMeasure(FieldBindings.SectionKey2, ControlNames.Dist, CurrentSettings().DstErrFrame);
+            SetMeasure(FieldBindings.SectionKey2, ControlNames.HeightDifference, CurrentSettings().HeightErrFrame);
+            SetText(FieldBindings.AzimuthDifference, ReportBuilder2.CentimetresToMillimetres(CurrentSettings().StdErr).ToString(StringLookup.Get(-1417702110)));
+            SetText(FieldBindings.ZenithDifference, ReportBuilder2.CentimetresToMillimetres(CurrentSettings().StdDirErr).ToString(StringLookup.Get(-1417702110)));
 
             // A stored count below 1, including 0 or a negative value, is raised to 1 in the
             // settings object itself before it is shown, so a later save writes at least 1 unless
             // the user changes it.
-            if (CurrentSettings().StationingCount < 1)
-                CurrentSettings().StationingCount = 1;
-            SetValue(FieldBindings.StationingCount, CurrentSettings().StationingCount);
+            if (CurrentSettings().DirMeasCount < 1)
+                CurrentSettings().DirMeasCount = 1;
+            SetMeasure(FieldBindings.StationingCount, CurrentSettings().DirMeasCount);
 
-            SetValue(FieldBindings.StationingAzimuthErrorLimit, new GDistancePreciseError(Modular200.ToErrorValue(CurrentSettings().GetStationingAzimuthMaximumDifferenceError())));
-            SetValue(FieldBindings.DistXErrorLimit, new GDistancePreciseError(Modular200.ToErrorValue(CurrentSettings().GetDistXMaximumDifferenceError())));
+            SetMeasure(FieldBindings.StationingAzimuthErrorLimit, new GDistancePreciseError(ReportBuilder2.MetresToMillimetres(CurrentSettings().GetDistErrAdd())));
+            SetMeasure(FieldBindings.DistXErrorLimit, new GDistancePreciseError(ReportBuilder2.MetresToMillimetres(CurrentSettings().GetDistErrMult())));
 
-            SetChecked(FieldBindings.ReducedPolygon, CurrentSettings().IsReducedPolygon);
-            SetValue(FieldBindings.PolygonLimit, new GDistancePreciseError(CurrentSettings().PolygonPremitPx * 1000));
+            SetChecked(FieldBindings.ReducedPolygon, CurrentSettings().UseWeightsFromObservation);
+            SetMeasure(FieldBindings.PolygonLimit, new GDistancePreciseError(CurrentSettings().StdErrHeight * 1000));
 
             // Only the matching button is checked here and the other is never unchecked, so these
             // are expected to behave as a mutually exclusive pair.
-            if (CurrentSettings().PolygonType == PolygonKind.Normal)
+            if (CurrentSettings().WeightType == WeightModel.Absolute)
                 SetChecked(FieldBindings.ModeButtonA, true);
             else
                 SetChecked(FieldBindings.ModeButtonB, true);
 
-            SetChecked(FieldBindings.DistCheck, CurrentSettings().IsDistMaximumDifference);
-            SetChecked(FieldBindings.DistXCheck, CurrentSettings().IsDistXMaximumDifference);
-            SetChecked(FieldBindings.DistYCheck, CurrentSettings().IsDistYMaximumDifference);
+            SetChecked(FieldBindings.DistCheck, CurrentSettings().useDirectionError);
+            SetChecked(FieldBindings.DistXCheck, CurrentSettings().useDistanceError);
+            SetChecked(FieldBindings.DistYCheck, CurrentSettings().UseDetailPoints);
         }
 
         /// <summary>
@@ -254,13 +254,13 @@ namespace Views
             {
             }
 
-            internal static readonly DataKey SectionKey0 = new DataKey(0);
-            internal static readonly DataKey SectionKey1 = new DataKey(1);
-            internal static readonly DataKey SectionKey2 = new DataKey(2);
-            internal static readonly DataKey SectionKey3 = new DataKey(3);
-            internal static readonly DataKey SectionKey4 = new DataKey(4);
-            internal static readonly DataKey SectionKey5 = new DataKey(5);
-            internal static readonly DataKey SectionKey20 = new DataKey(20);
+            internal static readonly ControlGroup SectionKey0 = new ControlGroup(0);
+            internal static readonly ControlGroup SectionKey1 = new ControlGroup(1);
+            internal static readonly ControlGroup SectionKey2 = new ControlGroup(2);
+            internal static readonly ControlGroup SectionKey3 = new ControlGroup(3);
+            internal static readonly ControlGroup SectionKey4 = new ControlGroup(4);
+            internal static readonly ControlGroup SectionKey5 = new ControlGroup(5);
+            internal static readonly ControlGroup SectionKey20 = new ControlGroup(20);
 
             public static PropertyBinding FirstNorthing = new PropertyBinding(SectionKey0, ControlNames.Edit1);
             public static PropertyBinding FirstEasting = new PropertyBinding(SectionKey0, ControlNames.Edit2);

@@ -3,33 +3,33 @@ using System.Linq;
 
 namespace Views
 {
-    public sealed partial class ReportViewPage : ReportPageBase
+    public sealed partial class ReportViewPage : PageBase
     {
         private RowCollection rows = new RowCollection();
         private readonly string title = StringLookup.Get(-1417711299);
-        private GridModel grid;
+        private GridView2 grid;
 
         public ReportViewPage()
         {
             InitializeComponent();
         }
 
-        private static readonly BindingSet columnSet = new BindingSet(new BindingItem[]
+        private static readonly BindingSet columnSet = new BindingSet(new CommandDescriptor[]
         {
-            new BindingItem(ColumnKeys.ActionButtonKey, PropertyIds.ActionLabel(), BindingOptions.BindingOption.None),
-            new BindingItem(ColumnKeys.OkButtonKey, PropertyIds.OkLabel(), BindingOptions.BindingOption.None)
+            new CommandDescriptor(ColumnKeys.ActionButtonKey, Catalog.wdp(), ToolTipHelper.BindingMode.None),
+            new CommandDescriptor(ColumnKeys.OkButtonKey, Catalog.wdx(), ToolTipHelper.BindingMode.None)
         });
 
         /// <summary>
         /// Chains to the parameterless constructor so InitializeComponent runs before the grid is
         /// built.
         /// </summary>
-        public ReportViewPage(ReportContext context, ReportData data) : this()
+        public ReportViewPage(DrawingElement context, RuleSet data) : this()
         {
-            grid = new GridModel();
-            grid.SetSettings((GridSettings)ColumnSetFactory.CreateDefault());
+            grid = new GridView2();
+            grid.SetDescriptor((ColumnDescriptor)Strings.ahci());
             grid.SetEditable(false);
-            // Column order matters: the hide steps below address the coordinate columns by index
+            // Column order matters: the hide steps below address the point columns by index
             // 0, 1 and 2.
             grid.GetColumns().Add(new GridColumn(ColumnKind.Custom1, GridColumn.ColumnFormat.Coordinate));
             grid.GetColumns().Add(new GridColumn(ColumnKind.Custom2, GridColumn.ColumnFormat.Coordinate));
@@ -38,40 +38,40 @@ namespace Views
             grid.GetColumns().Add(new GridColumn(ColumnKind.Custom5, GridColumn.ColumnFormat.Text));
             grid.GetColumns().Add(new GridColumn(ColumnKind.Custom6, GridColumn.ColumnFormat.Status));
             // The grid holds this same collection, so rows inserted later in the loop appear
-            // without a second SetRows.
-            grid.SetRows(rows);
+            // without a second SetItems.
+            grid.SetItems(rows);
 
-            if (SessionState.GetCurrent() != null)
+            if (ToleranceFactory.GetActiveSystem() != null)
             {
-                SetText(ColumnKeys.TitleLabelKey, SessionState.GetCurrent().GetName());
+                SetText(ColumnKeys.TitleLabelKey, ToleranceFactory.GetActiveSystem().abia());
             }
 
-            // Each flag turns true once any kept row has a valid value on that axis; with no
-            // active rows all three stay false.
+            // Each flag turns true once any kept row has a defined point in that place; with no
+            // kept rows all three stay false.
             bool FoundCurrentX = false;
             bool FoundCurrentY = false;
             bool FoundCurrentZ = false;
             
-            // Only rows in the Active state are listed; rows that also have no data are skipped in
-            // the loop.
-            var source = data.GetRows().Where(row => row.GetState() == RowState.Active);
+            // Only entries owned by ArcData are listed; entries whose primary-magnitude comparison
+            // fails are skipped in the loop.
+            var source = data.GetItems().Where(row => row.GetOwner2() == DimensionOwner.ArcData);
             
-            foreach (ReportRow row in source)
+            foreach (DimensionEntity row in source)
             {
-                if (row.HasData())
+                if (row.ComparePrimaryMagnitude())
                 {
-                    var adapter = new RowAdapter(row as RowData);
+                    var adapter = new RowAdapter(row as ToleranceConstraint);
                     // Index -1 is passed for every insert, so rows keep the order of the source.
-                    rows.Insert(adapter, -1);
-                    if (GPntId.IsPunt(adapter.GetRowData().GetX()))
+                    rows.InsertEntry(adapter, -1);
+                    if (GPntId.IsDefined(adapter.GetRowData().GetFirstPoint()))
                     {
                         FoundCurrentX = true;
                     }
-                    if (GPntId.IsPunt(adapter.GetRowData().GetY()))
+                    if (GPntId.IsDefined(adapter.GetRowData().GetSecondPoint()))
                     {
                         FoundCurrentY = true;
                     }
-                    if (GPntId.IsPunt(adapter.GetRowData().GetZ()))
+                    if (GPntId.IsDefined(adapter.GetRowData().GetThirdPoint()))
                     {
                         FoundCurrentZ = true;
                     }
@@ -91,14 +91,14 @@ namespace Views
 
             if (!FoundCurrentZ)
             {
-                // Index 2 is the Custom3 column, whose value is the Z coordinate, so Z visibility
+                // Index 2 is the Custom3 column, whose value is the third point, so its visibility
                 // maps to it.
                 grid.GetColumns()[2].SetHidden(true);
             }
 
-            AddControl(ColumnKeys.RootKey, grid);
+            AttachView(ColumnKeys.RootKey, grid);
             // Index -1 leaves no row selected when the page opens.
-            grid.SetSelectedIndex(-1);
+            grid.SetFlagsAndIndex(-1);
         }
 
         public override string GetTitle()
@@ -111,78 +111,79 @@ namespace Views
             return columnSet;
         }
 
-        internal override void OnCellClicked(CommandArgs args)
+        internal override void HandleElementAction(CommandArgs args)
         {
             // Only a button click on the action key navigates; other clicks, including the OK
             // button, do nothing here.
-            if (args.GetKind() == CellKind.ButtonClick && args.GetKey() == ColumnKeys.ActionButtonKey)
+            if (args.GetKey() == CommandId.MethodRibbon && args.GetSource() == ColumnKeys.ActionButtonKey)
             {
-                Navigator.NavigateTo(Navigator.Destinations.Details);
+                App.Views.ConnectedView.ShowForPage(App.Views.ConnectedView.ControlIds.PageGroup1100Tab11);
             }
         }
 
         internal sealed class ColumnKeys : ColumnKeyBase
         {
-            internal static readonly DataKey RootKey = new DataKey(0);
+            internal static readonly ControlGroup RootKey = new ControlGroup(0);
             internal static readonly PropertyBinding TitleLabelKey = new PropertyBinding(RootKey, ControlNames.Label1);
             internal static readonly PropertyBinding ActionButtonKey = new PropertyBinding(RootKey, ControlNames.Button1);
             /// <summary>
             /// The OK button is bound under key -1 rather than the root key used by the label and
             /// action button.
             /// </summary>
-            internal static readonly PropertyBinding OkButtonKey = new PropertyBinding((DataKey)(-1), ControlNames.BtnOk);
+            internal static readonly PropertyBinding OkButtonKey = new PropertyBinding((ControlGroup)(-1), ControlNames.BtnOk);
         }
 
-        private sealed class RowAdapter : ColumnValueProvider
+        private sealed class RowAdapter : PointRecord5
         {
-            private RowData rowData;
+            private ToleranceConstraint rowData;
 
-            public RowAdapter(RowData data)
+            public RowAdapter(ToleranceConstraint data)
             {
                 SetRowData(data);
             }
 
-            public RowData GetRowData()
+            public ToleranceConstraint GetRowData()
             {
                 return rowData;
             }
 
-            private void SetRowData(RowData data)
+            private void SetRowData(ToleranceConstraint data)
             {
                 rowData = data;
             }
 
             /// <summary>
-            /// Custom1 to Custom3 show X, Y and Z, Custom4 the date, Custom5 the description,
-            /// Custom6 the status; other kinds fall back to the base class.
+            /// Custom1 to Custom3 show the first, second and third point, Custom4 the metadata value
+            /// of the record's text, Custom5 and Custom6 the primary and secondary texts; other kinds
+            /// fall back to the base class.
             /// </summary>
-            public override object GetColumnValue(ColumnKind kind)
+            public override object ReadValue(ColumnKind kind)
             {
                 switch (kind)
                 {
                     case ColumnKind.Custom1:
-                        return FormatterRegistry.GetInstance().FormatValue(GetRowData().GetX(), FormatStyle.LookupFlag.Default);
+                        return GeometryFactory.xkl().Format(GetRowData().GetFirstPoint(), ValueFormatter.FormatOptions.Default);
                     case ColumnKind.Custom2:
-                        return FormatterRegistry.GetInstance().FormatValue(GetRowData().GetY(), FormatStyle.LookupFlag.Default);
+                        return GeometryFactory.xkl().Format(GetRowData().GetSecondPoint(), ValueFormatter.FormatOptions.Default);
                     case ColumnKind.Custom3:
-                        return FormatterRegistry.GetInstance().FormatValue(GetRowData().GetZ(), FormatStyle.LookupFlag.Default);
+                        return GeometryFactory.xkl().Format(GetRowData().GetThirdPoint(), ValueFormatter.FormatOptions.Default);
                     case ColumnKind.Custom4:
-                        return GetFormatter().FormatDate(GetRowData().GetDate());
+                        return GetModel().GetMetadataValue(GetRowData().GetText());
                     case ColumnKind.Custom5:
-                        return GetRowData().GetDescription();
+                        return GetRowData().GetPrimaryText();
                     case ColumnKind.Custom6:
-                        return GetRowData().GetStatus();
+                        return GetRowData().GetSecondaryText();
                     default:
-                        return base.GetColumnValue(kind);
+                        return base.ReadValue(kind);
                 }
             }
         }
 
-        private sealed class RowCollection : RowListBase
+        private sealed class RowCollection : EntryCollection
         {
             public RowAdapter GetRow(int index)
             {
-                return (RowAdapter)GetItems()[index];
+                return (RowAdapter)GetEntries()[index];
             }
         }
     }

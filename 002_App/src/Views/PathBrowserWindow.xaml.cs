@@ -11,7 +11,7 @@ namespace Views
 	/// <summary>
 	/// Логика взаимодействия для PathBrowserWindow.xaml
 	/// </summary>
-	public sealed partial class PathBrowserWindow : global::BaseWindow {
+	public sealed partial class PathBrowserWindow : App.Views.ViewWindowBase {
 		/// <summary>
 		/// Controller is created from the XAML, so it is only set after InitializeComponent has
 		/// run.
@@ -23,7 +23,7 @@ namespace Views
 		/// Forwards the path to the browser inside the hosted controller.
 		/// </summary>
 		public void OpenPath(GPathName path) {
-			Controller.GetBrowser().OpenPath(path);
+			Controller.GetShellModel().IsReadOnlyFile(path);
 		}
 	}
 }

@@ -11,33 +11,33 @@ namespace Views
 
 		private readonly string pageTitle = StringLookup.lih(-1417732094);
 
-		private readonly alg calculation = new alg();
+		private readonly SlopeTask calculation = new SlopeTask();
 
 		public ElementType18
 			()
 			{
 			this.InitializeComponent();
 
-			this.ejh(this.calculation);
-			this.ejj(amz.anf.Standard);
-			this.onw(ToolSettings.ToolOption.CoordinateCalculator);
+			this.SetModel(this.calculation);
+			this.SetPageState(DragDropHelper.PageState.Modeless);
+			this.SetDocument(HostRouter.HostFlags.TaskWindow);
 			// The from-point binding is required and the to-point binding is optional.
-			this.ooo(new KeyBinding(BindingKeys.FromPointKey, BindingPriority.Required));
-			this.ooo(new KeyBinding(BindingKeys.ToPointKey, BindingPriority.Optional));
+			this.AttachHotspot(new DragDropInfo(BindingKeys.FromPointKey, BindingMode.Input));
+			this.AttachHotspot(new DragDropInfo(BindingKeys.ToPointKey, BindingMode.Output));
 			}
 
 		/// <summary>
 		/// Static, so one column set is shared by every instance of the page.
 		/// </summary>
 		private static readonly BindingSet columnDefinitions = new BindingSet(
-			new BindingItem[]
+			new CommandDescriptor[]
 			{
-				new BindingItem(BindingKeys.HzAngleBinding, PropertyIds.top(), BindingOptions.BindingOption.None),
-				new BindingItem(BindingKeys.DistBinding, PropertyIds.tor(), BindingOptions.BindingOption.None),
-				new BindingItem(BindingKeys.Dist2Binding, PropertyIds.tot(), BindingOptions.BindingOption.None),
-				new BindingItem(BindingKeys.HeightDifferenceBinding, PropertyIds.toq(), BindingOptions.BindingOption.None),
-				new BindingItem(BindingKeys.Info1Binding, PropertyIds.tos(), BindingOptions.BindingOption.None),
-				new BindingItem(BindingKeys.Info2Binding, PropertyIds.tou(), BindingOptions.BindingOption.None),
+				new CommandDescriptor(BindingKeys.HzAngleBinding, ResourceStrings6.HzAngleCaption(), ToolTipHelper.BindingMode.None),
+				new CommandDescriptor(BindingKeys.DistBinding, ResourceStrings6.DistCaption(), ToolTipHelper.BindingMode.None),
+				new CommandDescriptor(BindingKeys.Dist2Binding, ResourceStrings6.Dist2Caption(), ToolTipHelper.BindingMode.None),
+				new CommandDescriptor(BindingKeys.HeightDifferenceBinding, ResourceStrings6.HeightDifferenceCaption(), ToolTipHelper.BindingMode.None),
+				new CommandDescriptor(BindingKeys.Info1Binding, ResourceStrings6.Info1Caption(), ToolTipHelper.BindingMode.None),
+				new CommandDescriptor(BindingKeys.Info2Binding, ResourceStrings6.Info2Caption(), ToolTipHelper.BindingMode.None),
 			}
 		);
 
@@ -48,9 +48,9 @@ namespace Views
 			return this.requiredKeys;
 			}
 
-		public override bpd.bpe GetPageKind()
+		public override IValidatable.PageKind GetPageKind()
 			{
-			return bpd.bpe.StatePlaneCalculator;
+			return IValidatable.PageKind.SlopeStakeout;
 			}
 
 		public override string GetPageTitle()
@@ -65,19 +65,19 @@ namespace Views
 			{
 			if (index == 0)
 				{
-				ToolRegistry.kuo((HostWindow)this, 5001L, BindingKeys.FromPointKey);
-				ToolRegistry.kuo((HostWindow)this, 5003L, BindingKeys.ToPointKey);
-				this.ent(null);
+				AppHelpers.TestPointById(this, 5001L, BindingKeys.FromPointKey);
+				AppHelpers.TestPointById(this, 5003L, BindingKeys.ToPointKey);
+				this.Recalculate(null);
 				}
 
 			if (index == 1)
 				{
-				ToolRegistry.kut((WindowPlacementService)this, new PropertyBinding(BindingKeys.FromPointKey, ControlNames.BtnMouseCapture), ToolRegistry.aaq.Default, (System.Windows.Media.SolidColorBrush)null);
+				AppHelpers.AddAdorner(this, new PropertyBinding(BindingKeys.FromPointKey, ControlNames.BtnMouseCapture), AdornerStyle.Default, (System.Windows.Media.SolidColorBrush)null);
 				}
 
 			if (index == 2)
 				{
-				ToolSettings.rzx(this, BindingKeys.FromPointKey, ToolSettings.awo.NoZoom);
+				HostRouter.SetCapture(this, BindingKeys.FromPointKey, HostRouter.CaptureMode.On);
 				}
 
 			return true;
@@ -92,12 +92,12 @@ namespace Views
 			{
 			// Stops at the first failing point, so the to-point is not checked when the from-point
 			// fails.
-			if (!this.eol(BindingKeys.FromPointKey, this.calculation.oja.ojj, args, FormatStyle.LookupFlags.All))
+			if (!this.TryReadPoint(BindingKeys.FromPointKey, this.calculation.Input.StartPoint, args, ValueFormatter.ParseOptions.All))
 				{
 				return false;
 				}
 
-			if (!this.eol(BindingKeys.ToPointKey, this.calculation.oja.ojk, args, FormatStyle.LookupFlags.All))
+			if (!this.TryReadPoint(BindingKeys.ToPointKey, this.calculation.Input.EndPoint, args, ValueFormatter.ParseOptions.All))
 				{
 				return false;
 				}
@@ -107,39 +107,39 @@ namespace Views
 
 		public override void RegisterBindings(CommandArgs args)
 			{
-			this.opd(BindingKeys.FromPointKey);
-			this.opd(BindingKeys.ToPointKey);
+			this.ClearGroup(BindingKeys.FromPointKey);
+			this.ClearGroup(BindingKeys.ToPointKey);
 			}
 
 		internal override void RegisterDynamicBindings(CommandArgs args)
 			{
 			// Only the result key is registered here; the two point keys are registered in
 			// RegisterBindings.
-			this.opd(BindingKeys.ResultKey);
+			this.ClearGroup(BindingKeys.ResultKey);
 			}
 
 		internal override bool __n1731f0654e1ca2abfe99eeca(CommandArgs args)
 			{
-			return this.calculation.rmi(args);
+			return this.calculation.TryProcess(args);
 			}
 
 		internal override void ApplyBindings(CommandArgs args)
 			{
-			this.opq(BindingKeys.HzAngleBinding, this.calculation.ojb.ojd);
-			this.opq(BindingKeys.DistBinding, this.calculation.ojb.oje);
-			this.opq(BindingKeys.HeightDifferenceBinding, this.calculation.ojb.ojg);
-			this.opq(BindingKeys.Dist2Binding, this.calculation.ojb.ojf);
-			this.opq(BindingKeys.Info1Binding, this.calculation.ojb.oji);
-			// Info2 alone goes through opr, with 3 as an extra argument.
-			this.opr(BindingKeys.Info2Binding, this.calculation.ojb.ojh, 3);
+			this.SetMeasure(BindingKeys.HzAngleBinding, this.calculation.Result.Azimuth);
+			this.SetMeasure(BindingKeys.DistBinding, this.calculation.Result.HorizontalDistance);
+			this.SetMeasure(BindingKeys.HeightDifferenceBinding, this.calculation.Result.HeightDifference);
+			this.SetMeasure(BindingKeys.Dist2Binding, this.calculation.Result.SlopeDistance);
+			this.SetMeasure(BindingKeys.Info1Binding, this.calculation.Result.SlopeAngle);
+			// Info2 alone goes through SetNumericField, with 3 as an extra argument.
+			this.SetNumericField(BindingKeys.Info2Binding, this.calculation.Result.GradePercent, 3);
 
-			// The two points and the line joining them are drawn between ygk and ygl, points
-			// first.
-			bjy.ygk();
-			bjy.yfx(this.calculation.oja.ojj, bjy.bkg.Default, bjy.bkb.Default);
-			bjy.yfx(this.calculation.oja.ojk, bjy.bkg.Default, bjy.bkb.Default);
-			bjy.yfz((PointRecord)this.calculation.oja.ojj, (PointRecord)this.calculation.oja.ojk, bjy.bkg.Default, bjy.bkb.Default);
-			bjy.ygl();
+			// The two points and the line joining them are drawn between BeginSelection and
+			// EndSelection, points first.
+			ViewerCommands.BeginSelection();
+			ViewerCommands.AddPoint(this.calculation.Input.StartPoint, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.Default);
+			ViewerCommands.AddPoint(this.calculation.Input.EndPoint, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.Default);
+			ViewerCommands.AddLine((IFullPointRecord)this.calculation.Input.StartPoint, (IFullPointRecord)this.calculation.Input.EndPoint, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.Default);
+			ViewerCommands.EndSelection();
 			}
 
 		internal sealed class BindingKeys : ColumnKeyBase
@@ -148,9 +148,9 @@ namespace Views
 				{
 				}
 
-			internal static readonly DataKey FromPointKey = new DataKey(0);
-			internal static readonly DataKey ToPointKey = new DataKey(1);
-			internal static readonly DataKey ResultKey = new DataKey(2);
+			internal static readonly ControlGroup FromPointKey = new ControlGroup(0);
+			internal static readonly ControlGroup ToPointKey = new ControlGroup(1);
+			internal static readonly ControlGroup ResultKey = new ControlGroup(2);
 			/// <summary>
 			/// All six result bindings share ResultKey (index 2).
 			/// </summary>

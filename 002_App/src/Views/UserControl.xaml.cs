@@ -77,7 +77,9 @@ namespace Views
             return title;
         }
         /// <summary>
-        /// The action is only read; this page keeps no state of its own to update.
+        /// The first commit hands the refresh to the args (args.Refresh()); BuildNode has no refresh,
+        /// so, as in App.Views.DeviceInfoDialog, the action is only read here. This page keeps no
+        /// state of its own to update.
         /// </summary>
         internal override void HandleAction(CommandArgs args)
         {

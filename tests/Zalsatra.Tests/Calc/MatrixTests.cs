@@ -50,5 +50,16 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(0.002, v.GetElement(1, 0) - l.GetElement(1, 0), 9);
             Assert.Equal(-0.002, v.GetElement(2, 0) - l.GetElement(2, 0), 9);
         }
+
+        [Fact]
+        public void Critical_values_of_the_residual_test()
+        {
+            // The adjustments' limits (InitializeAdjustment/PrepareAdjustment): alpha in percent over
+            // two tails, beta over one. Normal quantiles: 2.5 % -> 1.960, 20 % -> 0.842; the rational
+            // approximation is good to 4.5e-4. No tails give 0.
+            Assert.Equal(1.960, Matrix.InverseNormalCdf(5d, 2), 3);
+            Assert.InRange(Matrix.InverseNormalCdf(20d, 1), 0.8416 - 5e-4, 0.8416 + 5e-4);
+            Assert.Equal(0d, Matrix.InverseNormalCdf(5d, 0));
+        }
 }
 }

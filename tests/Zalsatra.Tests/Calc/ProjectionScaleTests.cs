@@ -25,6 +25,8 @@ namespace Zalsatra.Tests.Calc
         {
             LambertConicTransform t = OnStandardParallel(0d);
             Assert.True(t.TryProcess(null));
+            // The reduction dialog (AngleDialog) stores the result only when the task is ready.
+            Assert.True(t.IsReady());
             Assert.Equal(0.9999, t.Output.GetScaleFactor(), 9);
             Assert.Equal(1.3700834628155487, t.Output.GetLongitude(), 9);
             Assert.Equal(1d, t.Output.GetRatio(), 12);

@@ -20,19 +20,19 @@ namespace App.Views
             {
                 FetchDataFrom = pd;
 
-                if (string.IsNullOrEmpty(pd.Catalog.RawUserEntry))
+                if (string.IsNullOrEmpty(pd.Catalog.TolerationFormula))
                 {
-                    pd.Catalog.RawUserEntry = Zalsatra.Core.BaseTypes.GAngle.DefaultText();
+                    pd.Catalog.TolerationFormula = LevellingSettings.GetDefaultTolerationFormula();
                 }
 
-                this.SetIndexValue(FieldKeys.Edit1Binding, pd.Catalog.UnitIndex);
-                this.SetTextValue(FieldKeys.Edit2Binding, pd.Catalog.RawUserEntry);
+                this.SetMeasure(FieldKeys.Edit1Binding, pd.Catalog.HeightDecimalPlaces);
+                this.SetText(FieldKeys.Edit2Binding, pd.Catalog.TolerationFormula);
 
-                if (pd.Catalog.AngleIndex == 6)
+                if (pd.Catalog.FontSize == 6)
                 {
                     this.SetChecked(FieldKeys.Control1Binding, true);
                 }
-                else if (pd.Catalog.AngleIndex == 7)
+                else if (pd.Catalog.FontSize == 7)
                 {
                     this.SetChecked(FieldKeys.Control2Binding, true);
                 }
@@ -66,7 +66,7 @@ namespace App.Views
                     return false;
                 }
 
-                if (!this.TryGetIndexValue(FieldKeys.Edit1Binding, out int NewUnitIndex, ParseOptions.Both))
+                if (!this.GetValue(FieldKeys.Edit1Binding, out int NewUnitIndex, ParseOptions.Both))
                 {
                     return false;
                 }
@@ -77,20 +77,20 @@ namespace App.Views
                     return false;
                 }
 
-                FetchDataFrom.Catalog.UnitIndex = NewUnitIndex;
-                FetchDataFrom.Catalog.RawUserEntry = this.GetTextValue(FieldKeys.Edit2Binding, ParseOptions.Raw, null);
+                FetchDataFrom.Catalog.HeightDecimalPlaces = NewUnitIndex;
+                FetchDataFrom.Catalog.TolerationFormula = this.GetText(FieldKeys.Edit2Binding, ParseOptions.Raw, null);
 
                 if (this.IsChecked(FieldKeys.Control1Binding))
                 {
-                    FetchDataFrom.Catalog.AngleIndex = 6;
+                    FetchDataFrom.Catalog.FontSize = 6;
                 }
                 else if (this.IsChecked(FieldKeys.Control2Binding))
                 {
-                    FetchDataFrom.Catalog.AngleIndex = 7;
+                    FetchDataFrom.Catalog.FontSize = 7;
                 }
                 else
                 {
-                    FetchDataFrom.Catalog.AngleIndex = 8;
+                    FetchDataFrom.Catalog.FontSize = 8;
                 }
 
                 FetchDataFrom.SetReady(true);
@@ -125,12 +125,12 @@ namespace App.Views
                 internal static readonly ControlGroup EditGroup = new ControlGroup(0);
                 internal static readonly ControlGroup ControlGroup = new ControlGroup(1);
 
-                public static ControlBinding Edit1Binding = new ControlBinding(EditGroup, DataBinder.Edit1);
-                public static ControlBinding Edit2Binding = new ControlBinding(EditGroup, DataBinder.Edit2);
+                public static ControlBinding Edit1Binding = new ControlBinding(EditGroup, ControlId.Edit1);
+                public static ControlBinding Edit2Binding = new ControlBinding(EditGroup, ControlId.Edit2);
 
-                public static ControlBinding Control1Binding = new ControlBinding(ControlGroup, DataBinder.Control1);
-                public static ControlBinding Control2Binding = new ControlBinding(ControlGroup, DataBinder.Control2);
-                public static ControlBinding Control3Binding = new ControlBinding(ControlGroup, DataBinder.Control3);
+                public static ControlBinding Control1Binding = new ControlBinding(ControlGroup, ControlId.Control1);
+                public static ControlBinding Control2Binding = new ControlBinding(ControlGroup, ControlId.Control2);
+                public static ControlBinding Control3Binding = new ControlBinding(ControlGroup, ControlId.Control3);
             }
         #endregion
     }
@@ -145,7 +145,7 @@ namespace App.Views
             public ListViewDropMenu() : base(ListViewMode.BaseListView)
             {
                 this.InitializeComponent();
-                this.Content = this.GetGrid().BuildContent();
+                this.Content = this.GetGrid().GetView();
             }
 
             public override void OnItemChecked(object sender, System.Windows.RoutedEventArgs e) // CheckBox Clicked
@@ -160,7 +160,7 @@ namespace App.Views
                     #region "   Find Host"
                         if (!(sender is System.Windows.Controls.CheckBox whereFrom))
                         {
-                            Logger.Log(Resources.Serious_Error_Application_Corrupted);
+                            Logger.Log(ResourceStrings6.Serious_Error_Application_Corrupted());
                         }
                         else
                         {
@@ -168,7 +168,7 @@ namespace App.Views
 
                             if (p == null)
                             {
-                                Logger.Log(Resources.Serious_Error_Application_Corrupted);
+                                Logger.Log(ResourceStrings6.Serious_Error_Application_Corrupted());
                             }
                             else
                             {
@@ -177,7 +177,7 @@ namespace App.Views
                         }
                     #endregion
 
-                    w.HandleOn(i6);
+                    w.Publish(i6);
                 }
             }
             

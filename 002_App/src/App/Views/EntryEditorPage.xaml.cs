@@ -192,8 +192,8 @@ namespace App.Views
             if (adjustment != null && GPathCommonBase.IsValid(adjustment.GetExportPath()))
             {
                 adjustment.ExportToWithOptions(document, adjustment.GetExportPath(), ContentBox.OpenAfterExport);
-                AppHost.GetSession().GetSettings().LastExportPath = adjustment.GetExportPath();
-                SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetSession().GetSettings(), null);
+                AppHost.GetUserSettings().GetAdjustOptions().LastExportPath = adjustment.GetExportPath();
+                SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetAdjustOptions(), null);
             }
             return ResultCode.Done;
         }

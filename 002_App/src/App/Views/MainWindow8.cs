@@ -241,9 +241,13 @@ namespace App.Views
 			commandBindings.OnClick(sender, e);
 		}
 
+		/// <summary>
+		/// A right click on a table's column header (GridViewer) opens the column settings of the
+		/// current view, as the OpenSource command does; the grid then lays out its columns again.
+		/// </summary>
 		public void HandleExecuted(object sender, ExecutedRoutedEventArgs e)
 		{
-			commandBindings.OnExecuted(sender, e);
+			commandBindings.OpenSource(sender, e);
 		}
 
 		/// <summary>

@@ -24,7 +24,7 @@ namespace App.Views
             ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, (string)null, -1, GridColumn.BindingMode.None));
             AttachView(OffsetBindings.PointsGroup, ofProp_grid_standard);
             this.AttachHotspot(new DragDropInfo(OffsetBindings.PointsGroup, BindingMode.Column));
-            SetSource(m_trans_Prop.Transform);
+            SetSource(m_trans_Prop.Calibration);
         }
 
         /// <summary>
@@ -51,14 +51,25 @@ namespace App.Views
             return true;
         }
 
+        /// <summary>
+        /// The calibration whose pairs the panel lists (5.Daughter and TransformEditorWindow keep
+        /// theirs the same way).
+        /// </summary>
+        private CalibrationTransform source;
+
+        private void SetSource(CalibrationTransform value)
+        {
+            source = value;
+        }
+
         private ItemCollection3 GetPoints()
         {
-            return m_trans_Prop.Transform.points;
+            return m_trans_Prop.Calibration.points;
         }
 
         internal CalibrationTransform GetData()
         {
-            return m_trans_Prop.Transform;
+            return m_trans_Prop.Calibration;
         }
 
         /// <summary>
@@ -67,7 +78,7 @@ namespace App.Views
         /// </summary>
         internal void SetData(CalibrationTransform transform)
         {
-            m_trans_Prop.Transform = transform;
+            m_trans_Prop.Calibration = transform;
             ofProp_grid_standard.SetItems(GetPoints());
         }
 
@@ -76,7 +87,7 @@ namespace App.Views
         /// </summary>
         internal override void HandleUpdate(BuildNode e)
         {
-            if (m_trans_Prop.Transform.GetPointCount() > 0)
+            if (m_trans_Prop.Calibration.GetPointCount() > 0)
             {
                 CommitChanges();
             }
@@ -89,12 +100,12 @@ namespace App.Views
         public void CommitChanges()
         {
             m_trans_Prop.SetFlags(m_trans_Prop.GetFlags2() | CalcOptions.Suspended);
-            m_trans_Prop.Transform.Calculate(m_trans_Prop);
+            m_trans_Prop.Calibration.Calculate(m_trans_Prop);
             m_trans_Prop.SetFlags(m_trans_Prop.GetFlags2() & ~CalcOptions.Suspended);
             E_Select_LineAfter();
             // Scrolls to the last row so a newly added point is visible; with an empty list the
             // index is -1.
-            ofProp_grid_standard.SetFlagsAndIndex(ofProp_grid_standard.GetEntries().GetCount() - 1);
+            ofProp_grid_standard.SetFlagsAndIndex(ofProp_grid_standard.GetItemCount() - 1);
         }
 
         private void E_Select_LineAfter()
@@ -108,7 +119,7 @@ namespace App.Views
             }
             else
             {
-                SetCellText(OffsetBindings.InfoColumn, CacheDecoder.LookupString(1405707029));
+                SetText(OffsetBindings.InfoColumn, CacheDecoder.LookupString(1405707029));
             }
         }
 
@@ -116,8 +127,8 @@ namespace App.Views
         {
             if (e.GetKey() == EventKind.Reset)
             {
-                ClearColumn(OffsetBindings.PointsGroup, ColumnTags.OrthogonalRad);
-                ClearColumn(OffsetBindings.PointsGroup, ColumnTags.OrthogonalPerp);
+                ClearField(OffsetBindings.PointsGroup, ColumnTags.OrthogonalRad);
+                ClearField(OffsetBindings.PointsGroup, ColumnTags.OrthogonalPerp);
                 GDistance radius = new GDistance(0d);
                 GDistance perpendicular = new GDistance(0d);
                 // With no points, both fields are filled with zero as a starting value.
@@ -139,7 +150,7 @@ namespace App.Views
                         SetCellValue(OffsetBindings.PointsGroup, ColumnTags.OrthogonalPerp, perpendicular);
                     }
                 }
-                FocusCell(OffsetBindings.PointsGroup, ColumnTags.OrthogonalRad, true);
+                FocusElement(OffsetBindings.PointsGroup, ColumnTags.OrthogonalRad, true);
             }
             if (e.GetKey() == EventKind.Recalculate)
             {
@@ -164,10 +175,10 @@ namespace App.Views
             }
             if (e.GetKey() == EventKind.ButtonClicked)
             {
-                if (e.GetSource().GetTag() == ColumnTags.BtnKeyShow)
+                if (e.GetSource().Scope() == ColumnTags.BtnKeyShow)
                 {
                     CoordinateDialog dialog = new CoordinateDialog();
-                    dialog.SetTransform(m_trans_Prop.Transform);
+                    dialog.SetTransform(m_trans_Prop.Calibration);
                     dialog.Show();
                 }
                 // Point, radius and perpendicular must all parse; the first failure returns

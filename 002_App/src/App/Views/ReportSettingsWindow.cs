@@ -20,11 +20,11 @@ namespace App.Views
         public ReportSettingsWindow()
         {
             ReportSettings settings = AppHost.GetUserSettings().GetReportSettings();
-            showLabels.Content = "Show point labels";
+            showLabels.Content = GetCaption("ShowLabelsLabel");
             showLabels.IsChecked = settings.ShowLabels;
-            printInputPoints.Content = "Print input points";
+            printInputPoints.Content = GetCaption("PrintInputPointsLabel");
             printInputPoints.IsChecked = settings.PrintInputPoints;
-            ignoreCadastrePointNumbers.Content = "Ignore cadastre point numbers";
+            ignoreCadastrePointNumbers.Content = GetCaption("IgnoreCadastrePointNumbersLabel");
             ignoreCadastrePointNumbers.IsChecked = settings.IgnoreCadastrePointNumbers;
 
             Button ok = new Button();
@@ -51,6 +51,15 @@ namespace App.Views
             SizeToContent = SizeToContent.WidthAndHeight;
             ResizeMode = ResizeMode.NoResize;
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
+        }
+
+        /// <summary>
+        /// A caption of the window, read from the views' resources under its name, as ResourceStrings6
+        /// reads the OK and Cancel labels.
+        /// </summary>
+        private static string GetCaption(string name)
+        {
+            return ResourceStrings4.GetResourceManager().GetString(name, ResourceStrings4.GetResourceCulture());
         }
 
         /// <summary>

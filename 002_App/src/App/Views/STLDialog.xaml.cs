@@ -86,17 +86,17 @@ namespace App.Views
             // A new tool is built on each call, so flags from an earlier run never carry over.
             ScaleFromPairsTool newTool = new ScaleFromPairsTool();
             newTool.SetPrimarySource(GetSources()[0]);
-            // Flags start at None and each checked option ORs in its bit; both checked gives Scale
-            // | Rotation.
+            // Flags start at None and each checked option ORs in its bit (the tool's position and
+            // height scaling); both checked gives Position | Height.
             newTool.SetScaleFlags(LambertConicTransform.ProjectionFlags.None);
             tool = newTool;
             if (IsChecked(SettingKeys.Control1Key))
             {
-                tool.SetScaleFlags(tool.GetScaleFlags() | LambertConicTransform.ProjectionFlags.Scale);
+                tool.SetScaleFlags(tool.GetScaleFlags() | LambertConicTransform.ProjectionFlags.Position);
             }
             if (IsChecked(SettingKeys.Control2Key))
             {
-                tool.SetScaleFlags(tool.GetScaleFlags() | LambertConicTransform.ProjectionFlags.Rotation);
+                tool.SetScaleFlags(tool.GetScaleFlags() | LambertConicTransform.ProjectionFlags.Height);
             }
             tool.SetOnlySelected(HasSelection());
             return true;

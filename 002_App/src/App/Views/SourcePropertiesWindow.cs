@@ -18,10 +18,10 @@ namespace App.Views
             table.Margin = new Thickness(12);
             table.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             table.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-            AddRow(table, "Name", source.GetDisplayName());
-            AddRow(table, "File", source.GetPath()?.ToString());
-            AddRow(table, "Contents", source.GetContentsType().ToString());
-            AddRow(table, "Records", source.CountItems(DataScope.All).ToString());
+            AddRow(table, GetCaption("SourceNameLabel"), source.GetDisplayName());
+            AddRow(table, GetCaption("SourceFileLabel"), source.GetPath()?.ToString());
+            AddRow(table, GetCaption("SourceContentsLabel"), source.GetContentsType().ToString());
+            AddRow(table, GetCaption("SourceRecordsLabel"), source.CountItems(DataScope.All).ToString());
 
             Button close = new Button();
             close.Content = ResourceStrings6.OkLabel();
@@ -42,6 +42,15 @@ namespace App.Views
             ResizeMode = ResizeMode.NoResize;
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
             ShowInTaskbar = false;
+        }
+
+        /// <summary>
+        /// A row caption, read from the views' resources under its name, as ResourceStrings6 reads the
+        /// OK label.
+        /// </summary>
+        private static string GetCaption(string name)
+        {
+            return ResourceStrings4.GetResourceManager().GetString(name, ResourceStrings4.GetResourceCulture());
         }
 
         private static void AddRow(Grid table, string label, string value)

@@ -24,7 +24,7 @@ namespace App.Views
             SetText(Labels.ModelLabel, GlobalState.Instance.Model.ToString());
             SetText(Labels.FirmwareLabel, GlobalState.Instance.Firmware);
             SetText(Labels.ModelLabel, GlobalState.Instance.Model.ToString());
-            SetText(Labels.BuildLabel, GlobalState.Instance.GetBuildText());
+            SetText(Labels.BuildLabel, GlobalState.Instance.BuildSummary());
             SetText(Labels.UserLabel, AppHost.GetUserSettings().GetProfile().UserName);
             SetText(Labels.SoftwareLabel, GlobalState.Instance.ProductName);
 
@@ -79,9 +79,9 @@ namespace App.Views
       if (q.GetKey() == EventKind.ButtonClick)
       {
         if (q.GetSource() == SystemInfoPage.Labels.CopyButton)
-          PrinterHelper.CopyToClipboard();
+          ClipboardHelper.CopyText(PrinterHelper.GetLicenseLabel());
         else if (q.GetSource() == SystemInfoPage.Labels.EditButton)
-          AppHost.GetLogger().OpenWindow(typeof (SettingsEditorPage));
+          AppHost.GetLogger().OpenWindow(typeof (ConnectedView));
       }
     }
 

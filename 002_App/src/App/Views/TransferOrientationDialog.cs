@@ -7,13 +7,16 @@ namespace App.Views
     /// <summary>
     /// The confirmation of an orientation transfer between two set-ups of one station
     /// (StationCalculator.TransferOrientation): one row per angle link (point, direction in the
-    /// first and in the second set-up, angle error) and the common angle offset. OK applies the
-    /// offset to the second set-up (DialogResult true); Cancel leaves both set-ups as they are.
+    /// first and in the second set-up, angle error) and the common angle offset, which the
+    /// calculator computes from the links first (ComputeAngleOffset, as AngleLinkView's OK does).
+    /// OK applies the offset to the second set-up (DialogResult true); Cancel leaves both set-ups
+    /// as they are.
     /// </summary>
     public sealed class TransferOrientationDialog : Window
     {
         public TransferOrientationDialog(StationCalculator calculator, StationCalculator.LinkSet links)
         {
+            calculator.ComputeAngleOffset(links);
             ValueFormatter formatter = GeometryFactory.GetFormatter();
             ListBox rows = new ListBox();
             for (int i = 0; i < links.Links().GetCount(); i++)

@@ -43,11 +43,11 @@ namespace App.Views
             // item i; RefreshPointSummary relies on this mapping. The entry with id 1000 is
             // preselected.
             int ExInfoNameIndex = 0;
-            foreach (PointIndex item in MapTiles.GetLevels().GetItems())
+            foreach (PointIndex item in MapTiles.GetLevels().GetEntries())
             {
-                AddComboItem(ControlKeys.ExtendedInfoCombo, "[Type f :" + item.GetId().ToString());
+                AddComboItem(ControlKeys.ExtendedInfoCombo, "[Type f :" + item.GetWidth().ToString());
 
-                if (item.GetId() == 1000)
+                if (item.GetWidth() == 1000)
                 {
                     SetSelectedIndex(ControlKeys.ExtendedInfoCombo, ExInfoNameIndex);
                 }
@@ -72,7 +72,7 @@ namespace App.Views
 
             SetCurrentPoint(DS.FindPoint(Pnt, DrawFlags.None));
 
-            AppHost.GetActiveDocument().SetDataSource(DS);
+            DocumentManager.Open(DS, null);
 
             FirstExpander.IsExpanded = true;
 
@@ -182,7 +182,7 @@ namespace App.Views
         internal override bool LoadState(BuildNode ARecMsg)
         {
             // Static, so the remembered control is shared by every instance of this view.
-            lastFocusedControl = GetFocusedControl();
+            lastFocusedControl = GetFocusedBinding();
             return true;
         }
 
@@ -207,10 +207,10 @@ namespace App.Views
                 int SelectedIndex = GetSelectedIndex(ControlKeys.ExtendedInfoCombo);
                 // Range check guards against no selection (-1) and against the level list changing
                 // size after the combo was filled.
-                if (SelectedIndex >= 0 && SelectedIndex < MapTiles.GetLevels().GetItems().Count)
+                if (SelectedIndex >= 0 && SelectedIndex < MapTiles.GetLevels().GetEntries().Count)
                 {
-                    PointIndex Level = MapTiles.GetLevels().GetItems()[SelectedIndex];
-                    BoundingFilter Label = MapTiles.CreateTileLabel(GetCurrentPoint(), Level.GetDescriptor(), LoadFlags.None);
+                    PointIndex Level = MapTiles.GetLevels().GetEntries()[SelectedIndex];
+                    BoundingFilter Label = MapTiles.CreateTileLabel(GetCurrentPoint(), Level.GetLevel(), LoadFlags.None);
                     // A null label leaves the previous summary text in place.
                     if (Label != null)
                     {
@@ -315,7 +315,7 @@ namespace App.Views
                         {
                             // Assumes the source defines at least ExtendedInfoCount geometry
                             // names; fewer would throw on indexing.
-                            string ExInfoCaption = DS.GetGeometryNames().Items()[i].GetCaption();
+                            string ExInfoCaption = DS.GetGeometryNames().GetItems()[i].GetLabel();
 
                             if (!(string.IsNullOrWhiteSpace(ExInfoCaption)))
                             {
@@ -327,7 +327,7 @@ namespace App.Views
                             {
                                 // The value is rendered with the format the source defines for
                                 // slot i; slots without an index show an empty string.
-                                sVal = string.Format(DS.GetGeometryNames().Items()[i].GetFormat(), M.GetExtendedInfo(i).GetValue());
+                                sVal = string.Format(DS.GetGeometryNames().GetItems()[i].GetName(), M.GetExtendedInfo(i).GetValue());
                             }
 
                             SetFieldValue(new ControlBinding(ControlKeys.InfoGroup, (FieldId)(60 + i)), sVal);
@@ -409,12 +409,12 @@ namespace App.Views
 
             Ce.SetPntId(LP);
 
-            if (!TryApplyDateObserved(ControlKeys.CoordinatesGroup, Ce, ARecMsg, ValueFormatter.ParseOptions.Required))
+            if (!ReadControlFlags(ControlKeys.CoordinatesGroup, Ce, ARecMsg, ValueFormatter.ParseOptions.Required))
             {
                 return false;
             }
 
-            if (!TryApplyNote(ControlKeys.CoordinatesGroup, Ce, ARecMsg, ValueFormatter.ParseOptions.None))
+            if (!ReadPointAttributes(ControlKeys.CoordinatesGroup, Ce, ARecMsg, ValueFormatter.ParseOptions.None))
             {
                 return false;
             }
@@ -603,7 +603,7 @@ namespace App.Views
             {
                 // Field ids 60 + i hold the values; the matching captions use 65 + i, so
                 // ExtendedInfoCount must stay small enough that the two ranges never overlap.
-                if (TryParseNumber(ControlKeys.InfoGroup, (FieldId)(60 + i), out GNumericItem oNumeric, ValueFormatter.ParseOptions.AllowEmpty) && oNumeric.IsReady())
+                if (ReadNumber(ControlKeys.InfoGroup, (FieldId)(60 + i), out GNumericItem oNumeric, ValueFormatter.ParseOptions.AllowEmpty) && oNumeric.IsReady())
                 {
                     Ce.SetExtendedInfoAt(i, new GPntExtendedInfo(new double?((double)oNumeric)));
                 }

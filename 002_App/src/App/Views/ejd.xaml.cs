@@ -51,7 +51,7 @@ namespace App.Views
 		/// </summary>
 		public void IsVisible(bool visible = true)
 		{
-			GetController().max(visible);
+			GetController().SetVisible(visible);
 		}
 	}
 }
