@@ -24,8 +24,10 @@ internal static class DdeConstants
     public const string ControlTopic = "Control";
 
     /// <summary>The control command that hands a point (its text after the command) to the window
-    /// that captures the measured values (CommandRouter.Execute, HostRouter.TryDispatch).</summary>
-    public const string PointCommand = "POINT";
+    /// that captures the measured values (CommandRouter.Execute, HostRouter.TryDispatch). Its text
+    /// is not part of the code (the first commit reads it from a class that stands nowhere): like
+    /// the hidden-string stand-ins, it gives its own name.</summary>
+    public const string PointCommand = nameof(PointCommand);
 
     private static DdeSessionServer server;
 

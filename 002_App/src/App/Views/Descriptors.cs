@@ -57,13 +57,13 @@ namespace App.Views
 		public static readonly Descriptor Probe30 = new Descriptor(typeof(Codec04), ResourceStrings6.vib(), CacheDecoder.LookupString(1405733446));
 		public static readonly Descriptor Probe31 = new Descriptor(/* Codec05: window absent from the first commit */ ResourceStrings6.vij(), CacheDecoder.LookupString(1405771474));
 		public static readonly Descriptor Probe32 = new Descriptor(typeof(StationEditorPage), ResourceStrings6.via(), CacheDecoder.LookupString(1405730946));
-		public static readonly Descriptor Probe33 = new Descriptor(/* dje_zRJHT7FUY6K68GZ9L6QG547G6DCW3NH7JPS6JSPEQ_ejd: window absent from the first commit */ ResourceStrings6.vhy(), CacheDecoder.LookupString(1405731285));
+		public static readonly Descriptor Probe33 = new Descriptor(typeof(StationDistanceView), ResourceStrings6.vhy(), CacheDecoder.LookupString(1405731285));
 		public static readonly Descriptor Probe34 = new Descriptor(typeof(OrientationPage), ResourceStrings6.vhw(), CacheDecoder.LookupString(1405731548));
 		public static readonly Descriptor Probe35 = new Descriptor(typeof(StationMeasurePage), ResourceStrings6.vhx(), CacheDecoder.LookupString(1405731412));
 		public static readonly Descriptor Probe36 = new Descriptor(typeof(Codec10), ResourceStrings6.vig(), CacheDecoder.LookupString(1405731885));
-		public static readonly Descriptor Probe37 = new Descriptor(/* dje_zNR9Z7JENR56M7X45SNEPRMKGDTMT9A6WT7F9FDYJ_ejd: window absent from the first commit */ ResourceStrings6.vif(), CacheDecoder.LookupString(1405732020));
+		public static readonly Descriptor Probe37 = new Descriptor(typeof(PolarPointDlg), ResourceStrings6.vif(), CacheDecoder.LookupString(1405732020));
 		public static readonly Descriptor Probe38 = new Descriptor(typeof(GridPage), ResourceStrings6.vie(), CacheDecoder.LookupString(1405732102));
-		public static readonly Descriptor Probe39 = new Descriptor(/* dje_zRAL7G6MR6WRHDDNJERJ2YWZW5TL5X34RAW8SK72T_ejd: window absent from the first commit */ ResourceStrings6.vhs(), CacheDecoder.LookupString(1405746227));
+		public static readonly Descriptor Probe39 = new Descriptor(typeof(LineDistancePage), ResourceStrings6.vhs(), CacheDecoder.LookupString(1405746227));
 		/// <summary>
 		/// Probe40 has the same secondary text as Probe39 but opens a different type with a
 		/// different caption.
@@ -73,7 +73,7 @@ namespace App.Views
 		public static readonly Descriptor Probe42 = new Descriptor(typeof(PointEditorWindow), ResourceStrings6.vit(), CacheDecoder.LookupString(1405734687));
 		public static readonly Descriptor Probe43 = new Descriptor(typeof(TransformEditorWindow), ResourceStrings6.viw(), CacheDecoder.LookupString(1405734433));
 		public static readonly Descriptor Probe44 = new Descriptor(typeof(Codec18), ResourceStrings6.vhq(), CacheDecoder.LookupString(1405746588));
-		public static readonly Descriptor Probe45 = new Descriptor(/* dje_zNR9Z7JENR56M7X45SNEPRMKGDT82R4H6Q73TGE7T_ejd: window absent from the first commit */ ResourceStrings6.vht(), CacheDecoder.LookupString(1405746262));
+		public static readonly Descriptor Probe45 = new Descriptor(typeof(PointAdjustmentView), ResourceStrings6.vht(), CacheDecoder.LookupString(1405746262));
 		public static readonly Descriptor Probe46 = new Descriptor(typeof(PointListView), ResourceStrings6.vhu(), CacheDecoder.LookupString(1405731798));
 		public static readonly Descriptor Probe47 = new Descriptor(typeof(GeometryEditorWindow), ResourceStrings6.vhv(), CacheDecoder.LookupString(1405731677));
 		public static readonly Descriptor Probe48 = new Descriptor(typeof(Codec22), ResourceStrings6.viq(), CacheDecoder.LookupString(1405733079));
@@ -81,7 +81,7 @@ namespace App.Views
 		public static readonly Descriptor Probe50 = new Descriptor(typeof(Codec24), ResourceStrings6.vhp(), CacheDecoder.LookupString(1405746475));
 		public static readonly Descriptor Probe51 = new Descriptor(typeof(AngleMeasurePage), ResourceStrings6.vin(), CacheDecoder.LookupString(1405733350));
 		public static readonly Descriptor Probe52 = new Descriptor(/* dje_zWK695T6A6KN9FY7V5YD773APDG4JUQWC5WH6H66D8ECA9EPBHBPYW_ejd: window absent from the first commit */ ResourceStrings6.vik(), CacheDecoder.LookupString(1405733711));
-		public static readonly Descriptor Probe53 = new Descriptor(/* dje_zTC6HGLKCDDMN4ZHCVAD548P6E5X5NANGNX_ejd: window absent from the first commit */ ResourceStrings6.vio(), CacheDecoder.LookupString(1405733143));
+		public static readonly Descriptor Probe53 = new Descriptor(typeof(TraverseView), ResourceStrings6.vio(), CacheDecoder.LookupString(1405733143));
 		public static readonly Descriptor Probe54 = new Descriptor(typeof(Codec28), ResourceStrings6.vhz(), CacheDecoder.LookupString(1405731185));
 		public static readonly Descriptor Probe55 = new Descriptor(typeof(VolumeCalculatorPage), ResourceStrings6.viv(), CacheDecoder.LookupString(1405734535));
 		public static readonly Descriptor Probe56 = new Descriptor(typeof(Codec30), ResourceStrings6.vir(), CacheDecoder.LookupString(1405732979));
@@ -117,7 +117,7 @@ namespace App.Views
         /// Probe70 is the only typed entry in the later block. The entries around it carry texts
         /// only.
         /// </summary>
-        public static readonly Descriptor Probe70 = new Descriptor(/* dje_zW383Y5DSQSMVUWBN26SDSARC7S57R65LEPRFRKEKXMPYL32_ejd: window absent from the first commit */ ResourceStrings6.vmd(), CacheDecoder.LookupString(1405727837));
+        public static readonly Descriptor Probe70 = new Descriptor(typeof(TriangleSolverPage), ResourceStrings6.vmd(), CacheDecoder.LookupString(1405727837));
 		public static readonly Descriptor Probe71 = new Descriptor(ResourceStrings6.wcr(), CacheDecoder.LookupString(1405771189));
 		public static readonly Descriptor Probe72 = new Descriptor(ResourceStrings6.vlp(), CacheDecoder.LookupString(1405723822));
 		public static readonly Descriptor Probe73 = new Descriptor(ResourceStrings6.vlo(), CacheDecoder.LookupString(1405771146));
