@@ -1,12 +1,12 @@
 /// <summary>
-/// Where a walk through records stands (ViewContext.GetPalette): at its begin, at the first
-/// record, at a record, at the cursor, at its end.
+/// Where a walk through records stands (ViewContext.GetPalette): ExportService sets Begin, Item and
+/// End; the formats read the begin also as First and the end as Cursor.
 /// </summary>
 public enum CursorPhase
 {
     Begin = 0,
-    First,
+    First = Begin,
     Item,
-    Cursor,
-    End
+    End,
+    Cursor = End
 }

@@ -72,10 +72,28 @@ public sealed class DataSourceFileWriter : Conversion, IDataSourceAccess
 		return path != null;
 	}
 
-	/// <summary>Each write goes to the file at once: there is no transaction to open.</summary>
+	/// <summary>
+	/// Each write goes to the file at once: the scope that the source's batch edits open and close
+	/// (BeginTransaction ... IsDisposed) has nothing to commit.
+	/// </summary>
 	public IScope GetObjectRef(IFileLocator locator = null)
 	{
-		return null;
+		return new WriteScope();
+	}
+
+	private sealed class WriteScope : IScope
+	{
+		private bool disposed;
+
+		public bool IsDisposed()
+		{
+			return disposed;
+		}
+
+		public void Dispose()
+		{
+			disposed = true;
+		}
 	}
 
 	public string GetContentsName(GDataSource.DataContentsTypes kind)

@@ -26,7 +26,7 @@ namespace Zalsatra.Tests.Calc
             return t;
         }
 
-        [Fact(Skip = ProgramStart.FormatterFromAppHost)]
+        [Fact]
         public void Similarity_from_two_pairs_turns_scales_and_shifts()
         {
             // (0,0)->(100,200) and (10,0)->(100,220): scale 2, turned by 90 degrees.
@@ -42,7 +42,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(5d, back.GetYValue(), 9);
         }
 
-        [Fact(Skip = ProgramStart.FormatterFromAppHost)]
+        [Fact]
         public void Identity_kind_keeps_the_scale_at_one()
         {
             // Targets twice as far apart as the sources: the rigid fit keeps scale 1 and centres the
@@ -56,7 +56,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(-5d, t.points[0].DifferencePoint.GetXValue(), 9);
         }
 
-        [Fact(Skip = ProgramStart.FormatterFromAppHost)]
+        [Fact]
         public void Affine_fit_of_a_distorted_square_spreads_the_misfit()
         {
             // Unit square onto itself with the corner (1,1) moved by 0.04 in X. The bilinear misfit
@@ -75,7 +75,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(System.Math.Sqrt(0.0002), t.fitResult.StandardError, 9);
         }
 
-        [Fact(Skip = ProgramStart.FormatterFromAppHost)]
+        [Fact]
         public void Too_few_pairs_leave_the_transform_invalid()
         {
             CalibrationTransform t = Fit(TransformKind.XF_AFFINITY, 0, 0, 0, 0, 1, 0, 1, 0);

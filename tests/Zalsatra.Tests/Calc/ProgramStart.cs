@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Reflection;
+using System.Resources;
 using Xunit;
 
 namespace Zalsatra.Tests.Calc
@@ -7,24 +9,47 @@ namespace Zalsatra.Tests.Calc
     /// <summary>
     /// What the program's start registers before any computation runs: the registrations of
     /// AppHost.RegisterServices, one for one, with the program's own classes (AppHost's private
-    /// nested ones through reflection). RegisterServices itself cannot run here: it reads
-    /// AppHost.GetMeasurementConverter(), and AppHost's static fields build a WindowManager (its
-    /// List of ComponentBase loads PresentationFramework) and a DataTypeTable (reads a resource
-    /// whose name is hidden). So the converter is a MeasurementConverter of its own, as AppHost's
-    /// field holds one.
+    /// nested ones through reflection). RegisterServices itself cannot run here: AppHost's static
+    /// fields build a WindowManager whose List of ComponentBase loads PresentationFramework (not on
+    /// Linux), and a type whose initialiser failed stays failed. So three slots that AppHost's
+    /// statics fill in the program are filled here with the program's own classes:
+    /// - the user settings (AppHost's field 'userSettings = new ProjectSettings()'): Settings, a new
+    ///   ProjectSettings with its defaults; StartSettings reads it as AppHost.SettingsAdapter reads
+    ///   AppHost.GetUserSettings() (PointRecorder's licence, MeasurementSettings' shared defaults);
+    /// - the shared formatter (GeometryFactory.GetFormatter, built by the program from
+    ///   AppHost.GetFormatSettings(), i.e. 'new DataTypeTable(InitMode.DefaultValues)'): the same
+    ///   table, handed to GeometryFactory's slot, so EntryCollection's default factory (AppHost's
+    ///   ServiceLocator) gives it without touching AppHost;
+    /// - the measurement converter (AppHost's field): a MeasurementConverter of its own for the
+    ///   points' active-geometry callback and ValueFormatter's prefix provider.
+    /// The table's labels come from StringResources2, whose resource base name is hidden text: its
+    /// manager answers every key with the key itself (the stand-in's digits, as CacheDecoder's
+    /// stand-in does); no text is decoded or written. Two sinks stand for windows: PointRecorder's
+    /// output (the viewer) and Logger's reporter (message boxes).
+    /// Still out of reach (tests skipped): CalcTaskChecks.IsCheckEnabled and
+    /// AppHost.GetMeasurementConverter() are read from AppHost's statics directly.
     /// </summary>
     public sealed class ProgramStart
     {
         // Why a test is left out: its path reaches what cannot run here.
-        public const string FormatterFromAppHost = "EntryCollection.InsertEntry takes the start's default formatter (AppHost.ServiceLocator -> GeometryFactory -> AppHost.GetFormatSettings); AppHost's static fields cannot initialise here (WindowManager loads PresentationFramework; DataTypeTable.definitions reads StringResources2, hidden resource name, no resources)";
-        public const string CheckBackFromAppHost = "the check-back after the intersection (CalcTaskChecks) reads AppHost.GetUserSettings() and builds a CalibrationTransform (formatter from AppHost); AppHost's static fields cannot initialise here (WindowManager loads PresentationFramework; DataTypeTable.definitions reads StringResources2, hidden resource name)";
-        public const string ReportFromAppHost = "the task's report asks PointRecorder's licence (AppHost.SettingsAdapter -> AppHost.GetUserSettings()); AppHost's static fields cannot initialise here (WindowManager loads PresentationFramework; DataTypeTable.definitions reads StringResources2, hidden resource name)";
-        public const string ConverterFromAppHost = "the computation reads AppHost.GetMeasurementConverter() and the check-back AppHost.GetUserSettings(); AppHost's static fields cannot initialise here (WindowManager loads PresentationFramework; DataTypeTable.definitions reads StringResources2, hidden resource name)";
-        public const string FormatterAndHiddenColumns = FormatterFromAppHost + "; with AppHost running, PlaneFitter.PrintReport still takes its table columns from hidden text (Messages.Message029), so SetFieldKind runs out of range";
-        public const string HiddenLabel = "ProcessCore writes its report labels from LocalizedStrings (first-commit resource class, hidden base name, no resources in this build): MissingManifestResourceException";
+        private const string NoAppHost = "AppHost's static fields cannot initialise here (its WindowManager's List of ComponentBase loads PresentationFramework), and no slot can stand for a direct read of AppHost's statics";
+        public const string FormatterFromAppHost = "EntryCollection.InsertEntry takes the start's default formatter (AppHost.ServiceLocator -> GeometryFactory -> AppHost.GetFormatSettings); " + NoAppHost;
+        public const string SettingsFromAppHost = "the computation reads AppHost.GetUserSettings() directly; " + NoAppHost;
+        public const string CheckBackFromAppHost = "the check-back after the intersection (CalcTaskChecks.IsCheckEnabled) reads AppHost.GetUserSettings(); " + NoAppHost;
+        public const string ConverterFromAppHost = "the computation reads AppHost.GetMeasurementConverter() and its check-back AppHost.GetUserSettings(); " + NoAppHost;
+        public const string PlaneStatusLabel = "PlaneFitter.ShowStatus writes its status from LocalizedStrings (first-commit resource class, hidden base name, no resources in this build), also PrintReport's table columns come from hidden text (Messages.Message029)";
 
         private static readonly object Gate = new object();
         private static bool done;
+
+        /// <summary>The user settings, as AppHost's field holds them at the start.</summary>
+        public static ProjectSettings Settings { get; private set; }
+
+        private sealed class KeyResources : ResourceManager
+        {
+            public override string GetString(string name) => name;
+            public override string GetString(string name, CultureInfo culture) => name;
+        }
 
         public ProgramStart()
         {
@@ -44,8 +69,15 @@ namespace Zalsatra.Tests.Calc
                 if (done)
                     return;
                 done = true;
+                FieldInfo resources = typeof(DataTypeTable).Assembly.GetType("StringResources2").GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
+                if (resources.GetValue(null) == null)
+                    resources.SetValue(null, new KeyResources());
+                FieldInfo shared = typeof(GeometryFactory).GetField("shared", BindingFlags.NonPublic | BindingFlags.Static);
+                if (shared.GetValue(null) == null)
+                    shared.SetValue(null, new ValueFormatter(new DataTypeTable(DataTypeTable.InitMode.DefaultValues)));
+                Settings = new ProjectSettings();
                 var converter = new AppHost.MeasurementConverter();
-                var settingsAdapter = Nested<IUnitSettings>("SettingsAdapter");
+                var settingsAdapter = new StartSettings(Settings);
                 var geoElProvider = new CodeTableRegistry();
                 var attribsProvider = Nested<IDefaultsProvider>("ServiceLocator");
                 Zalsatra.Core.BaseTypes.GPoint.NeverGetActiveGeometry = new Zalsatra.Core.BaseTypes.GPoint.GeometryIndexChangedHandler(converter.SetActiveCoordinate);
@@ -63,6 +95,30 @@ namespace Zalsatra.Tests.Calc
                 Zalsatra.Tests.Core.QuietReporter.Install();
             }
         }
+    }
+
+    /// <summary>
+    /// AppHost.SettingsAdapter with the settings given instead of AppHost.GetUserSettings().
+    /// </summary>
+    internal sealed class StartSettings : IUnitSettings
+    {
+        private readonly ProjectSettings settings;
+
+        public StartSettings(ProjectSettings settings)
+        {
+            this.settings = settings;
+        }
+
+        public bool IsEnabled() => settings.GetReportSettings().IsEnabled;
+        public AngleUnit AngleUnit() => settings.GetLineOptions().AngleUnit;
+        public AngleUnit DirectionUnit() => settings.GetLineOptions().GeographicUnit;
+        public DistanceUnit DistanceUnit() => settings.GetLineOptions().DistanceUnit;
+        public double Scale() => settings.GetLineOptions().GetScaleFactor();
+        public bool ShowGrid() => settings.GetCoordinateOptions().ExtendPrefixOnReduction;
+        public bool ShowLabels() => settings.GetReportSettings().ShowLabels;
+        public bool ShowAxes() => AppState.IsRestricted();
+        public bool AutoUpdate() => AppState.IsLicensed();
+        public bool UseDefault() => settings.GetLineOptions().UseDefault;
     }
 
     /// <summary>

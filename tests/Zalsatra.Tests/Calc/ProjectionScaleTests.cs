@@ -20,7 +20,7 @@ namespace Zalsatra.Tests.Calc
             return t;
         }
 
-        [Fact(Skip = ProgramStart.HiddenLabel)]
+        [Fact]
         public void Scale_on_the_standard_parallel_is_0_9999()
         {
             LambertConicTransform t = OnStandardParallel(0d);
@@ -33,7 +33,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(0.9999, t.Output.GetScaledValue(), 9);
         }
 
-        [Fact(Skip = ProgramStart.HiddenLabel)]
+        [Fact]
         public void Height_reduces_by_R_over_R_plus_h()
         {
             // h = 100: ratio 6380703.6105 / 6380803.6105, and the scaled value is scale * ratio.

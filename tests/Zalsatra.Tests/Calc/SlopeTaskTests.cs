@@ -16,7 +16,7 @@ namespace Zalsatra.Tests.Calc
             return p;
         }
 
-        [Fact(Skip = ProgramStart.ReportFromAppHost)]
+        [Fact]
         public void Slope_between_two_points_with_heights()
         {
             // (0,0,100) to (30,40,102): horizontal 50, height difference 2, grade 4 %, slope distance

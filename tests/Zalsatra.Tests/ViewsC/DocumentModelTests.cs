@@ -44,7 +44,7 @@ namespace Zalsatra.Tests.ViewsC
             return doc;
         }
 
-        [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.FormatterFromAppHost)]
+        [Fact]
         public void VolumeAndAreaArePrismsOverTheReference()
         {
             DocumentModel doc = Square(0d);
@@ -58,7 +58,7 @@ namespace Zalsatra.Tests.ViewsC
             Assert.Equal(-300d, (double)below.fdm.fen(), 6);
         }
 
-        [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.FormatterFromAppHost)]
+        [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.SettingsFromAppHost)]
         public void TriangulationCoversTheSquareAroundACentrePoint()
         {
             DocumentModel doc = new DocumentModel();
@@ -77,7 +77,7 @@ namespace Zalsatra.Tests.ViewsC
             Assert.Equal(800d / 3d, (double)doc.fdm.fen(), 6);
         }
 
-        [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.FormatterFromAppHost)]
+        [Fact]
         public void SavedDocumentOpensWithTheSamePointsTrianglesAndReference()
         {
             string file = Path.Combine(Path.GetTempPath(), "vc2-volume-" + System.Guid.NewGuid().ToString("N") + ".txt");

@@ -38,7 +38,7 @@ namespace Zalsatra.Tests.ViewsC
             t.Layout.Points.InsertEntry(s, -1);
         }
 
-        [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.FormatterFromAppHost)]
+        [Fact]
         public void ConnectedTraverseSpreadsTheMisclosureByLegLength()
         {
             // A(0,0) -> B -> C(100,-100); A->B measured 101 m, so the end misses by 1 m in X.
@@ -60,7 +60,7 @@ namespace Zalsatra.Tests.ViewsC
             Assert.Equal(1d, (double)t.Statistics.LinearError, 6);
         }
 
-        [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.FormatterFromAppHost)]
+        [Fact]
         public void WithoutStartOrientationTheTraverseIsTurnedOntoItsEndStations()
         {
             Traverse t = new Traverse();
@@ -78,7 +78,7 @@ namespace Zalsatra.Tests.ViewsC
             Assert.Equal(50d, (double)b.GetCoordinateB(), 6);
         }
 
-        [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.FormatterFromAppHost)]
+        [Fact]
         public void MissingRequiredStartOrientationIsRefused()
         {
             Traverse t = new Traverse();
