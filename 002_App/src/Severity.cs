@@ -2,7 +2,8 @@ using System;
 
 /// <summary>
 /// Level of a message of an import or a check (ConfigEntry2, the import rows): a set of flags, tested
-/// with &amp;, from success and progress up to errors that abort, ask the user or are fatal.
+/// with &amp;: Error writes the line to the protocol, InvalidCode quotes the field that broke, AskUser
+/// asks whether to go on, Abort and Fatal stop. MeasureTable gives a refused line Success or Warning.
 /// </summary>
 [Flags]
 public enum Severity
@@ -11,10 +12,10 @@ public enum Severity
     Verbose = 1 << 0,
     Debug = 1 << 1,
     Progress = 1 << 2,
-    Success = 1 << 3,
+    Success = Error | AskUser,
     Skipped = 1 << 4,
     Information = 1 << 5,
-    Warning = 1 << 6,
+    Warning = Error | InvalidCode | AskUser,
     Error = 1 << 7,
     InvalidCode = 1 << 8,
     AskUser = 1 << 9,

@@ -13,6 +13,7 @@ namespace Zalsatra.Tests.Data
     {
         public TextImportRuleTests()
         {
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             Zalsatra.Tests.Calc.ProgramStart.Register();
         }
 
