@@ -29,7 +29,7 @@ namespace Zalsatra.Tests.Calc
             return fitter;
         }
 
-        [Fact(Skip = ProgramStart.PlaneStatusLabel)]
+        [Fact(Skip = ProgramStart.PlaneFromAppHost)]
         public void Plane_through_four_points_with_their_distances()
         {
             PlaneFitter fitter = FourPoints();
@@ -49,7 +49,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(0.03, (double)fitter.entries.GetItem(3).GetDistance(), 9);
         }
 
-        [Fact(Skip = ProgramStart.PlaneStatusLabel)]
+        [Fact(Skip = ProgramStart.PlaneFromAppHost)]
         public void Shift_by_minimum_makes_the_smallest_distance_zero()
         {
             PlaneFitter fitter = FourPoints();
@@ -60,7 +60,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(0d, (double)fitter.entries.GetItem(1).GetDistance(), 9);
         }
 
-        [Fact(Skip = ProgramStart.PlaneStatusLabel)]
+        [Fact(Skip = ProgramStart.PlaneFromAppHost)]
         public void Horizontal_plane_lies_at_the_mean_height()
         {
             PlaneFitter fitter = FourPoints();
@@ -72,7 +72,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(1d, fitter.Results.Result.Plane.NormalZ, 12);
         }
 
-        [Fact(Skip = ProgramStart.PlaneStatusLabel)]
+        [Fact(Skip = ProgramStart.PlaneFromAppHost)]
         public void Fewer_than_three_points_are_refused()
         {
             PlaneFitter fitter = FourPoints();

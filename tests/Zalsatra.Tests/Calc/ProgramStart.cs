@@ -22,9 +22,9 @@ namespace Zalsatra.Tests.Calc
     ///   ServiceLocator) gives it without touching AppHost;
     /// - the measurement converter (AppHost's field): a MeasurementConverter of its own for the
     ///   points' active-geometry callback and ValueFormatter's prefix provider.
-    /// The table's labels come from StringResources2, whose resource base name is hidden text: its
-    /// manager answers every key with the key itself (the stand-in's digits, as CacheDecoder's
-    /// stand-in does); no text is decoded or written. Two sinks stand for windows: PointRecorder's
+    /// The table's labels come from StringResources2, the tasks' status texts from LocalizedStrings;
+    /// both resource base names are hidden text: their managers answer every key with the key itself
+    /// (the stand-in's digits, as CacheDecoder's stand-in does); no text is decoded or written. Two sinks stand for windows: PointRecorder's
     /// output (the viewer) and Logger's reporter (message boxes).
     /// Still out of reach (tests skipped): CalcTaskChecks.IsCheckEnabled and
     /// AppHost.GetMeasurementConverter() are read from AppHost's statics directly.
@@ -37,7 +37,7 @@ namespace Zalsatra.Tests.Calc
         public const string SettingsFromAppHost = "the computation reads AppHost.GetUserSettings() directly; " + NoAppHost;
         public const string CheckBackFromAppHost = "the check-back after the intersection (CalcTaskChecks.IsCheckEnabled) reads AppHost.GetUserSettings(); " + NoAppHost;
         public const string ConverterFromAppHost = "the computation reads AppHost.GetMeasurementConverter() and its check-back AppHost.GetUserSettings(); " + NoAppHost;
-        public const string PlaneStatusLabel = "PlaneFitter.ShowStatus writes its status from LocalizedStrings (first-commit resource class, hidden base name, no resources in this build), also PrintReport's table columns come from hidden text (Messages.Message029)";
+        public const string PlaneFromAppHost = "PlaneFitter.ShowStatus shows its status through AppHost.ShowErrorMessage (AppHost.GetSession()) and PrintReport reads AppHost.GetUserSettings(); " + NoAppHost;
 
         private static readonly object Gate = new object();
         private static bool done;
@@ -69,9 +69,12 @@ namespace Zalsatra.Tests.Calc
                 if (done)
                     return;
                 done = true;
-                FieldInfo resources = typeof(DataTypeTable).Assembly.GetType("StringResources2").GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
-                if (resources.GetValue(null) == null)
-                    resources.SetValue(null, new KeyResources());
+                foreach (string hidden in new[] { "StringResources2", "LocalizedStrings" })
+                {
+                    FieldInfo resources = typeof(DataTypeTable).Assembly.GetType(hidden).GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
+                    if (resources.GetValue(null) == null)
+                        resources.SetValue(null, new KeyResources());
+                }
                 FieldInfo shared = typeof(GeometryFactory).GetField("shared", BindingFlags.NonPublic | BindingFlags.Static);
                 if (shared.GetValue(null) == null)
                     shared.SetValue(null, new ValueFormatter(new DataTypeTable(DataTypeTable.InitMode.DefaultValues)));
