@@ -858,9 +858,9 @@ public sealed class HeightProfile
             }
             height = (double)(instrumentHeight - (GHeight)foreValue);
             rHeight = entry.ForeReading();
-            // Fore readings give point heights only from the second segment on. The first
-            // segment's point is the start, whose height was set above.
-            if (rHeight.IsReady() && i > 0)
+            // A fore reading gives the height of its segment's point (the first segment's point
+            // is the first one after the start, whose height was set above).
+            if (rHeight.IsReady())
             {
                 this.Segments()[i].SetPointHeight((GHeight)height);
             }

@@ -67,7 +67,7 @@ internal sealed class PointCalculationCommand : DrawingElement
         AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(point, z);
         if (z.HasHzAngle() && z.HasHorizontalDistance())
         {
-            if (AppHost.GetMeasurementConverter().ReportMissingAngles(z))
+            if (z.IsExcluded())
             {
                 ItemUpdater.ReportError(ErrorIds.InvalidMeasurement(), (IKeyedItem)z.PntId());
                 return null;

@@ -22,7 +22,8 @@ namespace Zalsatra.Tests.Calc
         {
             // Start 100.000; back 1.500 / fore 1.200, back 1.100 / fore 1.300: difference 2.600 - 2.500
             // = 0.100, so 100.100 by the readings. Known end 100.110: misclosure 0.010, 0.005 for each
-            // of the two back readings; instrument heights 101.505 and 101.410; the end takes 100.110.
+            // of the two back readings; instrument heights 101.505 and 101.410; the first point
+            // 101.505 - 1.200 = 100.305; the end takes 100.110.
             HeightProfile line = new HeightProfile();
             line.SetStartHeight((GHeight)100d);
             line.SetEndHeight((GHeight)100.110);
@@ -37,6 +38,7 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(0.005, line.Totals().Correction(), 9);
             Assert.Equal(101.505, (double)line.Segments()[0].InstrumentHeight(), 9);
             Assert.Equal(101.410, (double)line.Segments()[1].InstrumentHeight(), 9);
+            Assert.Equal(100.305, (double)line.Segments()[0].GetHeight(), 9);
             Assert.Equal(100.110, (double)line.Segments()[1].GetHeight(), 9);
         }
 
