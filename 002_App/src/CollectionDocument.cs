@@ -7,7 +7,7 @@ using Zalsatra.Core.Data.DataSource;
 /// GridViewer; the measurement dialogs (PolarMeasurementDialog, LevellingWindow) move its current
 /// record through GetStorageIndex / SetStorageIndex2.
 /// </summary>
-public sealed class CollectionDocument : DataSourceViewModel
+public sealed class CollectionDocument : GridTableDocument
 {
 	/// <summary>
 	/// The measurement columns, in the order the table view draws a measurement row
@@ -29,31 +29,10 @@ public sealed class CollectionDocument : DataSourceViewModel
 	public CollectionDocument( GDataSource source, AccessorOptions options )
 		: base( source )
 	{
-		viewer = new GridViewer();
-		viewer.SetDataSource( source );
-		viewer.SetRowFilter( this );
-	}
-
-	public override CursorIndex GetCursorIndex()
-	{
-		return viewer.GetCursor();
-	}
-
-	public override void SetCursorIndex( CursorIndex i )
-	{
-		viewer.SetCursor( i );
 	}
 
 	public override DataType[] GetDataTypes( DataSourceView l )
 	{
 		return MeasurementColumns;
-	}
-
-	/// <summary>
-	/// A table layout built for this document (screen or print) takes its measurement columns.
-	/// </summary>
-	public override void OnMessage( TableLayout layout )
-	{
-		layout.ColumnTypes = GetDataTypes( this );
 	}
 }

@@ -8,7 +8,7 @@ using Zalsatra.Core.Data.Index;
 /// TableOrderingInfo (CalcWorkflow orders them by height; cleared coordinates are ordered by
 /// position again).
 /// </summary>
-public sealed class OrderedTableView : DataSourceViewModel
+public sealed class OrderedTableView : GridTableDocument
 {
 	/// <summary>
 	/// The point columns, in the order the table view draws a point row (DataSourceView.DrawPointRow);
@@ -31,32 +31,11 @@ public sealed class OrderedTableView : DataSourceViewModel
 	public OrderedTableView( GDataSource source, AccessorOptions options )
 		: base( source )
 	{
-		viewer = new GridViewer();
-		viewer.SetDataSource( source );
-		viewer.SetRowFilter( this );
-	}
-
-	public override CursorIndex GetCursorIndex()
-	{
-		return viewer.GetCursor();
-	}
-
-	public override void SetCursorIndex( CursorIndex i )
-	{
-		viewer.SetCursor( i );
 	}
 
 	public override DataType[] GetDataTypes( DataSourceView l )
 	{
 		return PointColumns;
-	}
-
-	/// <summary>
-	/// A table layout built for this document (screen or print) takes its point columns.
-	/// </summary>
-	public override void OnMessage( TableLayout layout )
-	{
-		layout.ColumnTypes = GetDataTypes( this );
 	}
 
 	/// <summary>
