@@ -1,7 +1,5 @@
 using System.Globalization;
 using System.Text;
-using System.Windows;
-using System.Windows.Controls;
 
 namespace App.Views
 {
@@ -11,28 +9,9 @@ namespace App.Views
     /// first commit opens this dialog but holds neither its code nor its markup; this is its
     /// plainest working form.
     /// </summary>
-    public sealed class CoordinateDialog : Window
+    public sealed class CoordinateDialog : TransformTextDialog
     {
-        private CalibrationTransform transform;
-
-        public CoordinateDialog()
-        {
-            SizeToContent = SizeToContent.WidthAndHeight;
-            WindowStartupLocation = WindowStartupLocation.CenterOwner;
-        }
-
-        public CalibrationTransform GetTransform()
-        {
-            return transform;
-        }
-
-        public void SetTransform(CalibrationTransform value)
-        {
-            transform = value;
-            Content = new TextBox { Text = Describe(value), IsReadOnly = true };
-        }
-
-        private static string Describe(CalibrationTransform value)
+        protected override string Describe(CalibrationTransform value)
         {
             StringBuilder text = new StringBuilder();
             text.AppendLine(value.transformKind.ToString());

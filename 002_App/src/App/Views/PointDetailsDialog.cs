@@ -1,7 +1,5 @@
 using System.Globalization;
 using System.Text;
-using System.Windows;
-using System.Windows.Controls;
 using Zalsatra.Core.BaseTypes;
 
 namespace App.Views
@@ -12,28 +10,9 @@ namespace App.Views
     /// The first commit opens this dialog but holds neither its code nor its markup; this is its
     /// plainest working form.
     /// </summary>
-    public sealed class PointDetailsDialog : Window
+    public sealed class PointDetailsDialog : TransformTextDialog
     {
-        private CalibrationTransform transform;
-
-        public PointDetailsDialog()
-        {
-            SizeToContent = SizeToContent.WidthAndHeight;
-            WindowStartupLocation = WindowStartupLocation.CenterOwner;
-        }
-
-        public CalibrationTransform GetTransform()
-        {
-            return transform;
-        }
-
-        public void SetTransform(CalibrationTransform value)
-        {
-            transform = value;
-            Content = new TextBox { Text = Describe(value), IsReadOnly = true };
-        }
-
-        private static string Describe(CalibrationTransform value)
+        protected override string Describe(CalibrationTransform value)
         {
             ValueFormatter formatter = GeometryFactory.GetFormatter();
             StringBuilder text = new StringBuilder();
