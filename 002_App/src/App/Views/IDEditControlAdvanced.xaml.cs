@@ -5,9 +5,8 @@ using System.Windows.Markup;
 
 namespace App.Views
 {
-    public sealed partial class ConfigPage : PageBase, IComponentConnector
+    public sealed partial class ConfigPage : PageBase
     {
-        private bool contentLoaded;
         private ProjectManager projectManager;
         private readonly string pageSource = ResourceLookup.LookupString(1405736374);
         private readonly string helpTopic = ResourceLookup.LookupString(1405736321);
@@ -107,32 +106,11 @@ namespace App.Views
             return ResultCode.Success;
         }
 
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            Uri resourceLocater = new Uri(ResourceLookup.LookupString(1405736343), UriKind.Relative);
-            Application.LoadComponent(this, resourceLocater);
-        }
-
         [System.Diagnostics.DebuggerNonUserCode]
         [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         internal Delegate BindHandler(Type delegateType, string handler)
         {
             return Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            contentLoaded = true;
         }
     }
 

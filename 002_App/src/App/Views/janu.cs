@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 namespace App.Views
 {
-    public sealed partial class DatabaseSettingsView : PageBase, System.Windows.Markup.IComponentConnector
+    public sealed partial class DatabaseSettingsView : PageBase
     {
-        private bool contentLoaded;
-
         // The database controller the view validates with (DatabaseManager hands it in).
         private ProjectManager controller;
 
@@ -204,28 +202,9 @@ namespace App.Views
             return ResultCode.Dialog;
         }
         [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405738831), System.UriKind.Relative);
-
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         internal System.Delegate CreateEventDelegate(System.Type delegateType, string handler)
         {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0"), System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            this.contentLoaded = true;
         }
         internal sealed class ControlMap : KeyHolderBase
         {
@@ -251,10 +230,8 @@ namespace App.Views
 }
 namespace App.Views
 {
-    public sealed class PointListView : ViewBase2, System.Windows.Markup.IComponentConnector
+    public sealed partial class PointListView : ViewBase2
     {
-        private bool contentLoaded;
-
         private readonly System.Collections.Generic.List<string> columnHeaders = new System.Collections.Generic.List<string>() {CacheDecoder.LookupString(1405731832), CacheDecoder.LookupString(1405731791) };
 
         private static readonly BindingSet commandBindings = new BindingSet(new CommandDescriptor[] { new CommandDescriptor(ListControlMap.GridControl, ResourceStrings6.uwq(), ToolTipHelper.BindingMode.Default), new CommandDescriptor(ListControlMap.AppendButton, ResourceStrings6.uwu(), ToolTipHelper.BindingMode.Default) });
@@ -522,28 +499,9 @@ namespace App.Views
         }
 
         [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405731589), System.UriKind.Relative);
-
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         internal System.Delegate CreateEventDelegate(System.Type delegateType, string handler)
         {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode(), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0"), System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            this.contentLoaded = true;
         }
 
         internal sealed class ListControlMap : KeyHolderBase

@@ -16,7 +16,7 @@ using Zalsatra.Core.Io;
 
 namespace App.Views
 {
-	public sealed partial class RecordEditor : DialogPanel, IComponentConnector
+	public sealed partial class RecordEditor : DialogPanel
 	{
 		private const int HeaderIdMin = 10000;
 		private static List<FieldDescriptor> SaveOptionsList;
@@ -32,7 +32,6 @@ namespace App.Views
 		private IDataReader _mReader;
 		private static PathName gAddInPath;
 		private static PathName gHtmlLegendDir;
-		private bool mInitialized;
 		private readonly string _mTitle = CacheDecoder.LookupString(1405737929);
 		private readonly string _mHelpTopic = CacheDecoder.LookupString(1405736453);
 		private readonly ItemCollectionView _mGrid = new ItemCollectionView();
@@ -1112,29 +1111,11 @@ namespace App.Views
 			ReloadRecords();
 		}
 
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-		public void InitializeComponent()
-		{
-			if (mInitialized) return;
-			mInitialized = true;
-			var uri = new Uri(CacheDecoder.LookupString(1405738788), UriKind.Relative);
-			Application.LoadComponent(this, uri);
-		}
-
 		[GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
 		[DebuggerNonUserCode]
 		internal Delegate CreateEventDelegate(Type delegateType, string handler)
 		{
 			return Delegate.CreateDelegate(delegateType, this, handler);
-		}
-
-		[DebuggerNonUserCode]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		[GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-		void IComponentConnector.Connect(int connectionId, object target)
-		{
-			mInitialized = true;
 		}
 
 		private sealed class RecordRow : PointRecord5
