@@ -9,8 +9,8 @@ using System.Windows.Media;
 /// <summary>
 /// The program's DataBinder (ServiceHolder2.GetDefaultService): reads and writes the values of the
 /// WPF controls of the field forms and pages. Each member does the plainest thing its call sites
-/// ask of a control: text boxes, combo boxes and text blocks for text, item controls for lists,
-/// selectors for the chosen entry, toggle buttons and range controls for values.
+/// ask of a control: text editors, text boxes, combo boxes and text blocks for text, item controls
+/// for lists, selectors for the chosen entry, toggle buttons and range controls for values.
 /// </summary>
 public sealed class ApplicationService : DataBinder
 {
@@ -45,6 +45,8 @@ public sealed class ApplicationService : DataBinder
     {
         switch (target)
         {
+            case ICSharpCode.AvalonEdit.TextEditor editor:
+                return editor.Text;
             case TextBox textBox:
                 return textBox.Text;
             case ComboBox comboBox:
@@ -64,6 +66,9 @@ public sealed class ApplicationService : DataBinder
     {
         switch (target)
         {
+            case ICSharpCode.AvalonEdit.TextEditor editor:
+                editor.Text = value;
+                break;
             case TextBox textBox:
                 textBox.Text = value;
                 break;
