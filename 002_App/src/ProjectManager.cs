@@ -1546,9 +1546,10 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
 
     /// <summary>
-    /// Opens the points of the selected database as a new coordinate source: the points the shared
+    /// Loads the points of the selected database into a new coordinate source: the points the shared
     /// batch of the range page (PointEditorPage2) selects, read from the main table or, given a
-    /// name, from the table of that name with the main table's layout (OdbcDatabase's alias). Null
+    /// name, from the table of that name with the main table's layout (OdbcDatabase's alias). The
+    /// source is made without a view: the command that asked for it opens its one view. Null
     /// when no database is selected or the points could not be read.
     /// </summary>
     public GDataSource LoadSource(string alias)
@@ -1566,7 +1567,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         }
         PointImportBatch batch = PointEditorPage2.getDialogData();
         batch.SetSource(alias);
-        GDataSource source = AppHost.GetActiveDocument().CreateDataSource(GDataSource.DataContentsTypes.Coords, GDataSource.CreationFlags.UpdateTimeStamp);
+        GDataSource source = AppHost.GetMessageHub().CreateSource(GDataSource.DataContentsTypes.Coords, null, GDataSource.CreationFlags.UpdateTimeStamp);
         if (source == null)
         {
             return null;
