@@ -1,7 +1,5 @@
 using System;
-using System.Globalization;
 using System.Reflection;
-using System.Resources;
 using Xunit;
 
 namespace Zalsatra.Tests.Calc
@@ -22,10 +20,10 @@ namespace Zalsatra.Tests.Calc
     ///   ServiceLocator) gives it without touching AppHost;
     /// - the measurement converter (AppHost's field): a MeasurementConverter of its own for the
     ///   points' active-geometry callback and ValueFormatter's prefix provider.
-    /// The table's labels come from StringResources2, the tasks' status texts from LocalizedStrings;
-    /// both resource base names are hidden text: their managers answer every key with the key itself
-    /// (the stand-in's digits, as CacheDecoder's stand-in does); no text is decoded or written. Two sinks stand for windows: PointRecorder's
-    /// output (the viewer) and Logger's reporter (message boxes).
+    /// The table's labels come from StringResources2, the tasks' status texts from LocalizedStrings,
+    /// read through the program's own managers from the resources shipped in 002_App/res (each entry
+    /// gives its own key). Two sinks stand for windows: PointRecorder's output (the viewer) and
+    /// Logger's reporter (message boxes).
     /// Still out of reach (tests skipped): CalcTaskChecks.IsCheckEnabled and
     /// AppHost.GetMeasurementConverter() are read from AppHost's statics directly.
     /// </summary>
@@ -45,12 +43,6 @@ namespace Zalsatra.Tests.Calc
         /// <summary>The user settings, as AppHost's field holds them at the start.</summary>
         public static ProjectSettings Settings { get; private set; }
 
-        private sealed class KeyResources : ResourceManager
-        {
-            public override string GetString(string name) => name;
-            public override string GetString(string name, CultureInfo culture) => name;
-        }
-
         public ProgramStart()
         {
             Register();
@@ -69,12 +61,6 @@ namespace Zalsatra.Tests.Calc
                 if (done)
                     return;
                 done = true;
-                foreach (string hidden in new[] { "StringResources2", "LocalizedStrings" })
-                {
-                    FieldInfo resources = typeof(DataTypeTable).Assembly.GetType(hidden).GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
-                    if (resources.GetValue(null) == null)
-                        resources.SetValue(null, new KeyResources());
-                }
                 FieldInfo shared = typeof(GeometryFactory).GetField("shared", BindingFlags.NonPublic | BindingFlags.Static);
                 if (shared.GetValue(null) == null)
                     shared.SetValue(null, new ValueFormatter(new DataTypeTable(DataTypeTable.InitMode.DefaultValues)));
