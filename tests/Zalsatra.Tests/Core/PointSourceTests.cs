@@ -14,7 +14,7 @@ namespace Zalsatra.Tests.Core
     /// opens it (DataSourceManager.CreateDataSource on the file's engine): walked with its cursor
     /// through its indexes, searched by point id, points removed and put back.
     /// Not here, because they read AppHost (whose static fields cannot initialise here: WindowManager
-    /// loads PresentationFramework, DataTypeTable reads hidden resource names): adding a point
+    /// loads PresentationFramework): adding a point
     /// (InsertAtCore reads the user settings), editing one (Update: OnObjectAttached reads them), and
     /// every cursor made without an index (an external source orders by AppHost.GetTableOrdering),
     /// which FindPoint (CursorRange.Seek) and DeleteAt make.

@@ -1,7 +1,4 @@
-using System.Globalization;
 using System.IO;
-using System.Reflection;
-using System.Resources;
 using Xunit;
 using Zalsatra.Core.BaseTypes;
 using ImportStatus = MeasurementImporter2.ImportStatus;
@@ -12,21 +9,12 @@ namespace Zalsatra.Tests.Data
     // settings, and ShowMessages and the loop read its MeasureTable entry (ImportState.BuildRequest).
     // Error writes the line to the protocol, AskUser asks whether to go on; a line read gives neither.
     // (ShowMessages itself sets the WPF cursor and opens ImportErrorDialog: it does not run here.)
-    // MeasureTable's labels come from LocalizedStrings, whose resource base name is hidden text: as
-    // ProgramStart does for StringResources2, its manager answers every key with the key itself.
+    // MeasureTable's labels come from LocalizedStrings through the resources shipped in 002_App/res.
     public class ImportStatusTableTests
     {
-        sealed class KeyResources : ResourceManager
-        {
-            public override string GetString(string name, CultureInfo culture) => name;
-        }
-
         public ImportStatusTableTests()
         {
             Zalsatra.Tests.Calc.ProgramStart.Register();
-            FieldInfo resources = typeof(LocalizedStrings).GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
-            if (resources.GetValue(null) == null)
-                resources.SetValue(null, new KeyResources());
             // As AppHost.ApplyCulture does at the start: FieldDescriptor reads code page 1250.
             System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
         }
