@@ -9,7 +9,7 @@ namespace App.Views
     /// <summary>
     /// Klasse zur Auswahl, Kopie und Verwaltung der Einstellungsdateien
     /// </summary>
-    public sealed class RecentFilesPage : PageBase
+    public sealed partial class RecentFilesPage : PageBase
     {
         private readonly String _TemplateResourceName;
         private readonly String _PopUpResourceName;
@@ -19,6 +19,16 @@ namespace App.Views
         /// Eine Liste, mit der festgelegt wird, welche Dateitypen hier akzeptiert werden
         /// </summary>
         private static List<FieldDescriptor> _FileExtensions;
+
+        public RecentFilesPage()
+        {
+            InitializeComponent();
+            // The list shows the cached settings files in the list panel of the markup.
+            _FileList = new ItemCollectionView();
+            FileListPanel.SetColumns(_FileList);
+            _FileList.AttachPanel(FileListPanel);
+            RefreshList(null);
+        }
 
         private static readonly BindingSet _Bindings = new BindingSet(new CommandDescriptor[]
             {
