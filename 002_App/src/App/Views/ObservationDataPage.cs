@@ -4,10 +4,9 @@ using Zalsatra.Core.Data.DataSource;
 
 namespace App.Views
 {
-    public sealed class ObservationDataPage : AttributePageBase, System.Windows.Markup.IComponentConnector
+    public sealed partial class ObservationDataPage : AttributePageBase
     {
         private GDataSource dataSource = null;
-        private bool contentLoaded = false;
         private readonly string resourceUri = CacheDecoder.LookupString(1405752672);
         private readonly string title = CacheDecoder.LookupString(1405771086);
 
@@ -142,30 +141,6 @@ namespace App.Views
         {
             this.GetDataSource().Refresh();
             return ResultCode.Handled;
-        }
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent()
-        {
-            if (this.contentLoaded)
-            {
-                return;
-            }
-            this.contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405752654), System.UriKind.Relative);
-#pragma warning disable 1591
-
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-
-#pragma warning restore 1591
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            this.contentLoaded = true;
         }
 
         private sealed class FieldKeys : KeyHolderBase
