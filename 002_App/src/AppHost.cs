@@ -350,7 +350,7 @@ public static partial class AppHost
 
     public static void HandleSessionEnd(ModuleInfo l)
     {
-        if (PrinterHelper.TryUnlock(l) == false)
+        if (PrinterHelper.ShowLicenseDialogAsync(l) == false)
             CloseMainWindow();
     }
 

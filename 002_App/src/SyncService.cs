@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading.Tasks;
+using Zalsatra.Core.Io;
 
 /// <summary>
 /// Keeps the settings objects (ConfigurableItem) in step with the settings store: each item's
@@ -28,12 +29,27 @@ public sealed class SyncService
 	}
 
 	/// <summary>
-	/// Reads every registered item from the context's store (the program's settings store when
-	/// no context is given or it has none).
+	/// The store a context reads and writes: its projection; a context with a path and no
+	/// projection gets a store on that path, kept as its projection; the program's settings store
+	/// when no context is given or it has neither. Reads nothing.
+	/// </summary>
+	public IProjectFileService Begin(DocumentContext context)
+	{
+		if (context != null && context.GetProjection() == null && GPathCommonBase.IsValid(context.GetPath()))
+		{
+			IProjectFileService projection = ToolFactory.CreateDefaultTool();
+			projection.SetProjectPath(context.GetPath());
+			context.SetProjection(projection);
+		}
+		return context?.GetProjection() ?? SettingsManager.GetStore();
+	}
+
+	/// <summary>
+	/// Reads every registered item from the context's store (Begin).
 	/// </summary>
 	public void Synchronize(DocumentContext context)
 	{
-		IProjectFileService store = context?.GetProjection() ?? SettingsManager.GetStore();
+		IProjectFileService store = Begin(context);
 		List<ConfigurableItem> snapshot;
 		lock (this.items)
 		{
@@ -52,12 +68,11 @@ public sealed class SyncService
 	}
 
 	/// <summary>
-	/// Writes a changed item to the context's store (the program's settings store when no context
-	/// is given) and marks it unchanged.
+	/// Writes a changed item to the context's store (Begin) and marks it unchanged.
 	/// </summary>
 	public void NotifyChanged(ConfigurableItem item, DocumentContext context)
 	{
-		IProjectFileService store = context?.GetProjection() ?? SettingsManager.GetStore();
+		IProjectFileService store = Begin(context);
 		item.OnBeforeSave();
 		string section = item.GetName();
 		foreach (PropertyInfo property in item.GetConfigurableProperties())

@@ -95,6 +95,8 @@ namespace App.Views
 			Logger.WriteLog(CacheDecoder.LookupString(1405974502), null);
 
 			CodeTableRegistry.RegisterEvents();
+			CodeTableRegistry.GetCodeTable().LoadFromFile(AppHost.GetUserSettings().GetGeneralOptions().CodeTablePath);
+			CodeTableRegistry.GetTypeTable().LoadFromFile(AppHost.GetUserSettings().GetGeneralOptions().TypeTablePath);
 			Logger.WriteLog(CacheDecoder.LookupString(1405974495), null);
 			AppHost.SetOriginPoint(new ProjectionConverter(AppHost.GetCommands().GetConfigFolder().Combine(CacheDecoder.LookupString(1405730076))));
 			AppHost.GetOriginPoint().StartLoading();
@@ -421,7 +423,7 @@ namespace App.Views
 			Logger.WriteLog(CacheDecoder.LookupString(1405974009), null);
 			DocumentContext context = new DocumentContext();
 			context.SetOptions(SettingAttribute.AttributeKind.User);
-			SettingsManager.GetChangeTracker().Synchronize(context);
+			SettingsManager.GetChangeTracker().Begin(context);
 			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetGeneralSettings(), null);
 			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetLayoutSettings(), null);
 			SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetWindowSettings(), null);
