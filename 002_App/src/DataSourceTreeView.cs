@@ -474,6 +474,13 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
                     CommandParameter = this
                 });
 
+                // Remove document from the project (the menu shows the command's own text)
+                items.Add(new MenuItem
+                {
+                    Command = WindowDescriptors.RemoveItem,
+                    CommandParameter = this
+                });
+
                 // Use as a data source of cartography
                 contextMenu.Items.Add(new MenuItem
                 {

@@ -10,7 +10,7 @@ public class DataTypeFilter : ContentsDescriptor
 {
 	private readonly Dictionary<DataType, bool> flags = new Dictionary<DataType, bool>();
 	private bool filterEnabled;
-	private GDataSource.VisibilityMode style = GDataSource.VisibilityMode.ShowAll;
+	private GDataSource.VisibilityMode style = GDataSource.VisibilityMode.ShowVisible;
 
 	public DataTypeFilter(GDataSource.DataContentsTypes contentsType) : base(contentsType)
 	{
@@ -44,7 +44,7 @@ public class DataTypeFilter : ContentsDescriptor
 		return !this.flags.TryGetValue(type, out bool value) || value;
 	}
 
-	/// <summary>Which records the view shows (all, the visible, the hidden), as the show-hidden command last set it.</summary>
+	/// <summary>Which records the view shows (all, the visible, the hidden), as the show-hidden command last set it; the visible ones until it is first used.</summary>
 	public GDataSource.VisibilityMode GetStyle()
 	{
 		return this.style;

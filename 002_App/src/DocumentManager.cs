@@ -84,8 +84,8 @@ public sealed class DocumentManager : IDataSourceFactory {
 		DocumentManager.GetHost().Redraw(view);
 	}
 	/// <summary>
-	/// The view is removed only if it is in the list, and the source is released when its last view
-	/// is gone. Subscribe and Renumber run even if the view was not found.
+	/// The view and its pane in the host are removed only if the view is in the list, and the source
+	/// is released when its last view is gone. Subscribe and Renumber run even if the view was not found.
 	/// </summary>
 	public static void CloseDocument(DataSourceView view) {
 		DocumentManager.DocumentMatcher matcher = new DocumentManager.DocumentMatcher();
@@ -98,6 +98,7 @@ public sealed class DocumentManager : IDataSourceFactory {
 			DocumentManager.GetHost().Activate(matcher.Document);
 			DocumentManager.GetDocuments().Remove(found);
 			matcher.Document.GetDataSource().RemoveItem(matcher.Document);
+			DocumentManager.GetHost().Remove(matcher.Document);
 			if (!matcher.Document.GetDataSource().HasItems()) {
 				AppHost.GetMessageHub().CloseDataSource(matcher.Document.GetDataSource());
 			}

@@ -126,7 +126,7 @@ public abstract class WindowManagerBase : IFieldValidator, IDisposable
 {
     internal static readonly string DefaultCaption = CacheDecoder.LookupString(1405689008);
     internal static readonly string MessageFormat = CacheDecoder.LookupString(1405767746);
-    private static readonly string LayoutSection = CacheDecoder.LookupString(1405749817);
+    internal static readonly string LayoutSection = CacheDecoder.LookupString(1405749817);
     public static string ActivationKey = CacheDecoder.LookupString(1405749771);
     public static List<WindowInfo> OpenWindows = new List<WindowInfo>();
 
@@ -147,11 +147,15 @@ public abstract class WindowManagerBase : IFieldValidator, IDisposable
     public abstract void Arrange(ArrangeMode p0);
     /// <summary>
     /// Saves the engine's window state (the main window calls it on closing): the main window's
-    /// layout, which RestoreLayout reads back when the window is loaded.
+    /// layout, which RestoreLayout reads back when the window is loaded; after Reset layout (the
+    /// layout settings reset and not yet saved) it stays cleared, so the next start restores none.
     /// </summary>
     public virtual void SaveState()
     {
-        SaveLayout();
+        if (!AppHost.GetUserSettings().GetLayoutSettings().IsModified())
+        {
+            SaveLayout();
+        }
     }
     /// <summary>Releases the engine's hold on a view; null releases every view (the main window, on closing with a stored session).</summary>
     public abstract void Release(DataSourceView p0);

@@ -14,10 +14,14 @@ public sealed class WindowLayoutSettings : ConfigurableItem
         set { layout = value; }
     }
 
-    /// <summary>Back to the default layout (the Reset layout command); saved with the group.</summary>
+    /// <summary>
+    /// Back to the default layout (the Reset layout command): the arrangement and the main window's
+    /// stored layout (WindowManagerBase.SaveLayout/RestoreLayout) are cleared; saved with the group.
+    /// </summary>
     public void Reset()
     {
         layout = null;
+        SettingsManager.WriteValue(WindowManagerBase.LayoutSection, WindowManagerBase.DefaultCaption, null);
         SetModified(true);
     }
 }

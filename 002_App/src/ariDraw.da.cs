@@ -355,8 +355,10 @@ public abstract class DataSourceViewModel : DataSourceView
 	 */
 	public bool IsRowVisible( Zalsatra.Core.Data.DataSource.GDataSourceCursor l )
 	{
-		// Hidden records are never shown, even when filtering is off.
-		if ((l.GetAttributes() & Zalsatra.Core.BaseTypes.DataObjectAttributes.Hidden) != 0) // Objekt je skrytý.
+		// The view's style (the show-hidden command) decides, even when filtering is off: the hidden
+		// records are left out in ShowVisible, the others in ShowHidden, none in ShowAll.
+		bool hidden = (l.GetAttributes() & Zalsatra.Core.BaseTypes.DataObjectAttributes.Hidden) != 0; // Objekt je skrytý.
+		if (filter.GetStyle() == (hidden ? GDataSource.VisibilityMode.ShowVisible : GDataSource.VisibilityMode.ShowHidden))
 		{
 			return false;
 		}
