@@ -882,10 +882,11 @@ public sealed partial class DataSourceManager
                 return null;
             }
             // Formats flagged for import, and every non-native format, are read through the
-            // importer. The file handle is released first so the importer can open the file
-            // itself.
+            // importer. A format is native unless it names another kind than the one every
+            // format has (All; the viewer formats say Viewer). The file handle is released first
+            // so the importer can open the file itself.
             bool needsImport = entry != null && (entry.GetFlags() & FieldDescriptor.ColumnFlags.Import) != 0;
-            if (entry != null && entry.GetKind() != FieldDescriptor.ColumnType.Native)
+            if (entry != null && entry.GetKind() != FieldDescriptor.ColumnType.All)
             {
                 needsImport = true;
             }

@@ -4,7 +4,8 @@ using Zalsatra.Core.Data.DataSource;
 
 /// <summary>
 /// Lists the file types that can be opened or saved, and finds the storage backend that can read a
-/// given file.
+/// given file. Each carries Number, the flag by which the Open dialog (GDataSource.GetUnknownFormat)
+/// and the data-file pickers list the formats that can be opened.
 /// </summary>
 public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
 {
@@ -46,7 +47,7 @@ public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
             allDataEntry.SetContentsType(GDataSource.DataContentsTypes.Unknown);
             // Only this entry is Combined. Its segments are the data-file names plus the text and
             // project default names.
-            allDataEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Combined);
+            allDataEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Number | FieldDescriptor.ColumnFlags.Combined);
             allDataEntry.SetDataKind(MeasurementImporter2.ImportMode.Standard);
             allDataEntry.SetSegments(new FileExtension[]
             {
@@ -68,7 +69,7 @@ public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
             // the Combined flag.
             ArchiveEntry dataFilesEntry = new ArchiveEntry();
             dataFilesEntry.SetContentsType(GDataSource.DataContentsTypes.Unknown);
-            dataFilesEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled);
+            dataFilesEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Number);
             dataFilesEntry.SetDataKind(MeasurementImporter2.ImportMode.Standard);
             dataFilesEntry.SetSegments(new FileExtension[]
             {
@@ -86,7 +87,7 @@ public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
             // file writer and the SQLite store.
             ArchiveEntry coordsEntry = new ArchiveEntry();
             coordsEntry.SetContentsType(GDataSource.DataContentsTypes.Coords);
-            coordsEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled);
+            coordsEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Number);
             coordsEntry.SetDataKind(MeasurementImporter2.ImportMode.Standard);
             coordsEntry.SetSegments(new FileExtension[]
             {
@@ -100,7 +101,7 @@ public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
             list.Add(coordsEntry);
             ArchiveEntry measClassEntry = new ArchiveEntry();
             measClassEntry.SetContentsType(GDataSource.DataContentsTypes.MeasClass);
-            measClassEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled);
+            measClassEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Number);
             measClassEntry.SetDataKind(MeasurementImporter2.ImportMode.Standard);
             measClassEntry.SetSegments(new FileExtension[]
             {
@@ -114,7 +115,7 @@ public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
             list.Add(measClassEntry);
             ArchiveEntry reportEntry = new ArchiveEntry();
             reportEntry.SetContentsType(GDataSource.DataContentsTypes.Report);
-            reportEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled);
+            reportEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Number);
             reportEntry.SetDataKind(MeasurementImporter2.ImportMode.Standard);
             // From here on each entry names its handler type through SetValueType. The data-file
             // entries above leave it unset.
@@ -130,7 +131,7 @@ public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
             list.Add(reportEntry);
             ArchiveEntry projectEntry = new ArchiveEntry();
             projectEntry.SetContentsType(GDataSource.DataContentsTypes.Project);
-            projectEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled);
+            projectEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Number);
             projectEntry.SetDataKind(MeasurementImporter2.ImportMode.Standard);
             projectEntry.SetSegments(new FileExtension[]
             {
@@ -144,7 +145,7 @@ public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
             list.Add(projectEntry);
             ArchiveEntry textEntry = new ArchiveEntry();
             textEntry.SetContentsType(GDataSource.DataContentsTypes.Text);
-            textEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled);
+            textEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Number);
             textEntry.SetDataKind(MeasurementImporter2.ImportMode.Standard);
             textEntry.SetSegments(new FileExtension[]
             {
@@ -160,7 +161,7 @@ public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
             // and the last one also in flags and import mode.
             ArchiveEntry secondTextEntry = new ArchiveEntry();
             secondTextEntry.SetContentsType(GDataSource.DataContentsTypes.Text);
-            secondTextEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled);
+            secondTextEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Number);
             secondTextEntry.SetDataKind(MeasurementImporter2.ImportMode.Standard);
             secondTextEntry.SetSegments(new FileExtension[]
             {
@@ -175,7 +176,7 @@ public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
             ArchiveEntry plainTextEntry = new ArchiveEntry();
             plainTextEntry.SetContentsType(GDataSource.DataContentsTypes.Text);
             // Only this entry is Generic and uses the PlainText import mode.
-            plainTextEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Generic);
+            plainTextEntry.SetFlags(FieldDescriptor.ColumnFlags.Enabled | FieldDescriptor.ColumnFlags.Number | FieldDescriptor.ColumnFlags.Generic);
             plainTextEntry.SetDataKind(MeasurementImporter2.ImportMode.PlainText);
             plainTextEntry.SetSegments(new FileExtension[]
             {
