@@ -132,6 +132,11 @@ public sealed class FileHandle : IDisposable
 		return this.path.GetFileNameOnly();
 	}
 
+	/// <summary>
+	/// The encoding of what is read and written. The writer is made at the first write, so a file
+	/// opened before its format gives the encoding (ExportService: Prepare, then SetEncoding) is
+	/// written in it.
+	/// </summary>
 	public void SetEncoding(Encoding value)
 	{
 		this.encoding = value;
@@ -195,10 +200,6 @@ public sealed class FileHandle : IDisposable
 			if (access != FileAccess.Write)
 			{
 				this.reader = new StreamReader(this.stream, this.encoding, true, 4096, true);
-			}
-			if (access != FileAccess.Read)
-			{
-				this.writer = new StreamWriter(this.stream, this.encoding, 4096, true);
 			}
 			return OpenResult.Ok;
 		}
@@ -331,9 +332,18 @@ public sealed class FileHandle : IDisposable
 		return this.reader.ReadToEnd();
 	}
 
+	private StreamWriter Writer()
+	{
+		if (this.writer == null && this.access != FileAccess.Read)
+		{
+			this.writer = new StreamWriter(this.stream, this.encoding, 4096, true);
+		}
+		return this.writer;
+	}
+
 	public bool Write(string text)
 	{
-		this.writer.Write(text);
+		Writer().Write(text);
 		return true;
 	}
 
@@ -349,7 +359,7 @@ public sealed class FileHandle : IDisposable
 
 	public bool WriteLine(string text)
 	{
-		this.writer.WriteLine(text);
+		Writer().WriteLine(text);
 		return true;
 	}
 

@@ -5,7 +5,9 @@
 [Setting(apal = "FileSettings")]
 public sealed class FileSettings : ConfigurableItem
 {
-    private PathName lastOpenFolder;
+    // Before any file was opened the Open dialog starts in, and Export names its file in, the
+    // user's documents folder.
+    private PathName lastOpenFolder = new PathName(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments));
     private string lastFormat;
     private PathName lastExportFolder;
 
