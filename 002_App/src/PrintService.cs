@@ -13,6 +13,25 @@ using Zalsatra.Core.Data.DataSource;
 public static class PrintService
 {
     /// <summary>
+    /// The printer chosen with Select printer (ReportSettings.PrinterName, a print queue's full
+    /// name) among the local and connected printers; null when none was chosen or it is no longer
+    /// installed, and the default printer is used.
+    /// </summary>
+    private static System.Printing.PrintQueue GetChosenPrinter()
+    {
+        string name = AppHost.GetUserSettings().GetReportSettings().PrinterName;
+        if (string.IsNullOrEmpty(name))
+            return null;
+        System.Printing.LocalPrintServer server = new System.Printing.LocalPrintServer();
+        foreach (System.Printing.PrintQueue queue in server.GetPrintQueues(new[] { System.Printing.EnumeratedPrintQueueTypes.Local, System.Printing.EnumeratedPrintQueueTypes.Connections }))
+        {
+            if (queue.FullName == name)
+                return queue;
+        }
+        return null;
+    }
+
+    /// <summary>
     /// Returns null after logging when anything fails, so callers must check the result. The
     /// package is built in memory, and a print layout is created when none is given.
     /// </summary>
@@ -21,6 +40,10 @@ public static class PrintService
         try
         {
             System.Drawing.Printing.PrinterSettings ps = new System.Drawing.Printing.PrinterSettings();
+            // The pages are laid out for the printer chosen with Select printer.
+            System.Printing.PrintQueue printer = GetChosenPrinter();
+            if (printer != null)
+                ps.PrinterName = printer.FullName;
 
             if (data == null)
                 data = new TableLayout(view, TableLayout.LayoutMode.Print);
@@ -109,6 +132,10 @@ public static class PrintService
             if (view != null)
             {
                 System.Windows.Controls.PrintDialog printDlg = new System.Windows.Controls.PrintDialog();
+                // The dialog offers the printer chosen with Select printer first.
+                System.Printing.PrintQueue printer = GetChosenPrinter();
+                if (printer != null)
+                    printDlg.PrintQueue = printer;
                 printDlg.SelectedPagesEnabled = true;
 
                 // Selected pages are preselected when the data source has a selection, so the user
