@@ -38,7 +38,8 @@ public sealed class FileHandle : IDisposable
 	{
 		/// <summary>Others may read.</summary>
 		Default,
-		/// <summary>Nobody else may open the file.</summary>
+		/// <summary>The program holds the file open; its engines, which read and write it by its path, may
+		/// open it beside.</summary>
 		Exclusive,
 		/// <summary>Others may read and write.</summary>
 		None,
@@ -184,8 +185,6 @@ public sealed class FileHandle : IDisposable
 		switch (share)
 		{
 			case LogWriterMode.Exclusive:
-				fileShare = FileShare.None;
-				break;
 			case LogWriterMode.None:
 				fileShare = FileShare.ReadWrite;
 				break;

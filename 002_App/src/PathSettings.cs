@@ -5,7 +5,8 @@
 [Setting(apal = "Paths")]
 public sealed class PathSettings : ConfigurableItem
 {
-    private PathName lastImportDirectory;
+    // Before any import Save As names its file in the user's documents folder, as Export does.
+    private PathName lastImportDirectory = new PathName(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments));
     private string lastCoordinatesFormat;
     private string lastPolarFormat;
     private string lastLevellingFormat;

@@ -108,13 +108,11 @@ namespace Zalsatra.Tests.Data
             point.SetYValue(200.25);
             Assert.True(engine.TryWriteObjects(null, new List<GDataObject> { point }, StorageIndex.End));
 
-            // Open, read only: the file is opened, then recognised by the default settings. (Opened
-            // for writing, the file is held so that nobody else may open it, and the data file
-            // engine reads it by its path: not recognised.)
+            // Open: the file is opened for reading and writing and held, then recognised by the
+            // default settings (the data file engine reads it by its path beside the held handle).
             DataKey key = new DataKey();
             key.SetFilePath(path);
             key.SetSourceInfo(new FileHandle(path));
-            key.SetSettings(FileAccessHelper.AccessSettings.ReadOnly);
             Assert.True(FileAccessHelper.TryOpenForReading(key));
             DataSourceContext context = DataSourceManager.FindDefaultSettings(key.GetSourceInfo());
 
