@@ -381,8 +381,9 @@ internal sealed class CommandBindings
     {
         GDataSource source = AppHost.CurrentDataSource;
         // A context is built on every CanExecute query just to count save formats, and WPF
-        // re-queries often, so this call needs to stay cheap; zero formats disables Save As.
-        if (source != null && source.CreateContext(PluginLoader.LoadMode.Save).GetCodeGroup().GetEntries().Count > 0)
+        // re-queries often, so this call needs to stay cheap; zero formats (or a source that gives no
+        // context, such as a report) disables Save As.
+        if (source != null && (source.CreateContext(PluginLoader.LoadMode.Save)?.GetCodeGroup().GetEntries().Count ?? 0) > 0)
         { e.CanExecute = true; }
     }
     private void CanExecuteWordCreated(object s, CanExecuteRoutedEventArgs e)
@@ -390,7 +391,7 @@ internal sealed class CommandBindings
         GDataSource source = AppHost.CurrentDataSource;
         if (source != null)
         { if (source is DataSourceAdapter) { return; }
-        if (source.CreateContext(PluginLoader.LoadMode.Export).GetCodeGroup().GetEntries().Count > 0)
+        if ((source.CreateContext(PluginLoader.LoadMode.Export)?.GetCodeGroup().GetEntries().Count ?? 0) > 0)
         { e.CanExecute = true; } }
     }
     private void CanExecuteDataSource(object s, CanExecuteRoutedEventArgs e)
@@ -398,7 +399,7 @@ internal sealed class CommandBindings
         GDataSource source = AppHost.CurrentDataSource;
         // Export Selection needs both a non-empty selection and at least one export format, so it
         // is stricter than Export All.
-        if (source != null && source.HasSelection() && source.CreateContext(PluginLoader.LoadMode.Export).GetCodeGroup().GetEntries().Count > 0)
+        if (source != null && source.HasSelection() && (source.CreateContext(PluginLoader.LoadMode.Export)?.GetCodeGroup().GetEntries().Count ?? 0) > 0)
         { e.CanExecute = true; }
     }
     private void CanExecuteCopy(object s, CanExecuteRoutedEventArgs e)
