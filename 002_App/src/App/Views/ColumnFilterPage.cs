@@ -5,13 +5,12 @@ using Zalsatra.Core.Data.DataSource;
 
 namespace App.Views {
 
-public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponentConnector {
+public sealed partial class ColumnFilterPage : PageBase {
     private readonly ItemCollectionView lheaders;
     private readonly ItemCollectionView lhdatum;
     private readonly ItemCollectionView lhdgdg;
     private readonly ItemCollectionView lhheights;
     private readonly ItemCollectionView lhcolors;
-    private bool _contentLoaded;
     private readonly string helpstring = CacheDecoder.LookupString(1405752963);
     private readonly string descriptionstring = CacheDecoder.LookupString(1405753067);
     private FilterLayerWork _laywork = new FilterLayerWork();
@@ -165,13 +164,6 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       lhdgdg.SetFlagsAndIndex(-3);
       lhheights.SetFlagsAndIndex(-3);
       lhcolors.SetFlagsAndIndex(-3); }
-    [System.Diagnostics.DebuggerNonUserCode()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-    public void InitializeComponent() {
-      if (_contentLoaded) { return; }
-      _contentLoaded = true;
-      System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405753073), System.UriKind.Relative);
-      Application.LoadComponent(this, resourceLocater); }
     internal sealed class ControlIds : KeyHolderBase {
       public ControlIds() { }
       internal static readonly ControlGroup RootGroup = new ControlGroup(0);
@@ -188,13 +180,6 @@ public sealed class ColumnFilterPage : PageBase, System.Windows.Markup.IComponen
       internal static readonly ControlBinding NoteBinding = new ControlBinding(ColumnGroupE, ControlNames.Control1);
       internal static readonly ControlBinding ProcessButtonBinding = new ControlBinding(ButtonGroup, ControlNames.Button1);
       internal static readonly ControlBinding ProcessBinding = new ControlBinding(RootGroup, ControlNames.BtnProcess);
-    }
-
-    [System.Diagnostics.DebuggerNonUserCode()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-    void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-      this._contentLoaded = true;
     }
   }
 }

@@ -6,7 +6,7 @@ using System.Windows.Interop;
 
 namespace App.Views
 {
-    public sealed class CoordinateDistanceWindow : DialogBase, System.Windows.Markup.IComponentConnector
+    public sealed partial class CoordinateDistanceWindow : DialogBase
     {
         #region XTOR
 
@@ -68,7 +68,6 @@ namespace App.Views
         }
 
         private PointJitterTool jitterTool = new PointJitterTool();
-        private bool contentLoaded;
 
         internal sealed class DistanceBindings : ControlBindingBase
         {
@@ -77,36 +76,5 @@ namespace App.Views
             internal static readonly ColumnSlot CoordsKey = new ColumnSlot(0), DistanceValuesKey = new ColumnSlot(2), ReservedKey = new ColumnSlot(3), ProcessGroup = new ColumnSlot(10);
             internal static readonly ControlBinding ProcessButtonBinding = new ControlBinding(ProcessGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess);
         }
-
-        #region IComponentConnector
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(ResourceLookup.Lookup(1405805486), System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        /// <summary>
-        /// IComponentConnector.Connect
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            this.contentLoaded = true;
-        }
-
-        #endregion IComponentConnector
     }
 }
