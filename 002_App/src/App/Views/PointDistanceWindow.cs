@@ -8,7 +8,7 @@ using Zalsatra.Core.Data.DataSource;
 
 namespace App.Views
 {
-    public sealed class PointDistanceWindow : PageBase, IComponentConnector
+    public sealed partial class PointDistanceWindow : PageBase
     {
         #region Constructor
 
@@ -34,11 +34,11 @@ namespace App.Views
         private readonly ItemCollectionView _pl1;
         private readonly ItemCollectionView _pl2;
 
-        private bool _contentLoaded;
-
         public PointDistanceWindow()
         {
             this.InitializeComponent();
+            // Each edit of the distance limit field resyncs the preset combo.
+            this.DistanceLimitField.AddChangedHandler(new EventHandler<EventArgs>((sender, args) => this.RefreshDistanceSelection()));
 
             base.SetModel(this.m_Arg);
 
@@ -586,31 +586,6 @@ namespace App.Views
 
         #endregion
 
-
-        [global::System.Diagnostics.DebuggerNonUserCode]
-        [global::System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            System.Uri resourceLocator = new System.Uri("/Zalsatra_Japanese;component/panels/calcstdpoint/dje_zwwxoq8zm3dg0m4nq3ez6ua9es6c7p66z1.xaml", System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocator);
-        }
-
-        [global::System.Diagnostics.DebuggerNonUserCode]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            // Connection 1 is the distance limit field; each edit resyncs the preset combo.
-            if (connectionId == 1)
-            {
-                ((InputPanel)target).AddChangedHandler(new EventHandler<EventArgs>((sender, args) => this.RefreshDistanceSelection()));
-                return;
-            }
-            this._contentLoaded = true;
-        }
 
         /// <summary>
         /// A labelled preset distance for the tolerance combo; ToString gives the label so the
