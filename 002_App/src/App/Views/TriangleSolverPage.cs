@@ -9,10 +9,9 @@ namespace App.Views
     using System.Windows.Markup;
     using Zalsatra.Core.BaseTypes;
 
-    public sealed class TriangleSolverPage : ViewBase2, IComponentConnector
+    public sealed partial class TriangleSolverPage : ViewBase2
     {
         private bool isUpdating;
-        private bool contentLoaded;
         private readonly string pageKey = CacheDecoder.LookupString(1405727859);
         private readonly string pageTitle = CacheDecoder.LookupString(1405727837);
         private readonly TriangleSolverCommand command = new TriangleSolverCommand();
@@ -24,23 +23,6 @@ namespace App.Views
             this.SetPageState(DragDropHelper.PageState.Active);
         }
 
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [DebuggerNonUserCode()]
-        [GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent()
-        {
-
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405729706), System.UriKind.Relative);
-
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
 private static readonly BindingSet fieldBindings = new BindingSet(new CommandDescriptor[] {
                 new CommandDescriptor(FieldRegistry.Control1Property, ResourceStrings6.GetLabel06(), ToolTipHelper.BindingMode.Default),
                 new CommandDescriptor(FieldRegistry.Control2Property, ResourceStrings6.GetLabel06(), ToolTipHelper.BindingMode.Default),
@@ -128,10 +110,10 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
 
                 this.SetChecked(FieldRegistry.Control1Property.Key(), (DataBlockDescription)((int)FieldRegistry.Control1Property.Scope() + i), false);
 
-                this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1 + i)), string.Empty);
+                this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Edit1 + i)), string.Empty);
 
                 this.SetChecked(FieldRegistry.Control4Property.Key(), (DataBlockDescription)((int)FieldRegistry.Control4Property.Scope() + i), false);
-                this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1 + i)), string.Empty);
+                this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Edit4 + i)), string.Empty);
             }
 
             this.isUpdating = false;
@@ -176,12 +158,12 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
                 if (!this.command.GetState().GetVertices()[i].IsSideKnown())
                 {
 
-                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i)), string.Empty);
+                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Edit1+i)), string.Empty);
                 }
                 if (!this.command.GetState().GetVertices()[i].IsAngleKnown())
                 {
 
-                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i)), string.Empty);
+                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Edit4+i)), string.Empty);
             }
             }
 
@@ -201,15 +183,15 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
             }
             for(var i = 0;i < 3;i++)
             {
-                this.command.GetState().GetVertices()[i].SetSideKnown(this.IsChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideKnown1+i)));
-                this.command.GetState().GetVertices()[i].SetAngleKnown(this.IsChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleKnown1+i)));
+                this.command.GetState().GetVertices()[i].SetSideKnown(this.IsChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Control1+i)));
+                this.command.GetState().GetVertices()[i].SetAngleKnown(this.IsChecked(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Control4+i)));
             }
             for(var i = 0;i < 3;i++)
             {
                 if (this.command.GetState().GetVertices()[i].IsSideKnown())
                 {
 
-                    this.command.GetState().GetVertices()[i].SetSide(this.ReadDistance(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i), args, ValueFormatter.ParseOptions.AllReferences));
+                    this.command.GetState().GetVertices()[i].SetSide(this.ReadDistance(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Edit1+i), args, ValueFormatter.ParseOptions.AllReferences));
 
                     if (!this.command.GetState().GetVertices()[i].GetSide().IsReady())
                     {
@@ -220,7 +202,7 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
                 if (this.command.GetState().GetVertices()[i].IsAngleKnown())
                 {
 
-                    this.command.GetState().GetVertices()[i].SetAngle(this.ReadAngle(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i), args, ValueFormatter.ParseOptions.AllReferences));
+                    this.command.GetState().GetVertices()[i].SetAngle(this.ReadAngle(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Edit4+i), args, ValueFormatter.ParseOptions.AllReferences));
 
                     if (!this.command.GetState().GetVertices()[i].GetAngle().IsValid())
                     {
@@ -255,56 +237,28 @@ private static readonly BindingSet fieldBindings = new BindingSet(new CommandDes
                 if (!this.command.GetState().GetVertices()[i].IsSideKnown())
                 {
 
-                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i)), string.Empty);
+                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Edit1+i)), string.Empty);
 
                     if (this.command.GetState().GetVertices()[i].GetSide().IsReady())
                     {
 
-                        this.SetFieldValue(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.SideValue1+i)), this.command.GetState().GetVertices()[i].GetSide());
+                        this.SetFieldValue(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Edit1+i)), this.command.GetState().GetVertices()[i].GetSide());
             }
                 }
                 if (!this.command.GetState().GetVertices()[i].IsAngleKnown())
                 {
 
-                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i)), string.Empty);
+                    this.SetText(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Edit4+i)), string.Empty);
 
                     if (this.command.GetState().GetVertices()[i].GetAngle().IsValid())
                     {
 
-                        this.SetFieldValue(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.AngleValue1+i)), this.command.GetState().GetVertices()[i].GetAngle());
+                        this.SetFieldValue(new ControlBinding(FieldRegistry.PrimaryGroup, (DataBlockDescription)((int)DataBlockDescription.Edit4+i)), this.command.GetState().GetVertices()[i].GetAngle());
             }
                 }
             }
 
             this.isUpdating = false;
-        }
-
-        [GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [DebuggerNonUserCode()]
-        internal Delegate CreateHandler(Type delegateType, string handler)
-        {
-            return Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [DebuggerNonUserCode()]
-        [GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                case 2:
-                case 3:
-                case 4:
-                case 5:
-                case 6:
-                    ((TextBox)target).TextChanged += new TextChangedEventHandler(this.OnValueTextChanged);
-                    return;
-                default:
-                    this.contentLoaded = true;
-                    return;
-            }
         }
 
         internal sealed class FieldRegistry : KeyHolderBase
