@@ -3,12 +3,10 @@
 namespace App.Views {
     
     
-    public sealed class PointAdjustmentView : ViewBase2, System.Windows.Markup.IComponentConnector {
+    public sealed partial class PointAdjustmentView : ViewBase2 {
         
         
         private Zalsatra.Core.Data.DataSource.GDataSource dataSource;
-
-        private bool contentLoaded;
         private readonly string title = CacheDecoder.LookupString(1405746240);
         private readonly string subtitle = CacheDecoder.LookupString(1405746262);
 
@@ -232,27 +230,8 @@ namespace App.Views {
 
         [System.Diagnostics.DebuggerNonUserCode()]
         [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent() {
-            if (contentLoaded) {
-                return;
-            }
-            contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405731763), System.UriKind.Relative);
-            
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
         internal System.Delegate CreateHandlerDelegate(System.Type delegateType, string handler) {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            this.contentLoaded = true;
         }
         
         /// <summary>
