@@ -5,9 +5,8 @@ using System.Windows;
 
 namespace App.Views
 {	
-	public sealed class Codec03 : ViewBase2, System.Windows.Markup.IComponentConnector
+	public sealed partial class Codec03 : ViewBase2
 	{
-		private bool contentLoaded = false;
 		private readonly string pageKey = CacheDecoder.LookupString(1405733429);
 		private readonly string pageTitle = CacheDecoder.LookupString(1405733850);		
 		private readonly LevelingCommand command = new LevelingCommand();		
@@ -159,28 +158,10 @@ namespace App.Views
 			}		
 		}
 
-		[System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent() {
-            if (this.contentLoaded) {
-                return;
-            }
-            this.contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405733387), System.UriKind.Relative);            
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
         [System.Diagnostics.DebuggerNonUserCode()]
         [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         internal System.Delegate CreateEventDelegate(System.Type l, string m) {
             return System.Delegate.CreateDelegate(l, this, m);
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            this.contentLoaded = true;
         }
 
 		internal sealed class CalcFieldKeys : KeyHolderBase
