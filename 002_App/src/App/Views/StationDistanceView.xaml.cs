@@ -6,11 +6,10 @@ using Zalsatra.Core.Data.DataSource;
 
 namespace App.Views
 {
-	public sealed class StationDistanceView : ViewBase2, System.Windows.Markup.IComponentConnector
+	public sealed partial class StationDistanceView : ViewBase2
 	{
 		private static GDataSource firstSource;
 		private static GDataSource secondSource;
-		private bool _contentLoaded;
 		private readonly PointDistanceStep step = new PointDistanceStep();
 
 		public StationDistanceView()
@@ -168,26 +167,8 @@ namespace App.Views
 
 		[System.Diagnostics.DebuggerNonUserCode]
 		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-		public void InitializeComponent() {
-			if (_contentLoaded) {
-				return;
-			}
-			_contentLoaded = true;
-			System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405731134), System.UriKind.Relative);
-			System.Windows.Application.LoadComponent(this, resourceLocater);
-		}
-
-		[System.Diagnostics.DebuggerNonUserCode]
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
 		internal System.Delegate CreateHandler(System.Type delegateType, string handler) {
 			return System.Delegate.CreateDelegate(delegateType, this, handler);
-		}
-
-		[System.Diagnostics.DebuggerNonUserCode()]
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-		[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-		void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-			this._contentLoaded = true;
 		}
 
 		internal sealed class StationFieldKeys : KeyHolderBase
