@@ -12,14 +12,8 @@ using System.Windows.Media.Animation;
 
 namespace App.Views
 {
-public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConnector
+public sealed partial class PointEditor : PageBase
 {
-    internal System.Windows.Controls.Expander coordsExpander;
-
-    internal System.Windows.Controls.Expander controlExpander;
-
-    private bool contentLoaded = false;
-    
     private static readonly BindingSet bindings;
     
     private static readonly ItemArrayHolder columns;
@@ -299,42 +293,6 @@ public sealed class PointEditor : PageBase, System.Windows.Markup.IComponentConn
     }
     
     #pragma warning disable 1591
-
-    /// <summary>
-    /// InitializeComponent()
-    /// </summary>
-    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-    public void InitializeComponent() {
-        if (contentLoaded) 
-        {
-            return;
-        }
-        contentLoaded = true;
-        System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405752111), System.UriKind.Relative);
-        System.Windows.Application.LoadComponent(this, resourceLocater);
-    }
-
-    /// <summary>
-    /// Connect()
-    /// </summary>
-    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-    void System.Windows.Markup.IComponentConnector.Connect(System.Int32 connectionId, System.Object target) {
-        switch (connectionId)
-        {
-            case 1:
-            this.coordsExpander = ((System.Windows.Controls.Expander)(target));
-            return;
-            case 2:
-            this.controlExpander = ((System.Windows.Controls.Expander)(target));
-            return;
-            default:
-            this.contentLoaded = true;
-            return;
-        }
-    }
 
     internal sealed class Fields : KeyHolderBase
     {
