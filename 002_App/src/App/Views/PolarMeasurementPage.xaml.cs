@@ -8,11 +8,10 @@ using Zalsatra.Core.Data.DataSource;
 
 namespace App.Views
 {
-    public sealed class PolarMeasurementPage : DataTypeEditor, System.Windows.Markup.IComponentConnector
+    public sealed partial class PolarMeasurementPage : DataTypeEditor
     {
         private readonly string title;
         private static BindingSet columnSet;
-        private bool contentLoaded;
         private readonly string pageKey = CacheDecoder.LookupString(1405805077);
 
         public PolarMeasurementPage() : base()
@@ -117,29 +116,11 @@ namespace App.Views
             return true;
         }
 
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-                return;
-            contentLoaded = true;
-            System.Windows.Application.LoadComponent(this, new System.Uri(CacheDecoder.LookupString(1405805177), System.UriKind.Relative));
-        }
-
         [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         [System.Diagnostics.DebuggerNonUserCode]
         internal System.Delegate CreateEventDelegate(System.Type delegateType, string handler)
         {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            contentLoaded = true;
         }
 
         internal sealed class ColumnKeys : KeyHolderBase

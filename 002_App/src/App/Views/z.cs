@@ -1,6 +1,5 @@
 namespace App.Views {
-	public sealed class Codec15 : ViewBase2, System.Windows.Markup.IComponentConnector {
-		private bool contentLoaded;
+	public sealed partial class Codec15 : ViewBase2 {
 		private readonly string componentName = CacheDecoder.LookupString(1405734788);
 		private readonly string description = CacheDecoder.LookupString(1405734810);
 		private readonly int pointTypeCode = 5;
@@ -270,29 +269,10 @@ namespace App.Views {
 			pointsView.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
 		}
 		
-		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-		[System.Diagnostics.DebuggerNonUserCode]
-		public void InitializeComponent() {
-			if (contentLoaded) {
-				return;
-			}
-
-			contentLoaded = true;
-			System.Uri resourceLocator = new System.Uri(CacheDecoder.LookupString(1405734855), System.UriKind.Relative);
-			System.Windows.Application.LoadComponent((object)this, resourceLocator);
-		}
-
 		[System.Diagnostics.DebuggerNonUserCode]
 		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
 		internal System.Delegate CreateHandler(System.Type delegateType, string handler) {
 			return System.Delegate.CreateDelegate(delegateType, this, handler);
-		}
-
-		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-		[System.Diagnostics.DebuggerNonUserCode]
-		void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-			contentLoaded = true;
 		}
 
 		internal sealed class PointEditorControlIds : KeyHolderBase {
@@ -328,10 +308,9 @@ namespace App.Views {
 }
 
 namespace App.Views {
-	public sealed class OrthogonalDataPage : DataTypeEditor, System.Windows.Markup.IComponentConnector {
+	public sealed partial class OrthogonalDataPage : DataTypeEditor {
 		private readonly string description;
 		private static BindingSet bindings;
-		private bool contentLoaded;
 		private readonly string componentName = CacheDecoder.LookupString(1405805310);
 
 		public OrthogonalDataPage() {
@@ -396,27 +375,8 @@ namespace App.Views {
 
 		[System.Diagnostics.DebuggerNonUserCode]
 		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-		public void InitializeComponent() {
-			if (contentLoaded) {
-				return;
-			}
-
-			contentLoaded = true;
-			System.Uri resourceLocator = new System.Uri(CacheDecoder.LookupString(1405805279), System.UriKind.Relative);
-			System.Windows.Application.LoadComponent((object)this, resourceLocator);
-		}
-
-		[System.Diagnostics.DebuggerNonUserCode]
-		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
 		internal System.Delegate CreateHandler(System.Type delegateType, string handler) {
 			return System.Delegate.CreateDelegate(delegateType, this, handler);
-		}
-
-		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-		[System.Diagnostics.DebuggerNonUserCode]
-		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-		void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-			contentLoaded = true;
 		}
 
 		internal sealed class OrthogonalControlIds : KeyHolderBase {
