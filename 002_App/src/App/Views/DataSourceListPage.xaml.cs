@@ -7,7 +7,7 @@ using System.Windows.Input;
 
 namespace App.Views
 {
-    public sealed class DataSourceListPage : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd, System.Windows.Markup.IComponentConnector
+    public sealed partial class DataSourceListPage : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd
     {
         #region XTOR
 
@@ -127,23 +127,6 @@ namespace App.Views
         #region IComponentConnector
 
         /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(ResourceLookup.Lookup(1405724400), System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-
-        /// <summary>
         /// XamlLoadHelper Helper
         /// </summary>
         [System.Diagnostics.DebuggerNonUserCode()]
@@ -153,26 +136,6 @@ namespace App.Views
             return System.Delegate.CreateDelegate(delegateType, this, handler);
         }
 
-            /// <summary>
-            /// IComponentConnector.Connect
-            /// </summary>
-            [System.Diagnostics.DebuggerNonUserCode()]
-            [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-            [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-            void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            if (connectionId == 1)
-            {
-                ((System.Windows.Controls.ListBox)(target)).MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(this.OnListDoubleClick);
-            }
-            else
-            {
-                this.contentLoaded = true;
-            }
-        }
-
         #endregion IComponentConnector
-
-        private bool contentLoaded;
     }
 }
