@@ -100,13 +100,13 @@ public abstract partial class PageBase
     }
 
     /// <summary>
-    /// Has the page compute its results from what its fields hold now, at once: the save hooks
-    /// read, check and compute the values as on confirming, but the page stays open; then the
-    /// controls' state is brought up to date.
+    /// Has the page compute its results from what its fields hold now, at once: it is calculated
+    /// as on confirming (ExecuteInput), but the page stays open; then the controls' state is
+    /// brought up to date.
     /// </summary>
     public void RequestRefresh(BuildNode node)
     {
-        RunSaveHooks(node);
+        ExecuteInput(node);
         UpdateView(node);
     }
 }

@@ -15,8 +15,9 @@ using Zalsatra.Core.Io;
 /// check state, list items and selection, enabled state with the hint why not, error, visibility.
 /// A control registered for a binding shows its field. Its data sources sit in slots, one per
 /// bound source group. The page's own code comes in through the hooks below, which the page
-/// overrides under its own names; the region "the page's life" runs them in their order: load,
-/// messages, confirmation (save, then finish), release.
+/// overrides under its own names; the region "the page's life" runs them in their order: start,
+/// load, messages, calculation (clear, save, run, result), confirmation (calculation, then finish),
+/// release.
 /// </summary>
 public abstract partial class PageBase : ComponentBase, IBindingHost
 {
@@ -248,10 +249,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     private bool showing;
 
     /// <summary>
-    /// Hands what the user does with a joined control to the page's messages: the OK button confirms
-    /// the page (ConfirmPage), the cancel button closes it, any other button or check box sends a
-    /// Click, a list its SelectionChanged (with the index); a check box and a list first keep their
-    /// new state in the field.
+    /// Hands what the user does with a joined control to the page's messages: the OK and Process
+    /// buttons confirm the page (ConfirmPage), the Calculate button calculates it (ExecuteInput), the
+    /// cancel button closes it, any other button or check box sends a Click, a list its
+    /// SelectionChanged (with the index), a tab page a Click from its tab when it is shown (the one
+    /// shown at the start once the page has loaded); a check box and a list first keep their new
+    /// state in the field.
     /// </summary>
     private void HandOn(ControlBinding binding, Field field, FrameworkElement element)
     {
@@ -277,9 +280,16 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 {
                     return;
                 }
-                if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk)
+                if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk || binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess)
                 {
                     Dispatch(new BuildNode(EventKind.Confirm, sender));
+                }
+                else if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCalculate)
+                {
+                    BuildNode node = new BuildNode(EventKind.Recalculate, Modifiers2.Explicit);
+                    node.SetSource(binding);
+                    ExecuteInput(node);
+                    UpdatePage();
                 }
                 else if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCancel)
                 {
@@ -292,6 +302,24 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                     Dispatch(node);
                 }
             };
+        }
+        else if (element is TabItem tab)
+        {
+            tab.AddHandler(Selector.SelectedEvent, new RoutedEventHandler((sender, e) =>
+            {
+                if (e.OriginalSource == tab && !field.Muted)
+                {
+                    BuildNode node = new BuildNode(EventKind.Click, sender);
+                    node.SetSource(binding);
+                    Dispatch(node);
+                }
+            }));
+            if (tab.IsSelected)
+            {
+                BuildNode node = new BuildNode(EventKind.Click, tab);
+                node.SetSource(binding);
+                PostEvent(node);
+            }
         }
         else if (element is Selector selector)
         {
@@ -395,8 +423,9 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         {
             textBlock.Text = field.Value == null ? string.Empty : field.Value.ToString();
         }
-        else if (element is ContentControl content)
+        else if (element is ContentControl content && !(element is HeaderedContentControl))
         {
+            // A tab page, group box or expander keeps its content: the controls it holds.
             content.Content = field.Value;
         }
     }
@@ -1111,7 +1140,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     // The hooks. A page overrides the ones it needs under its own names; the defaults do nothing,
     // agree (true), close (ResultCode.Close) or give nothing.
 
-    #region activate hooks: Activation, run with the start mode when the page is shown; false stops the page's start.
+    #region activate hooks: Activation, run with the start mode when the page is shown; false stops the page's start. ActivatePage leaves out the ones that pages override with a self-test step.
 
     public virtual bool Activate(int l)
     {
@@ -1323,6 +1352,11 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return true;
     }
 
+    public virtual bool Start(int l)
+    {
+        return true;
+    }
+
     public virtual bool TryActivate(int l)
     {
         return true;
@@ -1458,11 +1492,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     public virtual bool SetupFields(int l)
-    {
-        return false;
-    }
-
-    public virtual bool Start(int l)
     {
         return false;
     }
@@ -1643,6 +1672,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     {
     }
 
+    /// <summary>
+    /// Not run with the messages: ElementEditorPage's override attaches its source again and raises
+    /// Refresh, so each message would start it again without end.
+    /// </summary>
     internal virtual void OnElementChanged(BuildNode l)
     {
     }
@@ -2255,7 +2288,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     #endregion
 
-    #region release0 hooks: Closing: the page lets go of its sources, sessions and views.
+    #region release0 hooks: Closing: the page lets go of its sources, sessions and views. ReleasePage does not run them: each page's override removes or closes the sources that its self-test step opened, and that step does not run when the page opens.
 
     public virtual void CloseSamples()
     {
@@ -2530,7 +2563,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     #endregion
 
-    #region other hooks: Page information and actions; nothing in the files runs them through PageBase: plain virtuals for the pages' overrides (the page's own code calls some itself).
+    #region other hooks: Page information and actions; plain virtuals for the pages' overrides (the page's own code calls some itself). The page's life runs HandleMouse and HandleControlEvent with the messages, the calculation hooks that its lists name (clearHooks, runHooks, resultHooks) and HandleRequest on closing.
 
     internal virtual void ApplyBindings(BuildNode l)
     {
@@ -3168,7 +3201,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// Run on closing (ReleasePage), unlike the other hooks of this region.
+    /// Run on closing (ReleasePage).
     /// </summary>
     public virtual bool HandleRequest(BuildNode l)
     {
@@ -3397,9 +3430,14 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return null;
     }
 
+    /// <summary>
+    /// Recalculates the page from what its fields hold now (the pages call it with null): as
+    /// ExecuteInput, and a page without a run hook of its own runs its model (SetModel). A page that
+    /// overrides it gives its run hook under this name (ExecuteInput runs it).
+    /// </summary>
     internal virtual bool Recalculate(BuildNode l)
     {
-        return false;
+        return ExecuteInput(l, true);
     }
 
     public virtual void Refresh()
@@ -3459,8 +3497,13 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     {
     }
 
+    /// <summary>
+    /// Recalculates the page (Recalculate) under the name TriangleSolverPage calls; a page that
+    /// overrides it gives its result hook under this name.
+    /// </summary>
     internal virtual void RefreshResults(BuildNode l)
     {
+        Recalculate(l);
     }
 
     internal virtual void RefreshSelection(BuildNode l)
@@ -3844,7 +3887,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         }
         if (ActivatePage(0))
         {
-            LoadPage(new BuildNode(EventKind.Activate));
+            LoadPage(new BuildNode(EventKind.Load));
         }
     }
 
@@ -3870,26 +3913,18 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// Runs the activation hooks with the start mode; false as soon as one refuses.
+    /// Runs the activation hooks with the start mode; false as soon as one refuses. The activate
+    /// hooks that a page overrides with a self-test step (fixed point ids, fixture files, unchecked
+    /// [0]/First(), sample values) do not run when a page opens.
     /// </summary>
     public bool ActivatePage(int mode)
     {
-        return Activate(mode) &&
-            ActivateEditor(mode) &&
-            ActivateTool(mode) &&
-            AddDefaultItem(mode) &&
-            ApplyBindings(mode) &&
-            ApplyDefaultSelection(mode) &&
-            ApplyMode(mode) &&
+        return ApplyDefaultSelection(mode) &&
             Configure(mode) &&
-            CreateSourceAt(mode) &&
             EnableAllOptions(mode) &&
-            HandleActivate(mode) &&
             Initialize(mode) &&
             InitializeData(mode) &&
-            InitializeDefaults(mode) &&
             InitializeMeasurement(mode) &&
-            InitializeOffsets(mode) &&
             InitializeSources(mode) &&
             LoadDefaults(mode) &&
             HandleLevellingAction(mode) &&
@@ -3897,32 +3932,17 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             TryLoadPolar(mode) &&
             InitColumns(mode) &&
             LoadLinks(mode) &&
-            LoadMeasurements(mode) &&
-            LoadPointsFromSource(mode) &&
-            LoadSample(mode) &&
-            LoadStationData(mode) &&
-            OnActivate(mode) &&
-            OnActivated(mode) &&
-            OnInitialize(mode) &&
-            OnInitialized(mode) &&
-            OnNavigate(mode) &&
             OnShowing(mode) &&
-            OnStageEntered(mode) &&
-            OnStart(mode) &&
-            PopulateFields(mode) &&
-            ResetSelection(mode) &&
-            SelectDefaultItem(mode) &&
             SetDefaultContent(mode) &&
-            SetInitialValues(mode) &&
             SetupDefaults(mode) &&
-            TryActivate(mode) &&
-            TryInitialize(mode) &&
+            Start(mode) &&
             TryLoadDefaults(mode) &&
             TryLoadSettings(mode);
     }
 
     /// <summary>
-    /// Fills the controls (load hooks), then brings their state up to date.
+    /// Fills the controls (load hooks), then hands the load message to the message hooks and brings
+    /// the controls' state up to date (Dispatch).
     /// </summary>
     internal void LoadPage(BuildNode node)
     {
@@ -3941,7 +3961,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         LoadSettings(node);
         OnInitialize(node);
         PopulateControls(node);
-        UpdatePage();
+        Dispatch(node);
     }
 
     /// <summary>
@@ -3960,11 +3980,13 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         HandleButtonClick(node);
         HandleButtonMessage(node);
         HandleCommand(node);
+        HandleControlEvent(node);
         HandleEvent(node);
         HandleInput(node);
         HandleItemChanged(node);
         HandleKeyAction(node);
         HandleMessage(node);
+        HandleMouse(node);
         HandleNotification(node);
         HandleResetCommand(node);
         HandleStateChange(node);
@@ -3977,7 +3999,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         OnContextChanged(node);
         OnControlEvent(node);
         OnDataChanged(node);
-        OnElementChanged(node);
         OnEvent(node);
         OnInputChanged(node);
         OnKeyEvent(node);
@@ -4055,13 +4076,15 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// Confirms the page: the save hooks read and store the values (a refusal keeps the page open
-    /// and gives NeedMore), then the page's finish hook runs its job. A page with no finish hook
-    /// closes; KeepOpen, NeedMore and Continue keep the page open, every other result closes it.
+    /// Confirms the page: it is calculated (ExecuteInput: the save hooks read and store the values,
+    /// the run hooks compute, the result hooks show the result; a refusal keeps the page open and
+    /// gives NeedMore), then the page's finish hook runs its job. A page with no finish hook closes;
+    /// KeepOpen, NeedMore, Continue and Retry keep the page open, every other result closes it. A
+    /// modal page closes with its dialog result: true, or false for Cancel.
     /// </summary>
     internal ResultCode ConfirmPage(BuildNode node)
     {
-        if (!RunSaveHooks(node))
+        if (!ExecuteInput(node))
         {
             return ResultCode.NeedMore;
         }
@@ -4075,9 +4098,16 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         }
         CommitSettings(node);
         OnFinish(node);
-        if (result != ResultCode.KeepOpen && result != ResultCode.NeedMore && result != ResultCode.Continue)
+        if (result != ResultCode.KeepOpen && result != ResultCode.NeedMore && result != ResultCode.Continue && result != ResultCode.Retry)
         {
-            Close();
+            if (System.Windows.Interop.ComponentDispatcher.IsThreadModal)
+            {
+                DialogResult = result != ResultCode.Cancel;
+            }
+            else
+            {
+                Close();
+            }
         }
         return result;
     }
@@ -4147,16 +4177,59 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// Runs a tool page's job once without closing it: the save hooks read and check its fields, the
-    /// run hook computes, and after a successful run the result hook shows (and stores) the result.
+    /// Calculates the page once without closing it (its Calculate button, Recalculate, and a
+    /// confirmation before its finish hook): the clear hooks empty its results, the save hooks read
+    /// and check its fields, the run hooks read the rest and compute, and after a successful run the
+    /// result hooks show (and store) the result. A page with no run hook of its own runs the model it
+    /// set with SetModel when runModel is set (Recalculate). Without a message (null) the page is
+    /// calculated on its own, without a modifier.
     /// </summary>
-    internal bool ExecuteInput(BuildNode node)
+    internal bool ExecuteInput(BuildNode node, bool runModel = false)
     {
-        if (!RunSaveHooks(node) || !ProcessInput(node))
+        node = node ?? new BuildNode(EventKind.Recalculate);
+        RunHooks(clearHooks, node);
+        if (!RunSaveHooks(node))
         {
             return false;
         }
-        OnPointAccepted(node);
+        if (runHooks.Any(IsOverridden) ? !RunHooks(runHooks, node) : runModel && GetModel() != null && !GetModel().TryProcess(node))
+        {
+            return false;
+        }
+        RunHooks(resultHooks, node);
+        return true;
+    }
+
+    /// <summary>
+    /// The page's own calculation hooks, each run only where the page overrides it, in this order.
+    /// Clear hooks: empty the results before a run.
+    /// </summary>
+    private static readonly string[] clearHooks = { "ApplyExtras", "ApplyOrthogonalDefaults", "ClearDerivedData", "ClearEditFields", "ClearEmptyFields", "ClearPreview", "HandleLabels", "RefreshOutputs", "RefreshPointColumn", "UpdateResults" };
+
+    /// <summary>
+    /// Run hooks: read what the save hooks do not, then compute (most run the page's model); false
+    /// stops the run.
+    /// </summary>
+    private static readonly string[] runHooks = { "BuildPointId", "HandleApply", "IsValid", "TryPickDistance", "TryValidateEdit", "TryUpdateSelection", "ValidateAndRefresh", "CanExecute", "BindAndRun", "CanAcceptInput", "CanHandle", "CanHandleInput", "CanProcess", "ForwardInput", "HandleAppend", "HandlePointerEvent", "HandleReset", "HitTest", "LoadValues", "OnBegin", "OnPageEntered", "OnRowChanged", "ProcessInput", "Recalculate", "RefreshPointState" };
+
+    /// <summary>
+    /// Result hooks: show (and store) the result of a successful run.
+    /// </summary>
+    private static readonly string[] resultHooks = { "DrawPreview", "ExportResults", "OnEnd", "OnPointAccepted", "PublishResults", "RefreshDistance", "RefreshGrid", "RefreshResults", "RenderOutput", "ShowAngles", "StoreOffsetResult", "UpdateCalculatedResult", "UpdateEmptyStates", "UpdateOutputs", "UpdateResultView", "UpdateValues" };
+
+    /// <summary>
+    /// Runs the hooks of the list that the page overrides, in order; false as soon as a bool hook
+    /// refuses.
+    /// </summary>
+    private bool RunHooks(string[] names, BuildNode node)
+    {
+        foreach (string name in names)
+        {
+            if (IsOverridden(name) && GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(BuildNode) }, null).Invoke(this, new object[] { node }) is false)
+            {
+                return false;
+            }
+        }
         return true;
     }
 
@@ -4170,17 +4243,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return method != null && method.DeclaringType != typeof(PageBase);
     }
 
+    /// <summary>
+    /// Releases the page on closing (release1 and releaseb hooks); the release0 hooks, the self-test
+    /// steps' other half, are not run.
+    /// </summary>
     private void ReleasePage(BuildNode node)
     {
-        CloseSamples();
-        DetachControls();
-        DetachSecondItem();
-        OnDetach();
-        ReleaseResources();
-        ReleaseSession();
-        ReleaseSource();
-        ReleaseSources();
-        ReleaseViews();
         ReleaseMap(node);
         ReleaseTimer(node);
         // The viewer (MainWindow2) lets go of its ViewerCommands link here, so a closed viewer is
