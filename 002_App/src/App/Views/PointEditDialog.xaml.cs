@@ -84,9 +84,9 @@ namespace App.Views
 
             SetPrecField(FieldKeys.PrecisionKey, new GPntPrec(3));
 
-            // This posts Changed so enable states match the checkboxes as soon as the dialog
+            // This posts Refresh so enable states match the checkboxes as soon as the dialog
             // opens.
-            PostEvent((BuildNode)EventKind.Changed);
+            PostEvent((BuildNode)EventKind.Refresh);
 
             return true;
         }
@@ -191,9 +191,9 @@ namespace App.Views
 
             if (ar.Command.GetKey() == EventKind.Clicked)
             {
-                // Posting Changed after every click lets the Changed branch below re-sync which
+                // Posting Refresh after every click lets the Refresh branch below re-sync which
                 // parts are enabled, for example after a row's checkbox is toggled.
-                PostEvent((BuildNode)EventKind.Changed);
+                PostEvent((BuildNode)EventKind.Refresh);
 
                 // This finds the first fieldBindings entry whose group matches the click source,
                 // then focuses that row's first part. Clicks on groups not listed there, such as
@@ -211,7 +211,7 @@ namespace App.Views
 
             }
             
-            if (ar.Command.GetKey() == EventKind.Changed)
+            if (ar.Command.GetKey() == EventKind.Refresh)
             {
                 foreach (FieldBinding ev in fieldBindings)
                 {
