@@ -1,9 +1,8 @@
 namespace App.Views
 {
-	public sealed class TraverseView : EditorWindowBase, System.Windows.Markup.IComponentConnector
+	public sealed partial class TraverseView : EditorWindowBase
 	{
 		private GridView2 grid;
-		private bool contentLoaded;
 
 		private readonly TraverseCalculator calculator = new TraverseCalculator();
 
@@ -326,30 +325,12 @@ namespace App.Views
 			this.RefreshView(null);
 		}
 
-		[System.Diagnostics.DebuggerNonUserCode, System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-		public void InitializeComponent()
-		{
-			if (this.contentLoaded)
-			{
-				return;
-			}
-			this.contentLoaded = true;
-			System.Uri resourceLocator = new System.Uri(ResourceLookup.LookupString(1405733216), System.UriKind.Relative);
-			System.Windows.Application.LoadComponent(this, resourceLocator);
-		}
-
 		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0"), System.Diagnostics.DebuggerNonUserCode]
 		internal System.Delegate CreateEventHandler(System.Type delegateType, string handler)
 		{
 			return System.Delegate.CreateDelegate(delegateType, this, handler);
 		}
 
-		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never), System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0"), System.Diagnostics.DebuggerNonUserCode]
-		void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-		{
-			this.contentLoaded = true;
-		}
-		
 		internal sealed class ElementIds : ControlBindingBase
 		{
 			public ElementIds()
