@@ -3,12 +3,10 @@ using System.Windows;
 
 namespace App.Views
 {
-	public sealed class TraverseTablePage : PageBase, System.Windows.Markup.IComponentConnector
+	public sealed partial class TraverseTablePage : PageBase
 	{
 		private DiagramControl diagram;
 		private GroupCollection groups;
-		internal ShellWindow shellWindow;
-		private bool contentLoaded;
 		private readonly string title = CacheDecoder.LookupString(1405752880);
 		private readonly string description = CacheDecoder.LookupString(1405752853);
 		private readonly MeasurementGrouper grouper = new MeasurementGrouper();
@@ -390,33 +388,6 @@ namespace App.Views
 				control.AddCaption(new CellRange2(lastColumn, headerRow, lastColumn, lastRow), Side.Right, CellBorderStyle2.SS_BORDERSTYLE_THICK);
 				control.AddCaption(new CellRange2(stationColumn, lastRow, lastColumn, lastRow), Side.Bottom, CellBorderStyle2.SS_BORDERSTYLE_THICK);
 			}
-		}
-
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-		[System.Diagnostics.DebuggerNonUserCodeAttribute()]
-		public void InitializeComponent()
-		{
-			if (contentLoaded)
-			{
-				return;
-			}
-			contentLoaded = true;
-			System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405752760), System.UriKind.Relative);
-			System.Windows.Application.LoadComponent(this, resourceLocater);
-		}
-
-		[System.Diagnostics.DebuggerNonUserCodeAttribute()]
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-		[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-		void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId)
-			{
-				case 1:
-					this.shellWindow = ((ShellWindow)(target));
-					return;
-			}
-			this.contentLoaded = true;
 		}
 
 		internal sealed class ButtonBindings : KeyHolderBase
