@@ -11,11 +11,10 @@ using System.Windows.Markup;
 
 namespace App.Views
 {
-  public sealed class PointInputPage : PageBase, IComponentConnector
+  public sealed partial class PointInputPage : PageBase
   {
     private ChartLabelBuilder labelBuilder;
     private TraverseProcessor.LegResult legResult;
-    private bool contentLoaded;
     private readonly string pageKey = CacheDecoder.LookupString(1405752080);
     private readonly List<string> requiredKeys = new List<string>()
     {
@@ -370,24 +369,6 @@ namespace App.Views
       {
         statusIcon.SetToggleState(new bool?(false));
       }
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-    public void InitializeComponent()
-    {
-      if (this.contentLoaded)
-        return;
-      this.contentLoaded = true;
-      System.Windows.Application.LoadComponent((object) this, new Uri(CacheDecoder.LookupString(1405752027), UriKind.Relative));
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    void IComponentConnector.Connect(int connectionId, object target)
-    {
-      this.contentLoaded = true;
     }
 
     internal sealed class ControlIds : KeyHolderBase
