@@ -1,6 +1,5 @@
 namespace App.Views {
-    public sealed class PointEditorWindow : ViewBase2, System.Windows.Markup.IComponentConnector {
-        private bool contentLoaded;
+    public sealed partial class PointEditorWindow : ViewBase2 {
         private readonly string displayName = CacheDecoder.LookupString(1405734706);
         private readonly string description = CacheDecoder.LookupString(1405734687);
         private readonly int typeCode = 4;
@@ -182,26 +181,10 @@ namespace App.Views {
             SetPointRecord(PointEditorKeys.SecondValueColumn, traverse.Layout.EndOrientation.GetStation());
             pointList.SetFlagsAndIndex(traverse.Layout.Points.GetSelectedIndex());
         }
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        public void InitializeComponent() {
-            if (contentLoaded) {
-                return;
-            }
-            contentLoaded = true;
-            System.Uri resourceLocator = new System.Uri(CacheDecoder.LookupString(1405734758), System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocator);
-        }
         [System.Diagnostics.DebuggerNonUserCode]
         [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         internal System.Delegate CreateEventDelegate(System.Type delegateType, string handler) {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            contentLoaded = true;
         }
         internal sealed class PointEditorKeys : KeyHolderBase {
             public PointEditorKeys() {
