@@ -10,7 +10,7 @@ namespace App.Views
     /// distances, the transformation kind (identity or isotropic) and the flags that decide which
     /// points are passed on for drawing.
     /// </summary>
-    public sealed class GeometryEditorWindow : ViewBase2
+    public sealed partial class GeometryEditorWindow : ViewBase2
     {
         #region --- Child classes ---------------------------------------------------------------------------------
 
@@ -45,6 +45,19 @@ namespace App.Views
         private ItemCollectionView _activePointView;
 
         private readonly TraverseAdjustment _adjustment;
+
+        public GeometryEditorWindow()
+        {
+            InitializeComponent();
+            _adjustment = new TraverseAdjustment();
+            SetModel(_adjustment);
+            _pointView = new ItemCollectionView();
+            _pointView.SetItems(_adjustment.Points);
+            AttachView(ElementKeys.PointSource, _pointView);
+            _activePointView = new ItemCollectionView();
+            _activePointView.SetItems(_adjustment.Points);
+            AttachView(ElementKeys.ControlSource, _activePointView);
+        }
 
         private static readonly BindingSet _bindings = new BindingSet(
             new[] {
