@@ -2,12 +2,11 @@ using System.Collections.Generic;
 
 namespace App.Views
 {
-  public sealed class Codec22 : ViewBase2, System.Windows.Markup.IComponentConnector
+  public sealed partial class Codec22 : ViewBase2
   {
     private readonly List<string> titleLines = new List<string>() { CacheDecoder.LookupString(1405733060) };
     private readonly string description = CacheDecoder.LookupString(1405733079);
     private readonly PointProjection projection = new PointProjection();
-    private bool contentLoaded;
 
     public Codec22()
     {
@@ -147,32 +146,11 @@ namespace App.Views
       ViewerCommands.EndSelection();
     }
 
-	[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-	[System.Diagnostics.DebuggerNonUserCode]
-	public void InitializeComponent()
-	{
-		if (contentLoaded)
-		{
-			return;
-		}
-		contentLoaded = true;
-		System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405732920), System.UriKind.Relative);
-		System.Windows.Application.LoadComponent(this, resourceLocater);
-	}
-
 	[System.Diagnostics.DebuggerNonUserCode]
 	[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
 	internal System.Delegate CreateHandler(System.Type delegateType, string handler)
 	{
 		return System.Delegate.CreateDelegate(delegateType, this, handler);
-	}
-
-	[System.Diagnostics.DebuggerNonUserCode]
-	[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-	[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-	void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-	{
-		contentLoaded = true;
 	}
 
 	internal sealed class PointBindings : KeyHolderBase
