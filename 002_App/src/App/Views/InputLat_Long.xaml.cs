@@ -10,8 +10,7 @@ using Zalsatra.Core;
 
 	namespace App.Views {
 
-	public sealed class Codec28 : ViewBase2, System.Windows.Markup.IComponentConnector {
-	    private bool contentLoaded = false;
+	public sealed partial class Codec28 : ViewBase2 {
 		private readonly string captionText = CacheDecoder.LookupString(1405731169);
 		private readonly string descriptionText = CacheDecoder.LookupString(1405731185);
 		private readonly ProjectionTask task = new ProjectionTask();
@@ -67,25 +66,9 @@ using Zalsatra.Core;
 
 		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
 		[System.Diagnostics.DebuggerNonUserCode]
-		public void InitializeComponent() {
-            if (contentLoaded) return;
-            contentLoaded = true;
-            System.Uri l = new System.Uri(CacheDecoder.LookupString(1405731139), System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, l);
-        }
-
-		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-		[System.Diagnostics.DebuggerNonUserCode]
 		internal System.Delegate CreateHandler(System.Type l, string m) {
 	        return System.Delegate.CreateDelegate(l, this, m);
 	    }
-
-		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-		[System.Diagnostics.DebuggerNonUserCode]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-		void System.Windows.Markup.IComponentConnector.Connect(int l, object m) {
-            contentLoaded = true;
-        }
 
 	    internal sealed class Keys : KeyHolderBase {
             internal static readonly ControlGroup Latitude = new ControlGroup(0);
