@@ -12,7 +12,7 @@ namespace App.Views {
     /// <summary>
     /// VolumeCalculatorPage
     /// </summary>
-    public sealed class VolumeCalculatorPage : ViewBase2, System.Windows.Markup.IComponentConnector {
+    public sealed partial class VolumeCalculatorPage : ViewBase2 {
 
         private readonly List<string> resourceNames = new List<string> {
             CacheDecoder.LookupString(1405734575),
@@ -24,8 +24,6 @@ namespace App.Views {
         private ItemCollectionView pointsView;
 
         private ItemCollectionView trianglesView;
-
-        private bool contentLoaded;
 
         public VolumeCalculatorPage() {
             this.InitializeComponent();
@@ -296,28 +294,10 @@ namespace App.Views {
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent() {
-            if (this.contentLoaded) {
-                return;
-            }
-            this.contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405734625), System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
         internal System.Delegate CreateEventHandler(System.Type delegateType, string handler) {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
         }
         
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            this.contentLoaded = true;
-        }
-
         internal sealed class ControlKeys : KeyHolderBase {
             internal static readonly ControlGroup InputPanel = new ControlGroup(0);
 
