@@ -4,9 +4,8 @@ using System.Windows.Data;
 using System.Windows.Markup;
 
 namespace App.Views{
-  public sealed class Codec30
-        : EditorWindowBase, System.Windows.Markup.IComponentConnector {
-        private bool contentLoaded;
+  public sealed partial class Codec30
+        : EditorWindowBase {
         private readonly string displayName = ResourceLookup.LookupString(1405732960);
         private readonly string displayText = ResourceLookup.LookupString(1405732979);
         private readonly AdjustmentTool chartHost = new AdjustmentTool();
@@ -87,28 +86,12 @@ namespace App.Views{
        SetPointRecord(SignalKeys.SecondaryChannel, this.chartHost.GetContext2().GetAdjustment().GetStation());
             OrientationHelper.RefreshOrientation(this,this.chartHost.GetContext2().GetAdjustment());
         }
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        public void InitializeComponent() {
-            if (contentLoaded) {
-                return;
-            }
-            contentLoaded = true;
-            var uri = new System.Uri(ResourceLookup.LookupString(1405732952), System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, uri);
-        }
     [System.Diagnostics.DebuggerNonUserCode]
     [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         internal System.Delegate CreateHandler(System.Type type, string methodName) {
             return System.Delegate.CreateDelegate(type, this, methodName);
         }
 
-    [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-    [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-    [System.Diagnostics.DebuggerNonUserCode]
-    void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            this.contentLoaded = true;
-        }
         internal sealed class SignalKeys : ControlBindingBase {
             public SignalKeys() {
             }
