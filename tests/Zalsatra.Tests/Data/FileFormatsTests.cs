@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
-using System.Reflection;
-using System.Resources;
 using System.Text;
 using Xunit;
 using Zalsatra.Core.BaseTypes;
@@ -22,23 +19,14 @@ namespace Zalsatra.Tests.Data
     // GDataSource.Execute, runs the engine's import under a wait cursor, which loads WPF: the import
     // under it is called directly). Export writes the file as ExportService.RunExport does (which
     // itself reads AppHost): the file opened, then given the format's encoding, then the lines.
-    // The format labels come from ResourceStrings, whose resource base name is hidden text: as
-    // ProgramStart does for StringResources2, its manager answers every key with the key itself.
+    // The format labels come from ResourceStrings through the resources shipped in 002_App/res.
     public class FileFormatsTests
     {
-        sealed class KeyResources : ResourceManager
-        {
-            public override string GetString(string name, CultureInfo culture) => name;
-        }
-
         public FileFormatsTests()
         {
             // As AppHost.ApplyCulture does at the start: the formats take code page 1250.
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             Zalsatra.Tests.Calc.ProgramStart.Register();
-            FieldInfo resources = typeof(ResourceStrings).GetField("resourceManager", BindingFlags.NonPublic | BindingFlags.Static);
-            if (resources.GetValue(null) == null)
-                resources.SetValue(null, new KeyResources());
         }
 
         // PluginLoader's test of a format for a list of the given contents and a load mode.
