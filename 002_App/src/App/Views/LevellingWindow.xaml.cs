@@ -188,9 +188,9 @@ public sealed partial class LevellingWindow : PageBase
 
     internal override void OnDataChanged(BuildNode args)
     {
-      // Ticks the station box only when the measurement carries the station attribute; it is never
-      // cleared here.
-      if (ntt.HasAttribute(DataObjectAttributes.Station)) { SetChecked( LevellingFieldKeys.Control1Field, true ); }
+      // Ticks the station box when a measurement is loaded (Load, as SetMeasurement raises it) and
+      // carries the station attribute; it is never cleared here.
+      if (args.GetKey() == EventKind.Load && ntt.HasAttribute(DataObjectAttributes.Station)) { SetChecked( LevellingFieldKeys.Control1Field, true ); }
     }
 
     public override bool CaptureSelection(BuildNode args)
