@@ -387,7 +387,9 @@ namespace App.Views
 				}
 			}
 			
-			if(node.GetKey() == EventKind.ValueChanged)
+			// A click on the options or on Add/Remove is no value change: the user's option and
+			// typed distance are kept.
+			if(node.GetKey() == EventKind.ValueChanged && node.GetSource().Key() != PropertyKeys.OptionsKey && node.GetSource().Key() != PropertyKeys.ListKey)
 			{
 				UpdateMeasurement(node);
 			}
