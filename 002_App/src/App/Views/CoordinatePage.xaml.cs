@@ -742,7 +742,7 @@ namespace App.Views
         {
             // A change of the height radio changes which geometries RefreshCoordinates uses, so
             // the coordinates are redrawn at once.
-            if (node.GetKey() == EventKind.Checked)
+            if (node.GetKey() == EventKind.Click)
             {
                 RefreshLayout();
                 if (node.GetSource() == PageKeys.HeightOne || node.GetSource() == PageKeys.HeightTwo)
