@@ -49,7 +49,7 @@ using Zalsatra.Core;
 		}
 	    [System.Runtime.CompilerServices.SpecialName]
 	    public override BindingSet GetHost() { return bindings; }
-	    internal override bool __n7ce91c43b3107b22fdc0ce79(BuildNode l) {
+	    internal override bool ValidateInput(BuildNode l) {
 			if (!this.TryReadPoint(Keys.Latitude, task.endpoints.startPoint, l, ValueFormatter.ParseOptions.Default)) return false;
 			if (!this.TryReadPoint(Keys.Longitude, task.endpoints.endPoint, l, ValueFormatter.ParseOptions.Default)) return false;
 			task.SetFirstSource(this.GetSources()[0]);
@@ -60,7 +60,7 @@ using Zalsatra.Core;
 			this.ClearGroup(Keys.Latitude);
 			this.ClearGroup(Keys.Longitude);
 		}
-		internal override bool __n9555491d2d80de5023f3b3b7(BuildNode l) {
+		internal override bool CanHandle(BuildNode l) {
 			return l.GetModifier() == Modifiers2.Alt && task.TryProcess(l);
 		}
 
