@@ -1006,6 +1006,7 @@ internal sealed class CommandBindings
                 if (document != null)
                 {
                     polarDialog.Storage = document;
+                    polarDialog.SetDataSource(AppHost.CurrentDataSource);
                     polarDialog.Show();
                 }
             }
@@ -1027,6 +1028,7 @@ internal sealed class CommandBindings
                 if (document != null)
                 {
                     levellingWindow.SearchDocument = document;
+                    levellingWindow.SetDataSource(AppHost.CurrentDataSource);
                     levellingWindow.SetMode(default(LevellingWindow.LevellingMode));
                     levellingWindow.Show();
                 }
