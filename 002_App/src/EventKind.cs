@@ -3,8 +3,8 @@
 /// (CommandArgs) hands to the views' handlers. CommandId is the name some views give it.
 /// The pages test the events PageBase sends under their own names, which are aliases here: a
 /// click on a button, check box or tab page (Click), the choice of a list row (SelectionChanged),
-/// the page's load message (Load), its confirmation (Confirm) and the activation of a list row
-/// (DoubleClick).
+/// the page's load message (Load), its confirmation (Confirm), the activation of a list row
+/// (DoubleClick) and a new source in a source group (SourceChanged).
 /// </summary>
 public enum EventKind
 {
@@ -33,7 +33,6 @@ public enum EventKind
     ContentChanged,
     Coords,
     DataChanged,
-    DataSourceChanged,
     DataSourceOpened,
     Deactivated,
     DoubleClick,
@@ -46,16 +45,13 @@ public enum EventKind
     GDATA_UPDATED,
     GoToStation,
     ImportPoints,
-    Init,
     Initialize,
-    Initialized,
     Input,
     ItemChanged,
     ItemsChanged,
     Label,
     LayoutChanged,
     Load,
-    Loaded,
     MethodRibbon,
     ModelChanged,
     MouseClick,
@@ -88,7 +84,6 @@ public enum EventKind
     ShowDialog,
     Shown,
     SourceChanged,
-    SourcesChanged,
     Started,
     StateChanged,
     StateUpdate,
@@ -119,6 +114,11 @@ public enum EventKind
     Activate = Load,
     Commit = Load,
     SPropertiesChanged = Load,
+    Loaded = Load,
+    Init = Load,
+    Initialized = Load,
+    SourcesChanged = SourceChanged,
+    DataSourceChanged = SourceChanged,
     Ok = Confirm,
     RowActivated = DoubleClick,
     ChangedItemSelection = DoubleClick,

@@ -180,6 +180,14 @@ public abstract partial class PageBase
             }
             data.SetLevellingBack(height);
         }
+        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingFwd))
+        {
+            if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingFwd, out height, node, options))
+            {
+                return false;
+            }
+            data.SetLevellingForward(height);
+        }
         if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingSide))
         {
             if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingSide, out height, node, options))

@@ -251,10 +251,13 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// <summary>
     /// Hands what the user does with a joined control to the page's messages: the OK and Process
     /// buttons confirm the page (ConfirmPage), the Calculate button calculates it (ExecuteInput), the
-    /// cancel button closes it, any other button or check box sends a Click, a list its
-    /// SelectionChanged (with the index), a tab page a Click from its tab when it is shown (the one
-    /// shown at the start once the page has loaded); a check box and a list first keep their new
-    /// state in the field.
+    /// cancel button closes it, any other button or check box sends a Click (a check box after the
+    /// page's OnSettingToggled, the Clear button after its ResetFields), a list its SelectionChanged
+    /// (with the index), a list panel its SelectionChanged and, for a double-clicked row,
+    /// DoubleClick (with the row's index), a source group's selector puts the chosen source into the
+    /// group's slot (SetSource), a tab page a Click from its tab when it is shown (the one shown at
+    /// the start once the page has loaded); a check box and a list first keep their new state in
+    /// the field.
     /// </summary>
     private void HandOn(ControlBinding binding, Field field, FrameworkElement element)
     {
@@ -269,6 +272,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 }
                 BuildNode node = new BuildNode(EventKind.Click, sender);
                 node.SetSource(binding);
+                OnSettingToggled(node);
                 Dispatch(node);
             };
         }
@@ -299,6 +303,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 {
                     BuildNode node = new BuildNode(EventKind.Click, sender);
                     node.SetSource(binding);
+                    if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnClearDialog)
+                    {
+                        ResetFields(node);
+                    }
                     Dispatch(node);
                 }
             };
@@ -323,6 +331,11 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         }
         else if (element is Selector selector)
         {
+            if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Any)
+            {
+                // A source group's selector takes the group's caption (BindingSet.Apply).
+                element.Tag = binding.Key();
+            }
             selector.SelectionChanged += (sender, e) =>
             {
                 if (showing)
@@ -334,17 +347,39 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 {
                     return;
                 }
+                if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Any && SlotOf(binding.Key()) >= 0)
+                {
+                    SetSource(binding.Key(), selector.SelectedItem as GDataSource);
+                    return;
+                }
                 BuildNode node = new BuildNode(EventKind.SelectionChanged, sender);
                 node.SetSource(binding);
                 node.SetIndex(selector.SelectedIndex);
                 Dispatch(node);
             };
         }
+        else if (element is ListPanel panel)
+        {
+            void HandOnRow(EventKind kind)
+            {
+                field.SelectedIndex = panel.GetGrid().GetSelectedIndex();
+                if (field.Muted)
+                {
+                    return;
+                }
+                BuildNode node = new BuildNode(kind, panel);
+                node.SetSource(binding);
+                node.SetIndex(field.SelectedIndex);
+                Dispatch(node);
+            }
+            panel.GetGrid().AddSelectionChanged((sender, e) => HandOnRow(EventKind.SelectionChanged));
+            panel.GetGrid().AddMouseButtonDown((sender, e) => HandOnRow(EventKind.DoubleClick));
+        }
     }
 
     /// <summary>
-    /// Joins every control under root that its markup tags with a dialog group and type
-    /// (DialogHelper) to the field of that binding.
+    /// Joins every control under root that its markup tags with a dialog type (GetTaggedBinding) to
+    /// the field of that binding; the grid inside a list panel is the panel's own.
     /// </summary>
     private void JoinTaggedControls(DependencyObject root)
     {
@@ -355,29 +390,68 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             {
                 continue;
             }
-            ControlBinding binding = App.Views.DialogHelper.GetDialogBinding(element);
+            ControlBinding binding = GetTaggedBinding(element);
             if (binding != null && element is FrameworkElement control)
             {
                 RegisterBinding(binding, control);
             }
-            JoinTaggedControls(element);
+            if (!(element is ListPanel))
+            {
+                JoinTaggedControls(element);
+            }
         }
     }
 
     /// <summary>
-    /// Shows a collection in the list control of a group (the control its markup tags with the
-    /// group and PointList): the list lays out the collection's columns and the collection fills
-    /// the list, as PointListViewModel.Bind joins them.
+    /// The binding of an element that its markup tags with a type (DialogHelper.DialogDataType set
+    /// on the element itself): its group, set on it or on a panel around it, or None (an OK or
+    /// Calculate button of no group), and that type. Null for an element without a type of its own
+    /// (a panel that only gives its group, the parts of a control).
+    /// </summary>
+    internal static ControlBinding GetTaggedBinding(DependencyObject element)
+    {
+        if (element.ReadLocalValue(App.Views.DialogHelper.DialogDataTypeProperty) == DependencyProperty.UnsetValue)
+        {
+            return null;
+        }
+        return new ControlBinding(App.Views.DialogHelper.GetDialogGroup(element), App.Views.DialogHelper.GetDialogDataType(element));
+    }
+
+    /// <summary>
+    /// Shows a collection in the list panel of a group (the one its markup tags with the group):
+    /// the list lays out the collection's columns and the collection fills the list, as
+    /// PointListViewModel.Bind joins them.
     /// </summary>
     public void AttachView(ControlGroup group, ItemCollectionView view)
     {
-        ListPanel panel = App.Views.DialogHelper.FindElementByGroup(this, group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList) as ListPanel;
+        ListPanel panel = FindListPanel(this, group);
         if (panel == null)
         {
             return;
         }
         panel.SetColumns(view);
         view.AttachPanel(panel);
+    }
+
+    /// <summary>
+    /// The list panel that the markup tags with the group, whatever its type (PointList, or the
+    /// page's own binding of the list, as RecordEditor's Control1); null when the group has none.
+    /// </summary>
+    private static ListPanel FindListPanel(DependencyObject root, ControlGroup group)
+    {
+        foreach (object child in LogicalTreeHelper.GetChildren(root))
+        {
+            if (child is ListPanel panel && App.Views.DialogHelper.GetDialogGroup(panel) == group)
+            {
+                return panel;
+            }
+            ListPanel found = child is DependencyObject node ? FindListPanel(node, group) : null;
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
     }
 
     private void Show(Field field)
@@ -423,9 +497,18 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         {
             textBlock.Text = field.Value == null ? string.Empty : field.Value.ToString();
         }
-        else if (element is ContentControl content && !(element is HeaderedContentControl))
+        else if (element is ICSharpCode.AvalonEdit.TextEditor editor && (field.Value != null || field.Shown != null))
         {
-            // A tab page, group box or expander keeps its content: the controls it holds.
+            // The text editor keeps the text its page writes into it directly until the page
+            // gives the field a value.
+            editor.Text = field.Value == null ? string.Empty : field.Value.ToString();
+            field.Shown = editor.Text;
+            editor.IsReadOnly = field.ReadOnly;
+        }
+        else if (element is ContentControl content && !(element is HeaderedContentControl) && !(element is UserControl))
+        {
+            // A tab page, group box or expander, and a user control (a list panel, a button page),
+            // keeps its content: the controls it holds.
             content.Content = field.Value;
         }
     }
@@ -769,15 +852,16 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// Takes the text the user typed into the field's text box (a text other than the one the page
-    /// wrote there) as the field's value, and marks the field as edited.
+    /// Takes the text the user typed into the field's text box or text editor (a text other than
+    /// the one the page wrote there) as the field's value, and marks the field as edited.
     /// </summary>
     private static void ReadBack(Field field)
     {
-        if (field.Element is TextBox textBox && textBox.Text != field.Shown)
+        string text = field.Element is TextBox textBox ? textBox.Text : (field.Element as ICSharpCode.AvalonEdit.TextEditor)?.Text;
+        if (text != null && text != field.Shown)
         {
-            field.Value = textBox.Text;
-            field.Shown = textBox.Text;
+            field.Value = text;
+            field.Shown = text;
             field.Modified = true;
         }
     }
@@ -903,12 +987,19 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         SetSelectedIndex(binding, GetField(binding).Items.IndexOf(item));
     }
 
+    /// <summary>
+    /// The selected index: a joined list is read first, a list panel from its grid's selection.
+    /// </summary>
     public int GetSelectedIndex(ControlBinding binding)
     {
         Field field = GetField(binding);
         if (field.Element is Selector selector)
         {
             field.SelectedIndex = selector.SelectedIndex;
+        }
+        else if (field.Element is ListPanel panel)
+        {
+            field.SelectedIndex = panel.GetGrid().GetSelectedIndex();
         }
         return field.SelectedIndex;
     }
@@ -919,10 +1010,14 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// The selected item, or null when nothing is selected.
+    /// The selected item (a list panel's selected row), or null when nothing is selected.
     /// </summary>
     public object GetSelectedItem(ControlBinding binding)
     {
+        if (GetField(binding).Element is ListPanel panel)
+        {
+            return panel.GetGrid().GetSelectedItem();
+        }
         int index = GetSelectedIndex(binding);
         List<object> items = GetField(binding).Items;
         return index >= 0 && index < items.Count ? items[index] : null;
@@ -954,7 +1049,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// </summary>
     public int GetSelectedRow(ControlBinding binding)
     {
-        ListPanel panel = App.Views.DialogHelper.FindElementByGroup(this, binding.Key(), App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList) as ListPanel;
+        ListPanel panel = FindListPanel(this, binding.Key());
         int index = panel != null ? panel.GetGrid().GetSelectedIndex() : GetSelectedIndex(binding);
         return index < 0 ? 0 : index + 1;
     }
@@ -965,7 +1060,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// </summary>
     public void ScrollIntoView(ControlGroup group, object item)
     {
-        ListPanel panel = App.Views.DialogHelper.FindElementByGroup(this, group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList) as ListPanel;
+        ListPanel panel = FindListPanel(this, group);
         if (panel == null)
         {
             return;
@@ -1092,7 +1187,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// Puts a source into the slot of a bound group and tells the page (SelectionChanged).
+    /// Puts a source into the slot of a bound group, shows it in the group's selector and tells the
+    /// page (SourceChanged, with the group as target).
     /// </summary>
     public void SetSource(ControlGroup group, GDataSource source)
     {
@@ -1103,7 +1199,28 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         }
         sources.SetSource(slot, source);
         sourceGroups[slot].SetDataSource(source);
-        Dispatch(new BuildNode(EventKind.SelectionChanged));
+        ShowSources(sourceGroups[slot]);
+        BuildNode node = new BuildNode(EventKind.SourceChanged);
+        node.SetTarget(group);
+        Dispatch(node);
+    }
+
+    /// <summary>
+    /// Fills the selector of a bound source group (the control its markup tags with the group and
+    /// the type Any, the group as a whole) with the program's sources of the group's contents, the
+    /// group's own source selected; a group without a selector is passed over.
+    /// </summary>
+    private void ShowSources(ExportSourceInfo info)
+    {
+        Field field;
+        if (!fields.TryGetValue(new ControlBinding(info.GetOwner(), App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Any), out field))
+        {
+            return;
+        }
+        field.Items.Clear();
+        field.Items.AddRange(AppHost.GetMessageHub().GetDataSources().Where(source => source.HasContents(info.GetContentsTypes())));
+        field.SelectedIndex = field.Items.IndexOf(GetBoundSource(info.GetOwner()));
+        Show(field);
     }
 
     /// <summary>
@@ -2563,7 +2680,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     #endregion
 
-    #region other hooks: Page information and actions; plain virtuals for the pages' overrides (the page's own code calls some itself). The page's life runs HandleMouse and HandleControlEvent with the messages, the calculation hooks that its lists name (clearHooks, runHooks, resultHooks) and HandleRequest on closing.
+    #region other hooks: Page information and actions; plain virtuals for the pages' overrides (the page's own code calls some itself). The page's life runs HandleMouse and HandleControlEvent with the messages, the calculation hooks that its lists name (clearHooks, runHooks, resultHooks), ApplyDefaultVisibility, UpdateControlStates and RefreshFields on loading, OnSettingToggled on a check box's click, ResetFields on the Clear button, and RefreshFields and HandleRequest on closing.
 
     internal virtual void ApplyBindings(BuildNode l)
     {
@@ -3460,8 +3577,14 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     {
     }
 
+    /// <summary>
+    /// Fills the fields from the page's data (LoadFromMeasurement): the pages call it when they are
+    /// given a measurement (MeasurementEditor, with None); the page's life runs it on loading and
+    /// on closing, with those messages. A page that overrides it fills its fields itself.
+    /// </summary>
     internal virtual void RefreshFields(BuildNode l)
     {
+        LoadFromMeasurement(l);
     }
 
     internal virtual void RefreshGrid(BuildNode l)
@@ -3870,7 +3993,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     /// <summary>
     /// Joins the page's tagged controls to its fields, shows its title and tool tips, then activates
-    /// and loads it (mode 0).
+    /// it (mode 0), shows its sources in their groups' selectors and loads it.
     /// </summary>
     private void OnPageLoaded(object sender, RoutedEventArgs e)
     {
@@ -3887,6 +4010,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         }
         if (ActivatePage(0))
         {
+            sourceGroups.ForEach(ShowSources);
             LoadPage(new BuildNode(EventKind.Load));
         }
     }
@@ -3941,12 +4065,14 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// Fills the controls (load hooks), then hands the load message to the message hooks and brings
-    /// the controls' state up to date (Dispatch).
+    /// Fills the controls (load hooks, then the check boxes and fields from the page's data:
+    /// UpdateControlStates, RefreshFields), then hands the load message to the message hooks and
+    /// brings the controls' state up to date (Dispatch).
     /// </summary>
     internal void LoadPage(BuildNode node)
     {
         ApplyDefaults(node);
+        ApplyDefaultVisibility(node);
         ApplyInitialState(node);
         HandleInitialized(node);
         HandleLoad(node);
@@ -3961,6 +4087,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         LoadSettings(node);
         OnInitialize(node);
         PopulateControls(node);
+        UpdateControlStates(node);
+        RefreshFields(node);
         Dispatch(node);
     }
 
@@ -4204,18 +4332,18 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// The page's own calculation hooks, each run only where the page overrides it, in this order.
     /// Clear hooks: empty the results before a run.
     /// </summary>
-    private static readonly string[] clearHooks = { "ApplyExtras", "ApplyOrthogonalDefaults", "ClearDerivedData", "ClearEditFields", "ClearEmptyFields", "ClearPreview", "HandleLabels", "RefreshOutputs", "RefreshPointColumn", "UpdateResults" };
+    private static readonly string[] clearHooks = { "ApplyExtras", "ApplyOrthogonalDefaults", "ClearDerivedData", "ClearEditFields", "ClearEmptyFields", "ClearPreview", "HandleLabels", "OnLeave", "RefreshOutputs", "RefreshPointColumn", "UpdateResults" };
 
     /// <summary>
     /// Run hooks: read what the save hooks do not, then compute (most run the page's model); false
     /// stops the run.
     /// </summary>
-    private static readonly string[] runHooks = { "BuildPointId", "HandleApply", "IsValid", "TryPickDistance", "TryValidateEdit", "TryUpdateSelection", "ValidateAndRefresh", "CanExecute", "BindAndRun", "CanAcceptInput", "CanHandle", "CanHandleInput", "CanProcess", "ForwardInput", "HandleAppend", "HandlePointerEvent", "HandleReset", "HitTest", "LoadValues", "OnBegin", "OnPageEntered", "OnRowChanged", "ProcessInput", "Recalculate", "RefreshPointState" };
+    private static readonly string[] runHooks = { "CaptureTarget", "TryApply", "BuildPointId", "HandleApply", "IsValid", "TryPickDistance", "TryValidateEdit", "TryUpdateSelection", "ValidateAndRefresh", "CanExecute", "BindAndRun", "CanAcceptInput", "CanHandle", "CanHandleInput", "CanProcess", "ForwardInput", "HandleAppend", "HandlePointerEvent", "HandleReset", "HitTest", "LoadValues", "OnBegin", "OnPageEntered", "OnRowChanged", "ProcessInput", "Recalculate", "RefreshPointState" };
 
     /// <summary>
     /// Result hooks: show (and store) the result of a successful run.
     /// </summary>
-    private static readonly string[] resultHooks = { "DrawPreview", "ExportResults", "OnEnd", "OnPointAccepted", "PublishResults", "RefreshDistance", "RefreshGrid", "RefreshResults", "RenderOutput", "ShowAngles", "StoreOffsetResult", "UpdateCalculatedResult", "UpdateEmptyStates", "UpdateOutputs", "UpdateResultView", "UpdateValues" };
+    private static readonly string[] resultHooks = { "DrawPreview", "ExportResults", "OnEnd", "OnPointAccepted", "PublishResults", "RefreshDisplay", "RefreshDistance", "RefreshGrid", "RefreshResults", "RenderOutput", "ShowAngles", "StoreOffsetResult", "UpdateCalculatedResult", "UpdateEmptyStates", "UpdateOutputs", "UpdateResultView", "UpdateValues" };
 
     /// <summary>
     /// Runs the hooks of the list that the page overrides, in order; false as soon as a bool hook
@@ -4244,11 +4372,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// Releases the page on closing (release1 and releaseb hooks); the release0 hooks, the self-test
-    /// steps' other half, are not run.
+    /// Releases the page on closing (release1 and releaseb hooks, and RefreshFields with the
+    /// closing message); the release0 hooks, the self-test steps' other half, are not run.
     /// </summary>
     private void ReleasePage(BuildNode node)
     {
+        RefreshFields(node);
         ReleaseMap(node);
         ReleaseTimer(node);
         // The viewer (MainWindow2) lets go of its ViewerCommands link here, so a closed viewer is

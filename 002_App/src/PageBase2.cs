@@ -24,7 +24,8 @@ public abstract class PageBase2 : UserControl
     }
 
     /// <summary>
-    /// Registers with the host each element below root (logical tree) that has a dialog binding.
+    /// Registers with the host each element below root (logical tree) that its markup tags with a
+    /// dialog type, as PageBase joins its own (PageBase.GetTaggedBinding).
     /// </summary>
     internal static void RegisterTaggedControls(IBindingHost host, DependencyObject root)
     {
@@ -33,10 +34,11 @@ public abstract class PageBase2 : UserControl
             DependencyObject element = child as DependencyObject;
             if (element == null)
                 continue;
-            ControlBinding binding = DialogHelper.GetDialogBinding(element);
+            ControlBinding binding = PageBase.GetTaggedBinding(element);
             if (binding != null && element is FrameworkElement framework)
                 host.RegisterBinding(binding, framework);
-            RegisterTaggedControls(host, element);
+            if (!(element is ListPanel))
+                RegisterTaggedControls(host, element);
         }
     }
 
