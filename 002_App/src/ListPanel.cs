@@ -30,9 +30,24 @@ public class ListPanel : UserControl
     private ControlBinding context;
     private ControlGroup headerInfo;
 
+    /// <summary>
+    /// A list placed as it is in a page's markup shows its grid, and lays out the columns of the
+    /// collection that the page attached to it once it stands in its window.
+    /// </summary>
     public ListPanel()
         : this(ListViewMode.BaseListView)
     {
+        Content = grid.GetView();
+        Loaded += OnPanelLoaded;
+    }
+
+    private void OnPanelLoaded(object sender, RoutedEventArgs e)
+    {
+        Loaded -= OnPanelLoaded;
+        if (columns != null)
+        {
+            OnInitialized();
+        }
     }
 
     /// <summary>
