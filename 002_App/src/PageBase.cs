@@ -2680,7 +2680,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     #endregion
 
-    #region other hooks: Page information and actions; plain virtuals for the pages' overrides (the page's own code calls some itself). The page's life runs HandleMouse and HandleControlEvent with the messages, the calculation hooks that its lists name (clearHooks, runHooks, resultHooks), ApplyDefaultVisibility, UpdateControlStates and RefreshFields on loading, OnSettingToggled on a check box's click, ResetFields on the Clear button, and RefreshFields and HandleRequest on closing.
+    #region other hooks: Page information and actions; plain virtuals for the pages' overrides (the page's own code calls some itself). The page's life runs HandleMouse and HandleControlEvent with the messages, OnActivate(BuildNode) among the save hooks where a page overrides it, the calculation hooks that its lists name (clearHooks, runHooks, resultHooks), ApplyDefaultVisibility, UpdateControlStates and RefreshFields on loading, OnSettingToggled on a check box's click, ResetFields on the Clear button, and RefreshFields and HandleRequest on closing.
 
     internal virtual void ApplyBindings(BuildNode l)
     {
@@ -4242,12 +4242,13 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     /// <summary>
     /// The save hooks in their order: the page reads, checks and stores its values; false as soon as
-    /// one refuses.
+    /// one refuses. ApplyChanges comes last: it computes or applies what the others have read (the
+    /// sources and points of ValidateInput, the column choices that SaveColumnFlags, ApplySettings,
+    /// TrySaveSettings and OnActivate store).
     /// </summary>
     private bool RunSaveHooks(BuildNode node)
     {
-        return ApplyChanges(node) &&
-            ApplyControlSelection(node) &&
+        return ApplyControlSelection(node) &&
             ApplyDistanceInput(node) &&
             ApplyFilter(node) &&
             ApplyInputs(node) &&
@@ -4271,6 +4272,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             CommitSelection(node) &&
             CommitValues(node) &&
             ExecuteSelect(node) &&
+            (!IsOverridden("OnActivate") || OnActivate(node)) &&
             PopulatePointRecord(node) &&
             PrepareSource(node) &&
             SaveObservationFields(node) &&
@@ -4301,7 +4303,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             ValidatePage(node) &&
             ValidatePointId(node) &&
             ValidateSignal(node) &&
-            ValidateStationInput(node);
+            ValidateStationInput(node) &&
+            ApplyChanges(node);
     }
 
     /// <summary>

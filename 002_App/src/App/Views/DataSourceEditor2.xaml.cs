@@ -72,6 +72,7 @@ namespace App.Views {
         /// </summary>
         void SetDataSource (GDataSource dataSource) {
             g_DataSource = dataSource;
+            GetSources ().SetSource (0, dataSource);
             if (g_DataSource != null) {
                 // When the source's engine lacks precision support, both digit fields show
                 // read-only "not available" text.

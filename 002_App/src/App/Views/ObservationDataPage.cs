@@ -68,6 +68,7 @@ namespace App.Views
         private void SetDataSource(GDataSource dataSource)
         {
             this.dataSource = dataSource;
+            this.GetSources().SetSource(0, dataSource);
             if (this.dataSource != null)
             {
                 this.SetPath(ObservationDataPage.FieldKeys.PathField, this.dataSource.GetPath());
