@@ -43,6 +43,18 @@ namespace Zalsatra.Tests.ViewsB
             Assert.Equal(EventKind.Commit, load.GetKey());            // ConnectedView fills its pages
             Assert.Equal(EventKind.SPropertiesChanged, load.GetKey()); // PrintSettingsDialog
             Assert.Equal(EventKind.Activate, load.GetKey());          // ElementEditorPage
+            Assert.Equal(EventKind.Loaded, load.GetKey());            // PolarMeasurementDialog, PointEditor, InfoDialog
+            Assert.Equal(EventKind.Init, load.GetKey());              // DataSourceEditor2, TransformEditorWindow
+            Assert.Equal(EventKind.Initialized, load.GetKey());       // ObservationDataPage, PointEditDialog
+        }
+
+        [Fact]
+        public void ANewSourceInAGroupIsTheMessageThePagesWaitForUnderTheirNames()
+        {
+            // PageBase.SetSource sends SourceChanged when a group's selector fills its slot.
+            BuildNode changed = new BuildNode(EventKind.SourceChanged);
+            Assert.Equal(EventKind.SourcesChanged, changed.GetKey());     // PointSettingsWindow
+            Assert.Equal(EventKind.DataSourceChanged, changed.GetKey());  // ColumnFilterPage
         }
 
         [Fact]
@@ -62,8 +74,9 @@ namespace Zalsatra.Tests.ViewsB
         {
             // SetChecked sends CheckChanged, which the pages' click branches must not take for a
             // click (PointIdDialog unchecks the partner box inside its click branch); a list sends
-            // SelectionChanged; ma_4120_0102_1.ElementSearch tests all three beside DoubleClick.
-            EventKind[] kinds = { EventKind.Click, EventKind.CheckChanged, EventKind.SelectionChanged, EventKind.DoubleClick, EventKind.Refresh, EventKind.Load, EventKind.Confirm, EventKind.Cancel };
+            // SelectionChanged; ma_4120_0102_1.ElementSearch tests all three beside DoubleClick;
+            // TransformEditorWindow tests SourceChanged beside SelectionChanged and Reload.
+            EventKind[] kinds = { EventKind.Click, EventKind.CheckChanged, EventKind.SelectionChanged, EventKind.DoubleClick, EventKind.Refresh, EventKind.Load, EventKind.Confirm, EventKind.Cancel, EventKind.SourceChanged, EventKind.Reload };
             Assert.Equal(kinds.Length, new System.Collections.Generic.HashSet<EventKind>(kinds).Count);
         }
     }
