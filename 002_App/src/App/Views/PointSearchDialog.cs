@@ -1,7 +1,6 @@
 namespace App.Views {
-    public sealed class PointSearchDialog : SearchDialogBase, System.Windows.Markup.IComponentConnector {
+    public sealed partial class PointSearchDialog : SearchDialogBase {
         internal Traverse.TraverseLeg Selection;
-        private bool contentLoaded;
         private readonly string title = CacheDecoder.LookupString(1405724796);
         private System.Collections.Generic.List<Traverse.Match> matches = new System.Collections.Generic.List<Traverse.Match>();
         private System.Collections.Generic.List<Traverse.Match> selected = new System.Collections.Generic.List<Traverse.Match>();
@@ -139,26 +138,10 @@ namespace App.Views {
             Traverse.ApplySelection(GetDataSources()[0], Selection, selected, args);
             return ResultCode.Ok;
         }
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent() {
-            if (contentLoaded) {
-                return;
-            }
-            contentLoaded = true;
-            System.Uri resourceLocator = new System.Uri(CacheDecoder.LookupString(1405724741), System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocator);
-        }
         [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         [System.Diagnostics.DebuggerNonUserCode]
         internal System.Delegate CreateEventDelegate(System.Type delegateType, string handler) {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            contentLoaded = true;
         }
         internal sealed class SearchDialogKeys : KeyHolderBase {
             public SearchDialogKeys() {
