@@ -3,7 +3,7 @@ using System;
 
 namespace App.Views
 {
-    public sealed class DataSourceViewer : DialogBase, System.Windows.Markup.IComponentConnector
+    public sealed partial class DataSourceViewer : DialogBase
     {
         #region XTOR
 
@@ -206,8 +206,6 @@ namespace App.Views
 
         private StationCalculator calculator = new StationCalculator();
 
-        private bool contentLoaded;
-
         #endregion Methods
 
         internal sealed class FieldBindings : ControlBindingBase
@@ -222,23 +220,6 @@ namespace App.Views
         #region IComponentConnector
 
         /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(ResourceLookup.Lookup(1405722953), System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-
-        /// <summary>
         /// XamlLoadHelper Helper
         /// </summary>
         [System.Diagnostics.DebuggerNonUserCode()]
@@ -246,17 +227,6 @@ namespace App.Views
         internal System.Delegate CreateEventHandler(System.Type delegateType, System.String handler)
         {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        /// <summary>
-        /// IComponentConnector.Connect
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            this.contentLoaded = true;
         }
 
         #endregion IComponentConnector
