@@ -6,10 +6,9 @@ using Size = System.Drawing.Size;
 
 namespace App.Views
 {
-	public sealed class InfoDialog : DialogPageBase, System.Windows.Markup.IComponentConnector
+	public sealed partial class InfoDialog : DialogPageBase
 	{
 		private readonly string pageTitle;
-		private bool contentLoaded = false;
 		private readonly string pageKey = CacheDecoder.LookupString(1405755386);
 
 		public InfoDialog()
@@ -77,23 +76,6 @@ namespace App.Views
 			return ResultCode.HeightLineOffset_Form;
 		}
 
-		[System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        public void InitializeComponent() {
-            if (this.contentLoaded) {
-                return;
-            }
-            this.contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405755183), System.UriKind.Relative);            
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-        
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            this.contentLoaded = true;
-        }
 		private sealed class FieldKeys : KeyHolderBase
 		{
 			internal static readonly ControlGroup MainGroup = new ControlGroup(0);
