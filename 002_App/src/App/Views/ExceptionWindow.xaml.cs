@@ -8,16 +8,13 @@ using App.Views;
 using Zalsatra.Core;
 
 namespace App.Views {
-    public sealed class ErrorDialog : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd, System.Windows.Markup.IComponentConnector {
+    public sealed partial class ErrorDialog : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd {
 	    private readonly string title = string.Empty;
         private static readonly ControlGroup textGroup = new ControlGroup(0);
         private static readonly ControlGroup buttonGroup = new ControlGroup(30);
         private static readonly ControlBinding messageField = new ControlBinding(ErrorDialog.textGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
         private static readonly ControlBinding detailsField = new ControlBinding(ErrorDialog.textGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit2);
         private static readonly ControlBinding closeButton = new ControlBinding(ErrorDialog.buttonGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button1);
-        internal System.Windows.Controls.Image errorImage;
-        internal System.Windows.Controls.Expander detailsExpander;
-        private bool contentLoaded = false;
         public ErrorDialog() {
             base.Background = Brushes.White;
             InitializeComponent();
@@ -54,33 +51,10 @@ namespace App.Views {
         internal override ResultCode __na5bc219ef0793034d1f8e6c3(BuildNode l) {
             return ResultCode.Close;
         }
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        public void InitializeComponent() {
-            if (contentLoaded) return;
-            contentLoaded = true;
-            System.Uri l = new System.Uri(CacheDecoder.LookupString(1405724608), System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, l);
-        }
-
         [System.Diagnostics.DebuggerNonUserCode]
         [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
         internal System.Delegate CreateHandler(System.Type l, string m) {
             return System.Delegate.CreateDelegate(l, this, m);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "6.0.10.0")]
-        void System.Windows.Markup.IComponentConnector.Connect(int l, object m) {
-            switch (l) {
-                case 1: this.errorImage = (System.Windows.Controls.Image) m;
-                    return;
-                case 2: this.detailsExpander = (System.Windows.Controls.Expander) m;
-                    return;
-                default: this.contentLoaded = true;
-                    return;
-            }
         }
     }
 }
