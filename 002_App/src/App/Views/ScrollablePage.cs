@@ -5,7 +5,7 @@ using System.CodeDom.Compiler;
 
 namespace App.Views
 {
-    public sealed class ScrollablePage : PointListViewModel, System.Windows.Markup.IComponentConnector
+    public sealed partial class ScrollablePage : PointListViewModel
     {
         public delegate void PageCallback();
 
@@ -57,37 +57,11 @@ namespace App.Views
             scrollViewer.Width = this.ActualWidth;
             scrollViewer.Height = this.ActualHeight;
         }
-        bool contentLoaded = false;
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(CacheDecoder.LookupString(1405759874), System.UriKind.Relative);
-
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
         [GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         internal System.Delegate CreateEventDelegate(System.Type delegateType, string handler)
         {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [GeneratedCodeAttribute("PresentationBuildTasks", "6.0.10.0")]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            this.contentLoaded = true;
         }
     }
 }
