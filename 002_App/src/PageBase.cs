@@ -4089,6 +4089,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         PopulateControls(node);
         UpdateControlStates(node);
         RefreshFields(node);
+        LoadFromModel(node);
         Dispatch(node);
     }
 
@@ -4109,6 +4110,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         HandleButtonMessage(node);
         HandleCommand(node);
         HandleControlEvent(node);
+        HandleElementAction(node);
         HandleEvent(node);
         HandleInput(node);
         HandleItemChanged(node);

@@ -22,6 +22,7 @@ namespace Zalsatra.Tests.ViewsB
             Assert.Equal(EventKind.ValueChanged, click.GetKey());     // ConnectedView (its tab pages), TriangleSolverPage
             Assert.Equal(EventKind.Pressed, click.GetKey());          // ObservationDataPage
             Assert.Equal(EventKind.uiElementPropChanged, click.GetKey()); // DataSourceViewer
+            Assert.Equal(EventKind.MethodRibbon, click.GetKey());     // SelectionWindow
         }
 
         [Fact]
@@ -46,6 +47,7 @@ namespace Zalsatra.Tests.ViewsB
             Assert.Equal(EventKind.Loaded, load.GetKey());            // PolarMeasurementDialog, PointEditor, InfoDialog
             Assert.Equal(EventKind.Init, load.GetKey());              // DataSourceEditor2, TransformEditorWindow
             Assert.Equal(EventKind.Initialized, load.GetKey());       // ObservationDataPage, PointEditDialog
+            Assert.Equal(EventKind.Opened, load.GetKey());            // PointSearchDialog
         }
 
         [Fact]
