@@ -31,4 +31,15 @@ public sealed class FileSettings : ConfigurableItem
         get { return lastExportFolder; }
         set { lastExportFolder = value; }
     }
+
+    /// <summary>
+    /// A load that finds no folder stored (it reads an empty path) keeps the documents folder.
+    /// </summary>
+    public override void OnAfterLoad()
+    {
+        if (Zalsatra.Core.Io.GPathCommonBase.IsNullOrEmpty(lastOpenFolder))
+        {
+            lastOpenFolder = new PathName(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments));
+        }
+    }
 }

@@ -38,4 +38,15 @@ public sealed class PathSettings : ConfigurableItem
         get { return lastLevellingFormat; }
         set { lastLevellingFormat = value; }
     }
+
+    /// <summary>
+    /// A load that finds no folder stored (it reads an empty path) keeps the documents folder.
+    /// </summary>
+    public override void OnAfterLoad()
+    {
+        if (Zalsatra.Core.Io.GPathCommonBase.IsNullOrEmpty(lastImportDirectory))
+        {
+            lastImportDirectory = new PathName(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments));
+        }
+    }
 }
