@@ -254,10 +254,18 @@ public sealed class FileHandle : IDisposable
 		return Open(FileAccess.Write, FileMode.Create, LogWriterMode.Default);
 	}
 
-	/// <summary>Opens the file for writing as a new, empty file.</summary>
+	/// <summary>Checks that the file can be written as a new file: it is created and let go again,
+	/// so that a format that writes the file by its path (the Excel template's copy) finds no file
+	/// there; the first write opens it anew.</summary>
 	public bool Prepare()
 	{
-		return xhl();
+		if (!xhl())
+		{
+			return false;
+		}
+		Close();
+		File.Delete(this.path.GetPath());
+		return true;
 	}
 
 	/// <summary>Opens the file read and write and keeps others from writing it.</summary>
@@ -335,6 +343,10 @@ public sealed class FileHandle : IDisposable
 	{
 		if (this.writer == null && this.access != FileAccess.Read)
 		{
+			if (this.stream == null)
+			{
+				xhl();
+			}
 			this.writer = new StreamWriter(this.stream, this.encoding, 4096, true);
 		}
 		return this.writer;

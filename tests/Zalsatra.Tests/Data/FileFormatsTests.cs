@@ -146,7 +146,7 @@ namespace Zalsatra.Tests.Data
             point.SetPntCode(new GPntCode("žluťoučký"));
             GPathName path = NewFile("export.txt");
 
-            // RunExport's order: the file is opened, then given the format's encoding, then the
+            // RunExport's order: the file is checked, then given the format's encoding, then the
             // point's line is written.
             using (FileHandle file = new FileHandle(path))
             {
