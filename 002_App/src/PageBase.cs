@@ -4050,7 +4050,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             InitializeData(mode) &&
             InitializeMeasurement(mode) &&
             InitializeSources(mode) &&
-            LoadDefaults(mode) &&
             HandleLevellingAction(mode) &&
             LoadCoordinates(mode) &&
             TryLoadPolar(mode) &&
@@ -4105,6 +4104,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             return;
         }
         DispatchInput(node);
+        ApplyCalculation(node);
+        CommitOrientation(node);
         HandleAction(node);
         HandleButtonClick(node);
         HandleButtonMessage(node);
@@ -4118,7 +4119,9 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         HandleMessage(node);
         HandleMouse(node);
         HandleNotification(node);
+        HandleOffsetPerpClick(node);
         HandleResetCommand(node);
+        HandleSelection(node);
         HandleStateChange(node);
         HandleUpdate(node);
         HandleUserAction(node);
@@ -4131,6 +4134,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         OnDataChanged(node);
         OnEvent(node);
         OnInputChanged(node);
+        OnInputEvent(node);
         OnKeyEvent(node);
         OnMessage(node);
         OnRowsChanged(node);
@@ -4141,6 +4145,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         OnUpdateState(node);
         OnValueChanged(node);
         ProcessCommand(node);
+        UpdateLookupField(node);
         ApplyDefaultBehavior(node);
         UpdatePage();
     }
@@ -4212,6 +4217,17 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// KeepOpen, NeedMore, Continue and Retry keep the page open, every other result closes it. A
     /// modal page closes with its dialog result: true, or false for Cancel.
     /// </summary>
+    private bool shownAsDialog;
+
+    /// <summary>
+    /// Shows the page as a modal dialog: its confirmation then ends it with its dialog result.
+    /// </summary>
+    public new bool? ShowDialog()
+    {
+        shownAsDialog = true;
+        return base.ShowDialog();
+    }
+
     internal ResultCode ConfirmPage(BuildNode node)
     {
         if (!ExecuteInput(node))
@@ -4230,7 +4246,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         OnFinish(node);
         if (result != ResultCode.KeepOpen && result != ResultCode.NeedMore && result != ResultCode.Continue && result != ResultCode.Retry)
         {
-            if (System.Windows.Interop.ComponentDispatcher.IsThreadModal)
+            if (shownAsDialog)
             {
                 DialogResult = result != ResultCode.Cancel;
             }
@@ -4343,12 +4359,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// Run hooks: read what the save hooks do not, then compute (most run the page's model); false
     /// stops the run.
     /// </summary>
-    private static readonly string[] runHooks = { "CaptureTarget", "TryApply", "BuildPointId", "HandleApply", "IsValid", "TryPickDistance", "TryValidateEdit", "TryUpdateSelection", "ValidateAndRefresh", "CanExecute", "BindAndRun", "CanAcceptInput", "CanHandle", "CanHandleInput", "CanProcess", "ForwardInput", "HandleAppend", "HandlePointerEvent", "HandleReset", "HitTest", "LoadValues", "OnBegin", "OnPageEntered", "OnRowChanged", "ProcessInput", "Recalculate", "RefreshPointState" };
+    private static readonly string[] runHooks = { "CaptureTarget", "TryApply", "BuildPointId", "HandleApply", "IsValid", "TryPickDistance", "TryValidateEdit", "TryUpdateSelection", "ValidateAndRefresh", "TryCommit", "CanExecute", "BindAndRun", "CanAcceptInput", "CanHandle", "CanHandleInput", "CanProcess", "ForwardInput", "HandleAppend", "HandlePointerEvent", "HandleReset", "HitTest", "LoadValues", "OnBegin", "OnPageEntered", "OnRowChanged", "ProcessInput", "Recalculate", "RefreshPointState" };
 
     /// <summary>
     /// Result hooks: show (and store) the result of a successful run.
     /// </summary>
-    private static readonly string[] resultHooks = { "DrawPreview", "ExportResults", "OnEnd", "OnPointAccepted", "PublishResults", "RefreshDisplay", "RefreshDistance", "RefreshGrid", "RefreshResults", "RenderOutput", "ShowAngles", "StoreOffsetResult", "UpdateCalculatedResult", "UpdateEmptyStates", "UpdateOutputs", "UpdateResultView", "UpdateValues" };
+    private static readonly string[] resultHooks = { "DrawOrientation", "DrawPreview", "ExportResults", "OnEnd", "OnPointAccepted", "PublishResults", "RefreshDisplay", "RefreshDistance", "RefreshGrid", "RefreshResults", "RefreshSignal", "RefreshSummary", "RenderOutput", "ShowAngles", "StoreOffsetResult", "UpdateCalculatedResult", "UpdateEmptyStates", "UpdateGraph", "UpdateOutputs", "UpdateResultView", "UpdateValues" };
 
     /// <summary>
     /// Runs the hooks of the list that the page overrides, in order; false as soon as a bool hook

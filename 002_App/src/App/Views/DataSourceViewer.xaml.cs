@@ -99,7 +99,7 @@ namespace App.Views
                     view.ShowDialog();
                 }
             }
-            else if (l.GetKey() == EventKind.uiButtonClicked)
+            else if (l.GetKey() == EventKind.SourceChanged)
             {
                 Boolean b1 = (GetBoundSource(FieldBindings.MeasClassKey) != null);
                 SetEnabled(FieldBindings.OkButtonBinding, b1, Strings.MissingSourceHint());

@@ -189,7 +189,7 @@ namespace App.Views
             newItem.SetDistance(distance);
             GetPoints().GetEntries().Insert(position, newItem);//da do pointlistu obyejkt
             _pointView.SetFlagsAndIndex(-1);
-            PostEvent(new BuildNode(EventKind.Confirm));
+            Dispatcher.BeginInvoke(new System.Action(() => RequestRefresh(null)));
             // The row after the inserted item gets selected, so the next add goes in after the new
             // point.
             _pointView.SetFlagsAndIndex(position + 1);
