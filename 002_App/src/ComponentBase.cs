@@ -16,6 +16,22 @@ public partial class ComponentBase : FieldFormWindow
         PointId,
     }
 
+    private bool shownAsDialog;
+
+    /// <summary>
+    /// Shows the window as a modal dialog: a page's confirmation then ends it with its dialog result.
+    /// </summary>
+    public new bool? ShowDialog()
+    {
+        shownAsDialog = true;
+        return base.ShowDialog();
+    }
+
+    public bool IsShownAsDialog()
+    {
+        return shownAsDialog;
+    }
+
     /// <summary>
     /// The name the window's layout is stored under: one layout per window class.
     /// </summary>

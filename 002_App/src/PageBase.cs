@@ -4217,17 +4217,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// KeepOpen, NeedMore, Continue and Retry keep the page open, every other result closes it. A
     /// modal page closes with its dialog result: true, or false for Cancel.
     /// </summary>
-    private bool shownAsDialog;
-
-    /// <summary>
-    /// Shows the page as a modal dialog: its confirmation then ends it with its dialog result.
-    /// </summary>
-    public new bool? ShowDialog()
-    {
-        shownAsDialog = true;
-        return base.ShowDialog();
-    }
-
     internal ResultCode ConfirmPage(BuildNode node)
     {
         if (!ExecuteInput(node))
@@ -4246,7 +4235,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         OnFinish(node);
         if (result != ResultCode.KeepOpen && result != ResultCode.NeedMore && result != ResultCode.Continue && result != ResultCode.Retry)
         {
-            if (shownAsDialog)
+            if (IsShownAsDialog())
             {
                 DialogResult = result != ResultCode.Cancel;
             }
