@@ -292,8 +292,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 {
                     BuildNode node = new BuildNode(EventKind.Recalculate, Modifiers2.Explicit);
                     node.SetSource(binding);
-                    ExecuteInput(node);
-                    UpdatePage();
+                    RequestRefresh(node);
                 }
                 else if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCancel)
                 {
@@ -2680,7 +2679,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     #endregion
 
-    #region other hooks: Page information and actions; plain virtuals for the pages' overrides (the page's own code calls some itself). The page's life runs HandleMouse and HandleControlEvent with the messages, OnActivate(BuildNode) among the save hooks where a page overrides it, the calculation hooks that its lists name (clearHooks, runHooks, resultHooks), ApplyDefaultVisibility, UpdateControlStates and RefreshFields on loading, OnSettingToggled on a check box's click, ResetFields on the Clear button, and RefreshFields and HandleRequest on closing.
+    #region other hooks: Page information and actions; plain virtuals for the pages' overrides (the page's own code calls some itself). The page's life runs some of them: the ones that Dispatch names with the messages, OnActivate(BuildNode) among the save hooks where a page overrides it, the calculation hooks that its lists name (clearHooks, runHooks, resultHooks), the ones that LoadPage names on loading, OnSettingToggled on a check box's click, ResetFields on the Clear button, and RefreshFields and HandleRequest on closing.
 
     internal virtual void ApplyBindings(BuildNode l)
     {
@@ -4226,9 +4225,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         ResultCode result = ResultCode.Close;
         foreach (string name in finishHooks)
         {
-            if (IsOverridden(name))
+            MethodInfo hook = GetOverriddenHook(name);
+            if (hook != null)
             {
-                result = (ResultCode)GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(BuildNode) }, null).Invoke(this, new object[] { node });
+                result = (ResultCode)hook.Invoke(this, new object[] { node });
             }
         }
         CommitSettings(node);
@@ -4363,7 +4363,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     {
         foreach (string name in names)
         {
-            if (IsOverridden(name) && GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(BuildNode) }, null).Invoke(this, new object[] { node }) is false)
+            MethodInfo hook = GetOverriddenHook(name);
+            if (hook != null && hook.Invoke(this, new object[] { node }) is false)
             {
                 return false;
             }
@@ -4377,8 +4378,16 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     private bool IsOverridden(string name)
     {
+        return GetOverriddenHook(name) != null;
+    }
+
+    /// <summary>
+    /// The page's own override of the hook of that name taking the message, or null.
+    /// </summary>
+    private MethodInfo GetOverriddenHook(string name)
+    {
         MethodInfo method = GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(BuildNode) }, null);
-        return method != null && method.DeclaringType != typeof(PageBase);
+        return method != null && method.DeclaringType != typeof(PageBase) ? method : null;
     }
 
     /// <summary>
