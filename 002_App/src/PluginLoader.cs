@@ -39,7 +39,7 @@ public sealed partial class PluginLoader : CodeGroup
       validator = Activator.CreateInstance(type) as IPointValidator;
       foreach (BindingDescriptor descriptor in validator.GetMessage().orq())
       {
-        if (descriptor.IsValid() && (descriptor.GetContentsType() & contentsTypes) != 0 && (descriptor.GetKind2() & loadMode) != 0)
+        if (Offers(descriptor, contentsTypes, loadMode))
         {
           descriptor.SetValueType2(type);
           descriptor.SetConverter(validator.GetMessage());
@@ -48,6 +48,15 @@ public sealed partial class PluginLoader : CodeGroup
       }
     }
     GetEntries().Sort(new ItemComparer());
+  }
+
+  /// <summary>
+  /// Whether a format's descriptor is offered for the content types and the load mode: valid, and
+  /// sharing a bit with both.
+  /// </summary>
+  internal static bool Offers(BindingDescriptor descriptor, GDataSource.DataContentsTypes contentsTypes, LoadMode loadMode)
+  {
+    return descriptor.IsValid() && (descriptor.GetContentsType() & contentsTypes) != 0 && (descriptor.GetKind2() & loadMode) != 0;
   }
 
   public LoadMode GetMode()

@@ -29,12 +29,13 @@ namespace Zalsatra.Tests.Data
             Zalsatra.Tests.Calc.ProgramStart.Register();
         }
 
-        // PluginLoader's test of a format for a list of the given contents and a load mode.
+        // Whether PluginLoader offers one of the format's descriptors for a list of the given
+        // contents and a load mode (its constructor's own test, without its scan of the assembly).
         static bool Offered(IPointValidator format, GDataSource.DataContentsTypes contents, PluginLoader.LoadMode mode)
         {
             foreach (BindingDescriptor descriptor in format.GetMessage().orq())
             {
-                if (descriptor.IsValid() && (descriptor.GetContentsType() & contents) != 0 && (descriptor.GetKind2() & mode) != 0)
+                if (PluginLoader.Offers(descriptor, contents, mode))
                     return true;
             }
             return false;
