@@ -22,7 +22,7 @@ namespace Zalsatra.Tests.Core
             QuietReporter.Install();
         }
 
-        private static GMeasData Meas(long id, bool station)
+        internal static GMeasData Meas(long id, bool station)
         {
             var m = new GMeasData();
             m.SetPntId(new GPntId(id));

@@ -21,14 +21,6 @@ namespace Zalsatra.Tests.Core
             QuietReporter.Install();
         }
 
-        private static GMeasData Meas(long id, bool station)
-        {
-            var m = new GMeasData();
-            m.SetPntId(new GPntId(id));
-            m.SetAttribute(DataObjectAttributes.Station, station);
-            return m;
-        }
-
         // Stations are the ids below 10, each followed by its targets.
         private static GDataSource NewPolarList(GPathName file, params long[] ids)
         {
@@ -38,7 +30,7 @@ namespace Zalsatra.Tests.Core
             GDataSource source = DataSourceManager.CreateDataSource(context);
             Assert.True(source.GetEngine().TryExport(file, GDataSource.DataContentsTypes.Polar, source));
             for (int i = 0; i < ids.Length; i++)
-                source.InsertObject(Meas(ids[i], ids[i] < 10), null, new StorageIndex(i), GDataSource.SourceKind.PointId);
+                source.InsertObject(DataSourceTests.Meas(ids[i], ids[i] < 10), null, new StorageIndex(i), GDataSource.SourceKind.PointId);
             return source;
         }
 
@@ -78,10 +70,10 @@ namespace Zalsatra.Tests.Core
         {
             GPathName path = NewFile();
             GDataSource source = NewPolarList(path, 1, 11, 2, 12);
-            GMeasData selected = Meas(13, false);
+            GMeasData selected = DataSourceTests.Meas(13, false);
             selected.SetAttribute(DataObjectAttributes.Selected, true);
 
-            Assert.Equal(2, source.InsertObjects(new List<GDataObject> { selected, Meas(14, false) }, new StorageIndex(2), GDataSource.SourceKind.Default).GetValue());
+            Assert.Equal(2, source.InsertObjects(new List<GDataObject> { selected, DataSourceTests.Meas(14, false) }, new StorageIndex(2), GDataSource.SourceKind.Default).GetValue());
 
             Assert.Equal("1 11 13 14 2 12", Walk(source));
             Assert.Equal(1, source.CountItems(DataScope.Selected));
