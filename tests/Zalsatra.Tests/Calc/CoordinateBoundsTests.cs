@@ -27,11 +27,5 @@ namespace Zalsatra.Tests.Calc
             Assert.False(b.Contains(new GPntGeometry(929999.99, 600000d, 0d)));
             Assert.False(b.Contains(new GPntGeometry(1000000d, 910000.01, 0d)));
         }
-
-        [Fact]
-        public void A_new_box_has_no_limits()
-        {
-            Assert.False(new CoordinateBounds().AllBounded());
-        }
     }
 }

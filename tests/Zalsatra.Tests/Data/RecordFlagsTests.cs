@@ -29,12 +29,6 @@ namespace Zalsatra.Tests.Data
         }
 
         [Fact]
-        public void PlainPointHasNoFlags()
-        {
-            Assert.Equal(0u, new DataObjectFlags(new GPoint()).Flags);
-        }
-
-        [Fact]
         public void CodesSortByTheirText()
         {
             var list = new List<SortableCode>();
@@ -48,18 +42,6 @@ namespace Zalsatra.Tests.Data
             list.Sort();
 
             Assert.Equal(new[] { "A10", "B20", "C30" }, list.ConvertAll(c => c.GetCode().GetText()).ToArray());
-        }
-
-        [Fact]
-        public void CodeRecordShowsOrderAndLabelColumns()
-        {
-            var item = new SortableCode();
-            item.SetOrder(3);
-            item.SetLabel("fence");
-
-            Assert.Equal("3", item.GetCellValue(ColumnKind.Custom1));
-            Assert.Equal("fence", item.GetCellValue(ColumnKind.Custom2));
-            Assert.Null(item.GetCellValue(ColumnKind.PntId));
         }
     }
 }

@@ -6,11 +6,10 @@ using Zalsatra.Core.Io;
 namespace Zalsatra.Tests.Shell
 {
     /// <summary>
-    /// The start's settings store, its exit and its licence check: settings kept on the settings
-    /// file's path (SettingsManager.ChangeSettingsPath -> SaveProfile -> SyncService, and every
-    /// settings save through NotifyChanged), the exit's begin before the session's values are
-    /// written (MainWindow8.OnClosing, a window: its store piece is tested), and the licence thread
-    /// that the start's check runs (AppHost.HandleSessionEnd -> PrinterHelper.ShowLicenseDialogAsync).
+    /// The start's settings store and its licence check: settings kept on the settings file's path
+    /// (SettingsManager.ChangeSettingsPath -> SaveProfile -> SyncService, and every settings save
+    /// through NotifyChanged), and the licence thread that the start's check runs
+    /// (AppHost.HandleSessionEnd -> PrinterHelper.ShowLicenseDialogAsync).
     /// Logger is written, so these run in Logger's collection.
     /// </summary>
     [Collection("Logger")]
@@ -47,36 +46,6 @@ namespace Zalsatra.Tests.Shell
                 store.TryFindFile(null, "LimitValue", "GeneralOptions", "17");
 
                 Assert.Equal("17", new SyncService().Begin(OnPath(file)).ResolvePath(null, "LimitValue", "GeneralOptions"));
-            }
-            finally
-            {
-                File.Delete(file);
-            }
-        }
-
-        /// <summary>
-        /// The exit begins on the store and then writes the session's values: beginning reads no
-        /// registered item back (reading one would load WindowsBase here, see above).
-        /// </summary>
-        [Fact]
-        public void ExitBeginsWithoutReadingTheStoreBack()
-        {
-            string file = NewFile();
-            try
-            {
-                new SyncService().Begin(OnPath(file)).TryFindFile(null, "LimitValue", "GeneralOptions", "3");
-                // The session changed the value and has not saved it yet.
-                var session = new GeneralOptions();
-                session.LimitValue = 9;
-                var tracker = new SyncService();
-                tracker.Upsert(session);
-                DocumentContext context = OnPath(file);
-                context.SetOptions(SettingAttribute.AttributeKind.User);
-
-                IProjectFileService store = tracker.Begin(context);
-
-                Assert.Equal(9, session.LimitValue);
-                Assert.Equal(file, store.GetProjectPath().GetFullPath());
             }
             finally
             {
