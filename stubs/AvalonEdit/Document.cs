@@ -35,7 +35,6 @@ namespace ICSharpCode.AvalonEdit.Document
         public int Offset { get; }
         public int Length { get; }
         public int DelimiterLength { get; }
-        public int TotalLength => Length + DelimiterLength;
         public int EndOffset => Offset + Length;
         public bool IsDeleted { get; internal set; }
     }

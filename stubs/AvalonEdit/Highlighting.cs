@@ -1,6 +1,5 @@
 // Stand-in for ICSharpCode.AvalonEdit.Highlighting and .Xshd (AvalonEdit syntax highlighting, not
-// served here): a definition loaded from an .xshd file keeps its name and its named colours.
-using System.Collections.Generic;
+// served here): a definition loaded from an .xshd file keeps its name.
 using System.Xml;
 
 namespace ICSharpCode.AvalonEdit.Highlighting
@@ -21,12 +20,11 @@ namespace ICSharpCode.AvalonEdit.Highlighting.Xshd
     public sealed class XshdDefinition : IHighlightingDefinition
     {
         public string Name { get; internal set; }
-        public IDictionary<string, string> Colors { get; } = new Dictionary<string, string>();
     }
 
     public static class HighlightingLoader
     {
-        /// <summary>Reads the SyntaxDefinition name and its Color elements (name, foreground).</summary>
+        /// <summary>Reads the SyntaxDefinition name.</summary>
         public static IHighlightingDefinition Load(XmlReader reader, HighlightingManager manager)
         {
             var definition = new XshdDefinition();
@@ -36,8 +34,6 @@ namespace ICSharpCode.AvalonEdit.Highlighting.Xshd
                     continue;
                 if (reader.LocalName == "SyntaxDefinition")
                     definition.Name = reader.GetAttribute("name");
-                else if (reader.LocalName == "Color" && reader.GetAttribute("name") != null)
-                    definition.Colors[reader.GetAttribute("name")] = reader.GetAttribute("foreground");
             }
             return definition;
         }

@@ -25,7 +25,6 @@ namespace DdeNet.Server
         public string Service { get; }
         public string Topic { get; }
         public IntPtr Handle { get; }
-        public object Tag { get; set; }
     }
 
     /// <summary>A DDE service: a subclass answers connects, executes, pokes, requests and advises.</summary>
@@ -38,7 +37,6 @@ namespace DdeNet.Server
             private ExecuteResult(int code) { this.code = code; }
             public static readonly ExecuteResult Processed = new ExecuteResult(1);
             public static readonly ExecuteResult NotProcessed = new ExecuteResult(0);
-            public static readonly ExecuteResult TooBusy = new ExecuteResult(2);
             public override bool Equals(object o) => o is ExecuteResult r && r.code == code;
             public override int GetHashCode() => code;
             public static bool operator ==(ExecuteResult a, ExecuteResult b) => a.code == b.code;
@@ -52,7 +50,6 @@ namespace DdeNet.Server
             private PokeResult(int code) { this.code = code; }
             public static readonly PokeResult Processed = new PokeResult(1);
             public static readonly PokeResult NotProcessed = new PokeResult(0);
-            public static readonly PokeResult TooBusy = new PokeResult(2);
             public override bool Equals(object o) => o is PokeResult r && r.code == code;
             public override int GetHashCode() => code;
             public static bool operator ==(PokeResult a, PokeResult b) => a.code == b.code;
