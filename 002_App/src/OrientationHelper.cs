@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Controls.Primitives;
 using App.Views;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
@@ -30,6 +31,18 @@ public static class OrientationHelper
             view.BuildOptionItems(adjustment);
             component.RegisterBinding(new ControlBinding(listGroup, PointListField.PolarOrientation), view);
             component.GetAdjustments().Add(adjustment);
+            // The add button of the list group adds the observation typed in the group's fields to
+            // the list, and its remove button removes the chosen row.
+            foreach (PointListField type in new[] { PointListField.BtnAddOrientation, PointListField.BtnAdd })
+            {
+                if (DialogHelper.FindElementByGroup(component, listGroup, type) is ButtonBase add)
+                    add.Click += view.OnButtonAdd;
+            }
+            foreach (PointListField type in new[] { PointListField.BtnRemoveOrientation, PointListField.BtnRemove })
+            {
+                if (DialogHelper.FindElementByGroup(component, listGroup, type) is ButtonBase remove)
+                    remove.Click += view.OnDeleteClick;
+            }
         }
         else
         {
