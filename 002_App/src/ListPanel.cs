@@ -105,11 +105,19 @@ public class ListPanel : UserControl
         headerInfo = value;
     }
 
+    private ItemCollectionView laidOut;
+
     /// <summary>
-    /// Lays out the columns of the collection in the grid, for the window the panel is in.
+    /// Lays out the columns of the collection in the grid, for the window the panel is in, once
+    /// for each collection (PointListView2 calls this again each time it refills its rows).
     /// </summary>
     public void OnInitialized()
     {
+        if (laidOut == GetColumns())
+        {
+            return;
+        }
+        laidOut = GetColumns();
         grid.Attach(Window.GetWindow(this) as ComponentBase, this, GetColumns());
     }
 
