@@ -45,7 +45,8 @@ public sealed class SyncService
 	}
 
 	/// <summary>
-	/// Reads every registered item from the context's store (Begin).
+	/// Writes every registered item that is marked modified (NotifyChanged) to the context's store
+	/// (Begin) and reads the others from it.
 	/// </summary>
 	public void Synchronize(DocumentContext context)
 	{
@@ -57,7 +58,14 @@ public sealed class SyncService
 		}
 		foreach (ConfigurableItem item in snapshot)
 		{
-			ApplyProperties(context, store, item);
+			if (item.IsModified())
+			{
+				NotifyChanged(item, context);
+			}
+			else
+			{
+				ApplyProperties(context, store, item);
+			}
 		}
 	}
 
