@@ -87,10 +87,8 @@ internal sealed class CommandBindings
             Descriptors.Probe09, new ExecutedRoutedEventHandler(Redo_Executed), CanExecuteRedo, (Key.Y), ModifierKeys.Control);
         l.AddCommandBinding(
             Descriptors.Probe11, new ExecutedRoutedEventHandler(Copy_Executed), CanExecuteCopy, (Key.C), ModifierKeys.Control);
-        // This shares Ctrl+C with the plain copy command bound just above, so the same gesture is
-        // registered on two commands and the keystroke does not reach both of them.
         l.AddCommandBinding(
-            Descriptors.Probe12, new ExecutedRoutedEventHandler(CopySpecial_Executed), CanExecuteCopy, (Key.C), ModifierKeys.Control);
+            Descriptors.Probe12, new ExecutedRoutedEventHandler(CopySpecial_Executed), CanExecuteCopy, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
             Descriptors.Probe13, new ExecutedRoutedEventHandler(CopyAll_Executed), CanExecuteCopy, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
