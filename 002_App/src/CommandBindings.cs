@@ -625,8 +625,7 @@ internal sealed class CommandBindings
     private void DatabaseSettings_Executed(object s, RoutedEventArgs e)
     {
         AppHost.OnExecutedCommand(s, e);
-        Views.MainWindow6 window = new Views.MainWindow6();
-        window.ShowDialog();
+        new ConfigPage().ShowDialog();
     }
     private void Synchronize_Executed(object s, RoutedEventArgs e)
     {
