@@ -991,6 +991,7 @@ internal sealed class CommandBindings
             if (AppHost.CurrentDataSource.IsCoordinates())
             {
                 PointEditor editor = new PointEditor();
+                editor.SetDataSource(AppHost.CurrentDataSource);
                 editor.Show();
                 return;
             }
