@@ -1066,7 +1066,14 @@ internal sealed class CommandBindings
         if (command == null) { return; }
         try
         {
-            (Activator.CreateInstance(command.GetWindowType()) as ComponentBase).Show();
+            ComponentBase window = Activator.CreateInstance(command.GetWindowType()) as ComponentBase;
+            // The polar measurement tool gets the list and its store as Edit measurement gives them.
+            if (window is PolarMeasurementDialog polarDialog && AppHost.GetDataSourceHost() is CollectionDocument document && AppHost.CurrentDataSource.IsPolarOnly())
+            {
+                polarDialog.Storage = document;
+                polarDialog.SetDataSource(AppHost.CurrentDataSource);
+            }
+            window.Show();
         }
         catch (Exception ex)
         {
