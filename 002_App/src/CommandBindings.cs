@@ -87,10 +87,8 @@ internal sealed class CommandBindings
             Descriptors.Probe09, new ExecutedRoutedEventHandler(Redo_Executed), CanExecuteRedo, (Key.Y), ModifierKeys.Control);
         l.AddCommandBinding(
             Descriptors.Probe11, new ExecutedRoutedEventHandler(Copy_Executed), CanExecuteCopy, (Key.C), ModifierKeys.Control);
-        // This shares Ctrl+C with the plain copy command bound just above, so the same gesture is
-        // registered on two commands and the keystroke does not reach both of them.
         l.AddCommandBinding(
-            Descriptors.Probe12, new ExecutedRoutedEventHandler(CopySpecial_Executed), CanExecuteCopy, (Key.C), ModifierKeys.Control);
+            Descriptors.Probe12, new ExecutedRoutedEventHandler(CopySpecial_Executed), CanExecuteCopy, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
             Descriptors.Probe13, new ExecutedRoutedEventHandler(CopyAll_Executed), CanExecuteCopy, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
@@ -627,8 +625,7 @@ internal sealed class CommandBindings
     private void DatabaseSettings_Executed(object s, RoutedEventArgs e)
     {
         AppHost.OnExecutedCommand(s, e);
-        Views.MainWindow6 window = new Views.MainWindow6();
-        window.ShowDialog();
+        new ConfigPage().ShowDialog();
     }
     private void Synchronize_Executed(object s, RoutedEventArgs e)
     {
@@ -994,6 +991,7 @@ internal sealed class CommandBindings
             if (AppHost.CurrentDataSource.IsCoordinates())
             {
                 PointEditor editor = new PointEditor();
+                editor.SetDataSource(AppHost.CurrentDataSource);
                 editor.Show();
                 return;
             }
@@ -1068,7 +1066,14 @@ internal sealed class CommandBindings
         if (command == null) { return; }
         try
         {
-            (Activator.CreateInstance(command.GetWindowType()) as ComponentBase).Show();
+            ComponentBase window = Activator.CreateInstance(command.GetWindowType()) as ComponentBase;
+            // The polar measurement tool gets the list and its store as Edit measurement gives them.
+            if (window is PolarMeasurementDialog polarDialog && AppHost.GetDataSourceHost() is CollectionDocument document && AppHost.CurrentDataSource.IsPolarOnly())
+            {
+                polarDialog.Storage = document;
+                polarDialog.SetDataSource(AppHost.CurrentDataSource);
+            }
+            window.Show();
         }
         catch (Exception ex)
         {
