@@ -63,4 +63,20 @@ public sealed class ReportOptions : PointRecord5
         // The note is kept as given, with no trimming or null check.
         note = value;
     }
+
+    /**
+     * The list's Custom1 column shows the title, Custom2 the subtitle.
+     */
+    public override object ReadValue(ColumnKind column)
+    {
+        switch (column)
+        {
+            case ColumnKind.Custom1:
+                return Title;
+            case ColumnKind.Custom2:
+                return Subtitle;
+            default:
+                return base.ReadValue(column);
+        }
+    }
 }
