@@ -53,9 +53,18 @@ namespace App.Views
             SetModel(_adjustment);
             _pointView = new ItemCollectionView();
             _pointView.SetItems(_adjustment.Points);
+            // The first list shows the points as entered (Coord_X/Y), the second the fitted points
+            // (Coord_X2/Y2) that GetActivePoints hands on.
+            _pointView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+            _pointView.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
+            _pointView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
             AttachView(ElementKeys.PointSource, _pointView);
             _activePointView = new ItemCollectionView();
             _activePointView.SetItems(_adjustment.Points);
+            _activePointView.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+            _activePointView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+            _activePointView.GetColumns().Add(new GridColumn(ColumnKind.Coord_X2, null, -1, GridColumn.BindingMode.Default));
+            _activePointView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y2, null, -1, GridColumn.BindingMode.Default));
             AttachView(ElementKeys.ControlSource, _activePointView);
         }
 
