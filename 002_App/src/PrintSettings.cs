@@ -2,7 +2,9 @@
 /// The print options of the user settings (ProjectSettings.GetPrintSettings): the page margins and bold
 /// headings of ReportPaginator, the columns DataSourceView prints for coordinates and for measurements, and
 /// how a source printed to a report marks its points (DataSourceViewModel.BuildMeasurementLayer: rounded
-/// values, the P and A marks, O left out with A); no page edits these four yet.
+/// values, the P and A marks, O left out with A). The columns printed are the flags that the print
+/// settings dialogs keep (RecDeviceSettings.Flags: PrintSettingsDialog for coordinates,
+/// PrintSettingsWindow for measurements); no page edits the margins and marks yet.
 /// </summary>
 [Setting(apal = "PrintSettings")]
 public sealed class PrintSettings : ConfigurableItem
@@ -12,8 +14,6 @@ public sealed class PrintSettings : ConfigurableItem
     private double marginRight;
     private double marginBottom;
     private bool boldHeadings;
-    private AttributeCatalog.CurveSpec pointHeader;
-    private AttributeCatalog.CurveSpec measurementHeader;
     private bool printAutoRounded;
     private bool printMarkP;
     private bool printMarkA;
@@ -54,18 +54,16 @@ public sealed class PrintSettings : ConfigurableItem
         set { boldHeadings = value; }
     }
 
-    [Setting(apan = "PointHeader")]
     public AttributeCatalog.CurveSpec PointHeader
     {
-        get { return pointHeader; }
-        set { pointHeader = value; }
+        get { return AppHost.GetUserSettings().GetPrintOptions().Flags; }
+        set { AppHost.GetUserSettings().GetPrintOptions().Flags = value; }
     }
 
-    [Setting(apan = "MeasurementHeader")]
     public AttributeCatalog.CurveSpec MeasurementHeader
     {
-        get { return measurementHeader; }
-        set { measurementHeader = value; }
+        get { return AppHost.GetUserSettings().GetPrintOptions().Flags; }
+        set { AppHost.GetUserSettings().GetPrintOptions().Flags = value; }
     }
 
     [Setting(apan = "PrintAutoRounded")]

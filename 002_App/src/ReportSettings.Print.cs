@@ -1,15 +1,16 @@
 /// <summary>
-/// The printer and margins of the report pages (PrintSettingsPage); the margins are those of the
-/// print settings, which the report paginator lays the pages out with.
+/// The printer and margins of the report pages (PrintSettingsPage); the printer is the one the
+/// print options keep (PrintSettingsDialog, PrintSettingsWindow, Select printer), which the print
+/// takes, and the margins are those of the print settings, which the report paginator lays the
+/// pages out with.
 /// </summary>
 public sealed partial class ReportSettings
 {
-    private string printerName = string.Empty;
-    [Setting(apan = "PrinterName")]
+    [Setting(apal = "PrintOptions", apan = "PrinterName")]
     public string PrinterName
     {
-        get { return printerName; }
-        set { printerName = value; }
+        get { return AppHost.GetUserSettings().GetPrintOptions().PrinterName; }
+        set { AppHost.GetUserSettings().GetPrintOptions().PrinterName = value; }
     }
 
     public double TopMargin

@@ -480,10 +480,10 @@ public sealed class PagePaginator : ReportPaginator2
         layout.DrawText = DrawTextLabel;
         layout.DrawCell = DrawCellLabel;
         layout.DrawLine = DrawLineShape;
-        layout.LeftOffset = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintSettings().MarginLeft);
-        layout.ContentTop = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintSettings().MarginTop);
-        layout.RightMargin = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintSettings().MarginRight);
-        layout.BottomMargin = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintSettings().MarginBottom);
+        layout.LeftOffset = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintOptions().LeftMargin);
+        layout.ContentTop = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintOptions().TopMargin);
+        layout.RightMargin = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintOptions().RightMargin);
+        layout.BottomMargin = ReportPaginator2.ConvertUnits(AppHost.GetUserSettings().GetPrintOptions().BottomMargin);
         if (tableLayout.Mode == TableLayout.LayoutMode.Print)
         {
             layout.FontSettings = AppHost.GetUserSettings().GetFontSettings().PrintFont;
