@@ -1,13 +1,14 @@
 /// <summary>
 /// The licence state the user settings hand out (ProjectSettings.GetLicenseInfo, read by
-/// AppState.IsLicensed): valid only when the hardware licence check has passed. The check
-/// (PrinterHelper over the licence key) refuses here, so the licence is not valid.
+/// AppState.IsLicensed): valid only while the licence check has come to its answer (PrinterHelper
+/// is ready) and the restricted mode, which a refusal sets, is off. The check (PrinterHelper over
+/// the licence key) refuses here, so the licence is not valid.
 /// </summary>
 public sealed class LicenseInfo
 {
     public bool IsValid
     {
-        get { return !PrinterHelper.NeedsActivation(); }
+        get { return PrinterHelper.IsReady() && !DeviceSettings.GetIsEnabled(); }
     }
 
     /// <summary>
