@@ -106,6 +106,21 @@ namespace App.Views
             return true;
         }
 
+        /// <summary>
+        /// Opened as a tool (the parameterless constructor), the page loads the alignment kept at
+        /// the place its self-test step loads it from, chains it and takes it as the constructor
+        /// takes one; without that file the calculator stays not ready.
+        /// </summary>
+        internal override void HandleLoad(BuildNode l)
+        {
+            AlignmentCalculator prop = new AlignmentCalculator();
+            if (prop.LoadFromPath(AppHelpers.GetSecondaryKey().Combine(new PathSegment(CacheDecoder.LookupString(1405804620)))) && prop.TryProcess(new KeyBinding2(EventKind.SelectAlignment)))
+            {
+                m_oRPropData_set(prop);
+                SetCellValue(ColumnBindings.DistanceColumn, prop.Project.GetSettings().OffsetDistance);
+            }
+        }
+
         public override BindingSet GetColumns()
         {
             return m_gPropDescriptors;
