@@ -26,7 +26,8 @@ namespace App.Views
         Button6,
         Button7,
         Code,
-        Control1,
+        // Control2 to Control6 are 88 to 92, the ids PointAdjustmentView's precision loop walks.
+        Control1 = 87,
         Control2,
         Control3,
         Control4,
