@@ -17,6 +17,8 @@ namespace App.Views {
             AttachHotspot(new DragDropInfo(PointEditorKeys.FirstCoordColumn, BindingMode.Target));
             AttachHotspot(new DragDropInfo(PointEditorKeys.SecondCoordColumn, BindingMode.Target));
             DetachHotspot(PointEditorKeys.DetailsColumn);
+            traverse.Layout.StartOrientation.SetRequired(false);
+            traverse.Layout.EndOrientation.SetRequired(false);
             pointList.SetItems(traverse.Layout.Points);
             pointList.SetEditable(true);
             pointList.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText231());
@@ -147,6 +149,11 @@ namespace App.Views {
                 return false;
             }
             return traverse.Save(path);
+        }
+        // The stations are read before CommitData runs the traverse, as Codec15 reads its own.
+        internal override bool CollectInput(BuildNode args) {
+            return TryReadPoint(PointEditorKeys.FirstValueColumn, traverse.Layout.StartOrientation.GetStation(), args, ValueFormatter.ParseOptions.Required)
+                && TryReadPoint(PointEditorKeys.SecondValueColumn, traverse.Layout.EndOrientation.GetStation(), args, ValueFormatter.ParseOptions.Required);
         }
         internal override bool CommitData(BuildNode args) {
             traverse.Layout.State = Traverse.LegState.Computed;
