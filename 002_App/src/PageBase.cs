@@ -286,7 +286,9 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 }
                 if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk || binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess)
                 {
-                    Dispatch(new BuildNode(EventKind.Confirm, sender));
+                    BuildNode node = new BuildNode(EventKind.Confirm, sender);
+                    node.SetSource(binding);
+                    Dispatch(node);
                 }
                 else if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCalculate)
                 {
@@ -4213,8 +4215,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// Confirms the page: it is calculated (ExecuteInput: the save hooks read and store the values,
     /// the run hooks compute, the result hooks show the result; a refusal keeps the page open and
     /// gives NeedMore), then the page's finish hook runs its job. A page with no finish hook closes;
-    /// KeepOpen, NeedMore, Continue and Retry keep the page open, every other result closes it. A
-    /// modal page closes with its dialog result: true, or false for Cancel.
+    /// one that refuses to close (KeepsOpen) stays open, any other result closes it, a modal page
+    /// with the dialog result true.
     /// </summary>
     internal ResultCode ConfirmPage(BuildNode node)
     {
@@ -4233,11 +4235,11 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         }
         CommitSettings(node);
         OnFinish(node);
-        if (result != ResultCode.KeepOpen && result != ResultCode.NeedMore && result != ResultCode.Continue && result != ResultCode.Retry)
+        if (!KeepsOpen(result, node))
         {
             if (IsShownAsDialog())
             {
-                DialogResult = result != ResultCode.Cancel;
+                DialogResult = true;
             }
             else
             {
@@ -4245,6 +4247,28 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             }
         }
         return result;
+    }
+
+    /// <summary>
+    /// The results by which a finish hook refuses to close its page: the close is cancelled
+    /// (ConnectedView's refusing settings page, the report manager's "close after open" turned off,
+    /// PrintSettingsPage's failed save), failed, invalid, or is to be tried again.
+    /// </summary>
+    private static readonly ResultCode[] refusals = { ResultCode.Cancel, ResultCode.Error, ResultCode.Fail, ResultCode.Failed, ResultCode.Invalid, ResultCode.KeepOpen, ResultCode.NeedMore, ResultCode.Retry };
+
+    /// <summary>
+    /// True when the page stays open after its finish hook: the hook refused; or the page was
+    /// confirmed with its Process button, which runs the page's job and keeps its results on view
+    /// (PointDistanceWindow's groups and Save, PointInputPage's result groups); or a modeless page
+    /// carries on with its next entry (Continue, Success: LevellingWindow and PointEditor move on to
+    /// the next point id), where a modal one ends with its dialog result (PrintSettingsPage's good
+    /// save, ConfigPage).
+    /// </summary>
+    private bool KeepsOpen(ResultCode result, BuildNode node)
+    {
+        return refusals.Contains(result)
+            || node != null && node.GetSource() != null && node.GetSource().Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess
+            || !IsShownAsDialog() && (result == ResultCode.Continue || result == ResultCode.Success);
     }
 
     /// <summary>
