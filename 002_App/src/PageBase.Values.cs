@@ -366,13 +366,14 @@ public abstract partial class PageBase
     }
 
     /// <summary>
-    /// Reads a number; throws FormatException when the field holds none (callers catch it and
-    /// keep the page open).
+    /// Reads a number; an empty field gives 0, the value that the settings pages leave unshown (the
+    /// reductions' X, Y and Z). Throws FormatException when the field holds no number (callers
+    /// catch it and keep the page open).
     /// </summary>
     public double GetNumber(ControlBinding binding, ValueFormatter.ParseOptions options)
     {
         double value;
-        if (!TryGetDouble(binding, out value, options))
+        if (!TryGetDouble(binding, out value, options | ValueFormatter.ParseOptions.AllowEmpty))
         {
             throw new FormatException(GetText(binding, ValueFormatter.ParseOptions.Default, null));
         }

@@ -885,14 +885,15 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// The field's text as the user left it (a registered text box is read first); trimmed
-    /// unless the options keep it as text.
+    /// The field's text as the user left it (a registered text box is read first, a list gives its
+    /// chosen item); trimmed unless the options keep it as text.
     /// </summary>
     public string GetText(ControlBinding binding, ValueFormatter.ParseOptions options = ValueFormatter.ParseOptions.Default, BuildNode node = null)
     {
         Field field = GetField(binding);
         ReadBack(field);
-        string text = field.Value == null ? string.Empty : field.Value.ToString();
+        object value = field.Element is Selector ? GetSelectedItem(binding) ?? field.Value : field.Value;
+        string text = value == null ? string.Empty : value.ToString();
         return (options & ValueFormatter.ParseOptions.Trim) != 0 || options == ValueFormatter.ParseOptions.Default ? text.Trim() : text;
     }
 
@@ -1038,9 +1039,13 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return item == null ? new List<object>() : new List<object> { item };
     }
 
+    /// <summary>
+    /// The chosen value: a list's selected item, or the value of a text box (a report name the page
+    /// wrote there or the user typed).
+    /// </summary>
     public object GetSelectedValue(ControlBinding binding)
     {
-        return GetSelectedItem(binding);
+        return GetField(binding).Element is TextBox ? GetFieldValue(binding) : GetSelectedItem(binding);
     }
 
     /// <summary>
