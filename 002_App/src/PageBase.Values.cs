@@ -607,7 +607,9 @@ public abstract partial class PageBase
     }
 
     /// <summary>
-    /// Reads the point of a group into target: its id and its X and Y (Z when given).
+    /// Reads the point of a group into target: its id and its X and Y (Z when given). Without
+    /// AllowEmpty a point whose X and Y are both empty is read by its id alone, as a result point
+    /// before its run (StationDistanceView, DeltaLengthMeasuredOrientation): the run fills them.
     /// </summary>
     public bool TryReadPoint(ControlGroup group, GPoint target, BuildNode node, ValueFormatter.ParseOptions options)
     {
@@ -615,8 +617,17 @@ public abstract partial class PageBase
         double x;
         double y;
         double z;
-        if (!TryGetPointId(group, out id, node, options)
-            || !TryReadCoordinate(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X), out x, options)
+        if (!TryGetPointId(group, out id, node, options))
+        {
+            return false;
+        }
+        if ((options & ValueFormatter.ParseOptions.AllowEmpty) == 0
+            && IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X) && IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y))
+        {
+            target.SetPntId(id);
+            return true;
+        }
+        if (!TryReadCoordinate(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X), out x, options)
             || !TryReadCoordinate(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y), out y, options))
         {
             return false;
