@@ -3,8 +3,9 @@
 /// (CommandArgs) hands to the views' handlers. CommandId is the name some views give it.
 /// The pages test the events PageBase sends under their own names, which are aliases here: a
 /// click on a button, check box or tab page (Click), the choice of a list row (SelectionChanged),
-/// the page's load message (Load), its confirmation (Confirm), the activation of a list row
-/// (DoubleClick) and a new source in a source group (SourceChanged).
+/// the page's load message (Load, the default value 0, which pages also test as default), its
+/// confirmation (Confirm), the activation of a list row (DoubleClick) and a new source in a
+/// source group (SourceChanged).
 /// </summary>
 public enum EventKind
 {
@@ -13,9 +14,7 @@ public enum EventKind
     ActionRequested,
     Activated,
     AddPoint,
-    All,
     Applied,
-    Apply,
     COMPUTE,
     Calculation,
     Cancel,
@@ -30,9 +29,7 @@ public enum EventKind
     ComputationStarted,
     Confirm,
     Confirmed,
-    ContentChanged,
     Coords,
-    DataChanged,
     DataSourceOpened,
     Deactivated,
     DoubleClick,
@@ -45,13 +42,10 @@ public enum EventKind
     GDATA_UPDATED,
     GoToStation,
     ImportPoints,
-    Initialize,
-    Input,
     ItemChanged,
     ItemsChanged,
     Label,
     LayoutChanged,
-    Load,
     ModelChanged,
     MouseClick,
     MouseDown,
@@ -106,10 +100,14 @@ public enum EventKind
     MouseOnSButton = Click,
     uiElementPropChanged = Click,
     MethodRibbon = Click,
+    All = Click,
+    Apply = Click,
     RowSelected = SelectionChanged,
     RowChanged = SelectionChanged,
     CellClicked = SelectionChanged,
     Select = SelectionChanged,
+    Input = SelectionChanged,
+    Load = None,
     Activate = Load,
     Commit = Load,
     SPropertiesChanged = Load,
@@ -117,6 +115,9 @@ public enum EventKind
     Init = Load,
     Initialized = Load,
     Opened = Load,
+    DataChanged = Load,
+    ContentChanged = Load,
+    Initialize = Load,
     SourcesChanged = SourceChanged,
     DataSourceChanged = SourceChanged,
     Ok = Confirm,

@@ -288,6 +288,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 {
                     BuildNode node = new BuildNode(EventKind.Confirm, sender);
                     node.SetSource(binding);
+                    node.SetModifier(Modifiers2.Confirm);
                     Dispatch(node);
                 }
                 else if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCalculate)
