@@ -4279,9 +4279,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
 
     /// <summary>
     /// The save hooks in their order: the page reads, checks and stores its values; false as soon as
-    /// one refuses. ApplyChanges comes last: it computes or applies what the others have read (the
-    /// sources and points of ValidateInput, the column choices that SaveColumnFlags, ApplySettings,
-    /// TrySaveSettings and OnActivate store).
+    /// one refuses. SaveSettings follows ValidateAndSave (TransformEditorWindow sends its result
+    /// summary after the run that ValidateAndSave starts). CommitCalculation and ApplyChanges come
+    /// last: they compute or apply what the others have read (PointInputPage's leg from what
+    /// SaveToSettings read, ChainageTool's bend from TryCaptureInputs; the sources and points of
+    /// ValidateInput, the column choices that SaveColumnFlags, ApplySettings, TrySaveSettings and
+    /// OnActivate store).
     /// </summary>
     private bool RunSaveHooks(BuildNode node)
     {
@@ -4303,7 +4306,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             CheckInputs(node) &&
             CollectControls(node) &&
             CollectInput(node) &&
-            CommitCalculation(node) &&
             CommitData(node) &&
             CommitInputs(node) &&
             CommitSelection(node) &&
@@ -4316,7 +4318,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             SaveOptions(node) &&
             SaveProgram(node) &&
             SaveReportOptions(node) &&
-            SaveSettings(node) &&
             SaveToModel(node) &&
             SaveToSettings(node) &&
             SaveValues(node) &&
@@ -4333,6 +4334,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             TrySaveSettings(node) &&
             Validate(node) &&
             ValidateAndSave(node) &&
+            SaveSettings(node) &&
             ValidateBindings(node) &&
             ValidateFields(node) &&
             ValidateInput(node) &&
@@ -4341,6 +4343,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             ValidatePointId(node) &&
             ValidateSignal(node) &&
             ValidateStationInput(node) &&
+            CommitCalculation(node) &&
             ApplyChanges(node);
     }
 
