@@ -286,7 +286,10 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 }
                 if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk || binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess)
                 {
-                    Dispatch(new BuildNode(EventKind.Confirm, sender));
+                    BuildNode node = new BuildNode(EventKind.Confirm, sender);
+                    node.SetSource(binding);
+                    node.SetModifier(Modifiers2.Confirm);
+                    Dispatch(node);
                 }
                 else if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCalculate)
                 {
@@ -883,14 +886,15 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// The field's text as the user left it (a registered text box is read first); trimmed
-    /// unless the options keep it as text.
+    /// The field's text as the user left it (a registered text box is read first, a list gives its
+    /// chosen item); trimmed unless the options keep it as text.
     /// </summary>
     public string GetText(ControlBinding binding, ValueFormatter.ParseOptions options = ValueFormatter.ParseOptions.Default, BuildNode node = null)
     {
         Field field = GetField(binding);
         ReadBack(field);
-        string text = field.Value == null ? string.Empty : field.Value.ToString();
+        object value = field.Element is Selector ? GetSelectedItem(binding) ?? field.Value : field.Value;
+        string text = value == null ? string.Empty : value.ToString();
         return (options & ValueFormatter.ParseOptions.Trim) != 0 || options == ValueFormatter.ParseOptions.Default ? text.Trim() : text;
     }
 
@@ -1036,9 +1040,13 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return item == null ? new List<object>() : new List<object> { item };
     }
 
+    /// <summary>
+    /// The chosen value: a list's selected item, or the value of a text box (a report name the page
+    /// wrote there or the user typed).
+    /// </summary>
     public object GetSelectedValue(ControlBinding binding)
     {
-        return GetSelectedItem(binding);
+        return GetField(binding).Element is TextBox ? GetFieldValue(binding) : GetSelectedItem(binding);
     }
 
     /// <summary>
@@ -4213,8 +4221,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// Confirms the page: it is calculated (ExecuteInput: the save hooks read and store the values,
     /// the run hooks compute, the result hooks show the result; a refusal keeps the page open and
     /// gives NeedMore), then the page's finish hook runs its job. A page with no finish hook closes;
-    /// KeepOpen, NeedMore, Continue and Retry keep the page open, every other result closes it. A
-    /// modal page closes with its dialog result: true, or false for Cancel.
+    /// one that refuses to close (KeepsOpen) stays open, any other result closes it, a modal page
+    /// with the dialog result true.
     /// </summary>
     internal ResultCode ConfirmPage(BuildNode node)
     {
@@ -4233,11 +4241,11 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         }
         CommitSettings(node);
         OnFinish(node);
-        if (result != ResultCode.KeepOpen && result != ResultCode.NeedMore && result != ResultCode.Continue && result != ResultCode.Retry)
+        if (!KeepsOpen(result, node))
         {
             if (IsShownAsDialog())
             {
-                DialogResult = result != ResultCode.Cancel;
+                DialogResult = true;
             }
             else
             {
@@ -4248,10 +4256,35 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
+    /// The results by which a finish hook refuses to close its page: the close is cancelled
+    /// (ConnectedView's refusing settings page, the report manager's "close after open" turned off,
+    /// PrintSettingsPage's failed save), failed, invalid, or is to be tried again.
+    /// </summary>
+    private static readonly ResultCode[] refusals = { ResultCode.Cancel, ResultCode.Error, ResultCode.Fail, ResultCode.Failed, ResultCode.Invalid, ResultCode.KeepOpen, ResultCode.NeedMore, ResultCode.Retry };
+
+    /// <summary>
+    /// True when the page stays open after its finish hook: the hook refused; or the page was
+    /// confirmed with its Process button, which runs the page's job and keeps its results on view
+    /// (PointDistanceWindow's groups and Save, PointInputPage's result groups); or a modeless page
+    /// carries on with its next entry (Continue, Success: LevellingWindow and PointEditor move on to
+    /// the next point id), where a modal one ends with its dialog result (PrintSettingsPage's good
+    /// save, ConfigPage).
+    /// </summary>
+    private bool KeepsOpen(ResultCode result, BuildNode node)
+    {
+        return refusals.Contains(result)
+            || node != null && node.GetSource() != null && node.GetSource().Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess
+            || !IsShownAsDialog() && (result == ResultCode.Continue || result == ResultCode.Success);
+    }
+
+    /// <summary>
     /// The save hooks in their order: the page reads, checks and stores its values; false as soon as
-    /// one refuses. ApplyChanges comes last: it computes or applies what the others have read (the
-    /// sources and points of ValidateInput, the column choices that SaveColumnFlags, ApplySettings,
-    /// TrySaveSettings and OnActivate store).
+    /// one refuses. SaveSettings follows ValidateAndSave (TransformEditorWindow sends its result
+    /// summary after the run that ValidateAndSave starts). CommitCalculation and ApplyChanges come
+    /// last: they compute or apply what the others have read (PointInputPage's leg from what
+    /// SaveToSettings read, ChainageTool's bend from TryCaptureInputs; the sources and points of
+    /// ValidateInput, the column choices that SaveColumnFlags, ApplySettings, TrySaveSettings and
+    /// OnActivate store).
     /// </summary>
     private bool RunSaveHooks(BuildNode node)
     {
@@ -4273,7 +4306,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             CheckInputs(node) &&
             CollectControls(node) &&
             CollectInput(node) &&
-            CommitCalculation(node) &&
             CommitData(node) &&
             CommitInputs(node) &&
             CommitSelection(node) &&
@@ -4286,7 +4318,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             SaveOptions(node) &&
             SaveProgram(node) &&
             SaveReportOptions(node) &&
-            SaveSettings(node) &&
             SaveToModel(node) &&
             SaveToSettings(node) &&
             SaveValues(node) &&
@@ -4303,6 +4334,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             TrySaveSettings(node) &&
             Validate(node) &&
             ValidateAndSave(node) &&
+            SaveSettings(node) &&
             ValidateBindings(node) &&
             ValidateFields(node) &&
             ValidateInput(node) &&
@@ -4311,6 +4343,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             ValidatePointId(node) &&
             ValidateSignal(node) &&
             ValidateStationInput(node) &&
+            CommitCalculation(node) &&
             ApplyChanges(node);
     }
 
