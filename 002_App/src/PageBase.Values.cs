@@ -608,8 +608,9 @@ public abstract partial class PageBase
 
     /// <summary>
     /// Reads the point of a group into target: its id and its X and Y (Z when given). Without
-    /// AllowEmpty a point whose X and Y are both empty is read by its id alone, as a result point
-    /// before its run (StationDistanceView, DeltaLengthMeasuredOrientation): the run fills them.
+    /// AllowEmpty or Required a point whose X and Y are both empty is read by its id alone, as a
+    /// result point before its run (StationDistanceView, DeltaLengthMeasuredOrientation): the run
+    /// fills them.
     /// </summary>
     public bool TryReadPoint(ControlGroup group, GPoint target, BuildNode node, ValueFormatter.ParseOptions options)
     {
@@ -621,7 +622,7 @@ public abstract partial class PageBase
         {
             return false;
         }
-        if ((options & ValueFormatter.ParseOptions.AllowEmpty) == 0
+        if ((options & (ValueFormatter.ParseOptions.AllowEmpty | ValueFormatter.ParseOptions.Required)) == 0
             && IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X) && IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y))
         {
             target.SetPntId(id);

@@ -4368,6 +4368,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             return false;
         }
         RunHooks(resultHooks, node);
+        RecordPoints();
         return true;
     }
 
