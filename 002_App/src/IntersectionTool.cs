@@ -385,6 +385,6 @@ internal sealed partial class IntersectionTool : DrawingElement
     {
         Default,
         DoubleIntersection,
-        BUILD_NET_OPERATORS_LISTS,
+        BUILD_NET_OPERATORS_LISTS = DoubleIntersection,
     }
 }

@@ -9,26 +9,19 @@ using System.Reflection;
 public abstract partial class PageBase
 {
     /// <summary>
-    /// True while a page's recorder hook runs, so that a hook that calculates its page again
-    /// (PolarPointDlg) does not record a second time.
-    /// </summary>
-    private bool recording;
-
-    /// <summary>
     /// Recorder hooks: the page's points are matched through the recorder (each page overrides one).
+    /// PolarPointDlg's OnSelectionComplete is not one: it runs after a selection view closes, which
+    /// this version does not show, and calculates the page again, which would store its point twice.
     /// </summary>
-    private static readonly string[] recorderHooks = { "ApplyChange", "ApplyChanges", "ApplyCoordinates", "ApplySettings", "ApplyValue", "Commit", "HandleCommand", "OnCellEdited", "OnCommand", "OnDataLoaded", "OnPointUpdated", "OnPointsImported", "OnSelectionChanged", "OnSelectionComplete", "ProcessCommand" };
+    private static readonly string[] recorderHooks = { "ApplyChange", "ApplyChanges", "ApplyCoordinates", "ApplySettings", "ApplyValue", "Commit", "HandleCommand", "OnCellEdited", "OnCommand", "OnDataLoaded", "OnPointUpdated", "OnPointsImported", "OnSelectionChanged", "ProcessCommand" };
 
     /// <summary>
-    /// After a successful run and its result hooks (ExecuteInput): a page that overrides a recorder
-    /// hook gets a new recorder with its table begun, runs the hook, and the ended table is shown.
+    /// After a successful calculation that the user asked for (Calculate, OK, Process) and its result
+    /// hooks (ExecuteInput): a page that overrides a recorder hook gets a new recorder with its table
+    /// begun, runs the hook, and the ended table is shown.
     /// </summary>
     internal void RecordPoints()
     {
-        if (recording)
-        {
-            return;
-        }
         foreach (string name in recorderHooks)
         {
             MethodInfo hook = GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(PointRecorder2) }, null);
@@ -38,9 +31,7 @@ public abstract partial class PageBase
             }
             PointRecorder2 recorder = new PointRecorder2();
             recorder.InitializeColumns();
-            recording = true;
             hook.Invoke(this, new object[] { recorder });
-            recording = false;
             recorder.EndTable();
             ReportManager.ShowReportManagerForItem(recorder.GetReference().GetSource());
         }

@@ -366,14 +366,13 @@ public abstract partial class PageBase
     }
 
     /// <summary>
-    /// Reads a number; an empty field gives 0, the value that the settings pages leave unshown (the
-    /// reductions' X, Y and Z). Throws FormatException when the field holds no number (callers
-    /// catch it and keep the page open).
+    /// Reads a number; throws FormatException when the field holds none (callers catch it and
+    /// keep the page open). Read with AllowEmpty (Plain, Optional), an empty field gives 0.
     /// </summary>
     public double GetNumber(ControlBinding binding, ValueFormatter.ParseOptions options)
     {
         double value;
-        if (!TryGetDouble(binding, out value, options | ValueFormatter.ParseOptions.AllowEmpty))
+        if (!TryGetDouble(binding, out value, options))
         {
             throw new FormatException(GetText(binding, ValueFormatter.ParseOptions.Default, null));
         }
@@ -608,9 +607,9 @@ public abstract partial class PageBase
 
     /// <summary>
     /// Reads the point of a group into target: its id and its X and Y (Z when given). Without
-    /// AllowEmpty or Required a point whose X and Y are both empty is read by its id alone, as a
-    /// result point before its run (StationDistanceView, DeltaLengthMeasuredOrientation): the run
-    /// fills them.
+    /// AllowEmpty a point whose X and Y are both empty is read by its id alone, its coordinates
+    /// unset: a result point before its run (StationDistanceView, DeltaLengthMeasuredOrientation)
+    /// or a free station (TryLoadHeight), which the run fills.
     /// </summary>
     public bool TryReadPoint(ControlGroup group, GPoint target, BuildNode node, ValueFormatter.ParseOptions options)
     {
@@ -622,10 +621,12 @@ public abstract partial class PageBase
         {
             return false;
         }
-        if ((options & (ValueFormatter.ParseOptions.AllowEmpty | ValueFormatter.ParseOptions.Required)) == 0
+        if ((options & ValueFormatter.ParseOptions.AllowEmpty) == 0
             && IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X) && IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y))
         {
             target.SetPntId(id);
+            target.SetX(new GCoordinate(GCoordinate.CoordinateType.TypeX));
+            target.SetY(new GCoordinate(GCoordinate.CoordinateType.TypeY));
             return true;
         }
         if (!TryReadCoordinate(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X), out x, options)

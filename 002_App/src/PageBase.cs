@@ -4187,11 +4187,20 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         {
             return;
         }
-        UIElement focused = System.Windows.Input.Keyboard.FocusedElement as UIElement;
-        if (focused != null && focused.MoveFocus(new System.Windows.Input.TraversalRequest(System.Windows.Input.FocusNavigationDirection.Next)))
+        if (MoveFocus(null))
         {
             e.Handled = true;
         }
+    }
+
+    /// <summary>
+    /// Moves the keyboard focus on from the focused field to the next one (Enter in a measurement
+    /// page; AngleMeasurePage after its points are recorded, with no message).
+    /// </summary>
+    internal bool MoveFocus(BuildNode node)
+    {
+        UIElement focused = System.Windows.Input.Keyboard.FocusedElement as UIElement;
+        return focused != null && focused.MoveFocus(new System.Windows.Input.TraversalRequest(System.Windows.Input.FocusNavigationDirection.Next));
     }
 
     /// <summary>
@@ -4265,7 +4274,8 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// <summary>
     /// True when the page stays open after its finish hook: the hook refused; or the page was
     /// confirmed with its Process button, which runs the page's job and keeps its results on view
-    /// (PointDistanceWindow's groups and Save, PointInputPage's result groups); or a modeless page
+    /// (PointDistanceWindow's groups and Save, PointInputPage's result groups), unless the hook
+    /// closes it normally (Normal: CoordinateDistanceWindow's SaveAndClose); or a modeless page
     /// carries on with its next entry (Continue, Success: LevellingWindow and PointEditor move on to
     /// the next point id), where a modal one ends with its dialog result (PrintSettingsPage's good
     /// save, ConfigPage).
@@ -4273,7 +4283,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     private bool KeepsOpen(ResultCode result, BuildNode node)
     {
         return refusals.Contains(result)
-            || node != null && node.GetSource() != null && node.GetSource().Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess
+            || result != ResultCode.Normal && node != null && node.GetSource() != null && node.GetSource().Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess
             || !IsShownAsDialog() && (result == ResultCode.Continue || result == ResultCode.Success);
     }
 
@@ -4341,7 +4351,6 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             ValidateOffsetModel(node) &&
             ValidatePage(node) &&
             ValidatePointId(node) &&
-            ValidateSignal(node) &&
             ValidateStationInput(node) &&
             CommitCalculation(node) &&
             ApplyChanges(node);
@@ -4368,15 +4377,20 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
             return false;
         }
         RunHooks(resultHooks, node);
-        RecordPoints();
+        if (node.GetModifier() == Modifiers2.Explicit || node.GetModifier() == Modifiers2.Confirm)
+        {
+            RecordPoints();
+        }
         return true;
     }
 
     /// <summary>
     /// The page's own calculation hooks, each run only where the page overrides it, in this order.
-    /// Clear hooks: empty the results before a run.
+    /// Clear hooks: empty the results before a run; last, ValidateSignal (Codec30) clears the
+    /// station's height field and reads the station and its height anew, and its answer (false
+    /// when a height was given) stops nothing.
     /// </summary>
-    private static readonly string[] clearHooks = { "ApplyExtras", "ApplyOrthogonalDefaults", "ClearDerivedData", "ClearEditFields", "ClearEmptyFields", "ClearPreview", "HandleLabels", "OnLeave", "RefreshOutputs", "RefreshPointColumn", "UpdateResults" };
+    private static readonly string[] clearHooks = { "ApplyExtras", "ApplyOrthogonalDefaults", "ClearDerivedData", "ClearEditFields", "ClearEmptyFields", "ClearPreview", "HandleLabels", "OnLeave", "RefreshOutputs", "RefreshPointColumn", "UpdateResults", "ValidateSignal" };
 
     /// <summary>
     /// Run hooks: read what the save hooks do not, then compute (most run the page's model); false
@@ -4387,7 +4401,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// <summary>
     /// Result hooks: show (and store) the result of a successful run.
     /// </summary>
-    private static readonly string[] resultHooks = { "DrawOrientation", "DrawPreview", "ExportResults", "OnEnd", "OnPointAccepted", "PublishResults", "RefreshDisplay", "RefreshDistance", "RefreshGrid", "RefreshResults", "RefreshSignal", "RefreshSummary", "RenderOutput", "ShowAngles", "StoreOffsetResult", "UpdateCalculatedResult", "UpdateEmptyStates", "UpdateGraph", "UpdateOutputs", "UpdateResultView", "UpdateValues" };
+    private static readonly string[] resultHooks = { "DrawOrientation", "DrawPreview", "ExportResults", "OnEnd", "OnPointAccepted", "PublishResults", "RefreshDisplay", "RefreshDistance", "RefreshGrid", "RefreshResults", "RefreshSignal", "RefreshSummary", "RenderOutput", "ShowAngles", "StoreOffsetResult", "UpdateCalculatedResult", "UpdateEmptyStates", "UpdateGraph", "UpdateOutputs", "UpdateResultView", "UpdateValues", "OnViewChanged" };
 
     /// <summary>
     /// Runs the hooks of the list that the page overrides, in order; false as soon as a bool hook

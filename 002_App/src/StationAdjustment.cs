@@ -849,7 +849,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		SplitUsage = 1 << 3,
 		Deferred = 1 << 4,
 		Suspended = 1 << 5,
-		MODIFY = 1 << 6,
+		MODIFY = FixedCoordinates,
 		// The station editor's view options on its adjustment (StationEditorPage): the station row
 		// is shown, and the orientation on top of it.
 		ShowStation = 1 << 7,

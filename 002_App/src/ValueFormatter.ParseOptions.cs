@@ -49,7 +49,7 @@ public sealed partial class ValueFormatter
         Internal = Silent,
         Default = None,
         Standard = None,
-        Plain = None,
+        Plain = AllowEmpty,
         ValidateNumber = None,
         PointId = None,
         Point = None,
