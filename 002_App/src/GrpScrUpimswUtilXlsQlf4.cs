@@ -147,12 +147,12 @@ public abstract class WindowManagerBase : IFieldValidator, IDisposable
     public abstract void Arrange(ArrangeMode p0);
     /// <summary>
     /// Saves the engine's window state (the main window calls it on closing): the main window's
-    /// layout, which RestoreLayout reads back when the window is loaded; after Reset layout (the
-    /// layout settings reset and not yet saved) it stays cleared, so the next start restores none.
+    /// layout, which RestoreLayout reads back when the window is loaded; after Reset layout it stays
+    /// cleared, so the next start restores none.
     /// </summary>
     public virtual void SaveState()
     {
-        if (!AppHost.GetUserSettings().GetLayoutSettings().IsModified())
+        if (!AppHost.GetUserSettings().GetLayoutSettings().IsReset())
         {
             SaveLayout();
         }

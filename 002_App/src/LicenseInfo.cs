@@ -1,7 +1,7 @@
 /// <summary>
 /// The licence state the user settings hand out (ProjectSettings.GetLicenseInfo, read by
-/// AppState.IsLicensed): valid only while the licence check has come to its answer (PrinterHelper
-/// is ready) and the restricted mode, which a refusal sets, is off. The check (PrinterHelper over
+/// AppState.IsLicensed): valid only while the licence check is ready (PrinterHelper has started its
+/// provider) and the restricted mode, which every refusal sets, is off. The check (PrinterHelper over
 /// the licence key) refuses here, so the licence is not valid.
 /// </summary>
 public sealed class LicenseInfo

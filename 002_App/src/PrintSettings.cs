@@ -4,7 +4,8 @@
 /// how a source printed to a report marks its points (DataSourceViewModel.BuildMeasurementLayer: rounded
 /// values, the P and A marks, O left out with A). The columns printed are the flags that the print
 /// settings dialogs keep (RecDeviceSettings.Flags: PrintSettingsDialog for coordinates,
-/// PrintSettingsWindow for measurements); no page edits the margins and marks yet.
+/// PrintSettingsWindow for measurements); the margins are the report pages' (PrintSettingsPage, through
+/// ReportSettings), and no page edits the marks yet.
 /// </summary>
 [Setting(apal = "PrintSettings")]
 public sealed class PrintSettings : ConfigurableItem

@@ -6,6 +6,7 @@
 public sealed class WindowLayoutSettings : ConfigurableItem
 {
     private string layout;
+    private bool reset;
 
     [Setting(apan = "Layout")]
     public string Layout
@@ -21,7 +22,17 @@ public sealed class WindowLayoutSettings : ConfigurableItem
     public void Reset()
     {
         layout = null;
+        reset = true;
         SettingsManager.WriteValue(WindowManagerBase.LayoutSection, WindowManagerBase.DefaultCaption, null);
         SetModified(true);
+    }
+
+    /// <summary>
+    /// True after Reset layout in this run: the closing does not store the main window's layout
+    /// again, though the reset group may already have been written by a settings sync.
+    /// </summary>
+    public bool IsReset()
+    {
+        return reset;
     }
 }

@@ -7,8 +7,8 @@ namespace Zalsatra.Tests.Shell
     /// <summary>
     /// Reset layout (CommandBindings.ResetLayout -> the layout settings' Reset): the main window's
     /// layout that the start restores (WindowManagerBase.RestoreLayout reads it from the settings
-    /// store, SaveLayout writes it on closing) is cleared, and the reset stays to be saved, so the
-    /// closing does not store the window's layout over it. The window parts are WPF; the store is
+    /// store, SaveLayout writes it on closing) is cleared, the reset is to be saved, and the closing
+    /// does not store the window's layout over it, even after a settings sync has saved the reset. The window parts are WPF; the store is
     /// the program's settings store on a file of its own here, put back afterwards.
     /// </summary>
     public class ResetLayoutTests
@@ -31,6 +31,7 @@ namespace Zalsatra.Tests.Shell
                 Assert.Null(SettingsManager.ReadValue(WindowManagerBase.LayoutSection, WindowManagerBase.DefaultCaption));
                 Assert.Null(layout.Layout);
                 Assert.True(layout.IsModified());
+                Assert.True(layout.IsReset());
             }
             finally
             {
