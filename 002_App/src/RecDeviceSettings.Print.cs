@@ -1,6 +1,6 @@
 /// <summary>
 /// The printer and page of the print options (PrintSettingsWindow, PrintSettingsDialog): the printer's
-/// name, the four margins, the four values of the print dialog and the flags of what is printed.
+/// name, the four margins (which PrintSettingsDialog calls Value1-4) and the flags of what is printed.
 /// </summary>
 public sealed partial class RecDeviceSettings
 {
@@ -44,36 +44,33 @@ public sealed partial class RecDeviceSettings
         set { bottomMargin = value; }
     }
 
-    private double value1;
-    [Setting(apan = "Value1")]
+    /// <summary>
+    /// PrintSettingsDialog's four numbers are the margins under its own names, in the margins' stored
+    /// order (left, top, right, bottom): its fields stand left, right, top, bottom, and it shows and
+    /// reads its second field as Value3 and its third as Value2.
+    /// </summary>
     public double Value1
     {
-        get { return value1; }
-        set { value1 = value; }
+        get { return leftMargin; }
+        set { leftMargin = value; }
     }
 
-    private double value2;
-    [Setting(apan = "Value2")]
     public double Value2
     {
-        get { return value2; }
-        set { value2 = value; }
+        get { return topMargin; }
+        set { topMargin = value; }
     }
 
-    private double value3;
-    [Setting(apan = "Value3")]
     public double Value3
     {
-        get { return value3; }
-        set { value3 = value; }
+        get { return rightMargin; }
+        set { rightMargin = value; }
     }
 
-    private double value4;
-    [Setting(apan = "Value4")]
     public double Value4
     {
-        get { return value4; }
-        set { value4 = value; }
+        get { return bottomMargin; }
+        set { bottomMargin = value; }
     }
 
     private AttributeCatalog.CurveSpec flags;
