@@ -1,3 +1,4 @@
+using System.Linq;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 
@@ -80,12 +81,11 @@ namespace App.Views
                 if (dataSource != null)
                 {
                     // Each geometry name labels one info column. Row r goes to Info1's control
-                    // number plus r, so Info1 to Info4 must have consecutive control numbers. The
-                    // name list must hold at least GPoint.ExtendedInfoCount items.
+                    // number plus r, so Info1 to Info4 must have consecutive control numbers.
                     for (int row = 0; row < GPoint.ExtendedInfoCount; row++)
                     {
-                        string text = dataSource.GetGeometryNames().GetItems()[row].GetLabel();
-                        // A blank or whitespace name keeps the column's built-in label.
+                        string text = dataSource.GetGeometryNames().GetItems().ElementAtOrDefault(row)?.GetLabel();
+                        // A missing, blank or whitespace name keeps the column's built-in label.
                         if (!string.IsNullOrWhiteSpace(text))
                         {
                             // For example, with the Info1 control number at n, row 2 writes its
