@@ -1,4 +1,3 @@
-using System;
 using System.Reflection;
 
 /// <summary>
@@ -24,8 +23,8 @@ public abstract partial class PageBase
     {
         foreach (string name in recorderHooks)
         {
-            MethodInfo hook = GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(PointRecorder2) }, null);
-            if (hook == null || hook.DeclaringType == typeof(PageBase))
+            MethodInfo hook = GetOverriddenHook(name, typeof(PointRecorder2));
+            if (hook == null)
             {
                 continue;
             }

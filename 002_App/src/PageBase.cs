@@ -4430,11 +4430,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// The page's own override of the hook of that name taking the message, or null.
+    /// The page's own override of the hook of that name taking the message (or the argument type
+    /// given: the recorder hooks take a PointRecorder2), or null.
     /// </summary>
-    private MethodInfo GetOverriddenHook(string name)
+    private MethodInfo GetOverriddenHook(string name, Type argument = null)
     {
-        MethodInfo method = GetType().GetMethod(name, HookFlags, null, new Type[] { typeof(BuildNode) }, null);
+        MethodInfo method = GetType().GetMethod(name, HookFlags, null, new Type[] { argument ?? typeof(BuildNode) }, null);
         return method != null && method.DeclaringType != typeof(PageBase) ? method : null;
     }
 

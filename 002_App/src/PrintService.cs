@@ -14,7 +14,8 @@ public static class PrintService
 {
     /// <summary>
     /// The printer chosen with Select printer or in the print settings (ReportSettings.PrinterName,
-    /// the print options' printer: a print queue's full name) among the local and connected printers; null when none was chosen or it is no longer
+    /// the print options' printer: a print queue's full name) among the local and connected
+    /// printers; null when none was chosen or it is no longer
     /// installed, and the default printer is used.
     /// </summary>
     private static System.Printing.PrintQueue GetChosenPrinter()
