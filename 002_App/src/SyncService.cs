@@ -46,9 +46,10 @@ public sealed class SyncService
 
 	/// <summary>
 	/// Writes every registered item that is marked modified (NotifyChanged) to the context's store
-	/// (Begin) and reads the others from it.
+	/// (Begin) and reads the others from it. A write runs through writeOn when one is given
+	/// (SyncInBackground: the UI thread), else here.
 	/// </summary>
-	public void Synchronize(DocumentContext context)
+	public void Synchronize(DocumentContext context, System.Action<System.Action> writeOn = null)
 	{
 		IProjectFileService store = Begin(context);
 		List<ConfigurableItem> snapshot;
@@ -60,7 +61,7 @@ public sealed class SyncService
 		{
 			if (item.IsModified())
 			{
-				NotifyChanged(item, context);
+				(writeOn ?? (write => write()))(() => NotifyChanged(item, context));
 			}
 			else
 			{
@@ -69,10 +70,14 @@ public sealed class SyncService
 		}
 	}
 
-	/// <summary>Synchronize on a worker thread; returns at once.</summary>
+	/// <summary>
+	/// Synchronize on a worker thread; returns at once. The modified items are written on the UI
+	/// thread, since a write runs the item's OnBeforeSave, whose listeners may touch the window
+	/// (ReductionSettings raises ReductionsChanged, which refreshes ReductionToolbar).
+	/// </summary>
 	public void SyncInBackground(DocumentContext context)
 	{
-		Task.Run(() => Synchronize(context));
+		Task.Run(() => Synchronize(context, AppHost.RunOnUiThread));
 	}
 
 	/// <summary>
