@@ -265,17 +265,19 @@ public sealed partial class ReductionSettings : global::ConfigurableItem
 	}
 
 	/// <summary>
-	/// How coordinates are reduced: not at all, by constants, by turning clockwise or
-	/// counter-clockwise, or otherwise.
+	/// How coordinates are reduced, one value a button of the settings page (402 Control1-3), stored
+	/// as its number: None (0) adds no X/Y/Z reduction; Constant (1) adds it to a typed coordinate that
+	/// is zero or under a tenth of it (PointEditor); Unlimited (2) adds it to every typed coordinate and
+	/// to every imported record (update). The page writes the same values as CW, CCW and Other.
 	/// </summary>
 	public enum ReductionMode
 	{
-		None,
+		None = 0,
 		Constant,
-		CW,
-		CCW,
-		Other,
 		Unlimited,
-		update,
+		CW = None,
+		CCW = Constant,
+		Other = Unlimited,
+		update = Unlimited,
 	}
 }
