@@ -114,6 +114,7 @@ namespace App.Views
                 Stg.AutoConnect = IsChecked(ControlIds.PageGroup207Control3);
 
                 OdbcSettings Export = AppHost.GetUserSettings().GetOdbcSettings();
+                Export.SetModified(true);
                 Export.ExportCheckCoords = IsChecked(ControlIds.PageGroup208Control1);
                 Export.ExportCheckNums = IsChecked(ControlIds.PageGroup208Control2);
                 Export.ExportAddMerNums = IsChecked(ControlIds.PageGroup208Control3);
