@@ -983,11 +983,17 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     }
 
     /// <summary>
-    /// Selects the item equal to the given one; none when the list does not hold it.
+    /// Selects the item equal to the given one; none when the list does not hold it. The selection
+    /// then reaches the page as a user's does (the list's SelectionChanged, once the value is shown):
+    /// a page that selects its stored entry by name fills the entry's details from that message.
     /// </summary>
     public void SelectItem(ControlBinding binding, object item)
     {
         SetSelectedIndex(binding, GetField(binding).Items.IndexOf(item));
+        if (GetField(binding).Element is Selector selector)
+        {
+            selector.RaiseEvent(new SelectionChangedEventArgs(Selector.SelectionChangedEvent, new object[0], new object[0]));
+        }
     }
 
     /// <summary>
