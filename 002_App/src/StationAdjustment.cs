@@ -406,7 +406,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				}
 				// The weight of each observation comes from the configured formula evaluated at
 				// the station-to-point distance. A failed evaluation aborts with an error message.
-				if (!evaluator.EvaluateTime((ColumnDescriptor)AppHost.GetUserSettings().GetCalculationSettings().DistanceFormula, (double)distance, out scale))
+				if (!evaluator.EvaluateTime((ColumnDescriptor)AppHost.GetUserSettings().GetCalculationSettings().DirWeight, (double)distance, out scale))
 				{
 					AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString010(), null, null, MessageOptions.None);
 					ItemUpdater.ReportError(ErrorIds.lfd());
