@@ -70,11 +70,12 @@ public sealed class ReportData : IDisplayNamed
     }
 
     /// <summary>
-    /// Whether the last licence check let the module run.
+    /// Whether the last licence check let the module run while the licence is valid
+    /// (LicenseInfo.IsValid: the check is ready and the restricted mode a refusal sets is off).
     /// </summary>
     public bool IsLicensed()
     {
-        return licensed;
+        return licensed && new LicenseInfo().IsValid;
     }
 
     /// <summary>

@@ -42,5 +42,28 @@ namespace Zalsatra.Tests.Support
                 DeviceSettings.SetIsEnabled(restricted);
             }
         }
+
+        /// <summary>
+        /// The report module's check (PrinterHelper.TryUnlock, kept by ReportData.Prepare) passes
+        /// while the licence settings ask for no module check; in the restricted mode that the
+        /// refusal sets, the report program still gets the remaining-uses key, not the licensed one.
+        /// </summary>
+        [Fact]
+        public void TheReportIsNotLicensedInTheRestrictedMode()
+        {
+            bool restricted = DeviceSettings.GetIsEnabled();
+            try
+            {
+                DeviceSettings.SetIsEnabled(true);
+                var report = new ReportData(null);
+                typeof(ReportData).GetField("licensed", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(report, PrinterHelper.TryUnlock(report.GetSettings()));
+
+                Assert.False(report.IsLicensed());
+            }
+            finally
+            {
+                DeviceSettings.SetIsEnabled(restricted);
+            }
+        }
     }
 }
