@@ -209,8 +209,10 @@ public abstract partial class PageBase
     }
 
     /// <summary>
-    /// Reads a point id into a point: the id of the group (as TryGetPointId reads it) becomes the
-    /// point's id; false, with the field marked, when there is none to read.
+    /// Reads a point row into a point: the id of the group (as TryGetPointId reads it) becomes the
+    /// point's id, and the group's X, Y and Z go to its primary geometry as ReadGeometry reads them
+    /// (an empty or absent field leaves its coordinate unset); false, with the field marked, when
+    /// there is no id or a coordinate cannot be read.
     /// </summary>
     public bool ReadPntId(ControlGroup group, GPoint point, BuildNode node, ValueFormatter.ParseOptions options)
     {
@@ -220,7 +222,7 @@ public abstract partial class PageBase
             return false;
         }
         point.SetPntId(id);
-        return true;
+        return ReadGeometry(group, point.GetPrimaryGeometry(), node, options);
     }
 
     /// <summary>
