@@ -412,7 +412,7 @@ internal sealed class ExpressionEvaluator
     {
         // The opening parenthesis has the lowest precedence so binary operators never pop past it.
         if (token == CacheDecoder.LookupString(1405714555))
-            return 0;
+            return -1;
         else if (token == CacheDecoder.LookupString(1405714446) || token == CacheDecoder.LookupString(1405714439))
             return 2;
         else if (token == CacheDecoder.LookupString(1405716094) || token == CacheDecoder.LookupString(1405716081))
@@ -426,11 +426,14 @@ internal sealed class ExpressionEvaluator
             || token == CacheDecoder.LookupString(1405716325) || token == CacheDecoder.LookupString(1405716336)
             || token == CacheDecoder.LookupString(1405716291) || token == CacheDecoder.LookupString(1405716309)
             || token == CacheDecoder.LookupString(1405715890) || token == CacheDecoder.LookupString(1405716130)
-            || token == CacheDecoder.LookupString(1405716111) || token == CacheDecoder.LookupString(1405714526)
-            || token == CacheDecoder.LookupString(1405714512) || token == CacheDecoder.LookupString(1405716386)
-            || token == CacheDecoder.LookupString(1405716404) || token == CacheDecoder.LookupString(1405716358)
-            || token == CacheDecoder.LookupString(1405716368) || token == CacheDecoder.LookupString(1405716457))
+            || token == CacheDecoder.LookupString(1405716111))
             return 10;
+        else if (token == CacheDecoder.LookupString(1405714526)
+            || token == CacheDecoder.LookupString(1405714512) || token == CacheDecoder.LookupString(1405716386)
+            || token == CacheDecoder.LookupString(1405716404) || token == CacheDecoder.LookupString(1405716358))
+            return 1;
+        else if (token == CacheDecoder.LookupString(1405716368) || token == CacheDecoder.LookupString(1405716457))
+            return 0;
         else
             throw new ArgumentException(CacheDecoder.LookupString(1405715844));
     }
