@@ -949,7 +949,14 @@ public sealed class MessageDialogs : IResolverFactory, IFilterCheck
         state.item = item;
         Logger.AddError(message, null);
         state.result = System.Windows.MessageBoxResult.Cancel;
-        MessageDialogs.GetDispatcher().Invoke(new System.Action(state.ShowEmptyWarning));
+        if (MessageDialogs.GetDispatcher() == null)
+        {
+            state.ShowEmptyWarning();
+        }
+        else
+        {
+            MessageDialogs.GetDispatcher().Invoke(new System.Action(state.ShowEmptyWarning));
+        }
         return (DialogResult)state.result;
     }
 
