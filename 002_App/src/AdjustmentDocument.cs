@@ -479,6 +479,7 @@ public sealed class AdjustmentDocument : IExportOperations
         chain.ChainKind = AdjustmentDocument.ChainType.Traverse;
         chain.Origin = point;
         chain.AddPoint(point);
+        this.pendingLinks.Chains.Add(chain);
         return chain;
     }
 
