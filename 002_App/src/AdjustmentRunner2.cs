@@ -508,12 +508,12 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
     }
 
     /// <summary>
-    /// Each result starts out as failed. Disabled adjustments count as successful, so the run fails
-    /// only when neither enabled adjustment succeeded.
+    /// Each result starts out as failed. Disabled adjustments do not count as successful, so the run
+    /// fails only when neither enabled adjustment succeeded.
     /// </summary>
     private bool RunAdjustments(SurveyDataSet data) {
-        bool heightSucceeded = true;
-        bool planarSucceeded = true;
+        bool heightSucceeded = false;
+        bool planarSucceeded = false;
         GetResults().GetPlanarResult().SetSucceeded(false);
         GetResults().GetHeightResult().SetSucceeded(false);
         if (GetProject().GetOptions().AdjustPlanar) {
@@ -731,9 +731,9 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                     text.Append(CacheDecoder.LookupString(1405709714));
                 }
                 if (item.IsEmpty()) {
-                    text.Append(GeometryFactory.GetDefaultFormatter().Format(item, ValueFormatter.FormatOptions.Short));
-                } else {
                     text.Append(CacheDecoder.LookupString(1405702335));
+                } else {
+                    text.Append(GeometryFactory.GetDefaultFormatter().Format(item, ValueFormatter.FormatOptions.Short));
                 }
             }
             string question = string.Format(ErrorMessages.UnmatchedPointsQuestion(), text.ToString());
