@@ -68,6 +68,7 @@ namespace App.Views {
    // auto-stored.
    _autoStore = false;
    Recalculate(null);
+   _autoStore = true;
    return true;
   }
   public override BindingSet GetCommandBindings() {
