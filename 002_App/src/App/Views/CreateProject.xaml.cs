@@ -10,7 +10,7 @@ using App.Views;
 namespace App.Views {
     public sealed class ToggleablePanel : LoadableView, System.Windows.Markup.IComponentConnector {
         internal dje_z7RNU8VF63T6UT4KGXVXK38MNBEMS3VM6YZ62VALX_ejd contentPanel;
-        public bool IsExpanded { get { return isExpanded; } set { isExpanded = value; if (!isExpanded) contentPanel.Visibility = Visibility.Collapsed; } }
+        public bool IsExpanded { get { return isExpanded; } set { isExpanded = value; contentPanel.Visibility = isExpanded ? Visibility.Visible : Visibility.Collapsed; } }
 
         private bool contentLoaded = false;
 
