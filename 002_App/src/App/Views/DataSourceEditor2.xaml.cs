@@ -80,7 +80,7 @@ namespace App.Views {
                     SetReadOnly (SourceEditorIds.PrimaryDigitsId, Strings.NotAvailable ());
                     SetReadOnly (SourceEditorIds.SecondaryDigitsId, Strings.NotAvailable ());
                 }
-                // The path is set before LoadAll. LoadMetadata then puts only the file name into
+                // The path is set before LoadAll. LoadAll then puts only the file name into
                 // the same name field.
                 SetPath (SourceEditorIds.NameId, g_DataSource.GetPath ());
                 LoadAll (g_DataSource);
@@ -98,7 +98,6 @@ namespace App.Views {
 
         public void LoadMetadata (AttributeCatalog catalog) {
             if (catalog != null) {
-                SetOptionalValue (SourceEditorIds.NameId, GetDataSource ().GetPath ().GetFileName ());
                 SetOptionalValue (SourceEditorIds.DescriptionId, catalog [AttributeCatalog.AttributeKind.Description]);
                 SetOptionalValue (SourceEditorIds.JobId, catalog [AttributeCatalog.AttributeKind.Job]);
                 SetOptionalValue (SourceEditorIds.LocalityId, catalog [AttributeCatalog.AttributeKind.Locality]);
@@ -112,7 +111,7 @@ namespace App.Views {
                 // so these groups never collide with groups 0 to 4. A null slot leaves its three
                 // edits unchanged.
                 for (int i = 0; i < 4; i++) {
-                    PageRange range = GetDataSource ().GetGeometryNames ().GetSettings () [i];
+                    PageRange range = catalog.GetSettings () [i];
 
                     if (range != null) {
                         ControlGroup group = new ControlGroup (SourceEditorIds.RangeGroup.GetValue () + i);
@@ -144,6 +143,7 @@ namespace App.Views {
         /// toggle is loaded only when the source is a CacheableSource.
         /// </summary>
         public void LoadAll (GDataSource dataSource) {
+            SetOptionalValue (SourceEditorIds.NameId, dataSource.GetPath ().GetFileName ());
             LoadMetadata (dataSource.GetGeometryNames ());
             LoadPrecision (dataSource.GetPrecision ());
             LoadSpatialInfo ((object) dataSource as CacheableSource);
