@@ -72,7 +72,7 @@ namespace App.Views {
             // directly. It follows visual parents, not logical ones.
             DependencyObject n = l;
             do {
-                if ((DialogElementType)n.GetValue(DialogDataTypeProperty) != DialogElementType.Any)
+                if ((DialogElementType)n.GetValue(DialogDataTypeProperty) != DialogElementType.Neutral)
                     return n;
                 n = VisualTreeHelper.GetParent(n);
             }
