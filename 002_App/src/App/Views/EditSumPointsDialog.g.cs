@@ -68,6 +68,8 @@ namespace App.Views {
             if (IsChecked(EditSumPointsDialog.ReportFieldKeys.SecondOption)) {
                 ReferenceRewriter current = rewriter;
                 current.SetFlags(current.GetFlags() | PointDataFlags.BaseFlags.Overwrite);
+            } else {
+                rewriter.SetFlags(rewriter.GetFlags() & ~PointDataFlags.BaseFlags.Overwrite);
             }
             return true;
         }
