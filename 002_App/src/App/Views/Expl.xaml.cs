@@ -102,6 +102,7 @@ namespace App.Views
 					}
 				}
 				this.TextEditor.Text = stringBuilder.ToString();
+				this.changed = false;
 				result = true;
 			}
 			return result;
@@ -231,7 +232,7 @@ namespace App.Views
 
 		private void TextEditorTextChanged(object sender, EventArgs e)
 		{
-			// Set by any text change, including the one show() makes, and never cleared.
+			// Set by any text change; show() clears it after filling the text.
 			this.changed = true;
 		}
 
