@@ -367,10 +367,9 @@ namespace App.Views
 			this.SetChecked(EditorOptions.ResetOption, GetCurrentProgram().GetReset());
 			for (int r = 0; r < 10; r++)
 			{
-				// Stops early when the program has fewer cells than expected. The check compares
-				// the column count with the cell count, while each column uses two cells (2r and
-				// 2r+1), so the two numbers are not on the same scale.
-				if (r >= program.GetCells().Count)
+				// Stops early when the program has fewer cells than expected. Each column uses two
+				// cells (2r and 2r+1), so the check compares the value index with the cell count.
+				if (this.ValueIndex(r) >= program.GetCells().Count)
 					break;
 
 				int c1 = this.OffsetIndex(r);
