@@ -25,7 +25,8 @@ public sealed class ListSelectionPage : DialogPage, System.Windows.Markup.ICompo
     public override String GetPageName() => helpstring;
     public override String GetDescription() => descriptionstring;
     public override Boolean OnActivated(Int32 viewposition) {
-      SetDataSource(GDataSource.DataContentsTypes.Coords);
+      if (GetDataSource() == default(GDataSource.DataContentsTypes)) {
+        SetDataSource(GDataSource.DataContentsTypes.Coords); }
       ReloadDataStack();
       return true; }
 
