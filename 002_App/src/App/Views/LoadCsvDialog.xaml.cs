@@ -33,7 +33,7 @@ public sealed partial class RuntimeInfoPage : PageBase, IKeyProvider
     historyView.GetColumns().Add(new GridColumn(ColumnKind.Custom2, GridColumn.BindingMode.Text));
     historyView.GetColumns().Add(new GridColumn(ColumnKind.Custom3, GridColumn.BindingMode.Text));
     historyView.GetColumns().Add(new GridColumn(ColumnKind.Custom4, GridColumn.BindingMode.Text));
-    historyView.SetItems(rows);
+    historyView.SetItems(new RowCollection());
     AttachView(ActionBindings.HistoryGroup, historyView);
     RefreshRows(null);
     // The first refresh runs before subscribing, so the lists show existing entries even if no
