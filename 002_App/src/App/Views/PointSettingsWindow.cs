@@ -294,6 +294,10 @@ namespace App.Views
                 EnableWhenChecked(PropertyBindings.FirstFlagCheck, new ControlBinding[] { PropertyBindings.SecondFlagCheck });
                 EnableWhenChecked(PropertyBindings.UseOptionsCheck, new ControlBinding[] { PropertyBindings.DisableFlagCheck });
                 EnableWhenChecked(PropertyBindings.UseOptionsCheck, new ControlBinding[] { PropertyBindings.EnableFlagCheck });
+                if (GetSources()[1] != null && !GetSources()[1].HasDefinition(ItemKind.Note))
+                {
+                    DisableControl(PropertyBindings.EnableFlagCheck, Strings.FlagNotAvailable());
+                }
                 EnableWhenChecked(PropertyBindings.UseOptionsCheck, new ControlBinding[] { PropertyBindings.OptionZeroCheck });
                 EnableWhenChecked(PropertyBindings.UseOptionsCheck, new ControlBinding[] { PropertyBindings.OptionOneCheck });
                 EnableWhenChecked(PropertyBindings.UseOptionsCheck, new ControlBinding[] { PropertyBindings.OptionTwoCheck });
@@ -434,6 +438,7 @@ namespace App.Views
             if (IsChecked(PropertyBindings.UseOptionsCheck))
             {
                 AppHost.GetUserSettings().PointSettings.UseOptions = true;
+                AppHost.GetUserSettings().PointSettings.FlagEnabled = false;
                 if (IsChecked(PropertyBindings.EnableFlagCheck))
                 {
                     AppHost.GetUserSettings().PointSettings.FlagEnabled = true;
