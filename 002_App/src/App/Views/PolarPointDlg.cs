@@ -73,6 +73,7 @@ namespace App.Views
             // passes it to StorePoint.
             storeResult = false;
             ExecuteInput(null);
+            storeResult = true;
             // The angles are written again after ExecuteInput so that the measurement column still
             // shows the sample values once the run has finished.
             SetMeasure(Commands.Measurement, FieldId.HzAngle, new GAngle((double)GAngle.FromDms(349.1745)));
