@@ -181,9 +181,10 @@ namespace App.Views
             if (args.GetKey() == EventKind.SelectStation)
             {
                 bool hasStation = GetBoundSource(PolarKeys.RootGroup) != null;
-                // This re-enables OK whenever a station is bound without rechecking the database
-                // and tree conditions that RefreshState also applies.
+                // The station state is applied first, then RefreshState rechecks the database
+                // and tree conditions as well.
                 SetEnabled(PolarKeys.OkKey, hasStation, Strings.NoStationSelected());
+                RefreshState();
             }
         }
 
