@@ -256,9 +256,9 @@ namespace App.Views
             AppHost.GetUserSettings().GetHistory().GetScaleItems().AddRecent(reduction);
             GPntPrec precision = AppHost.GetUserSettings().GetPointSettings().DefaultPrecision;
             PrecisionBox.SelectedItem = precision.ToString();
-            // Note the mapping: the totals box shows AppState.IsRestricted(), while Block23_Setter
-            // writes it to IgnoreNonMeasuredPointsInChartOutput, inverted.
-            ShowTotalsCheck.IsChecked = AppState.IsRestricted();
+            // Note the mapping: the totals box shows IgnoreNonMeasuredPointsInChartOutput inverted,
+            // matching how Block23_Setter writes it back.
+            ShowTotalsCheck.IsChecked = !AppHost.GetUserSettings().GetReportSettings().IgnoreNonMeasuredPointsInChartOutput;
             ShowDetailsCheck.IsChecked = AppHost.GetUserSettings().GetReportSettings().IgnoreCadastrePointNumbers;
         }
 
