@@ -156,7 +156,7 @@ namespace App.Views
                 {
                     ReportView.SetSelectedIndex(i);
 
-                    IRecordItem x = ItemRegistry.GetAt(i);
+                    IRecordItem x = (_gridView[i] as ReportEntry).GetReport();
                     Show_Item_Text(x);
                     return;
                 }
