@@ -84,7 +84,7 @@ namespace App.Views
             }
             // The stored key is a code, but the list holds display values. ComposeCodeOut turns
             // the code into the matching list text.
-            if (!string.IsNullOrEmpty(GetSelectedKey()))
+            if (GetCatalog() != null && !string.IsNullOrEmpty(GetSelectedKey()))
             {
                 string item;
                 GetCatalog().ComposeCodeOut(GetSelectedKey(), out item);
