@@ -124,8 +124,8 @@ namespace App.Views
         // Создание нового источника данных в активном документе
         private void OnCreateNewClick(object sender, RoutedEventArgs e)
         {
-            // With no active document nothing is created and the dialog stays open.
-            if (AppHost.GetActiveDocument() != null)
+            // With no active document or no selection nothing is created and the dialog stays open.
+            if (AppHost.GetActiveDocument() != null && GetSelection() != null)
             {
                 GDataSource.DataContentsTypes contentsTypes = GetSelection().GetContentsTypes();
                 // If Polar is among the requested types, the new source is created as Polar only.
