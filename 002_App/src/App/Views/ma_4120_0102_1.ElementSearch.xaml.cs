@@ -66,7 +66,7 @@ namespace App.Views
 			foreach (var item in _mContentsDefinition.GetFields())
 				if (!item.IsHidden())
 					++elementType;
-			var mid = elementType / 2;
+			var mid = (elementType + 1) / 2;
 			for (var i = 0; i < mid; ++i)
 				viewContainerGrid.RowDefinitions.Add(new RowDefinition
 				{
