@@ -155,12 +155,12 @@ public static partial class AppHelpers
 				|| item.FullName.Contains(CacheDecoder.LookupString(1405769981), StringComparison.InvariantCultureIgnoreCase))
 				continue;
 			List<Type> classTypeList = item.GetTypes().Where(z => z.IsClass && typeof(IValidatable).IsAssignableFrom(z) && !z.IsAbstract).ToList();
-			// One assembly with no concrete IValidatable class ends the whole scan, so later
-			// assemblies in the list are never looked at.
+			// An assembly with no concrete IValidatable class is logged and skipped, and the scan
+			// goes on with the later assemblies in the list.
 			if (classTypeList.Count == 0)
 			{
 				Logger.Log(CacheDecoder.LookupString(1405769920));
-				return;
+				continue;
 			}
 			foreach (Type classType in classTypeList)
 			{
