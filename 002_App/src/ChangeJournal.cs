@@ -48,12 +48,16 @@ public sealed class ChangeJournal
         }
         // Shift applies to every id at or above fromId, e.g. count 3, step 2 moves id 10 to 16.
         int shift = count * step;
-        // Only the first object of each entry is renumbered; second objects keep their old ids.
+        // Both the first and second object of each entry are renumbered.
         foreach (ReportContext entry in entries)
         {
             if (entry.GetFirstObject() != null && (long)entry.GetFirstObject().GetEngineId() >= (long)fromId)
             {
                 entry.GetFirstObject().SetStorageEngineId((GStorageEngineId)((long)entry.GetFirstObject().GetEngineId() + shift));
+            }
+            if (entry.GetSecondObject() != null && (long)entry.GetSecondObject().GetEngineId() >= (long)fromId)
+            {
+                entry.GetSecondObject().SetStorageEngineId((GStorageEngineId)((long)entry.GetSecondObject().GetEngineId() + shift));
             }
         }
         return true;
