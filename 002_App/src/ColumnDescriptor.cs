@@ -82,14 +82,14 @@ public sealed partial class ColumnDescriptor
 		// Matches another ColumnDescriptor or a plain string with the same text, ordinal and
 		// case-sensitive.
 		if (obj is ColumnDescriptor)
-			return text.Equals (((ColumnDescriptor)obj).text);
-	    return (obj is string && text.Equals (obj as string)); 
+			return string.Equals (text, ((ColumnDescriptor)obj).text);
+	    return (obj is string && string.Equals (text, obj as string)); 
 	}
 
 	public override int GetHashCode ()
 	{
 		// Hashes the text alone, so equal instances hash alike.
-		return text.GetHashCode ();
+		return text == null ? 0 : text.GetHashCode ();
 	}
 
 	public static bool operator == (ColumnDescriptor a, ColumnDescriptor b)
@@ -186,7 +186,7 @@ public sealed partial class ColumnDescriptor
             else
                 return true;
         if (first.IsEmpty ())
-            if (!second.IsEmpty ())
+            if ((object)second != null && !second.IsEmpty ())
                 return false;
             else
                 return true;
@@ -630,7 +630,7 @@ public sealed partial class ColumnDescriptor
                     // Increment counter
                     c++;
                     // Skip the separator
-                    n++;
+                    continue;
                 }
             }
 
@@ -665,6 +665,8 @@ public sealed partial class ColumnDescriptor
     {
         // The end is inclusive, hence the n - 1. For "abcdef", Truncate(3) is Substring(0, 2),
         // which gives "abc".
+        if (n == 0)
+            return string.Empty;
         return this.Substring (0, Math.Min (GetLength (), n) - 1);
     }
 
