@@ -87,8 +87,8 @@ public static class DataIndexCache
     public static string ResolveWithPrefix(string value)
     {
         string result = value;
-        // The stripped text is discarded, so the parse below works on the whole value.
-        StripPrefix((ColumnDescriptor)value);
+        // The stripped text replaces the value, so the parse below works on the part after the colon.
+        value = StripPrefix((ColumnDescriptor)value);
         // A six-character value gets a fixed suffix so it can parse as a full prefix.
         if (value.Length == 6)
             value += CacheDecoder.LookupString(1405699972);
