@@ -197,9 +197,8 @@ public class ConfigurableItem
                 return ((long)property.GetValue(this, null)).ToString();
             }
 
-            // Every other underlying type is unboxed as int, which throws for enums backed by
-            // byte, short or uint.
-            return ((int)property.GetValue(this, null)).ToString();
+            // Every other underlying type is widened to long before it is written.
+            return Convert.ToInt64(property.GetValue(this, null)).ToString();
         }
 
         if (property.PropertyType == typeof(GNum))
@@ -381,7 +380,7 @@ public class ConfigurableItem
                 }
                 else
                 {
-                    property.SetValue(this, RecordFormat.ParseInt(pom));
+                    property.SetValue(this, Enum.ToObject(property.PropertyType, RecordFormat.ParseInt(pom)));
                 }
             }
 
