@@ -208,6 +208,13 @@ public sealed class ContentDownloader : ProgressWorker
             return;
         }
 
+        if (e.Error != null || e.Cancelled)
+        {
+            this.GetClient().WriteLog(CacheDecoder.LookupString(1405778663), e.Error ?? new OperationCanceledException());
+            this.ReleaseSink();
+            return;
+        }
+
         // Adds the finished file's revision value, keeping the sum in the same units as
         // TotalFiles.
         state.TotalBytesDone(state.TotalBytesDone() + this.GetClient().GetFiles()[state.CurrentIndex()].GetRevision());
