@@ -221,8 +221,8 @@ public sealed class CsvDocument
                 break;
             }
         }
-        // A last line of only one character also counts as end of data.
-        if (position >= content.Length - 1)
+        // Reaching the end of the content means there is no following line.
+        if (position >= content.Length)
         {
             position = -1;
         }
@@ -311,6 +311,7 @@ public sealed class CsvDocument
                 row++;
             }
         } while (next >= 0);
+        SetRowCount(row);
         return true;
     }
 
