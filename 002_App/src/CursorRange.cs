@@ -9,7 +9,7 @@ using Zalsatra.Core.Data.Index;
 public sealed class CursorRange
 {
 	/// <summary>
-	/// Options of a distance range: OnlyBefore leaves the far limit open (no end cursor).
+	/// Options of a distance range: OnlyBefore ends the range at the center (nothing after it).
 	/// </summary>
 	[System.Flags]
 	public enum RangeFlags
@@ -245,10 +245,10 @@ public sealed class CursorRange
 
 		range.GetStartCursor().SetPosition(startPosition);
 
-		// With OnlyBefore the end is left null, which IsWithinRange treats as unbounded.
+		// With OnlyBefore the end stays at the seek position, so nothing after the center is accepted.
 		if((flags & RangeFlags.OnlyBefore) != 0)
 		{
-			range.SetEndCursor(null);
+			range.SetEndCursor(cursor.Clone());
 		}
 		else
 		{
