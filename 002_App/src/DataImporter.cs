@@ -93,8 +93,8 @@ public sealed class DataImporter : FieldParserBase, IRepository
     ///
     private static bool ReadLine(DocumentState state, LineBuffer buffer)
     {
-        // Returns false at end of input, or when the line is empty once its framing is removed, or
-        // when 4 or fewer characters remain. An empty raw line returns true and appends nothing.
+        // Returns false only at end of input. A line that is empty once its framing is removed, or
+        // has 4 or fewer characters left, returns true and appends nothing, as does an empty raw line.
         string strLine = state.GetFile().ReadLine();
         if (strLine == null)
             return false;
@@ -108,11 +108,11 @@ public sealed class DataImporter : FieldParserBase, IRepository
             if (strLine[m1] == (char)2)
                 strLine = strLine.Substring(1);
             if(String.IsNullOrEmpty(strLine))
-                return false;
+                return true;
             if (strLine[strLine.Length-1] == (char)3)
                 strLine = StringExtensions.Left(strLine, (strLine.Length - 1));
             if (strLine.Length <= 4)
-                return false;
+                return true;
 
             // The last four characters are always dropped before appending, so "ABCDEFGH"
             // contributes "ABCD".
@@ -158,10 +158,10 @@ public sealed class DataImporter : FieldParserBase, IRepository
             while (true)
             {
                 // Keeps at least 80 characters buffered so that a field split across input lines
-                // is joined. The result of ReadLine is ignored, so the end of input shows up only
-                // as an empty buffer.
-                if (buffer.Text.Length < 80)
-                    ReadLine(state, buffer);
+                // is joined. Lines are read until enough text is buffered or the input ends, so the
+                // end of input shows up only as an empty buffer.
+                while (buffer.Text.Length < 80 && ReadLine(state, buffer))
+                    ;
                 if (buffer.Text.Length <= 0)
                     return null;
                 //
@@ -449,7 +449,6 @@ public sealed class DataImporter : FieldParserBase, IRepository
                     if (strField == null) return ImportStatus.OK;
                     if (strField[0] == '\'')
                     {
-                        if (me.GetPointMode().Invoke(state, null) == false) return ImportStatus.NOEXEC;
                         if (me.GetPointMode().Invoke(state, null) == false) return ImportStatus.NOEXEC;
                         isError = true;
                     }
