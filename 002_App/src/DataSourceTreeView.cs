@@ -392,6 +392,9 @@ public sealed partial class DataSourceTreeView : DataSourceView, IDragDropHandle
     /// <param name="e">Attached event arguments.</param>
     public void OnContentsChanged(object? sender, ChangeArgs e)
     {
+        if (DocumentsTreeView == null || GetDataSource() is not DataSourceAdapter)
+            return;
+
         RefreshTree();
     }
 
