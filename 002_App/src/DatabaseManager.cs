@@ -47,7 +47,9 @@ public static partial class DatabaseManager
     public static bool Connect()
     {
         try {
-            DatabaseManager.Disconnect();
+            if (!DatabaseManager.Disconnect()) {
+                return false;
+            }
             projectManager = new ProjectManager(SessionFactory.CreateSession());
             if (!projectManager.Open()) {
                 return false;
