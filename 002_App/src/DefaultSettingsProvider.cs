@@ -201,23 +201,43 @@ public sealed class DefaultSettingsProvider : FieldParserBase, IRepository
     public override DataSourceContext CreateAnchor(FileHandle l)
     {
         DataSourceContext context = new DataSourceContext();
-        using (IDataSourceAccess writer = new DataSourceFileWriter())
+        IDataSourceAccess writer = new DataSourceFileWriter();
+        bool keepWriter = false;
+        try
         {
             if (writer.TryQuery(l, context, IDataSourceAccess.Progress.Silent))
             {
                 // Either backend gets the same all-data descriptor, whichever one matched.
                 context.SetDescriptor(this.GetItems()[0]);
                 context.Processor = writer;
+                keepWriter = true;
                 return context;
             }
         }
-        using (SqliteDataStore store = new SqliteDataStore())
+        finally
+        {
+            if (!keepWriter)
+            {
+                writer.Dispose();
+            }
+        }
+        SqliteDataStore store = new SqliteDataStore();
+        bool keepStore = false;
+        try
         {
             if (store.TryQuery(l, context, IDataSourceAccess.Progress.Silent))
             {
                 context.SetDescriptor(this.GetItems()[0]);
                 context.Processor = store;
+                keepStore = true;
                 return context;
+            }
+        }
+        finally
+        {
+            if (!keepStore)
+            {
+                store.Dispose();
             }
         }
         return null;
