@@ -12,13 +12,15 @@ public static class DeviationCalculator
             PointRecord4 to = data.FindObservation(direction.Point().PntId(), LookupFlags.Position);
             if (from != null && to != null)
             {
-                // The success of the calculation is not checked, so the bearing output is stored
-                // even when it could not be computed.
-                GeometryOps.TryBearingAndDistance(
+                // The bearing output is stored only when the calculation succeeds; otherwise the
+                // old value is kept.
+                if (GeometryOps.TryBearingAndDistance(
                     (IPointGeometryView)from.Point().GetPrimaryGeometry(),
                     (IPointGeometryView)to.Point().GetPrimaryGeometry(),
-                    out GAngle bearing, out GDistance distance, CalcOptions.None);
-                direction.SetAngleB(bearing);
+                    out GAngle bearing, out GDistance distance, CalcOptions.None))
+                {
+                    direction.SetAngleB(bearing);
+                }
             }
         }
 
