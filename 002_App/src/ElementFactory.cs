@@ -44,7 +44,7 @@ public sealed class ElementFactory
 			}
 			for (int i = 0; i < GetEnumCount(); i++)
 			{
-				nameTable[i] = parser.GetFields()[i];
+				nameTable[i] = i < parser.FieldCount() ? parser.GetFields()[i] : ((global::ElementKind)i).ToString();
 			}
 		}
 		return nameTable;
