@@ -92,25 +92,33 @@ internal static class EventBus
                     // Elapsed on a thread-pool thread.
                     if (notifier.GetRetryCount() > 0)
                     {
+                        lock (notifier)
+                        {
                         if (notifier.GetTimer() != null)
                         {
                             notifier.GetTimer().Enabled = false;
                             notifier.GetTimer().Dispose();
                             notifier.SetTimer(null);
                         }
-                        notifier.SetTimer(new System.Timers.Timer());
-                        notifier.GetTimer().Interval = notifier.GetRetryCount();
-                        notifier.GetTimer().Elapsed += (object timerSender, System.Timers.ElapsedEventArgs e) =>
+                        System.Timers.Timer timer = new System.Timers.Timer();
+                        notifier.SetTimer(timer);
+                        timer.Interval = notifier.GetRetryCount();
+                        timer.Elapsed += (object timerSender, System.Timers.ElapsedEventArgs e) =>
                         {
-                            if (notifier.GetTimer() != null)
+                            lock (notifier)
                             {
-                                notifier.GetTimer().Enabled = false;
-                                notifier.GetTimer().Dispose();
+                                if (notifier.GetTimer() != timer)
+                                {
+                                    return;
+                                }
+                                timer.Enabled = false;
+                                timer.Dispose();
                                 notifier.SetTimer(null);
                             }
                             notifier.RaiseDataChanged(sender, args);
                         };
-                        notifier.GetTimer().Enabled = true;
+                        timer.Enabled = true;
+                        }
                     }
                     else
                     {
