@@ -191,8 +191,12 @@ public sealed class ExcelReportWriter : IDocumentSink
                 WrapText = true
             };
             cellFormat.Append(alignment);
+            var cellFormats = _document.WorkbookPart.WorkbookStylesPart.Stylesheet.CellFormats;
+            cellFormats.Append(cellFormat);
+            cellFormats.Count = (uint)cellFormats.Elements<CellFormat>().Count();
+            _currentCell.StyleIndex = cellFormats.Count.Value - 1;
 
-            _currentCell.CellValue = new CellValue(a0);
+            _currentCell.CellValue = new CellValue(format);
         }
         else
         {
