@@ -49,8 +49,8 @@ public sealed class FontPicker
         // text style inside it.
         using( System.Windows.Forms.FontDialog fontDialog = new System.Windows.Forms.FontDialog
         {
-            Font = new System.Drawing.Font( GetSettings().GetFontName(), GetSettings().GetFontSize() ),
-            FixedPitchOnly = GetSettings().IsBold()
+            Font = new System.Drawing.Font( GetSettings().GetFontName(), GetSettings().GetFontSize(),
+                GetSettings().IsBold() ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular )
         } )
         {
             if( fontDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK )
@@ -59,6 +59,7 @@ public sealed class FontPicker
                 // dialog font uses.
                 GetSettings().SetFontSize( fontDialog.Font.SizeInPoints );
                 GetSettings().SetFontName( fontDialog.Font.Name );
+                GetSettings().SetBold( fontDialog.Font.Bold );
                 result = true;
             }
             else
