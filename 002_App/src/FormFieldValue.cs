@@ -175,11 +175,11 @@ public sealed class FormFieldValue
             return DataType.B;
         }
 
-        // The L fields are mapped to B as well, exactly as written.
+        // All four parts of the L field share one type as well.
         if (field == FormCardField.FORMCRD_L || field == FormCardField.FORMCRD_LD
             || field == FormCardField.FORMCRD_LM || field == FormCardField.FORMCRD_LS)
         {
-            return DataType.B;
+            return DataType.L;
         }
 
         if (field == FormCardField.FORMCRD_H)
