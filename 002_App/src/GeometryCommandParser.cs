@@ -1086,6 +1086,8 @@ internal sealed class GeometryCommandParser : DrawingElement
 						break;
 					return false;
 				}
+				if (count >= 3)
+					return false;
 				if (!ConvDxfStringToGPntId(parameters.GetFields()[0], out GPntId pointId))
 					return ReportWrongSubFieldFormat(parameters.GetFields()[0]);
 				points[count] = new GPoint(GDataObject.CreationOptions.None);
@@ -1554,9 +1556,11 @@ internal sealed class GeometryCommandParser : DrawingElement
 			vertices[0].OriginalPoint = vertices[0].Point.GetTypedItem();
 			vertices[0].OriginalPoint.SetXValue(0d);
 			vertices[0].OriginalPoint.SetYValue(0d);
-			AdjustRoofVertices(vertices, kind);
+			bool adjusted = AdjustRoofVertices(vertices, kind);
 			if (kind == MeasureModes.GeometryCommandKind.RoofOverlaps || kind == MeasureModes.GeometryCommandKind.RoofOverlapsWithAdjustment)
 			{
+				if (!adjusted && !missingPoints)
+					return false;
 				int firstInput, firstAdjusted, lastAdjusted, lastInput;
 				if (IsClosed(vertices))
 				{
@@ -1693,10 +1697,10 @@ internal sealed class GeometryCommandParser : DrawingElement
 		TextParser parameters = new TextParser();
 		parameters.SetWhitespace(CacheDecoder.LookupString(1405701908));
 		AppState.Reset();
-		DisplayHeader(parameters);
+		bool headerRead = DisplayHeader(parameters);
 		// Commands run in order until the input ends. An enabled selection stops the loop after
 		// one command.
-		while (ProcessCommandLine(parameters, selectedMembers))
+		while (headerRead && ProcessCommandLine(parameters, selectedMembers))
 		{
 			if (selectedMembers.IsEnabled())
 				break;
