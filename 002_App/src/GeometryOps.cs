@@ -585,7 +585,7 @@ static partial class GeometryOps
         double dy2 = line2End.GetYValue() - line2Start.GetYValue();
         // A line parallel to the B axis has no finite slope, so it is handled by evaluating the
         // other line at that line's A value.
-        if (MathUtil.IsNearZero(dx1, 1E-08) || MathUtil.IsNearZero(dx2, 0d))
+        if (MathUtil.IsNearZero(dx1, 1E-08) || MathUtil.IsNearZero(dx2, 1E-08))
         {
             // Two such lines are parallel and never meet.
             if (MathUtil.IsNearZero(dx1, 1E-08) && MathUtil.IsNearZero(dx2, 1E-08))
