@@ -430,7 +430,7 @@ public static class GeometryValidator
                     info = secondary.GetExtendedInfo(index);
                 }
 
-                first.SetExtendedInfoAt(index, info);
+                result.SetExtendedInfoAt(index, info);
             }
         }
 
