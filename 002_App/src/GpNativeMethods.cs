@@ -21,7 +21,8 @@ internal sealed class GpNativeMethods
     [DllImport ("Gp.dll", EntryPoint = "?gp_setSheetHandles@@YAHQAPAUHWND__@@@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     public static extern bool SetSheetHandles (nint[] hWnd);
     [DllImport ("Gp.dll", EntryPoint = "?gp_invokeCommand@@YAJPAUHWND__@@HJ@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-    public static extern long InvokeCommand (nint MdiClient, int id, long param);
+    private static extern int InvokeCommandNative (nint MdiClient, int id, long param);
+    public static long InvokeCommand (nint MdiClient, int id, long param) => InvokeCommandNative (MdiClient, id, param);
     [DllImport ("Gp.dll", EntryPoint = "?gp_canClose@@YAHXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     public static extern bool CanClose ();
     [DllImport ("Gp.dll", EntryPoint = "?gp_isDemoMode@@YAHXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
