@@ -129,11 +129,11 @@ public static partial class HostRouter
     HostFlags Flags = Window.GetDocument();
 
     #region Point id
-    // A point that brings its own id is given the running id instead. Otherwise the running id is
+    // A point without its own id is given the running id. Otherwise the running id is
     // taken from the point. The running id then advances by one, numerically.
     if ((Flags & HostFlags.KeepPointId) == 0)
     {
-      if (!Point.PntId().IsEmpty())
+      if (Point.PntId().IsEmpty())
       {
         Point.SetPntId(sLastEntered.GetPointId());
       }
