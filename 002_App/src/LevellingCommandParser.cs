@@ -97,6 +97,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
             {
                 // Each leading '#' sets the orientation flag and is stripped before the point id
                 // is parsed.
+                state.GetPrimaryMeasData().GetMeasData().SetOrientation(false);
                 while (value.Length > 0 && value[0] == '#')
                 {
                     state.GetPrimaryMeasData().GetMeasData().SetOrientation(true);
