@@ -24,7 +24,12 @@ internal sealed class LevellingNative
     public static extern int DispatchWndMessage(nint window, int message, int wParam, long lParam);
 
     [DllImport("Levelling.dll", EntryPoint = "?dll_invokeCommand@@YAJPAUHWND__@@HJ@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-    public static extern long InvokeCommand(nint window, int command, long parameter);
+    private static extern int InvokeCommandNative(nint window, int command, long parameter);
+
+    public static long InvokeCommand(nint window, int command, long parameter)
+    {
+        return InvokeCommandNative(window, command, parameter);
+    }
 
     [DllImport("Levelling.dll", EntryPoint = "?dll_isDemoMode@@YAHXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     public static extern bool IsDemoMode();
