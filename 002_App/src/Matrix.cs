@@ -763,7 +763,7 @@ public sealed class Matrix
         // ファイルに書き込んでみる。失敗なら終了
         using (FileHandle streamWriterObj = new FileHandle(obj))
         {
-            if (streamWriterObj.Open(FileAccess.Write, FileMode.Open, FileHandle.LogWriterMode.Default) == false)
+            if (streamWriterObj.Open(FileAccess.Write, FileMode.Create, FileHandle.LogWriterMode.Default) == false)
             {
                 return false;
             }
@@ -1556,7 +1556,10 @@ public sealed class Matrix
             throw new CalculationException(CacheDecoder.LookupString(1405774962));
         }
 
-        result = new Matrix(source.GetRows(), source.GetRows());
+        if (Matrix.EnsureSize(result, source.GetRows(), source.GetRows()) == false)
+        {
+            return false;
+        }
 
         for (int i = 0; i < source.GetRows(); i++)
         {
@@ -1566,7 +1569,7 @@ public sealed class Matrix
 
                 for (int k = 0; k < source.GetColumns(); k++)
                 {
-                    sum += GetElement(source, k, i) * GetElement(source, k, j);
+                    sum += GetElement(source, i, k) * GetElement(source, j, k);
                 }
 
                 SetElement(result, j, i, sum);
@@ -1935,7 +1938,6 @@ public sealed class Matrix
         // The input is scaled by count and by 100, so 5 with a count of 1 gives 0.05.
         double value = probability / count / 100;
         if (value > 0.5)            value = 1 - value;
-        else
         {
             if (value <= 0.0) return 0.0;
 
