@@ -261,8 +261,8 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
             // The value is at most wordLength characters long; a shorter tail is used as it is.
             value = StringExtensions.Left(rest, Math.Min(wordLength, rest.Length));
 
-            // One trailing '.' is dropped before parsing. An empty value would throw here.
-            if (value[value.Length - 1] == '.')
+            // One trailing '.' is dropped before parsing. An empty value is left as it is.
+            if (value.Length > 0 && value[value.Length - 1] == '.')
             {
                 value = StringExtensions.Left(value, value.Length - 1);
             }
@@ -279,7 +279,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             pos = 1;
 
                             // Skips leading zeros after the first character. pos can reach
-                            // value.Length, and value[pos] would then throw.
+                            // value.Length, and no sign is then read.
                             while (
                                 pos < value.Length &&
                                 value[pos] == '0')
@@ -287,7 +287,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                 pos++;
                             }
 
-                            if (value[pos] == '-')
+                            if (pos < value.Length && value[pos] == '-')
                             {
                                 ch = value[pos];
 
@@ -976,7 +976,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                 case MeasureCode.PK_HD:
                 case MeasureCode.PK_SD:
                     {
-                        if (code == MeasureCode.PK_SD)
+                        if (code == MeasureCode.PK_HD)
                         {
                             document.GetSettings().GetPrimaryMeasData().SetDistanceType(
                                 GMeasData.DistanceKind.DST_HORIZONTAL);
@@ -1205,6 +1205,6 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
             }
         }
 
-        return MeasurementImporter2.ImportStatus.SUCCESS;
+        return failed ? MeasurementImporter2.ImportStatus.BACK : MeasurementImporter2.ImportStatus.SUCCESS;
     }
 }
