@@ -159,7 +159,7 @@ public sealed class MeasurementImporter : FieldParserBase, IRepository
             var sNote = _parser.GetFields()[1];
             // A note that starts with '*', '#' or '.' is treated as a point code. It is appended
             // to any existing code with a separator and then normalised.
-            if ((sNote[0] == '*') || (sNote[0] == '#') || (sNote[0] == '.'))
+            if ((sNote.Length > 0) && ((sNote[0] == '*') || (sNote[0] == '#') || (sNote[0] == '.')))
             {
                 if (_meas.GetCode().HasValue())
                 {
