@@ -397,6 +397,11 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 }
             }
         }
+        finally
+        {
+            _mImportData.GetScope()?.Dispose();
+            _mImportData.SetScope(null);
+        }
 
         // This runs after the catch block, so the partial text export also happens when the import
         // ended in an exception, as long as a fatal stop was recorded before it.
@@ -428,9 +433,9 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         {
             pointData = rd.GetPoint();
 
-            // In coordinate imports, a point that is not fixed is accepted without normalising or
-            // storing it.
-            if (!rd.GetPoint().IsFixed())
+            // In coordinate imports, a point that is neither fixed nor free is accepted without
+            // normalising or storing it.
+            if (!rd.GetPoint().IsFixed() && !rd.GetPoint().IsFree())
             {
                 return true;
             }
