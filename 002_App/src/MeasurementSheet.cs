@@ -97,9 +97,8 @@ public sealed class MeasurementSheet : SheetBase
     public override RowIndex ResolveIndex(
         RowIndex? row = null, SelectionInfo selection = SelectionInfo.None)
     {
-        // Any requested selection is discarded; index resolution here always uses
-        // SelectionInfo.None.
-        return base.ResolveIndex(row, SelectionInfo.None);
+        // The requested selection is passed on to the base index resolution.
+        return base.ResolveIndex(row, selection);
     }
 
     public override void OnColumnChanged(RowIndex row)
@@ -149,9 +148,10 @@ public sealed class MeasurementSheet : SheetBase
 
     private void OnCellChanged(object sender, CellLocator cell)
     {
-        // Only edits in the target height column can change whether a result is possible, so other
-        // columns are ignored.
-        if ((int)cell.GetLocation().GetColumn() == (int)MeasurementSheet.ColumnIds.inputColZtarget)
+        // Only edits in the target height or back height difference columns can change whether a
+        // result is possible, so other columns are ignored.
+        if ((int)cell.GetLocation().GetColumn() == (int)MeasurementSheet.ColumnIds.inputColZtarget ||
+            (int)cell.GetLocation().GetColumn() == (int)MeasurementSheet.ColumnIds.inputColDh_b)
             UpdateResultState(cell.GetLocation().Row);
     }
 
