@@ -372,7 +372,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             PointRecord4 point = document.GetObservations()[i];
             if (!point.AllVisible)
             {
-                if (directionIndex >= document.CountObservations())
+                if (directionIndex < 0)
                 {
                     skipped++;
                 }
@@ -934,7 +934,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             return null;
         }
         bool unequal = false;
-        int index = first;
+        int index = first + 1;
         for (int k = 1; k < directionCount; k++)
         {
             if (document.GetDirectionsView()[index++].GetValueC() != document.GetDirectionsView()[first].GetValueC())
