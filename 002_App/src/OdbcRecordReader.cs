@@ -352,9 +352,9 @@ internal sealed class OdbcRecordReader : IDataReader, IDisposable
                 return null;
             }
 
-            // The column is read as a 32-bit int and then widened, so the result always fits in an
-            // int.
-            return this.GetReader().GetFieldValue<int>(index);
+            // The column value is converted to a 64-bit integer, so both int and bigint columns
+            // are read.
+            return Convert.ToInt64(this.GetReader().GetValue(index));
         }
         catch (Exception exception)
         {
@@ -378,13 +378,13 @@ internal sealed class OdbcRecordReader : IDataReader, IDisposable
             }
 
             // Decimal columns are converted to double explicitly, which can lose precision for
-            // very large or very exact values. Other types are read directly as double.
+            // very large or very exact values. Other types are converted to double.
             if (this.GetReader().GetValue(index).GetType() == typeof(decimal))
             {
                 return (double)this.GetReader().GetFieldValue<decimal>(index);
             }
 
-            return this.GetReader().GetFieldValue<double>(index);
+            return Convert.ToDouble(this.GetReader().GetValue(index));
         }
         catch (Exception exception)
         {
