@@ -19,7 +19,7 @@ public static class ParameterUtils
             // cannot hide a required column. Disabling clears only the Enabled bit and keeps any
             // other kind bits.
             if (enable || col.Group.IsRequired())
-                col.SetKind(ColumnDefinition3.ColumnKind.Enabled);
+                col.SetKind(col.GetKind() | ColumnDefinition3.ColumnKind.Enabled);
             else
                 col.SetKind(col.GetKind() & ~ColumnDefinition3.ColumnKind.Enabled);
         }
