@@ -262,14 +262,16 @@ public static partial class PathUtil
         StringBuilder sb = new StringBuilder();
         int folderDirPos = ReadPathSegment(fileDir, 0, out string folderDirFix);
         int baseDirPos = ReadPathSegment(baseDir, 0, out string baseDirFix);
-        while (!string.IsNullOrEmpty(folderDirFix) && !string.IsNullOrEmpty(baseDirFix))
+        bool isDiverged = false;
+        while (!string.IsNullOrEmpty(baseDirFix))
         {
-            if (IsSameFileName(folderDirFix, baseDirFix))
+            if (!isDiverged && !string.IsNullOrEmpty(folderDirFix) && IsSameFileName(folderDirFix, baseDirFix))
             {
                 folderDirPos = ReadPathSegment(fileDir, folderDirPos, out folderDirFix);
             }
             else
             {
+                isDiverged = true;
                 sb.Append(CacheDecoder.LookupString(1405642025));
                 sb.Append(Path.DirectorySeparatorChar);
             }
