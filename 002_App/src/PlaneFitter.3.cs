@@ -360,8 +360,10 @@ internal sealed partial class PlaneFitter
         {
             // The denominator does not depend on the root, so a failure here fails both candidates
             // alike.
-            double denominator = count * sumYY + sumY * sumY;
-            if (MathUtil.IsWithinTolerance(denominator, 0d, 1e-05))
+            double denominator = count * sumXY - sumX * sumY;
+            // Uncorrelated points lie along an axis: the normal is X when they spread along Y.
+            bool alongX = MathUtil.IsWithinTolerance(denominator, 0d, 1e-05);
+            if (alongX && count * sumXX - MathUtil.Square(sumX) > count * sumYY - MathUtil.Square(sumY))
             {
                 return FitStatus.CalculationError;
             }
@@ -369,7 +371,7 @@ internal sealed partial class PlaneFitter
             // Setting the X component to 1 cannot describe a plane whose normal lies exactly along
             // Y; that case leads to the zero-denominator error.
             approximations[l].Plane.NormalX = 1d;
-            approximations[l].Plane.NormalY = (-sumX * sumY - count * (sumXY + roots[l])) / denominator;
+            approximations[l].Plane.NormalY = alongX ? 0d : (MathUtil.Square(sumX) - count * (sumXX + roots[l])) / denominator;
             approximations[l].Plane.NormalZ = 0d;
 
             // Normalizing the normal to unit length makes the residual and the point distances
