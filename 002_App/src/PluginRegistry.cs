@@ -27,7 +27,7 @@ public static class PluginRegistry
         Type baseType = typeof(IRecordValidator);
         // Every matching class is instantiated once below, so each one needs a public
         // parameterless constructor.
-        List<Type> newTypes = Assembly.GetExecutingAssembly().GetTypes().Where(l => l.IsClass && baseType.IsAssignableFrom(l)).ToList();
+        List<Type> newTypes = Assembly.GetExecutingAssembly().GetTypes().Where(l => l.IsClass && !l.IsAbstract && baseType.IsAssignableFrom(l)).ToList();
         List<TypeBinding> data = new List<TypeBinding>();
         foreach (Type t in newTypes)
         {
