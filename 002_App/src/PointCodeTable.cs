@@ -492,7 +492,7 @@ public sealed partial class PointCodeTable
 
         if (!string.IsNullOrEmpty(noLabel))
         {
-            result += string.Format(CacheDecoder.LookupString(1405707080) + noLabel);
+            result += CacheDecoder.LookupString(1405707080) + noLabel;
         }
 
         if (!string.IsNullOrEmpty(result))
