@@ -695,9 +695,9 @@ public sealed class PointImportParser : FieldParserBase, IRepository
         }
 
         // Columns 0 to 2 are taken to hold the point number and the two plane coordinates, so
-        // scoring starts at column 3. Any column at or above MaxColumns (20) would overrun the
-        // score arrays.
-        for (int col = 3; col < colCount; ++col)
+        // scoring starts at column 3. Columns at or above MaxColumns (20) are not scored, as the
+        // score arrays hold only that many entries.
+        for (int col = 3; col < colCount && col < MaxColumns; ++col)
         {
             if (!string.IsNullOrWhiteSpace(values.GetField(col)))
             {
