@@ -124,6 +124,8 @@ public sealed partial class PointMergeTask : SourceSearchBase
                 cur.SetTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, true);
                 // The winner's position is kept so its deletion mark can be cleared when it turns
                 // out to be the only neighbour.
+                if (tempCur != null)
+                    tempCur.SetTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, true);
                 tempCur = cursor.Clone();
                 replacePoint = nextElementPoint;
                 cursor.SetTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, false);
@@ -154,11 +156,11 @@ public sealed partial class PointMergeTask : SourceSearchBase
             if (push_elem_num == 1)
             {
                 // With one neighbour that never won the comparison, the neighbour stays marked for
-                // deletion and the whole merge stops with false.
+                // deletion and the seed is kept.
                 if (tempCur == null)
                 {
                     Logger.Log(CacheDecoder.LookupString(1405769137));
-                    return false;
+                    return true;
                 }
                 tempCur.SetTemporaryAttributes(DataObjectTemporaryAttributes.MarkForDeletion, false);
 
