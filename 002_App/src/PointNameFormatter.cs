@@ -101,6 +101,11 @@ public sealed class PointNameFormatter // Mask
                 }
 
                 count++;
+
+                if (count >= maxTokens)
+                {
+                    break;
+                }
             }
             else if (inNumber)
             {
