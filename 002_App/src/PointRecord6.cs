@@ -28,6 +28,11 @@ internal sealed class FormattedException : Exception
     {
         return m_ExceptionMessage;
     }
+
+    public override string Message
+    {
+        get { return m_ExceptionMessage ?? base.Message; }
+    }
     #endregion
 
     #region Set functions
