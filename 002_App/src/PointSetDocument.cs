@@ -315,7 +315,7 @@ public sealed class PointSetDocument : IDocumentLink
             {
                 return false;
             }
-            if (!file.Open(FileAccess.Write, FileMode.Open, FileHandle.LogWriterMode.None))
+            if (!file.Open(FileAccess.Write, mode == FileOpenMode.OpenAppend ? FileMode.OpenOrCreate : FileMode.Create, FileHandle.LogWriterMode.None))
             {
                 return false;
             }
