@@ -103,6 +103,10 @@ public static class PrintService
                 else
                 {
                     Logger.Log("Display type not supported for printing.", view.GetDataSource().GetContentsType(), null, Logger.LogOptions.None);
+                    package.xpsDocument.Close();
+                    PackageStore.RemovePackage(package.packageUri);
+                    package.package.Close();
+                    package.stream.Dispose();
                     return null;
                 }
 
