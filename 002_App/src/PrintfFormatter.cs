@@ -296,7 +296,7 @@ public static class PrintfFormatter
 					break;
 				case 'u':
 					// 'u' ignores the sign flags and formats the reinterpreted unsigned value.
-					replacement = FormatNumber(grouping ? CacheDecoder.LookupString(1405707259) : CacheDecoder.LookupString(1405707235), alternate, width, int.MinValue, leftAlign, false, false, padChar, ToUnsignedValue(value));
+					replacement = FormatNumber(grouping ? CacheDecoder.LookupString(1405707259) : CacheDecoder.LookupString(1405707235), alternate, width, int.MinValue, leftAlign, false, false, padChar, value == null ? null : ToUnsignedValue(value));
 					argIndex++;
 					break;
 				case 'c':
@@ -311,7 +311,7 @@ public static class PrintfFormatter
 					argIndex++;
 					break;
 				case 's':
-					replacement = value.ToString();
+					replacement = Convert.ToString(value);
 					if (precision >= 0)
 					{
 						// Truncation happens before padding, so the width counts the shortened
