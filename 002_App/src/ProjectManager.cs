@@ -479,6 +479,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             {
                 if (IsSchemaTooNew())
                 {
+                    EnsureDatabaseReady();
                     return false;
                 }
                 if (!CheckLicense())
@@ -1457,7 +1458,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             return dbId;
         }
-        if (existing)
+        if (!existing)
         {
             SelectDatabase(dbId);
         }
