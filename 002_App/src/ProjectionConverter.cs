@@ -986,7 +986,7 @@ public sealed class ProjectionConverter : IGeometryResolver
                 for (int j = 0; j < 6; j++)
                 {
                     int element = this.getElementNumber(num3 + i, num4 + j);
-                    if (element >= this.shiftX.Length)
+                    if (element >= this.shiftX.Length || num4 + j >= this.ny)
                     {
                         return false;
                     }
@@ -1023,7 +1023,7 @@ public sealed class ProjectionConverter : IGeometryResolver
                 for (int j = 0; j < 6; j++)
                 {
                     int element = this.getElementNumber(num3 + i, num4 + j);
-                    if (element >= this.heights.Length)
+                    if (element >= this.heights.Length || num4 + j >= this.ny)
                     {
                         return false;
                     }
