@@ -25,7 +25,7 @@ public sealed class RecentItems<T0>
 
     public void AddRecent(T0 token)
     {
-        if ((object)token is string
+        if (((object)token is string || typeof(T0) == typeof(string))
             && string.IsNullOrWhiteSpace((token as string)))
         {
             return;
