@@ -184,9 +184,9 @@ public class ReportPaginator2 : global::System.Windows.Documents.DocumentPaginat
 		pageMargin = GetMargin();
 		// Content is offset by the left and top margins but keeps the printable size.
 		content.Arrange(new global::System.Windows.Rect(left, pageMargin.Top, width, height));
-		global::System.Windows.Size size = new global::System.Windows.Size(width, height);
-		// The bleed box and the content box both cover the printable area from the origin.
-		global::System.Windows.Rect rect = new global::System.Windows.Rect(0.0, 0.0, width, height);
+		global::System.Windows.Size size = new global::System.Windows.Size(PageSize.Width, PageSize.Height);
+		// The bleed box and the content box both cover the whole page from the origin.
+		global::System.Windows.Rect rect = new global::System.Windows.Rect(0.0, 0.0, PageSize.Width, PageSize.Height);
 		return new global::System.Windows.Documents.DocumentPage(content, size, rect, rect);
 	}
 
@@ -196,7 +196,7 @@ public class ReportPaginator2 : global::System.Windows.Documents.DocumentPaginat
 		{
 			Child = new global::System.Windows.Controls.TextBlock
 			{
-				Style = GetCellStyle(),
+				Style = GetTitleStyle(),
 				TextTrimming = global::System.Windows.TextTrimming.CharacterEllipsis,
 				Text = GetTitle(),
 				HorizontalAlignment = global::System.Windows.HorizontalAlignment.Center
@@ -346,7 +346,7 @@ public class ReportPaginator2 : global::System.Windows.Documents.DocumentPaginat
 		{
 			Text = text
 		};
-		textBlock.Style = GetHeaderStyle();
+		textBlock.Style = GetCellStyle();
 		textBlock.TextTrimming = global::System.Windows.TextTrimming.CharacterEllipsis;
 		textBlock.DataContext = text;
 		textBlock.SetValue(global::System.Windows.Controls.Grid.ColumnProperty, columnIndex);
