@@ -38,12 +38,13 @@ internal sealed class RowSplitter
     }
 
     /// <summary>
-    /// Ranges are appended on each call and never cleared, so parsing twice duplicates the fields.
+    /// Ranges from any previous call are cleared first, so the fields always reflect the current row.
     /// An empty row gives no fields.
     /// </summary>
     public bool ParseRanges()
     {
         SetCurrentIndex(0);
+        ranges.Clear();
         CellPosition range = default(CellPosition);
         range.SetColumn(0);
         for (int i = 0; i < Row.Length; i++)
