@@ -63,7 +63,7 @@ public sealed class SaveDialogHandler : DialogBase
             int selectedIndex = -1;
 
             // The filter is built from the export data's entries, and their order sets the filter
-            // index. document must not be null here, because document.kyb() is called.
+            // index. The current content is read from the export data as well.
             for (int index = 0; index < this.GetExportData().kxu().GetEntries().Count; index++)
             {
                 FieldDescriptor format = this.GetExportData().kxu().GetEntries()[index];
@@ -77,7 +77,7 @@ public sealed class SaveDialogHandler : DialogBase
 
                 // Preselects the format whose content matches the document's current one. Empty
                 // contents never match.
-                if (!string.IsNullOrWhiteSpace(format.GetContent()) && format.GetContent() == document.kyb())
+                if (!string.IsNullOrWhiteSpace(format.GetContent()) && format.GetContent() == this.GetExportData().kyb())
                 {
                     selectedIndex = index;
                 }
