@@ -411,21 +411,19 @@ public class SpreadsheetView
 	public string GetCellText(IntValue column, RowIndex row)
 	{
 		// An empty cell yields its empty value's text, not null.
-		return GetSheet().Cells[(int)row, (int)column].GetValue().ToString()!;
+		return GetSheet().Cells[(int)row, (int)column].GetValue().Value.RawValue;
 	}
 
 	public bool TryGetInteger(IntValue column, RowIndex row, out int value)
 	{
-		// Parses the cell's displayed value text with the current culture; an empty or non-numeric
-		// cell throws instead of returning false, and true is always returned.
-		value = int.Parse(GetSheet().Cells[(int)row, (int)column].GetValue().ToString()!);
-		return true;
+		// Parses the cell's value text with the current culture; an empty or non-numeric cell
+		// returns false.
+		return int.TryParse(GetCellText(column, row), out value);
 	}
 
 	public bool TryGetNumber(IntValue column, RowIndex row, out double value)
 	{
-		value = double.Parse(GetSheet().Cells[(int)row, (int)column].GetValue().ToString()!);
-		return true;
+		return double.TryParse(GetCellText(column, row), out value);
 	}
 
 	public void SetCellNumber(IntValue column, RowIndex row, double value)

@@ -386,19 +386,30 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
 
 namespace Telerik.Windows.Documents.Spreadsheet.PropertySystem
 {
-	/// <summary>The value of a cell as the selection reads it; its text is the value's text.</summary>
+	/// <summary>The value of a cell as the selection reads it.</summary>
 	public sealed class CellValue
 	{
 		public CellValue(object value)
 		{
-			Value = value;
+			Value = new CellContent(value);
 		}
 
-		public object Value { get; }
+		public CellContent Value { get; }
+	}
 
-		public override string ToString()
+	/// <summary>A cell's content; its raw value is the value's text.</summary>
+	public sealed class CellContent
+	{
+		private readonly object value;
+
+		public CellContent(object value)
 		{
-			return Value == null ? string.Empty : System.Convert.ToString(Value, System.Globalization.CultureInfo.CurrentCulture);
+			this.value = value;
+		}
+
+		public string RawValue
+		{
+			get { return value == null ? string.Empty : System.Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture); }
 		}
 	}
 }
