@@ -772,7 +772,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
 
         /// <summary>
         /// contents comes from the store's own record. A zero or unreadable value counts as a
-        /// failed open, though the connection stays set.
+        /// failed open, and the connection is closed.
         /// </summary>
         public bool Open2(IDataSourceAccess.Progress progress)
         {
@@ -781,10 +781,16 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                         connection = new System.Data.SQLite.SQLiteConnection(GetConnectionString());
                         connection.Open();
                         contents = ReadContents(progress);
-                        return contents != 0;
+                        if (contents == 0)
+                        {
+                                Close2();
+                                return false;
+                        }
+                        return true;
                 }
                 catch
                 {
+                        Close2();
                         return false;
                 }
         }
@@ -2322,7 +2328,10 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                 // WriteMeasData decide between insert and update from that value,
                                 // not from the id the item had in the source.
                                 item.SetStorageEngineId((GStorageEngineId)(long)GStorageEngineId.InvalidStorageEngineId);
-                                TryWriteObject(item, scope);
+                                if (!TryWriteObject(item, scope))
+                                {
+                                        return false;
+                                }
                                 if (mode == Conversion.TransferMode.Move)
                                 {
                                         // In move mode, each written item is handed back to the
