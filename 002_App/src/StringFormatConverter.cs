@@ -7,8 +7,8 @@ public sealed class StringFormatConverter : global::MarkupExtensionBase, global:
 		// composite format, with the value as {0} and the binding culture applied.
 		return (parameter as string)?.Length switch
 		{
-			null => value.ToString(), 
-			0 => value.ToString(), 
+			null => value?.ToString(), 
+			0 => value?.ToString(), 
 			_ => global::System.String.Format(culture, (string)parameter, value), 
 		};
 	}
