@@ -98,8 +98,8 @@ public class TextEditorDataSource : GDataSource
                     var startLocation = GetEditor().Document.GetLocation(selectionStart);
                     var endLocation = GetEditor().Document.GetLocation(selectionStart + GetEditor().SelectionLength);
                     // Any non-empty selection counts as one record. For example, a selection
-                    // within one line from column 3 to 7 gives 0 + 7 > 3, which returns 1.
-                    if (endLocation.Line - startLocation.Line + endLocation.Column > startLocation.Column)
+                    // within one line from column 3 to 7 gives 7 > 3, which returns 1.
+                    if (endLocation.Line > startLocation.Line || endLocation.Column > startLocation.Column)
                     {
                         return 1;
                     }
