@@ -279,9 +279,9 @@ public sealed class TextParser
                     i++;
                 }
             }
-            // When a quote inside the token is never closed, i reaches param.Length and this index
-            // throws.
-            if (_TextDelimeterSubStr.Contains(param[i]))
+            // When a quote inside the token is never closed, i reaches param.Length and the scan
+            // stops.
+            if (i >= param.Length || _TextDelimeterSubStr.Contains(param[i]))
             {
                 break;
             }
