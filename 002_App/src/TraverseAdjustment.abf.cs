@@ -540,7 +540,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
     }
 
     /// <summary>
-    /// Returns null for a row without a distance and also for any row with a point id, which ends
+    /// Returns null for a row without a distance or without a point id, which ends
     /// loading in LoadFile.
     /// </summary>
     private PositionErrorInfo ParsePoint(string line)
@@ -583,8 +583,8 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
                 }
             }
         }
-        // Only rows with an empty id and a ready distance are accepted as points.
-        if (point.Point().PntId().IsEmpty())
+        // Only rows with an id and a ready distance are accepted as points.
+        if (!point.Point().PntId().IsEmpty())
         {
             if (point.GetDistance().IsReady())
             {
