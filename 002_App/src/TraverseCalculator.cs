@@ -312,10 +312,18 @@ internal sealed partial class TraverseCalculator : DrawingElement
         if (BearingDistanceCalculation(o_grammLogic, PointSlot.BIO_FirstBearing, settings.forwardDistance) == false)
         {
             settings.forwardDistance = new GDistance();
+            foreach (PointRecord5 oEntry in points.GetEntries())
+            {
+                (oEntry as TraversePoint).startPoint = null;
+            }
         }
         if (BearingDistanceCalculation(o_grammLogic, PointSlot.BIO_SecondBearing, settings.backwardDistance) == false)
         {
             settings.backwardDistance = new GDistance();
+            foreach (PointRecord5 oEntry in points.GetEntries())
+            {
+                (oEntry as TraversePoint).endPoint = null;
+            }
         }
 
         // Continue gives one sequence from primaryId: first every forward point in order, then
