@@ -91,10 +91,10 @@ public sealed class TriangleSolverCommand : DrawingElement
             }
             vertices[i].SetHeight(height);
 
-            GPoint first = vertices[(i + 1) % 3].GetPosition();
-            GPoint second = vertices[(i + 2) % 3].GetPosition();
-            vertices[i].SetBisector(GeometryOps.Distance((IFullPointRecord)first, (IFullPointRecord)foot));
-            vertices[i].SetMedian(GeometryOps.Distance((IFullPointRecord)second, (IFullPointRecord)foot));
+            double first = (double)vertices[(i + 1) % 3].GetSide();
+            double second = (double)vertices[(i + 2) % 3].GetSide();
+            vertices[i].SetBisector((GDistance)(2d * first * second * Math.Cos((double)vertices[i].GetAngle() / 2d) / (first + second)));
+            vertices[i].SetMedian((GDistance)(Math.Sqrt(2d * MathUtil.Square(first) + 2d * MathUtil.Square(second) - MathUtil.Square((double)vertices[i].GetSide())) / 2d));
         }
         // Success requires every angle to be defined and every side and height to be ready for the
         // three real vertices.
