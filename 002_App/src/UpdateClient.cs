@@ -663,7 +663,7 @@ public sealed partial class UpdateClient : EmptyBase
                 var subDirName = System.IO.Path.GetFileName(subPath);
                 string destSubDir = System.IO.Path.Combine(dp, subDirName);
 
-                if (!this.CopyDirectory(new PathName(subPath), new PathName(destSubDir), CopyOptions.batch))
+                if (!this.CopyDirectory(new PathName(subPath), new PathName(destSubDir), options))
                     return false;
             }
 
