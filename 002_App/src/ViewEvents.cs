@@ -80,7 +80,7 @@ public sealed class ViewEvents : HwndHost
             {
                 // Handlers always receive the EDIT handle rather than the window the message
                 // arrived on, and their return values are ignored.
-                callback.Invoke(hwndHost, msg, wparam.ToInt32(), lparam.ToInt32());                    
+                callback.Invoke(hwndHost, msg, unchecked((int)wparam.ToInt64()), lparam.ToInt64());                    
             }
         }
         catch (Exception e)
@@ -115,10 +115,10 @@ public sealed class ViewEvents : HwndHost
         }
 
         _hwnd = CreateWindowEx(0, "STATIC", string.Empty, 0x40000000 /*WS_CHILD*/ | 0x10000000 /*WS_VISIBLE*/, 0, 0,
-            hostHeight, hostWidth, hwndParent.Handle, (IntPtr)2/*HOST_ID_ADDSYNCHRONIZE*/, IntPtr.Zero, 0);
+            hostWidth, hostHeight, hwndParent.Handle, (IntPtr)2/*HOST_ID_ADDSYNCHRONIZE*/, IntPtr.Zero, 0);
 
         hwndHost = CreateWindowEx(0, "EDIT", string.Empty, 0x40000000 /*WS_CHILD*/ | 0x10000000 /*WS_VISIBLE*/ | 0x00800000 /*WS_BORDER*/,
-            0, 0, hostHeight, hostWidth, _hwnd, (IntPtr)1 /*HOST_ID_ADDSYNCRECORD_EDIT*/, IntPtr.Zero, 0);
+            0, 0, hostWidth, hostHeight, _hwnd, (IntPtr)1 /*HOST_ID_ADDSYNCRECORD_EDIT*/, IntPtr.Zero, 0);
 
         // The STATIC window is the one this host owns; destroying it also destroys its EDIT child.
         return new HandleRef(this, _hwnd);
