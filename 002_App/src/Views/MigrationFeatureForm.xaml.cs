@@ -33,7 +33,7 @@ namespace Views
             // 0, 1 and 2.
             grid.GetColumns().Add(new GridColumn(ColumnKind.Custom1, GridColumn.ColumnFormat.Coordinate));
             grid.GetColumns().Add(new GridColumn(ColumnKind.Custom2, GridColumn.ColumnFormat.Coordinate));
-            grid.GetColumns().Add(new GridColumn(ColumnKind.Custom3, GridColumn.ColumnFormat.Measure));
+            grid.GetColumns().Add(new GridColumn(ColumnKind.Custom3, GridColumn.ColumnFormat.Coordinate));
             grid.GetColumns().Add(new GridColumn(ColumnKind.Custom4, GridColumn.ColumnFormat.Measure));
             grid.GetColumns().Add(new GridColumn(ColumnKind.Custom5, GridColumn.ColumnFormat.Text));
             grid.GetColumns().Add(new GridColumn(ColumnKind.Custom6, GridColumn.ColumnFormat.Status));
