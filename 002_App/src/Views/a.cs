@@ -145,7 +145,7 @@ namespace Views
                 int indx = GetSelectedListIndex(ListWindowControls.CandidateListKey);
                 // The list selection can outlive a candidates replacement, so the index is
                 // bounds-checked against the current list.
-                if (indx >= 0 && indx < candidates.Count)
+                if (indx >= 0 && candidates != null && indx < candidates.Count)
                 {
                     ItemService.ItemEntry entry = candidates[indx];
                     GetPointParser().Highlight(entry.PointId, FormatStyle.LookupFlag.Select);
@@ -177,7 +177,7 @@ namespace Views
                     }
                     ItemService.ItemEntry entry = null;
                     // No break, so when several candidates share the same text, the last one wins.
-                    foreach (ItemService.ItemEntry candidate in candidates)
+                    foreach (ItemService.ItemEntry candidate in candidates ?? new List<ItemService.ItemEntry>())
                     {
                         if (candidate.ToString() == text)
                         {
