@@ -1020,9 +1020,10 @@ namespace Zalsatra.Core.BaseTypes
         /// </summary>
         public void SwapXY()
         {
-            GCoordinate cX = GetCoordinateA();
-            SetX(GetCoordinateB());
-            SetY(cX);
+            GPntGeometry geom = GetActiveGeometry();
+            GCoordinate cX = geom.GetCoordinateA();
+            geom._setCoordinateX(geom.GetCoordinateB());
+            geom._setCoordinateY(cX);
         }
 
         /// <summary>
