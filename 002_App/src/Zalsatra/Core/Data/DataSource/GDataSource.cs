@@ -930,7 +930,7 @@ namespace Zalsatra.Core.Data.DataSource
 
 		public bool IsWritable(GDataObject item)
 		{
-			if (!GetChecker().IsEmpty())
+			if (!HasActiveChecker())
 			{
 				return false;
 			}
@@ -2552,7 +2552,7 @@ namespace Zalsatra.Core.Data.DataSource
 				if (stationComparer(pnt, searchParams.GetKey()) && searchParams.AddResult(iterator)
 					&& searchParams.GetResultCount() > 1 && (searchParams.GetFlags() & DrawFlags.StopAtFirst) != 0)
 				{
-					return false;
+					return true;
 				}
 			}
 			return searchParams.IsFound();
@@ -2721,6 +2721,7 @@ namespace Zalsatra.Core.Data.DataSource
 					length = text.Length;
 					if (length < width)
 					{
+						candidate = new ColumnDescriptor();
 						candidate.Append('0', width - length);
 						candidate.Append(text);
 					}
@@ -2735,6 +2736,7 @@ namespace Zalsatra.Core.Data.DataSource
 					difference = candidate.GetLength() - pattern.GetLength();
 					if (difference > 0)
 					{
+						mask = new ColumnDescriptor();
 						mask.Append('?', difference);
 						mask.Append((string)pattern);
 					}
