@@ -462,10 +462,13 @@ namespace Zalsatra.Core.Data.DataSource
 		{
 			// Every point is written with an unassigned engine id, so the file writer gives out
 			// new ids. The writer then becomes this source's engine and l becomes its path. The
-			// method always returns true.
+			// method returns false when the export cannot start.
 			this.SetFrozen(false);
 			IDataSourceAccess writer = new DataSourceFileWriter();
-			writer.TryExport(l, this.GetContentsType(), this);
+			if (!writer.TryExport(l, this.GetContentsType(), this))
+			{
+				return false;
+			}
 			writer.TryAttach(this, null);
 			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, GDataSourceCursor.CursorTypes.SearchCursor, null);
 			while (gDataSourceCursor.SkipForward())
