@@ -177,9 +177,8 @@ sealed class ValidationReport : IFrozen
 			Logger.Log( CacheDecoder.LookupString( 1405684018 ), p, null, Logger.LogOptions.None );
 		}
 
-		// attr is dereferenced here even when the lookup above returned null, so this line throws
-		// in that case.
-		tag.SetText( string.Format( CacheDecoder.LookupString( 1405683329 ), p.erg(), attr.GetAlias(), s ) );
+		// attr may be null here when the lookup above found nothing; the alias is then left empty.
+		tag.SetText( string.Format( CacheDecoder.LookupString( 1405683329 ), p.erg(), attr?.GetAlias(), s ) );
 
 		return tag;
 	}
