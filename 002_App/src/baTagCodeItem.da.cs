@@ -81,8 +81,8 @@ public sealed class IndexedPntType : RecordBase2, System.IComparable
 			return 1;
 		}
 
-		// Compares the point type with the whole item, not with the item's point type.
-		return this.GetPntType().CompareTo( itemCast );
+		// Compares the point type with the item's point type.
+		return this.GetPntType().CompareTo( itemCast.GetPntType() );
 	}
 
 	/**
