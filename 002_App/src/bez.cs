@@ -201,6 +201,11 @@ internal sealed class PointCalculationCommand : DrawingElement
                 Output.SetReady(true);
 
                 // preview - collect data
+                if (GetReference() == null)
+                {
+                    SetReference(new PointRecorder(this));
+                }
+
                 GetReference().WriteBlankLines(1);
                 GetReference().TryWriteRow((ColumnDescriptor)Messages.Message160(), null);
                 GetReference().SetFieldKind((Enum)CoordinateColumn.PntId, ColumnKind.PntId, null);
