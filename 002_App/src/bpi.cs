@@ -526,8 +526,9 @@ public static class MapTiles
 	    {	n = (int)( l.GetXValue() / p[i-1].GetWidth() ) * p[i-1].GetWidth();
 		    f = (int)( l.GetYValue() / p[i-1].GetHeight() ) * p[i-1].GetHeight();
 		    // e and g are the column and row of the quadrant inside the parent cell; each is 0 or
-		    // 1 because every level is half the previous one's width and height.
-		    int e = (int)( ( l.GetXValue() - n ) / p[i].GetWidth() );
+		    // 1 because the column is taken from half the parent width and every level is half
+		    // the previous one's height.
+		    int e = (int)( ( l.GetXValue() - n ) / ( p[i-1].GetWidth() / 2.0 ) );
 		    int g = (int)( ( l.GetYValue() - f ) / p[i].GetHeight() );
 		    // 2 * e + g maps the quadrant to ids 2, 1, 4, 3; anything outside 0 to 3 (such as a
 		    // point left of the origin, where truncation goes toward zero) stores 0.
