@@ -20,6 +20,7 @@ internal class ProgressController : IStorageSession, IDisposable {
 
 	public ProgressController() {
 		this.dialog = new ProgressWindow();
+		this.dialog.Closed += (s, e) => this.OnWindowClose(s, new RoutedEventArgs());
 		this.dialog.Show();
 	}
 
