@@ -72,6 +72,7 @@ namespace App.Views
             if (this.dataSource != null)
             {
                 this.SetPath(ObservationDataPage.FieldKeys.PathField, this.dataSource.GetPath());
+                this.SetFieldValue(ObservationDataPage.FieldKeys.PathField, this.dataSource.GetPath().ToDisplayString());
                 this.LoadObservationFields(this.GetDataSource().GetGeometryNames());
             }
         }
@@ -88,7 +89,6 @@ namespace App.Views
         {
             if (attributes != null)
             {
-                this.SetFieldValue(ObservationDataPage.FieldKeys.PathField, this.GetDataSource().GetPath().ToDisplayString());
                 this.SetFieldValue(ObservationDataPage.FieldKeys.DescriptionField, attributes[AttributeCatalog.AttributeKind.Description]);
                 this.SetFieldValue(ObservationDataPage.FieldKeys.JobField, attributes[AttributeCatalog.AttributeKind.Job]);
                 this.SetFieldValue(ObservationDataPage.FieldKeys.LocalityField, attributes[AttributeCatalog.AttributeKind.Locality]);
@@ -114,6 +114,7 @@ namespace App.Views
             }
             if (node.GetKey() == EventKind.Pressed && node.GetSource() == ObservationDataPage.FieldKeys.OverwriteButton && this.GetDataSources()[0] != null)
             {
+                this.SetFieldValue(ObservationDataPage.FieldKeys.PathField, this.GetDataSources()[0].GetPath().ToDisplayString());
                 AttributeCatalog objectAttributes = this.GetDataSources()[0].GetGeometryNamesFromEngine();
                 this.LoadObservationFields(objectAttributes);
             }
