@@ -45,6 +45,19 @@ namespace Zalsatra.Tests.Core
         }
 
         [Fact]
+        public void SwapXYSwapsTheActiveGeometry()
+        {
+            var p = Point(0, 1, 10.0, 20.0);
+            p.SetActiveGeometryIndex(GPoint.SecondaryIndex);
+            p.SetXValue(1.0);
+            p.SetYValue(2.0);
+            p.SwapXY();
+            Assert.Equal(2.0, p.GetXValue());
+            Assert.Equal(1.0, p.GetYValue());
+            Assert.Equal(10.0, (double)p.GetPrimaryGeometry().GetCoordinateA());
+        }
+
+        [Fact]
         public void AttributesSetClearAndFilter()
         {
             var p = new GPoint();
