@@ -72,6 +72,33 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(1d, fitter.Results.Result.Plane.NormalZ, 12);
         }
 
+        [Fact]
+        public void Vertical_plane_of_a_noisy_wall_is_the_least_squares_one()
+        {
+            // A wall along (0.6, 0.8) through the origin, its points moved along the normal
+            // (0.8, -0.6) by +d, -d, -d, +d (d = 0.03): zero sum and zero first moment, so the best
+            // vertical plane is 0.8x - 0.6y = 0. FitVertical (private) runs without AppHost.
+            double[] e = { 1, -1, -1, 1 };
+            PlaneFitter fitter = new PlaneFitter();
+            for (int i = 0; i < 4; i++)
+            {
+                GPoint p = new GPoint(GDataObject.CreationOptions.None);
+                p.SetXValue(3 * i + e[i] * 0.024);
+                p.SetYValue(4 * i - e[i] * 0.018);
+                p.SetZValue(i);
+                ModelBase.PointDistanceItem item = new ModelBase.PointDistanceItem();
+                item.SetPoint(p);
+                fitter.entries.InsertEntry(item, -1);
+            }
+            object[] args = { null };
+            object status = typeof(PlaneFitter).GetMethod("FitVertical", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(fitter, args);
+            Assert.Equal(PlaneFitter.FitStatus.Success, status);
+            PlaneFitter.PlaneEquation plane = ((PlaneFitter.FitResult)args[0]).Plane;
+            Assert.Equal(0.8, plane.NormalX, 9);
+            Assert.Equal(-0.6, plane.NormalY, 9);
+            Assert.Equal(0d, plane.Offset, 9);
+        }
+
         [Fact(Skip = ProgramStart.PlaneFromAppHost)]
         public void Fewer_than_three_points_are_refused()
         {
