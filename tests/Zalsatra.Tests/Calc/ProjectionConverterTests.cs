@@ -85,5 +85,26 @@ namespace Zalsatra.Tests.Calc
             Assert.Equal(50.0, (double)g.GetCoordinateD() * 180 / Math.PI, 7);
             Assert.Equal(15.0, (double)g.GetCoordinateE() * 180 / Math.PI, 7);
         }
+
+        [Fact]
+        public void Height_grid_refuses_a_window_past_its_top_Y_edge()
+        {
+            // A 10 x 10 height grid (nodes 0..9, step 1) whose height equals y. The 6 x 6 window
+            // around y = 8.5 reaches y = 10 and 11, which lie beyond the grid's last row.
+            object grid = Activator.CreateInstance(T.GetNestedType("ShiftGrid", BindingFlags.NonPublic));
+            Type type = grid.GetType();
+            type.GetField("MaxX").SetValue(grid, 9d);
+            type.GetField("MaxY").SetValue(grid, 9d);
+            type.GetField("StepX").SetValue(grid, 1d);
+            type.GetField("StepY").SetValue(grid, 1d);
+            Assert.True((bool)type.GetMethod("AllocateHeights").Invoke(grid, null));
+            for (int x = 0; x < 10; x++)
+                for (int y = 0; y < 10; y++)
+                    type.GetMethod("SetHeight").Invoke(grid, new object[] { (double)x, (double)y, (double)y });
+            object[] inside = { 4d, 4.5, 0d };
+            Assert.True((bool)type.GetMethod("GetHeight").Invoke(grid, inside));
+            Assert.Equal(4.5, (double)inside[2], 9);
+            Assert.False((bool)type.GetMethod("GetHeight").Invoke(grid, new object[] { 4d, 8.5, 0d }));
+        }
     }
 }
