@@ -81,10 +81,10 @@ public sealed class ExporterCatalog : CodeGroup
 	public static List<Type> FindExporterTypes()
 	{
 		Type repositoryType = typeof( IRepository );
-		// Scans only the executing assembly; abstract classes also match and would make
-		// CreateInstance throw.
+		// Scans only the executing assembly; abstract classes are skipped, since CreateInstance
+		// cannot make them.
 		return Assembly.GetExecutingAssembly().GetTypes()
-			.Where( l => l.IsClass && repositoryType.IsAssignableFrom( l ) )
+			.Where( l => l.IsClass && !l.IsAbstract && repositoryType.IsAssignableFrom( l ) )
 			.ToList();
 	}
 
