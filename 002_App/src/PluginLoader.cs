@@ -78,7 +78,7 @@ public sealed partial class PluginLoader : CodeGroup
     Type validatorType = typeof(IPointValidator);
     return Assembly.GetExecutingAssembly().GetTypes().Where((Type type) =>
     {
-      if (type.IsClass)
+      if (type.IsClass && !type.IsAbstract)
       {
         return validatorType.IsAssignableFrom(type);
       }
