@@ -32,5 +32,14 @@ namespace Zalsatra.Tests.Support
             recent.Clear();
             Assert.Null(recent.ToList());
         }
+
+        [Fact]
+        public void IgnoresANullEntry()
+        {
+            var recent = new RecentItems<string>();
+            recent.AddRecent(null);
+            recent.AddRecent("a");
+            Assert.Equal(new List<string> { "a" }, recent.ToList());
+        }
     }
 }
