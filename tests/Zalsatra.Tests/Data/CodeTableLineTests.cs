@@ -47,5 +47,15 @@ namespace Zalsatra.Tests.Data
             Assert.True(new ColumnDescriptor("").IsEmpty());
             Assert.Equal("#", (string)new ColumnDescriptor("#comment").Left(1));
         }
+
+        [Fact]
+        public void ClearedKeyComparesInsteadOfThrowing()
+        {
+            ColumnDescriptor key = "10";
+            key.ClearValue();
+
+            Assert.False(key.Equals((ColumnDescriptor)"10"));
+            Assert.True(ColumnDescriptor.EqualsIgnoreCase(key, null));
+        }
     }
 }
