@@ -48,5 +48,16 @@ namespace Zalsatra.Tests.Data
             Assert.False(new CsvDocument(";").Load(Write("name;office\r\nab;cd;ef\r\n")));
             Assert.False(new CsvDocument(";").Load(Write("name;office\r\n")));
         }
+
+        [Fact]
+        public void BlankLinesTakeNoRowAndAOneLetterLastLineIsRead()
+        {
+            CsvDocument table = new CsvDocument(";");
+
+            Assert.True(table.Load(Write("name;office\r\nab;cd\r\n\r\ne")));
+
+            Assert.Equal(2, table.GetRowCount());
+            Assert.Equal("e", table.GetCell(1, 0));
+        }
     }
 }
