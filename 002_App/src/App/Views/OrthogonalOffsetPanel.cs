@@ -52,7 +52,7 @@ namespace App.Views
         }
 
         /// <summary>
-        /// The calibration whose pairs the panel lists (5.Daughter and TransformEditorWindow keep
+        /// The calibration whose pairs the panel lists (OrthogonalDistancePage and TransformEditorWindow keep
         /// theirs the same way).
         /// </summary>
         private CalibrationTransform source;
