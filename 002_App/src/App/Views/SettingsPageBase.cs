@@ -1,7 +1,7 @@
 namespace App.Views
 {
     /// <summary>
-    /// Base of the program's dialog pages (ConnectedView.3, MeasureEditPage.xaml) under the name their code gives it: a
+    /// Base of the program's dialog pages (ConnectedView.Commands, MeasureEditPage.xaml) under the name their code gives it: a
     /// PageBase, whose hooks these pages override.
     /// </summary>
     public abstract class SettingsPageBase : PageBase
