@@ -3,7 +3,7 @@ using Zalsatra.Core.Io;
 /// <summary>
 /// The export options of the user settings (ProjectSettings.GetExportSettings): what the coordinate
 /// export keeps and normalizes (ExportService), and the workbook templates last chosen for coordinate
-/// and for measurement exports (the template export in GpkgExport.cs).
+/// and for measurement exports (the template export in Importer.cs).
 /// </summary>
 [Setting(apal = "ExportSettings")]
 public sealed class ExportDataSettings : ConfigurableItem

@@ -1,5 +1,5 @@
 /// <summary>
-/// Where the marks of an export template stand (the template importer in GpkgExport.cs fills it in
+/// Where the marks of an export template stand (the template importer in Importer.cs fills it in
 /// LocateFields): the selection that was scanned, the template row, and the column of each of the
 /// 31 value marks; a mark the template does not hold keeps an unset column.
 /// </summary>

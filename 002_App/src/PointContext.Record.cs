@@ -1,7 +1,7 @@
 using Zalsatra.Core.BaseTypes;
 
 /// <summary>
-/// The rest of PointContext (GpDataExchange.cs holds its main part): the database record of the
+/// The rest of PointContext (PointContext.cs holds its main part): the database record of the
 /// project point it stands for (ProjectManager.CreateContext fills it, SaveChanges reads it back)
 /// and the scope of the items it works on.
 /// </summary>

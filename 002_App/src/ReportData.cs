@@ -6,7 +6,7 @@ using Zalsatra.Core.Io;
 /// The report module on the connected database (CommandBindings.Report_Executed; ShellView holds it
 /// as its controller). Prepare checks the module's licence and starts the maker's external report
 /// program on the main window, a ciphered key and the connected database's connection values, as
-/// ReportWindowFactory (the other version's Zalsatra_generated.cs) starts it; a started report
+/// ReportWindowFactory (the other version's ReportWindowFactory.cs) starts it; a started report
 /// stands in ElementRegistry like the module shells, and leaving the registry releases its licence.
 /// The report program is not part of this build: where it is missing, the start fails and Prepare
 /// says so.
