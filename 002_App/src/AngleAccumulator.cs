@@ -4,7 +4,7 @@ using Zalsatra.Core.BaseTypes;
 /// Collects the degree, minute and second parts of a geographic angle read from separate fields
 /// (PointParser: B_Deg/B_Min/B_Sec, L_Deg/L_Min/L_Sec), in any order. A part left empty counts as
 /// zero; the angle is the parts summed into decimal degrees (47° 30' 36" gives 47.51), as the
-/// record form does it (Framework).
+/// record form does it (CoordinateFormHandler).
 /// </summary>
 public sealed class AngleAccumulator
 {

@@ -2,7 +2,7 @@ using Zalsatra.Core.BaseTypes;
 
 /// <summary>
 /// Options of a point comparison / traverse closure run and its report (TraverseProcessor,
-/// entryPoint.WriteLabels) as the options page fills them (PointInputPage): the option bits, the
+/// ChartLabelBuilder.WriteLabels) as the options page fills them (PointInputPage): the option bits, the
 /// test mode with its tolerance (fixed, as a coordinate, or by precision class), the tolerance
 /// ratio and factor, the variance the deviations are divided by, the scale of the statistics,
 /// the leg length limit and which rows the report lists.

@@ -11,7 +11,7 @@ public interface IKeyedItem : IComparable {
     /// </summary>
     GNumPrefix GetPrefix() => GetNumPrefix();
     /// <summary>
-    /// The key's other numeric part next to its number, as the expression variables read it (bpi
+    /// The key's other numeric part next to its number, as the expression variables read it (FormulaEvaluator
     /// AddKeyVariables): the number prefix.
     /// </summary>
     GNumPrefix GetSubstrate() => GetNumPrefix();

@@ -251,7 +251,7 @@ public sealed class InstrumentSettings : ConfigurableItem
         set { reportName = value; }
     }
 
-    /// <summary>The name of the key-in format (RecordFormatter.FormatHost.key_in) that Framework parses typed lines with.</summary>
+    /// <summary>The name of the key-in format (RecordFormatter.FormatHost.key_in) that CoordinateFormHandler parses typed lines with.</summary>
     private string keyInName = string.Empty;
     [Setting(apan = "KeyInName")]
     public string KeyInName

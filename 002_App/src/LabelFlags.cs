@@ -30,7 +30,7 @@ public enum LabelFlags : long
     DiffBearingColumn = 1L << 17,
     CodeColumn = 1L << 18,
 
-    // Statistics report (entryPoint.WriteLabels)
+    // Statistics report (ChartLabelBuilder.WriteLabels)
     AbsoluteMode = 1L << 19,
     ShowSkipped = 1L << 20,
     ShowSelected = 1L << 21,

@@ -3,7 +3,7 @@ using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 
 /// <summary>
-/// The stored selection of the object browser (ObjectBrowserGDataObject.SelectDataSource stores it,
+/// The stored selection of the object browser (SelectionFilter.SelectDataSource stores it,
 /// SelectDataObjects applies it): Collect takes the ids of a source's objects that carry an attribute,
 /// Save keeps them as the stored selection and Load takes the stored ids back. The sources name no
 /// file for it, so the stored selection lives as long as the program runs.

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using Zalsatra.Core.Io;
 
 /// <summary>
-/// The open dialog in which the sheet export (GpkgExport) lets the user choose its template
+/// The open dialog in which the sheet export (Importer) lets the user choose its template
 /// workbook: it starts at the remembered template (SetInitialPath) and gives the chosen file.
 /// </summary>
 public sealed class TemplateFileDialog : DialogBase

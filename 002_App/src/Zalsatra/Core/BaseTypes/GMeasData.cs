@@ -443,7 +443,7 @@ namespace Zalsatra.Core.BaseTypes
         public void SetOffsetZ(GDistance d) { _offsetVertical = d; }
 
         /// <summary>
-        /// The offset of the measurement as one value (the expression variable of bpi): the transverse
+        /// The offset of the measurement as one value (the expression variable of FormulaEvaluator): the transverse
         /// (horizontal) offset, as GetOffsetXY.
         /// </summary>
         public GDistance GetOffset() { return _offsetTransverse; }
