@@ -27,7 +27,7 @@ public sealed class ProjectSettings
 	private readonly bwy adjustOptions = new bwy();
 	private readonly ala stationOptions = new ala();
 	private readonly RecentFilesSettings gridOptions = new RecentFilesSettings();
-	private readonly abc statisticsOptions = new abc();
+	private readonly StatisticsOptions statisticsOptions = new StatisticsOptions();
 	private readonly avc symbolOptions = new avc();
 	private readonly MeasDataSettings textOptions = new MeasDataSettings();
 	private readonly ati transformOptions = new ati();
@@ -199,7 +199,7 @@ public sealed class ProjectSettings
 		return gridOptions;
 	}
 
-	public abc GetStatisticsOptions()
+	public StatisticsOptions GetStatisticsOptions()
 	{
 		return statisticsOptions;
 	}

@@ -2,6 +2,6 @@
 /// A settings group of the user settings (ProjectSettings.GetStatisticsOptions); nothing reads a value of it yet.
 /// </summary>
 [Setting(apal = "StatisticsOptions")]
-public sealed class abc : ConfigurableItem
+public sealed class StatisticsOptions : ConfigurableItem
 {
 }
