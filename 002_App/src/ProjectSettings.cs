@@ -25,7 +25,7 @@ public sealed class ProjectSettings
 	private readonly ReportSettings reportSettings = new ReportSettings();
 	private readonly ExportDataSettings exportSettings = new ExportDataSettings();
 	private readonly bwy adjustOptions = new bwy();
-	private readonly ala stationOptions = new ala();
+	private readonly StationOptions stationOptions = new StationOptions();
 	private readonly RecentFilesSettings gridOptions = new RecentFilesSettings();
 	private readonly StatisticsOptions statisticsOptions = new StatisticsOptions();
 	private readonly avc symbolOptions = new avc();
@@ -179,7 +179,7 @@ public sealed class ProjectSettings
 		return adjustOptions;
 	}
 
-	public ala GetStationOptions()
+	public StationOptions GetStationOptions()
 	{
 		return stationOptions;
 	}

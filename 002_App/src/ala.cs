@@ -2,6 +2,6 @@
 /// A settings group of the user settings (ProjectSettings.GetStationOptions); nothing reads a value of it yet.
 /// </summary>
 [Setting(apal = "StationOptions")]
-public sealed class ala : ConfigurableItem
+public sealed class StationOptions : ConfigurableItem
 {
 }
