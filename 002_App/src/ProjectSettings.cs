@@ -30,7 +30,7 @@ public sealed class ProjectSettings
 	private readonly StatisticsOptions statisticsOptions = new StatisticsOptions();
 	private readonly avc symbolOptions = new avc();
 	private readonly MeasDataSettings textOptions = new MeasDataSettings();
-	private readonly ati transformOptions = new ati();
+	private readonly TransformOptions transformOptions = new TransformOptions();
 	private readonly DxfSettings dxfSettings = new DxfSettings();
 	private readonly GraphSettings graphSettings = new GraphSettings();
 	private readonly ToolbarCombos history = new ToolbarCombos();
@@ -214,7 +214,7 @@ public sealed class ProjectSettings
 		return textOptions;
 	}
 
-	public ati GetTransformOptions()
+	public TransformOptions GetTransformOptions()
 	{
 		return transformOptions;
 	}

@@ -2,6 +2,6 @@
 /// A settings group of the user settings (ProjectSettings.GetTransformOptions); nothing reads a value of it yet.
 /// </summary>
 [Setting(apal = "TransformOptions")]
-public sealed class ati : ConfigurableItem
+public sealed class TransformOptions : ConfigurableItem
 {
 }
