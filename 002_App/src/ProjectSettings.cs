@@ -24,7 +24,7 @@ public sealed class ProjectSettings
 	private readonly kk viewOptions = new kk();
 	private readonly ReportSettings reportSettings = new ReportSettings();
 	private readonly ExportDataSettings exportSettings = new ExportDataSettings();
-	private readonly bwy adjustOptions = new bwy();
+	private readonly AdjustOptions adjustOptions = new AdjustOptions();
 	private readonly StationOptions stationOptions = new StationOptions();
 	private readonly RecentFilesSettings gridOptions = new RecentFilesSettings();
 	private readonly StatisticsOptions statisticsOptions = new StatisticsOptions();
@@ -174,7 +174,7 @@ public sealed class ProjectSettings
 		return exportSettings;
 	}
 
-	public bwy GetAdjustOptions()
+	public AdjustOptions GetAdjustOptions()
 	{
 		return adjustOptions;
 	}

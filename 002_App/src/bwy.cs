@@ -5,7 +5,7 @@ using Zalsatra.Core.Io;
 /// adjustment export went to (EntryEditorPage).
 /// </summary>
 [Setting(apal = "AdjustOptions")]
-public sealed class bwy : ConfigurableItem
+public sealed class AdjustOptions : ConfigurableItem
 {
     private GPathName lastExportPath;
     [Setting(apan = "LastExportPath")]
