@@ -21,7 +21,7 @@ public sealed class ProjectSettings
 	private readonly LiveUpdateSettings liveUpdateOptions = new LiveUpdateSettings();
 	private readonly OdbcSettings importOptions = new OdbcSettings();
 	private readonly RecDeviceSettings printOptions = new RecDeviceSettings();
-	private readonly kk viewOptions = new kk();
+	private readonly ViewSettings viewOptions = new ViewSettings();
 	private readonly ReportSettings reportSettings = new ReportSettings();
 	private readonly ExportDataSettings exportSettings = new ExportDataSettings();
 	private readonly AdjustOptions adjustOptions = new AdjustOptions();
@@ -159,7 +159,7 @@ public sealed class ProjectSettings
 		return printOptions;
 	}
 
-	public kk GetViewOptions()
+	public ViewSettings GetViewOptions()
 	{
 		return viewOptions;
 	}

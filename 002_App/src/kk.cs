@@ -2,7 +2,7 @@
 /// The view options of the user settings (ProjectSettings.GetViewOptions).
 /// </summary>
 [Setting(apal = "ViewOptions")]
-public sealed class kk : ConfigurableItem
+public sealed class ViewSettings : ConfigurableItem
 {
     private bool showLabels;
     [Setting(apan = "ShowLabels")]
