@@ -28,7 +28,7 @@ public sealed class ProjectSettings
 	private readonly StationOptions stationOptions = new StationOptions();
 	private readonly RecentFilesSettings gridOptions = new RecentFilesSettings();
 	private readonly StatisticsOptions statisticsOptions = new StatisticsOptions();
-	private readonly avc symbolOptions = new avc();
+	private readonly SymbolOptions symbolOptions = new SymbolOptions();
 	private readonly MeasDataSettings textOptions = new MeasDataSettings();
 	private readonly TransformOptions transformOptions = new TransformOptions();
 	private readonly DxfSettings dxfSettings = new DxfSettings();
@@ -204,7 +204,7 @@ public sealed class ProjectSettings
 		return statisticsOptions;
 	}
 
-	public avc GetSymbolOptions()
+	public SymbolOptions GetSymbolOptions()
 	{
 		return symbolOptions;
 	}

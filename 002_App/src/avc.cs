@@ -7,7 +7,7 @@ using System.Globalization;
 /// properties through pzs/pzt): font name, size and bold flag, separated by ';'.
 /// </summary>
 [Setting(apal = "SymbolOptions")]
-public sealed class avc : ConfigurableItem
+public sealed class SymbolOptions : ConfigurableItem
 {
     public static string pzs(TextStyle style)
     {
