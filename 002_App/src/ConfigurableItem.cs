@@ -246,7 +246,7 @@ public class ConfigurableItem
 
         if (property.PropertyType == typeof(TextStyle))
         {
-            return SymbolOptions.pzs((TextStyle)property.GetValue(this, null));
+            return SymbolOptions.FormatTextStyle((TextStyle)property.GetValue(this, null));
         }
 
         if (property.PropertyType == typeof(GPathName))
@@ -557,7 +557,7 @@ public class ConfigurableItem
             // then returns false.
             try
             {
-                var result = SymbolOptions.pzt(pom);
+                var result = SymbolOptions.ParseTextStyle(pom);
                 property.SetValue(this, result);
                 return true;
             }

@@ -4,12 +4,12 @@ using System.Globalization;
 /// <summary>
 /// A settings group of the user settings (ProjectSettings.GetSymbolOptions); it also turns a
 /// TextStyle setting into its stored text and back (ConfigurableItem writes and reads TextStyle
-/// properties through pzs/pzt): font name, size and bold flag, separated by ';'.
+/// properties through FormatTextStyle/ParseTextStyle): font name, size and bold flag, separated by ';'.
 /// </summary>
 [Setting(apal = "SymbolOptions")]
 public sealed class SymbolOptions : ConfigurableItem
 {
-    public static string pzs(TextStyle style)
+    public static string FormatTextStyle(TextStyle style)
     {
         return string.Join(";", style.GetFontName(), style.GetFontSize().ToString("R", CultureInfo.InvariantCulture), style.IsBold() ? "1" : "0");
     }
@@ -17,7 +17,7 @@ public sealed class SymbolOptions : ConfigurableItem
     /// <summary>
     /// Text that is not three fields with a number for the size throws.
     /// </summary>
-    public static TextStyle pzt(string text)
+    public static TextStyle ParseTextStyle(string text)
     {
         string[] fields = text.Split(';');
         if (fields.Length != 3)
