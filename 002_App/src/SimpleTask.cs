@@ -1,7 +1,7 @@
 /// <summary>
-/// Concrete task with no behaviour of its own beyond acf.
+/// Concrete task with no behaviour of its own beyond ListModel.
 /// </summary>
-public class SimpleTask : acf
+public class SimpleTask : ListModel
 {
 	public SimpleTask()
 	{}

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// those names, the ListPanel that shows the list, and how the panel is filled: an editable list
 /// has an extra row for a new entry, a read-only list also shows the rows hidden from the grid.
 /// </summary>
-public class acf
+public class ListModel
 {
     private EntryCollection items = new EntryCollection();
     private readonly List<GridColumn> columns = new List<GridColumn>();
