@@ -2808,7 +2808,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 }
         }
 
-        internal sealed class SqliteTransactionScope : adt, IScope, IDisposable
+        internal sealed class SqliteTransactionScope : TransactionScopeBase, IScope, IDisposable
         {
                 private SQLiteTransaction transaction;
 

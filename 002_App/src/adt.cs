@@ -3,11 +3,11 @@
 /// a data source, whose contents the scope changes, so that the change can be reported when the
 /// scope ends.
 /// </summary>
-public abstract class adt
+public abstract class TransactionScopeBase
 {
 	private readonly IFileLocator locator;
 
-	protected adt(IFileLocator locator)
+	protected TransactionScopeBase(IFileLocator locator)
 	{
 		this.locator = locator;
 	}
