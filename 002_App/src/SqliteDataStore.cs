@@ -2839,14 +2839,14 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
 
                 /// <summary>
                 /// Disposing releases the transaction and then raises DataSourceContentsChanged
-                /// when lfx() is set. The event fires whether or not the transaction was committed.
+                /// when GetSource() is set. The event fires whether or not the transaction was committed.
                 /// </summary>
                 public void Dispose()
                 {
                         transaction?.Dispose();
-                        if (lfx() != null)
+                        if (GetSource() != null)
                         {
-                                EventBus.Raise(NotificationKind.DataSourceContentsChanged, lfx());
+                                EventBus.Raise(NotificationKind.DataSourceContentsChanged, GetSource());
                         }
                 }
         }

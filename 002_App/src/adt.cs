@@ -13,7 +13,7 @@ public abstract class TransactionScopeBase
 	}
 
 	/// <summary>The object the scope changes; null for a scope on no source.</summary>
-	public IFileLocator lfx()
+	public IFileLocator GetSource()
 	{
 		return this.locator;
 	}
