@@ -9,7 +9,7 @@ using Zalsatra.Core.Settings;
 public sealed class ProjectSettings
 {
 	private GPathName filePath;
-	private bto activeSettings;
+	private ToleranceSystem activeSettings;
 	private readonly ProxyTypes dataOptions = new ProxyTypes();
 	private readonly PrintOptions mapOptions = new PrintOptions();
 	private readonly CalculationSettings pointOptions = new CalculationSettings();
@@ -184,12 +184,12 @@ public sealed class ProjectSettings
 		return stationOptions;
 	}
 
-	public bto GetActiveSettings()
+	public ToleranceSystem GetActiveSettings()
 	{
 		return activeSettings;
 	}
 
-	public void SetActiveSettings(bto value)
+	public void SetActiveSettings(ToleranceSystem value)
 	{
 		activeSettings = value;
 	}

@@ -43,7 +43,7 @@ public static class ToleranceFactory
         AppHost.GetUserSettings().SetActiveSettings(ChangeToActualSystem(AppHost.GetUserSettings().GetToleranceCheckSettings().SystemName));
     }
 
-    public static bto GetActiveSystem()
+    public static ToleranceSystem GetActiveSystem()
     {
         return AppHost.GetUserSettings().GetActiveSettings();
     }
@@ -103,7 +103,7 @@ public static class ToleranceFactory
     }
 
 
-    public static bool ChangeToDefaultSystem(bto pTol)
+    public static bool ChangeToDefaultSystem(ToleranceSystem pTol)
     {
         ColumnDescriptor vType, vFullSectionName, vValue;
         foreach (FieldBinding vTol in pTol.abic())
@@ -121,11 +121,11 @@ public static class ToleranceFactory
         return true;
     }
 
-    public static bto ChangeToActualSystem(string rSystemName)
+    public static ToleranceSystem ChangeToActualSystem(string rSystemName)
     {
         // Every listed tolerance gets a binding even when the name is blank or a setting is
         // missing, so the count always matches the list.
-        bto vTol = new bto();
+        ToleranceSystem vTol = new ToleranceSystem();
         vTol.abib(rSystemName);
         string vSection;
         FieldBinding vTol1;

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 /// A tolerance system (ToleranceFactory): its name (abia/abib) and one binding a listed tolerance
 /// (abic), looked up by the tolerance kind (abid).
 /// </summary>
-public sealed class bto
+public sealed class ToleranceSystem
 {
     private string name;
     private readonly List<FieldBinding> bindings = new List<FieldBinding>();
 
-    public bto()
+    public ToleranceSystem()
     {
     }
 

@@ -31,7 +31,7 @@ namespace App.Views
             string profileName = GetText(ControlIds.PageGroup1102Edit1, ValueFormatter.ParseOptions.Any, null);
             if (!string.IsNullOrEmpty(profileName))
             {
-                bto profile = new bto();
+                ToleranceSystem profile = new ToleranceSystem();
                 profile.abib(profileName);
                 foreach (SettingPair pair in Entries)
                 {
@@ -64,7 +64,7 @@ namespace App.Views
             string profileName = GetSelectedItem(ControlIds.PageGroup1102Control1) as string;
             if (!string.IsNullOrEmpty(profileName))
             {
-                bto profile = ToleranceFactory.ChangeToActualSystem(profileName);
+                ToleranceSystem profile = ToleranceFactory.ChangeToActualSystem(profileName);
                 if (profile != null)
                 {
                     AppHost.GetUserSettings().SetActiveSettings(profile);
@@ -108,7 +108,7 @@ namespace App.Views
             // The profile name comes from the current selection and may be null when nothing is
             // selected; the loop below calls FindField on the returned profile without a null
             // check.
-            bto profile = ToleranceFactory.ChangeToActualSystem(profileName);
+            ToleranceSystem profile = ToleranceFactory.ChangeToActualSystem(profileName);
             foreach (SettingPair pair in Entries)
             {
                 FieldBinding field = profile.abid(pair.Key);
