@@ -75,7 +75,7 @@ public sealed class ToleranceConstraint : DimensionEntity
 			return true;
 		if (ToleranceFactory.GetActiveSystem() != null && l != null)
 		{
-			l.WriteRaw(string.Format(App.Views.LocalizedStrings4.LocalizedText213(), ToleranceFactory.GetActiveSystem().abia()), ActionMode.Warning);
+			l.WriteRaw(string.Format(App.Views.LocalizedStrings4.LocalizedText213(), ToleranceFactory.GetActiveSystem().GetName()), ActionMode.Warning);
 			return true;
 		}
 		Logger.Log(CacheDecoder.LookupString(1405703402));
@@ -256,7 +256,7 @@ public sealed class ToleranceConstraint : DimensionEntity
 		if (ComparePrimaryMagnitude())
 		{
 			l.WriteBlankLines(1);
-			l.WriteRaw(Messages.Message200() + CacheDecoder.LookupString(1405707080) + ToleranceFactory.GetActiveSystem().abia() + CacheDecoder.LookupString(1405709714) + GetText(), ActionMode.Heading);
+			l.WriteRaw(Messages.Message200() + CacheDecoder.LookupString(1405707080) + ToleranceFactory.GetActiveSystem().GetName() + CacheDecoder.LookupString(1405709714) + GetText(), ActionMode.Heading);
 			string txt = BuildPointText();
 			if (!string.IsNullOrWhiteSpace(txt))
 			{

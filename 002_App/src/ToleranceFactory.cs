@@ -99,20 +99,20 @@ public static class ToleranceFactory
         {
             return null;
         }
-        return GetActiveSystem().abid(pTolItem);
+        return GetActiveSystem().FindBinding(pTolItem);
     }
 
 
     public static bool ChangeToDefaultSystem(ToleranceSystem pTol)
     {
         ColumnDescriptor vType, vFullSectionName, vValue;
-        foreach (FieldBinding vTol in pTol.abic())
+        foreach (FieldBinding vTol in pTol.GetBindings())
         {
             vType = vTol.FindMatchingType();
             // Entries with no matching type (FindMatchingType gives an empty name) are skipped.
             if (!vType.IsEmpty())
             {
-                vFullSectionName = (ColumnDescriptor)(pTol.abia() + CacheDecoder.LookupString(1405701916) + (string)vType);
+                vFullSectionName = (ColumnDescriptor)(pTol.GetName() + CacheDecoder.LookupString(1405701916) + (string)vType);
                 vValue = (ColumnDescriptor)(CacheDecoder.LookupString(1405703526) + vTol.GetLabel() + CacheDecoder.LookupString(1405703542));
                 SettingsManager.WriteValue((string)vFullSectionName, CacheDecoder.LookupString(1405703426), (string)vValue);
             }
@@ -126,7 +126,7 @@ public static class ToleranceFactory
         // Every listed tolerance gets a binding even when the name is blank or a setting is
         // missing, so the count always matches the list.
         ToleranceSystem vTol = new ToleranceSystem();
-        vTol.abib(rSystemName);
+        vTol.SetName(rSystemName);
         string vSection;
         FieldBinding vTol1;
         ColumnDescriptor vFullSectionName;
@@ -154,7 +154,7 @@ public static class ToleranceFactory
                     }
                 }
             }
-            vTol.abic().Add(vTol1);
+            vTol.GetBindings().Add(vTol1);
         }
         return vTol;
     }

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A tolerance system (ToleranceFactory): its name (abia/abib) and one binding a listed tolerance
-/// (abic), looked up by the tolerance kind (abid).
+/// A tolerance system (ToleranceFactory): its name (GetName/SetName) and one binding a listed tolerance
+/// (GetBindings), looked up by the tolerance kind (FindBinding).
 /// </summary>
 public sealed class ToleranceSystem
 {
@@ -13,17 +13,17 @@ public sealed class ToleranceSystem
     {
     }
 
-    public string abia()
+    public string GetName()
     {
         return name;
     }
 
-    public void abib(string value)
+    public void SetName(string value)
     {
         name = value;
     }
 
-    public List<FieldBinding> abic()
+    public List<FieldBinding> GetBindings()
     {
         return bindings;
     }
@@ -31,7 +31,7 @@ public sealed class ToleranceSystem
     /// <summary>
     /// The binding of the given tolerance, or null when the system has none.
     /// </summary>
-    public FieldBinding abid(ToleranceKind kind)
+    public FieldBinding FindBinding(ToleranceKind kind)
     {
         foreach (FieldBinding binding in bindings)
         {

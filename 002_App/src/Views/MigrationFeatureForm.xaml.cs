@@ -43,7 +43,7 @@ namespace Views
 
             if (ToleranceFactory.GetActiveSystem() != null)
             {
-                SetText(ColumnKeys.TitleLabelKey, ToleranceFactory.GetActiveSystem().abia());
+                SetText(ColumnKeys.TitleLabelKey, ToleranceFactory.GetActiveSystem().GetName());
             }
 
             // Each flag turns true once any kept row has a defined point in that place; with no

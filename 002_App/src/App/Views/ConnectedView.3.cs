@@ -32,12 +32,12 @@ namespace App.Views
             if (!string.IsNullOrEmpty(profileName))
             {
                 ToleranceSystem profile = new ToleranceSystem();
-                profile.abib(profileName);
+                profile.SetName(profileName);
                 foreach (SettingPair pair in Entries)
                 {
                     FieldBinding field = new FieldBinding(pair.Key);
                     field.SetLabel(GetText(pair.Value, ValueFormatter.ParseOptions.Any, null));
-                    profile.abic().Add(field);
+                    profile.GetBindings().Add(field);
                 }
                 ToleranceFactory.ChangeToDefaultSystem(profile);
                 // The list is rebuilt before the new name is selected, so the freshly saved
@@ -111,7 +111,7 @@ namespace App.Views
             ToleranceSystem profile = ToleranceFactory.ChangeToActualSystem(profileName);
             foreach (SettingPair pair in Entries)
             {
-                FieldBinding field = profile.abid(pair.Key);
+                FieldBinding field = profile.FindBinding(pair.Key);
                 if (field != null)
                 {
                     SetText(pair.Value, field.GetLabel());

@@ -24,7 +24,7 @@ namespace App.Views {
             grid.GetColumns().Add(new GridColumn(ColumnKind.Custom6, GridColumn.BindingMode.Remark));
             grid.SetItems(providers);
             if (ToleranceFactory.GetActiveSystem() != null) {
-                SetText(ElementIds.LabelId, ToleranceFactory.GetActiveSystem().abia());
+                SetText(ElementIds.LabelId, ToleranceFactory.GetActiveSystem().GetName());
             }
             bool hasFirstPoint = false;
             bool hasSecondPoint = false;
