@@ -11,7 +11,7 @@ using System.Xml.Linq;
 public sealed class DateValue
 {
 	/// <summary>How a field list names its fields.</summary>
-	public enum hi
+	public enum FieldNaming
 	{
 		/// <summary>Column names alone.</summary>
 		Plain,
@@ -120,9 +120,9 @@ public sealed class DateValue
 	/// The column names of the fields joined by ", ", plain or after the table name; for a table
 	/// "pts" with fields a and b: "a, b" or "pts.a, pts.b".
 	/// </summary>
-	public string eru(hi mode)
+	public string eru(FieldNaming mode)
 	{
-		return string.Join(", ", this.fields.Select(f => mode == hi.Qualified ? this.tableName + "." + f.GetAlias() : f.GetAlias()));
+		return string.Join(", ", this.fields.Select(f => mode == FieldNaming.Qualified ? this.tableName + "." + f.GetAlias() : f.GetAlias()));
 	}
 
 	/// <summary>A copy of the table with copies of its fields (to be named under an alias).</summary>

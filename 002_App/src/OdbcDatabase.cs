@@ -319,7 +319,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 		}
 		else
 		{
-			string fields = table.eru(DateValue.hi.Plain);
+			string fields = table.eru(DateValue.FieldNaming.Plain);
 			StringBuilder sb = new StringBuilder(string.Format(CacheDecoder.LookupString(1405683421), fields, table.erg()));
 			if (filter != null)
 			{
@@ -490,7 +490,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			aliasTable.erh(alias);
 			reader.MergeDataSet(aliasTable);
 		}
-		string fields = reader.GetDataSet().eru(DateValue.hi.Qualified);
+		string fields = reader.GetDataSet().eru(DateValue.FieldNaming.Qualified);
 		MapColumns(reader, table, secondTable, aliasTable);
 		StringBuilder sb = new StringBuilder();
 		reader.SetSqlBuilder(sb);
