@@ -87,13 +87,13 @@ public abstract class HiddenFilterDataSource : GDataSource
     /// Returns the state for the other records and sets referenceState for the reference points. A
     /// cursor not on a main point gives Unchanged for both.
     /// </summary>
-    public GDataSource.cga ResolveVisibility(GDataSourceCursor cursor, out GDataSource.cga referenceState)
+    public GDataSource.VisibilityOutcome ResolveVisibility(GDataSourceCursor cursor, out GDataSource.VisibilityOutcome referenceState)
     {
         GDataSourceCursor current = cursor.Clone();
-        referenceState = GDataSource.cga.Unchanged;
+        referenceState = GDataSource.VisibilityOutcome.Unchanged;
         if (!current.GetCurrent().MatchesFilter(AttributeFilter.MainPoint))
         {
-            return GDataSource.cga.Unchanged;
+            return GDataSource.VisibilityOutcome.Unchanged;
         }
         bool referenceHidden = false;
         bool otherHidden = false;
@@ -125,8 +125,8 @@ public abstract class HiddenFilterDataSource : GDataSource
         // If both groups have something hidden, everything is shown again.
         if (otherHidden & referenceHidden)
         {
-            referenceState = GDataSource.cga.Unchanged;
-            return GDataSource.cga.ShowAll;
+            referenceState = GDataSource.VisibilityOutcome.Unchanged;
+            return GDataSource.VisibilityOutcome.ShowAll;
         }
         // Only other records are hidden: if there are reference points, swap so that references
         // show and others hide.
@@ -134,29 +134,29 @@ public abstract class HiddenFilterDataSource : GDataSource
         {
             if (hasReference)
             {
-                referenceState = GDataSource.cga.ShowAll;
-                return GDataSource.cga.Hidden;
+                referenceState = GDataSource.VisibilityOutcome.ShowAll;
+                return GDataSource.VisibilityOutcome.Hidden;
             }
-            referenceState = GDataSource.cga.Unchanged;
-            return GDataSource.cga.ShowAll;
+            referenceState = GDataSource.VisibilityOutcome.Unchanged;
+            return GDataSource.VisibilityOutcome.ShowAll;
         }
         // Only reference points are hidden, so the reference state is marked Hidden.
         if (referenceHidden)
         {
-            referenceState = GDataSource.cga.Hidden;
-            return GDataSource.cga.ShowAll;
+            referenceState = GDataSource.VisibilityOutcome.Hidden;
+            return GDataSource.VisibilityOutcome.ShowAll;
         }
         // Nothing is hidden. A group with only reference points is marked ShowAll, and any other
         // group is marked Hidden.
         if (hasReference && !hasOther)
         {
-            referenceState = GDataSource.cga.ShowAll;
+            referenceState = GDataSource.VisibilityOutcome.ShowAll;
         }
         else
         {
-            referenceState = GDataSource.cga.Hidden;
+            referenceState = GDataSource.VisibilityOutcome.Hidden;
         }
-        return GDataSource.cga.Unchanged;
+        return GDataSource.VisibilityOutcome.Unchanged;
     }
     /// <summary>
     /// Rewrites the Hidden flag on every record in the group, inside one transaction. Returns false
@@ -173,7 +173,7 @@ public abstract class HiddenFilterDataSource : GDataSource
         {
             return false;
         }
-        GDataSource.cga referenceState;
+        GDataSource.VisibilityOutcome referenceState;
         ResolveVisibility(current, out referenceState);
         using (IScope scope = current.GetDataSource().BeginTransaction(null))
         {
@@ -188,7 +188,7 @@ public abstract class HiddenFilterDataSource : GDataSource
                 {
                     // A reference point ends up hidden when referenceState is ShowAll and visible
                     // otherwise. Calling this again on the same group flips the visibility.
-                    if (referenceState == GDataSource.cga.ShowAll)
+                    if (referenceState == GDataSource.VisibilityOutcome.ShowAll)
                     {
                         item.SetAttribute(DataObjectAttributes.Hidden, new bool?(true));
                     }
@@ -200,7 +200,7 @@ public abstract class HiddenFilterDataSource : GDataSource
                 else
                 {
                     // Other records are visible only when referenceState is Unchanged.
-                    if (referenceState == GDataSource.cga.Unchanged)
+                    if (referenceState == GDataSource.VisibilityOutcome.Unchanged)
                     {
                         item.SetAttribute(DataObjectAttributes.Hidden, new bool?(false));
                     }

@@ -1406,13 +1406,13 @@ namespace App.Views
                 if (record.MatchesFilter(AttributeFilter.LineStart))
                 {
                     int brushIndex;
-                    GDataSource.cga otherKind;
-                    GDataSource.cga lineKind = (cursor.GetDataSource() as GDataSource_MeasData).ResolveVisibility(cursor, out otherKind);
-                    if (lineKind == GDataSource.cga.Unchanged)
+                    GDataSource.VisibilityOutcome otherKind;
+                    GDataSource.VisibilityOutcome lineKind = (cursor.GetDataSource() as GDataSource_MeasData).ResolveVisibility(cursor, out otherKind);
+                    if (lineKind == GDataSource.VisibilityOutcome.Unchanged)
                     {
                         brushIndex = ColumnLayout.StationLine;
                     }
-                    else if (lineKind == GDataSource.cga.ShowAll)
+                    else if (lineKind == GDataSource.VisibilityOutcome.ShowAll)
                     {
                         brushIndex = ColumnLayout.ControlLine;
                     }

@@ -20,7 +20,7 @@ namespace Zalsatra.Core.Data.DataSource
 		/// <summary>
 		/// What a visibility filter makes of an object: leaves it as it is, shows it, hides it.
 		/// </summary>
-		public enum cga
+		public enum VisibilityOutcome
 		{
 			Unchanged,
 			ShowAll,
