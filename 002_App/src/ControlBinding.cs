@@ -3,26 +3,26 @@ using App.Views;
 
 public sealed class ControlBinding : IEquatable<ControlBinding>, IComparable {
     readonly ControlGroup key;
-    readonly dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd scope;
-    public ControlBinding(ControlGroup key, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd scope) {
+    readonly BindingScope scope;
+    public ControlBinding(ControlGroup key, BindingScope scope) {
         this.key = key;
         this.scope = scope;
     }
-    public static readonly ControlBinding Unset = new ControlBinding((ControlGroup)(-1), dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Any);
+    public static readonly ControlBinding Unset = new ControlBinding((ControlGroup)(-1), BindingScope.Any);
     public ControlGroup Key() {
         return key;
     }
-    public dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd Scope() {
+    public BindingScope Scope() {
         return scope;
     }
     // The names other callers give the two halves: the group, and the slot (column, name) within it.
     public ControlGroup GetGroup() => Key();
-    public dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd GetColumn() => Scope();
-    public dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd GetName() => Scope();
+    public BindingScope GetColumn() => Scope();
+    public BindingScope GetName() => Scope();
     public string Describe() {
         return Key().ToString() + CacheDecoder.LookupString(1405701916) + Scope().ToString();
     }
-    public bool IsNeutral() => Key().IsEmpty() || Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Neutral;
+    public bool IsNeutral() => Key().IsEmpty() || Scope() == BindingScope.Neutral;
     /// <summary>
     /// A null binding counts as invalid.
     /// </summary>

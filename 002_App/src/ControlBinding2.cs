@@ -7,7 +7,7 @@ public sealed class ControlBinding2
     public readonly ControlBinding Toggle;
     public readonly ControlBinding Target;
 
-    public ControlBinding2(App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd toggleKind, ControlBinding target)
+    public ControlBinding2(App.Views.BindingScope toggleKind, ControlBinding target)
     {
         Target = target;
         Toggle = new ControlBinding(target.Key(), toggleKind);

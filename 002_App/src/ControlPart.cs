@@ -1,3 +1,3 @@
 // ControlPart is the name some views give to the slot of a control within its group (Control1,
 // Edit, Code, BtnOk ...), the second half of a ControlBinding.
-global using ControlPart = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
+global using ControlPart = App.Views.BindingScope;

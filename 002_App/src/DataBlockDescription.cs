@@ -1,3 +1,3 @@
-// DataBlockDescription is the name some views give to the binding scope (App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd,
+// DataBlockDescription is the name some views give to the binding scope (App.Views.BindingScope,
 // also ElementId and ControlIds): which control of a control group a ControlBinding binds.
-global using DataBlockDescription = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
+global using DataBlockDescription = App.Views.BindingScope;

@@ -1,3 +1,3 @@
-// FieldId is the name some views give to the binding scope (App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd,
+// FieldId is the name some views give to the binding scope (App.Views.BindingScope,
 // also ElementId and ControlIds): which control of a control group a ControlBinding binds.
-global using FieldId = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
+global using FieldId = App.Views.BindingScope;

@@ -1,3 +1,3 @@
 // FieldNames is the name a view gives to the slot of a control within its group (the second half of a
 // ControlBinding).
-global using FieldNames = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
+global using FieldNames = App.Views.BindingScope;

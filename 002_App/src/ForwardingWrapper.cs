@@ -4,5 +4,5 @@
 public sealed class ForwardingWrapper : WrapperBase
 {
     public ForwardingWrapper(ControlBinding binding) : base(binding) { }
-    internal ForwardingWrapper(ControlGroup parent, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd item) : base(parent, item) { }
+    internal ForwardingWrapper(ControlGroup parent, App.Views.BindingScope item) : base(parent, item) { }
 }

@@ -1,3 +1,3 @@
 // GColumn is the name FieldFormWindow gives to the slot of a point field's control (X, Y, Z, HzAngle, Code, ...):
 // the controls of a point's fields are named after the fields in the control-slot enum.
-global using GColumn = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
+global using GColumn = App.Views.BindingScope;

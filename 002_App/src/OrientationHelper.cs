@@ -5,7 +5,7 @@ using App.Views;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 // The fields of a point list group under the name this helper gives the binding scope enum.
-using PointListField = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
+using PointListField = App.Views.BindingScope;
 
 public static class OrientationHelper
 {

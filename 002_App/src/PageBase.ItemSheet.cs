@@ -86,7 +86,7 @@ public abstract partial class PageBase
     /// <summary>
     /// Shows a value in the cell of a group's column.
     /// </summary>
-    public void SetCellValue(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, object value)
+    public void SetCellValue(ControlGroup group, App.Views.BindingScope part, object value)
     {
         SetFieldValue(new ControlBinding(group, part), value);
     }

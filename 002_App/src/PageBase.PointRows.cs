@@ -29,26 +29,26 @@ public abstract partial class PageBase
     /// </summary>
     public bool ReadPointAttributes(ControlGroup group, GPoint point, BuildNode node, ValueFormatter.ParseOptions options)
     {
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code))
+        if (!IsFieldEmpty(group, BindingScope.Code))
         {
-            point.SetPntCode(new GPntCode(GetText(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code, options, node)));
+            point.SetPntCode(new GPntCode(GetText(group, BindingScope.Code, options, node)));
         }
         GPntType type;
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Type))
+        if (!IsFieldEmpty(group, BindingScope.Type))
         {
             if (!TryReadType(group, out type, node, options))
                 return false;
             point.SetPntType(type);
         }
         GPntPrec precision;
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec))
+        if (!IsFieldEmpty(group, BindingScope.Prec))
         {
             if (!TryReadPrecision(group, out precision, node, options))
                 return false;
             point.SetPrecision(precision);
         }
         GPntOrigin origin;
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Origin))
+        if (!IsFieldEmpty(group, BindingScope.Origin))
         {
             if (!TryReadOrigin(group, out origin, node, options))
                 return false;
@@ -61,7 +61,7 @@ public abstract partial class PageBase
     /// A number of a slot; an empty field gives an empty number. False, with the field marked, when
     /// the text is no number.
     /// </summary>
-    public bool ReadNumber(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GNumericItem value, ValueFormatter.ParseOptions options)
+    public bool ReadNumber(ControlGroup group, BindingScope part, out GNumericItem value, ValueFormatter.ParseOptions options)
     {
         if (IsFieldEmpty(group, part))
         {

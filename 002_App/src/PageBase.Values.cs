@@ -47,7 +47,7 @@ public abstract partial class PageBase
         }
     }
 
-    public void ClearField(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    public void ClearField(ControlGroup group, BindingScope part)
     {
         ClearField(new ControlBinding(group, part));
     }
@@ -57,7 +57,7 @@ public abstract partial class PageBase
     /// </summary>
     public void SetPrefixAndNum(ControlGroup group, GPntId id)
     {
-        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num), id);
+        SetFieldValue(new ControlBinding(group, BindingScope.Num), id);
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public abstract partial class PageBase
     /// </summary>
     public bool TryGetPointId(ControlGroup group, out GPntId id, BuildNode node, ValueFormatter.ParseOptions options)
     {
-        ControlBinding binding = new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num);
+        ControlBinding binding = new ControlBinding(group, BindingScope.Num);
         id = GetFieldValue(binding) as GPntId;
         if (id != null)
         {
@@ -91,7 +91,7 @@ public abstract partial class PageBase
     /// </summary>
     public bool ReadMeasurement(GMeasData data, ControlGroup group, ComponentBase.ValidationOption option, ValueFormatter.ParseOptions options, BuildNode node)
     {
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num))
+        if (!IsFieldEmpty(group, BindingScope.Num))
         {
             GPntId id;
             if (!TryGetPointId(group, out id, node, options))
@@ -102,95 +102,95 @@ public abstract partial class PageBase
         }
         else if (option != ComponentBase.ValidationOption.None)
         {
-            SetError(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num), string.Empty);
+            SetError(new ControlBinding(group, BindingScope.Num), string.Empty);
             return false;
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code))
+        if (!IsFieldEmpty(group, BindingScope.Code))
         {
-            data.SetPointCode(new GPntCode(GetText(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code, options, node)));
+            data.SetPointCode(new GPntCode(GetText(group, BindingScope.Code, options, node)));
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Note))
+        if (!IsFieldEmpty(group, BindingScope.Note))
         {
-            data.SetNote(GetText(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Note, options, node));
+            data.SetNote(GetText(group, BindingScope.Note, options, node));
         }
         GAngle angle;
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngle))
+        if (!IsFieldEmpty(group, BindingScope.HzAngle))
         {
-            if (!TryReadAngle(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngle, out angle, node, options))
+            if (!TryReadAngle(group, BindingScope.HzAngle, out angle, node, options))
             {
                 return false;
             }
             data.SetHzAngle(angle);
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngle))
+        if (!IsFieldEmpty(group, BindingScope.ZAngle))
         {
-            if (!TryReadAngle(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngle, out angle, node, options))
+            if (!TryReadAngle(group, BindingScope.ZAngle, out angle, node, options))
             {
                 return false;
             }
             data.SetZAngle(angle);
         }
         GDistance distance;
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist))
+        if (!IsFieldEmpty(group, BindingScope.Dist))
         {
-            if (!TryReadDistance(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, out distance, node, options))
+            if (!TryReadDistance(group, BindingScope.Dist, out distance, node, options))
             {
                 return false;
             }
             data.SetDistance(distance);
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OrthogonalRad))
+        if (!IsFieldEmpty(group, BindingScope.OrthogonalRad))
         {
-            if (!TryReadDistance(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OrthogonalRad, out distance, node, options))
+            if (!TryReadDistance(group, BindingScope.OrthogonalRad, out distance, node, options))
             {
                 return false;
             }
             data.SetOrthogonalRad(distance);
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OrthogonalPerp))
+        if (!IsFieldEmpty(group, BindingScope.OrthogonalPerp))
         {
-            if (!TryReadDistance(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OrthogonalPerp, out distance, node, options))
+            if (!TryReadDistance(group, BindingScope.OrthogonalPerp, out distance, node, options))
             {
                 return false;
             }
             data.SetOrthogonalPerp(distance);
         }
         GHeight height;
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference))
+        if (!IsFieldEmpty(group, BindingScope.HeightDifference))
         {
-            if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, out height, node, options))
+            if (!TryReadHeight(group, BindingScope.HeightDifference, out height, node, options))
             {
                 return false;
             }
             data.SetHeightDifference(height);
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.SignalHeight))
+        if (!IsFieldEmpty(group, BindingScope.SignalHeight))
         {
-            if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.SignalHeight, out height, node, options))
+            if (!TryReadHeight(group, BindingScope.SignalHeight, out height, node, options))
             {
                 return false;
             }
             data.SetSignalHeight(height);
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingBack))
+        if (!IsFieldEmpty(group, BindingScope.LevellingBack))
         {
-            if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingBack, out height, node, options))
+            if (!TryReadHeight(group, BindingScope.LevellingBack, out height, node, options))
             {
                 return false;
             }
             data.SetLevellingBack(height);
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingFwd))
+        if (!IsFieldEmpty(group, BindingScope.LevellingFwd))
         {
-            if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingFwd, out height, node, options))
+            if (!TryReadHeight(group, BindingScope.LevellingFwd, out height, node, options))
             {
                 return false;
             }
             data.SetLevellingForward(height);
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingSide))
+        if (!IsFieldEmpty(group, BindingScope.LevellingSide))
         {
-            if (!TryReadHeight(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingSide, out height, node, options))
+            if (!TryReadHeight(group, BindingScope.LevellingSide, out height, node, options))
             {
                 return false;
             }
@@ -231,7 +231,7 @@ public abstract partial class PageBase
     /// given back as it is; a text that is no coordinate marks the field and gives a coordinate
     /// without value.
     /// </summary>
-    public GCoordinate ParseCoordinate(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, BuildNode node, ValueFormatter.ParseOptions options)
+    public GCoordinate ParseCoordinate(ControlGroup group, BindingScope part, BuildNode node, ValueFormatter.ParseOptions options)
     {
         ControlBinding binding = new ControlBinding(group, part);
         if (GetFieldValue(binding) is GCoordinate shown)
@@ -256,11 +256,11 @@ public abstract partial class PageBase
     /// </summary>
     public bool ReadControlFlags(ControlGroup group, GDataObject record, BuildNode node, ValueFormatter.ParseOptions options)
     {
-        if (IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DateObserved))
+        if (IsFieldEmpty(group, BindingScope.DateObserved))
         {
             return true;
         }
-        ControlBinding binding = new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DateObserved);
+        ControlBinding binding = new ControlBinding(group, BindingScope.DateObserved);
         string text = GetText(binding, ValueFormatter.ParseOptions.Default, node);
         DateTime observed;
         if (!GetFormatter().TryParseDate(text, out observed, options))
@@ -281,27 +281,27 @@ public abstract partial class PageBase
     public bool ReadGeometry(ControlGroup group, GPntGeometry geometry, BuildNode node, ValueFormatter.ParseOptions options)
     {
         GCoordinate coordinate;
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X))
+        if (!IsFieldEmpty(group, BindingScope.X))
         {
-            coordinate = ParseCoordinate(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X, node, options);
+            coordinate = ParseCoordinate(group, BindingScope.X, node, options);
             if (!coordinate.HasValue())
             {
                 return false;
             }
             geometry.SetX(coordinate);
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y))
+        if (!IsFieldEmpty(group, BindingScope.Y))
         {
-            coordinate = ParseCoordinate(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y, node, options);
+            coordinate = ParseCoordinate(group, BindingScope.Y, node, options);
             if (!coordinate.HasValue())
             {
                 return false;
             }
             geometry.SetY(coordinate);
         }
-        if (!IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z))
+        if (!IsFieldEmpty(group, BindingScope.Z))
         {
-            coordinate = ParseCoordinate(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, node, options);
+            coordinate = ParseCoordinate(group, BindingScope.Z, node, options);
             if (!coordinate.HasValue())
             {
                 return false;
@@ -316,7 +316,7 @@ public abstract partial class PageBase
     /// </summary>
     public bool TryGetNumPrefix(ControlGroup group, out GNumPrefix prefix, ValueFormatter.ParseOptions options)
     {
-        ControlBinding binding = new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix);
+        ControlBinding binding = new ControlBinding(group, BindingScope.Prefix);
         string text = GetText(binding, ValueFormatter.ParseOptions.Default, null);
         if (!GetFormatter().TryParsePrefix(text, out prefix, options))
         {
@@ -408,10 +408,10 @@ public abstract partial class PageBase
     /// </summary>
     public void SetMeasure(ControlGroup group, GDistance distance)
     {
-        SetMeasure(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, distance);
+        SetMeasure(group, BindingScope.Dist, distance);
     }
 
-    public void SetMeasure(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, GDistance distance)
+    public void SetMeasure(ControlGroup group, BindingScope part, GDistance distance)
     {
         SetFieldValue(new ControlBinding(group, part), distance);
     }
@@ -420,7 +420,7 @@ public abstract partial class PageBase
     /// Reads a distance: the one shown in the field, or the text typed there, read by the
     /// formatter.
     /// </summary>
-    public bool TryReadDistance(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GDistance distance, BuildNode node, ValueFormatter.ParseOptions options)
+    public bool TryReadDistance(ControlGroup group, BindingScope part, out GDistance distance, BuildNode node, ValueFormatter.ParseOptions options)
     {
         return TryReadDistance(new ControlBinding(group, part), out distance, node, options);
     }
@@ -468,7 +468,7 @@ public abstract partial class PageBase
     /// The distance of the field, or an unset distance when it cannot be read (the field is then
     /// marked with an error).
     /// </summary>
-    public GDistance ReadDistance(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, BuildNode node, ValueFormatter.ParseOptions options)
+    public GDistance ReadDistance(ControlGroup group, BindingScope part, BuildNode node, ValueFormatter.ParseOptions options)
     {
         GDistance distance;
         TryReadDistance(group, part, out distance, node, options);
@@ -479,7 +479,7 @@ public abstract partial class PageBase
     /// Reads a height: the value shown in the field (a distance or height the page put there), or
     /// the text typed there, read by the formatter.
     /// </summary>
-    public bool TryReadHeight(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GHeight height, BuildNode node, ValueFormatter.ParseOptions options)
+    public bool TryReadHeight(ControlGroup group, BindingScope part, out GHeight height, BuildNode node, ValueFormatter.ParseOptions options)
     {
         return TryReadHeight(new ControlBinding(group, part), out height, node, options);
     }
@@ -528,7 +528,7 @@ public abstract partial class PageBase
         return true;
     }
 
-    public bool TryReadAngle(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GAngle angle, BuildNode node, ValueFormatter.ParseOptions options)
+    public bool TryReadAngle(ControlGroup group, BindingScope part, out GAngle angle, BuildNode node, ValueFormatter.ParseOptions options)
     {
         return TryReadAngle(new ControlBinding(group, part), out angle, node, options);
     }
@@ -537,7 +537,7 @@ public abstract partial class PageBase
     /// The angle of the field, or an unset angle when it cannot be read (the field is then marked
     /// with an error).
     /// </summary>
-    public GAngle ReadAngle(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, BuildNode node, ValueFormatter.ParseOptions options)
+    public GAngle ReadAngle(ControlGroup group, BindingScope part, BuildNode node, ValueFormatter.ParseOptions options)
     {
         GAngle angle;
         TryReadAngle(group, part, out angle, node, options);
@@ -562,7 +562,7 @@ public abstract partial class PageBase
     /// The height of the field, or an unset height when it cannot be read (the field is then marked
     /// with an error).
     /// </summary>
-    public GHeight ReadHeight(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, BuildNode node, ValueFormatter.ParseOptions options)
+    public GHeight ReadHeight(ControlGroup group, BindingScope part, BuildNode node, ValueFormatter.ParseOptions options)
     {
         GHeight height;
         TryReadHeight(group, part, out height, node, options);
@@ -572,7 +572,7 @@ public abstract partial class PageBase
     /// <summary>
     /// Reads a weight: the one shown in the field, or the text typed there, read by the formatter.
     /// </summary>
-    public bool TryReadWeight(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out GWeight weight, BuildNode node, ValueFormatter.ParseOptions options)
+    public bool TryReadWeight(ControlGroup group, BindingScope part, out GWeight weight, BuildNode node, ValueFormatter.ParseOptions options)
     {
         ControlBinding binding = new ControlBinding(group, part);
         object value = GetFieldValue(binding);
@@ -602,9 +602,9 @@ public abstract partial class PageBase
             return;
         }
         SetPrefixAndNum(group, point.PntId());
-        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X), point.GetCoordinateA());
-        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y), point.GetCoordinateB());
-        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z), point.GetCoordinateC());
+        SetFieldValue(new ControlBinding(group, BindingScope.X), point.GetCoordinateA());
+        SetFieldValue(new ControlBinding(group, BindingScope.Y), point.GetCoordinateB());
+        SetFieldValue(new ControlBinding(group, BindingScope.Z), point.GetCoordinateC());
     }
 
     /// <summary>
@@ -624,23 +624,23 @@ public abstract partial class PageBase
             return false;
         }
         if ((options & ValueFormatter.ParseOptions.AllowEmpty) == 0
-            && IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X) && IsFieldEmpty(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y))
+            && IsFieldEmpty(group, BindingScope.X) && IsFieldEmpty(group, BindingScope.Y))
         {
             target.SetPntId(id);
             target.SetX(new GCoordinate(GCoordinate.CoordinateType.TypeX));
             target.SetY(new GCoordinate(GCoordinate.CoordinateType.TypeY));
             return true;
         }
-        if (!TryReadCoordinate(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X), out x, options)
-            || !TryReadCoordinate(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y), out y, options))
+        if (!TryReadCoordinate(new ControlBinding(group, BindingScope.X), out x, options)
+            || !TryReadCoordinate(new ControlBinding(group, BindingScope.Y), out y, options))
         {
             return false;
         }
         target.SetPntId(id);
         target.SetXValue(x);
         target.SetYValue(y);
-        if (!IsFieldEmpty(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z))
-            && TryReadCoordinate(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z), out z, options))
+        if (!IsFieldEmpty(new ControlBinding(group, BindingScope.Z))
+            && TryReadCoordinate(new ControlBinding(group, BindingScope.Z), out z, options))
         {
             target.SetZValue(z);
         }
@@ -667,7 +667,7 @@ public abstract partial class PageBase
     /// </summary>
     private delegate bool TextParser<T>(string text, out T value);
 
-    private bool TryReadTyped<T>(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, out T value, BuildNode node, TextParser<T> parse)
+    private bool TryReadTyped<T>(ControlGroup group, BindingScope part, out T value, BuildNode node, TextParser<T> parse)
     {
         ControlBinding binding = new ControlBinding(group, part);
         object shown = GetFieldValue(binding);
@@ -688,41 +688,41 @@ public abstract partial class PageBase
 
     public void SetPrecField(ControlGroup group, GPntPrec precision)
     {
-        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec), precision);
+        SetFieldValue(new ControlBinding(group, BindingScope.Prec), precision);
     }
 
     public bool TryReadPrecision(ControlGroup group, out GPntPrec precision, BuildNode node, ValueFormatter.ParseOptions options)
     {
-        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec, out precision, node, (string text, out GPntPrec value) => GetFormatter().TryParsePrecision(text, out value, options));
+        return TryReadTyped(group, BindingScope.Prec, out precision, node, (string text, out GPntPrec value) => GetFormatter().TryParsePrecision(text, out value, options));
     }
 
     public void SetCadastreField(ControlGroup group, GCadastreNo number)
     {
-        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.CadastreNo), number);
+        SetFieldValue(new ControlBinding(group, BindingScope.CadastreNo), number);
     }
 
     public bool TryReadCadastreNo(ControlGroup group, out GCadastreNo number, BuildNode node)
     {
-        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.CadastreNo, out number, node, (string text, out GCadastreNo value) => GetFormatter().TryParseCadastre(text, out value));
+        return TryReadTyped(group, BindingScope.CadastreNo, out number, node, (string text, out GCadastreNo value) => GetFormatter().TryParseCadastre(text, out value));
     }
 
     public void SetZpmzField(ControlGroup group, GZoneNumber number)
     {
-        SetFieldValue(new ControlBinding(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZpmzNo), number);
+        SetFieldValue(new ControlBinding(group, BindingScope.ZpmzNo), number);
     }
 
     public bool TryReadZpmzNo(ControlGroup group, out GZoneNumber number, BuildNode node)
     {
-        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZpmzNo, out number, node, (string text, out GZoneNumber value) => GetFormatter().TryParseZpmz(text, out value));
+        return TryReadTyped(group, BindingScope.ZpmzNo, out number, node, (string text, out GZoneNumber value) => GetFormatter().TryParseZpmz(text, out value));
     }
 
     public bool TryReadType(ControlGroup group, out GPntType type, BuildNode node, ValueFormatter.ParseOptions options)
     {
-        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Type, out type, node, (string text, out GPntType value) => GetFormatter().TryParseType(text, out value, options));
+        return TryReadTyped(group, BindingScope.Type, out type, node, (string text, out GPntType value) => GetFormatter().TryParseType(text, out value, options));
     }
 
     public bool TryReadOrigin(ControlGroup group, out GPntOrigin origin, BuildNode node, ValueFormatter.ParseOptions options)
     {
-        return TryReadTyped(group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Origin, out origin, node, (string text, out GPntOrigin value) => GetFormatter().TryParseOrigin(text, out value, options));
+        return TryReadTyped(group, BindingScope.Origin, out origin, node, (string text, out GPntOrigin value) => GetFormatter().TryParseOrigin(text, out value, options));
     }
 }

@@ -284,20 +284,20 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 {
                     return;
                 }
-                if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk || binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess)
+                if (binding.Scope() == App.Views.BindingScope.BtnOk || binding.Scope() == App.Views.BindingScope.BtnProcess)
                 {
                     BuildNode node = new BuildNode(EventKind.Confirm, sender);
                     node.SetSource(binding);
                     node.SetModifier(Modifiers2.Confirm);
                     Dispatch(node);
                 }
-                else if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCalculate)
+                else if (binding.Scope() == App.Views.BindingScope.BtnCalculate)
                 {
                     BuildNode node = new BuildNode(EventKind.Recalculate, Modifiers2.Explicit);
                     node.SetSource(binding);
                     RequestRefresh(node);
                 }
-                else if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCancel)
+                else if (binding.Scope() == App.Views.BindingScope.BtnCancel)
                 {
                     Close();
                 }
@@ -305,7 +305,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 {
                     BuildNode node = new BuildNode(EventKind.Click, sender);
                     node.SetSource(binding);
-                    if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnClearDialog)
+                    if (binding.Scope() == App.Views.BindingScope.BtnClearDialog)
                     {
                         ResetFields(node);
                     }
@@ -333,7 +333,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         }
         else if (element is Selector selector)
         {
-            if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Any)
+            if (binding.Scope() == App.Views.BindingScope.Any)
             {
                 // A source group's selector takes the group's caption (BindingSet.Apply).
                 element.Tag = binding.Key();
@@ -349,7 +349,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
                 {
                     return;
                 }
-                if (binding.Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Any && SlotOf(binding.Key()) >= 0)
+                if (binding.Scope() == App.Views.BindingScope.Any && SlotOf(binding.Key()) >= 0)
                 {
                     SetSource(binding.Key(), selector.SelectedItem as GDataSource);
                     return;
@@ -546,12 +546,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         Dispatch(node);
     }
 
-    public bool IsChecked(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    public bool IsChecked(ControlGroup group, App.Views.BindingScope part)
     {
         return IsChecked(new ControlBinding(group, part));
     }
 
-    public void SetChecked(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, bool? value)
+    public void SetChecked(ControlGroup group, App.Views.BindingScope part, bool? value)
     {
         SetChecked(new ControlBinding(group, part), value);
     }
@@ -601,7 +601,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         Show(field);
     }
 
-    public void SetEnabled(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, bool enabled, string hint = null)
+    public void SetEnabled(ControlGroup group, App.Views.BindingScope part, bool enabled, string hint = null)
     {
         SetEnabled(new ControlBinding(group, part), enabled, hint);
     }
@@ -654,7 +654,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         Show(field);
     }
 
-    public void SetVisibility(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, Visibility visibility)
+    public void SetVisibility(ControlGroup group, App.Views.BindingScope part, Visibility visibility)
     {
         SetVisibility(new ControlBinding(group, part), visibility);
     }
@@ -662,7 +662,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// <summary>
     /// Shows or hides one column (control) of a group; a hidden column takes no room.
     /// </summary>
-    public void SetColumnVisibility(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, bool visible)
+    public void SetColumnVisibility(ControlGroup group, App.Views.BindingScope part, bool visible)
     {
         SetVisibility(new ControlBinding(group, part), visible ? Visibility.Visible : Visibility.Collapsed);
     }
@@ -871,14 +871,14 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     /// <summary>
     /// True when the user has edited the field since the page filled it (or the page marked it so).
     /// </summary>
-    public bool IsFieldModified(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    public bool IsFieldModified(ControlGroup group, App.Views.BindingScope part)
     {
         Field field = GetField(new ControlBinding(group, part));
         ReadBack(field);
         return field.Modified;
     }
 
-    public void SetFieldModified(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, bool modified)
+    public void SetFieldModified(ControlGroup group, App.Views.BindingScope part, bool modified)
     {
         Field field = GetField(new ControlBinding(group, part));
         ReadBack(field);
@@ -898,7 +898,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return (options & ValueFormatter.ParseOptions.Trim) != 0 || options == ValueFormatter.ParseOptions.Default ? text.Trim() : text;
     }
 
-    public string GetText(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part, ValueFormatter.ParseOptions options = ValueFormatter.ParseOptions.Default, BuildNode node = null)
+    public string GetText(ControlGroup group, App.Views.BindingScope part, ValueFormatter.ParseOptions options = ValueFormatter.ParseOptions.Default, BuildNode node = null)
     {
         return GetText(new ControlBinding(group, part), options, node);
     }
@@ -917,7 +917,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return string.IsNullOrWhiteSpace(GetText(binding, ValueFormatter.ParseOptions.Default, null));
     }
 
-    public bool IsFieldEmpty(ControlGroup group, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd part)
+    public bool IsFieldEmpty(ControlGroup group, App.Views.BindingScope part)
     {
         return IsFieldEmpty(new ControlBinding(group, part));
     }
@@ -1226,7 +1226,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     private void ShowSources(ExportSourceInfo info)
     {
         Field field;
-        if (!fields.TryGetValue(new ControlBinding(info.GetOwner(), App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Any), out field))
+        if (!fields.TryGetValue(new ControlBinding(info.GetOwner(), App.Views.BindingScope.Any), out field))
         {
             return;
         }
@@ -4289,7 +4289,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
     private bool KeepsOpen(ResultCode result, BuildNode node)
     {
         return refusals.Contains(result)
-            || result != ResultCode.Normal && node != null && node.GetSource() != null && node.GetSource().Scope() == App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess
+            || result != ResultCode.Normal && node != null && node.GetSource() != null && node.GetSource().Scope() == App.Views.BindingScope.BtnProcess
             || !IsShownAsDialog() && (result == ResultCode.Continue || result == ResultCode.Success);
     }
 

@@ -8,7 +8,7 @@ using System.Windows.Input;
 /// </summary>
 public static class ParameterUtils
 {
-    static void SetEnable(ColumnDefinition3[] cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd type, bool enable)
+    static void SetEnable(ColumnDefinition3[] cols, BindingScope type, bool enable)
     {
         // Only the first column bound to the field is touched; if no column has that field, the
         // call does nothing.
@@ -29,43 +29,43 @@ public static class ParameterUtils
     {
         var cols = items.GetItems();
 
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, (colCode & ParameterFlags.Prefix) != 0);
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, (colCode & ParameterFlags.Num) != 0);
+        SetEnable(cols, BindingScope.Prefix, (colCode & ParameterFlags.Prefix) != 0);
+        SetEnable(cols, BindingScope.Num, (colCode & ParameterFlags.Num) != 0);
 
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X, (colCode & ParameterFlags.X) != 0);
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y, (colCode & ParameterFlags.Y) != 0);
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, (colCode & ParameterFlags.Z) != 0);
+        SetEnable(cols, BindingScope.X, (colCode & ParameterFlags.X) != 0);
+        SetEnable(cols, BindingScope.Y, (colCode & ParameterFlags.Y) != 0);
+        SetEnable(cols, BindingScope.Z, (colCode & ParameterFlags.Z) != 0);
 
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code, (colCode & ParameterFlags.Code) != 0);
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Type, (colCode & ParameterFlags.Type) != 0);
+        SetEnable(cols, BindingScope.Code, (colCode & ParameterFlags.Code) != 0);
+        SetEnable(cols, BindingScope.Type, (colCode & ParameterFlags.Type) != 0);
 
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec, (colCode & ParameterFlags.Prec) != 0);
+        SetEnable(cols, BindingScope.Prec, (colCode & ParameterFlags.Prec) != 0);
 
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Origin, (colCode & ParameterFlags.Origin) != 0);
+        SetEnable(cols, BindingScope.Origin, (colCode & ParameterFlags.Origin) != 0);
 
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngle, (colCode & ParameterFlags.HzAngle) != 0);
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngle, (colCode & ParameterFlags.ZAngle) != 0);
+        SetEnable(cols, BindingScope.HzAngle, (colCode & ParameterFlags.HzAngle) != 0);
+        SetEnable(cols, BindingScope.ZAngle, (colCode & ParameterFlags.ZAngle) != 0);
 
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, (colCode & ParameterFlags.Dist) != 0);
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, (colCode & ParameterFlags.HeighDiff) != 0);
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.SignalHeight, (colCode & ParameterFlags.SignalHeight) != 0);
+        SetEnable(cols, BindingScope.Dist, (colCode & ParameterFlags.Dist) != 0);
+        SetEnable(cols, BindingScope.HeightDifference, (colCode & ParameterFlags.HeighDiff) != 0);
+        SetEnable(cols, BindingScope.SignalHeight, (colCode & ParameterFlags.SignalHeight) != 0);
 
         // OffsetRad follows the Y flag and OffsetPerp follows the X flag, so these offset columns
         // switch together with the coordinate columns.
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad, (colCode & ParameterFlags.Y) != 0);
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetPerp, (colCode & ParameterFlags.X) != 0);
+        SetEnable(cols, BindingScope.OffsetRad, (colCode & ParameterFlags.Y) != 0);
+        SetEnable(cols, BindingScope.OffsetPerp, (colCode & ParameterFlags.X) != 0);
 
         //livellazione
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingBack, (colCode & ParameterFlags.LevellingBack) != 0);
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingFwd, (colCode & ParameterFlags.LevellingFwd) != 0);
-        SetEnable(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingSide, (colCode & ParameterFlags.LevellingSide) != 0);
+        SetEnable(cols, BindingScope.LevellingBack, (colCode & ParameterFlags.LevellingBack) != 0);
+        SetEnable(cols, BindingScope.LevellingFwd, (colCode & ParameterFlags.LevellingFwd) != 0);
+        SetEnable(cols, BindingScope.LevellingSide, (colCode & ParameterFlags.LevellingSide) != 0);
     }
 
     /// <summary>
     /// Sets or clears the flag from the column's Enabled bit. A missing column leaves the flag as
     /// it already is, so it stays clear when starting from Null.
     /// </summary>
-    static void GetEnabled(ColumnDefinition3[] cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd type, ParameterFlags flag, ref ParameterFlags colCode)
+    static void GetEnabled(ColumnDefinition3[] cols, BindingScope type, ParameterFlags flag, ref ParameterFlags colCode)
     {
         var col = cols.FirstOrDefault(l => l.GetBinding().Scope() == type);
         if (col != null)
@@ -86,35 +86,35 @@ public static class ParameterUtils
         var colCode = ParameterFlags.Null;
         var cols = items.GetItems();
 
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, ParameterFlags.Prefix, ref colCode);
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, ParameterFlags.Num, ref colCode);
+        GetEnabled(cols, BindingScope.Prefix, ParameterFlags.Prefix, ref colCode);
+        GetEnabled(cols, BindingScope.Num, ParameterFlags.Num, ref colCode);
 
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.X, ParameterFlags.X, ref colCode);
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Y, ParameterFlags.Y, ref colCode);
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, ParameterFlags.Z, ref colCode);
+        GetEnabled(cols, BindingScope.X, ParameterFlags.X, ref colCode);
+        GetEnabled(cols, BindingScope.Y, ParameterFlags.Y, ref colCode);
+        GetEnabled(cols, BindingScope.Z, ParameterFlags.Z, ref colCode);
 
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code, ParameterFlags.Code, ref colCode);
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Type, ParameterFlags.Type, ref colCode);
+        GetEnabled(cols, BindingScope.Code, ParameterFlags.Code, ref colCode);
+        GetEnabled(cols, BindingScope.Type, ParameterFlags.Type, ref colCode);
 
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prec, ParameterFlags.Prec, ref colCode);
+        GetEnabled(cols, BindingScope.Prec, ParameterFlags.Prec, ref colCode);
 
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Origin, ParameterFlags.Origin, ref colCode);
+        GetEnabled(cols, BindingScope.Origin, ParameterFlags.Origin, ref colCode);
 
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngle, ParameterFlags.HzAngle, ref colCode);
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngle, ParameterFlags.ZAngle, ref colCode);
+        GetEnabled(cols, BindingScope.HzAngle, ParameterFlags.HzAngle, ref colCode);
+        GetEnabled(cols, BindingScope.ZAngle, ParameterFlags.ZAngle, ref colCode);
 
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, ParameterFlags.Dist, ref colCode);
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, ParameterFlags.HeighDiff, ref colCode);
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.SignalHeight, ParameterFlags.SignalHeight, ref colCode);
+        GetEnabled(cols, BindingScope.Dist, ParameterFlags.Dist, ref colCode);
+        GetEnabled(cols, BindingScope.HeightDifference, ParameterFlags.HeighDiff, ref colCode);
+        GetEnabled(cols, BindingScope.SignalHeight, ParameterFlags.SignalHeight, ref colCode);
 
         // OffsetRad writes into the Y flag after the Y column was read, so its state overrides
         // Y's. OffsetPerp is not read back, so X depends on the X column alone.
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad, ParameterFlags.Y, ref colCode);
+        GetEnabled(cols, BindingScope.OffsetRad, ParameterFlags.Y, ref colCode);
 
         //livellazione
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingBack, ParameterFlags.LevellingBack, ref colCode);
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingFwd, ParameterFlags.LevellingFwd, ref colCode);
-        GetEnabled(cols, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.LevellingSide, ParameterFlags.LevellingSide, ref colCode);
+        GetEnabled(cols, BindingScope.LevellingBack, ParameterFlags.LevellingBack, ref colCode);
+        GetEnabled(cols, BindingScope.LevellingFwd, ParameterFlags.LevellingFwd, ref colCode);
+        GetEnabled(cols, BindingScope.LevellingSide, ParameterFlags.LevellingSide, ref colCode);
 
         return colCode;
     }

@@ -19,8 +19,8 @@ public abstract class StatefulControl : App.Views.ViewBase
     /// </summary>
     public void InitializeElements()
     {
-        this.SetHostElement(App.Views.DialogHelper.FindDialogElement(this, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.InnerControl, ControlGroup.GetDefault(), ControlGroup.GetDefault()));
-        System.Windows.FrameworkElement infoElement = App.Views.DialogHelper.FindDialogElement(this, App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnDisabledInfo, ControlGroup.GetDefault(), ControlGroup.GetDefault());
+        this.SetHostElement(App.Views.DialogHelper.FindDialogElement(this, App.Views.BindingScope.InnerControl, ControlGroup.GetDefault(), ControlGroup.GetDefault()));
+        System.Windows.FrameworkElement infoElement = App.Views.DialogHelper.FindDialogElement(this, App.Views.BindingScope.BtnDisabledInfo, ControlGroup.GetDefault(), ControlGroup.GetDefault());
         // If the found element is not a MessageListButton, no button is kept and ApplyStatus does
         // nothing at all.
         if (infoElement is App.Views.MessageListButton)

@@ -128,7 +128,7 @@ public abstract partial class ViewBase2 : PageBase
 			}
 			// For Num-scoped bindings, NotifyChange (the point of the typed id fills the group) runs
 			// before the confirm or move.
-			if (binding.Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num)
+			if (binding.Scope() == BindingScope.Num)
 			{
 				NotifyChange(binding.Key());
 			}
@@ -167,8 +167,8 @@ public abstract partial class ViewBase2 : PageBase
 		}
 		pointId = pointId.Next();
 		SetPrefixAndNum(l, pointId);
-		SetEnabled(l, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, true);
-		SetFieldModified(l, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, true);
+		SetEnabled(l, BindingScope.Num, true);
+		SetFieldModified(l, BindingScope.Num, true);
 	}
 
 	/// <summary>

@@ -1,3 +1,3 @@
-// ViewElements is the name some views give to the binding scope (App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd,
+// ViewElements is the name some views give to the binding scope (App.Views.BindingScope,
 // also ElementId and ControlIds): which control of a control group a ControlBinding binds.
-global using ViewElements = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
+global using ViewElements = App.Views.BindingScope;

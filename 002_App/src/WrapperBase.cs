@@ -13,7 +13,7 @@ public abstract class WrapperBase
         this.binding = binding;
     }
 
-    internal WrapperBase(ControlGroup parent, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd item)
+    internal WrapperBase(ControlGroup parent, BindingScope item)
         : this(new ControlBinding(parent, item))
     {
     }

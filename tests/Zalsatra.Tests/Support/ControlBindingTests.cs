@@ -9,7 +9,7 @@ namespace Zalsatra.Tests.Support
     /// </summary>
     public class ControlBindingTests
     {
-        private static ControlBinding Bind(int group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd scope)
+        private static ControlBinding Bind(int group, BindingScope scope)
         {
             return new ControlBinding(new ControlGroup(group), scope);
         }
@@ -17,22 +17,22 @@ namespace Zalsatra.Tests.Support
         [Fact]
         public void BindingsCompareByGroupThenScope()
         {
-            var a = Bind(1, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit2);
-            var b = Bind(2, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Any);
-            var c = Bind(2, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
+            var a = Bind(1, BindingScope.Edit2);
+            var b = Bind(2, BindingScope.Any);
+            var c = Bind(2, BindingScope.Edit1);
             Assert.True(a < b);
             Assert.True(b < c);
             Assert.True(c > a);
-            Assert.True(c == Bind(2, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1));
+            Assert.True(c == Bind(2, BindingScope.Edit1));
             Assert.True(c != b);
-            Assert.Equal(20000 + (int)dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1, c.GetHashCode());
+            Assert.Equal(20000 + (int)BindingScope.Edit1, c.GetHashCode());
         }
 
         [Fact]
         public void NullsCompareOnlyEqualToNull()
         {
             ControlBinding none = null;
-            var b = Bind(2, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Any);
+            var b = Bind(2, BindingScope.Any);
             Assert.True(none == null);
             Assert.False(none == b);
             Assert.False(none < b);
@@ -46,9 +46,9 @@ namespace Zalsatra.Tests.Support
         {
             Assert.False(ControlBinding.IsValid(null));
             Assert.False(ControlBinding.IsValid(ControlBinding.Unset));
-            Assert.False(ControlBinding.IsValid(Bind(-5, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1)));
-            Assert.False(ControlBinding.IsValid(Bind(3, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Neutral)));
-            Assert.True(ControlBinding.IsValid(Bind(0, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1)));
+            Assert.False(ControlBinding.IsValid(Bind(-5, BindingScope.Edit1)));
+            Assert.False(ControlBinding.IsValid(Bind(3, BindingScope.Neutral)));
+            Assert.True(ControlBinding.IsValid(Bind(0, BindingScope.Edit1)));
         }
     }
 }

@@ -20,8 +20,8 @@ namespace App.Views
 
             SetModel(jitterTool);
 
-            SetMeasure(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, new GDistance(0.1));
-            SetMeasure(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, new GDistance(0.1));
+            SetMeasure(DistanceBindings.DistanceValuesKey, BindingScope.Dist, new GDistance(0.1));
+            SetMeasure(DistanceBindings.DistanceValuesKey, BindingScope.HeightDifference, new GDistance(0.1));
 
             #endregion ОПРЕДЕЛЕНИЕ ФОРМЫ ДИАЛОГА
         }
@@ -50,8 +50,8 @@ namespace App.Views
         internal override Boolean CollectControls(CommandArgs ofd)
         {
             jitterTool.options.SkipUnselected = HasSelection();
-            jitterTool.options.MaxOffset = ReadDistance(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, ofd, ValueFormatter.ParseOptions.AnyUnit);
-            TryReadHeight(DistanceBindings.DistanceValuesKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, out jitterTool.options.MaxHeightOffset, null, ValueFormatter.ParseOptions.AnyUnit);
+            jitterTool.options.MaxOffset = ReadDistance(DistanceBindings.DistanceValuesKey, BindingScope.Dist, ofd, ValueFormatter.ParseOptions.AnyUnit);
+            TryReadHeight(DistanceBindings.DistanceValuesKey, BindingScope.HeightDifference, out jitterTool.options.MaxHeightOffset, null, ValueFormatter.ParseOptions.AnyUnit);
             return true;
         }
 
@@ -74,7 +74,7 @@ namespace App.Views
             public DistanceBindings() { }
 
             internal static readonly ColumnSlot CoordsKey = new ColumnSlot(0), DistanceValuesKey = new ColumnSlot(2), ReservedKey = new ColumnSlot(3), ProcessGroup = new ColumnSlot(10);
-            internal static readonly ControlBinding ProcessButtonBinding = new ControlBinding(ProcessGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess);
+            internal static readonly ControlBinding ProcessButtonBinding = new ControlBinding(ProcessGroup, BindingScope.BtnProcess);
         }
     }
 }

@@ -116,9 +116,9 @@ namespace App.Views
 
             internal static readonly ColumnSlot ListKey = new ColumnSlot(0);
 
-            private static readonly ControlBinding listBoxBinding = new ControlBinding(ListKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
+            private static readonly ControlBinding listBoxBinding = new ControlBinding(ListKey, BindingScope.Control1);
 
-            internal static readonly ControlBinding OkButtonBinding = new ControlBinding(ColumnSlot.GetNone(), dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk);
+            internal static readonly ControlBinding OkButtonBinding = new ControlBinding(ColumnSlot.GetNone(), BindingScope.BtnOk);
 
             internal static ControlBinding GetListBoxBinding() => listBoxBinding;
 

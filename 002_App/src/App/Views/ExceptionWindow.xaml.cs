@@ -12,9 +12,9 @@ namespace App.Views {
 	    private readonly string title = string.Empty;
         private static readonly ControlGroup textGroup = new ControlGroup(0);
         private static readonly ControlGroup buttonGroup = new ControlGroup(30);
-        private static readonly ControlBinding messageField = new ControlBinding(ErrorDialog.textGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
-        private static readonly ControlBinding detailsField = new ControlBinding(ErrorDialog.textGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit2);
-        private static readonly ControlBinding closeButton = new ControlBinding(ErrorDialog.buttonGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button1);
+        private static readonly ControlBinding messageField = new ControlBinding(ErrorDialog.textGroup, BindingScope.Edit1);
+        private static readonly ControlBinding detailsField = new ControlBinding(ErrorDialog.textGroup, BindingScope.Edit2);
+        private static readonly ControlBinding closeButton = new ControlBinding(ErrorDialog.buttonGroup, BindingScope.Button1);
         public ErrorDialog() {
             base.Background = Brushes.White;
             InitializeComponent();

@@ -194,7 +194,7 @@ namespace App.Views
         /// <summary>
         /// A field of the result group takes part in the result (it is shown).
         /// </summary>
-        private void AddColumn(ControlGroup group, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd field)
+        private void AddColumn(ControlGroup group, BindingScope field)
         {
             SetVisibility(group, field, System.Windows.Visibility.Visible);
         }

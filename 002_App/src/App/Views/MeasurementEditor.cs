@@ -131,20 +131,20 @@ namespace App.Views
                 visible = Visibility.Visible;
 
             // Set visibility of point number, code and measured values
-            SetVisibility(MeasurementProperties.HotspotGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Hotspot, visible);
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, visible);
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, visible);
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Code, visible);
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngle, visible);
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, visible);
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngle, visible);
+            SetVisibility(MeasurementProperties.HotspotGroup, BindingScope.Hotspot, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.Prefix, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.Num, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.Code, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.HzAngle, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.Dist, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.ZAngle, visible);
             // This repeats the Prefix call made above with the same value and has no further
             // effect.
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, visible);
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifference, visible);
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.SignalHeight, visible);
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetPerp, visible);
-            SetVisibility(MeasurementProperties.PointGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.Prefix, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.HeightDifference, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.SignalHeight, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.OffsetPerp, visible);
+            SetVisibility(MeasurementProperties.PointGroup, BindingScope.OffsetRad, visible);
         }
 
         #region Methods
@@ -222,10 +222,10 @@ namespace App.Views
                 SetMeasureRecord(MeasurementProperties.DistanceGroup, GetMeasurement());
 
                 // Set accuracy factors
-                SetMeasure(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngleWeight, GetMeasurement().HzAngleWeight);
-                SetMeasure(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DistWeight, GetMeasurement().DistWeight);
-                SetMeasure(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngleWeight, GetMeasurement().ZAngleWeight);
-                SetMeasure(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifferenceWeight, GetMeasurement().HeightDifferenceWeight);
+                SetMeasure(MeasurementProperties.WeightGroup, BindingScope.HzAngleWeight, GetMeasurement().HzAngleWeight);
+                SetMeasure(MeasurementProperties.WeightGroup, BindingScope.DistWeight, GetMeasurement().DistWeight);
+                SetMeasure(MeasurementProperties.ZWeightGroup, BindingScope.ZAngleWeight, GetMeasurement().ZAngleWeight);
+                SetMeasure(MeasurementProperties.ZWeightGroup, BindingScope.HeightDifferenceWeight, GetMeasurement().HeightDifferenceWeight);
 
                 // Set "Deactivated" checkbox
                 SetChecked(MeasurementProperties.DeactivatedButtonBinding, GetMeasurement().IsAttributeSet(DataObjectAttributes.Deactivated));
@@ -245,10 +245,10 @@ namespace App.Views
                 return false;
 
             // Read offsets
-            if (!TryReadDistance(MeasurementProperties.DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad, out GDistance offsetRad, args, ValueFormatter.ParseOptions.Required))
+            if (!TryReadDistance(MeasurementProperties.DistanceGroup, BindingScope.OffsetRad, out GDistance offsetRad, args, ValueFormatter.ParseOptions.Required))
                 return false;
 
-            if (!TryReadDistance(MeasurementProperties.DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetPerp, out GDistance offsetPerp, args, ValueFormatter.ParseOptions.Required))
+            if (!TryReadDistance(MeasurementProperties.DistanceGroup, BindingScope.OffsetPerp, out GDistance offsetPerp, args, ValueFormatter.ParseOptions.Required))
                 return false;
 
             // CurrentPoint is built from the two offsets before the weights are read, so it is
@@ -256,22 +256,22 @@ namespace App.Views
             CurrentPoint = new PolarPoint(offsetRad, offsetPerp, null);
 
             // Read weights
-            if (TryReadWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HzAngleWeight, out GWeight hzAngleWeight, args, ValueFormatter.ParseOptions.Required))
+            if (TryReadWeight(MeasurementProperties.WeightGroup, BindingScope.HzAngleWeight, out GWeight hzAngleWeight, args, ValueFormatter.ParseOptions.Required))
                 GetMeasurement().HzAngleWeight = hzAngleWeight;
             else
                 return false;
 
-            if (TryReadWeight(MeasurementProperties.WeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DistWeight, out GWeight distWeight, args, ValueFormatter.ParseOptions.Required))
+            if (TryReadWeight(MeasurementProperties.WeightGroup, BindingScope.DistWeight, out GWeight distWeight, args, ValueFormatter.ParseOptions.Required))
                 GetMeasurement().DistWeight = distWeight;
             else
                 return false;
 
-            if (TryReadWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.ZAngleWeight, out GWeight zAngleWeight, args, ValueFormatter.ParseOptions.Required))
+            if (TryReadWeight(MeasurementProperties.ZWeightGroup, BindingScope.ZAngleWeight, out GWeight zAngleWeight, args, ValueFormatter.ParseOptions.Required))
                 GetMeasurement().ZAngleWeight = zAngleWeight;
             else
                 return false;
 
-            if (TryReadWeight(MeasurementProperties.ZWeightGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.HeightDifferenceWeight, out GWeight heightDifferenceWeight, args, ValueFormatter.ParseOptions.Required))
+            if (TryReadWeight(MeasurementProperties.ZWeightGroup, BindingScope.HeightDifferenceWeight, out GWeight heightDifferenceWeight, args, ValueFormatter.ParseOptions.Required))
                 GetMeasurement().HeightDifferenceWeight = heightDifferenceWeight;
             else
                 return false;
@@ -391,26 +391,26 @@ namespace App.Views
             /// </summary>
             internal static ColumnSlot ZWeightGroup = new ColumnSlot(11);
 
-            internal static readonly ControlBinding DistBinding = new ControlBinding(DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist);
-            internal static readonly ControlBinding OffsetPerpBinding = new ControlBinding(DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetPerp);
-            internal static readonly ControlBinding OffsetRadBinding = new ControlBinding(DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.OffsetRad);
-            internal static readonly ControlBinding Control1Binding = new ControlBinding(ConstraintGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
-            internal static readonly ControlBinding Control2Binding = new ControlBinding(ConstraintGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
-            internal static readonly ControlBinding NoteBinding = new ControlBinding(DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Note);
-            internal static readonly ControlBinding DateObservedBinding = new ControlBinding(DistanceGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.DateObserved);
+            internal static readonly ControlBinding DistBinding = new ControlBinding(DistanceGroup, BindingScope.Dist);
+            internal static readonly ControlBinding OffsetPerpBinding = new ControlBinding(DistanceGroup, BindingScope.OffsetPerp);
+            internal static readonly ControlBinding OffsetRadBinding = new ControlBinding(DistanceGroup, BindingScope.OffsetRad);
+            internal static readonly ControlBinding Control1Binding = new ControlBinding(ConstraintGroup, BindingScope.Control1);
+            internal static readonly ControlBinding Control2Binding = new ControlBinding(ConstraintGroup, BindingScope.Control2);
+            internal static readonly ControlBinding NoteBinding = new ControlBinding(DistanceGroup, BindingScope.Note);
+            internal static readonly ControlBinding DateObservedBinding = new ControlBinding(DistanceGroup, BindingScope.DateObserved);
             /// <summary>
             /// Station, Orientation and MeasuredPoint use the same control names as the other
             /// groups; they are told apart only by PointTypeGroup.
             /// </summary>
-            internal static readonly ControlBinding StationBinding = new ControlBinding(PointTypeGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
-            internal static readonly ControlBinding OrientationBinding = new ControlBinding(PointTypeGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
-            internal static readonly ControlBinding MeasuredPointBinding = new ControlBinding(PointTypeGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control3);
-            internal static readonly ControlBinding AuxiliaryBinding = new ControlBinding(OrientationGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
-            internal static readonly ControlBinding IndexCorrectedBinding = new ControlBinding(OrientationGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
-            internal static readonly ControlBinding AuxControl3Binding = new ControlBinding(OrientationGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control3);
-            internal static readonly ControlBinding OrientationControl1Binding = new ControlBinding(AuxiliaryGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
-            internal static readonly ControlBinding OrientationControl2Binding = new ControlBinding(AuxiliaryGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
-            internal static readonly ControlBinding DeactivatedButtonBinding = new ControlBinding(DeactivatedGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button1);
+            internal static readonly ControlBinding StationBinding = new ControlBinding(PointTypeGroup, BindingScope.Control1);
+            internal static readonly ControlBinding OrientationBinding = new ControlBinding(PointTypeGroup, BindingScope.Control2);
+            internal static readonly ControlBinding MeasuredPointBinding = new ControlBinding(PointTypeGroup, BindingScope.Control3);
+            internal static readonly ControlBinding AuxiliaryBinding = new ControlBinding(OrientationGroup, BindingScope.Control1);
+            internal static readonly ControlBinding IndexCorrectedBinding = new ControlBinding(OrientationGroup, BindingScope.Control2);
+            internal static readonly ControlBinding AuxControl3Binding = new ControlBinding(OrientationGroup, BindingScope.Control3);
+            internal static readonly ControlBinding OrientationControl1Binding = new ControlBinding(AuxiliaryGroup, BindingScope.Control1);
+            internal static readonly ControlBinding OrientationControl2Binding = new ControlBinding(AuxiliaryGroup, BindingScope.Control2);
+            internal static readonly ControlBinding DeactivatedButtonBinding = new ControlBinding(DeactivatedGroup, BindingScope.Button1);
         }
     }
 }

@@ -184,13 +184,13 @@ namespace App.Views
             internal static readonly ControlGroup Extra = new ControlGroup(3);
             internal static readonly ControlGroup Options = new ControlGroup(4);
             internal static readonly ControlGroup MapKey = new ControlGroup(10);
-            internal static readonly ControlBinding DistanceControl2 = new ControlBinding(Distance, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
-            internal static readonly ControlBinding DistanceControl4 = new ControlBinding(Distance, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control4);
-            internal static readonly ControlBinding OptionsControl1 = new ControlBinding(Options, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
-            internal static readonly ControlBinding OptionsControl2 = new ControlBinding(Options, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
-            internal static readonly ControlBinding DistanceValue = new ControlBinding(Distance, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist);
-            internal static readonly ControlBinding ShowMapButton = new ControlBinding(MapKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnShowRenumberMap);
-            internal static readonly ControlBinding ProcessButton = new ControlBinding(MapKey, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnProcess);
+            internal static readonly ControlBinding DistanceControl2 = new ControlBinding(Distance, BindingScope.Control2);
+            internal static readonly ControlBinding DistanceControl4 = new ControlBinding(Distance, BindingScope.Control4);
+            internal static readonly ControlBinding OptionsControl1 = new ControlBinding(Options, BindingScope.Control1);
+            internal static readonly ControlBinding OptionsControl2 = new ControlBinding(Options, BindingScope.Control2);
+            internal static readonly ControlBinding DistanceValue = new ControlBinding(Distance, BindingScope.Dist);
+            internal static readonly ControlBinding ShowMapButton = new ControlBinding(MapKey, BindingScope.BtnShowRenumberMap);
+            internal static readonly ControlBinding ProcessButton = new ControlBinding(MapKey, BindingScope.BtnProcess);
         }
     }
 }

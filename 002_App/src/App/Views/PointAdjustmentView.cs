@@ -31,7 +31,7 @@ namespace App.Views {
 
             AttachView(ElementKeys.pointGroupId, pointList);
             this.AttachHotspot(new DragDropInfo(ElementKeys.pointGroupId, BindingMode.OneWay));
-            SetNavigationTarget(new ControlBinding(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist), ViewBase2.LayoutFlags.InitialFocus);
+            SetNavigationTarget(new ControlBinding(ElementKeys.pointGroupId, BindingScope.Dist), ViewBase2.LayoutFlags.InitialFocus);
         }
 
         // ____________________________ Configuration __________________________
@@ -112,7 +112,7 @@ namespace App.Views {
         internal override void HandleInput(BuildNode args) {
             if (args.GetKey() == EventKind.StateChanged) {
                 bool enabled = IsChecked(ElementKeys.autoRefreshKey);
-                for (dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd id = dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2; (int)id <= 92; id++)
+                for (BindingScope id = BindingScope.Control2; (int)id <= 92; id++)
                     SetEnabled(ElementKeys.pointGroupId, id, enabled);
             }
             if (args.GetKey() == EventKind.CommandExecuted) {
@@ -123,13 +123,13 @@ namespace App.Views {
                     if (distance.IsReady())
                         SetMeasure(ElementKeys.pointGroupId, distance);
                 }
-                FocusElement(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, true);
+                FocusElement(ElementKeys.pointGroupId, BindingScope.Dist, true);
             }
             if (args.GetKey() == EventKind.SelectionChanged) {
                 if (args.GetSource() == ElementKeys.pointListKey) {
                     if (args.GetIndex() >= 0 && args.GetIndex() < distanceCheck.Rows.GetSize()) {
                         SetPointRecord(ElementKeys.pointGroupId, distanceCheck.Rows.GetRow(args.GetIndex()).Point());
-                        this.SetMeasure(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, distanceCheck.Rows.GetRow(args.GetIndex()).MeasuredDistance);
+                        this.SetMeasure(ElementKeys.pointGroupId, BindingScope.Dist, distanceCheck.Rows.GetRow(args.GetIndex()).MeasuredDistance);
                     } else
                         ClearGroup(ElementKeys.pointGroupId);
                 }
@@ -138,11 +138,11 @@ namespace App.Views {
             if (args.GetKey() == EventKind.Changed) {
                 if (args.GetSource() == ElementKeys.autoRefreshKey)
                     RaiseEvent((BuildNode)EventKind.StateChanged);
-                if (args.GetSource().Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnAdd) {
+                if (args.GetSource().Scope() == BindingScope.BtnAdd) {
                     RaiseEvent((BuildNode)EventKind.PointPicked);
-                    FocusElement(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, true);
+                    FocusElement(ElementKeys.pointGroupId, BindingScope.Prefix, true);
                 }
-                if (args.GetSource().Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnRemove) {
+                if (args.GetSource().Scope() == BindingScope.BtnRemove) {
                     int index = pointList.GetCurrentIndex();
                     if (pointList.RemoveItemAt(index)) {
                         SetDefaultState(false);
@@ -163,7 +163,7 @@ namespace App.Views {
                 if (!TryReadPoint(ElementKeys.pointGroupId, co_pos, args, ValueFormatter.ParseOptions.Coordinates))
                     return;
 
-                var value = ReadDistance(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Dist, args, ValueFormatter.ParseOptions.Distance);
+                var value = ReadDistance(ElementKeys.pointGroupId, BindingScope.Dist, args, ValueFormatter.ParseOptions.Distance);
 
                 // Append to the list view.
                 var chord = new DistanceCheck.DistanceRow();
@@ -182,7 +182,7 @@ namespace App.Views {
                 var pnt_id = co_pos.PntId().GetNextId();
                 SetPrefixAndNum(ElementKeys.pointGroupId, pnt_id);
 
-                FocusElement(new ControlBinding(ElementKeys.pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num), true);
+                FocusElement(new ControlBinding(ElementKeys.pointGroupId, BindingScope.Num), true);
 
                 SetDefaultState(false);
             }
@@ -246,23 +246,23 @@ namespace App.Views {
 
             // _______ NameBox Identifiers ______
 
-            internal static readonly ControlBinding pointListKey = new ControlBinding(pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList);
+            internal static readonly ControlBinding pointListKey = new ControlBinding(pointGroupId, BindingScope.PointList);
 
-            internal static readonly ControlBinding pointIdKey = new ControlBinding(pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control10);
+            internal static readonly ControlBinding pointIdKey = new ControlBinding(pointGroupId, BindingScope.Control10);
 
-            internal static readonly ControlBinding autoRefreshKey = new ControlBinding(pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1);
+            internal static readonly ControlBinding autoRefreshKey = new ControlBinding(pointGroupId, BindingScope.Control1);
 
-            internal static readonly ControlBinding selectionKey = new ControlBinding(pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control2);
+            internal static readonly ControlBinding selectionKey = new ControlBinding(pointGroupId, BindingScope.Control2);
 
-            internal static readonly ControlBinding modeOneKey = new ControlBinding(pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control3);
+            internal static readonly ControlBinding modeOneKey = new ControlBinding(pointGroupId, BindingScope.Control3);
 
-            internal static readonly ControlBinding modeTwoKey = new ControlBinding(pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control4);
+            internal static readonly ControlBinding modeTwoKey = new ControlBinding(pointGroupId, BindingScope.Control4);
 
-            internal static readonly ControlBinding modeThreeKey = new ControlBinding(pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control5);
+            internal static readonly ControlBinding modeThreeKey = new ControlBinding(pointGroupId, BindingScope.Control5);
 
-            internal static readonly ControlBinding modeFourKey = new ControlBinding(pointGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control6);
+            internal static readonly ControlBinding modeFourKey = new ControlBinding(pointGroupId, BindingScope.Control6);
 
-            internal static readonly ControlBinding appendKey = new ControlBinding(appendGroupId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnAppend);
+            internal static readonly ControlBinding appendKey = new ControlBinding(appendGroupId, BindingScope.BtnAppend);
         }
     }
 }

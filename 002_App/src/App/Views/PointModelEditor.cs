@@ -91,17 +91,17 @@ namespace App.Views
             /// ValueField sits alone in group 0, the label and percent share group 1, and all eight
             /// coordinates use Edit1 to Edit8 in group 2.
             /// </summary>
-            public static ControlBinding ValueField = new ControlBinding(KindZero, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
-            public static ControlBinding LabelField = new ControlBinding(KindOne, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
-            public static ControlBinding PercentField = new ControlBinding(KindOne, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit2);
-            public static ControlBinding Point0XField = new ControlBinding(KindTwo, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
-            public static ControlBinding Point0YField = new ControlBinding(KindTwo, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit2);
-            public static ControlBinding Point1XField = new ControlBinding(KindTwo, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit3);
-            public static ControlBinding Point1YField = new ControlBinding(KindTwo, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit4);
-            public static ControlBinding Point2XField = new ControlBinding(KindTwo, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit5);
-            public static ControlBinding Point2YField = new ControlBinding(KindTwo, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit6);
-            public static ControlBinding Point3XField = new ControlBinding(KindTwo, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit7);
-            public static ControlBinding Point3YField = new ControlBinding(KindTwo, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit8);
+            public static ControlBinding ValueField = new ControlBinding(KindZero, BindingScope.Edit1);
+            public static ControlBinding LabelField = new ControlBinding(KindOne, BindingScope.Edit1);
+            public static ControlBinding PercentField = new ControlBinding(KindOne, BindingScope.Edit2);
+            public static ControlBinding Point0XField = new ControlBinding(KindTwo, BindingScope.Edit1);
+            public static ControlBinding Point0YField = new ControlBinding(KindTwo, BindingScope.Edit2);
+            public static ControlBinding Point1XField = new ControlBinding(KindTwo, BindingScope.Edit3);
+            public static ControlBinding Point1YField = new ControlBinding(KindTwo, BindingScope.Edit4);
+            public static ControlBinding Point2XField = new ControlBinding(KindTwo, BindingScope.Edit5);
+            public static ControlBinding Point2YField = new ControlBinding(KindTwo, BindingScope.Edit6);
+            public static ControlBinding Point3XField = new ControlBinding(KindTwo, BindingScope.Edit7);
+            public static ControlBinding Point3YField = new ControlBinding(KindTwo, BindingScope.Edit8);
         }
     }
 }

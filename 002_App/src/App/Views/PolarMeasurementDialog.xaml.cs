@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
-using Fields = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
+using Fields = App.Views.BindingScope;
 
 namespace App.Views
 {

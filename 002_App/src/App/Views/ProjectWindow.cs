@@ -1,7 +1,7 @@
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
 using AttachMode = ToolTipHelper.BindingMode;
-using ControlKey = App.Views.dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd;
+using ControlKey = App.Views.BindingScope;
 using DataMode = ExportSourceInfo.BindingMode;
 using MeasureFlags = ValueFormatter.ParseOptions;
 using PointAction = SelectionMode;

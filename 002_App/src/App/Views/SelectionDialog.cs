@@ -112,7 +112,7 @@ namespace App.Views
             internal static readonly ControlGroup slot = new ControlGroup(0);
             internal static readonly ControlBinding itemBinding = new ControlBinding(
                 slot,
-                dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1
+                BindingScope.Control1
             );
         }
 

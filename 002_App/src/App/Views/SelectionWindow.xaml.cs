@@ -91,13 +91,13 @@ namespace App.Views {
             public ElementIds() {
             }
             internal static readonly ColumnSlot RootId = new ColumnSlot(0);
-            internal static readonly ControlBinding LabelId = new ControlBinding(RootId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Label1);
-            internal static readonly ControlBinding ButtonId = new ControlBinding(RootId, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button1);
+            internal static readonly ControlBinding LabelId = new ControlBinding(RootId, BindingScope.Label1);
+            internal static readonly ControlBinding ButtonId = new ControlBinding(RootId, BindingScope.Button1);
             /// <summary>
             /// Slot -1 binds the OK button outside the root slot that holds the grid, label and
             /// button.
             /// </summary>
-            internal static readonly ControlBinding OkButtonId = new ControlBinding((ColumnSlot) (-1), dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnOk);
+            internal static readonly ControlBinding OkButtonId = new ControlBinding((ColumnSlot) (-1), BindingScope.BtnOk);
         }
 
         private sealed class CellValueProvider : PointRecord5 {

@@ -102,7 +102,7 @@ namespace App.Views {
         private bool AddPoint(Zalsatra.Core.BaseTypes.GPoint l) {
             if (!l.HasAngle()) {
                 AppHost.ShowErrorMessage(LogLevel3.Error, global::LocalizedStrings.ResourceString184(), null, null, MessageOptions.None);
-                this.FocusElement(ControlKeys.PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, true);
+                this.FocusElement(ControlKeys.PointPanel, BindingScope.Z, true);
                 return false;
             }
             PointRecord5 l2 = new PointRecord5();
@@ -186,7 +186,7 @@ namespace App.Views {
             }
             if (l.GetKey() == CommandId.AddPoint) {
                 PickPoint(l);
-                this.FocusElement(ControlKeys.PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Prefix, true);
+                this.FocusElement(ControlKeys.PointPanel, BindingScope.Prefix, true);
             }
             if (l.GetKey() == CommandId.Click) {
                 if (l.GetSource() == ControlKeys.AddPointButtonBinding) {
@@ -315,33 +315,33 @@ namespace App.Views {
 
             internal static readonly ControlGroup CommandPanel = new ControlGroup(20);
 
-            internal static readonly ControlBinding PointListBinding = new ControlBinding(PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList);
+            internal static readonly ControlBinding PointListBinding = new ControlBinding(PointPanel, BindingScope.PointList);
 
-            internal static readonly ControlBinding AddPointButtonBinding = new ControlBinding(PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnAdd);
+            internal static readonly ControlBinding AddPointButtonBinding = new ControlBinding(PointPanel, BindingScope.BtnAdd);
 
-            internal static readonly ControlBinding RemovePointButtonBinding = new ControlBinding(PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnRemove);
+            internal static readonly ControlBinding RemovePointButtonBinding = new ControlBinding(PointPanel, BindingScope.BtnRemove);
 
-            internal static readonly ControlBinding PointButton1Binding = new ControlBinding(PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button1);
+            internal static readonly ControlBinding PointButton1Binding = new ControlBinding(PointPanel, BindingScope.Button1);
 
-            internal static readonly ControlBinding TriangleListBinding = new ControlBinding(ButtonPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.PointList);
+            internal static readonly ControlBinding TriangleListBinding = new ControlBinding(ButtonPanel, BindingScope.PointList);
 
-            internal static readonly ControlBinding AddTriangleButtonBinding = new ControlBinding(ButtonPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnAdd);
+            internal static readonly ControlBinding AddTriangleButtonBinding = new ControlBinding(ButtonPanel, BindingScope.BtnAdd);
 
-            internal static readonly ControlBinding RemoveTriangleButtonBinding = new ControlBinding(ButtonPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnRemove);
+            internal static readonly ControlBinding RemoveTriangleButtonBinding = new ControlBinding(ButtonPanel, BindingScope.BtnRemove);
 
-            internal static readonly ControlBinding EraseTrianglesButtonBinding = new ControlBinding(ButtonPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnErase);
+            internal static readonly ControlBinding EraseTrianglesButtonBinding = new ControlBinding(ButtonPanel, BindingScope.BtnErase);
 
-            internal static readonly ControlBinding DistanceEditBinding = new ControlBinding(ButtonPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
+            internal static readonly ControlBinding DistanceEditBinding = new ControlBinding(ButtonPanel, BindingScope.Edit1);
 
-            internal static readonly ControlBinding EditDistanceBinding = new ControlBinding(InputPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
+            internal static readonly ControlBinding EditDistanceBinding = new ControlBinding(InputPanel, BindingScope.Edit1);
 
-            internal static readonly ControlBinding ZValueBinding = new ControlBinding(InputPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z);
+            internal static readonly ControlBinding ZValueBinding = new ControlBinding(InputPanel, BindingScope.Z);
 
-            internal static readonly ControlBinding VolumeBinding = new ControlBinding(ResultPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Volume);
+            internal static readonly ControlBinding VolumeBinding = new ControlBinding(ResultPanel, BindingScope.Volume);
 
-            internal static readonly ControlBinding AreaBinding = new ControlBinding(ResultPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Area);
+            internal static readonly ControlBinding AreaBinding = new ControlBinding(ResultPanel, BindingScope.Area);
 
-            internal static readonly ControlBinding CalculateButtonBinding = new ControlBinding(CommandPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.BtnCalculate);
+            internal static readonly ControlBinding CalculateButtonBinding = new ControlBinding(CommandPanel, BindingScope.BtnCalculate);
 
             public ControlKeys() {
             }

@@ -2,10 +2,10 @@ namespace App.Views
 {
     /// <summary>
     /// Scope of a control binding: which control of a control group it binds. Any binds the group
-    /// as a whole and a Neutral binding takes no part in enabling commands (also named BindingScope). The
+    /// as a whole and a Neutral binding takes no part in enabling commands. The
     /// controls of a point's fields are named after the fields (also named FieldType).
     /// </summary>
-    public enum dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd
+    public enum BindingScope
     {
         Any = 0,
         Neutral,

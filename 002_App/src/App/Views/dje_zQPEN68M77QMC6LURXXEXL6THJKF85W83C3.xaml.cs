@@ -182,20 +182,20 @@ namespace App.Views
             internal static readonly ControlGroup ButtonGroup = new ControlGroup(2);
             internal static readonly ControlGroup ExtraGroup = new ControlGroup(20);
 
-            public static ControlBinding Edit1Binding = new ControlBinding(TextBoxGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit1);
-            public static ControlBinding Edit2Binding = new ControlBinding(TextBoxGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit2);
-            public static ControlBinding Edit3Binding = new ControlBinding(TextBoxGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Edit3);
+            public static ControlBinding Edit1Binding = new ControlBinding(TextBoxGroup, BindingScope.Edit1);
+            public static ControlBinding Edit2Binding = new ControlBinding(TextBoxGroup, BindingScope.Edit2);
+            public static ControlBinding Edit3Binding = new ControlBinding(TextBoxGroup, BindingScope.Edit3);
 
-            public static ControlBinding Button1Flag = new ControlBinding(ButtonPairGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button1);
-            public static ControlBinding Button2Flag = new ControlBinding(ButtonPairGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button2);
+            public static ControlBinding Button1Flag = new ControlBinding(ButtonPairGroup, BindingScope.Button1);
+            public static ControlBinding Button2Flag = new ControlBinding(ButtonPairGroup, BindingScope.Button2);
 
-            public static ControlBinding Button1Option = new ControlBinding(ButtonGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button1);
-            public static ControlBinding Button2Option = new ControlBinding(ButtonGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button2);
-            public static ControlBinding Button3Option = new ControlBinding(ButtonGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button3);
-            public static ControlBinding Button4Option = new ControlBinding(ButtonGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button4);
-            public static ControlBinding Button5Option = new ControlBinding(ButtonGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button5);
-            public static ControlBinding Button6Option = new ControlBinding(ButtonGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button6);
-            public static ControlBinding Button7Option = new ControlBinding(ButtonGroup, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Button7);
+            public static ControlBinding Button1Option = new ControlBinding(ButtonGroup, BindingScope.Button1);
+            public static ControlBinding Button2Option = new ControlBinding(ButtonGroup, BindingScope.Button2);
+            public static ControlBinding Button3Option = new ControlBinding(ButtonGroup, BindingScope.Button3);
+            public static ControlBinding Button4Option = new ControlBinding(ButtonGroup, BindingScope.Button4);
+            public static ControlBinding Button5Option = new ControlBinding(ButtonGroup, BindingScope.Button5);
+            public static ControlBinding Button6Option = new ControlBinding(ButtonGroup, BindingScope.Button6);
+            public static ControlBinding Button7Option = new ControlBinding(ButtonGroup, BindingScope.Button7);
         }
     }
 }
