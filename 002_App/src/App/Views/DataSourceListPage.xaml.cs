@@ -7,7 +7,7 @@ using System.Windows.Input;
 
 namespace App.Views
 {
-    public sealed partial class DataSourceListPage : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd
+    public sealed partial class DataSourceListPage : DialogPageBase
     {
         #region XTOR
 

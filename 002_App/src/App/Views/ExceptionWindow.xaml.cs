@@ -8,7 +8,7 @@ using App.Views;
 using Zalsatra.Core;
 
 namespace App.Views {
-    public sealed partial class ErrorDialog : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd {
+    public sealed partial class ErrorDialog : DialogPageBase {
 	    private readonly string title = string.Empty;
         private static readonly ControlGroup textGroup = new ControlGroup(0);
         private static readonly ControlGroup buttonGroup = new ControlGroup(30);

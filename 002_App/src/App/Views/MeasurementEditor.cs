@@ -8,7 +8,7 @@ namespace App.Views
     /// <summary>
     /// Interaction logic for MeasurementEditor.xaml
     /// </summary>
-    public sealed partial class MeasurementEditor : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd
+    public sealed partial class MeasurementEditor : DialogPageBase
     {
         /// <summary>
         /// This field is static, so a target captured by one editor is shared by all later

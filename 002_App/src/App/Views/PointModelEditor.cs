@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace App.Views
 {
-    public sealed partial class PointModelEditor : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd
+    public sealed partial class PointModelEditor : DialogPageBase
     {
         private readonly string displayName = CacheDecoder.LookupString(1405806230);
         private readonly string description;

@@ -8,7 +8,7 @@ namespace App.Views
     /// <summary>
     /// SelectionDialog.xaml 的交互逻辑
     /// </summary>
-    public sealed partial class SelectionDialog : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd
+    public sealed partial class SelectionDialog : DialogPageBase
     {
         private readonly string headerText;
         public override string __nc459aa0903cb1a7dedaddd76()

@@ -1,7 +1,7 @@
 using System.Linq;
 
 namespace App.Views {
-    public sealed partial class SelectionWindow : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd {
+    public sealed partial class SelectionWindow : DialogPageBase {
         private GridView2 grid;
         private readonly System.String componentKey = ResourceLookup.LookupString(1405726363);
         private CellProviderList providers = new CellProviderList();

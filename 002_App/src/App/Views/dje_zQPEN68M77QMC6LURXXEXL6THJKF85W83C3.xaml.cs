@@ -1,6 +1,6 @@
 namespace App.Views
 {
-    public sealed class dje_zQPEN68M77QMC6LURXXEXL6THJKF85W83C3_ejd : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd, System.Windows.Markup.IComponentConnector
+    public sealed class dje_zQPEN68M77QMC6LURXXEXL6THJKF85W83C3_ejd : DialogPageBase, System.Windows.Markup.IComponentConnector
     {
         string _icon_path = "icons/tab/";
         string _icon_ext;
