@@ -5,6 +5,5 @@ global using ElementFinder = App.Views.DialogHelper;
 global using DialogProperties = App.Views.DialogHelper;
 global using DialogDataHelper = App.Views.DialogHelper;
 global using DialogGroups = App.Views.DialogHelper;
-global using dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd = App.Views.DialogHelper;
 global using DialogDataType = App.Views.BindingScope;
 global using DialogBindings = App.Views.DialogHelper;

@@ -116,12 +116,12 @@ public abstract partial class ViewBase2 : PageBase
 		DependencyObject focusedElement = FocusManager.GetFocusedElement(this) as DependencyObject;
 		if (focusedElement != null)
 		{
-			DependencyObject dialogElement = dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd.FindDialogAncestor(focusedElement);
+			DependencyObject dialogElement = DialogHelper.FindDialogAncestor(focusedElement);
 			if (dialogElement == null)
 			{
 				return;
 			}
-			ControlBinding binding = new ControlBinding(dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd.FindDialogGroup(dialogElement), dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd.GetDialogDataType(dialogElement));
+			ControlBinding binding = new ControlBinding(DialogHelper.FindDialogGroup(dialogElement), DialogHelper.GetDialogDataType(dialogElement));
 			if (binding != GetNavigationState().GetSelectedItem())
 			{
 				return;
