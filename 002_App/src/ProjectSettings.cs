@@ -9,7 +9,7 @@ using Zalsatra.Core.Settings;
 public sealed class ProjectSettings
 {
 	private GPathName filePath;
-	private bto activeSettings;
+	private ToleranceSystem activeSettings;
 	private readonly ProxyTypes dataOptions = new ProxyTypes();
 	private readonly PrintOptions mapOptions = new PrintOptions();
 	private readonly CalculationSettings pointOptions = new CalculationSettings();
@@ -21,16 +21,16 @@ public sealed class ProjectSettings
 	private readonly LiveUpdateSettings liveUpdateOptions = new LiveUpdateSettings();
 	private readonly OdbcSettings importOptions = new OdbcSettings();
 	private readonly RecDeviceSettings printOptions = new RecDeviceSettings();
-	private readonly kk viewOptions = new kk();
+	private readonly ViewSettings viewOptions = new ViewSettings();
 	private readonly ReportSettings reportSettings = new ReportSettings();
 	private readonly ExportDataSettings exportSettings = new ExportDataSettings();
-	private readonly bwy adjustOptions = new bwy();
-	private readonly ala stationOptions = new ala();
+	private readonly AdjustOptions adjustOptions = new AdjustOptions();
+	private readonly StationOptions stationOptions = new StationOptions();
 	private readonly RecentFilesSettings gridOptions = new RecentFilesSettings();
-	private readonly abc statisticsOptions = new abc();
-	private readonly avc symbolOptions = new avc();
+	private readonly StatisticsOptions statisticsOptions = new StatisticsOptions();
+	private readonly SymbolOptions symbolOptions = new SymbolOptions();
 	private readonly MeasDataSettings textOptions = new MeasDataSettings();
-	private readonly ati transformOptions = new ati();
+	private readonly TransformOptions transformOptions = new TransformOptions();
 	private readonly DxfSettings dxfSettings = new DxfSettings();
 	private readonly GraphSettings graphSettings = new GraphSettings();
 	private readonly ToolbarCombos history = new ToolbarCombos();
@@ -159,7 +159,7 @@ public sealed class ProjectSettings
 		return printOptions;
 	}
 
-	public kk GetViewOptions()
+	public ViewSettings GetViewOptions()
 	{
 		return viewOptions;
 	}
@@ -174,22 +174,22 @@ public sealed class ProjectSettings
 		return exportSettings;
 	}
 
-	public bwy GetAdjustOptions()
+	public AdjustOptions GetAdjustOptions()
 	{
 		return adjustOptions;
 	}
 
-	public ala GetStationOptions()
+	public StationOptions GetStationOptions()
 	{
 		return stationOptions;
 	}
 
-	public bto GetActiveSettings()
+	public ToleranceSystem GetActiveSettings()
 	{
 		return activeSettings;
 	}
 
-	public void SetActiveSettings(bto value)
+	public void SetActiveSettings(ToleranceSystem value)
 	{
 		activeSettings = value;
 	}
@@ -199,12 +199,12 @@ public sealed class ProjectSettings
 		return gridOptions;
 	}
 
-	public abc GetStatisticsOptions()
+	public StatisticsOptions GetStatisticsOptions()
 	{
 		return statisticsOptions;
 	}
 
-	public avc GetSymbolOptions()
+	public SymbolOptions GetSymbolOptions()
 	{
 		return symbolOptions;
 	}
@@ -214,7 +214,7 @@ public sealed class ProjectSettings
 		return textOptions;
 	}
 
-	public ati GetTransformOptions()
+	public TransformOptions GetTransformOptions()
 	{
 		return transformOptions;
 	}

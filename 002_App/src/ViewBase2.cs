@@ -116,19 +116,19 @@ public abstract partial class ViewBase2 : PageBase
 		DependencyObject focusedElement = FocusManager.GetFocusedElement(this) as DependencyObject;
 		if (focusedElement != null)
 		{
-			DependencyObject dialogElement = dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd.FindDialogAncestor(focusedElement);
+			DependencyObject dialogElement = DialogHelper.FindDialogAncestor(focusedElement);
 			if (dialogElement == null)
 			{
 				return;
 			}
-			ControlBinding binding = new ControlBinding(dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd.FindDialogGroup(dialogElement), dje_zGQK8Y3JUSFF4922D6YM4B5JDJJ8EJT58R2_ejd.GetDialogDataType(dialogElement));
+			ControlBinding binding = new ControlBinding(DialogHelper.FindDialogGroup(dialogElement), DialogHelper.GetDialogDataType(dialogElement));
 			if (binding != GetNavigationState().GetSelectedItem())
 			{
 				return;
 			}
 			// For Num-scoped bindings, NotifyChange (the point of the typed id fills the group) runs
 			// before the confirm or move.
-			if (binding.Scope() == dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num)
+			if (binding.Scope() == BindingScope.Num)
 			{
 				NotifyChange(binding.Key());
 			}
@@ -167,8 +167,8 @@ public abstract partial class ViewBase2 : PageBase
 		}
 		pointId = pointId.Next();
 		SetPrefixAndNum(l, pointId);
-		SetEnabled(l, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, true);
-		SetFieldModified(l, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Num, true);
+		SetEnabled(l, BindingScope.Num, true);
+		SetFieldModified(l, BindingScope.Num, true);
 	}
 
 	/// <summary>

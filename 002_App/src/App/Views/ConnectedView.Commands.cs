@@ -31,13 +31,13 @@ namespace App.Views
             string profileName = GetText(ControlIds.PageGroup1102Edit1, ValueFormatter.ParseOptions.Any, null);
             if (!string.IsNullOrEmpty(profileName))
             {
-                bto profile = new bto();
-                profile.abib(profileName);
+                ToleranceSystem profile = new ToleranceSystem();
+                profile.SetName(profileName);
                 foreach (SettingPair pair in Entries)
                 {
                     FieldBinding field = new FieldBinding(pair.Key);
                     field.SetLabel(GetText(pair.Value, ValueFormatter.ParseOptions.Any, null));
-                    profile.abic().Add(field);
+                    profile.GetBindings().Add(field);
                 }
                 ToleranceFactory.ChangeToDefaultSystem(profile);
                 // The list is rebuilt before the new name is selected, so the freshly saved
@@ -64,7 +64,7 @@ namespace App.Views
             string profileName = GetSelectedItem(ControlIds.PageGroup1102Control1) as string;
             if (!string.IsNullOrEmpty(profileName))
             {
-                bto profile = ToleranceFactory.ChangeToActualSystem(profileName);
+                ToleranceSystem profile = ToleranceFactory.ChangeToActualSystem(profileName);
                 if (profile != null)
                 {
                     AppHost.GetUserSettings().SetActiveSettings(profile);
@@ -108,10 +108,10 @@ namespace App.Views
             // The profile name comes from the current selection and may be null when nothing is
             // selected; the loop below calls FindField on the returned profile without a null
             // check.
-            bto profile = ToleranceFactory.ChangeToActualSystem(profileName);
+            ToleranceSystem profile = ToleranceFactory.ChangeToActualSystem(profileName);
             foreach (SettingPair pair in Entries)
             {
-                FieldBinding field = profile.abid(pair.Key);
+                FieldBinding field = profile.FindBinding(pair.Key);
                 if (field != null)
                 {
                     SetText(pair.Value, field.GetLabel());

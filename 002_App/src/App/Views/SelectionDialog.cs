@@ -8,7 +8,7 @@ namespace App.Views
     /// <summary>
     /// SelectionDialog.xaml 的交互逻辑
     /// </summary>
-    public sealed partial class SelectionDialog : dje_zG2MQZWW5RW3FJ5VRRL95J2A5CYNRS6395Z_ejd
+    public sealed partial class SelectionDialog : DialogPageBase
     {
         private readonly string headerText;
         public override string __nc459aa0903cb1a7dedaddd76()
@@ -112,7 +112,7 @@ namespace App.Views
             internal static readonly ControlGroup slot = new ControlGroup(0);
             internal static readonly ControlBinding itemBinding = new ControlBinding(
                 slot,
-                dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Control1
+                BindingScope.Control1
             );
         }
 
