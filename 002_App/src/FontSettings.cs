@@ -1,7 +1,7 @@
 /// <summary>
 /// The fonts of the user settings (ProjectSettings.GetFontSettings): the normal and subscript fonts of the
 /// settings dialog, the plain-text and table fonts of ReportPaginator and the print and screen fonts of
-/// entryPoint's layout, and the editor font of ReportManagerPage (ProjectSettings.GetFonts). Stored as text through SymbolOptions.FormatTextStyle/ParseTextStyle, as every TextStyle setting.
+/// PagePaginator's layout, and the editor font of ReportManagerPage (ProjectSettings.GetFonts). Stored as text through SymbolOptions.FormatTextStyle/ParseTextStyle, as every TextStyle setting.
 /// </summary>
 [Setting(apal = "FontSettings")]
 public sealed class FontSettings : ConfigurableItem
