@@ -673,7 +673,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                 return false;
             }
             if (!measurement.IsHidden()) {
-                if (measurement.IsModified() || GetProject().GetOptions().UseAllMeasurements) {
+                if (measurement.IsOrientationPoint() || GetProject().GetOptions().UseAllMeasurements) {
                     if (GPntId.IsValid(measurement.PntId()) && !AddMeasurement(measurement)) {
                         return false;
                     }

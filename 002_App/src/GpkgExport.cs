@@ -631,7 +631,7 @@ internal sealed class Importer : TextFormatBase, IPointValidator
                 {
                     this.editor.SetDistance(this.context.GetCurrentState(), this.context.GetSlot31(), gMeasData.GetVerticalDistance());
                 }
-                if (gMeasData.IsModified())
+                if (gMeasData.IsOrientationPoint())
                 {
                     this.editor.SetObject(this.context.GetCurrentState(), IntValue.GetDefault(), FontStyle.Bold);
                 }

@@ -21,7 +21,7 @@ public interface IPointData
 
 	bool IsHidden();
 
-	bool IsModified();
+	bool IsOrientationPoint();
 
 	/// <summary>
 	/// Returns whether the point matches the given attribute filter.

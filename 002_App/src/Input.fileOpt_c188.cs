@@ -721,7 +721,7 @@ public sealed class SurveyTable
         {
             if (value.IsHidden())
                 member.SetText(CacheDecoder.LookupString(1405706870));
-            else if (value.IsModified())
+            else if (value.IsOrientationPoint())
                 member.SetText(CacheDecoder.LookupString(1405707251));
             else
                 member.SetText(string.Empty);

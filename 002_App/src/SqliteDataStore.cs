@@ -1415,7 +1415,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         {
                                                 // Bit 1 marks a station and bit 2 an orientation.
                                                 // BindMeasData writes them from IsHidden() and
-                                                // IsModified().
+                                                // IsOrientationPoint().
                                                 int typeFlags = (int)dataReader.GetInt64(index);
                                                 if ((typeFlags & 1) != 0)
                                                 {
@@ -1528,7 +1528,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 {
                         typeFlags |= PointTypeFlags.Station;
                 }
-                if (measData.IsModified())
+                if (measData.IsOrientationPoint())
                 {
                         typeFlags |= PointTypeFlags.Orientation;
                 }

@@ -59,7 +59,7 @@ public sealed class DistanceInfoCommand : TraverseWalkerBase
             string endB = formatter.Format(edge.GetEndMeta().GetCoordinateB());
             string endText = CacheDecoder.LookupString(1405689644) + endId + CacheDecoder.LookupString(1405689635) + endB + CacheDecoder.LookupString(1405689649) + endA;
             // A modified end point picks a different message prefix; the body text stays the same.
-            if (edge.GetEnd().IsModified())
+            if (edge.GetEnd().IsOrientationPoint())
             {
                 message = CacheDecoder.LookupString(1405689606) + startText + CacheDecoder.LookupString(1405707037) + endText;
             }

@@ -437,7 +437,7 @@ namespace Zalsatra.Core.BaseTypes
         /// Gibt die Aussage wieder ob der Punkt als Orientierungspunkt verwendet wird.
         /// </summary>
         /// <returns>true wenn Orientierungspunkt.</returns>
-        public bool IsModified()
+        public bool IsOrientationPoint()
         {
             // True when the Orientation attribute is set, through the Orientation filter.
             return this.MatchesFilter(AttributeFilter.Orientation);
@@ -466,7 +466,7 @@ namespace Zalsatra.Core.BaseTypes
         /// <returns>true wenn ja.</returns>
         public bool HasNoStationOrientation()
         {
-            return !this.IsHidden() && !this.IsModified();
+            return !this.IsHidden() && !this.IsOrientationPoint();
         }
 
         /// <summary>

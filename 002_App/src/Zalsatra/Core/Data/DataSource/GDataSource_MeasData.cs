@@ -591,7 +591,7 @@ namespace Zalsatra.Core.Data.DataSource
 						}
 						gPntId = gMeasData.PntId().GetPointId();
 						gMeasData.SetReferenceId(gMeasData.PntId());
-						if (gMeasData.IsModified())
+						if (gMeasData.IsOrientationPoint())
 						{
 							gMeasData.SetOrientation(false);
 						}
