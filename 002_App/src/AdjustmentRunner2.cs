@@ -672,7 +672,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                 Logger.Log(CacheDecoder.LookupString(1405702492), dataSource, null, Logger.LogOptions.None);
                 return false;
             }
-            if (!measurement.IsHidden()) {
+            if (!measurement.IsStationPoint()) {
                 if (measurement.IsOrientationPoint() || GetProject().GetOptions().UseAllMeasurements) {
                     if (GPntId.IsValid(measurement.PntId()) && !AddMeasurement(measurement)) {
                         return false;

@@ -23,7 +23,7 @@ public sealed class BrushHolder
     /// </summary>
     public BrushHolder(GMeasData measData)
     {
-        if (measData.IsHidden())
+        if (measData.IsStationPoint())
         {
             SetBrush(TableLayout.StationBrush);
             return;

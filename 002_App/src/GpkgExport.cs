@@ -637,7 +637,7 @@ internal sealed class Importer : TextFormatBase, IPointValidator
                 }
                 // A hidden measurement is styled after the modified check, so bold plus grayed is
                 // applied last.
-                if (gMeasData.IsHidden())
+                if (gMeasData.IsStationPoint())
                 {
                     this.editor.SetObject(this.context.GetCurrentState(), IntValue.GetDefault(), FontStyle.Bold | FontStyle.Grayed);
                 }

@@ -19,7 +19,7 @@ public interface IPointData
 
 	bool IsLocked();
 
-	bool IsHidden();
+	bool IsStationPoint();
 
 	bool IsOrientationPoint();
 

@@ -719,7 +719,7 @@ public sealed class SurveyTable
         // neither flag gives empty text.
         if (member.GetKind() == ColumnKind.ObservationType)
         {
-            if (value.IsHidden())
+            if (value.IsStationPoint())
                 member.SetText(CacheDecoder.LookupString(1405706870));
             else if (value.IsOrientationPoint())
                 member.SetText(CacheDecoder.LookupString(1405707251));

@@ -224,7 +224,7 @@ public sealed class MeasurementAccumulator
         FieldPositions stats = GetMeasurementStats();
         stats.SetXColumn(stats.GetXColumn() + 1);
         // XColumn counts every measurement; the other counters only split it by property.
-        if (measurement.IsHidden())
+        if (measurement.IsStationPoint())
             stats.SetYColumn(stats.GetYColumn() + 1);
         if (measurement.IsPntCodeValid())
             stats.SetInstrumentColumn(stats.GetInstrumentColumn() + 1);

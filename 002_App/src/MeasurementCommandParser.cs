@@ -489,7 +489,7 @@ public sealed partial class MeasurementCommandParser : FieldParserBase, IReposit
 			#endregion Грома - данные о высоте инструмента
 
 			// Only rows read in the aligned state are made visible, and hidden points stay hidden.
-			if (!json.GetPrimaryMeasData().GetMeasData().IsHidden() && this.state == ParserState.Table_Aligned)
+			if (!json.GetPrimaryMeasData().GetMeasData().IsStationPoint() && this.state == ParserState.Table_Aligned)
 				json.GetPrimaryMeasData().GetMeasData().SetOrientation(true);
 
 			if (!json.GetPointMode()(py, null))

@@ -222,7 +222,7 @@ public sealed class MeasurementCorrector : BuilderOptions
         TextParser result = CreateResult(measData);
 
         // Hidden records keep their station and orientation flags.
-        if (!measData.IsHidden())
+        if (!measData.IsStationPoint())
         {
             if (GetSettings().Session() == AttributeFilter.Station)
             {

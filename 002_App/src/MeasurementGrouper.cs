@@ -75,7 +75,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
             // With useSelection, an unselected hidden record does not start a station.
             if (!GetUseSelection() || meas.IsSelected)
             {
-                if (meas.IsHidden())
+                if (meas.IsStationPoint())
                 {
                     seed.SetAnchor(meas);
                     break;
@@ -92,7 +92,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
             GMeasData meas = cursor.GetMeasData();
             // The stop test runs before the selection test, so even an unselected hidden record
             // ends the group.
-            if (meas.IsHidden())
+            if (meas.IsStationPoint())
             {
                 cursor.MovePreviousFiltered();
                 break;

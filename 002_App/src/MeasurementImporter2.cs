@@ -598,7 +598,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         GPntId stationId = filter.GetMeasData().GetStation().GetTypedItem();
 
         GHeight height;
-        if (filter.GetMeasData().IsHidden())
+        if (filter.GetMeasData().IsStationPoint())
         {
             height = default(GHeight);
         }
@@ -734,14 +734,14 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
             // Every non-hidden record without a height gets the default target height, even one
             // that is not ready.
-            if (!meas.IsHidden() && !meas.HasHeight())
+            if (!meas.IsStationPoint() && !meas.HasHeight())
             {
                 meas.SetHeight(importSettings.DefaultTargetHeight);
             }
 
             // Unless zero heights are allowed, a zero height on a non-hidden record is cleared
             // after the defaults above have been applied.
-            if (meas.HasHeight() && !importSettings.AllowZeroHeight && MathUtil.IsNearZero((double)meas.GetHeight(), 1e-08) && !meas.IsHidden())
+            if (meas.HasHeight() && !importSettings.AllowZeroHeight && MathUtil.IsNearZero((double)meas.GetHeight(), 1e-08) && !meas.IsStationPoint())
             {
                 meas.ClearHeight();
             }
@@ -772,7 +772,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
             // Hidden records are stripped after StoreMeasurement has seen their full values. Their
             // station becomes their own point id.
-            if (meas.IsHidden())
+            if (meas.IsStationPoint())
             {
                 meas.SetOrientation(false);
                 meas.SetAttribute(DataObjectAttributes.Face, false);
@@ -790,12 +790,12 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
             // Non-hidden records without a horizontal angle are skipped before the range checks
             // and the statistics.
-            if (!meas.IsHidden() && !meas.HasHorizontalAngle())
+            if (!meas.IsStationPoint() && !meas.HasHorizontalAngle())
             {
                 return ImportStatus.ContinueSkip;
             }
 
-            if (meas.IsHidden() || meas.HasHorizontalAngle())
+            if (meas.IsStationPoint() || meas.HasHorizontalAngle())
             {
                 if (!CheckMeasurement(importData.GetSettings(), filter))
                 {

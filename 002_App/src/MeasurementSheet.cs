@@ -258,7 +258,7 @@ public sealed class MeasurementSheet : SheetBase
             // A hidden item, except the very first one, starts a new block so that separate lines
             // are kept apart by an empty row.
             if (sentenceCounter > 0 &&
-                dataItem.IsHidden())
+                dataItem.IsStationPoint())
             {
                 ResolveIndex(null, SelectionInfo.AppendSelection);
             }

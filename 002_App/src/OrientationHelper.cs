@@ -175,7 +175,7 @@ public static class OrientationHelper
             {
                 // Hidden measurements load the whole station setup from their cursor. Visible ones
                 // are only shown, and only in the list group.
-                if (measurement.IsHidden())
+                if (measurement.IsStationPoint())
                 {
                     GDataSourceCursor cursor = GDataSourceCursor.CursorFromObject(data);
                     if (cursor != null)

@@ -88,7 +88,7 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 			while (cursor.SkipForward())
 			{
 				GMeasData measurement = cursor.GetMeasData();
-				if (measurement.IsHidden())
+				if (measurement.IsStationPoint())
 				{
 					firstPoint = null;
 					firstPointId = measurement.PntId();

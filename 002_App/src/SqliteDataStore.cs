@@ -1414,7 +1414,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         if (!dataReader.IsDBNull(index))
                                         {
                                                 // Bit 1 marks a station and bit 2 an orientation.
-                                                // BindMeasData writes them from IsHidden() and
+                                                // BindMeasData writes them from IsStationPoint() and
                                                 // IsOrientationPoint().
                                                 int typeFlags = (int)dataReader.GetInt64(index);
                                                 if ((typeFlags & 1) != 0)
@@ -1479,7 +1479,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                                 measData.anha((GHeight)dataReader.GetDouble(index));
                                         }
                                         measData.IsSelected = ReadFlag(dataReader, table.GetMeasColumnIndex(MeasTable.MeasField.IsSelected));
-                                        if (measData.IsHidden())
+                                        if (measData.IsStationPoint())
                                         {
                                                 stationId = measData.PntId();
                                         }
@@ -1524,7 +1524,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 // These bits are the same ones ReadMeasData decodes: Station is 1 and Orientation
                 // is 2.
                 PointTypeFlags typeFlags = 0;
-                if (measData.IsHidden())
+                if (measData.IsStationPoint())
                 {
                         typeFlags |= PointTypeFlags.Station;
                 }

@@ -51,7 +51,7 @@ public abstract class TraverseWalkerBase
 
             // A hidden record starts a new station. Following records pair with it until the next
             // station.
-            if (record.IsHidden())
+            if (record.IsStationPoint())
             {
                 station = record;
                 stationPoint = point;
@@ -63,7 +63,7 @@ public abstract class TraverseWalkerBase
 
             EdgeRecord edge;
 
-            if (record.IsHidden())
+            if (record.IsStationPoint())
                 edge = new EdgeRecord(station, stationPoint);
 
             else

@@ -447,7 +447,7 @@ public sealed partial class TableLayout
     public static CellFlags GetCellFlags(Zalsatra.Core.BaseTypes.GMeasData data, Zalsatra.Core.BaseTypes.DataType type)
     {
         CellFlags flags = default(CellFlags);
-        if (data.IsHidden() || data.IsOrientationPoint())
+        if (data.IsStationPoint() || data.IsOrientationPoint())
         {
             flags |= CellFlags.highlighted;
         }

@@ -409,7 +409,7 @@ namespace Zalsatra.Core.BaseTypes
         /// Gibt die Aussage wieder ob der Punkt als Gerätestandpunkt verwendet wird.
         /// </summary>
         /// <returns>true wenn ein Gerätestandort.</returns>
-        public bool IsHidden()
+        public bool IsStationPoint()
         {
             // True when the Station attribute is set, through the Station filter.
             return this.MatchesFilter(AttributeFilter.Station);
@@ -466,7 +466,7 @@ namespace Zalsatra.Core.BaseTypes
         /// <returns>true wenn ja.</returns>
         public bool HasNoStationOrientation()
         {
-            return !this.IsHidden() && !this.IsOrientationPoint();
+            return !this.IsStationPoint() && !this.IsOrientationPoint();
         }
 
         /// <summary>

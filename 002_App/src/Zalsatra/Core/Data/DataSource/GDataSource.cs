@@ -1479,7 +1479,7 @@ namespace Zalsatra.Core.Data.DataSource
 			if (measDataSetToChange == null)
 				return;
 			// A hidden measurement is its own station, so its station id is its own point id.
-			if (objectToChange.IsHidden())
+			if (objectToChange.IsStationPoint())
 			{
 				measDataSetToChange.SetStationId(measDataSetToChange.PntId());
 				return;
@@ -1539,7 +1539,7 @@ namespace Zalsatra.Core.Data.DataSource
 			src.SkipForward();
 			while (src.SkipBackward())
 			{
-				if (src.GetItem().IsHidden())
+				if (src.GetItem().IsStationPoint())
 				{
 					data.SetStationId(src.GetItem().GetId().GetPointId());
 					return true;

@@ -582,7 +582,7 @@ namespace Zalsatra.Core.Data.DataSource
 				// head becomes its own reference and is written in its own transaction.
 				while (gDataSourceCursor.MovePrevious())
 				{
-					if (gDataSourceCursor.GetItem().IsHidden())
+					if (gDataSourceCursor.GetItem().IsStationPoint())
 					{
 						GMeasData gMeasData = gDataSourceCursor.GetMeasData();
 						if (gMeasData == null)
@@ -619,7 +619,7 @@ namespace Zalsatra.Core.Data.DataSource
 					// Gives the head's point id to every following item up to the next hidden one.
 					// A failed write returns false, but the writes in earlier scopes are not
 					// undone.
-					while (gDataSourceCursor.SkipForward() && !gDataSourceCursor.GetItem().IsHidden())
+					while (gDataSourceCursor.SkipForward() && !gDataSourceCursor.GetItem().IsStationPoint())
 					{
 						GMeasData gMeasData2 = gDataSourceCursor.GetMeasData();
 						if (gMeasData2 == null)
