@@ -107,7 +107,7 @@ public sealed class SurveyDataSet
                 }
                 if ((flags & LookupFlags.RequireHeight) != 0) 
                 {
-                    if (!GetObservations()[index].Point().HasAngle() || GetObservations()[index].PointState == HeightType.HTYPE_NONE) 
+                    if (!GetObservations()[index].Point().HasCoordinateC() || GetObservations()[index].PointState == HeightType.HTYPE_NONE) 
                     {
                         if ((flags & LookupFlags.Silent) == 0) 
                         {

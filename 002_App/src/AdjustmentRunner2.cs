@@ -560,7 +560,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                         matrix[row, 5] = (double)record.PreviousPosition;
                     }
                 }
-                if (record.Geometry.HasAngle()) {
+                if (record.Geometry.HasCoordinateC()) {
                     matrix[row, 2] = (double)record.Geometry.GetCoordinateC();
                     if (record.NextPosition.HasValue()) {
                         matrix[row, 6] = (double)record.NextPosition;
@@ -701,7 +701,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         PointRecord4 created = new PointRecord4();
         created.SetPoint(found.GetTypedItem());
         created.SetKind(PointType.TYPE_FREE);
-        if (found.HasAngle()) {
+        if (found.HasCoordinateC()) {
             created.SetState(HeightType.HTYPE_FREE);
         } else {
             created.SetState(HeightType.HTYPE_NONE);

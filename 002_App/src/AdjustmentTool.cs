@@ -140,7 +140,7 @@ public partial class AdjustmentTool : DrawingElement
         {
             return false;
         }
-        if (observation.Point().HasAngle())
+        if (observation.Point().HasCoordinateC())
         {
             GDistance distance = default(GDistance);
             if (station.GetStation().IsFixed())

@@ -93,7 +93,7 @@ internal static partial class CalcTaskChecks
         string storedC;
         string computedA = GeometryFactory.GetFormatter().Format(computed.GetCoordinateA());
         string computedB = GeometryFactory.GetFormatter().Format(computed.GetCoordinateB());
-        if ((computed.HasAngle()))
+        if ((computed.HasCoordinateC()))
         {
             computedC = GeometryFactory.GetFormatter().Format(computed.GetCoordinateC());
         }
@@ -103,7 +103,7 @@ internal static partial class CalcTaskChecks
         }
         string storedA = GeometryFactory.GetFormatter().Format(stored.GetCoordinateA());
         string storedB = GeometryFactory.GetFormatter().Format(stored.GetCoordinateB());
-        if ((stored.HasAngle()))
+        if ((stored.HasCoordinateC()))
         {
             storedC = GeometryFactory.GetFormatter().Format(stored.GetCoordinateC());
         }
@@ -140,9 +140,9 @@ internal static partial class CalcTaskChecks
         {
             // When heights are compared, a third coordinate present on only one of the two points
             // counts as a mismatch. When neither point has one, the pair passes.
-            if (stored.HasAngle())
+            if (stored.HasCoordinateC())
             {
-                if (computed.HasAngle())
+                if (computed.HasCoordinateC())
                 {
                     if ((Math.Abs((double)computed.GetCoordinateC() - (double)stored.GetCoordinateC())) > 0.0001)
                     {
@@ -156,7 +156,7 @@ internal static partial class CalcTaskChecks
             }
             else
             {
-                if (computed.HasAngle())
+                if (computed.HasCoordinateC())
                 {
                     return (CalcTaskChecks.ReportPointMismatch(host, computed, stored));
                 }
@@ -573,7 +573,7 @@ internal static partial class CalcTaskChecks
         Zalsatra.Core.BaseTypes.GHeight heightDifference;
         // The height check runs only when IsDebugEnabled(options) is true, both points have a
         // third coordinate, and the reading carries height data.
-        if ((DrawingElement.IsDebugEnabled(options) && target.HasAngle() && station.HasAngle() && measurement.HasHeightData()))
+        if ((DrawingElement.IsDebugEnabled(options) && target.HasCoordinateC() && station.HasCoordinateC() && measurement.HasHeightData()))
         {
             // The expected difference is the target Z minus the station Z, plus the target height,
             // minus the instrument height.
@@ -685,7 +685,7 @@ internal static partial class CalcTaskChecks
                 // has a Z. Without a ready correction, heights are skipped entirely.
                 if ((adjustment.Observations[index].GetHeightError().IsReady()))
                 {
-                    if ((computed.HasAngle()))
+                    if ((computed.HasCoordinateC()))
                     {
                         computed.SetZValue((double)((Zalsatra.Core.BaseTypes.GHeight)computed.GetZValue() + adjustment.Observations[index].GetHeightError()));
                     }

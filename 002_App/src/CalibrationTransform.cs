@@ -136,7 +136,7 @@ public sealed class CalibrationTransform
     {
         get
         {
-            return points.GetCount() >= 2 && GetMeasuredPoint(0).HasAngle() && GetMeasuredPoint(1).HasAngle();
+            return points.GetCount() >= 2 && GetMeasuredPoint(0).HasCoordinateC() && GetMeasuredPoint(1).HasCoordinateC();
         }
     }
 

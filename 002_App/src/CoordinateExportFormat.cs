@@ -122,13 +122,13 @@ public sealed class CoordinateExportFormat : TextFormatBase, IPointValidator {
         // the coordinates multiplied by 1000.
         point.SetXValue((double)point.GetCoordinateA() * scale);
         point.SetYValue((double)point.GetCoordinateB() * scale);
-        if (point.HasAngle()) {
+        if (point.HasCoordinateC()) {
             point.SetZValue((double)point.GetCoordinateC() * scale);
         }
         pointCounter++;
         System.Text.StringBuilder line = new System.Text.StringBuilder();
         line.Append(string.Format(pointTemplate, new object[]{pointCounter, number, (double)point.GetCoordinateB(), (double)point.GetCoordinateA()}));
-        if (point.HasAngle()) {
+        if (point.HasCoordinateC()) {
             line.Append(string.Format(heightTemplate, (double)point.GetCoordinateC()));
         }
         if (point.IsPntCodeValid()) {

@@ -174,7 +174,7 @@ public sealed class CoordinateExporter : ExporterBase, IPointValidator
                 }
                 // Points without an angle get Z set to 0 on the point object itself before
                 // formatting.
-                if (!point.HasAngle())
+                if (!point.HasCoordinateC())
                 {
                     point.SetZValue(0d);
                 }

@@ -35,14 +35,14 @@ public static class DataObjectExporter
         parser.SetPair(CacheDecoder.LookupString(1405699192), point.GetSecondaryGeometry() != null ? formatter.Format(point.GetSecondaryGeometry().GetPrecision()) : string.Empty);
         parser.SetPair(CacheDecoder.LookupString(1405707203), point.HasCoordinateA() ? formatter.Format(point.GetCoordinateA()) : string.Empty);
         parser.SetPair(CacheDecoder.LookupString(1405699590), point.HasCoordinateB() ? formatter.Format(point.GetCoordinateB()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405701194), point.HasAngle() ? formatter.Format(point.GetCoordinateC()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405701194), point.HasCoordinateC() ? formatter.Format(point.GetCoordinateC()) : string.Empty);
         // All three secondary-geometry keys are written either way. Without a point, they are
         // written empty so the set of keys stays fixed.
         if (point.HasPoint())
         {
             parser.SetPair(CacheDecoder.LookupString(1405699182), point.GetSecondaryGeometry().HasCoordinateA() ? formatter.Format(point.GetSecondaryGeometry().GetCoordinateA()) : string.Empty);
             parser.SetPair(CacheDecoder.LookupString(1405699175), point.GetSecondaryGeometry().HasCoordinateB() ? formatter.Format(point.GetSecondaryGeometry().GetCoordinateB()) : string.Empty);
-            parser.SetPair(CacheDecoder.LookupString(1405740390), point.GetSecondaryGeometry().HasAngle() ? formatter.Format(point.GetSecondaryGeometry().GetCoordinateC()) : string.Empty);
+            parser.SetPair(CacheDecoder.LookupString(1405740390), point.GetSecondaryGeometry().HasCoordinateC() ? formatter.Format(point.GetSecondaryGeometry().GetCoordinateC()) : string.Empty);
         }
         else
         {

@@ -169,12 +169,12 @@ public sealed partial class DataSourceManager
                 allEqual = false;
                 break;
             }
-            if (first.HasAngle() != candidate.HasAngle())
+            if (first.HasCoordinateC() != candidate.HasCoordinateC())
             {
                 allEqual = false;
                 break;
             }
-            if (first.HasAngle() && candidate.HasAngle())
+            if (first.HasCoordinateC() && candidate.HasCoordinateC())
             {
                 if (!first.GetCoordinateC().IsApproximatelyEqual(candidate.GetCoordinateC()))
                 {

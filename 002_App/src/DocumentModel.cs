@@ -157,7 +157,7 @@ public sealed class DocumentModel : DrawingElement
         foreach (PointRecord5 entry in fdn.GetEntries())
         {
             GPoint p = entry.Point();
-            if (p != null && p.HasCoordinateA() && p.HasCoordinateB() && p.HasAngle())
+            if (p != null && p.HasCoordinateA() && p.HasCoordinateB() && p.HasCoordinateC())
                 points.Add(p);
         }
         fdz();

@@ -86,7 +86,7 @@ public sealed class ExportService
                     pt.SetXValue((double)AppHost.GetUserSettings().GetCoordinateOptions().ReduceCoordinate(pt.GetCoordinateA()));
                 if (pt.HasCoordinateB())
                     pt.SetYValue((double)AppHost.GetUserSettings().GetCoordinateOptions().ReduceCoordinate(pt.GetCoordinateB()));
-                if (pt.HasAngle())
+                if (pt.HasCoordinateC())
                     pt.SetZValue((double)AppHost.GetUserSettings().GetCoordinateOptions().ReduceCoordinate(pt.GetCoordinateC()));
                 // MeasureMode and code conversion are only applied when NormalizeCoordinates is
                 // on.
@@ -97,7 +97,7 @@ public sealed class ExportService
                         break;
                     case InstrumentSettings.MeasureMode.ZeroIfMissing:
                         // ZeroIfMissing sets Z to 0 only for points that have no angle value.
-                        if (!pt.HasAngle())
+                        if (!pt.HasCoordinateC())
                             pt.SetZValue(0d);
                         break;
                     case InstrumentSettings.MeasureMode.Reset:

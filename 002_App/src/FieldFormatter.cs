@@ -22,7 +22,7 @@ public static class FieldFormatter
 			pt.SetXValue(Math.Round((double)pt.GetCoordinateA() * scale) / scale);
 		if (pt.HasCoordinateB())
 			pt.SetYValue(Math.Round((double)pt.GetCoordinateB() * scale) / scale);
-		if (pt.HasAngle())
+		if (pt.HasCoordinateC())
 			pt.SetZValue(Math.Round((double)pt.GetCoordinateC() * scale) / scale);
 	}
 }

@@ -414,7 +414,7 @@ internal static class ProjectFileIo
 						else
 							text = string.Empty;
 
-						if (gpoint3dat.Point().HasAngle())
+						if (gpoint3dat.Point().HasCoordinateC())
 							text2 = CacheDecoder.LookupString(1405702752) + parmshelper.Format(gpoint3dat.Point().GetCoordinateC());
 						else
 							text2 = string.Empty;
@@ -444,7 +444,7 @@ internal static class ProjectFileIo
 								}
 
 								string text4 = string.Empty;
-								if (gpoint3dat2.Geometry != null && gpoint3dat2.Geometry.HasAngle())
+								if (gpoint3dat2.Geometry != null && gpoint3dat2.Geometry.HasCoordinateC())
 								{
 									string text22 = CacheDecoder.LookupString(1405702635) + gpoint3dat2.NextPosition.ValueOrZero().ToString(CacheDecoder.LookupString(1405707371));
 									text4 = CacheDecoder.LookupString(1405702752) + parmshelper.Format(gpoint3dat2.Geometry.GetCoordinateC()) + text22;

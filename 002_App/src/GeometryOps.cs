@@ -130,14 +130,14 @@ static partial class GeometryOps
     }
 
     /// <summary>
-    /// The result is only defined when both points report HasAngle. Otherwise the default (not
+    /// The result is only defined when both points report HasCoordinateC. Otherwise the default (not
     /// ready) distance is returned. The horizontal distance and dz combine by Pythagoras, so
     /// horizontal 3 and dz 4 give 5.
     /// </summary>
     internal static GDistance Distance3D(IFullPointRecord from, IFullPointRecord to)
     {
         GDistance result = default(GDistance);
-        if (from.HasAngle() && to.HasAngle())
+        if (from.HasCoordinateC() && to.HasCoordinateC())
         {
             result = Distance(from, to);
             double dz = (double)to.GetCoordinateC() - (double)from.GetCoordinateC();
@@ -403,7 +403,7 @@ static partial class GeometryOps
 
         // heightOffset is added after conversion and is applied on top of the computed height.
         height += (GHeight)heightOffset;
-        if (target.HasAngle())
+        if (target.HasCoordinateC())
         {
             double difference = (double)((GHeight)target.GetZValue() - height);
             heightDifference = (GHeight)difference;

@@ -112,8 +112,8 @@ public static class GeometryValidator
             distance = GeometryOps.Distance((IPointGeometryView)geometry, (IPointGeometryView)horizontalSource);
         }
 
-        // The height difference needs HasAngle on both geometries.
-        if (hasHeight && geometry.HasAngle() && heightSource.HasAngle())
+        // The height difference needs HasCoordinateC on both geometries.
+        if (hasHeight && geometry.HasCoordinateC() && heightSource.HasCoordinateC())
         {
             difference.SetZValue((double)geometry.GetCoordinateC() - (double)heightSource.GetCoordinateC());
         }
@@ -178,7 +178,7 @@ public static class GeometryValidator
 
         // The measured row's height comes from the height source, which can be a different
         // geometry from the horizontal source.
-        if (heightSource != null && heightSource.HasAngle())
+        if (heightSource != null && heightSource.HasCoordinateC())
         {
             adjustedPoint.SetZValue((double)heightSource.GetCoordinateC());
         }
@@ -192,7 +192,7 @@ public static class GeometryValidator
             resultPoint.SetGeometryAt(0, horizontalResult);
         }
 
-        if (heightResult != null && heightResult.HasAngle())
+        if (heightResult != null && heightResult.HasCoordinateC())
         {
             resultPoint.GetGeometryAt(0).SetCoordinateC(heightResult.GetCoordinateC());
         }

@@ -91,7 +91,7 @@ public sealed class CoordsExportPlugin : ExporterBase, IPointValidator
     {
         // A point without an angle gets its Z value set to 0 on the point object itself, so the
         // caller sees that change after export.
-        if (!point.HasAngle())
+        if (!point.HasCoordinateC())
         {
             point.SetZValue(0d);
         }

@@ -73,7 +73,7 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
         while (t_DataSourceCursor.Next())
         {
             IFullPointRecord t_Pt = t_DataSourceCursor.GetCurrentRecord();
-            if (t_Pt.HasAngle())
+            if (t_Pt.HasCoordinateC())
             {
                 t_Point = t_Point + (double)t_Pt.GetCoordinateC();
                 t_AbsolutePoint++;
@@ -131,7 +131,7 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
             bool t_Corrected;
             // A point without Z gets a typed item with the substitute height instead of being
             // changed in place, and the geographic height got from it is cleared afterwards.
-            if (t_NewPoint.HasAngle() == false)
+            if (t_NewPoint.HasCoordinateC() == false)
             {
                 t_NewPoint = p_Pt.GetTypedItem();
                 t_NewPoint.SetZValue((double)_Elevation);

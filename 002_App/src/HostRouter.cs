@@ -225,7 +225,7 @@ public static partial class HostRouter
     Window.SetCoordinateField(Group, Point.GetCoordinateB());
     // The third coordinate is written only when the point has an angle and the Z field exists and
     // is enabled.
-    if (Point.HasAngle())
+    if (Point.HasCoordinateC())
     {
       FrameworkElement ZField = ElementFinder.FindElementByGroup(Window, Group, FieldKind.Z);
       if (ZField != null && ZField.IsEnabled)

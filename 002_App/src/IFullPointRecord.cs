@@ -29,7 +29,7 @@ public interface IFullPointRecord : IPointData
 
 	bool IsPntOriginMeasurement();
 
-	bool HasAngle();
+	bool HasCoordinateC();
 
 	bool IsPntOriginCalculated();
 

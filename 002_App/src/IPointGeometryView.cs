@@ -24,7 +24,7 @@ public interface IPointGeometryView
 
 	bool IsPntOriginMeasurement();
 
-	bool HasAngle();
+	bool HasCoordinateC();
 
 	bool IsPntOriginCalculated();
 

@@ -806,7 +806,7 @@ public sealed class SurveyTable
         if (index >= 0 && point.HasCoordinateB())
             SetValue(index, point.GetCoordinateB());
         index = FindCellIndex(ColumnKind.Coord_Z);
-        if (index >= 0 && point.HasAngle())
+        if (index >= 0 && point.HasCoordinateC())
             SetValue(index, point.GetCoordinateC());
         index = FindCellIndex(ColumnKind.Prec);
         if (index >= 0)
@@ -818,7 +818,7 @@ public sealed class SurveyTable
         if (index >= 0 && point.GetExtendedA().HasCoordinateB())
             SetValue(index, point.GetExtendedA().GetCoordinateB());
         index = FindCellIndex(ColumnKind.Coord_Z1);
-        if (index >= 0 && point.GetExtendedA().HasAngle())
+        if (index >= 0 && point.GetExtendedA().HasCoordinateC())
             SetValue(index, point.GetExtendedA().GetCoordinateC());
         index = FindCellIndex(ColumnKind.Prec1);
         if (index >= 0 && point.GetExtendedA().HasType())
@@ -830,7 +830,7 @@ public sealed class SurveyTable
         if (index >= 0 && point.GetExtendedB().HasCoordinateB())
             SetValue(index, point.GetExtendedB().GetCoordinateB());
         index = FindCellIndex(ColumnKind.Coord_Z2);
-        if (index >= 0 && point.GetExtendedB().HasAngle())
+        if (index >= 0 && point.GetExtendedB().HasCoordinateC())
             SetValue(index, point.GetExtendedB().GetCoordinateC());
         index = FindCellIndex(ColumnKind.Prec2);
         if (index >= 0 && point.GetExtendedB().HasType())

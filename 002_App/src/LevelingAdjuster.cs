@@ -27,8 +27,8 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
                 toPoint = document.FindObservation(observation.GetSourceAnchorPoint(), LookupFlags.Find);
                 if (toPoint == null)
                     return false;
-                if (fromPoint.Point().HasAngle()
-                        && !toPoint.Point().HasAngle()
+                if (fromPoint.Point().HasCoordinateC()
+                        && !toPoint.Point().HasCoordinateC()
                         && toPoint.PointState != HeightType.HTYPE_NONE) {
                     // Sets the unknown height from the known one by adding the observed
                     // difference: from 100.000 with a difference of +1.250 gives 101.250. Points
@@ -36,8 +36,8 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
                     toPoint.Point().SetZValue((double)fromPoint.GetCoordinateC() + (double)observation.GetFirstHeightDifference());
                     changed = true;
                 }
-                if (toPoint.Point().HasAngle()
-                        && !fromPoint.Point().HasAngle()
+                if (toPoint.Point().HasCoordinateC()
+                        && !fromPoint.Point().HasCoordinateC()
                         && fromPoint.PointState != HeightType.HTYPE_NONE) {
                     // Works the same edge backwards by subtracting the difference, so an
                     // observation carries height in either direction.
@@ -106,7 +106,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
     /// </summary>
     private bool ValidateNetwork() {
         foreach (IPointRecord point in document.GetObservations().GetEntries()) {
-            if (point.PointState() == HeightType.HTYPE_FIXED && !point.Reference().HasAngle()) {
+            if (point.PointState() == HeightType.HTYPE_FIXED && !point.Reference().HasCoordinateC()) {
                 string pointName = writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
                 string message = string.Format(ErrorMessages.nqf(), pointName);
                 WriteTitle(message);
@@ -121,7 +121,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         // After propagation, a point that takes part and still has no height cannot be reached
         // from any point with a height.
         foreach (IPointRecord point in document.GetObservations().GetEntries()) {
-            if (point.PointState() != HeightType.HTYPE_NONE && !point.Reference().HasAngle()) {
+            if (point.PointState() != HeightType.HTYPE_NONE && !point.Reference().HasCoordinateC()) {
                 string pointName = writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
                 string message = string.Format(ErrorMessages.nqk(), pointName);
                 WriteTitle(message);

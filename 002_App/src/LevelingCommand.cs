@@ -109,7 +109,7 @@ public sealed partial class LevelingCommand : DrawingElement
         {
             // A station opens a group only when its point has an angle and the instrument height
             // is set. Otherwise the group stays closed and its observations are skipped.
-            if (r.HasAngle() && m.IsInstrumentHeightSet())
+            if (r.HasCoordinateC() && m.IsInstrumentHeightSet())
             {
                 currentPoint = r;
                 // Instrument level = station height + instrument height. For example, a station at
@@ -167,7 +167,7 @@ public sealed partial class LevelingCommand : DrawingElement
 
         double? x = null;
 
-        if (r.HasAngle())
+        if (r.HasCoordinateC())
         {
             // The difference between the point's previous height and the new one, for example
             // 102.30 - 102.25 = 0.05; it is reported only for points that already had an angle.
@@ -761,13 +761,13 @@ public sealed partial class LevelingCommand : DrawingElement
                         break;
                     }
 
-                    if (first.GetStation().HasAngle() && first.GetInstrumentHeight().IsReady())
+                    if (first.GetStation().HasCoordinateC() && first.GetInstrumentHeight().IsReady())
                     {
                         GeometryOps.TryResolveHeight(this, first.GetStation(), point,
                             (double)first.GetStation().GetCoordinateC() + (double)first.GetInstrumentHeight(), m, out dz, CalcOptions.None);
                     }
 
-                    if (second.GetStation().HasAngle() && second.GetInstrumentHeight().IsReady())
+                    if (second.GetStation().HasCoordinateC() && second.GetInstrumentHeight().IsReady())
                     {
                         GeometryOps.TryResolveHeight(this, second.GetStation(), point,
                             (double)second.GetStation().GetCoordinateC() + (double)second.GetInstrumentHeight(), other, out dz, CalcOptions.None);

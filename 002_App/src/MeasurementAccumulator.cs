@@ -132,7 +132,7 @@ public sealed class MeasurementAccumulator
             else
                 bounds.SetMaxY(point.GetCoordinateB());
         }
-        if (point.HasAngle())
+        if (point.HasCoordinateC())
         {
             if (bounds.GetMinZ().HasValue())
                 bounds.SetMinZ(new GCoordinate(GCoordinate.CoordinateType.TypeZ, Math.Min((double)bounds.GetMinZ(), (double)point.GetCoordinateC())));
@@ -208,7 +208,7 @@ public sealed class MeasurementAccumulator
     {
         CoordinateCounters stats = GetCoordinateStats();
         stats.SetTotal(stats.GetTotal() + 1);
-        if (point.HasAngle())
+        if (point.HasCoordinateC())
             stats.SetWithHeight(stats.GetWithHeight() + 1);
         else
             stats.SetWithoutHeight(stats.GetWithoutHeight() + 1);

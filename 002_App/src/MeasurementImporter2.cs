@@ -680,7 +680,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                 }
 
                 // Z is scaled only when the point reports an angle, whatever its Z value.
-                if (point.HasAngle() && !MathUtil.IsNearZero(importSettings.ZScale, 1e-08))
+                if (point.HasCoordinateC() && !MathUtil.IsNearZero(importSettings.ZScale, 1e-08))
                 {
                     point.SetZValue((double)point.GetCoordinateC() * importSettings.ZScale);
                 }

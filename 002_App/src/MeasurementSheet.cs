@@ -266,7 +266,7 @@ public sealed class MeasurementSheet : SheetBase
             IFullPointRecord point = AppHost.GetMessageHub().FindPoint(dataItem.PntId(), null, DrawFlags.None);
             // The known height is taken from the project point only when it has an angle;
             // otherwise the target height stays unset.
-            if (point != null && point.HasAngle())
+            if (point != null && point.HasCoordinateC())
                 rec.SetKnownHeight(GHeight.FromNumeric(point.GetCoordinateC().AsNumericItem()));
             WriteEntry(rec);
             SetLocked(true);

@@ -285,7 +285,7 @@ public sealed class PointEditOperation : BuilderOptions
     /// </summary>
     private void lgs(GPoint point)
     {
-        if (point.HasAngle())
+        if (point.HasCoordinateC())
         {
             point.SetZValue(-(double)point.GetCoordinateC());
         }

@@ -547,12 +547,12 @@ public sealed class PointImportParser : FieldParserBase, IRepository
         {
             string curString = values.GetField(curCol);
             // A field in the height position is taken as a height only if it contains a decimal
-            // separator. Whether the next field is consumed depends on HasAngle after the parse,
+            // separator. Whether the next field is consumed depends on HasCoordinateC after the parse,
             // and a failed height parse is not treated as an error.
             if (curString.Contains('.') || curString.Contains(','))
             {
                 TryParseZ(curString, document, ValueFormatter.ParseOptions.Coordinate);
-                if (tmpPoint.HasAngle())
+                if (tmpPoint.HasCoordinateC())
                 {
                     ++curCol;
                 }

@@ -64,7 +64,7 @@ public sealed class PointLabelProvider : TextFormatBase, IPointValidator
 		line.Append(coordinateB);
 		line.Append(CacheDecoder.LookupString(1405720279));
 		line.Append(coordinateA);
-		if (point.HasAngle())
+		if (point.HasCoordinateC())
 		{
 			line.Append(CacheDecoder.LookupString(1405720279));
 			line.Append(GetRule().Format(point.GetCoordinateC()));

@@ -83,7 +83,7 @@ public sealed class PointLabelRenderer : TextFormatBase, IPointValidator
         {
             return null;
         }
-        if (!point.HasAngle())
+        if (!point.HasCoordinateC())
         {
             // This changes the point itself, not a copy made for the export.
             point.SetZValue(0.0);

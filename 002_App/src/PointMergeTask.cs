@@ -106,7 +106,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
 
             // Height is compared only when IgnoreHeight is off and both points have a C value;
             // otherwise a point with no height can still merge.
-            if ((GetOptions() & MergeOptions.IgnoreHeight) == 0 && point.HasAngle() && nextElementPoint.HasAngle() && Math.Abs((double)nextElementPoint.GetCoordinateC() - (double)point.GetCoordinateC()) > (double)GetTolerance())
+            if ((GetOptions() & MergeOptions.IgnoreHeight) == 0 && point.HasCoordinateC() && nextElementPoint.HasCoordinateC() && Math.Abs((double)nextElementPoint.GetCoordinateC() - (double)point.GetCoordinateC()) > (double)GetTolerance())
             {
                 continue;
             }
@@ -197,7 +197,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
                         GetReference().SetValue(5, replacePoint.GetYValue() - (double)rp.GetCoordinateB());
                         // The Z difference is written only when both points have a height;
                         // otherwise column 6 is left unset.
-                        if (replacePoint.HasAngle() && rp.HasAngle())
+                        if (replacePoint.HasCoordinateC() && rp.HasCoordinateC())
                         {
                             GetReference().SetValue(6, replacePoint.GetZValue() - (double)rp.GetCoordinateC());
                         }

@@ -52,7 +52,7 @@ public sealed class PointRangeSelector : SelectionFilter
                 return true;
             if (GetPoints()[i].GetOrigin().HasValue())
                 return true;
-            if (GetPoints()[i].HasCoordinateA() || GetPoints()[i].HasCoordinateB() || GetPoints()[i].HasAngle())
+            if (GetPoints()[i].HasCoordinateA() || GetPoints()[i].HasCoordinateB() || GetPoints()[i].HasCoordinateC())
                 return true;
             int j;
             for (j = 0; j < GPoint.ExtendedInfoCount; j++) 
@@ -99,8 +99,8 @@ public sealed class PointRangeSelector : SelectionFilter
             vertices[0].SetY(vertices[1].GetCoordinateB());
             vertices[1].SetY(tmp);
         }
-        if (vertices[0].HasAngle() &&
-            vertices[1].HasAngle() &&
+        if (vertices[0].HasCoordinateC() &&
+            vertices[1].HasCoordinateC() &&
             (double)vertices[0].GetCoordinateC() > (double)vertices[1].GetCoordinateC()) 
         {
             GCoordinate lTmp = vertices[0].GetCoordinateC();
@@ -363,21 +363,21 @@ public sealed class PointRangeSelector : SelectionFilter
 
                 // Third coordinate range
                 lRes = FilterOutcome.Undefined;
-                if (!lPnt.HasAngle())
+                if (!lPnt.HasCoordinateC())
                 {
-                    if (GetPoints()[0].HasAngle() || GetPoints()[1].HasAngle())
+                    if (GetPoints()[0].HasCoordinateC() || GetPoints()[1].HasCoordinateC())
                         lRes = FilterOutcome.Fail;
                 }
                 else
                 {
-                    if (GetPoints()[0].HasAngle())
+                    if (GetPoints()[0].HasCoordinateC())
                     {
                         if ((double)lPnt.GetCoordinateC() < (double)GetPoints()[0].GetCoordinateC())
                             lRes = FilterOutcome.Fail;
                         else
                             lRes = FilterOutcome.Ok;
                     }
-                    if (GetPoints()[1].HasAngle())
+                    if (GetPoints()[1].HasCoordinateC())
                     {
                         if ((double)lPnt.GetCoordinateC() > (double)GetPoints()[1].GetCoordinateC())
                             lRes = FilterOutcome.Fail;

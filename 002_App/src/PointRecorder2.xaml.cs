@@ -124,8 +124,8 @@ public sealed partial class PointRecorder2 : SourceSearchBase
                     GetReference().SetValue(10, coord);
                 }
 
-                // The Z difference is guarded by HasAngle and not by a Z presence check.
-                if (newPoint.HasAngle() && existPoint.HasAngle())
+                // The Z difference is written only when both points have coordinate C (Z).
+                if (newPoint.HasCoordinateC() && existPoint.HasCoordinateC())
                 {
                     GCoordinate coord = new GCoordinate(GCoordinate.CoordinateType.TypeZ,
                         (double)existPoint.GetCoordinateC() - (double)newPoint.GetCoordinateC());
@@ -232,7 +232,7 @@ public sealed partial class PointRecorder2 : SourceSearchBase
             // gets an empty Z if the new point has no angle.
             if ((GetFlags4() & RecordFlags.UseInterpolatedOrComputedPointZ) == RecordFlags.UseInterpolatedOrComputedPointZ)
             {
-                if (pNewPoint.HasAngle())
+                if (pNewPoint.HasCoordinateC())
                 {
                     GCoordinate zCoord = pNewPoint.GetCoordinateC();
                     pNewPoint = existsPoint.GetTypedItem();

@@ -44,7 +44,7 @@ public sealed class PointTextFormatter : TextFormatBase, IPointValidator
             AppendField(sb, formatter.Format(point.GetCoordinateB()));
         if (point.HasCoordinateA() && IsShown(filter, DataType.X))
             AppendField(sb, formatter.Format(point.GetCoordinateA()));
-        if (point.HasAngle() && IsShown(filter, DataType.Z))
+        if (point.HasCoordinateC() && IsShown(filter, DataType.Z))
             AppendField(sb, formatter.Format(point.GetCoordinateC()));
         if (point.GetPrecision() != null && point.GetPrecision().IsPrecisionDigit() && IsShown(filter, DataType.Prec))
             AppendField(sb, formatter.Format(point.GetPrecision()));
@@ -169,7 +169,7 @@ public sealed class PointTextFormatter : TextFormatBase, IPointValidator
                 t_PtObj.SetXValue(0d);
             if (!t_PtObj.HasCoordinateB())
                 t_PtObj.SetYValue(0d);
-            if (!t_PtObj.HasAngle())
+            if (!t_PtObj.HasCoordinateC())
                 t_PtObj.SetZValue(0d);
             if (!t_PtObj.GetPrecision().IsPrecisionDigit())
                 t_PtObj.SetPrecision((GPntPrec)'3');

@@ -228,7 +228,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 		// and the signal height are known. Otherwise the measurement carries position data only.
 		if(GetStationHeight().IsReady())
 		{
-			if(context.GetStartHeight().IsReady()&&point.HasAngle())
+			if(context.GetStartHeight().IsReady()&&point.HasCoordinateC())
 			{
 				// The difference is target Z plus signal height minus station height. For example
 				// 105.0 + 1.5 - (100.0 + 1.6) gives 4.9.
@@ -312,7 +312,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 		// instrument height.
 		GHeight height=default(GHeight);
 		SetStationHeight(height);
-		if(context.pointList.GetStation().HasAngle())
+		if(context.pointList.GetStation().HasCoordinateC())
 		{
 			height=context.GetEndHeight();
 			if(height.IsReady())

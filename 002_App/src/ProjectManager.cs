@@ -1697,7 +1697,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             entries.AddEntry(setup.GetSlot05(), formatter.Format(point.PntId().GetPointNumber()));
             entries.AddEntry(setup.GetSlot06(), formatter.Format(point.GetCoordinateA()));
             entries.AddEntry(setup.GetSlot07(), formatter.Format(point.GetCoordinateB()));
-            if (point.HasAngle())
+            if (point.HasCoordinateC())
             {
                 entries.AddEntry(setup.GetSlot08(), formatter.Format(point.GetCoordinateC()));
             }

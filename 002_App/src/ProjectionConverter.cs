@@ -515,7 +515,7 @@ public sealed class ProjectionConverter : IGeometryResolver
         {
             return false;
         }
-        if (!l.HasAngle())
+        if (!l.HasCoordinateC())
         {
             return false;
         }

@@ -134,7 +134,7 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 					break;
 				// Points with no height are reported and skipped, because their height is needed
 				// to place them in the plane.
-				if(!record.HasAngle())
+				if(!record.HasCoordinateC())
 				{
 					ItemUpdater.ReportError(ErrorIds.lem(),record.GetId());
 					continue;

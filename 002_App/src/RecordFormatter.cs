@@ -1108,13 +1108,13 @@ public sealed partial class RecordFormatter
 			GetFields()[FormCardField.FORMCRD_X].SetNumeric(point.GetXValue());
 		if (point.HasCoordinateB())
 			GetFields()[FormCardField.FORMCRD_Y].SetNumeric(point.GetYValue());
-		if (point.HasAngle())
+		if (point.HasCoordinateC())
 			GetFields()[FormCardField.FORMCRD_Z].SetNumeric(point.GetZValue());
 		if (point.GetSecondaryGeometry().HasCoordinateA())
 			GetFields()[FormCardField.FORMCRD_X2].SetNumeric((double)point.GetSecondaryGeometry().GetCoordinateA());
 		if (point.GetSecondaryGeometry().HasCoordinateB())
 			GetFields()[FormCardField.FORMCRD_Y2].SetNumeric((double)point.GetSecondaryGeometry().GetCoordinateB());
-		if (point.GetSecondaryGeometry().HasAngle())
+		if (point.GetSecondaryGeometry().HasCoordinateC())
 			GetFields()[FormCardField.FORMCRD_Z2].SetNumeric((double)point.GetSecondaryGeometry().GetCoordinateC());
 		GPntGeometry geo = point.GetGeographicGeometry().GetTypedItem();
 		if (!geo.IsReady())

@@ -1305,14 +1305,14 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 {
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.X), point.GetPrimaryGeometry().HasCoordinateA() ? (double?)(double)point.GetPrimaryGeometry().GetCoordinateA() : null);
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Y), point.GetPrimaryGeometry().HasCoordinateB() ? (double?)(double)point.GetPrimaryGeometry().GetCoordinateB() : null);
-                        command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Z), point.GetPrimaryGeometry().HasAngle() ? (double?)(double)point.GetPrimaryGeometry().GetCoordinateC() : null);
+                        command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Z), point.GetPrimaryGeometry().HasCoordinateC() ? (double?)(double)point.GetPrimaryGeometry().GetCoordinateC() : null);
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.B), null);
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.L), null);
                         command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.H), null);
                 }
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.X2), point.GetSecondaryGeometry().HasCoordinateA() ? (double?)(double)point.GetSecondaryGeometry().GetCoordinateA() : null);
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Y2), point.GetSecondaryGeometry().HasCoordinateB() ? (double?)(double)point.GetSecondaryGeometry().GetCoordinateB() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Z2), point.GetSecondaryGeometry().HasAngle() ? (double?)(double)point.GetSecondaryGeometry().GetCoordinateC() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Z2), point.GetSecondaryGeometry().HasCoordinateC() ? (double?)(double)point.GetSecondaryGeometry().GetCoordinateC() : null);
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Prec2), point.GetSecondaryGeometry().HasType() ? point.GetSecondaryGeometry().GetPrecision().ToText() : null);
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Origin2), point.GetSecondaryGeometry().GetOrigin().HasValue() ? point.GetSecondaryGeometry().GetOrigin().ToStringOrEmpty() : null);
                 command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.ItemFlags), (long)GetItemFlags(point));

@@ -431,9 +431,9 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 						maxAngle = angle;
 					}
 				}
-				if (this.GetStation().HasAngle())
+				if (this.GetStation().HasCoordinateC())
 				{
-					if (this.GetInstrumentHeight().IsReady() && observation.Point().HasAngle())
+					if (this.GetInstrumentHeight().IsReady() && observation.Point().HasCoordinateC())
 					{
 						GMeasData reducedData = observation.GetMeasData().GetTypedItem();
 						reducedData.angj(GeometryOps.Distance((IFullPointRecord)this.GetStation(), (IFullPointRecord)observation.Point()));
@@ -445,7 +445,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 							observation.SetHeightError((GHeight)((double)observation.Point().GetCoordinateC() - (double)this.GetStation().GetCoordinateC()) - this.GetInstrumentHeight() - reduction);
 						}
 					}
-				} // if (this.GetStation().HasAngle())
+				} // if (this.GetStation().HasCoordinateC())
 			} // if (observation.Point().IsFixed())
 		} // foreach (MeasureErrorState observation in this.Observations)
 		if (this.CountEnabled() < 1)
@@ -580,7 +580,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		}
 		foreach (MeasureErrorState observation in this.Observations)
 		{
-			if (observation.Point().HasAngle())
+			if (observation.Point().HasCoordinateC())
 			{
 				GDistance distance = GeometryOps.Distance((IFullPointRecord)this.GetStation(), (IFullPointRecord)observation.Point());
 				// Near-zero distances are skipped, since a point on the station gives no usable

@@ -602,7 +602,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
             if (entry.AllVisible)
             {
                 point = entry.Point();
-                // Only fixed points add to the horizontal mean, and only points with HasAngle add
+                // Only fixed points add to the horizontal mean, and only points with HasCoordinateC add
                 // to the height mean. XCount and ZCount can therefore differ.
                 if (point.IsFixed())
                 {
@@ -614,7 +614,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
                     group.Point().SetYValue((double)group.Point().GetCoordinateB() + (double)point.GetCoordinateB() * weight);
                     weightXY += weight;
                 }
-                if (point.HasAngle())
+                if (point.HasCoordinateC())
                 {
                     group.SetZCount(group.GetZCount() + 1);
                     weight = 1d;
@@ -635,7 +635,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
             group.Point().ResetPrecisionFlag();
             group.Point().ResetOriginFlag();
         }
-        // The height is divided only when at least one point had HasAngle. Otherwise the
+        // The height is divided only when at least one point had HasCoordinateC. Otherwise the
         // coordinate flag is reset.
         if (!MathUtil.IsWithinTolerance(weightZ, 0d, 1e-08))
         {
@@ -721,7 +721,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
                         }
                     }
                 }
-                if (point.HasAngle() && group.Point().HasAngle())
+                if (point.HasCoordinateC() && group.Point().HasCoordinateC())
                 {
                     member.SetDiffZ(new GCoordinate(GCoordinate.CoordinateType.TypeZ, (double)group.Point().GetCoordinateC() - (double)point.GetCoordinateC()));
                     if (entry.AllVisible)

@@ -247,7 +247,7 @@ public sealed partial class Traverse : DrawingElement
         }
         Statistics.LinearError = new GDistance(Math.Sqrt(errorX * errorX + errorY * errorY));
 
-        bool heights = ComputeHeights && start.HasAngle();
+        bool heights = ComputeHeights && start.HasCoordinateC();
         double errorZ = 0d;
         if (heights)
         {
@@ -262,7 +262,7 @@ public sealed partial class Traverse : DrawingElement
                 }
                 sumZ += r;
             }
-            if (heights && closes && endStation.HasAngle())
+            if (heights && closes && endStation.HasCoordinateC())
                 errorZ = (double)start.GetCoordinateC() + sumZ - (double)endStation.GetCoordinateC();
         }
 

@@ -489,8 +489,8 @@ internal sealed partial class TraverseCalculator : DrawingElement
                 GetReference().SetValue(TraverseColumn.Distance, gdOut);
                 oldgaOut = gaOut;
 
-                // A height difference is written only when both points pass HasAngle.
-                if (pntLast.HasAngle() && pntK.HasAngle())
+                // A height difference is written only when both points pass HasCoordinateC.
+                if (pntLast.HasCoordinateC() && pntK.HasCoordinateC())
                 {
                     GetReference().SetValue(TraverseColumn.HeightDifference, (double)pntK.GetCoordinateC() - (double)pntLast.GetCoordinateC());
                 }

@@ -43,7 +43,7 @@ public sealed partial class TraverseProcessor : SourceSearchBase
         result.SetDeltaY(new GCoordinate(GCoordinate.CoordinateType.TypeY, end.GetCoordinateB() - start.GetCoordinateB()));
         // A height difference is stored only when both points carry one. Otherwise DeltaZ is left
         // as an empty Z coordinate, so later HasValue checks skip it.
-        if (start.HasAngle() && end.HasAngle())
+        if (start.HasCoordinateC() && end.HasCoordinateC())
         {
             result.SetDeltaZ(new GCoordinate(GCoordinate.CoordinateType.TypeZ, end.GetCoordinateC() - start.GetCoordinateC()));
         }
@@ -633,7 +633,7 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                             GetReference().SetValue(ReportColumn.Note, CacheDecoder.LookupString(1405770721));
                     }
 
-                    if (point.HasAngle() && match.HasAngle())
+                    if (point.HasCoordinateC() && match.HasCoordinateC())
                     {
                         double dz = (double)match.GetCoordinateC() - (double)point.GetCoordinateC();
                         sumDz += dz;

@@ -80,7 +80,7 @@ internal sealed class PointCalculationCommand : DrawingElement
             point.SetYValue((double)m.GetCoordinateB() + Math.Sin((double)(t + z.GetHzAngle())) * (double)z.GetHorizontalDistance());
             // Height is added only when the debug flag is set, the station has a height, the
             // measurement has height data and the instrument height is ready.
-            if (DrawingElement.IsDebugEnabled(y) && m.HasAngle() && z.HasHeightData() && r.IsReady())
+            if (DrawingElement.IsDebugEnabled(y) && m.HasCoordinateC() && z.HasHeightData() && r.IsReady())
             {
                 // compute height
                 GHeight heightDiff = AppHost.GetMeasurementConverter().GetHeightOrReport(l, z, y);
@@ -174,9 +174,9 @@ internal sealed class PointCalculationCommand : DrawingElement
                     mean.SetXValue((double)mean.GetCoordinateA() + (double)point.GetCoordinateA());
                     mean.SetYValue((double)mean.GetCoordinateB() + (double)point.GetCoordinateB());
 
-                    if (point.HasAngle())
+                    if (point.HasCoordinateC())
                     {
-                        if (!mean.HasAngle())
+                        if (!mean.HasCoordinateC())
                         {
                             // Z is seeded with 0 the first time a height is summed, so the sum
                             // does not start from an unset value.
@@ -230,7 +230,7 @@ internal sealed class PointCalculationCommand : DrawingElement
                     GetReference().SetValue((Enum)CoordinateColumn.Dy,
                         new GCoordinate(GCoordinate.CoordinateType.TypeY, (double)mean.GetCoordinateB() - (double)point.GetCoordinateB()));
 
-                    if (mean.HasAngle() && point.HasAngle())
+                    if (mean.HasCoordinateC() && point.HasCoordinateC())
                     {
                         GetReference().SetValue((Enum)CoordinateColumn.Dz,
                             new GCoordinate(GCoordinate.CoordinateType.TypeZ, (double)mean.GetCoordinateC() - (double)point.GetCoordinateC()));

@@ -711,7 +711,7 @@ public sealed class FormulaEvaluator : IFilterable
 	    if ( m.GetExtendedA().HasCoordinateB())
 		{	m_Evaluator.variables.Add( VariableNames.CoordA2, FormatValue((double) m.GetExtendedA().GetCoordinateB() ) );
 		}
-	    if ( m.GetExtendedA().HasAngle())
+	    if ( m.GetExtendedA().HasCoordinateC())
 		{	m_Evaluator.variables.Add( VariableNames.CoordA3, FormatValue((double) m.GetExtendedA().GetCoordinateC() ) );
 		}
 	    if ( m.GetExtendedB().HasCoordinateA())
@@ -720,7 +720,7 @@ public sealed class FormulaEvaluator : IFilterable
 	    if ( m.GetExtendedB().HasCoordinateB())
 		{	m_Evaluator.variables.Add( VariableNames.CoordB2, FormatValue((double) m.GetExtendedB().GetCoordinateB() ) );
 		}
-	    if ( m.GetExtendedB().HasAngle())
+	    if ( m.GetExtendedB().HasCoordinateC())
 		{	m_Evaluator.variables.Add( VariableNames.CoordB3, FormatValue((double) m.GetExtendedB().GetCoordinateC() ) );
 		}
 	    return m_Evaluator.Evaluate( l, true );

@@ -173,7 +173,7 @@ public static class RecordFormat
         }
 
         // The angle flag decides whether coordinate C is written.
-        if (bp.HasAngle())
+        if (bp.HasCoordinateC())
         {
             sb.Append(string.Format(CacheDecoder.LookupString(1405689320),
                 GeometryFactory.GetFormatter().Format(bp.GetCoordinateC())));

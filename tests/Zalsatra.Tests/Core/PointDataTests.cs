@@ -34,9 +34,9 @@ namespace Zalsatra.Tests.Core
             Assert.False(p.IsFixed());
             p.SetYValue(2000.5);
             Assert.True(p.IsFixed());
-            Assert.False(p.HasAngle());
+            Assert.False(p.HasCoordinateC());
             p.SetZValue(300.0);
-            Assert.True(p.HasAngle());
+            Assert.True(p.HasCoordinateC());
 
             GPoint copy = p.GetTypedItem();
             copy.SetXValue(1.0);

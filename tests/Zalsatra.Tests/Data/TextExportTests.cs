@@ -136,7 +136,7 @@ namespace Zalsatra.Tests.Data
 
             Assert.Equal(Line(Id(point), formatter.Format(point.GetCoordinateB()), formatter.Format(point.GetCoordinateA())), line);
             Assert.StartsWith("7" + CacheDecoder.LookupString(1405721312), line);
-            Assert.False(point.HasAngle());
+            Assert.False(point.HasCoordinateC());
             Assert.Null(PointTextFormatter.FormatText((GPoint)null, null, formatter, PointTextFormatter.TextOptions.None));
         }
 

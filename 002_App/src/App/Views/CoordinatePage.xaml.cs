@@ -292,7 +292,7 @@ namespace App.Views
             GPntGeometry from = GetPointContext().GetMinPoint().GetPrimaryGeometry();
             GPntGeometry to = GetPointContext().GetMaxPoint().GetPrimaryGeometry();
             GPntGeometry difference = new GPntGeometry(GPntGeometry.CreationFlags.None);
-            if (from.HasAngle() && to.HasAngle())
+            if (from.HasCoordinateC() && to.HasCoordinateC())
             {
                 // The height difference is built here but is not shown by this method, since only
                 // the two distance fields are written.
@@ -404,7 +404,7 @@ namespace App.Views
             {
                 difference.SetYValue((double)minXy.GetCoordinateB() - (double)maxXy.GetCoordinateB());
             }
-            if (minZ.HasAngle() && maxZ.HasAngle())
+            if (minZ.HasCoordinateC() && maxZ.HasCoordinateC())
             {
                 difference.SetZValue((double)minZ.GetCoordinateC() - (double)maxZ.GetCoordinateC());
             }
@@ -429,7 +429,7 @@ namespace App.Views
             {
                 SetCoordinateField(PageKeys.MinPointGroup, minXy.GetCoordinateB(), FieldKind.Y);
             }
-            if (minZ.HasAngle())
+            if (minZ.HasCoordinateC())
             {
                 SetCoordinateField(PageKeys.MinPointGroup, minZ.GetCoordinateC(), FieldKind.Z);
             }
@@ -441,7 +441,7 @@ namespace App.Views
             {
                 SetCoordinateField(PageKeys.MaxPointGroup, maxXy.GetCoordinateB(), FieldKind.Y);
             }
-            if (maxZ.HasAngle())
+            if (maxZ.HasCoordinateC())
             {
                 SetCoordinateField(PageKeys.MaxPointGroup, maxZ.GetCoordinateC(), FieldKind.Z);
             }
@@ -453,7 +453,7 @@ namespace App.Views
             {
                 SetCoordinateField(PageKeys.DifferenceGroup, difference.GetCoordinateB(), FieldKind.Y);
             }
-            if (difference.HasAngle())
+            if (difference.HasCoordinateC())
             {
                 SetCoordinateField(PageKeys.DifferenceGroup, difference.GetCoordinateC(), FieldKind.Z);
             }
@@ -513,7 +513,7 @@ namespace App.Views
                 // an angle. Rows are packed, so a row number is not a geometry index, and the name
                 // column is read back through ReadIndex to map it.
                 bool show = GetPointContext().GetMaxPoint().GetGeometryAt(i).IsFixed();
-                if (GetPointContext().GetRules().IsSplit() && GetPointContext().GetMaxPoint().GetGeometryAt(i).HasAngle())
+                if (GetPointContext().GetRules().IsSplit() && GetPointContext().GetMaxPoint().GetGeometryAt(i).HasCoordinateC())
                 {
                     show = true;
                 }
@@ -604,7 +604,7 @@ namespace App.Views
             for (int i = 0; i < GPoint.GeometryCount; i++)
             {
                 // Only geometries with an angle get a row in the secondary table.
-                if (GetPointContext().GetMaxPoint().GetGeometryAt(i).HasAngle())
+                if (GetPointContext().GetMaxPoint().GetGeometryAt(i).HasCoordinateC())
                 {
                     secondaryTable.ResolveIndex(null, SelectionInfo.None);
                     ColumnDescriptor label = (ColumnDescriptor)GeometryValidator.GetSourceLabel(GetPointContext().GetMaxPoint(), i);

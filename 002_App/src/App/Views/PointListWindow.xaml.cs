@@ -349,7 +349,7 @@ namespace App.Views
                 return -1;
             }
             // A point without an angle value is refused and the Z field is marked as missing.
-            if (!point.HasAngle())
+            if (!point.HasCoordinateC())
             {
                 SetError(new ControlBinding(ControlStates.NormalState, ControlIds.Z), string.Empty);
                 return -1;

@@ -100,7 +100,7 @@ namespace App.Views {
         }
 
         private bool AddPoint(Zalsatra.Core.BaseTypes.GPoint l) {
-            if (!l.HasAngle()) {
+            if (!l.HasCoordinateC()) {
                 AppHost.ShowErrorMessage(LogLevel3.Error, global::LocalizedStrings.ResourceString184(), null, null, MessageOptions.None);
                 this.FocusElement(ControlKeys.PointPanel, dje_z67GR7CEVS7CTH8QH864VMWF3RBCDJ5DUS2_ejd.Z, true);
                 return false;
@@ -130,7 +130,7 @@ namespace App.Views {
                 if (!this.TryReadPoint(new ControlGroup(ControlKeys.TrianglePoint1Panel.GetValue() + i), l3, l, ValueFormatter.ParseOptions.curCROSS)) {
                     return false;
                 }
-                if (!l3.HasAngle()) {
+                if (!l3.HasCoordinateC()) {
                     return false;
                 }
                 l2.fep[i] = l3;

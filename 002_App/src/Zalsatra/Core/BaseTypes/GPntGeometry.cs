@@ -130,7 +130,7 @@ namespace Zalsatra.Core.BaseTypes
         /// <summary>
         /// True when the height (coordinate C) is set.
         /// </summary>
-        public bool HasAngle() { return _c.HasValue(); }
+        public bool HasCoordinateC() { return _c.HasValue(); }
 
         public bool HasCoordinateD() { return _d.HasValue(); }
 

@@ -462,9 +462,9 @@ namespace Zalsatra.Core.BaseTypes
         /// <summary>
         /// Returns true if coordinate Z is present in active geometry
         /// </summary>
-        public bool HasAngle()
+        public bool HasCoordinateC()
         {
-            return GetActiveGeometry().HasAngle();
+            return GetActiveGeometry().HasCoordinateC();
         }
         /// <summary>
         /// Returns coordinate Z from active geometry
@@ -1285,7 +1285,7 @@ namespace Zalsatra.Core.BaseTypes
             {
                 return true;
             }
-            if (GetPrimaryGeometry().HasAngle() && GetSecondaryGeometry().HasAngle()
+            if (GetPrimaryGeometry().HasCoordinateC() && GetSecondaryGeometry().HasCoordinateC()
                 && !MathUtil.IsWithinTolerance((double)GetPrimaryGeometry().GetCoordinateC(), (double)GetSecondaryGeometry().GetCoordinateC(), 1e-08))
             {
                 return true;
