@@ -730,7 +730,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                 if (text.Length > 0) {
                     text.Append(CacheDecoder.LookupString(1405709714));
                 }
-                if (item.IsEmpty()) {
+                if (item.IsNumberAssigned()) {
                     text.Append(CacheDecoder.LookupString(1405702335));
                 } else {
                     text.Append(GeometryFactory.GetDefaultFormatter().Format(item, ValueFormatter.FormatOptions.Short));

@@ -217,7 +217,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 
 		// Only points without an id are accepted. The id is assigned below, before the duplicate
 		// lookup uses it.
-		if (!item.PntId().IsEmpty())
+		if (!item.PntId().IsNumberAssigned())
 		{
 			Logger.Log(
 				CacheDecoder.LookupString(1405694385) + context?.GetCallerName() + CacheDecoder.LookupString(1405694454));

@@ -107,7 +107,7 @@ internal static class ProjectFileIo
 		}
 
 		// A record is accepted or rejected according to this check on the point identifier.
-		if (!gpoint3dat_Result.Point().PntId().IsEmpty())
+		if (!gpoint3dat_Result.Point().PntId().IsNumberAssigned())
 			return null;
 
 		return gpoint3dat_Result;

@@ -1052,7 +1052,7 @@ static partial class GeometryOps
     /// </summary>
     internal static bool TryLocateArcPoint(DrawingElement element, KeyBinding2 binding, GPoint lineStart, GPoint lineEnd, GPoint station, GHeight instrumentHeight, GMeasData measurement, ref GPoint point, CalcOptions options)
     {
-        if (!measurement.PntId().IsEmpty())
+        if (!measurement.PntId().IsNumberAssigned())
         {
             measurement.SetPntId(point.PntId());
         }

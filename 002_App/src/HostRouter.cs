@@ -133,7 +133,7 @@ public static partial class HostRouter
     // taken from the point. The running id then advances by one, numerically.
     if ((Flags & HostFlags.KeepPointId) == 0)
     {
-      if (Point.PntId().IsEmpty())
+      if (Point.PntId().IsNumberAssigned())
       {
         Point.SetPntId(sLastEntered.GetPointId());
       }
@@ -148,7 +148,7 @@ public static partial class HostRouter
     #region Attribute fields
     if ((Window.GetDropState() & DragDropHelper.DropState.Locked) == 0)
     {
-      if (Point.PntId().IsEmpty())
+      if (Point.PntId().IsNumberAssigned())
       {
         FrameworkElement PrefixField = ElementFinder.FindElementByGroup(Window, Group, FieldKind.Prefix);
         if (PrefixField != null)

@@ -17,7 +17,7 @@ public interface IKeyedItem : IComparable {
     GNumPrefix GetSubstrate() => GetNumPrefix();
     GNum GetNumber();
     GCadastreNo GetCadastreNo();
-    bool IsEmpty();
+    bool IsNumberAssigned();
     bool HasSuffix();
     string GetText();
     GPntId GetPointId();

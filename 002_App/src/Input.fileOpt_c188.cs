@@ -794,10 +794,10 @@ public sealed class SurveyTable
             return;
         }
         int index = FindCellIndex(ColumnKind.PntId);
-        if (index >= 0 && point.GetId() != null && point.GetId().IsEmpty())
+        if (index >= 0 && point.GetId() != null && point.GetId().IsNumberAssigned())
             SetValue(index, point.GetId());
         index = FindCellIndex(ColumnKind.CompletePntId);
-        if (index >= 0 && point.GetId() != null && point.GetId().IsEmpty())
+        if (index >= 0 && point.GetId() != null && point.GetId().IsNumberAssigned())
             SetValue(index, point.GetId());
         index = FindCellIndex(ColumnKind.Coord_X);
         if (index >= 0 && point.HasCoordinateA())
@@ -894,7 +894,7 @@ public sealed class SurveyTable
     public void FillFromMeasurement(GMeasData data)
     {
         int index = FindCellIndex(ColumnKind.PntId);
-        if (index >= 0 && data.PntId() != (IKeyedItem)null && data.PntId().IsEmpty())
+        if (index >= 0 && data.PntId() != (IKeyedItem)null && data.PntId().IsNumberAssigned())
             SetValue(index, (IKeyedItem)data.PntId());
         index = FindCellIndex(ColumnKind.HzAngle);
         if (index >= 0 && data.HasHzAngle())

@@ -79,7 +79,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                     GMeasData meas = cursor.ReadMeasData();
                     if (meas == null)
                         return false;
-                    if (!GPntId.IsValid(meas.GetPntId()) || !meas.GetPntId().IsEmpty() || meas.Matches(AttributeFilter.Station))
+                    if (!GPntId.IsValid(meas.GetPntId()) || !meas.GetPntId().IsNumberAssigned() || meas.Matches(AttributeFilter.Station))
                         continue;
                     // When enabled, existing orientation flags are removed first. Such a point is
                     // then written even if no source matches it again.

@@ -397,7 +397,7 @@ public sealed partial class ValueFormatter : IDisposable
                 ret = ret.PadLeft(settings.GetTotalDigits(DataType.CompleteNum));
             }
         }
-        else if (item.IsEmpty())
+        else if (item.IsNumberAssigned())
         {
             string number = item.GetNumber().GetNumeral().ToString();
             // The linked setting is the default for hiding the prefix. HidePrefix wins over

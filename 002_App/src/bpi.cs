@@ -686,7 +686,7 @@ public sealed class FormulaEvaluator : IFilterable
     /// duplicate name.
     /// </summary>
     void AddKeyVariables( ExpressionEvaluator l, IKeyedItem m )
-    {	if ( m.IsEmpty() && !m.HasSuffix() )
+    {	if ( m.IsNumberAssigned() && !m.HasSuffix() )
 		{	l.variables.Add( VariableNames.SymbolicName, m.GetNumber().GetValue().ToString() );
 		}
 	    if( m.GetNumPrefix().HasValue())

@@ -98,9 +98,9 @@ namespace Zalsatra.Tests.Core
         [Fact]
         public void UnassignedIdShowsTheUnassignedCaption()
         {
-            // IsEmpty is true when the number is assigned (the program's reading of it).
-            Assert.False(new GPntId().IsEmpty());
-            Assert.True(new GPntId(4).IsEmpty());
+            // IsNumberAssigned is true when the number is assigned.
+            Assert.False(new GPntId().IsNumberAssigned());
+            Assert.True(new GPntId(4).IsNumberAssigned());
             Assert.Equal(Zalsatra.Shared.Localization.UnassignedString, new GPntId().GetDisplayText());
             Assert.Equal("4", new GPntId(4).GetDisplayText());
         }

@@ -887,7 +887,7 @@ namespace App.Views
                 GetPointContext().SetFilter(GetSources()[0] as CacheableSource);
                 GetPointContext().SetScope(PointContext.ItemScope.Selected);
             }
-            else if (pointId.IsEmpty())
+            else if (pointId.IsNumberAssigned())
             {
                 GetPointContext().SetScope(PointContext.ItemScope.Selected);
             }

@@ -609,8 +609,8 @@ namespace Zalsatra.Core.BaseTypes
 
         public bool IsFullyPopulated()
         {
-            // True only when the point id is empty and the active geometry is fixed.
-            return PntId().IsEmpty() && GetActiveGeometry().IsFixed();
+            // True only when the point id has an assigned number and the active geometry is fixed.
+            return PntId().IsNumberAssigned() && GetActiveGeometry().IsFixed();
         }
 
         /// <summary>

@@ -236,7 +236,7 @@ namespace Zalsatra.Core.BaseTypes
         /// Check if the GPntId instance is assigned.
         /// </summary>
         /// <returns>True if it is assigned otherwise false.</returns>
-        public bool IsEmpty()
+        public bool IsNumberAssigned()
         {
             // Returns true when the number is assigned, which matches the summary above.
             // GetDisplayText relies on this meaning.
@@ -802,9 +802,9 @@ namespace Zalsatra.Core.BaseTypes
 
         public string GetDisplayText()
         {
-            // The unassigned caption is shown when IsEmpty() is false, that is, when the number is
+            // The unassigned caption is shown when IsNumberAssigned() is false, that is, when the number is
             // not assigned.
-            if (!IsEmpty())
+            if (!IsNumberAssigned())
             {
                 return Zalsatra.Shared.Localization.UnassignedString;
             }

@@ -405,7 +405,7 @@ namespace Zalsatra.Core.Data.DataSource
 					{
 						gPntId = gMeasData.PntId();
 					}
-					else if (gPntId.IsEmpty() && (!GPntId.IsAssigned(gMeasData.GetReferenceId()) || !GPntId.AreEqual(gMeasData.GetReferenceId(), gPntId)))
+					else if (gPntId.IsNumberAssigned() && (!GPntId.IsAssigned(gMeasData.GetReferenceId()) || !GPntId.AreEqual(gMeasData.GetReferenceId(), gPntId)))
 					{
 						gMeasData.SetReferenceId(gPntId);
 						if (!gDataSourceCursor.Validate(gMeasData, scope, NotifyMode.Deferred, GDataSource.StoreOptions.None))
