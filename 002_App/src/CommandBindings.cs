@@ -371,7 +371,7 @@ internal sealed class CommandBindings
         GDataSource source = AppHost.CurrentDataSource;
         if (source != null)
         { if (source.IsFrozen()) { return; }
-        if (source.IsValid()) { return; }
+        if (source.IsUnnamed()) { return; }
         if (source.HasContentsFlag(GDataSource.DataContentsTypes.ListClass))
         { e.CanExecute = true; } }
     }
@@ -776,14 +776,14 @@ internal sealed class CommandBindings
         {
             GDataSource source = accessor.GetDataSource();
             SaveDialogHandler dialog = new SaveDialogHandler(DialogBase.DialogKind.ExportDataFile);
-            // A valid source gets a short name inside the last open folder; otherwise its own file
-            // name and folder are used. Both branches test IsValid separately and must stay in
+            // An unnamed source gets a short name inside the last open folder; otherwise its own file
+            // name and folder are used. Both branches test IsUnnamed separately and must stay in
             // step.
-            if (source.IsValid())
+            if (source.IsUnnamed())
             { dialog.SetFileName(AppHost.GetUserSettings().GetFileSettings().LastOpenFolder.Combine(new PathSegment(source.FormatName(GDataSource.IdentFlags.FileNameOnly)))); }
             else
             { dialog.SetFileName(source.GetPath().GetFileName()); }
-            if (!source.IsValid())
+            if (!source.IsUnnamed())
             { dialog.SetInitialDirectory(source.GetPath().GetDirectory()); }
             ContentDocument document = accessor.GetDataSource().CreateContext(PluginLoader.LoadMode.Export);
             document.SetDataSource(source);

@@ -94,7 +94,7 @@ public sealed class DataSourceAdapter: GDataSource
         {
             return false;
         }
-        if (ds.IsValid())
+        if (ds.IsUnnamed())
         {
             AppHost.ShowErrorMessage(LogLevel3.Default, MessageResources2.DataSourceUnavailable(), null, null, MessageOptions.None);
             return false;

@@ -476,7 +476,7 @@ public sealed partial class DataSourceManager
         if (context.GetContentsType() == GDataSource.DataContentsTypes.Project)
         {
             file.Close();
-            if (gdatasource.IsValid())
+            if (gdatasource.IsUnnamed())
             {
                 DataSourceAdapter project = GetProjectDataSource();
                 if (project != null)
@@ -1303,9 +1303,9 @@ public sealed partial class DataSourceManager
             bool saved = false;
             if (l != null)
             {
-                // Valid sources go through the save-as dialog. All others are saved in place. Any
+                // Unnamed sources go through the save-as dialog. All others are saved in place. Any
                 // exception is logged and reported as false.
-                if (l.IsValid())
+                if (l.IsUnnamed())
                 {
                     saved = WriteDataSource(l, accessor);
                 }
@@ -1334,7 +1334,7 @@ public sealed partial class DataSourceManager
             if (l != null)
             {
                 SaveDialogHandler dialog = new SaveDialogHandler(DialogBase.DialogKind.DataFile);
-                if (l.IsValid())
+                if (l.IsUnnamed())
                 {
                     dialog.SetFileName(AppHost.GetUserSettings().GetPaths().LastImportDirectory.Combine(new PathSegment(l.FormatName(GDataSource.IdentFlags.FileNameOnly))));
                 }
@@ -1356,9 +1356,9 @@ public sealed partial class DataSourceManager
                         AppHost.ShowErrorForPath(LogLevel3.Error, LocalizedStrings.ResourceString093(), document.GetPathName(), null, MessageOptions.Exclamation);
                         return false;
                     }
-                    // When the load succeeds, the file at the old path is deleted for valid
+                    // When the load succeeds, the file at the old path is deleted for unnamed
                     // sources. The configuration is applied even when the dialog was cancelled.
-                    bool wasTemporary = l.IsValid();
+                    bool wasTemporary = l.IsUnnamed();
                     GPathName oldPath = l.GetPath();
                     saved = l.LoadFrom(view, accessor);
                     if (saved)

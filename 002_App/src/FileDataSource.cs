@@ -139,9 +139,9 @@ public sealed class FileDataSource : Conversion, IDataSourceAccess, IDisposable
             this.SetFileHandle(handle);
         }
 
-        // A data source that is already valid returns before anything is read, so its items are
-        // not loaded a second time.
-        if (dataSrc.IsValid())
+        // An unnamed data source returns before anything is read: it has no file of its own to
+        // load.
+        if (dataSrc.IsUnnamed())
         {
             return true;
         }

@@ -51,7 +51,7 @@ public abstract class HiddenFilterDataSource : GDataSource
         }
     }
     /// <summary>
-    /// Refuses while frozen, and also while IsValid is true. The decision is passed to the engine
+    /// Refuses while frozen, and also while IsUnnamed is true. The decision is passed to the engine
     /// only otherwise.
     /// </summary>
     public bool Accepts(IDataSourceAccessor accessor)
@@ -60,7 +60,7 @@ public abstract class HiddenFilterDataSource : GDataSource
         {
             return false;
         }
-        if (IsValid())
+        if (IsUnnamed())
         {
             return false;
         }

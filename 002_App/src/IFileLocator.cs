@@ -5,7 +5,7 @@ public interface IFileLocator
 {
 	GPathName GetPath();
 
-	bool IsValid();
+	bool IsUnnamed();
 
 	string GetName();
 }

@@ -22,8 +22,8 @@ public sealed class TextDataSource : TextEditorDataSource
 			if (dialog.SaveFile(CreateContext(PluginLoader.LoadMode.Write)))
 			{
 				GPathName previousPath = GetPath();
-				// The saved unnamed state is taken from IsValid and is restored as it was.
-				bool previousUnnamed = IsValid();
+				// The saved unnamed state is taken from IsUnnamed and is restored as it was.
+				bool previousUnnamed = IsUnnamed();
 				SetUnnamed(false);
 				SetPathName(dialog.GetFileName());
 				if (SubmitSave(ContentBox.None))
@@ -39,7 +39,7 @@ public sealed class TextDataSource : TextEditorDataSource
 
 	public bool SubmitSave(ContentBox box)
 	{
-		if (IsValid())
+		if (IsUnnamed())
 		{
 			return SaveToDataFile(null);
 		}

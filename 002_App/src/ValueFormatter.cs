@@ -362,8 +362,8 @@ public sealed partial class ValueFormatter : IDisposable
 
     public string Format(IFileLocator value)
     {
-        // A valid locator prints its name. Otherwise the path is formatted instead.
-        if (value.IsValid())
+        // An unnamed locator prints its name. Otherwise the path is formatted instead.
+        if (value.IsUnnamed())
         {
             return value.GetName();
         }

@@ -66,7 +66,7 @@ namespace App.Views
             DataSourceAdapter s = AppHost.GetMessageHub().GetProjectDataSource();
             if (s != null)
             {
-                foreach (GDataSource ds in AppHost.GetMessageHub().GetDataSources().Where(source => source.GetContentsType() != GDataSource.DataContentsTypes.Project && !source.IsValid()))
+                foreach (GDataSource ds in AppHost.GetMessageHub().GetDataSources().Where(source => source.GetContentsType() != GDataSource.DataContentsTypes.Project && !source.IsUnnamed()))
                 {
                     if (s.FindEntry(ds.GetPath()) == null)
                     {

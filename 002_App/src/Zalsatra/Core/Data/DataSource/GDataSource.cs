@@ -284,7 +284,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return false;
 			}
-			if (IsValid())
+			if (IsUnnamed())
 			{
 				return false;
 			}
@@ -410,7 +410,7 @@ namespace Zalsatra.Core.Data.DataSource
 		/// <summary>
 		/// Is this unnamed?
 		/// </summary>
-		public bool IsValid()
+		public bool IsUnnamed()
 		{
 			return _isUnnamed;
 		}
@@ -781,7 +781,7 @@ namespace Zalsatra.Core.Data.DataSource
 		/// </summary>
 		public string GetName()
 		{
-			if (IsValid())
+			if (IsUnnamed())
 			{
 				return LocalizedStrings3.GetText57() + CacheDecoder.LookupString(1405707080) + UnnamedNo.ToString();
 			}
@@ -1559,7 +1559,7 @@ namespace Zalsatra.Core.Data.DataSource
 			if (IsLocked())
 				return true;
 
-			if (IsValid() || IsDirty())
+			if (IsUnnamed() || IsDirty())
 			{
 				MessageOptions requestFlags = MessageOptions.YesNoCancel;
 				// During shutdown with the device setting enabled, Cancel is not offered, so the
@@ -2831,7 +2831,7 @@ namespace Zalsatra.Core.Data.DataSource
 			string result = CacheDecoder.LookupString(1405709008);
 			string sourceName;
 
-			if (IsValid())
+			if (IsUnnamed())
 			{
 				sourceName = string.Format(CacheDecoder.LookupString(1405693585), LocalizedStrings3.GetText57(), UnnamedNo);
 			}
