@@ -342,7 +342,7 @@ public sealed class ChangeJournal
                         break;
                     }
                 }
-                scope.IsDisposed();
+                scope.Commit();
             }
             dataSource.RecountSelected();
             dataSource.NotifyContentsChanged();
@@ -385,7 +385,7 @@ public sealed class ChangeJournal
                     if (entry == null)
                     {
                         Logger.Log(CacheDecoder.LookupString(1405743531), Logger.LogOptions.Silent, null, Logger.LogOptions.None);
-                        scope.IsDisposed();
+                        scope.Commit();
                         dataSource.NotifyContentsChanged();
                         return false;
                     }
@@ -429,7 +429,7 @@ public sealed class ChangeJournal
                         break;
                     default:
                         Logger.Log(string.Format(CacheDecoder.LookupString(1405743491), entry.GetCurrentProject()), Logger.LogOptions.Silent, null, Logger.LogOptions.None);
-                        scope.IsDisposed();
+                        scope.Commit();
                         dataSource.NotifyContentsChanged();
                         return false;
                     }
@@ -439,7 +439,7 @@ public sealed class ChangeJournal
                         break;
                     }
                 }
-                scope.IsDisposed();
+                scope.Commit();
             }
             dataSource.RecountSelected();
             dataSource.NotifyContentsChanged();

@@ -74,7 +74,7 @@ public sealed class DataSourceFileWriter : Conversion, IDataSourceAccess
 
 	/// <summary>
 	/// Each write goes to the file at once: the scope that the source's batch edits open and close
-	/// (BeginTransaction ... IsDisposed) has nothing to commit.
+	/// (BeginTransaction ... Commit) has nothing to commit.
 	/// </summary>
 	public IScope GetObjectRef(IFileLocator locator = null)
 	{
@@ -85,7 +85,7 @@ public sealed class DataSourceFileWriter : Conversion, IDataSourceAccess
 	{
 		private bool disposed;
 
-		public bool IsDisposed()
+		public bool Commit()
 		{
 			return disposed;
 		}

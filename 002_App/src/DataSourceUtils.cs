@@ -65,7 +65,7 @@ public static partial class DataSourceUtils
 						break;
 					}
 				}
-				scope.IsDisposed();
+				scope.Commit();
 			}
 			if (modified) {
 				cursor.Flush();

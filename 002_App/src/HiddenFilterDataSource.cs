@@ -216,7 +216,7 @@ public abstract class HiddenFilterDataSource : GDataSource
                     break;
                 }
             }
-            scope.IsDisposed();
+            scope.Commit();
         }
         current.Flush();
         return true;

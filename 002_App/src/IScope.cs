@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// Lets callers check whether the scope has already been disposed.
+/// A scope of batch edits: callers commit it (Commit) as their last step inside the using block.
 /// </summary>
 public interface IScope : IDisposable {
-    bool IsDisposed();
+    bool Commit();
 }

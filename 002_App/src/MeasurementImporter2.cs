@@ -361,7 +361,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                         return state;
                     }
 
-                    _mImportData.GetScope()?.IsDisposed();
+                    _mImportData.GetScope()?.Commit();
 
                     // After a fatal stop the source is closed and not finished. Otherwise the
                     // indexes are rebuilt and, for polar data, stations are calculated.

@@ -93,7 +93,7 @@ public static class PasteService
                 }
             }
 
-            m.IsDisposed();
+            m.Commit();
             EventBus.Raise(NotificationKind.DataSourceContentsChanged, ds);
         }
 
@@ -123,7 +123,7 @@ public static class PasteService
             if (t.gbo().IsEnabled()) break;
         }
 
-        m.IsDisposed();
+        m.Commit();
         EventBus.Raise(NotificationKind.DataSourceContentsChanged, ds);
 
         return true;

@@ -1508,7 +1508,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                         hasSecondary = true;
                     }
                 }
-                transaction.IsDisposed();
+                transaction.Commit();
             }
             source.SetOrdinal(count);
             if (source.HasGeometry(0) && secondaryTable != null)
@@ -2284,7 +2284,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                     }
                 }
             }
-            transaction.IsDisposed();
+            transaction.Commit();
         }
         string summary = string.Format(ReportResources.ResourceText002(), (object)count);
         recorder.WriteRaw(summary, ActionMode.Default);
@@ -2735,7 +2735,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                         checkedCount++;
                     }
                 }
-                transaction.IsDisposed();
+                transaction.Commit();
             }
         }
         recorder.WriteBlankLines(1);

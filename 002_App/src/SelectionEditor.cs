@@ -113,7 +113,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
 
                 // The cursor is finished before the transaction scope is closed.
                 measCursor.Flush();
-                genCon.IsDisposed();
+                genCon.Commit();
             }
         }
 
@@ -350,7 +350,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
                 }
             }
 
-            genCon.IsDisposed();
+            genCon.Commit();
         }
         TryApplyFlag(dataSource, true);
         return true;
@@ -430,7 +430,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
                     // Progress advances for every cursor item, including null or skipped points.
                     progressIndicator.Step(measCursor);
                 }
-                gpIdCon.IsDisposed();
+                gpIdCon.Commit();
             }
             // Listeners are notified once, after all points are added, even if the loop broke
             // early.

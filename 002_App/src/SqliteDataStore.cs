@@ -604,7 +604,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
         public IScope GetObjectRef(IFileLocator locator = null)
         {
                 // Starts a transaction on the open connection, so a store must be connected first.
-                // The caller owns the scope: IsDisposed() commits, and disposing it without that
+                // The caller owns the scope: Commit() commits, and disposing it without that
                 // call lets SQLite roll the work back.
                 SqliteTransactionScope scope = new SqliteTransactionScope(locator);
                 scope.SetTransaction(connection.BeginTransaction());
@@ -1784,7 +1784,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                 }
                                 seqId++;
                         }
-                        scope.IsDisposed();
+                        scope.Commit();
                 }
                 return true;
         }
@@ -1834,7 +1834,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         }
                                         seqId++;
                                 }
-                                scope.IsDisposed();
+                                scope.Commit();
                         }
                         return true;
                 }
@@ -2020,11 +2020,11 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                 {
                                         // The scope is committed even on failure, so the info rows
                                         // written before the failing entry are kept.
-                                        scope.IsDisposed();
+                                        scope.Commit();
                                         return false;
                                 }
                         }
-                        scope.IsDisposed();
+                        scope.Commit();
                 }
                 return true;
         }
@@ -2103,7 +2103,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                 WriteSetting(CacheDecoder.LookupString(1405741738), source.GetPrecision().GetPrimaryDigits());
                                 WriteSetting(CacheDecoder.LookupString(1405743085), source.GetPrecision().GetSecondaryDigits());
                         }
-                        scope.IsDisposed();
+                        scope.Commit();
                 }
                 return true;
         }
@@ -2121,7 +2121,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         WriteSetting(CacheDecoder.LookupString(1405743102), cacheable.GetSelectionFlag());
                                         WriteSetting(CacheDecoder.LookupString(1405743046), cacheable.IsLoaded());
                                 }
-                                scope.IsDisposed();
+                                scope.Commit();
                         }
                 }
                 return true;
@@ -2148,7 +2148,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         spec.SetColumn(range.GetExtraPages());
                                         WriteColumnSpec(spec);
                                 }
-                                scope.IsDisposed();
+                                scope.Commit();
                         }
                 }
                 return true;
@@ -2244,7 +2244,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         break;
                                 }
                         }
-                        scope.IsDisposed();
+                        scope.Commit();
                 }
                 return true;
         }
@@ -2350,7 +2350,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         document.GetHandler().Step(cursor);
                                 }
                         }
-                        scope.IsDisposed();
+                        scope.Commit();
                         // Settings, flags, cell positions, visibilities and info rows are written
                         // after the commit, each in its own transaction.
                         TryApplyFilter(source, document?.kyh()?.GetContents(), source.GetGeometryNames());
@@ -2398,7 +2398,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         }
                                 }
                         }
-                        scope.IsDisposed();
+                        scope.Commit();
                 }
                 return true;
         }
@@ -2827,11 +2827,11 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 }
 
                 /// <summary>
-                /// Despite its name, this commits the transaction. Every writer calls it as its
+                /// Commits the transaction. Every writer calls it as its
                 /// last step inside the using block, so an early return skips the commit and the
                 /// work is rolled back on Dispose.
                 /// </summary>
-                public bool IsDisposed()
+                public bool Commit()
                 {
                         GetTransaction().Commit();
                         return true;

@@ -157,7 +157,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                             return false;
                     }
                 }
-                transaction.IsDisposed();
+                transaction.Commit();
             }
         }
         GetPrimarySource().NotifyContentsChanged();
@@ -244,7 +244,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                             break;
                     }
                 }
-                transaction.IsDisposed();
+                transaction.Commit();
             }
         }
         GetReference().WriteTrailer(ActionMode.Header);
@@ -623,7 +623,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                 // The last station's table is closed only if at least one row was written.
                 if (tableOpen)
                     GetReference().WriteTrailer(ActionMode.Header);
-                transaction.IsDisposed();
+                transaction.Commit();
             }
         }
         return true;
@@ -922,7 +922,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                         && !cursor.Update(meas, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                         break;
                 }
-                transaction.IsDisposed();
+                transaction.Commit();
             }
         }
         return true;
@@ -1454,7 +1454,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                         }
                     }
                 }
-                transaction.IsDisposed();
+                transaction.Commit();
             }
         }
         GetReference().WriteTrailer(ActionMode.Header);
@@ -1710,7 +1710,7 @@ public sealed partial class StationCalculator : SourceSearchBase
                 if (!cursor.Update(meas, transaction, NotifyMode.Immediate, GDataSource.StoreOptions.None))
                     return false;
             }
-            transaction.IsDisposed();
+            transaction.Commit();
         }
         cursor = links.SecondLink().Clone();
         cursor.SetAttribute(DataObjectTemporaryAttributes.Used, true);

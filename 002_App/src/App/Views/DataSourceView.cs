@@ -414,7 +414,7 @@ namespace App.Views
                                 return;
                             }
                         }
-                        transaction.IsDisposed();
+                        transaction.Commit();
 
                         EventBus.Raise(NotificationKind.DataSourceContentsChanged, this.GetController().GetDataSource());
                     }
@@ -447,7 +447,7 @@ namespace App.Views
                                 return;
                             }
                         }
-                        transaction.IsDisposed();
+                        transaction.Commit();
 
                         EventBus.Raise(NotificationKind.DataSourceContentsChanged, this.GetController().GetDataSource());
                     }

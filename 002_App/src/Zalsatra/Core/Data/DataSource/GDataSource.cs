@@ -1412,7 +1412,7 @@ namespace Zalsatra.Core.Data.DataSource
 				}
 				// Notifications are deferred per record, and views get one contents-changed
 				// publish after the scope ends.
-				scope.IsDisposed();
+				scope.Commit();
 			}
 			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 			return true;
@@ -1440,7 +1440,7 @@ namespace Zalsatra.Core.Data.DataSource
 						cursor.SetPosition(cursor.GetCursorIndex().Previous());
 					}
 				}
-				scope.IsDisposed();
+				scope.Commit();
 			}
 			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 			return true;
@@ -2016,7 +2016,7 @@ namespace Zalsatra.Core.Data.DataSource
 						break;
 					}
 				}
-				scope.IsDisposed();
+				scope.Commit();
 			}
 			crsIter.Close();
 			return true;

@@ -758,7 +758,7 @@ namespace Zalsatra.Core.Data.DataSource
                         }
                     }
                 }
-                earlyOut.IsDisposed();
+                earlyOut.Commit();
                 arg.setEarlyOut(null);
             }
 

@@ -414,7 +414,7 @@ namespace Zalsatra.Core.Data.DataSource
 						}
 					}
 				}
-				scope.IsDisposed();
+				scope.Commit();
 			}
 		}
 		public bool CollectMatchingPoints(out List<IKeyedItem> l)
@@ -602,7 +602,7 @@ namespace Zalsatra.Core.Data.DataSource
 						return false;
 					}
 				}
-				scope.IsDisposed();
+				scope.Commit();
 			}
 			finally
 			{
@@ -632,7 +632,7 @@ namespace Zalsatra.Core.Data.DataSource
 							return false;
 						}
 					}
-					scope2.IsDisposed();
+					scope2.Commit();
 				}
 				finally
 				{
