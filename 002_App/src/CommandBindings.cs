@@ -286,14 +286,14 @@ internal sealed class CommandBindings
     }
     private void CanExecutePendingChanges(object s, CanExecuteRoutedEventArgs e)
     {
-        e.CanExecute = DatabaseManager.HasPendingChanges();
+        e.CanExecute = DatabaseManager.HasDatabase();
     }
     private void CanExecutePendingWithChecker(object s, CanExecuteRoutedEventArgs e)
     {
-        // e.CanExecute starts false in WPF, so leaving it untouched when there are no pending
-        // changes or no checker disables the command; this pattern is used by every predicate
+        // e.CanExecute starts false in WPF, so leaving it untouched when no database is
+        // selected or there is no checker disables the command; this pattern is used by every predicate
         // below that sets the flag only on success.
-        if (DatabaseManager.HasPendingChanges())
+        if (DatabaseManager.HasDatabase())
         { if (AppHost.CurrentDataSource?.GetChecker() != null)
         { e.CanExecute = true; } }
     }
@@ -1104,9 +1104,9 @@ internal sealed class CommandBindings
         AppHost.OnExecutedCommand(s, e);
         try
         {
-            // The pending-changes check here duplicates part of the enabling predicate, so the
+            // The database check here duplicates part of the enabling predicate, so the
             // error message is reached only if the state changes between query and execution.
-            if (!DatabaseManager.HasPendingChanges())
+            if (!DatabaseManager.HasDatabase())
             {
                 AppHost.ShowErrorMessage(default(LogLevel3), MessageResources2.NoDatabaseText(), null, null, default(MessageOptions));
                 return;

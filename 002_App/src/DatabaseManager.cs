@@ -34,7 +34,7 @@ public static partial class DatabaseManager
         return projectManager != null && projectManager.IsLoaded();
     }
 
-    public static bool HasPendingChanges()
+    public static bool HasDatabase()
     {
         return projectManager != null && projectManager.HasDatabase();
     }

@@ -162,8 +162,8 @@ namespace App.Views
             {
                 DisableControl(PolarKeys.OkKey, Strings.NoStationSelected());
             }
-            // OK is allowed only while DatabaseManager reports pending changes.
-            if (!DatabaseManager.HasPendingChanges())
+            // OK is allowed only while DatabaseManager reports a selected database.
+            if (!DatabaseManager.HasDatabase())
             {
                 DisableControl(PolarKeys.OkKey, Strings.DatabaseNotReady());
             }
