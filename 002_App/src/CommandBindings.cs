@@ -74,13 +74,13 @@ internal sealed class CommandBindings
         l.AddCommandBinding(
             Descriptors.Probe24, new ExecutedRoutedEventHandler(RemoveSource_Executed), CanExecutePendingWithChecker, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
-            Descriptors.Probe25, new ExecutedRoutedEventHandler(ShowSource_Executed), CanExecutePendingChanges, Key.None, ModifierKeys.None);
+            Descriptors.Probe25, new ExecutedRoutedEventHandler(ShowSource_Executed), CanExecuteHasDatabase, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
             Descriptors.Probe21, new ExecutedRoutedEventHandler(DatabaseSettings_Executed), CanExecute_, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
             Descriptors.Probe22, new ExecutedRoutedEventHandler(Synchronize_Executed), CanExecuteConnected, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
-            Descriptors.Probe26, new ExecutedRoutedEventHandler(DeleteSource_Executed), CanExecutePendingChanges, Key.None, ModifierKeys.None);
+            Descriptors.Probe26, new ExecutedRoutedEventHandler(DeleteSource_Executed), CanExecuteHasDatabase, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
             Descriptors.Probe08, new ExecutedRoutedEventHandler(Undo_Executed), CanExecuteUndo, (Key.Z), ModifierKeys.Control);
         l.AddCommandBinding(
@@ -284,7 +284,7 @@ internal sealed class CommandBindings
     {
         e.CanExecute = DatabaseManager.IsConnected() && !AppHost.GetTreeState().IsBusy();
     }
-    private void CanExecutePendingChanges(object s, CanExecuteRoutedEventArgs e)
+    private void CanExecuteHasDatabase(object s, CanExecuteRoutedEventArgs e)
     {
         e.CanExecute = DatabaseManager.HasDatabase();
     }
