@@ -70,9 +70,9 @@ internal sealed class CommandBindings
         l.AddCommandBinding(
             Descriptors.Probe20, new ExecutedRoutedEventHandler(OpenDatabaseSource_Executed), CanExecute_, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
-            Descriptors.Probe23, new ExecutedRoutedEventHandler(AddSource_Executed), CanExecutePendingWithChecker, Key.None, ModifierKeys.None);
+            Descriptors.Probe23, new ExecutedRoutedEventHandler(AddSource_Executed), CanExecuteHasDatabaseWithChecker, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
-            Descriptors.Probe24, new ExecutedRoutedEventHandler(RemoveSource_Executed), CanExecutePendingWithChecker, Key.None, ModifierKeys.None);
+            Descriptors.Probe24, new ExecutedRoutedEventHandler(RemoveSource_Executed), CanExecuteHasDatabaseWithChecker, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
             Descriptors.Probe25, new ExecutedRoutedEventHandler(ShowSource_Executed), CanExecuteHasDatabase, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
@@ -288,7 +288,7 @@ internal sealed class CommandBindings
     {
         e.CanExecute = DatabaseManager.HasDatabase();
     }
-    private void CanExecutePendingWithChecker(object s, CanExecuteRoutedEventArgs e)
+    private void CanExecuteHasDatabaseWithChecker(object s, CanExecuteRoutedEventArgs e)
     {
         // e.CanExecute starts false in WPF, so leaving it untouched when no database is
         // selected or there is no checker disables the command; this pattern is used by every predicate
