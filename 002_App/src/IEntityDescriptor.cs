@@ -3,7 +3,7 @@ public interface IEntityDescriptor {
     /// Describes an entity by its bindings, name and parent.
     /// </summary>
     Binding2[] GetBindings();
-    bool IsEmpty();
+    bool HasProjectPoint();
     string GetName();
     EntityInfo GetParent();
 }

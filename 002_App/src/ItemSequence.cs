@@ -48,10 +48,10 @@ public sealed class ItemSequence : IEntityDescriptor
     }
 
     /// <summary>
-    /// Returns false, not true, when the controller is missing or not loaded, or when there is no
+    /// Returns false when the controller is missing or not loaded, or when there is no
     /// parent.
     /// </summary>
-    public bool IsEmpty()
+    public bool HasProjectPoint()
     {
         if (GetController() == null)
             return false;

@@ -57,7 +57,7 @@ public sealed partial class PointContext
 
     /// <summary>
     /// Whether the context stands for a project point: it holds the database id and the record read
-    /// for it (ProjectManager.CreateContext). ItemSequence.IsEmpty hands it on, and SaveChanges and
+    /// for it (ProjectManager.CreateContext). ItemSequence.HasProjectPoint hands it on, and SaveChanges and
     /// DeleteRemovedPoints go on only while it is true.
     /// </summary>
     public bool IsEmpty()

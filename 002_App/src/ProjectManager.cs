@@ -2228,7 +2228,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             Logger.Log(CacheDecoder.LookupString(1405683270));
             return false;
         }
-        if (!source.GetChecker().IsEmpty())
+        if (!source.GetChecker().HasProjectPoint())
         {
             Logger.Log(CacheDecoder.LookupString(1405683125));
             return false;
@@ -2343,7 +2343,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             Logger.Log(CacheDecoder.LookupString(1405683165));
             return false;
         }
-        if (!source.GetChecker().IsEmpty())
+        if (!source.GetChecker().HasProjectPoint())
         {
             Logger.Log(CacheDecoder.LookupString(1405682958));
             return false;

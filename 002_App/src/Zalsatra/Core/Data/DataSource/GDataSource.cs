@@ -303,7 +303,7 @@ namespace Zalsatra.Core.Data.DataSource
 
 		public bool HasActiveChecker()
 		{
-			return GetChecker() != null && GetChecker().IsEmpty();
+			return GetChecker() != null && GetChecker().HasProjectPoint();
 		}
 
 		public int GetOrdinal()
