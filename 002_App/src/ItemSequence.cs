@@ -59,7 +59,7 @@ public sealed class ItemSequence : IEntityDescriptor
             return false;
         if (GetParent() == null)
             return false;
-        return GetParent().IsEmpty();
+        return GetParent().IsProjectPoint();
     }
 
     public string GetName()

@@ -60,7 +60,7 @@ public sealed partial class PointContext
     /// for it (ProjectManager.CreateContext). ItemSequence.HasProjectPoint hands it on, and SaveChanges and
     /// DeleteRemovedPoints go on only while it is true.
     /// </summary>
-    public bool IsEmpty()
+    public bool IsProjectPoint()
     {
         return dbId != (GDbId)(string)null && record != null;
     }
