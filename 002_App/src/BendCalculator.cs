@@ -46,7 +46,7 @@ class BendCalculator: DrawingElement
         GDistance Offset;
 
         internal
-        GDistance ArcLength;
+        GDistance TransitionLength;
 
         internal
         double ArcOffsetX, ArcOffsetY;
@@ -191,21 +191,21 @@ class BendCalculator: DrawingElement
 
         if (P.HasAllowance)
         {
-            // ArcLength = Offset² / |Radius|, for example 30² / 200 = 4.5, and HalfAngle = 4.5 /
+            // TransitionLength = Offset² / |Radius|, for example 30² / 200 = 4.5, and HalfAngle = 4.5 /
             // 200 / 2 = 0.01125 rad.
-            P.ArcLength = (GDistance) Math.Abs(
+            P.TransitionLength = (GDistance) Math.Abs(
               MathUtil.Square((double) P.Offset) / (double) P.Radius);
 
-            P.HalfAngle = (GAngle) ((double) P.ArcLength /
+            P.HalfAngle = (GAngle) ((double) P.TransitionLength /
               Math.Abs((double) P.Radius) / 2);
 
             AlignmentCalculator.ComputeFresnelIntegrals(
-              (double) P.Offset, (double) P.ArcLength,
+              (double) P.Offset, (double) P.TransitionLength,
               out P.ArcOffsetX, out P.ArcOffsetY);
         }
         else
         {
-            P.ArcLength = (GDistance) 0;
+            P.TransitionLength = (GDistance) 0;
             P.HalfAngle = (GAngle) 0;
         }
 
@@ -316,7 +316,7 @@ class BendCalculator: DrawingElement
           (double) P.InteriorAngle);
 
         P.TotalLength = P.Allowance +
-          (GDistance) (2 * (double) P.ArcLength);
+          (GDistance) (2 * (double) P.TransitionLength);
 
         // A new recorder is created and registered for each computation before any output is
         // written to it.
@@ -370,7 +370,7 @@ class BendCalculator: DrawingElement
         if (P.HasAllowance)
         {
             al.AddEntry(TableResources.qrt(),
-              GetReference().GetTranslator().Format(P.ArcLength),
+              GetReference().GetTranslator().Format(P.TransitionLength),
               DataType.Distance, CellFlags.Exact);
 
             al.AddEntry(TableResources.qrv(),

@@ -175,9 +175,9 @@ namespace App.Views
 				GetEditor().AddElement(entry);
 			}
 			ArcElement arc = new ArcElement();
-			// The arc length is added here and again before the end element, so reordering the
+			// The transition length is added here and again before the end element, so reordering the
 			// elements shifts every later chainage.
-			position += parameters.ArcLength;
+			position += parameters.TransitionLength;
 			arc.Chainage = position;
 			arc.SetPoint(parameters.Points[1]);
 			arc.Parameter = parameters.Radius;
@@ -192,7 +192,7 @@ namespace App.Views
 				GetEditor().AddElement(exit);
 			}
 			EndElement end = new EndElement();
-			position += parameters.ArcLength;
+			position += parameters.TransitionLength;
 			end.Chainage = position;
 			end.SetPoint(parameters.Points[4]);
 			GetEditor().AddElement(end);
