@@ -37,7 +37,7 @@ class BendCalculator: DrawingElement
         GAngle ExteriorAngle, InteriorAngle;
 
         internal
-        GDistance OuterLength, InnerLength, Allowance;
+        GDistance OuterLength, InnerLength, CircularArcLength;
 
         internal
         bool HasAllowance;
@@ -309,13 +309,13 @@ class BendCalculator: DrawingElement
         GeometryOps.TryDistance((IFullPointRecord) P.Anchors[1],
           (IFullPointRecord) P.Points[0], out P.InnerLength);
 
-        // Allowance is only the circular arc length |R|·InteriorAngle. TotalLength adds both
+        // CircularArcLength is only the circular arc length |R|·InteriorAngle. TotalLength adds both
         // spirals.
-        P.Allowance = (GDistance) (Math.Abs(
+        P.CircularArcLength = (GDistance) (Math.Abs(
           (double) P.Radius) *
           (double) P.InteriorAngle);
 
-        P.TotalLength = P.Allowance +
+        P.TotalLength = P.CircularArcLength +
           (GDistance) (2 * (double) P.TransitionLength);
 
         // A new recorder is created and registered for each computation before any output is
@@ -364,7 +364,7 @@ class BendCalculator: DrawingElement
         }
 
         al.AddEntry(TableResources.qrn(),
-          GetReference().GetTranslator().Format(P.Allowance),
+          GetReference().GetTranslator().Format(P.CircularArcLength),
           DataType.Distance, CellFlags.Exact);
 
         if (P.HasAllowance)

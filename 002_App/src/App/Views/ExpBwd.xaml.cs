@@ -185,7 +185,7 @@ namespace App.Views
 			if (parameters.HasAllowance)
 			{
 				ClothoidElementProvider exit = new ClothoidElementProvider();
-				position += parameters.Allowance;
+				position += parameters.CircularArcLength;
 				exit.Chainage = position;
 				exit.SetPoint(parameters.Points[3]);
 				exit.Parameter = parameters.Offset;
