@@ -40,7 +40,7 @@ class BendCalculator: DrawingElement
         GDistance OuterLength, InnerLength, CircularArcLength;
 
         internal
-        bool HasAllowance;
+        bool HasTransitions;
 
         internal
         GDistance Offset;
@@ -151,9 +151,9 @@ class BendCalculator: DrawingElement
         // A zero Offset selects a plain arc, and all the extra spiral rows are left out of the
         // table.
         if ((double) P.Offset != 0)
-            P.HasAllowance = true;
+            P.HasTransitions = true;
         else
-            P.HasAllowance = false;
+            P.HasTransitions = false;
 
         SetPhase(DrawingElement.CalcResult.Calculating);
 
@@ -189,7 +189,7 @@ class BendCalculator: DrawingElement
 
         P.BendAngle = d;
 
-        if (P.HasAllowance)
+        if (P.HasTransitions)
         {
             // TransitionLength = Offset² / |Radius|, for example 30² / 200 = 4.5, and HalfAngle = 4.5 /
             // 200 / 2 = 0.01125 rad.
@@ -333,7 +333,7 @@ class BendCalculator: DrawingElement
           GetReference().GetTranslator().Format(P.Radius),
           DataType.Distance, CellFlags.Exact);
 
-        if (P.HasAllowance)
+        if (P.HasTransitions)
         {
             al.AddEntry(TableResources.qru(),
               GetReference().GetTranslator().Format(P.Offset),
@@ -352,7 +352,7 @@ class BendCalculator: DrawingElement
           GetReference().GetTranslator().Format(P.ExteriorAngle),
           DataType.Angle, CellFlags.Exact);
 
-        if (P.HasAllowance)
+        if (P.HasTransitions)
         {
             al.AddEntry(TableResources.qrm(),
               GetReference().GetTranslator().Format(P.InteriorAngle),
@@ -367,7 +367,7 @@ class BendCalculator: DrawingElement
           GetReference().GetTranslator().Format(P.CircularArcLength),
           DataType.Distance, CellFlags.Exact);
 
-        if (P.HasAllowance)
+        if (P.HasTransitions)
         {
             al.AddEntry(TableResources.qrt(),
               GetReference().GetTranslator().Format(P.TransitionLength),

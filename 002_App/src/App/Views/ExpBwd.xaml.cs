@@ -160,9 +160,9 @@ namespace App.Views
 			// Tangent length runs from the first-read point (Anchors[0]) to the first computed
 			// curve point; it moves the chainage up to where the entry transition starts.
 			GDistance tangent = GeometryOps.Distance((IFullPointRecord)bend.Anchors[0], (IFullPointRecord)bend.Points[0]);
-			// Both transitions appear only when the bend has an allowance; without one the
+			// Both transitions appear only when the bend has transitions; without them the
 			// alignment goes tangent, arc, end.
-			if (parameters.HasAllowance)
+			if (parameters.HasTransitions)
 			{
 				ClothoidElementProvider entry = new ClothoidElementProvider();
 				// Chainage accumulates in element order, so each element carries the chainage at
@@ -182,7 +182,7 @@ namespace App.Views
 			arc.SetPoint(parameters.Points[1]);
 			arc.Parameter = parameters.Radius;
 			GetEditor().AddElement(arc);
-			if (parameters.HasAllowance)
+			if (parameters.HasTransitions)
 			{
 				ClothoidElementProvider exit = new ClothoidElementProvider();
 				position += parameters.CircularArcLength;
