@@ -560,7 +560,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                         matrix[row, 5] = (double)record.PreviousPosition;
                     }
                 }
-                if (record.Geometry.HasAngle()) {
+                if (record.Geometry.HasCoordinateC()) {
                     matrix[row, 2] = (double)record.Geometry.GetCoordinateC();
                     if (record.NextPosition.HasValue()) {
                         matrix[row, 6] = (double)record.NextPosition;
@@ -672,8 +672,8 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                 Logger.Log(CacheDecoder.LookupString(1405702492), dataSource, null, Logger.LogOptions.None);
                 return false;
             }
-            if (!measurement.IsHidden()) {
-                if (measurement.IsModified() || GetProject().GetOptions().UseAllMeasurements) {
+            if (!measurement.IsStationPoint()) {
+                if (measurement.IsOrientationPoint() || GetProject().GetOptions().UseAllMeasurements) {
                     if (GPntId.IsValid(measurement.PntId()) && !AddMeasurement(measurement)) {
                         return false;
                     }
@@ -701,7 +701,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
         PointRecord4 created = new PointRecord4();
         created.SetPoint(found.GetTypedItem());
         created.SetKind(PointType.TYPE_FREE);
-        if (found.HasAngle()) {
+        if (found.HasCoordinateC()) {
             created.SetState(HeightType.HTYPE_FREE);
         } else {
             created.SetState(HeightType.HTYPE_NONE);
@@ -730,7 +730,7 @@ public sealed partial class AdjustmentRunner2 : DrawingElement {
                 if (text.Length > 0) {
                     text.Append(CacheDecoder.LookupString(1405709714));
                 }
-                if (item.IsEmpty()) {
+                if (item.IsNumberAssigned()) {
                     text.Append(CacheDecoder.LookupString(1405702335));
                 } else {
                     text.Append(GeometryFactory.GetDefaultFormatter().Format(item, ValueFormatter.FormatOptions.Short));

@@ -37,16 +37,16 @@ class BendCalculator: DrawingElement
         GAngle ExteriorAngle, InteriorAngle;
 
         internal
-        GDistance OuterLength, InnerLength, Allowance;
+        GDistance OuterLength, InnerLength, CircularArcLength;
 
         internal
-        bool HasAllowance;
+        bool HasTransitions;
 
         internal
         GDistance Offset;
 
         internal
-        GDistance ArcLength;
+        GDistance TransitionLength;
 
         internal
         double ArcOffsetX, ArcOffsetY;
@@ -151,9 +151,9 @@ class BendCalculator: DrawingElement
         // A zero Offset selects a plain arc, and all the extra spiral rows are left out of the
         // table.
         if ((double) P.Offset != 0)
-            P.HasAllowance = true;
+            P.HasTransitions = true;
         else
-            P.HasAllowance = false;
+            P.HasTransitions = false;
 
         SetPhase(DrawingElement.CalcResult.Calculating);
 
@@ -189,23 +189,23 @@ class BendCalculator: DrawingElement
 
         P.BendAngle = d;
 
-        if (P.HasAllowance)
+        if (P.HasTransitions)
         {
-            // ArcLength = Offset² / |Radius|, for example 30² / 200 = 4.5, and HalfAngle = 4.5 /
+            // TransitionLength = Offset² / |Radius|, for example 30² / 200 = 4.5, and HalfAngle = 4.5 /
             // 200 / 2 = 0.01125 rad.
-            P.ArcLength = (GDistance) Math.Abs(
+            P.TransitionLength = (GDistance) Math.Abs(
               MathUtil.Square((double) P.Offset) / (double) P.Radius);
 
-            P.HalfAngle = (GAngle) ((double) P.ArcLength /
+            P.HalfAngle = (GAngle) ((double) P.TransitionLength /
               Math.Abs((double) P.Radius) / 2);
 
             AlignmentCalculator.ComputeFresnelIntegrals(
-              (double) P.Offset, (double) P.ArcLength,
+              (double) P.Offset, (double) P.TransitionLength,
               out P.ArcOffsetX, out P.ArcOffsetY);
         }
         else
         {
-            P.ArcLength = (GDistance) 0;
+            P.TransitionLength = (GDistance) 0;
             P.HalfAngle = (GAngle) 0;
         }
 
@@ -309,14 +309,14 @@ class BendCalculator: DrawingElement
         GeometryOps.TryDistance((IFullPointRecord) P.Anchors[1],
           (IFullPointRecord) P.Points[0], out P.InnerLength);
 
-        // Allowance is only the circular arc length |R|·InteriorAngle. TotalLength adds both
+        // CircularArcLength is only the circular arc length |R|·InteriorAngle. TotalLength adds both
         // spirals.
-        P.Allowance = (GDistance) (Math.Abs(
+        P.CircularArcLength = (GDistance) (Math.Abs(
           (double) P.Radius) *
           (double) P.InteriorAngle);
 
-        P.TotalLength = P.Allowance +
-          (GDistance) (2 * (double) P.ArcLength);
+        P.TotalLength = P.CircularArcLength +
+          (GDistance) (2 * (double) P.TransitionLength);
 
         // A new recorder is created and registered for each computation before any output is
         // written to it.
@@ -333,7 +333,7 @@ class BendCalculator: DrawingElement
           GetReference().GetTranslator().Format(P.Radius),
           DataType.Distance, CellFlags.Exact);
 
-        if (P.HasAllowance)
+        if (P.HasTransitions)
         {
             al.AddEntry(TableResources.qru(),
               GetReference().GetTranslator().Format(P.Offset),
@@ -352,7 +352,7 @@ class BendCalculator: DrawingElement
           GetReference().GetTranslator().Format(P.ExteriorAngle),
           DataType.Angle, CellFlags.Exact);
 
-        if (P.HasAllowance)
+        if (P.HasTransitions)
         {
             al.AddEntry(TableResources.qrm(),
               GetReference().GetTranslator().Format(P.InteriorAngle),
@@ -364,13 +364,13 @@ class BendCalculator: DrawingElement
         }
 
         al.AddEntry(TableResources.qrn(),
-          GetReference().GetTranslator().Format(P.Allowance),
+          GetReference().GetTranslator().Format(P.CircularArcLength),
           DataType.Distance, CellFlags.Exact);
 
-        if (P.HasAllowance)
+        if (P.HasTransitions)
         {
             al.AddEntry(TableResources.qrt(),
-              GetReference().GetTranslator().Format(P.ArcLength),
+              GetReference().GetTranslator().Format(P.TransitionLength),
               DataType.Distance, CellFlags.Exact);
 
             al.AddEntry(TableResources.qrv(),

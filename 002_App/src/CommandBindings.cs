@@ -70,17 +70,17 @@ internal sealed class CommandBindings
         l.AddCommandBinding(
             Descriptors.Probe20, new ExecutedRoutedEventHandler(OpenDatabaseSource_Executed), CanExecute_, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
-            Descriptors.Probe23, new ExecutedRoutedEventHandler(AddSource_Executed), CanExecutePendingWithChecker, Key.None, ModifierKeys.None);
+            Descriptors.Probe23, new ExecutedRoutedEventHandler(AddSource_Executed), CanExecuteHasDatabaseWithChecker, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
-            Descriptors.Probe24, new ExecutedRoutedEventHandler(RemoveSource_Executed), CanExecutePendingWithChecker, Key.None, ModifierKeys.None);
+            Descriptors.Probe24, new ExecutedRoutedEventHandler(RemoveSource_Executed), CanExecuteHasDatabaseWithChecker, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
-            Descriptors.Probe25, new ExecutedRoutedEventHandler(ShowSource_Executed), CanExecutePendingChanges, Key.None, ModifierKeys.None);
+            Descriptors.Probe25, new ExecutedRoutedEventHandler(ShowSource_Executed), CanExecuteHasDatabase, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
             Descriptors.Probe21, new ExecutedRoutedEventHandler(DatabaseSettings_Executed), CanExecute_, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
             Descriptors.Probe22, new ExecutedRoutedEventHandler(Synchronize_Executed), CanExecuteConnected, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
-            Descriptors.Probe26, new ExecutedRoutedEventHandler(DeleteSource_Executed), CanExecutePendingChanges, Key.None, ModifierKeys.None);
+            Descriptors.Probe26, new ExecutedRoutedEventHandler(DeleteSource_Executed), CanExecuteHasDatabase, Key.None, ModifierKeys.None);
         l.AddCommandBinding(
             Descriptors.Probe08, new ExecutedRoutedEventHandler(Undo_Executed), CanExecuteUndo, (Key.Z), ModifierKeys.Control);
         l.AddCommandBinding(
@@ -284,16 +284,16 @@ internal sealed class CommandBindings
     {
         e.CanExecute = DatabaseManager.IsConnected() && !AppHost.GetTreeState().IsBusy();
     }
-    private void CanExecutePendingChanges(object s, CanExecuteRoutedEventArgs e)
+    private void CanExecuteHasDatabase(object s, CanExecuteRoutedEventArgs e)
     {
-        e.CanExecute = DatabaseManager.HasPendingChanges();
+        e.CanExecute = DatabaseManager.HasDatabase();
     }
-    private void CanExecutePendingWithChecker(object s, CanExecuteRoutedEventArgs e)
+    private void CanExecuteHasDatabaseWithChecker(object s, CanExecuteRoutedEventArgs e)
     {
-        // e.CanExecute starts false in WPF, so leaving it untouched when there are no pending
-        // changes or no checker disables the command; this pattern is used by every predicate
+        // e.CanExecute starts false in WPF, so leaving it untouched when no database is
+        // selected or there is no checker disables the command; this pattern is used by every predicate
         // below that sets the flag only on success.
-        if (DatabaseManager.HasPendingChanges())
+        if (DatabaseManager.HasDatabase())
         { if (AppHost.CurrentDataSource?.GetChecker() != null)
         { e.CanExecute = true; } }
     }
@@ -371,7 +371,7 @@ internal sealed class CommandBindings
         GDataSource source = AppHost.CurrentDataSource;
         if (source != null)
         { if (source.IsFrozen()) { return; }
-        if (source.IsValid()) { return; }
+        if (source.IsUnnamed()) { return; }
         if (source.HasContentsFlag(GDataSource.DataContentsTypes.ListClass))
         { e.CanExecute = true; } }
     }
@@ -776,14 +776,14 @@ internal sealed class CommandBindings
         {
             GDataSource source = accessor.GetDataSource();
             SaveDialogHandler dialog = new SaveDialogHandler(DialogBase.DialogKind.ExportDataFile);
-            // A valid source gets a short name inside the last open folder; otherwise its own file
-            // name and folder are used. Both branches test IsValid separately and must stay in
+            // An unnamed source gets a short name inside the last open folder; otherwise its own file
+            // name and folder are used. Both branches test IsUnnamed separately and must stay in
             // step.
-            if (source.IsValid())
+            if (source.IsUnnamed())
             { dialog.SetFileName(AppHost.GetUserSettings().GetFileSettings().LastOpenFolder.Combine(new PathSegment(source.FormatName(GDataSource.IdentFlags.FileNameOnly)))); }
             else
             { dialog.SetFileName(source.GetPath().GetFileName()); }
-            if (!source.IsValid())
+            if (!source.IsUnnamed())
             { dialog.SetInitialDirectory(source.GetPath().GetDirectory()); }
             ContentDocument document = accessor.GetDataSource().CreateContext(PluginLoader.LoadMode.Export);
             document.SetDataSource(source);
@@ -1104,9 +1104,9 @@ internal sealed class CommandBindings
         AppHost.OnExecutedCommand(s, e);
         try
         {
-            // The pending-changes check here duplicates part of the enabling predicate, so the
+            // The database check here duplicates part of the enabling predicate, so the
             // error message is reached only if the state changes between query and execution.
-            if (!DatabaseManager.HasPendingChanges())
+            if (!DatabaseManager.HasDatabase())
             {
                 AppHost.ShowErrorMessage(default(LogLevel3), MessageResources2.NoDatabaseText(), null, null, default(MessageOptions));
                 return;

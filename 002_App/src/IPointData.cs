@@ -19,9 +19,9 @@ public interface IPointData
 
 	bool IsLocked();
 
-	bool IsHidden();
+	bool IsStationPoint();
 
-	bool IsModified();
+	bool IsOrientationPoint();
 
 	/// <summary>
 	/// Returns whether the point matches the given attribute filter.

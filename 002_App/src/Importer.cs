@@ -631,13 +631,13 @@ internal sealed class Importer : TextFormatBase, IPointValidator
                 {
                     this.editor.SetDistance(this.context.GetCurrentState(), this.context.GetSlot31(), gMeasData.GetVerticalDistance());
                 }
-                if (gMeasData.IsModified())
+                if (gMeasData.IsOrientationPoint())
                 {
                     this.editor.SetObject(this.context.GetCurrentState(), IntValue.GetDefault(), FontStyle.Bold);
                 }
                 // A hidden measurement is styled after the modified check, so bold plus grayed is
                 // applied last.
-                if (gMeasData.IsHidden())
+                if (gMeasData.IsStationPoint())
                 {
                     this.editor.SetObject(this.context.GetCurrentState(), IntValue.GetDefault(), FontStyle.Bold | FontStyle.Grayed);
                 }

@@ -132,7 +132,7 @@ public sealed class MeasurementAccumulator
             else
                 bounds.SetMaxY(point.GetCoordinateB());
         }
-        if (point.HasAngle())
+        if (point.HasCoordinateC())
         {
             if (bounds.GetMinZ().HasValue())
                 bounds.SetMinZ(new GCoordinate(GCoordinate.CoordinateType.TypeZ, Math.Min((double)bounds.GetMinZ(), (double)point.GetCoordinateC())));
@@ -208,7 +208,7 @@ public sealed class MeasurementAccumulator
     {
         CoordinateCounters stats = GetCoordinateStats();
         stats.SetTotal(stats.GetTotal() + 1);
-        if (point.HasAngle())
+        if (point.HasCoordinateC())
             stats.SetWithHeight(stats.GetWithHeight() + 1);
         else
             stats.SetWithoutHeight(stats.GetWithoutHeight() + 1);
@@ -224,7 +224,7 @@ public sealed class MeasurementAccumulator
         FieldPositions stats = GetMeasurementStats();
         stats.SetXColumn(stats.GetXColumn() + 1);
         // XColumn counts every measurement; the other counters only split it by property.
-        if (measurement.IsHidden())
+        if (measurement.IsStationPoint())
             stats.SetYColumn(stats.GetYColumn() + 1);
         if (measurement.IsPntCodeValid())
             stats.SetInstrumentColumn(stats.GetInstrumentColumn() + 1);

@@ -1508,7 +1508,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                         hasSecondary = true;
                     }
                 }
-                transaction.IsDisposed();
+                transaction.Commit();
             }
             source.SetOrdinal(count);
             if (source.HasGeometry(0) && secondaryTable != null)
@@ -1697,7 +1697,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             entries.AddEntry(setup.GetSlot05(), formatter.Format(point.PntId().GetPointNumber()));
             entries.AddEntry(setup.GetSlot06(), formatter.Format(point.GetCoordinateA()));
             entries.AddEntry(setup.GetSlot07(), formatter.Format(point.GetCoordinateB()));
-            if (point.HasAngle())
+            if (point.HasCoordinateC())
             {
                 entries.AddEntry(setup.GetSlot08(), formatter.Format(point.GetCoordinateC()));
             }
@@ -2228,7 +2228,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             Logger.Log(CacheDecoder.LookupString(1405683270));
             return false;
         }
-        if (!source.GetChecker().IsEmpty())
+        if (!source.GetChecker().HasProjectPoint())
         {
             Logger.Log(CacheDecoder.LookupString(1405683125));
             return false;
@@ -2284,7 +2284,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                     }
                 }
             }
-            transaction.IsDisposed();
+            transaction.Commit();
         }
         string summary = string.Format(ReportResources.ResourceText002(), (object)count);
         recorder.WriteRaw(summary, ActionMode.Default);
@@ -2343,7 +2343,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             Logger.Log(CacheDecoder.LookupString(1405683165));
             return false;
         }
-        if (!source.GetChecker().IsEmpty())
+        if (!source.GetChecker().HasProjectPoint())
         {
             Logger.Log(CacheDecoder.LookupString(1405682958));
             return false;
@@ -2735,7 +2735,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                         checkedCount++;
                     }
                 }
-                transaction.IsDisposed();
+                transaction.Commit();
             }
         }
         recorder.WriteBlankLines(1);

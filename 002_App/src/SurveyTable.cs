@@ -719,9 +719,9 @@ public sealed class SurveyTable
         // neither flag gives empty text.
         if (member.GetKind() == ColumnKind.ObservationType)
         {
-            if (value.IsHidden())
+            if (value.IsStationPoint())
                 member.SetText(CacheDecoder.LookupString(1405706870));
-            else if (value.IsModified())
+            else if (value.IsOrientationPoint())
                 member.SetText(CacheDecoder.LookupString(1405707251));
             else
                 member.SetText(string.Empty);
@@ -794,10 +794,10 @@ public sealed class SurveyTable
             return;
         }
         int index = FindCellIndex(ColumnKind.PntId);
-        if (index >= 0 && point.GetId() != null && point.GetId().IsEmpty())
+        if (index >= 0 && point.GetId() != null && point.GetId().IsNumberAssigned())
             SetValue(index, point.GetId());
         index = FindCellIndex(ColumnKind.CompletePntId);
-        if (index >= 0 && point.GetId() != null && point.GetId().IsEmpty())
+        if (index >= 0 && point.GetId() != null && point.GetId().IsNumberAssigned())
             SetValue(index, point.GetId());
         index = FindCellIndex(ColumnKind.Coord_X);
         if (index >= 0 && point.HasCoordinateA())
@@ -806,7 +806,7 @@ public sealed class SurveyTable
         if (index >= 0 && point.HasCoordinateB())
             SetValue(index, point.GetCoordinateB());
         index = FindCellIndex(ColumnKind.Coord_Z);
-        if (index >= 0 && point.HasAngle())
+        if (index >= 0 && point.HasCoordinateC())
             SetValue(index, point.GetCoordinateC());
         index = FindCellIndex(ColumnKind.Prec);
         if (index >= 0)
@@ -818,7 +818,7 @@ public sealed class SurveyTable
         if (index >= 0 && point.GetExtendedA().HasCoordinateB())
             SetValue(index, point.GetExtendedA().GetCoordinateB());
         index = FindCellIndex(ColumnKind.Coord_Z1);
-        if (index >= 0 && point.GetExtendedA().HasAngle())
+        if (index >= 0 && point.GetExtendedA().HasCoordinateC())
             SetValue(index, point.GetExtendedA().GetCoordinateC());
         index = FindCellIndex(ColumnKind.Prec1);
         if (index >= 0 && point.GetExtendedA().HasType())
@@ -830,7 +830,7 @@ public sealed class SurveyTable
         if (index >= 0 && point.GetExtendedB().HasCoordinateB())
             SetValue(index, point.GetExtendedB().GetCoordinateB());
         index = FindCellIndex(ColumnKind.Coord_Z2);
-        if (index >= 0 && point.GetExtendedB().HasAngle())
+        if (index >= 0 && point.GetExtendedB().HasCoordinateC())
             SetValue(index, point.GetExtendedB().GetCoordinateC());
         index = FindCellIndex(ColumnKind.Prec2);
         if (index >= 0 && point.GetExtendedB().HasType())
@@ -894,7 +894,7 @@ public sealed class SurveyTable
     public void FillFromMeasurement(GMeasData data)
     {
         int index = FindCellIndex(ColumnKind.PntId);
-        if (index >= 0 && data.PntId() != (IKeyedItem)null && data.PntId().IsEmpty())
+        if (index >= 0 && data.PntId() != (IKeyedItem)null && data.PntId().IsNumberAssigned())
             SetValue(index, (IKeyedItem)data.PntId());
         index = FindCellIndex(ColumnKind.HzAngle);
         if (index >= 0 && data.HasHzAngle())

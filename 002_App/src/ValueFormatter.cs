@@ -362,8 +362,8 @@ public sealed partial class ValueFormatter : IDisposable
 
     public string Format(IFileLocator value)
     {
-        // A valid locator prints its name. Otherwise the path is formatted instead.
-        if (value.IsValid())
+        // An unnamed locator prints its name. Otherwise the path is formatted instead.
+        if (value.IsUnnamed())
         {
             return value.GetName();
         }
@@ -397,7 +397,7 @@ public sealed partial class ValueFormatter : IDisposable
                 ret = ret.PadLeft(settings.GetTotalDigits(DataType.CompleteNum));
             }
         }
-        else if (item.IsEmpty())
+        else if (item.IsNumberAssigned())
         {
             string number = item.GetNumber().GetNumeral().ToString();
             // The linked setting is the default for hiding the prefix. HidePrefix wins over

@@ -284,7 +284,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return false;
 			}
-			if (IsValid())
+			if (IsUnnamed())
 			{
 				return false;
 			}
@@ -303,7 +303,7 @@ namespace Zalsatra.Core.Data.DataSource
 
 		public bool HasActiveChecker()
 		{
-			return GetChecker() != null && GetChecker().IsEmpty();
+			return GetChecker() != null && GetChecker().HasProjectPoint();
 		}
 
 		public int GetOrdinal()
@@ -410,7 +410,7 @@ namespace Zalsatra.Core.Data.DataSource
 		/// <summary>
 		/// Is this unnamed?
 		/// </summary>
-		public bool IsValid()
+		public bool IsUnnamed()
 		{
 			return _isUnnamed;
 		}
@@ -781,7 +781,7 @@ namespace Zalsatra.Core.Data.DataSource
 		/// </summary>
 		public string GetName()
 		{
-			if (IsValid())
+			if (IsUnnamed())
 			{
 				return LocalizedStrings3.GetText57() + CacheDecoder.LookupString(1405707080) + UnnamedNo.ToString();
 			}
@@ -1412,7 +1412,7 @@ namespace Zalsatra.Core.Data.DataSource
 				}
 				// Notifications are deferred per record, and views get one contents-changed
 				// publish after the scope ends.
-				scope.IsDisposed();
+				scope.Commit();
 			}
 			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 			return true;
@@ -1440,7 +1440,7 @@ namespace Zalsatra.Core.Data.DataSource
 						cursor.SetPosition(cursor.GetCursorIndex().Previous());
 					}
 				}
-				scope.IsDisposed();
+				scope.Commit();
 			}
 			EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
 			return true;
@@ -1479,7 +1479,7 @@ namespace Zalsatra.Core.Data.DataSource
 			if (measDataSetToChange == null)
 				return;
 			// A hidden measurement is its own station, so its station id is its own point id.
-			if (objectToChange.IsHidden())
+			if (objectToChange.IsStationPoint())
 			{
 				measDataSetToChange.SetStationId(measDataSetToChange.PntId());
 				return;
@@ -1539,7 +1539,7 @@ namespace Zalsatra.Core.Data.DataSource
 			src.SkipForward();
 			while (src.SkipBackward())
 			{
-				if (src.GetItem().IsHidden())
+				if (src.GetItem().IsStationPoint())
 				{
 					data.SetStationId(src.GetItem().GetId().GetPointId());
 					return true;
@@ -1559,7 +1559,7 @@ namespace Zalsatra.Core.Data.DataSource
 			if (IsLocked())
 				return true;
 
-			if (IsValid() || IsDirty())
+			if (IsUnnamed() || IsDirty())
 			{
 				MessageOptions requestFlags = MessageOptions.YesNoCancel;
 				// During shutdown with the device setting enabled, Cancel is not offered, so the
@@ -2016,7 +2016,7 @@ namespace Zalsatra.Core.Data.DataSource
 						break;
 					}
 				}
-				scope.IsDisposed();
+				scope.Commit();
 			}
 			crsIter.Close();
 			return true;
@@ -2831,7 +2831,7 @@ namespace Zalsatra.Core.Data.DataSource
 			string result = CacheDecoder.LookupString(1405709008);
 			string sourceName;
 
-			if (IsValid())
+			if (IsUnnamed())
 			{
 				sourceName = string.Format(CacheDecoder.LookupString(1405693585), LocalizedStrings3.GetText57(), UnnamedNo);
 			}

@@ -405,7 +405,7 @@ namespace Zalsatra.Core.Data.DataSource
 					{
 						gPntId = gMeasData.PntId();
 					}
-					else if (gPntId.IsEmpty() && (!GPntId.IsAssigned(gMeasData.GetReferenceId()) || !GPntId.AreEqual(gMeasData.GetReferenceId(), gPntId)))
+					else if (gPntId.IsNumberAssigned() && (!GPntId.IsAssigned(gMeasData.GetReferenceId()) || !GPntId.AreEqual(gMeasData.GetReferenceId(), gPntId)))
 					{
 						gMeasData.SetReferenceId(gPntId);
 						if (!gDataSourceCursor.Validate(gMeasData, scope, NotifyMode.Deferred, GDataSource.StoreOptions.None))
@@ -414,7 +414,7 @@ namespace Zalsatra.Core.Data.DataSource
 						}
 					}
 				}
-				scope.IsDisposed();
+				scope.Commit();
 			}
 		}
 		public bool CollectMatchingPoints(out List<IKeyedItem> l)
@@ -582,7 +582,7 @@ namespace Zalsatra.Core.Data.DataSource
 				// head becomes its own reference and is written in its own transaction.
 				while (gDataSourceCursor.MovePrevious())
 				{
-					if (gDataSourceCursor.GetItem().IsHidden())
+					if (gDataSourceCursor.GetItem().IsStationPoint())
 					{
 						GMeasData gMeasData = gDataSourceCursor.GetMeasData();
 						if (gMeasData == null)
@@ -591,7 +591,7 @@ namespace Zalsatra.Core.Data.DataSource
 						}
 						gPntId = gMeasData.PntId().GetPointId();
 						gMeasData.SetReferenceId(gMeasData.PntId());
-						if (gMeasData.IsModified())
+						if (gMeasData.IsOrientationPoint())
 						{
 							gMeasData.SetOrientation(false);
 						}
@@ -602,7 +602,7 @@ namespace Zalsatra.Core.Data.DataSource
 						return false;
 					}
 				}
-				scope.IsDisposed();
+				scope.Commit();
 			}
 			finally
 			{
@@ -619,7 +619,7 @@ namespace Zalsatra.Core.Data.DataSource
 					// Gives the head's point id to every following item up to the next hidden one.
 					// A failed write returns false, but the writes in earlier scopes are not
 					// undone.
-					while (gDataSourceCursor.SkipForward() && !gDataSourceCursor.GetItem().IsHidden())
+					while (gDataSourceCursor.SkipForward() && !gDataSourceCursor.GetItem().IsStationPoint())
 					{
 						GMeasData gMeasData2 = gDataSourceCursor.GetMeasData();
 						if (gMeasData2 == null)
@@ -632,7 +632,7 @@ namespace Zalsatra.Core.Data.DataSource
 							return false;
 						}
 					}
-					scope2.IsDisposed();
+					scope2.Commit();
 				}
 				finally
 				{
