@@ -145,7 +145,7 @@ public partial class AdjustmentTool : DrawingElement
             GDistance distance = default(GDistance);
             if (station.GetStation().IsFixed())
             {
-                distance = GeometryOps.Distance((IFullPointRecord)station.GetStation(), (IFullPointRecord)observation.Point());
+                distance = GeometryOps.Distance(station.GetStation(), observation.Point());
             }
             if (!distance.IsReady() && observation.GetMeasData().HasDistance())
             {
@@ -171,7 +171,7 @@ public partial class AdjustmentTool : DrawingElement
                 // observation is skipped and the original distance is put back.
                 if (!evaluator.EvaluateTime((ColumnDescriptor)AppHost.GetUserSettings().GetFreeStationSettings().HeightWeight, (double)distance, out value))
                 {
-                    ItemUpdater.ReportError(ErrorIds.WeightComputationFailed(), (IKeyedItem)observation.GetMeasData().PntId());
+                    ItemUpdater.ReportError(ErrorIds.WeightComputationFailed(), observation.GetMeasData().PntId());
                     observation.GetMeasData().SetDistance(measured);
                     return false;
                 }
@@ -227,13 +227,13 @@ public partial class AdjustmentTool : DrawingElement
         {
             GetReference().WriteRaw(LocalizedStrings4.LocalizedText097(), ActionMode.None);
             GetReference().TryWriteRow((ColumnDescriptor)LocalizedStrings4.LocalizedText096(), null);
-            GetReference().SetFieldKind(ReportColumn.PntId, ColumnKind.PntId, (SurveyTable)null);
-            GetReference().SetFieldKind(ReportColumn.ZenithAngle, ColumnKind.ZAngle, (SurveyTable)null);
-            GetReference().SetFieldKind(ReportColumn.DhMeas, ColumnKind.HeightDifference, (SurveyTable)null);
-            GetReference().SetFieldKind(ReportColumn.Weight, ColumnKind.Float, (SurveyTable)null);
+            GetReference().SetFieldKind(ReportColumn.PntId, ColumnKind.PntId, null);
+            GetReference().SetFieldKind(ReportColumn.ZenithAngle, ColumnKind.ZAngle, null);
+            GetReference().SetFieldKind(ReportColumn.DhMeas, ColumnKind.HeightDifference, null);
+            GetReference().SetFieldKind(ReportColumn.Weight, ColumnKind.Float, null);
             GetReference().SetFieldIndex(ReportColumn.Weight, 4);
-            GetReference().SetFieldKind(ReportColumn.Z, ColumnKind.HeightDifference, (SurveyTable)null);
-            GetReference().SetFieldKind(ReportColumn.DhCorr, ColumnKind.HeightDifference, (SurveyTable)null);
+            GetReference().SetFieldKind(ReportColumn.Z, ColumnKind.HeightDifference, null);
+            GetReference().SetFieldKind(ReportColumn.DhCorr, ColumnKind.HeightDifference, null);
             GetReference().WriteRecords(ActionMode.Table);
         }
         double stationHeight;
@@ -253,7 +253,7 @@ public partial class AdjustmentTool : DrawingElement
                 }
                 if ((options & CalcOptions.NoReport) == 0)
                 {
-                    GetReference().SetValue(ReportColumn.PntId, (IKeyedItem)observation.Point().PntId());
+                    GetReference().SetValue(ReportColumn.PntId, observation.Point().PntId());
                     GetReference().SetValue(ReportColumn.ZenithAngle, observation.GetMeasData().GetZenithAngle());
                     GetReference().SetValue(ReportColumn.DhMeas, heightDifference);
                     GetReference().SetValue(ReportColumn.Weight, weight);
@@ -434,8 +434,8 @@ public partial class AdjustmentTool : DrawingElement
         {
             mirrored = false;
         }
-        bearing = GeometryOps.Bearing((IFullPointRecord)station.Observations[distanceIndex].Point(), (IFullPointRecord)station.Observations[otherIndex].Point(), CalcOptions.None);
-        baseLength = GeometryOps.Distance((IFullPointRecord)station.Observations[distanceIndex].Point(), (IFullPointRecord)station.Observations[otherIndex].Point());
+        bearing = GeometryOps.Bearing(station.Observations[distanceIndex].Point(), station.Observations[otherIndex].Point(), CalcOptions.None);
+        baseLength = GeometryOps.Distance(station.Observations[distanceIndex].Point(), station.Observations[otherIndex].Point());
         if (!bearing.IsValid())
         {
             SetPhase(DrawingElement.CalcResult.InvalidGeometry);
@@ -521,8 +521,8 @@ public partial class AdjustmentTool : DrawingElement
                 measData.SetDirection(directions[candidate]);
             }
             measData.SetDistance(station.Observations[distanceIndex].GetMeasData().GetDistance());
-            AppHost.GetMeasurementConverter().ApplyMeasurementData(measData, (IFullPointRecord)station.GetStation());
-            candidates[candidate] = PointCalculationCommand.ComputePoint((IDocumentHost)this, station.Observations[distanceIndex].Point(), new GHeight(0d), bearing, measData, options);
+            AppHost.GetMeasurementConverter().ApplyMeasurementData(measData, station.GetStation());
+            candidates[candidate] = PointCalculationCommand.ComputePoint(this, station.Observations[distanceIndex].Point(), new GHeight(0d), bearing, measData, options);
             if (!candidates[candidate].IsFixed())
             {
                 SetPhase(DrawingElement.CalcResult.InvalidGeometry);
@@ -549,8 +549,8 @@ public partial class AdjustmentTool : DrawingElement
                     SetPhase(DrawingElement.CalcResult.InvalidGeometry);
                     return false;
                 }
-                bearing = GeometryOps.Bearing((IFullPointRecord)station.Observations[distanceIndex].Point(), (IFullPointRecord)station.Observations[otherIndex].Point(), CalcOptions.None);
-                baseLength = GeometryOps.Distance((IFullPointRecord)station.Observations[distanceIndex].Point(), (IFullPointRecord)station.Observations[otherIndex].Point());
+                bearing = GeometryOps.Bearing(station.Observations[distanceIndex].Point(), station.Observations[otherIndex].Point(), CalcOptions.None);
+                baseLength = GeometryOps.Distance(station.Observations[distanceIndex].Point(), station.Observations[otherIndex].Point());
                 if (!bearing.IsValid())
                 {
                     SetPhase(DrawingElement.CalcResult.InvalidGeometry);
@@ -656,7 +656,7 @@ public partial class AdjustmentTool : DrawingElement
             origin.SetYValue(0d);
             // calibration is replaced only when the origin transforms successfully. The station is
             // set from stationPoint in either case.
-            if (transform.TransformPoint((IFullPointRecord)origin, out stationPoint, options))
+            if (transform.TransformPoint(origin, out stationPoint, options))
             {
                 calibration = transform;
             }
@@ -806,7 +806,7 @@ public partial class AdjustmentTool : DrawingElement
             {
                 GAngle bearing;
                 GDistance distance;
-                if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)position, (IFullPointRecord)observation.Point(), out bearing, out distance, options | CalcOptions.NoReport))
+                if (!GeometryOps.TryBearingAndDistance(position, observation.Point(), out bearing, out distance, options | CalcOptions.NoReport))
                 {
                     SetPhase(DrawingElement.CalcResult.InsufficientData);
                     station.SetFlags(savedFlags);
@@ -932,7 +932,7 @@ public partial class AdjustmentTool : DrawingElement
                 double projection;
                 GAngle angle = (station.Observations[row].GetMeasData().GetDirection() - station.Observations[index].GetMeasData().GetDirection()).Normalize();
                 GDistance measured, approximate;
-                GDistance baseLength = GeometryOps.Distance((IFullPointRecord)station.Observations[row].Point(), (IFullPointRecord)station.Observations[index].Point());
+                GDistance baseLength = GeometryOps.Distance(station.Observations[row].Point(), station.Observations[index].Point());
                 if (baseLength.IsSignificant())
                 {
                     measured = station.Observations[row].GetMeasData().GetDistance();
@@ -944,7 +944,7 @@ public partial class AdjustmentTool : DrawingElement
                     if (!(root < 0d))
                     {
                         root = Math.Sqrt(root);
-                        approximate = GeometryOps.Distance((IFullPointRecord)station.GetStation(), (IFullPointRecord)station.Observations[index].Point());
+                        approximate = GeometryOps.Distance(station.GetStation(), station.Observations[index].Point());
                         // Of the two roots, the one closer to the distance from the approximate
                         // station is kept.
                         if (Math.Abs((double)(approximate - (GDistance)(projection + root))) < Math.Abs((double)(approximate - (GDistance)(projection - root))))
@@ -1084,7 +1084,7 @@ public partial class AdjustmentTool : DrawingElement
         {
             // The adjusted station is found by point id. A missing record counts as failure even
             // if the run itself succeeded.
-            PointRecord5 record = runner.GetResults().GetPoints().GetEntries().FirstOrDefault(p => p.Point().PntId() == (IKeyedItem)station.GetStation().PntId());
+            PointRecord5 record = runner.GetResults().GetPoints().GetEntries().FirstOrDefault(p => p.Point().PntId() == station.GetStation().PntId());
             if (record == null)
             {
                 Logger.Log(CacheDecoder.LookupString(1405700570));
@@ -1111,7 +1111,7 @@ public partial class AdjustmentTool : DrawingElement
             AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString028(), null, null, MessageOptions.None);
             return null;
         }
-        AdjustmentRunner2 runner = new AdjustmentRunner2(new ConfigLoader((SyncService)null));
+        AdjustmentRunner2 runner = new AdjustmentRunner2(new ConfigLoader(null));
         runner.SetParent(this);
         PointRecord4 record;
         GMeasData reduced;
@@ -1236,7 +1236,7 @@ public partial class AdjustmentTool : DrawingElement
         hasDistances = station.Observations.Any(o => o.TextVisible && o.GetMeasData().HasDistance());
         if ((options & CalcOptions.NoReport) == 0)
         {
-            GetReference().WriteFormatted(LocalizedStrings4.LocalizedText098(), new string[] { GetReference().GetTranslator().Format((IKeyedItem)station.GetStation().PntId(), ValueFormatter.FormatOptions.Short) });
+            GetReference().WriteFormatted(LocalizedStrings4.LocalizedText098(), new string[] { GetReference().GetTranslator().Format(station.GetStation().PntId(), ValueFormatter.FormatOptions.Short) });
         }
         if (hasDistances)
         {

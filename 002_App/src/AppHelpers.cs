@@ -364,19 +364,19 @@ public static partial class AppHelpers
 		// 220 * 1.6 = 352 high.
 		if ((itemType & IValidatable.PageKind.Snow) != 0)
 		{
-			(result as FrameworkElement).Width = rad * 0.7;
-			(result as FrameworkElement).Height = rad * 1.6;
+			result.Width = rad * 0.7;
+			result.Height = rad * 1.6;
 		}
 		else
 			if ((itemType & IValidatable.PageKind.Sep) != 0)
 		{
-			(result as FrameworkElement).Width = rad * 1.5;
-			(result as FrameworkElement).Height = rad * 0.8;
+			result.Width = rad * 1.5;
+			result.Height = rad * 0.8;
 		}
 		else
 		{
-			(result as FrameworkElement).Width = rad;
-			(result as FrameworkElement).Height = rad * 1.1;
+			result.Width = rad;
+			result.Height = rad * 1.1;
 		}
 
 		return result;

@@ -35,6 +35,6 @@ public sealed class AxisSet
     public void SetState(CategoryCode value)
     {
         dataValue = value;
-        isEditMode = (int)dataValue != 0;
+        isEditMode = dataValue != 0;
     }
 }

@@ -106,13 +106,13 @@ class BendCalculator: DrawingElement
     {
         ViewerCommands.BeginSelection();
 
-        ViewerCommands.AddLine((IFullPointRecord) P.Anchors[1],
-          (IFullPointRecord) P.Points[0],
+        ViewerCommands.AddLine(P.Anchors[1],
+           P.Points[0],
           ViewerCommands.LabelAlignment.Default,
           ViewerCommands.LabelPlacement.Default);
 
-        ViewerCommands.AddLine((IFullPointRecord) P.Anchors[1],
-          (IFullPointRecord) P.Points[4],
+        ViewerCommands.AddLine(P.Anchors[1],
+           P.Points[4],
           ViewerCommands.LabelAlignment.Default,
           ViewerCommands.LabelPlacement.Default);
 
@@ -120,8 +120,8 @@ class BendCalculator: DrawingElement
           ViewerCommands.LabelAlignment.Default,
           ViewerCommands.LabelPlacement.Default);
 
-        ViewerCommands.AddLine((IFullPointRecord) P.Points[0],
-          (IFullPointRecord) P.Points[1],
+        ViewerCommands.AddLine(P.Points[0],
+           P.Points[1],
           ViewerCommands.LabelAlignment.Start,
           ViewerCommands.LabelPlacement.Default);
 
@@ -129,8 +129,8 @@ class BendCalculator: DrawingElement
           ViewerCommands.LabelAlignment.Middle,
           ViewerCommands.LabelPlacement.Default);
 
-        ViewerCommands.AddLine((IFullPointRecord) P.Points[3],
-          (IFullPointRecord) P.Points[4],
+        ViewerCommands.AddLine(P.Points[3],
+           P.Points[4],
           ViewerCommands.LabelAlignment.Start,
           ViewerCommands.LabelPlacement.Default);
 
@@ -159,12 +159,12 @@ class BendCalculator: DrawingElement
 
         GAngle a1, a3;
 
-        if (!GeometryOps.TryBearing((IFullPointRecord) P.Anchors[1],
-            (IFullPointRecord) P.Anchors[0], out a1, CalcOptions.None))
+        if (!GeometryOps.TryBearing(P.Anchors[1],
+             P.Anchors[0], out a1, CalcOptions.None))
             return false;
 
-        if (!GeometryOps.TryBearing((IFullPointRecord) P.Anchors[1],
-            (IFullPointRecord) P.Anchors[2], out a3, CalcOptions.None))
+        if (!GeometryOps.TryBearing(P.Anchors[1],
+             P.Anchors[2], out a3, CalcOptions.None))
             return false;
 
         // The bearing difference is normalized before the side test; a difference above pi means
@@ -303,11 +303,11 @@ class BendCalculator: DrawingElement
 
         // OuterLength is measured from the intersection to the arc midpoint, InnerLength from the
         // intersection to point 0.
-        GeometryOps.TryDistance((IFullPointRecord) P.Anchors[1],
-          (IFullPointRecord) P.Points[2], out P.OuterLength);
+        GeometryOps.TryDistance(P.Anchors[1],
+           P.Points[2], out P.OuterLength);
 
-        GeometryOps.TryDistance((IFullPointRecord) P.Anchors[1],
-          (IFullPointRecord) P.Points[0], out P.InnerLength);
+        GeometryOps.TryDistance(P.Anchors[1],
+           P.Points[0], out P.InnerLength);
 
         // CircularArcLength is only the circular arc length |R|·InteriorAngle. TotalLength adds both
         // spirals.

@@ -98,7 +98,7 @@ public abstract class BuilderOptions
         {
             return false;
         }
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.eOptions.eOptions_none, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.eOptions.eOptions_none, null);
         if ((options & BuilderOption.Selected) != 0)
         {
             cursor.SetSearchFlags(cursor.GetSearchFlags() | GDataSourceCursor.SearchFlags.SkipUnselected);

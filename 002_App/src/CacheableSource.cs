@@ -326,7 +326,7 @@ public sealed class CacheableSource : HiddenFilterDataSource
 
 	private int ComparePoints(GPoint first, GPoint second)
 	{
-		return GetObjectComparer().Compare((IFullPointRecord)first, (IFullPointRecord)second);
+		return GetObjectComparer().Compare(first, second);
 	}
 
 	protected override void ApplyComparer(IDataComparer comparer)

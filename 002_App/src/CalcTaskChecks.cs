@@ -68,7 +68,7 @@ internal static partial class CalcTaskChecks
         AppHost.ShowErrorMessage(LogLevel3.Error, text, null, null, MessageOptions.None);
         // This compares references with TextElement.Empty, so a host that is empty in some other
         // way still reaches the recorder lookup.
-        if (((object)host != (object)TextElement.Empty))
+        if ((host != TextElement.Empty))
         {
             PointRecorder recorder = (ItemRegistry.FindByOwner(host.GetStatus()) as PointRecorder);
             // If no recorder is registered for the host's status, a new one is created so the
@@ -167,8 +167,8 @@ internal static partial class CalcTaskChecks
 
     internal static bool ReportAngleMismatch(IDocumentHost host, Zalsatra.Core.BaseTypes.GAngle computed, Zalsatra.Core.BaseTypes.GAngle expected, Zalsatra.Core.BaseTypes.GPoint from, Zalsatra.Core.BaseTypes.GPoint to)
     {
-        string fromId = GeometryFactory.GetFormatter().Format((IKeyedItem)from.PntId(), ValueFormatter.FormatOptions.EV_DIST);
-        string toId = GeometryFactory.GetFormatter().Format((IKeyedItem)to.PntId(), ValueFormatter.FormatOptions.EV_DIST);
+        string fromId = GeometryFactory.GetFormatter().Format(from.PntId(), ValueFormatter.FormatOptions.EV_DIST);
+        string toId = GeometryFactory.GetFormatter().Format(to.PntId(), ValueFormatter.FormatOptions.EV_DIST);
         string computedText = GeometryFactory.GetFormatter().Format(computed);
         string expectedText = GeometryFactory.GetFormatter().Format(expected);
         string message = string.Format(App.Views.LocalizedStrings4.LocalizedText050(), fromId, toId, expectedText, computedText);
@@ -247,8 +247,8 @@ internal static partial class CalcTaskChecks
     {
         string computedText = GeometryFactory.GetFormatter().Format(computed);
         string expectedText = GeometryFactory.GetFormatter().Format(expected);
-        string fromId = GeometryFactory.GetFormatter().Format((IKeyedItem)from.PntId(), ValueFormatter.FormatOptions.EV_DIST);
-        string toId = GeometryFactory.GetFormatter().Format((IKeyedItem)to.PntId(), ValueFormatter.FormatOptions.EV_DIST);
+        string fromId = GeometryFactory.GetFormatter().Format(from.PntId(), ValueFormatter.FormatOptions.EV_DIST);
+        string toId = GeometryFactory.GetFormatter().Format(to.PntId(), ValueFormatter.FormatOptions.EV_DIST);
         string message = string.Format(App.Views.LocalizedStrings4.LocalizedText051(), fromId, toId, expectedText, computedText);
         CalcTaskChecks.ReportFailure(host, message);
         return (false);
@@ -292,7 +292,7 @@ internal static partial class CalcTaskChecks
         }
         Zalsatra.Core.BaseTypes.GAngle bearing;
         Zalsatra.Core.BaseTypes.GDistance distance;
-        if ((!GeometryOps.TryBearingAndDistance((IFullPointRecord)station, (IFullPointRecord)target, out bearing, out distance, CalcOptions.AVLB_NORMAL)))
+        if ((!GeometryOps.TryBearingAndDistance(station, target, out bearing, out distance, CalcOptions.AVLB_NORMAL)))
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR);
         }
@@ -308,7 +308,7 @@ internal static partial class CalcTaskChecks
     /// </summary>
     internal static CalcTaskChecks.CheckBackResult CheckTwoDistances(IDocumentHost host, Zalsatra.Core.BaseTypes.GPoint first, Zalsatra.Core.BaseTypes.GPoint second, Zalsatra.Core.BaseTypes.GDistance firstDistance, Zalsatra.Core.BaseTypes.GDistance secondDistance, Zalsatra.Core.BaseTypes.GPoint target)
     {
-        Zalsatra.Core.BaseTypes.GDistance distance = GeometryOps.Distance((IFullPointRecord)first, (IFullPointRecord)target);
+        Zalsatra.Core.BaseTypes.GDistance distance = GeometryOps.Distance(first, target);
         // A zero or insignificant distance means the target coincides with the reference point, so
         // this is treated as a calculation error rather than compared.
         if ((!distance.IsSignificant()))
@@ -319,7 +319,7 @@ internal static partial class CalcTaskChecks
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_FAILED);
         }
-        distance = GeometryOps.Distance((IFullPointRecord)second, (IFullPointRecord)target);
+        distance = GeometryOps.Distance(second, target);
         if ((!distance.IsSignificant()))
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR);
@@ -350,14 +350,14 @@ internal static partial class CalcTaskChecks
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_FAILED);
         }
-        distance = GeometryOps.Distance((IFullPointRecord)center, (IFullPointRecord)target);
+        distance = GeometryOps.Distance(center, target);
         if ((!CalcTaskChecks.CheckDistance(host, distance, radius, center, target)))
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_FAILED);
         }
         for (int index = 0; (index < 3); ++index)
         {
-            distance = GeometryOps.Distance((IFullPointRecord)center, (IFullPointRecord)circlePoints[index]);
+            distance = GeometryOps.Distance(center, circlePoints[index]);
             if ((!CalcTaskChecks.CheckDistance(host, distance, radius, center, circlePoints[index])))
             {
                 return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_FAILED);
@@ -432,7 +432,7 @@ internal static partial class CalcTaskChecks
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR);
         }
-        Zalsatra.Core.BaseTypes.GDistance targetDistance = GeometryOps.Distance(first, (IFullPointRecord)target);
+        Zalsatra.Core.BaseTypes.GDistance targetDistance = GeometryOps.Distance(first, target);
         bool sameDirection = false;
         // When the target coincides with first, its own bearing is undefined, so the base bearing
         // is used instead. The local x then comes out as about 0.
@@ -452,7 +452,7 @@ internal static partial class CalcTaskChecks
         }
         else
         {
-            if ((!GeometryOps.TryBearingAndDistance(first, (IFullPointRecord)target, out targetBearing, out targetDistance, CalcOptions.AVLB_EMODE_POINT)))
+            if ((!GeometryOps.TryBearingAndDistance(first, target, out targetBearing, out targetDistance, CalcOptions.AVLB_EMODE_POINT)))
             {
                 return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR);
             }
@@ -515,8 +515,8 @@ internal static partial class CalcTaskChecks
             {
                 local.SetYValue(-(double)offset);
             }
-            candidates[index] = transform.TransformPoint((IFullPointRecord)local, CalcOptions.AVLB_NORMAL);
-            distances[index] = GeometryOps.Distance((IFullPointRecord)candidates[index], check);
+            candidates[index] = transform.TransformPoint(local, CalcOptions.AVLB_NORMAL);
+            distances[index] = GeometryOps.Distance(candidates[index], check);
         }
         transform.ClearPoints();
         int nearest = 0;
@@ -545,7 +545,7 @@ internal static partial class CalcTaskChecks
     {
         Zalsatra.Core.BaseTypes.GAngle bearing;
         Zalsatra.Core.BaseTypes.GDistance distance;
-        if ((!GeometryOps.TryBearingAndDistance((IFullPointRecord)station, (IFullPointRecord)target, out bearing, out distance, CalcOptions.AVLB_EMODE_POINT)))
+        if ((!GeometryOps.TryBearingAndDistance(station, target, out bearing, out distance, CalcOptions.AVLB_EMODE_POINT)))
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR);
         }
@@ -605,7 +605,7 @@ internal static partial class CalcTaskChecks
             inverseOptions |= CalcOptions.AVLB_XP_ABPREC_SMALLUEXP;
         }
         inverseOptions |= CalcOptions.AVLB_XP_ABPREC_SMALLUROW;
-        Zalsatra.Core.BaseTypes.GPoint transformed = transform.TransformPoint((IFullPointRecord)point, inverseOptions);
+        Zalsatra.Core.BaseTypes.GPoint transformed = transform.TransformPoint(point, inverseOptions);
         if (transformed == null)
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR);
@@ -621,7 +621,7 @@ internal static partial class CalcTaskChecks
     {
         Zalsatra.Core.BaseTypes.GAngle bearing;
         Zalsatra.Core.BaseTypes.GDistance distance;
-        if ((!GeometryOps.TryBearingAndDistance((IFullPointRecord)first, (IFullPointRecord)target, out bearing, out distance, CalcOptions.AVLB_EMODE_POINT)))
+        if ((!GeometryOps.TryBearingAndDistance(first, target, out bearing, out distance, CalcOptions.AVLB_EMODE_POINT)))
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR);
         }
@@ -629,7 +629,7 @@ internal static partial class CalcTaskChecks
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_FAILED);
         }
-        if ((!GeometryOps.TryBearingAndDistance((IFullPointRecord)second, (IFullPointRecord)target, out bearing, out distance, CalcOptions.AVLB_EMODE_POINT)))
+        if ((!GeometryOps.TryBearingAndDistance(second, target, out bearing, out distance, CalcOptions.AVLB_EMODE_POINT)))
         {
             return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR);
         }
@@ -665,7 +665,7 @@ internal static partial class CalcTaskChecks
                 }
                 // The reading's slope distance is replaced by the station-to-point distance, so
                 // the check tests direction and height rather than the measured distance.
-                Zalsatra.Core.BaseTypes.GDistance distance = GeometryOps.Distance((IFullPointRecord)adjustment.GetStation(), (IFullPointRecord)adjustment.Observations[index].Point());
+                Zalsatra.Core.BaseTypes.GDistance distance = GeometryOps.Distance(adjustment.GetStation(), adjustment.Observations[index].Point());
                 if ((!distance.IsSignificant()))
                 {
                     return (CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR);

@@ -592,7 +592,7 @@ public sealed class CalibrationTransform
             {
                 continue;
             }
-            recorder.SetValue(ReportField.PntId, (IKeyedItem)pair.Point().PntId());
+            recorder.SetValue(ReportField.PntId, pair.Point().PntId());
             recorder.SetValue(ReportField.DiffX, pair.DifferencePoint.GetCoordinateA());
             recorder.SetValue(ReportField.DiffY, pair.DifferencePoint.GetCoordinateB());
             recorder.SetValue(ReportField.DiffXY, pair.CalculateDistanceError());

@@ -82,9 +82,9 @@ public sealed class CodeTableRegistry : ICodeResolver
 			GDataSource source = sender as GDataSource;
 			// Both checks run independently, so one source path shared by both tables reloads each
 			// of them.
-			if ((GPathCommonBase)source.GetPath() == (GPathCommonBase)GetCodeTable().GetSourcePath())
+			if (source.GetPath() == GetCodeTable().GetSourcePath())
 				GetCodeTable().Reload();
-			if ((GPathCommonBase)source.GetPath() == (GPathCommonBase)GetTypeTable().GetSourcePath())
+			if (source.GetPath() == GetTypeTable().GetSourcePath())
 				GetTypeTable().Reload();
 		}
 	}

@@ -1276,7 +1276,7 @@ internal sealed class CommandBindings
     {
         AppHost.OnExecutedCommand(s, e);
         // The dialog lists the records of the connected database's project; without it the list stays empty.
-        RecordSelectDialog dialog = new RecordSelectDialog(DatabaseManager.GetProjectManager(), (Zalsatra.Core.BaseTypes.GDbId)(string)null);
+        RecordSelectDialog dialog = new RecordSelectDialog(DatabaseManager.GetProjectManager(), (Zalsatra.Core.BaseTypes.GDbId)null);
         dialog.ShowDialog();
         // DialogResult is a nullable bool; only an explicit true (the dialog has opened the chosen
         // record) reloads the data store, so closing the dialog is treated as cancel.

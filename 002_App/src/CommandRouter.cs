@@ -110,7 +110,7 @@ internal class ProgressController : IStorageSession, IDisposable {
 			// Rounded percent of the range, e.g. min 0, max 200, position 101 gives 50.5 + 0.5, so
 			// 51. The bar is only redrawn when this whole percent changes, which keeps per-item
 			// updates from flooding the UI.
-			int p = (int)((double)(curVal - this.minimum) / (double)spread * 100 + 0.5);
+			int p = (int)((curVal - this.minimum) / (double)spread * 100 + 0.5);
 			if (p != this.lastPercent) {
 				this.dialog.ProgressIndicator.Value = curVal;
 				this.dialog.ProgressIndicator.Dispatcher.Invoke(new Func<double>(() => {

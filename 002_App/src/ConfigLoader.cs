@@ -142,7 +142,7 @@ public sealed class ConfigLoader
     }
     finally
     {
-      ((IDisposable)Settings).Dispose();
+            Settings.Dispose();
     }
     return true;
   }

@@ -37,7 +37,7 @@ public sealed class ContentDownloader : ProgressWorker
             // 50 done and 49 in the current file, (50+49+1)/200*100 gives 50. Min caps the result
             // at 100. A zero total divides by zero in double, and the resulting infinity or NaN is
             // then cast to int.
-            return Math.Min((int)((double)(this.TotalBytesDone() + this.CurrentFileBytes() + 1) / (double)(this.TotalFiles()) * 100d), 100);
+            return Math.Min((int)((this.TotalBytesDone() + this.CurrentFileBytes() + 1) / (double)(this.TotalFiles()) * 100d), 100);
         }
 
         public DownloadState() : base() { }

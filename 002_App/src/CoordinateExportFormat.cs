@@ -111,7 +111,7 @@ public sealed class CoordinateExportFormat : TextFormatBase, IPointValidator {
         if (!point.IsFixed()) {
             return null;
         }
-        string number = GetRule().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Raw);
+        string number = GetRule().Format(point.PntId(), ValueFormatter.FormatOptions.Raw);
         // Keeps the rightmost characters, then left-pads with zeros to the full width. For
         // example, width 8 and "123" give "00000123".
         TextFormatBase.Truncate(ref number, numberWidth, TextFormatBase.TruncateMode.Left);

@@ -116,7 +116,7 @@ public sealed class CoordinateExporter : ExporterBase, IPointValidator
 
     private string FormatAreaPoint(ViewContext context, GPoint point)
     {
-        string number = GetRule().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Short);
+        string number = GetRule().Format(point.PntId(), ValueFormatter.FormatOptions.Short);
         // Area numbers are right-aligned in 4 characters while plain point numbers are
         // left-aligned in 16.
         ExporterBase.FitToWidth(ref number, 4, ExporterBase.PadMode.AlignRight);
@@ -128,7 +128,7 @@ public sealed class CoordinateExporter : ExporterBase, IPointValidator
 
     private string FormatPoint(ViewContext context, GPoint point)
     {
-        string number = GetRule().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Short);
+        string number = GetRule().Format(point.PntId(), ValueFormatter.FormatOptions.Short);
         ExporterBase.FitToWidth(ref number, 16, ExporterBase.PadMode.AlignLeft);
         string line = string.Format(CacheDecoder.LookupString(1405720832), number, (double)point.GetCoordinateB(), (double)point.GetCoordinateA(), (double)point.GetCoordinateC());
         string code = point.GetCode().GetCode();
@@ -155,7 +155,7 @@ public sealed class CoordinateExporter : ExporterBase, IPointValidator
             }
             else
             {
-                Logger.Log(CacheDecoder.LookupString(1405720907), (object)context.GetData().GetBinding(), null, Logger.LogOptions.None);
+                Logger.Log(CacheDecoder.LookupString(1405720907), context.GetData().GetBinding(), null, Logger.LogOptions.None);
                 return false;
             }
             return true;
@@ -188,13 +188,13 @@ public sealed class CoordinateExporter : ExporterBase, IPointValidator
                 }
                 else
                 {
-                    Logger.Log(CacheDecoder.LookupString(1405720742), (object)context.GetData().GetBinding(), null, Logger.LogOptions.None);
+                    Logger.Log(CacheDecoder.LookupString(1405720742), context.GetData().GetBinding(), null, Logger.LogOptions.None);
                     return false;
                 }
                 return true;
             }
             // Records that are not GPoint are logged and fail the export.
-            Logger.Log(CacheDecoder.LookupString(1405720705), (object)data, null, Logger.LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405720705), data, null, Logger.LogOptions.None);
             return false;
         }
         // Formats other than header and record produce no text and count as success.

@@ -541,7 +541,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 		ViewerCommands.BeginSelection();
 		ViewerCommands.AddPoint(points.startPoint, ViewerCommands.LabelAlignment.green, default(ViewerCommands.LabelPlacement));
 		ViewerCommands.AddPoint(points.endPoint, ViewerCommands.LabelAlignment.green, default(ViewerCommands.LabelPlacement));
-		ViewerCommands.AddLine((IFullPointRecord)points.startPoint, (IFullPointRecord)points.endPoint, ViewerCommands.LabelAlignment.blue, default(ViewerCommands.LabelPlacement));
+		ViewerCommands.AddLine(points.startPoint, points.endPoint, ViewerCommands.LabelAlignment.blue, default(ViewerCommands.LabelPlacement));
 		ViewerCommands.EndSelection();
 	}
 
@@ -591,7 +591,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 		// the last run, which keeps repeated measurements on the same baseline cheap.
 		if (!GPoint.AreEqual(points.startPoint, lastStartPoint) || !GPoint.AreEqual(points.endPoint, lastEndPoint))
 		{
-			SetReference(new PointRecorder((IDocumentHost)this));
+			SetReference(new PointRecorder(this));
 			Calibration.options |= CalcOptions.forceFinish;
 			Calibration.points.ClearEntries();
 			PositionErrorInfo info = new PositionErrorInfo();
@@ -607,7 +607,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			info.SetPoint(points.endPoint.GetTypedItem());
 			// Example: start at (100, 200) and end at (130, 240) give a baseline of 50, so the end
 			// point maps to local (50, 0).
-			baseLength = GeometryOps.Distance((IFullPointRecord)points.startPoint, (IFullPointRecord)points.endPoint);
+			baseLength = GeometryOps.Distance(points.startPoint, points.endPoint);
 			info.Point().SetXValue((double)baseLength);
 			info.Point().SetYValue(0.0);
 			Calibration.points.InsertEntry(info, -1);
@@ -643,7 +643,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			}
 
 			GMeasData station = new GMeasData();
-			AppHost.GetMeasurementConverter().ApplyMeasurementData(station, (IFullPointRecord)points.startPoint);
+			AppHost.GetMeasurementConverter().ApplyMeasurementData(station, points.startPoint);
 			station.AddAttribute(DataObjectAttributes.Station);
 			station.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
 			station.anhd(new GDistance((double)Calibration.points[0].Point().GetCoordinateA()));
@@ -656,7 +656,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			}
 
 			GMeasData orientation = new GMeasData();
-			AppHost.GetMeasurementConverter().ApplyMeasurementData(orientation, (IFullPointRecord)points.endPoint);
+			AppHost.GetMeasurementConverter().ApplyMeasurementData(orientation, points.endPoint);
 			orientation.AddAttribute(DataObjectAttributes.Orientation);
 			orientation.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
 			orientation.anhd(new GDistance((double)Calibration.points[1].Point().GetCoordinateA()));
@@ -666,7 +666,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 				return false;
 			}
 
-			GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetSourceDataSource(), default(GDataSourceCursor.eOptions), (DataSourceIndex)null);
+			GDataSourceCursor cursor = new GDataSourceCursor(GetSourceDataSource(), default(GDataSourceCursor.eOptions), null);
 			// A source kind above zero restricts the walk to selected records.
 			if (GetSourceDataSource().GetKind() > 0)
 			{
@@ -681,7 +681,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 					break;
 				}
 
-				if (GPntId.AreEqual(record.GetId(), (IKeyedItem)points.startPoint.PntId()) || GPntId.AreEqual(record.GetId(), (IKeyedItem)points.endPoint.PntId()))
+				if (GPntId.AreEqual(record.GetId(), points.startPoint.PntId()) || GPntId.AreEqual(record.GetId(), points.endPoint.PntId()))
 				{
 					continue;
 				}

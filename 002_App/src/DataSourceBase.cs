@@ -136,6 +136,6 @@ public abstract class DataSourceBase : DataSourceView
         {
             return editor.LineCount;
         }
-        return (int)GetDataSource().CountItems(DataScope.Visible);
+        return GetDataSource().CountItems(DataScope.Visible);
     }
 }

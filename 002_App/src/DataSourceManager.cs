@@ -1208,7 +1208,7 @@ public sealed partial class DataSourceManager
     public static DataSourceContext FindDefaultSettings(FileHandle file)
     {
         // Returns the provider's context unchanged, and null when none matches.
-        DataSourceContext context = ((IRepository)new DefaultSettingsProvider()).CreateAnchor(file);
+        DataSourceContext context = new DefaultSettingsProvider().CreateAnchor(file);
         if (context != null)
         {
             return context;
@@ -1226,7 +1226,7 @@ public sealed partial class DataSourceManager
         {
             return null;
         }
-        foreach (ArchiveEntry entry in ((IRepository)new DefaultSettingsProvider()).GetItems())
+        foreach (ArchiveEntry entry in new DefaultSettingsProvider().GetItems())
         {
             if (entry.GetContentsType() == contentsType)
             {

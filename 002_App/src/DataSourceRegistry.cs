@@ -113,7 +113,7 @@ internal sealed class DataSourceRegistry : PointValidatorBase, IPointValidator
         }
         finally
         {
-            ((IDisposable)logd).Dispose();
+            logd.Dispose();
         }
     }
 }

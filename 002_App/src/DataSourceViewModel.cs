@@ -122,8 +122,8 @@ public abstract class DataSourceViewModel : DataSourceView
 		// Načtení záznamů.
 		viewer.InitializeScrollRange();
 
-		// Nastaví, aby potom po stisku kursorů hned mohl posouvat záznamy.
-		((System.Windows.UIElement)viewer.GetGridControl()).Focus();
+        // Nastaví, aby potom po stisku kursorů hned mohl posouvat záznamy.
+        viewer.GetGridControl().Focus();
 
 		this.UpdateStatusCounts();
 		this.RefreshStatus();
@@ -303,7 +303,7 @@ public abstract class DataSourceViewModel : DataSourceView
 		}
 		finally
 		{
-			((System.IDisposable)dView).Dispose();
+            dView.Dispose();
 		}
 
 		// Closes the last block, which no later station record closes.

@@ -199,7 +199,7 @@ public static partial class DatabaseManager
                     result = true;
                 }
             } finally {
-                ((IDisposable)fileHandle).Dispose();
+                fileHandle.Dispose();
             }
             return result;
         }

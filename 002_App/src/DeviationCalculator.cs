@@ -15,8 +15,8 @@ public static class DeviationCalculator
                 // The bearing output is stored only when the calculation succeeds; otherwise the
                 // old value is kept.
                 if (GeometryOps.TryBearingAndDistance(
-                    (IPointGeometryView)from.Point().GetPrimaryGeometry(),
-                    (IPointGeometryView)to.Point().GetPrimaryGeometry(),
+                    from.Point().GetPrimaryGeometry(),
+                    to.Point().GetPrimaryGeometry(),
                     out GAngle bearing, out GDistance distance, CalcOptions.None))
                 {
                     direction.SetAngleB(bearing);
@@ -31,8 +31,8 @@ public static class DeviationCalculator
             if (from != null && to != null)
             {
                 pair.SetSecondDistance(GeometryOps.Distance(
-                    (IPointGeometryView)from.Point().GetPrimaryGeometry(),
-                    (IPointGeometryView)to.Point().GetPrimaryGeometry()));
+                    from.Point().GetPrimaryGeometry(),
+                    to.Point().GetPrimaryGeometry()));
             }
         }
 

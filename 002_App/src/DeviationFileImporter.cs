@@ -113,7 +113,7 @@ internal sealed class DeviationFileImporter
                     if (projectPoint == null || !projectPoint.AllVisible)
                         continue;
 
-                    recorder.SetValue(DeviationField.PntId, (IKeyedItem)filePoint.Point().PntId());
+                    recorder.SetValue(DeviationField.PntId, filePoint.Point().PntId());
                     recorder.SetValue(DeviationField.XRef, filePoint.Point().GetCoordinateA());
                     recorder.SetValue(DeviationField.YRef, filePoint.Point().GetCoordinateB());
                     recorder.SetValue(DeviationField.ZRef, filePoint.Point().GetCoordinateC());
@@ -131,8 +131,8 @@ internal sealed class DeviationFileImporter
                         ReportBuilder2.WriteNumberCell(recorder, DeviationField.Dy, dy * 1000d);
 
                         if (GeometryOps.TryBearingAndDistance(
-                            (IPointGeometryView)filePoint.Point().GetActiveGeometry(),
-                            (IPointGeometryView)projectPoint.Geometry,
+                            filePoint.Point().GetActiveGeometry(),
+                            projectPoint.Geometry,
                             out GAngle bearing, out GDistance distance, CalcOptions.Planar))
                         {
                             ReportBuilder2.WriteDistanceCell(recorder, DeviationField.Dp, (GDistance)((double)distance * 1000d));

@@ -21,7 +21,7 @@ internal sealed class DimensionTool : DrawingElement {
 	/// line, and points 2 and 3 define the second.
 	/// </summary>
 	protected override void OnRefreshed() {
-		this.Input.Points = new Zalsatra.Core.BaseTypes.GPoint[(int)(4)];
+		this.Input.Points = new Zalsatra.Core.BaseTypes.GPoint[4];
 		for (int i = 0; i < 4; i++) {
 			this.Input.Points[i] = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
 		}
@@ -63,7 +63,7 @@ internal sealed class DimensionTool : DrawingElement {
 		}
 		// The corners are typed copies of the input points, so the perpendicular offsets move the
 		// copies and leave the user's points untouched.
-		this.Output.Corners = new Zalsatra.Core.BaseTypes.GPoint[(int)(4)];
+		this.Output.Corners = new Zalsatra.Core.BaseTypes.GPoint[4];
 		for (int i = 0; i < 4; i++) {
 			this.Output.Corners[i] = this.Input.Points[i].GetTypedItem();
 		}
@@ -118,15 +118,15 @@ internal sealed class DimensionTool : DrawingElement {
 		ViewerCommands.AddPoint(this.Input.Points[2], ViewerCommands.LabelAlignment.ByUserRequest, ViewerCommands.LabelPlacement.None);
 		ViewerCommands.AddPoint(this.Input.Points[3], ViewerCommands.LabelAlignment.ByUserRequest, ViewerCommands.LabelPlacement.None);
 		ViewerCommands.AddPoint(this.Output.Origin, ViewerCommands.LabelAlignment.HighPriority, ViewerCommands.LabelPlacement.None);
-		ViewerCommands.AddLine((IFullPointRecord)this.Input.Points[0], (IFullPointRecord)this.Input.Points[1], ViewerCommands.LabelAlignment.ByUserRequest, ViewerCommands.LabelPlacement.None);
-		ViewerCommands.AddLine((IFullPointRecord)this.Input.Points[2], (IFullPointRecord)this.Input.Points[3], ViewerCommands.LabelAlignment.ByUserRequest, ViewerCommands.LabelPlacement.None);
+		ViewerCommands.AddLine(this.Input.Points[0], this.Input.Points[1], ViewerCommands.LabelAlignment.ByUserRequest, ViewerCommands.LabelPlacement.None);
+		ViewerCommands.AddLine(this.Input.Points[2], this.Input.Points[3], ViewerCommands.LabelAlignment.ByUserRequest, ViewerCommands.LabelPlacement.None);
 		// Offset lines are drawn only for non-zero distances. With a zero distance they match the
 		// input lines already drawn above.
 		if (this.Input.FirstDistance.IsSignificant()) {
-			ViewerCommands.AddLine((IFullPointRecord)this.Output.Corners[0], (IFullPointRecord)this.Output.Corners[1], ViewerCommands.LabelAlignment.SnappedPointLowPriority, ViewerCommands.LabelPlacement.Overshadowed);
+			ViewerCommands.AddLine(this.Output.Corners[0], this.Output.Corners[1], ViewerCommands.LabelAlignment.SnappedPointLowPriority, ViewerCommands.LabelPlacement.Overshadowed);
 		}
 		if (this.Input.SecondDistance.IsSignificant()) {
-			ViewerCommands.AddLine((IFullPointRecord)this.Output.Corners[2], (IFullPointRecord)this.Output.Corners[3], ViewerCommands.LabelAlignment.SnappedPointLowPriority, ViewerCommands.LabelPlacement.Overshadowed);
+			ViewerCommands.AddLine(this.Output.Corners[2], this.Output.Corners[3], ViewerCommands.LabelAlignment.SnappedPointLowPriority, ViewerCommands.LabelPlacement.Overshadowed);
 		}
 		ViewerCommands.EndSelection();
 		return true;

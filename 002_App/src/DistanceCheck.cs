@@ -227,7 +227,7 @@ internal sealed class DistanceCheck : DrawingElement
     {
         if (this.Rows.GetCount() > 1)
         {
-            this.SetReference(new PointRecorder((IDocumentHost)this));
+            this.SetReference(new PointRecorder(this));
             this.GetReference().BeginRecord(Messages.Message043());
             this.GetReference().TryWriteRow((ColumnDescriptor)Messages.Message044(), null);
             this.GetReference().SetFieldKind(DistanceCheck.ChainColumn.PointId, ColumnKind.PntId, null);
@@ -271,7 +271,7 @@ internal sealed class DistanceCheck : DrawingElement
                 {
                     // Leg length from the previous point to this one, e.g. (0,0) to (30,40) gives
                     // 50.
-                    this.Rows.GetRow(i).CalculatedDistance = GeometryOps.Distance((IFullPointRecord)this.Rows.GetRow(i - 1).Point(), (IFullPointRecord)this.Rows.GetRow(i).Point());
+                    this.Rows.GetRow(i).CalculatedDistance = GeometryOps.Distance(this.Rows.GetRow(i - 1).Point(), this.Rows.GetRow(i).Point());
                     // A measured value that is not significant is replaced by an empty distance,
                     // so the IsReady tests below treat it as not measured.
                     if (!this.Rows.GetRow(i).MeasuredDistance.IsSignificant())
@@ -328,14 +328,14 @@ internal sealed class DistanceCheck : DrawingElement
                             if (item.ComparePrimaryMagnitude())
                             {
                                 this.GetReference().WriteBlankLines(1);
-                                this.GetReference().WriteRaw(item.GetDisplayName(), (ActionMode)0);
+                                this.GetReference().WriteRaw(item.GetDisplayName(), 0);
                             }
                         }
                     }
                 }
                 // The point is written for every row, including row 0, so the listing shows the
                 // full chain; distance columns are filled only from the second row on.
-                this.GetReference().AddMeasurement((IFullPointRecord)this.Rows.GetRow(i).Point(), (SurveyTable.UpdateMode)0);
+                this.GetReference().AddMeasurement(this.Rows.GetRow(i).Point(), 0);
                 if (i > 0)
                 {
                     this.GetReference().SetValue(DistanceCheck.ChainColumn.DistanceFromCoordinates, this.Rows.GetRow(i).CalculatedDistance);
@@ -366,18 +366,18 @@ internal sealed class DistanceCheck : DrawingElement
             // The rule set is attached to the element even when empty; the request is only raised
             // when it holds matching items.
             this.AddItems(rules);
-            if (rules.HasMatching((DimensionOwner)0, (DimensionKind)0))
+            if (rules.HasMatching(0, 0))
             {
                 AppHost.ProcessRequest(this, rules);
             }
             if (!AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
             {
-                this.GetReference().WriteRaw(Messages.Message052(), (ActionMode)0);
+                this.GetReference().WriteRaw(Messages.Message052(), 0);
             }
             ViewerCommands.BeginSelection();
             // Rows are drawn as one polyline in list order, matching the order the legs were
             // computed in.
-            ViewerCommands.AddPolyline((EntryCollection)this.Rows, (ViewerCommands.LabelAlignment)0, (ViewerCommands.LabelPlacement)0);
+            ViewerCommands.AddPolyline(Rows, 0, 0);
             ViewerCommands.EndSelection();
             if (AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
             {
@@ -386,7 +386,7 @@ internal sealed class DistanceCheck : DrawingElement
                     GPntPrec defaultPrecision = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().sno().DefaultPrecision);
                     this.GetReference().WriteFormatted(Messages.Message046(), new string[] { defaultPrecision.ToString() });
                 }
-                this.ApplyAnnotations(rules, (DimensionKind)1, (ValidationFlags)0);
+                this.ApplyAnnotations(rules, (DimensionKind)1, 0);
             }
         }
         this.SetPhase((DrawingElement.CalcResult)1);
@@ -406,18 +406,18 @@ internal sealed class DistanceCheck : DrawingElement
             bool flag = false;
             for (int j = i + 1; j < this.Rows.GetCount(); j++)
             {
-                if (GPntId.AreEqual((IKeyedItem)this.Rows.GetRow(i).Point().PntId(), (IKeyedItem)this.Rows.GetRow(j).Point().PntId()) && GPntId.AreEqual((IKeyedItem)this.Rows.GetRow(i).EndPoint.PntId(), (IKeyedItem)this.Rows.GetRow(j).EndPoint.PntId()))
+                if (GPntId.AreEqual(this.Rows.GetRow(i).Point().PntId(), this.Rows.GetRow(j).Point().PntId()) && GPntId.AreEqual(this.Rows.GetRow(i).EndPoint.PntId(), this.Rows.GetRow(j).EndPoint.PntId()))
                 {
                     flag = true;
                 }
-                if (GPntId.AreEqual((IKeyedItem)this.Rows.GetRow(i).Point().PntId(), (IKeyedItem)this.Rows.GetRow(j).EndPoint.PntId()) && GPntId.AreEqual((IKeyedItem)this.Rows.GetRow(i).EndPoint.PntId(), (IKeyedItem)this.Rows.GetRow(j).Point().PntId()))
+                if (GPntId.AreEqual(this.Rows.GetRow(i).Point().PntId(), this.Rows.GetRow(j).EndPoint.PntId()) && GPntId.AreEqual(this.Rows.GetRow(i).EndPoint.PntId(), this.Rows.GetRow(j).Point().PntId()))
                 {
                     flag = true;
                 }
                 if (flag)
                 {
-                    string str = string.Format(Messages.Message049(), this.GetReference().GetTranslator().Format((IKeyedItem)this.Rows.GetRow(i).Point().PntId(), (ValueFormatter.FormatOptions)1).Trim(), this.GetReference().GetTranslator().Format((IKeyedItem)this.Rows.GetRow(i).EndPoint.PntId(), (ValueFormatter.FormatOptions)1).Trim());
-                    AppHost.ShowErrorMessage((LogLevel3)4, str, null, null, (MessageOptions)0);
+                    string str = string.Format(Messages.Message049(), this.GetReference().GetTranslator().Format(this.Rows.GetRow(i).Point().PntId(), (ValueFormatter.FormatOptions)1).Trim(), this.GetReference().GetTranslator().Format(this.Rows.GetRow(i).EndPoint.PntId(), (ValueFormatter.FormatOptions)1).Trim());
+                    AppHost.ShowErrorMessage((LogLevel3)4, str, null, null, 0);
                 }
             }
         }
@@ -430,7 +430,7 @@ internal sealed class DistanceCheck : DrawingElement
     /// </summary>
     private bool CheckPointPairs()
     {
-        this.SetReference(new PointRecorder((IDocumentHost)this));
+        this.SetReference(new PointRecorder(this));
         this.GetReference().TryWriteRow((ColumnDescriptor)Messages.Message048(), null);
         this.GetReference().SetFieldKind(DistanceCheck.TwoPointColumn.Point1Id, ColumnKind.PntId, null);
         this.GetReference().SetFieldKind(DistanceCheck.TwoPointColumn.Point2Id, ColumnKind.PntId, null);
@@ -492,7 +492,7 @@ internal sealed class DistanceCheck : DrawingElement
                 // −1 means no tolerance was found; it ends up as an empty tolerance and the row is
                 // left out of the statistics.
                 double tolerance = -1;
-                row.CalculatedDistance = GeometryOps.Distance((IFullPointRecord)row.Point(), (IFullPointRecord)row.EndPoint);
+                row.CalculatedDistance = GeometryOps.Distance(row.Point(), row.EndPoint);
                 if (!row.MeasuredDistance.IsSignificant())
                 {
                     row.MeasuredDistance = new GDistance();
@@ -571,8 +571,8 @@ internal sealed class DistanceCheck : DrawingElement
                         evaluated++;
                     }
                 }
-                this.GetReference().SetValue(DistanceCheck.TwoPointColumn.Point1Id, (IKeyedItem)row.Point().PntId());
-                this.GetReference().SetValue(DistanceCheck.TwoPointColumn.Point2Id, (IKeyedItem)row.EndPoint.PntId());
+                this.GetReference().SetValue(DistanceCheck.TwoPointColumn.Point1Id, row.Point().PntId());
+                this.GetReference().SetValue(DistanceCheck.TwoPointColumn.Point2Id, row.EndPoint.PntId());
                 this.GetReference().SetValue(DistanceCheck.TwoPointColumn.DistCalculated, row.CalculatedDistance);
                 if (row.MeasuredDistance.IsReady())
                 {
@@ -612,7 +612,7 @@ internal sealed class DistanceCheck : DrawingElement
             this.GetReference().WriteBlankLines(1);
             if (!AppHost.GetUserSettings().GetToleranceCheckSettings().CheckTolerances)
             {
-                this.GetReference().WriteRaw(Messages.Message052(), (ActionMode)0);
+                this.GetReference().WriteRaw(Messages.Message052(), 0);
             }
             else
             {
@@ -635,7 +635,7 @@ internal sealed class DistanceCheck : DrawingElement
                 // Largest absolute difference among evaluated rows only; stays 0 when none were
                 // evaluated.
                 summary.AddEntry(Messages.Message057(), this.GetReference().GetTranslator().Format(maxDifference), DataType.Distance, (CellFlags)2);
-                this.GetReference().ApplyLayout(summary, (FormatOptions)0);
+                this.GetReference().ApplyLayout(summary, 0);
                 this.GetReference().WriteBlankLines(1);
                 if (this.Settings.UseDefaultPrecision())
                 {
@@ -647,9 +647,9 @@ internal sealed class DistanceCheck : DrawingElement
             // EndPoint set.
             foreach (PointRecord5 entry in this.Rows.GetEntries())
             {
-                ViewerCommands.AddPoint(entry.Point(), (ViewerCommands.LabelAlignment)0, (ViewerCommands.LabelPlacement)0);
-                ViewerCommands.AddPoint(((DistanceCheck.DistanceRow)entry).EndPoint, (ViewerCommands.LabelAlignment)0, (ViewerCommands.LabelPlacement)0);
-                ViewerCommands.AddLine((IFullPointRecord)entry.Point(), (IFullPointRecord)((DistanceCheck.DistanceRow)entry).EndPoint, (ViewerCommands.LabelAlignment)0, (ViewerCommands.LabelPlacement)0);
+                ViewerCommands.AddPoint(entry.Point(), 0, 0);
+                ViewerCommands.AddPoint(((DistanceCheck.DistanceRow)entry).EndPoint, 0, 0);
+                ViewerCommands.AddLine(entry.Point(), ((DistanceRow)entry).EndPoint, 0, 0);
             }
             ViewerCommands.EndSelection();
         }
@@ -665,8 +665,8 @@ internal sealed class DistanceCheck : DrawingElement
     private DistanceCheck.DistanceRow CreateRow(string line)
     {
         DistanceCheck.DistanceRow row = new DistanceCheck.DistanceRow();
-        row.SetPoint(new GPoint((GDataObject.CreationOptions)0));
-        row.EndPoint = new GPoint((GDataObject.CreationOptions)0);
+        row.SetPoint(new GPoint(0));
+        row.EndPoint = new GPoint(0);
         ParameterBag values = IniFile.ParseRow(line, null);
         for (int i = 0; i < values.GetCount(); i++)
         {
@@ -877,12 +877,12 @@ internal sealed class DistanceCheck : DrawingElement
                                 // Entries are cast to DistanceRow and EndPoint is read, so saving
                                 // expects pair rows.
                                 DistanceCheck.DistanceRow row = this.Rows.GetEntries()[i] as DistanceCheck.DistanceRow;
-                                string s = string.Format(CacheDecoder.LookupString(1405701071), new object[] { GeometryFactory.xke().Format((IKeyedItem)row.Point().PntId(), (ValueFormatter.FormatOptions)1), GeometryFactory.xke().Format(row.Point().GetCoordinateA()), GeometryFactory.xke().Format(row.Point().GetCoordinateB()) });
+                                string s = string.Format(CacheDecoder.LookupString(1405701071), new object[] { GeometryFactory.xke().Format(row.Point().PntId(), (ValueFormatter.FormatOptions)1), GeometryFactory.xke().Format(row.Point().GetCoordinateA()), GeometryFactory.xke().Format(row.Point().GetCoordinateB()) });
                                 if (ValidationRules.IsPrecisionSet(row.Point().GetPrecision()))
                                 {
                                     s = string.Concat(s, string.Format(CacheDecoder.LookupString(1405700908), row.Point().GetPrecision()));
                                 }
-                                string str = string.Format(CacheDecoder.LookupString(1405700925), new object[] { GeometryFactory.xke().Format((IKeyedItem)row.EndPoint.PntId(), (ValueFormatter.FormatOptions)1), GeometryFactory.xke().Format(row.EndPoint.GetCoordinateA()), GeometryFactory.xke().Format(row.EndPoint.GetCoordinateB()) });
+                                string str = string.Format(CacheDecoder.LookupString(1405700925), new object[] { GeometryFactory.xke().Format(row.EndPoint.PntId(), (ValueFormatter.FormatOptions)1), GeometryFactory.xke().Format(row.EndPoint.GetCoordinateA()), GeometryFactory.xke().Format(row.EndPoint.GetCoordinateB()) });
                                 if (ValidationRules.IsPrecisionSet(row.EndPoint.GetPrecision()))
                                 {
                                     str = string.Concat(str, string.Format(CacheDecoder.LookupString(1405700867), row.EndPoint.GetPrecision()));
@@ -1012,7 +1012,7 @@ internal sealed class DistanceCheck : DrawingElement
 
         private SelectionState customPrecision;
 
-        public GPoint ReferencePoint = new GPoint((GDataObject.CreationOptions)0);
+        public GPoint ReferencePoint = new GPoint(0);
 
         public CalcSettings()
         {

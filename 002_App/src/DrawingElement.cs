@@ -202,7 +202,7 @@ public class DrawingElement : ElementHost
 		    bool r = ProcessCore( l );
 		    if ( GetPhase() == CalcResult.Running )
 		    {
-			    Logger.Log( MessageTexts.ProcessIncomplete, this, (Exception)(null), Logger.LogOptions.Silent );
+			    Logger.Log( MessageTexts.ProcessIncomplete, this, null, Logger.LogOptions.Silent );
 		    }
 		    return r;
 	    }
@@ -224,7 +224,7 @@ public class DrawingElement : ElementHost
             GetChildren().Add( i );
             if( i.ComparePrimaryMagnitude())
             {
-                AddLine( (ItemBinding)i );
+                AddLine(i);
             }
         }
     }
@@ -501,7 +501,7 @@ public static class MapTiles
 	    }
 	    BoundingFilter t = new BoundingFilter();
 	    t.SetPointIndex(b);
-	    t.SetReferenceFrame( FindGridCell((IFullPointRecord)l, GetGrid()));
+	    t.SetReferenceFrame( FindGridCell(l, GetGrid()));
 	    // No grid cell contains the point, so the bounds are zeroed and the label is marked
 	    // disabled; the indexes below are still computed from the coordinates.
 	    if ( t.GetReferenceFrame() == null )

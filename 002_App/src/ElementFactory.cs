@@ -105,7 +105,7 @@ public sealed class ElementFactory
 		case global::ElementKind.ELEM_BLOSS:
 			return new global::BlossElement();
 		default:
-			global::Logger.Log(global::CacheDecoder.LookupString(1405804695), (object)kind, null, global::Logger.LogOptions.None);
+			global::Logger.Log(global::CacheDecoder.LookupString(1405804695), kind, null, global::Logger.LogOptions.None);
 			return null;
 		}
 	}

@@ -169,7 +169,7 @@ public class EntryCollection
     {
         for (int i = 0; i < GetEntries().Count; i++)
         {
-            if (GPntId.AreEqual((IKeyedItem)GetEntries()[i].Point().PntId(), (IKeyedItem)entry.Point().PntId()))
+            if (GPntId.AreEqual(GetEntries()[i].Point().PntId(), entry.Point().PntId()))
             {
                 return i;
             }
@@ -181,7 +181,7 @@ public class EntryCollection
     {
         for (int i = start; i < GetEntries().Count; i++)
         {
-            if (GPntId.AreEqual((IKeyedItem)GetEntries()[i].Point().PntId(), (IKeyedItem)pntId))
+            if (GPntId.AreEqual(GetEntries()[i].Point().PntId(), pntId))
             {
                 return i;
             }

@@ -118,7 +118,7 @@ public sealed class ExportService
     /// </summary>
     public bool WriteFlatRecords(ViewContext _Context, FileHandle _File)
     {
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)_Context.GetLayout().GetDataSource(), GDataSourceCursor.eOptions.eOptions_none, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor(_Context.GetLayout().GetDataSource(), GDataSourceCursor.eOptions.eOptions_none, null);
         if ((_Context.GetLayout().GetContainer() & ContentBox.Selected) != 0)
         {
             cursor.AddSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -208,7 +208,7 @@ public sealed class ExportService
     /// </summary>
     public bool WriteGroupedRecords(ViewContext _Context, FileHandle _File)
     {
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)_Context.GetLayout().GetDataSource(), GDataSourceCursor.eOptions.eOptions_none, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor(_Context.GetLayout().GetDataSource(), GDataSourceCursor.eOptions.eOptions_none, null);
         AttributeFilter section = AttributeFilter.None;
         while (cursor.Next())
         {
@@ -393,7 +393,7 @@ public sealed class ExportService
                     if (context.GetProgress() != null)
                     {
                         context.GetProgress().SetTitle(string.Format(MessageResources2.ExportingFormat(), file.GetFileName()));
-                        context.GetProgress().SetRange(0L, (long)context.GetLayout().GetSortIndex());
+                        context.GetProgress().SetRange(0L, context.GetLayout().GetSortIndex());
                         context.GetProgress().SetStatusKind(StatusTypes.StatusKind.Generic);
                     }
                     // PerFile leaves all output to the writer's CanValidate; PerObject writes a

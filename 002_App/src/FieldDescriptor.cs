@@ -145,7 +145,7 @@ public class FieldDescriptor {
 	/// Builds a pattern list in parentheses and a ';'-joined mask list. Example: masks ".txt" and
 	/// ".csv" give the list "*.txt;*.csv". Segments must be set, or the foreach throws.
 	/// </summary>
-	[Marker((byte)(2))]public void BuildSignature(string projectName) {
+	[Marker(2)]public void BuildSignature(string projectName) {
 		System.Text.StringBuilder pattern = new System.Text.StringBuilder();
 		System.Text.StringBuilder list = new System.Text.StringBuilder();
 		foreach (FileExtension extension in this.GetSegments()) {

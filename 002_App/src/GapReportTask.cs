@@ -24,14 +24,14 @@ public sealed partial class GapReportTask : SourceSearchBase
     {
         if (kind == RangeKind.Points)
         {
-            GetReference().SetValue(ReportField.PntIdStart, (IKeyedItem)first);
-            GetReference().SetValue(ReportField.PntIdEnd, (IKeyedItem)last);
+            GetReference().SetValue(ReportField.PntIdStart, first);
+            GetReference().SetValue(ReportField.PntIdEnd, last);
             GetReference().SetValue(ReportField.PointsCount, count);
         }
         else
         {
-            GetReference().SetValue(ReportField.GapStart, (IKeyedItem)first);
-            GetReference().SetValue(ReportField.GapEnd, (IKeyedItem)last);
+            GetReference().SetValue(ReportField.GapStart, first);
+            GetReference().SetValue(ReportField.GapEnd, last);
             GetReference().SetValue(ReportField.GapSize, count);
         }
         GetReference().FlushRecords(null);
@@ -45,12 +45,12 @@ public sealed partial class GapReportTask : SourceSearchBase
         if (GetPrimarySource().CountItems(DataScope.All) < 2)
             return false;
         if (GetReference() == null)
-            SetReference(new PointRecorder((IDocumentHost)this));
+            SetReference(new PointRecorder(this));
 
         ItemRegistry.Upsert(GetReference());
         GetReference().BeginRecord(ResourceStrings8.GetGapReportTitle());
         GetReference().WriteFormatted(ResourceStrings8.GetGapReportSource(),
-            new string[] { GetReference().GetTranslator().Format((IFileLocator)GetPrimarySource()) });
+            new string[] { GetReference().GetTranslator().Format(GetPrimarySource()) });
         GetReference().WriteBlankLines(1);
         GetReference().TryWriteRow((ColumnDescriptor)ResourceStrings8.GetGapReportColumns(), null);
         GetReference().SetFieldKind(ReportField.PntIdStart, ColumnKind.PntId, null);
@@ -85,7 +85,7 @@ public sealed partial class GapReportTask : SourceSearchBase
 
         DataSourceIndex index = GetPrimarySource().CreateIndex(DataType.CompleteNum);
         var cursor = new GDataSourceCursor(
-            (IFileLocator)GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, index);
+            GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, index);
         while (cursor.SkipForward())
         {
             // Points are walked in complete-number order, so a range is a run of consecutive

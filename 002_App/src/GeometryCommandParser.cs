@@ -114,7 +114,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 	private void PrintWarningOfUsedPos(GPntId strNumber)
 	{
 		SelectCurrentLine();
-		GetReference().WriteRaw(String.Format(Messages.Message139(), outputFormatter.Format((IKeyedItem)strNumber, ValueFormatter.FormatOptions.Full)), ActionMode.None);
+		GetReference().WriteRaw(String.Format(Messages.Message139(), outputFormatter.Format(strNumber, ValueFormatter.FormatOptions.Full)), ActionMode.None);
 		GetReference().WriteBlankLines(1);
 	}
 
@@ -231,7 +231,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		GetReference().WriteRaw(strHeader, ActionMode.None);
 		GetReference().WriteRaw(ruler, ActionMode.None);
 		TextTable record = new TextTable();
-		record.AddEntry(Messages.Message134(), outputFormatter.Format((IFileLocator)GetDataSource()), DataType.Unset, CellFlags.None);
+		record.AddEntry(Messages.Message134(), outputFormatter.Format(GetDataSource()), DataType.Unset, CellFlags.None);
 		GetReference().WriteRaw(ruler, ActionMode.None);
 		// Header lines are the single-field lines before the first multi-field line. That first
 		// multi-field line stays in parameters as the first command line.
@@ -388,7 +388,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		bool firstLine = true;
 		currentOrthoAttributes = new OffsetPointTool();
 		currentOrthoAttributes.SetParent(this);
-		((ElementHost)currentOrthoAttributes).SetFlags(((ElementHost)currentOrthoAttributes).GetFlags() | ElementFlags.Subtask);
+        currentOrthoAttributes.SetFlags(((ElementHost)currentOrthoAttributes).GetFlags() | ElementFlags.Subtask);
 		DisplayCurrentLine(currentOrthoAttributes);
 		adjustingPoint = new GPoint(GDataObject.CreationOptions.None);
 		// The first pass uses the command line itself, and later lines are read in. The reference
@@ -431,7 +431,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 			{
 				if (MathUtil.IsNearZero((double)currentOrthoAttributes.Calibration.points[ix].ReferencePoint.GetCoordinateA(), MetricTolerance))
 				{
-					GDistance dY = GeometryOps.Distance((IFullPointRecord)currentOrthoAttributes.Calibration.points[ix].Point(), (IFullPointRecord)currentOrthoAttributes.Calibration.points[0].Point());
+					GDistance dY = GeometryOps.Distance(currentOrthoAttributes.Calibration.points[ix].Point(), currentOrthoAttributes.Calibration.points[0].Point());
 					currentOrthoAttributes.Calibration.points[ix].ReferencePoint.SetXValue((double)dY);
 				}
 				else
@@ -742,7 +742,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		// A secondary data source takes the points in preference to the main point store.
 		if (GetSecondaryDataSource() != null)
 			return GetSecondaryDataSource().AddObject(point, null, GDataSource.SourceKind.Default, null);
-		return AppHost.GetMessageHub().StoreCoordinate(point, (CoordinateContext)null, this, (KeyBinding2)null, (IScope)null);
+		return AppHost.GetMessageHub().StoreCoordinate(point, null, this, null, null);
 	}
 
 	private bool MakeProjectedPoint(TextParser parameters, KeyBinding2 selection)
@@ -895,13 +895,13 @@ internal sealed class GeometryCommandParser : DrawingElement
 			newPoint.SetPntId(newId);
 			ViewerCommands.AddPoint(projection.Input.BasePoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
 			ViewerCommands.AddPoint(projection.Input.TargetPoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
-			ViewerCommands.AddLine((IFullPointRecord)projection.Input.BasePoint, (IFullPointRecord)projection.Input.TargetPoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddLine(projection.Input.BasePoint, projection.Input.TargetPoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
 			ViewerCommands.AddPoint(referencePoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
 			if (mode >= 4)
 				ViewerCommands.AddPoint(secondPoint, ViewerCommands.LabelAlignment.Reference, ViewerCommands.LabelPlacement.Auto);
 			ViewerCommands.AddPoint(newPoint, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Auto);
-			GDistance shift = GeometryOps.Distance((IFullPointRecord)referencePoint, (IFullPointRecord)newPoint);
-			GDistance baseLength = GeometryOps.Distance((IFullPointRecord)projection.Input.BasePoint, (IFullPointRecord)projection.Input.TargetPoint);
+			GDistance shift = GeometryOps.Distance(referencePoint, newPoint);
+			GDistance baseLength = GeometryOps.Distance(projection.Input.BasePoint, projection.Input.TargetPoint);
 			computedCount++;
 			if (mode == 1)
 			{
@@ -1275,7 +1275,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 		double offsetDifference = (double)(endOffset - startOffset - (GDistance)skippedLength);
 		if (!MathUtil.IsNearZero(offsetDifference, MetricTolerance))
 		{
-			if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)start, (IFullPointRecord)end, out GAngle bearing, out GDistance length, CalcOptions.None))
+			if (!GeometryOps.TryBearingAndDistance(start, end, out GAngle bearing, out GDistance length, CalcOptions.None))
 				return false;
 			double rotation = Math.Atan2(offsetDifference, (double)length);
 			bearing += (GAngle)rotation;
@@ -1426,7 +1426,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 			{
 				if (!vertices[i].Distance.IsSignificant())
 				{
-					vertices[i].Distance = GeometryOps.Distance((IFullPointRecord)vertices[i - 1].Point, (IFullPointRecord)vertices[i].Point);
+					vertices[i].Distance = GeometryOps.Distance(vertices[i - 1].Point, vertices[i].Point);
 					if (!vertices[i].Distance.IsSignificant())
 						return false;
 				}

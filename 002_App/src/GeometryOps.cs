@@ -244,7 +244,7 @@ static partial class GeometryOps
             foot.SetYValue((double)point.GetCoordinateB() + normalSlope * (foot.GetXValue() - (double)point.GetCoordinateA()));
         }
 
-        offset = Distance(point, (IFullPointRecord)foot);
+        offset = Distance(point, foot);
 
         // Success depends on the geometric check as well as on the arithmetic. A computed foot can
         // still return false.
@@ -263,7 +263,7 @@ static partial class GeometryOps
 
         foreach (GPoint candidate in points)
         {
-            distance = Distance((IFullPointRecord)candidate, reference);
+            distance = Distance(candidate, reference);
             if (!nearest.IsReady())
             {
                 nearest = distance;
@@ -378,7 +378,7 @@ static partial class GeometryOps
         // there is no station.
         if (station != null)
         {
-            distance = Distance((IFullPointRecord)station, (IFullPointRecord)target);
+            distance = Distance(station, target);
         }
 
         if (!distance.IsReady() && measurement.HasDistance())
@@ -430,7 +430,7 @@ static partial class GeometryOps
             return true;
         }
 
-        GDistance length = Distance((IFullPointRecord)first, (IFullPointRecord)second);
+        GDistance length = Distance(first, second);
         if (!length.IsSignificant())
         {
             if ((options & CalcOptions.ShowErrors) != 0)
@@ -497,8 +497,8 @@ static partial class GeometryOps
     /// </summary>
     internal static GAngle AngleBetweenLines(GPoint line1Start, GPoint line1End, GPoint line2Start, GPoint line2End)
     {
-        GAngle first = Bearing((IFullPointRecord)line1Start, (IFullPointRecord)line1End, CalcOptions.None);
-        GAngle second = Bearing((IFullPointRecord)line2Start, (IFullPointRecord)line2End, CalcOptions.None);
+        GAngle first = Bearing(line1Start, line1End, CalcOptions.None);
+        GAngle second = Bearing(line2Start, line2End, CalcOptions.None);
         GAngle difference;
 
         if (!first.IsDefined() || !second.IsDefined())
@@ -541,7 +541,7 @@ static partial class GeometryOps
     internal static bool TryIntersectLines(DrawingElement element, KeyBinding2 binding, GPoint line1Start, GPoint line1End, GPoint line2Start, GPoint line2End, ref GPoint intersection, CalcOptions options)
     {
         double tolerance = 0.0001;
-        if (IsWithinDistance((IFullPointRecord)line1Start, (IFullPointRecord)line1End, tolerance))
+        if (IsWithinDistance(line1Start, line1End, tolerance))
         {
             if (!DrawingElement.ShouldRender(element, binding, options))
             {
@@ -551,7 +551,7 @@ static partial class GeometryOps
             return false;
         }
 
-        if (IsWithinDistance((IFullPointRecord)line2Start, (IFullPointRecord)line2End, tolerance))
+        if (IsWithinDistance(line2Start, line2End, tolerance))
         {
             if (!DrawingElement.ShouldRender(element, binding, options))
             {
@@ -563,7 +563,7 @@ static partial class GeometryOps
 
         // A shared endpoint within 0.0001 is returned directly, with its height copied. This
         // avoids the slope arithmetic and keeps the exact surveyed point.
-        if (IsWithinDistance((IFullPointRecord)line1Start, (IFullPointRecord)line2Start, tolerance) || IsWithinDistance((IFullPointRecord)line1Start, (IFullPointRecord)line2End, tolerance))
+        if (IsWithinDistance(line1Start, line2Start, tolerance) || IsWithinDistance(line1Start, line2End, tolerance))
         {
             intersection.SetX(line1Start.GetCoordinateA());
             intersection.SetY(line1Start.GetCoordinateB());
@@ -571,7 +571,7 @@ static partial class GeometryOps
             return true;
         }
 
-        if (IsWithinDistance((IFullPointRecord)line1End, (IFullPointRecord)line2Start, tolerance) || IsWithinDistance((IFullPointRecord)line1End, (IFullPointRecord)line2End, tolerance))
+        if (IsWithinDistance(line1End, line2Start, tolerance) || IsWithinDistance(line1End, line2End, tolerance))
         {
             intersection.SetX(line1End.GetCoordinateA());
             intersection.SetY(line1End.GetCoordinateB());
@@ -652,11 +652,11 @@ static partial class GeometryOps
         // start, gets Z = start + 1.
         if (DrawingElement.IsDebugEnabled(CalcOptions.None) && line1Start.IsFree() && line1End.IsFree())
         {
-            GDistance lineLength = Distance((IFullPointRecord)line1Start, (IFullPointRecord)line1End);
+            GDistance lineLength = Distance(line1Start, line1End);
             if (lineLength.IsSignificant())
             {
-                GDistance distanceFromStart = Distance((IFullPointRecord)line1Start, (IFullPointRecord)intersection);
-                GDistance distanceFromEnd = Distance((IFullPointRecord)line1End, (IFullPointRecord)intersection);
+                GDistance distanceFromStart = Distance(line1Start, intersection);
+                GDistance distanceFromEnd = Distance(line1End, intersection);
                 if ((double)distanceFromEnd > (double)lineLength && (double)distanceFromEnd > (double)distanceFromStart)
                 {
                     distanceFromStart = (GDistance)((double)distanceFromStart * -1d);
@@ -823,9 +823,9 @@ static partial class GeometryOps
         radius = default(GDistance);
 
         GPoint midpoint1, normal1, midpoint2, normal2;
-        GDistance side1 = Distance((IFullPointRecord)first, (IFullPointRecord)second);
-        GDistance side2 = Distance((IFullPointRecord)second, (IFullPointRecord)third);
-        GDistance side3 = Distance((IFullPointRecord)third, (IFullPointRecord)first);
+        GDistance side1 = Distance(first, second);
+        GDistance side2 = Distance(second, third);
+        GDistance side3 = Distance(third, first);
         if (!side1.IsSignificant() || !side2.IsSignificant() || !side3.IsSignificant())
         {
             return false;
@@ -850,7 +850,7 @@ static partial class GeometryOps
             return false;
         }
 
-        radius = Distance((IFullPointRecord)center, (IFullPointRecord)first);
+        radius = Distance(center, first);
         result = true;
 
         return result;
@@ -990,7 +990,7 @@ static partial class GeometryOps
         double offset = (dy - dx * tan1) / (tan1 - tan2);
         point.SetXValue(station2.GetXValue() + offset);
         point.SetYValue(station2.GetYValue() + tan2 * offset);
-        GAngle check = Bearing((IFullPointRecord)station1, (IFullPointRecord)point, CalcOptions.None);
+        GAngle check = Bearing(station1, point, CalcOptions.None);
         if (!check.IsDefined())
         {
             if (!DrawingElement.ShouldRender(element, binding, options))
@@ -1013,7 +1013,7 @@ static partial class GeometryOps
             return false;
         }
 
-        check = Bearing((IFullPointRecord)station2, (IFullPointRecord)point, CalcOptions.None);
+        check = Bearing(station2, point, CalcOptions.None);
         if (!MathUtil.IsWithinTolerance((double)check, (double)bearing2, 1E-08))
         {
             if (!DrawingElement.ShouldRender(element, binding, options))
@@ -1074,10 +1074,10 @@ static partial class GeometryOps
             return false;
         }
 
-        measurement.SetDistance(Distance((IFullPointRecord)station, (IFullPointRecord)intersection));
-        GDistance auxiliaryDistance = Distance((IFullPointRecord)station, (IFullPointRecord)auxiliary);
-        GDistance intersectionDistance = Distance((IFullPointRecord)station, (IFullPointRecord)intersection);
-        GDistance gap = Distance((IFullPointRecord)auxiliary, (IFullPointRecord)intersection);
+        measurement.SetDistance(Distance(station, intersection));
+        GDistance auxiliaryDistance = Distance(station, auxiliary);
+        GDistance intersectionDistance = Distance(station, intersection);
+        GDistance gap = Distance(auxiliary, intersection);
         // This rejects the case where the intersection lies behind the station: it is farther from
         // the pseudo point than from the station.
         if ((double)intersectionDistance > (double)auxiliaryDistance || (double)gap > (double)auxiliaryDistance)

@@ -25,7 +25,7 @@ public static class GeometryValidator
     /// </summary>
     private static void WriteRow(PointRecorder recorder, SurveyTable table, GPoint point, WeightRange range, GPntWeight weight, string name, string code)
     {
-        table.FillFromPoint((IFullPointRecord)point, SurveyTable.UpdateMode.Default);
+        table.FillFromPoint(point, SurveyTable.UpdateMode.Default);
         table.SetValue(NameColumn, name); // Name
         table.SetValue(WeightXColumn, weight.GetLeftWeight()); // SX
         table.SetValue(WeightYColumn, weight.GetRightWeight()); // SY
@@ -109,7 +109,7 @@ public static class GeometryValidator
 
             difference.SetYValue((double)geometry.GetCoordinateB() - (double)horizontalSource.GetCoordinateB());
 
-            distance = GeometryOps.Distance((IPointGeometryView)geometry, (IPointGeometryView)horizontalSource);
+            distance = GeometryOps.Distance(geometry, horizontalSource);
         }
 
         // The height difference needs HasCoordinateC on both geometries.
@@ -348,7 +348,7 @@ public static class GeometryValidator
     {
         GPntGeometry geometry;
 
-        if (point.HasInfo() && AppHost.GetOriginPoint().TryGetGeometryAlt((IPointGeometryView)point.GetGeographicGeometry(), out geometry))
+        if (point.HasInfo() && AppHost.GetOriginPoint().TryGetGeometryAlt(point.GetGeographicGeometry(), out geometry))
         {
             point.SetPrimaryGeometry(geometry);
         }
@@ -578,7 +578,7 @@ public static class GeometryValidator
                                 // A stored position that is not fixed cannot be averaged. A
                                 // warning is logged and the rule itself is switched to Replace, so
                                 // the report and any later read of this rule show Replace.
-                                ItemUpdater.ReportWarning(ErrorIds.HorizontalNotAveraged(), (IKeyedItem)measured.PntId());
+                                ItemUpdater.ReportWarning(ErrorIds.HorizontalNotAveraged(), measured.PntId());
                                 horizontalRange.SetMinBound(WeightRange.BoundKind.Replace);
                                 result.GetGeometryAt(horizontalRange.GetMinIndex())
                                       .SetCoordinateA(measured.GetGeometryAt(index).GetCoordinateA());
@@ -645,7 +645,7 @@ public static class GeometryValidator
                             {
                                 // As for position: a warning, the rule switched to Replace, and
                                 // the measured height taken.
-                                ItemUpdater.ReportWarning(ErrorIds.HeightNotAveraged(), (IKeyedItem)measured.PntId());
+                                ItemUpdater.ReportWarning(ErrorIds.HeightNotAveraged(), measured.PntId());
                                 heightRange.SetMaxBound(WeightRange.BoundKind.Replace);
                                 result.GetGeometryAt(heightRange.GetMaxIndex()).SetCoordinateC(measured.GetGeometryAt(heightIndex).GetCoordinateC());
                             }
@@ -994,9 +994,9 @@ public static class GeometryValidator
         }
 
         string message = recorder.GetTranslator()
-                                 .Format((IKeyedItem)measurement.GetStationId(), ValueFormatter.FormatOptions.Compact);
+                                 .Format(measurement.GetStationId(), ValueFormatter.FormatOptions.Compact);
         string messagePoint = recorder.GetTranslator()
-                                      .Format((IKeyedItem)measurement.PntId(), ValueFormatter.FormatOptions.Compact);
+                                      .Format(measurement.PntId(), ValueFormatter.FormatOptions.Compact);
 
         // Offsets that are not set are printed as zero.
         offset = offsets.GetLengthOffset();

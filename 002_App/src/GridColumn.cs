@@ -62,7 +62,7 @@ public class GridColumn
     private ColumnDataType sortOrder;
 
     public GridColumn(ColumnKind kind)
-        : this(kind, (string)null, -1, BindingMode.Default)
+        : this(kind, null, -1, BindingMode.Default)
     {
     }
 
@@ -78,12 +78,12 @@ public class GridColumn
     }
 
     public GridColumn(ColumnKind kind, BindingMode flags)
-        : this(kind, (string)null, -1, flags)
+        : this(kind, null, -1, flags)
     {
     }
 
     public GridColumn(ColumnKind kind, ColumnFormat format)
-        : this(kind, (string)null, -1, format == ColumnFormat.Text ? BindingMode.Text : format == ColumnFormat.Measure ? BindingMode.Measure : format == ColumnFormat.Coordinate ? BindingMode.Numeric | BindingMode.AlignRight : BindingMode.Default)
+        : this(kind, null, -1, format == ColumnFormat.Text ? BindingMode.Text : format == ColumnFormat.Measure ? BindingMode.Measure : format == ColumnFormat.Coordinate ? BindingMode.Numeric | BindingMode.AlignRight : BindingMode.Default)
     {
     }
 

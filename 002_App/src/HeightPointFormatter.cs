@@ -61,7 +61,7 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
     /// </summary>
     private bool CheckElevations(ViewContext p_MenuData)
     {
-        GDataSourceCursor t_DataSourceCursor = new((IFileLocator)p_MenuData.GetDataSource(), GDataSourceCursor.eOptions.eOptions_none, null);
+        GDataSourceCursor t_DataSourceCursor = new(p_MenuData.GetDataSource(), GDataSourceCursor.eOptions.eOptions_none, null);
 
         // Only selected points are checked when the layout marks a selection.
         if ((p_MenuData.GetLayout().GetContainer() & ContentBox.Selected) != 0)
@@ -141,7 +141,7 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
                 t_Corrected = false;
 
             if (AppHost.GetOriginPoint() != null)
-                AppHost.GetOriginPoint().TryGetGeometryAlt((IPointGeometryView)t_NewPoint.GetActiveGeometry(), out t_Geometry);
+                AppHost.GetOriginPoint().TryGetGeometryAlt(t_NewPoint.GetActiveGeometry(), out t_Geometry);
             if (t_Corrected == true)
                 t_Geometry.SetCoordinateF(new GCoordinate(GCoordinate.CoordinateType.TypeH));
         }
@@ -154,19 +154,19 @@ internal sealed class HeightPointFormatter : TextFormatBase, IPointValidator
             // first binding, northing first for the other.
             if (p_MenuData.GetData().GetBinding() == mx_BackgroundReadBiddingDataTmp)
             {
-                string t_PointText = string.Format(CacheDecoder.LookupString(1405718810), GetRule().Format((IKeyedItem)t_NewPoint.PntId(), ValueFormatter.FormatOptions.Full));
+                string t_PointText = string.Format(CacheDecoder.LookupString(1405718810), GetRule().Format(t_NewPoint.PntId(), ValueFormatter.FormatOptions.Full));
                 if (t_Geometry.HasNote())
                     t_PointText += string.Format(CacheDecoder.LookupString(1405718911), GetRule().Format(t_Geometry.GetCoordinateF()));
                 if (t_NewPoint.IsPntCodeValid())
-                    t_PointText += string.Format(CacheDecoder.LookupString(1405718850), GetRule().Format((IPointRecord2)t_NewPoint.GetCode()));
+                    t_PointText += string.Format(CacheDecoder.LookupString(1405718850), GetRule().Format(t_NewPoint.GetCode()));
 
                 t_Bld.Append(string.Format(CacheDecoder.LookupString(1405718695), t_EastingText, t_NorthingText, t_PointText));
             }
             else
             {
-                t_Bld.Append(string.Format(CacheDecoder.LookupString(1405718672), GetRule().Format((IKeyedItem)t_NewPoint.PntId(), ValueFormatter.FormatOptions.Full)));
+                t_Bld.Append(string.Format(CacheDecoder.LookupString(1405718672), GetRule().Format(t_NewPoint.PntId(), ValueFormatter.FormatOptions.Full)));
                 if (t_NewPoint.IsPntCodeValid())
-                    t_Bld.Append(string.Format(CacheDecoder.LookupString(1405718720), GetRule().Format((IPointRecord2)t_NewPoint.GetCode())));
+                    t_Bld.Append(string.Format(CacheDecoder.LookupString(1405718720), GetRule().Format(t_NewPoint.GetCode())));
 
                 string t_ElevationText = string.Empty;
                 if (t_Geometry.HasNote())

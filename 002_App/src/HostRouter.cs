@@ -164,11 +164,11 @@ public static partial class HostRouter
 
         if (!Point.PntId().HasSuffix() && PrefixField != null && PrefixField.IsEnabled)
         {
-          Window.SetPrefixField(Group, (IKeyedItem)Point.PntId());
+          Window.SetPrefixField(Group, Point.PntId());
         }
         if (NumField != null && NumField.IsEnabled)
         {
-          Window.SetNumField(Group, (IKeyedItem)Point.PntId());
+          Window.SetNumField(Group, Point.PntId());
         }
       }
 

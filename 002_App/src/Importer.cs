@@ -457,7 +457,7 @@ internal sealed class Importer : TextFormatBase, IPointValidator
         // In format 0 nothing is written per record. At the end phase the row under the pointer is
         // removed and the editor is cleared. Records are written starting on the template row
         // itself, so after rowCount records the pointer stands on the one copy left unused.
-        if ( ((int)(view.GetFormat()) == 0))
+        if ( (view.GetFormat() == 0))
         {
             if ((view.GetPalette() == CursorPhase.End))
             {
@@ -531,7 +531,7 @@ internal sealed class Importer : TextFormatBase, IPointValidator
                     GPntGeometry gPntGeometry = gPoint.GetGeographicGeometry().GetTypedItem();
                     if (!gPntGeometry.IsReady())
                     {
-                        AppHost.GetOriginPoint().TryGetGeometry((IPointGeometryView)gPoint.GetPrimaryGeometry(), out gPntGeometry);
+                        AppHost.GetOriginPoint().TryGetGeometry(gPoint.GetPrimaryGeometry(), out gPntGeometry);
                     }
                     // Each geographic value is written only when the geometry reports having it.
                     // Otherwise the cell stays as copied from the template.
@@ -817,7 +817,7 @@ public sealed class HeightProfile
             result = false;
             return result;
         }
-        this.Totals().SetCorrection(this.Totals().Misclosure() / (double)this.Totals().BackCount());
+        this.Totals().SetCorrection(this.Totals().Misclosure() / this.Totals().BackCount());
         double height = (double)this.StartHeight();
         this.Segments()[0].SetStartHeight(this.StartHeight());
         for (int i = 0; i < this.Segments().Count; i++)
@@ -941,7 +941,7 @@ public sealed class CadastreRecord : RecordBase2, System.IComparable
             Logger.Log(CacheDecoder.LookupString(1405769365));
             return 1;
         }
-        return this.CadastreNo().CompareTo((object)gCadastreNo);
+        return this.CadastreNo().CompareTo(gCadastreNo);
     }
 
     public override object GetCellValue(ColumnKind column)

@@ -130,7 +130,7 @@ internal sealed partial class IntersectionTool : DrawingElement
 	{
 		// A non-null binding with a zero modifier ends the double mode before any input check or
 		// output is touched.
-		if (l != null && (int)l.GetModifier() == 0)
+		if (l != null && l.GetModifier() == 0)
 		{
 			this.SetPhase(DrawingElement.CalcResult.HeightProjectionNotAvailable);
 			return false;

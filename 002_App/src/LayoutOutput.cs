@@ -135,7 +135,7 @@ public sealed class LayoutOutput
     /// </summary>
     public double GetDpiScale(System.Windows.Media.Visual visual)
     {
-        PresentationSource source = PresentationSource.FromVisual((System.Windows.Media.Visual)Window.GetWindow(visual));
+        PresentationSource source = PresentationSource.FromVisual(Window.GetWindow(visual));
         if (source != null)
         {
             return source.CompositionTarget.TransformToDevice.M11;

@@ -63,7 +63,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             if (toPoint == null)
                 return false;
             if (fromPoint.Point().IsFixed() && toPoint.Point().IsFixed()) {
-                observation.SetDistance(GeometryOps.Distance((IFullPointRecord)fromPoint.Point(), (IFullPointRecord)toPoint.Point()));
+                observation.SetDistance(GeometryOps.Distance(fromPoint.Point(), toPoint.Point()));
             }
         }
         return true;
@@ -107,7 +107,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
     private bool ValidateNetwork() {
         foreach (IPointRecord point in document.GetObservations().GetEntries()) {
             if (point.PointState() == HeightType.HTYPE_FIXED && !point.Reference().HasCoordinateC()) {
-                string pointName = writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
+                string pointName = writer.GetTranslator().Format(point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
                 string message = string.Format(ErrorMessages.nqf(), pointName);
                 WriteTitle(message);
                 return false;
@@ -122,7 +122,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         // from any point with a height.
         foreach (IPointRecord point in document.GetObservations().GetEntries()) {
             if (point.PointState() != HeightType.HTYPE_NONE && !point.Reference().HasCoordinateC()) {
-                string pointName = writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
+                string pointName = writer.GetTranslator().Format(point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
                 string message = string.Format(ErrorMessages.nqk(), pointName);
                 WriteTitle(message);
                 return false;
@@ -151,7 +151,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
                 }
 
                 if (!connected) {
-                    string pointName = writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
+                    string pointName = writer.GetTranslator().Format(point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
                     string message = string.Format(ErrorMessages.nqj(), pointName);
                     WriteTitle(message);
                     return false;
@@ -163,8 +163,8 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         // by it.
         foreach (AuxiliaryObservation observation in document.GetCodes().GetEntries()) {
             if (!observation.GetDistance().IsSignificant()) {
-                string fromName = writer.GetTranslator().Format((IKeyedItem)observation.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
-                string toName = writer.GetTranslator().Format((IKeyedItem)observation.GetSourceAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                string fromName = writer.GetTranslator().Format(observation.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                string toName = writer.GetTranslator().Format(observation.GetSourceAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
                 string message = string.Format(ErrorMessages.nqi(), fromName, toName);
                 WriteTitle(message);
                 return false;
@@ -176,10 +176,10 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         // that is A to B against B to A, and rejects the first such pair it finds.
         for (int first = 0; first < document.CountCodes(); first++)
         for (int second = first + 1; second < document.CountCodes(); second++)
-            if (GPntId.AreEqual((IKeyedItem)document.GetCodes()[first].GetAnchorPoint(), (IKeyedItem)document.GetCodes()[second].Point().PntId()) &&
-                GPntId.AreEqual((IKeyedItem)document.GetCodes()[second].GetAnchorPoint(), (IKeyedItem)document.GetCodes()[first].Point().PntId())) {
-                firstName = writer.GetTranslator().Format((IKeyedItem)document.GetCodes()[first].GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
-                secondName = writer.GetTranslator().Format((IKeyedItem)document.GetCodes()[second].GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+            if (GPntId.AreEqual(document.GetCodes()[first].GetAnchorPoint(), document.GetCodes()[second].Point().PntId()) &&
+                GPntId.AreEqual(document.GetCodes()[second].GetAnchorPoint(), document.GetCodes()[first].Point().PntId())) {
+                firstName = writer.GetTranslator().Format(document.GetCodes()[first].GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                secondName = writer.GetTranslator().Format(document.GetCodes()[second].GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
                 duplicateMessage = string.Format(ErrorMessages.npu(), firstName, secondName);
                 WriteTitle(duplicateMessage);
                 return false;
@@ -344,8 +344,8 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
             misclosures[row, 0] = (double)observation.GetFirstHeightDifference() - (double)document.GetObservationsView()[toIndex].GetCoordinateC() + (double)document.GetObservationsView()[fromIndex].GetCoordinateC();
             double misclosure = misclosures[row, 0];
             if (Math.Abs(misclosure) > (double)GetDataSet().GetOptions().HeightErrFrame) {
-                string fromName = writer.GetTranslator().Format((IKeyedItem)observation.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
-                string toName = writer.GetTranslator().Format((IKeyedItem)observation.GetSourceAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                string fromName = writer.GetTranslator().Format(observation.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                string toName = writer.GetTranslator().Format(observation.GetSourceAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
                 string misclosureText = writer.GetTranslator().Format(new GHeight(misclosure));
                 string limitText = writer.GetTranslator().Format(new GHeight((double)GetDataSet().GetOptions().HeightErrFrame));
                 string message = string.Format(ErrorMessages.nqh(), fromName, toName, misclosureText, limitText);
@@ -364,7 +364,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
     /// the same test UnknownIndex uses, so the columns stay lined up with the design matrix.
     /// </summary>
     private Matrix BuildConstraintRow() {
-        Matrix constraint = new Matrix(1, state.Margin, (string)null);
+        Matrix constraint = new Matrix(1, state.Margin, null);
         int column = 0;
         for (int i = 0; i < document.CountObservations(); i++) {
             PointRecord4 point = document.GetObservationsView()[i];
@@ -612,7 +612,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
         ReportBuilder2.WriteTypedCell(writer, PointReportColumn.HeightM, ColumnKind.Text);
 
         writer.WriteRecords(ActionMode.Table);
-        Matrix corrections = new Matrix(document.CountObservations(), 1, (string)null);
+        Matrix corrections = new Matrix(document.CountObservations(), 1, null);
         progress.Step(); progress.SetKey(ErrorMessages.nrx());
         unknown = 0;
         // The unknown counter steps only on non-fixed points taking part, in the same order as the
@@ -659,7 +659,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
                 point.Geometry.SetCoordinateC(new GCoordinate(GCoordinate
 						.CoordinateType
 						.TypeZ, adjustedHeight));
-                writer.SetValue(PointReportColumn.PointId, (IKeyedItem)point.PointId);
+                writer.SetValue(PointReportColumn.PointId, point.PointId);
                 writer.SetValue(PointReportColumn.HeightMeas, point.GetCoordinateC());
                 writer.SetValue(PointReportColumn.HeightAdjusted,
                         point.Geometry.GetCoordinateC());
@@ -743,8 +743,8 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
 
             state.OffsetY += MathUtil.Square(adjustedDeviation);
             if (GetDataSet().GetContext().AdjustedDists) {
-                writer.SetValue(LoopReportColumn.FirstPointId, (IKeyedItem)observation.GetAnchorPoint());
-                writer.SetValue(LoopReportColumn.SecondPointId, (IKeyedItem)observation.GetSourceAnchorPoint());
+                writer.SetValue(LoopReportColumn.FirstPointId, observation.GetAnchorPoint());
+                writer.SetValue(LoopReportColumn.SecondPointId, observation.GetSourceAnchorPoint());
                 writer.SetValue(LoopReportColumn.DhMeas, observation.GetFirstHeightDifference());
                 writer.SetValue(LoopReportColumn.DhAdjusted, adjustedDifference);
                 if (unique)
@@ -828,7 +828,7 @@ internal sealed class LevelingAdjuster : ReportBuilder2 {
                 if (success)
                     success = RunAdjustment(progress);
             } finally {
-                ((IDisposable)progress).Dispose();
+                progress.Dispose();
             }
         }
 

@@ -543,7 +543,7 @@ public sealed partial class LevelingCommand : DrawingElement
             {
                 if (!l.GetCurrentGroup().GetInstrumentHeight().IsReady())
                 {
-                    ItemUpdater.ReportError(this, ErrorIds.InstrumentHeightMissing(), (IKeyedItem)l.GetCurrentGroup().GetStation().PntId());
+                    ItemUpdater.ReportError(this, ErrorIds.InstrumentHeightMissing(), l.GetCurrentGroup().GetStation().PntId());
                 }
             }
 
@@ -626,12 +626,12 @@ public sealed partial class LevelingCommand : DrawingElement
         if (!found)
         {
             GetReference().WriteFormatted(Messages.Message169(),
-                new string[] { GetReference().GetTranslator().Format((IKeyedItem)l.GetCurrentGroup().GetStation().PntId(), ValueFormatter.FormatOptions.Full) });
+                new string[] { GetReference().GetTranslator().Format(l.GetCurrentGroup().GetStation().PntId(), ValueFormatter.FormatOptions.Full) });
         }
         else if (!l.GetCurrentGroup().GetIsComputed())
         {
             GetReference().WriteFormatted(Messages.Message170(),
-                new string[] { GetReference().GetTranslator().Format((IKeyedItem)l.GetCurrentGroup().GetStation().PntId(), ValueFormatter.FormatOptions.Full) });
+                new string[] { GetReference().GetTranslator().Format(l.GetCurrentGroup().GetStation().PntId(), ValueFormatter.FormatOptions.Full) });
         }
 
         return true;
@@ -723,7 +723,7 @@ public sealed partial class LevelingCommand : DrawingElement
                 stationIndex++;
             }
             else if (l.GetGroups()[stationIndex - 1].GetIsComputed() &&
-                     GPntId.AreEqual(cursor.GetCurrent().GetId(), (IKeyedItem)m.PntId()))
+                     GPntId.AreEqual(cursor.GetCurrent().GetId(), m.PntId()))
             {
                 GHeight dz = default(GHeight);
                 GMeasData other = cursor.GetMeasData();
@@ -736,7 +736,7 @@ public sealed partial class LevelingCommand : DrawingElement
 
                 // Observations of the same point from the same station are skipped, since an
                 // intersection needs two different stations.
-                if (!GPntId.AreEqual((IKeyedItem)m.GetStationId(), (IKeyedItem)other.GetStationId()))
+                if (!GPntId.AreEqual(m.GetStationId(), other.GetStationId()))
                 {
                     GPoint point = new GPoint(GDataObject.CreationOptions.None);
                     AppHost.GetMeasurementConverter().ApplyMeasurementToPoint(point, m);
@@ -808,9 +808,9 @@ public sealed partial class LevelingCommand : DrawingElement
                             WriteColumnHeaders(l.GetMode());
                         }
 
-                        GetReference().SetValue(StationLinkField.PntId, (IKeyedItem)m.PntId());
-                        GetReference().SetValue(StationLinkField.StnId1, (IKeyedItem)l.GetGroups()[l.GetGroupIndex() - 1].GetStation().PntId());
-                        GetReference().SetValue(StationLinkField.StnId2, (IKeyedItem)l.GetGroups()[stationIndex - 1].GetStation().PntId());
+                        GetReference().SetValue(StationLinkField.PntId, m.PntId());
+                        GetReference().SetValue(StationLinkField.StnId1, l.GetGroups()[l.GetGroupIndex() - 1].GetStation().PntId());
+                        GetReference().SetValue(StationLinkField.StnId2, l.GetGroups()[stationIndex - 1].GetStation().PntId());
                         GetReference().SetValue(StationLinkField.Hz1, m.GetHzAngle());
                         GetReference().SetValue(StationLinkField.Hz2, other.GetHzAngle());
                         GetReference().SetValue(StationLinkField.Dz, dz);

@@ -21,7 +21,7 @@ internal sealed class LineCircleIntersectionCommand : DrawingElement
 
     protected override bool ProcessCore(KeyBinding2 binding)
     {
-        SetReference(new PointRecorder((IDocumentHost)this));
+        SetReference(new PointRecorder(this));
         State.ActiveIndex = 0;
         DrawInputs();
         State.Points[0].ResetAllFlags();

@@ -145,7 +145,7 @@ internal sealed class LineFitCommand : ModelBase {
 			if (entries.GetAt(i).IsSelected) {
 				for (int j = i + 1; j < entries.Count(); j++) {
 					if (entries.GetAt(j).IsSelected) {
-						GDistance distance = GeometryOps.Distance((IFullPointRecord)entries.GetAt(i).Point(), (IFullPointRecord)entries.GetAt(j).Point());
+						GDistance distance = GeometryOps.Distance(entries.GetAt(i).Point(), entries.GetAt(j).Point());
 						if (!longest.IsReady() || (double)distance > (double)longest) {
 							first = entries.GetAt(i).Point();
 							second = entries.GetAt(j).Point();
@@ -326,7 +326,7 @@ internal sealed class LineFitCommand : ModelBase {
 	private void WritePointTables(FitSegment segment) {
 		// A new recorder is created here. WriteLineTable reuses it through GetReference, so this
 		// method must run first.
-		SetReference(new PointRecorder((IDocumentHost)this));
+		SetReference(new PointRecorder(this));
 		GetReference().BeginRecord(Messages.Message018());
 		GetReference().WriteRaw(Messages.Message019(), ActionMode.Append);
 		GetReference().TryWriteRow((ColumnDescriptor)Messages.Message021(), null);
@@ -337,7 +337,7 @@ internal sealed class LineFitCommand : ModelBase {
 		GetReference().WriteRecords(ActionMode.Append);
 		for (int i = 0; i < entries.Count(); i++) {
 			if (entries.GetAt(i).IsSelected) {
-				GetReference().AddMeasurement((IFullPointRecord)entries.GetAt(i).Point(), SurveyTable.UpdateMode.None);
+				GetReference().AddMeasurement(entries.GetAt(i).Point(), SurveyTable.UpdateMode.None);
 				if (segment.Model().IsActive()) {
 					// Column 3 is TableColumn.Distance. It is filled only when a line exists.
 					GetReference().SetValue(3, entries.GetAt(i).GetDeviation());
@@ -359,7 +359,7 @@ internal sealed class LineFitCommand : ModelBase {
 				// Unselected entries are listed too when IsEnabled2() is true. Their projections
 				// exist because ProjectPoints covers every entry.
 				if (entries.GetAt(i).IsSelected || IsEnabled2()) {
-					GetReference().AddMeasurement((IFullPointRecord)entries.GetAt(i).GetProjectedPoint(), SurveyTable.UpdateMode.None);
+					GetReference().AddMeasurement(entries.GetAt(i).GetProjectedPoint(), SurveyTable.UpdateMode.None);
 					if (segment.Model().IsActive()) {
 						GetReference().SetValue(3, entries.GetAt(i).GetDeviation());
 					}
@@ -380,9 +380,9 @@ internal sealed class LineFitCommand : ModelBase {
 			GetReference().SetFieldKind(TableColumn.CoordX, ColumnKind.Coord_X, null);
 			GetReference().SetFieldKind(TableColumn.CoordY, ColumnKind.Coord_Y, null);
 			GetReference().WriteRecords(ActionMode.Append);
-			GetReference().AddMeasurement((IFullPointRecord)segment.Start(), SurveyTable.UpdateMode.None);
+			GetReference().AddMeasurement(segment.Start(), SurveyTable.UpdateMode.None);
 			GetReference().FlushRecords(null);
-			GetReference().AddMeasurement((IFullPointRecord)segment.End(), SurveyTable.UpdateMode.None);
+			GetReference().AddMeasurement(segment.End(), SurveyTable.UpdateMode.None);
 			GetReference().FlushRecords(null);
 			GetReference().WriteTrailer(ActionMode.Append);
 			GetReference().WriteBlankLines(1);
@@ -394,14 +394,14 @@ internal sealed class LineFitCommand : ModelBase {
 		if (!segment.Model().IsActive()) {
 			return;
 		}
-		ViewerCommands.AddLine((IFullPointRecord)segment.Start(), (IFullPointRecord)segment.End(), ViewerCommands.LabelAlignment.Pri_Action, ViewerCommands.LabelPlacement.LineStyle_Solid);
+		ViewerCommands.AddLine(segment.Start(), segment.End(), ViewerCommands.LabelAlignment.Pri_Action, ViewerCommands.LabelPlacement.LineStyle_Solid);
 		for (int i = 0; i < entries.Count(); i++) {
 			// BeginSelection is called for every entry, but EndSelection only once after the loop.
 			ViewerCommands.BeginSelection();
 			if (entries.GetAt(i).IsSelected || IsEnabled2()) {
 				ViewerCommands.AddPoint(entries.GetAt(i).Point(), ViewerCommands.LabelAlignment.Pri_Frame, ViewerCommands.LabelPlacement.LineStyle_Solid);
 				ViewerCommands.AddPoint(entries.GetAt(i).GetProjectedPoint(), ViewerCommands.LabelAlignment.Pri_Line, ViewerCommands.LabelPlacement.LineStyle_Solid);
-				ViewerCommands.AddLine((IFullPointRecord)entries.GetAt(i).Point(), (IFullPointRecord)entries.GetAt(i).GetProjectedPoint(), ViewerCommands.LabelAlignment.Pri_Line, ViewerCommands.LabelPlacement.LineStyle_Dash);
+				ViewerCommands.AddLine(entries.GetAt(i).Point(), entries.GetAt(i).GetProjectedPoint(), ViewerCommands.LabelAlignment.Pri_Line, ViewerCommands.LabelPlacement.LineStyle_Dash);
 			}
 		}
 		ViewerCommands.EndSelection();

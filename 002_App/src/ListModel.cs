@@ -78,7 +78,7 @@ public class ListModel
         int count = columnNames.CountFields(CacheDecoder.LookupString(1405698156));
         for (int i = 0; i < count; i++)
         {
-            columns.Add(new GridColumn(ColumnKind.Indexed, (string)null, -1, GridColumn.BindingMode.Default));
+            columns.Add(new GridColumn(ColumnKind.Indexed, null, -1, GridColumn.BindingMode.Default));
         }
     }
 

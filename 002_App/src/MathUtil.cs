@@ -75,7 +75,7 @@ sealed class MathUtil
     {
         UInt64 r = 1;
         while(m-->0)
-            r *= (UInt64)l;
+            r *= l;
         return r;
     }
     /// <summary>

@@ -1842,7 +1842,7 @@ public sealed class Matrix
             // which is a real symmetry matrics except the diagonal line.
             maxValue = 0.0;
 
-            temp = (double)(size - 1);
+            temp = size - 1;
             col = (row = -1);
             // Only the upper triangle (index < other) is searched and updated, so the lower
             // triangle is ignored from the first rotation on. A size of 1 finds nothing: the

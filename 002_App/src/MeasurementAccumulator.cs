@@ -100,11 +100,11 @@ public sealed class MeasurementAccumulator
             bounds.SetMinId(point.PntId().GetTypedItem());
             bounds.SetMaxId(point.PntId().GetTypedItem());
         }
-        if (AppHost.GetDefaultComparer().Compare((IKeyedItem)point.PntId(), (IKeyedItem)bounds.GetMaxId()) > 0)
+        if (AppHost.GetDefaultComparer().Compare(point.PntId(), bounds.GetMaxId()) > 0)
         {
             bounds.SetMaxId(point.PntId().GetTypedItem());
         }
-        if (AppHost.GetDefaultComparer().Compare((IKeyedItem)point.PntId(), (IKeyedItem)bounds.GetMinId()) < 0)
+        if (AppHost.GetDefaultComparer().Compare(point.PntId(), bounds.GetMinId()) < 0)
         {
             bounds.SetMinId(point.PntId().GetTypedItem());
         }
@@ -153,11 +153,11 @@ public sealed class MeasurementAccumulator
             map.SetMinId(measurement.PntId().GetTypedItem());
             map.SetMaxId(measurement.PntId().GetTypedItem());
         }
-        if (AppHost.GetDefaultComparer().Compare((IKeyedItem)measurement.PntId(), (IKeyedItem)map.GetMaxId()) > 0)
+        if (AppHost.GetDefaultComparer().Compare(measurement.PntId(), map.GetMaxId()) > 0)
         {
             map.SetMaxId(measurement.PntId().GetTypedItem());
         }
-        if (AppHost.GetDefaultComparer().Compare((IKeyedItem)measurement.PntId(), (IKeyedItem)map.GetMinId()) < 0)
+        if (AppHost.GetDefaultComparer().Compare(measurement.PntId(), map.GetMinId()) < 0)
         {
             map.SetMinId(measurement.PntId().GetTypedItem());
         }

@@ -122,7 +122,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
         }
         GMeasData current = seed.GetMembers()[index];
         GMeasData next = seed.GetMembers()[index + 1];
-        if (current.PntId() == (IKeyedItem)next.PntId() && current.GetFace() == chain.DataSet())
+        if (current.PntId() == next.PntId() && current.GetFace() == chain.DataSet())
         {
             return true;
         }
@@ -137,7 +137,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
         for (int index = chain.Items().Count - 1; index >= 0; index--)
         {
             PointMeasurementState state = chain.Items()[index];
-            if (meas.PntId() == (IKeyedItem)state.GetPointId())
+            if (meas.PntId() == state.GetPointId())
             {
                 return state;
             }
@@ -154,7 +154,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
         for (int index = chain.Items().Count - 1; index >= 0; index--)
         {
             PointMeasurementState state = chain.Items()[index];
-            if (meas.PntId() == (IKeyedItem)state.GetPointId() && !state.IsFaceKnownFor(meas.GetFace()))
+            if (meas.PntId() == state.GetPointId() && !state.IsFaceKnownFor(meas.GetFace()))
             {
                 return state;
             }
@@ -205,7 +205,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
             }
             else
             {
-                if (meas.PntId() == (IKeyedItem)chainPointId)
+                if (meas.PntId() == chainPointId)
                 {
                     // A repeat of the starting point in the same data set opens a new round,
                     // unless the next member repeats it again.
@@ -369,7 +369,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 }
                 // Every chain must start at the station's first point; otherwise it is no longer
                 // explicit.
-                if (chain.Items()[0].GetPointId() != (IKeyedItem)firstPointId)
+                if (chain.Items()[0].GetPointId() != firstPointId)
                 {
                     chain.SetExplicitFlag(false);
                     LogPointError(recorder, station.GetStationId(), ResourceStrings8.aazj());
@@ -389,7 +389,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
                     }
                     // A flagged state on a point other than the first closing point makes the
                     // result inconsistent, but only one is being counted.
-                    if (state.GetIsFlagged() && closingPointId != (IKeyedItem)null && closingPointId != (IKeyedItem)state.GetPointId())
+                    if (state.GetIsFlagged() && closingPointId != null && closingPointId != state.GetPointId())
                     {
                         consistent = false;
                     }

@@ -856,8 +856,8 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             // still kept.
             if ((double)meas.GetDistance() < 0.1 || (double)meas.GetDistance() > 10000d)
             {
-                string strStation = formatter.Format((IKeyedItem)meas.GetStation(), ValueFormatter.FormatOptions.Short);
-                string strTarget = formatter.Format((IKeyedItem)meas.PntId(), ValueFormatter.FormatOptions.Short);
+                string strStation = formatter.Format(meas.GetStation(), ValueFormatter.FormatOptions.Short);
+                string strTarget = formatter.Format(meas.PntId(), ValueFormatter.FormatOptions.Short);
                 string strValue = formatter.Format(meas.GetDistance());
                 _mImportData.GetRecorder().WriteRaw(string.Format(ImportMessages.DistanceOutOfRange(), strLine, strStation, strTarget, strValue), ActionMode.None);
             }
@@ -869,8 +869,8 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             // but not changed.
             if ((double)meas.GetHorizontalAngle() < 0d || (double)meas.GetHorizontalAngle() >= 2 * Math.PI)
             {
-                string strStation = formatter.Format((IKeyedItem)meas.GetStation(), ValueFormatter.FormatOptions.Short);
-                string strTarget = formatter.Format((IKeyedItem)meas.PntId(), ValueFormatter.FormatOptions.Short);
+                string strStation = formatter.Format(meas.GetStation(), ValueFormatter.FormatOptions.Short);
+                string strTarget = formatter.Format(meas.PntId(), ValueFormatter.FormatOptions.Short);
                 string strValue = formatter.Format(meas.GetHorizontalAngle());
                 _mImportData.GetRecorder().WriteRaw(string.Format(ImportMessages.HorizontalAngleOutOfRange(), strLine, strStation, strTarget, strValue), ActionMode.None);
             }
@@ -888,8 +888,8 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
             if ((double)zenith < (double)GAngle.FromGon(50d) || (double)zenith > (double)GAngle.FromGon(150d))
             {
-                string strStation = formatter.Format((IKeyedItem)meas.GetStation(), ValueFormatter.FormatOptions.Short);
-                string strTarget = formatter.Format((IKeyedItem)meas.PntId(), ValueFormatter.FormatOptions.Short);
+                string strStation = formatter.Format(meas.GetStation(), ValueFormatter.FormatOptions.Short);
+                string strTarget = formatter.Format(meas.PntId(), ValueFormatter.FormatOptions.Short);
                 string strValue = formatter.Format(meas.GetZenith());
                 _mImportData.GetRecorder().WriteRaw(string.Format(ImportMessages.ZenithOutOfRange(), strLine, strStation, strTarget, strValue), ActionMode.None);
             }
@@ -914,8 +914,8 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
             // warning.
             if (!MathUtil.IsWithinTolerance(result, 1d, 1e-08))
             {
-                string strStation = formatter.Format((IKeyedItem)meas.GetStation(), ValueFormatter.FormatOptions.Short);
-                string strTarget = formatter.Format((IKeyedItem)meas.PntId(), ValueFormatter.FormatOptions.Short);
+                string strStation = formatter.Format(meas.GetStation(), ValueFormatter.FormatOptions.Short);
+                string strTarget = formatter.Format(meas.PntId(), ValueFormatter.FormatOptions.Short);
                 string strValue = formatter.Format(meas.GetHeight());
                 _mImportData.GetRecorder().WriteRaw(string.Format(ImportMessages.HeightCheckFailed(), strLine, strStation, strTarget, strValue), ActionMode.None);
             }
@@ -1038,7 +1038,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
         TextTable headerTable = new TextTable();
         headerTable.AddEntry(ResourceStrings8.SourceFileLabel(), recorder.GetTranslator().Format(_gInputStream), DataType.Unset, CellFlags.None);
-        headerTable.AddEntry(ResourceStrings8.DataSourceLabel(), recorder.GetTranslator().Format((IFileLocator)GetDataSource()), DataType.Unset, CellFlags.None);
+        headerTable.AddEntry(ResourceStrings8.DataSourceLabel(), recorder.GetTranslator().Format(GetDataSource()), DataType.Unset, CellFlags.None);
 
         recorder.ApplyLayout(headerTable, FormatOptions.None);
         recorder.WriteBlankLines(1);
@@ -1076,8 +1076,8 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         if (ranges.GetMinId().IsReady())
         {
             declGrid.AddEntry(ResourceStrings8.PointIdRangeLabel(), string.Format(strFormat,
-                formatter.Format((IKeyedItem)ranges.GetMinId(), ValueFormatter.FormatOptions.Short).Trim(),
-                formatter.Format((IKeyedItem)ranges.GetMaxId(), ValueFormatter.FormatOptions.Short).Trim()), DataType.Unset, CellFlags.None);
+                formatter.Format(ranges.GetMinId(), ValueFormatter.FormatOptions.Short).Trim(),
+                formatter.Format(ranges.GetMaxId(), ValueFormatter.FormatOptions.Short).Trim()), DataType.Unset, CellFlags.None);
         }
 
         if (ranges.GetMaxX().HasValue())
@@ -1108,7 +1108,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
 
         TextTable headerTable = new TextTable();
         headerTable.AddEntry(ResourceStrings8.MeasSourceFileLabel(), recorder.GetTranslator().Format(_gInputStream), DataType.Unset, CellFlags.None);
-        headerTable.AddEntry(ResourceStrings8.MeasDataSourceLabel(), recorder.GetTranslator().Format((IFileLocator)GetDataSource()), DataType.Unset, CellFlags.None);
+        headerTable.AddEntry(ResourceStrings8.MeasDataSourceLabel(), recorder.GetTranslator().Format(GetDataSource()), DataType.Unset, CellFlags.None);
         // The second value is the scale deviation times 100000. For example, a factor of 1.0001
         // prints as 10.
         headerTable.AddEntry(ResourceStrings8.ScaleFactorLabel(), string.Format(ResourceStrings8.ScaleFactorFormat(), scaleFactor, (scaleFactor - 1d) * 100000d), DataType.Unset, CellFlags.None);
@@ -1172,8 +1172,8 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
         if (ranges.GetMinId().IsReady())
         {
             measGrid.AddEntry(ResourceStrings8.MeasPointIdRangeLabel(), string.Format(strRangeFormat,
-                formatter.Format((IKeyedItem)ranges.GetMinId(), ValueFormatter.FormatOptions.Short).Trim(),
-                formatter.Format((IKeyedItem)ranges.GetMaxId(), ValueFormatter.FormatOptions.Short).Trim()), DataType.Unset, CellFlags.None);
+                formatter.Format(ranges.GetMinId(), ValueFormatter.FormatOptions.Short).Trim(),
+                formatter.Format(ranges.GetMaxId(), ValueFormatter.FormatOptions.Short).Trim()), DataType.Unset, CellFlags.None);
         }
 
         if (ranges.GetMinDistance().IsReady())

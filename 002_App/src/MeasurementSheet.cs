@@ -136,7 +136,7 @@ public sealed class MeasurementSheet : SheetBase
             {
                 SetFormatting(MeasurementSheet.ColumnIds.ResultStateColumn, row, StyleOptions.None);
                 SetCellValue(MeasurementSheet.ColumnIds.ResultStateColumn, row,
-                    (IScalarProvider)new GNumericItem(0d));
+                    new GNumericItem(0d));
             }
         }
         else
@@ -241,7 +241,7 @@ public sealed class MeasurementSheet : SheetBase
             return false;
         GMeasData dataItem;
         var cursor = new GDataSourceCursor(
-            (IFileLocator)data, GDataSourceCursor.eOptions.eOptions_none, (DataSourceIndex)null);
+            data, GDataSourceCursor.eOptions.eOptions_none, null);
         // A positive kind restricts the import to selected items of the data source.
         if (data.GetKind() > 0)
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);

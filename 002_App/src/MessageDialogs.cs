@@ -99,7 +99,7 @@ public sealed class SurveyDataSet
                         if ((flags & LookupFlags.Silent) == 0) 
                         {
                             string name = MessageLog.GetTranslator().Format(pointId, ValueFormatter.FormatOptions.Full).Trim();
-                            string text = string.Format(ErrorMessages.PointWithoutPosition(), (object)name);
+                            string text = string.Format(ErrorMessages.PointWithoutPosition(), name);
                             this.ShowError(text);
                         }
                         return -1;
@@ -112,7 +112,7 @@ public sealed class SurveyDataSet
                         if ((flags & LookupFlags.Silent) == 0) 
                         {
                             string name = MessageLog.GetTranslator().Format(pointId, ValueFormatter.FormatOptions.Full).Trim();
-                            string text = string.Format(ErrorMessages.PointWithoutHeight(), (object)name);
+                            string text = string.Format(ErrorMessages.PointWithoutHeight(), name);
                             this.ShowError(text);
                         }
                         return -1;
@@ -124,7 +124,7 @@ public sealed class SurveyDataSet
         if ((flags & LookupFlags.ReportMissing) != 0) 
         {
             string name = MessageLog.GetTranslator().Format(pointId, ValueFormatter.FormatOptions.Full).Trim();
-            string text = string.Format(ErrorMessages.PointNotFound(), (object)name);
+            string text = string.Format(ErrorMessages.PointNotFound(), name);
             this.ShowError(text);
         }
         return -1;
@@ -160,7 +160,7 @@ public sealed class SurveyDataSet
             }
         }
         string name = MessageLog.GetTranslator().Format(pointId, ValueFormatter.FormatOptions.Full).Trim();
-        string text = string.Format(ErrorMessages.ReferencePointNotFound(), (object)name);
+        string text = string.Format(ErrorMessages.ReferencePointNotFound(), name);
         this.ShowError(text);
         return -1;
     }
@@ -175,7 +175,7 @@ public sealed class SurveyDataSet
             }
         }
         string name = MessageLog.GetTranslator().Format(pointId, ValueFormatter.FormatOptions.Full).Trim();
-        string text = string.Format(ErrorMessages.ReferencePointNotFound(), (object)name);
+        string text = string.Format(ErrorMessages.ReferencePointNotFound(), name);
         this.ShowError(text);
         return -1;
     }
@@ -806,7 +806,7 @@ public sealed class MessageDialogs : IResolverFactory, IFilterCheck
             }
             else
             {
-                System.Windows.Input.Mouse.OverrideCursor = (System.Windows.Input.Cursor)null;
+                System.Windows.Input.Mouse.OverrideCursor = null;
                 if (MessageDialogs.GetOwnerWindow() == null)
                 {
                     state.result = System.Windows.MessageBox.Show(state.text, state.caption, state.buttons, state.icon);
@@ -822,7 +822,7 @@ public sealed class MessageDialogs : IResolverFactory, IFilterCheck
         }
         catch (System.Exception exception)
         {
-            Logger.Log(CacheDecoder.LookupString(1405729764), (object)state.text, exception, Logger.LogOptions.Silent);
+            Logger.Log(CacheDecoder.LookupString(1405729764), state.text, exception, Logger.LogOptions.Silent);
         }
         return (DialogResult)state.result;
     }
@@ -844,7 +844,7 @@ public sealed class MessageDialogs : IResolverFactory, IFilterCheck
 
         internal void ShowBox()
         {
-            System.Windows.Input.Mouse.OverrideCursor = (System.Windows.Input.Cursor)null;
+            System.Windows.Input.Mouse.OverrideCursor = null;
             result = System.Windows.MessageBox.Show(MessageDialogs.GetOwnerWindow(), text, caption, buttons, icon);
         }
     }
@@ -861,7 +861,7 @@ public sealed class MessageDialogs : IResolverFactory, IFilterCheck
 
         internal void ShowErrorDialog()
         {
-            System.Windows.Input.Mouse.OverrideCursor = (System.Windows.Input.Cursor)null;
+            System.Windows.Input.Mouse.OverrideCursor = null;
             App.Views.ErrorDialog window = new App.Views.ErrorDialog(message);
             window.SetException(exception);
             window.ShowDialog();
@@ -910,7 +910,7 @@ public sealed class MessageDialogs : IResolverFactory, IFilterCheck
                 result = System.Windows.MessageBox.Show(LocalizedStrings.ResourceString238(), LocalizedStrings.ResourceString247(), System.Windows.MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Error);
                 return;
             }
-            result = System.Windows.MessageBox.Show(string.Format(LocalizedStrings.ResourceString239(), (object)item.GetLabel()), LocalizedStrings.ResourceString247(), System.Windows.MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Error);
+            result = System.Windows.MessageBox.Show(string.Format(LocalizedStrings.ResourceString239(), item.GetLabel()), LocalizedStrings.ResourceString247(), System.Windows.MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Error);
         }
     }
 
@@ -923,14 +923,14 @@ public sealed class MessageDialogs : IResolverFactory, IFilterCheck
         return message;
     }
 
-    public DialogResult ShowMessage(LogLevel3 level, string message, string argument, [BinaryData((byte)2)] Exception exception = null, MessageOptions options = MessageOptions.None)
+    public DialogResult ShowMessage(LogLevel3 level, string message, string argument, [BinaryData(2)] Exception exception = null, MessageOptions options = MessageOptions.None)
     {
         message = AddPrefix(message, options);
         try
         {
             if (!string.IsNullOrEmpty(argument))
             {
-                message = string.Format(message, (object)argument);
+                message = string.Format(message, argument);
             }
         }
         catch (System.Exception y)

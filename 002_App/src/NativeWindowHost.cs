@@ -86,21 +86,21 @@ public sealed class NativeWindowHost : HwndHost
     {
         this.idEdit = IntPtr.Zero;
         this.hwndEdit = IntPtr.Zero;
-        var source = PresentationSource.FromVisual((Visual)this);
+        var source = PresentationSource.FromVisual(this);
         if (source != null)
         {
             // Converts to device pixels with the composition transform. For example, 200 units at
             // 150 % scaling become 300 pixels. Without a presentation source the size stays
             // unscaled.
-            this.editWidth = (int)((double)this.editWidth * source.CompositionTarget.TransformToDevice.M11);
-            this.editHeight = (int)((double)this.editHeight * source.CompositionTarget.TransformToDevice.M22);
+            this.editWidth = (int)(editWidth * source.CompositionTarget.TransformToDevice.M11);
+            this.editHeight = (int)(editHeight * source.CompositionTarget.TransformToDevice.M22);
         }
         this.hwndEdit = NativeWindowHost.CreateWindowEx(0, CacheDecoder.LookupString(1405691522), string.Empty, 1342177280, 0, 0, this.editWidth, this.editHeight, hwndParent.Handle, new IntPtr(2), IntPtr.Zero, 0);
         // The inner control is a child of the container, so it can only be created after the
         // container exists.
         this.idEdit = NativeWindowHost.CreateWindowEx(0, CacheDecoder.LookupString(1405691543), string.Empty, 1352663041, 0, 0, this.editWidth, this.editHeight, this.hwndEdit, IntPtr.Zero, IntPtr.Zero, 0);
         // WPF parents and later destroys the container handle returned here.
-        return new HandleRef((object)this, this.hwndEdit);
+        return new HandleRef(this, this.hwndEdit);
     }
 
     /// <summary>

@@ -115,8 +115,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             }
             else
             {
-                string fromName = writer.GetTranslator().Format((IKeyedItem)distance.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
-                string toName = writer.GetTranslator().Format((IKeyedItem)distance.Point().PntId(), ValueFormatter.FormatOptions.Short).Trim();
+                string fromName = writer.GetTranslator().Format(distance.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                string toName = writer.GetTranslator().Format(distance.Point().PntId(), ValueFormatter.FormatOptions.Short).Trim();
                 WriteTitle(string.Format(ErrorMessages.ZeroDistanceAccuracy(), fromName, toName));
                 return false;
             }
@@ -145,8 +145,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             }
             else
             {
-                string fromName = writer.GetTranslator().Format((IKeyedItem)direction.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
-                string toName = writer.GetTranslator().Format((IKeyedItem)direction.Point().PntId(), ValueFormatter.FormatOptions.Short).Trim();
+                string fromName = writer.GetTranslator().Format(direction.GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                string toName = writer.GetTranslator().Format(direction.Point().PntId(), ValueFormatter.FormatOptions.Short).Trim();
                 WriteTitle(string.Format(ErrorMessages.ZeroDirectionAccuracy(), fromName, toName));
                 return false;
             }
@@ -264,13 +264,13 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             bool connected = false;
             foreach (StationAngles direction in document.GetDirections().GetEntries())
             {
-                if (GPntId.IsEqual((IKeyedItem)point.PointId(), (IKeyedItem)direction.GetAnchorPoint()))
+                if (GPntId.IsEqual(point.PointId(), direction.GetAnchorPoint()))
                 {
                     connected = true;
                     count = point.Order();
                     point.Order(count + 1);
                 }
-                if (GPntId.IsEqual((IKeyedItem)point.PointId(), (IKeyedItem)direction.Point().PntId()))
+                if (GPntId.IsEqual(point.PointId(), direction.Point().PntId()))
                 {
                     connected = true;
                     count = point.Order();
@@ -279,13 +279,13 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             }
             foreach (DistancePair distance in document.GetTargets().GetEntries())
             {
-                if (GPntId.IsEqual((IKeyedItem)point.PointId(), (IKeyedItem)distance.GetAnchorPoint()))
+                if (GPntId.IsEqual(point.PointId(), distance.GetAnchorPoint()))
                 {
                     connected = true;
                     count = point.Order();
                     point.Order(count + 1);
                 }
-                if (GPntId.IsEqual((IKeyedItem)point.PointId(), (IKeyedItem)distance.Point().PntId()))
+                if (GPntId.IsEqual(point.PointId(), distance.Point().PntId()))
                 {
                     connected = true;
                     count = point.Order();
@@ -296,18 +296,18 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             // only by them still triggers the underdetermined warning.
             foreach (AuxiliaryObservation observation in document.GetCodes().GetEntries())
             {
-                if (GPntId.IsEqual((IKeyedItem)point.PointId(), (IKeyedItem)observation.GetAnchorPoint()))
+                if (GPntId.IsEqual(point.PointId(), observation.GetAnchorPoint()))
                 {
                     connected = true;
                 }
-                if (GPntId.IsEqual((IKeyedItem)point.PointId(), (IKeyedItem)observation.Point().PntId()))
+                if (GPntId.IsEqual(point.PointId(), observation.Point().PntId()))
                 {
                     connected = true;
                 }
             }
             if (!connected)
             {
-                string pointName = writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
+                string pointName = writer.GetTranslator().Format(point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
                 WriteTitle(string.Format(ErrorMessages.PointNotConnected(), pointName));
                 return false;
             }
@@ -320,7 +320,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 // singular, which the inversion then reports.
                 if (point.GetPointType() == PointType.TYPE_FREE || point.GetPointType() == PointType.TYPE_HELMERT)
                 {
-                    string pointName = writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
+                    string pointName = writer.GetTranslator().Format(point.PointId(), ValueFormatter.FormatOptions.Short).Trim();
                     WriteTitle(string.Format(ErrorMessages.PointUnderdetermined(), pointName));
                 }
             }
@@ -331,11 +331,11 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             {
                 // A distance A to B together with B to A is rejected outright rather than
                 // combined.
-                if (GPntId.IsEqual((IKeyedItem)document.GetTargets()[first].GetAnchorPoint(), (IKeyedItem)document.GetTargets()[second].Point().PntId())
-                    && GPntId.IsEqual((IKeyedItem)document.GetTargets()[second].GetAnchorPoint(), (IKeyedItem)document.GetTargets()[first].Point().PntId()))
+                if (GPntId.IsEqual(document.GetTargets()[first].GetAnchorPoint(), document.GetTargets()[second].Point().PntId())
+                    && GPntId.IsEqual(document.GetTargets()[second].GetAnchorPoint(), document.GetTargets()[first].Point().PntId()))
                 {
-                    string fromName = writer.GetTranslator().Format((IKeyedItem)document.GetTargets()[first].GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
-                    string toName = writer.GetTranslator().Format((IKeyedItem)document.GetTargets()[second].GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                    string fromName = writer.GetTranslator().Format(document.GetTargets()[first].GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
+                    string toName = writer.GetTranslator().Format(document.GetTargets()[second].GetAnchorPoint(), ValueFormatter.FormatOptions.Short).Trim();
                     WriteTitle(string.Format(ErrorMessages.ReciprocalDistance(), fromName, toName));
                     return false;
                 }
@@ -377,7 +377,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     skipped++;
                 }
             }
-            else if ((int)point.GetPointType() == 0)
+            else if (point.GetPointType() == 0)
             {
                 fixedIndex = i;
             }
@@ -394,8 +394,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         double dx = (double)document.GetObservationsView()[directionIndex].GetCoordinateA() - (double)document.GetObservationsView()[fixedIndex].GetCoordinateA();
         double dy = (double)document.GetObservationsView()[directionIndex].GetCoordinateB() - (double)document.GetObservationsView()[fixedIndex].GetCoordinateB();
         double length = Math.Sqrt(MathUtil.Square(dx) + MathUtil.Square(dy));
-        string fixedName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[fixedIndex].PointId, ValueFormatter.FormatOptions.Short).Trim();
-        string directionName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[directionIndex].PointId, ValueFormatter.FormatOptions.Short).Trim();
+        string fixedName = writer.GetTranslator().Format(document.GetObservationsView()[fixedIndex].PointId, ValueFormatter.FormatOptions.Short).Trim();
+        string directionName = writer.GetTranslator().Format(document.GetObservationsView()[directionIndex].PointId, ValueFormatter.FormatOptions.Short).Trim();
         if (MathUtil.IsNearZero(length, 1e-08))
         {
             WriteTitle(string.Format(ErrorMessages.IdenticalPoints(), fixedName, directionName));
@@ -456,7 +456,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             for (int i = 0; i < document.CountObservations(); i++)
             {
                 PointRecord4 point = document.GetObservations()[i];
-                if (point.AllVisible && (int)point.GetPointType() == 0)
+                if (point.AllVisible && point.GetPointType() == 0)
                 {
                     if (State.countD >= document.CountObservations())
                     {
@@ -468,8 +468,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     }
                 }
             }
-            string firstName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[State.countD].PointId, ValueFormatter.FormatOptions.Short).Trim();
-            string secondName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[State.countE].PointId, ValueFormatter.FormatOptions.Short).Trim();
+            string firstName = writer.GetTranslator().Format(document.GetObservationsView()[State.countD].PointId, ValueFormatter.FormatOptions.Short).Trim();
+            string secondName = writer.GetTranslator().Format(document.GetObservationsView()[State.countE].PointId, ValueFormatter.FormatOptions.Short).Trim();
             AddConstraintNote(table, string.Format(ResourceStrings3.GetResourceText052(), firstName, secondName));
         }
         if (State.sixthIndex > 4)
@@ -898,8 +898,8 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
 
     private bool BuildDesignMatrix(out Matrix design, out Matrix misclosures)
     {
-        design = new Matrix(State.fifthIndex, State.thirdIndex, (string)null);
-        misclosures = new Matrix(State.fifthIndex, 1, (string)null);
+        design = new Matrix(State.fifthIndex, State.thirdIndex, null);
+        misclosures = new Matrix(State.fifthIndex, 1, null);
         if (document.CountTargets() > 0 && !FillDistanceEquations(design, misclosures))
         {
             return false;
@@ -924,7 +924,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         // One direction gives no angle, so such a station cannot be used.
         if (directionCount <= 1)
         {
-            string stationName = writer.GetTranslator().Format((IKeyedItem)document.GetObservationsView()[stationIndex].PointId, ValueFormatter.FormatOptions.Short).Trim();
+            string stationName = writer.GetTranslator().Format(document.GetObservationsView()[stationIndex].PointId, ValueFormatter.FormatOptions.Short).Trim();
             WriteTitle(string.Format(ErrorMessages.SingleDirection(), stationName));
             return null;
         }
@@ -962,7 +962,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 }
             }
         }
-        Matrix weights = new Matrix(directionCount - 1, directionCount, (string)null);
+        Matrix weights = new Matrix(directionCount - 1, directionCount, null);
         weights.Resize(directionCount - 1, directionCount - 1);
         // With unequal direction weights the cofactor matrix of the angles is tridiagonal, with
         // 1/p_i + 1/p_(i+1) on the diagonal and -1/p_i beside it. It is inverted numerically.
@@ -1073,7 +1073,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         {
             State.valueA = Math.Sqrt(State.valueF / State.eighthIndex);
         }
-        Matrix buffer = new Matrix(1, document.CountDirections(), (string)null);
+        Matrix buffer = new Matrix(1, document.CountDirections(), null);
         // Widens the matrix to all raw observations. The direction block grows by one column per
         // station and is refilled from the buffer below.
         matrix.SetColumns(State.firstIndex);
@@ -1219,7 +1219,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             {
                 if (IsDistanceReportEnabled())
                 {
-                    writer.WriteRaw(ResourceStrings3.GetResourceText016() + writer.GetTranslator().Format((IKeyedItem)station.PointId, ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
+                    writer.WriteRaw(ResourceStrings3.GetResourceText016() + writer.GetTranslator().Format(station.PointId, ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
                     writer.WriteRecords(ActionMode.Table);
                 }
                 for (int j = 0; j < document.GetObservationsView()[i].Index; j++)
@@ -1235,7 +1235,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                         return false;
                     }
                     IPointGeometryView targetGeometry = document.GetObservationsView()[targetIndex].Geometry;
-                    GDistance computed = GeometryOps.Distance((IPointGeometryView)station.Geometry, targetGeometry);
+                    GDistance computed = GeometryOps.Distance(station.Geometry, targetGeometry);
                     // Correction = computed from adjusted coordinates minus measured, in
                     // millimetres. This is the residual taken from the coordinates themselves.
                     // DistCorr_FromEq shows the residual from the equations for comparison.
@@ -1276,7 +1276,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                     }
                     double testValue = Math.Abs(correction) / residualError;
                     weightedSum += MathUtil.Square(residuals[distanceIndex, 0]) * document.GetTargetsView()[distanceIndex].GetSecondaryValue();
-                    writer.SetValue(DistanceCorrectionColumns.PointId, (IKeyedItem)document.GetTargetsView()[distanceIndex].GetSourceAnchorPoint());
+                    writer.SetValue(DistanceCorrectionColumns.PointId, document.GetTargetsView()[distanceIndex].GetSourceAnchorPoint());
                     writer.SetValue(DistanceCorrectionColumns.Dist, computed);
                     WriteDistanceCell(writer, DistanceCorrectionColumns.DistCorr, (GDistance)correction);
                     WriteDistanceCell(writer, DistanceCorrectionColumns.DistCorr_FromEq, (GDistance)correctionFromEquations);
@@ -1404,11 +1404,11 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 if (directionCount > 0)
                 {
                     weights = BuildDirectionWeights(transform, i);
-                    Matrix product = new Matrix(transform.GetRows(), weights.GetColumns(), (string)null);
+                    Matrix product = new Matrix(transform.GetRows(), weights.GetColumns(), null);
                     Matrix.Product(transform, weights, product);
                     if (IsDirectionReportEnabled())
                     {
-                        writer.WriteRaw(ResourceStrings3.GetResourceText008() + writer.GetTranslator().Format((IKeyedItem)station.PointId, ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
+                        writer.WriteRaw(ResourceStrings3.GetResourceText008() + writer.GetTranslator().Format(station.PointId, ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
                         writer.WriteRecords(ActionMode.Table);
                     }
                     int stationStart = directionIndex = current;
@@ -1432,7 +1432,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                             return false;
                         }
                         IPointGeometryView targetGeometry = document.GetObservationsView()[targetIndex].Geometry;
-                        GAngle bearing = GeometryOps.Bearing((IPointGeometryView)station.Geometry, targetGeometry, CalcOptions.None);
+                        GAngle bearing = GeometryOps.Bearing(station.Geometry, targetGeometry, CalcOptions.None);
                         if (j > 0)
                         {
                             double computed = (double)AngleDifference(previousBearing, bearing);
@@ -1521,7 +1521,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                             residualError = 0.0001;
                         }
                         double testValue = Math.Abs(angleResiduals[j].Residual) / residualError;
-                        writer.SetValue(DirectionCorrectionColumns.PointId, (IKeyedItem)document.GetDirectionsView()[current].GetSourceAnchorPoint());
+                        writer.SetValue(DirectionCorrectionColumns.PointId, document.GetDirectionsView()[current].GetSourceAnchorPoint());
                         writer.SetValue(DirectionCorrectionColumns.Dir, document.GetDirectionsView()[current].GetAngleBCopy() + (GAngle)angleResiduals[j].Residual);
                         WriteAngleCell(writer, DirectionCorrectionColumns.DirCorr, angleResiduals[j].Residual);
                         WriteDistanceCell(writer, DirectionCorrectionColumns.perp, (GDistance)((double)document.GetDirectionsView()[current].GetDistance() * angleResiduals[j].Residual * 1000d));
@@ -1699,7 +1699,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             {
                 if (((PointRecord5)point).AllVisible)
                 {
-                    writer.SetValue(CoordinatesTableColumns.PointId, (IKeyedItem)point.PointId());
+                    writer.SetValue(CoordinatesTableColumns.PointId, point.PointId());
                     writer.SetValue(CoordinatesTableColumns.CoordX, point.Geometry().GetCoordinateA());
                     writer.SetValue(CoordinatesTableColumns.CoordY, point.Geometry().GetCoordinateB());
                     WriteNumberCell(writer, CoordinatesTableColumns.DeltaX, (double)point.Position() * 1000d);
@@ -1720,7 +1720,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
     /// </summary>
     private Matrix ComputeCofactors(Matrix matrix)
     {
-        Matrix result = new Matrix(matrix.GetRows(), matrix.GetRows(), (string)null);
+        Matrix result = new Matrix(matrix.GetRows(), matrix.GetRows(), null);
         for (int a = 0; a < State.thirdIndex; a++)
         {
             for (int b = 0; b < State.thirdIndex; b++)
@@ -1758,7 +1758,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         axis.SetXValue(block.Value1 - block.Value2);
         GAngle angle;
         GDistance length;
-        GeometryOps.TryBearingAndDistance((IFullPointRecord)origin, (IFullPointRecord)axis, out angle, out length, CalcOptions.None);
+        GeometryOps.TryBearingAndDistance(origin, axis, out angle, out length, CalcOptions.None);
         // With qxx = qyy and qxy = 0 the ellipse is a circle and the bearing is undefined, so the
         // angle 0 is used.
         if (!angle.IsValid())
@@ -1805,7 +1805,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             if (point.AllVisible)
             {
                 ValueBlock block = new ValueBlock();
-                if ((int)point.GetPointType() == 0)
+                if (point.GetPointType() == 0)
                 {
                     block.Value1 = block.Value2 = block.Value3 = 0d;
                 }
@@ -1839,7 +1839,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 station = document.GetDirectionsView()[i].GetAnchorPoint();
                 target = document.GetDirectionsView()[i].GetSourceAnchorPoint();
             }
-            if (GPntId.IsEqual((IKeyedItem)from, (IKeyedItem)station) && GPntId.IsEqual((IKeyedItem)to, (IKeyedItem)target))
+            if (GPntId.IsEqual(from, station) && GPntId.IsEqual(to, target))
             {
                 return true;
             }
@@ -1855,7 +1855,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
     private bool ComputeCoefficients(GPntGeometry from, GPntGeometry to, out double cosine, out double sine, out double bearingA, out double bearingB)
     {
         cosine = sine = bearingA = bearingB = 0d;
-        GDistance distance = GeometryOps.Distance((IPointGeometryView)from, (IPointGeometryView)to);
+        GDistance distance = GeometryOps.Distance(from, to);
         if (!distance.IsSignificant())
         {
             return false;
@@ -1877,11 +1877,11 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         }
         // A 4x4 block for station x, y and target x, y. The selector rows pick out the coordinate
         // differences, whose errors are reported as MisclosureX and MisclosureY.
-        Matrix covariance = new Matrix(4, 4, (string)null);
-        Matrix ySelector = new Matrix(1, 4, (string)null);
-        Matrix xSelector = new Matrix(1, 4, (string)null);
-        Matrix distanceCoefficients = new Matrix(1, 4, (string)null);
-        Matrix bearingCoefficients = new Matrix(1, 4, (string)null);
+        Matrix covariance = new Matrix(4, 4, null);
+        Matrix ySelector = new Matrix(1, 4, null);
+        Matrix xSelector = new Matrix(1, 4, null);
+        Matrix distanceCoefficients = new Matrix(1, 4, null);
+        Matrix bearingCoefficients = new Matrix(1, 4, null);
         for (int i = 0; i < document.CountObservations(); i++)
         {
             PointRecord4 station = document.GetObservationsView()[i];
@@ -1891,7 +1891,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 {
                     if (GetDataSet().GetContext().AdjustedValues)
                     {
-                        writer.WriteRaw(ResourceStrings3.GetResourceText120() + writer.GetTranslator().Format((IKeyedItem)station.PointId, ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
+                        writer.WriteRaw(ResourceStrings3.GetResourceText120() + writer.GetTranslator().Format(station.PointId, ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
                         writer.TryWriteRow((ColumnDescriptor)ResourceStrings3.GetResourceText118(), null);
                         writer.HasField(ResourceStrings3.GetResourceText119(), null);
                         writer.SetFieldKind(SideCheckColumns.PointId, ColumnKind.PntId, null);
@@ -1939,7 +1939,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                             GAngle bearing;
                             // Only pairs with a measured distance or direction from this station
                             // are reported.
-                            if ((hasDirection | hasDistance) && GeometryOps.TryBearingAndDistance((IPointGeometryView)from.Geometry(), (IPointGeometryView)target.Geometry(), out bearing, out distance, CalcOptions.ConsiderProjection))
+                            if ((hasDirection | hasDistance) && GeometryOps.TryBearingAndDistance(from.Geometry(), target.Geometry(), out bearing, out distance, CalcOptions.ConsiderProjection))
                             {
                                 int targetColumn = LastUnknownIndex(j);
                                 int targetColumnPrev = targetColumn - 1;
@@ -2055,7 +2055,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                                     double relative = distanceError / (double)distance;
                                     if (GetDataSet().GetContext().AdjustedValues)
                                     {
-                                        writer.SetValue(SideCheckColumns.PointId, (IKeyedItem)target.PointId());
+                                        writer.SetValue(SideCheckColumns.PointId, target.PointId());
                                         writer.SetValue(SideCheckColumns.Bearing, bearing);
                                         if (hasDirection)
                                         {
@@ -2130,18 +2130,18 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             ValueBlock ellipse = null;
             if (point.AllVisible)
             {
-                if (!IsFlagged() || (int)point.GetPointType() != 0)
+                if (!IsFlagged() || point.GetPointType() != 0)
                 {
-                    writer.SetValue(FixedPointColumns.PointId, (IKeyedItem)point.PointId);
+                    writer.SetValue(FixedPointColumns.PointId, point.PointId);
                     double error = 0d;
                     double errorX = 0d;
                     double errorY = 0d;
-                    if ((int)point.GetPointType() != 0)
+                    if (point.GetPointType() != 0)
                     {
                         column = LastUnknownIndex(i);
                         error = State.valueA * Math.Sqrt(Math.Abs(covariance[column, column]));
                     }
-                    writer.SetValue(FixedPointColumns.PointId, (IKeyedItem)point.PointId);
+                    writer.SetValue(FixedPointColumns.PointId, point.PointId);
                     switch (point.GetPointType())
                     {
                         case PointType.TYPE_FIXED:
@@ -2287,7 +2287,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
         AddMessage(design, CacheDecoder.LookupString(1405701395));
         AddMessage(observations, CacheDecoder.LookupString(1405701474));
         int size = Math.Max(Math.Max(design.GetRows(), design.GetColumns()), State.firstIndex);
-        Matrix transposed = new Matrix(size, size, (string)null);
+        Matrix transposed = new Matrix(size, size, null);
         design.CopyTransposedTo(transposed);
         double maxError = 0d;
         // With a free datum each constraint row must be orthogonal to every design row, i.e. the
@@ -2314,7 +2314,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 maxError = Math.Abs(orthogonality);
             }
         }
-        Matrix work = new Matrix(Math.Max(State.thirdIndex, State.fifthIndex), Math.Max(State.thirdIndex, State.fifthIndex), (string)null);
+        Matrix work = new Matrix(Math.Max(State.thirdIndex, State.fifthIndex), Math.Max(State.thirdIndex, State.fifthIndex), null);
         work.SetRows(State.thirdIndex);
         work.SetColumns(State.fifthIndex);
         Matrix.CopyTo(transposed, work);
@@ -2357,7 +2357,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 }
             }
         }
-        Matrix normal = new Matrix(size, size, (string)null);
+        Matrix normal = new Matrix(size, size, null);
         Matrix.Product(work, design, normal);
         Matrix inverse;
         if (State.seventhIndex > 0)
@@ -2448,7 +2448,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                 }
             }
         }
-        normal = new Matrix(State.fifthIndex, 1, (string)null);
+        normal = new Matrix(State.fifthIndex, 1, null);
         for (int a = 0; a < State.fifthIndex; a++)
         {
             double sum = 0d;
@@ -2569,7 +2569,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             {
                 if (((PointRecord5)point).AllVisible)
                 {
-                    writer.SetValue(PointReportColumns.PointId, (IKeyedItem)point.PointId());
+                    writer.SetValue(PointReportColumns.PointId, point.PointId());
                     writer.SetValue(PointReportColumns.CoordX, point.Reference().GetCoordinateA());
                     writer.SetValue(PointReportColumns.CoordY, point.Reference().GetCoordinateB());
                     writer.SetValue(PointReportColumns.AdjustmentType, GetEnumDescription(point.GetPointType(), ResourceStrings3.GetResourceText053()));
@@ -2599,19 +2599,19 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                         Logger.Log(CacheDecoder.LookupString(1405701259));
                         return false;
                     }
-                    writer.WriteRaw(ResourceStrings3.GetResourceText065() + writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
+                    writer.WriteRaw(ResourceStrings3.GetResourceText065() + writer.GetTranslator().Format(point.PointId(), ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
                     writer.WriteRecords(ActionMode.Table);
                     // Distances of a station must follow its first entry consecutively. A foreign
                     // anchor means the list is out of order and the report stops.
                     for (int k = 0; k < point.Index(); k++)
                     {
                         DistancePair distance = document.GetTargetsView()[k + first];
-                        if (!GPntId.IsEqual((IKeyedItem)distance.GetAnchorPoint(), (IKeyedItem)point.PointId()))
+                        if (!GPntId.IsEqual(distance.GetAnchorPoint(), point.PointId()))
                         {
                             Logger.Log(CacheDecoder.LookupString(1405701346));
                             return false;
                         }
-                        writer.SetValue(DistanceReportColumns.PointId, (IKeyedItem)distance.GetSourceAnchorPoint());
+                        writer.SetValue(DistanceReportColumns.PointId, distance.GetSourceAnchorPoint());
                         writer.SetValue(DistanceReportColumns.Dist, distance.GetDefaultDistance());
                         WriteDistanceCell(writer, DistanceReportColumns.MeasuredDifference, (GDistance)distance.GetPrimaryValue());
                         WriteDecimalCell(writer, DistanceReportColumns.Weight, distance.GetSecondaryValue());
@@ -2640,17 +2640,17 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
                         Logger.Log(CacheDecoder.LookupString(1405701337));
                         return false;
                     }
-                    writer.WriteRaw(ResourceStrings3.GetResourceText062() + writer.GetTranslator().Format((IKeyedItem)point.PointId(), ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
+                    writer.WriteRaw(ResourceStrings3.GetResourceText062() + writer.GetTranslator().Format(point.PointId(), ValueFormatter.FormatOptions.Short).Trim(), ActionMode.None);
                     writer.WriteRecords(ActionMode.Table);
                     for (int k = 0; k < point.Rank(); k++)
                     {
                         StationAngles direction = document.GetDirectionsView()[k + first];
-                        if (!GPntId.IsEqual((IKeyedItem)direction.GetAnchorPoint(), (IKeyedItem)point.PointId()))
+                        if (!GPntId.IsEqual(direction.GetAnchorPoint(), point.PointId()))
                         {
                             Logger.Log(CacheDecoder.LookupString(1405701168));
                             return false;
                         }
-                        writer.SetValue(DirectionReportColumns.PointId, (IKeyedItem)direction.GetSourceAnchorPoint());
+                        writer.SetValue(DirectionReportColumns.PointId, direction.GetSourceAnchorPoint());
                         writer.SetValue(DirectionReportColumns.Dir, direction.GetAngleBCopy());
                         WriteAngleCell(writer, DirectionReportColumns.MeasuredDifference, CentimetresToMillimetres(direction.GetValueA() * 0.0001));
                         WriteDecimalCell(writer, DirectionReportColumns.Weight, direction.GetValueB());
@@ -2727,7 +2727,7 @@ internal sealed partial class NetworkAdjustment : ReportBuilder2
             }
             finally
             {
-                ((IDisposable)dialog).Dispose();
+                dialog.Dispose();
             }
         }
         return result;

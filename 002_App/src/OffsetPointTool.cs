@@ -82,9 +82,9 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
             if (first != null && second != null)
             {
                 GDistance measured;
-                GeometryOps.TryDistance((IFullPointRecord)first.Point(), (IFullPointRecord)second.Point(), out measured);
+                GeometryOps.TryDistance(first.Point(), second.Point(), out measured);
                 GDistance reference;
-                GeometryOps.TryDistance((IFullPointRecord)first.ReferencePoint, (IFullPointRecord)second.ReferencePoint, out reference);
+                GeometryOps.TryDistance(first.ReferencePoint, second.ReferencePoint, out reference);
                 difference = measured - reference;
             }
         }
@@ -136,7 +136,7 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
         minValue = min;
         range = max - min;
         // Runs even when no point is used, in which case both indices are still -1.
-        spanDistance = GeometryOps.Distance((IFullPointRecord)Calibration.GetMeasuredPoint(minIndex), (IFullPointRecord)Calibration.GetMeasuredPoint(maxIndex));
+        spanDistance = GeometryOps.Distance(Calibration.GetMeasuredPoint(minIndex), Calibration.GetMeasuredPoint(maxIndex));
         return true;
     }
 
@@ -193,7 +193,7 @@ internal sealed class OffsetPointTool : ProjectionTaskBase
         }
         if (start != null && end != null)
         {
-            ViewerCommands.AddLine((IFullPointRecord)start, (IFullPointRecord)end, ViewerCommands.LabelAlignment.Connector, ViewerCommands.LabelPlacement.Default);
+            ViewerCommands.AddLine(start, end, ViewerCommands.LabelAlignment.Connector, ViewerCommands.LabelPlacement.Default);
         }
         ViewerCommands.EndSelection();
     }

@@ -551,7 +551,7 @@ public sealed class PagePaginator : ReportPaginator2
                 return null;
             }
 
-            layout.GetOwner().SetValue((long)pageNumber);
+            layout.GetOwner().SetValue(pageNumber);
         }
 
         // The column index is 1-based, so page 0 renders as 1.
@@ -567,7 +567,7 @@ public sealed class PagePaginator : ReportPaginator2
             // The first row of this page is the page number times the rows per page. For example,
             // page 2 with 40 rows per page starts at row 80.
             int firstRow = pageNumber * rowsPerPage;
-            cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor(dataSource, Zalsatra.Core.Data.DataSource.GDataSourceCursor.CursorTypes.SearchCursor, (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+            cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor(dataSource, Zalsatra.Core.Data.DataSource.GDataSourceCursor.CursorTypes.SearchCursor, null);
             if (layout.SelectedOnly)
             {
                 cursor.SetSearchFlags(cursor.GetSearchFlags() | Zalsatra.Core.Data.DataSource.GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -702,7 +702,7 @@ public sealed class PagePaginator : ReportPaginator2
             label.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
             // Left-aligned cells are indented by the left padding plus the top padding.
             // Right-aligned cells start at the left padding only.
-            label.SetValue(System.Windows.Controls.Canvas.LeftProperty, (double)format.GetLeftPadding() + (double)format.GetTopPadding());
+            label.SetValue(System.Windows.Controls.Canvas.LeftProperty, format.GetLeftPadding() + (double)format.GetTopPadding());
         }
         else
         {
@@ -713,7 +713,7 @@ public sealed class PagePaginator : ReportPaginator2
 
         // The width is the right padding minus the left and top paddings, so a format whose
         // paddings overlap gives a negative width.
-        label.Width = (double)(format.GetRightPadding() - format.GetLeftPadding() - format.GetTopPadding());
+        label.Width = format.GetRightPadding() - format.GetLeftPadding() - format.GetTopPadding();
         label.Height = double.NaN;
         label.SetValue(System.Windows.Controls.Canvas.TopProperty, top);
         canvas.Children.Add(label);
@@ -762,7 +762,7 @@ public sealed class PagePaginator : ReportPaginator2
         pageCount = tableLayout.CountPages(view);
         if (tableLayout.GetOwner() != null)
         {
-            tableLayout.GetOwner().SetMaximum((long)pageCount);
+            tableLayout.GetOwner().SetMaximum(pageCount);
         }
 
         // RowIndex is set to the page count once pagination has finished.

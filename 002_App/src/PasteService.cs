@@ -193,7 +193,7 @@ public static class PasteService
             }
             finally
             {
-                ((IDisposable)r).Dispose();
+                r.Dispose();
             }
         }
         catch (Exception u)

@@ -776,7 +776,7 @@ public static partial class PathUtil
         }
         finally
         {
-            ((IDisposable)fileReader).Dispose();
+            fileReader.Dispose();
         }
     }
 

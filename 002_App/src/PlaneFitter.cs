@@ -185,7 +185,7 @@ internal sealed partial class PlaneFitter : ModelBase
     {
         // A new recorder is made for every report, so output from earlier runs is not appended to
         // it.
-        SetReference(new PointRecorder((IDocumentHost)this));
+        SetReference(new PointRecorder(this));
         GetReference().BeginRecord(Messages.Message024());
 
         if (!string.IsNullOrWhiteSpace(result.Title))
@@ -212,7 +212,7 @@ internal sealed partial class PlaneFitter : ModelBase
                 PointDistanceItem item = entries.GetItem(index);
                 // The input table reads Point(), the source coordinates, while the output table
                 // below reads GetPoint(), the computed coordinates.
-                GetReference().AddMeasurement((IFullPointRecord)item.Point(), SurveyTable.UpdateMode.None);
+                GetReference().AddMeasurement(item.Point(), SurveyTable.UpdateMode.None);
 
                 // Only points used in the fit get the mark in the Definition column; hidden points
                 // are listed unmarked.
@@ -289,7 +289,7 @@ internal sealed partial class PlaneFitter : ModelBase
                 activeCount++;
             }
 
-            GetReference().AddMeasurement((IFullPointRecord)item.GetPoint(), SurveyTable.UpdateMode.None);
+            GetReference().AddMeasurement(item.GetPoint(), SurveyTable.UpdateMode.None);
 
             if (item.AllVisible)
             {
@@ -331,31 +331,31 @@ internal sealed partial class PlaneFitter : ModelBase
         // Extremum values.
         if (Results.Result.InMinimum.HasValue())
         {
-            GetReference().WriteRaw(string.Format(Messages.Message033(), (object)GetReference().GetTranslator().Format(Results.Result.InMinimum.Value)), ActionMode.Normal);
+            GetReference().WriteRaw(string.Format(Messages.Message033(), GetReference().GetTranslator().Format(Results.Result.InMinimum.Value)), ActionMode.Normal);
         }
         if (Results.Result.InMaximum.HasValue())
         {
-            GetReference().WriteRaw(string.Format(Messages.Message032(), (object)GetReference().GetTranslator().Format(Results.Result.InMaximum.Value)), ActionMode.Normal);
+            GetReference().WriteRaw(string.Format(Messages.Message032(), GetReference().GetTranslator().Format(Results.Result.InMaximum.Value)), ActionMode.Normal);
         }
         if (Results.Result.OutMinimum.HasValue())
         {
-            GetReference().WriteRaw(string.Format(Messages.Message035(), (object)GetReference().GetTranslator().Format(Results.Result.OutMinimum.Value)), ActionMode.Normal);
+            GetReference().WriteRaw(string.Format(Messages.Message035(), GetReference().GetTranslator().Format(Results.Result.OutMinimum.Value)), ActionMode.Normal);
         }
         if (Results.Result.OutMaximum.HasValue())
         {
-            GetReference().WriteRaw(string.Format(Messages.Message034(), (object)GetReference().GetTranslator().Format(Results.Result.OutMaximum.Value)), ActionMode.Normal);
+            GetReference().WriteRaw(string.Format(Messages.Message034(), GetReference().GetTranslator().Format(Results.Result.OutMaximum.Value)), ActionMode.Normal);
         }
 
         GetReference().WriteBlankLines(1);
 
         // Point counts.
         TextTable table = new TextTable();
-        table.AddEntry(Messages.Message038(), (long)entries.GetCount());
+        table.AddEntry(Messages.Message038(), entries.GetCount());
         // The used and unused counts are printed only when some points were left out of the fit.
         if (activeCount != entries.GetCount())
         {
-            table.AddEntry(Messages.Message036(), (long)activeCount);
-            table.AddEntry(Messages.Message037(), (long)(entries.GetCount() - activeCount));
+            table.AddEntry(Messages.Message036(), activeCount);
+            table.AddEntry(Messages.Message037(), entries.GetCount() - activeCount);
         }
 
         GetReference().ApplyLayout(table, FormatOptions.None);

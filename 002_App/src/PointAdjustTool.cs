@@ -170,14 +170,14 @@ internal sealed partial class PointAdjustTool : DrawingElement
     /// </summary>
     void RegisterSummaryColumns()
     {
-        GetReference().SetFieldKind((Enum)SummaryField.PntId, ColumnKind.PntId, null);
-        GetReference().SetFieldKind((Enum)SummaryField.PntIdNew, ColumnKind.PntId, null);
-        GetReference().SetFieldKind((Enum)SummaryField.UpReal, ColumnKind.Distance, null);
-        GetReference().SetFieldKind((Enum)SummaryField.UpTol, ColumnKind.Distance, null);
-        GetReference().SetFieldKind((Enum)SummaryField.DistMeasured, ColumnKind.Distance, null);
-        GetReference().SetFieldKind((Enum)SummaryField.DistCalculated, ColumnKind.Distance, null);
-        GetReference().SetFieldKind((Enum)SummaryField.DistError, ColumnKind.Distance, null);
-        GetReference().SetFieldKind((Enum)SummaryField.DistTol, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(SummaryField.PntId, ColumnKind.PntId, null);
+        GetReference().SetFieldKind(SummaryField.PntIdNew, ColumnKind.PntId, null);
+        GetReference().SetFieldKind(SummaryField.UpReal, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(SummaryField.UpTol, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(SummaryField.DistMeasured, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(SummaryField.DistCalculated, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(SummaryField.DistError, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(SummaryField.DistTol, ColumnKind.Distance, null);
     }
 
     /// <summary>
@@ -212,7 +212,7 @@ internal sealed partial class PointAdjustTool : DrawingElement
             // The displayed limit is twice the precision distance. For example, a precision
             // distance of 0.02 gives a limit of 0.04.
             row.ToleranceLimit = (GDistance)(2 * (double)ValidationRules.GetPrecisionDistance(row.Precision));
-            row.CalculatedDistance = GeometryOps.Distance((IFullPointRecord)row.OriginalPoint, (IFullPointRecord)row.NewPoint);
+            row.CalculatedDistance = GeometryOps.Distance(row.OriginalPoint, row.NewPoint);
 
             // The error is reset first so that a stale value from an earlier run is not shown when
             // either distance is missing.
@@ -224,14 +224,14 @@ internal sealed partial class PointAdjustTool : DrawingElement
                 row.ErrorDistance = row.CalculatedDistance - row.MeasuredDistance;
             }
 
-            GetReference().SetValue((Enum)SummaryField.PntId, (IKeyedItem)row.OriginalPoint.PntId());
-            GetReference().SetValue((Enum)SummaryField.PntIdNew, (IKeyedItem)row.NewPoint.PntId());
-            GetReference().SetValue((Enum)SummaryField.UpReal, row.RealDistance);
-            GetReference().SetValue((Enum)SummaryField.UpTol, row.ToleranceLimit);
-            GetReference().SetValue((Enum)SummaryField.DistMeasured, row.MeasuredDistance);
-            GetReference().SetValue((Enum)SummaryField.DistCalculated, row.CalculatedDistance);
-            GetReference().SetValue((Enum)SummaryField.DistError, row.ErrorDistance);
-            GetReference().SetValue((Enum)SummaryField.DistTol, row.ToleranceDistance);
+            GetReference().SetValue(SummaryField.PntId, row.OriginalPoint.PntId());
+            GetReference().SetValue(SummaryField.PntIdNew, row.NewPoint.PntId());
+            GetReference().SetValue(SummaryField.UpReal, row.RealDistance);
+            GetReference().SetValue(SummaryField.UpTol, row.ToleranceLimit);
+            GetReference().SetValue(SummaryField.DistMeasured, row.MeasuredDistance);
+            GetReference().SetValue(SummaryField.DistCalculated, row.CalculatedDistance);
+            GetReference().SetValue(SummaryField.DistError, row.ErrorDistance);
+            GetReference().SetValue(SummaryField.DistTol, row.ToleranceDistance);
             GetReference().FlushRecords(null);
         }
 
@@ -248,7 +248,7 @@ internal sealed partial class PointAdjustTool : DrawingElement
     public bool AdjustRow(KeyBinding2 l, AdjustmentRow m)
     {
         // init
-        m.CalculatedDistance = GeometryOps.Distance((IFullPointRecord)m.OriginalPoint, (IFullPointRecord)m.NewPoint);
+        m.CalculatedDistance = GeometryOps.Distance(m.OriginalPoint, m.NewPoint);
         m.Angle = GeometryOps.AngleBetweenLines(m.OriginalPoint, m.OldAdjacentPoint, m.NewPoint, m.NewAdjacentPoint);
         m.ToleranceDistance = ValidationRules.ComputeDistanceToleranceOrDefault(m.MeasuredDistance, m.Precision);
         // The result point starts as the new point, so if a later step fails, it keeps that value
@@ -294,7 +294,7 @@ internal sealed partial class PointAdjustTool : DrawingElement
 
         // The check distance runs from the adjusted point to the new adjacent point, not from the
         // original point to the new one.
-        m.CalculatedDistance = GeometryOps.Distance((IFullPointRecord)m.Point(), (IFullPointRecord)m.NewAdjacentPoint);
+        m.CalculatedDistance = GeometryOps.Distance(m.Point(), m.NewAdjacentPoint);
         m.ErrorDistance = default(GDistance);
         if (m.CalculatedDistance.IsSignificant() && m.MeasuredDistance.IsSignificant())
         {
@@ -319,14 +319,14 @@ internal sealed partial class PointAdjustTool : DrawingElement
             GetReference().TryWriteRow((ColumnDescriptor)Messages.Message096(), null);
             GetReference().HasField(Messages.Message097(), null);
             GetReference().HasField(Messages.Message098(), null);
-            GetReference().SetFieldKind((Enum)AdjustmentField.PntIdOld, ColumnKind.PntId, null);
-            GetReference().SetFieldKind((Enum)AdjustmentField.PntIdOldAdjacent, ColumnKind.PntId, null);
-            GetReference().SetFieldKind((Enum)AdjustmentField.PntIdNew, ColumnKind.PntId, null);
-            GetReference().SetFieldKind((Enum)AdjustmentField.PntIdNewAdjacent, ColumnKind.PntId, null);
-            GetReference().SetFieldKind((Enum)AdjustmentField.DistMeasured, ColumnKind.Distance, null);
-            GetReference().SetFieldKind((Enum)AdjustmentField.DistCalculated, ColumnKind.Distance, null);
-            GetReference().SetFieldKind((Enum)AdjustmentField.DistError, ColumnKind.Distance, null);
-            GetReference().SetFieldKind((Enum)AdjustmentField.DistTol, ColumnKind.Distance, null);
+            GetReference().SetFieldKind(AdjustmentField.PntIdOld, ColumnKind.PntId, null);
+            GetReference().SetFieldKind(AdjustmentField.PntIdOldAdjacent, ColumnKind.PntId, null);
+            GetReference().SetFieldKind(AdjustmentField.PntIdNew, ColumnKind.PntId, null);
+            GetReference().SetFieldKind(AdjustmentField.PntIdNewAdjacent, ColumnKind.PntId, null);
+            GetReference().SetFieldKind(AdjustmentField.DistMeasured, ColumnKind.Distance, null);
+            GetReference().SetFieldKind(AdjustmentField.DistCalculated, ColumnKind.Distance, null);
+            GetReference().SetFieldKind(AdjustmentField.DistError, ColumnKind.Distance, null);
+            GetReference().SetFieldKind(AdjustmentField.DistTol, ColumnKind.Distance, null);
             GetReference().WriteRecords(ActionMode.Header);
             GetReference().WriteRecords(ActionMode.Normal);
             return;
@@ -336,15 +336,15 @@ internal sealed partial class PointAdjustTool : DrawingElement
         GetReference().TryWriteRow((ColumnDescriptor)Messages.Message100(), null);
         GetReference().HasField(Messages.Message101(), null);
         GetReference().HasField(Messages.Message102(), null);
-        GetReference().SetFieldKind((Enum)ProjectionField.PntIdOld, ColumnKind.PntId, null);
-        GetReference().SetFieldKind((Enum)ProjectionField.PntIdOldAdjacent, ColumnKind.PntId, null);
-        GetReference().SetFieldKind((Enum)ProjectionField.PntIdNew, ColumnKind.PntId, null);
-        GetReference().SetFieldKind((Enum)ProjectionField.PntIdNewAdjacent, ColumnKind.PntId, null);
-        GetReference().SetFieldKind((Enum)ProjectionField.ProjectionDistance, ColumnKind.Distance, null);
-        GetReference().SetFieldKind((Enum)ProjectionField.DistMeasured, ColumnKind.Distance, null);
-        GetReference().SetFieldKind((Enum)ProjectionField.DistCalculated, ColumnKind.Distance, null);
-        GetReference().SetFieldKind((Enum)ProjectionField.DistError, ColumnKind.Distance, null);
-        GetReference().SetFieldKind((Enum)ProjectionField.DistTol, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(ProjectionField.PntIdOld, ColumnKind.PntId, null);
+        GetReference().SetFieldKind(ProjectionField.PntIdOldAdjacent, ColumnKind.PntId, null);
+        GetReference().SetFieldKind(ProjectionField.PntIdNew, ColumnKind.PntId, null);
+        GetReference().SetFieldKind(ProjectionField.PntIdNewAdjacent, ColumnKind.PntId, null);
+        GetReference().SetFieldKind(ProjectionField.ProjectionDistance, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(ProjectionField.DistMeasured, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(ProjectionField.DistCalculated, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(ProjectionField.DistError, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(ProjectionField.DistTol, ColumnKind.Distance, null);
         GetReference().WriteRecords(ActionMode.Header);
         GetReference().WriteRecords(ActionMode.Normal);
     }
@@ -382,26 +382,26 @@ internal sealed partial class PointAdjustTool : DrawingElement
                     // RegisterResultColumns.
                     if (row.Kind == AdjustmentKind.Point_up)
                     {
-                        GetReference().SetValue((Enum)AdjustmentField.PntIdOld, (IKeyedItem)row.OriginalPoint.PntId());
-                        GetReference().SetValue((Enum)AdjustmentField.PntIdOldAdjacent, (IKeyedItem)row.OldAdjacentPoint.PntId());
-                        GetReference().SetValue((Enum)AdjustmentField.PntIdNew, (IKeyedItem)row.NewPoint.PntId());
-                        GetReference().SetValue((Enum)AdjustmentField.PntIdNewAdjacent, (IKeyedItem)row.NewAdjacentPoint.PntId());
-                        GetReference().SetValue((Enum)AdjustmentField.DistMeasured, row.MeasuredDistance);
-                        GetReference().SetValue((Enum)AdjustmentField.DistCalculated, row.CalculatedDistance);
-                        GetReference().SetValue((Enum)AdjustmentField.DistError, row.ErrorDistance);
-                        GetReference().SetValue((Enum)AdjustmentField.DistTol, row.ToleranceDistance);
+                        GetReference().SetValue(AdjustmentField.PntIdOld, row.OriginalPoint.PntId());
+                        GetReference().SetValue(AdjustmentField.PntIdOldAdjacent, row.OldAdjacentPoint.PntId());
+                        GetReference().SetValue(AdjustmentField.PntIdNew, row.NewPoint.PntId());
+                        GetReference().SetValue(AdjustmentField.PntIdNewAdjacent, row.NewAdjacentPoint.PntId());
+                        GetReference().SetValue(AdjustmentField.DistMeasured, row.MeasuredDistance);
+                        GetReference().SetValue(AdjustmentField.DistCalculated, row.CalculatedDistance);
+                        GetReference().SetValue(AdjustmentField.DistError, row.ErrorDistance);
+                        GetReference().SetValue(AdjustmentField.DistTol, row.ToleranceDistance);
                     }
                     else
                     {
-                        GetReference().SetValue((Enum)ProjectionField.PntIdOld, (IKeyedItem)row.OriginalPoint.PntId());
-                        GetReference().SetValue((Enum)ProjectionField.PntIdOldAdjacent, (IKeyedItem)row.OldAdjacentPoint.PntId());
-                        GetReference().SetValue((Enum)ProjectionField.PntIdNew, (IKeyedItem)row.NewPoint.PntId());
-                        GetReference().SetValue((Enum)ProjectionField.PntIdNewAdjacent, (IKeyedItem)row.NewAdjacentPoint.PntId());
-                        GetReference().SetValue((Enum)ProjectionField.ProjectionDistance, row.ProjectionDistance2);
-                        GetReference().SetValue((Enum)ProjectionField.DistMeasured, row.MeasuredDistance);
-                        GetReference().SetValue((Enum)ProjectionField.DistCalculated, row.CalculatedDistance);
-                        GetReference().SetValue((Enum)ProjectionField.DistError, row.ErrorDistance);
-                        GetReference().SetValue((Enum)ProjectionField.DistTol, row.ToleranceDistance);
+                        GetReference().SetValue(ProjectionField.PntIdOld, row.OriginalPoint.PntId());
+                        GetReference().SetValue(ProjectionField.PntIdOldAdjacent, row.OldAdjacentPoint.PntId());
+                        GetReference().SetValue(ProjectionField.PntIdNew, row.NewPoint.PntId());
+                        GetReference().SetValue(ProjectionField.PntIdNewAdjacent, row.NewAdjacentPoint.PntId());
+                        GetReference().SetValue(ProjectionField.ProjectionDistance, row.ProjectionDistance2);
+                        GetReference().SetValue(ProjectionField.DistMeasured, row.MeasuredDistance);
+                        GetReference().SetValue(ProjectionField.DistCalculated, row.CalculatedDistance);
+                        GetReference().SetValue(ProjectionField.DistError, row.ErrorDistance);
+                        GetReference().SetValue(ProjectionField.DistTol, row.ToleranceDistance);
                     }
                     GetReference().FlushRecords(null);
                 }
@@ -429,19 +429,19 @@ internal sealed partial class PointAdjustTool : DrawingElement
         if (l.Kind == AdjustmentKind.Point_side)
         {
             // Point_side draws the offset from the new point to the projected point.
-            ViewerCommands.AddLine((IFullPointRecord)l.NewPoint, (IFullPointRecord)l.Point(), ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.Center);
+            ViewerCommands.AddLine(l.NewPoint, l.Point(), ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.Center);
         }
         else if (l.Kind == AdjustmentKind.Point_up)
         {
-            ViewerCommands.AddLine((IFullPointRecord)l.OriginalPoint, (IFullPointRecord)l.Point(), ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.Center);
-            ViewerCommands.AddLine((IFullPointRecord)l.NewPoint, (IFullPointRecord)l.Point(), ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.Center);
+            ViewerCommands.AddLine(l.OriginalPoint, l.Point(), ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.Center);
+            ViewerCommands.AddLine(l.NewPoint, l.Point(), ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.Center);
         }
         ViewerCommands.AddPoint(l.OriginalPoint, ViewerCommands.LabelAlignment.Background, ViewerCommands.LabelPlacement.None);
         ViewerCommands.AddPoint(l.OldAdjacentPoint, ViewerCommands.LabelAlignment.Background, ViewerCommands.LabelPlacement.None);
         ViewerCommands.AddPoint(l.NewPoint, ViewerCommands.LabelAlignment.Background, ViewerCommands.LabelPlacement.None);
         ViewerCommands.AddPoint(l.NewAdjacentPoint, ViewerCommands.LabelAlignment.Background, ViewerCommands.LabelPlacement.None);
-        ViewerCommands.AddLine((IFullPointRecord)l.OriginalPoint, (IFullPointRecord)l.OldAdjacentPoint, ViewerCommands.LabelAlignment.Background, ViewerCommands.LabelPlacement.None);
-        ViewerCommands.AddLine((IFullPointRecord)l.NewPoint, (IFullPointRecord)l.NewAdjacentPoint, ViewerCommands.LabelAlignment.Background, ViewerCommands.LabelPlacement.None);
+        ViewerCommands.AddLine(l.OriginalPoint, l.OldAdjacentPoint, ViewerCommands.LabelAlignment.Background, ViewerCommands.LabelPlacement.None);
+        ViewerCommands.AddLine(l.NewPoint, l.NewAdjacentPoint, ViewerCommands.LabelAlignment.Background, ViewerCommands.LabelPlacement.None);
         ViewerCommands.AddPoint(l.Point(), ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.None);
         ViewerCommands.EndSelection();
     }

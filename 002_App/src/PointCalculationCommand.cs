@@ -69,7 +69,7 @@ internal sealed class PointCalculationCommand : DrawingElement
         {
             if (z.IsExcluded())
             {
-                ItemUpdater.ReportError(ErrorIds.InvalidMeasurement(), (IKeyedItem)z.PntId());
+                ItemUpdater.ReportError(ErrorIds.InvalidMeasurement(), z.PntId());
                 return null;
             }
 
@@ -208,39 +208,39 @@ internal sealed class PointCalculationCommand : DrawingElement
 
                 GetReference().WriteBlankLines(1);
                 GetReference().TryWriteRow((ColumnDescriptor)Messages.Message160(), null);
-                GetReference().SetFieldKind((Enum)CoordinateColumn.PntId, ColumnKind.PntId, null);
-                GetReference().SetFieldKind((Enum)CoordinateColumn.X, ColumnKind.Coord_X, null);
-                GetReference().SetFieldKind((Enum)CoordinateColumn.Y, ColumnKind.Coord_Y, null);
-                GetReference().SetFieldKind((Enum)CoordinateColumn.Z, ColumnKind.Coord_Z, null);
-                GetReference().SetFieldKind((Enum)CoordinateColumn.Dx, ColumnKind.Coord_X, null);
-                GetReference().SetFieldKind((Enum)CoordinateColumn.Dy, ColumnKind.Coord_Y, null);
-                GetReference().SetFieldKind((Enum)CoordinateColumn.Dz, ColumnKind.CoordDiff_Z, null);
-                GetReference().SetFieldKind((Enum)CoordinateColumn.Dp, ColumnKind.Distance, null);
+                GetReference().SetFieldKind(CoordinateColumn.PntId, ColumnKind.PntId, null);
+                GetReference().SetFieldKind(CoordinateColumn.X, ColumnKind.Coord_X, null);
+                GetReference().SetFieldKind(CoordinateColumn.Y, ColumnKind.Coord_Y, null);
+                GetReference().SetFieldKind(CoordinateColumn.Z, ColumnKind.Coord_Z, null);
+                GetReference().SetFieldKind(CoordinateColumn.Dx, ColumnKind.Coord_X, null);
+                GetReference().SetFieldKind(CoordinateColumn.Dy, ColumnKind.Coord_Y, null);
+                GetReference().SetFieldKind(CoordinateColumn.Dz, ColumnKind.CoordDiff_Z, null);
+                GetReference().SetFieldKind(CoordinateColumn.Dp, ColumnKind.Distance, null);
 
                 GetReference().WriteRecords(ActionMode.Normal);
                 foreach (var point in tused)
                 {
                     // observations
-                    GetReference().AddMeasurement((IFullPointRecord)point, SurveyTable.UpdateMode.None);
+                    GetReference().AddMeasurement(point, SurveyTable.UpdateMode.None);
 
                     // The deviations Dx, Dy, Dz and Dp are mean minus single point, listed for
                     // each observation.
-                    GetReference().SetValue((Enum)CoordinateColumn.Dx,
+                    GetReference().SetValue(CoordinateColumn.Dx,
                         new GCoordinate(GCoordinate.CoordinateType.TypeX, (double)mean.GetCoordinateA() - (double)point.GetCoordinateA()));
-                    GetReference().SetValue((Enum)CoordinateColumn.Dy,
+                    GetReference().SetValue(CoordinateColumn.Dy,
                         new GCoordinate(GCoordinate.CoordinateType.TypeY, (double)mean.GetCoordinateB() - (double)point.GetCoordinateB()));
 
                     if (mean.HasCoordinateC() && point.HasCoordinateC())
                     {
-                        GetReference().SetValue((Enum)CoordinateColumn.Dz,
+                        GetReference().SetValue(CoordinateColumn.Dz,
                             new GCoordinate(GCoordinate.CoordinateType.TypeZ, (double)mean.GetCoordinateC() - (double)point.GetCoordinateC()));
                     }
 
-                    GDistance distance = GeometryOps.Distance((IFullPointRecord)mean, (IFullPointRecord)point);
+                    GDistance distance = GeometryOps.Distance(mean, point);
 
                     if (distance.IsReady())
                     {
-                        GetReference().SetValue((Enum)CoordinateColumn.Dp, distance);
+                        GetReference().SetValue(CoordinateColumn.Dp, distance);
                     }
 
                     GetReference().FlushRecords(null);
@@ -249,7 +249,7 @@ internal sealed class PointCalculationCommand : DrawingElement
                 GetReference().WriteTrailer(ActionMode.Normal);
 
                 // mean
-                GetReference().AddMeasurement((IFullPointRecord)mean, SurveyTable.UpdateMode.None);
+                GetReference().AddMeasurement(mean, SurveyTable.UpdateMode.None);
                 GetReference().FlushRecords(null);
             }
             else
@@ -285,7 +285,7 @@ internal sealed class PointCalculationCommand : DrawingElement
                 EnsureColumns();
 
                 // observations
-                GetReference().AddMeasurement((IFullPointRecord)Output.ComputedPoint, SurveyTable.UpdateMode.None);
+                GetReference().AddMeasurement(Output.ComputedPoint, SurveyTable.UpdateMode.None);
                 GetReference().AddMeasurement(Input.Measurement);
 
                 GetReference().FlushRecords(null);
@@ -331,16 +331,16 @@ internal sealed class PointCalculationCommand : DrawingElement
         GetReference().FlushLastLine();
 
         GetReference().TryWriteRow((ColumnDescriptor)Messages.Message165(), null);
-        GetReference().SetFieldKind((Enum)ObservationColumn.PntId, ColumnKind.PntId, null);
-        GetReference().SetFieldKind((Enum)ObservationColumn.HzAngle, ColumnKind.HzAngle, null);
-        GetReference().SetFieldKind((Enum)ObservationColumn.ZAngle, ColumnKind.ZAngle, null);
-        GetReference().SetFieldKind((Enum)ObservationColumn.HeightDiff, ColumnKind.HeightDifference, null);
-        GetReference().SetFieldKind((Enum)ObservationColumn.Signal, ColumnKind.HeightDifference, null);
-        GetReference().SetFieldKind((Enum)ObservationColumn.Distance, ColumnKind.Distance, null);
-        GetReference().SetFieldKind((Enum)ObservationColumn.X, ColumnKind.Coord_X, null);
-        GetReference().SetFieldKind((Enum)ObservationColumn.Y, ColumnKind.Coord_Y, null);
-        GetReference().SetFieldKind((Enum)ObservationColumn.Z, ColumnKind.Coord_Z, null);
-        GetReference().SetFieldKind((Enum)ObservationColumn.Code, ColumnKind.Code, null);
+        GetReference().SetFieldKind(ObservationColumn.PntId, ColumnKind.PntId, null);
+        GetReference().SetFieldKind(ObservationColumn.HzAngle, ColumnKind.HzAngle, null);
+        GetReference().SetFieldKind(ObservationColumn.ZAngle, ColumnKind.ZAngle, null);
+        GetReference().SetFieldKind(ObservationColumn.HeightDiff, ColumnKind.HeightDifference, null);
+        GetReference().SetFieldKind(ObservationColumn.Signal, ColumnKind.HeightDifference, null);
+        GetReference().SetFieldKind(ObservationColumn.Distance, ColumnKind.Distance, null);
+        GetReference().SetFieldKind(ObservationColumn.X, ColumnKind.Coord_X, null);
+        GetReference().SetFieldKind(ObservationColumn.Y, ColumnKind.Coord_Y, null);
+        GetReference().SetFieldKind(ObservationColumn.Z, ColumnKind.Coord_Z, null);
+        GetReference().SetFieldKind(ObservationColumn.Code, ColumnKind.Code, null);
 
         GetReference().WriteRecords(ActionMode.Normal);
 
@@ -366,7 +366,7 @@ internal sealed class PointCalculationCommand : DrawingElement
         {
             ViewerCommands.BeginSelection();
             ViewerCommands.AddPoint(Output.ComputedPoint, ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.None);
-            ViewerCommands.AddLine((IFullPointRecord)Input.Observation.GetStation(), (IFullPointRecord)Output.ComputedPoint, ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.Center);
+            ViewerCommands.AddLine(Input.Observation.GetStation(), Output.ComputedPoint, ViewerCommands.LabelAlignment.Highlight, ViewerCommands.LabelPlacement.Center);
             ViewerCommands.EndSelection();
         }
     }

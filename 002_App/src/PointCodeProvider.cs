@@ -8,7 +8,7 @@ public sealed class PointCodeProvider : RecordEntry
     {
         // Kind 0 maps to point code 30. Kinds 1 to 9 map to odd codes from 33 upward; kind 3 gives
         // 32 + 4 + 1 = 37.
-        if ((int)module.GetModuleKind() == 0)
+        if (module.GetModuleKind() == 0)
         {
             return 30;
         }
@@ -23,7 +23,7 @@ public sealed class PointCodeProvider : RecordEntry
 
     public ushort GetPointCode()
     {
-        if ((int)GetModule().GetModuleKind() == 0)
+        if (GetModule().GetModuleKind() == 0)
         {
             return 30;
         }
@@ -47,7 +47,7 @@ public sealed class PointCodeProvider : RecordEntry
     /// </summary>
     public static ushort GetAngleCode(ModuleInfo module)
     {
-        if ((int)module.GetModuleKind() == 0)
+        if (module.GetModuleKind() == 0)
         {
             return 24;
         }

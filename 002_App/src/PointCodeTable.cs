@@ -288,7 +288,7 @@ public sealed partial class PointCodeTable
         }
         finally
         {
-            ((IDisposable)reader).Dispose();
+            reader.Dispose();
         }
 
         // Source path and active flag are set only after the whole file is read, so Reload reuses

@@ -62,6 +62,6 @@ public sealed partial class PointContext
     /// </summary>
     public bool IsProjectPoint()
     {
-        return dbId != (GDbId)(string)null && record != null;
+        return dbId != (GDbId)null && record != null;
     }
 }

@@ -58,7 +58,7 @@ public sealed class PointHeightInfo : PointRecord5
 				return Point().PntId();
 
 			case ColumnKind.HeightError:
-				return (object)GetHeight();
+				return GetHeight();
 
 			default:
 				return base.ReadValue(Param);

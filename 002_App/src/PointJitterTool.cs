@@ -19,7 +19,7 @@ public sealed class PointJitterTool : SourceSearchBase
         }
         // The cursor is created before the null check on source runs. The cast requires source to
         // implement IFileLocator.
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.eOptions.eOptions_none, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.eOptions.eOptions_none, null);
         if (options.SkipUnselected)
         {
             cursor.SetSearchFlags(cursor.GetSearchFlags() | GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -69,7 +69,7 @@ public sealed class PointJitterTool : SourceSearchBase
     {
         GPoint point = dataObject as GPoint;
         JitterOptions jitter = context as JitterOptions;
-        GetReference().AddMeasurement((IFullPointRecord)point, SurveyTable.UpdateMode.None);
+        GetReference().AddMeasurement(point, SurveyTable.UpdateMode.None);
         // Horizontal offsets are applied only to fixed points.
         if (jitter.MaxOffset.IsSignificant() && point.IsFixed())
         {

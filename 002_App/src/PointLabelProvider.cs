@@ -58,7 +58,7 @@ public sealed class PointLabelProvider : TextFormatBase, IPointValidator
 		}
 		string coordinateA = GetRule().Format(point.GetCoordinateA());
 		string coordinateB = GetRule().Format(point.GetCoordinateB());
-		StringBuilder line = new StringBuilder(GetRule().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.WithPrefix));
+		StringBuilder line = new StringBuilder(GetRule().Format(point.PntId(), ValueFormatter.FormatOptions.WithPrefix));
 		line.Append(CacheDecoder.LookupString(1405720279));
 		// Coordinate B is written before coordinate A.
 		line.Append(coordinateB);

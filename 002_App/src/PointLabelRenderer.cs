@@ -88,7 +88,7 @@ public sealed class PointLabelRenderer : TextFormatBase, IPointValidator
             // This changes the point itself, not a copy made for the export.
             point.SetZValue(0.0);
         }
-        string id = GetRule().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Plain);
+        string id = GetRule().Format(point.PntId(), ValueFormatter.FormatOptions.Plain);
         Pad(ref id, 10, TextFormatBase.PadMode.Left);
         string result = string.Format(string.Format(this.lineFormat, new object[]
         {

@@ -154,14 +154,14 @@ public class PointListViewModel : LoadableView
 
         if (addPage != null)
         {
-            ((ButtonBase)addPage.FocusTarget).Click += OnAddButtonClick;
+            addPage.FocusTarget.Click += OnAddButtonClick;
         }
 
         ButtonPage removePage = win.ResolveElement(GetSelectionItem().GetGroup(), DialogDataType.BtnRemove, null) as ButtonPage;
 
         if (removePage != null)
         {
-            ((ButtonBase)removePage.FocusTarget).Click += OnRemoveButtonClick;
+            removePage.FocusTarget.Click += OnRemoveButtonClick;
         }
     }
 
@@ -233,7 +233,7 @@ public class PointListViewModel : LoadableView
 
     public virtual void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        PageBase win = Window.GetWindow((DependencyObject)this) as PageBase;
+        PageBase win = Window.GetWindow(this) as PageBase;
 
         if (win != null)
         {
@@ -246,7 +246,7 @@ public class PointListViewModel : LoadableView
 
     public virtual void OnMoveRequested(object sender, RoutedEventArgs e)
     {
-        PageBase win = Window.GetWindow((DependencyObject)this) as PageBase;
+        PageBase win = Window.GetWindow(this) as PageBase;
 
         if (win != null)
         {
@@ -263,7 +263,7 @@ public class PointListViewModel : LoadableView
     /// </summary>
     public virtual void OnColumnHeaderClick(object sender, RoutedEventArgs e)
     {
-        PageBase win = Window.GetWindow((DependencyObject)this) as PageBase;
+        PageBase win = Window.GetWindow(this) as PageBase;
 
         if (win != null)
         {

@@ -30,7 +30,7 @@ public sealed class PointLoadLayer : SourceSearchBase
         var cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor(
             GetPrimarySource(),
             default(Zalsatra.Core.Data.DataSource.GDataSourceCursor.CursorTypes),
-            (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+            null);
 
         bool ok = true;
         // Each point is added to its group here; a null result from ResolvePoint is not checked,

@@ -83,7 +83,7 @@ internal sealed class PointMeasurement : DrawingElement
     /// </summary>
     public bool BeginMeasurement()
     {
-        SetReference(new PointRecorder((IDocumentHost)this));
+        SetReference(new PointRecorder(this));
         GetReference().BeginRecord(Messages.Message107());
         Input.Session.SetParent(this);
         GetReference().AppendText(Messages.Message109(), ActionMode.Append);
@@ -154,7 +154,7 @@ internal sealed class PointMeasurement : DrawingElement
         {
             ViewerCommands.BeginSelection();
             ViewerCommands.AddPoint(Result.Point, ViewerCommands.LabelAlignment.Auto, ViewerCommands.LabelPlacement.None);
-            ViewerCommands.AddLine((IFullPointRecord)Input.Session.GetStation(), (IFullPointRecord)Result.Point, ViewerCommands.LabelAlignment.Auto, ViewerCommands.LabelPlacement.Center);
+            ViewerCommands.AddLine(Input.Session.GetStation(), Result.Point, ViewerCommands.LabelAlignment.Auto, ViewerCommands.LabelPlacement.Center);
             ViewerCommands.EndSelection();
         }
     }

@@ -312,7 +312,7 @@ public sealed class PointMeasurementState
     /// </summary>
     public bool AddMeasurement(Zalsatra.Core.BaseTypes.GMeasData measurement, PointRecorder recorder)
     {
-        if (((IKeyedItem)this.GetPointId() != (IKeyedItem)null && (IKeyedItem)this.GetPointId() != (IKeyedItem)measurement.PntId()))
+        if (((IKeyedItem)this.GetPointId() != null && (IKeyedItem)this.GetPointId() != measurement.PntId()))
         {
             Logger.Log(CacheDecoder.LookupString(1405768988), measurement.PntId(), null, Logger.LogOptions.None);
             return (false);
@@ -434,7 +434,7 @@ public sealed class PointMeasurementState
         global::System.Text.StringBuilder text = new global::System.Text.StringBuilder();
         if (Zalsatra.Core.BaseTypes.GPntId.IsDefined(this.GetPointId()))
         {
-            text.Append(GeometryFactory.GetPointIdFormatter().Format((IKeyedItem)this.GetPointId(), ValueFormatter.FormatOptions.EV_DIST));
+            text.Append(GeometryFactory.GetPointIdFormatter().Format(this.GetPointId(), ValueFormatter.FormatOptions.EV_DIST));
         }
         else
         {

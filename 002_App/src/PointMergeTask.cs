@@ -148,7 +148,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
             {
                 if (push_elem_num > 1)
                     identificatorsB.Append(CacheDecoder.LookupString(1405709714));
-                identificatorsB.Append(GetReference().GetTranslator().Format((IKeyedItem)nextElementPoint.PntId(), ValueFormatter.FormatOptions.Compact).Trim());
+                identificatorsB.Append(GetReference().GetTranslator().Format(nextElementPoint.PntId(), ValueFormatter.FormatOptions.Compact).Trim());
             }
         }
         if (push_elem_num >= 1)
@@ -243,7 +243,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
 
         ItemRegistry.Upsert(GetReference());
         GetReference().BeginRecord(ResourceStrings8.GetMergeTitle());
-        GetReference().WriteFormatted(ResourceStrings8.GetSourceCaption(), new string[] { GetReference().GetTranslator().Format((IFileLocator)dataSource) });
+        GetReference().WriteFormatted(ResourceStrings8.GetSourceCaption(), new string[] { GetReference().GetTranslator().Format(dataSource) });
         GetReference().WriteBlankLines(1);
         // The column kinds must match the value indexes 4 to 6 and the text column 4 that
         // FindCoincidentPoints writes.
@@ -277,7 +277,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
         SetPassCount(0);
         using (ProgressDialog progress = new ProgressDialog(MessageResources2.GetMergeProgressTitle(), dataSource.GetPath()))
         {
-            GDataSourceCursor m = new GDataSourceCursor((IFileLocator)dataSource, GDataSourceCursor.eOptions.eOptions_none, null);
+            GDataSourceCursor m = new GDataSourceCursor(dataSource, GDataSourceCursor.eOptions.eOptions_none, null);
             progress.SetCursor(m);
             progress.SetStatusKind(StatusTypes.StatusKind.Generic);
             while (m.MoveNext())
@@ -293,7 +293,7 @@ public sealed partial class PointMergeTask : SourceSearchBase
                 IFullPointRecord pnt = m.GetCurrentRecord();
                 // The point is merged only if it is unmarked and fixed; if the merge fails, the
                 // method returns false and nothing is deleted.
-                if (!((IPointData)pnt).HasTemporaryAttribute(DataObjectTemporaryAttributes.Used) && !((IPointData)pnt).HasTemporaryAttribute(DataObjectTemporaryAttributes.MarkForDeletion) && pnt.IsFixed() && !FindCoincidentPoints(pnt, m))
+                if (!pnt.HasTemporaryAttribute(DataObjectTemporaryAttributes.Used) && !pnt.HasTemporaryAttribute(DataObjectTemporaryAttributes.MarkForDeletion) && pnt.IsFixed() && !FindCoincidentPoints(pnt, m))
                     return false;
             }
         }

@@ -167,7 +167,7 @@ public sealed class PointNameFormatter // Mask
         {
             if (source.HasSuffix())
             {
-                text = GeometryFactory.GetPointFormatter().Format((IKeyedItem) source, ValueFormatter.FormatOptions.Compact);
+                text = GeometryFactory.GetPointFormatter().Format(source, ValueFormatter.FormatOptions.Compact);
 
             }
             else

@@ -57,7 +57,7 @@ internal sealed class PointProjection : DrawingElement
     /// </summary>
     protected override bool ProcessCore(KeyBinding2 binding)
     {
-        Zalsatra.Core.BaseTypes.GDistance distance = GeometryOps.Distance((IFullPointRecord)Input.BasePoint, (IFullPointRecord)Input.TargetPoint);
+        Zalsatra.Core.BaseTypes.GDistance distance = GeometryOps.Distance(Input.BasePoint, Input.TargetPoint);
         if (!(distance.IsSignificant()))
         {
             SetPhase(CalcResult.BadInput);
@@ -77,7 +77,7 @@ internal sealed class PointProjection : DrawingElement
         precision = ValidationRules.WorstPrecision(precision, Input.ObservedPoint.GetPrecision());
         Result.ProjectedPoint.SetPrecision(precision);
         // Length of the perpendicular from the observed point to its foot.
-        Result.Distance3 = GeometryOps.Distance((IFullPointRecord)Input.ObservedPoint, (IFullPointRecord)Result.ProjectedPoint);
+        Result.Distance3 = GeometryOps.Distance(Input.ObservedPoint, Result.ProjectedPoint);
         WriteOutput();
         SetPhase(CalcResult.Done);
         return true;
@@ -104,16 +104,16 @@ internal sealed class PointProjection : DrawingElement
             }
 
             GetReference().TryWriteRow((ColumnDescriptor)Messages.Message187(), null);
-            GetReference().SetFieldKind(ProjectionColumn.PntId, ColumnKind.PntId, (SurveyTable)null);
-            GetReference().SetFieldKind(ProjectionColumn.ProjectedX, ColumnKind.Coord_X, (SurveyTable)null);
-            GetReference().SetFieldKind(ProjectionColumn.ProjectedY, ColumnKind.Coord_Y, (SurveyTable)null);
-            GetReference().SetFieldKind(ProjectionColumn.Prec, ColumnKind.Prec, (SurveyTable)null);
-            GetReference().SetFieldKind(ProjectionColumn.OldX, ColumnKind.Coord_X2, (SurveyTable)null);
-            GetReference().SetFieldKind(ProjectionColumn.OldY, ColumnKind.Coord_Y2, (SurveyTable)null);
-            GetReference().SetFieldKind(ProjectionColumn.Distance, ColumnKind.Distance, (SurveyTable)null);
+            GetReference().SetFieldKind(ProjectionColumn.PntId, ColumnKind.PntId, null);
+            GetReference().SetFieldKind(ProjectionColumn.ProjectedX, ColumnKind.Coord_X, null);
+            GetReference().SetFieldKind(ProjectionColumn.ProjectedY, ColumnKind.Coord_Y, null);
+            GetReference().SetFieldKind(ProjectionColumn.Prec, ColumnKind.Prec, null);
+            GetReference().SetFieldKind(ProjectionColumn.OldX, ColumnKind.Coord_X2, null);
+            GetReference().SetFieldKind(ProjectionColumn.OldY, ColumnKind.Coord_Y2, null);
+            GetReference().SetFieldKind(ProjectionColumn.Distance, ColumnKind.Distance, null);
             GetReference().WriteRecords(ActionMode.Table);
         }
-        GetReference().AddMeasurement((IFullPointRecord)Result.ProjectedPoint, SurveyTable.UpdateMode.None);
+        GetReference().AddMeasurement(Result.ProjectedPoint, SurveyTable.UpdateMode.None);
         GetReference().SetValue(ProjectionColumn.OldX, Input.ObservedPoint.GetCoordinateA());
         GetReference().SetValue(ProjectionColumn.OldY, Input.ObservedPoint.GetCoordinateB());
         GetReference().SetValue(ProjectionColumn.Distance, Result.Distance3);

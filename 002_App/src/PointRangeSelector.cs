@@ -167,7 +167,7 @@ public sealed class PointRangeSelector : SelectionFilter
         // point 0 is the lower bound.
         SortVertices(GetPoints());
         CodeRange lCodeRange = new CodeRange(GetPoints()[0].GetCode(), GetPoints()[1].GetCode(), GetTag());
-        GDataSourceCursor lCursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, null);
+        GDataSourceCursor lCursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, null);
         ProgressDialog lProgress = new ProgressDialog(MessageResources2.SelectionProgressTitle(), (string)null);
         try 
         {
@@ -444,7 +444,7 @@ public sealed class PointRangeSelector : SelectionFilter
         }
         finally
         {
-            ((IDisposable)lProgress).Dispose();
+            lProgress.Dispose();
         }
     }
 }

@@ -37,18 +37,18 @@ public sealed partial class PointRecorder2 : SourceSearchBase
         GetReference().TryWriteRow((ColumnDescriptor)ResourceStrings8.PointMatchColumns(), null);
         // Columns 0–4 hold the new point, 5–8 the existing point and 9–11 the differences as
         // existing minus new. WriteRow writes cells by these same indexes.
-        GetReference().SetFieldKind(0, ColumnKind.PntId, (SurveyTable)null);
-        GetReference().SetFieldKind(1, ColumnKind.Coord_X, (SurveyTable)null);
-        GetReference().SetFieldKind(2, ColumnKind.Coord_Y, (SurveyTable)null);
-        GetReference().SetFieldKind(3, ColumnKind.Coord_Z, (SurveyTable)null);
-        GetReference().SetFieldKind(4, ColumnKind.Prec, (SurveyTable)null);
-        GetReference().SetFieldKind(5, ColumnKind.Coord_X2, (SurveyTable)null);
-        GetReference().SetFieldKind(6, ColumnKind.Coord_Y2, (SurveyTable)null);
-        GetReference().SetFieldKind(7, ColumnKind.Coord_Z2, (SurveyTable)null);
-        GetReference().SetFieldKind(8, ColumnKind.Prec2, (SurveyTable)null);
-        GetReference().SetFieldKind(9, ColumnKind.CoordDiff_X, (SurveyTable)null);
-        GetReference().SetFieldKind(10, ColumnKind.CoordDiff_Y, (SurveyTable)null);
-        GetReference().SetFieldKind(11, ColumnKind.CoordDiff_Z, (SurveyTable)null);
+        GetReference().SetFieldKind(0, ColumnKind.PntId, null);
+        GetReference().SetFieldKind(1, ColumnKind.Coord_X, null);
+        GetReference().SetFieldKind(2, ColumnKind.Coord_Y, null);
+        GetReference().SetFieldKind(3, ColumnKind.Coord_Z, null);
+        GetReference().SetFieldKind(4, ColumnKind.Prec, null);
+        GetReference().SetFieldKind(5, ColumnKind.Coord_X2, null);
+        GetReference().SetFieldKind(6, ColumnKind.Coord_Y2, null);
+        GetReference().SetFieldKind(7, ColumnKind.Coord_Z2, null);
+        GetReference().SetFieldKind(8, ColumnKind.Prec2, null);
+        GetReference().SetFieldKind(9, ColumnKind.CoordDiff_X, null);
+        GetReference().SetFieldKind(10, ColumnKind.CoordDiff_Y, null);
+        GetReference().SetFieldKind(11, ColumnKind.CoordDiff_Z, null);
         GetReference().WriteRecords(ActionMode.Refresh);
     }
 
@@ -71,38 +71,38 @@ public sealed partial class PointRecorder2 : SourceSearchBase
         {
             return;
         }
-        GetReference().SetValue(0, (IKeyedItem)newPoint.PntId());
+        GetReference().SetValue(0, newPoint.PntId());
         if (setPointDuplFlags == MatchResult.IdenticPnt)
         {
             // For identical or unfixed points, columns 1 and 2 each span 4 and show a note in
             // place of coordinates.
-            GetReference().SetColumnSpan(1, 4, (SurveyTable)null);
+            GetReference().SetColumnSpan(1, 4, null);
             GetReference().SetTextValue(1, ResourceStrings8.IdenticalPointText());
-            GetReference().SetFieldAlign(1, ColumnFormat2.Note, (SurveyTable)null);
-            GetReference().SetColumnSpan(2, 4, (SurveyTable)null);
+            GetReference().SetFieldAlign(1, ColumnFormat2.Note, null);
+            GetReference().SetColumnSpan(2, 4, null);
             GetReference().SetTextValue(2, ResourceStrings8.IdenticalPointText());
-            GetReference().SetFieldAlign(2, ColumnFormat2.Note, (SurveyTable)null);
+            GetReference().SetFieldAlign(2, ColumnFormat2.Note, null);
         }
         else if (setPointDuplFlags == MatchResult.DiffPrec)
         {
-            GetReference().SetColumnSpan(1, 4, (SurveyTable)null);
+            GetReference().SetColumnSpan(1, 4, null);
             GetReference().SetTextValue(1, ResourceStrings8.UnfixedPointText());
-            GetReference().SetFieldAlign(1, ColumnFormat2.Note, (SurveyTable)null);
-            GetReference().SetColumnSpan(2, 4, (SurveyTable)null);
+            GetReference().SetFieldAlign(1, ColumnFormat2.Note, null);
+            GetReference().SetColumnSpan(2, 4, null);
             GetReference().SetTextValue(2, ResourceStrings8.UnfixedPointText());
-            GetReference().SetFieldAlign(2, ColumnFormat2.Note, (SurveyTable)null);
+            GetReference().SetFieldAlign(2, ColumnFormat2.Note, null);
         }
         else
         {
             // Resets the spans and kinds that an earlier note row may have changed before
             // coordinates are written.
-            GetReference().SetColumnSpan(1, 0, (SurveyTable)null);
-            GetReference().SetFieldKind(1, ColumnKind.Coord_X, (SurveyTable)null);
-            GetReference().SetColumnSpan(2, 0, (SurveyTable)null);
-            GetReference().SetFieldKind(2, ColumnKind.Coord_Y, (SurveyTable)null);
+            GetReference().SetColumnSpan(1, 0, null);
+            GetReference().SetFieldKind(1, ColumnKind.Coord_X, null);
+            GetReference().SetColumnSpan(2, 0, null);
+            GetReference().SetFieldKind(2, ColumnKind.Coord_Y, null);
             if (existPoint != null)
             {
-                GetReference().AddMeasurement((IFullPointRecord)newPoint, SurveyTable.UpdateMode.Default);
+                GetReference().AddMeasurement(newPoint, SurveyTable.UpdateMode.Default);
                 GetReference().SetValue(5, existPoint.GetCoordinateA());
                 GetReference().SetValue(6, existPoint.GetCoordinateB());
                 GetReference().SetValue(7, existPoint.GetCoordinateC());
@@ -135,7 +135,7 @@ public sealed partial class PointRecorder2 : SourceSearchBase
             else
             {
                 // With no existing point, a missing-point note spans from column 1.
-                GetReference().SetColumnSpan(1, 4, (SurveyTable)null);
+                GetReference().SetColumnSpan(1, 4, null);
                 GetReference().SetTextValue(1, ResourceStrings8.MissingPointText());
             }
         }

@@ -39,7 +39,7 @@ public sealed class PointTextFormatter : TextFormatBase, IPointValidator
     {
         if (point == null) return null;
         StringBuilder sb = new StringBuilder();
-        AppendField(sb, formatter.Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full));
+        AppendField(sb, formatter.Format(point.PntId(), ValueFormatter.FormatOptions.Full));
         if (point.HasCoordinateB() && IsShown(filter, DataType.Y))
             AppendField(sb, formatter.Format(point.GetCoordinateB()));
         if (point.HasCoordinateA() && IsShown(filter, DataType.X))
@@ -61,7 +61,7 @@ public sealed class PointTextFormatter : TextFormatBase, IPointValidator
     {
         if (data == null) return null;
         StringBuilder sb = new StringBuilder();
-        AppendField(sb, formatter.Format((IKeyedItem)data.PntId(), ValueFormatter.FormatOptions.Full));
+        AppendField(sb, formatter.Format(data.PntId(), ValueFormatter.FormatOptions.Full));
         if (data.HasHzAngle() && IsShown(filter, DataType.HzAngle))
             AppendField(sb, formatter.Format(data.GetHzAngle()));
         if (data.HasZenithAngle() && IsShown(filter, DataType.ZAngle))
@@ -164,7 +164,7 @@ public sealed class PointTextFormatter : TextFormatBase, IPointValidator
             GPoint t_PtObj = p_Data as GPoint;
             // Missing X, Y and Z are written back into the point as 0, and a missing precision
             // digit as '3'. This changes the passed point, not just the text.
-            AppendNotEmpty(t_SB, GetRule().Format((IKeyedItem)t_PtObj.PntId(), ValueFormatter.FormatOptions.Full));
+            AppendNotEmpty(t_SB, GetRule().Format(t_PtObj.PntId(), ValueFormatter.FormatOptions.Full));
             if (!t_PtObj.HasCoordinateA())
                 t_PtObj.SetXValue(0d);
             if (!t_PtObj.HasCoordinateB())

@@ -171,7 +171,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 	{
 		ViewerCommands.BeginSelection();
 		ViewerCommands.AddPoint(context.currentPoint,ViewerCommands.LabelAlignment.Right,ViewerCommands.LabelPlacement.Default);
-		ViewerCommands.AddLine((IFullPointRecord)context.pointList.GetStation(),(IFullPointRecord)context.currentPoint,ViewerCommands.LabelAlignment.Right,ViewerCommands.LabelPlacement.Center);
+		ViewerCommands.AddLine(context.pointList.GetStation(), context.currentPoint, ViewerCommands.LabelAlignment.Right,ViewerCommands.LabelPlacement.Center);
 		ViewerCommands.EndSelection();
 	}
 	/// <summary>
@@ -216,11 +216,11 @@ internal sealed partial class PolarPointTask : DrawingElement
 			SetPhase(CalcResult.InputIncomplete);
 			return false;
 		}
-		GDistance distance=GeometryOps.Distance((IFullPointRecord)context.pointList.GetStation(),(IFullPointRecord)point);
+		GDistance distance=GeometryOps.Distance(context.pointList.GetStation(), point);
 		// When station and target coincide there is no direction, so the point is rejected.
 		if(!distance.IsSignificant())
 			return false;
-		GAngle bearing=GeometryOps.Bearing((IFullPointRecord)context.pointList.GetStation(),(IFullPointRecord)point,CalcOptions.None);
+		GAngle bearing=GeometryOps.Bearing(context.pointList.GetStation(), point, CalcOptions.None);
 		if(!bearing.anaz())
 			return false;
 		measurement.angj(AppHost.GetMeasurementConverter().ToStoredDistance(distance));

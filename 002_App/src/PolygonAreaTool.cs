@@ -105,9 +105,9 @@ internal sealed class PolygonAreaTool : DrawingElement
         GAngle t_Angle2;
         GAngle t_Angle3;
 
-        t_Angle1 = GeometryOps.Bearing((IFullPointRecord)t_Center, (IFullPointRecord)p_Data.GetPoint(0).Point(), CalcOptions.None);
-        t_Angle2 = GeometryOps.Bearing((IFullPointRecord)t_Center, (IFullPointRecord)p_Data.GetPoint(1).Point(), CalcOptions.None);
-        t_Angle3 = GeometryOps.Bearing((IFullPointRecord)t_Center, (IFullPointRecord)p_Data.GetPoint(2).Point(), CalcOptions.None);
+        t_Angle1 = GeometryOps.Bearing(t_Center, p_Data.GetPoint(0).Point(), CalcOptions.None);
+        t_Angle2 = GeometryOps.Bearing(t_Center, p_Data.GetPoint(1).Point(), CalcOptions.None);
+        t_Angle3 = GeometryOps.Bearing(t_Center, p_Data.GetPoint(2).Point(), CalcOptions.None);
 
         if (!t_Angle1.IsDefined() || !t_Angle2.IsDefined() || !t_Angle3.IsDefined())
             return false;
@@ -276,7 +276,7 @@ internal sealed class PolygonAreaTool : DrawingElement
     /// </summary>
     private bool WriteReport()
     {
-        SetReference(new PointRecorder((IDocumentHost)this));
+        SetReference(new PointRecorder(this));
         GetReference().BeginRecord(GetText());
 
         string t_Title = string.Format(Messages.Message005(), Report.GetTitle());
@@ -303,7 +303,7 @@ internal sealed class PolygonAreaTool : DrawingElement
             else
                 t_Pnt = Points.GetPoint(0);
 
-            GetReference().AddMeasurement((IFullPointRecord)t_Pnt.Point(), SurveyTable.UpdateMode.Default);
+            GetReference().AddMeasurement(t_Pnt.Point(), SurveyTable.UpdateMode.Default);
             if (i > 0)
                 GetReference().SetValue(ColumnKind.Distance, t_Pnt.SegmentDistance);
             if (t_Pnt.IsFlagged())
@@ -337,10 +337,10 @@ internal sealed class PolygonAreaTool : DrawingElement
         {
             ViewerCommands.AddPoint(Points.GetPoint(i).Point(), t_Alignment, ViewerCommands.LabelPlacement.Default);
             if (i > 0)
-                ViewerCommands.AddLine((IFullPointRecord)Points.GetPoint(i - 1).Point(), (IFullPointRecord)Points.GetPoint(i).Point(), t_Alignment, ViewerCommands.LabelPlacement.Default);
+                ViewerCommands.AddLine(Points.GetPoint(i - 1).Point(), Points.GetPoint(i).Point(), t_Alignment, ViewerCommands.LabelPlacement.Default);
         }
 
-        ViewerCommands.AddLine((IFullPointRecord)Points.GetPoint(Points.GetCount() - 1).Point(), (IFullPointRecord)Points.GetPoint(0).Point(), t_Alignment, ViewerCommands.LabelPlacement.Default);
+        ViewerCommands.AddLine(Points.GetPoint(Points.GetCount() - 1).Point(), Points.GetPoint(0).Point(), t_Alignment, ViewerCommands.LabelPlacement.Default);
         ViewerCommands.EndSelection();
     }
 

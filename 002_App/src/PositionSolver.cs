@@ -140,7 +140,7 @@ internal sealed class PositionSolver : ModelBase
         {
             // Deviation is stored for every entry, including disabled ones, but only enabled
             // points add to the sum of squares.
-            entries.GetEntry(i).SetDistance(GeometryOps.Distance((IFullPointRecord)entries.GetEntry(i).Point(), (IFullPointRecord)entries.GetEntry(i).GetPoint()));
+            entries.GetEntry(i).SetDistance(GeometryOps.Distance(entries.GetEntry(i).Point(), entries.GetEntry(i).GetPoint()));
             if (entries.GetEntry(i).AllVisible)
                 state.SetResidualSum(state.GetResidualSum() + MathUtil.Square((double)entries.GetEntry(i).GetDistance()));
         }
@@ -439,7 +439,7 @@ internal sealed class PositionSolver : ModelBase
         {
             if (entries.GetEntry(i).AllVisible)
             {
-                GetReference().AddMeasurement((IFullPointRecord)entries.GetEntry(i).Point(), SurveyTable.UpdateMode.None);
+                GetReference().AddMeasurement(entries.GetEntry(i).Point(), SurveyTable.UpdateMode.None);
                 // Deviation column (index 3) is filled only once a solution has been refined.
                 if (state.GetSolution().IsFlagged())
                     GetReference().SetValue(3, entries.GetEntry(i).GetDistance());
@@ -464,7 +464,7 @@ internal sealed class PositionSolver : ModelBase
                 // Projected list also includes disabled points when IsEnabled2 holds.
                 if ((entries.GetEntry(i).AllVisible || IsEnabled2()))
                 {
-                    GetReference().AddMeasurement((IFullPointRecord)entries.GetEntry(i).GetPoint(), SurveyTable.UpdateMode.None);
+                    GetReference().AddMeasurement(entries.GetEntry(i).GetPoint(), SurveyTable.UpdateMode.None);
                     if (state.GetSolution().IsFlagged())
                         GetReference().SetValue(3, entries.GetEntry(i).GetDistance());
                     GetReference().FlushRecords(null);
@@ -510,7 +510,7 @@ internal sealed class PositionSolver : ModelBase
             {
                 ViewerCommands.AddPoint(entries.GetEntry(i).Point(), ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.AddPoint(entries.GetEntry(i).GetPoint(), ViewerCommands.LabelAlignment.Alternate, ViewerCommands.LabelPlacement.Default);
-                ViewerCommands.AddLine((IFullPointRecord)entries.GetEntry(i).Point(), (IFullPointRecord)entries.GetEntry(i).GetPoint(), ViewerCommands.LabelAlignment.Alternate, ViewerCommands.LabelPlacement.Middle);
+                ViewerCommands.AddLine(entries.GetEntry(i).Point(), entries.GetEntry(i).GetPoint(), ViewerCommands.LabelAlignment.Alternate, ViewerCommands.LabelPlacement.Middle);
             }
         }
         ViewerCommands.EndSelection();
@@ -609,7 +609,7 @@ public sealed class DecimalRounder : IScaleConverter
         // ReSharper disable once CompareOfFloatsByEqualityOperator
         if (Math.Abs(value) < 1e16)
         {
-            double factor = DoublePowers[(int)decimals];
+            double factor = DoublePowers[decimals];
             value *= factor;
             double t, x;
             Split(value, out t, out x);
@@ -644,7 +644,7 @@ public sealed class DecimalRounder : IScaleConverter
         // No bounds check on decimals here; values above 15 index past DecimalPowers and throw.
         if (Math.Abs(value) < 10000000000000000)
         {
-            decimal factor = DecimalPowers[(int)decimals];
+            decimal factor = DecimalPowers[decimals];
             value *= factor;
             decimal t, x;
             Split(value, out t, out x);
@@ -748,7 +748,7 @@ public sealed class DecimalRounder : IScaleConverter
         }
         if (pointIndex >= 0)
         {
-            int end = pointIndex + (int)decimals;
+            int end = pointIndex + decimals;
             // Truncation keeps the separator plus the requested digits, and is skipped when the
             // text is shorter.
             if (end <= text.Length)
@@ -791,7 +791,7 @@ public sealed class DecimalRounder : IScaleConverter
         pointIndex = text.IndexOf('.');
         if (pointIndex >= 0)
         {
-            end = pointIndex + (int)decimals;
+            end = pointIndex + decimals;
             if (end <= text.Length)
                 text = text.Substring(0, end + 1);
             value = RecordFormat.ParseDouble(text);

@@ -55,7 +55,7 @@ public static class ProcessLauncher
         catch (Exception ex)
         {
             AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString195(), fileName, ex, MessageOptions.None);
-            Logger.Log(CacheDecoder.LookupString(1405714893), (object)fileName, ex, Logger.LogOptions.Silent);
+            Logger.Log(CacheDecoder.LookupString(1405714893), fileName, ex, Logger.LogOptions.Silent);
             return -1;
         }
         return 1;

@@ -125,7 +125,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     /// <summary>
     /// The id of the selected database; the empty id while none is selected.
     /// </summary>
-    private GDbId dbId = (GDbId)(string)null;
+    private GDbId dbId = (GDbId)null;
 
     /// <summary>
     /// The point context the points are stored with (ExportPoints sets it).
@@ -162,7 +162,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     /// </summary>
     internal bool HasDatabase()
     {
-        return GetDbId() != (GDbId)(string)null;
+        return GetDbId() != (GDbId)null;
     }
 
     /// <summary>
@@ -361,7 +361,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     {
         using (new ExecutionScope())
         {
-            SetDbId((GDbId)(string)null);
+            SetDbId((GDbId)null);
             if (!EnsureDatabaseReady())
             {
                 return OpenResult.Cancelled;
@@ -378,7 +378,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             SetCurrentProject(FindProjectByName(labels.GetHeader()));
             if (CurrentProject() == null)
             {
-                Logger.Log(CacheDecoder.LookupString(1405697754), AppHost.GetUserSettings().GetPageSettings().ProjectName, (object)null, (Exception)null, Logger.LogOptions.None);
+                Logger.Log(CacheDecoder.LookupString(1405697754), AppHost.GetUserSettings().GetPageSettings().ProjectName, null, null, Logger.LogOptions.None);
                 return OpenResult.Failed;
             }
             SetContainer(labels);
@@ -435,7 +435,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             return true;
         }
-        SetDbId((GDbId)(string)null);
+        SetDbId((GDbId)null);
         if (!EnsureDatabaseReady())
         {
             return false;
@@ -460,7 +460,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         SetCurrentProject(FindProjectByName(AppHost.GetUserSettings().GetPageSettings().ProjectName));
         if (CurrentProject() == null)
         {
-            Logger.Log(CacheDecoder.LookupString(1405697595), AppHost.GetUserSettings().GetPageSettings().ProjectName, (object)null, (Exception)null, Logger.LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405697595), AppHost.GetUserSettings().GetPageSettings().ProjectName, null, null, Logger.LogOptions.None);
             return false;
         }
         ColumnLabels labels = new ColumnLabels();
@@ -520,7 +520,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             if (IsSilent(options))
             {
-                Logger.Log(CacheDecoder.LookupString(1405697556), query, (object)null, (Exception)null, Logger.LogOptions.None);
+                Logger.Log(CacheDecoder.LookupString(1405697556), query, null, null, Logger.LogOptions.None);
             }
             return null;
         }
@@ -528,7 +528,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             if (IsSilent(options))
             {
-                Logger.Log(CacheDecoder.LookupString(1405697608), query, (object)null, (Exception)null, Logger.LogOptions.None);
+                Logger.Log(CacheDecoder.LookupString(1405697608), query, null, null, Logger.LogOptions.None);
             }
             return null;
         }
@@ -536,7 +536,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             if (IsSilent(options))
             {
-                Logger.Log(CacheDecoder.LookupString(1405697453), query, (object)null, (Exception)null, Logger.LogOptions.None);
+                Logger.Log(CacheDecoder.LookupString(1405697453), query, null, null, Logger.LogOptions.None);
             }
             return null;
         }
@@ -576,12 +576,12 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         }
         if (rows.Count != 1)
         {
-            Logger.Log(CacheDecoder.LookupString(1405697426), query, (object)null, (Exception)null, Logger.LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405697426), query, null, null, Logger.LogOptions.None);
             return null;
         }
         if (rows[0].GetItems() == null)
         {
-            Logger.Log(CacheDecoder.LookupString(1405697478), query, (object)null, (Exception)null, Logger.LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405697478), query, null, null, Logger.LogOptions.None);
             return null;
         }
         return rows[0];
@@ -598,7 +598,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     {
         if (string.IsNullOrWhiteSpace(filter.GetText()))
         {
-            Logger.Log(CacheDecoder.LookupString(1405697323), command, (object)null, (Exception)null, Logger.LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405697323), command, null, null, Logger.LogOptions.None);
             return false;
         }
         command = string.Concat(command, CacheDecoder.LookupString(1405697436), filter.GetText());
@@ -651,7 +651,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             PointFilters.FilterEntry entry = settings.FindByNumber(context.GetDbId(), number);
             if (entry == null)
             {
-                recorder.WriteRaw(string.Format(ReportResources.ResourceText040(), (object)number), ActionMode.Default);
+                recorder.WriteRaw(string.Format(ReportResources.ResourceText040(), number), ActionMode.Default);
                 ReportManager.ShowReportManagerForSource(recorder);
                 return (GCadastreNo)0;
             }
@@ -680,7 +680,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 int supportedVersion = RecordFormat.ParseInt(CurrentProject().GetSource().Description());
                 if (databaseVersion > supportedVersion)
                 {
-                    string message = string.Format(LocalizedStrings.ResourceString082(), (object)supportedVersion, (object)databaseVersion);
+                    string message = string.Format(LocalizedStrings.ResourceString082(), supportedVersion, databaseVersion);
                     AppHost.ShowErrorMessage(LogLevel3.Warning, message, null, null, MessageOptions.None);
                     return true;
                 }
@@ -710,13 +710,13 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 int supportedVersion = RecordFormat.ParseInt(CurrentProject().GetSource().Description());
                 if (databaseVersion > supportedVersion)
                 {
-                    string message = string.Format(LocalizedStrings.ResourceString082(), (object)supportedVersion, (object)databaseVersion);
+                    string message = string.Format(LocalizedStrings.ResourceString082(), supportedVersion, databaseVersion);
                     AppHost.ShowErrorMessage(LogLevel3.Warning, message, null, null, MessageOptions.None);
                     return false;
                 }
                 if (databaseVersion < supportedVersion)
                 {
-                    string message = string.Format(LocalizedStrings.ResourceString083(), (object)supportedVersion, (object)databaseVersion);
+                    string message = string.Format(LocalizedStrings.ResourceString083(), supportedVersion, databaseVersion);
                     AppHost.ShowErrorMessage(LogLevel3.Warning, message, null, null, MessageOptions.None);
                     return false;
                 }
@@ -801,7 +801,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             {
                 contact = CacheDecoder.LookupString(1405707029);
             }
-            string message = string.Format(LocalizedStrings.ResourceString084(), (object)contact);
+            string message = string.Format(LocalizedStrings.ResourceString084(), contact);
             if (AppHost.ShowErrorMessage(LogLevel3.Warning, message, null, null, MessageOptions.YesNoDefaultNo) == DialogResult.Yes)
             {
                 ViewerLauncher.LaunchViewer(GetContainer(), (string)GetDbId());
@@ -844,9 +844,9 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     public override void DisconnectDatabase()
     {
-        if (GetDbId() != (GDbId)(string)null)
+        if (GetDbId() != (GDbId)null)
         {
-            ChangeDatabase((GDbId)(string)null);
+            ChangeDatabase((GDbId)null);
         }
     }
 
@@ -861,12 +861,12 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             }
             DisconnectProject();
             SetDbId(dbId);
-            if (dbId != (GDbId)(string)null)
+            if (dbId != (GDbId)null)
             {
                 SetLockState(dbId, true);
                 ObjectHolder holder = new ObjectHolder();
                 holder.SetValue(this);
-                EventBus.Raise(NotificationKind.DatabaseProjectConnected, (ChangeArgs)holder, (object)null);
+                EventBus.Raise(NotificationKind.DatabaseProjectConnected, holder, null);
             }
         }
         return true;
@@ -875,11 +875,11 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
 
     public bool NotifyConnected(GDbId dbId)
     {
-        if (dbId != (GDbId)(string)null)
+        if (dbId != (GDbId)null)
         {
             ObjectHolder holder = new ObjectHolder();
             holder.SetValue(this);
-            EventBus.Raise(NotificationKind.DatabaseProjectConnected, (ChangeArgs)holder, (object)null);
+            EventBus.Raise(NotificationKind.DatabaseProjectConnected, holder, null);
         }
         return true;
     }
@@ -891,7 +891,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             return false;
         }
-        string query = string.Format(CacheDecoder.LookupString(1405697088), (object)CurrentProject().GetSource().FindNamedItem().GetTableName(), (object)dbId);
+        string query = string.Format(CacheDecoder.LookupString(1405697088), CurrentProject().GetSource().FindNamedItem().GetTableName(), dbId);
         return QueryValue(query, QueryOptions.None) == CacheDecoder.LookupString(1405699136);
     }
 
@@ -904,7 +904,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             Logger.Log(string.Concat(CacheDecoder.LookupString(1405682612), fieldName, CacheDecoder.LookupString(1405682578)));
             return null;
         }
-        string query = string.Format(CacheDecoder.LookupString(1405682657), (object)CurrentProject().GetSource().FindNamedItem().GetFields()[index].GetAlias(), (object)CurrentProject().GetSource().FindNamedItem().GetTableName(), (object)dbId);
+        string query = string.Format(CacheDecoder.LookupString(1405682657), CurrentProject().GetSource().FindNamedItem().GetFields()[index].GetAlias(), CurrentProject().GetSource().FindNamedItem().GetTableName(), dbId);
         return QueryUnique(query, QueryOptions.None)[0].GetText();
     }
 
@@ -926,7 +926,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         }
         value = field.FormatValue(value);
         string command = string.Format(CacheDecoder.LookupString(1405682540), new object[] { CurrentProject().GetSource().FindNamedItem().GetTableName(), field.GetAlias(), value, key });
-        return GetSession().Update(command, QueryOptions.None, (string)null);
+        return GetSession().Update(command, QueryOptions.None, null);
     }
 
 
@@ -944,7 +944,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             return true;
         }
-        string query = string.Format(CacheDecoder.LookupString(1405682502), (object)CurrentProject().GetSource().FindNamedItem().GetTableName(), (object)dbId);
+        string query = string.Format(CacheDecoder.LookupString(1405682502), CurrentProject().GetSource().FindNamedItem().GetTableName(), dbId);
         ElementSet values = QueryUnique(query, QueryOptions.None);
         if (string.IsNullOrEmpty(values[0].GetText()) || values[0].GetText() == CacheDecoder.LookupString(1405707109))
         {
@@ -1025,10 +1025,10 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         if (HasDatabase())
         {
             SetLockState(GetDbId(), false);
-            SetDbId((GDbId)(string)null);
+            SetDbId((GDbId)null);
             ObjectHolder holder = new ObjectHolder();
             holder.SetValue(this);
-            EventBus.Raise(NotificationKind.DatabaseProjectDisconnected, (ChangeArgs)holder, (object)null);
+            EventBus.Raise(NotificationKind.DatabaseProjectDisconnected, holder, null);
         }
     }
 
@@ -1053,7 +1053,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     {
         try
         {
-            Logger.WriteLog(string.Concat(new string[] { CacheDecoder.LookupString(1405682359), title, CacheDecoder.LookupString(1405682329), expectedVersion, CacheDecoder.LookupString(1405682403) }), (Exception)null);
+            Logger.WriteLog(string.Concat(new string[] { CacheDecoder.LookupString(1405682359), title, CacheDecoder.LookupString(1405682329), expectedVersion, CacheDecoder.LookupString(1405682403) }), null);
             string path = null;
             using (RegistryKey root = RegistryKey.OpenBaseKey(RegistryHive.ClassesRoot, RegistryView.Registry32))
             {
@@ -1061,7 +1061,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 {
                     if (key != null)
                     {
-                        path = key.GetValue((string)null)?.ToString();
+                        path = key.GetValue(null)?.ToString();
                     }
                 }
                 if (path == null)
@@ -1070,7 +1070,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                     {
                         if (key != null)
                         {
-                            path = key.GetValue((string)null)?.ToString();
+                            path = key.GetValue(null)?.ToString();
                         }
                     }
                 }
@@ -1078,7 +1078,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 {
                     if (showErrors)
                     {
-                        AppHost.ShowErrorMessage(LogLevel3.Error, string.Concat(string.Format(LocalizedStrings.ResourceString099(), (object)title), LocalizedStrings.ResourceString100()), null, null, MessageOptions.None);
+                        AppHost.ShowErrorMessage(LogLevel3.Error, string.Concat(string.Format(LocalizedStrings.ResourceString099(), title), LocalizedStrings.ResourceString100()), null, null, MessageOptions.None);
                     }
                     return false;
                 }
@@ -1100,19 +1100,19 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                     {
                         if (showErrors)
                         {
-                            AppHost.ShowErrorMessage(LogLevel3.Error, string.Concat(string.Format(LocalizedStrings.ResourceString096(), (object)path), LocalizedStrings.ResourceString100()), null, null, MessageOptions.None);
+                            AppHost.ShowErrorMessage(LogLevel3.Error, string.Concat(string.Format(LocalizedStrings.ResourceString096(), path), LocalizedStrings.ResourceString100()), null, null, MessageOptions.None);
                         }
                         return false;
                     }
-                    string version = string.Format(CacheDecoder.LookupString(1405682233), (object)info.FileMajorPart, (object)info.FileMinorPart, (object)info.FileBuildPart);
-                    Logger.WriteLog(string.Concat(new string[] { CacheDecoder.LookupString(1405682359), title, CacheDecoder.LookupString(1405682187), version, CacheDecoder.LookupString(1405682194), path, CacheDecoder.LookupString(1405706470) }), (Exception)null);
+                    string version = string.Format(CacheDecoder.LookupString(1405682233), info.FileMajorPart, info.FileMinorPart, info.FileBuildPart);
+                    Logger.WriteLog(string.Concat(new string[] { CacheDecoder.LookupString(1405682359), title, CacheDecoder.LookupString(1405682187), version, CacheDecoder.LookupString(1405682194), path, CacheDecoder.LookupString(1405706470) }), null);
                     if (version == expectedVersion)
                     {
                         return true;
                     }
                     if (showErrors)
                     {
-                        AppHost.ShowErrorMessage(LogLevel3.Error, string.Concat(string.Format(LocalizedStrings.ResourceString101(), (object)path, (object)expectedVersion, (object)version), LocalizedStrings.ResourceString100()), null, null, MessageOptions.None);
+                        AppHost.ShowErrorMessage(LogLevel3.Error, string.Concat(string.Format(LocalizedStrings.ResourceString101(), path, expectedVersion, version), LocalizedStrings.ResourceString100()), null, null, MessageOptions.None);
                     }
                     return false;
                 }
@@ -1120,7 +1120,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 {
                     if (showErrors)
                     {
-                        AppHost.ShowErrorMessage(LogLevel3.Error, string.Concat(string.Format(LocalizedStrings.ResourceString097(), (object)path), LocalizedStrings.ResourceString100()), null, ex, MessageOptions.None);
+                        AppHost.ShowErrorMessage(LogLevel3.Error, string.Concat(string.Format(LocalizedStrings.ResourceString097(), path), LocalizedStrings.ResourceString100()), null, ex, MessageOptions.None);
                     }
                     return false;
                 }
@@ -1178,7 +1178,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                     project.SetSource(GetDbInfos().FirstOrDefault(set => set.Name() == project.GetLabel()));
                     if (project.GetSource() == null)
                     {
-                        Logger.Log(CacheDecoder.LookupString(1405682142), project.GetLabel(), (object)null, (Exception)null, Logger.LogOptions.None);
+                        Logger.Log(CacheDecoder.LookupString(1405682142), project.GetLabel(), null, null, Logger.LogOptions.None);
                     }
                     else
                     {
@@ -1191,7 +1191,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         }
         catch (Exception ex) when (!AppState.DisabledFeatures.Enabled)
         {
-            Logger.Log(CacheDecoder.LookupString(1405681982), (object)fileName, ex, Logger.LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405681982), fileName, ex, Logger.LogOptions.None);
             return false;
         }
     }
@@ -1211,7 +1211,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         int keyIndex = table.IndexOf(table.GetKeyName());
         if (keyIndex < 0)
         {
-            Logger.Log(CacheDecoder.LookupString(1405681942), (object)table, (Exception)null, Logger.LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405681942), table, null, Logger.LogOptions.None);
             return false;
         }
         string key = values.GetItems()[keyIndex].GetText();
@@ -1240,7 +1240,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                     {
                         if (!field.GetEnabled())
                         {
-                            Logger.Log(CacheDecoder.LookupString(1405682011), field.GetPath(), (object)null, (Exception)null, Logger.LogOptions.None);
+                            Logger.Log(CacheDecoder.LookupString(1405682011), field.GetPath(), null, null, Logger.LogOptions.None);
                             return false;
                         }
                         command.Append(CacheDecoder.LookupString(1405696786));
@@ -1256,7 +1256,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         command.Append(table.GetFields()[keyIndex].GetAlias());
         command.Append('=');
         command.Append(table.GetFields()[keyIndex].FormatValue(key));
-        return Execute(command.ToString(), QueryOptions.None, (string)null);
+        return Execute(command.ToString(), QueryOptions.None, null);
     }
 
 
@@ -1276,15 +1276,15 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         int keyIndex = table.IndexOf(table.GetKeyName());
         if (keyIndex < 0)
         {
-            return (GDbId)(string)null;
+            return (GDbId)null;
         }
         values.GetItems()[keyIndex].SetText(string.Empty);
         GDbId dbId = CreateRecordFromValues(table, values);
-        if (dbId != (GDbId)(string)null)
+        if (dbId != (GDbId)null)
         {
             return dbId;
         }
-        return (GDbId)(string)null;
+        return (GDbId)null;
     }
 
 
@@ -1386,11 +1386,11 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     {
         if (!IsConnected())
         {
-            return (GDbId)(string)null;
+            return (GDbId)null;
         }
         if (table.IndexOf(table.GetKeyName()) < 0)
         {
-            return (GDbId)(string)null;
+            return (GDbId)null;
         }
         StringBuilder command;
         StringBuilder names = new StringBuilder();
@@ -1416,8 +1416,8 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                         valueList.Append(CacheDecoder.LookupString(1405696786));
                         if (!field.GetEnabled())
                         {
-                            AppHost.ShowErrorMessage(LogLevel3.Error, string.Format(LocalizedStrings.ResourceString062(), (object)field.GetPath()), null, null, MessageOptions.None);
-                            return (GDbId)(string)null;
+                            AppHost.ShowErrorMessage(LogLevel3.Error, string.Format(LocalizedStrings.ResourceString062(), field.GetPath()), null, null, MessageOptions.None);
+                            return (GDbId)null;
                         }
                     }
                     else
@@ -1434,11 +1434,11 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         command.Append(CacheDecoder.LookupString(1405681811));
         command.Append(valueList);
         command.Append(')');
-        if (Execute(command.ToString(), QueryOptions.None, (string)null))
+        if (Execute(command.ToString(), QueryOptions.None, null))
         {
             return (GDbId)ResolveValue(GetContainer().GetFormat(), table.GetTableName());
         }
-        return (GDbId)(string)null;
+        return (GDbId)null;
     }
 
 
@@ -1530,7 +1530,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             {
                 source.SetChecker(sequence);
                 int index = 0;
-                GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+                GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
                 while (cursor.MoveNext())
                 {
                     Binding2 binding = new Binding2();
@@ -1617,7 +1617,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             }
             if (point.IsComplete() && point.HasPoint() && !point.GetPrimaryGeometry().Equals(point.GetSecondaryGeometry()))
             {
-                string label = string.Format(ReportResources.ResourceText026(), (object)recorder.GetTranslator().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full));
+                string label = string.Format(ReportResources.ResourceText026(), recorder.GetTranslator().Format(point.PntId(), ValueFormatter.FormatOptions.Full));
                 recorder.WriteRaw(string.Concat(label, ReportResources.ResourceText039()), ActionMode.Default);
             }
         }
@@ -1693,7 +1693,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         GZoneNumber zone;
         if ((flags & FieldFlags.AttributesOnly) == 0)
         {
-            entries.AddEntry(setup.GetSlot02(), formatter.Format((IKeyedItem)NormalizeId(point.PntId()), ValueFormatter.FormatOptions.Full));
+            entries.AddEntry(setup.GetSlot02(), formatter.Format(NormalizeId(point.PntId()), ValueFormatter.FormatOptions.Full));
             entries.AddEntry(setup.GetSlot05(), formatter.Format(point.PntId().GetPointNumber()));
             entries.AddEntry(setup.GetSlot06(), formatter.Format(point.GetCoordinateA()));
             entries.AddEntry(setup.GetSlot07(), formatter.Format(point.GetCoordinateB()));
@@ -1769,7 +1769,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         int count = (GetSession() as OdbcDatabase).ExecuteUpdate(setup.GetHostInfo(), entries, filter);
         if (count > 1)
         {
-            Logger.Log(CacheDecoder.LookupString(1405681916), count.ToString(), (object)null, (Exception)null, Logger.LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405681916), count.ToString(), null, null, Logger.LogOptions.None);
             return false;
         }
         setup.GetNotifier().Record(dbId, RecordKind.Updated);
@@ -1784,30 +1784,30 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         string coordinateB = formatter.Format(point.GetCoordinateB());
         if (IsReadOnlyMode() || AppHost.GetUserSettings().GetProjectSettings().CheckDuplicateCoordinates && AppHost.GetUserSettings().GetProjectSettings().CheckDuplicateIds)
         {
-            string query = string.Format(CacheDecoder.LookupString(1405681700), new object[] { setup.GetHostInfo().GetTableName(), setup.GetSlot11().GetAlias(), row.Suffix, row.Text, setup.GetSlot03().GetAlias(), row.Prefix, row.Description, setup.GetSlot04().GetAlias(), row.Kind, row.ValueText, setup.GetSlot05().GetAlias(), row.Identifier, setup.GetSlot06().GetAlias(), coordinateA, setup.GetSlot07().GetAlias(), coordinateB, setup.GetSlot10().GetAlias(), (object)context.GetDbId() });
+            string query = string.Format(CacheDecoder.LookupString(1405681700), new object[] { setup.GetHostInfo().GetTableName(), setup.GetSlot11().GetAlias(), row.Suffix, row.Text, setup.GetSlot03().GetAlias(), row.Prefix, row.Description, setup.GetSlot04().GetAlias(), row.Kind, row.ValueText, setup.GetSlot05().GetAlias(), row.Identifier, setup.GetSlot06().GetAlias(), coordinateA, setup.GetSlot07().GetAlias(), coordinateB, setup.GetSlot10().GetAlias(), context.GetDbId() });
             if (QueryValue(query, QueryOptions.Quiet) != CacheDecoder.LookupString(1405707109))
             {
-                recorder.WriteRaw(string.Concat(string.Format(ReportResources.ResourceText048(), (object)recorder.GetTranslator().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full)), IsReadOnlyMode() ? ReportResources.ResourceText051() : ReportResources.ResourceText052()), ActionMode.Default);
+                recorder.WriteRaw(string.Concat(string.Format(ReportResources.ResourceText048(), recorder.GetTranslator().Format(point.PntId(), ValueFormatter.FormatOptions.Full)), IsReadOnlyMode() ? ReportResources.ResourceText051() : ReportResources.ResourceText052()), ActionMode.Default);
                 return true;
             }
             return false;
         }
         if (AppHost.GetUserSettings().GetProjectSettings().CheckDuplicateIds)
         {
-            string query = string.Format(CacheDecoder.LookupString(1405683644), new object[] { setup.GetHostInfo().GetTableName(), setup.GetSlot11().GetAlias(), row.Suffix, row.Text, setup.GetSlot03().GetAlias(), row.Prefix, row.Description, setup.GetSlot04().GetAlias(), row.Kind, row.ValueText, setup.GetSlot05().GetAlias(), row.Identifier, setup.GetSlot10().GetAlias(), (object)context.GetDbId() });
+            string query = string.Format(CacheDecoder.LookupString(1405683644), new object[] { setup.GetHostInfo().GetTableName(), setup.GetSlot11().GetAlias(), row.Suffix, row.Text, setup.GetSlot03().GetAlias(), row.Prefix, row.Description, setup.GetSlot04().GetAlias(), row.Kind, row.ValueText, setup.GetSlot05().GetAlias(), row.Identifier, setup.GetSlot10().GetAlias(), context.GetDbId() });
             if (QueryValue(query, QueryOptions.Quiet) != CacheDecoder.LookupString(1405707109))
             {
-                recorder.WriteRaw(string.Concat(string.Format(ReportResources.ResourceText048(), (object)recorder.GetTranslator().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full)), IsReadOnlyMode() ? ReportResources.ResourceText049() : ReportResources.ResourceText050()), ActionMode.Default);
+                recorder.WriteRaw(string.Concat(string.Format(ReportResources.ResourceText048(), recorder.GetTranslator().Format(point.PntId(), ValueFormatter.FormatOptions.Full)), IsReadOnlyMode() ? ReportResources.ResourceText049() : ReportResources.ResourceText050()), ActionMode.Default);
                 return true;
             }
             return false;
         }
         if (AppHost.GetUserSettings().GetProjectSettings().CheckDuplicateCoordinates)
         {
-            string query = string.Format(CacheDecoder.LookupString(1405683669), new object[] { setup.GetHostInfo().GetTableName(), setup.GetSlot06().GetAlias(), coordinateA, setup.GetSlot07().GetAlias(), coordinateB, setup.GetSlot10().GetAlias(), (object)context.GetDbId() });
+            string query = string.Format(CacheDecoder.LookupString(1405683669), new object[] { setup.GetHostInfo().GetTableName(), setup.GetSlot06().GetAlias(), coordinateA, setup.GetSlot07().GetAlias(), coordinateB, setup.GetSlot10().GetAlias(), context.GetDbId() });
             if (QueryValue(query, QueryOptions.Quiet) != CacheDecoder.LookupString(1405707109))
             {
-                recorder.WriteRaw(string.Concat(string.Format(ReportResources.ResourceText048(), (object)recorder.GetTranslator().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full)), IsReadOnlyMode() ? ReportResources.ResourceText041() : ReportResources.ResourceText042()), ActionMode.Default);
+                recorder.WriteRaw(string.Concat(string.Format(ReportResources.ResourceText048(), recorder.GetTranslator().Format(point.PntId(), ValueFormatter.FormatOptions.Full)), IsReadOnlyMode() ? ReportResources.ResourceText041() : ReportResources.ResourceText042()), ActionMode.Default);
                 return true;
             }
             return false;
@@ -1822,7 +1822,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     /// </summary>
     private bool CheckPoint(GPoint point, PointRecorder recorder)
     {
-        string label = string.Format(ReportResources.ResourceText048(), (object)recorder.GetTranslator().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full));
+        string label = string.Format(ReportResources.ResourceText048(), recorder.GetTranslator().Format(point.PntId(), ValueFormatter.FormatOptions.Full));
         if (!point.IsFixed())
         {
             recorder.WriteRaw(string.Concat(label, ReportResources.ResourceText053()), ActionMode.Default);
@@ -1950,7 +1950,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             }
             else if ((int)copy.PntId().GetCadastreNo() == 0)
             {
-                recorder.WriteRaw(string.Concat(string.Format(ReportResources.ResourceText048(), (object)recorder.GetTranslator().Format((IKeyedItem)copy.PntId(), ValueFormatter.FormatOptions.Full)), string.Format(ReportResources.ResourceText055(), (object)copy.PntId().GetCadastreNo())), ActionMode.Default);
+                recorder.WriteRaw(string.Concat(string.Format(ReportResources.ResourceText048(), recorder.GetTranslator().Format(copy.PntId(), ValueFormatter.FormatOptions.Full)), string.Format(ReportResources.ResourceText055(), copy.PntId().GetCadastreNo())), ActionMode.Default);
                 valid = false;
             }
         }
@@ -2007,11 +2007,11 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             return false;
         }
         LoadFilters();
-        if (AppHost.ShowErrorMessage(LogLevel3.Info, string.Format(MessageResources2.ConfirmPointExport(), (object)source.GetSelectionCount()), null, null, MessageOptions.YesNo) != DialogResult.Yes)
+        if (AppHost.ShowErrorMessage(LogLevel3.Info, string.Format(MessageResources2.ConfirmPointExport(), source.GetSelectionCount()), null, null, MessageOptions.YesNo) != DialogResult.Yes)
         {
             return false;
         }
-        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
         if (source.HasSelection())
         {
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -2042,7 +2042,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                         count++;
                     }
                 }
-                recorder.WriteRaw(string.Format(ReportResources.ResourceText044(), (object)count), ActionMode.Default);
+                recorder.WriteRaw(string.Format(ReportResources.ResourceText044(), count), ActionMode.Default);
             }
         }
         ReportManager.ShowReportManagerForSource(recorder);
@@ -2053,7 +2053,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     internal ValidationReport BuildFilterById(ServiceContext setup, GDbId contextId)
     {
         ValidationReport filter = new ValidationReport();
-        filter.SetText(string.Format(CacheDecoder.LookupString(1405683329), (object)setup.GetHostInfo().GetTableName(), (object)setup.GetSlot10().GetAlias(), (object)contextId));
+        filter.SetText(string.Format(CacheDecoder.LookupString(1405683329), setup.GetHostInfo().GetTableName(), setup.GetSlot10().GetAlias(), contextId));
         return filter;
     }
 
@@ -2061,7 +2061,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     internal ValidationReport BuildFilterByCode(ServiceContext setup, GDbId contextId)
     {
         ValidationReport filter = new ValidationReport();
-        filter.SetText(string.Format(CacheDecoder.LookupString(1405706046), (object)setup.GetSlot10().GetAlias(), (object)contextId));
+        filter.SetText(string.Format(CacheDecoder.LookupString(1405706046), setup.GetSlot10().GetAlias(), contextId));
         return filter;
     }
 
@@ -2091,7 +2091,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             return true;
         }
         ValidationReport filter = BuildRecordFilter(setup, dbId, GetDbId());
-        string query = string.Format(CacheDecoder.LookupString(1405683421), (object)setup.GetSlot12().GetAlias(), (object)setup.GetHostInfo().GetTableName());
+        string query = string.Format(CacheDecoder.LookupString(1405683421), setup.GetSlot12().GetAlias(), setup.GetHostInfo().GetTableName());
         string pointType = QueryValue(query, filter, QueryOptions.None);
         return string.IsNullOrEmpty(pointType) || (GPntType)pointType != (GPntType)'2';
     }
@@ -2116,8 +2116,8 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     private bool DeleteRecord(ServiceContext setup, GDbId dbId, GDbId contextId)
     {
         ValidationReport filter = BuildRecordFilter(setup, dbId, contextId);
-        string command = string.Format(CacheDecoder.LookupString(1405683447), (object)setup.GetHostInfo().GetTableName());
-        return Execute(command, filter, QueryOptions.None, (string)null);
+        string command = string.Format(CacheDecoder.LookupString(1405683447), setup.GetHostInfo().GetTableName());
+        return Execute(command, filter, QueryOptions.None, null);
     }
 
 
@@ -2172,7 +2172,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 else if (exists)
                 {
                     ValidationReport filter = BuildRecordFilter(CurrentProject().GetSource().SecondarySetup(), dbId, context.GetDbId());
-                    string query = string.Format(CacheDecoder.LookupString(1405683421), (object)CurrentProject().GetSource().SecondarySetup().GetSlot12().GetAlias(), (object)CurrentProject().GetSource().SecondarySetup().GetHostInfo().GetTableName());
+                    string query = string.Format(CacheDecoder.LookupString(1405683421), CurrentProject().GetSource().SecondarySetup().GetSlot12().GetAlias(), CurrentProject().GetSource().SecondarySetup().GetHostInfo().GetTableName());
                     string pointType = QueryValue(query, filter, QueryOptions.None);
                     if (ownRecord || pointType != CacheDecoder.LookupString(1405707109))
                     {
@@ -2187,7 +2187,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         }
         catch (Exception ex)
         {
-            Logger.Log(CacheDecoder.LookupString(1405683239), (object)this, ex, Logger.LogOptions.Silent);
+            Logger.Log(CacheDecoder.LookupString(1405683239), this, ex, Logger.LogOptions.Silent);
             AppHost.ShowErrorMessage(LogLevel3.Warning, LocalizedStrings.ResourceString063(), null, ex, MessageOptions.None);
             return false;
         }
@@ -2243,7 +2243,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         PointRecorder recorder = new PointRecorder();
         ItemRegistry.Upsert(recorder);
         recorder.BeginRecord(ReportResources.ResourceText001());
-        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
         if (source.GetKind() > 0)
         {
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -2255,7 +2255,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 GPoint point = cursor.GetCurrentObject().GetTypedItem() as GPoint;
                 if (point == null)
                 {
-                    Logger.Log(CacheDecoder.LookupString(1405683174), (object)cursor, (Exception)null, Logger.LogOptions.None);
+                    Logger.Log(CacheDecoder.LookupString(1405683174), cursor, null, Logger.LogOptions.None);
                     return false;
                 }
                 if (point.IsTemporary() && point.IsChangedAgainstDb())
@@ -2286,7 +2286,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             }
             transaction.Commit();
         }
-        string summary = string.Format(ReportResources.ResourceText002(), (object)count);
+        string summary = string.Format(ReportResources.ResourceText002(), count);
         recorder.WriteRaw(summary, ActionMode.Default);
         ReportManager.ShowReportManagerForSource(recorder);
         source.NotifyContentsChanged();
@@ -2356,7 +2356,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         foreach (Binding2 binding in source.GetChecker().GetBindings())
         {
             bool found = false;
-            GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+            GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
             while (cursor.MoveNext())
             {
                 if (cursor.GetCurrent().GetDbId() == binding.GetDbId())
@@ -2375,7 +2375,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 CurrentProject().GetSource().PrimarySetup().GetNotifier().Record(binding.GetDbId(), RecordKind.Deleted);
             }
         }
-        recorder.WriteRaw(string.Format(ReportResources.ResourceText004(), (object)count), ActionMode.Default);
+        recorder.WriteRaw(string.Format(ReportResources.ResourceText004(), count), ActionMode.Default);
         ReportManager.ShowReportManagerForSource(recorder);
         return true;
     }
@@ -2444,9 +2444,9 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
     {
         string text = string.Empty;
         bool differs = false;
-        if (!GPntId.AreEqual((IKeyedItem)stored.PntId(), (IKeyedItem)point.PntId()))
+        if (!GPntId.AreEqual(stored.PntId(), point.PntId()))
         {
-            text += string.Format(ReportResources.ResourceText016(), (object)recorder.GetTranslator().Format((IKeyedItem)stored.PntId(), ValueFormatter.FormatOptions.Full), (object)recorder.GetTranslator().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full));
+            text += string.Format(ReportResources.ResourceText016(), recorder.GetTranslator().Format(stored.PntId(), ValueFormatter.FormatOptions.Full), recorder.GetTranslator().Format(point.PntId(), ValueFormatter.FormatOptions.Full));
             differs = true;
         }
         if (point.IsComplete() && stored.IsComplete())
@@ -2459,17 +2459,17 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         }
         if (CurrentProject().GetSource().PrimarySetup().GetSlot09() != null && stored.GetPrecision() != point.GetPrecision())
         {
-            text += string.Format(ReportResources.ResourceText018(), (object)recorder.GetTranslator().Format(stored.GetPrecision()), (object)recorder.GetTranslator().Format(point.GetPrecision()));
+            text += string.Format(ReportResources.ResourceText018(), recorder.GetTranslator().Format(stored.GetPrecision()), recorder.GetTranslator().Format(point.GetPrecision()));
             differs = true;
         }
         if (CurrentProject().GetSource().PrimarySetup().GetSlot12() != null && stored.GetType() != point.GetType())
         {
-            text += string.Format(ReportResources.ResourceText022(), (object)recorder.GetTranslator().Format(stored.GetType()), (object)recorder.GetTranslator().Format(point.GetType()));
+            text += string.Format(ReportResources.ResourceText022(), recorder.GetTranslator().Format(stored.GetType()), recorder.GetTranslator().Format(point.GetType()));
             differs = true;
         }
         if (CurrentProject().GetSource().PrimarySetup().GetSlot13() != null && stored.GetOrigin() != point.GetOrigin())
         {
-            text += string.Format(ReportResources.ResourceText015(), (object)recorder.GetTranslator().Format(stored.GetOrigin()), (object)recorder.GetTranslator().Format(point.GetOrigin()));
+            text += string.Format(ReportResources.ResourceText015(), recorder.GetTranslator().Format(stored.GetOrigin()), recorder.GetTranslator().Format(point.GetOrigin()));
             differs = true;
         }
         if (CurrentProject().GetSource().PrimarySetup().GetSlot15() != null && stored.IsAuxiliary() != point.IsAuxiliary())
@@ -2481,12 +2481,12 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         {
             if (CurrentProject().GetSource().SecondarySetup().GetSlot16() != null && (int)stored.GetCadastreNo() != (int)point.GetCadastreNo())
             {
-                text += string.Format(ReportResources.ResourceText012(), (object)recorder.GetTranslator().Format(stored.GetCadastreNo()), (object)recorder.GetTranslator().Format(point.GetCadastreNo()));
+                text += string.Format(ReportResources.ResourceText012(), recorder.GetTranslator().Format(stored.GetCadastreNo()), recorder.GetTranslator().Format(point.GetCadastreNo()));
                 differs = true;
             }
             if (CurrentProject().GetSource().SecondarySetup().GetSlot17() != null && (int)stored.GetZpmzNo() != (int)point.GetZpmzNo())
             {
-                text += string.Format(ReportResources.ResourceText023(), (object)recorder.GetTranslator().Format(stored.GetZpmzNo()), (object)recorder.GetTranslator().Format(point.GetZpmzNo()));
+                text += string.Format(ReportResources.ResourceText023(), recorder.GetTranslator().Format(stored.GetZpmzNo()), recorder.GetTranslator().Format(point.GetZpmzNo()));
                 differs = true;
             }
         }
@@ -2525,14 +2525,14 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                 }
                 if (stored.GetSecondaryGeometry().GetPrecision() != point.GetSecondaryGeometry().GetPrecision())
                 {
-                    text += string.Format(ReportResources.ResourceText019(), (object)recorder.GetTranslator().Format(stored.GetSecondaryGeometry().GetPrecision()), (object)recorder.GetTranslator().Format(point.GetSecondaryGeometry().GetPrecision()));
+                    text += string.Format(ReportResources.ResourceText019(), recorder.GetTranslator().Format(stored.GetSecondaryGeometry().GetPrecision()), recorder.GetTranslator().Format(point.GetSecondaryGeometry().GetPrecision()));
                     differs = true;
                 }
             }
         }
         if (CurrentProject().GetSource().PrimarySetup().GetSlot14() != null && stored.GetCode() != point.GetCode())
         {
-            text += string.Format(ReportResources.ResourceText013(), (object)recorder.GetTranslator().Format((GPntCode)stored.GetCode()), (object)recorder.GetTranslator().Format((GPntCode)point.GetCode()));
+            text += string.Format(ReportResources.ResourceText013(), recorder.GetTranslator().Format(stored.GetCode()), recorder.GetTranslator().Format(point.GetCode()));
             differs = true;
         }
         if (CurrentProject().GetSource().PrimarySetup().GetSlot11() != null && stored.GetType() == (GPntType)'2')
@@ -2544,7 +2544,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             }
             if ((int)stored.PntId().GetCadastreNo() != (int)cadastreNo)
             {
-                text += string.Format(ReportResources.ResourceText011(), (object)recorder.GetTranslator().Format(stored.PntId().GetCadastreNo()), (object)recorder.GetTranslator().Format(cadastreNo));
+                text += string.Format(ReportResources.ResourceText011(), recorder.GetTranslator().Format(stored.PntId().GetCadastreNo()), recorder.GetTranslator().Format(cadastreNo));
                 differs = true;
             }
         }
@@ -2583,7 +2583,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
             baseFilter = sequence.GetStyle() as ValidationReport;
         }
         reader = OpenQuery(this, source.GetExtraInfo(), GetDbId(), mainTable, secondaryTable, null, null) as OdbcRecordReader;
-        cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (DataSourceIndex)null);
+        cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
         if (source.HasSelection())
         {
             cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -2604,7 +2604,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                     progress.Step(cursor);
                     point = cursor.GetCurrentObject().GetTypedItem() as GPoint;
                     NormalizeGeometry(context, point, recorder);
-                    string pointLabel = string.Format(ReportResources.ResourceText026(), (object)recorder.GetTranslator().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full));
+                    string pointLabel = string.Format(ReportResources.ResourceText026(), recorder.GetTranslator().Format(point.PntId(), ValueFormatter.FormatOptions.Full));
                     if (point.PntId().HasSuffix())
                     {
                         recorder.WriteRaw(string.Concat(pointLabel, ReportResources.ResourceText027()), ActionMode.Default);
@@ -2684,7 +2684,7 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
                         }
                         else if (matches > 1)
                         {
-                            message += string.Format(ReportResources.ResourceText024(), (object)matches);
+                            message += string.Format(ReportResources.ResourceText024(), matches);
                             message += ReportResources.ResourceText009();
                             differs = false;
                             ambiguousCount++;
@@ -2742,11 +2742,11 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         table = new TextTable();
         countFormat = CacheDecoder.LookupString(1405682840);
         table.SetCaption(ReportResources.ResourceText032());
-        table.AddEntry(ReportResources.ResourceText033(), string.Format(countFormat, (object)checkedCount), DataType.Unset, CellFlags.None);
-        table.AddEntry(ReportResources.ResourceText035(), string.Format(countFormat, (object)equalCount), DataType.Unset, CellFlags.None);
-        table.AddEntry(ReportResources.ResourceText034(), string.Format(countFormat, (object)differentCount), DataType.Unset, CellFlags.None);
-        table.AddEntry(ReportResources.ResourceText037(), string.Format(countFormat, (object)missingCount), DataType.Unset, CellFlags.None);
-        table.AddEntry(ReportResources.ResourceText036(), string.Format(countFormat, (object)ambiguousCount), DataType.Unset, CellFlags.None);
+        table.AddEntry(ReportResources.ResourceText033(), string.Format(countFormat, checkedCount), DataType.Unset, CellFlags.None);
+        table.AddEntry(ReportResources.ResourceText035(), string.Format(countFormat, equalCount), DataType.Unset, CellFlags.None);
+        table.AddEntry(ReportResources.ResourceText034(), string.Format(countFormat, differentCount), DataType.Unset, CellFlags.None);
+        table.AddEntry(ReportResources.ResourceText037(), string.Format(countFormat, missingCount), DataType.Unset, CellFlags.None);
+        table.AddEntry(ReportResources.ResourceText036(), string.Format(countFormat, ambiguousCount), DataType.Unset, CellFlags.None);
         recorder.ApplyLayout(table, FormatOptions.Default);
         ReportManager.ShowReportManagerForSource(recorder);
         return true;

@@ -21,7 +21,7 @@ internal sealed class ProjectPointTool : DrawingElement
             return false;
         }
 
-        GDistance lLength = GeometryOps.Distance((IFullPointRecord)Inputs.Origin, (IFullPointRecord)Results.Foot);
+        GDistance lLength = GeometryOps.Distance(Inputs.Origin, Results.Foot);
 
         // A zero-length Origin-Foot distance would divide by zero in the interpolation below.
         if (!lLength.IsSignificant()) 
@@ -45,7 +45,7 @@ internal sealed class ProjectPointTool : DrawingElement
 
         Results.Position.SetPrecision(lPrec);
 
-        Results.Distance2 = GeometryOps.Distance((IFullPointRecord)Inputs.Origin, (IFullPointRecord)Results.Position);
+        Results.Distance2 = GeometryOps.Distance(Inputs.Origin, Results.Position);
 
         PublishResult();
 
@@ -60,7 +60,7 @@ internal sealed class ProjectPointTool : DrawingElement
     /// </summary>
     public bool InitializeColumns()
     {
-        SetReference(new PointRecorder((IDocumentHost)this));
+        SetReference(new PointRecorder(this));
         GetReference().BeginRecord(Messages.Message182());
         GetReference().AppendText(Messages.Message183(), ActionMode.Append);
         GetReference().WritePointHeader();

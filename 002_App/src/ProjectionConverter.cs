@@ -467,8 +467,8 @@ public sealed class ProjectionConverter : IGeometryResolver
             ProjectionConverter.myHeightGrid.MinX = this.stod(array2[0]);
             ProjectionConverter.myHeightGrid.MinY = this.stod(array2[1]);
             // The same count num3 sizes both axes.
-            ProjectionConverter.myHeightGrid.MaxX = ProjectionConverter.myHeightGrid.MinX + (double)num3 * ProjectionConverter.myHeightGrid.StepX;
-            ProjectionConverter.myHeightGrid.MaxY = ProjectionConverter.myHeightGrid.MinY + (double)num3 * ProjectionConverter.myHeightGrid.StepY;
+            ProjectionConverter.myHeightGrid.MaxX = ProjectionConverter.myHeightGrid.MinX + num3 * ProjectionConverter.myHeightGrid.StepX;
+            ProjectionConverter.myHeightGrid.MaxY = ProjectionConverter.myHeightGrid.MinY + num3 * ProjectionConverter.myHeightGrid.StepY;
             // A step read within 1e-4 of 1/60 is replaced by the exact value. Otherwise a rounded
             // step such as 0.0167 would drift by about 0.3 steps across 1000 nodes and shift the
             // node indices.
@@ -953,9 +953,9 @@ public sealed class ProjectionConverter : IGeometryResolver
                 }
                 // num5 flips sign each pass, so num4 walks t, t-1, t+1, t-2, t+2. num3 accumulates
                 // their product divided by (i+1)!.
-                num4 -= (double)i * (double)num5;
+                num4 -= i * (double)num5;
                 num5 = -num5;
-                num3 *= num4 / (double)(i + 1);
+                num3 *= num4 / (i + 1);
                 data_new += num3 * array[num6];
             }
             return true;
@@ -969,8 +969,8 @@ public sealed class ProjectionConverter : IGeometryResolver
             dx = (dy = 0.0);
             // Snaps down to the grid node at or below x. The +0.01 step tolerance keeps a value
             // such as 4.9999 steps, caused by rounding, on node 5 instead of node 4.
-            double num = (double)((long)(x / this.StepX + 0.01)) * this.StepX;
-            double num2 = (double)((long)(y / this.StepY + 0.01)) * this.StepY;
+            double num = (long)(x / this.StepX + 0.01) * this.StepX;
+            double num2 = (long)(y / this.StepY + 0.01) * this.StepY;
             int num3;
             int num4;
             // Only the window's first corner is range-checked here. The loop below checks each
@@ -1009,8 +1009,8 @@ public sealed class ProjectionConverter : IGeometryResolver
         public bool GetHeight(double x, double y, out double z)
         {
             z = 0.0;
-            double num = (double)((long)(x / this.StepX + 0.01)) * this.StepX;
-            double num2 = (double)((long)(y / this.StepY + 0.01)) * this.StepY;
+            double num = (long)(x / this.StepX + 0.01) * this.StepX;
+            double num2 = (long)(y / this.StepY + 0.01) * this.StepY;
             int num3;
             int num4;
             if (!this.getElementNumbers(num - 2.0 * this.StepX, num2 - 2.0 * this.StepY, out num3, out num4))

@@ -105,7 +105,7 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 		reference=new PositionErrorInfo();
 		reference.ReferencePoint=endpoints.endPoint.GetTypedItem();
 		reference.SetPoint(endpoints.endPoint.GetTypedItem());
-		GDistance distance=GeometryOps.Distance((IFullPointRecord)endpoints.startPoint,(IFullPointRecord)endpoints.endPoint);
+		GDistance distance=GeometryOps.Distance(endpoints.startPoint, endpoints.endPoint);
 		reference.Point().SetXValue(0.0);
 		reference.Point().SetYValue((double)((GDistance)1000.0-distance));
 		Calibration.points.InsertEntry(reference,-1);
@@ -119,7 +119,7 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 		GetFirstSource().ResetTemporaryAttributes();
 		// When source and target are the same dataset, only selected points are read, so the loop
 		// does not also project the points it has just added.
-		GDataSourceCursor cursor=new GDataSourceCursor((GDataSource)GetFirstSource(),GDataSourceCursor.CursorTypes.SearchCursor,null);
+		GDataSourceCursor cursor=new GDataSourceCursor(GetFirstSource(), GDataSourceCursor.CursorTypes.SearchCursor,null);
 		if(GetFirstSource()==GetSecondSource())
 			cursor.AddSearchFlag(GDataSourceCursor.SearchFlags.SkipUnselected);
 		if(GetFirstSource().GetKind()>0)

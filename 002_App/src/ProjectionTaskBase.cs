@@ -136,7 +136,7 @@ public class ProjectionTaskBase : DrawingElement
             {
                 continue;
             }
-            GPoint transformed = Calibration.TransformPoint((IFullPointRecord)point, CalcOptions.None);
+            GPoint transformed = Calibration.TransformPoint(point, CalcOptions.None);
             if (transformed == null || !target.AddObject(transformed, null, GDataSource.SourceKind.Default, null))
             {
                 Runner.SetTransformed(count);

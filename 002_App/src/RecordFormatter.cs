@@ -1089,7 +1089,7 @@ public sealed partial class RecordFormatter
 			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(point.PntId().GetNumPrefix().GetValue());
 			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(point.PntId().GetNumber().GetValue());
 		}
-		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full).Trim());
+		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format(point.PntId(), ValueFormatter.FormatOptions.Full).Trim());
 		GetFields()[FormCardField.FORMCRD_FSU].SetNumeric((int)point.PntId().GetCadastreNo());
 		GetFields()[FormCardField.FORMCRD_ZPMZ].SetNumeric(point.PntId().GetZpmzNo().Value());
 		GetFields()[FormCardField.FORMCRD_FSU_MER].SetNumeric((int)point.GetCadastreNo());
@@ -1118,7 +1118,7 @@ public sealed partial class RecordFormatter
 			GetFields()[FormCardField.FORMCRD_Z2].SetNumeric((double)point.GetSecondaryGeometry().GetCoordinateC());
 		GPntGeometry geo = point.GetGeographicGeometry().GetTypedItem();
 		if (!geo.IsReady())
-			AppHost.GetOriginPoint().TryGetGeometry((IPointGeometryView)point.GetPrimaryGeometry(), out geo);
+			AppHost.GetOriginPoint().TryGetGeometry(point.GetPrimaryGeometry(), out geo);
 		if (geo.HasCoordinateD())
 		{
 			GAngle lat = new GAngle((double)geo.GetCoordinateD());
@@ -1183,7 +1183,7 @@ public sealed partial class RecordFormatter
 			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(meas.PntId().GetNumPrefix().GetValue());
 			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(meas.PntId().GetNumber().GetValue());
 		}
-		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format((IKeyedItem)meas.PntId(), ValueFormatter.FormatOptions.Full).Trim());
+		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format(meas.PntId(), ValueFormatter.FormatOptions.Full).Trim());
 		GetFields()[FormCardField.FORMMEAS_FSU].SetNumeric((int)meas.PntId().GetCadastreNo());
 		GetFields()[FormCardField.FORMMEAS_ZPMZ].SetNumeric(meas.PntId().GetZpmzNo().Value());
 		GetFields()[FormCardField.FORMCRD_CODE].SetText(meas.IsPntCodeValid() ? meas.GetCode().GetText() : string.Empty);

@@ -79,7 +79,7 @@ public sealed class ReportPaginator : ReportPaginator2 {
 			if (this.layout.GetOwner().IsCancelled()) {
 				return null;
 			}
-			this.layout.GetOwner().SetPosition((long)pageNumber);
+			this.layout.GetOwner().SetPosition(pageNumber);
 		}
 		// ColumnIndex holds the one-based page number and RowIndex holds the total, and the header
 		// prints both as "page X of Y". Example: with rowsPerPage 50, page 2 skips 100 lines.
@@ -93,7 +93,7 @@ public sealed class ReportPaginator : ReportPaginator2 {
 		int lineNumber = 1;
 		// A fresh cursor is opened for every page, so pages can be requested in any order at the
 		// cost of re-reading from the start.
-		Zalsatra.Core.Data.DataSource.GDataSourceCursor cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor((IFileLocator)this.dataSource, Zalsatra.Core.Data.DataSource.GDataSourceCursor.eOptions.eOptions_none, (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+		Zalsatra.Core.Data.DataSource.GDataSourceCursor cursor = new Zalsatra.Core.Data.DataSource.GDataSourceCursor(dataSource, Zalsatra.Core.Data.DataSource.GDataSourceCursor.eOptions.eOptions_none, null);
 		if (this.layout.SelectedOnly) {
 			cursor.SetSearchFlags(cursor.GetSearchFlags() | Zalsatra.Core.Data.DataSource.GDataSourceCursor.SearchFlags.SkipUnselected);
 		}
@@ -269,7 +269,7 @@ public sealed class ReportPaginator : ReportPaginator2 {
 		// RowIndex holds the total page count, which the header prints on every page.
 		this.layout.RowIndex = this.pageCount;
 		if (tableLayout.GetOwner() != null) {
-			tableLayout.GetOwner().SetMaximum((long)this.pageCount);
+			tableLayout.GetOwner().SetMaximum(pageCount);
 		}
 	}
 }

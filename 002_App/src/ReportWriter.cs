@@ -67,7 +67,7 @@ public static class ReportWriter
     {
         // Column 1 gets the face-one point ID before the angle-only check, so the ID appears in
         // either kind of row.
-        recorder.SetValue(1, (IKeyedItem)state.GetFacePoints1().GetMeasurement().PntId());
+        recorder.SetValue(1, state.GetFacePoints1().GetMeasurement().PntId());
         GMeasData face1 = state.GetFacePoints1().GetMeasurement();
         GMeasData face2 = state.GetFacePoints2().GetMeasurement();
         GMeasData result = state.GetResultPoints1().GetMeasurement();
@@ -129,9 +129,9 @@ public static class ReportWriter
         recorder.WriteWithFlags(ResourceStrings8.SetSummaryTitle(), ActionMode.Heading);
         TextTable table = new TextTable();
         table.AddRow(ResourceStrings8.HzSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.HzMeasuredLabel(), (long)stores.GetFirstStore().GetSampleCount());
-        table.AddEntry(ResourceStrings8.HzRejectedLabel(), (long)stores.GetFirstStore().GetCountE());
-        table.AddEntry(ResourceStrings8.HzOutlierLabel(), (long)stores.GetFirstStore().GetCountD());
+        table.AddEntry(ResourceStrings8.HzMeasuredLabel(), stores.GetFirstStore().GetSampleCount());
+        table.AddEntry(ResourceStrings8.HzRejectedLabel(), stores.GetFirstStore().GetCountE());
+        table.AddEntry(ResourceStrings8.HzOutlierLabel(), stores.GetFirstStore().GetCountD());
         if (stores.GetFirstStore().GetSampleCount() > 0)
         {
             GAngle hzObserved = (GAngle)stores.GetFirstStore().GetStdDev();
@@ -143,9 +143,9 @@ public static class ReportWriter
             table.AddEntry(ResourceStrings8.HzStdDifferenceLabel(), recorder.GetTranslator().Format(hzDifference), DataType.Unset, CellFlags.None);
         }
         table.AddRow(ResourceStrings8.ZenithSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.ZenithMeasuredLabel(), (long)stores.GetSecondStore().GetSampleCount());
-        table.AddEntry(ResourceStrings8.ZenithRejectedLabel(), (long)stores.GetSecondStore().GetCountE());
-        table.AddEntry(ResourceStrings8.ZenithOutlierLabel(), (long)stores.GetSecondStore().GetCountD());
+        table.AddEntry(ResourceStrings8.ZenithMeasuredLabel(), stores.GetSecondStore().GetSampleCount());
+        table.AddEntry(ResourceStrings8.ZenithRejectedLabel(), stores.GetSecondStore().GetCountE());
+        table.AddEntry(ResourceStrings8.ZenithOutlierLabel(), stores.GetSecondStore().GetCountD());
         if (stores.GetSecondStore().GetSampleCount() > 0)
         {
             GAngle zenithObserved = (GAngle)stores.GetSecondStore().GetStdDev();
@@ -155,9 +155,9 @@ public static class ReportWriter
             table.AddEntry(ResourceStrings8.ZenithStdDifferenceLabel(), recorder.GetTranslator().Format(zenithDifference), DataType.Unset, CellFlags.None);
         }
         table.AddRow(ResourceStrings8.DistanceSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.DistanceMeasuredLabel(), (long)stores.GetThirdStore().GetSampleCount());
-        table.AddEntry(ResourceStrings8.DistanceRejectedLabel(), (long)stores.GetThirdStore().GetCountE());
-        table.AddEntry(ResourceStrings8.DistanceOutlierLabel(), (long)stores.GetThirdStore().GetCountD());
+        table.AddEntry(ResourceStrings8.DistanceMeasuredLabel(), stores.GetThirdStore().GetSampleCount());
+        table.AddEntry(ResourceStrings8.DistanceRejectedLabel(), stores.GetThirdStore().GetCountE());
+        table.AddEntry(ResourceStrings8.DistanceOutlierLabel(), stores.GetThirdStore().GetCountD());
         recorder.ApplyLayout(table, FormatOptions.None);
         recorder.WriteBlankLines(2);
     }
@@ -172,25 +172,25 @@ public static class ReportWriter
         recorder.WriteWithFlags(ResourceStrings8.SetSummaryTitle(), ActionMode.Heading);
         TextTable table = new TextTable();
         table.AddRow(ResourceStrings8.HzSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.HzMeasuredLabel(), (long)stores.GetFirstStore().GetCountC());
-        table.AddEntry(ResourceStrings8.HzRejectedLabel(), (long)stores.GetFirstStore().GetCountE());
-        table.AddEntry(ResourceStrings8.HzOutlierLabel(), (long)stores.GetFirstStore().GetCountD());
+        table.AddEntry(ResourceStrings8.HzMeasuredLabel(), stores.GetFirstStore().GetCountC());
+        table.AddEntry(ResourceStrings8.HzRejectedLabel(), stores.GetFirstStore().GetCountE());
+        table.AddEntry(ResourceStrings8.HzOutlierLabel(), stores.GetFirstStore().GetCountD());
         if (stores.GetFirstStore().GetSampleCount() > 0)
         {
             table.AddEntry(ResourceStrings8.MeanValueLabel(), recorder.GetTranslator().Format(new GAngle(stores.GetFirstStore().GetAverage())).Trim(), DataType.Unset, CellFlags.None);
         }
         table.AddRow(ResourceStrings8.ZenithSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.ZenithMeasuredLabel(), (long)stores.GetSecondStore().GetCountC());
-        table.AddEntry(ResourceStrings8.ZenithRejectedLabel(), (long)stores.GetSecondStore().GetCountE());
-        table.AddEntry(ResourceStrings8.ZenithOutlierLabel(), (long)stores.GetSecondStore().GetCountD());
+        table.AddEntry(ResourceStrings8.ZenithMeasuredLabel(), stores.GetSecondStore().GetCountC());
+        table.AddEntry(ResourceStrings8.ZenithRejectedLabel(), stores.GetSecondStore().GetCountE());
+        table.AddEntry(ResourceStrings8.ZenithOutlierLabel(), stores.GetSecondStore().GetCountD());
         if (stores.GetSecondStore().GetSampleCount() > 0)
         {
             table.AddEntry(ResourceStrings8.MeanValueLabel(), recorder.GetTranslator().Format(new GAngle(stores.GetSecondStore().GetAverage())).Trim(), DataType.Unset, CellFlags.None);
         }
         table.AddRow(ResourceStrings8.DistanceSetHeader(), ActionMode.Section);
-        table.AddEntry(ResourceStrings8.DistanceMeasuredLabel(), (long)stores.GetThirdStore().GetCountC());
-        table.AddEntry(ResourceStrings8.DistanceRejectedLabel(), (long)stores.GetThirdStore().GetCountE());
-        table.AddEntry(ResourceStrings8.DistanceOutlierLabel(), (long)stores.GetThirdStore().GetCountD());
+        table.AddEntry(ResourceStrings8.DistanceMeasuredLabel(), stores.GetThirdStore().GetCountC());
+        table.AddEntry(ResourceStrings8.DistanceRejectedLabel(), stores.GetThirdStore().GetCountE());
+        table.AddEntry(ResourceStrings8.DistanceOutlierLabel(), stores.GetThirdStore().GetCountD());
         if (stores.GetThirdStore().GetSampleCount() > 0)
         {
             table.AddEntry(ResourceStrings8.MeanValueLabel(), recorder.GetTranslator().Format(new GDistance(stores.GetThirdStore().GetAverage())).Trim(), DataType.Unset, CellFlags.None);
@@ -218,9 +218,9 @@ public static class ReportWriter
         // Station and target labels come from the first item only; the others are taken to share
         // them.
         GMeasData first = items[0].Measurement;
-        string stationText = recorder.GetTranslator().Format((IKeyedItem)first.GetStationId(), ValueFormatter.FormatOptions.Compact).Trim();
+        string stationText = recorder.GetTranslator().Format(first.GetStationId(), ValueFormatter.FormatOptions.Compact).Trim();
         recorder.WriteRaw(ResourceStrings8.StationLabel() + stationText, ActionMode.None);
-        string targetText = recorder.GetTranslator().Format((IKeyedItem)first.PntId(), ValueFormatter.FormatOptions.Compact).Trim();
+        string targetText = recorder.GetTranslator().Format(first.PntId(), ValueFormatter.FormatOptions.Compact).Trim();
         recorder.WriteRaw(ResourceStrings8.TargetLabel() + targetText, ActionMode.None);
         recorder.TryWriteRow((ColumnDescriptor)ResourceStrings8.LinkedObservationsTitle(), null);
         // Fourteen columns: flag, row number, then Hz, zenith, distance and height, each with
@@ -255,22 +255,22 @@ public static class ReportWriter
             weight = measData.GetHzWeight();
             if (!weight.HasPositiveWeight())
             {
-                measData.SetHzWeight((GWeight)(double)GWeight.DefaultWeight);
+                measData.SetHzWeight((GWeight)GWeight.DefaultWeight);
             }
             weight = measData.GetZenithWeight();
             if (!weight.HasPositiveWeight())
             {
-                measData.SetZenithWeight((GWeight)(double)GWeight.DefaultWeight);
+                measData.SetZenithWeight((GWeight)GWeight.DefaultWeight);
             }
             weight = measData.GetDistanceWeight();
             if (!weight.HasPositiveWeight())
             {
-                measData.SetDistanceWeight((GWeight)(double)GWeight.DefaultWeight);
+                measData.SetDistanceWeight((GWeight)GWeight.DefaultWeight);
             }
             weight = measData.GetHeightWeight();
             if (!weight.HasPositiveWeight())
             {
-                measData.SetHeightWeight((GWeight)(double)GWeight.DefaultWeight);
+                measData.SetHeightWeight((GWeight)GWeight.DefaultWeight);
             }
             // The row number starts at 1 and counts every item, rejected ones included.
             recorder.SetValue(1, counter.ToString());

@@ -108,7 +108,7 @@ public sealed class RowWriter
     // Sets a GPntId
     public bool SetArgument(int parameterID, GPntId value)
     {
-        string msg = GetFormatter().Format((IKeyedItem)value, ValueFormatter.FormatOptions.Short);
+        string msg = GetFormatter().Format(value, ValueFormatter.FormatOptions.Short);
         return SetArgument(parameterID, msg);
     }
 

@@ -104,7 +104,7 @@ public sealed class ScaleFromPairsTool : SourceSearchBase
 					continue;
 
 				report.SetValue(ResultField.Pnt1, firstPointId);
-				report.SetValue(ResultField.Pnt2, (IKeyedItem)measurement.PntId());
+				report.SetValue(ResultField.Pnt2, measurement.PntId());
 				report.SetValue(ResultField.DistUnscaled, measurement.GetDistance());
 
 				// Only distances still flagged as not scale corrected are changed, so running the

@@ -273,7 +273,7 @@ public abstract partial class SelectionFilter : SourceSearchBase
       GDataObject.ElementSelectionStates.Unselected :
       GDataObject.ElementSelectionStates.Selected;
 
-    GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, null);
+    GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, null);
     using (ProgressDialog progress = new ProgressDialog(MessageResources2.SelectionProgressCaption(), (string)null))
     {
       progress.SetCursor(cursor);
@@ -328,7 +328,7 @@ public abstract partial class SelectionFilter : SourceSearchBase
   bool SelectByType()
   {
     ObjectFlags flags = ObjectFlags.NoNotify;
-    GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, null);
+    GDataSourceCursor cursor = new GDataSourceCursor(GetPrimarySource(), GDataSourceCursor.eOptions.eOptions_none, null);
     if (IsTypeWithHiddenCouterpart(GetSelectionMode()))
     {
       cursor.SetSearchFlags(cursor.GetSearchFlags() | GDataSourceCursor.SearchFlags.IncludeDeactivated);
@@ -492,7 +492,7 @@ public abstract partial class SelectionFilter : SourceSearchBase
         // have matched.
         ++miss;
 
-        GetReference().WriteRaw(String.Format(ResourceStrings8.BrowserSelectionObjectMissing(), GeometryFactory.GetDisplayFormatter().Format((IKeyedItem)data, ValueFormatter.FormatOptions.Long)), ActionMode.None);
+        GetReference().WriteRaw(String.Format(ResourceStrings8.BrowserSelectionObjectMissing(), GeometryFactory.GetDisplayFormatter().Format(data, ValueFormatter.FormatOptions.Long)), ActionMode.None);
       }
     }
 

@@ -25,8 +25,8 @@ internal sealed class SlopeTask : DrawingElement
         this.Result.GradePercent = default(GNumericItem);
         this.Result.SlopeDistance = default(GDistance);
         this.Result.SlopeAngle = default(GAngle);
-        this.Result.Azimuth = GeometryOps.Bearing((IFullPointRecord)this.Input.StartPoint, (IFullPointRecord)this.Input.EndPoint, default(CalcOptions));
-        this.Result.HorizontalDistance = GeometryOps.Distance((IFullPointRecord)this.Input.StartPoint, (IFullPointRecord)this.Input.EndPoint);
+        this.Result.Azimuth = GeometryOps.Bearing(Input.StartPoint, Input.EndPoint, default(CalcOptions));
+        this.Result.HorizontalDistance = GeometryOps.Distance(Input.StartPoint, Input.EndPoint);
         // Without a valid bearing and horizontal distance there is nothing to report.
         if (!this.Result.Azimuth.IsValid() || !this.Result.HorizontalDistance.IsReady())
         {

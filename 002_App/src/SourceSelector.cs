@@ -16,7 +16,7 @@ public sealed class SourceSelector
     public void Collect(GDataSource source, DataObjectAttributes attribute)
     {
         ids = new List<GPntId>();
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.eOptions.eOptions_none, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.eOptions.eOptions_none, null);
         while (cursor.MoveNext())
         {
             IPointData data = cursor.GetCurrent();

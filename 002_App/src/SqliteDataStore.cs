@@ -1238,22 +1238,22 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         index = table.GetColumnIndex(PointTable.PointField.Extra1);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                point.SetExtendedInfoAt(0, (double?)dataReader.GetDouble(index));
+                                                point.SetExtendedInfoAt(0, dataReader.GetDouble(index));
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.Extra2);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                point.SetExtendedInfoAt(1, (double?)dataReader.GetDouble(index));
+                                                point.SetExtendedInfoAt(1, dataReader.GetDouble(index));
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.Extra3);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                point.SetExtendedInfoAt(2, (double?)dataReader.GetDouble(index));
+                                                point.SetExtendedInfoAt(2, dataReader.GetDouble(index));
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.Extra4);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                point.SetExtendedInfoAt(3, (double?)dataReader.GetDouble(index));
+                                                point.SetExtendedInfoAt(3, dataReader.GetDouble(index));
                                         }
                                         handler(point, context);
                                 }
@@ -1276,7 +1276,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
         private bool BindPoint(System.Data.SQLite.SQLiteCommand command, GPoint point)
         {
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.DbId), point.GetEngineId().ToString());
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.PntId), formatter.Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Raw));
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.PntId), formatter.Format(point.PntId(), ValueFormatter.FormatOptions.Raw));
                 AddDateParameter(command, points.GetColumnName(PointTable.PointField.DateObserved), point.GetCreatedAt());
                 AddDateParameter(command, points.GetColumnName(PointTable.PointField.DateCreated), point.GetModifiedAt());
                 AddDateParameter(command, points.GetColumnName(PointTable.PointField.DateModified), point.GetObserved());
@@ -1288,8 +1288,8 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Type), point.IsPntTypeFlagged() ? point.GetType().ToStringOrEmpty() : null);
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Prec), point.GetPrimaryGeometry().HasType() ? point.GetPrimaryGeometry().GetPrecision().ToText() : null);
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Origin), point.GetPrimaryGeometry().GetOrigin().HasValue() ? point.GetPrimaryGeometry().GetOrigin().ToStringOrEmpty() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.KATUZE_MER), point.HasCadastreNo() ? (object)point.GetCadastreNo() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.ZpmzNumber), point.HasZoneNumber() ? (object)point.GetZpmzNo() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.KATUZE_MER), point.HasCadastreNo() ? point.GetCadastreNo() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.ZpmzNumber), point.HasZoneNumber() ? point.GetZpmzNo() : null);
                 PointFlags flags = 0;
                 if (point.HasInfo())
                 {
@@ -1317,10 +1317,10 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Origin2), point.GetSecondaryGeometry().GetOrigin().HasValue() ? point.GetSecondaryGeometry().GetOrigin().ToStringOrEmpty() : null);
                 command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.ItemFlags), (long)GetItemFlags(point));
                 command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.PointFlags), (long)flags);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra1), point.HasIndex(0) ? (double?)point.GetExtendedInfo(0).GetOptionalValue() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra2), point.HasIndex(1) ? (double?)point.GetExtendedInfo(1).GetOptionalValue() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra3), point.HasIndex(2) ? (double?)point.GetExtendedInfo(2).GetOptionalValue() : null);
-                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra4), point.HasIndex(3) ? (double?)point.GetExtendedInfo(3).GetOptionalValue() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra1), point.HasIndex(0) ? point.GetExtendedInfo(0).GetOptionalValue() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra2), point.HasIndex(1) ? point.GetExtendedInfo(1).GetOptionalValue() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra3), point.HasIndex(2) ? point.GetExtendedInfo(2).GetOptionalValue() : null);
+                command.Parameters.AddWithValue(points.GetColumnName(PointTable.PointField.Extra4), point.HasIndex(3) ? point.GetExtendedInfo(3).GetOptionalValue() : null);
                 return true;
         }
 
@@ -1502,7 +1502,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
         private bool BindMeasData(System.Data.SQLite.SQLiteCommand command, GMeasData measData)
         {
                 command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.DbId), measData.GetEngineId().ToString());
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.PntId), formatter.Format((IKeyedItem)measData.PntId(), ValueFormatter.FormatOptions.Raw));
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.PntId), formatter.Format(measData.PntId(), ValueFormatter.FormatOptions.Raw));
                 AddDateParameter(command, measurements.GetMeasColumnName(MeasTable.MeasField.DateObserved), measData.GetCreatedAt());
                 AddDateParameter(command, measurements.GetMeasColumnName(MeasTable.MeasField.DateCreated), measData.GetModifiedAt());
                 AddDateParameter(command, measurements.GetMeasColumnName(MeasTable.MeasField.DateModified), measData.GetObserved());
@@ -2251,7 +2251,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
 
         public bool SaveDefaultVisibilities(GDataSource source)
         {
-                return SaveVisibilities(source, (ContentsDescriptor)source.GetContentsDescriptor());
+                return SaveVisibilities(source, source.GetContentsDescriptor());
         }
 
         private void ReadVisibilities(GDataSource source)
@@ -2309,7 +2309,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 InitializeSchema();
                 // The cursor walks the filtered view. When the layout asks for selected items
                 // only, unselected items are skipped as well.
-                GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+                GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, null);
                 if ((view.GetLayout().GetContainer() & ContentBox.SelectedOnly) != 0)
                 {
                         cursor.SetSearchFlags(cursor.GetSearchFlags() | GDataSourceCursor.SearchFlags.SkipUnselected);
@@ -2327,7 +2327,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                 // The id is replaced by the invalid id before writing, so WritePoint and
                                 // WriteMeasData decide between insert and update from that value,
                                 // not from the id the item had in the source.
-                                item.SetStorageEngineId((GStorageEngineId)(long)GStorageEngineId.InvalidStorageEngineId);
+                                item.SetStorageEngineId((GStorageEngineId)GStorageEngineId.InvalidStorageEngineId);
                                 if (!TryWriteObject(item, scope))
                                 {
                                         return false;
@@ -2371,7 +2371,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                         if (source.IsCoordinatesOnly())
                         {
                                 CmdUpdatePointSelection().Transaction = scope.GetTransaction();
-                                GDataSourceCursor cursor = new GDataSourceCursor(source, default(GDataSourceCursor.CursorTypes), (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+                                GDataSourceCursor cursor = new GDataSourceCursor(source, default(GDataSourceCursor.CursorTypes), null);
                                 while (cursor.SkipForward())
                                 {
                                         IFullPointRecord record = cursor.GetFullRecord();
@@ -2386,7 +2386,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                         else
                         {
                                 CmdUpdateMeasSelection().Transaction = scope.GetTransaction();
-                                GDataSourceCursor cursor = new GDataSourceCursor(source, default(GDataSourceCursor.CursorTypes), (Zalsatra.Core.Data.Index.DataSourceIndex)null);
+                                GDataSourceCursor cursor = new GDataSourceCursor(source, default(GDataSourceCursor.CursorTypes), null);
                                 while (cursor.SkipForward())
                                 {
                                         GMeasData measData = cursor.GetMeasData();

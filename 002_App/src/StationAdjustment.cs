@@ -261,7 +261,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 					{
 						this.SetMaxAngleResidual((GAngle)Math.Abs((double)observation.GetBearing()));
 					}
-					GDistance distance = GeometryOps.Distance((IFullPointRecord)this.GetStation(), (IFullPointRecord)observation.Point());
+					GDistance distance = GeometryOps.Distance(this.GetStation(), observation.Point());
 					// Linear transverse error = |angular residual in rad| × distance. For example,
 					// 0.0001 rad at 500 m gives 0.05 m.
 					observation.SetBaseDistance((GDistance)Math.Abs((double)observation.GetBearing() * (double)distance));
@@ -366,7 +366,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		}
 		if (!GPoint.IsPopulatedPoint(this.GetStation()))
 		{
-			string message = string.Format(Messages.Message067(), this.GetReference().GetTranslator().Format((IKeyedItem)this.GetStation().PntId(), ValueFormatter.FormatOptions.Short));
+			string message = string.Format(Messages.Message067(), this.GetReference().GetTranslator().Format(this.GetStation().PntId(), ValueFormatter.FormatOptions.Short));
 			ItemUpdater.AddEntry(this.GetParent()?.GetStatusText(), message, LogLevel3.Error);
 			if (this.IsActive())
 			{
@@ -387,8 +387,8 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				// Only fixed points take part in the orientation. Each one gives the grid bearing
 				// from the station minus the measured direction, normalised by anbb, as its
 				// orientation estimate.
-				GAngle bearing = GeometryOps.Bearing((IFullPointRecord)this.GetStation(), (IFullPointRecord)observation.Point(), CalcOptions.Quiet | CalcOptions.FullCircle);
-				GDistance distance = GeometryOps.Distance((IFullPointRecord)this.GetStation(), (IFullPointRecord)observation.Point());
+				GAngle bearing = GeometryOps.Bearing(this.GetStation(), observation.Point(), CalcOptions.Quiet | CalcOptions.FullCircle);
+				GDistance distance = GeometryOps.Distance(this.GetStation(), observation.Point());
 				// One fixed point without a usable bearing or distance aborts the whole
 				// computation instead of being skipped.
 				if (!bearing.anaz() || !distance.IsReady())
@@ -436,7 +436,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 					if (this.GetInstrumentHeight().IsReady() && observation.Point().HasCoordinateC())
 					{
 						GMeasData reducedData = observation.GetMeasData().GetTypedItem();
-						reducedData.angj(GeometryOps.Distance((IFullPointRecord)this.GetStation(), (IFullPointRecord)observation.Point()));
+						reducedData.angj(GeometryOps.Distance(this.GetStation(), observation.Point()));
 						GHeight reduction = AppHost.GetMeasurementConverter().GetHeightOrReport(this, reducedData, CalcOptions.None);
 						if (reduction.IsReady())
 						{
@@ -582,7 +582,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		{
 			if (observation.Point().HasCoordinateC())
 			{
-				GDistance distance = GeometryOps.Distance((IFullPointRecord)this.GetStation(), (IFullPointRecord)observation.Point());
+				GDistance distance = GeometryOps.Distance(this.GetStation(), observation.Point());
 				// Near-zero distances are skipped, since a point on the station gives no usable
 				// height difference.
 				if (distance.IsReady() && !MathUtil.IsNearZero((double)distance, 1e-08))
@@ -646,7 +646,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				}
 			}
 		}
-		this.GetReference().WriteFormatted(Messages.Message143(), ActionMode.Report, new string[] { GeometryFactory.xko().Format((IKeyedItem)this.GetStation().PntId(), ValueFormatter.FormatOptions.Short).Trim() });
+		this.GetReference().WriteFormatted(Messages.Message143(), ActionMode.Report, new string[] { GeometryFactory.xko().Format(this.GetStation().PntId(), ValueFormatter.FormatOptions.Short).Trim() });
 		if (this.GetReference().IsLicensed())
 		{
 			this.GetReference().WritePointHeader();
@@ -711,7 +711,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		{
 			if (observation.Point().IsFixed())
 			{
-				this.GetReference().SetValue(ReportColumn.PntId, (IKeyedItem)observation.Point().PntId());
+				this.GetReference().SetValue(ReportColumn.PntId, observation.Point().PntId());
 				if (observation.TextVisible)
 				{
 					this.GetReference().SetValue(ReportColumn.HzAngle, observation.GetMeasData().angc());
@@ -792,7 +792,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		{
 			if (observation.TextVisible)
 			{
-				GDistance distance = GeometryOps.Distance((IFullPointRecord)this.GetStation(), (IFullPointRecord)observation.Point());
+				GDistance distance = GeometryOps.Distance(this.GetStation(), observation.Point());
 				if (distance.IsReady() && (double)distance > maxDistance)
 				{
 					maxDistance = (double)distance;

@@ -803,8 +803,8 @@ public sealed partial class StationCalculator : SourceSearchBase
             return DataSourceUtils.RecordAction.Unchanged;
         }), GetSearchFlags(), MessageResources2.ComputingHeights());
         TextTable table = new TextTable();
-        table.AddEntry(ResourceStrings8.ProcessedCountLabel(), (long)processedCount);
-        table.AddEntry(ResourceStrings8.SkippedCountLabel(), (long)skippedCount);
+        table.AddEntry(ResourceStrings8.ProcessedCountLabel(), processedCount);
+        table.AddEntry(ResourceStrings8.SkippedCountLabel(), skippedCount);
         GetReference().ApplyLayout(table, FormatOptions.None);
         return true;
     }
@@ -1138,17 +1138,17 @@ public sealed partial class StationCalculator : SourceSearchBase
         GetReference().WriteWithFlags(ResourceStrings8.SummaryTitle(), ActionMode.Title);
         TextTable table = new TextTable();
         table.AddRow(ResourceStrings8.HzSectionTitle(), ActionMode.Header);
-        table.AddEntry(ResourceStrings8.HzAcceptedLabel(), (long)stats.GetPrimary().GetCountB());
-        table.AddEntry(ResourceStrings8.HzWarningLabel(), (long)stats.GetPrimary().GetCountD());
-        table.AddEntry(ResourceStrings8.HzRejectedLabel(), (long)stats.GetPrimary().GetCountE());
+        table.AddEntry(ResourceStrings8.HzAcceptedLabel(), stats.GetPrimary().GetCountB());
+        table.AddEntry(ResourceStrings8.HzWarningLabel(), stats.GetPrimary().GetCountD());
+        table.AddEntry(ResourceStrings8.HzRejectedLabel(), stats.GetPrimary().GetCountE());
         table.AddRow(ResourceStrings8.ZSectionTitle(), ActionMode.Header);
-        table.AddEntry(ResourceStrings8.ZAcceptedLabel(), (long)stats.GetSecondary().GetCountB());
-        table.AddEntry(ResourceStrings8.ZWarningLabel(), (long)stats.GetSecondary().GetCountD());
-        table.AddEntry(ResourceStrings8.ZRejectedLabel(), (long)stats.GetSecondary().GetCountE());
+        table.AddEntry(ResourceStrings8.ZAcceptedLabel(), stats.GetSecondary().GetCountB());
+        table.AddEntry(ResourceStrings8.ZWarningLabel(), stats.GetSecondary().GetCountD());
+        table.AddEntry(ResourceStrings8.ZRejectedLabel(), stats.GetSecondary().GetCountE());
         table.AddRow(ResourceStrings8.DistanceSectionTitle(), ActionMode.Header);
-        table.AddEntry(ResourceStrings8.DistanceAcceptedLabel(), (long)stats.GetTertiary().GetCountB());
-        table.AddEntry(ResourceStrings8.DistanceWarningLabel(), (long)stats.GetTertiary().GetCountD());
-        table.AddEntry(ResourceStrings8.DistanceRejectedLabel(), (long)stats.GetTertiary().GetCountE());
+        table.AddEntry(ResourceStrings8.DistanceAcceptedLabel(), stats.GetTertiary().GetCountB());
+        table.AddEntry(ResourceStrings8.DistanceWarningLabel(), stats.GetTertiary().GetCountD());
+        table.AddEntry(ResourceStrings8.DistanceRejectedLabel(), stats.GetTertiary().GetCountE());
         GetReference().ApplyLayout(table, FormatOptions.None);
         GetReference().WriteBlankLines(2);
     }
@@ -1319,9 +1319,9 @@ public sealed partial class StationCalculator : SourceSearchBase
                                 else
                                 {
                                     if (!forward.GetDistanceWeight().HasPositiveWeight())
-                                        forward.SetDistanceWeight((GWeight)(double)GWeight.DefaultWeight);
+                                        forward.SetDistanceWeight((GWeight)GWeight.DefaultWeight);
                                     if (!backward.GetDistanceWeight().HasPositiveWeight())
-                                        backward.SetDistanceWeight((GWeight)(double)GWeight.DefaultWeight);
+                                        backward.SetDistanceWeight((GWeight)GWeight.DefaultWeight);
                                     double distanceWeight = forward.GetDistanceWeight().GetWeightValue() + backward.GetDistanceWeight().GetWeightValue();
                                     distanceDifference = forward.GetDistance() - backward.GetDistance();
                                     GDistance halfDifference = (GDistance)((double)distanceDifference / 2d);
@@ -1361,9 +1361,9 @@ public sealed partial class StationCalculator : SourceSearchBase
                                 && station.HasInstrumentHeight() && otherStation.HasInstrumentHeight())
                             {
                                 if (!forward.GetHeightWeight().HasPositiveWeight())
-                                    forward.SetHeightWeight((GWeight)(double)GWeight.DefaultWeight);
+                                    forward.SetHeightWeight((GWeight)GWeight.DefaultWeight);
                                 if (!backward.GetHeightWeight().HasPositiveWeight())
-                                    backward.SetHeightWeight((GWeight)(double)GWeight.DefaultWeight);
+                                    backward.SetHeightWeight((GWeight)GWeight.DefaultWeight);
                                 double heightWeight = forward.GetHeightWeight().GetWeightValue() + backward.GetHeightWeight().GetWeightValue();
                                 hasHeights = true;
                                 // Both height differences are reduced to the marks. A perfect pair

@@ -11,7 +11,7 @@ internal sealed class StringHasher
             num = 2166136261U;
             for (int i = 0; i < text.Length; i++)
             {
-                num = ((uint)text[i] ^ num) * 16777619U;
+                num = (text[i] ^ num) * 16777619U;
             }
         }
         return num;

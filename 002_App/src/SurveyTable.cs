@@ -513,7 +513,7 @@ public sealed class SurveyTable
 
     public bool SetValue(System.Enum index, GPntCode value)
     {
-        return SetValue(System.Convert.ToInt32(index), (IPointRecord2)value);
+        return SetValue(System.Convert.ToInt32(index), value);
     }
 
     public bool SetValue(int index, GPntType value)
@@ -589,7 +589,7 @@ public sealed class SurveyTable
         if (Logger.Assert(member.GetKind() == ColumnKind.ZpmzMer || member.GetKind() == ColumnKind.Integer,
                 string.Format(CacheDecoder.LookupString(1405768602), index, member.GetKind()), this)
             && value.HasValue())
-            member.SetNumber((GNumericItem)(double)value.Value());
+            member.SetNumber((GNumericItem)value.Value());
         return true;
     }
 
@@ -613,7 +613,7 @@ public sealed class SurveyTable
         }
 
         if (value.HasValue())
-            member.SetNumber((GNumericItem)(double)value.Value());
+            member.SetNumber((GNumericItem)value.Value());
         return true;
     }
 
@@ -667,7 +667,7 @@ public sealed class SurveyTable
                 string.Format(CacheDecoder.LookupString(1405768363), index, member.GetKind()), this))
             return false;
 
-        member.SetNumber((GNumericItem)(double)value);
+        member.SetNumber((GNumericItem)value);
         return true;
     }
 
@@ -859,7 +859,7 @@ public sealed class SurveyTable
         }
         index = FindCellIndex(ColumnKind.Code);
         if (index >= 0)
-            SetValue(index, (IPointRecord2)point.GetCode());
+            SetValue(index, point.GetCode());
         index = FindCellIndex(ColumnKind.Note);
         if (index >= 0)
             SetValue(index, point.GetNote());
@@ -894,8 +894,8 @@ public sealed class SurveyTable
     public void FillFromMeasurement(GMeasData data)
     {
         int index = FindCellIndex(ColumnKind.PntId);
-        if (index >= 0 && data.PntId() != (IKeyedItem)null && data.PntId().IsNumberAssigned())
-            SetValue(index, (IKeyedItem)data.PntId());
+        if (index >= 0 && data.PntId() != null && data.PntId().IsNumberAssigned())
+            SetValue(index, data.PntId());
         index = FindCellIndex(ColumnKind.HzAngle);
         if (index >= 0 && data.HasHzAngle())
             SetValue(index, data.GetHzAngle());
@@ -927,10 +927,10 @@ public sealed class SurveyTable
             SetValue(index, data.GetLevelingSide());
         index = FindCellIndex(ColumnKind.Code);
         if (index >= 0)
-            SetValue(index, (IPointRecord2)data.GetCode());
+            SetValue(index, data.GetCode());
         index = FindCellIndex(ColumnKind.ObservationType);
         if (index >= 0)
-            SetValue(index, (GDataObject)data);
+            SetValue(index, data);
     }
 
     /// <summary>

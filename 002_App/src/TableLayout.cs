@@ -45,13 +45,13 @@ public sealed partial class TableLayout
     private System.Windows.Media.Typeface italicTypeface;
     private System.Windows.Media.Typeface boldItalicTypeface;
     public static readonly System.Windows.Media.Brush BlackBrush = System.Windows.Media.Brushes.Black;
-    public static readonly System.Windows.Media.Brush StationBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)204, (byte)0, (byte)0));
-    public static readonly System.Windows.Media.Brush AlarmBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)204, (byte)0, (byte)0));
-    public static readonly System.Windows.Media.Brush GridBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)192, (byte)192, (byte)192));
-    public static readonly System.Windows.Media.Brush SelectionBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)173, (byte)221, (byte)255));
-    public static readonly System.Windows.Media.Brush DisabledBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)166, (byte)166, (byte)166));
+    public static readonly System.Windows.Media.Brush StationBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(204, 0, 0));
+    public static readonly System.Windows.Media.Brush AlarmBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(204, 0, 0));
+    public static readonly System.Windows.Media.Brush GridBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(192, 192, 192));
+    public static readonly System.Windows.Media.Brush SelectionBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(173, 221, 255));
+    public static readonly System.Windows.Media.Brush DisabledBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(166, 166, 166));
     private static readonly System.Windows.Media.Brush WhiteBrush = System.Windows.Media.Brushes.White;
-    private static System.Windows.Media.Brush LightBlueBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)236, (byte)243, (byte)255));
+    private static System.Windows.Media.Brush LightBlueBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(236, 243, 255));
 
     public TableLayout(DataSourceView view, LayoutMode mode)
     {
@@ -66,7 +66,7 @@ public sealed partial class TableLayout
             FontSettings = AppHost.GetUserSettings().GetFontSettings().ScreenFont;
         }
 
-        BorderPen = new System.Windows.Media.Pen((System.Windows.Media.Brush)System.Windows.Media.Brushes.Black, PenWidth);
+        BorderPen = new System.Windows.Media.Pen(System.Windows.Media.Brushes.Black, PenWidth);
         view.OnMessage(this);
     }
 
@@ -183,7 +183,7 @@ public sealed partial class TableLayout
         }
 
         // Partial last page rounds up: 81 items at 40 rows per page give 3 pages.
-        return (int)System.Math.Ceiling((double)itemCount / (double)rowsPerPage);
+        return (int)System.Math.Ceiling(itemCount / (double)rowsPerPage);
     }
 
     /// <summary>
@@ -193,9 +193,9 @@ public sealed partial class TableLayout
     public void MeasureRow(DataSourceViewModel model)
     {
         int sampleLength = 5;
-        System.Windows.Media.FormattedText sample = new System.Windows.Media.FormattedText(new string('2', sampleLength), System.Globalization.CultureInfo.CurrentCulture, System.Windows.FlowDirection.LeftToRight, this.GetNormalTypeface(), (double)this.FontSettings.GetPointSize(), (System.Windows.Media.Brush)System.Windows.Media.Brushes.Black);
+        System.Windows.Media.FormattedText sample = new System.Windows.Media.FormattedText(new string('2', sampleLength), System.Globalization.CultureInfo.CurrentCulture, System.Windows.FlowDirection.LeftToRight, this.GetNormalTypeface(), (double)this.FontSettings.GetPointSize(), System.Windows.Media.Brushes.Black);
         this.LineHeight = sample.Height;
-        this.CharWidth = sample.Width / (double)sampleLength;
+        this.CharWidth = sample.Width / sampleLength;
         this.LeftPadding = this.CharWidth;
         this.RowHeight = this.LineHeight * 1.3;
         this.RowSpacing = 1.5 * this.RowHeight;
@@ -205,7 +205,7 @@ public sealed partial class TableLayout
         this.RowTop = this.BaseY;
         if (Mode == LayoutMode.selected_objects)
         {
-            this.RowTop += (double)model.GetItemCount() * this.RowSpacing;
+            this.RowTop += model.GetItemCount() * this.RowSpacing;
         }
 
         this.RowBottom = this.RowTop + this.RowSpacing;
@@ -223,9 +223,9 @@ public sealed partial class TableLayout
     public void MeasureRow(DataSourceBase source)
     {
         int sampleLength = 5;
-        System.Windows.Media.FormattedText sample = new System.Windows.Media.FormattedText(new string('2', sampleLength), System.Globalization.CultureInfo.CurrentCulture, System.Windows.FlowDirection.LeftToRight, this.GetNormalTypeface(), (double)this.FontSettings.GetPointSize(), (System.Windows.Media.Brush)System.Windows.Media.Brushes.Black);
+        System.Windows.Media.FormattedText sample = new System.Windows.Media.FormattedText(new string('2', sampleLength), System.Globalization.CultureInfo.CurrentCulture, System.Windows.FlowDirection.LeftToRight, this.GetNormalTypeface(), (double)this.FontSettings.GetPointSize(), System.Windows.Media.Brushes.Black);
         this.LineHeight = sample.Height;
-        this.CharWidth = sample.Width / (double)sampleLength;
+        this.CharWidth = sample.Width / sampleLength;
         this.LeftPadding = 0.0;
         this.RowHeight = (int)this.LineHeight;
         this.RowSpacing = this.RowHeight;
@@ -237,7 +237,7 @@ public sealed partial class TableLayout
         {
             // The plus one leaves room for the header row above the counted rows, because
             // RowBottom adds no header row here.
-            this.RowTop += (double)(source.GetItemCount() + 1) * this.RowSpacing;
+            this.RowTop += (source.GetItemCount() + 1) * this.RowSpacing;
         }
 
         this.RowBottom = this.RowTop;
@@ -406,7 +406,7 @@ public sealed partial class TableLayout
             {
                 // The visible column is stretched so its right edge reaches at least the view
                 // width.
-                column.SetRightPadding(System.Math.Max(column.GetRightPadding(), (int)((System.Windows.FrameworkElement)view).ActualWidth));
+                column.SetRightPadding(System.Math.Max(column.GetRightPadding(), (int)view.ActualWidth));
             }
 
             // Integer division: max width 100 with width 8 gives 100/12 = 8. The +4 keeps the
@@ -414,7 +414,7 @@ public sealed partial class TableLayout
             column.SetTopPadding(column.GetMaxWidth() / (column.GetWidth() + 4));
             if (column.GetWidth() > 0 && column.GetMinWidth() > 0)
             {
-                column.SetBottomPadding((int)(measuredWidth * ((double)column.GetMinWidth() / (double)column.GetWidth())));
+                column.SetBottomPadding((int)(measuredWidth * (column.GetMinWidth() / (double)column.GetWidth())));
             }
         }
     }
@@ -425,12 +425,12 @@ public sealed partial class TableLayout
     public static CellFlags GetCellFlags(IFullPointRecord record, bool enabled)
     {
         CellFlags flags = default(CellFlags);
-        if (((IPointData)record).HasAttribute(Zalsatra.Core.BaseTypes.DataObjectAttributes.Highlighted))
+        if (record.HasAttribute(Zalsatra.Core.BaseTypes.DataObjectAttributes.Highlighted))
         {
             flags |= CellFlags.highlighted;
         }
 
-        if (((IPointData)record).HasAttribute(Zalsatra.Core.BaseTypes.DataObjectAttributes.Auxiliary))
+        if (record.HasAttribute(Zalsatra.Core.BaseTypes.DataObjectAttributes.Auxiliary))
         {
             flags |= CellFlags.auxiliar;
         }
@@ -463,7 +463,7 @@ public sealed partial class TableLayout
             }
             else
             {
-                Logger.Log(CacheDecoder.LookupString(1405749407), (object)type, (System.Exception)null, Logger.LogOptions.None);
+                Logger.Log(CacheDecoder.LookupString(1405749407), type, null, Logger.LogOptions.None);
             }
         }
 
@@ -505,12 +505,12 @@ public sealed partial class TableLayout
             return DisabledBrush;
         }
 
-        if ((object)point is Zalsatra.Core.BaseTypes.GPoint)
+        if (point is Zalsatra.Core.BaseTypes.GPoint)
         {
             return BlackBrush;
         }
 
-        if ((object)point is Zalsatra.Core.BaseTypes.GMeasData)
+        if (point is Zalsatra.Core.BaseTypes.GMeasData)
         {
             if (point.HasAttribute(Zalsatra.Core.BaseTypes.DataObjectAttributes.Station))
             {
@@ -520,7 +520,7 @@ public sealed partial class TableLayout
             return BlackBrush;
         }
 
-        Logger.Log(CacheDecoder.LookupString(1405749464), (object)point, (System.Exception)null, Logger.LogOptions.None);
+        Logger.Log(CacheDecoder.LookupString(1405749464), point, null, Logger.LogOptions.None);
         return System.Windows.Media.Brushes.Black;
     }
 }
@@ -662,7 +662,7 @@ internal sealed class PointFilters
                             continue;
                         }
 
-                        point.SetPntId(new Zalsatra.Core.BaseTypes.GPntId(point.PntId(), new Zalsatra.Core.BaseTypes.GCadastreNo((int?)entry.GetCadastreNumber())));
+                        point.SetPntId(new Zalsatra.Core.BaseTypes.GPntId(point.PntId(), new Zalsatra.Core.BaseTypes.GCadastreNo(entry.GetCadastreNumber())));
                     }
 
                     if (kind == Zalsatra.Core.BaseTypes.GPntId.IdStatus.Short)
@@ -672,7 +672,7 @@ internal sealed class PointFilters
                             continue;
                         }
 
-                        point.SetPntId(new Zalsatra.Core.BaseTypes.GPntId(point.PntId(), new Zalsatra.Core.BaseTypes.GCadastreNo((int?)entry.GetCadastreNumber())));
+                        point.SetPntId(new Zalsatra.Core.BaseTypes.GPntId(point.PntId(), new Zalsatra.Core.BaseTypes.GCadastreNo(entry.GetCadastreNumber())));
                     }
 
                     if (kind == Zalsatra.Core.BaseTypes.GPntId.IdStatus.Full && pointNumber != entry.GetCadastreNumber())
@@ -713,18 +713,18 @@ internal sealed class PointFilters
 
             // Reaching here means no entry matched, or the first one that matched broke a limit;
             // the recorder gets one line per rejected point.
-            string prefix = string.Format(ReportResources.ResourceText048(), (object)recorder.GetTranslator().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Full));
+            string prefix = string.Format(ReportResources.ResourceText048(), recorder.GetTranslator().Format(point.PntId(), ValueFormatter.FormatOptions.Full));
             if (rangeMessage != null)
             {
                 recorder.WriteRaw(string.Concat(prefix, rangeMessage), default(ActionMode));
             }
             else if (kind == Zalsatra.Core.BaseTypes.GPntId.IdStatus.Full)
             {
-                recorder.WriteRaw(string.Concat(prefix, string.Format(ReportResources.ResourceText040(), (object)pointNumber)), default(ActionMode));
+                recorder.WriteRaw(string.Concat(prefix, string.Format(ReportResources.ResourceText040(), pointNumber)), default(ActionMode));
             }
             else
             {
-                recorder.WriteRaw(string.Concat(prefix, string.Format(ReportResources.ResourceText055(), (object)pointNumber)), default(ActionMode));
+                recorder.WriteRaw(string.Concat(prefix, string.Format(ReportResources.ResourceText055(), pointNumber)), default(ActionMode));
             }
 
             return false;

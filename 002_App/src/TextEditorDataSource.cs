@@ -110,13 +110,13 @@ public class TextEditorDataSource : GDataSource
                 case DataScope.Visible:
                     return GetEditor().Document.LineCount;
                 default:
-                    Logger.Log(CacheDecoder.LookupString(1405695552), ((Enum)q).ToString(CacheDecoder.LookupString(1405707067)), this, null, Logger.LogOptions.None);
+                    Logger.Log(CacheDecoder.LookupString(1405695552), q.ToString(CacheDecoder.LookupString(1405707067)), this, null, Logger.LogOptions.None);
                     return 0;
             }
         }
         catch (Exception ex)
         {
-            Logger.Log(CacheDecoder.LookupString(1405695423), ((Enum)q).ToString(CacheDecoder.LookupString(1405707067)), this, ex, Logger.LogOptions.None);
+            Logger.Log(CacheDecoder.LookupString(1405695423), q.ToString(CacheDecoder.LookupString(1405707067)), this, ex, Logger.LogOptions.None);
             return 0;
         }
     }

@@ -95,7 +95,7 @@ public sealed class CoordsExportPlugin : ExporterBase, IPointValidator
         {
             point.SetZValue(0d);
         }
-        string prefString = GetRule().Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Plain);
+        string prefString = GetRule().Format(point.PntId(), ValueFormatter.FormatOptions.Plain);
         // An id of "12" becomes "      12" (six spaces then the digits), so ids line up in a fixed
         // 8-character column.
         ExporterBase.FitToWidth(ref prefString, 8, ExporterBase.PadMode.AlignRight);
@@ -176,7 +176,7 @@ public sealed class DataObjectList
         if (sourceD.HasContentsFlag(GDataSource.DataContentsTypes.ListClass))
         {
             this._resultObjectArray = new GDataObject[sourceD.CountItems(DataScope.All)];
-            GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)sourceD, GDataSourceCursor.eOptions.eOptions_includeDeactivated, null);
+            GDataSourceCursor cursor = new GDataSourceCursor(sourceD, GDataSourceCursor.eOptions.eOptions_includeDeactivated, null);
             var num = 0;
             while (cursor.MoveNext())
             {

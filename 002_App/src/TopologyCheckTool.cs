@@ -291,7 +291,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
         do
         {
             record = search.GetCurrentRecord();
-            if (!((IPointData)record).HasTemporaryAttribute(DataObjectTemporaryAttributes.Used))
+            if (!record.HasTemporaryAttribute(DataObjectTemporaryAttributes.Used))
             {
                 if (ReferenceEquals(expected, null))
                 {
@@ -691,7 +691,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
                 {
                     member.SetDiffX(new GCoordinate(GCoordinate.CoordinateType.TypeX, (double)group.Point().GetCoordinateA() - (double)point.GetCoordinateA()));
                     member.SetDiffY(new GCoordinate(GCoordinate.CoordinateType.TypeY, (double)group.Point().GetCoordinateB() - (double)point.GetCoordinateB()));
-                    GDistance distance = GeometryOps.Distance((IFullPointRecord)group.Point(), (IFullPointRecord)point);
+                    GDistance distance = GeometryOps.Distance(group.Point(), point);
                     member.SetDiffDistance(new GCoordinate(GCoordinate.CoordinateType.TypeX, (double)distance));
                     if (entry.AllVisible)
                     {

@@ -30,7 +30,7 @@ public sealed partial class Traverse
 
     private static bool SameId(GPntId a, GPntId b)
     {
-        return a != null && b != null && a.Equals((object)b);
+        return a != null && b != null && a.Equals(b);
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ public sealed partial class Traverse
     private static List<KeyValuePair<GMeasData, GDataSourceCursor>> Measurements(GDataSource source)
     {
         List<KeyValuePair<GMeasData, GDataSourceCursor>> list = new List<KeyValuePair<GMeasData, GDataSourceCursor>>();
-        GDataSourceCursor cursor = new GDataSourceCursor((IFileLocator)source, GDataSourceCursor.eOptions.eOptions_none, null);
+        GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.eOptions.eOptions_none, null);
         while (cursor.MoveNext())
         {
             if (cursor.GetCurrentObject() is GMeasData data && data.GetStationId() != null)

@@ -178,7 +178,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
     /// </summary>
     private bool IsClosedTraverse()
     {
-        if (Zalsatra.Core.BaseTypes.GPntId.AreEqual((IKeyedItem)Points.GetPoint(0).Point().PntId(), (IKeyedItem)Points.GetPoint(Points.GetCount() - 1).Point().PntId()))
+        if (Zalsatra.Core.BaseTypes.GPntId.AreEqual(Points.GetPoint(0).Point().PntId(), Points.GetPoint(Points.GetCount() - 1).Point().PntId()))
         {
             return true;
         }
@@ -386,7 +386,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
             {
                 var previous = Points.GetPoint(index - 1);
                 var current = Points.GetPoint(index);
-                var computed = GeometryOps.Distance((IFullPointRecord)previous.GetPoint(), (IFullPointRecord)current.GetPoint());
+                var computed = GeometryOps.Distance(previous.GetPoint(), current.GetPoint());
                 if (computed.IsSignificant())
                 {
                     var measured = current.GetDistance();
@@ -458,7 +458,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
             for (fixedIndex = 0, index = 0; index < Points.GetCount(); index++)
             {
                 Zalsatra.Core.BaseTypes.GPoint transformed;
-                Calibration.TransformPoint((IFullPointRecord)Points.GetPoint(index).ReferencePoint, out transformed, CalcOptions.None);
+                Calibration.TransformPoint(Points.GetPoint(index).ReferencePoint, out transformed, CalcOptions.None);
                 Points.GetPoint(index).SetPoint3(transformed);
                 if ((Points.GetPoint(index).Point().IsFixed()))
                 {
@@ -488,15 +488,15 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
         }
         GetReference().WriteRaw(Messages.Message068(), ActionMode.None);
         GetReference().TryWriteRow((ColumnDescriptor)Messages.Message072(), null);
-        GetReference().SetFieldKind(PointColumn.PntId, ColumnKind.PntId, (SurveyTable)null);
-        GetReference().SetFieldKind(PointColumn.X, ColumnKind.Coord_X, (SurveyTable)null);
-        GetReference().SetFieldKind(PointColumn.Y, ColumnKind.Coord_Y, (SurveyTable)null);
-        GetReference().SetFieldKind(PointColumn.Distance, ColumnKind.Distance, (SurveyTable)null);
+        GetReference().SetFieldKind(PointColumn.PntId, ColumnKind.PntId, null);
+        GetReference().SetFieldKind(PointColumn.X, ColumnKind.Coord_X, null);
+        GetReference().SetFieldKind(PointColumn.Y, ColumnKind.Coord_Y, null);
+        GetReference().SetFieldKind(PointColumn.Distance, ColumnKind.Distance, null);
         GetReference().WriteRecords(ActionMode.Table);
         for (index = 0; (index < Points.GetCount()); index++)
         {
             Zalsatra.Core.BaseTypes.GPoint point = Points.GetPoint(index).GetPoint();
-            GetReference().AddMeasurement((IFullPointRecord)point, SurveyTable.UpdateMode.None);
+            GetReference().AddMeasurement(point, SurveyTable.UpdateMode.None);
             GetReference().SetValue(PointColumn.Distance, Points.GetPoint(index).GetDistance());
             GetReference().FlushRecords(null);
         }
@@ -526,12 +526,12 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
             ViewerCommands.AddPoint(Points.GetPoint(index).GetPoint(), alignment, ViewerCommands.LabelPlacement.Default);
             if (index > 0)
             {
-                ViewerCommands.AddLine((IFullPointRecord)Points.GetPoint(index - 1).GetPoint(), (IFullPointRecord)Points.GetPoint(index).GetPoint(), ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Default);
+                ViewerCommands.AddLine(Points.GetPoint(index - 1).GetPoint(), Points.GetPoint(index).GetPoint(), ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Default);
             }
         }
         if (Result.IsClosed)
         {
-            ViewerCommands.AddLine((IFullPointRecord)Points.GetPoint(Points.GetCount() - 1).GetPoint(), (IFullPointRecord)Points.GetPoint(0).GetPoint(), ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Default);
+            ViewerCommands.AddLine(Points.GetPoint(Points.GetCount() - 1).GetPoint(), Points.GetPoint(0).GetPoint(), ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Default);
         }
         ViewerCommands.EndSelection();
         SetPhase(CalcResult.Done);
@@ -695,7 +695,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
                     var record = Points.GetPoint(index);
                     // Coordinates are written only for fixed points; other points are recomputed
                     // on the next run.
-                    string row = string.Format(CacheDecoder.LookupString(1405700675), GeometryFactory.GetFormatter().Format((IKeyedItem)record.Point().PntId(), ValueFormatter.FormatOptions.ForceXYZ));
+                    string row = string.Format(CacheDecoder.LookupString(1405700675), GeometryFactory.GetFormatter().Format(record.Point().PntId(), ValueFormatter.FormatOptions.ForceXYZ));
                     if (record.Point().IsFixed())
                     {
                         row += string.Format(CacheDecoder.LookupString(1405700689), GeometryFactory.GetFormatter().Format(record.Point().GetCoordinateA()), GeometryFactory.GetFormatter().Format(record.Point().GetCoordinateB()));

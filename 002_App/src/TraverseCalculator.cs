@@ -97,7 +97,7 @@ internal sealed partial class TraverseCalculator : DrawingElement
                 ViewerCommands.AddPoint(pnt, eAlignment, ePlacement);
                 if (pnt != null && pntLast != null)
                 {
-                    ViewerCommands.AddLine((IFullPointRecord)pntLast, (IFullPointRecord)pnt, eAlignment, ePlacement);
+                    ViewerCommands.AddLine(pntLast, pnt, eAlignment, ePlacement);
                 }
                 pntLast = pnt;
             }
@@ -465,11 +465,11 @@ internal sealed partial class TraverseCalculator : DrawingElement
                 break;
             }
 
-            GetReference().AddMeasurement((IFullPointRecord)pntLast, SurveyTable.UpdateMode.None);
+            GetReference().AddMeasurement(pntLast, SurveyTable.UpdateMode.None);
             if (pntK != null)
             {
                 GDistance gdOut;
-                if (GeometryOps.TryBearingAndDistance((IFullPointRecord)pntLast, (IFullPointRecord)pntK, out gaOut, out gdOut, CalcOptions.RoundValue | CalcOptions.KeepSysOrient) == false)
+                if (GeometryOps.TryBearingAndDistance(pntLast, pntK, out gaOut, out gdOut, CalcOptions.RoundValue | CalcOptions.KeepSysOrient) == false)
                 {
                     return false;
                 }

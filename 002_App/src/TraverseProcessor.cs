@@ -326,9 +326,9 @@ public sealed partial class TraverseProcessor : SourceSearchBase
         CreateDefault();
 
         GetReference().BeginRecord(ResourceStrings8.ComparisonTitle());
-        GetReference().WriteRaw(ResourceStrings8.TestedSourceLabel() + GetReference().GetTranslator().Format((IFileLocator)sources.GetPrimary()), ActionMode.Plain);
+        GetReference().WriteRaw(ResourceStrings8.TestedSourceLabel() + GetReference().GetTranslator().Format(sources.GetPrimary()), ActionMode.Plain);
         if (sources.GetSecondary() is not null)
-            GetReference().WriteRaw(ResourceStrings8.ReferenceSourceLabel() + GetReference().GetTranslator().Format((IFileLocator)sources.GetSecondary()), ActionMode.Plain);
+            GetReference().WriteRaw(ResourceStrings8.ReferenceSourceLabel() + GetReference().GetTranslator().Format(sources.GetSecondary()), ActionMode.Plain);
         GetReference().TryWriteRow((ColumnDescriptor)ResourceStrings8.ComparisonColumns(), null);
 
         GetReference().SetFieldKind(ReportColumn.PntId, ColumnKind.PntId, null);
@@ -703,7 +703,7 @@ public sealed partial class TraverseProcessor : SourceSearchBase
                     GetReference().SetValue(ReportColumn.TestZ, (double)testSum.GetCoordinateC() - (double)referenceSum.GetCoordinateC());
                 }
 
-                GeometryOps.TryBearingAndDistance((IPointGeometryView)testSum, (IPointGeometryView)referenceSum, out GAngle meanBearing, out GDistance meanDistance, CalcOptions.Horizontal);
+                GeometryOps.TryBearingAndDistance(testSum, referenceSum, out GAngle meanBearing, out GDistance meanDistance, CalcOptions.Horizontal);
                 if (meanDistance < 0.001)
                     meanBearing = default(GAngle);
                 GetReference().SetValue(ReportColumn.DiffPos, meanDistance);

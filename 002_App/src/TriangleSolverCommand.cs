@@ -48,27 +48,27 @@ public sealed class TriangleSolverCommand : DrawingElement
     {
         TriangleVertex[] vertices = GetState().GetVertices();
 
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)vertices[0].GetPosition(), (IFullPointRecord)vertices[1].GetPosition(), out GAngle bearing01, out GDistance side01, CalcOptions.None))
+        if (!GeometryOps.TryBearingAndDistance(vertices[0].GetPosition(), vertices[1].GetPosition(), out GAngle bearing01, out GDistance side01, CalcOptions.None))
             return false;
         // Each side is stored on the vertex opposite it: side 0–1 belongs to vertex 2.
         vertices[2].SetSide(side01);
 
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)vertices[0].GetPosition(), (IFullPointRecord)vertices[2].GetPosition(), out GAngle bearing02, out GDistance side02, CalcOptions.None))
+        if (!GeometryOps.TryBearingAndDistance(vertices[0].GetPosition(), vertices[2].GetPosition(), out GAngle bearing02, out GDistance side02, CalcOptions.None))
             return false;
         vertices[1].SetSide(side02);
         vertices[0].SetAngle(bearing01 - bearing02);
 
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)vertices[1].GetPosition(), (IFullPointRecord)vertices[2].GetPosition(), out GAngle bearing12, out GDistance side12, CalcOptions.None))
+        if (!GeometryOps.TryBearingAndDistance(vertices[1].GetPosition(), vertices[2].GetPosition(), out GAngle bearing12, out GDistance side12, CalcOptions.None))
             return false;
         vertices[0].SetSide(side12);
 
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)vertices[1].GetPosition(), (IFullPointRecord)vertices[0].GetPosition(), out GAngle bearing10, out GDistance _, CalcOptions.None))
+        if (!GeometryOps.TryBearingAndDistance(vertices[1].GetPosition(), vertices[0].GetPosition(), out GAngle bearing10, out GDistance _, CalcOptions.None))
             return false;
         vertices[1].SetAngle(bearing12 - bearing10);
 
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)vertices[2].GetPosition(), (IFullPointRecord)vertices[0].GetPosition(), out GAngle bearing20, out GDistance _, CalcOptions.None))
+        if (!GeometryOps.TryBearingAndDistance(vertices[2].GetPosition(), vertices[0].GetPosition(), out GAngle bearing20, out GDistance _, CalcOptions.None))
             return false;
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)vertices[2].GetPosition(), (IFullPointRecord)vertices[1].GetPosition(), out GAngle bearing21, out GDistance _, CalcOptions.None))
+        if (!GeometryOps.TryBearingAndDistance(vertices[2].GetPosition(), vertices[1].GetPosition(), out GAngle bearing21, out GDistance _, CalcOptions.None))
             return false;
         vertices[2].SetAngle(bearing20 - bearing21);
 
@@ -387,9 +387,9 @@ public sealed class TriangleSolverCommand : DrawingElement
             {
                 ViewerCommands.AddPoint(vertices[i].GetPosition(), ViewerCommands.LabelAlignment.Horizontal, ViewerCommands.LabelPlacement.Default);
                 if (i > 0)
-                    ViewerCommands.AddLine((IFullPointRecord)vertices[i - 1].GetPosition(), (IFullPointRecord)vertices[i].GetPosition(), ViewerCommands.LabelAlignment.Parallel, ViewerCommands.LabelPlacement.Default);
+                    ViewerCommands.AddLine(vertices[i - 1].GetPosition(), vertices[i].GetPosition(), ViewerCommands.LabelAlignment.Parallel, ViewerCommands.LabelPlacement.Default);
             }
-            ViewerCommands.AddLine((IFullPointRecord)vertices[2].GetPosition(), (IFullPointRecord)vertices[0].GetPosition(), ViewerCommands.LabelAlignment.Parallel, ViewerCommands.LabelPlacement.Default);
+            ViewerCommands.AddLine(vertices[2].GetPosition(), vertices[0].GetPosition(), ViewerCommands.LabelAlignment.Parallel, ViewerCommands.LabelPlacement.Default);
             ViewerCommands.EndSelection();
         }
     }

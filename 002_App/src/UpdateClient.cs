@@ -264,7 +264,7 @@ public sealed partial class UpdateClient : EmptyBase
             format = format + GlobalState.Instance.Header.ToLower() + CacheDecoder.LookupString(1405701933);
         }
 
-        return string.Format(format, (object)GlobalState.Instance.Footer.ToLower(), (object)GlobalState.Instance.Major, (object)GlobalState.Instance.Minor);
+        return string.Format(format, GlobalState.Instance.Footer.ToLower(), GlobalState.Instance.Major, GlobalState.Instance.Minor);
     }
 
     public PathName GetVersionDirectory()
@@ -324,7 +324,7 @@ public sealed partial class UpdateClient : EmptyBase
     {
         #region find latest upgrade folder
         var upgradePackagesFolder = GetUpdatesRoot();
-        Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405776056), (object)upgradePackagesFolder), null);
+        Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405776056), upgradePackagesFolder), null);
 
         int maxVersionNumber = -1;
         UpdateClient latestUpgrade = null;
@@ -349,13 +349,13 @@ public sealed partial class UpdateClient : EmptyBase
 
                 try
                 {
-                    Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405776021), (object)containedFolder), null);
+                    Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405776021), containedFolder), null);
                     var upgrade = new UpdateClient(null, containedFolder.ToString(), CacheDecoder.LookupString(1405695100));
 
                     if (!upgrade.HasValidExecutable())
                         continue;   // not a usable upgrade candidate
 
-                    Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405776079), (object)upgrade), null);
+                    Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405776079), upgrade), null);
 
 
                     if (upgrade.GetProductId() == GlobalState.Instance.Major
@@ -368,7 +368,7 @@ public sealed partial class UpdateClient : EmptyBase
                 }
                 catch (Exception ex)
                 {
-                    Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405775915), (object)containedFolder, (object)ex.Message), null);
+                    Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405775915), containedFolder, ex.Message), null);
                     // that package file is broken, can't be used
                 }
             }
@@ -376,7 +376,7 @@ public sealed partial class UpdateClient : EmptyBase
             if (maxVersionNumber >= 0)
             {
                 // ok, we found an upgrade file, containing the upgrade
-                Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405775895), (object)latestUpgrade.GetVersionDirectory()), null);
+                Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405775895), latestUpgrade.GetVersionDirectory()), null);
                 return latestUpgrade;
             }
             else
@@ -717,7 +717,7 @@ public sealed partial class UpdateClient : EmptyBase
     /// <returns></returns>
     public bool DeleteVersionFolder()
     {
-        Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405776945), (object)this.GetVersionDirectory()), null);
+        Logger.WriteLog(string.Format(CacheDecoder.LookupString(1405776945), this.GetVersionDirectory()), null);
 
         return PathUtil.DeleteDirectoryTree(this.GetVersionDirectory());
     }

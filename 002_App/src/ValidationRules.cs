@@ -254,7 +254,7 @@ public static partial class ValidationRules
 			if(observation.GetMeasData().angk())
 			{
 				var pointName = formatter.Format(observation.GetMeasData().PntId(), ValueFormatter.FormatOptions.Full);
-				var computed = GeometryOps.Distance((IFullPointRecord)station.GetStation(), (IFullPointRecord)observation.Point());
+				var computed = GeometryOps.Distance(station.GetStation(), observation.Point());
 				var limit = (GDistance)ValidationRules.ComputeDistanceLimit(computed);
 				// The sign shows whether the computed distance is longer than the measured one.
 				// The limit comes from the computed distance, not the measured one.
@@ -440,8 +440,8 @@ public static partial class ValidationRules
 					// Modified points are left out only as the second point of a pair.
 					if(i != j && !tool.Calibration.GetOffsetPoint(j).HasTemporaryAttribute(DataObjectTemporaryAttributes.Modified))
 					{
-						var targetDistance = GeometryOps.Distance((IFullPointRecord)tool.Calibration.GetMeasuredPoint(i), (IFullPointRecord)tool.Calibration.GetMeasuredPoint(j));
-						rawDistance = GeometryOps.Distance((IFullPointRecord)tool.Calibration.GetOffsetPoint(i), (IFullPointRecord)tool.Calibration.GetOffsetPoint(j));
+						var targetDistance = GeometryOps.Distance(tool.Calibration.GetMeasuredPoint(i), tool.Calibration.GetMeasuredPoint(j));
+						rawDistance = GeometryOps.Distance(tool.Calibration.GetOffsetPoint(i), tool.Calibration.GetOffsetPoint(j));
 						var deviation = rawDistance - targetDistance;
 						// The deviation kept is the one belonging to the longest raw distance, not
 						// the largest deviation.
@@ -513,12 +513,12 @@ public static partial class ValidationRules
 		if((double)point.GetCoordinateA() < (double)tool.GetMinValue())
 		{
 			allowed = (GDistance)((double)tool.GetRange() / 3d);
-			limit = (GDistance)(tool.GetMinValue() - allowed);
+			limit = tool.GetMinValue() - allowed;
 		}
 		else
 		{
 			allowed = (GDistance)((double)tool.GetRange() * (4d / 3));
-			limit = (GDistance)(tool.GetMinValue() + allowed);
+			limit = tool.GetMinValue() + allowed;
 		}
 		rules = new RuleSet();
 		GDistance coordinateA = (GDistance)(double)point.GetCoordinateA();
@@ -561,11 +561,11 @@ public static partial class ValidationRules
 			options = element.GetFlags2();
 		}
 		// If either bearing cannot be computed, the check fails silently and adds no items.
-		if(!GeometryOps.TryBearingAndDistance((IFullPointRecord)vertex, (IFullPointRecord)first, out var firstBearing, out var firstDistance, CalcOptions.Silent))
+		if(!GeometryOps.TryBearingAndDistance(vertex, first, out var firstBearing, out var firstDistance, CalcOptions.Silent))
 		{
 			return false;
 		}
-		if(!GeometryOps.TryBearingAndDistance((IFullPointRecord)vertex, (IFullPointRecord)second, out var secondBearing, out var secondDistance, CalcOptions.Silent))
+		if(!GeometryOps.TryBearingAndDistance(vertex, second, out var secondBearing, out var secondDistance, CalcOptions.Silent))
 		{
 			return false;
 		}
@@ -623,11 +623,11 @@ public static partial class ValidationRules
 		{
 			options = element.GetFlags2();
 		}
-		if(!GeometryOps.TryBearingAndDistance((IFullPointRecord)vertex, (IFullPointRecord)first, out var firstBearing, out var firstDistance, CalcOptions.Silent))
+		if(!GeometryOps.TryBearingAndDistance(vertex, first, out var firstBearing, out var firstDistance, CalcOptions.Silent))
 		{
 			return false;
 		}
-		if(!GeometryOps.TryBearingAndDistance((IFullPointRecord)vertex, (IFullPointRecord)second, out var secondBearing, out var secondDistance, CalcOptions.Silent))
+		if(!GeometryOps.TryBearingAndDistance(vertex, second, out var secondBearing, out var secondDistance, CalcOptions.Silent))
 		{
 			return false;
 		}
@@ -679,13 +679,13 @@ public static partial class ValidationRules
 				{
 					if(station.Observations[j].AllVisible)
 					{
-						var firstBearing = GeometryOps.Bearing((IFullPointRecord)station.GetStation(), (IFullPointRecord)station.Observations[i].Point(), CalcOptions.Silent);
+						var firstBearing = GeometryOps.Bearing(station.GetStation(), station.Observations[i].Point(), CalcOptions.Silent);
 						if(!firstBearing.anaz())
 						{
 							// A single failed bearing stops the whole check with false.
 							return false;
 						}
-						var secondBearing = GeometryOps.Bearing((IFullPointRecord)station.GetStation(), (IFullPointRecord)station.Observations[j].Point(), CalcOptions.Silent);
+						var secondBearing = GeometryOps.Bearing(station.GetStation(), station.Observations[j].Point(), CalcOptions.Silent);
 						if(!secondBearing.anaz())
 						{
 							return false;
@@ -749,7 +749,7 @@ public static partial class ValidationRules
 		GDistance limit;
 		String firstName;
 		String secondName;
-		GDistance difference = (GDistance)(expected - measured);
+		GDistance difference = expected - measured;
 		limit = (GDistance)ValidationRules.ComputeDistanceLimit(expected);
 		var item = new PointObject(DimensionKind.Warning, ItemId.PointPairDistance);
 		item.SetDataType(DataType.Distance);
@@ -781,7 +781,7 @@ public static partial class ValidationRules
 		// The check runs only when the setting is on and the transform has a centroid.
 		if(AppHost.GetUserSettings().GetCalculationSettings().XformTestReliableCircle && transform.hasCentroid)
 		{
-			var distance = GeometryOps.Distance(point.GetExtendedD(), (IPointGeometryView)transform.centroid);
+			var distance = GeometryOps.Distance(point.GetExtendedD(), transform.centroid);
 			// An item is produced only when the point lies beyond the search radius.
 			if((double)distance > transform.searchRadius)
 			{

@@ -1439,7 +1439,7 @@ public sealed partial class ValueFormatter : IDisposable
         }
 
         // The result is whatever ColumnDescriptor builds from the pieces added in reverse order.
-        return (string)sb.GetValue();
+        return sb.GetValue();
     }
 
     /// <summary>
@@ -2063,7 +2063,7 @@ public sealed partial class ValueFormatter : IDisposable
         try
         {
             int val = int.Parse(value);
-            result = new GCadastreNo((int?)val);
+            result = new GCadastreNo(val);
         }
         catch
         {

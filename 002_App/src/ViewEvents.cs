@@ -115,10 +115,10 @@ public sealed class ViewEvents : HwndHost
         }
 
         _hwnd = CreateWindowEx(0, "STATIC", string.Empty, 0x40000000 /*WS_CHILD*/ | 0x10000000 /*WS_VISIBLE*/, 0, 0,
-            hostWidth, hostHeight, hwndParent.Handle, (IntPtr)2/*HOST_ID_ADDSYNCHRONIZE*/, IntPtr.Zero, 0);
+            hostWidth, hostHeight, hwndParent.Handle, 2/*HOST_ID_ADDSYNCHRONIZE*/, IntPtr.Zero, 0);
 
         hwndHost = CreateWindowEx(0, "EDIT", string.Empty, 0x40000000 /*WS_CHILD*/ | 0x10000000 /*WS_VISIBLE*/ | 0x00800000 /*WS_BORDER*/,
-            0, 0, hostWidth, hostHeight, _hwnd, (IntPtr)1 /*HOST_ID_ADDSYNCRECORD_EDIT*/, IntPtr.Zero, 0);
+            0, 0, hostWidth, hostHeight, _hwnd, 1 /*HOST_ID_ADDSYNCRECORD_EDIT*/, IntPtr.Zero, 0);
 
         // The STATIC window is the one this host owns; destroying it also destroys its EDIT child.
         return new HandleRef(this, _hwnd);
@@ -132,17 +132,17 @@ public sealed class ViewEvents : HwndHost
     {
         if (e.Key == Key.Home)
         {
-            SendMessage(GetFocus(), 0x100 /*WM_KEYDOWN*/, (IntPtr)36/*VK_HOME*/, (IntPtr)0);
+            SendMessage(GetFocus(), 0x100 /*WM_KEYDOWN*/, 36/*VK_HOME*/, 0);
             e.Handled = true;
         }
         if (e.Key == Key.End)
         {
-            SendMessage(GetFocus(), 0x100 /*WM_KEYDOWN*/, (IntPtr)35/*VK_END*/, (IntPtr)0);
+            SendMessage(GetFocus(), 0x100 /*WM_KEYDOWN*/, 35/*VK_END*/, 0);
             e.Handled = true;
         }
         if (e.Key == Key.Tab)
         {
-            SendMessage(GetFocus(), 0x100 /*WM_KEYDOWN*/, (IntPtr)9/*VK_TAB*/, (IntPtr)0);
+            SendMessage(GetFocus(), 0x100 /*WM_KEYDOWN*/, 9/*VK_TAB*/, 0);
             e.Handled = true;
         }
     }

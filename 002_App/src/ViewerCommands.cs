@@ -126,11 +126,11 @@ public static partial class ViewerCommands
 
         GAngle first, last, middle;
         GDistance distance;
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)record.GetRecord().GetTarget().GetPoint(), (IFullPointRecord)record.GetRecord().GetTarget().GetPoints()[0], out first, out distance, CalcOptions.None)) 
+        if (!GeometryOps.TryBearingAndDistance(record.GetRecord().GetTarget().GetPoint(), record.GetRecord().GetTarget().GetPoints()[0], out first, out distance, CalcOptions.None)) 
             return false;
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)record.GetRecord().GetTarget().GetPoint(), (IFullPointRecord)record.GetRecord().GetTarget().GetPoints()[1], out middle, out distance, CalcOptions.None)) 
+        if (!GeometryOps.TryBearingAndDistance(record.GetRecord().GetTarget().GetPoint(), record.GetRecord().GetTarget().GetPoints()[1], out middle, out distance, CalcOptions.None)) 
             return false;
-        if (!GeometryOps.TryBearingAndDistance((IFullPointRecord)record.GetRecord().GetTarget().GetPoint(), (IFullPointRecord)record.GetRecord().GetTarget().GetPoints()[2], out last, out distance, CalcOptions.None)) 
+        if (!GeometryOps.TryBearingAndDistance(record.GetRecord().GetTarget().GetPoint(), record.GetRecord().GetTarget().GetPoints()[2], out last, out distance, CalcOptions.None)) 
             return false;
         // Orders the two outer bearings so that the start is not larger than the end.
         if ((double)first > (double)last)
@@ -396,7 +396,7 @@ public static partial class ViewerCommands
                 // The margin is zero, so the extent collapses to the centre point whatever the
                 // axes and scale are.
                 double margin;
-                record.SetCoordinateX((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateA() - (margin = (double)0));
+                record.SetCoordinateX((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateA() - (margin = 0));
                 record.SetCoordinateY((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateA() + margin);
                 record.SetCoordinateZ((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateB() - margin);
                 record.SetCoordinateW((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateB() + margin);
@@ -415,7 +415,7 @@ public static partial class ViewerCommands
                     placement = parser.GetField(6);
                 // The margin is still zero from the previous case, so the extent is just the
                 // point.
-                record.SetCoordinateX(record.GetRecord().GetDescriptor().Point().GetXValue() - (margin = (double)0));
+                record.SetCoordinateX(record.GetRecord().GetDescriptor().Point().GetXValue() - (margin = 0));
                 record.SetCoordinateY(record.GetRecord().GetDescriptor().Point().GetXValue() + margin);
                 record.SetCoordinateZ(record.GetRecord().GetDescriptor().Point().GetYValue() - margin);
                 record.SetCoordinateW(record.GetRecord().GetDescriptor().Point().GetYValue() + margin);
@@ -656,7 +656,7 @@ public static partial class ViewerCommands
     {
         AddPoint(start, alignment, placement);
         AddPoint(end, alignment, placement);
-        AddLine((IFullPointRecord)start, (IFullPointRecord)end, alignment, placement);
+        AddLine(start, end, alignment, placement);
     }
 
     /// <summary>
@@ -668,7 +668,7 @@ public static partial class ViewerCommands
         if (entries == null)
             return;
         for (int i = 0; i < entries.GetCount(); i++) AddPoint(entries.GetEntries()[i].Point(), alignment, placement);
-        for (int i = 1; i < entries.GetCount(); i++) AddLine((IFullPointRecord)entries.GetEntries()[i - 1].Point(), (IFullPointRecord)entries.GetEntries()[i].Point(), alignment, placement);
+        for (int i = 1; i < entries.GetCount(); i++) AddLine(entries.GetEntries()[i - 1].Point(), entries.GetEntries()[i].Point(), alignment, placement);
     }
 
     public static void AddPolyline(GPoint[] points, LabelAlignment alignment, LabelPlacement placement)
@@ -678,7 +678,7 @@ public static partial class ViewerCommands
         for (int i = 0; i < points.Length; i++)
             AddPoint(points[i], alignment, placement);
         for (int i = 1; i < points.Length; i++)
-            AddLine((IFullPointRecord)points[i - 1], (IFullPointRecord)points[i], alignment, placement);
+            AddLine(points[i - 1], points[i], alignment, placement);
     }
 
     /// <summary>
@@ -693,7 +693,7 @@ public static partial class ViewerCommands
             return;
 
         AddPolyline(points, alignment, placement);
-        AddLine((IFullPointRecord)points[0], (IFullPointRecord)points[points.Length - 1], alignment, placement);
+        AddLine(points[0], points[points.Length - 1], alignment, placement);
     }
 
     /// <summary>
@@ -752,7 +752,7 @@ public static partial class ViewerCommands
         record.GetRecord().GetSource().SetRotation((GAngle)rotation);
         record.GetRecord().GetSource().SetScale(scale);
         double margin;
-        record.SetCoordinateX((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateA() - (margin = (double)0));
+        record.SetCoordinateX((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateA() - (margin = 0));
         record.SetCoordinateY((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateA() + margin);
         record.SetCoordinateZ((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateB() - margin);
         record.SetCoordinateW((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateB() + margin);
@@ -770,7 +770,7 @@ public static partial class ViewerCommands
         record.GetRecord().GetDescriptor().SetEasting(easting.GetValue());
         record.GetRecord().GetDescriptor().SetNorthing(northing.GetValue());
         double margin;
-        record.SetCoordinateX(record.GetRecord().GetDescriptor().Point().GetXValue() - (margin = (double)0));
+        record.SetCoordinateX(record.GetRecord().GetDescriptor().Point().GetXValue() - (margin = 0));
         record.SetCoordinateY(record.GetRecord().GetDescriptor().Point().GetXValue() + margin);
         record.SetCoordinateZ(record.GetRecord().GetDescriptor().Point().GetYValue() - margin);
         record.SetCoordinateW(record.GetRecord().GetDescriptor().Point().GetYValue() + margin);
@@ -803,7 +803,7 @@ public static partial class ViewerCommands
                 if (state.GetMeasData().IsEmpty())
                     placement = LabelPlacement.NO_VER_ALIGN;
                 AddPoint(state.Point(), LabelAlignment.NO_JUST, LabelPlacement.NO_VER_ALIGN);
-                AddLine((IFullPointRecord)adjustment.GetStation(), (IFullPointRecord)state.Point(), LabelAlignment.NO_JUST, placement);
+                AddLine(adjustment.GetStation(), state.Point(), LabelAlignment.NO_JUST, placement);
             }
         }
         EndSelection();

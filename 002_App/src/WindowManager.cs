@@ -33,7 +33,7 @@ public sealed class WindowManager
         }
         else
         {
-            ((UIElement)window).Focus();
+            window.Focus();
         }
         return window;
     }
@@ -72,7 +72,7 @@ public sealed class WindowManager
             AddLayout(layout);
             return;
         }
-        layout.SetBounds(new Rect(window.Left, window.Top, ((FrameworkElement)window).Width, ((FrameworkElement)window).Height));
+        layout.SetBounds(new Rect(window.Left, window.Top, window.Width, window.Height));
     }
 
     public bool AreAllWindowsClosable()
@@ -135,8 +135,8 @@ public sealed class WindowManager
                 window.WindowStartupLocation = WindowStartupLocation.Manual;
                 window.Left = layout.Bounds().X;
                 window.Top = layout.Bounds().Y;
-                ((FrameworkElement)window).Width = layout.Bounds().Width;
-                ((FrameworkElement)window).Height = layout.Bounds().Height;
+                window.Width = layout.Bounds().Width;
+                window.Height = layout.Bounds().Height;
             }
         }
         // Every restore increments the layout's page counter and appends its label to the window

@@ -176,7 +176,7 @@ public abstract class WindowManagerBase : IFieldValidator, IDisposable
         // The docked window is sized only after this pause; removing it changes when the text is
         // set relative to the window's setup.
         System.Threading.Thread.Sleep(500);
-        DisplayProvider.SetText((Control)dockedWindow.GetChild(), codeMark);
+        DisplayProvider.SetText(dockedWindow.GetChild(), codeMark);
 
         return true;
     }
@@ -195,19 +195,19 @@ public abstract class WindowManagerBase : IFieldValidator, IDisposable
         dockedWindow.GetChild().Position = new System.Windows.Point(10, 10);
         if ((mode & IValidatable.WindowFlags.Compact) != 0)
         {
-            ((FrameworkElement)dockedWindow.GetChild()).Width = 600;
+            dockedWindow.GetChild().Width = 600;
         }
         else
         {
-            ((FrameworkElement)dockedWindow.GetChild()).Width = 800;
+            dockedWindow.GetChild().Width = 800;
         }
         if ((mode & IValidatable.WindowFlags.Change) != 0)
         {
-            ((FrameworkElement)dockedWindow.GetChild()).Height = 500;
+            dockedWindow.GetChild().Height = 500;
         }
         else
         {
-            ((FrameworkElement)dockedWindow.GetChild()).Height = 250;
+            dockedWindow.GetChild().Height = 250;
         }
         // Pumps the dispatcher so the new position and size are applied before this method
         // returns.

@@ -194,7 +194,7 @@ namespace App.Views
 			GDistance y;
 			// The result of the bearing call is not checked. A failed computation still writes the
 			// distance and leaves the bearing to the IsDefined test below.
-			GeometryOps.TryBearingAndDistance((IFullPointRecord)m, (IFullPointRecord)r, out x, out y, CalcOptions.None);
+			GeometryOps.TryBearingAndDistance(m, r, out x, out y, CalcOptions.None);
 			SetMeasure(ElementIds.OrientationGroup, y);
 			t = default(GAngle);
 			if (task.context.pointList.GetIsComputed())
@@ -247,7 +247,7 @@ namespace App.Views
 			task.SetIsActive(IsChecked(ElementIds.ActiveOption));
 			// The station height is read strictly with no build node. The target height may be
 			// empty.
-			task.context.SetEndHeight(ReadHeight(ElementIds.StationGroup, FieldKeys.SignalHeight, (BuildNode)null, ValueFormatter.ParseOptions.Strict));
+			task.context.SetEndHeight(ReadHeight(ElementIds.StationGroup, FieldKeys.SignalHeight, null, ValueFormatter.ParseOptions.Strict));
 			task.context.SetStartHeight(ReadHeight(ElementIds.ResultGroup, FieldKeys.SignalHeight, node, ValueFormatter.ParseOptions.AllowEmpty));
 			// When the task is active the target point is not read from the page. Otherwise a
 			// missing or invalid target aborts the apply.

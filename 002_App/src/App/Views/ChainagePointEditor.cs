@@ -167,7 +167,7 @@ namespace App.Views
             }
             // The measured point is recorded even when the alignment lookup below fails, so a row
             // can exist without chainage or offset.
-            GetRecorder().AddMeasurement((IFullPointRecord)m_original, SurveyTable.UpdateMode.Replace);
+            GetRecorder().AddMeasurement(m_original, SurveyTable.UpdateMode.Replace);
 
             GChainage curChainage;
             GDistance curOffset;

@@ -118,7 +118,7 @@ namespace App.Views
             }
             else
             {
-                firstPoint = GetFormatter().Format((IKeyedItem)snapshot.GetFirstPoint(), ValueFormatter.FormatOptions.Short);
+                firstPoint = GetFormatter().Format(snapshot.GetFirstPoint(), ValueFormatter.FormatOptions.Short);
             }
             string lastPoint;
             if (snapshot.GetThirdPoint() == null)
@@ -127,7 +127,7 @@ namespace App.Views
             }
             else
             {
-                lastPoint = GetFormatter().Format((IKeyedItem)snapshot.GetThirdPoint(), ValueFormatter.FormatOptions.Short);
+                lastPoint = GetFormatter().Format(snapshot.GetThirdPoint(), ValueFormatter.FormatOptions.Short);
             }
             // A null formatted text leaves the previous cell content in place.
             if (firstPoint != null)

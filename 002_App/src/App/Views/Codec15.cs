@@ -28,15 +28,15 @@ namespace App.Views {
 			pointsView.SetItems(traverse.Layout.Points);
 			pointsView.SetEditable(true);
 			pointsView.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText231());
-			pointsView.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
+			pointsView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
 			AttachView(PointEditorControlIds.PointListGroup, pointsView);
 			resultsView.SetItems(traverse.Results);
 			resultsView.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText232());
-			resultsView.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
-			resultsView.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
-			resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, (string)null, -1, GridColumn.BindingMode.Default));
-			resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, (string)null, -1, GridColumn.BindingMode.Default));
-			resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, (string)null, -1, GridColumn.BindingMode.Default));
+			resultsView.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+			resultsView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+			resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
+			resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
+			resultsView.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.Default));
 			AttachView(PointEditorControlIds.ResultGroup, resultsView);
 		}
 
@@ -58,7 +58,7 @@ namespace App.Views {
 
 		public override bool OnCommand(int index) {
 			if (index < 0) {
-				AppHelpers.SetLayerPriorityForViews((FieldFormWindow)this, AppHelpers.LayerPriority.Primary);
+				AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Primary);
 				LoadLayout(AppHelpers.GetSecondaryKey().Combine(CacheDecoder.LookupString(1405734886)).Combine(new PathSegment(CacheDecoder.LookupString(1405734901))), null);
 				pointsView.SetCurrentIndex(1);
 			} else {
@@ -87,7 +87,7 @@ namespace App.Views {
 			traverse.Kind = (Traverse.TraverseKind)GetSelectedIndex(PointEditorControlIds.Control1Key);
 			traverse.AdjustmentMethod = GetSelectedIndex(PointEditorControlIds.SettingsControl1Key);
 			traverse.ComputeHeights = IsChecked(PointEditorControlIds.Control2Key);
-			traverse.SetFilter(GetText(PointEditorControlIds.Edit1Field, ValueFormatter.ParseOptions.Default, (BuildNode)null));
+			traverse.SetFilter(GetText(PointEditorControlIds.Edit1Field, ValueFormatter.ParseOptions.Default, null));
 		}
 
 		internal override bool OnActivate(BuildNode args) {
@@ -156,12 +156,12 @@ namespace App.Views {
 					newPoint.SetPoint(new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None));
 					point = newPoint;
 					Zalsatra.Core.BaseTypes.GPntId pointId;
-					if (!TryGetFullPointId(PointEditorControlIds.PointGroup, out pointId, (BuildNode)null, ValueFormatter.ParseOptions.Default)) {
+					if (!TryGetFullPointId(PointEditorControlIds.PointGroup, out pointId, null, ValueFormatter.ParseOptions.Default)) {
 						return;
 					}
 
 					point.Point().SetPntId(pointId);
-					point.SignalHeight = ReadDistance(PointEditorControlIds.PointGroup, FieldName.SignalHeight, (BuildNode)null, ValueFormatter.ParseOptions.Default);
+					point.SignalHeight = ReadDistance(PointEditorControlIds.PointGroup, FieldName.SignalHeight, null, ValueFormatter.ParseOptions.Default);
 					point.Point().SetPntCode(new Zalsatra.Core.BaseTypes.GPntCode(GetText(PointEditorControlIds.PointGroup, FieldName.Code, ValueFormatter.ParseOptions.Default, null)));
 					if (!ReadMeasurement(point.Backsight, PointEditorControlIds.BacksightGroup, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
 						return;
@@ -433,7 +433,7 @@ namespace App.Views {
 						SetSelectedPath(tool.GetFileName());
 					}
 				} else if (args.GetSource() == PathControlIds.OpenButton) {
-					string text = GetText(PathControlIds.PathEdit, ValueFormatter.ParseOptions.Default, (BuildNode)null);
+					string text = GetText(PathControlIds.PathEdit, ValueFormatter.ParseOptions.Default, null);
 					if (!string.IsNullOrWhiteSpace(text)) {
 						PluginRegistry.ProcessFile(new Zalsatra.Core.Io.GPathName(text), Marker.ExportFormat.View);
 					}
@@ -442,7 +442,7 @@ namespace App.Views {
 		}
 
 		internal override bool CanExecute(BuildNode args) {
-			SetSelectedPath(new Zalsatra.Core.Io.GPathName(GetText(PathControlIds.PathEdit, ValueFormatter.ParseOptions.Default, (BuildNode)null)));
+			SetSelectedPath(new Zalsatra.Core.Io.GPathName(GetText(PathControlIds.PathEdit, ValueFormatter.ParseOptions.Default, null)));
 			return true;
 		}
 

@@ -136,12 +136,12 @@ namespace App.Views
         {
           ViewerCommands.AddPoint(projection.Input.BasePoint, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
           ViewerCommands.AddPoint(projection.Input.TargetPoint, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
-          ViewerCommands.AddLine((IFullPointRecord)projection.Input.BasePoint, (IFullPointRecord)projection.Input.TargetPoint, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
+          ViewerCommands.AddLine(projection.Input.BasePoint, projection.Input.TargetPoint, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
         }
 
         ViewerCommands.AddPoint(projection.Input.ObservedPoint, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.None);
         ViewerCommands.AddPoint(projection.Result.ProjectedPoint, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.None);
-        ViewerCommands.AddLine((IFullPointRecord)projection.Input.ObservedPoint, (IFullPointRecord)projection.Result.ProjectedPoint, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Dashed);
+        ViewerCommands.AddLine(projection.Input.ObservedPoint, projection.Result.ProjectedPoint, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Dashed);
       }
       ViewerCommands.EndSelection();
     }

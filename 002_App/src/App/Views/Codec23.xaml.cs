@@ -165,7 +165,7 @@ namespace App.Views
             ViewerCommands.AddPoint(tool.Inputs.Origin, ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
             ViewerCommands.AddPoint(tool.Results.Position, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.None);
             // Target and projection are joined by a highlighted line labelled at its middle.
-            ViewerCommands.AddLine((IFullPointRecord)tool.Inputs.Origin, (IFullPointRecord)tool.Results.Position, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Middle);
+            ViewerCommands.AddLine(tool.Inputs.Origin, tool.Results.Position, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Middle);
             ViewerCommands.EndSelection();
         }
 

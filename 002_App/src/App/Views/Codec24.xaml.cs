@@ -43,7 +43,7 @@ namespace App.Views {
             g_listView.SetItems (g_areaTool.Points);
             g_listView.SetDescriptor ((ColumnDescriptor) LocalizedStrings4.LocalizedText010 ());
             g_listView.SetNumbered (true);
-            g_listView.GetColumns ().Add (new GridColumn (ColumnKind.PntId, (string) null, -1, GridColumn.BindingMode.None));
+            g_listView.GetColumns ().Add (new GridColumn (ColumnKind.PntId, null, -1, GridColumn.BindingMode.None));
 
             AttachView (PointEditorIds.PointListId.Key (), g_listView);
             AttachHotspot(new DragDropInfo (PointEditorIds.MainGroup, BindingMode.Source));
@@ -193,8 +193,8 @@ namespace App.Views {
         /// text back into the edits.
         /// </summary>
         internal override bool CommitInputs (BuildNode node) {
-            g_areaTool.Report.SetTitle (GetText (PointEditorIds.XEditId, ValueFormatter.ParseOptions.Coordinates, (BuildNode) null));
-            g_areaTool.Report.SetSubtitle (GetText (PointEditorIds.YEditId, ValueFormatter.ParseOptions.Coordinates, (BuildNode) null));
+            g_areaTool.Report.SetTitle (GetText (PointEditorIds.XEditId, ValueFormatter.ParseOptions.Coordinates, null));
+            g_areaTool.Report.SetSubtitle (GetText (PointEditorIds.YEditId, ValueFormatter.ParseOptions.Coordinates, null));
             return true;
         }
 

@@ -68,7 +68,7 @@ namespace App.Views{
             if (chartHost.GetContext2().GetAdjustment().GetInstrumentHeight().IsReady()) {
                 return false;
             }
-            chartHost.GetContext2().GetAdjustment().SetInstrumentHeight(ReadHeight(SignalKeys.SecondaryChannel, FieldId.SignalHeight, (CommandArgs)null, ValueFormatter.ParseOptions.Quiet));
+            chartHost.GetContext2().GetAdjustment().SetInstrumentHeight(ReadHeight(SignalKeys.SecondaryChannel, FieldId.SignalHeight, null, ValueFormatter.ParseOptions.Quiet));
             return true;
         }
         public override void ClearFields(CommandArgs InputControl) {

@@ -76,7 +76,7 @@ public sealed partial class ColumnFilterPage : PageBase {
     public override string GetPageName() => helpstring;
     public override string GetDescription() => descriptionstring;
     public override bool OnActivated(int viewposition) {
-      AppHelpers.SetLayerPriorityForViews((FieldFormWindow)this, AppHelpers.LayerPriority.High);
+      AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.High);
       GetSources().SetAt(0, AppHelpers.CreateSourceFromKey(CacheDecoder.LookupString(1405751550)));
       return true; }
     public override void OnDeactivated() {

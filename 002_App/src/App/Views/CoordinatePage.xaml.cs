@@ -488,7 +488,7 @@ namespace App.Views
             if (box != null)
             {
                 // The distance group's header shows the min point's id in full format.
-                string text = GetPrimarySettings().Format((IKeyedItem)GetPointContext().GetMinPoint().PntId(), ValueFormatter.FormatOptions.Full);
+                string text = GetPrimarySettings().Format(GetPointContext().GetMinPoint().PntId(), ValueFormatter.FormatOptions.Full);
                 string header = string.Format(Strings.HeaderFormat, text);
                 box.Header = header;
             }

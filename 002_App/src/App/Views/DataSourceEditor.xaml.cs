@@ -10,11 +10,11 @@ namespace App.Views
     public DataSourceEditor()
     {
       this.InitializeComponent();
-      this.ValueTextBox.Style = StyleResolver.FindStyle((FrameworkElement) this, ResourceLookup.LookupString(1405757484));
-      this.BrowseButton.Style = StyleResolver.FindStyle((FrameworkElement) this, ResourceLookup.LookupString(1405757499));
+      this.ValueTextBox.Style = StyleResolver.FindStyle(this, ResourceLookup.LookupString(1405757484));
+      this.BrowseButton.Style = StyleResolver.FindStyle(this, ResourceLookup.LookupString(1405757499));
       // Start in the empty state so the box shows the placeholder text before any source is
       // chosen.
-      this.ShowDataSource((GDataSource) null);
+      this.ShowDataSource(null);
     }
 
     public void ShowDataSource(GDataSource dataSource)

@@ -61,7 +61,7 @@ namespace App.Views {
                 // This is a reference comparison, so only the very instance the hub reports as
                 // current is preselected. If that source is not a Coords source, nothing is
                 // preselected, not even the empty entry.
-                if (((object)source == (object)AppHost.GetMessageHub().GetCurrentDataSource())) {
+                if ((source == AppHost.GetMessageHub().GetCurrentDataSource())) {
                     this.SourceList.SelectedItem = holder;
                 }
             }

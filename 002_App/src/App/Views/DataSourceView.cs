@@ -320,7 +320,7 @@ namespace App.Views
             // into this view's data source with the given kind.
             if ((dataObject.GetBaseFile() & ItemFlags.Linked) != 0)
             {
-                if (!AppHost.GetMessageHub().StoreCoordinate(this.GetController().GetDataSource(), item.GetTypedItem() as GPoint, context, null, null, null))
+                if (!AppHost.GetMessageHub().StoreCoordinate(this.GetController().GetDataSource(), item.GetTypedItem(), context, null, null, null))
                 {
                     return false;
                 }
@@ -1004,7 +1004,7 @@ namespace App.Views
 
             if (column.GetDataType() == DataType.CompleteNum)
             {
-                table.DrawCell.Invoke(item, column, GetFormatter().Format((IKeyedItem)item.PntId(), ValueFormatter.FormatOptions.WithPrefix), top, formatType, null);
+                table.DrawCell.Invoke(item, column, GetFormatter().Format(item.PntId(), ValueFormatter.FormatOptions.WithPrefix), top, formatType, null);
                 return;
             }
 
@@ -1200,11 +1200,11 @@ namespace App.Views
                 {
                     FillSelectedRow(top);
                 }
-                else if (((IPointData)record).HasAttribute(DataObjectAttributes.Highlighted))
+                else if (record.HasAttribute(DataObjectAttributes.Highlighted))
                 {
                     FillHighlightedRow(top);
                 }
-                if (((IPointData)record).HasAttribute(DataObjectAttributes.Deactivated))
+                if (record.HasAttribute(DataObjectAttributes.Deactivated))
                 {
                     DrawBadge(top, ColumnLayout.PointMarkSection, 0);
                 }
@@ -1216,7 +1216,7 @@ namespace App.Views
                 // 0 otherwise.
                 if (record.IsTemporary() && viewModel.GetDataSource().HasActiveChecker())
                 {
-                    int changed = ((IPointData)record).HasAttribute(DataObjectAttributes.ChangedAgainstDb) ? 1 : 0;
+                    int changed = record.HasAttribute(DataObjectAttributes.ChangedAgainstDb) ? 1 : 0;
                     DrawBadge(top, ColumnLayout.PointChangeSection, changed);
                 }
             }
@@ -1352,7 +1352,7 @@ namespace App.Views
                     }
                     else if (column.GetDataType() == DataType.CadastreName)
                     {
-                        table.DrawCell.Invoke(record, column, DataIndexCache.LookupName((long)(int)pointId.GetCadastreNo()), top, formatType, brush);
+                        table.DrawCell.Invoke(record, column, DataIndexCache.LookupName((int)pointId.GetCadastreNo()), top, formatType, brush);
                     }
                     else if (column.GetDataType() == DataType.CadastreMNo)
                     {
@@ -1500,7 +1500,7 @@ namespace App.Views
             // When the current cursor is invalid or past the item count, only the headings and
             // grid are drawn.
             if (!this.GetController().CurrentCursor.IsValid() ||
-                !this.GetController().CurrentCursor.IsInRange((int)this.GetController().GetDataSource().CountItems(DataScope.All)))
+                !this.GetController().CurrentCursor.IsInRange(this.GetController().GetDataSource().CountItems(DataScope.All)))
             {
                 return;
             }

@@ -195,7 +195,7 @@ namespace App.Views
 				}
 				if (m_tool.Sides.First.HasStation() && m_tool.Sides.Second.HasStation())
 				{
-					ViewerCommands.AddLine((IFullPointRecord)m_tool.Sides.First.GetStation(), (IFullPointRecord)m_tool.Sides.Second.GetStation(), ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
+					ViewerCommands.AddLine(m_tool.Sides.First.GetStation(), m_tool.Sides.Second.GetStation(), ViewerCommands.LabelAlignment.Default, ViewerCommands.LabelPlacement.None);
 				}
 				ViewerCommands.EndSelection();
 			}
@@ -253,8 +253,8 @@ namespace App.Views
 			ViewerCommands.AddPoint(m_tool.Result.Point, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.None);
 			// Unlike CommitOrientation, the sight lines here are drawn without checking HasStation
 			// on either side.
-			ViewerCommands.AddLine((IFullPointRecord)m_tool.Sides.First.GetStation(), (IFullPointRecord)m_tool.Result.Point, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Middle);
-			ViewerCommands.AddLine((IFullPointRecord)m_tool.Sides.Second.GetStation(), (IFullPointRecord)m_tool.Result.Point, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Middle);
+			ViewerCommands.AddLine(m_tool.Sides.First.GetStation(), m_tool.Result.Point, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Middle);
+			ViewerCommands.AddLine(m_tool.Sides.Second.GetStation(), m_tool.Result.Point, ViewerCommands.LabelAlignment.Result, ViewerCommands.LabelPlacement.Middle);
 			ViewerCommands.EndSelection();
 		}
 

@@ -37,12 +37,12 @@ namespace App.Views
         {
             // The cast reads Document through DocumentViewerBase, so any viewer-level property of
             // the same name is bypassed.
-            return ((DocumentViewerBase)this.viewer).Document;
+            return viewer.Document;
         }
 
         public void SetDocument(IDocumentPaginatorSource value)
         {
-            ((DocumentViewerBase)this.viewer).Document = value;
+            viewer.Document = value;
         }
 
         public bool IsFitToWidth()

@@ -29,7 +29,7 @@ namespace App.Views
         {
             if ((flags & LayoutFlags.Stretch) != 0)
             {
-                System.Windows.FrameworkElement element = DialogHelper.FindElementByGroup(this, binding.Key(), binding.Scope()) as System.Windows.FrameworkElement;
+                System.Windows.FrameworkElement element = DialogHelper.FindElementByGroup(this, binding.Key(), binding.Scope());
                 if (element != null)
                 {
                     element.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;

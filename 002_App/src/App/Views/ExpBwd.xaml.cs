@@ -159,7 +159,7 @@ namespace App.Views
 			GChainage position = chainage;
 			// Tangent length runs from the first-read point (Anchors[0]) to the first computed
 			// curve point; it moves the chainage up to where the entry transition starts.
-			GDistance tangent = GeometryOps.Distance((IFullPointRecord)bend.Anchors[0], (IFullPointRecord)bend.Points[0]);
+			GDistance tangent = GeometryOps.Distance(bend.Anchors[0], bend.Points[0]);
 			// Both transitions appear only when the bend has transitions; without them the
 			// alignment goes tangent, arc, end.
 			if (parameters.HasTransitions)

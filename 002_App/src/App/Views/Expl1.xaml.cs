@@ -217,7 +217,7 @@ namespace App.Views
 						return (GDbId)rowData.GetItems()[index].GetText();
 					}
 				}
-				return (GDbId)(string)null;
+				return (GDbId)null;
 			}
 
 			public TextHolder GetCell(int index)

@@ -169,12 +169,12 @@ namespace App.Views
                 ViewerCommands.AddCircle(command.State.Center.GetPrimaryGeometry(), command.State.Radius, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.AddPoint(command.Input.LineStart, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.AddPoint(command.Input.LineEnd, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
-                ViewerCommands.AddLine((IFullPointRecord)command.Input.LineStart, (IFullPointRecord)command.Input.LineEnd, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
+                ViewerCommands.AddLine(command.Input.LineStart, command.Input.LineEnd, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Default);
                 // The chosen intersection is drawn as a dashed Primary line and point from the
                 // line start. The alternative is drawn as a dashed Secondary line and point, so
                 // both solutions stay visible.
-                ViewerCommands.AddLine((IFullPointRecord)command.Input.LineStart, (IFullPointRecord)command.State.Points[s], ViewerCommands.LabelAlignment.Primary, ViewerCommands.LabelPlacement.Dashed);
-                ViewerCommands.AddLine((IFullPointRecord)command.Input.LineStart, (IFullPointRecord)command.State.Points[r], ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Dashed);
+                ViewerCommands.AddLine(command.Input.LineStart, command.State.Points[s], ViewerCommands.LabelAlignment.Primary, ViewerCommands.LabelPlacement.Dashed);
+                ViewerCommands.AddLine(command.Input.LineStart, command.State.Points[r], ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Dashed);
                 ViewerCommands.AddPoint(command.State.Points[s], ViewerCommands.LabelAlignment.Primary, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.AddPoint(command.State.Points[r], ViewerCommands.LabelAlignment.Secondary, ViewerCommands.LabelPlacement.Default);
                 ViewerCommands.EndSelection();

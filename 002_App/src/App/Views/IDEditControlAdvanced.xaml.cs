@@ -74,7 +74,7 @@ namespace App.Views
         {
             if (args.GetKey() == CommandId.SelectionChanged && args.GetSource() == projectField)
             {
-                string name = GetText(projectField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+                string name = GetText(projectField, ValueFormatter.ParseOptions.Default, null);
                 ProjectReference project = projectManager.FindProjectByName(name);
                 if (project != null)
                 {
@@ -91,12 +91,12 @@ namespace App.Views
 
         internal override bool SaveSettings(CommandArgs args)
         {
-            AppHost.GetUserSettings().GetPageSettings().FirstValue = GetText(firstField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppHost.GetUserSettings().GetPageSettings().SecondValue = GetText(secondField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppHost.GetUserSettings().GetPageSettings().ThirdValue = GetText(thirdField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            AppHost.GetUserSettings().GetPageSettings().FourthValue = GetText(fourthField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetUserSettings().GetPageSettings().FirstValue = GetText(firstField, ValueFormatter.ParseOptions.Default, null);
+            AppHost.GetUserSettings().GetPageSettings().SecondValue = GetText(secondField, ValueFormatter.ParseOptions.Default, null);
+            AppHost.GetUserSettings().GetPageSettings().ThirdValue = GetText(thirdField, ValueFormatter.ParseOptions.Default, null);
+            AppHost.GetUserSettings().GetPageSettings().FourthValue = GetText(fourthField, ValueFormatter.ParseOptions.Default, null);
             AppHost.GetUserSettings().GetPageSettings().OptionEnabled = IsChecked(optionCheck);
-            AppHost.GetUserSettings().GetPageSettings().ProjectName = GetText(projectField, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            AppHost.GetUserSettings().GetPageSettings().ProjectName = GetText(projectField, ValueFormatter.ParseOptions.Default, null);
             return true;
         }
 

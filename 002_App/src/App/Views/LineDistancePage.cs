@@ -121,7 +121,7 @@ namespace App.Views {
 					}
 					// Distance runs from the selected entry's point to the point just entered, and
 					// is shown only when the result reports itself ready.
-					Zalsatra.Core.BaseTypes.GDistance d = GeometryOps.Distance(((IFullPointRecord)(this.command.entries.GetEntry(j).Point())), ((IFullPointRecord)(p)));
+					Zalsatra.Core.BaseTypes.GDistance d = GeometryOps.Distance(this.command.entries.GetEntry(j).Point(), p);
 					if (d.IsReady()) {
 						this.SetMeasure(Keys.PointsKey, d);
 					}
@@ -222,7 +222,7 @@ namespace App.Views {
 			if (this.command.State.Segment.Model().IsActive()) {
 				this.SetPointRecord(Keys.StartKey, this.command.State.Segment.Start());
 				this.SetPointRecord(Keys.EndKey, this.command.State.Segment.End());
-				double d = (double)GeometryOps.Distance((IFullPointRecord)this.command.State.Segment.Start(), (IFullPointRecord)this.command.State.Segment.End());
+				double d = (double)GeometryOps.Distance(this.command.State.Segment.Start(), this.command.State.Segment.End());
 				string s = d.ToString(ResourceLookup.LookupString(1405707371));
 				this.SetFieldValue(Keys.DistanceTextBinding, s);
 			}

@@ -57,7 +57,7 @@ public sealed partial class RuntimeInfoPage : PageBase, IKeyProvider
   {
     ItemUpdater.GetEntries().Clear();
     
-    ItemUpdater.AddEntry((string)null, ErrorIds.GetSampleError(), LogLevel3.Warning);
+    ItemUpdater.AddEntry(null, ErrorIds.GetSampleError(), LogLevel3.Warning);
     
     ItemUpdater.Commit();
         

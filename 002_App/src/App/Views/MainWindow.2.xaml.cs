@@ -126,7 +126,7 @@ namespace App.Views
             ViewerCommands.AddPoint(task.Input.EndPoint, ViewerCommands.LabelAlignment.None, ViewerCommands.LabelPlacement.None);
             // AddLine takes IFullPointRecord, so both input points are cast explicitly. The cast
             // throws if a point does not implement that interface.
-            ViewerCommands.AddLine((IFullPointRecord)task.Input.StartPoint, (IFullPointRecord)task.Input.EndPoint, ViewerCommands.LabelAlignment.None, ViewerCommands.LabelPlacement.None);
+            ViewerCommands.AddLine(task.Input.StartPoint, task.Input.EndPoint, ViewerCommands.LabelAlignment.None, ViewerCommands.LabelPlacement.None);
             ViewerCommands.EndSelection();
         }
 

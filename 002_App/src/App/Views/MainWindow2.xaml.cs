@@ -176,17 +176,17 @@ namespace App.Views
 
         public void BindCommands()
         {
-            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand1, new ExecutedRoutedEventHandler(OnZoomExtents), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
-            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand2, new ExecutedRoutedEventHandler(OnZoomIn), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
-            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand3, new ExecutedRoutedEventHandler(OnZoomOut), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
-            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand4, new ExecutedRoutedEventHandler(OnPan), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
-            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand5, new ExecutedRoutedEventHandler(OnChooseFont), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
+            FieldFormWindow.BindCommand(this, Commands.ToolbarCommand1, new ExecutedRoutedEventHandler(OnZoomExtents), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
+            FieldFormWindow.BindCommand(this, Commands.ToolbarCommand2, new ExecutedRoutedEventHandler(OnZoomIn), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
+            FieldFormWindow.BindCommand(this, Commands.ToolbarCommand3, new ExecutedRoutedEventHandler(OnZoomOut), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
+            FieldFormWindow.BindCommand(this, Commands.ToolbarCommand4, new ExecutedRoutedEventHandler(OnPan), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
+            FieldFormWindow.BindCommand(this, Commands.ToolbarCommand5, new ExecutedRoutedEventHandler(OnChooseFont), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
             // This command is bound so that its toolbar entry stays enabled, but executing it does
             // nothing.
-            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand6, new ExecutedRoutedEventHandler((sender, e) =>
+            FieldFormWindow.BindCommand(this, Commands.ToolbarCommand6, new ExecutedRoutedEventHandler((sender, e) =>
             {
             }), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);
-            FieldFormWindow.BindCommand(this, (RoutedCommand)Commands.ToolbarCommand7, new ExecutedRoutedEventHandler((sender, e) =>
+            FieldFormWindow.BindCommand(this, Commands.ToolbarCommand7, new ExecutedRoutedEventHandler((sender, e) =>
             {
                 ViewerCommands.ResetDocument(null);
             }), new CanExecuteRoutedEventHandler(CanExecuteCommand), Key.None, ModifierKeys.None);

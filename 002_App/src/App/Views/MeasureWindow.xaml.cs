@@ -329,7 +329,7 @@ namespace App.Views
             if (ReadRow(row, node))
             {
                 // This replaces whatever distance the user typed.
-                row.MeasuredDistance = GeometryOps.Distance((IFullPointRecord)row.NewPoint, (IFullPointRecord)row.NewAdjacentPoint);
+                row.MeasuredDistance = GeometryOps.Distance(row.NewPoint, row.NewAdjacentPoint);
                 SetMeasure(PropertyKeys.DistanceValue, row.MeasuredDistance);
                 row.Angle = GeometryOps.AngleBetweenLines(row.OriginalPoint, row.OldAdjacentPoint, row.NewPoint, row.NewAdjacentPoint);
                 if (row.Angle.IsValid())

@@ -527,7 +527,7 @@ namespace App.Views
             // layout space.
             if (!AppState.GetIsEnabled())
             {
-                ((UIElement)ResolveElement(ConnectedView.ControlIds.PageGroup211Control1)).Visibility = Visibility.Collapsed;
+                ResolveElement(ConnectedView.ControlIds.PageGroup211Control1).Visibility = Visibility.Collapsed;
             }
 
             InstrumentSettings display = AppHost.GetUserSettings().GetInstrumentSettings();

@@ -58,7 +58,7 @@ namespace App.Views {
    return _subtitle;
   }
   public override bool InitializeDefaults(int mode) {
-   AppHelpers.SetLayerPriorityForViews((FieldFormWindow)this, AppHelpers.LayerPriority.Default);
+   AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Default);
    LoadPath(AppHelpers.GetSecondaryKey().Combine(new PathSegment(CacheDecoder.LookupString(1405731926))), null);
    _grid.SetCurrentIndex(0);
    SetPrefixAndNum(PageKeys.MeasureObjects, new GPntId(new GNumPrefix(73965100137L), new GNum(1)));
@@ -99,7 +99,7 @@ namespace App.Views {
    }
   }
   public void RefreshResults() {
-   _tool.SetReference(new PointRecorder((IDocumentHost)_tool));
+   _tool.SetReference(new PointRecorder(_tool));
    _tool.Calibration.SetValidity(false);
    if (_tool.Calibration.CanCalculate()) {
     _tool.Prepare();
@@ -177,7 +177,7 @@ namespace App.Views {
     if (Points().GetCount() == 1 && (double)Points()[0].ReferencePoint.GetCoordinateB() == 0d) {
      GPoint point = new GPoint(GDataObject.CreationOptions.None);
      if (TryReadPoint(PageKeys.PointObjects, point, null, ValueFormatter.ParseOptions.AnyFormat)) {
-      rad = (GDistance)((double)GeometryOps.Distance((IFullPointRecord)Points()[0].Point(), (IFullPointRecord)point) + (double)Points()[0].ReferencePoint.GetCoordinateA());
+      rad = (GDistance)((double)GeometryOps.Distance(Points()[0].Point(), point) + (double)Points()[0].ReferencePoint.GetCoordinateA());
       SetMeasure(PageKeys.PointObjects, ControlName.OrthogonalRad, rad);
       SetMeasure(PageKeys.PointObjects, ControlName.OrthogonalPerp, perp);
       FocusElement(PageKeys.PointObjects, ControlName.OrthogonalRad, true);
@@ -185,7 +185,7 @@ namespace App.Views {
     }
    }
    if (args.GetKey() == EventKind.FocusEntry) {
-    ViewBase element = this.ResolveElement(PageKeys.PointObjects, ControlName.OrthogonalRad, (ElementHolder)null) as ViewBase;
+    ViewBase element = this.ResolveElement(PageKeys.PointObjects, ControlName.OrthogonalRad, null) as ViewBase;
     if (element == null) {
      Logger.Log(CacheDecoder.LookupString(1405733794), ControlName.OrthogonalRad, null, Logger.LogOptions.None);
     } else {
@@ -287,7 +287,7 @@ namespace App.Views {
    _tool.DrawPendingPoint();
    // Storing needs auto store on and a complete pending point. The journal boundary and the
    // advance flag are set only when TryStorePoint reports success.
-   if (_autoStore && _tool.PendingPoint.HasPoint() && AppHost.GetMessageHub().StoreCoordinate(GetDataSource(), _tool.PendingPoint.Point, (CoordinateContext)null, (ElementHost)_tool, (KeyBinding2)null, (IScope)null)) {
+   if (_autoStore && _tool.PendingPoint.HasPoint() && AppHost.GetMessageHub().StoreCoordinate(GetDataSource(), _tool.PendingPoint.Point, null, _tool, null, null)) {
     ChangeJournal.MarkBoundary(null);
     _advancePntId = true;
    }

@@ -18,10 +18,10 @@ namespace App.Views
 
             ofProp_grid_standard.SetItems(GetPoints());
             ofProp_grid_standard.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText157());
-            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.None));
-            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.None));
-            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, (string)null, -1, GridColumn.BindingMode.None));
-            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, (string)null, -1, GridColumn.BindingMode.None));
+            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.None));
+            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.None));
+            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, null, -1, GridColumn.BindingMode.None));
+            ofProp_grid_standard.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, null, -1, GridColumn.BindingMode.None));
             AttachView(OffsetBindings.PointsGroup, ofProp_grid_standard);
             this.AttachHotspot(new DragDropInfo(OffsetBindings.PointsGroup, BindingMode.Column));
             SetSource(m_trans_Prop.Calibration);
@@ -145,7 +145,7 @@ namespace App.Views
                     GPoint picked = new GPoint(GDataObject.CreationOptions.None);
                     if (TryReadPoint(OffsetBindings.PointsGroup, picked, null, ValueFormatter.ParseOptions.All))
                     {
-                        radius = (GDistance)((double)GeometryOps.Distance((IFullPointRecord)GetPoints()[0].Point(), (IFullPointRecord)picked) + (double)GetPoints()[0].ReferencePoint.GetCoordinateA());
+                        radius = (GDistance)((double)GeometryOps.Distance(GetPoints()[0].Point(), picked) + (double)GetPoints()[0].ReferencePoint.GetCoordinateA());
                         SetCellValue(OffsetBindings.PointsGroup, ColumnTags.OrthogonalRad, radius);
                         SetCellValue(OffsetBindings.PointsGroup, ColumnTags.OrthogonalPerp, perpendicular);
                     }

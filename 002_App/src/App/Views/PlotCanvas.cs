@@ -195,7 +195,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
     /// </summary>
     public void ZoomAt (int steps, double screenX, double screenY) {
         SetManualZoom (true);
-        double coeff    = System.Math.Pow (GetZoomStep (), (double) steps);
+        double coeff    = System.Math.Pow (GetZoomStep (), steps);
         // Scale must change before the centre shift, because the shift divides by the new Scale.
         // With step 2 and one step the centre moves by offset/newScale, which equals the cursor's
         // old offset/oldScale minus its new one.
@@ -401,14 +401,14 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         if (! MathUtil.IsWithinTolerance (maxEllipseSize, 0.0, 1e-08)) {
             targetSize = maxSize / 15.0;
             if (ellipseCount > 10) {
-                targetSize /= System.Math.Log10 ((double) ellipseCount);
+                targetSize /= System.Math.Log10 (ellipseCount);
             }
             ellipseScale = targetSize / maxEllipseSize;
         }
         if (! MathUtil.IsWithinTolerance (maxVectorLength, 0.0, 1e-08)) {
             targetSize = maxSize / 10.0;
             if (vectorCount > 10) {
-                targetSize /= System.Math.Log10 ((double) vectorCount);
+                targetSize /= System.Math.Log10 (vectorCount);
             }
             vectorScale = targetSize / maxVectorLength;
         }
@@ -816,7 +816,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         // The bearing runs from tip back to base. The two head strokes are this bearing ±0.349
         // rad, about ±20°. If the bearing is not defined, for example for a zero-length vector, no
         // head is drawn.
-        GAngle angle = GeometryOps.Bearing((IFullPointRecord)pt2, (IFullPointRecord)pt1, CalcOptions.Silent);
+        GAngle angle = GeometryOps.Bearing(pt2, pt1, CalcOptions.Silent);
         if (angle.anaz()) {
             double xx, yy;
             xx = System.Math.Sin ((double)(angle+(GAngle)0.3490658503988659))*deltaX*headScaleX;

@@ -119,7 +119,7 @@ namespace App.Views {
                 var point = new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None);
                 if (TryReadPoint(ElementKeys.pointGroupId, point, args, ValueFormatter.ParseOptions.Coordinates)) {
                     int index = GetSelectedRow(ElementKeys.pointListKey) - 1; if (index < 0 || index > distanceCheck.Rows.GetSize()) return;
-                    var distance = GeometryOps.Distance((IFullPointRecord)distanceCheck.Rows.GetRow(index).Point(), (IFullPointRecord)point);
+                    var distance = GeometryOps.Distance(distanceCheck.Rows.GetRow(index).Point(), point);
                     if (distance.IsReady())
                         SetMeasure(ElementKeys.pointGroupId, distance);
                 }

@@ -29,7 +29,7 @@ namespace App.Views
             {
                 return string.Empty;
             }
-            return formatter.Format((IKeyedItem)point.PntId(), ValueFormatter.FormatOptions.Standard) + "\t"
+            return formatter.Format(point.PntId(), ValueFormatter.FormatOptions.Standard) + "\t"
                 + point.GetCoordinateA().ToString() + "\t" + point.GetCoordinateB().ToString();
         }
     }

@@ -51,31 +51,31 @@ namespace App.Views
             // appear without rebinding.
             _pl1.SetItems(m_Arg.GetGroups());
             _pl1.SetDescriptor((ColumnDescriptor)LocalizedStrings5.GroupGridColumns());
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CompletePntId, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Custom1, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Z, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Distance, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, (string)null, -1, GridColumn.BindingMode.Default));
+            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CompletePntId, null, -1, GridColumn.BindingMode.Default));
+            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, null, -1, GridColumn.BindingMode.Default));
+            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, null, -1, GridColumn.BindingMode.Default));
+            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Z, null, -1, GridColumn.BindingMode.Default));
+            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
+            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
+            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
+            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.Default));
             this.AttachView(BindingKeys.PrimaryGridSlot, _pl1);
 
             _pl2 = new ItemCollectionView();
             // The point grid starts with an empty list and is refilled when a group is selected.
             _pl2.SetItems(new TopologyCheckTool.PointList());
             _pl2.SetDescriptor((ColumnDescriptor)LocalizedStrings5.PointGridColumns());
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Z, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Distance, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, (string)null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, (string)null, -1, GridColumn.BindingMode.Default));
+            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+            _pl2.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, null, -1, GridColumn.BindingMode.Default));
+            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, null, -1, GridColumn.BindingMode.Default));
+            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Z, null, -1, GridColumn.BindingMode.Default));
+            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
+            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
+            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
+            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.Default));
             this.AttachView(BindingKeys.SecondaryGridSlot, _pl2);
 
             this.SetMeasure(BindingKeys.DistanceSlot, NmPoint.Dist, new GDistance(AppHost.GetUserSettings().GetDistanceCheckSettings().HorizontalTolerance));
@@ -269,7 +269,7 @@ namespace App.Views
         {
             // Optional and Silent: an empty or unreadable field leaves the combo as it is and
             // shows no error.
-            var dis = this.ReadDistance(BindingKeys.DistanceGroupSlot, NmPoint.Dist, (BuildNode)null, ValueFormatter.ParseOptions.Optional | ValueFormatter.ParseOptions.Silent);
+            var dis = this.ReadDistance(BindingKeys.DistanceGroupSlot, NmPoint.Dist, null, ValueFormatter.ParseOptions.Optional | ValueFormatter.ParseOptions.Silent);
             if (dis.IsReady())
             {
                 // Exact double comparison: a preset is reselected only when the entered limit
@@ -549,7 +549,7 @@ namespace App.Views
 
             // The separator is read as plain text and stored back from the tool, so the saved
             // value is the one the tool accepted.
-            m_Arg.SetNameSeparator(GetText(BindingKeys.SeparatorBinding, ValueFormatter.ParseOptions.AsText, (BuildNode)null));
+            m_Arg.SetNameSeparator(GetText(BindingKeys.SeparatorBinding, ValueFormatter.ParseOptions.AsText, null));
 
             AppHost.GetUserSettings().GetDistanceCheckSettings().NameSeparator = m_Arg.GetNameSeparator();
 

@@ -22,13 +22,13 @@ namespace App.Views {
             pointList.SetItems(traverse.Layout.Points);
             pointList.SetEditable(true);
             pointList.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText231());
-            pointList.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
             AttachView(PointEditorKeys.PointListColumn, pointList);
             detailList.SetItems(traverse.Results);
             detailList.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText248());
-            detailList.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
-            detailList.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
-            detailList.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, (string)null, -1, GridColumn.BindingMode.Default));
+            detailList.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+            detailList.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+            detailList.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.Default));
             AttachView(PointEditorKeys.DetailsColumn, detailList);
         }
         public override string GetDisplayName() {
@@ -52,7 +52,7 @@ namespace App.Views {
             return true;
         }
         internal void UpdateEditValue() {
-            traverse.SetFilter(GetText(PointEditorKeys.ValueEditTarget, ValueFormatter.ParseOptions.Default, (BuildNode)null));
+            traverse.SetFilter(GetText(PointEditorKeys.ValueEditTarget, ValueFormatter.ParseOptions.Default, null));
         }
         internal override bool ValidateAndRefresh(BuildNode args) {
             UpdateEditValue();
@@ -101,11 +101,11 @@ namespace App.Views {
                     Traverse.TraversePoint newRow = new Traverse.TraversePoint();
                     newRow.SetPoint(new Zalsatra.Core.BaseTypes.GPoint(Zalsatra.Core.BaseTypes.GDataObject.CreationOptions.None));
                     Zalsatra.Core.BaseTypes.GPntId pointId;
-                    if (!TryGetFullPointId(PointEditorKeys.PointInputColumn, out pointId, (BuildNode)null, ValueFormatter.ParseOptions.Default)) {
+                    if (!TryGetFullPointId(PointEditorKeys.PointInputColumn, out pointId, null, ValueFormatter.ParseOptions.Default)) {
                         return;
                     }
                     newRow.Point().SetPntId(pointId);
-                    newRow.SignalHeight = ReadDistance(PointEditorKeys.PointInputColumn, ControlId.SignalHeight, (BuildNode)null, ValueFormatter.ParseOptions.Default);
+                    newRow.SignalHeight = ReadDistance(PointEditorKeys.PointInputColumn, ControlId.SignalHeight, null, ValueFormatter.ParseOptions.Default);
                     newRow.Point().SetPntCode(new Zalsatra.Core.BaseTypes.GPntCode(GetText(PointEditorKeys.PointInputColumn, ControlId.Code, ValueFormatter.ParseOptions.Default, null)));
                     if (!ReadMeasurement(newRow.Backsight, PointEditorKeys.FirstCoordColumn, ComponentBase.ValidationOption.None, ValueFormatter.ParseOptions.Default, null)) {
                         return;

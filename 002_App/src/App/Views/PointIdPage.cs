@@ -19,7 +19,7 @@ namespace App.Views
 		{
 			SetRunner(adjustment);
 
-			if (initialId != (IKeyedItem)null)
+			if (initialId != null)
 			{
 				SetPrefixAndNum(PointIdBindings.PointIdBinding, initialId);
 			}
@@ -57,7 +57,7 @@ namespace App.Views
 		internal override bool ValidatePointId(BuildNode node)
 		{
 			if (!TryGetPointId(PointIdBindings.PointIdBinding,
-				out pointId, (BuildNode)null, ValueFormatter.ParseOptions.All))
+				out pointId, null, ValueFormatter.ParseOptions.All))
 			{
 				return false;
 			}

@@ -198,7 +198,7 @@ namespace App.Views
                     }
                     // Distance from the selected entry to the point just typed in; it is shown
                     // only when the result is ready.
-                    distance = GeometryOps.Distance((IFullPointRecord)fitter.entries.GetEntry(index).Point(), (IFullPointRecord)point);
+                    distance = GeometryOps.Distance(fitter.entries.GetEntry(index).Point(), point);
                     if (distance.IsReady())
                     {
                         SetMeasure(ControlStates.NormalState, distance);
@@ -388,7 +388,7 @@ namespace App.Views
                     GDataSource source = session.GetLayers().GetSettings().GetModel() as GDataSource;
                     if (source != null)
                     {
-                        string sourceName = fitter.GetReference().GetTranslator().Format((IFileLocator)source);
+                        string sourceName = fitter.GetReference().GetTranslator().Format(source);
                         SetFieldValue(ControlStates.NormalEditBox, sourceName);
                     }
                 }

@@ -49,11 +49,11 @@ namespace App.Views
             // Columns are added in display order: enabled check box, point number, X, Y, distance.
             table.SetItems(PointEntries());
             table.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText045());
-            table.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
-            table.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
-            table.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, (string)null, -1, GridColumn.BindingMode.Default));
-            table.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, (string)null, -1, GridColumn.BindingMode.Default));
-            table.GetColumns().Add(new GridColumn(ColumnKind.Distance, (string)null, -1, GridColumn.BindingMode.Default));
+            table.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+            table.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+            table.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
+            table.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
+            table.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
             AttachView(ElementKeys.PointsSource, table);
             
             AttachHotspot(new DragDropInfo(ElementKeys.PointsSource, BindingMode.List));
@@ -188,7 +188,7 @@ namespace App.Views
 
                     // The measure shows the distance from the highlighted reference point to the
                     // position under the cursor, and it is only set once the distance is ready.
-                    GDistance distance = GeometryOps.Distance((IFullPointRecord)data.entries.GetEntry(row).Point(), (IFullPointRecord)point);
+                    GDistance distance = GeometryOps.Distance(data.entries.GetEntry(row).Point(), point);
                     if (distance.IsReady())
                     {
                         SetMeasure(ElementKeys.PointsSource, distance);

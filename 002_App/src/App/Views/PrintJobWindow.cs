@@ -36,13 +36,13 @@ namespace App.Views
         // The packed value holds Major in the bits above the low byte and Minor in the low byte,
         // so 0x0203 (515) gives Major 2 and Minor 3.
         this.GetJobSettings().SetMajor(packed >> 8);
-        this.GetJobSettings().SetMinor(packed & (int) byte.MaxValue);
+        this.GetJobSettings().SetMinor(packed & byte.MaxValue);
         this.GetJobSettings().SetCount(count);
       }
       this.GetJobSettings().SetSession(session);
       this.ShowInTaskbar = true;
-      this.SetText(PrintJobWindow.StatusMap.CurrentStatus, string.Format(CacheDecoder.LookupString(1405739243), (object) GlobalState.Instance.Major, (object) GlobalState.Instance.Minor));
-      this.SetText(PrintJobWindow.StatusMap.PageCountStatus, string.Format(CacheDecoder.LookupString(1405739243), (object) this.GetJobSettings().GetMajor(), (object) this.GetJobSettings().GetMinor()));
+      this.SetText(PrintJobWindow.StatusMap.CurrentStatus, string.Format(CacheDecoder.LookupString(1405739243), GlobalState.Instance.Major, GlobalState.Instance.Minor));
+      this.SetText(PrintJobWindow.StatusMap.PageCountStatus, string.Format(CacheDecoder.LookupString(1405739243), this.GetJobSettings().GetMajor(), this.GetJobSettings().GetMinor()));
       this.SetText(PrintJobWindow.StatusMap.CountStatus, this.GetJobSettings().GetCount().ToString());
     }
 
@@ -62,8 +62,8 @@ namespace App.Views
     /// </summary>
     public override bool OnShowing(int index)
     {
-      this.SetText(PrintJobWindow.StatusMap.CurrentStatus, string.Format(CacheDecoder.LookupString(1405739243), (object) GlobalState.Instance.Major, (object) GlobalState.Instance.Minor));
-      this.SetText(PrintJobWindow.StatusMap.PageCountStatus, string.Format(CacheDecoder.LookupString(1405739243), (object) (GlobalState.Instance.Major - 1), (object) 0));
+      this.SetText(PrintJobWindow.StatusMap.CurrentStatus, string.Format(CacheDecoder.LookupString(1405739243), GlobalState.Instance.Major, GlobalState.Instance.Minor));
+      this.SetText(PrintJobWindow.StatusMap.PageCountStatus, string.Format(CacheDecoder.LookupString(1405739243), GlobalState.Instance.Major - 1, 0));
       this.SetText(PrintJobWindow.StatusMap.CountStatus, CacheDecoder.LookupString(1405723280));
       this.SetText(PrintJobWindow.StatusMap.NameInput, CacheDecoder.LookupString(1405724260));
       this.EnableControl(PrintJobWindow.StatusMap.OkButton);
@@ -115,7 +115,7 @@ namespace App.Views
 
     internal override bool TryApplySettings(BuildNode args)
     {
-      this.SetInputName(this.GetText(PrintJobWindow.StatusMap.NameInput, ValueFormatter.ParseOptions.All, (BuildNode) null));
+      this.SetInputName(this.GetText(PrintJobWindow.StatusMap.NameInput, ValueFormatter.ParseOptions.All, null));
       return true;
     }
 
@@ -127,7 +127,7 @@ namespace App.Views
     {
       if (string.IsNullOrWhiteSpace(this.GetInputName()))
       {
-        AppHost.ShowErrorMessage(LogLevel3.Error, MessageResources2.NameRequired(), (string) null, (Exception) null, MessageOptions.None);
+        AppHost.ShowErrorMessage(LogLevel3.Error, MessageResources2.NameRequired(), null, null, MessageOptions.None);
         return ResultCode.Invalid;
       }
       ValueSet fileNameFilterValue = PrinterHelper.ParseFeatureKey(this.GetInputName());
@@ -135,7 +135,7 @@ namespace App.Views
       // is present, so such names always pass.
       if (fileNameFilterValue != null && this.GetJobSettings().GetSession() != null && this.GetJobSettings().GetSession().GetProcessor() != null && this.GetJobSettings().GetSession().GetProcessor().Search(fileNameFilterValue, SearchMode.None))
       {
-        AppHost.ShowErrorMessage(LogLevel3.Info, MessageResources2.NameExists(), (string) null, (Exception) null, MessageOptions.None);
+        AppHost.ShowErrorMessage(LogLevel3.Info, MessageResources2.NameExists(), null, null, MessageOptions.None);
         return ResultCode.Handled;
       }
       return ResultCode.Continue;

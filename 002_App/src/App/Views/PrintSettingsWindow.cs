@@ -109,7 +109,7 @@ namespace App.Views
         // printer twice.
         this.ClearItems(PrintSettingsWindow.BindingMap.PrinterNameItem);
         foreach (string installedPrinter in PrinterSettings.InstalledPrinters)
-          this.AddItem(PrintSettingsWindow.BindingMap.PrinterNameItem, (object) installedPrinter);
+          this.AddItem(PrintSettingsWindow.BindingMap.PrinterNameItem, installedPrinter);
         // Runs after the list is filled, so a stored printer name that is no longer installed
         // matches no entry.
         this.SelectItem(PrintSettingsWindow.BindingMap.PrinterNameItem, options.PrinterName);

@@ -26,8 +26,8 @@ namespace App.Views
             // The list shows the cached settings files in the list panel of the markup.
             _FileList = new ItemCollectionView();
             // Custom1 and Custom2 show the name and folder of each file (ReportOptions.ReadValue).
-            _FileList.GetColumns().Add(new GridColumn(ColumnKind.Custom1, (string)null, -1, GridColumn.BindingMode.None));
-            _FileList.GetColumns().Add(new GridColumn(ColumnKind.Custom2, (string)null, -1, GridColumn.BindingMode.Fill));
+            _FileList.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.None));
+            _FileList.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Fill));
             FileListPanel.SetColumns(_FileList);
             _FileList.AttachPanel(FileListPanel);
             RefreshList(null);

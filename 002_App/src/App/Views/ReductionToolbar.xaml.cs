@@ -267,7 +267,7 @@ namespace App.Views
         {
             // Skips notifications this toolbar published itself, which would otherwise overwrite
             // text being edited.
-            if (sender == (object)this)
+            if (sender == this)
             {
                 return;
             }
@@ -309,7 +309,7 @@ namespace App.Views
                 PathComboBox.Items.Add(tmp.GetDisplayName());
                 // Selects the entry matching the current settings path; if none matches, no entry
                 // is selected.
-                if ((GPathCommonBase)tmp.GetPath() == (GPathCommonBase)SettingsManager.GetSettingsPath())
+                if (tmp.GetPath() == SettingsManager.GetSettingsPath())
                 {
                     PathComboBox.SelectedIndex = i;
                 }

@@ -37,9 +37,9 @@ namespace App.Views
 
             // The column order matters. The check box comes first, and Custom1 and Custom2 map to
             // time and title in ReportEntry.ReadValue.
-            _gridView.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.None));
-            _gridView.GetColumns().Add(new GridColumn(ColumnKind.Custom1, (string)null, -1, GridColumn.BindingMode.None));
-            _gridView.GetColumns().Add(new GridColumn(ColumnKind.Custom2, (string)null, -1, GridColumn.BindingMode.None));
+            _gridView.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.None));
+            _gridView.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.None));
+            _gridView.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.None));
             // Column index 2 is the title column, which takes the remaining width.
             _gridView.GetColumns()[2].SetMode(GridColumn.BindingMode.Fill);
 
@@ -84,7 +84,7 @@ namespace App.Views
         /// </summary>
         public ReportManagerPage(TextElement struc) : this()
         {
-            SelectItem((IStatusSource)struc);
+            SelectItem(struc);
         }
 
         public override string GetTitleKey()
@@ -152,7 +152,7 @@ namespace App.Views
             for (int i = 0; i < _gridView.GetItemCount(); i++)
             {
                 // References are compared, not values.
-                if ((object)(_gridView[i] as ReportEntry).GetSource() == (object)l)
+                if ((_gridView[i] as ReportEntry).GetSource() == l)
                 {
                     ReportView.SetSelectedIndex(i);
 

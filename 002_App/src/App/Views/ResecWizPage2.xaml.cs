@@ -100,7 +100,7 @@ namespace App.Views
       if (mainWindow is not null)
       {
         BuildNode noc = new BuildNode(EventKind.DataChanged, s);
-        (mainWindow as PageBase)?.RaiseEvent(noc);
+        mainWindow?.RaiseEvent(noc);
       }
       // Orientation is reset only for an active point set. This runs even when no host window was
       // found, in which case a null window is passed.
@@ -131,7 +131,7 @@ namespace App.Views
       ControlGroup group = DialogProperties.GetDialogGroup(this);
       BuildNode node = new BuildNode(EventKind.ViewRefresh, GetCurrentPointSet());
       node.SetSource(new ControlBinding(group, DialogProperties.GetDialogDataType(this)));
-      (mainWindow as PageBase)?.RaiseEvent(node);
+      mainWindow?.RaiseEvent(node);
     }
 
     /// <summary>

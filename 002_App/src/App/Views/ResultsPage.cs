@@ -31,7 +31,7 @@ namespace App.Views
 			this.itemView.GetColumns().Add(new GridColumn(ColumnKind.Custom6, GridColumn.BindingMode.Remark));
 
 			
-			this.itemView.GetColumns().Add(new GridColumn(ColumnKind.Button_ShowDetail, (string)null, -1, GridColumn.BindingMode.None));			
+			this.itemView.GetColumns().Add(new GridColumn(ColumnKind.Button_ShowDetail, null, -1, GridColumn.BindingMode.None));			
 			
 			this.itemView.SetItems(this.rows);			
 		}

@@ -9,7 +9,7 @@ namespace App.Views {
             // SearchBox exists only after InitializeComponent, so the style lookup below must
             // follow it.
             this.InitializeComponent();
-            ((System.Windows.FrameworkElement)(this.SearchBox)).Style = StyleProvider.TryFindStyle(this, CacheDecoder.LookupString(1405758059));
+            this.SearchBox.Style = StyleProvider.TryFindStyle(this, CacheDecoder.LookupString(1405758059));
         }
     }
 }

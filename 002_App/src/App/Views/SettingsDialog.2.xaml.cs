@@ -95,7 +95,7 @@ namespace App.Views
         /// </summary>
         private bool SaveFileDetails()
         {
-            string name = GetText(ControlIds.PageGroup601Edit1, ParseOptions.Default, (BuildNode)null);
+            string name = GetText(ControlIds.PageGroup601Edit1, ParseOptions.Default, null);
             if (!string.IsNullOrEmpty(name))
             {
                 // Any parse or store error makes the method return false and leaves the form
@@ -211,8 +211,8 @@ namespace App.Views
                 // Strict parsing plus CheckRange limits the value to 0..50. For example, 60 or
                 // non-numeric text throws into the catch below and the method returns false.
                 options.LimitValue = GetFormatter().CheckRange(ReadInt(ControlIds.PageGroup703Edit1, ParseOptions.Strict), 0, 50);
-                options.FirstText = GetText(ControlIds.PageGroup703Edit2, ParseOptions.Default, (BuildNode)null);
-                options.SecondText = GetText(ControlIds.PageGroup703Edit3, ParseOptions.Default, (BuildNode)null);
+                options.FirstText = GetText(ControlIds.PageGroup703Edit2, ParseOptions.Default, null);
+                options.SecondText = GetText(ControlIds.PageGroup703Edit3, ParseOptions.Default, null);
             }
             catch { return false; }
 
@@ -516,7 +516,7 @@ namespace App.Views
         /// </summary>
         private bool SaveLayout()
         {
-            string name = GetText(ControlIds.PageGroup901Edit1, ParseOptions.Default, (BuildNode)null);
+            string name = GetText(ControlIds.PageGroup901Edit1, ParseOptions.Default, null);
             if (!string.IsNullOrEmpty(name))
             {
                 RecordFormatter formatter = new RecordFormatter();
@@ -530,7 +530,7 @@ namespace App.Views
                     return true;
                 }
 
-                formatter.SetFormatBody(GetText(ControlIds.PageGroup902Edit1, ParseOptions.Default, (BuildNode)null));
+                formatter.SetFormatBody(GetText(ControlIds.PageGroup902Edit1, ParseOptions.Default, null));
                 formatter.SetFixedFlag(IsChecked(ControlIds.PageGroup902Control1));
                 formatter.SetZeroFlag(IsChecked(ControlIds.PageGroup902Control2));
                 formatter.SetReverseFlag(IsChecked(ControlIds.PageGroup902Control3));
@@ -682,7 +682,7 @@ namespace App.Views
         /// </summary>
         private bool SaveReport()
         {
-            string name = GetText(ControlIds.PageGroup1001Edit1, ParseOptions.Default, (BuildNode)null);
+            string name = GetText(ControlIds.PageGroup1001Edit1, ParseOptions.Default, null);
             if (!string.IsNullOrEmpty(name))
             {
                 RecordFormatter formatter = new RecordFormatter();
@@ -694,7 +694,7 @@ namespace App.Views
                     return true;
                 }
 
-                formatter.SetFormatBody(GetText(ControlIds.PageGroup1002Edit1, ParseOptions.Default, (BuildNode)null));
+                formatter.SetFormatBody(GetText(ControlIds.PageGroup1002Edit1, ParseOptions.Default, null));
                 formatter.SetZeroFlag(IsChecked(ControlIds.PageGroup1002Control2));
                 LabelStorage.SaveLabel(formatter, RecordFormatter.FormatHost.Report);
                 RefreshReportList();

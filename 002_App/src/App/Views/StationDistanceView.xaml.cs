@@ -158,9 +158,9 @@ namespace App.Views
 			ViewerCommands.AddPoint(step.input.pointB, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Auto);
 			ViewerCommands.AddPoint(step.output.point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
 
-			ViewerCommands.AddLine((IFullPointRecord)step.input.pointA, (IFullPointRecord)step.input.pointB, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Auto);
-			ViewerCommands.AddLine((IFullPointRecord)step.input.pointA, (IFullPointRecord)step.output.point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
-			ViewerCommands.AddLine((IFullPointRecord)step.input.pointB, (IFullPointRecord)step.output.point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddLine(step.input.pointA, step.input.pointB, ViewerCommands.LabelAlignment.Normal, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddLine(step.input.pointA, step.output.point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
+			ViewerCommands.AddLine(step.input.pointB, step.output.point, ViewerCommands.LabelAlignment.Highlighted, ViewerCommands.LabelPlacement.Auto);
 
 			ViewerCommands.EndSelection();
         }

@@ -98,16 +98,16 @@ namespace App.Views
       StationAdjustment.FromCursor(query.GetResults()[0], binding, this.controller.GetContext2().GetAdjustment(), CalcOptions.None);
       // First throws if the station has no observation to point 5004; this step assumes that
       // target is present.
-      this.controller.GetContext2().GetAdjustment().Observations.Where<MeasureErrorState>((Func<MeasureErrorState, bool>) (y => y.GetMeasData().GetTarget().GetPointId().GetNumber().GetValue() == 5004)).First<MeasureErrorState>().TextVisible = false;
+      this.controller.GetContext2().GetAdjustment().Observations.Where<MeasureErrorState>(y => y.GetMeasData().GetTarget().GetPointId().GetNumber().GetValue() == 5004).First<MeasureErrorState>().TextVisible = false;
       // Likewise needs an observation to point 29, or First throws.
-      this.controller.GetContext2().GetAdjustment().Observations.Where<MeasureErrorState>((Func<MeasureErrorState, bool>) (y => y.GetMeasData().GetTarget().GetPointId().GetNumber().GetValue() == 29)).First<MeasureErrorState>().GraphVisible = false;
+      this.controller.GetContext2().GetAdjustment().Observations.Where<MeasureErrorState>(y => y.GetMeasData().GetTarget().GetPointId().GetNumber().GetValue() == 29).First<MeasureErrorState>().GraphVisible = false;
       this.SetPointRecord(ElementKeys.PointGroup, this.controller.GetContext2().GetAdjustment().GetStation());
       // Copy the instrument height loaded from the station into the signal height field of the
       // point group.
       this.SetFieldValue(new ControlBinding(ElementKeys.PointGroup, FieldId.SignalHeight), this.controller.GetContext2().GetAdjustment().GetInstrumentHeight());
       // Returns true after refreshing the view; failures surface as exceptions from the lookups
       // above.
-      this.UpdateView((CommandArgs) null);
+      this.UpdateView(null);
       return true;
     }
 
@@ -175,7 +175,7 @@ namespace App.Views
     internal override bool OnMeasurementChecked(IPointData data, ColumnSlot slot, SessionState state, RowSelectedArgs args = null)
     {
       if (data is GMeasData)
-        this.UpdateView((CommandArgs) null);
+        this.UpdateView(null);
       return true;
     }
 
@@ -184,7 +184,7 @@ namespace App.Views
       if (args.GetKey() == CommandId.Click)
       {
         if (args.GetSource() == ElementKeys.PanelControl)
-          this.UpdateView((CommandArgs) null);
+          this.UpdateView(null);
         if (args.GetSource() == ElementKeys.ApplyButton)
         {
           // Stop if the station point is not valid, so the solver never runs without a station id
@@ -200,12 +200,12 @@ namespace App.Views
       // Any value change or mode selection change refreshes the view, so results follow the
       // inputs.
       if (args.GetKey() == CommandId.ValueChanged)
-        this.UpdateView((CommandArgs) null);
+        this.UpdateView(null);
       if (args.GetKey() == CommandId.SelectionChanged && args.GetSource() == ElementKeys.TransformModeControl)
-        this.UpdateView((CommandArgs) null);
+        this.UpdateView(null);
       if (args.GetKey() != CommandId.Refresh)
         return;
-      this.UpdateView((CommandArgs) null);
+      this.UpdateView(null);
     }
 
     internal bool TryApplyPoint(CommandArgs args)
@@ -216,7 +216,7 @@ namespace App.Views
         return false;
       this.controller.GetContext2().GetAdjustment().GetStation().SetPntId(pointId);
       GHeight height;
-      this.TryReadHeight(ElementKeys.PointGroup, FieldId.SignalHeight, out height, (CommandArgs) null, ValueFormatter.ParseOptions.Required);
+      this.TryReadHeight(ElementKeys.PointGroup, FieldId.SignalHeight, out height, null, ValueFormatter.ParseOptions.Required);
       this.controller.GetContext2().GetAdjustment().SetInstrumentHeight(height);
       return true;
     }
@@ -298,7 +298,7 @@ namespace App.Views
     public override void ApplySettings(CommandArgs2 args)
     {
       this.controller.ApplyMessage(args);
-      this.UpdateView((CommandArgs) null);
+      this.UpdateView(null);
     }
 
     internal override ResultCode GetHitTestMode(CommandArgs args)

@@ -191,7 +191,7 @@ namespace App.Views
         {
             if (l.GetKey() == EventKind.COMPUTE)
             {
-                tool.SetReference(new PointRecorder((IDocumentHost)tool));
+                tool.SetReference(new PointRecorder(tool));
                 tool.InitializeView();
                 ViewerCommands.BeginSelection();
                 if (tool.Sides.First.GetIsComputed())
@@ -204,7 +204,7 @@ namespace App.Views
                 }
                 if (tool.Sides.First.HasStation() && tool.Sides.Second.HasStation())
                 {
-                    ViewerCommands.AddLine((IFullPointRecord)tool.Sides.First.GetStation(), (IFullPointRecord)tool.Sides.Second.GetStation(), ViewerCommands.LabelAlignment.DISPLAY_AFTER_NEW_LABEL, ViewerCommands.LabelPlacement.AUTOMATIC);
+                    ViewerCommands.AddLine(tool.Sides.First.GetStation(), tool.Sides.Second.GetStation(), ViewerCommands.LabelAlignment.DISPLAY_AFTER_NEW_LABEL, ViewerCommands.LabelPlacement.AUTOMATIC);
                 }
                 ViewerCommands.EndSelection();
             }
@@ -246,8 +246,8 @@ namespace App.Views
             foreach (PointRecord5 m in tool.Output.GetEntries())
             {
                 ViewerCommands.AddPoint(m.Point(), ViewerCommands.LabelAlignment.LINE_THROUGH_POINT, ViewerCommands.LabelPlacement.AUTOMATIC);
-                ViewerCommands.AddLine((IFullPointRecord)tool.Sides.First.GetStation(), (IFullPointRecord)m.Point(), ViewerCommands.LabelAlignment.LINE_THROUGH_POINT, ViewerCommands.LabelPlacement.MANUAL);
-                ViewerCommands.AddLine((IFullPointRecord)tool.Sides.Second.GetStation(), (IFullPointRecord)m.Point(), ViewerCommands.LabelAlignment.LINE_THROUGH_POINT, ViewerCommands.LabelPlacement.MANUAL);
+                ViewerCommands.AddLine(tool.Sides.First.GetStation(), m.Point(), ViewerCommands.LabelAlignment.LINE_THROUGH_POINT, ViewerCommands.LabelPlacement.MANUAL);
+                ViewerCommands.AddLine(tool.Sides.Second.GetStation(), m.Point(), ViewerCommands.LabelAlignment.LINE_THROUGH_POINT, ViewerCommands.LabelPlacement.MANUAL);
             }
             ViewerCommands.EndSelection();
         }

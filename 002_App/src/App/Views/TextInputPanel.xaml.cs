@@ -11,7 +11,7 @@ namespace App.Views
       this.InitializeComponent();
       // The style is found from this control's resources, so it applies once the component is
       // built.
-      this.InputBox.Style = StyleResolver.FindStyle((FrameworkElement) this, ResourceLookup.LookupString(1405758147));
+      this.InputBox.Style = StyleResolver.FindStyle(this, ResourceLookup.LookupString(1405758147));
     }
   }
 }

@@ -22,7 +22,7 @@ namespace App.Views
             for (int i = 0; i < links.Links().GetCount(); i++)
             {
                 StationCalculator.AngleLink link = links.Links().GetLinkAt(i);
-                rows.Items.Add(formatter.Format((IKeyedItem)link.FirstMeas().PntId(), ValueFormatter.FormatOptions.Full)
+                rows.Items.Add(formatter.Format(link.FirstMeas().PntId(), ValueFormatter.FormatOptions.Full)
                     + " " + formatter.Format(link.FirstMeas().GetHzAngle())
                     + " " + formatter.Format(link.SecondMeas().GetHzAngle())
                     + " " + formatter.Format(link.AngleError()));

@@ -56,11 +56,11 @@ namespace App.Views
 			// Column order here fixes the on-screen order; the sort handler maps each kind back to
 			// its comparer.
 			grid.SetDescriptor((ColumnDescriptor)LocalizedStrings4.LocalizedText282());
-			grid.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, (string)null, -1, GridColumn.BindingMode.Default));
-			grid.GetColumns().Add(new GridColumn(ColumnKind.PntId, (string)null, -1, GridColumn.BindingMode.Default));
-			grid.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, (string)null, -1, GridColumn.BindingMode.Default));
-			grid.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, (string)null, -1, GridColumn.BindingMode.Default));
-			grid.GetColumns().Add(new GridColumn(ColumnKind.DistanceError, (string)null, -1, GridColumn.BindingMode.Default));
+			grid.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+			grid.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+			grid.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, null, -1, GridColumn.BindingMode.Default));
+			grid.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, null, -1, GridColumn.BindingMode.Default));
+			grid.GetColumns().Add(new GridColumn(ColumnKind.DistanceError, null, -1, GridColumn.BindingMode.Default));
 			AttachView(ControlIds.MainGroup, grid);
 			BindSource(ControlIds.CoordsSourceA, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
 			BindSource(ControlIds.CoordsSourceB, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);

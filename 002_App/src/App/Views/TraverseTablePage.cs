@@ -236,7 +236,7 @@ namespace App.Views
 
 		private void FillPointHeader(ValueFormatter formatter, RowIndex row, PointMeasurementState point)
 		{
-			diagram.SetLabel(pointColumn, row, formatter.Format((IKeyedItem)point.GetPointId(), ValueFormatter.FormatOptions.Standard));
+			diagram.SetLabel(pointColumn, row, formatter.Format(point.GetPointId(), ValueFormatter.FormatOptions.Standard));
 			diagram.SetStyle(pointColumn, row, AlignmentFlags.Center);
 			diagram.SetCellStyle(pointColumn, row, CellStyle3.Emphasis);
 			diagram.RemoveSpan(new CellRange2(pointColumn, row, pointColumn, row + 1));
@@ -345,7 +345,7 @@ namespace App.Views
 
 			foreach (StationGroup station in collection.GetGroups())
 			{
-				control.SetLabel(stationColumn, row, formatter.Format((IKeyedItem)station.GetStationId(), ValueFormatter.FormatOptions.Standard));
+				control.SetLabel(stationColumn, row, formatter.Format(station.GetStationId(), ValueFormatter.FormatOptions.Standard));
 				control.SetCellStyle(stationColumn, row, CellStyle3.Emphasis);
 				control.SetStyle(stationColumn, row, AlignmentFlags.Center);
 

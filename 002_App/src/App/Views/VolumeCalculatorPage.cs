@@ -261,7 +261,7 @@ namespace App.Views {
 
         internal override bool OnPointClicked(IPointData l, ControlGroup m, SessionState r) {
             Zalsatra.Core.BaseTypes.GPoint l2 = l as Zalsatra.Core.BaseTypes.GPoint;
-            if ((object)l2 == null) {
+            if (l2 == null) {
                 return false;
             }
             if (m == ControlKeys.PointPanel) {

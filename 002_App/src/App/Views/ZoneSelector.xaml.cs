@@ -68,9 +68,9 @@ namespace App.Views
 
         internal override bool SaveSettings(CommandArgs args)
         {
-            GetDetails().operatorName = GetText(DetailFieldKeys.OperatorName, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            GetDetails().operatorCode = GetText(DetailFieldKeys.OperatorCode, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
-            GetDetails().operatorNote = GetText(DetailFieldKeys.OperatorNote, ValueFormatter.ParseOptions.Default, (CommandArgs)null);
+            GetDetails().operatorName = GetText(DetailFieldKeys.OperatorName, ValueFormatter.ParseOptions.Default, null);
+            GetDetails().operatorCode = GetText(DetailFieldKeys.OperatorCode, ValueFormatter.ParseOptions.Default, null);
+            GetDetails().operatorNote = GetText(DetailFieldKeys.OperatorNote, ValueFormatter.ParseOptions.Default, null);
             return true;
         }
 

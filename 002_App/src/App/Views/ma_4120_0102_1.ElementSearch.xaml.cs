@@ -815,8 +815,8 @@ namespace App.Views
 			var dialog = new FileOpenTool(global::DialogBase.DialogKind.Unknown);
 			dialog.SetInitialDirectory(gHtmlLegendDir);
 			if (!dialog.ShowOpenDialog(filters))
-				return (GDbId) (string) null;
-			var id = _mProject.ResolveDatabaseId(dialog.GetFileName(), (GDbId) (string) null);
+				return (GDbId)null;
+			var id = _mProject.ResolveDatabaseId(dialog.GetFileName(), (GDbId)null);
 			if (!string.IsNullOrWhiteSpace((string) id))
 				SetCurrentRecordId((string) id);
 			ReloadRecords();
@@ -917,7 +917,7 @@ namespace App.Views
 				if (string.IsNullOrWhiteSpace(key))
 				{
 					var id = CreateRecord(values);
-					if (id != (GDbId) (string) null)
+					if (id != (GDbId)null)
 					{
 						key = id.ToString();
 						saved = InitializeRecord(id);
@@ -1135,7 +1135,7 @@ namespace App.Views
 					var index = Definition.IndexOf(Definition.GetKeyName());
 					if (index >= 0) return (GDbId) Values.GetItems()[index].GetText();
 				}
-				return (GDbId) (string) null;
+				return (GDbId)null;
 			}
 
 			public bool IsExternal()

@@ -17,7 +17,7 @@ namespace Zalsatra.Core.BaseTypes
 
         public GNumPrefix(long prefix)
         {
-            value = prefix < 0 ? (ulong?)null : (ulong)prefix;
+            value = prefix < 0 ? null : (ulong)prefix;
         }
 
         public GNumPrefix(ulong prefix)

@@ -52,7 +52,7 @@ namespace Zalsatra.Core.BaseTypes
         {
             if (!_isSet)
             {
-                Logger.Log(CacheDecoder.LookupString(1405707922), (object)this, null, Logger.LogOptions.None);
+                Logger.Log(CacheDecoder.LookupString(1405707922), this, null, Logger.LogOptions.None);
             }
             return _value;
         }

@@ -128,7 +128,7 @@ namespace Zalsatra.Core.BaseTypes
         public int CompareTo(object obj)
         {
             GPntCode other = obj as GPntCode;
-            if ((object)other == null)
+            if (other == null)
             {
                 return 1;
             }
@@ -138,7 +138,7 @@ namespace Zalsatra.Core.BaseTypes
         public override bool Equals(object obj)
         {
             GPntCode other = obj as GPntCode;
-            if ((object)other == null)
+            if (other == null)
             {
                 return false;
             }

@@ -93,7 +93,7 @@ namespace Zalsatra.Core.BaseTypes
         /// <summary>
         /// Copy constructor
         /// </summary>
-        public GPoint(GPoint gpnt) : base((GDataObject)gpnt)
+        public GPoint(GPoint gpnt) : base(gpnt)
         {
             // Zone and cadastre numbers are value types, so assigning them here leaves the copy
             // independent of the source.
@@ -120,7 +120,7 @@ namespace Zalsatra.Core.BaseTypes
         /// <summary>
         /// Constructor from MeasData object
         /// </summary>
-        public GPoint(GMeasData gmeas) : base((GDataObject)gmeas)
+        public GPoint(GMeasData gmeas) : base(gmeas)
         { }
 
         #endregion
@@ -586,7 +586,7 @@ namespace Zalsatra.Core.BaseTypes
         /// </summary>
         public void SetGeographicPosition(bool yes)
         {
-            SetAttribute(DataObjectAttributes.GeographicPosition, (bool?)yes);
+            SetAttribute(DataObjectAttributes.GeographicPosition, yes);
         }
 
         public bool IsFixed()
@@ -787,7 +787,7 @@ namespace Zalsatra.Core.BaseTypes
             if (index >= 0 && index < GeometryCount)
                 return index;
 
-            Logger.Log("bad index " + index.ToString(), (object)this, null, Logger.LogOptions.None);
+            Logger.Log("bad index " + index.ToString(), this, null, Logger.LogOptions.None);
             return 0;  // suppose primary
         }
 
@@ -849,7 +849,7 @@ namespace Zalsatra.Core.BaseTypes
             if (index == PrimaryIndex) return this.GetPrimaryGeometry();
             if (index == SecondaryIndex) return this.GetSecondaryGeometry();
             if (index == GeographicIndex) return this.GetGeographicGeometry();
-            Logger.Log("bad index " + index.ToString(), (object)this, null, Logger.LogOptions.None);
+            Logger.Log("bad index " + index.ToString(), this, null, Logger.LogOptions.None);
             // Reached only if the index constants disagree, since ValidateGeometryIndex has
             // already clamped the index.
             return new GPntGeometry(GPntGeometry.CreationFlags.Empty);
@@ -872,7 +872,7 @@ namespace Zalsatra.Core.BaseTypes
             else if (which == GeographicIndex) 
                 _geographicGeometry = gg;
             else
-                Logger.Log("bad index " + which.ToString(), (object)this, null, Logger.LogOptions.None);
+                Logger.Log("bad index " + which.ToString(), this, null, Logger.LogOptions.None);
         }
 
         /// <summary>
@@ -934,7 +934,7 @@ namespace Zalsatra.Core.BaseTypes
             }
 
             // Two null arguments give false, not true.
-            return gPnt1.PntId().Equals((object)gPnt2.PntId());
+            return gPnt1.PntId().Equals(gPnt2.PntId());
         }
         /// <summary>
         /// Check if points have the same active geometry
@@ -1057,7 +1057,7 @@ namespace Zalsatra.Core.BaseTypes
         {
             if (index < 0 || index >= ExtendedInfoCount)
             {
-                Logger.Log("Bad index", (object)this, null, Logger.LogOptions.None);
+                Logger.Log("Bad index", this, null, Logger.LogOptions.None);
                 // Out-of-range indexes and missing info both return the default value, so callers
                 // cannot tell the two cases apart.
                 return default(GPntExtendedInfo);
@@ -1074,7 +1074,7 @@ namespace Zalsatra.Core.BaseTypes
         {
             if (index < 0 || index >= ExtendedInfoCount)
             {
-                Logger.Log("Bad index", (object)this, null, Logger.LogOptions.None);
+                Logger.Log("Bad index", this, null, Logger.LogOptions.None);
                 return;
             }
             // Storage is created on the first write only.
@@ -1122,7 +1122,7 @@ namespace Zalsatra.Core.BaseTypes
                 Logger.Log("unset comparision info", o, null, Logger.LogOptions.None);
                 return 0;
             }
-            return GetComparer().Compare((object)this, o);
+            return GetComparer().Compare(this, o);
         }
 
         #endregion

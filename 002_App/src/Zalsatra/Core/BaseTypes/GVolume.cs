@@ -46,7 +46,7 @@ namespace Zalsatra.Core.BaseTypes
         {
             // An unset volume only trips the assert; the stored value (0 for default) is still
             // returned.
-            Logger.Assert(value.HasValue(), "invalid volume", (object)value);
+            Logger.Assert(value.HasValue(), "invalid volume", value);
             return value._value;
         }
         #endregion

@@ -33,7 +33,7 @@ namespace Zalsatra.Core.BaseTypes
             // Negative input is logged and stored as 0, meaning no zone number.
             if(value < 0)
             {
-                Logger.Log("Value can't be negative: ", (object)value, null, Logger.LogOptions.None); 
+                Logger.Log("Value can't be negative: ", value, null, Logger.LogOptions.None); 
                 return new GZoneNumber(0); 
             }
 

@@ -309,7 +309,7 @@ namespace Zalsatra.Core.Data
                     return 0;
                 }
 
-                return CompareObjects((IFullPointRecord)pt1, (IFullPointRecord)pt2);
+                return CompareObjects(pt1, pt2);
             }
 
             GPntId text1 = leftOperand as GPntId;
@@ -323,7 +323,7 @@ namespace Zalsatra.Core.Data
                     return 0;
                 }
 
-                return CompareObjects((IKeyedItem)text1, (IKeyedItem)text2);
+                return CompareObjects(text1, text2);
             }
 
             Logger.Log("Failed to analyze a text from the text list.");

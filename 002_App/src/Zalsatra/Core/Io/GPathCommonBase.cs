@@ -243,7 +243,7 @@ namespace Zalsatra.Core.Io
             if ((object)o1 == null || (object)o2 == null)
                 return false;
 
-            return o1.Equals((object)o2);
+            return o1.Equals(o2);
         }
 
         public static bool operator !=(GPathCommonBase o1, GPathCommonBase o2)

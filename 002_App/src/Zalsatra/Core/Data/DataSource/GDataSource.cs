@@ -3046,7 +3046,7 @@ namespace Zalsatra.Core.Data.DataSource
 								// publish, so views see the new contents before they are told
 								// about the added item.
 								System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => EventBus.Raise(NotificationKind.DataObjectAdded, _item)));
-								System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => _source.RefreshItems((GDataObject)_item)));
+								System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => _source.RefreshItems(_item)));
 							}
 						}
 					}));

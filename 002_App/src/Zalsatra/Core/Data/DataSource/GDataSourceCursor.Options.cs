@@ -36,7 +36,7 @@ namespace Zalsatra.Core.Data.DataSource
         /// An unpositioned cursor over the source, optionally through an index.
         /// </summary>
         public GDataSourceCursor(GDataSource source, CursorTypes type, DataSourceIndex index)
-            : this((IFileLocator)source, type == CursorTypes.FullCursor ? eOptions.eOptions_includeDeactivated : eOptions.eOptions_none, index)
+            : this(source, type == CursorTypes.FullCursor ? eOptions.eOptions_includeDeactivated : eOptions.eOptions_none, index)
         {
         }
 

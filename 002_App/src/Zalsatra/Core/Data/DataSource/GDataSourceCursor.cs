@@ -86,7 +86,7 @@ namespace Zalsatra.Core.Data.DataSource
         }
 
         public GDataSourceCursor(GDataSource source, CursorIndex index, DataSourceIndex? input = null, GDataSourceCursor.eOptions option = 0)
-            : this((IFileLocator)source, option, null)
+            : this(source, option, null)
         {
             // The index given here replaces whatever the chained constructor set. A null input
             // leaves the cursor with no index, even for an external source.
@@ -237,7 +237,7 @@ namespace Zalsatra.Core.Data.DataSource
             //  and have the same index.
             //
             GDataSourceCursor? cursor = obj as GDataSourceCursor;
-            if (cursor == (GDataSourceCursor?)null)
+            if (cursor == null)
             {
                 return false;
             }
@@ -258,7 +258,7 @@ namespace Zalsatra.Core.Data.DataSource
             }
             // Data sources are compared by reference, so cursors over two distinct stores are
             // never equal. Search flags and the index object are not compared.
-            if ((object)lhs.GetDataSource() != (object)rhs.GetDataSource())
+            if (lhs.GetDataSource() != rhs.GetDataSource())
             {
                 return false;
             }
@@ -526,7 +526,7 @@ namespace Zalsatra.Core.Data.DataSource
                 Logger.Log("E_ASSERT");
                 return false;
             }
-            return (index.IsValid() && index.GetIndex() < (int)GetCount());
+            return (index.IsValid() && index.GetIndex() < GetCount());
         }
         private bool isValidStorageIndex(StorageIndex index)
         {

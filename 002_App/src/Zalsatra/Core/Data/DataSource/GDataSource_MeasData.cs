@@ -63,7 +63,7 @@ namespace Zalsatra.Core.Data.DataSource
 				Logger.Log(CacheDecoder.LookupString(1405695918), this, null, Logger.LogOptions.None);
 				return false;
 			}
-			this.items[(int)l.GetStorageIndex().GetValue()].SetStorageEngineId(m);
+			this.items[l.GetStorageIndex().GetValue()].SetStorageEngineId(m);
 			return true;
 		}
 		/// <summary>
@@ -74,9 +74,9 @@ namespace Zalsatra.Core.Data.DataSource
 		{
 			if (!m.IsValid())
 			{
-				m = new StorageIndex((int)this.items.Count());
+				m = new StorageIndex(this.items.Count());
 			}
-			this.items.Insert((int)m.GetValue(), l);
+			this.items.Insert(m.GetValue(), l);
 			if (l.IsSelected)
 			{
 				int num = this.GetSelectionCount();
@@ -123,9 +123,9 @@ namespace Zalsatra.Core.Data.DataSource
 				// index 5.
 				if (!r.IsValid())
 				{
-					r = new StorageIndex((int)this.items.Count());
+					r = new StorageIndex(this.items.Count());
 				}
-				this.items.Insert((int)r.GetValue(), gMeasData);
+				this.items.Insert(r.GetValue(), gMeasData);
 				gMeasData.SetStorageLocation(r);
 				base.GetOwner().Record(PointChangeKind.MeasInsert, null, gMeasData);
 				// Renumbering runs after the insert, so the items behind the insert point pick up
@@ -149,7 +149,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				if (!m.IsValid())
 				{
-					m = new StorageIndex((int)this.items.Count());
+					m = new StorageIndex(this.items.Count());
 				}
 				StorageIndex storageIndex = m;
 				// Objects are inserted one after another starting at m, so the batch keeps its
@@ -158,7 +158,7 @@ namespace Zalsatra.Core.Data.DataSource
 				foreach (GDataObject current2 in l)
 				{
 					GMeasData gMeasData = current2 as GMeasData;
-					this.items.Insert((int)storageIndex.GetValue(), gMeasData);
+					this.items.Insert(storageIndex.GetValue(), gMeasData);
 					gMeasData.SetStorageLocation(storageIndex);
 					base.GetOwner().Record(PointChangeKind.MeasInsert, gMeasData, gMeasData);
 					storageIndex = storageIndex.Next();
@@ -179,8 +179,8 @@ namespace Zalsatra.Core.Data.DataSource
 			if (this.Store(l, m, GDataSource.StoreOptions.None))
 			{
 				int count = this.items.Count;
-				this.items.Insert((int)count, gMeasData);
-				gMeasData.SetStorageLocation(new StorageIndex((int)count));
+				this.items.Insert(count, gMeasData);
+				gMeasData.SetStorageLocation(new StorageIndex(count));
 				base.GetOwner().Record(PointChangeKind.MeasInsert, gMeasData, gMeasData);
 				this.RenumberAll();
 				EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
@@ -195,7 +195,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return DataObjectAttributes.None;
 			}
-			return this.items[(int)l.GetValue()].GetAttributes();
+			return this.items[l.GetValue()].GetAttributes();
 		}
 		protected override bool SetAttributes(StorageIndex l, DataObjectAttributes m, bool r = true)
 		{
@@ -203,7 +203,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return false;
 			}
-			GMeasData gMeasData = this.items[(int)l.GetValue()];
+			GMeasData gMeasData = this.items[l.GetValue()];
 			// True adds the flags in m and false removes them. An invalid index returns false and
 			// changes nothing.
 			if (r)
@@ -222,7 +222,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return DataObjectTemporaryAttributes.None;
 			}
-			return this.items[(int)l.GetValue()].TemporaryAttributes();
+			return this.items[l.GetValue()].TemporaryAttributes();
 		}
 		protected override bool SetTemporaryAttributes(StorageIndex l, DataObjectTemporaryAttributes m, bool r = true)
 		{
@@ -230,7 +230,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return false;
 			}
-			GMeasData gMeasData = this.items[(int)l.GetValue()];
+			GMeasData gMeasData = this.items[l.GetValue()];
 			if (r)
 			{
 				gMeasData.SetTemporaryAttributes(gMeasData.TemporaryAttributes() | m);
@@ -279,12 +279,12 @@ namespace Zalsatra.Core.Data.DataSource
 				Logger.Log(CacheDecoder.LookupString(1405695959), base.GetContentsType(), null, Logger.LogOptions.None);
 				return false;
 			}
-			if (this.items[(int)l.GetValue()].IsSelected)
+			if (this.items[l.GetValue()].IsSelected)
 			{
 				int num = this.GetSelectionCount();
 				this.SetSelectionCount(num - 1);
 			}
-			this.items.RemoveAt((int)l.GetValue());
+			this.items.RemoveAt(l.GetValue());
 			return true;
 		}
 		/// <summary>
@@ -317,7 +317,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return null;
 			}
-			GMeasData gMeasData = this.items[(int)l.GetValue()].GetTypedItem();
+			GMeasData gMeasData = this.items[l.GetValue()].GetTypedItem();
 			gMeasData.SetGeometry(this);
 			gMeasData.SetStorageLocation(l);
 			return gMeasData;
@@ -332,7 +332,7 @@ namespace Zalsatra.Core.Data.DataSource
 			GMeasData gMeasData = (l as GMeasData).GetTypedItem();
 			gMeasData.SetGeometry(this);
 			gMeasData.SetStorageLocation(m);
-			this.items[(int)m.GetValue()] = gMeasData;
+			this.items[m.GetValue()] = gMeasData;
 			return true;
 		}
 		public bool IsValidIndex(StorageIndex l)
@@ -355,7 +355,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				return null;
 			}
-			return this.items[(int)l.GetValue()].PntId();
+			return this.items[l.GetValue()].PntId();
 		}
 		protected override bool UpdateCore(GDataObject l, IPointData m, IScope r, GDataSource.StoreOptions t = GDataSource.StoreOptions.None)
 		{
@@ -370,14 +370,14 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				this.StoreChecked(gMeasData, r, t);
 			}
-			this.items[(int)gMeasData.GetStorageIndex().GetValue()] = gMeasData.GetTypedItem();
+			this.items[gMeasData.GetStorageIndex().GetValue()] = gMeasData.GetTypedItem();
 			return true;
 		}
 		public override void SetValueCore(StorageIndex l, long m)
 		{
 			// Adds m to the engine id of every item from index l to the end. For example, with l
 			// at 3 and m at 2, item 3's id of 10 becomes 12.
-			for (int i = (int)l.GetValue(); i < this.CountItems(DataScope.All); i++)
+			for (int i = l.GetValue(); i < this.CountItems(DataScope.All); i++)
 			{
 				GMeasData gMeasData = this.items[i];
 				gMeasData.SetStorageEngineId((GStorageEngineId)((long)gMeasData.GetEngineId() + m));
@@ -611,7 +611,7 @@ namespace Zalsatra.Core.Data.DataSource
 					scope.Dispose();
 				}
 			}
-			if (gPntId != (IKeyedItem)null)
+			if (gPntId != null)
 			{
 				IScope scope2 = gDataSourceCursor.GetDataSource().BeginTransaction(null);
 				try

@@ -245,7 +245,7 @@ namespace Zalsatra.Core.Data.Index
             {
                 return comparer.Compare(leftRecord, rightRecord);
             }
-            return comparer.Compare((IKeyedItem)left.PntId(), (IKeyedItem)right.PntId());
+            return comparer.Compare(left.PntId(), right.PntId());
         }
     }
 }
