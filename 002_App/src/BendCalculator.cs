@@ -169,7 +169,7 @@ class BendCalculator: DrawingElement
 
         // The bearing difference is normalized before the side test; a difference above pi means
         // the bend turns the other way.
-        GAngle d = (a1 - a3).anbb();
+        GAngle d = (a1 - a3).Normalize();
 
         int s = 1;
 

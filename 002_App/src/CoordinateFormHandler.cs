@@ -310,7 +310,7 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 
 			// This replaces any latitude set from the decimal B field above, because the
 			// degree-minute-second parts are applied later.
-			point.GetGeographicGeometry().setLatitude((double)GAngle.anbf(latitude));
+			point.GetGeographicGeometry().setLatitude((double)GAngle.FromDegrees(latitude));
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LD) || GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LM) || GetFormatter().IsFieldFilled(FormCardField.FORMCRD_LS))
@@ -333,7 +333,7 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 			}
 
 			// Likewise replaces any longitude set from the decimal L field above.
-			point.GetGeographicGeometry().setLongitude((double)GAngle.anbf(longitude));
+			point.GetGeographicGeometry().setLongitude((double)GAngle.FromDegrees(longitude));
 		}
 
 		if (GetFormatter().IsFieldFilled(FormCardField.FORMCRD_PREC1))

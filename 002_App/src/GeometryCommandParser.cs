@@ -627,7 +627,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 						for (int j = i + 1; j < station.GetObservationCount(); j++)
 						{
 							GAngle angle = GeometryOps.AngleBetweenLines(station.GetStation(), station.Observations[i].Point(), station.GetStation(), station.Observations[j].Point());
-							if (angle.anaz() && (double)angle > (double)maxAngle)
+							if (angle.IsSet() && (double)angle > (double)maxAngle)
 								maxAngle = angle;
 						}
 					}
@@ -1279,7 +1279,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 				return false;
 			double rotation = Math.Atan2(offsetDifference, (double)length);
 			bearing += (GAngle)rotation;
-			bearing = bearing.anbb();
+			bearing = bearing.Normalize();
 			GMeasData measData = new GMeasData();
 			measData.angj(length);
 			measData.angd((GAngle)0d);

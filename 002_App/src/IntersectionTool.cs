@@ -86,7 +86,7 @@ internal sealed partial class IntersectionTool : DrawingElement
 			return false;
 		}
 
-		if (!this.Sides.FirstAngle.anaz() || !this.Sides.SecondAngle.anaz())
+		if (!this.Sides.FirstAngle.IsSet() || !this.Sides.SecondAngle.IsSet())
 		{
 			if (!this.ShouldRender(l))
 			{

@@ -149,7 +149,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 					{
 						GMeasData measurement=observation.GetMeasData().GetTypedItem();
 						if(GetMode()==PolarMode.FreeStation)
-							measurement.angd((measurement.angc()+context.pointList.GetOrientation()).anbb());
+							measurement.angd((measurement.angc()+context.pointList.GetOrientation()).Normalize());
 						measurement.angj(AppHost.GetMeasurementConverter().ToStoredDistance(measurement.angi()));
 						WriteMeasurement(observation.Point(),measurement,GetFlags2());
 					}
@@ -221,7 +221,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 		if(!distance.IsSignificant())
 			return false;
 		GAngle bearing=GeometryOps.Bearing(context.pointList.GetStation(), point, CalcOptions.None);
-		if(!bearing.anaz())
+		if(!bearing.IsSet())
 			return false;
 		measurement.angj(AppHost.GetMeasurementConverter().ToStoredDistance(distance));
 		// Height values are added only when the station height (station Z plus instrument height)
@@ -260,7 +260,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 				// The direction reading is the bearing reduced by the station orientation, so
 				// Target mode needs an oriented station.
 				GAngle direction=bearing-context.pointList.GetOrientation();
-				measurement.angd(direction.anbb()); //na hodnotu v interval <0,2*PI)
+				measurement.angd(direction.Normalize()); //na hodnotu v interval <0,2*PI)
 				if(CalcTaskChecks.CheckNotPassed(CheckBack(point,measurement)))
 				{
 					SetPhase(CalcResult.CheckFailed);
@@ -377,7 +377,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 						measurement.ango(result.angn());
 					else
 						measurement.ClearHeightDifference();
-					if(result.angf().anaz())
+					if(result.angf().IsSet())
 						measurement.angg(result.angf());
 					else
 						measurement.ClearZenith();
@@ -388,7 +388,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 							// The orientation is added first and the result is then wrapped into
 							// <0,2*PI) as a separate step.
 							measurement.angd(measurement.angc()+context.pointList.GetOrientation());
-							measurement.angd(measurement.angc().anbb());
+							measurement.angd(measurement.angc().Normalize());
 							break;
 						}
 						case PolarMode.TargetFixed:

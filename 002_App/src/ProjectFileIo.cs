@@ -141,7 +141,7 @@ internal static class ProjectFileIo
 			}
 		}
 
-		if (!gangleat_Result.GetAngleA().anaz())
+		if (!gangleat_Result.GetAngleA().IsSet())
 			return null;
 
 		return gangleat_Result;

@@ -1124,7 +1124,7 @@ public sealed partial class RecordFormatter
 			GAngle lat = new GAngle((double)geo.GetCoordinateD());
 			GetFields()[FormCardField.FORMCRD_B].SetNumeric((double)lat);
 			double deg, min, sec;
-			lat.anbd(out deg, out min, out sec);
+			lat.ToDms(out deg, out min, out sec);
 			GetFields()[FormCardField.FORMCRD_BD].SetNumeric(deg);
 			GetFields()[FormCardField.FORMCRD_BM].SetNumeric(min);
 			GetFields()[FormCardField.FORMCRD_BS].SetNumeric(sec);
@@ -1134,7 +1134,7 @@ public sealed partial class RecordFormatter
 			GAngle lon = new GAngle((double)geo.GetCoordinateE());
 			GetFields()[FormCardField.FORMCRD_L].SetNumeric((double)lon);
 			double deg, min, sec;
-			lon.anbd(out deg, out min, out sec);
+			lon.ToDms(out deg, out min, out sec);
 			GetFields()[FormCardField.FORMCRD_LD].SetNumeric(deg);
 			GetFields()[FormCardField.FORMCRD_LM].SetNumeric(min);
 			GetFields()[FormCardField.FORMCRD_LS].SetNumeric(sec);

@@ -250,7 +250,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			{
 				// Residual = estimate − orientation, normalised and then shifted into (−π, π].
 				// This keeps a small negative residual from showing as nearly 2π.
-				observation.SetBearing((observation.GetBearing() - this.GetOrientation()).anbb());
+				observation.SetBearing((observation.GetBearing() - this.GetOrientation()).Normalize());
 				if ((double)observation.GetBearing() > Math.PI)
 				{
 					observation.SetBearing(observation.GetBearing() - (GAngle)(2 * Math.PI));
@@ -385,20 +385,20 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			if (observation.Point().IsFixed())
 			{
 				// Only fixed points take part in the orientation. Each one gives the grid bearing
-				// from the station minus the measured direction, normalised by anbb, as its
+				// from the station minus the measured direction, normalised by Normalize, as its
 				// orientation estimate.
 				GAngle bearing = GeometryOps.Bearing(this.GetStation(), observation.Point(), CalcOptions.Quiet | CalcOptions.FullCircle);
 				GDistance distance = GeometryOps.Distance(this.GetStation(), observation.Point());
 				// One fixed point without a usable bearing or distance aborts the whole
 				// computation instead of being skipped.
-				if (!bearing.anaz() || !distance.IsReady())
+				if (!bearing.IsSet() || !distance.IsReady())
 				{
 					this.isComputed = false;
 					return false;
 				}
 				angle = bearing;
 				angle -= observation.GetMeasData().angc();
-				angle = angle.anbb();
+				angle = angle.Normalize();
 				observation.SetAngleError(angle);
 				if (observation.GetMeasData().angi().IsReady())
 				{
@@ -457,7 +457,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		// near π.
 		GAngle spread = maxAngle - minAngle;
 		bool wrapsAround;
-		if ((double)spread.anbb() > Math.PI)
+		if ((double)spread.Normalize() > Math.PI)
 		{
 			wrapsAround = true;
 		}
@@ -505,7 +505,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		// 1 and 3 give 0.010/4 = 0.0025 rad, which is then normalised.
 		weightedSum /= weightTotal;
 		this.SetOrientation((GAngle)weightedSum);
-		this.SetOrientation(this.GetOrientation().anbb());
+		this.SetOrientation(this.GetOrientation().Normalize());
 		// The maxima restart at 0 after the mean is set, because ComputeResiduals only ever raises
 		// them.
 		this.SetMaxAngleResidual((GAngle)0d);
@@ -716,7 +716,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				{
 					this.GetReference().SetValue(ReportColumn.HzAngle, observation.GetMeasData().angc());
 					this.GetReference().SetValue(ReportColumn.Weight, observation.GetScale());
-					GAngle bearing = (observation.GetAngleError() + observation.GetMeasData().angc()).anbb();
+					GAngle bearing = (observation.GetAngleError() + observation.GetMeasData().angc()).Normalize();
 					this.GetReference().SetValue(ReportColumn.Bearing, bearing);
 					this.GetReference().SetValue(ReportColumn.HzCorr, observation.GetBearing());
 					this.GetReference().SetValue(ReportColumn.DistanceCorr, observation.GetDistanceError());

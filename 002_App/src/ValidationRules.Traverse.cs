@@ -145,7 +145,7 @@ public static partial class ValidationRules
 			rules.AddItem(orientationItem);
 		}
 		// The misclosure items appear only when the adjustment provides those values.
-		if(adjust.rwe.anaz())
+		if(adjust.rwe.IsSet())
 		{
 			PointObject angular = new PointObject(DimensionKind.Warning, ItemId.AngularMisclosure);
 			angular.SetDataType(DataType.Angle);

@@ -570,7 +570,7 @@ public static partial class ValidationRules
 			return false;
 		}
 		var shorterDistance = (GDistance)Math.Min((double)firstDistance, (double)secondDistance);
-		angle = (secondBearing - firstBearing).anbb();
+		angle = (secondBearing - firstBearing).Normalize();
 		// The angle is folded into 0..pi, so both orders of the two points give the same angle.
 		if((double)angle > 3.141592653589793)
 		{
@@ -632,7 +632,7 @@ public static partial class ValidationRules
 			return false;
 		}
 		// Unlike the intersection check, the angle here is not folded into 0..pi.
-		angle = (secondBearing - firstBearing).anbc();
+		angle = (secondBearing - firstBearing).NormalizeSigned();
 		String heading = ErrorMessages2.GetMessage24();
 		if(ReportsEnabled(options))
 		{
@@ -680,17 +680,17 @@ public static partial class ValidationRules
 					if(station.Observations[j].AllVisible)
 					{
 						var firstBearing = GeometryOps.Bearing(station.GetStation(), station.Observations[i].Point(), CalcOptions.Silent);
-						if(!firstBearing.anaz())
+						if(!firstBearing.IsSet())
 						{
 							// A single failed bearing stops the whole check with false.
 							return false;
 						}
 						var secondBearing = GeometryOps.Bearing(station.GetStation(), station.Observations[j].Point(), CalcOptions.Silent);
-						if(!secondBearing.anaz())
+						if(!secondBearing.IsSet())
 						{
 							return false;
 						}
-						angle = (secondBearing - firstBearing).anbb();
+						angle = (secondBearing - firstBearing).Normalize();
 						if((double)angle > 3.141592653589793)
 						{
 							angle = (GAngle)6.283185307179586 - angle;
@@ -703,7 +703,7 @@ public static partial class ValidationRules
 						{
 							reduced = (GAngle)3.141592653589793 - reduced;
 						}
-						if(!largest.anaz() || (double)reduced > (double)largest)
+						if(!largest.IsSet() || (double)reduced > (double)largest)
 						{
 							largest = reduced;
 							largestAngle = angle;

@@ -817,7 +817,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         // rad, about ±20°. If the bearing is not defined, for example for a zero-length vector, no
         // head is drawn.
         GAngle angle = GeometryOps.Bearing(pt2, pt1, CalcOptions.Silent);
-        if (angle.anaz()) {
+        if (angle.IsSet()) {
             double xx, yy;
             xx = System.Math.Sin ((double)(angle+(GAngle)0.3490658503988659))*deltaX*headScaleX;
             yy = System.Math.Cos ((double)(angle+(GAngle)0.3490658503988659))*deltaX*headScaleY;

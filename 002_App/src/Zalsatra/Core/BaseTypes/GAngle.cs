@@ -171,6 +171,7 @@ namespace Zalsatra.Core.BaseTypes
             return gon / 200d * Math.PI;
         }
 
+        /// <summary>An angle from a value in decimal degrees (geographic latitude, longitude).</summary>
         public static GAngle FromDegrees(double degrees)
         {
             return degrees / 180d * Math.PI;
@@ -334,25 +335,14 @@ namespace Zalsatra.Core.BaseTypes
         public bool HasValue() { return IsSet(); }
         public bool IsValid() { return IsSet(); }
         public bool IsReady() { return IsSet(); }
-        public bool anaz() { return IsSet(); }
 
         /// <summary>The angle brought to [0, 2π).</summary>
         public GAngle Normalized() { return Normalize(this); }
-        public GAngle anbb() { return Normalize(this); }
 
         /// <summary>The angle brought to (-π, π].</summary>
         public GAngle SignedValue() { return NormalizeSigned(); }
-        public GAngle anbc() { return NormalizeSigned(); }
-
-        public bool anbd(out double degrees, out double minutes, out double seconds)
-        {
-            return ToDms(out degrees, out minutes, out seconds);
-        }
 
         /// <summary>An angle from a value packed as D.MMSS.</summary>
         public static GAngle FromDms(double dms) { return FromUnit(dms, AngleUnit.Dms); }
-
-        /// <summary>An angle from a value in decimal degrees (geographic latitude, longitude).</summary>
-        public static GAngle anbf(double degrees) { return FromDegrees(degrees); }
     }
 }
