@@ -499,8 +499,8 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 
 	private void WriteMeasurement(IFullPointRecord point, GMeasData measData, GDistance reverseDistance)
 	{
-		GetReference().SetValue(Column.OrthoRad, measData.anhc());
-		GetReference().SetValue(Column.OrthoPerp, measData.anhf());
+		GetReference().SetValue(Column.OrthoRad, measData.GetOrthogonalRad());
+		GetReference().SetValue(Column.OrthoPerp, measData.GetOrthogonalPerp());
 		GetReference().SetValue(Column.OrthoRadReverse, reverseDistance);
 		measData.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
 		GetReference().WritePointData(point);
@@ -557,8 +557,8 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 		GPoint projected = Calibration.TransformPoint(point, CalcOptions.orthoNav);
 		// Local coordinates are divided by the line scale factor from the instrument settings
 		// before they are stored as measured values.
-		measData.anhd((GDistance)((double)projected.GetCoordinateA() / AppHost.GetUserSettings().GetLineOptions().GetScaleFactor()));
-		measData.anhg((GDistance)((double)projected.GetCoordinateB() / AppHost.GetUserSettings().GetLineOptions().GetScaleFactor()));
+		measData.SetOrthogonalRad((GDistance)((double)projected.GetCoordinateA() / AppHost.GetUserSettings().GetLineOptions().GetScaleFactor()));
+		measData.SetOrthogonalPerp((GDistance)((double)projected.GetCoordinateB() / AppHost.GetUserSettings().GetLineOptions().GetScaleFactor()));
 
 		// The reverse distance is measured back from the end point: with a baseline of 50 and a
 		// projected abscissa of 20 it is 30, before scale division.
@@ -646,8 +646,8 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			AppHost.GetMeasurementConverter().ApplyMeasurementData(station, points.startPoint);
 			station.AddAttribute(DataObjectAttributes.Station);
 			station.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
-			station.anhd(new GDistance((double)Calibration.points[0].Point().GetCoordinateA()));
-			station.anhg(new GDistance((double)Calibration.points[0].Point().GetCoordinateB()));
+			station.SetOrthogonalRad(new GDistance((double)Calibration.points[0].Point().GetCoordinateA()));
+			station.SetOrthogonalPerp(new GDistance((double)Calibration.points[0].Point().GetCoordinateB()));
 			// If the station or orientation record cannot be added, the run stops before any point
 			// is written.
 			if (!this.GetTargetDataSource().AddObject(station, null, default(GDataSource.SourceKind), null))
@@ -659,8 +659,8 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			AppHost.GetMeasurementConverter().ApplyMeasurementData(orientation, points.endPoint);
 			orientation.AddAttribute(DataObjectAttributes.Orientation);
 			orientation.AddAttribute(DataObjectAttributes.ScaleNotCorrected);
-			orientation.anhd(new GDistance((double)Calibration.points[1].Point().GetCoordinateA()));
-			orientation.anhg(new GDistance((double)Calibration.points[1].Point().GetCoordinateB()));
+			orientation.SetOrthogonalRad(new GDistance((double)Calibration.points[1].Point().GetCoordinateA()));
+			orientation.SetOrthogonalPerp(new GDistance((double)Calibration.points[1].Point().GetCoordinateB()));
 			if (!this.GetTargetDataSource().AddObject(orientation, null, default(GDataSource.SourceKind), null))
 			{
 				return false;

@@ -67,17 +67,17 @@ public static class DataObjectExporter
         // This key is the same one WriteCommon wrote for the type; the measurement writes its type
         // again under it.
         parser.SetPair(CacheDecoder.LookupString(1405699504), measurement.IsPntTypeFlagged() ? formatter.Format(measurement.GetType()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405689153), measurement.ange() ? formatter.Format(measurement.angc()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405743995), measurement.angh() ? formatter.Format(measurement.angf()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405689153), measurement.HasHzAngle() ? formatter.Format(measurement.GetHzAngle()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405743995), measurement.HasZAngle() ? formatter.Format(measurement.GetZAngle()) : string.Empty);
         // This repeats the pair written two lines above, with the same key and value.
-        parser.SetPair(CacheDecoder.LookupString(1405689153), measurement.ange() ? formatter.Format(measurement.angc()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405699601), measurement.angk() ? formatter.Format(measurement.angi()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405703094), measurement.angp() ? formatter.Format(measurement.angn()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405689005), measurement.angs() ? formatter.Format(measurement.angq()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405740516), measurement.anhe() ? formatter.Format(measurement.anhc()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405740532), measurement.anhh() ? formatter.Format(measurement.anhf()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405743987), measurement.angv() ? formatter.Format(measurement.angt()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405743938), measurement.angy() ? formatter.Format(measurement.angw()) : string.Empty);
-        parser.SetPair(CacheDecoder.LookupString(1405743952), measurement.anhb() ? formatter.Format(measurement.angz()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405689153), measurement.HasHzAngle() ? formatter.Format(measurement.GetHzAngle()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405699601), measurement.HasDistance() ? formatter.Format(measurement.GetDistance()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405703094), measurement.HasHeightDifference() ? formatter.Format(measurement.GetHeightDifference()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405689005), measurement.HasTargetHeight() ? formatter.Format(measurement.GetTargetHeight()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405740516), measurement.HasOrthogonalRad() ? formatter.Format(measurement.GetOrthogonalRad()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405740532), measurement.HasOrthogonalPerp() ? formatter.Format(measurement.GetOrthogonalPerp()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405743987), measurement.HasLevellingBack() ? formatter.Format(measurement.GetLevellingBack()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405743938), measurement.HasLevellingForward() ? formatter.Format(measurement.GetLevellingForward()) : string.Empty);
+        parser.SetPair(CacheDecoder.LookupString(1405743952), measurement.HasLevellingSide() ? formatter.Format(measurement.GetLevellingSide()) : string.Empty);
     }
 }

@@ -191,7 +191,7 @@ public class FieldParserBase
         }
         // Helpers with a GMeasData argument write into the given record; the ToJob versions write
         // into the primary record's GetMeasData().
-        measData.angd(angle);
+        measData.SetHzAngle(angle);
         return true;
     }
     protected bool TryParseHzAngleToJob(string text, DocumentState state, ParseOptions options)
@@ -203,7 +203,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        state.GetSettings().GetPrimaryMeasData().GetMeasData().angd(angle);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().SetHzAngle(angle);
         return true;
     }
     protected bool TryParseZAngle(string text, GMeasData measData, DocumentState state, ParseOptions options)
@@ -215,7 +215,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        measData.angg(angle);
+        measData.SetZAngle(angle);
         return true;
     }
     protected bool TryParseZAngleToJob(string text, DocumentState state, ParseOptions options)
@@ -227,7 +227,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        state.GetSettings().GetPrimaryMeasData().GetMeasData().angg(angle);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().SetZAngle(angle);
         return true;
     }
     protected bool TryParseDistance(string text, GMeasData measData, DocumentState state, ParseOptions options)
@@ -239,7 +239,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        measData.angj(distance);
+        measData.SetDistance(distance);
         return true;
     }
     protected bool TryParseDistanceOut(string text, out GDistance distance, DocumentState state, ParseOptions options)
@@ -262,7 +262,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        state.GetSettings().GetPrimaryMeasData().GetMeasData().angj(distance);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().SetDistance(distance);
         return true;
     }
     protected bool TryParseHeightDifferenceOut(string text, out GHeight height, DocumentState state, ParseOptions options)
@@ -281,7 +281,7 @@ public class FieldParserBase
         // The height is stored even when parsing fails, so measData then receives whatever value
         // the parser wrote to the out parameter.
         bool result = TryParseHeightDifferenceOut(text, out GHeight height, state, options);
-        measData.ango(height);
+        measData.SetHeightDifference(height);
         return result;
     }
     protected bool TryParseHeightDifferenceToJob(string text, DocumentState state, ParseOptions options)
@@ -293,7 +293,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        state.GetSettings().GetPrimaryMeasData().GetMeasData().ango(height);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().SetHeightDifference(height);
         return true;
     }
     protected bool TryParseSignalHeight(string text, DocumentState state, ParseOptions options)
@@ -318,7 +318,7 @@ public class FieldParserBase
             SetFailedState(text, state, options);
             return false;
         }
-        state.GetSettings().GetPrimaryMeasData().GetMeasData().angr(height);
+        state.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(height);
         return true;
     }
     protected bool TryParseSignalHeightOut(string text, out GHeight height, DocumentState state, ParseOptions options)

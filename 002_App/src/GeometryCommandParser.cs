@@ -82,29 +82,29 @@ internal sealed class GeometryCommandParser : DrawingElement
 			return true;
 		// A reduction needs both a zenith and a slope distance. Without either one the measurement
 		// is left unchanged and false is returned.
-		if (!mp.angh() || !mp.angk())
+		if (!mp.HasZAngle() || !mp.HasDistance())
 			return false;
 		// A zenith past π (second telescope face) is folded back into the first face, so 2π−z is
 		// used. Only the sine is needed, and it is the same either way.
-		GAngle zenith = (double)mp.angf() < Math.PI ? mp.angf() : (GAngle)(2 * Math.PI) - mp.angf();
+		GAngle zenith = (double)mp.GetZAngle() < Math.PI ? mp.GetZAngle() : (GAngle)(2 * Math.PI) - mp.GetZAngle();
 		double a;
 		switch (ms)
 		{
 			case MeasureModes.MeasureMode.SlopeStandard:
 				// Horizontal distance = slope distance × sin(zenith). For example 100 m at a
 				// zenith of π/2 gives 100 m, and at π/3 it gives about 86.6 m.
-				mp.angj((GDistance)((double)mp.angi() * Math.Sin((double)zenith)));
+				mp.SetDistance((GDistance)((double)mp.GetDistance() * Math.Sin((double)zenith)));
 				return true;
 			case MeasureModes.MeasureMode.Dimess1:
 				// The two Dimess modes apply the inclination constant with opposite signs. They
 				// use sin² rather than sin, so 100 m at a corrected zenith of π/2 still gives 100
 				// m.
 				a = Math.Sin((double)(zenith - (GAngle)DimessInclination));
-				mp.angj((GDistance)((double)mp.angi() * MathUtil.Square(a)));
+				mp.SetDistance((GDistance)((double)mp.GetDistance() * MathUtil.Square(a)));
 				return true;
 			case MeasureModes.MeasureMode.Dimess2:
 				a = Math.Sin((double)(zenith + (GAngle)DimessInclination));
-				mp.angj((GDistance)((double)mp.angi() * MathUtil.Square(a)));
+				mp.SetDistance((GDistance)((double)mp.GetDistance() * MathUtil.Square(a)));
 				return true;
 			default:
 				return false;
@@ -522,17 +522,17 @@ internal sealed class GeometryCommandParser : DrawingElement
 		}
 		if (!inputFormatter.TryParseDistance(parameters.GetFields()[index], out GDistance distance, ValueFormatter.ParseOptions.AllowAll))
 			return ReportWrongSubFieldFormat(parameters.GetFields()[index]);
-		measData.angj(distance);
+		measData.SetDistance(distance);
 		index++;
 		if (!inputFormatter.TryParseAngle(parameters.GetFields()[index], out GAngle direction, ValueFormatter.ParseOptions.AllowAll))
 			return ReportWrongSubFieldFormat(parameters.GetFields()[index]);
-		measData.angd(direction);
+		measData.SetHzAngle(direction);
 		index++;
 		if (index < valueCount)
 		{
 			if (!inputFormatter.TryParseAngle(parameters.GetFields()[index], out GAngle zenith, ValueFormatter.ParseOptions.AllowAll))
 				return ReportWrongSubFieldFormat(parameters.GetFields()[index]);
-			measData.angg(zenith);
+			measData.SetZAngle(zenith);
 		}
 		ConvertMeasData(measData, condition);
 		// Extra distances are taken from the raw line after the marker and split again. Only the
@@ -554,11 +554,11 @@ internal sealed class GeometryCommandParser : DrawingElement
 				DistanceData distanceData = new DistanceData(firstExtra, secondExtra, default(GHeight?));
 				if (!GeometryValidator.WriteMeasurementReport(distanceData, measData, this, GetReference()))
 					return false;
-				if (distanceData.GetSideOffset().IsReady() && measData.angk())
+				if (distanceData.GetSideOffset().IsReady() && measData.HasDistance())
 				{
 					// Warns when the extra offset is more than half the measured distance or more
 					// than 30 m.
-					if (Math.Abs((double)distanceData.GetSideOffset()) > (double)measData.angi() * 0.5 || Math.Abs((double)distanceData.GetSideOffset()) > 30d)
+					if (Math.Abs((double)distanceData.GetSideOffset()) > (double)measData.GetDistance() * 0.5 || Math.Abs((double)distanceData.GetSideOffset()) > 30d)
 						GetReference().WriteRaw(Messages.Message126(), ActionMode.Warning);
 				}
 			}
@@ -614,7 +614,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 					int distanceCount = 0;
 					for (int i = 0; i < station.GetObservationCount(); i++)
 					{
-						if (station.Observations[i].GetMeasData().angk())
+						if (station.Observations[i].GetMeasData().HasDistance())
 							distanceCount++;
 					}
 					// Fewer than two distance observations leaves the free station weakly
@@ -1159,7 +1159,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 					return ReportWrongSubFieldFormat(parameters.GetFields()[1]);
 				MeasureErrorState observation = new MeasureErrorState();
 				observation.GetMeasData().SetPntId(pointId);
-				observation.GetMeasData().angd(direction);
+				observation.GetMeasData().SetHzAngle(direction);
 				if (!TryFindPoint(pointId, out GPoint knownPoint, selection))
 				{
 					PrintWarningOfUsedPos(pointId);
@@ -1281,8 +1281,8 @@ internal sealed class GeometryCommandParser : DrawingElement
 			bearing += (GAngle)rotation;
 			bearing = bearing.Normalize();
 			GMeasData measData = new GMeasData();
-			measData.angj(length);
-			measData.angd((GAngle)0d);
+			measData.SetDistance(length);
+			measData.SetHzAngle((GAngle)0d);
 			offsetEnd = PointCalculationCommand.ComputePoint(this, offsetStart, (GHeight)0d, bearing, measData, CalcOptions.Silent);
 			if (offsetEnd == null)
 				return false;

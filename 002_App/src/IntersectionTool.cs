@@ -161,8 +161,8 @@ internal sealed partial class IntersectionTool : DrawingElement
 					continue;
 				}
 
-				this.Sides.FirstAngle = pA.GetMeasData().angc();
-				this.Sides.SecondAngle = pB.GetMeasData().angc();
+				this.Sides.FirstAngle = pA.GetMeasData().GetHzAngle();
+				this.Sides.SecondAngle = pB.GetMeasData().GetHzAngle();
 				this.Result.Point = new GPoint(0);
 
 				// Each matched pair reuses FirstAngle, SecondAngle and Result.Point, so the point is

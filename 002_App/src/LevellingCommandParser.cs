@@ -113,7 +113,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Hi, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().GetMeasData().angu(Hi);
+                state.GetPrimaryMeasData().GetMeasData().SetLevellingBack(Hi);
             }
             else if (name == CacheDecoder.LookupString(1405647116))
             {
@@ -121,7 +121,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Fs, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().GetMeasData().angx(Fs);
+                state.GetPrimaryMeasData().GetMeasData().SetLevellingForward(Fs);
             }
             else if (name == CacheDecoder.LookupString(1405647109))
             {
@@ -129,7 +129,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Bs, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().GetMeasData().anha(Bs);
+                state.GetPrimaryMeasData().GetMeasData().SetLevellingSide(Bs);
             }
             else if (name == CacheDecoder.LookupString(1405707051) || name == CacheDecoder.LookupString(1405645505))
             {
@@ -193,7 +193,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Hi, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().GetMeasData().angu(Hi);
+                state.GetPrimaryMeasData().GetMeasData().SetLevellingBack(Hi);
             }
             // Separate ifs, not else-if, so one name could match more than one keyword and apply
             // each.
@@ -203,7 +203,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Fs, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().GetMeasData().angx(Fs);
+                state.GetPrimaryMeasData().GetMeasData().SetLevellingForward(Fs);
             }
             if (StringExtensions.EqualsIgnoreCase(name, CacheDecoder.LookupString(1405647109)))
             {
@@ -211,7 +211,7 @@ public sealed class LevellingCommandParser : FieldParserBase, IRepository
                 if (!TryParseHeightDifferenceOut(value, out Bs, ammg, ValueFormatter.ParseOptions.Measurement))
                     return MeasurementImporter2.ImportStatus.InvalidValue;
 
-                state.GetPrimaryMeasData().GetMeasData().anha(Bs);
+                state.GetPrimaryMeasData().GetMeasData().SetLevellingSide(Bs);
             }
             if (StringExtensions.EqualsIgnoreCase(name, CacheDecoder.LookupString(1405645505)))
             {

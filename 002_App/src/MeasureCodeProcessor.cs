@@ -363,7 +363,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                 document.GetSettings().GetPrimaryMeasData().GetMeasData().ancu().annt());
 
                             document.GetSettings().GetPrimaryMeasData().GetMeasData().andi(true);
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(primaryHeight);
                             break;
                         }
 
@@ -450,7 +450,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                     // 1.5.
                                     secondaryHeight = (GHeight)((double)secondaryHeight * 0.001);
 
-                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(secondaryHeight);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(secondaryHeight);
                                     this.secondaryHeightFromCode = true;
 
                                     break;
@@ -461,11 +461,11 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                     // The job parser writes into the primary height. The height is
                                     // saved first so it can be put back both on failure and after
                                     // the value is moved to the extra data.
-                                    GHeight savedHeight = document.GetSettings().GetPrimaryMeasData().GetMeasData().angq();
+                                    GHeight savedHeight = document.GetSettings().GetPrimaryMeasData().GetMeasData().GetTargetHeight();
 
                                     if (!this.TryParseSignalHeightToJob(value, document, ValueFormatter.ParseOptions.ERR_VALUE))
                                     {
-                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(savedHeight);
+                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(savedHeight);
 
                                         return MeasurementImporter2.ImportStatus.BACK;
                                     }
@@ -474,13 +474,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                                     // Scales the parsed value from millimetres before it is copied
                                     // to the extra data.
-                                    measData.angr(
-                                        (GHeight)((double)measData.angq() * 0.001));
+                                    measData.SetTargetHeight(
+                                        (GHeight)((double)measData.GetTargetHeight() * 0.001));
 
-                                    document.GetSettings().GetExtraMeasData().GetMeasData().angr(
-                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angq());
+                                    document.GetSettings().GetExtraMeasData().GetMeasData().SetTargetHeight(
+                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().GetTargetHeight());
 
-                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(savedHeight);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(savedHeight);
 
                                     break;
                                 }
@@ -563,7 +563,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                             secondaryHeight = (GHeight)((double)secondaryHeight * 0.001);
                                         }
 
-                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(secondaryHeight);
+                                        document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(secondaryHeight);
                                         break;
                                     }
 
@@ -599,7 +599,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                     // later in the same record does not overwrite it.
                                     primaryHeight = (GHeight)((double)primaryHeight * 0.001);
                                     heightFromSeparator = true;
-                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(primaryHeight);
 
                                     break;
                                 }
@@ -639,7 +639,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                     }
 
                                     primaryHeight = (GHeight)((double)primaryHeight * 0.001);
-                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(primaryHeight);
 
                                     break;
                                 }
@@ -674,7 +674,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                                         return MeasurementImporter2.ImportStatus.BACK;
                                     }
 
-                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
+                                    document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(primaryHeight);
                                 }
 
                                 break;
@@ -707,7 +707,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             // The same height is used whichever one the end of the record picks.
                             secondaryHeight = primaryHeight;
 
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(primaryHeight);
                         }
 
                         break;
@@ -782,18 +782,18 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                         // setting.
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angd(
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetHzAngle(
                                 (GAngle)(angle * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angd(
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetHzAngle(
                                 (GAngle)(angle * 1E-05));
                         }
 
-                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angd(
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().SetHzAngle(
                             GAngle.anbi(
-                                (double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angc(),
+                                (double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetHzAngle(),
                                 AppHost.GetUserSettings().snu().aotv));
 
                         break;
@@ -810,18 +810,18 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angg(
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetZAngle(
                                 (GAngle)(angle * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angg(
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetZAngle(
                                 (GAngle)(angle * 1E-05));
                         }
 
-                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angg(
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().SetZAngle(
                             GAngle.anbi(
-                                (double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angf(),
+                                (double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetZAngle(),
                                 AppHost.GetUserSettings().snu().aotv));
 
                         break;
@@ -838,13 +838,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().ango(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angn() * scale));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetHeightDifference(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetHeightDifference() * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().ango(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angn() * 0.001));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetHeightDifference(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetHeightDifference() * 0.001));
                         }
 
                         break;
@@ -859,17 +859,17 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         // The unscaled value is stored first and then replaced by the scaled value
                         // read back from the data.
-                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angu(height);
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().SetLevellingBack(height);
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angu(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angt() * scale));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetLevellingBack(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetLevellingBack() * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angu(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angt() * 0.001));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetLevellingBack(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetLevellingBack() * 0.001));
                         }
 
                         break;
@@ -882,17 +882,17 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             return MeasurementImporter2.ImportStatus.BACK;
                         }
 
-                        document.GetSettings().GetPrimaryMeasData().GetMeasData().angx(height);
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().SetLevellingForward(height);
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angx(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angw() * scale));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetLevellingForward(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetLevellingForward() * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angx(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angw() * 0.001));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetLevellingForward(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetLevellingForward() * 0.001));
                         }
 
                         break;
@@ -907,17 +907,17 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                             return MeasurementImporter2.ImportStatus.BACK;
                         }
 
-                        document.GetSettings().GetPrimaryMeasData().GetMeasData().anha(height);
+                        document.GetSettings().GetPrimaryMeasData().GetMeasData().SetLevellingSide(height);
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().anha(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angz() * scale));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetLevellingSide(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetLevellingSide() * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().anha(
-                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angz() * 0.001));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetLevellingSide(
+                                (GHeight)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetLevellingSide() * 0.001));
                         }
 
                         break;
@@ -947,7 +947,7 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                     {
                         if (
                             document.GetSelection().GetBinding() != ChainageCode ||
-                            !document.GetSettings().GetPrimaryMeasData().GetMeasData().angs() ||
+                            !document.GetSettings().GetPrimaryMeasData().GetMeasData().HasTargetHeight() ||
                             !this.secondaryHeightFromCode)
                         {
                             if (
@@ -994,13 +994,13 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
 
                         if (!MathUtil.IsWithinTolerance(scale, 0.0, 1E-08))
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angj(
-                                (GDistance)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angi() * scale));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetDistance(
+                                (GDistance)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetDistance() * scale));
                         }
                         else
                         {
-                            document.GetSettings().GetPrimaryMeasData().GetMeasData().angj(
-                                (GDistance)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().angi() * 0.001));
+                            document.GetSettings().GetPrimaryMeasData().GetMeasData().SetDistance(
+                                (GDistance)((double)document.GetSettings().GetPrimaryMeasData().GetMeasData().GetDistance() * 0.001));
                         }
 
                         break;
@@ -1155,11 +1155,11 @@ public sealed partial class MeasureCodeProcessor : FieldParserBase, IRepository
                 // is stored.
                 if (document.GetSettings().GetPrimaryMeasData().GetMeasData().__ndc645aa1aa78d9cd0c1598ea())
                 {
-                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(primaryHeight);
+                    document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(primaryHeight);
                 }
                 else
                 {
-                    document.GetSettings().GetPrimaryMeasData().GetMeasData().angr(secondaryHeight);
+                    document.GetSettings().GetPrimaryMeasData().GetMeasData().SetTargetHeight(secondaryHeight);
                 }
             }
 

@@ -304,19 +304,19 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 bool differs = false;
                 if (match.IsResultAuto())
                 {
-                    if (match.GetFacePoints1().GetMeasurement().angs() && !height.IsReady())
+                    if (match.GetFacePoints1().GetMeasurement().HasTargetHeight() && !height.IsReady())
                     {
-                        height = match.GetFacePoints1().GetMeasurement().angq();
+                        height = match.GetFacePoints1().GetMeasurement().GetTargetHeight();
                     }
-                    if (match.GetFacePoints2().GetMeasurement().angs() && !height.IsReady())
+                    if (match.GetFacePoints2().GetMeasurement().HasTargetHeight() && !height.IsReady())
                     {
-                        height = match.GetFacePoints2().GetMeasurement().angq();
+                        height = match.GetFacePoints2().GetMeasurement().GetTargetHeight();
                     }
-                    if (match.GetFacePoints1().GetMeasurement().angs() && (double)match.GetFacePoints1().GetMeasurement().angq() != (double)height)
+                    if (match.GetFacePoints1().GetMeasurement().HasTargetHeight() && (double)match.GetFacePoints1().GetMeasurement().GetTargetHeight() != (double)height)
                     {
                         differs = true;
                     }
-                    if (match.GetFacePoints2().GetMeasurement().angs() && (double)match.GetFacePoints2().GetMeasurement().angq() != (double)height)
+                    if (match.GetFacePoints2().GetMeasurement().HasTargetHeight() && (double)match.GetFacePoints2().GetMeasurement().GetTargetHeight() != (double)height)
                     {
                         differs = true;
                     }

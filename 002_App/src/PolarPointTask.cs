@@ -89,8 +89,8 @@ internal sealed partial class PolarPointTask : DrawingElement
 		GetReference().AddMeasurement(point,SurveyTable.UpdateMode.Default);
 		// The unconverted distance goes to DistanceOut and the value converted by xbw to Distance,
 		// so the protocol shows both forms.
-		GetReference().SetValue(PolarColumn.DistanceOut,measurement.angi());
-		GetReference().SetValue(PolarColumn.Distance,AppHost.GetMeasurementConverter().ToDisplayDistance(measurement.angi()));
+		GetReference().SetValue(PolarColumn.DistanceOut,measurement.GetDistance());
+		GetReference().SetValue(PolarColumn.Distance,AppHost.GetMeasurementConverter().ToDisplayDistance(measurement.GetDistance()));
 		GetReference().FlushRecords(null);
 	}
 	public void BuildDisplay() //nastaveni polozek
@@ -149,8 +149,8 @@ internal sealed partial class PolarPointTask : DrawingElement
 					{
 						GMeasData measurement=observation.GetMeasData().GetTypedItem();
 						if(GetMode()==PolarMode.FreeStation)
-							measurement.angd((measurement.angc()+context.pointList.GetOrientation()).Normalize());
-						measurement.angj(AppHost.GetMeasurementConverter().ToStoredDistance(measurement.angi()));
+							measurement.SetHzAngle((measurement.GetHzAngle()+context.pointList.GetOrientation()).Normalize());
+						measurement.SetDistance(AppHost.GetMeasurementConverter().ToStoredDistance(measurement.GetDistance()));
 						WriteMeasurement(observation.Point(),measurement,GetFlags2());
 					}
 				}
@@ -187,14 +187,14 @@ internal sealed partial class PolarPointTask : DrawingElement
 		GMeasData copy=measurement.GetTypedItem();
 		// Works on a copy converted back with xbw, so the caller's measurement keeps the value
 		// produced by xbx.
-		copy.angj(AppHost.GetMeasurementConverter().ToDisplayDistance(copy.angi()));
+		copy.SetDistance(AppHost.GetMeasurementConverter().ToDisplayDistance(copy.GetDistance()));
 		GPoint computed=PointCalculationCommand.ComputePoint(this,context.pointList.GetStation(),context.GetEndHeight(),orientation,copy,CalcOptions.None);
 		if(computed==null)
 			return CalcTaskChecks.CheckBackResult.CALCTASK_CHECKBACK_CALCERROR;
 		CalcTaskChecks.CheckFlags flags=0;
-		// The distance is tested when neither angp nor angh is set on the measurement, and in
+		// The distance is tested when neither HasHeightDifference nor HasZAngle is set on the measurement, and in
 		// every case when debug is off.
-		if(!copy.angp()&&!copy.angh())
+		if(!copy.HasHeightDifference()&&!copy.HasZAngle())
 			flags|=CalcTaskChecks.CheckFlags.CALCTASK_CHECKBACK_TESTDIST;
 		if(!IsDebugEnabled(CalcOptions.None))
 			flags|=CalcTaskChecks.CheckFlags.CALCTASK_CHECKBACK_TESTDIST;
@@ -223,7 +223,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 		GAngle bearing=GeometryOps.Bearing(context.pointList.GetStation(), point, CalcOptions.None);
 		if(!bearing.IsSet())
 			return false;
-		measurement.angj(AppHost.GetMeasurementConverter().ToStoredDistance(distance));
+		measurement.SetDistance(AppHost.GetMeasurementConverter().ToStoredDistance(distance));
 		// Height values are added only when the station height (station Z plus instrument height)
 		// and the signal height are known. Otherwise the measurement carries position data only.
 		if(GetStationHeight().IsReady())
@@ -233,15 +233,15 @@ internal sealed partial class PolarPointTask : DrawingElement
 				// The difference is target Z plus signal height minus station height. For example
 				// 105.0 + 1.5 - (100.0 + 1.6) gives 4.9.
 				double heightDifference=(double)((GHeight)point.GetZValue()+context.GetStartHeight()-GetStationHeight());
-				measurement.angr(context.GetStartHeight());
+				measurement.SetTargetHeight(context.GetStartHeight());
 				if (GetAngleMode()==AngleMode.HeightDifference)
-					measurement.ango((GHeight)heightDifference);
+					measurement.SetHeightDifference((GHeight)heightDifference);
 				else if(!MathUtil.IsNearZero((double)distance,1.0e-8))
 				{
 					// The zenith angle is PI/2 minus the elevation. A 4.9 m rise over 100 m gives
 					// about 1.5218 rad.
 					double elevation=Math.Atan2(heightDifference,(double)distance);
-					measurement.angg((GAngle)(0.5*Math.PI-elevation)); //uklada se zenitovy uhel
+					measurement.SetZAngle((GAngle)(0.5*Math.PI-elevation)); //uklada se zenitovy uhel
 				}
 			}
 		}
@@ -260,7 +260,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 				// The direction reading is the bearing reduced by the station orientation, so
 				// Target mode needs an oriented station.
 				GAngle direction=bearing-context.pointList.GetOrientation();
-				measurement.angd(direction.Normalize()); //na hodnotu v interval <0,2*PI)
+				measurement.SetHzAngle(direction.Normalize()); //na hodnotu v interval <0,2*PI)
 				if(CalcTaskChecks.CheckNotPassed(CheckBack(point,measurement)))
 				{
 					SetPhase(CalcResult.CheckFailed);
@@ -273,7 +273,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 			{
 				if(!context.pointList.GetIsComputed())
 					return false;
-				measurement.angd(bearing);
+				measurement.SetHzAngle(bearing);
 				if(CalcTaskChecks.CheckNotPassed(CheckBack(point,measurement)))
 				{
 					SetPhase(CalcResult.CheckFailed);
@@ -284,7 +284,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 			}
 			case PolarMode.TargetFixed:
 			{
-				measurement.angd(bearing);
+				measurement.SetHzAngle(bearing);
 				if(CalcTaskChecks.CheckNotPassed(CheckBack(point,measurement)))
 				{
 					SetPhase(CalcResult.CheckFailed);
@@ -351,7 +351,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 			height=context.GetEndHeight();
 			if(height.IsReady())
 			{
-				stationRecord.angr(context.GetEndHeight());
+				stationRecord.SetTargetHeight(context.GetEndHeight());
 			}
 			if(!GetSecondSource().AddObject(stationRecord,null,GDataSource.SourceKind.None,null))
 			{
@@ -367,18 +367,18 @@ internal sealed partial class PolarPointTask : DrawingElement
 					if(!Measure(context.pointList.Observations[index].Point(),out result,CalcOptions.NoProtocol))
 						break;
 					measurement=context.pointList.Observations[index].GetMeasData().GetTypedItem();
-					height=result.angq();
+					height=result.GetTargetHeight();
 					if(height.IsReady())
-						measurement.angr(result.angq());
+						measurement.SetTargetHeight(result.GetTargetHeight());
 					else
 						measurement.ClearHeight();
-					height=result.angn();
+					height=result.GetHeightDifference();
 					if(height.IsReady())
-						measurement.ango(result.angn());
+						measurement.SetHeightDifference(result.GetHeightDifference());
 					else
 						measurement.ClearHeightDifference();
-					if(result.angf().IsSet())
-						measurement.angg(result.angf());
+					if(result.GetZAngle().IsSet())
+						measurement.SetZAngle(result.GetZAngle());
 					else
 						measurement.ClearZenith();
 					switch (GetMode())
@@ -387,8 +387,8 @@ internal sealed partial class PolarPointTask : DrawingElement
 						{
 							// The orientation is added first and the result is then wrapped into
 							// <0,2*PI) as a separate step.
-							measurement.angd(measurement.angc()+context.pointList.GetOrientation());
-							measurement.angd(measurement.angc().Normalize());
+							measurement.SetHzAngle(measurement.GetHzAngle()+context.pointList.GetOrientation());
+							measurement.SetHzAngle(measurement.GetHzAngle().Normalize());
 							break;
 						}
 						case PolarMode.TargetFixed:
@@ -438,7 +438,7 @@ internal sealed partial class PolarPointTask : DrawingElement
 						if(Measure(candidate,out candidateMeasurement,GetFlags2()))
 						{
 							AppHost.GetMeasurementConverter().ApplyMeasurementData(candidateMeasurement,candidate);
-							candidateMeasurement.angj(AppHost.GetMeasurementConverter().ToDisplayDistance(candidateMeasurement.angi()));
+							candidateMeasurement.SetDistance(AppHost.GetMeasurementConverter().ToDisplayDistance(candidateMeasurement.GetDistance()));
 							if(!GetSecondSource().AddObject(candidateMeasurement,null,GDataSource.SourceKind.None,null))
 							{
 								SetPhase(CalcResult.WriteFailed);

@@ -26,8 +26,8 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 	private void WriteMeasuredRow(GPoint point,GMeasData measurement)
 	{
 		GetReference().AddMeasurement(point,SurveyTable.UpdateMode.Default);
-		GetReference().SetValue(3,measurement.anhc());
-		GetReference().SetValue(4,measurement.anhf());
+		GetReference().SetValue(3,measurement.GetOrthogonalRad());
+		GetReference().SetValue(4,measurement.GetOrthogonalPerp());
 		GetReference().FlushRecords(null);
 	}
 	public void WriteHeaders()

@@ -1188,16 +1188,16 @@ public sealed partial class RecordFormatter
 		GetFields()[FormCardField.FORMMEAS_ZPMZ].SetNumeric(meas.PntId().GetZpmzNo().Value());
 		GetFields()[FormCardField.FORMCRD_CODE].SetText(meas.IsPntCodeValid() ? meas.GetCode().GetText() : string.Empty);
 		GetFields()[FormCardField.FORMCRD_NOTE].SetText(meas.HasNote2() ? meas.GetNote() : string.Empty);
-		if (meas.ange())
-			GetFields()[FormCardField.FORMMEAS_HZ].SetNumeric((double)meas.angc());
-		if (meas.angh())
-			GetFields()[FormCardField.FORMMEAS_Z].SetNumeric((double)meas.angf());
-		if (meas.angk())
-			GetFields()[FormCardField.FORMMEAS_D].SetNumeric(meas.angi().ConvertTo(GetUnitProvider().GetDisplaySettings().LengthUnit));
-		if (meas.angp())
-			GetFields()[FormCardField.FORMMEAS_DH].SetNumeric((double)meas.angn());
-		if (meas.angs())
-			GetFields()[FormCardField.FORMMEAS_SIG].SetNumeric((double)meas.angq());
+		if (meas.HasHzAngle())
+			GetFields()[FormCardField.FORMMEAS_HZ].SetNumeric((double)meas.GetHzAngle());
+		if (meas.HasZAngle())
+			GetFields()[FormCardField.FORMMEAS_Z].SetNumeric((double)meas.GetZAngle());
+		if (meas.HasDistance())
+			GetFields()[FormCardField.FORMMEAS_D].SetNumeric(meas.GetDistance().ConvertTo(GetUnitProvider().GetDisplaySettings().LengthUnit));
+		if (meas.HasHeightDifference())
+			GetFields()[FormCardField.FORMMEAS_DH].SetNumeric((double)meas.GetHeightDifference());
+		if (meas.HasTargetHeight())
+			GetFields()[FormCardField.FORMMEAS_SIG].SetNumeric((double)meas.GetTargetHeight());
 		if (!Render(out str)) return false;
 		return true;
 	}

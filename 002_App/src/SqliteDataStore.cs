@@ -1408,7 +1408,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.Hz);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                measData.angd((GAngle)dataReader.GetDouble(index));
+                                                measData.SetHzAngle((GAngle)dataReader.GetDouble(index));
                                         }
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.PointTypeFlags);
                                         if (!dataReader.IsDBNull(index))
@@ -1429,54 +1429,54 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.Vert);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                measData.angg((GAngle)dataReader.GetDouble(index));
+                                                measData.SetZAngle((GAngle)dataReader.GetDouble(index));
                                         }
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.Dist);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                measData.angj((GDistance)dataReader.GetDouble(index));
+                                                measData.SetDistance((GDistance)dataReader.GetDouble(index));
                                                 // The distance is set plain first and then replaced
                                                 // with a slope-marked copy of the same value when
                                                 // the observation flags say so.
                                                 if (slope)
                                                 {
-                                                        measData.angj(new GDistance(measData.angi(), GDistance.DistAttributes.Slope));
+                                                        measData.SetDistance(new GDistance(measData.GetDistance(), GDistance.DistAttributes.Slope));
                                                 }
                                         }
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.Dh);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                measData.ango((GHeight)dataReader.GetDouble(index));
+                                                measData.SetHeightDifference((GHeight)dataReader.GetDouble(index));
                                         }
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.Signal);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                measData.angr((GHeight)dataReader.GetDouble(index));
+                                                measData.SetTargetHeight((GHeight)dataReader.GetDouble(index));
                                         }
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.Ortho_Rad);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                measData.anhd((GDistance)dataReader.GetDouble(index));
+                                                measData.SetOrthogonalRad((GDistance)dataReader.GetDouble(index));
                                         }
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.Ortho_Perp);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                measData.anhg((GDistance)dataReader.GetDouble(index));
+                                                measData.SetOrthogonalPerp((GDistance)dataReader.GetDouble(index));
                                         }
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.Lvl_Back);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                measData.angu((GHeight)dataReader.GetDouble(index));
+                                                measData.SetLevellingBack((GHeight)dataReader.GetDouble(index));
                                         }
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.Lvl_Forward);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                measData.angx((GHeight)dataReader.GetDouble(index));
+                                                measData.SetLevellingForward((GHeight)dataReader.GetDouble(index));
                                         }
                                         index = table.GetMeasColumnIndex(MeasTable.MeasField.Lvl_Side);
                                         if (!dataReader.IsDBNull(index))
                                         {
-                                                measData.anha((GHeight)dataReader.GetDouble(index));
+                                                measData.SetLevellingSide((GHeight)dataReader.GetDouble(index));
                                         }
                                         measData.IsSelected = ReadFlag(dataReader, table.GetMeasColumnIndex(MeasTable.MeasField.IsSelected));
                                         if (measData.IsStationPoint())
@@ -1510,16 +1510,16 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Note), measData.GetNote());
                 command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.IsDeleted), measData.HasAttribute(DataObjectAttributes.Deleted) ? 1 : 0);
                 command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.IsSelected), measData.IsSelected ? 1 : 0);
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Hz), measData.ange() ? (double?)(double)measData.angc() : null);
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Vert), measData.angh() ? (double?)(double)measData.angf() : null);
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Dist), measData.angk() ? (double?)(double)measData.angi() : null);
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Dh), measData.angp() ? (double?)(double)measData.angn() : null);
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Signal), measData.angs() ? (double?)(double)measData.angq() : null);
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Ortho_Rad), measData.anhe() ? (double?)(double)measData.anhc() : null);
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Ortho_Perp), measData.anhh() ? (double?)(double)measData.anhf() : null);
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Lvl_Back), measData.angv() ? (double?)(double)measData.angt() : null);
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Lvl_Forward), measData.angy() ? (double?)(double)measData.angw() : null);
-                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Lvl_Side), measData.anhb() ? (double?)(double)measData.angz() : null);
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Hz), measData.HasHzAngle() ? (double?)(double)measData.GetHzAngle() : null);
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Vert), measData.HasZAngle() ? (double?)(double)measData.GetZAngle() : null);
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Dist), measData.HasDistance() ? (double?)(double)measData.GetDistance() : null);
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Dh), measData.HasHeightDifference() ? (double?)(double)measData.GetHeightDifference() : null);
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Signal), measData.HasTargetHeight() ? (double?)(double)measData.GetTargetHeight() : null);
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Ortho_Rad), measData.HasOrthogonalRad() ? (double?)(double)measData.GetOrthogonalRad() : null);
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Ortho_Perp), measData.HasOrthogonalPerp() ? (double?)(double)measData.GetOrthogonalPerp() : null);
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Lvl_Back), measData.HasLevellingBack() ? (double?)(double)measData.GetLevellingBack() : null);
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Lvl_Forward), measData.HasLevellingForward() ? (double?)(double)measData.GetLevellingForward() : null);
+                command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.Lvl_Side), measData.HasLevellingSide() ? (double?)(double)measData.GetLevellingSide() : null);
                 command.Parameters.AddWithValue(measurements.GetMeasColumnName(MeasTable.MeasField.ItemFlags), (long)GetItemFlags(measData));
                 // These bits are the same ones ReadMeasData decodes: Station is 1 and Orientation
                 // is 2.

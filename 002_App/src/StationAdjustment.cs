@@ -131,9 +131,9 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		GMeasData measData = reader.GetMeasData();
 		if (measData.HasAttribute(DataObjectAttributes.Station))
 		{
-			if (measData.angs())
+			if (measData.HasTargetHeight())
 			{
-				adjustment.SetInstrumentHeight(measData.angq());
+				adjustment.SetInstrumentHeight(measData.GetTargetHeight());
 			}
 			adjustment.SetStation(AppHost.GetMessageHub().ResolvePoint(measData.PntId(), keyBinding, DrawFlags.None));
 			if (adjustment.GetStation() == null)
@@ -162,7 +162,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			{
 				continue;
 			}
-			if (!measData.ange())
+			if (!measData.HasHzAngle())
 			{
 				continue;
 			}
@@ -269,12 +269,12 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 					{
 						this.SetMaxDistanceResidual(observation.GetBaseDistance());
 					}
-					if (observation.GetMeasData().angk())
+					if (observation.GetMeasData().HasDistance())
 					{
 						// The distance correction is the absolute gap between the coordinate
 						// distance and the measured distance. Only observations whose measurement
 						// carries a distance get one.
-						observation.SetSlopeDistance((GDistance)Math.Abs((double)(distance - observation.GetMeasData().angi())));
+						observation.SetSlopeDistance((GDistance)Math.Abs((double)(distance - observation.GetMeasData().GetDistance())));
 						if ((double)observation.GetSlopeDistance() > (double)this.GetMaxDistanceCorrection())
 						{
 							this.SetMaxDistanceCorrection(observation.GetSlopeDistance());
@@ -397,12 +397,12 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 					return false;
 				}
 				angle = bearing;
-				angle -= observation.GetMeasData().angc();
+				angle -= observation.GetMeasData().GetHzAngle();
 				angle = angle.Normalize();
 				observation.SetAngleError(angle);
-				if (observation.GetMeasData().angi().IsReady())
+				if (observation.GetMeasData().GetDistance().IsReady())
 				{
-					observation.SetDistanceError(distance - observation.GetMeasData().angi());
+					observation.SetDistanceError(distance - observation.GetMeasData().GetDistance());
 				}
 				// The weight of each observation comes from the configured formula evaluated at
 				// the station-to-point distance. A failed evaluation aborts with an error message.
@@ -436,7 +436,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 					if (this.GetInstrumentHeight().IsReady() && observation.Point().HasCoordinateC())
 					{
 						GMeasData reducedData = observation.GetMeasData().GetTypedItem();
-						reducedData.angj(GeometryOps.Distance(this.GetStation(), observation.Point()));
+						reducedData.SetDistance(GeometryOps.Distance(this.GetStation(), observation.Point()));
 						GHeight reduction = AppHost.GetMeasurementConverter().GetHeightOrReport(this, reducedData, CalcOptions.None);
 						if (reduction.IsReady())
 						{
@@ -588,7 +588,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				if (distance.IsReady() && !MathUtil.IsNearZero((double)distance, 1e-08))
 				{
 					GMeasData reducedData = observation.GetMeasData().GetTypedItem();
-					reducedData.angj(distance);
+					reducedData.SetDistance(distance);
 					GHeight heightDifference = reducedData.GetComputedHeightDifference();
 					if (heightDifference.IsReady())
 					{
@@ -714,9 +714,9 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				this.GetReference().SetValue(ReportColumn.PntId, observation.Point().PntId());
 				if (observation.TextVisible)
 				{
-					this.GetReference().SetValue(ReportColumn.HzAngle, observation.GetMeasData().angc());
+					this.GetReference().SetValue(ReportColumn.HzAngle, observation.GetMeasData().GetHzAngle());
 					this.GetReference().SetValue(ReportColumn.Weight, observation.GetScale());
-					GAngle bearing = (observation.GetAngleError() + observation.GetMeasData().angc()).Normalize();
+					GAngle bearing = (observation.GetAngleError() + observation.GetMeasData().GetHzAngle()).Normalize();
 					this.GetReference().SetValue(ReportColumn.Bearing, bearing);
 					this.GetReference().SetValue(ReportColumn.HzCorr, observation.GetBearing());
 					this.GetReference().SetValue(ReportColumn.DistanceCorr, observation.GetDistanceError());
@@ -730,7 +730,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 						}
 					}
 				} // if (observation.TextVisible)
-				this.GetReference().SetValue(ReportColumn.Distance, observation.GetMeasData().angi());
+				this.GetReference().SetValue(ReportColumn.Distance, observation.GetMeasData().GetDistance());
 				if (observation.GraphVisible)
 				{
 					this.GetReference().SetValue(ReportColumn.DhCorr, observation.GetHeightError());

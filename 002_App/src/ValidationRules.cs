@@ -251,14 +251,14 @@ public static partial class ValidationRules
 		var formatter = (station.GetParent() as DrawingElement).GetReference().GetTranslator();
 		foreach(var observation in station.Observations.Where(o => o.AllVisible))
 		{
-			if(observation.GetMeasData().angk())
+			if(observation.GetMeasData().HasDistance())
 			{
 				var pointName = formatter.Format(observation.GetMeasData().PntId(), ValueFormatter.FormatOptions.Full);
 				var computed = GeometryOps.Distance(station.GetStation(), observation.Point());
 				var limit = (GDistance)ValidationRules.ComputeDistanceLimit(computed);
 				// The sign shows whether the computed distance is longer than the measured one.
 				// The limit comes from the computed distance, not the measured one.
-				var difference = computed - observation.GetMeasData().angi();
+				var difference = computed - observation.GetMeasData().GetDistance();
 				var item = new PointObject(DimensionKind.Warning, ItemId.StationDistance);
 				item.SetDataType(DataType.Distance);
 				item.SetFirstValue((double)difference);
@@ -362,7 +362,7 @@ public static partial class ValidationRules
 			}
 			var item = new PointObject(DimensionKind.Limit, ItemId.MeasuredDistance);
 			item.SetDataType(DataType.Distance);
-			item.SetFirstValue((double)measurement.angi());
+			item.SetFirstValue((double)measurement.GetDistance());
 			item.SetSecondValue((double)limit);
 			item.SetFirstPoint(station.GetStation().PntId());
 			item.SetThirdPoint(measurement.PntId());
@@ -392,7 +392,7 @@ public static partial class ValidationRules
 		}
 		// Example: a measured 40 gives a limit of 20, and 100 gives 30. The limit is half the
 		// measured distance, capped at 30.
-		var limit = (GDistance)Math.Min(Math.Abs((double)measurement.angi()) * 0.5, 30);
+		var limit = (GDistance)Math.Min(Math.Abs((double)measurement.GetDistance()) * 0.5, 30);
 		var item = new PointObject(DimensionKind.Warning, ItemId.DistanceDifference);
 		item.SetDataType(DataType.Distance);
 		item.SetFirstValue((double)difference);

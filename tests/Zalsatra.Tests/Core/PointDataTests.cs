@@ -142,13 +142,13 @@ namespace Zalsatra.Tests.Core
             m.SetLevellingBack(new GHeight(1.234));
             m.SetLevellingForward(new GHeight(0.987));
             Assert.False(m.HasLevellingSide());
-            m.angd(GAngle.FromGon(100));
+            m.SetHzAngle(GAngle.FromGon(100));
 
             var copy = new GMeasData(m);
-            Assert.True(copy.angv());
-            Assert.Equal(1.234, copy.angt().GetValue(), 9);
+            Assert.True(copy.HasLevellingBack());
+            Assert.Equal(1.234, copy.GetLevellingBack().GetValue(), 9);
             Assert.Equal(0.987, copy.GetLevelingForward().GetValue(), 9);
-            Assert.False(copy.anhb());
+            Assert.False(copy.HasLevellingSide());
             Assert.True(copy.HasHzAngle());
             Assert.Equal(100.0, copy.GetHzAngle().ToUnit(AngleUnit.Gon), 9);
         }

@@ -596,42 +596,5 @@ namespace Zalsatra.Core.BaseTypes
         public void SetLevellingSide(GHeight h) { _levellingSide = h; }
 
         #endregion
-
-        #region hidden-name accessors
-
-        // The first commit calls the field accessors by hidden names; the stored and the read
-        // forms (SqliteDataStore, RecordFormatter) pair each one with its field.
-        public bool ange() { return HasHzAngle(); }
-        public GAngle angc() { return GetHzAngle(); }
-        public void angd(GAngle a) { SetHzAngle(a); }
-        public bool angh() { return HasZAngle(); }
-        public GAngle angf() { return GetZAngle(); }
-        public void angg(GAngle a) { SetZAngle(a); }
-        public bool angk() { return HasDistance(); }
-        public GDistance angi() { return GetDistance(); }
-        public void angj(GDistance d) { SetDistance(d); }
-        public bool angp() { return HasHeightDifference(); }
-        public GHeight angn() { return GetHeightDifference(); }
-        public void ango(GHeight h) { SetHeightDifference(h); }
-        public bool angs() { return HasTargetHeight(); }
-        public GHeight angq() { return GetTargetHeight(); }
-        public void angr(GHeight h) { SetTargetHeight(h); }
-        public bool anhe() { return HasOrthogonalRad(); }
-        public GDistance anhc() { return GetOrthogonalRad(); }
-        public void anhd(GDistance d) { SetOrthogonalRad(d); }
-        public bool anhh() { return HasOrthogonalPerp(); }
-        public GDistance anhf() { return GetOrthogonalPerp(); }
-        public void anhg(GDistance d) { SetOrthogonalPerp(d); }
-        public bool angv() { return HasLevellingBack(); }
-        public GHeight angt() { return GetLevellingBack(); }
-        public void angu(GHeight h) { SetLevellingBack(h); }
-        public bool angy() { return HasLevellingForward(); }
-        public GHeight angw() { return GetLevellingForward(); }
-        public void angx(GHeight h) { SetLevellingForward(h); }
-        public bool anhb() { return HasLevellingSide(); }
-        public GHeight angz() { return GetLevellingSide(); }
-        public void anha(GHeight h) { SetLevellingSide(h); }
-
-        #endregion
     }
 }
