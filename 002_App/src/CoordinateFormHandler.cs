@@ -340,7 +340,7 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 		{
 			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC1].GetText()))
 			{
-				point.GetPrimaryGeometry().ankx((GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC1].GetText()[0]);
+				point.GetPrimaryGeometry().SetPrecision((GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC1].GetText()[0]);
 			}
 			else
 			{
@@ -352,7 +352,7 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 		{
 			if (!String.IsNullOrWhiteSpace(GetFormatter().GetFields()[FormCardField.FORMCRD_PREC2].GetText()))
 			{
-				point.GetSecondaryGeometry().ankx((GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC2].GetText()[0]);
+				point.GetSecondaryGeometry().SetPrecision((GPntPrec)GetFormatter().GetFields()[FormCardField.FORMCRD_PREC2].GetText()[0]);
 			}
 			else
 			{

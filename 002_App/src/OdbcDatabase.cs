@@ -637,7 +637,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			strCoord = reader.GetString(sequencePnts.Precision);
 			if (!string.IsNullOrWhiteSpace(strCoord))
 			{
-				pnt.GetPrimaryGeometry().ankx((GPntPrec)strCoord[0]);
+				pnt.GetPrimaryGeometry().SetPrecision((GPntPrec)strCoord[0]);
 			}
 			coord = reader.GetDouble(edgesMargins.PosDatum);
 			if (coord != null)
@@ -657,7 +657,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			strCoord = reader.GetString(edgesMargins.Precision);
 			if (!string.IsNullOrWhiteSpace(strCoord))
 			{
-				pnt.GetSecondaryGeometry().ankx((GPntPrec)strCoord[0]);
+				pnt.GetSecondaryGeometry().SetPrecision((GPntPrec)strCoord[0]);
 			}
 			string chars;
 			chars = reader.GetString(sequencePnts.PntType);

@@ -146,7 +146,7 @@ public sealed class PointEditOperation : BuilderOptions
         }
         if (GetState().GetSourceRef().HasFlag(AttributeFlags.dwr))
         {
-            point.GetActiveGeometry().ankx(GetState().GetPrecision());
+            point.GetActiveGeometry().SetPrecision(GetState().GetPrecision());
         }
         if (GetState().GetSourceRef().HasFlag(AttributeFlags.dws))
         {
@@ -170,7 +170,7 @@ public sealed class PointEditOperation : BuilderOptions
         if (GetState().GetSourceRef().HasFlag(AttributeFlags.dwv))
         {
             // Height precision is written to the secondary geometry even when the source has no secondary coordinates loaded.
-            point.GetSecondaryGeometry().ankx(GetState().GetHeightPrecision());
+            point.GetSecondaryGeometry().SetPrecision(GetState().GetHeightPrecision());
         }
         // Extra values run from startIndex to GPoint.ExtendedInfoCount; when the source has secondary coordinates the first three
         // slots are left out of this loop, since the secondary geometry was already set from its

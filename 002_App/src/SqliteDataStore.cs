@@ -1138,7 +1138,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                                 string prec = dataReader.GetString(index);
                                                 if (!string.IsNullOrWhiteSpace(prec))
                                                 {
-                                                        point.GetPrimaryGeometry().ankx((GPntPrec)prec[0]);
+                                                        point.GetPrimaryGeometry().SetPrecision((GPntPrec)prec[0]);
                                                 }
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.Origin);
@@ -1223,7 +1223,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                                                 string prec2 = dataReader.GetString(index);
                                                 if (!string.IsNullOrWhiteSpace(prec2))
                                                 {
-                                                        point.GetSecondaryGeometry().ankx((GPntPrec)prec2[0]);
+                                                        point.GetSecondaryGeometry().SetPrecision((GPntPrec)prec2[0]);
                                                 }
                                         }
                                         index = table.GetColumnIndex(PointTable.PointField.Origin2);

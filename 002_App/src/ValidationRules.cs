@@ -147,18 +147,18 @@ public static partial class ValidationRules
 		{
 			if(ValidationRules.IsDefaultPrecision(precision))
 			{
-				point.GetSecondaryGeometry().ankx(precision);
+				point.GetSecondaryGeometry().SetPrecision(precision);
 				return;
 			}
-			point.GetPrimaryGeometry().ankx(precision);
+			point.GetPrimaryGeometry().SetPrecision(precision);
 			return;
 		}
 		if(point.HasPoint())
 		{
-			point.GetSecondaryGeometry().ankx(precision);
+			point.GetSecondaryGeometry().SetPrecision(precision);
 			return;
 		}
-		point.GetPrimaryGeometry().ankx(precision);
+		point.GetPrimaryGeometry().SetPrecision(precision);
 	}
 	public static GDistance ComputeDistanceTolerance(GDistance distance, GPntPrec precision)
 	{

@@ -285,7 +285,6 @@ namespace Zalsatra.Core.BaseTypes
         #region precision, origin and flags
 
         public GPntPrec GetPrecision() { return _precision; }
-        public void ankx(GPntPrec precision) { SetPrecision(precision); }
 
         public void SetPrecision(GPntPrec precision)
         {
