@@ -253,12 +253,12 @@ public class ConfigurableItem
         {
             // These two path types may return null when the property is unset, unlike PathName and
             // ResourcePath below, which return an empty string.
-            return ((GPathName)property.GetValue(this, null))?.aojy();
+            return ((GPathName)property.GetValue(this, null))?.GetPath();
         }
 
         if (property.PropertyType == typeof(FilePath))
         {
-            return ((FilePath)property.GetValue(this, null))?.aojy();
+            return ((FilePath)property.GetValue(this, null))?.GetPath();
         }
 
         if (property.PropertyType == typeof(PathName))
@@ -266,7 +266,7 @@ public class ConfigurableItem
             var str = (PathName)property.GetValue(this, null);
             if (str != null)
             {
-                return str.aojy();
+                return str.GetPath();
             }
 
             return string.Empty;
@@ -277,7 +277,7 @@ public class ConfigurableItem
             var guid = (ResourcePath)property.GetValue(this, null);
             if (guid != null)
             {
-                return guid.aojy();
+                return guid.GetPath();
             }
 
             return string.Empty;

@@ -244,7 +244,7 @@ public sealed class CsvDocument
         int row, emptyColumn, count;
         try
         {
-            text = System.IO.File.ReadAllText(path.aojy(), GetEncoding());
+            text = System.IO.File.ReadAllText(path.GetPath(), GetEncoding());
         }
         catch (Exception ex)
         {

@@ -624,7 +624,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
             {
                 scriptPath = new FilePath(string.Empty);
             }
-            result = bqs.aaet(__nb618ea8ff28d6f75e773cbdc(), __n338e8e6c7f85481fd3951947(), bqs.bqu.Upgrade, scriptPath.aojx(), bqs.bqt.Normal) ? CatalogState.Ready : CatalogState.Failed;
+            result = bqs.aaet(__nb618ea8ff28d6f75e773cbdc(), __n338e8e6c7f85481fd3951947(), bqs.bqu.Upgrade, scriptPath.GetPath(), bqs.bqt.Normal) ? CatalogState.Ready : CatalogState.Failed;
             // The state is read again so that an upgrade which leaves the catalog Outdated falls
             // into the prompt below.
             state = GetCatalogState();
@@ -1013,7 +1013,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         CatalogTable table;
         try
         {
-            root = XElement.Load(path.aojx());
+            root = XElement.Load(path.GetPath());
             // Each schema collects its tables, and each table collects its links and columns, in
             // document order.
             foreach (XElement schemaElement in root.Elements(XName.Get(StringLookup.lih(-1417681871))).First().Elements(XName.Get(StringLookup.lih(-1417681826))))
@@ -1219,7 +1219,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return false;
         }
-        return bqs.aaet(__nb618ea8ff28d6f75e773cbdc(), databaseId, bqs.bqu.Store, path.aojx(), mode);
+        return bqs.aaet(__nb618ea8ff28d6f75e773cbdc(), databaseId, bqs.bqu.Store, path.GetPath(), mode);
     }
     public bool ReplaceFile(GDbId databaseId, GPathName path, bqs.bqt mode)
     {
@@ -1236,7 +1236,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
             return false;
         }
         // Register and unregister act on the file alone, which is why the id is empty.
-        return bqs.aaet(__nb618ea8ff28d6f75e773cbdc(), (GDbId)string.Empty, bqs.bqu.Register, path.aojx(), bqs.bqt.Normal);
+        return bqs.aaet(__nb618ea8ff28d6f75e773cbdc(), (GDbId)string.Empty, bqs.bqu.Register, path.GetPath(), bqs.bqt.Normal);
     }
     public bool UnregisterFile(GPathName path)
     {
@@ -1244,7 +1244,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return false;
         }
-        return bqs.aaet(__nb618ea8ff28d6f75e773cbdc(), (GDbId)string.Empty, bqs.bqu.Unregister, path.aojx(), bqs.bqt.Normal);
+        return bqs.aaet(__nb618ea8ff28d6f75e773cbdc(), (GDbId)string.Empty, bqs.bqu.Unregister, path.GetPath(), bqs.bqt.Normal);
     }
     /// <summary>
     /// Builds an INSERT from the writable columns, starting at column 1. If it succeeds, the new id
@@ -1325,7 +1325,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return databaseId;
         }
-        if (bqs.aaet(__nb618ea8ff28d6f75e773cbdc(), databaseId, bqs.bqu.Attach, path.aojx(), bqs.bqt.Quiet))
+        if (bqs.aaet(__nb618ea8ff28d6f75e773cbdc(), databaseId, bqs.bqu.Attach, path.GetPath(), bqs.bqt.Quiet))
         {
             return databaseId;
         }

@@ -788,7 +788,7 @@ internal sealed class DistanceCheck : DrawingElement
     /// </summary>
     public bool LoadFile(GPathName path)
     {
-        if (!GPathCommonBase.aokc(path))
+        if (!GPathCommonBase.IsValid(path))
         {
             FileOpenTool openTool = new FileOpenTool(DialogBase.DialogKind.CalculationFile);
             openTool.SetTitle(ResourceStrings.ResourceText069());
@@ -835,7 +835,7 @@ internal sealed class DistanceCheck : DrawingElement
     public bool SaveFile(GPathName path)
     {
         bool flag;
-        if (!GPathCommonBase.aokc(path))
+        if (!GPathCommonBase.IsValid(path))
         {
             SaveDialogHandler saveDialog = new SaveDialogHandler(DialogBase.DialogKind.CalculationFile);
             saveDialog.SetTitle(ResourceStrings.ResourceText076());

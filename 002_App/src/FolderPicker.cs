@@ -12,13 +12,13 @@ public static class FolderPicker
         {
             dialog.Description = description;
         }
-        if (GPathCommonBase.aokc(folder))
+        if (GPathCommonBase.IsValid(folder))
         {
             // A failure while setting the start path is swallowed, so the dialog still opens at
             // its default location.
             try
             {
-                dialog.SelectedPath = folder?.aojy();
+                dialog.SelectedPath = folder?.GetPath();
             }
             catch { }
         }

@@ -15,19 +15,19 @@ public sealed class PathName : Zalsatra.Core.Io.GPathCommonBase
   {
     if (path != null)
     {
-      aojz(PathUtil.EnsureTrailingSeparator(path));
+      SetPath(PathUtil.EnsureTrailingSeparator(path));
     }
   }
 
   public PathName Combine(string path)
   {
     // The joined part is also given a trailing separator, so the result stays a directory name.
-    return new PathName(PathUtil.JoinPaths(aojy(), PathUtil.EnsureTrailingSeparator(path)));
+    return new PathName(PathUtil.JoinPaths(GetPath(), PathUtil.EnsureTrailingSeparator(path)));
   }
 
   public PathName Combine(ResourcePath path)
   {
-    return new PathName(PathUtil.JoinPaths(aojy(), path.aojy()));
+    return new PathName(PathUtil.JoinPaths(GetPath(), path.GetPath()));
   }
 
   /// <summary>
@@ -35,6 +35,6 @@ public sealed class PathName : Zalsatra.Core.Io.GPathCommonBase
   /// </summary>
   public GPathName Combine(PathSegment segment)
   {
-    return new GPathName(PathUtil.JoinPaths(aojy(), segment.aojy()));
+    return new GPathName(PathUtil.JoinPaths(GetPath(), segment.GetPath()));
   }
 }

@@ -40,13 +40,13 @@ public static partial class PathUtil
     public static PathName GetCacheDirectory()
     {
         // The value is read from the environment once and kept; it is read again only while the
-        // kept path fails the aokc check.
-        if (!GPathCommonBase.aokc(cacheDirectory))
+        // kept path fails the IsValid check.
+        if (!GPathCommonBase.IsValid(cacheDirectory))
         {
             cacheDirectory = new PathName(Environment.GetEnvironmentVariable(CacheDecoder.LookupString(1405642120)));
         }
 
-        if (!GPathCommonBase.aokc(cacheDirectory))
+        if (!GPathCommonBase.IsValid(cacheDirectory))
         {
             Logger.Log(CacheDecoder.LookupString(1405642138));
         }
@@ -79,7 +79,7 @@ public static partial class PathUtil
         // The folder name is fixed, so all callers share one folder under the system temporary
         // path.
         PathName folder = new PathName(Path.GetTempPath()).Combine(new ResourcePath(CacheDecoder.LookupString(1405706637)));
-        if (GPathCommonBase.aokc(subFolder))
+        if (GPathCommonBase.IsValid(subFolder))
         {
             folder = folder.Combine(subFolder);
         }
@@ -145,21 +145,21 @@ public static partial class PathUtil
     /// </summary>
     public static GPathName CombinePath(GPathName file, PathSegment fileName)
     {
-        if (!GPathCommonBase.aokc(file))
+        if (!GPathCommonBase.IsValid(file))
         {
-            return new GPathName(fileName.aojy());
+            return new GPathName(fileName.GetPath());
         }
 
         try
         {
             // Path.GetDirectoryName can throw for malformed input; the bare file name is then used
             // instead.
-            return new GPathName(JoinPaths(Path.GetDirectoryName(file.aojy()), fileName.aojy()));
+            return new GPathName(JoinPaths(Path.GetDirectoryName(file.GetPath()), fileName.GetPath()));
         }
         catch (Exception e)
         {
             Logger.Log(CacheDecoder.LookupString(1405642191), e, Logger.LogOptions.None);
-            return new GPathName(fileName.aojy());
+            return new GPathName(fileName.GetPath());
         }
     }
 
@@ -168,7 +168,7 @@ public static partial class PathUtil
     /// </summary>
     public static string ChangeExtension(GPathName file, FileExtension data)
     {
-        return Path.ChangeExtension(file.aojy(), data.GetPath());
+        return Path.ChangeExtension(file.GetPath(), data.GetPath());
     }
 
     /// <summary>
@@ -213,17 +213,17 @@ public static partial class PathUtil
         RelativeMode inner)
     {
         // No file gives an empty relative path; no base folder gives the file path unchanged.
-        if (file?.aojy() == null)
+        if (file?.GetPath() == null)
         {
             return new FilePath(string.Empty);
         }
 
-        if (baseFolder?.aojy() == null)
+        if (baseFolder?.GetPath() == null)
         {
-            return new FilePath(file.aojy());
+            return new FilePath(file.GetPath());
         }
 
-        PathName fileFolder = file.aoke();
+        PathName fileFolder = file.GetDirectory();
         PathSegment fileName = new PathSegment(file.GetFileNameOnly());
 
         string fileDrive, fileDir;
@@ -346,7 +346,7 @@ public static partial class PathUtil
             return null;
         }
 
-        return new GPathName(ResolvePath(path.aojy(), folder.aojy()));
+        return new GPathName(ResolvePath(path.GetPath(), folder.GetPath()));
     }
 
     /// <summary>
@@ -633,7 +633,7 @@ public static partial class PathUtil
     /// </summary>
     public static bool CreateDirectory(PathName f)
     {
-        return CreateDirectory(f.aojy());
+        return CreateDirectory(f.GetPath());
     }
 
     /// <summary>
@@ -699,14 +699,14 @@ public static partial class PathUtil
         GPathName fileName,
         FileHandle.FileCheckOptions iLock)
     {
-        if (!GPathCommonBase.aokc(fileName))
+        if (!GPathCommonBase.IsValid(fileName))
         {
             ReportError(LogLevel3.Warning,
                 Messages2.xin(), new GPathName(), null, MessageOptions.None);
             return false;
         }
 
-        if (File.Exists(fileName.aojy()))
+        if (File.Exists(fileName.GetPath()))
         {
             return true;
         }
@@ -733,7 +733,7 @@ public static partial class PathUtil
         FileHandle fileHandle,
         FileHandle.AccessKind iMode)
     {
-        if (File.Exists(fileHandle.xft().aojy()))
+        if (File.Exists(fileHandle.xft().GetPath()))
         {
             // Without the Pause option an existing file is never replaced, and the user is not
             // asked.

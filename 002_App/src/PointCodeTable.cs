@@ -204,7 +204,7 @@ public sealed partial class PointCodeTable
         // one.
         Reset();
 
-        if (!GPathCommonBase.aokc(codeTableFileName))
+        if (!GPathCommonBase.IsValid(codeTableFileName))
         {
             return false;
         }

@@ -127,9 +127,9 @@ public sealed class PointLoadLayer : SourceSearchBase
 
                 if ((coord & (LoadFlags)(1 << 3)) != 0)
                 {
-                    if (!Zalsatra.Core.Io.GPathCommonBase.aokc(GetPathBase()))
+                    if (!Zalsatra.Core.Io.GPathCommonBase.IsValid(GetPathBase()))
                     {
-                        SetPathBase(GetPrimarySource().GetPath().aoke());
+                        SetPathBase(GetPrimarySource().GetPath().GetDirectory());
                     }
 
                     var subUrl = GetPathBase().Combine(station.GetTarget().GetPointRule());
@@ -137,7 +137,7 @@ public sealed class PointLoadLayer : SourceSearchBase
                     // dropped.
                     if (AppHost.GetMessageHub().FindDataSource(subUrl) != null)
                     {
-                        AppHost.ShowErrorMessage((LogLevel3)1, LocalizedStrings.ResourceString093(), subUrl.aojy(), null, (MessageOptions)16);
+                        AppHost.ShowErrorMessage((LogLevel3)1, LocalizedStrings.ResourceString093(), subUrl.GetPath(), null, (MessageOptions)16);
                         return null;
                     }
 

@@ -232,7 +232,7 @@ internal static class ProjectFileIo
 		runner.GetProject().GetOptions().SetAutoApply(false);
 		// If the path is not usable, the user picks a file instead. Cancelling the dialog returns
 		// false before the runner is reset.
-		if (!GPathCommonBase.aokc(path))
+		if (!GPathCommonBase.IsValid(path))
 		{
 			FileOpenTool dialog = new FileOpenTool(DialogBase.DialogKind.CalculationFile);
 			dialog.SetTitle(ErrorMessages.npp());
@@ -327,7 +327,7 @@ internal static class ProjectFileIo
 	{
 		// With no usable path, the user chooses a target. The method gives up if the dialog is
 		// cancelled or the file cannot be created for writing.
-		if (!GPathCommonBase.aokc(path))
+		if (!GPathCommonBase.IsValid(path))
 		{
 			SaveDialogHandler popek = new SaveDialogHandler(DialogBase.DialogKind.CalculationFile);
 			popek.SetTitle(ErrorMessages.npr());

@@ -204,7 +204,7 @@ public sealed class RecordTable<T0>
 	public bool WriteFile(Zalsatra.Core.Io.GPathName path)
 	{
 		SetOutputPath(path);
-		using (StreamWriter m = new StreamWriter(GetOutputPath().aojy(), false, GetEncoding()))
+		using (StreamWriter m = new StreamWriter(GetOutputPath().GetPath(), false, GetEncoding()))
 		{
 			foreach (AttributeBinding pr in GetColumns())
 			{

@@ -52,7 +52,7 @@ public sealed class SaveDialogHandler : DialogBase
         using (SaveFileDialog dialog = new SaveFileDialog())
         {
             // The file name comes from the current file data; it is null when there is none.
-            dialog.FileName = this.GetFileName()?.aojy();
+            dialog.FileName = this.GetFileName()?.GetPath();
             // The overwrite prompt is turned off, so an existing file is chosen without asking.
             dialog.OverwritePrompt = false;
 

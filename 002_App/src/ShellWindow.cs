@@ -66,9 +66,9 @@ public class ShellWindow : IDisplayNamed
             {
                 title += CacheDecoder.LookupString(1405730553) + LocalizedStrings3.GetText48();
             }
-            // The path is appended only when aokc accepts it, so a rejected or null path leaves
+            // The path is appended only when IsValid accepts it, so a rejected or null path leaves
             // the title without it.
-            if (GPathCommonBase.aokc(path))
+            if (GPathCommonBase.IsValid(path))
             {
                 title = title + CacheDecoder.LookupString(1405728105) + path?.ToString() + CacheDecoder.LookupString(1405708516);
             }

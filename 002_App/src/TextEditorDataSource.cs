@@ -190,7 +190,7 @@ public class TextEditorDataSource : GDataSource
         GetEngine().TryImport(this, state, null, null, Conversion.ImportMode.Default);
         // The timestamp is taken after the import, so the reload-needed check compares against the
         // file as it was just read.
-        SetLastModified(File.GetLastWriteTime(GetPath().aojy()));
+        SetLastModified(File.GetLastWriteTime(GetPath().GetPath()));
         EventBus.Raise(NotificationKind.DataSourceContentsChanged, this);
     }
 

@@ -73,7 +73,7 @@ namespace Views
             Logger.qtk(StringLookup.lih(-1417956196), null);
 
             GPathName exedir = DeviceInfo.rdc(AppContext.coc().tdt());
-            DeviceInfo.rdh(exedir.aokd());
+            DeviceInfo.rdh(exedir.GetFullPath());
             DeviceInfo.rdf(exedir);
             DeviceInfo.rcy(exedir);
 
@@ -270,7 +270,7 @@ namespace Views
 
             GPathName docfpath = DeviceInfo.rcq();
             DeviceInfo.rdf(cmdufpath);
-            DeviceInfo.rdh(cmdufpath.aokd());
+            DeviceInfo.rdh(cmdufpath.GetFullPath());
 
             AppContext.coc().tdv().apei = false;
             AppContext.coc().tdv().apec = false;
@@ -294,7 +294,7 @@ namespace Views
             }
 
             DeviceInfo.rdf(docfpath);
-            DeviceInfo.rdh(docfpath.aokd());
+            DeviceInfo.rdh(docfpath.GetFullPath());
 
             AppContext.cmw().OnStateChanged(nc.nd.Normal);
         }

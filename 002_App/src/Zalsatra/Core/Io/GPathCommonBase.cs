@@ -55,11 +55,6 @@ namespace Zalsatra.Core.Io
             SetPath(path);
         }
 
-        protected void aojz(string path)
-        {
-            SetPath(path);
-        }
-
         /// <summary>
         /// Gets the path string; the derived path classes and their callers read it under these names.
         /// </summary>
@@ -68,17 +63,7 @@ namespace Zalsatra.Core.Io
             return GetPath();
         }
 
-        public string aojy()
-        {
-            return GetPath();
-        }
-
         public string aoka()
-        {
-            return GetPath();
-        }
-
-        public string aojx()
         {
             return GetPath();
         }
@@ -134,19 +119,9 @@ namespace Zalsatra.Core.Io
             return GetFullPath();
         }
 
-        public string aokd()
-        {
-            return GetFullPath();
-        }
-
         /// <summary>
         /// Checks that the path is set (not null, not empty, not whitespace); the callers ask under these names.
         /// </summary>
-        public static bool aokc(GPathCommonBase obj)
-        {
-            return IsValid(obj);
-        }
-
         public static bool IsSpecified(GPathCommonBase obj)
         {
             return IsValid(obj);

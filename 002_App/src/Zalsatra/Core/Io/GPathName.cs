@@ -89,11 +89,6 @@ namespace Zalsatra.Core.Io
             return GetDirectory();
         }
 
-        public PathName aoke()
-        {
-            return GetDirectory();
-        }
-
         public FileInfo GetFileInfo()
         {
             return new FileInfo(GetPath());
