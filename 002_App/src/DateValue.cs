@@ -5,8 +5,7 @@ using System.Xml.Linq;
 
 /// <summary>
 /// A database table of a project as the program knows it: its name, key field, caption, the
-/// statement that selects its rows, its fields (ConfigEntry) and name/value pairs. The short
-/// names (erg, erd, erx, ...) are the same jobs under the names the ODBC code uses.
+/// statement that selects its rows, its fields (ConfigEntry) and name/value pairs.
 /// </summary>
 public sealed class DateValue
 {
@@ -36,12 +35,7 @@ public sealed class DateValue
 		return this.tableName;
 	}
 
-	public string erg()
-	{
-		return GetTableName();
-	}
-
-	public void erh(string name)
+	public void SetTableName(string name)
 	{
 		this.tableName = name;
 	}
@@ -49,11 +43,6 @@ public sealed class DateValue
 	public string GetKeyName()
 	{
 		return this.keyName;
-	}
-
-	public string ero()
-	{
-		return GetKeyName();
 	}
 
 	public ConfigEntry GetKeyField()
@@ -72,7 +61,7 @@ public sealed class DateValue
 	}
 
 	/// <summary>The statement that selects the table's rows, when the project gives one.</summary>
-	public string erm()
+	public string GetSelectStatement()
 	{
 		return this.request;
 	}
@@ -86,11 +75,6 @@ public sealed class DateValue
 	public List<ConfigEntry> GetFields()
 	{
 		return this.fields;
-	}
-
-	public List<ConfigEntry> erd()
-	{
-		return GetFields();
 	}
 
 	public List<NameValuePair> GetPairs()
@@ -111,22 +95,17 @@ public sealed class DateValue
 		return index < 0 ? null : this.fields[index];
 	}
 
-	public ConfigEntry erx(string name)
-	{
-		return FindField(name);
-	}
-
 	/// <summary>
 	/// The column names of the fields joined by ", ", plain or after the table name; for a table
 	/// "pts" with fields a and b: "a, b" or "pts.a, pts.b".
 	/// </summary>
-	public string eru(FieldNaming mode)
+	public string GetColumnList(FieldNaming mode)
 	{
 		return string.Join(", ", this.fields.Select(f => mode == FieldNaming.Qualified ? this.tableName + "." + f.GetAlias() : f.GetAlias()));
 	}
 
 	/// <summary>A copy of the table with copies of its fields (to be named under an alias).</summary>
-	public DateValue ery()
+	public DateValue Copy()
 	{
 		DateValue copy = (DateValue)MemberwiseClone();
 		copy.fields = this.fields.Select(f => f.CopyFor(copy)).ToList();

@@ -91,7 +91,7 @@ public sealed class DebounceLogger
         {
           AppHost.RunOnUiThread(delegate
           {
-            CommandRouter.Execute(string.Format(CacheDecoder.LookupString(1405696810), service.GetHostInfo().erg(), GetBuffer()));
+            CommandRouter.Execute(string.Format(CacheDecoder.LookupString(1405696810), service.GetHostInfo().GetTableName(), GetBuffer()));
             GetBuffer().Clear();
             // Resetting the count to zero is what makes HasPending false and lets the next burst
             // append entries again.

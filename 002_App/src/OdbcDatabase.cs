@@ -244,10 +244,10 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			}
 			if (!string.IsNullOrWhiteSpace(tag))
 			{
-				table.erh(tag);
+				table.SetTableName(tag);
 			}
 
-			using (OdbcCommand cmd = new OdbcCommand(CacheDecoder.LookupString(1405685171) + table.erg(), connection))
+			using (OdbcCommand cmd = new OdbcCommand(CacheDecoder.LookupString(1405685171) + table.GetTableName(), connection))
 			using (OdbcDataReader reader = cmd.ExecuteReader(System.Data.CommandBehavior.SchemaOnly))
 			{
 				System.Data.DataTable columns = reader.GetSchemaTable();
@@ -259,13 +259,13 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 					ConfigEntry field;
 					if (existing)
 					{
-						field = table.erd().FirstOrDefault(f => f.GetAlias().Equals(row[columnNameIndex].ToString(), StringComparison.InvariantCultureIgnoreCase));
+						field = table.GetFields().FirstOrDefault(f => f.GetAlias().Equals(row[columnNameIndex].ToString(), StringComparison.InvariantCultureIgnoreCase));
 					}
 					else
 					{
 						field = new ConfigEntry(table);
 						field.SetName(row[columnNameIndex] as string);
-						table.erd().Add(field);
+						table.GetFields().Add(field);
 					}
 					if (field == null)
 					{
@@ -308,19 +308,19 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 	public IDataReader OpenReader(IObjectFactory factory, DateValue table, IFrozen filter, ConfigEntry orderField, bool ascending)
 	{
 		string request;
-		if (!string.IsNullOrWhiteSpace(table.erm()))
+		if (!string.IsNullOrWhiteSpace(table.GetSelectStatement()))
 		{
 			TextParser parser = new TextParser();
-			parser.SetPair(CacheDecoder.LookupString(1405685205), table.erd().Where(f => f.GetName().ToLower() == CacheDecoder.LookupString(1405695261)).FirstOrDefault()?.GetAlias());
-			parser.SetPair(CacheDecoder.LookupString(1405685034), table.erd().Where(f => f.GetName().ToLower() == CacheDecoder.LookupString(1405695009)).FirstOrDefault()?.GetAlias());
-			parser.SetPair(CacheDecoder.LookupString(1405685049), table.erg());
+			parser.SetPair(CacheDecoder.LookupString(1405685205), table.GetFields().Where(f => f.GetName().ToLower() == CacheDecoder.LookupString(1405695261)).FirstOrDefault()?.GetAlias());
+			parser.SetPair(CacheDecoder.LookupString(1405685034), table.GetFields().Where(f => f.GetName().ToLower() == CacheDecoder.LookupString(1405695009)).FirstOrDefault()?.GetAlias());
+			parser.SetPair(CacheDecoder.LookupString(1405685049), table.GetTableName());
 			parser.SetPair(CacheDecoder.LookupString(1405696482), factory.GetContainer().GetPlaceholder());
-			request = parser.SubstituteChars(table.erm());
+			request = parser.SubstituteChars(table.GetSelectStatement());
 		}
 		else
 		{
-			string fields = table.eru(DateValue.FieldNaming.Plain);
-			StringBuilder sb = new StringBuilder(string.Format(CacheDecoder.LookupString(1405683421), fields, table.erg()));
+			string fields = table.GetColumnList(DateValue.FieldNaming.Plain);
+			StringBuilder sb = new StringBuilder(string.Format(CacheDecoder.LookupString(1405683421), fields, table.GetTableName()));
 			if (filter != null)
 			{
 				ValidationReport condition = filter as ValidationReport;
@@ -334,7 +334,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			}
 			if (orderField == null)
 			{
-				orderField = table.erd()[0];
+				orderField = table.GetFields()[0];
 			}
 			sb.Append(CacheDecoder.LookupString(1405685089) + orderField.GetAlias());
 			if (!ascending)
@@ -419,9 +419,9 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 
 	private void MapColumns(OdbcRecordReader reader, DateValue pntsTable, DateValue secondTable, DateValue aliasTable)
 	{
-		for (int i = 0; i < reader.GetDataSet().erd().Count; i++)
+		for (int i = 0; i < reader.GetDataSet().GetFields().Count; i++)
 		{
-			ConfigEntry field = reader.GetDataSet().erd()[i];
+			ConfigEntry field = reader.GetDataSet().GetFields()[i];
 			if (ReferenceEquals(field.GetContext(), pntsTable))
 			{
 				AssignColumnIndex(field, i, ref pntsMargins);
@@ -444,7 +444,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 
 	internal ValidationReport CreateIdCondition(DateValue table, string alias, string columnLabel, string value)
 	{
-		ConfigEntry field = table.erx(columnLabel);
+		ConfigEntry field = table.FindField(columnLabel);
 		if (field == null)
 		{
 			Logger.Log(CacheDecoder.LookupString(1405684897), columnLabel, null, null, Logger.LogOptions.None);
@@ -454,7 +454,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 		string tableName = alias;
 		if (string.IsNullOrWhiteSpace(tableName))
 		{
-			tableName = table.erg();
+			tableName = table.GetTableName();
 		}
 		condition.SetText(string.Format(CacheDecoder.LookupString(1405683329), tableName, field.GetAlias(), value));
 		return condition;
@@ -486,11 +486,11 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 		{
 			reader.SetIsDirty(true);
 			edgesMargins2 = new ColumnIndexMap();
-			aliasTable = table.ery();
-			aliasTable.erh(alias);
+			aliasTable = table.Copy();
+			aliasTable.SetTableName(alias);
 			reader.MergeDataSet(aliasTable);
 		}
-		string fields = reader.GetDataSet().eru(DateValue.FieldNaming.Qualified);
+		string fields = reader.GetDataSet().GetColumnList(DateValue.FieldNaming.Qualified);
 		MapColumns(reader, table, secondTable, aliasTable);
 		StringBuilder sb = new StringBuilder();
 		reader.SetSqlBuilder(sb);
@@ -498,7 +498,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 		string separator = CacheDecoder.LookupString(1405703273);
 		string Qualify(string tableName, DateValue columns, string label)
 		{
-			return tableName + separator + columns.erx(label).GetAlias();
+			return tableName + separator + columns.FindField(label).GetAlias();
 		}
 		void AppendJoinCondition(string leftName, DateValue leftColumns, string rightName, DateValue rightColumns)
 		{
@@ -518,16 +518,16 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			sb.Append(CacheDecoder.LookupString(joinSecond ? 1405684774 : 1405684834));
 			sb.Append(alias);
 			sb.Append(CacheDecoder.LookupString(1405684789));
-			sb.Append(table.erg());
+			sb.Append(table.GetTableName());
 			sb.Append(CacheDecoder.LookupString(1405684743));
-			AppendJoinCondition(alias, table, table.erg(), table);
+			AppendJoinCondition(alias, table, table.GetTableName(), table);
 			if (joinSecond)
 			{
 				sb.Append(CacheDecoder.LookupString(1405684763));
 				sb.Append(CacheDecoder.LookupString(1405684789));
-				sb.Append(secondTable.erg());
+				sb.Append(secondTable.GetTableName());
 				sb.Append(CacheDecoder.LookupString(1405684743));
-				AppendJoinCondition(table.erg(), table, secondTable.erg(), secondTable);
+				AppendJoinCondition(table.GetTableName(), table, secondTable.GetTableName(), secondTable);
 				sb.Append(CacheDecoder.LookupString(1405684763));
 			}
 			else
@@ -540,15 +540,15 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			sb.Append(CacheDecoder.LookupString(1405684959));
 			sb.Append(fields);
 			sb.Append(CacheDecoder.LookupString(1405684834));
-			sb.Append(table.erg());
+			sb.Append(table.GetTableName());
 			sb.Append(CacheDecoder.LookupString(1405684789));
-			sb.Append(secondTable.erg());
+			sb.Append(secondTable.GetTableName());
 			sb.Append(CacheDecoder.LookupString(1405684743));
-			AppendJoinCondition(table.erg(), table, secondTable.erg(), secondTable);
+			AppendJoinCondition(table.GetTableName(), table, secondTable.GetTableName(), secondTable);
 			sb.Append(CacheDecoder.LookupString(1405684763));
 			if (batch != null && (batch.GetFlags() & (PointImportBatch.ImportFlags.Update | PointImportBatch.ImportFlags.Replace)) != 0)
 			{
-				sb.Append(CacheDecoder.LookupString(1405684848) + table.erg() + CacheDecoder.LookupString(1405684818) + table.erg() + CacheDecoder.LookupString(1405686709));
+				sb.Append(CacheDecoder.LookupString(1405684848) + table.GetTableName() + CacheDecoder.LookupString(1405684818) + table.GetTableName() + CacheDecoder.LookupString(1405686709));
 			}
 		}
 		else
@@ -556,7 +556,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			sb.Append(CacheDecoder.LookupString(1405684844));
 			sb.Append(fields);
 			sb.Append(CacheDecoder.LookupString(1405686562));
-			sb.Append(table.erg());
+			sb.Append(table.GetTableName());
 		}
 		reader.SetQueryDecorator(filter as ValidationReport);
 		reader.SetQuery(CreateIdCondition(table, alias, UiLabels.label10, (string)dbId));
@@ -714,7 +714,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 	{
 		OdbcCommand cmd = this.connection.CreateCommand();
 		StringBuilder sb = new StringBuilder(CacheDecoder.LookupString(1405682033));
-		sb.Append(table.erg());
+		sb.Append(table.GetTableName());
 		sb.Append(CacheDecoder.LookupString(1405681991));
 		for (int i = 0; i < values.entries.Count; i++)
 		{
@@ -761,7 +761,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			}
 		}
 		StringBuilder sb = new StringBuilder(CacheDecoder.LookupString(1405681792));
-		sb.Append(table.erg());
+		sb.Append(table.GetTableName());
 		sb.Append(CacheDecoder.LookupString(1405696793));
 		sb.Append(names);
 		sb.Append(CacheDecoder.LookupString(1405681811));

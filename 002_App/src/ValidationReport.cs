@@ -166,7 +166,7 @@ sealed class ValidationReport : IFrozen
 
 		// The entry may be null when the data source has no such attribute configured; that case
 		// is only logged.
-		ConfigEntry attr = p.erx( p.ero() );
+		ConfigEntry attr = p.FindField( p.GetKeyName() );
 		if (attr == null)  // Pro daný datový zdroj nemáme nastavený atribut.
 		{
 			Logger.Log( CacheDecoder.LookupString( 1405684013 ), p, null, Logger.LogOptions.None );
@@ -178,7 +178,7 @@ sealed class ValidationReport : IFrozen
 		}
 
 		// attr may be null here when the lookup above found nothing; the alias is then left empty.
-		tag.SetText( string.Format( CacheDecoder.LookupString( 1405683329 ), p.erg(), attr?.GetAlias(), s ) );
+		tag.SetText( string.Format( CacheDecoder.LookupString( 1405683329 ), p.GetTableName(), attr?.GetAlias(), s ) );
 
 		return tag;
 	}
@@ -278,13 +278,13 @@ sealed class ValidationReport : IFrozen
 			return false;
 		}
 
-		string name = p.erg();
+		string name = p.GetTableName();
 
 		this.SetFrozen( false );
 		StringBuilder str = new StringBuilder();
 
 		// Atributy odsazení bodu polohopisu.
-		ConfigEntry attrOffsetValue = p.erx( UiLabels.label11 );
+		ConfigEntry attrOffsetValue = p.FindField( UiLabels.label11 );
 		// Each section runs only when the data source has its attribute; a missing attribute drops
 		// that part entirely.
 		if (attrOffsetValue != null)
@@ -328,7 +328,7 @@ sealed class ValidationReport : IFrozen
 		}
 
 		// Atributy odsazení čísla záznamu.
-		ConfigEntry attrOffsetMeasSection = p.erx( UiLabels.label03 );
+		ConfigEntry attrOffsetMeasSection = p.FindField( UiLabels.label03 );
 		if (attrOffsetMeasSection != null)
 		{
 			string s = null;
@@ -370,7 +370,7 @@ sealed class ValidationReport : IFrozen
 
 		// Atributy odsazení ČPP/EN.
 		string val, val1, val2 = null;
-		ConfigEntry attrOffsetParcelIndexReal = p.erx( UiLabels.label05 );
+		ConfigEntry attrOffsetParcelIndexReal = p.FindField( UiLabels.label05 );
 		if (attrOffsetParcelIndexReal != null)
 		{
 			if (i.GetPoints()[0].GetId().GetNumber().HasSuffix())
@@ -405,7 +405,7 @@ sealed class ValidationReport : IFrozen
 		}
 
 		// Atribut odsazení polohových rozdílů.
-		ConfigEntry attrOffsetPositionDifference = p.erx( UiLabels.label06 );
+		ConfigEntry attrOffsetPositionDifference = p.FindField( UiLabels.label06 );
 		if (attrOffsetPositionDifference != null)
 		{
 			string text = FormatCoordinatePair( i.GetPoints()[0].GetGeometry().GetCoordinateA(),
@@ -415,7 +415,7 @@ sealed class ValidationReport : IFrozen
 		}
 
 		// Atribut odsazení pomocného bodu.
-		ConfigEntry attrOffsetAuxiliaryPoint = p.erx( UiLabels.label07 );
+		ConfigEntry attrOffsetAuxiliaryPoint = p.FindField( UiLabels.label07 );
 		if (attrOffsetAuxiliaryPoint != null)
 		{
 			string text = FormatCoordinatePair( i.GetPoints()[0].GetGeometry().GetCoordinateB(),
@@ -425,7 +425,7 @@ sealed class ValidationReport : IFrozen
 		}
 
 		// Atribut odsazení bodu připojení.
-		ConfigEntry attrOffsetConnPoint = p.erx( UiLabels.label08 );
+		ConfigEntry attrOffsetConnPoint = p.FindField( UiLabels.label08 );
 		if (attrOffsetConnPoint != null)
 		{
 			string text = FormatCoordinatePair( i.GetPoints()[0].GetGeometry().GetCoordinateC(),
@@ -436,7 +436,7 @@ sealed class ValidationReport : IFrozen
 
 		// Atribut typu bodu.
 		string labelText = null;
-		ConfigEntry attrOffsetLabelCenter = p.erx( UiLabels.label12 );
+		ConfigEntry attrOffsetLabelCenter = p.FindField( UiLabels.label12 );
 		if (attrOffsetLabelCenter != null)
 		{
 			// The point type is shown only when it has a value; otherwise labelText stays null and
@@ -451,7 +451,7 @@ sealed class ValidationReport : IFrozen
 
 		// Atribut přesnosti bodu.
 		string precText = null;
-		ConfigEntry attrOffsetPrecision = p.erx( UiLabels.label09 );
+		ConfigEntry attrOffsetPrecision = p.FindField( UiLabels.label09 );
 		if (attrOffsetPrecision != null)
 		{
 			GPntPrec prec = i.GetPoints()[0].GetPrecision();
