@@ -131,9 +131,9 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		GMeasData measData = reader.GetMeasData();
 		if (measData.HasAttribute(DataObjectAttributes.Station))
 		{
-			if (measData.angs())
+			if (measData.HasTargetHeight())
 			{
-				adjustment.SetInstrumentHeight(measData.angq());
+				adjustment.SetInstrumentHeight(measData.GetTargetHeight());
 			}
 			adjustment.SetStation(AppHost.GetMessageHub().ResolvePoint(measData.PntId(), keyBinding, DrawFlags.None));
 			if (adjustment.GetStation() == null)
@@ -162,7 +162,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			{
 				continue;
 			}
-			if (!measData.ange())
+			if (!measData.HasHzAngle())
 			{
 				continue;
 			}
@@ -250,7 +250,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			{
 				// Residual = estimate − orientation, normalised and then shifted into (−π, π].
 				// This keeps a small negative residual from showing as nearly 2π.
-				observation.SetBearing((observation.GetBearing() - this.GetOrientation()).anbb());
+				observation.SetBearing((observation.GetBearing() - this.GetOrientation()).Normalize());
 				if ((double)observation.GetBearing() > Math.PI)
 				{
 					observation.SetBearing(observation.GetBearing() - (GAngle)(2 * Math.PI));
@@ -269,12 +269,12 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 					{
 						this.SetMaxDistanceResidual(observation.GetBaseDistance());
 					}
-					if (observation.GetMeasData().angk())
+					if (observation.GetMeasData().HasDistance())
 					{
 						// The distance correction is the absolute gap between the coordinate
 						// distance and the measured distance. Only observations whose measurement
 						// carries a distance get one.
-						observation.SetSlopeDistance((GDistance)Math.Abs((double)(distance - observation.GetMeasData().angi())));
+						observation.SetSlopeDistance((GDistance)Math.Abs((double)(distance - observation.GetMeasData().GetDistance())));
 						if ((double)observation.GetSlopeDistance() > (double)this.GetMaxDistanceCorrection())
 						{
 							this.SetMaxDistanceCorrection(observation.GetSlopeDistance());
@@ -385,24 +385,24 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 			if (observation.Point().IsFixed())
 			{
 				// Only fixed points take part in the orientation. Each one gives the grid bearing
-				// from the station minus the measured direction, normalised by anbb, as its
+				// from the station minus the measured direction, normalised by Normalize, as its
 				// orientation estimate.
 				GAngle bearing = GeometryOps.Bearing(this.GetStation(), observation.Point(), CalcOptions.Quiet | CalcOptions.FullCircle);
 				GDistance distance = GeometryOps.Distance(this.GetStation(), observation.Point());
 				// One fixed point without a usable bearing or distance aborts the whole
 				// computation instead of being skipped.
-				if (!bearing.anaz() || !distance.IsReady())
+				if (!bearing.IsSet() || !distance.IsReady())
 				{
 					this.isComputed = false;
 					return false;
 				}
 				angle = bearing;
-				angle -= observation.GetMeasData().angc();
-				angle = angle.anbb();
+				angle -= observation.GetMeasData().GetHzAngle();
+				angle = angle.Normalize();
 				observation.SetAngleError(angle);
-				if (observation.GetMeasData().angi().IsReady())
+				if (observation.GetMeasData().GetDistance().IsReady())
 				{
-					observation.SetDistanceError(distance - observation.GetMeasData().angi());
+					observation.SetDistanceError(distance - observation.GetMeasData().GetDistance());
 				}
 				// The weight of each observation comes from the configured formula evaluated at
 				// the station-to-point distance. A failed evaluation aborts with an error message.
@@ -436,7 +436,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 					if (this.GetInstrumentHeight().IsReady() && observation.Point().HasCoordinateC())
 					{
 						GMeasData reducedData = observation.GetMeasData().GetTypedItem();
-						reducedData.angj(GeometryOps.Distance(this.GetStation(), observation.Point()));
+						reducedData.SetDistance(GeometryOps.Distance(this.GetStation(), observation.Point()));
 						GHeight reduction = AppHost.GetMeasurementConverter().GetHeightOrReport(this, reducedData, CalcOptions.None);
 						if (reduction.IsReady())
 						{
@@ -457,7 +457,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		// near π.
 		GAngle spread = maxAngle - minAngle;
 		bool wrapsAround;
-		if ((double)spread.anbb() > Math.PI)
+		if ((double)spread.Normalize() > Math.PI)
 		{
 			wrapsAround = true;
 		}
@@ -505,7 +505,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 		// 1 and 3 give 0.010/4 = 0.0025 rad, which is then normalised.
 		weightedSum /= weightTotal;
 		this.SetOrientation((GAngle)weightedSum);
-		this.SetOrientation(this.GetOrientation().anbb());
+		this.SetOrientation(this.GetOrientation().Normalize());
 		// The maxima restart at 0 after the mean is set, because ComputeResiduals only ever raises
 		// them.
 		this.SetMaxAngleResidual((GAngle)0d);
@@ -588,7 +588,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				if (distance.IsReady() && !MathUtil.IsNearZero((double)distance, 1e-08))
 				{
 					GMeasData reducedData = observation.GetMeasData().GetTypedItem();
-					reducedData.angj(distance);
+					reducedData.SetDistance(distance);
 					GHeight heightDifference = reducedData.GetComputedHeightDifference();
 					if (heightDifference.IsReady())
 					{
@@ -714,9 +714,9 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				this.GetReference().SetValue(ReportColumn.PntId, observation.Point().PntId());
 				if (observation.TextVisible)
 				{
-					this.GetReference().SetValue(ReportColumn.HzAngle, observation.GetMeasData().angc());
+					this.GetReference().SetValue(ReportColumn.HzAngle, observation.GetMeasData().GetHzAngle());
 					this.GetReference().SetValue(ReportColumn.Weight, observation.GetScale());
-					GAngle bearing = (observation.GetAngleError() + observation.GetMeasData().angc()).anbb();
+					GAngle bearing = (observation.GetAngleError() + observation.GetMeasData().GetHzAngle()).Normalize();
 					this.GetReference().SetValue(ReportColumn.Bearing, bearing);
 					this.GetReference().SetValue(ReportColumn.HzCorr, observation.GetBearing());
 					this.GetReference().SetValue(ReportColumn.DistanceCorr, observation.GetDistanceError());
@@ -730,7 +730,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 						}
 					}
 				} // if (observation.TextVisible)
-				this.GetReference().SetValue(ReportColumn.Distance, observation.GetMeasData().angi());
+				this.GetReference().SetValue(ReportColumn.Distance, observation.GetMeasData().GetDistance());
 				if (observation.GraphVisible)
 				{
 					this.GetReference().SetValue(ReportColumn.DhCorr, observation.GetHeightError());

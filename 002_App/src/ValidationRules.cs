@@ -147,18 +147,18 @@ public static partial class ValidationRules
 		{
 			if(ValidationRules.IsDefaultPrecision(precision))
 			{
-				point.GetSecondaryGeometry().ankx(precision);
+				point.GetSecondaryGeometry().SetPrecision(precision);
 				return;
 			}
-			point.GetPrimaryGeometry().ankx(precision);
+			point.GetPrimaryGeometry().SetPrecision(precision);
 			return;
 		}
 		if(point.HasPoint())
 		{
-			point.GetSecondaryGeometry().ankx(precision);
+			point.GetSecondaryGeometry().SetPrecision(precision);
 			return;
 		}
-		point.GetPrimaryGeometry().ankx(precision);
+		point.GetPrimaryGeometry().SetPrecision(precision);
 	}
 	public static GDistance ComputeDistanceTolerance(GDistance distance, GPntPrec precision)
 	{
@@ -251,14 +251,14 @@ public static partial class ValidationRules
 		var formatter = (station.GetParent() as DrawingElement).GetReference().GetTranslator();
 		foreach(var observation in station.Observations.Where(o => o.AllVisible))
 		{
-			if(observation.GetMeasData().angk())
+			if(observation.GetMeasData().HasDistance())
 			{
 				var pointName = formatter.Format(observation.GetMeasData().PntId(), ValueFormatter.FormatOptions.Full);
 				var computed = GeometryOps.Distance(station.GetStation(), observation.Point());
 				var limit = (GDistance)ValidationRules.ComputeDistanceLimit(computed);
 				// The sign shows whether the computed distance is longer than the measured one.
 				// The limit comes from the computed distance, not the measured one.
-				var difference = computed - observation.GetMeasData().angi();
+				var difference = computed - observation.GetMeasData().GetDistance();
 				var item = new PointObject(DimensionKind.Warning, ItemId.StationDistance);
 				item.SetDataType(DataType.Distance);
 				item.SetFirstValue((double)difference);
@@ -362,7 +362,7 @@ public static partial class ValidationRules
 			}
 			var item = new PointObject(DimensionKind.Limit, ItemId.MeasuredDistance);
 			item.SetDataType(DataType.Distance);
-			item.SetFirstValue((double)measurement.angi());
+			item.SetFirstValue((double)measurement.GetDistance());
 			item.SetSecondValue((double)limit);
 			item.SetFirstPoint(station.GetStation().PntId());
 			item.SetThirdPoint(measurement.PntId());
@@ -392,7 +392,7 @@ public static partial class ValidationRules
 		}
 		// Example: a measured 40 gives a limit of 20, and 100 gives 30. The limit is half the
 		// measured distance, capped at 30.
-		var limit = (GDistance)Math.Min(Math.Abs((double)measurement.angi()) * 0.5, 30);
+		var limit = (GDistance)Math.Min(Math.Abs((double)measurement.GetDistance()) * 0.5, 30);
 		var item = new PointObject(DimensionKind.Warning, ItemId.DistanceDifference);
 		item.SetDataType(DataType.Distance);
 		item.SetFirstValue((double)difference);
@@ -570,7 +570,7 @@ public static partial class ValidationRules
 			return false;
 		}
 		var shorterDistance = (GDistance)Math.Min((double)firstDistance, (double)secondDistance);
-		angle = (secondBearing - firstBearing).anbb();
+		angle = (secondBearing - firstBearing).Normalize();
 		// The angle is folded into 0..pi, so both orders of the two points give the same angle.
 		if((double)angle > 3.141592653589793)
 		{
@@ -632,7 +632,7 @@ public static partial class ValidationRules
 			return false;
 		}
 		// Unlike the intersection check, the angle here is not folded into 0..pi.
-		angle = (secondBearing - firstBearing).anbc();
+		angle = (secondBearing - firstBearing).NormalizeSigned();
 		String heading = ErrorMessages2.GetMessage24();
 		if(ReportsEnabled(options))
 		{
@@ -680,17 +680,17 @@ public static partial class ValidationRules
 					if(station.Observations[j].AllVisible)
 					{
 						var firstBearing = GeometryOps.Bearing(station.GetStation(), station.Observations[i].Point(), CalcOptions.Silent);
-						if(!firstBearing.anaz())
+						if(!firstBearing.IsSet())
 						{
 							// A single failed bearing stops the whole check with false.
 							return false;
 						}
 						var secondBearing = GeometryOps.Bearing(station.GetStation(), station.Observations[j].Point(), CalcOptions.Silent);
-						if(!secondBearing.anaz())
+						if(!secondBearing.IsSet())
 						{
 							return false;
 						}
-						angle = (secondBearing - firstBearing).anbb();
+						angle = (secondBearing - firstBearing).Normalize();
 						if((double)angle > 3.141592653589793)
 						{
 							angle = (GAngle)6.283185307179586 - angle;
@@ -703,7 +703,7 @@ public static partial class ValidationRules
 						{
 							reduced = (GAngle)3.141592653589793 - reduced;
 						}
-						if(!largest.anaz() || (double)reduced > (double)largest)
+						if(!largest.IsSet() || (double)reduced > (double)largest)
 						{
 							largest = reduced;
 							largestAngle = angle;
