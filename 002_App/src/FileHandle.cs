@@ -5,7 +5,7 @@ using Zalsatra.Core.Io;
 
 /// <summary>
 /// A text file of the program opened by path: open with an access and a sharing mode, read and
-/// write lines, seek, delete and create. The short names (xgs, xgt, xft, ...) are the same jobs
+/// write lines, seek, delete and create. The other names (read, close, readLine, ...) are the same jobs
 /// under the names that the older callers use.
 /// </summary>
 public sealed class FileHandle : IDisposable
@@ -118,11 +118,6 @@ public sealed class FileHandle : IDisposable
 		return this.path;
 	}
 
-	public GPathName xft()
-	{
-		return GetPathName();
-	}
-
 	public string GetFileName()
 	{
 		return this.path.GetPath();
@@ -162,11 +157,6 @@ public sealed class FileHandle : IDisposable
 	public bool IsOpen()
 	{
 		return this.stream != null;
-	}
-
-	public bool xgf()
-	{
-		return IsOpen();
 	}
 
 	/// <summary>
@@ -238,11 +228,6 @@ public sealed class FileHandle : IDisposable
 		return Open(access, mode, share, out Exception error) == OpenResult.Ok;
 	}
 
-	public bool xgs(FileAccess access, FileMode mode, LogWriterMode share)
-	{
-		return Open(access, mode, share);
-	}
-
 	public bool read(FileAccess access, FileMode mode, LogWriterMode share)
 	{
 		return Open(access, mode, share);
@@ -298,11 +283,6 @@ public sealed class FileHandle : IDisposable
 		}
 	}
 
-	public void xgt()
-	{
-		Close();
-	}
-
 	public void close()
 	{
 		Close();
@@ -320,11 +300,6 @@ public sealed class FileHandle : IDisposable
 	}
 
 	public string readLine()
-	{
-		return ReadLine();
-	}
-
-	public string xgx()
 	{
 		return ReadLine();
 	}
@@ -363,20 +338,10 @@ public sealed class FileHandle : IDisposable
 		return Write(text);
 	}
 
-	public bool xhb(string text)
-	{
-		return Write(text);
-	}
-
 	public bool WriteLine(string text)
 	{
 		Writer().WriteLine(text);
 		return true;
-	}
-
-	public bool xhc(string text)
-	{
-		return WriteLine(text);
 	}
 
 	/// <summary>Moves back to the beginning, or on to the end, of the file.</summary>
@@ -403,11 +368,6 @@ public sealed class FileHandle : IDisposable
 		return this.stream.Position;
 	}
 
-	public long xgv()
-	{
-		return SeekToEnd();
-	}
-
 	/// <summary>The read or write position in bytes.</summary>
 	public long GetPosition()
 	{
@@ -425,11 +385,6 @@ public sealed class FileHandle : IDisposable
 		}
 		FileInfo info = new FileInfo(this.path.GetPath());
 		return info.Exists ? info.Length : 0L;
-	}
-
-	public long xgn()
-	{
-		return GetLength();
 	}
 
 	public DateTime GetLastWriteTime()

@@ -21,11 +21,11 @@ public static class PasteService
         FileHandle r = new FileHandle(PathUtil.GetTempFilePath());
         try
         {
-            if (!r.xgs(FileAccess.Write, FileMode.Open, default(FileHandle.LogWriterMode))) return false;
-            r.xhb(s);
+            if (!r.Open(FileAccess.Write, FileMode.Open, default(FileHandle.LogWriterMode))) return false;
+            r.Write(s);
             // The writer is closed before importing so the importer reads the whole text from the
             // file.
-            r.xgt();
+            r.Close();
 
             MeasurementImporter2 importer = new MeasurementImporter2(GDataSource.GetCoordinatesShortFormat().GetEntries().Find((FieldDescriptor f) => f.GetContent() == PointTextFormatter.GetTextContentName()) as ArchiveEntry);
 
@@ -33,7 +33,7 @@ public static class PasteService
             importer.SetDataSource(ds);
             // Import runs into ds without its own transaction; a failure part way leaves whatever
             // rows were already added.
-            importer.Import(r.xft(), t, (DataSourceManager.SourceFlags)1, (DataSourceManager.SourceOptions)3);
+            importer.Import(r.GetPathName(), t, (DataSourceManager.SourceFlags)1, (DataSourceManager.SourceOptions)3);
 
             EventBus.Raise(NotificationKind.DataSourceContentsChanged, ds);
 
@@ -47,7 +47,7 @@ public static class PasteService
         finally
         {
             // The temporary file is deleted on success, on early return and on exception alike.
-            PathUtil.DeleteFile(r.xft());
+            PathUtil.DeleteFile(r.GetPathName());
         }
     }
 

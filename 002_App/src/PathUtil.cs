@@ -472,11 +472,11 @@ public static partial class PathUtil
             FileHandle testFile = new FileHandle(folder.Combine(new PathSegment(CacheDecoder.LookupString(1405641993))));
             testFile.xhh();
 
-            testFile.xgs(
+            testFile.Open(
                 FileAccess.ReadWrite,
                 FileMode.Open,
                 FileHandle.LogWriterMode.Exclusive);
-            testFile.xgt();
+            testFile.Close();
 
             bool retBool = FileExists(testFile, FileHandle.FileCheckOptions.None);
 
@@ -689,7 +689,7 @@ public static partial class PathUtil
         FileHandle fileReader,
         FileHandle.FileCheckOptions iLock)
     {
-        return FileExists(fileReader.xft(), iLock);
+        return FileExists(fileReader.GetPathName(), iLock);
     }
 
     /// <summary>
@@ -733,7 +733,7 @@ public static partial class PathUtil
         FileHandle fileHandle,
         FileHandle.AccessKind iMode)
     {
-        if (File.Exists(fileHandle.xft().aojy()))
+        if (File.Exists(fileHandle.GetPathName().aojy()))
         {
             // Without the Pause option an existing file is never replaced, and the user is not
             // asked.

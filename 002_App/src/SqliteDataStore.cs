@@ -960,19 +960,19 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
         }
 
         /// <summary>
-        /// A non-positive xgn() is rejected before any file is opened. A store already connected is
+        /// A non-positive GetLength() is rejected before any file is opened. A store already connected is
         /// not reopened.
         /// </summary>
         public bool TryQuery(FileHandle file, DataSourceContext context, IDataSourceAccess.Progress progress)
         {
-                if (file.xgn() <= 0L)
+                if (file.GetLength() <= 0L)
                 {
                         return false;
                 }
                 context.SetContentsType(GDataSource.DataContentsTypes.Unknown);
                 if (!IsConnected())
                 {
-                        SetDataPath(file.xft());
+                        SetDataPath(file.GetPathName());
                         if (!Open2(progress))
                         {
                                 return false;

@@ -408,12 +408,12 @@ public sealed partial class UpdateClient : EmptyBase
 
         try
         {
-            fileWriter.xgs(FileAccess.ReadWrite, FileMode.Open, FileHandle.LogWriterMode.None);
+            fileWriter.Open(FileAccess.ReadWrite, FileMode.Open, FileHandle.LogWriterMode.None);
 
-            if (!fileWriter.xgf())
+            if (!fileWriter.IsOpen())
                 return;
-            fileWriter.xgv();
-            fileWriter.xhc(messageWithTime);
+            fileWriter.SeekToEnd();
+            fileWriter.WriteLine(messageWithTime);
         }
         finally
         {
