@@ -65,7 +65,7 @@ public sealed class FileHandle : IDisposable
 	/// <summary>Reports a message about a path through the program's session.</summary>
 	public sealed class MessageSink
 	{
-		public DialogResult __nbf08fed32e9a58bdc318a83a(LogLevel3 level, string message, string argument, Exception exception, MessageOptions options)
+		public DialogResult ShowMessage(LogLevel3 level, string message, string argument, Exception exception, MessageOptions options)
 		{
 			return resolverFactory.ShowMessage(level, message, argument, exception, options);
 		}
@@ -74,7 +74,7 @@ public sealed class FileHandle : IDisposable
 	/// <summary>Asks the program's path checker whether a file may be written.</summary>
 	public sealed class WriteCheck
 	{
-		public bool __nb776c8d2923c05797e65044d(FileHandle file)
+		public bool CanWrite(FileHandle file)
 		{
 			return DefaultProviderHolder.GetInstance().CanWrite(file);
 		}
@@ -103,12 +103,12 @@ public sealed class FileHandle : IDisposable
 		resolverFactory = factory;
 	}
 
-	public static MessageSink xfr()
+	public static MessageSink GetMessageSink()
 	{
 		return new MessageSink();
 	}
 
-	public static WriteCheck xgl()
+	public static WriteCheck GetWriteCheck()
 	{
 		return new WriteCheck();
 	}
@@ -234,7 +234,7 @@ public sealed class FileHandle : IDisposable
 	}
 
 	/// <summary>Opens the file for writing, emptied.</summary>
-	public bool xhl()
+	public bool OpenForWriting()
 	{
 		return Open(FileAccess.Write, FileMode.Create, LogWriterMode.Default);
 	}
@@ -244,7 +244,7 @@ public sealed class FileHandle : IDisposable
 	/// there; the first write opens it anew.</summary>
 	public bool Prepare()
 	{
-		if (!xhl())
+		if (!OpenForWriting())
 		{
 			return false;
 		}
@@ -320,7 +320,7 @@ public sealed class FileHandle : IDisposable
 		{
 			if (this.stream == null)
 			{
-				xhl();
+				OpenForWriting();
 			}
 			this.writer = new StreamWriter(this.stream, this.encoding, 4096, true);
 		}
@@ -393,7 +393,7 @@ public sealed class FileHandle : IDisposable
 	}
 
 	/// <summary>Deletes the file (closed first); true when it is gone.</summary>
-	public bool xhh()
+	public bool Delete()
 	{
 		Close();
 		try
@@ -403,13 +403,13 @@ public sealed class FileHandle : IDisposable
 		}
 		catch (Exception e)
 		{
-			xhm(LogLevel3.Error, e.Message, this, e, MessageOptions.None);
+			ShowMessage(LogLevel3.Error, e.Message, this, e, MessageOptions.None);
 			return false;
 		}
 	}
 
 	/// <summary>Creates the file empty when it does not exist; true when it exists afterwards.</summary>
-	public bool xhg()
+	public bool CreateIfMissing()
 	{
 		if (Exists())
 		{
@@ -417,7 +417,7 @@ public sealed class FileHandle : IDisposable
 		}
 		if (!Open(FileAccess.Write, FileMode.CreateNew, LogWriterMode.Default, out Exception error).Equals(OpenResult.Ok))
 		{
-			xhm(LogLevel3.Error, error.Message, this, error, MessageOptions.None);
+			ShowMessage(LogLevel3.Error, error.Message, this, error, MessageOptions.None);
 			return false;
 		}
 		Close();
@@ -427,7 +427,7 @@ public sealed class FileHandle : IDisposable
 	/// <summary>True when the file may be written here, asked of the program's path checker.</summary>
 	public bool CanWrite()
 	{
-		return xgl().__nb776c8d2923c05797e65044d(this);
+		return GetWriteCheck().CanWrite(this);
 	}
 
 	/// <summary>
@@ -440,9 +440,9 @@ public sealed class FileHandle : IDisposable
 	}
 
 	/// <summary>Reports a message about this file with its path.</summary>
-	public DialogResult xhm(LogLevel3 level, string message, FileHandle file, Exception exception, MessageOptions options)
+	public DialogResult ShowMessage(LogLevel3 level, string message, FileHandle file, Exception exception, MessageOptions options)
 	{
-		return xfr().__nbf08fed32e9a58bdc318a83a(level, message, file?.GetPathName()?.GetPath(), exception, options);
+		return GetMessageSink().ShowMessage(level, message, file?.GetPathName()?.GetPath(), exception, options);
 	}
 
 	public override string ToString()

@@ -67,7 +67,7 @@ public static partial class PathUtil
     /// </summary>
     public static DialogResult ReportError(LogLevel3 level, string message, FileHandle fileHandle, Exception e, MessageOptions options)
     {
-        return fileHandle.xhm(level, message, fileHandle, e, options);
+        return fileHandle.ShowMessage(level, message, fileHandle, e, options);
     }
 
     /// <summary>
@@ -470,7 +470,7 @@ public static partial class PathUtil
             // The test is done by really creating and then deleting a file; any exception means
             // the folder is not writable.
             FileHandle testFile = new FileHandle(folder.Combine(new PathSegment(CacheDecoder.LookupString(1405641993))));
-            testFile.xhh();
+            testFile.Delete();
 
             testFile.Open(
                 FileAccess.ReadWrite,
@@ -482,7 +482,7 @@ public static partial class PathUtil
 
             // Delete the file - we don't want to be flooded by empty temp
             // files.
-            testFile.xhh();
+            testFile.Delete();
 
             return retBool;
         }
@@ -622,7 +622,7 @@ public static partial class PathUtil
         }
         catch (Exception e)
         {
-            FileHandle.xfr().__nbf08fed32e9a58bdc318a83a(LogLevel3.Error,
+            FileHandle.GetMessageSink().ShowMessage(LogLevel3.Error,
                 Messages2.xii(), s, e, MessageOptions.None);
             return false;
         }
@@ -749,11 +749,11 @@ public static partial class PathUtil
             {
                 return false;
             }
-            if (!FileHandle.xgl().__nb776c8d2923c05797e65044d(fileHandle))
+            if (!FileHandle.GetWriteCheck().CanWrite(fileHandle))
             {
                 return false;
             }
-            if (fileHandle.xhh())
+            if (fileHandle.Delete())
             {
                 return true;
             }
@@ -813,7 +813,7 @@ public static partial class PathUtil
                 source.ToString(),
                 destination.ToString());
 
-            FileHandle.xfr().__nbf08fed32e9a58bdc318a83a(LogLevel3.Error,
+            FileHandle.GetMessageSink().ShowMessage(LogLevel3.Error,
                 errorString, null, e, MessageOptions.Error);
 
             return false;

@@ -143,16 +143,16 @@ public sealed class PointLoadLayer : SourceSearchBase
 
                     using (var dirHelper = new FileHandle(subUrl))
                     {
-                        // Flag bit 2 adds the xhh step before xhg; either failing drops the point.
+                        // Flag bit 2 adds the Delete step before CreateIfMissing; either failing drops the point.
                         if ((coord & (LoadFlags)(1 << 2)) != 0)
                         {
-                            if (!dirHelper.xhh())
+                            if (!dirHelper.Delete())
                             {
                                 return null;
                             }
                         }
 
-                        if (!dirHelper.xhg())
+                        if (!dirHelper.CreateIfMissing())
                         {
                             return null;
                         }

@@ -341,7 +341,7 @@ internal static class ProjectFileIo
 
 		using (FileHandle pristinefile_Write = new FileHandle(path))
 		{
-			pristinefile_Write.xhl();
+			pristinefile_Write.OpenForWriting();
 			// This builds the same unit and precision setup as GetFormatter, plus one extra
 			// display flag. It uses a fresh clone, so the cached reader formatter is not changed.
 			ValueFormatter parmshelper = GeometryFactory.xke().Clone();
