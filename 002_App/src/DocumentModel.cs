@@ -6,19 +6,19 @@ using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Io;
 
 /// <summary>
-/// The volume document of VolumeCalculatorPage: its points (fdn), the triangles over them (fdo),
-/// the input (fdl: a description and the reference height) and the result (fdm: volume and area
+/// The volume document of VolumeCalculatorPage: its points (Points), the triangles over them (Triangles),
+/// the input (Input: a description and the reference height) and the result (LastResult: volume and area
 /// of the prisms between the triangles and the reference height). The members carry the names
 /// the page calls.
 /// </summary>
 public sealed class DocumentModel : DrawingElement
 {
     /// <summary>
-    /// One triangle of the surface: its three corner points (fep), shown as three point ids.
+    /// One triangle of the surface: its three corner points (Corners), shown as three point ids.
     /// </summary>
     public sealed class TriangleRecord : PointRecord5
     {
-        public GPoint[] fep = new GPoint[3];
+        public GPoint[] Corners = new GPoint[3];
 
         public TriangleRecord()
         {
@@ -29,11 +29,11 @@ public sealed class DocumentModel : DrawingElement
             switch (column)
             {
                 case ColumnKind.PntId:
-                    return fep[0]?.PntId();
+                    return Corners[0]?.PntId();
                 case ColumnKind.PntId2:
-                    return fep[1]?.PntId();
+                    return Corners[1]?.PntId();
                 case ColumnKind.PntId3:
-                    return fep[2]?.PntId();
+                    return Corners[2]?.PntId();
                 default:
                     return base.ReadValue(column);
             }
@@ -41,7 +41,7 @@ public sealed class DocumentModel : DrawingElement
     }
 
     /// <summary>
-    /// The page's input: a description (fez/ffa) and the reference height (ffb/ffc) the volume is
+    /// The page's input: a description (GetDescription/SetDescription) and the reference height (GetReferenceHeight/SetReferenceHeight) the volume is
     /// taken against.
     /// </summary>
     public sealed class Settings
@@ -49,55 +49,55 @@ public sealed class DocumentModel : DrawingElement
         private string description = string.Empty;
         private GHeight reference = new GHeight();
 
-        public string fez()
+        public string GetDescription()
         {
             return description;
         }
 
-        public void ffa(string value)
+        public void SetDescription(string value)
         {
             description = value ?? string.Empty;
         }
 
-        public GHeight ffb()
+        public GHeight GetReferenceHeight()
         {
             return reference;
         }
 
-        public void ffc(GHeight value)
+        public void SetReferenceHeight(GHeight value)
         {
             reference = value;
         }
     }
 
     /// <summary>
-    /// The last result: volume (fen) and plan area (fej).
+    /// The last result: volume (GetVolume) and plan area (GetArea).
     /// </summary>
     public sealed class Result
     {
         internal GVolume volume = new GVolume(0d);
         internal GArea area = new GArea(0d);
 
-        public GVolume fen()
+        public GVolume GetVolume()
         {
             return volume;
         }
 
-        public GArea fej()
+        public GArea GetArea()
         {
             return area;
         }
     }
 
-    public readonly EntryCollection fdn = new EntryCollection();
+    public readonly EntryCollection Points = new EntryCollection();
 
-    public readonly EntryCollection fdo = new EntryCollection();
+    public readonly EntryCollection Triangles = new EntryCollection();
 
-    public readonly Settings fdl = new Settings();
+    public readonly Settings Input = new Settings();
 
-    public readonly Result fdm = new Result();
+    public readonly Result LastResult = new Result();
 
-    // The file the document was last opened from or saved to (zgh reloads it).
+    // The file the document was last opened from or saved to (Reload reloads it).
     private GPathName path;
 
     public DocumentModel()
@@ -107,17 +107,17 @@ public sealed class DocumentModel : DrawingElement
     /// <summary>
     /// Adds a triangle to the list.
     /// </summary>
-    public void fdv(TriangleRecord triangle)
+    public void AddTriangle(TriangleRecord triangle)
     {
-        fdo.InsertEntry(triangle, -1);
+        Triangles.InsertEntry(triangle, -1);
     }
 
     /// <summary>
     /// Removes every triangle.
     /// </summary>
-    public void fdz()
+    public void ClearTriangles()
     {
-        fdo.ClearEntries();
+        Triangles.ClearEntries();
     }
 
     /// <summary>
@@ -125,42 +125,42 @@ public sealed class DocumentModel : DrawingElement
     /// triangle's mean height, its base the triangle's plan area. Volume below the reference
     /// counts negative.
     /// </summary>
-    public void fdw()
+    public void CalculateVolume()
     {
-        double reference = fdl.ffb().IsReady() ? (double)fdl.ffb() : 0d;
+        double reference = Input.GetReferenceHeight().IsReady() ? (double)Input.GetReferenceHeight() : 0d;
         double volume = 0d;
         double area = 0d;
-        for (int i = 0; i < fdo.GetCount(); i++)
+        for (int i = 0; i < Triangles.GetCount(); i++)
         {
-            TriangleRecord triangle = fdo[i] as TriangleRecord;
+            TriangleRecord triangle = Triangles[i] as TriangleRecord;
             if (triangle == null)
                 continue;
-            GPoint a = triangle.fep[0];
-            GPoint b = triangle.fep[1];
-            GPoint c = triangle.fep[2];
+            GPoint a = triangle.Corners[0];
+            GPoint b = triangle.Corners[1];
+            GPoint c = triangle.Corners[2];
             double plan = Math.Abs((X(b) - X(a)) * (Y(c) - Y(a)) - (X(c) - X(a)) * (Y(b) - Y(a))) / 2d;
             double height = (Z(a) + Z(b) + Z(c)) / 3d - reference;
             area += plan;
             volume += plan * height;
         }
-        fdm.volume = new GVolume(volume);
-        fdm.area = new GArea(area);
+        LastResult.volume = new GVolume(volume);
+        LastResult.area = new GArea(area);
     }
 
     /// <summary>
     /// Triangulates the points that have X, Y and Z (Delaunay, Bowyer-Watson over X/Y) and puts
     /// the triangles in place of the old ones.
     /// </summary>
-    public void fec()
+    public void BuildTriangles()
     {
         List<GPoint> points = new List<GPoint>();
-        foreach (PointRecord5 entry in fdn.GetEntries())
+        foreach (PointRecord5 entry in Points.GetEntries())
         {
             GPoint p = entry.Point();
             if (p != null && p.HasCoordinateA() && p.HasCoordinateB() && p.HasCoordinateC())
                 points.Add(p);
         }
-        fdz();
+        ClearTriangles();
         double maxRatio = AppHost.GetUserSettings().GetCalculationSettings().VolumeMaxTriangleHeightRatio;
         foreach (int[] t in Triangulate(points))
         {
@@ -169,10 +169,10 @@ public sealed class DocumentModel : DrawingElement
             if (maxRatio > 0d && HeightRatio(points[t[0]], points[t[1]], points[t[2]]) > maxRatio)
                 continue;
             TriangleRecord triangle = new TriangleRecord();
-            triangle.fep[0] = points[t[0]];
-            triangle.fep[1] = points[t[1]];
-            triangle.fep[2] = points[t[2]];
-            fdv(triangle);
+            triangle.Corners[0] = points[t[0]];
+            triangle.Corners[1] = points[t[1]];
+            triangle.Corners[2] = points[t[2]];
+            AddTriangle(triangle);
         }
     }
 
@@ -272,9 +272,9 @@ public sealed class DocumentModel : DrawingElement
     /// Matches every point through the recorder of an import (as the other documents do in
     /// TransformPoints); a cancel stops at once.
     /// </summary>
-    public void fef(PointRecorder2 recorder)
+    public void MatchPoints(PointRecorder2 recorder)
     {
-        foreach (PointRecord5 entry in fdn.GetEntries())
+        foreach (PointRecord5 entry in Points.GetEntries())
         {
             GPoint point = entry.Point();
             if (recorder.MatchPoint(ref point, null) == PointRecorder2.MatchResult.Cancelled)
@@ -287,7 +287,7 @@ public sealed class DocumentModel : DrawingElement
     /// Opens a document file: plain text, one record a line, fields separated by tabs:
     /// "D description", "R reference height", "P id x y z", "T i j k" (indices of the points).
     /// </summary>
-    public bool fed(GPathName file)
+    public bool LoadFile(GPathName file)
     {
         if (!GPathCommonBase.IsValid(file) || !File.Exists(file.GetPath()))
             return false;
@@ -314,55 +314,55 @@ public sealed class DocumentModel : DrawingElement
             else if (f[0] == "T" && f.Length >= 4)
                 triangles.Add(new[] { int.Parse(f[1], CultureInfo.InvariantCulture), int.Parse(f[2], CultureInfo.InvariantCulture), int.Parse(f[3], CultureInfo.InvariantCulture) });
         }
-        fdn.ClearEntries();
-        fdz();
+        Points.ClearEntries();
+        ClearTriangles();
         foreach (GPoint p in points)
         {
             PointRecord5 entry = new PointRecord5();
             entry.SetPoint(p);
-            fdn.InsertEntry(entry, -1);
+            Points.InsertEntry(entry, -1);
         }
         foreach (int[] t in triangles)
         {
             TriangleRecord triangle = new TriangleRecord();
             for (int i = 0; i < 3; i++)
-                triangle.fep[i] = points[t[i]];
-            fdv(triangle);
+                triangle.Corners[i] = points[t[i]];
+            AddTriangle(triangle);
         }
-        fdl.ffa(description);
-        fdl.ffc(reference);
+        Input.SetDescription(description);
+        Input.SetReferenceHeight(reference);
         path = file;
         return true;
     }
 
     /// <summary>
-    /// Saves the document in the form fed reads; a triangle corner that is not one of the points
+    /// Saves the document in the form LoadFile reads; a triangle corner that is not one of the points
     /// is written as a point of its own.
     /// </summary>
-    public bool fee(GPathName file, ContentBox options)
+    public bool SaveFile(GPathName file, ContentBox options)
     {
         if (!GPathCommonBase.IsValid(file))
             return false;
         List<GPoint> points = new List<GPoint>();
-        foreach (PointRecord5 entry in fdn.GetEntries())
+        foreach (PointRecord5 entry in Points.GetEntries())
             points.Add(entry.Point());
         List<string> lines = new List<string>();
-        lines.Add("D\t" + fdl.fez());
-        if (fdl.ffb().IsReady())
-            lines.Add("R\t" + ((double)fdl.ffb()).ToString("R", CultureInfo.InvariantCulture));
+        lines.Add("D\t" + Input.GetDescription());
+        if (Input.GetReferenceHeight().IsReady())
+            lines.Add("R\t" + ((double)Input.GetReferenceHeight()).ToString("R", CultureInfo.InvariantCulture));
         List<string> triangleLines = new List<string>();
-        for (int i = 0; i < fdo.GetCount(); i++)
+        for (int i = 0; i < Triangles.GetCount(); i++)
         {
-            TriangleRecord triangle = fdo[i] as TriangleRecord;
+            TriangleRecord triangle = Triangles[i] as TriangleRecord;
             if (triangle == null)
                 continue;
             int[] index = new int[3];
             for (int k = 0; k < 3; k++)
             {
-                index[k] = points.IndexOf(triangle.fep[k]);
+                index[k] = points.IndexOf(triangle.Corners[k]);
                 if (index[k] < 0)
                 {
-                    points.Add(triangle.fep[k]);
+                    points.Add(triangle.Corners[k]);
                     index[k] = points.Count - 1;
                 }
             }
@@ -383,10 +383,10 @@ public sealed class DocumentModel : DrawingElement
     /// The page's load request: reads the document again from the file it was last opened from
     /// or saved to; false when it has none.
     /// </summary>
-    public bool zgh(BuildNode node)
+    public bool Reload(BuildNode node)
     {
         if (path == null)
             return false;
-        return fed(path);
+        return LoadFile(path);
     }
 }

@@ -32,15 +32,15 @@ namespace Zalsatra.Tests.ViewsC
             {
                 PointRecord5 entry = new PointRecord5();
                 entry.SetPoint(point);
-                doc.fdn.InsertEntry(entry, -1);
+                doc.Points.InsertEntry(entry, -1);
             }
             DocumentModel.TriangleRecord a = new DocumentModel.TriangleRecord();
-            a.fep[0] = p[0]; a.fep[1] = p[1]; a.fep[2] = p[2];
+            a.Corners[0] = p[0]; a.Corners[1] = p[1]; a.Corners[2] = p[2];
             DocumentModel.TriangleRecord b = new DocumentModel.TriangleRecord();
-            b.fep[0] = p[0]; b.fep[1] = p[2]; b.fep[2] = p[3];
-            doc.fdv(a);
-            doc.fdv(b);
-            doc.fdl.ffc(new GHeight(reference));
+            b.Corners[0] = p[0]; b.Corners[1] = p[2]; b.Corners[2] = p[3];
+            doc.AddTriangle(a);
+            doc.AddTriangle(b);
+            doc.Input.SetReferenceHeight(new GHeight(reference));
             return doc;
         }
 
@@ -48,14 +48,14 @@ namespace Zalsatra.Tests.ViewsC
         public void VolumeAndAreaArePrismsOverTheReference()
         {
             DocumentModel doc = Square(0d);
-            doc.fdw();
-            Assert.Equal(200d, (double)doc.fdm.fen(), 6);
-            Assert.Equal(100d, (double)doc.fdm.fej(), 6);
+            doc.CalculateVolume();
+            Assert.Equal(200d, (double)doc.LastResult.GetVolume(), 6);
+            Assert.Equal(100d, (double)doc.LastResult.GetArea(), 6);
 
             // Above the surface the volume counts negative: (2 - 5) * 100.
             DocumentModel below = Square(5d);
-            below.fdw();
-            Assert.Equal(-300d, (double)below.fdm.fen(), 6);
+            below.CalculateVolume();
+            Assert.Equal(-300d, (double)below.LastResult.GetVolume(), 6);
         }
 
         [Fact(Skip = Zalsatra.Tests.Calc.ProgramStart.SettingsFromAppHost)]
@@ -66,15 +66,15 @@ namespace Zalsatra.Tests.ViewsC
             {
                 PointRecord5 entry = new PointRecord5();
                 entry.SetPoint(point);
-                doc.fdn.InsertEntry(entry, -1);
+                doc.Points.InsertEntry(entry, -1);
             }
-            doc.fdl.ffc(new GHeight(0d));
-            doc.fec();
-            doc.fdw();
+            doc.Input.SetReferenceHeight(new GHeight(0d));
+            doc.BuildTriangles();
+            doc.CalculateVolume();
             // Four triangles from the centre to each side: 4 x 25 m2, mean height (2 + 2 + 4) / 3.
-            Assert.Equal(4, doc.fdo.GetCount());
-            Assert.Equal(100d, (double)doc.fdm.fej(), 6);
-            Assert.Equal(800d / 3d, (double)doc.fdm.fen(), 6);
+            Assert.Equal(4, doc.Triangles.GetCount());
+            Assert.Equal(100d, (double)doc.LastResult.GetArea(), 6);
+            Assert.Equal(800d / 3d, (double)doc.LastResult.GetVolume(), 6);
         }
 
         [Fact]
@@ -83,13 +83,13 @@ namespace Zalsatra.Tests.ViewsC
             string file = Path.Combine(Path.GetTempPath(), "vc2-volume-" + System.Guid.NewGuid().ToString("N") + ".txt");
             try
             {
-                Assert.True(Square(1d).fee(new GPathName(file), ContentBox.None));
+                Assert.True(Square(1d).SaveFile(new GPathName(file), ContentBox.None));
                 DocumentModel opened = new DocumentModel();
-                Assert.True(opened.fed(new GPathName(file)));
-                Assert.Equal(4, opened.fdn.GetCount());
-                Assert.Equal(2, opened.fdo.GetCount());
-                opened.fdw();
-                Assert.Equal(100d, (double)opened.fdm.fen(), 6);
+                Assert.True(opened.LoadFile(new GPathName(file)));
+                Assert.Equal(4, opened.Points.GetCount());
+                Assert.Equal(2, opened.Triangles.GetCount());
+                opened.CalculateVolume();
+                Assert.Equal(100d, (double)opened.LastResult.GetVolume(), 6);
             }
             finally
             {

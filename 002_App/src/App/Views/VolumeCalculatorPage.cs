@@ -31,13 +31,13 @@ namespace App.Views {
             this.SetDropMode(DragDropHelper.DropMode.Points);
             this.SetDocument(HostRouter.HostFlags.aec);
             this.pointsView = new ItemCollectionView();
-            this.pointsView.SetItems(this.document.fdn);
+            this.pointsView.SetItems(this.document.Points);
             this.pointsView.SetDescriptor(LocalizedStrings4.LocalizedText263());
             this.pointsView.SetAutoColumns(false);
             this.pointsView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.xwt));
             this.AttachView(ControlKeys.PointPanel, this.pointsView);
             this.trianglesView = new ItemCollectionView();
-            this.trianglesView.SetItems(this.document.fdo);
+            this.trianglesView.SetItems(this.document.Triangles);
             this.trianglesView.SetDescriptor(LocalizedStrings4.LocalizedText264());
             this.trianglesView.SetAutoColumns(false);
             this.trianglesView.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.xwt));
@@ -107,7 +107,7 @@ namespace App.Views {
             }
             PointRecord5 l2 = new PointRecord5();
             l2.SetPoint(l);
-            this.document.fdn.InsertEntry(l2, -1);
+            this.document.Points.InsertEntry(l2, -1);
             return true;
         }
 
@@ -133,9 +133,9 @@ namespace App.Views {
                 if (!l3.HasCoordinateC()) {
                     return false;
                 }
-                l2.fep[i] = l3;
+                l2.Corners[i] = l3;
             }
-            this.document.fdv(l2);
+            this.document.AddTriangle(l2);
             this.trianglesView.SetFlagsAndIndex(-2);
             this.UpdateCalculateState();
             return true;
@@ -154,7 +154,7 @@ namespace App.Views {
             if (!this.TryReadDistance(CommandId.ClearTriangles)) {
                 return;
             }
-            this.document.fdz();
+            this.document.ClearTriangles();
             this.SetDefaultState(false);
             this.trianglesView.SetFlagsAndIndex(-1);
             this.UpdateCalculateState();
@@ -163,25 +163,25 @@ namespace App.Views {
 
         public override void UpdateCalculateState() {
             ClearError(ControlKeys.CalculateButtonBinding);
-            if (this.document.fdo.GetCount() == 0) {
+            if (this.document.Triangles.GetCount() == 0) {
                 SetError(ControlKeys.CalculateButtonBinding, global::LocalizedStrings.ResourceString059());
             }
         }
 
         internal override void HandleCommand(BuildNode l) {
             if (l.GetKey() == CommandId.FillControls) {
-                this.SetFieldValue(ControlKeys.EditDistanceBinding, document.fdl.fez());
-                this.SetMeasure(ControlKeys.ZValueBinding, document.fdl.ffb());
+                this.SetFieldValue(ControlKeys.EditDistanceBinding, document.Input.GetDescription());
+                this.SetMeasure(ControlKeys.ZValueBinding, document.Input.GetReferenceHeight());
             }
             if (l.GetKey() == CommandId.SelectionChanged) {
-                if (l.GetSource() == ControlKeys.PointListBinding && l.GetIndex() >= 0 && l.GetIndex() < document.fdn.GetCount()) {
-                    SetPointRecord(ControlKeys.PointPanel, document.fdn[l.GetIndex()].Point());
+                if (l.GetSource() == ControlKeys.PointListBinding && l.GetIndex() >= 0 && l.GetIndex() < document.Points.GetCount()) {
+                    SetPointRecord(ControlKeys.PointPanel, document.Points[l.GetIndex()].Point());
                 }
-                if (l.GetSource() == ControlKeys.TriangleListBinding && l.GetIndex() >= 0 && l.GetIndex() < document.fdo.GetCount()) {
-                    DocumentModel.TriangleRecord l2 = document.fdo[l.GetIndex()] as DocumentModel.TriangleRecord;
-                    SetPointRecord(ControlKeys.TrianglePoint1Panel, l2.fep[0]);
-                    SetPointRecord(ControlKeys.TrianglePoint2Panel, l2.fep[1]);
-                    SetPointRecord(ControlKeys.TrianglePoint3Panel, l2.fep[2]);
+                if (l.GetSource() == ControlKeys.TriangleListBinding && l.GetIndex() >= 0 && l.GetIndex() < document.Triangles.GetCount()) {
+                    DocumentModel.TriangleRecord l2 = document.Triangles[l.GetIndex()] as DocumentModel.TriangleRecord;
+                    SetPointRecord(ControlKeys.TrianglePoint1Panel, l2.Corners[0]);
+                    SetPointRecord(ControlKeys.TrianglePoint2Panel, l2.Corners[1]);
+                    SetPointRecord(ControlKeys.TrianglePoint3Panel, l2.Corners[2]);
                 }
             }
             if (l.GetKey() == CommandId.AddPoint) {
@@ -207,7 +207,7 @@ namespace App.Views {
                 }
                 if (l.GetSource() == ControlKeys.PointButton1Binding) {
                     using (new ExecutionScope()) {
-                        this.document.fec();
+                        this.document.BuildTriangles();
                         this.trianglesView.SetFlagsAndIndex(-1);
                         this.UpdateCalculateState();
                     }
@@ -219,11 +219,11 @@ namespace App.Views {
         }
 
         internal override bool TryReadDistance(BuildNode l) {
-            document.fdl.ffa(GetText(ControlKeys.EditDistanceBinding, ValueFormatter.ParseOptions.curCROSS));
+            document.Input.SetDescription(GetText(ControlKeys.EditDistanceBinding, ValueFormatter.ParseOptions.curCROSS));
             GHeight reference;
             TryReadHeight(ControlKeys.ZValueBinding, out reference, l, ValueFormatter.ParseOptions.curCROSS);
-            document.fdl.ffc(reference);
-            if (!document.fdl.ffb().IsReady()) {
+            document.Input.SetReferenceHeight(reference);
+            if (!document.Input.GetReferenceHeight().IsReady()) {
                 return false;
             }
             {
@@ -250,13 +250,13 @@ namespace App.Views {
         internal override bool OnLoadRequest(BuildNode l) {
             this.pointsView.SetFlagsAndIndex(-1);
             this.trianglesView.SetFlagsAndIndex(-1);
-            return this.document.zgh(l);
+            return this.document.Reload(l);
         }
 
         internal override void RefreshResults(BuildNode l) {
-            this.document.fdw();
-            this.SetMeasure(ControlKeys.VolumeBinding, this.document.fdm.fen());
-            this.SetMeasure(ControlKeys.AreaBinding, this.document.fdm.fej());
+            this.document.CalculateVolume();
+            this.SetMeasure(ControlKeys.VolumeBinding, this.document.LastResult.GetVolume());
+            this.SetMeasure(ControlKeys.AreaBinding, this.document.LastResult.GetArea());
         }
 
         internal override bool OnPointClicked(IPointData l, ControlGroup m, SessionState r) {
@@ -280,15 +280,15 @@ namespace App.Views {
         }
 
         internal override bool TryOpenFile(GPathName l, BuildNode m = null) {
-            return this.document.fed(l);
+            return this.document.LoadFile(l);
         }
         internal override bool TrySaveFile(GPathName l, BuildNode m = null) {
             this.TryReadDistance(m);
-            return this.document.fee(l, ContentBox.akb);
+            return this.document.SaveFile(l, ContentBox.akb);
         }
 
         public override void OnPointsImported(CommandArgs2 l) {
-            document.fef(l);
+            document.MatchPoints(l);
             UpdateView(CommandId.ImportPoints);
         }
         
