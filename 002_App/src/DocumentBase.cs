@@ -4,8 +4,8 @@ using Zalsatra.Core.Io;
 /// <summary>
 /// Base of the documents a file dialog and a save or export work on (ContentDocument,
 /// RuleSetProvider): the file path, the list of file formats (code group) with the chosen one, a
-/// title, and the data source and its view. The short names (kxu, kyb, kyd, ...) are the same jobs
-/// under the names that the save dialog and the SQLite store use.
+/// title, and the data source and its view. The other names (GetPathName, GetFilePath, SetName) are the same jobs
+/// under the names that other callers use.
 /// </summary>
 public abstract class DocumentBase
 {
@@ -31,30 +31,15 @@ public abstract class DocumentBase
 		return GetPath();
 	}
 
-	public GPathName kyd()
-	{
-		return GetPath();
-	}
-
 	public void SetPath(GPathName value)
 	{
 		this.path = value;
-	}
-
-	public void kye(GPathName value)
-	{
-		SetPath(value);
 	}
 
 	/// <summary>The file formats the document can be written in or read from.</summary>
 	public CodeGroup GetCodeGroup()
 	{
 		return this.codeGroup;
-	}
-
-	public CodeGroup kxu()
-	{
-		return GetCodeGroup();
 	}
 
 	public void SetCodeGroup(CodeGroup value)
@@ -73,11 +58,6 @@ public abstract class DocumentBase
 		this.formatIndex = value;
 	}
 
-	public void kxz(int value)
-	{
-		SetFilterIndex(value);
-	}
-
 	/// <summary>The chosen format of the code group, or null when none is chosen.</summary>
 	public FieldDescriptor GetView()
 	{
@@ -92,11 +72,6 @@ public abstract class DocumentBase
 	public string GetSelectedContent()
 	{
 		return GetView()?.GetContent();
-	}
-
-	public string kyb()
-	{
-		return GetSelectedContent();
 	}
 
 	/// <summary>
@@ -125,11 +100,6 @@ public abstract class DocumentBase
 	}
 
 	public void SetName(string value)
-	{
-		SetTitle(value);
-	}
-
-	public void kyc(string value)
 	{
 		SetTitle(value);
 	}

@@ -64,9 +64,9 @@ public sealed class SaveDialogHandler : DialogBase
 
             // The filter is built from the export data's entries, and their order sets the filter
             // index. The current content is read from the export data as well.
-            for (int index = 0; index < this.GetExportData().kxu().GetEntries().Count; index++)
+            for (int index = 0; index < this.GetExportData().GetCodeGroup().GetEntries().Count; index++)
             {
-                FieldDescriptor format = this.GetExportData().kxu().GetEntries()[index];
+                FieldDescriptor format = this.GetExportData().GetCodeGroup().GetEntries()[index];
 
                 if (filter.Length > 0)
                 {
@@ -77,7 +77,7 @@ public sealed class SaveDialogHandler : DialogBase
 
                 // Preselects the format whose content matches the document's current one. Empty
                 // contents never match.
-                if (!string.IsNullOrWhiteSpace(format.GetContent()) && format.GetContent() == this.GetExportData().kyb())
+                if (!string.IsNullOrWhiteSpace(format.GetContent()) && format.GetContent() == this.GetExportData().GetSelectedContent())
                 {
                     selectedIndex = index;
                 }
@@ -97,12 +97,12 @@ public sealed class SaveDialogHandler : DialogBase
             // when the index is within the entries.
             if (result && document != null)
             {
-                document.kye(this.GetFileName());
-                document.kxz(this.GetFilterIndex());
+                document.SetPath(this.GetFileName());
+                document.SetFilterIndex(this.GetFilterIndex());
 
-                if (this.GetFilterIndex() >= 0 && this.GetFilterIndex() < document.kxu().GetEntries().Count)
+                if (this.GetFilterIndex() >= 0 && this.GetFilterIndex() < document.GetCodeGroup().GetEntries().Count)
                 {
-                    this.selectedFormat = document.kxu().GetEntries()[this.GetFilterIndex()];
+                    this.selectedFormat = document.GetCodeGroup().GetEntries()[this.GetFilterIndex()];
                 }
             }
 
@@ -115,7 +115,7 @@ public sealed class SaveDialogHandler : DialogBase
         // Wraps the group's entries in a new document, named after the group.
         ContentDocument document = new ContentDocument(source.GetEntries());
 
-        document.kyc(source.GetGroupName());
+        document.SetTitle(source.GetGroupName());
 
         return this.SaveFile(document);
     }

@@ -2301,11 +2301,11 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 }
                 // The target file is first created from a template. Only afterwards is it opened
                 // and its schema checked, because the template supplies the tables.
-                if (!TryExport(document.kyd(), source.GetContentsType(), source))
+                if (!TryExport(document.GetPath(), source.GetContentsType(), source))
                 {
                         return false;
                 }
-                OpenPath(document.kyd());
+                OpenPath(document.GetPath());
                 InitializeSchema();
                 // The cursor walks the filtered view. When the layout asks for selected items
                 // only, unselected items are skipped as well.
