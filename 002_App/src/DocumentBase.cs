@@ -115,7 +115,7 @@ public abstract class DocumentBase
 	}
 
 	/// <summary>The view (accessor) of the data source that is saved or exported.</summary>
-	public IDataSourceAccessor kyh()
+	public IDataSourceAccessor GetAccessor()
 	{
 		return this.accessor;
 	}

@@ -2353,7 +2353,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                         scope.Commit();
                         // Settings, flags, cell positions, visibilities and info rows are written
                         // after the commit, each in its own transaction.
-                        TryApplyFilter(source, document?.kyh()?.GetContents(), source.GetGeometryNames());
+                        TryApplyFilter(source, document?.GetAccessor()?.GetContents(), source.GetGeometryNames());
                 }
                 return true;
         }
