@@ -2,7 +2,7 @@
 /// State of one run of the measurement grouper (MeasurementGrouper.CreateAndStore): the counts of
 /// skipped entries (plg/plh) and of check messages (pli/plj), the station setup in force (plk/pll)
 /// with its tolerances, the statistics the single measurements are classified into (GetStoreSet,
-/// written as the station details, plm) and those of the averaged results (pln, the summary).
+/// written as the station details) and those of the averaged results (pln, the summary).
 /// </summary>
 public sealed class DrawContext
 {
@@ -55,11 +55,6 @@ public sealed class DrawContext
     }
 
     public StoreSet GetStoreSet()
-    {
-        return measurementStores;
-    }
-
-    public StoreSet plm()
     {
         return measurementStores;
     }

@@ -484,7 +484,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 }
             }
         }
-        ReportWriter.WriteStationDetails(context.plk(), context.plm(), recorder);
+        ReportWriter.WriteStationDetails(context.plk(), context.GetStoreSet(), recorder);
 
         StyleSet styles = new StyleSet();
         foreach (StationGroup station in groups.GetGroups())
