@@ -1,8 +1,8 @@
 /// <summary>
 /// State of one run of the measurement grouper (MeasurementGrouper.CreateAndStore): the counts of
-/// skipped entries (plg/plh) and of check messages (pli/plj), the station setup in force (plk/pll)
+/// skipped entries (GetSkippedCount/SetSkippedCount) and of check messages (GetMessageCount/SetMessageCount), the station setup in force (GetStationSetup/SetStationSetup)
 /// with its tolerances, the statistics the single measurements are classified into (GetStoreSet,
-/// written as the station details) and those of the averaged results (pln, the summary).
+/// written as the station details) and those of the averaged results (GetSummaryStoreSet, the summary).
 /// </summary>
 public sealed class DrawContext
 {
@@ -16,32 +16,32 @@ public sealed class DrawContext
     {
     }
 
-    public int plg()
+    public int GetSkippedCount()
     {
         return skippedCount;
     }
 
-    public void plh(int value)
+    public void SetSkippedCount(int value)
     {
         skippedCount = value;
     }
 
-    public int pli()
+    public int GetMessageCount()
     {
         return messageCount;
     }
 
-    public void plj(int value)
+    public void SetMessageCount(int value)
     {
         messageCount = value;
     }
 
-    public StationSetup plk()
+    public StationSetup GetStationSetup()
     {
         return setup;
     }
 
-    public void pll(StationSetup value)
+    public void SetStationSetup(StationSetup value)
     {
         setup = value;
     }
@@ -59,7 +59,7 @@ public sealed class DrawContext
         return measurementStores;
     }
 
-    public StoreSet pln()
+    public StoreSet GetSummaryStoreSet()
     {
         return summaryStores;
     }

@@ -68,7 +68,7 @@ public sealed class GroupCollection
         }
         chain.AlignAngles(GetIsActive());
       }
-      group.AverageAligned(context.plk(), context.pln());
+      group.AverageAligned(context.GetStationSetup(), context.GetSummaryStoreSet());
     }
     return true;
   }

@@ -196,7 +196,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
             if (meas.GetFace() == 0)
             {
                 LogPointInfo(recorder, meas.PntId(), ResourceStrings8.aazl());
-                context.plh(context.plg() + 1);
+                context.SetSkippedCount(context.GetSkippedCount() + 1);
             }
             else if (chainPointId is null)
             {
@@ -323,7 +323,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
                     if (differs)
                     {
                         LogPairMessage(recorder, station.GetStationId(), match.GetPointId(), ResourceStrings8.aazk());
-                        context.plj(context.pli() + 1);
+                        context.SetMessageCount(context.GetMessageCount() + 1);
                         match.SetIsResultAuto(false);
                     }
                 }
@@ -365,7 +365,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 {
                     chain.SetExplicitFlag(false);
                     LogPointError(recorder, station.GetStationId(), ResourceStrings8.aazf());
-                    context.plj(context.pli() + 1);
+                    context.SetMessageCount(context.GetMessageCount() + 1);
                 }
                 // Every chain must start at the station's first point; otherwise it is no longer
                 // explicit.
@@ -373,19 +373,19 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 {
                     chain.SetExplicitFlag(false);
                     LogPointError(recorder, station.GetStationId(), ResourceStrings8.aazj());
-                    context.plj(context.pli() + 1);
+                    context.SetMessageCount(context.GetMessageCount() + 1);
                 }
                 foreach (PointMeasurementState state in chain.Items())
                 {
                     if (!state.GetFacePoints1().HasMeasurement())
                     {
                         LogPairMessage(recorder, station.GetStationId(), state.GetPointId(), ResourceStrings8.aazg());
-                        context.plj(context.pli() + 1);
+                        context.SetMessageCount(context.GetMessageCount() + 1);
                     }
                     if (!state.GetFacePoints2().HasMeasurement())
                     {
                         LogPairMessage(recorder, station.GetStationId(), state.GetPointId(), ResourceStrings8.aazh());
-                        context.plj(context.pli() + 1);
+                        context.SetMessageCount(context.GetMessageCount() + 1);
                     }
                     // A flagged state on a point other than the first closing point makes the
                     // result inconsistent, but only one is being counted.
@@ -429,7 +429,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
 
         // The same message text is written whether there were no skipped-entry notices or no
         // validation errors.
-        if (context.plg() <= 0)
+        if (context.GetSkippedCount() <= 0)
         {
             recorder.WriteRaw(ResourceStrings8.aazo(), ActionMode.Normal);
             recorder.WriteBlankLines(1);
@@ -441,7 +441,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
             ReportManager.ShowReportManagerForSource(recorder);
             return null;
         }
-        if (context.pli() <= 0)
+        if (context.GetMessageCount() <= 0)
         {
             recorder.WriteRaw(ResourceStrings8.aazo(), ActionMode.Normal);
         }
@@ -460,7 +460,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
         // The user's station setup goes into the context before the groups are applied and
         // reported.
         StationSetup setup = AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings();
-        context.pll(setup);
+        context.SetStationSetup(setup);
         groups.ApplyTo(context);
         WriteOutputs(groups, setup, context, new PointRecorder());
         return groups;
@@ -484,7 +484,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 }
             }
         }
-        ReportWriter.WriteStationDetails(context.plk(), context.GetStoreSet(), recorder);
+        ReportWriter.WriteStationDetails(context.GetStationSetup(), context.GetStoreSet(), recorder);
 
         StyleSet styles = new StyleSet();
         foreach (StationGroup station in groups.GetGroups())
@@ -509,7 +509,7 @@ public sealed class MeasurementGrouper : SourceSearchBase
                 }
             }
         }
-        ReportWriter.WriteStationSummary(context.plk(), context.pln(), recorder);
+        ReportWriter.WriteStationSummary(context.GetStationSetup(), context.GetSummaryStoreSet(), recorder);
         ReportManager.ShowReportManagerForSource(recorder);
     }
 

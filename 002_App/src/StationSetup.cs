@@ -4,7 +4,7 @@ using Zalsatra.Core.BaseTypes;
 /// A named instrument/station setup as ProjectStore saves and loads it (three settings keys per
 /// name): the orientation, the angle and distance tolerances, two sets of standard errors (read as
 /// the distance and the angle set) and the centering/targeting accuracies of distances and angles.
-/// The measurement grouper (DrawContext.plk/GetToleranceSettings) and the station reports read the
+/// The measurement grouper (DrawContext.GetStationSetup/GetToleranceSettings) and the station reports read the
 /// same object.
 /// </summary>
 public sealed class StationSetup
