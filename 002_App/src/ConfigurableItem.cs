@@ -235,13 +235,13 @@ public class ConfigurableItem
         if (property.PropertyType == typeof(GHeight))
         {
             var hgt = (GHeight)property.GetValue(this, null);
-            return GeometryFactory.xke().Format(hgt);
+            return GeometryFactory.GetFormatter().Format(hgt);
         }
 
         if (property.PropertyType == typeof(GDistance))
         {
             var dst = (GDistance)property.GetValue(this, null);
-            return GeometryFactory.xke().Format(dst);
+            return GeometryFactory.GetFormatter().Format(dst);
         }
 
         if (property.PropertyType == typeof(TextStyle))
@@ -392,7 +392,7 @@ public class ConfigurableItem
             if (!string.IsNullOrWhiteSpace(pom))
             {
                 // A value that does not parse is skipped silently and still returns true.
-                if (GeometryFactory.xke().TryParseNum(pom, out GNum result, ValueFormatter.ParseOptions.All))
+                if (GeometryFactory.GetFormatter().TryParseNum(pom, out GNum result, ValueFormatter.ParseOptions.All))
                 {
                     property.SetValue(this, result);
                 }
@@ -405,7 +405,7 @@ public class ConfigurableItem
         {
             if (!string.IsNullOrWhiteSpace(pom))
             {
-                if (GeometryFactory.xke().TryParsePrefix2(pom, out GNumPrefix result, ValueFormatter.ParseOptions.All))
+                if (GeometryFactory.GetFormatter().TryParsePrefix2(pom, out GNumPrefix result, ValueFormatter.ParseOptions.All))
                 {
                     property.SetValue(this, result);
                 }
@@ -501,7 +501,7 @@ public class ConfigurableItem
         {
             if (!string.IsNullOrWhiteSpace(pom))
             {
-                if (GeometryFactory.xke().TryParseDistance(pom, out GDistance result, ValueFormatter.ParseOptions.All))
+                if (GeometryFactory.GetFormatter().TryParseDistance(pom, out GDistance result, ValueFormatter.ParseOptions.All))
                 {
                     property.SetValue(this, result);
                 }
@@ -514,7 +514,7 @@ public class ConfigurableItem
         {
             if (!string.IsNullOrWhiteSpace(pom))
             {
-                if (GeometryFactory.xke().TryParseHeight(pom, out GHeight result, ValueFormatter.ParseOptions.All))
+                if (GeometryFactory.GetFormatter().TryParseHeight(pom, out GHeight result, ValueFormatter.ParseOptions.All))
                 {
                     property.SetValue(this, result);
                 }

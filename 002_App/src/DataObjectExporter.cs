@@ -25,7 +25,7 @@ public static class DataObjectExporter
     {
         if (formatter == null)
         {
-            formatter = GeometryFactory.xka();
+            formatter = GeometryFactory.GetFormatter();
         }
         WriteCommon(parser, point, formatter);
         parser.SetPair(CacheDecoder.LookupString(1405699614), point.HasType() ? formatter.Format(point.GetPrecision()) : string.Empty);
@@ -61,7 +61,7 @@ public static class DataObjectExporter
         // Measurements get a different default formatter from points.
         if (formatter == null)
         {
-            formatter = GeometryFactory.xkl();
+            formatter = GeometryFactory.GetFormatter();
         }
         WriteCommon(parser, measurement, formatter);
         // This key is the same one WriteCommon wrote for the type; the measurement writes its type

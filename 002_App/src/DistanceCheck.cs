@@ -672,39 +672,39 @@ internal sealed class DistanceCheck : DrawingElement
         {
             if (values.GetKey(i) == CacheDecoder.LookupString(1405699106))
             {
-                row.Point().SetPntId(GeometryFactory.xke().ParsePointId(values.GetValue(i), (ValueFormatter.ParseOptions)61440));
+                row.Point().SetPntId(GeometryFactory.GetFormatter().ParsePointId(values.GetValue(i), (ValueFormatter.ParseOptions)61440));
             }
             else if (values.GetKey(i) == CacheDecoder.LookupString(1405699125))
             {
-                row.Point().SetX(GeometryFactory.xke().ParseCoordinate(GCoordinate.CoordinateType.TypeX, values.GetValue(i), (ValueFormatter.ParseOptions)61440));
+                row.Point().SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, values.GetValue(i), (ValueFormatter.ParseOptions)61440));
             }
             else if (values.GetKey(i) == CacheDecoder.LookupString(1405699086))
             {
-                row.Point().SetY(GeometryFactory.xke().ParseCoordinate(GCoordinate.CoordinateType.TypeY, values.GetValue(i), (ValueFormatter.ParseOptions)61440));
+                row.Point().SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, values.GetValue(i), (ValueFormatter.ParseOptions)61440));
             }
             else if (values.GetKey(i) == CacheDecoder.LookupString(1405699079))
             {
-                row.Point().SetPrecision(GeometryFactory.xke().ParsePrecision(values.GetValue(i), (ValueFormatter.ParseOptions)61440));
+                row.Point().SetPrecision(GeometryFactory.GetFormatter().ParsePrecision(values.GetValue(i), (ValueFormatter.ParseOptions)61440));
             }
             else if (values.GetKey(i) == CacheDecoder.LookupString(1405699099))
             {
-                row.EndPoint.SetPntId(GeometryFactory.xke().ParsePointId(values.GetValue(i), (ValueFormatter.ParseOptions)61440));
+                row.EndPoint.SetPntId(GeometryFactory.GetFormatter().ParsePointId(values.GetValue(i), (ValueFormatter.ParseOptions)61440));
             }
             else if (values.GetKey(i) == CacheDecoder.LookupString(1405699182))
             {
-                row.EndPoint.SetX(GeometryFactory.xke().ParseCoordinate(GCoordinate.CoordinateType.TypeX, values.GetValue(i), (ValueFormatter.ParseOptions)61440));
+                row.EndPoint.SetX(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeX, values.GetValue(i), (ValueFormatter.ParseOptions)61440));
             }
             else if (values.GetKey(i) == CacheDecoder.LookupString(1405699175))
             {
-                row.EndPoint.SetY(GeometryFactory.xke().ParseCoordinate(GCoordinate.CoordinateType.TypeY, values.GetValue(i), (ValueFormatter.ParseOptions)61440));
+                row.EndPoint.SetY(GeometryFactory.GetFormatter().ParseCoordinate(GCoordinate.CoordinateType.TypeY, values.GetValue(i), (ValueFormatter.ParseOptions)61440));
             }
             else if (values.GetKey(i) == CacheDecoder.LookupString(1405699192))
             {
-                row.EndPoint.SetPrecision(GeometryFactory.xke().ParsePrecision(values.GetValue(i), (ValueFormatter.ParseOptions)61440));
+                row.EndPoint.SetPrecision(GeometryFactory.GetFormatter().ParsePrecision(values.GetValue(i), (ValueFormatter.ParseOptions)61440));
             }
             else if (values.GetKey(i) == CacheDecoder.LookupString(1405699601))
             {
-                row.MeasuredDistance = GeometryFactory.xke().ParseDistance(values.GetValue(i), (ValueFormatter.ParseOptions)61440);
+                row.MeasuredDistance = GeometryFactory.GetFormatter().ParseDistance(values.GetValue(i), (ValueFormatter.ParseOptions)61440);
                 // A zero or insignificant measured value becomes an empty distance, so it loads as
                 // not measured.
                 if (!row.MeasuredDistance.IsSignificant())
@@ -877,12 +877,12 @@ internal sealed class DistanceCheck : DrawingElement
                                 // Entries are cast to DistanceRow and EndPoint is read, so saving
                                 // expects pair rows.
                                 DistanceCheck.DistanceRow row = this.Rows.GetEntries()[i] as DistanceCheck.DistanceRow;
-                                string s = string.Format(CacheDecoder.LookupString(1405701071), new object[] { GeometryFactory.xke().Format(row.Point().PntId(), (ValueFormatter.FormatOptions)1), GeometryFactory.xke().Format(row.Point().GetCoordinateA()), GeometryFactory.xke().Format(row.Point().GetCoordinateB()) });
+                                string s = string.Format(CacheDecoder.LookupString(1405701071), new object[] { GeometryFactory.GetFormatter().Format(row.Point().PntId(), (ValueFormatter.FormatOptions)1), GeometryFactory.GetFormatter().Format(row.Point().GetCoordinateA()), GeometryFactory.GetFormatter().Format(row.Point().GetCoordinateB()) });
                                 if (ValidationRules.IsPrecisionSet(row.Point().GetPrecision()))
                                 {
                                     s = string.Concat(s, string.Format(CacheDecoder.LookupString(1405700908), row.Point().GetPrecision()));
                                 }
-                                string str = string.Format(CacheDecoder.LookupString(1405700925), new object[] { GeometryFactory.xke().Format(row.EndPoint.PntId(), (ValueFormatter.FormatOptions)1), GeometryFactory.xke().Format(row.EndPoint.GetCoordinateA()), GeometryFactory.xke().Format(row.EndPoint.GetCoordinateB()) });
+                                string str = string.Format(CacheDecoder.LookupString(1405700925), new object[] { GeometryFactory.GetFormatter().Format(row.EndPoint.PntId(), (ValueFormatter.FormatOptions)1), GeometryFactory.GetFormatter().Format(row.EndPoint.GetCoordinateA()), GeometryFactory.GetFormatter().Format(row.EndPoint.GetCoordinateB()) });
                                 if (ValidationRules.IsPrecisionSet(row.EndPoint.GetPrecision()))
                                 {
                                     str = string.Concat(str, string.Format(CacheDecoder.LookupString(1405700867), row.EndPoint.GetPrecision()));
@@ -890,10 +890,10 @@ internal sealed class DistanceCheck : DrawingElement
                                 // The calculated distance is always written; measured value and
                                 // difference only when a measurement exists, tolerance only when
                                 // ready.
-                                string str1 = string.Format(CacheDecoder.LookupString(1405700972), GeometryFactory.xke().Format(row.CalculatedDistance));
+                                string str1 = string.Format(CacheDecoder.LookupString(1405700972), GeometryFactory.GetFormatter().Format(row.CalculatedDistance));
                                 if (row.MeasuredDistance.IsReady())
                                 {
-                                    str1 = string.Concat(str1, string.Format(CacheDecoder.LookupString(1405700984), GeometryFactory.xke().Format(row.MeasuredDistance), GeometryFactory.xke().Format(row.DistanceError2)));
+                                    str1 = string.Concat(str1, string.Format(CacheDecoder.LookupString(1405700984), GeometryFactory.GetFormatter().Format(row.MeasuredDistance), GeometryFactory.GetFormatter().Format(row.DistanceError2)));
                                 }
                                 // Kinds 3 and any unlisted kind write the same name, so on reload
                                 // an unlisted kind comes back as kind 3.
@@ -932,7 +932,7 @@ internal sealed class DistanceCheck : DrawingElement
                                 }
                                 if (row.Tolerance.IsReady())
                                 {
-                                    str1 = string.Concat(str1, string.Format(CacheDecoder.LookupString(1405700770), GeometryFactory.xke().Format(row.Tolerance)));
+                                    str1 = string.Concat(str1, string.Format(CacheDecoder.LookupString(1405700770), GeometryFactory.GetFormatter().Format(row.Tolerance)));
                                 }
                                 iniFile.WriteLine(s + str + str1);
                             }

@@ -39,7 +39,7 @@ public sealed class DistanceInfoCommand : TraverseWalkerBase
             }
         }
 
-        ValueFormatter formatter = GeometryFactory.xkn();
+        ValueFormatter formatter = GeometryFactory.GetFormatter();
         string startId = formatter.Format(AppHost.GetMeasurementConverter().CreatePntId(edge.GetStart().GetId(), flags), ValueFormatter.FormatOptions.Full);
         string startA = formatter.Format(edge.GetStartMeta().GetCoordinateA());
         string startB = formatter.Format(edge.GetStartMeta().GetCoordinateB());
@@ -54,7 +54,7 @@ public sealed class DistanceInfoCommand : TraverseWalkerBase
         {
             // The end id comes from a separate formatter, unlike the coordinates, which share the
             // start formatter.
-            string endId = GeometryFactory.xkl().Format(AppHost.GetMeasurementConverter().CreatePntId(edge.GetEnd().GetId(), flags), ValueFormatter.FormatOptions.Full);
+            string endId = GeometryFactory.GetFormatter().Format(AppHost.GetMeasurementConverter().CreatePntId(edge.GetEnd().GetId(), flags), ValueFormatter.FormatOptions.Full);
             string endA = formatter.Format(edge.GetEndMeta().GetCoordinateA());
             string endB = formatter.Format(edge.GetEndMeta().GetCoordinateB());
             string endText = CacheDecoder.LookupString(1405689644) + endId + CacheDecoder.LookupString(1405689635) + endB + CacheDecoder.LookupString(1405689649) + endA;

@@ -23,7 +23,7 @@ public sealed class DocumentEditorWindow : ShellWindow, IDisplayNamed
 	/// </summary>
 	public static List<FieldDescriptor> fileTypes;
 
-	public ValueFormatter commandManager = GeometryFactory.xkl().Clone();
+	public ValueFormatter commandManager = GeometryFactory.GetFormatter().Clone();
 
 	public DataFileManager documentController = new DataFileManager();
 
@@ -384,7 +384,7 @@ public sealed class DocumentEditorWindow : ShellWindow, IDisplayNamed
 		{
 			ImportOptions2 options = new ImportOptions2(secondaryPage);
 			options.SetSource(new FileHandle(fileName));
-			options.SetUnits(GeometryFactory.xkb().Clone());
+			options.SetUnits(GeometryFactory.GetFormatter().Clone());
 			options.SetMapping(documentController.GetSettings().gva.nxk());
 			options.eci(LayoutKind.GDAT_SAME_AS_ACQ);
 			ImportOptions2 exportOptions = options;

@@ -38,7 +38,7 @@ public class FieldParserBase
     /// </summary>
     public ValueFormatter GetDefaults()
     {
-        if (formatter == null) { formatter = GeometryFactory.xkd().Clone(); }
+        if (formatter == null) { formatter = GeometryFactory.GetFormatter().Clone(); }
         return formatter;
     }
     public void SetDefaults(ValueFormatter value) { formatter = value; }

@@ -21,8 +21,8 @@ internal sealed class GeometryCommandParser : DrawingElement
 	private GPntId defaultHeight = new GPntId();
 	private KeyBinding2 currMemberSelection = new KeyBinding2();
 	private GPntPrec reductions = new GPntPrec(3);
-	private ValueFormatter inputFormatter = GeometryFactory.xkd().Clone();
-	private ValueFormatter outputFormatter = GeometryFactory.xko().Clone();
+	private ValueFormatter inputFormatter = GeometryFactory.GetFormatter().Clone();
+	private ValueFormatter outputFormatter = GeometryFactory.GetFormatter().Clone();
 
 	public GeometryCommandParser()
 		: base()

@@ -61,16 +61,6 @@ public static class GeometryFactory
     public static ValueFormatter GetFormatterA() => GetFormatter();
     public static ValueFormatter GetFormatterB() => GetFormatter();
     public static ValueFormatter GetFormatterC() => GetFormatter();
-    public static ValueFormatter xjz() => GetFormatter();
-    public static ValueFormatter xka() => GetFormatter();
-    public static ValueFormatter xkb() => GetFormatter();
-    public static ValueFormatter xkd() => GetFormatter();
-    public static ValueFormatter xke() => GetFormatter();
-    public static ValueFormatter xkf() => GetFormatter();
-    public static ValueFormatter xki() => GetFormatter();
-    public static ValueFormatter xkl() => GetFormatter();
-    public static ValueFormatter xkn() => GetFormatter();
-    public static ValueFormatter xko() => GetFormatter();
 
     /// <summary>
     /// The display settings (digits, units) of the shared formatter.

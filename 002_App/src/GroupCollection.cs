@@ -96,7 +96,7 @@ public sealed class GroupCollection
       {
         builder.Append(',');
       }
-      builder.Append(GeometryFactory.xjz().Format(GetGroups()[i].GetStationId(), ValueFormatter.FormatOptions.Short));
+      builder.Append(GeometryFactory.GetFormatter().Format(GetGroups()[i].GetStationId(), ValueFormatter.FormatOptions.Short));
     }
     return builder.ToString();
   }

@@ -35,7 +35,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 	private bool isConnected;
 	private ColumnIndexMap pntsMargins = new ColumnIndexMap();
 	private ColumnIndexMap edgesMargins = new ColumnIndexMap();
-	private ValueFormatter valueFormatter = GeometryFactory.xkd();
+	private ValueFormatter valueFormatter = GeometryFactory.GetFormatter();
 
 	public OdbcDatabase()
 	{

@@ -37,7 +37,7 @@ internal static class ProjectFileIo
 	{
 		if (formatter == null)
 		{
-			formatter = GeometryFactory.xke().Clone();
+			formatter = GeometryFactory.GetFormatter().Clone();
 			formatter.GetDisplaySettings().AngleFormat = AngleUnit.Gon;
 			formatter.GetDisplaySettings().LengthUnit = DistanceUnit.Metres;
 			formatter.GetDisplaySettings().SetVerticalValues(6);
@@ -344,7 +344,7 @@ internal static class ProjectFileIo
 			pristinefile_Write.OpenForWriting();
 			// This builds the same unit and precision setup as GetFormatter, plus one extra
 			// display flag. It uses a fresh clone, so the cached reader formatter is not changed.
-			ValueFormatter parmshelper = GeometryFactory.xke().Clone();
+			ValueFormatter parmshelper = GeometryFactory.GetFormatter().Clone();
 			parmshelper.GetDisplaySettings().AngleFormat = AngleUnit.Gon;
 			parmshelper.GetDisplaySettings().LengthUnit = DistanceUnit.Metres;
 			parmshelper.GetDisplaySettings().SetVerticalValues(6);

@@ -84,7 +84,7 @@ public sealed partial class RecordFormatter
 	private static string separators = CacheDecoder.LookupString(1405716962);
 	private static FieldDescriptor3[] docCharArr() { return formCharArr; }
 
-	public ValueFormatter GetUnitProvider() { if (tp == null) tp = GeometryFactory.xko().Clone(); return tp; }
+	public ValueFormatter GetUnitProvider() { if (tp == null) tp = GeometryFactory.GetFormatter().Clone(); return tp; }
 
 	public void SetUnitProvider(ValueFormatter l) { tp = l; }
 
@@ -349,7 +349,7 @@ public sealed partial class RecordFormatter
 		case 'd':        // distance
 			if (fWarnErr.GetDecimals() < 0)
 			{
-				fWarnErr.SetDecimals(GeometryFactory.xkf().GetDisplaySettings().GetDisplayPrecision(DataType.Distance));
+				fWarnErr.SetDecimals(GeometryFactory.GetFormatter().GetDisplaySettings().GetDisplayPrecision(DataType.Distance));
 			}
 			fWarnErr.SetFlags(fWarnErr.GetFlags() | FormatFlags.LF_NUMBER);
 			break;
@@ -992,7 +992,7 @@ public sealed partial class RecordFormatter
 					GCoordinate.CoordinateType type = label.gen() == FormCardField.FORMCRD_B
 						? GCoordinate.CoordinateType.TypeB
 						: GCoordinate.CoordinateType.TypeL;
-					GCoordinate coord = GeometryFactory.xkf().ParseBearing(text, type, ParseOptions.Quiet);
+					GCoordinate coord = GeometryFactory.GetFormatter().ParseBearing(text, type, ParseOptions.Quiet);
 					if (coord.HasValue())
 						wCRD_FormItem.SetNumeric(coord.RequireValue());
 				}
@@ -1089,7 +1089,7 @@ public sealed partial class RecordFormatter
 			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(point.PntId().GetNumPrefix().GetValue());
 			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(point.PntId().GetNumber().GetValue());
 		}
-		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format(point.PntId(), ValueFormatter.FormatOptions.Full).Trim());
+		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.GetFormatter().Format(point.PntId(), ValueFormatter.FormatOptions.Full).Trim());
 		GetFields()[FormCardField.FORMCRD_FSU].SetNumeric((int)point.PntId().GetCadastreNo());
 		GetFields()[FormCardField.FORMCRD_ZPMZ].SetNumeric(point.PntId().GetZpmzNo().Value());
 		GetFields()[FormCardField.FORMCRD_FSU_MER].SetNumeric((int)point.GetCadastreNo());
@@ -1183,7 +1183,7 @@ public sealed partial class RecordFormatter
 			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(meas.PntId().GetNumPrefix().GetValue());
 			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(meas.PntId().GetNumber().GetValue());
 		}
-		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format(meas.PntId(), ValueFormatter.FormatOptions.Full).Trim());
+		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.GetFormatter().Format(meas.PntId(), ValueFormatter.FormatOptions.Full).Trim());
 		GetFields()[FormCardField.FORMMEAS_FSU].SetNumeric((int)meas.PntId().GetCadastreNo());
 		GetFields()[FormCardField.FORMMEAS_ZPMZ].SetNumeric(meas.PntId().GetZpmzNo().Value());
 		GetFields()[FormCardField.FORMCRD_CODE].SetText(meas.IsPntCodeValid() ? meas.GetCode().GetText() : string.Empty);

@@ -60,7 +60,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
         /// </summary>
         public SqliteDataStore()
         {
-                formatter = GeometryFactory.xke().Clone();
+                formatter = GeometryFactory.GetFormatter().Clone();
                 ItemRegistry2 registry = new ItemRegistry2();
                 registry.GetItems().Add(new ValueHolder(default(Settings2)));
                 reader = registry;

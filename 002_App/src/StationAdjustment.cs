@@ -646,7 +646,7 @@ public sealed partial class StationAdjustment : DrawingElement, IObjectReceiver
 				}
 			}
 		}
-		this.GetReference().WriteFormatted(Messages.Message143(), ActionMode.Report, new string[] { GeometryFactory.xko().Format(this.GetStation().PntId(), ValueFormatter.FormatOptions.Short).Trim() });
+		this.GetReference().WriteFormatted(Messages.Message143(), ActionMode.Report, new string[] { GeometryFactory.GetFormatter().Format(this.GetStation().PntId(), ValueFormatter.FormatOptions.Short).Trim() });
 		if (this.GetReference().IsLicensed())
 		{
 			this.GetReference().WritePointHeader();

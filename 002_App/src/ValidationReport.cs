@@ -208,19 +208,19 @@ sealed class ValidationReport : IFrozen
 		// Jen souřadnice prvního bodu je definována.
 		if (c1.HasValue() && !c2.HasValue())
 		{
-			s = string.Format( CacheDecoder.LookupString( 1405683989 ), val1, val2, GeometryFactory.xki().Format( c1 ) );
+			s = string.Format( CacheDecoder.LookupString( 1405683989 ), val1, val2, GeometryFactory.GetFormatter().Format( c1 ) );
 		}
 		// Jen souřadnice druhého bodu je definována.
 		else if (!c1.HasValue() && c2.HasValue())
 		{
-			s = string.Format( CacheDecoder.LookupString( 1405683989 ), val1, val2, GeometryFactory.xki().Format( c2 ) );
+			s = string.Format( CacheDecoder.LookupString( 1405683989 ), val1, val2, GeometryFactory.GetFormatter().Format( c2 ) );
 		}
 		// Souřadnice obou bodů jsou definovány.
 		else if (c1.HasValue() && c2.HasValue())
 		{
 			s = string.Format( CacheDecoder.LookupString( 1405684066 ), val1, val2,
-				GeometryFactory.xki().Format( c1 ),
-				GeometryFactory.xki().Format( c2 ) );
+				GeometryFactory.GetFormatter().Format( c1 ),
+				GeometryFactory.GetFormatter().Format( c2 ) );
 		}
 
 		return s;

@@ -744,7 +744,7 @@ public static partial class ValidationRules
 		}
 		// Only the measured distance is made positive. The expected distance keeps its sign.
 		measured = (GDistance)Math.Abs((double)measured);
-		var formatter = GeometryFactory.xkl();
+		var formatter = GeometryFactory.GetFormatter();
 		PointObject check;
 		GDistance limit;
 		String firstName;
@@ -786,7 +786,7 @@ public static partial class ValidationRules
 			if((double)distance > transform.searchRadius)
 			{
 				RuleSet rules = new RuleSet();
-				String pointName = GeometryFactory.xkl().Format(point.GetId(), ValueFormatter.FormatOptions.Full);
+				String pointName = GeometryFactory.GetFormatter().Format(point.GetId(), ValueFormatter.FormatOptions.Full);
 				String tag = String.Format(ErrorMessages2.GetMessage54(), pointName);
 				var item = new PointObject(DimensionKind.Limit, ItemId.CentroidDistance);
 				item.SetDataType(DataType.Distance);

@@ -162,11 +162,11 @@ namespace Views
                 switch (kind)
                 {
                     case ColumnKind.Custom1:
-                        return GeometryFactory.xkl().Format(GetRowData().GetFirstPoint(), ValueFormatter.FormatOptions.Default);
+                        return GeometryFactory.GetFormatter().Format(GetRowData().GetFirstPoint(), ValueFormatter.FormatOptions.Default);
                     case ColumnKind.Custom2:
-                        return GeometryFactory.xkl().Format(GetRowData().GetSecondPoint(), ValueFormatter.FormatOptions.Default);
+                        return GeometryFactory.GetFormatter().Format(GetRowData().GetSecondPoint(), ValueFormatter.FormatOptions.Default);
                     case ColumnKind.Custom3:
-                        return GeometryFactory.xkl().Format(GetRowData().GetThirdPoint(), ValueFormatter.FormatOptions.Default);
+                        return GeometryFactory.GetFormatter().Format(GetRowData().GetThirdPoint(), ValueFormatter.FormatOptions.Default);
                     case ColumnKind.Custom4:
                         return GetModel().GetMetadataValue(GetRowData().GetText());
                     case ColumnKind.Custom5:

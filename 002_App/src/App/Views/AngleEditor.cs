@@ -13,7 +13,7 @@ namespace App.Views
 
         public void ShowAngle(Zalsatra.Core.BaseTypes.GAngle angle) {
             // The formatted text is passed on before SetAngle stores the angle itself.
-            this.ShowText(GeometryFactory.xkl().Format(angle));
+            this.ShowText(GeometryFactory.GetFormatter().Format(angle));
             this.SetAngle(angle);
         }
     }

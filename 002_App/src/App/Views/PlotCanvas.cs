@@ -576,7 +576,7 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
         }
 
         // Point number drawn centred below the marker in the layer colour.
-        string str = GeometryFactory.xkn().Format(item.GetRecord().GetPoint().PntId(), ValueFormatter.FormatOptions.Short);
+        string str = GeometryFactory.GetFormatter().Format(item.GetRecord().GetPoint().PntId(), ValueFormatter.FormatOptions.Short);
         var brush = new System.Windows.Media.SolidColorBrush(color);
         ftxt = new System.Windows.Media.FormattedText (str,
             System.Globalization.CultureInfo.CurrentCulture,

@@ -119,11 +119,11 @@ namespace App.Views {
             public override System.Object ReadValue(ColumnKind field) {
                 switch (field) {
                     case ColumnKind.Custom1:
-                        return GeometryFactory.xkl().Format((GetRecord().GetFirstPoint()), ValueFormatter.FormatOptions.Short);
+                        return GeometryFactory.GetFormatter().Format((GetRecord().GetFirstPoint()), ValueFormatter.FormatOptions.Short);
                     case ColumnKind.Custom2:
-                        return GeometryFactory.xkl().Format((GetRecord().GetSecondPoint()), ValueFormatter.FormatOptions.Short);
+                        return GeometryFactory.GetFormatter().Format((GetRecord().GetSecondPoint()), ValueFormatter.FormatOptions.Short);
                     case ColumnKind.Custom3:
-                        return GeometryFactory.xkl().Format((GetRecord().GetThirdPoint()), ValueFormatter.FormatOptions.Short);
+                        return GeometryFactory.GetFormatter().Format((GetRecord().GetThirdPoint()), ValueFormatter.FormatOptions.Short);
                     case ColumnKind.Custom4:
                         return GetModel().GetMetadataValue((GetRecord().GetText()));
                     case ColumnKind.Custom5:
