@@ -97,11 +97,6 @@ public class GridColumn
         return kind;
     }
 
-    public ColumnKind jtx()
-    {
-        return GetKind();
-    }
-
     public string GetHeader()
     {
         return header;
@@ -153,16 +148,6 @@ public class GridColumn
     public ColumnDataType GetSortState()
     {
         return GetSortOrder();
-    }
-
-    public ColumnDataType jtz()
-    {
-        return GetSortOrder();
-    }
-
-    public void jua(ColumnDataType value)
-    {
-        SetSortOrder(value);
     }
 
     /// <summary>

@@ -291,7 +291,7 @@ namespace App.Views
                         binding.SetSource(ListControlMap.PointListControl);
                         GridColumn column = grid.GetColumns()[4];
                         binding.Column = column;
-                        column.jua(ColumnDataType.Descending);
+                        column.SetSortOrder(ColumnDataType.Descending);
                         ApplySort(binding);
                     }
                     break;
@@ -417,14 +417,14 @@ namespace App.Views
             CompareOptions proSortArgs = CompareOptions.Default;
             GridColumn uiCol = binding?.Column;
             if (uiCol == null) return;
-            if (uiCol.jtz() == ColumnDataType.Descending)
+            if (uiCol.GetSortOrder() == ColumnDataType.Descending)
             {
                 proSortArgs = proSortArgs | CompareOptions.Descending;
             }
-            ColumnKind kind = binding.Column.jtx();
+            ColumnKind kind = binding.Column.GetKind();
             // A column with no sort direction falls back to sorting by start point id. Any
             // direction flags already set are kept.
-            if (uiCol.jtz() == ColumnDataType.None) kind = ColumnKind.PntId;
+            if (uiCol.GetSortOrder() == ColumnDataType.None) kind = ColumnKind.PntId;
             switch (kind)
             {
                 case ColumnKind.PntId:
