@@ -37,20 +37,10 @@ public sealed class CoordinateContext
 		return this.binding;
 	}
 
-	public KeyBinding2 gbo()
-	{
-		return GetBinding();
-	}
-
 	/// <summary>Points come in a run (a paste, an import): one change is reported at the end.</summary>
 	public void SetBatchMode(bool value)
 	{
 		this.batchMode = value;
-	}
-
-	public void gbt(bool value)
-	{
-		SetBatchMode(value);
 	}
 
 	public bool IsBatchMode()

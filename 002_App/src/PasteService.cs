@@ -74,7 +74,7 @@ public static class PasteService
         }
 
         CoordinateContext u = new CoordinateContext();
-        u.gbt(true);
+        u.SetBatchMode(true);
 
         GDataSourceCursor c = new GDataSourceCursor(s, default(GDataSourceCursor.CursorTypes), null);
 
@@ -89,7 +89,7 @@ public static class PasteService
                 {
                     // Stops at the first object for which the context reports its state as
                     // enabled; objects already added stay added.
-                    if (u.gbo().IsEnabled()) break;
+                    if (u.GetBinding().IsEnabled()) break;
                 }
             }
 
@@ -112,7 +112,7 @@ public static class PasteService
 
         IScope m = ds.BeginTransaction(null);
         CoordinateContext t = new CoordinateContext();
-        t.gbt(true);
+        t.SetBatchMode(true);
 
         foreach (GPoint e in ps)
         {
@@ -120,7 +120,7 @@ public static class PasteService
             // and the method still returns true.
             if (!ds.AddObject(e, m, op | (GDataSource.SourceKind)32768 | (GDataSource.SourceKind)524288, t)) break;
 
-            if (t.gbo().IsEnabled()) break;
+            if (t.GetBinding().IsEnabled()) break;
         }
 
         m.Commit();

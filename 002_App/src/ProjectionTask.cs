@@ -86,7 +86,7 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 			return false;
 		}
 		CoordinateContext coordinateContext=new CoordinateContext(this,key);
-		coordinateContext.gbt(true);
+		coordinateContext.SetBatchMode(true);
 		SetContext(coordinateContext);
 		SetReference(new PointRecorder(this));
 		// Identity kind on the transformation, fitted from the two reference pairs added below.

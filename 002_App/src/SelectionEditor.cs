@@ -410,7 +410,7 @@ public sealed partial class SelectionEditor : SourceSearchBase
             {
                 CoordinateContext heightsArgs = new CoordinateContext();
                 // One context is shared by every AddObject call in the loop.
-                heightsArgs.gbt(true);
+                heightsArgs.SetBatchMode(true);
 
                 while (measCursor.Next())
                 {
