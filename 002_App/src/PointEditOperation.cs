@@ -22,7 +22,7 @@ public sealed class PointEditOperation : BuilderOptions
 
     /// <summary>
     /// Returns an exported copy of the point only when its code (if one is defined) or the state's
-    /// notes contain special characters; otherwise it returns null, and lgn and lgp receive that
+    /// notes contain special characters; otherwise it returns null, and ApplyCode and ApplyNotes receive that
     /// null.
     /// </summary>
     protected TextParser BuildPointHit(GPoint point)
@@ -126,15 +126,15 @@ public sealed class PointEditOperation : BuilderOptions
         }
         if (GetState().GetSourceRef().HasFlag(AttributeFlags.dww))
         {
-            lgn(point, GetState(), parser);
+            ApplyCode(point, GetState(), parser);
         }
         if (GetState().GetSourceRef().HasFlag(AttributeFlags.dwa))
         {
-            lgo(point, GetState());
+            ApplyDescription(point, GetState());
         }
         if (GetState().GetSourceRef().HasFlag(AttributeFlags.dwh))
         {
-            lgp(point, GetState(), parser);
+            ApplyNotes(point, GetState(), parser);
         }
         if (GetState().GetSourceRef().HasFlag(AttributeFlags.dwp))
         {
@@ -234,7 +234,7 @@ public sealed class PointEditOperation : BuilderOptions
     /// The state's code is written to the point; where the exported copy (parser) is given, the
     /// code's variables are first filled in from the point.
     /// </summary>
-    private void lgn(GPoint point, PointInfo state, TextParser parser)
+    private void ApplyCode(GPoint point, PointInfo state, TextParser parser)
     {
         if (parser != null && GPntCode.IsDefined(state.GetPoint()))
         {
@@ -249,7 +249,7 @@ public sealed class PointEditOperation : BuilderOptions
     /// <summary>
     /// The state's description becomes the point's label.
     /// </summary>
-    private void lgo(GPoint point, PointInfo state)
+    private void ApplyDescription(GPoint point, PointInfo state)
     {
         point.SetLabel(state.GetDescription());
     }
@@ -258,7 +258,7 @@ public sealed class PointEditOperation : BuilderOptions
     /// The state's notes are written to the point; where the exported copy (parser) is given, the
     /// notes' variables are first filled in from the point.
     /// </summary>
-    private void lgp(GPoint point, PointInfo state, TextParser parser)
+    private void ApplyNotes(GPoint point, PointInfo state, TextParser parser)
     {
         if (parser != null && !string.IsNullOrWhiteSpace(state.GetNotes()))
         {
@@ -274,7 +274,7 @@ public sealed class PointEditOperation : BuilderOptions
     /// The third edit: X and Y are swapped and then both negated (the turn between the surveying
     /// and the mathematical axes).
     /// </summary>
-    private void lgr(GPoint point)
+    private void TurnAxes(GPoint point)
     {
         SwapCoordinates(point);
         NegateCoordinates(point);
@@ -283,7 +283,7 @@ public sealed class PointEditOperation : BuilderOptions
     /// <summary>
     /// The fourth edit: the height (C) is negated where the point has one.
     /// </summary>
-    private void lgs(GPoint point)
+    private void NegateHeight(GPoint point)
     {
         if (point.HasCoordinateC())
         {
@@ -394,11 +394,11 @@ public sealed class PointEditOperation : BuilderOptions
         }
         else if (GetStatus() == BuilderOptions.BuilderMode.CHANGE_P3)
         {
-            lgr(point);
+            TurnAxes(point);
         }
         else if (GetStatus() == BuilderOptions.BuilderMode.CHANGE_P4)
         {
-            lgs(point);
+            NegateHeight(point);
         }
         // Returns dwz whatever the mode, including modes not listed here.
         return DataObjectResult.dwz;
