@@ -3947,7 +3947,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return false;
     }
 
-    public virtual string __na3339e1f2535ab41795c1fde()
+    public virtual string GetCaptionText()
     {
         return null;
     }

@@ -26,7 +26,7 @@ namespace App.Views {
             SetMessage(message);
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override string __na3339e1f2535ab41795c1fde() { return title; }
+        public override string GetCaptionText() { return title; }
         private string message;
         public string GetMessage() { return message; }
         public void SetMessage(string l) {

@@ -31,7 +31,7 @@ using Zalsatra.Core;
 
 	        private static readonly BindingSet bindings = new BindingSet(Array.Empty<CommandDescriptor>()).jvj(Keys.FirstSource, ResourceStrings6.vbj()).jvj(Keys.SecondSource, ResourceStrings6.vbk());
 		    [System.Runtime.CompilerServices.SpecialName]
-		    public override string __na3339e1f2535ab41795c1fde() { return captionText; }
+		    public override string GetCaptionText() { return captionText; }
 		    [System.Runtime.CompilerServices.SpecialName]
 		    public override string __nc459aa0903cb1a7dedaddd76() { return descriptionText; }
         public override bool __naac4d8d659131de32eed2266(int l) {
