@@ -3952,7 +3952,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return null;
     }
 
-    public virtual string __nc459aa0903cb1a7dedaddd76()
+    public virtual string GetDescriptionText()
     {
         return null;
     }

@@ -44,7 +44,7 @@ namespace App.Views
             return titleKey;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override string __nc459aa0903cb1a7dedaddd76()
+        public override string GetDescriptionText()
         {
             return viewName;
         }
@@ -263,7 +263,7 @@ namespace App.Views
             return columnHeaders;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override string __nc459aa0903cb1a7dedaddd76()
+        public override string GetDescriptionText()
         {
             return viewName;
         }

@@ -33,7 +33,7 @@ using Zalsatra.Core;
 		    [System.Runtime.CompilerServices.SpecialName]
 		    public override string GetCaptionText() { return captionText; }
 		    [System.Runtime.CompilerServices.SpecialName]
-		    public override string __nc459aa0903cb1a7dedaddd76() { return descriptionText; }
+		    public override string GetDescriptionText() { return descriptionText; }
         public override bool __naac4d8d659131de32eed2266(int l) {
 			AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Advance);
 			AppHelpers.TestPointById(this, 5001L, Keys.Latitude);

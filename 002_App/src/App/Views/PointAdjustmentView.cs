@@ -52,7 +52,7 @@ namespace App.Views {
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public override string __nc459aa0903cb1a7dedaddd76()
+        public override string GetDescriptionText()
         {
             return subtitle;
         }

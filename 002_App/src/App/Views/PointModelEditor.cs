@@ -37,7 +37,7 @@ namespace App.Views
             return displayName;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override string __nc459aa0903cb1a7dedaddd76()
+        public override string GetDescriptionText()
         {
             return description;
         }

@@ -11,7 +11,7 @@ namespace App.Views
     public sealed partial class SelectionDialog : DialogPageBase
     {
         private readonly string headerText;
-        public override string __nc459aa0903cb1a7dedaddd76()
+        public override string GetDescriptionText()
         {
             return headerText;
         }

@@ -65,7 +65,7 @@ namespace App.Views {
             return IValidatable.PageKind.awe;
         }
 
-        public override string __nc459aa0903cb1a7dedaddd76() {
+        public override string GetDescriptionText() {
             return CacheDecoder.LookupString(1405734535);
         }
 
