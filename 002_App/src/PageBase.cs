@@ -3933,7 +3933,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return false;
     }
 
-    public virtual void __n59b5bcea6b0f68812d6cb72d(BuildNode l)
+    public virtual void RestartInput(BuildNode l)
     {
     }
 

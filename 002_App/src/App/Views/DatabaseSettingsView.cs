@@ -470,7 +470,7 @@ namespace App.Views
             pointStore.Settings.SetUseDefaultPrecision(IsChecked(ListControlMap.GridControl));
             return true;
         }
-        public override void __n59b5bcea6b0f68812d6cb72d(BuildNode node)
+        public override void RestartInput(BuildNode node)
         {
             grid.SetFlagsAndIndex(0);
             SetDefaultState(true);

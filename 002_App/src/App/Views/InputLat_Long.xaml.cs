@@ -56,7 +56,7 @@ using Zalsatra.Core;
 			task.SetSecondSource(this.GetSources()[1]);
 			return task.GetFirstSource() != null && task.GetSecondSource() != null;
 		}
-		public override void __n59b5bcea6b0f68812d6cb72d(BuildNode l) {
+		public override void RestartInput(BuildNode l) {
 			this.ClearGroup(Keys.Latitude);
 			this.ClearGroup(Keys.Longitude);
 		}

@@ -208,7 +208,7 @@ namespace App.Views {
             return true;
         }
 
-        public override void __n59b5bcea6b0f68812d6cb72d(BuildNode args) {
+        public override void RestartInput(BuildNode args) {
             // Reset internal and display.
             pointList.SetFlagsAndIndex(0);
             ClearGroup(ElementKeys.pointGroupId);

@@ -236,7 +236,7 @@ namespace App.Views {
             }
         }
 
-        public override void __n59b5bcea6b0f68812d6cb72d(BuildNode l) {
+        public override void RestartInput(BuildNode l) {
             this.pointsView.SetFlagsAndIndex(-1);
             this.trianglesView.SetFlagsAndIndex(-1);
             this.FocusGroup(ControlKeys.PointPanel);
