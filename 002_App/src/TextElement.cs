@@ -92,11 +92,6 @@ public class TextElement : IStatusSource
         this.dirty = value;
     }
 
-    public virtual void __nddd2ce9914a5ba6feea4f568()
-    {
-        ClearState();
-    }
-
     /// <summary>
     /// Dropping the list instead of clearing it lets GetLines build a new one, so lists handed out
     /// earlier keep their old lines.
