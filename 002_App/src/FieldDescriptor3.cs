@@ -14,8 +14,8 @@ public sealed class FieldDescriptor3
 	}
 
 	/// <summary>The mark's text.</summary>
-	public string gel() { return label; }
+	public string GetMarkText() { return label; }
 
 	/// <summary>The form field the mark stands for.</summary>
-	public FormCardField gen() { return field; }
+	public FormCardField GetField() { return field; }
 }

@@ -280,7 +280,7 @@ public sealed partial class RecordFormatter
 		{
 			// Table names carry a one-character kind prefix that is skipped here, so a template
 			// names a field without its prefix, and the match ignores case.
-			if (wkzn.gel().Substring(1).ToLower() == label2.ToLower())
+			if (wkzn.GetMarkText().Substring(1).ToLower() == label2.ToLower())
 			{
 				fWarnErr.SetLabel(wkzn);
 				break;
@@ -288,7 +288,7 @@ public sealed partial class RecordFormatter
 		}
 		if (fWarnErr.GetLabel() == null) return FormatResult.fmUnknownLabel;
 		// priznaky tisku a dalsi parametry
-		switch (fWarnErr.GetLabel().gel()[0])
+		switch (fWarnErr.GetLabel().GetMarkText()[0])
 		{
 		// Point numbers are integers, so any precision given in the template is overridden with 0.
 		case 'n':        // cislo
@@ -314,7 +314,7 @@ public sealed partial class RecordFormatter
 				fWarnErr.SetDecimals(GetUnitProvider().GetDisplaySettings().GetDisplayPrecision(DataType.X));
 			}
 			fWarnErr.SetFlags(fWarnErr.GetFlags() | (FormatFlags.LF_NUMBER | FormatFlags.LF_COORD));
-			switch (fWarnErr.GetLabel().gel()[0])
+			switch (fWarnErr.GetLabel().GetMarkText()[0])
 			{
 			case 'x':
 				fWarnErr.SetFlags(fWarnErr.GetFlags() | FormatFlags.LF_COORD_X);
@@ -665,7 +665,7 @@ public sealed partial class RecordFormatter
 
 			// specialni znak
 			FormatSpec wAddLabel = formatWidth.GetItemAt(k);
-			FormFieldValue wCRD_FormItem = GetFields()[wAddLabel.GetLabel().gen()];
+			FormFieldValue wCRD_FormItem = GetFields()[wAddLabel.GetLabel().GetField()];
 
 			if (wCRD_FormItem == null)
 				wCRD_FormItem = new FormFieldValue();
@@ -920,10 +920,10 @@ public sealed partial class RecordFormatter
 			// specialni znak
 			System.Text.StringBuilder value = new System.Text.StringBuilder();
 			FormatSpec wAddLabel = formatWidth.GetItemAt(k);
-			FormFieldValue wCRD_FormItem = fields[wAddLabel.GetLabel().gen()];
+			FormFieldValue wCRD_FormItem = fields[wAddLabel.GetLabel().GetField()];
 			if (wCRD_FormItem == null)
 			{
-				Logger.Log(CacheDecoder.LookupString(1405716794), wAddLabel.GetLabel().gen(), null, LogOptions.None);
+				Logger.Log(CacheDecoder.LookupString(1405716794), wAddLabel.GetLabel().GetField(), null, LogOptions.None);
 				state.GetSettings().SetImportResult(ImportStatus.UnknownField);
 				return FormatResult.fmUndefinedLabel;
 			}
@@ -935,7 +935,7 @@ public sealed partial class RecordFormatter
 				while (pos < len && !separators.Contains(line[pos]))
 					value.Append(line[pos++]);
 			}
-			else if (label.gel()[0] == 'c' && wAddLabel.GetWidth() == 0)
+			else if (label.GetMarkText()[0] == 'c' && wAddLabel.GetWidth() == 0)
 			{
 				while (pos < len && !separators.Contains(line[pos]))
 					value.Append(line[pos++]);
@@ -958,7 +958,7 @@ public sealed partial class RecordFormatter
 			bool done = false;
 			// Point numbers are split into prefix and number parts, but only when the parsed id
 			// has no suffix.
-			if (label.gen() == FormCardField.FORMCRD_NUMBER || label.gen() == FormCardField.FORMCRD_NUM)
+			if (label.GetField() == FormCardField.FORMCRD_NUMBER || label.GetField() == FormCardField.FORMCRD_NUM)
 			{
 				GPntId pntId;
 				if (!GetUnitProvider().TryParsePointId(value.ToString(), out pntId, ParseOptions.Quiet))
@@ -982,14 +982,14 @@ public sealed partial class RecordFormatter
 				}
 				done = true;
 			}
-			if (label.gen() == FormCardField.FORMCRD_B || label.gen() == FormCardField.FORMCRD_L)
+			if (label.GetField() == FormCardField.FORMCRD_B || label.GetField() == FormCardField.FORMCRD_L)
 			{
 				string text = value.ToString();
 				// A blank latitude or longitude is skipped, and text that cannot be parsed leaves
 				// the field unset instead of failing the line.
 				if (!String.IsNullOrWhiteSpace(text))
 				{
-					GCoordinate.CoordinateType type = label.gen() == FormCardField.FORMCRD_B
+					GCoordinate.CoordinateType type = label.GetField() == FormCardField.FORMCRD_B
 						? GCoordinate.CoordinateType.TypeB
 						: GCoordinate.CoordinateType.TypeL;
 					GCoordinate coord = GeometryFactory.GetFormatter().ParseBearing(text, type, ParseOptions.Quiet);
@@ -1000,7 +1000,7 @@ public sealed partial class RecordFormatter
 			}
 			if (!done)
 			{
-				char kind = label.gel()[0];
+				char kind = label.GetMarkText()[0];
 				if (kind == 'c' || kind == 't' || kind == 'p')
 					wCRD_FormItem.SetText(value.ToString());
 				else
@@ -1218,7 +1218,7 @@ public sealed partial class RecordFormatter
 
 		public FormatSpec FindByField(FormCardField l)
 		{
-			return GetItems().Where(m => m.GetLabel().gen() == l).FirstOrDefault();
+			return GetItems().Where(m => m.GetLabel().GetField() == l).FirstOrDefault();
 		}
 	}
 	/// <summary>
@@ -1278,12 +1278,12 @@ public sealed partial class RecordFormatter
 
 		public bool IsAngleLabel()
 		{
-			return GetLabel().gen() == FormCardField.FORMCRD_B || GetLabel().gen() == FormCardField.FORMCRD_L;
+			return GetLabel().GetField() == FormCardField.FORMCRD_B || GetLabel().GetField() == FormCardField.FORMCRD_L;
 		}
 
 		public bool IsAngleMeasure()
 		{
-			return GetLabel().gen() == FormCardField.FORMMEAS_HZ || GetLabel().gen() == FormCardField.FORMMEAS_Z;
+			return GetLabel().GetField() == FormCardField.FORMMEAS_HZ || GetLabel().GetField() == FormCardField.FORMMEAS_Z;
 		}
 		/// <summary>
 		/// Maji se pouzit prirazene je jednotky nebo je nutno pouzit jednotky z configurace?
@@ -1346,7 +1346,7 @@ public sealed partial class RecordFormatter
 		/// </summary>
 		public string Describe()
 		{
-			return string.Format(CacheDecoder.LookupString(1405717310), GetLabel().gel(), GetFlags());
+			return string.Format(CacheDecoder.LookupString(1405717310), GetLabel().GetMarkText(), GetFlags());
 		}
 
 		private static int value(int l) { return l; }
