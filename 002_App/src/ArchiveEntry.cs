@@ -36,10 +36,4 @@ public class ArchiveEntry : FieldDescriptor
 		Type type = GetValueType();
 		return type == null || (!type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null);
 	}
-
-	/// <summary>Names the handler type of the entry (the importer that lists it).</summary>
-	public void plt(Type type)
-	{
-		SetValueType(type);
-	}
 }

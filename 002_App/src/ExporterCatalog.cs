@@ -41,7 +41,7 @@ public sealed class ExporterCatalog : CodeGroup
 					{
 						// The entry learns its type before being checked again; only entries still
 						// valid after that are added to the list.
-						entry.plt( type );
+						entry.SetValueType( type );
 						if (entry.plu())
 						{
 							this.GetEntries().Add( entry );
