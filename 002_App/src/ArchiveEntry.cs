@@ -27,7 +27,7 @@ public class ArchiveEntry : FieldDescriptor
 	/// handler type it names, if any, is a class that can be made (public parameterless
 	/// constructor).
 	/// </summary>
-	public bool plu()
+	public bool IsListable()
 	{
 		if (string.IsNullOrWhiteSpace(GetContent()) || GetSegments() == null || GetSegments().Length == 0)
 		{

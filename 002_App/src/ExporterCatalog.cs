@@ -31,7 +31,7 @@ public sealed class ExporterCatalog : CodeGroup
 			// fresh instance of it just to list its entries.
 			foreach (ArchiveEntry entry in (Activator.CreateInstance( type ) as IRepository).GetItems())
 			{
-				if (!entry.plu())
+				if (!entry.IsListable())
 				{
 					Logger.Log( CacheDecoder.LookupString( 1405647001 ), entry, null, Logger.LogOptions.None );
 				}
@@ -42,7 +42,7 @@ public sealed class ExporterCatalog : CodeGroup
 						// The entry learns its type before being checked again; only entries still
 						// valid after that are added to the list.
 						entry.SetValueType( type );
-						if (entry.plu())
+						if (entry.IsListable())
 						{
 							this.GetEntries().Add( entry );
 						}
