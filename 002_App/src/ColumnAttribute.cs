@@ -44,8 +44,4 @@ public sealed class ColumnAttribute : Attribute
         get => this.quoted;
         set => this.quoted = value;
     }
-
-    public string apew => this.label;
-
-    public bool apex => this.quoted;
 }

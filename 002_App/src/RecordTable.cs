@@ -125,7 +125,7 @@ public sealed class RecordTable<T0>
 				if ((a != null))
 				{
 					ColumnAttribute aTribute = a as ColumnAttribute;
-					t.SetRequired(aTribute.apex);
+					t.SetRequired(aTribute.Quoted);
 				}
 				this.columns.Add(t);
 			}
@@ -210,7 +210,7 @@ public sealed class RecordTable<T0>
 			{
 				// Header text comes from ColumnAttribute, so a property without that attribute
 				// throws a NullReferenceException here.
-				m.Write(FormatValue((pr.Property().GetCustomAttribute<ColumnAttribute>()).apew, pr, FormatFlags.Header));
+				m.Write(FormatValue((pr.Property().GetCustomAttribute<ColumnAttribute>()).Name, pr, FormatFlags.Header));
 			}
 			m.WriteLine();
 			foreach (T0 t in this.rows)
@@ -298,7 +298,7 @@ public sealed class RecordTable<T0>
 		foreach (AttributeBinding pr in GetColumns())
 		{
 			ColumnAttribute t = pr.GetAttribute();
-			if (((t != null) && string.Equals(name, t.apew, StringComparison.InvariantCultureIgnoreCase)))
+			if (((t != null) && string.Equals(name, t.Name, StringComparison.InvariantCultureIgnoreCase)))
 			{
 				return pr;
 			}
@@ -321,7 +321,7 @@ public sealed class RecordTable<T0>
 		}
 		// Sorting needs the exact-case name: a column found only case-insensitively is logged and
 		// left unsorted.
-		if ((r.apew == name))
+		if ((r.Name == name))
 		{
 			rows.Sort((t, u) => CompareRows(t, u, m.Property()));
 			return;
