@@ -112,8 +112,6 @@ public sealed class BindingSet
 
     public BindingSet SetTaskEventTexts(ControlGroup group, string text) => AddGroup(group, text);
 
-    public BindingSet jvj(ControlGroup group, string text) => AddGroup(group, text);
-
     /// <summary>
     /// A form (FieldFormWindow) registers itself once it is initialised: its controls get their
     /// tool tips and captions.

@@ -21,8 +21,8 @@ namespace Views {
         }
 
         private static readonly BindingSet pointFilter = new BindingSet(System.Array.Empty<CommandDescriptor>())
-            .jvj(ToolKeys.CoordsStartKey, ResourceStrings6.vbj())
-            .jvj(ToolKeys.CoordsEndKey, ResourceStrings6.vbk());
+            .AddGroup(ToolKeys.CoordsStartKey, ResourceStrings6.vbj())
+            .AddGroup(ToolKeys.CoordsEndKey, ResourceStrings6.vbk());
 
         public override string GetTitle() {
             return title;

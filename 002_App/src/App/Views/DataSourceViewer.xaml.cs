@@ -43,7 +43,7 @@ namespace App.Views
 
         private static readonly BindingSet bindings = new BindingSet(
             new CommandDescriptor(FieldBindings.Control1Binding, Catalog.vgk(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control2Binding, Catalog.vfz(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control3Binding, Catalog.vge(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control4Binding, Catalog.vgd(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control5Binding, Catalog.vgf(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control6Binding, Catalog.vgg(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Button1Binding, Catalog.vga(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control1FlagBinding, Catalog.vfx(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.Control2FlagBinding, Catalog.vgc(), ToolTipHelper.BindingMode.ekr), new CommandDescriptor(FieldBindings.OkButtonBinding, Catalog.vfy(), ToolTipHelper.BindingMode.ekr))
-            .jvj(FieldBindings.MeasClassKey, Catalog.vgb());
+            .AddGroup(FieldBindings.MeasClassKey, Catalog.vgb());
 
         #endregion Properties
 

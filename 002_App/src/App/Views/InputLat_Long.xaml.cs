@@ -29,7 +29,7 @@ using Zalsatra.Core;
 				this.RegisterSource(Keys.SecondSource, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
 			}
 
-	        private static readonly BindingSet bindings = new BindingSet(Array.Empty<CommandDescriptor>()).jvj(Keys.FirstSource, ResourceStrings6.vbj()).jvj(Keys.SecondSource, ResourceStrings6.vbk());
+	        private static readonly BindingSet bindings = new BindingSet(Array.Empty<CommandDescriptor>()).AddGroup(Keys.FirstSource, ResourceStrings6.vbj()).AddGroup(Keys.SecondSource, ResourceStrings6.vbk());
 		    [System.Runtime.CompilerServices.SpecialName]
 		    public override string GetCaptionText() { return captionText; }
 		    [System.Runtime.CompilerServices.SpecialName]

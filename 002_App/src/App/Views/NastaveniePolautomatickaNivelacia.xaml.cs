@@ -47,7 +47,7 @@ namespace App.Views
             new CommandDescriptor(PropertyKeys.DistanceValue, ResourceStrings6.uwn(), ToolTipHelper.BindingMode.Default),
             new CommandDescriptor(PropertyKeys.ShowMapButton, ResourceStrings6.uje(), ToolTipHelper.BindingMode.Default),
             new CommandDescriptor(PropertyKeys.ProcessButton, ResourceStrings6.uwb(), ToolTipHelper.BindingMode.Default)
-        }).jvj(PropertyKeys.StartCoords, ResourceStrings6.uwd()).jvj(PropertyKeys.EndCoords, ResourceStrings6.uwe());
+        }).AddGroup(PropertyKeys.StartCoords, ResourceStrings6.uwd()).AddGroup(PropertyKeys.EndCoords, ResourceStrings6.uwe());
 
         [global::System.Runtime.CompilerServices.SpecialName]
         public override string GetTitle() {
