@@ -312,7 +312,7 @@ internal sealed class DistanceCheck : DrawingElement
                             }
                             if (this.Settings.UseDefaultPrecision())
                             {
-                                gPntPrec = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().sno().DefaultPrecision);
+                                gPntPrec = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision);
                             }
                             this.Rows.GetRow(i).Tolerance = ValidationRules.ComputeDistanceTolerance(maxDistance, gPntPrec);
                             // Each measured leg adds an item holding the difference and the
@@ -383,7 +383,7 @@ internal sealed class DistanceCheck : DrawingElement
             {
                 if (this.Settings.UseDefaultPrecision())
                 {
-                    GPntPrec defaultPrecision = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().sno().DefaultPrecision);
+                    GPntPrec defaultPrecision = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision);
                     this.GetReference().WriteFormatted(Messages.Message046(), new string[] { defaultPrecision.ToString() });
                 }
                 this.ApplyAnnotations(rules, (DimensionKind)1, 0);
@@ -532,7 +532,7 @@ internal sealed class DistanceCheck : DrawingElement
                         }
                         if (this.Settings.UseDefaultPrecision())
                         {
-                            gPntPrec = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().sno().DefaultPrecision);
+                            gPntPrec = ValidationRules.ResolvePrecision(AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision);
                         }
                         tolerance = (double)ValidationRules.ComputeDistanceTolerance(maxDistance, gPntPrec);
                     }
@@ -639,7 +639,7 @@ internal sealed class DistanceCheck : DrawingElement
                 this.GetReference().WriteBlankLines(1);
                 if (this.Settings.UseDefaultPrecision())
                 {
-                    this.GetReference().WriteFormatted(Messages.Message046(), new string[] { (AppHost.GetMeasurementConverter().NormalizePrecision(AppHost.GetUserSettings().sno().DefaultPrecision)).ToString() });
+                    this.GetReference().WriteFormatted(Messages.Message046(), new string[] { (AppHost.GetMeasurementConverter().NormalizePrecision(AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision)).ToString() });
                 }
             }
             ViewerCommands.BeginSelection();

@@ -125,7 +125,7 @@ public class FieldParserBase
         }
         state.GetSettings().SetPreviousLine(text);
         state.GetSettings().SetDataType(DataType.CompleteNum);
-        var prefix = AppHost.GetUserSettings().sno().GetNumberPrefix();
+        var prefix = AppHost.GetUserSettings().GetReductionSettings().GetNumberPrefix();
         if (!GetDefaults().TryParsePointId(text, out pointId, options))
         {
             SetFailedState(text, state, options);

@@ -270,7 +270,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 						// the precision class. The result is also written to the user settings and
 						// announced on the event bus.
 						reductions = (GPntPrec)name[0];
-						AppHost.GetUserSettings().sno().DefaultPrecision = reductions;
+						AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision = reductions;
 						EventBus.Raise(NotificationKind.ReductionsChanged, this);
 						break;
 					}

@@ -349,11 +349,6 @@ public sealed class ProjectSettings
 		return transformSettings;
 	}
 
-	public ReductionSettings sno()
-	{
-		return coordinateOptions;
-	}
-
 	public CoordsSettings GetCoordsSettings()
 	{
 		return coordsSettings;

@@ -684,7 +684,7 @@ public sealed partial class RecordFormatter
 					wGeoResultType = GCoordinate.CoordinateType.TypeY;
 				else if ((wAddLabel.GetFlags() & FormatFlags.LF_COORD_Z) != 0)
 					wGeoResultType = GCoordinate.CoordinateType.TypeZ;
-				GCoordinate wGeoZbrComp = AppHost.GetUserSettings().sno().ReduceCoordinate(new GCoordinate(wGeoResultType, wCRD_FormItem.GetNumeric()));
+				GCoordinate wGeoZbrComp = AppHost.GetUserSettings().GetReductionSettings().ReduceCoordinate(new GCoordinate(wGeoResultType, wCRD_FormItem.GetNumeric()));
 				wCRD_FormItem.SetNumeric((double)wGeoZbrComp);
 			}
 			// With the \0 switch a missing value is printed as zero rather than left blank.
@@ -1066,7 +1066,7 @@ public sealed partial class RecordFormatter
 		FormFieldValue prefix = fields[FormCardField.FORMCRD_NUMPREFIX];
 		// Lines that do not give a prefix take the default prefix from the user settings.
 		if (!prefix.IsSet())
-			prefix.SetNumeric(AppHost.GetUserSettings().sno().GetNumberPrefix().GetValue());
+			prefix.SetNumeric(AppHost.GetUserSettings().GetReductionSettings().GetNumberPrefix().GetValue());
 		return true;
 	}
 

@@ -52,7 +52,7 @@ public static partial class ValidationRules
 		{
 			maxLength = (GDistance)2000;
 			linearLimit = (GDistance)ValidationRules.ComputeDistanceLimit(calc.ruy);
-			if(AppHost.GetUserSettings().sno().DefaultPrecision == (GPntPrec)'4')
+			if(AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision == (GPntPrec)'4')
 			{
 				// Example: 6 stations give 200*sqrt(8), about 565.7, before the division by 10000
 				// below.

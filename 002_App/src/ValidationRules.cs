@@ -121,7 +121,7 @@ public static partial class ValidationRules
 		// result is always a precision digit.
 		if(!ValidationRules.IsPrecisionSet(precision))
 		{
-			precision = AppHost.GetUserSettings().sno().DefaultPrecision;
+			precision = AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision;
 		}
 		if(!IsPrecisionSet(precision))
 		{
@@ -171,7 +171,7 @@ public static partial class ValidationRules
 	{
 		// Example: distance 100 gives 0.012*10+0.1 = 0.22. With setting '4' it gives 0.024*10+0.2
 		// = 0.44. A zero distance still leaves the constant term.
-		if(AppHost.GetUserSettings().sno().DefaultPrecision == (GPntPrec)'4')
+		if(AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision == (GPntPrec)'4')
 		{
 			return 0.024 * Math.Sqrt((double)distance) + 0.2;
 		}
@@ -179,7 +179,7 @@ public static partial class ValidationRules
 	}
 	public static GAngle GetAngleLimit()
 	{
-		if(AppHost.GetUserSettings().sno().DefaultPrecision == (GPntPrec)'4')
+		if(AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision == (GPntPrec)'4')
 		{
 			return GAngle.FromGon(0.1);
 		}
@@ -191,7 +191,7 @@ public static partial class ValidationRules
 		// straight through and ends at 0.14.
 		if(!precision.HasValue())
 		{
-			precision = AppHost.GetUserSettings().sno().DefaultPrecision;
+			precision = AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision;
 		}
 		return (GDistance)GetPrecisionTolerance(precision);
 	}
@@ -199,7 +199,7 @@ public static partial class ValidationRules
 	{
 		if(!precision.HasValue())
 		{
-			precision = AppHost.GetUserSettings().sno().DefaultPrecision;
+			precision = AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision;
 		}
 		return ComputeDistanceTolerance(distance, precision);
 	}
