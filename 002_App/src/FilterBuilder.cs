@@ -41,7 +41,7 @@ public sealed class FilterBuilder
 	}
 
 	/// <summary>The formats in the order they were added.</summary>
-	public List<BindingDescriptor> orq()
+	public List<BindingDescriptor> GetFilters()
 	{
 		return this.filters;
 	}

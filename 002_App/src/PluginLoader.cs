@@ -37,7 +37,7 @@ public sealed partial class PluginLoader : CodeGroup
       // Each plugin type needs a public parameterless constructor, because
       // Activator.CreateInstance is called without arguments.
       validator = Activator.CreateInstance(type) as IPointValidator;
-      foreach (BindingDescriptor descriptor in validator.GetMessage().orq())
+      foreach (BindingDescriptor descriptor in validator.GetMessage().GetFilters())
       {
         if (Offers(descriptor, contentsTypes, loadMode))
         {

@@ -27,7 +27,7 @@ public sealed class PointTextFormatter : TextFormatBase, IPointValidator
     /// </summary>
     public static string GetTextContentName()
     {
-        return new PointTextFormatter().GetMessage().orq()[0].GetContent();
+        return new PointTextFormatter().GetMessage().GetFilters()[0].GetContent();
     }
 
     /// <summary>
