@@ -612,7 +612,7 @@ internal sealed class OrthogonalMeasureTask : ProjectionTaskBase
 			info.Point().SetYValue(0.0);
 			Calibration.points.InsertEntry(info, -1);
 			Calibration.transformKind = TransformKind.XF_IDENT;
-			this.fde();
+			this.RegisterReport();
 			// The copies are stored only after the frame is built, so a failure earlier in this
 			// block forces a rebuild on the next call.
 			lastStartPoint = points.startPoint.GetTypedItem();

@@ -109,7 +109,7 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 		reference.Point().SetXValue(0.0);
 		reference.Point().SetYValue((double)((GDistance)1000.0-distance));
 		Calibration.points.InsertEntry(reference,-1);
-		fde();
+		RegisterReport();
 		WriteProjection();
 		if(!Calibration.Calculate(this))
 		{

@@ -93,7 +93,7 @@ public class ProjectionTaskBase : DrawingElement
     /// Registers the task's report in the list of reports, as the other tools do once they start
     /// writing it.
     /// </summary>
-    protected void fde()
+    protected void RegisterReport()
     {
         ItemRegistry.Upsert(GetReference());
     }
