@@ -8,7 +8,7 @@ public static class ResultFlagsMatch
     /// <summary>
     /// True when the element carries every attribute of the flags.
     /// </summary>
-    public static bool ekq(this ResultFlags flags, DependencyObject element)
+    public static bool MatchesElement(this ResultFlags flags, DependencyObject element)
     {
         return (App.Views.DialogHelper.GetDialogDataAttribute(element) & flags) == flags;
     }

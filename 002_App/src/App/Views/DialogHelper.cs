@@ -199,8 +199,8 @@ namespace App.Views {
                 if (!(n is T))
                     continue;
 
-                // The attribute match is decided entirely by ekq on the flags value.
-                if (!m.ekq(n as T))
+                // The attribute match is decided entirely by MatchesElement on the flags value.
+                if (!m.MatchesElement(n as T))
                     continue;
 
                 yield return (T)n;
