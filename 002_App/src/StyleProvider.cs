@@ -27,14 +27,4 @@ public static class StyleProvider
     {
         return FindStyle(element, key);
     }
-
-    public static Style scz(FrameworkElement element, string key)
-    {
-        return FindStyle(element, key);
-    }
-
-    public static Style aaus(FrameworkElement element, string key)
-    {
-        return FindStyle(element, key);
-    }
 }

@@ -17,7 +17,7 @@ namespace Views
             InitializeWindow();
 
             // Overrides any style set in XAML, since it is assigned after the layout loads.
-            EditorTextBox.Style = StyleProvider.scz(this, StringLookup.lih(-1417872175));
+            EditorTextBox.Style = StyleProvider.FindStyle(this, StringLookup.lih(-1417872175));
         }
     }
 }

@@ -6,8 +6,8 @@ namespace Views
 			()
 			{
 			this.InitializeComponent();
-			this.valueText.Style = StyleProvider.scz(this, StringLookup.lih(-1417876410));
-			this.browseButton.Style = StyleProvider.scz(this, StringLookup.lih(-1417872136));
+			this.valueText.Style = StyleProvider.FindStyle(this, StringLookup.lih(-1417876410));
+			this.browseButton.Style = StyleProvider.FindStyle(this, StringLookup.lih(-1417872136));
 			ToolTipHelper.SetToolTip(this, Catalog.InputPageHint(), ToolTipHelper.BindingMode.Children);
 			}
 

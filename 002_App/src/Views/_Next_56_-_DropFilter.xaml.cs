@@ -22,7 +22,7 @@ namespace Views
 			// EntryBox is null until InitializeComponent has connected it, so the style can only
 			// be applied after this call.
 			InitializeComponent();
-            EntryBox.Style = StyleProvider.scz(this, StringLookup.lih(-1417871712));
+            EntryBox.Style = StyleProvider.FindStyle(this, StringLookup.lih(-1417871712));
 		}
 
 		[global::System.Diagnostics.DebuggerNonUserCode]

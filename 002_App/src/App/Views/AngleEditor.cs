@@ -8,7 +8,7 @@ namespace App.Views
         public AngleEditor()
         {
             this.InitializeComponent();
-            this.AngleBox.Style = StyleProvider.aaus(this, CacheDecoder.LookupString(1405759179));
+            this.AngleBox.Style = StyleProvider.FindStyle(this, CacheDecoder.LookupString(1405759179));
         }
 
         public void ShowAngle(Zalsatra.Core.BaseTypes.GAngle angle) {

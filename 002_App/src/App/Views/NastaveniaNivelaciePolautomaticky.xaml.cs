@@ -18,7 +18,7 @@ namespace App.Views
         public TextInputWindow()
         {
             InitializeComponent();
-            InputBox.Style = StyleProvider.aaus(this, CacheDecoder.LookupString(1405758147));
+            InputBox.Style = StyleProvider.FindStyle(this, CacheDecoder.LookupString(1405758147));
         }
     }
 }
