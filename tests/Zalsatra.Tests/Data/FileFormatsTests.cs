@@ -33,7 +33,7 @@ namespace Zalsatra.Tests.Data
         // contents and a load mode (its constructor's own test, without its scan of the assembly).
         static bool Offered(IPointValidator format, GDataSource.DataContentsTypes contents, PluginLoader.LoadMode mode)
         {
-            foreach (BindingDescriptor descriptor in format.GetMessage().orq())
+            foreach (BindingDescriptor descriptor in format.GetMessage().GetFilters())
             {
                 if (PluginLoader.Offers(descriptor, contents, mode))
                     return true;
@@ -128,7 +128,7 @@ namespace Zalsatra.Tests.Data
         {
             // The fixed-column coordinates export (code page 1250), as PluginLoader lists it.
             CoordsExportPlugin plugin = new CoordsExportPlugin();
-            BindingDescriptor format = plugin.GetMessage().orq()[0];
+            BindingDescriptor format = plugin.GetMessage().GetFilters()[0];
             format.SetValueType2(typeof(CoordsExportPlugin));
             format.SetConverter(plugin.GetMessage());
             ContentDocument document = new ContentDocument(new List<FieldDescriptor> { format });
