@@ -32,7 +32,7 @@ public sealed partial class LevellingWindow : PageBase
     private readonly int mode=2;
 
     private readonly string startStatus="plot.view";
-    private GMeasData ntt = new GMeasData();
+    private GMeasData measurement = new GMeasData();
 
     private LevellingMode mode_filter;
     public CollectionDocument SearchDocument;
@@ -102,7 +102,7 @@ public sealed partial class LevellingWindow : PageBase
             ParameterUtils.ApplyDisplayFlags( columns, (ParameterFlags)0x0FFFFFFF );
             ParameterUtils.PublishFlags( this, columns );
             ParameterUtils.WriteFlags( this, columns, null );
-            // Slot 0 of the data sources is the one ds0, ReleaseSession and SaveMeasurement work
+            // Slot 0 of the data sources is the one GetFirstSource, ReleaseSession and SaveMeasurement work
             // on.
             GetSources().SetSource(0, AppHelpers.CreateSourceFromKey("Working observation"));
             GMeasData gmd = new GMeasData();
@@ -143,17 +143,17 @@ public sealed partial class LevellingWindow : PageBase
       mode_filter = newMode;
       ApplyMode(newMode);
     }
-    public GMeasData GetMeasurement(){ return ntt; }
+    public GMeasData GetMeasurement(){ return measurement; }
     /// <summary>
     /// Raising Load makes OnCommand copy the new measurement into the form fields.
     /// </summary>
-    public void SetMeasurement(GMeasData value) { ntt=value; RaiseEvent((BuildNode)EventKind.Load); }
+    public void SetMeasurement(GMeasData value) { measurement=value; RaiseEvent((BuildNode)EventKind.Load); }
 
-    private GDataSource ds0(){ return GetSources()[0];}
+    private GDataSource GetFirstSource(){ return GetSources()[0];}
     /// <summary>
     /// Needs SearchDocument to be assigned before a measurement is saved.
     /// </summary>
-    private StorageIndex si_() { return SearchDocument.GetStorageIndex() ; }
+    private StorageIndex GetStorageIndex() { return SearchDocument.GetStorageIndex() ; }
 
     public void ApplyMode(LevellingMode newMode)
     {
@@ -190,7 +190,7 @@ public sealed partial class LevellingWindow : PageBase
     {
       // Ticks the station box when a measurement is loaded (Load, as SetMeasurement raises it) and
       // carries the station attribute; it is never cleared here.
-      if (args.GetKey() == EventKind.Load && ntt.HasAttribute(DataObjectAttributes.Station)) { SetChecked( LevellingFieldKeys.Control1Field, true ); }
+      if (args.GetKey() == EventKind.Load && measurement.HasAttribute(DataObjectAttributes.Station)) { SetChecked( LevellingFieldKeys.Control1Field, true ); }
     }
 
     public override bool CaptureSelection(BuildNode args)
@@ -207,17 +207,17 @@ public sealed partial class LevellingWindow : PageBase
       if( args.GetKey() == EventKind.ValueChanged )
       {
         ClearError( LevellingFieldKeys.DateObservedField );
-        if( ds0() != null && !ds0().HasDefinition( ItemKind.DateObserved ) )
+        if( GetFirstSource() != null && !GetFirstSource().HasDefinition( ItemKind.DateObserved ) )
         {
           SetError( LevellingFieldKeys.DateObservedField, Strings.FieldNotInSource() );
         }
         ClearError( LevellingFieldKeys.NoteField );
-        if( ds0() != null && !ds0().HasDefinition( ItemKind.Note ) )
+        if( GetFirstSource() != null && !GetFirstSource().HasDefinition( ItemKind.Note ) )
         {
           SetError( LevellingFieldKeys.NoteField, Strings.FieldNotInSource() );
         }
         ClearError( LevellingFieldKeys.OkButtonField );
-        if( ds0()==null )
+        if( GetFirstSource()==null )
         {
           SetError( LevellingFieldKeys.OkButtonField, Strings.NoDataSource() );
         }
@@ -251,9 +251,9 @@ public sealed partial class LevellingWindow : PageBase
     {
       if( GetMode() == LevellingMode.View )
       {
-        if (ds0() != null)
+        if (GetFirstSource() != null)
         {
-          StorageIndex si = ds0().InsertObject( GetMeasurement(), null, si_(), GDataSource.SourceKind.Levelling );
+          StorageIndex si = GetFirstSource().InsertObject( GetMeasurement(), null, GetStorageIndex(), GDataSource.SourceKind.Levelling );
           if (si.IsValid())
           {
             // After a good insert the cursor moves past the new record and the point id is
