@@ -5,7 +5,7 @@ namespace App.Views
   public sealed partial class DistanceInputWindow: DefaultPlaceholder
   {
     private GDistance PreviousHi;
-    private ValueFormatter gmp=GeometryFactory.CreateFormatter();
+    private ValueFormatter formatter=GeometryFactory.CreateFormatter();
     public DistanceInputWindow()
     {
       InitializeComponent();
@@ -15,7 +15,7 @@ namespace App.Views
     public void SetDistance(GDistance val)
     {
       // The last distance set is kept next to the formatted text shown.
-      SetText(gmp.Format(val)); PreviousHi = val;
+      SetText(formatter.Format(val)); PreviousHi = val;
     }
   }
 }
