@@ -7,8 +7,8 @@ namespace App.Views {
 
 public sealed partial class ColumnFilterPage : PageBase {
     private readonly ItemCollectionView lheaders;
-    private readonly ItemCollectionView lhdatum;
-    private readonly ItemCollectionView lhdgdg;
+    private readonly ItemCollectionView datumList;
+    private readonly ItemCollectionView groupList;
     private readonly ItemCollectionView lhheights;
     private readonly ItemCollectionView lhcolors;
     private readonly string helpstring = CacheDecoder.LookupString(1405752963);
@@ -31,24 +31,24 @@ public sealed partial class ColumnFilterPage : PageBase {
       ItemCollectionView HeadDatum = new ItemCollectionView();
       HeadDatum.SetItems(_laywork.GetPickers().DatumSettings());
       HeadDatum.SetDescriptor((ColumnDescriptor)LocalizedStrings5.DatumColumns());
-      lhdatum = HeadDatum;
-      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom3, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom4, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom5, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom6, null, -1, GridColumn.BindingMode.Default));
-      lhdatum.GetColumns().Add(new GridColumn(ColumnKind.Custom7, null, -1, GridColumn.BindingMode.Default));
-      AttachView(ControlIds.ColumnGroupB, lhdatum);
+      datumList = HeadDatum;
+      datumList.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      datumList.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      datumList.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      datumList.GetColumns().Add(new GridColumn(ColumnKind.Custom3, null, -1, GridColumn.BindingMode.Default));
+      datumList.GetColumns().Add(new GridColumn(ColumnKind.Custom4, null, -1, GridColumn.BindingMode.Default));
+      datumList.GetColumns().Add(new GridColumn(ColumnKind.Custom5, null, -1, GridColumn.BindingMode.Default));
+      datumList.GetColumns().Add(new GridColumn(ColumnKind.Custom6, null, -1, GridColumn.BindingMode.Default));
+      datumList.GetColumns().Add(new GridColumn(ColumnKind.Custom7, null, -1, GridColumn.BindingMode.Default));
+      AttachView(ControlIds.ColumnGroupB, datumList);
       ItemCollectionView HeadDgdg = new ItemCollectionView();
       HeadDgdg.SetItems(_laywork.GetPickers().GroupSettings());
       HeadDgdg.SetDescriptor((ColumnDescriptor)LocalizedStrings5.GroupColumns());
-      lhdgdg = HeadDgdg;
-      lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-      lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
-      lhdgdg.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
-      AttachView(ControlIds.ColumnGroupC, lhdgdg);
+      groupList = HeadDgdg;
+      groupList.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+      groupList.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+      groupList.GetColumns().Add(new GridColumn(ColumnKind.Custom2, null, -1, GridColumn.BindingMode.Default));
+      AttachView(ControlIds.ColumnGroupC, groupList);
       ItemCollectionView HeadDate = new ItemCollectionView();
       HeadDate.SetItems(_laywork.GetPickers().PrecisionSettings());
       HeadDate.SetDescriptor((ColumnDescriptor)LocalizedStrings5.PrecisionColumns());
@@ -104,12 +104,12 @@ public sealed partial class ColumnFilterPage : PageBase {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
-          lhdatum.GetItems().GetEntries().Where(l => l.AllVisible)) {
+          datumList.GetItems().GetEntries().Where(l => l.AllVisible)) {
           if (GNumPrefix.AreEqual(item3.GetNumPrefix(), (PPItem as NumberRecord).GetPrefix())) {
             ItemIsVisible = true; }; }
 
         foreach (PointRecord5 PPItem in
-          lhdgdg.GetItems().GetEntries().Where(l => l.AllVisible)) {
+          groupList.GetItems().GetEntries().Where(l => l.AllVisible)) {
           if (item1 == null) {
             item1 = datasource.GetItem(); }
           if (CodeTableRegistry.GetCodeTable().HasExactPart(item1.GetCode(), (PPItem as SortableCode).GetCode().GetCode())) {
@@ -155,13 +155,13 @@ public sealed partial class ColumnFilterPage : PageBase {
       return ResultCode.KeepOpen; }
     internal override void RefreshLists(BuildNode message) {
       lheaders.SetItems(_laywork.GetPickers().HeaderSettings());
-      lhdatum.SetItems(_laywork.GetPickers().DatumSettings());
-      lhdgdg.SetItems(_laywork.GetPickers().GroupSettings());
+      datumList.SetItems(_laywork.GetPickers().DatumSettings());
+      groupList.SetItems(_laywork.GetPickers().GroupSettings());
       lhheights.SetItems(_laywork.GetPickers().PrecisionSettings());
       lhcolors.SetItems(_laywork.GetPickers().TypeSettings());
       lheaders.SetFlagsAndIndex(-3);
-      lhdatum.SetFlagsAndIndex(-3);
-      lhdgdg.SetFlagsAndIndex(-3);
+      datumList.SetFlagsAndIndex(-3);
+      groupList.SetFlagsAndIndex(-3);
       lhheights.SetFlagsAndIndex(-3);
       lhcolors.SetFlagsAndIndex(-3); }
     internal sealed class ControlIds : KeyHolderBase {
