@@ -31,8 +31,8 @@ namespace App.Views
 
         private readonly TopologyCheckTool m_Arg = new TopologyCheckTool();
 
-        private readonly ItemCollectionView _pl1;
-        private readonly ItemCollectionView _pl2;
+        private readonly ItemCollectionView groupList;
+        private readonly ItemCollectionView pointList;
 
         public PointDistanceWindow()
         {
@@ -46,37 +46,37 @@ namespace App.Views
             this.RegisterSource(BindingKeys.PrimaryCoordsSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
             this.RegisterSource(BindingKeys.SecondaryCoordsSlot, GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.None);
 
-            _pl1 = new ItemCollectionView();
+            groupList = new ItemCollectionView();
             // The group grid is bound to the tool's own group list, so results from the tool
             // appear without rebinding.
-            _pl1.SetItems(m_Arg.GetGroups());
-            _pl1.SetDescriptor((ColumnDescriptor)LocalizedStrings5.GroupGridColumns());
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CompletePntId, null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Z, null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
-            _pl1.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.Default));
-            this.AttachView(BindingKeys.PrimaryGridSlot, _pl1);
+            groupList.SetItems(m_Arg.GetGroups());
+            groupList.SetDescriptor((ColumnDescriptor)LocalizedStrings5.GroupGridColumns());
+            groupList.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+            groupList.GetColumns().Add(new GridColumn(ColumnKind.CompletePntId, null, -1, GridColumn.BindingMode.Default));
+            groupList.GetColumns().Add(new GridColumn(ColumnKind.Custom1, null, -1, GridColumn.BindingMode.Default));
+            groupList.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, null, -1, GridColumn.BindingMode.Default));
+            groupList.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, null, -1, GridColumn.BindingMode.Default));
+            groupList.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Z, null, -1, GridColumn.BindingMode.Default));
+            groupList.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
+            groupList.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
+            groupList.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
+            groupList.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.Default));
+            this.AttachView(BindingKeys.PrimaryGridSlot, groupList);
 
-            _pl2 = new ItemCollectionView();
+            pointList = new ItemCollectionView();
             // The point grid starts with an empty list and is refilled when a group is selected.
-            _pl2.SetItems(new TopologyCheckTool.PointList());
-            _pl2.SetDescriptor((ColumnDescriptor)LocalizedStrings5.PointGridColumns());
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Z, null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
-            _pl2.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.Default));
-            this.AttachView(BindingKeys.SecondaryGridSlot, _pl2);
+            pointList.SetItems(new TopologyCheckTool.PointList());
+            pointList.SetDescriptor((ColumnDescriptor)LocalizedStrings5.PointGridColumns());
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.CheckBox_Enabled, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.PntId, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_X, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Y, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.CoordDiff_Z, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.Distance, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.Coord_X, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.Coord_Y, null, -1, GridColumn.BindingMode.Default));
+            pointList.GetColumns().Add(new GridColumn(ColumnKind.Coord_Z, null, -1, GridColumn.BindingMode.Default));
+            this.AttachView(BindingKeys.SecondaryGridSlot, pointList);
 
             this.SetMeasure(BindingKeys.DistanceSlot, NmPoint.Dist, new GDistance(AppHost.GetUserSettings().GetDistanceCheckSettings().HorizontalTolerance));
             this.SetMeasure(BindingKeys.DistanceSlot, NmPoint.Dist2, new GDistance(AppHost.GetUserSettings().GetDistanceCheckSettings().VerticalTolerance));
@@ -231,7 +231,7 @@ namespace App.Views
             }
 
             // The group grid returns to its first row after any source change.
-            _pl1.SetCurrentIndex(0);
+            groupList.SetCurrentIndex(0);
 
             return true;
         }
@@ -312,9 +312,9 @@ namespace App.Views
         private void ClearResults()
         {
             m_Arg.GetGroups().ClearEntries();
-            _pl2.GetItems().ClearEntries();
-            _pl1.SetFlagsAndIndex(-1);
-            _pl2.SetFlagsAndIndex(-1);
+            pointList.GetItems().ClearEntries();
+            groupList.SetFlagsAndIndex(-1);
+            pointList.SetFlagsAndIndex(-1);
         }
 
         internal void ResetProcessing(BuildNode e)
@@ -403,13 +403,13 @@ namespace App.Views
                     // The index from the event is range-checked because it can lie outside the
                     // group list, for example when nothing is selected.
                     int idx = e.GetIndex();
-                    if (idx >= 0 && idx < _pl1.GetItems().GetCount())
+                    if (idx >= 0 && idx < groupList.GetItems().GetCount())
                     {
-                        var sel = _pl1.GetItems()[idx] as TopologyCheckTool.PointGroup;
+                        var sel = groupList.GetItems()[idx] as TopologyCheckTool.PointGroup;
                         // The point grid is refilled with the points of the chosen group; the cast
                         // assumes every group list item is a PointGroup.
-                        _pl2.SetItems(sel.GetPoints());
-                        _pl2.SetFlagsAndIndex(-3);
+                        pointList.SetItems(sel.GetPoints());
+                        pointList.SetFlagsAndIndex(-3);
                     }
                 }
             }
@@ -418,8 +418,8 @@ namespace App.Views
                 // After processing, both grids lose their selection until the user picks a group
                 // again.
                 m_Arg.ComputeAllGroups();
-                _pl1.SetFlagsAndIndex(-1);
-                _pl2.SetFlagsAndIndex(-1);
+                groupList.SetFlagsAndIndex(-1);
+                pointList.SetFlagsAndIndex(-1);
             }
         }
 
@@ -569,7 +569,7 @@ namespace App.Views
         /// </summary>
         internal override ResultCode CancelEdit(BuildNode e)
         {
-            _pl2.GetItems().ClearEntries();
+            pointList.GetItems().ClearEntries();
 
             m_Arg.Execute();
 
@@ -580,8 +580,8 @@ namespace App.Views
 
         internal override void ResetViews(BuildNode e)
         {
-            _pl1.SetFlagsAndIndex(0);
-            _pl2.SetFlagsAndIndex(-3);
+            groupList.SetFlagsAndIndex(0);
+            pointList.SetFlagsAndIndex(-3);
         }
 
         #endregion
