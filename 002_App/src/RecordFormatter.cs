@@ -13,8 +13,8 @@ using ParseOptions = ValueFormatter.ParseOptions;
 /// </summary>
 public sealed partial class RecordFormatter
 {
-	private ValueFormatter tp;
-	private ResultCollection fc;
+	private ValueFormatter unitProvider;
+	private ResultCollection fieldValues;
 	private string header;
 	private bool pendingFlag;
 	private string formatBody;
@@ -84,14 +84,14 @@ public sealed partial class RecordFormatter
 	private static string separators = CacheDecoder.LookupString(1405716962);
 	private static FieldDescriptor3[] docCharArr() { return formCharArr; }
 
-	public ValueFormatter GetUnitProvider() { if (tp == null) tp = GeometryFactory.GetFormatter().Clone(); return tp; }
+	public ValueFormatter GetUnitProvider() { if (unitProvider == null) unitProvider = GeometryFactory.GetFormatter().Clone(); return unitProvider; }
 
-	public void SetUnitProvider(ValueFormatter l) { tp = l; }
+	public void SetUnitProvider(ValueFormatter l) { unitProvider = l; }
 
 	/// <summary>
 	/// objekt pro pripadny dotaz na souradnice v tiskove sestave
 	/// </summary>
-	public ResultCollection GetFields() { if (fc == null) fc = new ResultCollection(); return fc; }
+	public ResultCollection GetFields() { if (fieldValues == null) fieldValues = new ResultCollection(); return fieldValues; }
 
 	public string GetHeader() { return header; }
 
@@ -147,7 +147,7 @@ public sealed partial class RecordFormatter
 	/// <summary>
 	/// Obnova objektu
 	/// </summary>
-	public void ResetFields() { fc = null; }
+	public void ResetFields() { fieldValues = null; }
 
 	public void ResetRecordIndex() { SetRecordIndex(0); }
 	/// <summary>
