@@ -1,6 +1,6 @@
 public class NodeViewModel
 {
-    private RowValueAccessor cm_;
+    private RowValueAccessor accessor;
 
     private bool _selected;
 
@@ -21,9 +21,9 @@ public class NodeViewModel
     /// <summary>
     /// View mode; when not assigned the default mode is used
     /// </summary>
-    private ValueFormatter.FormatOptions _cl;
+    private ValueFormatter.FormatOptions viewMode;
 
-    private ValueFormatter _gl;
+    private ValueFormatter formatter;
 
     public NodeViewModel()
     {
@@ -37,7 +37,7 @@ public class NodeViewModel
     /// </summary>
     public RowValueAccessor GetHost()
     {
-        return cm_;
+        return accessor;
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public class NodeViewModel
     /// </summary>
     public void SetHost(RowValueAccessor l)
     {
-        cm_ = l;
+        accessor = l;
     }
 
     /// <summary>
@@ -191,9 +191,9 @@ public class NodeViewModel
     {
         // NotAssigned acts as "follow the default", so a later change to the default mode is
         // picked up without resetting this node.
-        if (_cl == ValueFormatter.FormatOptions.NotAssigned)
+        if (viewMode == ValueFormatter.FormatOptions.NotAssigned)
             return EntryCollection.GetDefaultMode();
-        return _cl;
+        return viewMode;
     }
 
     /// <summary>
@@ -201,7 +201,7 @@ public class NodeViewModel
     /// </summary>
     public void SetViewMode(ValueFormatter.FormatOptions l)
     {
-        _cl = l;
+        viewMode = l;
     }
 
     /// <summary>
@@ -212,8 +212,8 @@ public class NodeViewModel
         // The default formatter is created on first use and kept, so later changes to the default
         // factory do not reach this node until SetModel is called.
         if (!HasModel())
-            _gl = EntryCollection.GetDefaultFactory().GetDefaultA();
-        return _gl!;
+            formatter = EntryCollection.GetDefaultFactory().GetDefaultA();
+        return formatter!;
     }
 
     /// <summary>
@@ -221,7 +221,7 @@ public class NodeViewModel
     /// </summary>
     public void SetModel(ValueFormatter l)
     {
-        _gl = l;
+        formatter = l;
     }
 
     /// <summary>
@@ -229,7 +229,7 @@ public class NodeViewModel
     /// </summary>
     public bool HasModel()
     {
-        return _gl != null;
+        return formatter != null;
     }
 
     /// <summary>
