@@ -8,8 +8,8 @@ namespace App.Views
 {
 	public sealed partial class MeasureWindow : ViewBase2
 	{
-		private GDataSource ds_l;
-		private GDataSource ds_r;
+		private GDataSource leftSource;
+		private GDataSource rightSource;
 
 		private readonly ItemCollectionView gridData;
 		private readonly List<string> headers = new List<string> { CacheDecoder.LookupString(1405730887), CacheDecoder.LookupString(1405732774), CacheDecoder.LookupString(1405732736), CacheDecoder.LookupString(1405732834), CacheDecoder.LookupString(1405732807), CacheDecoder.LookupString(1405732647) };
@@ -56,22 +56,22 @@ namespace App.Views
 		
 		private GDataSource GetLeftSource()
 		{
-			return ds_l;
+			return leftSource;
 		}
 		
 		private void SetLeftSource(GDataSource source)
 		{
-			ds_l = source;
+			leftSource = source;
 		}
 
 		private GDataSource GetRightSource()
 		{
-			return ds_r;
+			return rightSource;
 		}
 
 		private void SetRightSource(GDataSource source)
 		{
-			ds_r = source;
+			rightSource = source;
 		}
 		
 		/// <summary>
