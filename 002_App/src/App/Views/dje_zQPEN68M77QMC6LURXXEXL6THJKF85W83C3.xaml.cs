@@ -26,39 +26,39 @@ namespace App.Views
             this.InitDialog(f);
         }
 
-        private AlignmentCalculator _get_f()
+        private AlignmentCalculator GetCalculator()
         {
             return _f;
         }
-        private void _set_f(AlignmentCalculator value)
+        private void SetCalculator(AlignmentCalculator value)
         {
             _f = value;
         }
 
         /// <summary>
-        /// This stores f first, because every following read goes through _get_f(). Each call
+        /// This stores f first, because every following read goes through GetCalculator(). Each call
         /// copies one project value into a control: three icon-name fields, the default/custom pair
         /// and seven display switches.
         /// </summary>
         private void InitDialog(AlignmentCalculator f)
         {
-            this._set_f(f);
-            this.set_string(ControlBindings.Edit1Binding, this._get_f().Project.get_idpj_vm().icon_tab);
-            this.set_string(ControlBindings.Edit2Binding, this._get_f().Project.get_idpj_vm().icon_tab_list);
-            this.set_string(ControlBindings.Edit3Binding, this._get_f().Project.get_idpj_vm().icon_tab_doc);
-            this.set_check(ControlBindings.Button1Flag, new bool?(this._get_f().Project.get_idpj_vm().is_default));
+            this.SetCalculator(f);
+            this.set_string(ControlBindings.Edit1Binding, this.GetCalculator().Project.get_idpj_vm().icon_tab);
+            this.set_string(ControlBindings.Edit2Binding, this.GetCalculator().Project.get_idpj_vm().icon_tab_list);
+            this.set_string(ControlBindings.Edit3Binding, this.GetCalculator().Project.get_idpj_vm().icon_tab_doc);
+            this.set_check(ControlBindings.Button1Flag, new bool?(this.GetCalculator().Project.get_idpj_vm().is_default));
             // The second flag is always loaded as the inverse of is_default, so exactly one of the
             // default/custom pair starts checked.
-            this.set_check(ControlBindings.Button2Flag, new bool?(!this._get_f().Project.get_idpj_vm().is_default));
-            this.set_check(ControlBindings.Button1Option, new bool?(this._get_f().Project.get_prj_config_for_read_and_write().show_with_no_icons_by_TAB));
-            this.set_check(ControlBindings.Button2Option, new bool?(this._get_f().Project.get_prj_config_for_read_and_write().show_with_empty_icons_by_TAB));
-            this.set_check(ControlBindings.Button4Option, new bool?(this._get_f().Project.get_prj_config_for_read_and_write().show_with_no_icons_by_df_TAB));
-            this.set_check(ControlBindings.Button5Option, new bool?(this._get_f().Project.get_prj_config_for_read_and_write().show_with_empty_icons_by_df_TAB));
+            this.set_check(ControlBindings.Button2Flag, new bool?(!this.GetCalculator().Project.get_idpj_vm().is_default));
+            this.set_check(ControlBindings.Button1Option, new bool?(this.GetCalculator().Project.get_prj_config_for_read_and_write().show_with_no_icons_by_TAB));
+            this.set_check(ControlBindings.Button2Option, new bool?(this.GetCalculator().Project.get_prj_config_for_read_and_write().show_with_empty_icons_by_TAB));
+            this.set_check(ControlBindings.Button4Option, new bool?(this.GetCalculator().Project.get_prj_config_for_read_and_write().show_with_no_icons_by_df_TAB));
+            this.set_check(ControlBindings.Button5Option, new bool?(this.GetCalculator().Project.get_prj_config_for_read_and_write().show_with_empty_icons_by_df_TAB));
             // Button3Option is read between Button5 and Button6. The control-to-field pairing is
             // what counts here, not the button number.
-            this.set_check(ControlBindings.Button3Option, new bool?(this._get_f().Project.get_prj_config_for_read_and_write().show_with_empty_icons_by_dl));
-            this.set_check(ControlBindings.Button6Option, new bool?(this._get_f().Project.get_prj_config_for_read_and_write().show_with_no_icons_by_df_list));
-            this.set_check(ControlBindings.Button7Option, new bool?(this._get_f().Project.get_prj_config_for_read_and_write().show_with_no_icons_by_list));
+            this.set_check(ControlBindings.Button3Option, new bool?(this.GetCalculator().Project.get_prj_config_for_read_and_write().show_with_empty_icons_by_dl));
+            this.set_check(ControlBindings.Button6Option, new bool?(this.GetCalculator().Project.get_prj_config_for_read_and_write().show_with_no_icons_by_df_list));
+            this.set_check(ControlBindings.Button7Option, new bool?(this.GetCalculator().Project.get_prj_config_for_read_and_write().show_with_no_icons_by_list));
         }
 
         /// <summary>
