@@ -4,11 +4,11 @@ using Zalsatra.Core.Io;
 /// A settings group of the user settings (ProjectSettings.GetAdjustOptions): the path the last
 /// adjustment export went to (EntryEditorPage).
 /// </summary>
-[Setting(apal = "AdjustOptions")]
+[Setting(Section = "AdjustOptions")]
 public sealed class AdjustOptions : ConfigurableItem
 {
     private GPathName lastExportPath;
-    [Setting(apan = "LastExportPath")]
+    [Setting(Key = "LastExportPath")]
     public GPathName LastExportPath
     {
         get { return lastExportPath; }

@@ -1,7 +1,7 @@
 /// <summary>
 /// Saved under the "Cadastre" section. Both properties below go under "Preferences".
 /// </summary>
-[Setting(apal = "Cadastre")]
+[Setting(Section = "Cadastre")]
 public sealed class CadastreSettings : ConfigurableItem
 {
     private bool testCadastreTols;
@@ -13,7 +13,7 @@ public sealed class CadastreSettings : ConfigurableItem
         TestCadastreTols = true;
         SetInitialized(true);
     }
-    [Setting(apan = "TestCadastreTols", apal = "Preferences")]
+    [Setting(Key = "TestCadastreTols", Section = "Preferences")]
     public bool TestCadastreTols
     {
         get
@@ -25,7 +25,7 @@ public sealed class CadastreSettings : ConfigurableItem
             testCadastreTols = value;
         }
     }
-    [Setting(apan = "TolSet", apal = "Preferences")]
+    [Setting(Key = "TolSet", Section = "Preferences")]
     public string TolSet
     {
         get

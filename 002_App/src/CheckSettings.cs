@@ -3,20 +3,20 @@
 /// compares each leg's measured length with the distance between its fitted points, and whether
 /// a check that passed is noted in the report (TraverseAdjustment.CheckResults).
 /// </summary>
-[Setting(apal = "CheckSettings")]
+[Setting(Section = "CheckSettings")]
 public sealed class CheckSettings : ConfigurableItem
 {
     private bool checkDistances;
     private bool reportSuccess;
 
-    [Setting(apan = "CheckDistances")]
+    [Setting(Key = "CheckDistances")]
     public bool CheckDistances
     {
         get { return checkDistances; }
         set { checkDistances = value; }
     }
 
-    [Setting(apan = "ReportSuccess")]
+    [Setting(Key = "ReportSuccess")]
     public bool ReportSuccessEnabled
     {
         get { return reportSuccess; }

@@ -2,20 +2,20 @@
 /// The clipboard options of the user settings (ProjectSettings.GetClipboardSettings): the names of the stored
 /// labels ClipboardHelper copies points and measurements with.
 /// </summary>
-[Setting(apal = "ClipboardSettings")]
+[Setting(Section = "ClipboardSettings")]
 public sealed class ClipboardSettings : ConfigurableItem
 {
     private string pointCopyTemplate;
     private string dataCopyTemplate;
 
-    [Setting(apan = "PointCopyTemplate")]
+    [Setting(Key = "PointCopyTemplate")]
     public string PointCopyTemplate
     {
         get { return pointCopyTemplate; }
         set { pointCopyTemplate = value; }
     }
 
-    [Setting(apan = "DataCopyTemplate")]
+    [Setting(Key = "DataCopyTemplate")]
     public string DataCopyTemplate
     {
         get { return dataCopyTemplate; }

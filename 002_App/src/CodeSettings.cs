@@ -3,13 +3,13 @@
 /// mark orientation points (StationCalculator, MeasurementImporter2 test a measurement's code against
 /// them, split by the code table's separators) and the separator the code table uses.
 /// </summary>
-[Setting(apal = "CodeSettings")]
+[Setting(Section = "CodeSettings")]
 public sealed class CodeSettings : ConfigurableItem
 {
     private string orientationCodes;
     private string separator;
 
-    [Setting(apan = "OrientationCodes")]
+    [Setting(Key = "OrientationCodes")]
     public string OrientationCodes
     {
         get { return orientationCodes; }
@@ -19,7 +19,7 @@ public sealed class CodeSettings : ConfigurableItem
     /// <summary>
     /// The characters that split a point code into its parts; null keeps the code table's default.
     /// </summary>
-    [Setting(apan = "Separator")]
+    [Setting(Key = "Separator")]
     public string Separator
     {
         get { return separator; }

@@ -3,11 +3,11 @@
 /// view's name) that a data source table opens with for each kind of contents, and the one of the
 /// class editor. A source saves the layout it was shown with (GDataSource_MeasData.SetConfig).
 /// </summary>
-[Setting(apal = "ColumnLayouts")]
+[Setting(Section = "ColumnLayouts")]
 public sealed class ColumnLayoutSettings : ConfigurableItem
 {
     private string polarLayout;
-    [Setting(apan = "PolarLayout")]
+    [Setting(Key = "PolarLayout")]
     public string PolarLayout
     {
         get { return polarLayout; }
@@ -15,7 +15,7 @@ public sealed class ColumnLayoutSettings : ConfigurableItem
     }
 
     private string levellingLayout;
-    [Setting(apan = "LevellingLayout")]
+    [Setting(Key = "LevellingLayout")]
     public string LevellingLayout
     {
         get { return levellingLayout; }
@@ -23,7 +23,7 @@ public sealed class ColumnLayoutSettings : ConfigurableItem
     }
 
     private string orthogonalLayout;
-    [Setting(apan = "OrthogonalLayout")]
+    [Setting(Key = "OrthogonalLayout")]
     public string OrthogonalLayout
     {
         get { return orthogonalLayout; }
@@ -31,7 +31,7 @@ public sealed class ColumnLayoutSettings : ConfigurableItem
     }
 
     private string classEditorLayout;
-    [Setting(apan = "ClassEditorLayout")]
+    [Setting(Key = "ClassEditorLayout")]
     public string ClassEditorLayout
     {
         get { return classEditorLayout; }

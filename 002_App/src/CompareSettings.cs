@@ -5,12 +5,12 @@ using Zalsatra.Core.Io;
 /// Comparison and point-averaging options saved under the "Stat" settings section; each property is
 /// saved under its own Setting name.
 /// </summary>
-[Setting(apal = "Stat")]
+[Setting(Section = "Stat")]
 public sealed class CompareSettings : ConfigurableItem
 {
 	private bool ignorePrefix = false;
 
-	[Setting(apan = "IgnorePrefix")]
+	[Setting(Key = "IgnorePrefix")]
 	public bool IgnorePrefix
 	{
 		get { return ignorePrefix; }
@@ -19,7 +19,7 @@ public sealed class CompareSettings : ConfigurableItem
 
 	private bool protocolCoords = false;
 
-	[Setting(apan = "ProtocolCoords")]
+	[Setting(Key = "ProtocolCoords")]
 	public bool ProtocolCoords
 	{
 		get { return protocolCoords; }
@@ -28,7 +28,7 @@ public sealed class CompareSettings : ConfigurableItem
 
 	private CoordsReportType compareCoordsReportType;
 
-	[Setting(apan = "CompareCoordsReportType")]
+	[Setting(Key = "CompareCoordsReportType")]
 	public CoordsReportType CompareCoordsReportType
 	{
 		get { return compareCoordsReportType; }
@@ -36,7 +36,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolCoordDiffs;
-	[Setting(apan = "ProtocolCoordDiffs")]
+	[Setting(Key = "ProtocolCoordDiffs")]
 	public bool ProtocolCoordDiffs
 	{
 		get { return protocolCoordDiffs; }
@@ -44,7 +44,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolMx;
-	[Setting(apan = "ProtocolMx")]
+	[Setting(Key = "ProtocolMx")]
 	public bool ProtocolMx
 	{
 		get { return protocolMx; }
@@ -52,7 +52,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolSxSy;
-	[Setting(apan = "ProtocolSxSy")]
+	[Setting(Key = "ProtocolSxSy")]
 	public bool ProtocolSxSy
 	{
 		get { return protocolSxSy; }
@@ -60,7 +60,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolSxy;
-	[Setting(apan = "ProtocolSxy")]
+	[Setting(Key = "ProtocolSxy")]
 	public bool ProtocolSxy
 	{
 		get { return protocolSxy; }
@@ -68,7 +68,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolDp;
-	[Setting(apan = "ProtocolDp")]
+	[Setting(Key = "ProtocolDp")]
 	public bool ProtocolDp
 	{
 		get { return protocolDp; }
@@ -76,7 +76,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolBearing;
-	[Setting(apan = "ProtocolBearing")]
+	[Setting(Key = "ProtocolBearing")]
 	public bool ProtocolBearing
 	{
 		get { return protocolBearing; }
@@ -84,7 +84,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolHeights;
-	[Setting(apan = "ProtocolHeights")]
+	[Setting(Key = "ProtocolHeights")]
 	public bool ProtocolHeights
 	{
 		get { return protocolHeights; }
@@ -92,7 +92,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolHeightDiffs;
-	[Setting(apan = "ProtocolHeightDiffs")]
+	[Setting(Key = "ProtocolHeightDiffs")]
 	public bool ProtocolHeightDiffs
 	{
 		get { return protocolHeightDiffs; }
@@ -100,7 +100,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolPrec;
-	[Setting(apan = "ProtocolPrec")]
+	[Setting(Key = "ProtocolPrec")]
 	public bool ProtocolPrec
 	{
 		get { return protocolPrec; }
@@ -108,7 +108,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolCode;
-	[Setting(apan = "ProtocolCode")]
+	[Setting(Key = "ProtocolCode")]
 	public bool ProtocolCode
 	{
 		get { return protocolCode; }
@@ -116,7 +116,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool protocolNote;
-	[Setting(apan = "ProtocolNote")]
+	[Setting(Key = "ProtocolNote")]
 	public bool ProtocolNote
 	{
 		get { return protocolNote; }
@@ -124,7 +124,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool refExact;
-	[Setting(apan = "RefExact")]
+	[Setting(Key = "RefExact")]
 	public bool RefExact
 	{
 		get { return refExact; }
@@ -132,7 +132,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool markBad;
-	[Setting(apan = "MarkBad")]
+	[Setting(Key = "MarkBad")]
 	public bool MarkBad
 	{
 		get { return markBad; }
@@ -140,7 +140,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool markNotProcessed;
-	[Setting(apan = "MarkNotProcessed")]
+	[Setting(Key = "MarkNotProcessed")]
 	public bool MarkNotProcessed
 	{
 		get { return markNotProcessed; }
@@ -148,7 +148,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool markDifferentGeometry;
-	[Setting(apan = "MarkDifferentGeometry")]
+	[Setting(Key = "MarkDifferentGeometry")]
 	public bool MarkDifferentGeometry
 	{
 		get { return markDifferentGeometry; }
@@ -156,7 +156,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool markDifferentPrec;
-	[Setting(apan = "MarkDifferentPrec")]
+	[Setting(Key = "MarkDifferentPrec")]
 	public bool MarkDifferentPrec
 	{
 		get { return markDifferentPrec; }
@@ -164,7 +164,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool compareDualCoords;
-	[Setting(apan = "CompareDualCoords")]
+	[Setting(Key = "CompareDualCoords")]
 	public bool CompareDualCoords
 	{
 		get { return compareDualCoords; }
@@ -173,7 +173,7 @@ public sealed class CompareSettings : ConfigurableItem
 
 	// Confidence   
 	private double confidence;
-	[Setting(apan = "Confidence")]
+	[Setting(Key = "Confidence")]
 	public double Confidence
 	{
 		get { return confidence; }
@@ -182,10 +182,10 @@ public sealed class CompareSettings : ConfigurableItem
 
 	private double maxMxy = 0.14;
 	/// <summary>
-	/// apaq = 3 on the doubles here; by its use it appears tied to how the value is stored, which
+	/// Decimals = 3 on the doubles here; by its use it appears tied to how the value is stored, which
 	/// these files do not show.
 	/// </summary>
-	[Setting(apan = "mxy", apaq = 3)]
+	[Setting(Key = "mxy", Decimals = 3)]
 	public double mxy
 	{
 		get { return maxMxy; }
@@ -197,7 +197,7 @@ public sealed class CompareSettings : ConfigurableItem
 	/// </summary>
 	private Zalsatra.Core.BaseTypes.GPntPrec desiredPrec = Zalsatra.Core.BaseTypes.GPntPrec.Tacheometry;
 
-	[Setting(apan = "DesiredPrec")]
+	[Setting(Key = "DesiredPrec")]
 	public Zalsatra.Core.BaseTypes.GPntPrec DesiredPrec
 	{
 		get { return desiredPrec; }
@@ -205,7 +205,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private double pntAverageMaxVXY = 0.35d;
-	[Setting(apan = "PntAverage_maxVXY", apaq = 3)]
+	[Setting(Key = "PntAverage_maxVXY", Decimals = 3)]
 	public double PntAverage_maxVXY
 	{
 		get { return pntAverageMaxVXY; }
@@ -213,7 +213,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private double pntAverageMaxVZ = 0.35d;
-	[Setting(apan = "PntAverage_maxVZ", apaq = 3)]
+	[Setting(Key = "PntAverage_maxVZ", Decimals = 3)]
 	public double PntAverage_maxVZ
 	{
 		get { return pntAverageMaxVZ; }
@@ -221,7 +221,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private double pntAverageMaxSXY;
-	[Setting(apan = "PntAverage_maxSXY", apaq = 3)]
+	[Setting(Key = "PntAverage_maxSXY", Decimals = 3)]
 	public double PntAverage_maxSXY
 	{
 		get { return pntAverageMaxSXY; }
@@ -229,7 +229,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool pntAveragePostfixedIds;
-	[Setting(apan = "PntAverage_PostfixedIds")]
+	[Setting(Key = "PntAverage_PostfixedIds")]
 	public bool PntAverage_PostfixedIds
 	{
 		get { return pntAveragePostfixedIds; }
@@ -237,7 +237,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool pntAverageContinuousBlock;
-	[Setting(apan = "PntAverage_ContinuousBlock")]
+	[Setting(Key = "PntAverage_ContinuousBlock")]
 	public bool PntAverage_ContinuousBlock
 	{
 		get { return pntAverageContinuousBlock; }
@@ -245,7 +245,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool pntAverageSelectedPoints;
-	[Setting(apan = "PntAverage_SelectedPoints")]
+	[Setting(Key = "PntAverage_SelectedPoints")]
 	public bool PntAverage_SelectedPoints
 	{
 		get { return pntAverageSelectedPoints; }
@@ -253,7 +253,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool pntAverageIdenticCode;
-	[Setting(apan = "PntAverage_IdenticCode")]
+	[Setting(Key = "PntAverage_IdenticCode")]
 	public bool PntAverage_IdenticCode
 	{
 		get { return pntAverageIdenticCode; }
@@ -261,7 +261,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool pntAverageGnssTimeCheck;
-	[Setting(apan = "PntAverage_GnssTimeCheck")]
+	[Setting(Key = "PntAverage_GnssTimeCheck")]
 	public bool PntAverage_GnssTimeCheck
 	{
 		get { return pntAverageGnssTimeCheck; }
@@ -269,7 +269,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool pntAverageGnssTimeCheckGps;
-	[Setting(apan = "PntAverage_GnssTimeCheck_Gps")]
+	[Setting(Key = "PntAverage_GnssTimeCheck_Gps")]
 	public bool PntAverage_GnssTimeCheck_Gps
 	{
 		get { return pntAverageGnssTimeCheckGps; }
@@ -277,7 +277,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private bool pntAverageGnssTimeCheckGlonass;
-	[Setting(apan = "PntAverage_GnssTimeCheck_Glonass")]
+	[Setting(Key = "PntAverage_GnssTimeCheck_Glonass")]
 	public bool PntAverage_GnssTimeCheck_Glonass
 	{
 		get { return pntAverageGnssTimeCheckGlonass; }
@@ -285,7 +285,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private string pntAveragePostfixSeparator = CacheDecoder.LookupString(1405703273);
-	[Setting(apan = "PntAverage_PostfixSeparator")]
+	[Setting(Key = "PntAverage_PostfixSeparator")]
 	public string PntAverage_PostfixSeparator
 	{
 		get { return pntAveragePostfixSeparator; }
@@ -293,7 +293,7 @@ public sealed class CompareSettings : ConfigurableItem
 	}
 
 	private TestMode testingMode = TestMode.Normal;
-	[Setting(apan = "TestingMode")]
+	[Setting(Key = "TestingMode")]
 	public TestMode TestingMode
 	{
 		get { return testingMode; }

@@ -5,7 +5,7 @@ using Zalsatra.Core.BaseTypes;
 /// TraverseProcessor.ApplyTolerance reads: the tolerance mode, the precision that gives the tolerance,
 /// the fixed tolerance, and whether the normal is located.
 /// </summary>
-[Setting(apal = "ComparisonSettings")]
+[Setting(Section = "ComparisonSettings")]
 public sealed class ComparisonSettings : ConfigurableItem
 {
     private TestMode toleranceMode;
@@ -13,28 +13,28 @@ public sealed class ComparisonSettings : ConfigurableItem
     private double tolerance;
     private bool useLocateNormal;
 
-    [Setting(apan = "ToleranceMode")]
+    [Setting(Key = "ToleranceMode")]
     public TestMode ToleranceMode
     {
         get { return toleranceMode; }
         set { toleranceMode = value; }
     }
 
-    [Setting(apan = "Precision")]
+    [Setting(Key = "Precision")]
     public GPntPrec Precision
     {
         get { return precision; }
         set { precision = value; }
     }
 
-    [Setting(apan = "Tolerance")]
+    [Setting(Key = "Tolerance")]
     public double Tolerance
     {
         get { return tolerance; }
         set { tolerance = value; }
     }
 
-    [Setting(apan = "UseLocateNormal")]
+    [Setting(Key = "UseLocateNormal")]
     public bool UseLocateNormal
     {
         get { return useLocateNormal; }

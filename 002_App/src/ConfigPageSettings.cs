@@ -2,11 +2,11 @@
 /// The settings of the configuration page (App.Views.ConfigPage, IDEditControlAdvanced.xaml.cs): its four
 /// values, its option and the chosen project, read when the page opens and saved when it is confirmed.
 /// </summary>
-[Setting(apal = "ConfigPageSettings")]
+[Setting(Section = "ConfigPageSettings")]
 public sealed class ConfigPageSettings : ConfigurableItem
 {
     private string firstValue;
-    [Setting(apan = "FirstValue")]
+    [Setting(Key = "FirstValue")]
     public string FirstValue
     {
         get { return firstValue; }
@@ -14,7 +14,7 @@ public sealed class ConfigPageSettings : ConfigurableItem
     }
 
     private string secondValue;
-    [Setting(apan = "SecondValue")]
+    [Setting(Key = "SecondValue")]
     public string SecondValue
     {
         get { return secondValue; }
@@ -22,7 +22,7 @@ public sealed class ConfigPageSettings : ConfigurableItem
     }
 
     private string thirdValue;
-    [Setting(apan = "ThirdValue")]
+    [Setting(Key = "ThirdValue")]
     public string ThirdValue
     {
         get { return thirdValue; }
@@ -30,7 +30,7 @@ public sealed class ConfigPageSettings : ConfigurableItem
     }
 
     private string fourthValue;
-    [Setting(apan = "FourthValue")]
+    [Setting(Key = "FourthValue")]
     public string FourthValue
     {
         get { return fourthValue; }
@@ -38,7 +38,7 @@ public sealed class ConfigPageSettings : ConfigurableItem
     }
 
     private bool optionEnabled;
-    [Setting(apan = "OptionEnabled")]
+    [Setting(Key = "OptionEnabled")]
     public bool OptionEnabled
     {
         get { return optionEnabled; }
@@ -46,7 +46,7 @@ public sealed class ConfigPageSettings : ConfigurableItem
     }
 
     private string projectName;
-    [Setting(apan = "ProjectName")]
+    [Setting(Key = "ProjectName")]
     public string ProjectName
     {
         get { return projectName; }

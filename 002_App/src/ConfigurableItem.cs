@@ -35,9 +35,9 @@ public class ConfigurableItem
         // Only the attribute on the concrete runtime type counts, so a derived class without its
         // own SettingAttribute gets no name here.
         SettingAttribute? e = Attribute.GetCustomAttribute(GetType(), typeof(SettingAttribute)) as SettingAttribute;
-        if (e != null && !string.IsNullOrEmpty(e.apal))
+        if (e != null && !string.IsNullOrEmpty(e.Section))
         {
-            return e.apal;
+            return e.Section;
         }
 
         // A missing or empty name is logged and an empty string is returned rather than an
@@ -55,14 +55,14 @@ public class ConfigurableItem
         SettingAttribute? e = Attribute.GetCustomAttribute(GetType(), typeof(SettingAttribute)) as SettingAttribute;
         if (e != null)
         {
-            if (!string.IsNullOrEmpty(e.apak))
+            if (!string.IsNullOrEmpty(e.FileName))
             {
-                prefix = e.apak;
+                prefix = e.FileName;
             }
 
-            if (!string.IsNullOrEmpty(e.apal))
+            if (!string.IsNullOrEmpty(e.Section))
             {
-                suffix = e.apal;
+                suffix = e.Section;
             }
         }
 
@@ -84,9 +84,9 @@ public class ConfigurableItem
         string? prefix = null;
 
         SettingAttribute? e = Attribute.GetCustomAttribute(GetType(), typeof(SettingAttribute)) as SettingAttribute;
-        if (e != null && !string.IsNullOrEmpty(e.apak))
+        if (e != null && !string.IsNullOrEmpty(e.FileName))
         {
-            prefix = e.apak;
+            prefix = e.FileName;
         }
 
         return prefix;
@@ -103,7 +103,7 @@ public class ConfigurableItem
             SettingAttribute? e = Attribute.GetCustomAttribute(GetType(), typeof(SettingAttribute)) as SettingAttribute;
             if (e != null)
             {
-                _baseOperation = e.apam;
+                _baseOperation = e.Kind;
             }
         }
 
@@ -179,7 +179,7 @@ public class ConfigurableItem
             // The number of decimals comes from the attribute on the property; a double property
             // without that attribute throws on the null attribute.
             SettingAttribute e = property.GetCustomAttribute<SettingAttribute>();
-            return ((double)property.GetValue(this, null)).ToString(CacheDecoder.LookupString(1405691682) + e.apaq);
+            return ((double)property.GetValue(this, null)).ToString(CacheDecoder.LookupString(1405691682) + e.Decimals);
         }
 
         // Enums are written as their underlying number, not their name, so renaming members keeps

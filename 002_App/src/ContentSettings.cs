@@ -4,11 +4,11 @@
 /// opens with. The source saves the layout it was shown with (CacheableSource.SetConfig), as
 /// ColumnLayoutSettings keeps those of the measurement sources.
 /// </summary>
-[Setting(apal = "ContentSettings")]
+[Setting(Section = "ContentSettings")]
 public sealed class ContentSettings : ConfigurableItem
 {
     private string primaryConfiguration;
-    [Setting(apan = "PrimaryConfiguration")]
+    [Setting(Key = "PrimaryConfiguration")]
     public string PrimaryConfiguration
     {
         get { return primaryConfiguration; }
@@ -16,7 +16,7 @@ public sealed class ContentSettings : ConfigurableItem
     }
 
     private string secondaryConfiguration;
-    [Setting(apan = "SecondaryConfiguration")]
+    [Setting(Key = "SecondaryConfiguration")]
     public string SecondaryConfiguration
     {
         get { return secondaryConfiguration; }

@@ -3,7 +3,7 @@
 /// reads: the default X and Y precision (used where a source has no override of its own), and whether
 /// points are converted, their precision normalized and dragging tracked.
 /// </summary>
-[Setting(apal = "CoordinateSettings")]
+[Setting(Section = "CoordinateSettings")]
 public sealed class CoordinateSettings : ConfigurableItem
 {
     private int defaultX;
@@ -12,35 +12,35 @@ public sealed class CoordinateSettings : ConfigurableItem
     private bool normalizePrecision;
     private bool autoDragPoints;
 
-    [Setting(apan = "DefaultX")]
+    [Setting(Key = "DefaultX")]
     public int DefaultX
     {
         get { return defaultX; }
         set { defaultX = value; }
     }
 
-    [Setting(apan = "DefaultY")]
+    [Setting(Key = "DefaultY")]
     public int DefaultY
     {
         get { return defaultY; }
         set { defaultY = value; }
     }
 
-    [Setting(apan = "AutoConvertPoints")]
+    [Setting(Key = "AutoConvertPoints")]
     public bool AutoConvertPoints
     {
         get { return autoConvertPoints; }
         set { autoConvertPoints = value; }
     }
 
-    [Setting(apan = "NormalizePrecision")]
+    [Setting(Key = "NormalizePrecision")]
     public bool NormalizePrecision
     {
         get { return normalizePrecision; }
         set { normalizePrecision = value; }
     }
 
-    [Setting(apan = "AutoDragPoints")]
+    [Setting(Key = "AutoDragPoints")]
     public bool AutoDragPoints
     {
         get { return autoDragPoints; }

@@ -9,7 +9,7 @@ using Zalsatra.Core.Io;
 /// creates an empty file; and whether new lists are kept in the plain file format instead of
 /// SQLite (ContentFactory.CreateDefault).
 /// </summary>
-[Setting(apal = "DataSettings")]
+[Setting(Section = "DataSettings")]
 public sealed class DataSettings : ConfigurableItem
 {
     private bool searchAllSources;
@@ -19,42 +19,42 @@ public sealed class DataSettings : ConfigurableItem
     private GPathName orthogonalTemplatePath;
     private GPathName levellingTemplatePath;
 
-    [Setting(apan = "SearchAllSources")]
+    [Setting(Key = "SearchAllSources")]
     public bool SearchAllSources
     {
         get { return searchAllSources; }
         set { searchAllSources = value; }
     }
 
-    [Setting(apan = "UseFileStorage")]
+    [Setting(Key = "UseFileStorage")]
     public bool UseFileStorage
     {
         get { return useFileStorage; }
         set { useFileStorage = value; }
     }
 
-    [Setting(apan = "CoordsTemplatePath")]
+    [Setting(Key = "CoordsTemplatePath")]
     public GPathName CoordsTemplatePath
     {
         get { return coordsTemplatePath; }
         set { coordsTemplatePath = value; }
     }
 
-    [Setting(apan = "PolarTemplatePath")]
+    [Setting(Key = "PolarTemplatePath")]
     public GPathName PolarTemplatePath
     {
         get { return polarTemplatePath; }
         set { polarTemplatePath = value; }
     }
 
-    [Setting(apan = "OrthogonalTemplatePath")]
+    [Setting(Key = "OrthogonalTemplatePath")]
     public GPathName OrthogonalTemplatePath
     {
         get { return orthogonalTemplatePath; }
         set { orthogonalTemplatePath = value; }
     }
 
-    [Setting(apan = "LevellingTemplatePath")]
+    [Setting(Key = "LevellingTemplatePath")]
     public GPathName LevellingTemplatePath
     {
         get { return levellingTemplatePath; }

@@ -9,7 +9,7 @@ using Zalsatra.Core.Settings;
 /// the columns of the point editor's popup (PointEditor), whether a levelling run shows its result
 /// tables (LevelingCommand) and the orientation of the plot's axes (PlotCanvas).
 /// </summary>
-[Setting(apal = "DisplaySettings")]
+[Setting(Section = "DisplaySettings")]
 public sealed partial class DisplaySettings : ConfigurableItem
 {
     private bool showToolTips = true;
@@ -22,56 +22,56 @@ public sealed partial class DisplaySettings : ConfigurableItem
     private AxisDirection plotAxes = AxisDirection.Normal;
     private bool highlightMainSource;
 
-    [Setting(apan = "ShowToolTips")]
+    [Setting(Key = "ShowToolTips")]
     public bool ShowToolTips
     {
         get { return showToolTips; }
         set { showToolTips = value; }
     }
 
-    [Setting(apan = "PlotFont")]
+    [Setting(Key = "PlotFont")]
     public TextStyle PlotFont
     {
         get { return plotFont; }
         set { plotFont = value; }
     }
 
-    [Setting(apan = "HighlightVisible")]
+    [Setting(Key = "HighlightVisible")]
     public bool HighlightVisible
     {
         get { return highlightVisible; }
         set { highlightVisible = value; }
     }
 
-    [Setting(apan = "UseClassicMenu")]
+    [Setting(Key = "UseClassicMenu")]
     public bool UseClassicMenu
     {
         get { return useClassicMenu; }
         set { useClassicMenu = value; }
     }
 
-    [Setting(apan = "ReportFont")]
+    [Setting(Key = "ReportFont")]
     public TextStyle ReportFont
     {
         get { return reportFont; }
         set { reportFont = value; }
     }
 
-    [Setting(apan = "PopupFlags")]
+    [Setting(Key = "PopupFlags")]
     public ParameterFlags PopupFlags
     {
         get { return popupFlags; }
         set { popupFlags = value; }
     }
 
-    [Setting(apan = "ShowResultTables")]
+    [Setting(Key = "ShowResultTables")]
     public bool ShowResultTables
     {
         get { return showResultTables; }
         set { showResultTables = value; }
     }
 
-    [Setting(apan = "PlotAxes")]
+    [Setting(Key = "PlotAxes")]
     public AxisDirection PlotAxes
     {
         get { return plotAxes; }
@@ -82,7 +82,7 @@ public sealed partial class DisplaySettings : ConfigurableItem
     /// Together with HighlightVisible: the grid of the main data source is painted with the selection
     /// background (TableLayout).
     /// </summary>
-    [Setting(apan = "HighlightMainSource")]
+    [Setting(Key = "HighlightMainSource")]
     public bool HighlightMainSource
     {
         get { return highlightMainSource; }

@@ -4,7 +4,7 @@
 /// limit (0 = none), the chosen search option (Button2..Button5), the three check boxes and the
 /// separator of point names.
 /// </summary>
-[Setting(apal = "DistanceCheckSettings")]
+[Setting(Section = "DistanceCheckSettings")]
 public sealed class DistanceCheckSettings : ConfigurableItem
 {
     private double horizontalTolerance;
@@ -19,77 +19,77 @@ public sealed class DistanceCheckSettings : ConfigurableItem
     private bool check3IsChecked;
     private string nameSeparator;
 
-    [Setting(apan = "HorizontalTolerance")]
+    [Setting(Key = "HorizontalTolerance")]
     public double HorizontalTolerance
     {
         get { return horizontalTolerance; }
         set { horizontalTolerance = value; }
     }
 
-    [Setting(apan = "VerticalTolerance")]
+    [Setting(Key = "VerticalTolerance")]
     public double VerticalTolerance
     {
         get { return verticalTolerance; }
         set { verticalTolerance = value; }
     }
 
-    [Setting(apan = "DistanceLimit")]
+    [Setting(Key = "DistanceLimit")]
     public double DistanceLimit
     {
         get { return distanceLimit; }
         set { distanceLimit = value; }
     }
 
-    [Setting(apan = "Button2IsChecked")]
+    [Setting(Key = "Button2IsChecked")]
     public bool Button2IsChecked
     {
         get { return button2IsChecked; }
         set { button2IsChecked = value; }
     }
 
-    [Setting(apan = "Button3IsChecked")]
+    [Setting(Key = "Button3IsChecked")]
     public bool Button3IsChecked
     {
         get { return button3IsChecked; }
         set { button3IsChecked = value; }
     }
 
-    [Setting(apan = "Button4IsChecked")]
+    [Setting(Key = "Button4IsChecked")]
     public bool Button4IsChecked
     {
         get { return button4IsChecked; }
         set { button4IsChecked = value; }
     }
 
-    [Setting(apan = "Button5IsChecked")]
+    [Setting(Key = "Button5IsChecked")]
     public bool Button5IsChecked
     {
         get { return button5IsChecked; }
         set { button5IsChecked = value; }
     }
 
-    [Setting(apan = "Check1IsChecked")]
+    [Setting(Key = "Check1IsChecked")]
     public bool Check1IsChecked
     {
         get { return check1IsChecked; }
         set { check1IsChecked = value; }
     }
 
-    [Setting(apan = "Check2IsChecked")]
+    [Setting(Key = "Check2IsChecked")]
     public bool Check2IsChecked
     {
         get { return check2IsChecked; }
         set { check2IsChecked = value; }
     }
 
-    [Setting(apan = "Check3IsChecked")]
+    [Setting(Key = "Check3IsChecked")]
     public bool Check3IsChecked
     {
         get { return check3IsChecked; }
         set { check3IsChecked = value; }
     }
 
-    [Setting(apan = "NameSeparator")]
+    [Setting(Key = "NameSeparator")]
     public string NameSeparator
     {
         get { return nameSeparator; }

@@ -3,11 +3,11 @@
 /// settings dialog (ConnectedView, groups 1301-1303) shows and stores them: the model property and
 /// extension flags, the dimension line type values, the line type names and the line type table.
 /// </summary>
-[Setting(apal = "DxfSettings")]
+[Setting(Section = "DxfSettings")]
 public sealed class DxfSettings : ConfigurableItem
 {
     private bool checkAddModelProperties;
-    [Setting(apan = "CheckAddModelProperties")]
+    [Setting(Key = "CheckAddModelProperties")]
     public bool CheckAddModelProperties
     {
         get { return checkAddModelProperties; }
@@ -15,7 +15,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private bool removeExtDXF;
-    [Setting(apan = "RemoveExtDXF")]
+    [Setting(Key = "RemoveExtDXF")]
     public bool RemoveExtDXF
     {
         get { return removeExtDXF; }
@@ -23,7 +23,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private bool setDimLinetype;
-    [Setting(apan = "SetDimLinetype")]
+    [Setting(Key = "SetDimLinetype")]
     public bool SetDimLinetype
     {
         get { return setDimLinetype; }
@@ -31,7 +31,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private bool setProperLinetype;
-    [Setting(apan = "SetProperLinetype")]
+    [Setting(Key = "SetProperLinetype")]
     public bool SetProperLinetype
     {
         get { return setProperLinetype; }
@@ -39,7 +39,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private double dimLTypePattern;
-    [Setting(apan = "DimLTypePattern")]
+    [Setting(Key = "DimLTypePattern")]
     public double DimLTypePattern
     {
         get { return dimLTypePattern; }
@@ -47,7 +47,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private double dimLtypeSpecExpr;
-    [Setting(apan = "DimLtypeSpecExpr")]
+    [Setting(Key = "DimLtypeSpecExpr")]
     public double DimLtypeSpecExpr
     {
         get { return dimLtypeSpecExpr; }
@@ -55,7 +55,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private double dimLtypeTxtExpr;
-    [Setting(apan = "DimLtypeTxtExpr")]
+    [Setting(Key = "DimLtypeTxtExpr")]
     public double DimLtypeTxtExpr
     {
         get { return dimLtypeTxtExpr; }
@@ -63,7 +63,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private string ltNameCenter = string.Empty;
-    [Setting(apan = "LtNameCenter")]
+    [Setting(Key = "LtNameCenter")]
     public string LtNameCenter
     {
         get { return ltNameCenter; }
@@ -71,7 +71,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private string ltNameHidden = string.Empty;
-    [Setting(apan = "LtNameHidden")]
+    [Setting(Key = "LtNameHidden")]
     public string LtNameHidden
     {
         get { return ltNameHidden; }
@@ -79,7 +79,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private string ltNamePhantom = string.Empty;
-    [Setting(apan = "LtNamePhantom")]
+    [Setting(Key = "LtNamePhantom")]
     public string LtNamePhantom
     {
         get { return ltNamePhantom; }
@@ -87,7 +87,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private string ltNameDashdot = string.Empty;
-    [Setting(apan = "LtNameDashdot")]
+    [Setting(Key = "LtNameDashdot")]
     public string LtNameDashdot
     {
         get { return ltNameDashdot; }
@@ -95,7 +95,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private double linetypeTableSystemPattern;
-    [Setting(apan = "LinetypeTableSystemPattern")]
+    [Setting(Key = "LinetypeTableSystemPattern")]
     public double LinetypeTableSystemPattern
     {
         get { return linetypeTableSystemPattern; }
@@ -103,7 +103,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private string linetypeTableSystemCenterRelLengths = string.Empty;
-    [Setting(apan = "LinetypeTableSystemCenterRelLengths")]
+    [Setting(Key = "LinetypeTableSystemCenterRelLengths")]
     public string LinetypeTableSystemCenterRelLengths
     {
         get { return linetypeTableSystemCenterRelLengths; }
@@ -111,7 +111,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private string linetypeTableSystemPhantomRelLengths = string.Empty;
-    [Setting(apan = "LinetypeTableSystemPhantomRelLengths")]
+    [Setting(Key = "LinetypeTableSystemPhantomRelLengths")]
     public string LinetypeTableSystemPhantomRelLengths
     {
         get { return linetypeTableSystemPhantomRelLengths; }
@@ -119,7 +119,7 @@ public sealed class DxfSettings : ConfigurableItem
     }
 
     private string linetypeTableSystemDashdotRelLengths = string.Empty;
-    [Setting(apan = "LinetypeTableSystemDashdotRelLengths")]
+    [Setting(Key = "LinetypeTableSystemDashdotRelLengths")]
     public string LinetypeTableSystemDashdotRelLengths
     {
         get { return linetypeTableSystemDashdotRelLengths; }

@@ -2,12 +2,12 @@
 /// The last database record chosen in the element search (ProjectSettings.GetEditorSettings), preselected
 /// when it opens again.
 /// </summary>
-[Setting(apal = "EditorSettings")]
+[Setting(Section = "EditorSettings")]
 public sealed class EditorSettings : ConfigurableItem
 {
     private string lastDatabaseId;
 
-    [Setting(apan = "LastDatabaseId")]
+    [Setting(Key = "LastDatabaseId")]
     public string LastDatabaseId
     {
         get { return lastDatabaseId; }

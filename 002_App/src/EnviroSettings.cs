@@ -2,12 +2,12 @@
 /// The environment options of the user settings (ProjectSettings.GetGeneralEnviroSettings): the unit angles
 /// are shown in (MeasurementCorrector).
 /// </summary>
-[Setting(apal = "GeneralEnviroSettings")]
+[Setting(Section = "GeneralEnviroSettings")]
 public sealed class EnviroSettings : ConfigurableItem
 {
     private AngleUnit angleDispMode;
 
-    [Setting(apan = "AngleDispMode")]
+    [Setting(Key = "AngleDispMode")]
     public AngleUnit AngleDispMode
     {
         get { return angleDispMode; }

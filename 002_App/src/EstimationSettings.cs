@@ -2,12 +2,12 @@
 /// The estimation options of the user settings (ProjectSettings.GetEstimationSettings): whether manual
 /// estimation is on (StationDistanceView turns it off).
 /// </summary>
-[Setting(apal = "EstimationSettings")]
+[Setting(Section = "EstimationSettings")]
 public sealed class EstimationSettings : ConfigurableItem
 {
     private bool enableManualEstimation;
 
-    [Setting(apan = "EnableManualEstimation")]
+    [Setting(Key = "EnableManualEstimation")]
     public bool EnableManualEstimation
     {
         get { return enableManualEstimation; }

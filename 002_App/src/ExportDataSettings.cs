@@ -5,11 +5,11 @@ using Zalsatra.Core.Io;
 /// export keeps and normalizes (ExportService), and the workbook templates last chosen for coordinate
 /// and for measurement exports (the template export in Importer.cs).
 /// </summary>
-[Setting(apal = "ExportSettings")]
+[Setting(Section = "ExportSettings")]
 public sealed class ExportDataSettings : ConfigurableItem
 {
     private bool keepNumberPrefix;
-    [Setting(apan = "KeepNumberPrefix")]
+    [Setting(Key = "KeepNumberPrefix")]
     public bool KeepNumberPrefix
     {
         get { return keepNumberPrefix; }
@@ -17,7 +17,7 @@ public sealed class ExportDataSettings : ConfigurableItem
     }
 
     private bool normalizeCoordinates;
-    [Setting(apan = "NormalizeCoordinates")]
+    [Setting(Key = "NormalizeCoordinates")]
     public bool NormalizeCoordinates
     {
         get { return normalizeCoordinates; }
@@ -25,7 +25,7 @@ public sealed class ExportDataSettings : ConfigurableItem
     }
 
     private InstrumentSettings.MeasureMode measureMode;
-    [Setting(apan = "MeasureMode")]
+    [Setting(Key = "MeasureMode")]
     public InstrumentSettings.MeasureMode MeasureMode
     {
         get { return measureMode; }
@@ -33,7 +33,7 @@ public sealed class ExportDataSettings : ConfigurableItem
     }
 
     private bool convertCodes;
-    [Setting(apan = "ConvertCodes")]
+    [Setting(Key = "ConvertCodes")]
     public bool ConvertCodes
     {
         get { return convertCodes; }
@@ -41,7 +41,7 @@ public sealed class ExportDataSettings : ConfigurableItem
     }
 
     private GPathName coordsTemplatePath;
-    [Setting(apan = "CoordsTemplatePath")]
+    [Setting(Key = "CoordsTemplatePath")]
     public GPathName CoordsTemplatePath
     {
         get { return coordsTemplatePath; }
@@ -49,7 +49,7 @@ public sealed class ExportDataSettings : ConfigurableItem
     }
 
     private GPathName measTemplatePath;
-    [Setting(apan = "MeasTemplatePath")]
+    [Setting(Key = "MeasTemplatePath")]
     public GPathName MeasTemplatePath
     {
         get { return measTemplatePath; }

@@ -2,7 +2,7 @@
 /// The remembered file choices of the user settings (ProjectSettings.GetFileSettings) that CommandBindings
 /// reads and writes: the folder of the last opened file, the last format chosen and the last export folder.
 /// </summary>
-[Setting(apal = "FileSettings")]
+[Setting(Section = "FileSettings")]
 public sealed class FileSettings : ConfigurableItem
 {
     // Before any file was opened the Open dialog starts in, and Export names its file in, the
@@ -11,21 +11,21 @@ public sealed class FileSettings : ConfigurableItem
     private string lastFormat;
     private PathName lastExportFolder;
 
-    [Setting(apan = "LastOpenFolder")]
+    [Setting(Key = "LastOpenFolder")]
     public PathName LastOpenFolder
     {
         get { return lastOpenFolder; }
         set { lastOpenFolder = value; }
     }
 
-    [Setting(apan = "LastFormat")]
+    [Setting(Key = "LastFormat")]
     public string LastFormat
     {
         get { return lastFormat; }
         set { lastFormat = value; }
     }
 
-    [Setting(apan = "LastExportFolder")]
+    [Setting(Key = "LastExportFolder")]
     public PathName LastExportFolder
     {
         get { return lastExportFolder; }

@@ -2,12 +2,12 @@
 /// The folders of the user settings (ProjectSettings.GetFolders): the data folder OptionsWindow's file
 /// dialog starts in.
 /// </summary>
-[Setting(apal = "Folders")]
+[Setting(Section = "Folders")]
 public sealed class FolderSettings : ConfigurableItem
 {
     private PathName dataDirectory;
 
-    [Setting(apan = "DataDirectory")]
+    [Setting(Key = "DataDirectory")]
     public PathName DataDirectory
     {
         get { return dataDirectory; }

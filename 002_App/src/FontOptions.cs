@@ -2,12 +2,12 @@
 /// The print font of the user settings (ProjectSettings.GetFontOptions) that PrintSettingsDialog and
 /// PrintSettingsWindow hand to FontPicker.
 /// </summary>
-[Setting(apal = "FontOptions")]
+[Setting(Section = "FontOptions")]
 public sealed class FontOptions : ConfigurableItem
 {
     private TextStyle font = new TextStyle();
 
-    [Setting(apan = "Font")]
+    [Setting(Key = "Font")]
     public TextStyle Font
     {
         get { return font; }

@@ -3,7 +3,7 @@
 /// settings dialog, the plain-text and table fonts of ReportPaginator and the print and screen fonts of
 /// PagePaginator's layout, and the editor font of ReportManagerPage (ProjectSettings.GetFonts). Stored as text through SymbolOptions.FormatTextStyle/ParseTextStyle, as every TextStyle setting.
 /// </summary>
-[Setting(apal = "FontSettings")]
+[Setting(Section = "FontSettings")]
 public sealed class FontSettings : ConfigurableItem
 {
     private TextStyle normalFont = new TextStyle();
@@ -14,49 +14,49 @@ public sealed class FontSettings : ConfigurableItem
     private TextStyle screenFont = new TextStyle();
     private TextStyle editorFont = new TextStyle();
 
-    [Setting(apan = "NormalFont")]
+    [Setting(Key = "NormalFont")]
     public TextStyle NormalFont
     {
         get { return normalFont; }
         set { normalFont = value; }
     }
 
-    [Setting(apan = "SubscriptFont")]
+    [Setting(Key = "SubscriptFont")]
     public TextStyle SubscriptFont
     {
         get { return subscriptFont; }
         set { subscriptFont = value; }
     }
 
-    [Setting(apan = "PlainTextFont")]
+    [Setting(Key = "PlainTextFont")]
     public TextStyle PlainTextFont
     {
         get { return plainTextFont; }
         set { plainTextFont = value; }
     }
 
-    [Setting(apan = "TableFont")]
+    [Setting(Key = "TableFont")]
     public TextStyle TableFont
     {
         get { return tableFont; }
         set { tableFont = value; }
     }
 
-    [Setting(apan = "PrintFont")]
+    [Setting(Key = "PrintFont")]
     public TextStyle PrintFont
     {
         get { return printFont; }
         set { printFont = value; }
     }
 
-    [Setting(apan = "ScreenFont")]
+    [Setting(Key = "ScreenFont")]
     public TextStyle ScreenFont
     {
         get { return screenFont; }
         set { screenFont = value; }
     }
 
-    [Setting(apan = "EditorFont")]
+    [Setting(Key = "EditorFont")]
     public TextStyle EditorFont
     {
         get { return editorFont; }

@@ -5,7 +5,7 @@ using Zalsatra.Core.Io;
 /// dialog (SettingsDialog.2): the code and type table files, the export file, three flags, a limit (0..50)
 /// and two texts.
 /// </summary>
-[Setting(apal = "GeneralOptions")]
+[Setting(Section = "GeneralOptions")]
 public sealed class GeneralOptions : ConfigurableItem
 {
     private GPathName codeTablePath;
@@ -18,63 +18,63 @@ public sealed class GeneralOptions : ConfigurableItem
     private string firstText;
     private string secondText;
 
-    [Setting(apan = "CodeTablePath")]
+    [Setting(Key = "CodeTablePath")]
     public GPathName CodeTablePath
     {
         get { return codeTablePath; }
         set { codeTablePath = value; }
     }
 
-    [Setting(apan = "TypeTablePath")]
+    [Setting(Key = "TypeTablePath")]
     public GPathName TypeTablePath
     {
         get { return typeTablePath; }
         set { typeTablePath = value; }
     }
 
-    [Setting(apan = "ExportPath")]
+    [Setting(Key = "ExportPath")]
     public GPathName ExportPath
     {
         get { return exportPath; }
         set { exportPath = value; }
     }
 
-    [Setting(apan = "FirstFlag")]
+    [Setting(Key = "FirstFlag")]
     public bool FirstFlag
     {
         get { return firstFlag; }
         set { firstFlag = value; }
     }
 
-    [Setting(apan = "SecondFlag")]
+    [Setting(Key = "SecondFlag")]
     public bool SecondFlag
     {
         get { return secondFlag; }
         set { secondFlag = value; }
     }
 
-    [Setting(apan = "ThirdFlag")]
+    [Setting(Key = "ThirdFlag")]
     public bool ThirdFlag
     {
         get { return thirdFlag; }
         set { thirdFlag = value; }
     }
 
-    [Setting(apan = "LimitValue")]
+    [Setting(Key = "LimitValue")]
     public int LimitValue
     {
         get { return limitValue; }
         set { limitValue = value; }
     }
 
-    [Setting(apan = "FirstText")]
+    [Setting(Key = "FirstText")]
     public string FirstText
     {
         get { return firstText; }
         set { firstText = value; }
     }
 
-    [Setting(apan = "SecondText")]
+    [Setting(Key = "SecondText")]
     public string SecondText
     {
         get { return secondText; }

@@ -6,12 +6,12 @@ using Zalsatra.Core.Io;
 /// window saves the group on closing), and the first page of the settings dialog (ConnectedView:
 /// units, point numbers, offsets, input preferences, colours and files of the data sources, overtype).
 /// </summary>
-[Setting(apal = "GeneralSettings")]
+[Setting(Section = "GeneralSettings")]
 public sealed class GeneralSettings : ConfigurableItem
 {
     private bool askConfirmation = true;
 
-    [Setting(apan = "AskConfirmation")]
+    [Setting(Key = "AskConfirmation")]
     public bool AskConfirmation
     {
         get { return askConfirmation; }
@@ -35,7 +35,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private CoordinateMode units = CoordinateMode.Metric;
-    [Setting(apan = "Units")]
+    [Setting(Key = "Units")]
     public CoordinateMode Units
     {
         get { return units; }
@@ -43,7 +43,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool useProjections;
-    [Setting(apan = "UseProjections")]
+    [Setting(Key = "UseProjections")]
     public bool UseProjections
     {
         get { return useProjections; }
@@ -51,7 +51,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool showPointNumbers;
-    [Setting(apan = "ShowPointNumbers")]
+    [Setting(Key = "ShowPointNumbers")]
     public bool ShowPointNumbers
     {
         get { return showPointNumbers; }
@@ -59,7 +59,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private ProjectionMode stationDisplay = ProjectionMode.Visible;
-    [Setting(apan = "StationDisplay")]
+    [Setting(Key = "StationDisplay")]
     public ProjectionMode StationDisplay
     {
         get { return stationDisplay; }
@@ -67,7 +67,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool addEastOffset;
-    [Setting(apan = "AddEastOffset")]
+    [Setting(Key = "AddEastOffset")]
     public bool AddEastOffset
     {
         get { return addEastOffset; }
@@ -75,7 +75,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool subtractOffsets;
-    [Setting(apan = "SubtractOffsets")]
+    [Setting(Key = "SubtractOffsets")]
     public bool SubtractOffsets
     {
         get { return subtractOffsets; }
@@ -83,7 +83,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool heightAsZ;
-    [Setting(apan = "HeightAsZ")]
+    [Setting(Key = "HeightAsZ")]
     public bool HeightAsZ
     {
         get { return heightAsZ; }
@@ -91,7 +91,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool heightAsH;
-    [Setting(apan = "HeightAsH")]
+    [Setting(Key = "HeightAsH")]
     public bool HeightAsH
     {
         get { return heightAsH; }
@@ -99,7 +99,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool swapEastNorth;
-    [Setting(apan = "SwapEastNorth")]
+    [Setting(Key = "SwapEastNorth")]
     public bool SwapEastNorth
     {
         get { return swapEastNorth; }
@@ -107,7 +107,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool decimalComma;
-    [Setting(apan = "DecimalComma")]
+    [Setting(Key = "DecimalComma")]
     public bool DecimalComma
     {
         get { return decimalComma; }
@@ -115,7 +115,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private LevelMode levelling = LevelMode.NoMinuteStationPoint;
-    [Setting(apan = "Levelling")]
+    [Setting(Key = "Levelling")]
     public LevelMode Levelling
     {
         get { return levelling; }
@@ -123,7 +123,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private string workerName = string.Empty;
-    [Setting(apan = "WorkerName")]
+    [Setting(Key = "WorkerName")]
     public string WorkerName
     {
         get { return workerName; }
@@ -131,7 +131,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool editAfterStart;
-    [Setting(apan = "EditAfterStart")]
+    [Setting(Key = "EditAfterStart")]
     public bool EditAfterStart
     {
         get { return editAfterStart; }
@@ -139,7 +139,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool editAfterEachObservation;
-    [Setting(apan = "EditAfterEachObservation")]
+    [Setting(Key = "EditAfterEachObservation")]
     public bool EditAfterEachObservation
     {
         get { return editAfterEachObservation; }
@@ -147,7 +147,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool keepAddingSites;
-    [Setting(apan = "KeepAddingSites")]
+    [Setting(Key = "KeepAddingSites")]
     public bool KeepAddingSites
     {
         get { return keepAddingSites; }
@@ -155,7 +155,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool openAll;
-    [Setting(apan = "OpenAll")]
+    [Setting(Key = "OpenAll")]
     public bool OpenAll
     {
         get { return openAll; }
@@ -163,7 +163,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private string projectCoordsColor = string.Empty;
-    [Setting(apan = "ProjectCoordsColor")]
+    [Setting(Key = "ProjectCoordsColor")]
     public string ProjectCoordsColor
     {
         get { return projectCoordsColor; }
@@ -171,7 +171,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private string activeCoordsColor = string.Empty;
-    [Setting(apan = "ActiveCoordsColor")]
+    [Setting(Key = "ActiveCoordsColor")]
     public string ActiveCoordsColor
     {
         get { return activeCoordsColor; }
@@ -179,7 +179,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private string polarColor = string.Empty;
-    [Setting(apan = "PolarColor")]
+    [Setting(Key = "PolarColor")]
     public string PolarColor
     {
         get { return polarColor; }
@@ -187,7 +187,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private string orthogonalColor = string.Empty;
-    [Setting(apan = "OrthogonalColor")]
+    [Setting(Key = "OrthogonalColor")]
     public string OrthogonalColor
     {
         get { return orthogonalColor; }
@@ -195,7 +195,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private string levellingColor = string.Empty;
-    [Setting(apan = "LevellingColor")]
+    [Setting(Key = "LevellingColor")]
     public string LevellingColor
     {
         get { return levellingColor; }
@@ -203,7 +203,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private string editor = string.Empty;
-    [Setting(apan = "Editor")]
+    [Setting(Key = "Editor")]
     public string Editor
     {
         get { return editor; }
@@ -211,7 +211,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool overtypePoints;
-    [Setting(apan = "OvertypePoints")]
+    [Setting(Key = "OvertypePoints")]
     public bool OvertypePoints
     {
         get { return overtypePoints; }
@@ -219,7 +219,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool overtypeLines;
-    [Setting(apan = "OvertypeLines")]
+    [Setting(Key = "OvertypeLines")]
     public bool OvertypeLines
     {
         get { return overtypeLines; }
@@ -227,7 +227,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool addStations;
-    [Setting(apan = "AddStations")]
+    [Setting(Key = "AddStations")]
     public bool AddStations
     {
         get { return addStations; }
@@ -235,7 +235,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private bool overtypeStations;
-    [Setting(apan = "OvertypeStations")]
+    [Setting(Key = "OvertypeStations")]
     public bool OvertypeStations
     {
         get { return overtypeStations; }
@@ -243,7 +243,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private GPathName currentProjectCoordDirectory;
-    [Setting(apan = "CurrentProjectCoordDirectory")]
+    [Setting(Key = "CurrentProjectCoordDirectory")]
     public GPathName CurrentProjectCoordDirectory
     {
         get { return currentProjectCoordDirectory; }
@@ -262,7 +262,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private GPathName activeCoordDirectory;
-    [Setting(apan = "ActiveCoordDirectory")]
+    [Setting(Key = "ActiveCoordDirectory")]
     public GPathName ActiveCoordDirectory
     {
         get { return activeCoordDirectory; }
@@ -281,7 +281,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private GPathName activeCoordDirectoryPolar;
-    [Setting(apan = "ActiveCoordDirectoryPolar")]
+    [Setting(Key = "ActiveCoordDirectoryPolar")]
     public GPathName ActiveCoordDirectoryPolar
     {
         get { return activeCoordDirectoryPolar; }
@@ -300,7 +300,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private GPathName activeCoordDirectoryOrtho;
-    [Setting(apan = "ActiveCoordDirectoryOrtho")]
+    [Setting(Key = "ActiveCoordDirectoryOrtho")]
     public GPathName ActiveCoordDirectoryOrtho
     {
         get { return activeCoordDirectoryOrtho; }
@@ -319,7 +319,7 @@ public sealed class GeneralSettings : ConfigurableItem
     }
 
     private GPathName activeCoordDirectoryHeight;
-    [Setting(apan = "ActiveCoordDirectoryHeight")]
+    [Setting(Key = "ActiveCoordDirectoryHeight")]
     public GPathName ActiveCoordDirectoryHeight
     {
         get { return activeCoordDirectoryHeight; }

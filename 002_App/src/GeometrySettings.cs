@@ -2,12 +2,12 @@
 /// The geometry options of the user settings (ProjectSettings.GetGeometrySettings) that GeometryEditorWindow
 /// reads and writes: whether fixed points are left out.
 /// </summary>
-[Setting(apal = "GeometrySettings")]
+[Setting(Section = "GeometrySettings")]
 public sealed class GeometrySettings : ConfigurableItem
 {
     private bool excludeFixedPoints;
 
-    [Setting(apan = "ExcludeFixedPoints")]
+    [Setting(Key = "ExcludeFixedPoints")]
     public bool ExcludeFixedPoints
     {
         get { return excludeFixedPoints; }

@@ -1,7 +1,7 @@
 /// <summary>
 /// A settings group of the user settings (ProjectSettings.GetGraphSettings); nothing reads a value of it yet.
 /// </summary>
-[Setting(apal = "GraphSettings")]
+[Setting(Section = "GraphSettings")]
 public sealed class GraphSettings : ConfigurableItem
 {
 }

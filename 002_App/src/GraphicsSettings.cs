@@ -2,12 +2,12 @@
 /// The graphics options of the user settings (ProjectSettings.GetGraphics): whether ViewerCommands shows the
 /// graphic window by itself when there are requests.
 /// </summary>
-[Setting(apal = "GraphicsSettings")]
+[Setting(Section = "GraphicsSettings")]
 public sealed class GraphicsSettings : ConfigurableItem
 {
     private bool autoShowWindow;
 
-    [Setting(apan = "AutoShowWindow")]
+    [Setting(Key = "AutoShowWindow")]
     public bool AutoShowWindow
     {
         get { return autoShowWindow; }

@@ -2,12 +2,12 @@
 /// The grid options of the user settings (ProjectSettings.GetGridSettings): whether DataSourceView shows the
 /// codes column.
 /// </summary>
-[Setting(apal = "GridSettings")]
+[Setting(Section = "GridSettings")]
 public sealed class GridViewSettings : ConfigurableItem
 {
     private bool showCodes;
 
-    [Setting(apan = "ShowCodes")]
+    [Setting(Key = "ShowCodes")]
     public bool ShowCodes
     {
         get { return showCodes; }

@@ -2,20 +2,20 @@
 /// The input preferences of the user settings (ProjectSettings.GetInputPreferences) on the options page of
 /// OptionsWindow: automatic processing and long click.
 /// </summary>
-[Setting(apal = "InputPreferences")]
+[Setting(Section = "InputPreferences")]
 public sealed class InputPreferences : ConfigurableItem
 {
     private bool automaticProcessing;
     private bool longClick;
 
-    [Setting(apan = "AutomaticProcessing")]
+    [Setting(Key = "AutomaticProcessing")]
     public bool AutomaticProcessing
     {
         get { return automaticProcessing; }
         set { automaticProcessing = value; }
     }
 
-    [Setting(apan = "LongClick")]
+    [Setting(Key = "LongClick")]
     public bool LongClick
     {
         get { return longClick; }

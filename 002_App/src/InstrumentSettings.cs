@@ -4,11 +4,11 @@
 /// and MeasurementConverter read them); the settings dialog's display page (ConnectedView, page 2xx) edits
 /// them together with its view flags, and pages 9/10 store the active layout and report names here.
 /// </summary>
-[Setting(apal = "LineOptions")]
+[Setting(Section = "LineOptions")]
 public sealed class InstrumentSettings : ConfigurableItem
 {
     private int coordinateDecimals;
-    [Setting(apan = "CoordinateDecimals")]
+    [Setting(Key = "CoordinateDecimals")]
     public int CoordinateDecimals
     {
         get { return coordinateDecimals; }
@@ -16,7 +16,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private int heightDecimals;
-    [Setting(apan = "HeightDecimals")]
+    [Setting(Key = "HeightDecimals")]
     public int HeightDecimals
     {
         get { return heightDecimals; }
@@ -24,7 +24,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private int geographicDecimals;
-    [Setting(apan = "GeographicDecimals")]
+    [Setting(Key = "GeographicDecimals")]
     public int GeographicDecimals
     {
         get { return geographicDecimals; }
@@ -32,7 +32,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private int angleDecimals;
-    [Setting(apan = "AngleDecimals")]
+    [Setting(Key = "AngleDecimals")]
     public int AngleDecimals
     {
         get { return angleDecimals; }
@@ -40,7 +40,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private int distanceDecimals;
-    [Setting(apan = "DistanceDecimals")]
+    [Setting(Key = "DistanceDecimals")]
     public int DistanceDecimals
     {
         get { return distanceDecimals; }
@@ -48,7 +48,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private int areaDecimals;
-    [Setting(apan = "AreaDecimals")]
+    [Setting(Key = "AreaDecimals")]
     public int AreaDecimals
     {
         get { return areaDecimals; }
@@ -56,7 +56,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private int volumeDecimals;
-    [Setting(apan = "VolumeDecimals")]
+    [Setting(Key = "VolumeDecimals")]
     public int VolumeDecimals
     {
         get { return volumeDecimals; }
@@ -64,7 +64,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private AngleUnit angleUnit;
-    [Setting(apan = "AngleUnit")]
+    [Setting(Key = "AngleUnit")]
     public AngleUnit AngleUnit
     {
         get { return angleUnit; }
@@ -72,7 +72,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private AngleUnit geographicUnit;
-    [Setting(apan = "GeographicUnit")]
+    [Setting(Key = "GeographicUnit")]
     public AngleUnit GeographicUnit
     {
         get { return geographicUnit; }
@@ -80,7 +80,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private DistanceUnit distanceUnit;
-    [Setting(apan = "DistanceUnit")]
+    [Setting(Key = "DistanceUnit")]
     public DistanceUnit DistanceUnit
     {
         get { return distanceUnit; }
@@ -88,7 +88,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool flagA;
-    [Setting(apan = "FlagA")]
+    [Setting(Key = "FlagA")]
     public bool FlagA
     {
         get { return flagA; }
@@ -96,7 +96,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool isLocked;
-    [Setting(apan = "IsLocked")]
+    [Setting(Key = "IsLocked")]
     public bool IsLocked
     {
         get { return isLocked; }
@@ -104,7 +104,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool isVisible;
-    [Setting(apan = "IsVisible")]
+    [Setting(Key = "IsVisible")]
     public bool IsVisible
     {
         get { return isVisible; }
@@ -112,7 +112,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool useDefault;
-    [Setting(apan = "UseDefault")]
+    [Setting(Key = "UseDefault")]
     public bool UseDefault
     {
         get { return useDefault; }
@@ -120,7 +120,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool omitUnitHeight;
-    [Setting(apan = "OmitUnitHeight")]
+    [Setting(Key = "OmitUnitHeight")]
     public bool OmitUnitHeight
     {
         get { return omitUnitHeight; }
@@ -128,7 +128,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool omitDefaultDistrict;
-    [Setting(apan = "OmitDefaultDistrict")]
+    [Setting(Key = "OmitDefaultDistrict")]
     public bool OmitDefaultDistrict
     {
         get { return omitDefaultDistrict; }
@@ -136,7 +136,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool keepDefaultZone;
-    [Setting(apan = "KeepDefaultZone")]
+    [Setting(Key = "KeepDefaultZone")]
     public bool KeepDefaultZone
     {
         get { return keepDefaultZone; }
@@ -144,7 +144,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool scaleApplied;
-    [Setting(apan = "ScaleApplied")]
+    [Setting(Key = "ScaleApplied")]
     public bool ScaleApplied
     {
         get { return scaleApplied; }
@@ -153,7 +153,7 @@ public sealed class InstrumentSettings : ConfigurableItem
 
     /// <summary>Displayed distances are the stored ones times this factor while ScaleApplied is on.</summary>
     private double scaleFactor = 1.0;
-    [Setting(apan = "ScaleFactor")]
+    [Setting(Key = "ScaleFactor")]
     public double ScaleFactor
     {
         get { return scaleFactor; }
@@ -161,7 +161,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool autoZoom;
-    [Setting(apan = "AutoZoom")]
+    [Setting(Key = "AutoZoom")]
     public bool AutoZoom
     {
         get { return autoZoom; }
@@ -169,7 +169,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool capturedPointsAdmin;
-    [Setting(apan = "CapturedPointsAdmin")]
+    [Setting(Key = "CapturedPointsAdmin")]
     public bool CapturedPointsAdmin
     {
         get { return capturedPointsAdmin; }
@@ -177,7 +177,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool autoConnect;
-    [Setting(apan = "AutoConnect")]
+    [Setting(Key = "AutoConnect")]
     public bool AutoConnect
     {
         get { return autoConnect; }
@@ -185,7 +185,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool showMarkerLabels;
-    [Setting(apan = "ShowMarkerLabels")]
+    [Setting(Key = "ShowMarkerLabels")]
     public bool ShowMarkerLabels
     {
         get { return showMarkerLabels; }
@@ -193,7 +193,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool useCapitalization;
-    [Setting(apan = "UseCapitalization")]
+    [Setting(Key = "UseCapitalization")]
     public bool UseCapitalization
     {
         get { return useCapitalization; }
@@ -201,7 +201,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool visualizeSignificance;
-    [Setting(apan = "VisualizeSignificance")]
+    [Setting(Key = "VisualizeSignificance")]
     public bool VisualizeSignificance
     {
         get { return visualizeSignificance; }
@@ -209,7 +209,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private bool showVectorTriangle;
-    [Setting(apan = "ShowVectorTriangle")]
+    [Setting(Key = "ShowVectorTriangle")]
     public bool ShowVectorTriangle
     {
         get { return showVectorTriangle; }
@@ -227,7 +227,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private MeasureMode mode = MeasureMode.Manual;
-    [Setting(apan = "Mode")]
+    [Setting(Key = "Mode")]
     public MeasureMode Mode
     {
         get { return mode; }
@@ -236,7 +236,7 @@ public sealed class InstrumentSettings : ConfigurableItem
 
     /// <summary>The header of the active layout and of the active report format (settings dialog pages 9 and 10).</summary>
     private string layoutName = string.Empty;
-    [Setting(apan = "LayoutName")]
+    [Setting(Key = "LayoutName")]
     public string LayoutName
     {
         get { return layoutName; }
@@ -244,7 +244,7 @@ public sealed class InstrumentSettings : ConfigurableItem
     }
 
     private string reportName = string.Empty;
-    [Setting(apan = "ReportName")]
+    [Setting(Key = "ReportName")]
     public string ReportName
     {
         get { return reportName; }
@@ -253,7 +253,7 @@ public sealed class InstrumentSettings : ConfigurableItem
 
     /// <summary>The name of the key-in format (RecordFormatter.FormatHost.key_in) that CoordinateFormHandler parses typed lines with.</summary>
     private string keyInName = string.Empty;
-    [Setting(apan = "KeyInName")]
+    [Setting(Key = "KeyInName")]
     public string KeyInName
     {
         get { return keyInName; }

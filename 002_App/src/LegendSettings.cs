@@ -2,12 +2,12 @@
 /// The legend options of the user settings (ProjectSettings.GetLegendSettings) that ResultsPage reads and
 /// writes: whether the details are hidden.
 /// </summary>
-[Setting(apal = "LegendSettings")]
+[Setting(Section = "LegendSettings")]
 public sealed class LegendSettings : ConfigurableItem
 {
     private bool hideDetails;
 
-    [Setting(apan = "HideDetails")]
+    [Setting(Key = "HideDetails")]
     public bool HideDetails
     {
         get { return hideDetails; }

@@ -6,13 +6,13 @@ using Zalsatra.Core.Data.Index;
 using Zalsatra.Core.Io;
 using Zalsatra.Core.Settings;
 
-[SettingAttribute(apal = "LiveUpdate")]
+[SettingAttribute(Section = "LiveUpdate")]
 public sealed class LiveUpdateSettings : ConfigurableItem
 {
 	private bool useInfoChannel = true;
 	private bool useLiveUpdate = true;
 
-	[SettingAttribute(apan = "UseInfoChannel")]
+	[SettingAttribute(Key = "UseInfoChannel")]
 	public bool UseInfoChannel
 	{
 		get
@@ -25,7 +25,7 @@ public sealed class LiveUpdateSettings : ConfigurableItem
 		}
 	}
 
-	[SettingAttribute(apan = "UseLiveUpdate")]
+	[SettingAttribute(Key = "UseLiveUpdate")]
 	public bool UseLiveUpdate
 	{
 		get

@@ -2,12 +2,12 @@
 /// The loading options of the user settings (ProjectSettings.GetLoadingSettings): whether CacheableSource
 /// checks the active geometries when a source has no selection flag of its own.
 /// </summary>
-[Setting(apal = "LoadingSettings")]
+[Setting(Section = "LoadingSettings")]
 public sealed class LoadingSettings : ConfigurableItem
 {
     private bool checkActiveGeometries;
 
-    [Setting(apan = "CheckActiveGeometries")]
+    [Setting(Key = "CheckActiveGeometries")]
     public bool CheckActiveGeometries
     {
         get { return checkActiveGeometries; }

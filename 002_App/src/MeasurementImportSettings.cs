@@ -6,7 +6,7 @@ using Zalsatra.Core.BaseTypes;
 /// zero heights, slope distances, the height check formula and the MLS input path, and the two skip options
 /// of PointEditorPage2.
 /// </summary>
-[Setting(apal = "ImportSettings")]
+[Setting(Section = "ImportSettings")]
 public sealed class MeasurementImportSettings : ConfigurableItem
 {
     private int maximumNumberOfFileLines;
@@ -24,63 +24,63 @@ public sealed class MeasurementImportSettings : ConfigurableItem
     private bool skipOption4;
     private bool skipOption5;
 
-    [Setting(apan = "MaximumNumberOfFileLines")]
+    [Setting(Key = "MaximumNumberOfFileLines")]
     public int MaximumNumberOfFileLines
     {
         get { return maximumNumberOfFileLines; }
         set { maximumNumberOfFileLines = value; }
     }
 
-    [Setting(apan = "ContinueOnErrorCount")]
+    [Setting(Key = "ContinueOnErrorCount")]
     public int ContinueOnErrorCount
     {
         get { return continueOnErrorCount; }
         set { continueOnErrorCount = value; }
     }
 
-    [Setting(apan = "SwapXY")]
+    [Setting(Key = "SwapXY")]
     public bool SwapXY
     {
         get { return swapXY; }
         set { swapXY = value; }
     }
 
-    [Setting(apan = "XScale")]
+    [Setting(Key = "XScale")]
     public double XScale
     {
         get { return xScale; }
         set { xScale = value; }
     }
 
-    [Setting(apan = "YScale")]
+    [Setting(Key = "YScale")]
     public double YScale
     {
         get { return yScale; }
         set { yScale = value; }
     }
 
-    [Setting(apan = "ZScale")]
+    [Setting(Key = "ZScale")]
     public double ZScale
     {
         get { return zScale; }
         set { zScale = value; }
     }
 
-    [Setting(apan = "DefaultTargetHeight")]
+    [Setting(Key = "DefaultTargetHeight")]
     public GHeight DefaultTargetHeight
     {
         get { return defaultTargetHeight; }
         set { defaultTargetHeight = value; }
     }
 
-    [Setting(apan = "AllowZeroHeight")]
+    [Setting(Key = "AllowZeroHeight")]
     public bool AllowZeroHeight
     {
         get { return allowZeroHeight; }
         set { allowZeroHeight = value; }
     }
 
-    [Setting(apan = "CountSlopeDistances")]
+    [Setting(Key = "CountSlopeDistances")]
     public bool CountSlopeDistances
     {
         get { return countSlopeDistances; }
@@ -91,35 +91,35 @@ public sealed class MeasurementImportSettings : ConfigurableItem
     /// The measurement import (DataImporter) takes the slope distance field of a record instead of
     /// the horizontal one.
     /// </summary>
-    [Setting(apan = "UseSlopeDistance")]
+    [Setting(Key = "UseSlopeDistance")]
     public bool UseSlopeDistance
     {
         get { return useSlopeDistance; }
         set { useSlopeDistance = value; }
     }
 
-    [Setting(apan = "HeightCheckFormula")]
+    [Setting(Key = "HeightCheckFormula")]
     public string HeightCheckFormula
     {
         get { return heightCheckFormula; }
         set { heightCheckFormula = value; }
     }
 
-    [Setting(apan = "MLSInputPath")]
+    [Setting(Key = "MLSInputPath")]
     public string MLSInputPath
     {
         get { return mLSInputPath; }
         set { mLSInputPath = value; }
     }
 
-    [Setting(apan = "SkipOption4")]
+    [Setting(Key = "SkipOption4")]
     public bool SkipOption4
     {
         get { return skipOption4; }
         set { skipOption4 = value; }
     }
 
-    [Setting(apan = "SkipOption5")]
+    [Setting(Key = "SkipOption5")]
     public bool SkipOption5
     {
         get { return skipOption5; }

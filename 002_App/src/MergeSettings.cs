@@ -2,7 +2,7 @@
 /// The merge options of the user settings (ProjectSettings.GetMergeSettings) that SmoothPolylineDlg reads
 /// and writes: keep the first of merged points, two further options and the merge tolerance.
 /// </summary>
-[Setting(apal = "MergeSettings")]
+[Setting(Section = "MergeSettings")]
 public sealed class MergeSettings : ConfigurableItem
 {
     private bool keepFirst;
@@ -10,28 +10,28 @@ public sealed class MergeSettings : ConfigurableItem
     private bool thirdOption;
     private double tolerance;
 
-    [Setting(apan = "KeepFirst")]
+    [Setting(Key = "KeepFirst")]
     public bool KeepFirst
     {
         get { return keepFirst; }
         set { keepFirst = value; }
     }
 
-    [Setting(apan = "SecondOption")]
+    [Setting(Key = "SecondOption")]
     public bool SecondOption
     {
         get { return secondOption; }
         set { secondOption = value; }
     }
 
-    [Setting(apan = "ThirdOption")]
+    [Setting(Key = "ThirdOption")]
     public bool ThirdOption
     {
         get { return thirdOption; }
         set { thirdOption = value; }
     }
 
-    [Setting(apan = "Tolerance")]
+    [Setting(Key = "Tolerance")]
     public double Tolerance
     {
         get { return tolerance; }

@@ -3,20 +3,20 @@
 /// window's automatic update is off (ContentsSelectionWindow's 'auto update' box) and whether the
 /// milder validation warnings are shown too (DrawingElement.ApplyAnnotations).
 /// </summary>
-[Setting(apal = "Options")]
+[Setting(Section = "Options")]
 public sealed class OptionsSettings : ConfigurableItem
 {
     private bool autoUpdateOff;
     private bool showAllWarnings;
 
-    [Setting(apan = "AutoUpdateOff")]
+    [Setting(Key = "AutoUpdateOff")]
     public bool AutoUpdateOff
     {
         get { return autoUpdateOff; }
         set { autoUpdateOff = value; }
     }
 
-    [Setting(apan = "ShowAllWarnings")]
+    [Setting(Key = "ShowAllWarnings")]
     public bool ShowAllWarningsEnabled
     {
         get { return showAllWarnings; }

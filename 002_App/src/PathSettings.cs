@@ -2,7 +2,7 @@
 /// The remembered paths of the user settings (ProjectSettings.GetPaths): the folder of the last import and
 /// the format names last chosen for coordinates, polar and levelling imports (DataSourceManager).
 /// </summary>
-[Setting(apal = "Paths")]
+[Setting(Section = "Paths")]
 public sealed class PathSettings : ConfigurableItem
 {
     // Before any import Save As names its file in the user's documents folder, as Export does.
@@ -11,28 +11,28 @@ public sealed class PathSettings : ConfigurableItem
     private string lastPolarFormat;
     private string lastLevellingFormat;
 
-    [Setting(apan = "LastImportDirectory")]
+    [Setting(Key = "LastImportDirectory")]
     public PathName LastImportDirectory
     {
         get { return lastImportDirectory; }
         set { lastImportDirectory = value; }
     }
 
-    [Setting(apan = "LastCoordinatesFormat")]
+    [Setting(Key = "LastCoordinatesFormat")]
     public string LastCoordinatesFormat
     {
         get { return lastCoordinatesFormat; }
         set { lastCoordinatesFormat = value; }
     }
 
-    [Setting(apan = "LastPolarFormat")]
+    [Setting(Key = "LastPolarFormat")]
     public string LastPolarFormat
     {
         get { return lastPolarFormat; }
         set { lastPolarFormat = value; }
     }
 
-    [Setting(apan = "LastLevellingFormat")]
+    [Setting(Key = "LastLevellingFormat")]
     public string LastLevellingFormat
     {
         get { return lastLevellingFormat; }

@@ -2,12 +2,12 @@
 /// The point settings of the user settings (ProjectSettings.PointSettings): the options part of
 /// App.Views.PointSettingsWindow, restored when the page is shown and written when it is saved.
 /// </summary>
-[Setting(apal = "PointSettings")]
+[Setting(Section = "PointSettings")]
 public sealed class PointDataSettings : ConfigurableItem
 {
     /// <summary>The options box is checked.</summary>
     private bool useOptions;
-    [Setting(apan = "UseOptions")]
+    [Setting(Key = "UseOptions")]
     public bool UseOptions
     {
         get { return useOptions; }
@@ -16,7 +16,7 @@ public sealed class PointDataSettings : ConfigurableItem
 
     /// <summary>The enabling choice of the flag (else the disabling one).</summary>
     private bool flagEnabled;
-    [Setting(apan = "FlagEnabled")]
+    [Setting(Key = "FlagEnabled")]
     public bool FlagEnabled
     {
         get { return flagEnabled; }
@@ -25,7 +25,7 @@ public sealed class PointDataSettings : ConfigurableItem
 
     /// <summary>Which of the three option boxes is checked.</summary>
     private ProxyTypes.OptionMode mode = ProxyTypes.OptionMode.First;
-    [Setting(apan = "Mode")]
+    [Setting(Key = "Mode")]
     public ProxyTypes.OptionMode Mode
     {
         get { return mode; }
@@ -34,7 +34,7 @@ public sealed class PointDataSettings : ConfigurableItem
 
     /// <summary>The text of the option value field.</summary>
     private string optionValue;
-    [Setting(apan = "OptionValue")]
+    [Setting(Key = "OptionValue")]
     public string OptionValue
     {
         get { return optionValue; }

@@ -2,7 +2,7 @@
 /// The point processing options of the user settings (ProjectSettings.GetPointProcessingSettings) that
 /// Codec03 reads and writes: overwrite existing points and the meter, center and height forms.
 /// </summary>
-[Setting(apal = "PointProcessingSettings")]
+[Setting(Section = "PointProcessingSettings")]
 public sealed class PointProcessingSettings : ConfigurableItem
 {
     private bool overwriteExisting;
@@ -10,28 +10,28 @@ public sealed class PointProcessingSettings : ConfigurableItem
     private bool useCenterForm;
     private bool useHeightForm;
 
-    [Setting(apan = "OverwriteExisting")]
+    [Setting(Key = "OverwriteExisting")]
     public bool OverwriteExisting
     {
         get { return overwriteExisting; }
         set { overwriteExisting = value; }
     }
 
-    [Setting(apan = "UseMeterForm")]
+    [Setting(Key = "UseMeterForm")]
     public bool UseMeterForm
     {
         get { return useMeterForm; }
         set { useMeterForm = value; }
     }
 
-    [Setting(apan = "UseCenterForm")]
+    [Setting(Key = "UseCenterForm")]
     public bool UseCenterForm
     {
         get { return useCenterForm; }
         set { useCenterForm = value; }
     }
 
-    [Setting(apan = "UseHeightForm")]
+    [Setting(Key = "UseHeightForm")]
     public bool UseHeightForm
     {
         get { return useHeightForm; }

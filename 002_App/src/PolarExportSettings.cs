@@ -6,7 +6,7 @@ using Zalsatra.Core.Io;
 /// equipment name, description, height from descriptions, observation time, equipment height, zone;
 /// FilterPage maps each to a StationCalculator.CalcFlags bit) and the output file.
 /// </summary>
-[Setting(apal = "PolarExportSettings")]
+[Setting(Section = "PolarExportSettings")]
 public sealed class PolarExportSettings : ConfigurableItem
 {
     private bool version1;
@@ -21,70 +21,70 @@ public sealed class PolarExportSettings : ConfigurableItem
     private bool version9;
     private readonly GPathName exportTarget = new GPathName();
 
-    [Setting(apan = "Version1")]
+    [Setting(Key = "Version1")]
     public bool Version1
     {
         get { return version1; }
         set { version1 = value; }
     }
 
-    [Setting(apan = "Version2")]
+    [Setting(Key = "Version2")]
     public bool Version2
     {
         get { return version2; }
         set { version2 = value; }
     }
 
-    [Setting(apan = "Version3")]
+    [Setting(Key = "Version3")]
     public bool Version3
     {
         get { return version3; }
         set { version3 = value; }
     }
 
-    [Setting(apan = "Version4")]
+    [Setting(Key = "Version4")]
     public bool Version4
     {
         get { return version4; }
         set { version4 = value; }
     }
 
-    [Setting(apan = "Version5")]
+    [Setting(Key = "Version5")]
     public bool Version5
     {
         get { return version5; }
         set { version5 = value; }
     }
 
-    [Setting(apan = "Version6")]
+    [Setting(Key = "Version6")]
     public bool Version6
     {
         get { return version6; }
         set { version6 = value; }
     }
 
-    [Setting(apan = "HeightFromDescriptions")]
+    [Setting(Key = "HeightFromDescriptions")]
     public bool HeightFromDescriptions
     {
         get { return heightFromDescriptions; }
         set { heightFromDescriptions = value; }
     }
 
-    [Setting(apan = "Version4_K")]
+    [Setting(Key = "Version4_K")]
     public bool Version4_K
     {
         get { return version4K; }
         set { version4K = value; }
     }
 
-    [Setting(apan = "Version5_K")]
+    [Setting(Key = "Version5_K")]
     public bool Version5_K
     {
         get { return version5K; }
         set { version5K = value; }
     }
 
-    [Setting(apan = "Version9")]
+    [Setting(Key = "Version9")]
     public bool Version9
     {
         get { return version9; }

@@ -3,7 +3,7 @@
 /// PolarMeasurementDialog shows (DisplayFlags; None = not chosen yet) and the option and three values
 /// that PolarSettingsDialog reads and writes.
 /// </summary>
-[Setting(apal = "PolarSettings")]
+[Setting(Section = "PolarSettings")]
 public sealed class PolarSettings : ConfigurableItem
 {
     private ParameterFlags displayFlags;
@@ -12,35 +12,35 @@ public sealed class PolarSettings : ConfigurableItem
     private double value2;
     private double value3;
 
-    [Setting(apan = "DisplayFlags")]
+    [Setting(Key = "DisplayFlags")]
     public ParameterFlags DisplayFlags
     {
         get { return displayFlags; }
         set { displayFlags = value; }
     }
 
-    [Setting(apan = "OptionEnabled")]
+    [Setting(Key = "OptionEnabled")]
     public bool OptionEnabled
     {
         get { return optionEnabled; }
         set { optionEnabled = value; }
     }
 
-    [Setting(apan = "Value1")]
+    [Setting(Key = "Value1")]
     public double Value1
     {
         get { return value1; }
         set { value1 = value; }
     }
 
-    [Setting(apan = "Value2")]
+    [Setting(Key = "Value2")]
     public double Value2
     {
         get { return value2; }
         set { value2 = value; }
     }
 
-    [Setting(apan = "Value3")]
+    [Setting(Key = "Value3")]
     public double Value3
     {
         get { return value3; }

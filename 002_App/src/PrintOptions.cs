@@ -1,7 +1,7 @@
 /// <summary>
 /// A settings group of the user settings (ProjectSettings.GetMapOptions); nothing reads a value of it yet.
 /// </summary>
-[Setting(apal = "MapOptions")]
+[Setting(Section = "MapOptions")]
 public sealed class PrintOptions : ConfigurableItem
 {
 }

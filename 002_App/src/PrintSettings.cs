@@ -7,7 +7,7 @@
 /// PrintSettingsWindow for measurements); the margins are the report pages' (PrintSettingsPage, through
 /// ReportSettings), and no page edits the marks yet.
 /// </summary>
-[Setting(apal = "PrintSettings")]
+[Setting(Section = "PrintSettings")]
 public sealed class PrintSettings : ConfigurableItem
 {
     private double marginLeft;
@@ -20,35 +20,35 @@ public sealed class PrintSettings : ConfigurableItem
     private bool printMarkA;
     private bool printOmitO;
 
-    [Setting(apan = "MarginLeft")]
+    [Setting(Key = "MarginLeft")]
     public double MarginLeft
     {
         get { return marginLeft; }
         set { marginLeft = value; }
     }
 
-    [Setting(apan = "MarginTop")]
+    [Setting(Key = "MarginTop")]
     public double MarginTop
     {
         get { return marginTop; }
         set { marginTop = value; }
     }
 
-    [Setting(apan = "MarginRight")]
+    [Setting(Key = "MarginRight")]
     public double MarginRight
     {
         get { return marginRight; }
         set { marginRight = value; }
     }
 
-    [Setting(apan = "MarginBottom")]
+    [Setting(Key = "MarginBottom")]
     public double MarginBottom
     {
         get { return marginBottom; }
         set { marginBottom = value; }
     }
 
-    [Setting(apan = "BoldHeadings")]
+    [Setting(Key = "BoldHeadings")]
     public bool BoldHeadings
     {
         get { return boldHeadings; }
@@ -67,28 +67,28 @@ public sealed class PrintSettings : ConfigurableItem
         set { AppHost.GetUserSettings().GetPrintOptions().Flags = value; }
     }
 
-    [Setting(apan = "PrintAutoRounded")]
+    [Setting(Key = "PrintAutoRounded")]
     public bool PrintAutoRounded
     {
         get { return printAutoRounded; }
         set { printAutoRounded = value; }
     }
 
-    [Setting(apan = "PrintMarkP")]
+    [Setting(Key = "PrintMarkP")]
     public bool PrintMarkP
     {
         get { return printMarkP; }
         set { printMarkP = value; }
     }
 
-    [Setting(apan = "PrintMarkA")]
+    [Setting(Key = "PrintMarkA")]
     public bool PrintMarkA
     {
         get { return printMarkA; }
         set { printMarkA = value; }
     }
 
-    [Setting(apan = "PrintOmitO")]
+    [Setting(Key = "PrintOmitO")]
     public bool PrintOmitO
     {
         get { return printOmitO; }

@@ -2,12 +2,12 @@
 /// The project description of the user settings (ProjectSettings.GetProjectInfo): its name, from which
 /// FieldDescriptor builds its signature.
 /// </summary>
-[Setting(apal = "ProjectInfo")]
+[Setting(Section = "ProjectInfo")]
 public sealed class ProjectInfoSettings : ConfigurableItem
 {
     private string name;
 
-    [Setting(apan = "Name")]
+    [Setting(Key = "Name")]
     public string Name
     {
         get { return name; }

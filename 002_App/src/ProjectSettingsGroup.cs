@@ -5,7 +5,7 @@ using Zalsatra.Core.BaseTypes;
 /// report labels ProjectManager hands to ColumnLabels, the projection mode, normalization, distance, precision
 /// and scale factor of ProjectOptionsPage, the duplicate checks, cadastre filling and search tolerance of ProjectManager.
 /// </summary>
-[Setting(apal = "ProjectSettings")]
+[Setting(Section = "ProjectSettings")]
 public sealed class ProjectSettingsGroup : ConfigurableItem
 {
     private string projectName;
@@ -26,98 +26,98 @@ public sealed class ProjectSettingsGroup : ConfigurableItem
     private bool searchSecondary;
     private bool completeOnly;
 
-    [Setting(apan = "ProjectName")]
+    [Setting(Key = "ProjectName")]
     public string ProjectName
     {
         get { return projectName; }
         set { projectName = value; }
     }
 
-    [Setting(apan = "Prefix")]
+    [Setting(Key = "Prefix")]
     public string Prefix
     {
         get { return prefix; }
         set { prefix = value; }
     }
 
-    [Setting(apan = "Placeholder")]
+    [Setting(Key = "Placeholder")]
     public string Placeholder
     {
         get { return placeholder; }
         set { placeholder = value; }
     }
 
-    [Setting(apan = "Caption")]
+    [Setting(Key = "Caption")]
     public string Caption
     {
         get { return caption; }
         set { caption = value; }
     }
 
-    [Setting(apan = "Legend")]
+    [Setting(Key = "Legend")]
     public string Legend
     {
         get { return legend; }
         set { legend = value; }
     }
 
-    [Setting(apan = "Projecting")]
+    [Setting(Key = "Projecting")]
     public TestMode Projecting
     {
         get { return projecting; }
         set { projecting = value; }
     }
 
-    [Setting(apan = "Normalization")]
+    [Setting(Key = "Normalization")]
     public bool Normalization
     {
         get { return normalization; }
         set { normalization = value; }
     }
 
-    [Setting(apan = "DistAngle")]
+    [Setting(Key = "DistAngle")]
     public double DistAngle
     {
         get { return distAngle; }
         set { distAngle = value; }
     }
 
-    [Setting(apan = "CustomScale")]
+    [Setting(Key = "CustomScale")]
     public GPntPrec CustomScale
     {
         get { return customScale; }
         set { customScale = value; }
     }
 
-    [Setting(apan = "EtapAdd")]
+    [Setting(Key = "EtapAdd")]
     public double EtapAdd
     {
         get { return etapAdd; }
         set { etapAdd = value; }
     }
 
-    [Setting(apan = "CheckDuplicateCoordinates")]
+    [Setting(Key = "CheckDuplicateCoordinates")]
     public bool CheckDuplicateCoordinates
     {
         get { return checkDuplicateCoordinates; }
         set { checkDuplicateCoordinates = value; }
     }
 
-    [Setting(apan = "CheckDuplicateIds")]
+    [Setting(Key = "CheckDuplicateIds")]
     public bool CheckDuplicateIds
     {
         get { return checkDuplicateIds; }
         set { checkDuplicateIds = value; }
     }
 
-    [Setting(apan = "FillCadastreData")]
+    [Setting(Key = "FillCadastreData")]
     public bool FillCadastreData
     {
         get { return fillCadastreData; }
         set { fillCadastreData = value; }
     }
 
-    [Setting(apan = "SearchTolerance")]
+    [Setting(Key = "SearchTolerance")]
     public double SearchTolerance
     {
         get { return searchTolerance; }
@@ -128,7 +128,7 @@ public sealed class ProjectSettingsGroup : ConfigurableItem
     /// The database comparison of DatabaseSettingsView: points matched by their number (manual)
     /// instead of by position within the search tolerance (automatic).
     /// </summary>
-    [Setting(apan = "ManualMatch")]
+    [Setting(Key = "ManualMatch")]
     public bool ManualMatch
     {
         get { return manualMatch; }
@@ -136,7 +136,7 @@ public sealed class ProjectSettingsGroup : ConfigurableItem
     }
 
     /// <summary>Whether the comparison searches the secondary coordinates too.</summary>
-    [Setting(apan = "SearchSecondary")]
+    [Setting(Key = "SearchSecondary")]
     public bool SearchSecondary
     {
         get { return searchSecondary; }
@@ -144,7 +144,7 @@ public sealed class ProjectSettingsGroup : ConfigurableItem
     }
 
     /// <summary>Whether the comparison takes complete points only.</summary>
-    [Setting(apan = "CompleteOnly")]
+    [Setting(Key = "CompleteOnly")]
     public bool CompleteOnly
     {
         get { return completeOnly; }

@@ -4,20 +4,20 @@
 /// (DistanceCheck.CheckPointPairs), and whether polar results leave out their height columns
 /// (PolarPointTask.BuildDisplay).
 /// </summary>
-[Setting(apal = "ProtocolColumnSettings")]
+[Setting(Section = "ProtocolColumnSettings")]
 public sealed class ProtocolColumnSettings : ConfigurableItem
 {
     private bool showPairCoordinates;
     private bool omitHeights;
 
-    [Setting(apan = "ShowPairCoordinates")]
+    [Setting(Key = "ShowPairCoordinates")]
     public bool ShowPairCoordinates
     {
         get { return showPairCoordinates; }
         set { showPairCoordinates = value; }
     }
 
-    [Setting(apan = "OmitHeights")]
+    [Setting(Key = "OmitHeights")]
     public bool OmitHeights
     {
         get { return omitHeights; }

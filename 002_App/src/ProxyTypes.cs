@@ -5,7 +5,7 @@ using Zalsatra.Core.Data.Index;
 /// <summary>
 /// The data options of the user settings (ProjectSettings.GetDataOptions): how point lists are ordered.
 /// </summary>
-[Setting(apal = "DataOptions")]
+[Setting(Section = "DataOptions")]
 public sealed class ProxyTypes : ConfigurableItem
 {
     /// <summary>
@@ -29,7 +29,7 @@ public sealed class ProxyTypes : ConfigurableItem
 
     /// <summary>Highlighted points sort before the others.</summary>
     private bool highlightedFirst;
-    [Setting(apan = "HighlightedFirst")]
+    [Setting(Key = "HighlightedFirst")]
     public bool HighlightedFirst
     {
         get { return highlightedFirst; }
@@ -38,7 +38,7 @@ public sealed class ProxyTypes : ConfigurableItem
 
     /// <summary>The data type the lists are ordered by.</summary>
     private DataType orderedBy = DataType.NumPrefix;
-    [Setting(apan = "OrderedBy")]
+    [Setting(Key = "OrderedBy")]
     public DataType OrderedBy
     {
         get { return orderedBy; }
@@ -46,7 +46,7 @@ public sealed class ProxyTypes : ConfigurableItem
     }
 
     private ComparerSettings sortFlags = ComparerSettings.None;
-    [Setting(apan = "SortFlags")]
+    [Setting(Key = "SortFlags")]
     public ComparerSettings SortFlags
     {
         get { return sortFlags; }

@@ -5,7 +5,7 @@
 public sealed partial class RecDeviceSettings
 {
     private string printerName = string.Empty;
-    [Setting(apan = "PrinterName")]
+    [Setting(Key = "PrinterName")]
     public string PrinterName
     {
         get { return printerName; }
@@ -13,7 +13,7 @@ public sealed partial class RecDeviceSettings
     }
 
     private double leftMargin;
-    [Setting(apan = "LeftMargin")]
+    [Setting(Key = "LeftMargin")]
     public double LeftMargin
     {
         get { return leftMargin; }
@@ -21,7 +21,7 @@ public sealed partial class RecDeviceSettings
     }
 
     private double topMargin;
-    [Setting(apan = "TopMargin")]
+    [Setting(Key = "TopMargin")]
     public double TopMargin
     {
         get { return topMargin; }
@@ -29,7 +29,7 @@ public sealed partial class RecDeviceSettings
     }
 
     private double rightMargin;
-    [Setting(apan = "RightMargin")]
+    [Setting(Key = "RightMargin")]
     public double RightMargin
     {
         get { return rightMargin; }
@@ -37,7 +37,7 @@ public sealed partial class RecDeviceSettings
     }
 
     private double bottomMargin;
-    [Setting(apan = "BottomMargin")]
+    [Setting(Key = "BottomMargin")]
     public double BottomMargin
     {
         get { return bottomMargin; }
@@ -74,7 +74,7 @@ public sealed partial class RecDeviceSettings
     }
 
     private AttributeCatalog.CurveSpec flags;
-    [Setting(apan = "Flags")]
+    [Setting(Key = "Flags")]
     public AttributeCatalog.CurveSpec Flags
     {
         get { return flags; }

@@ -5,11 +5,11 @@ using Zalsatra.Core.BaseTypes;
 /// and the recording device options of the settings dialog's measurement page (ConnectedView, page 5xx:
 /// file extension, dummy lines, default signal height, distance reduction formula, angle unit).
 /// </summary>
-[Setting(apal = "PrintOptions")]
+[Setting(Section = "PrintOptions")]
 public sealed partial class RecDeviceSettings : ConfigurableItem
 {
     private bool selectedOnly;
-    [Setting(apan = "SelectedOnly")]
+    [Setting(Key = "SelectedOnly")]
     public bool SelectedOnly
     {
         get { return selectedOnly; }
@@ -17,7 +17,7 @@ public sealed partial class RecDeviceSettings : ConfigurableItem
     }
 
     private string recExtension = string.Empty;
-    [Setting(apan = "RecExtension")]
+    [Setting(Key = "RecExtension")]
     public string RecExtension
     {
         get { return recExtension; }
@@ -25,7 +25,7 @@ public sealed partial class RecDeviceSettings : ConfigurableItem
     }
 
     private int recDummyLines;
-    [Setting(apan = "RecDummyLines")]
+    [Setting(Key = "RecDummyLines")]
     public int RecDummyLines
     {
         get { return recDummyLines; }
@@ -33,7 +33,7 @@ public sealed partial class RecDeviceSettings : ConfigurableItem
     }
 
     private GDistance recDefaultSignalHeight;
-    [Setting(apan = "RecDefaultSignalHeight")]
+    [Setting(Key = "RecDefaultSignalHeight")]
     public GDistance RecDefaultSignalHeight
     {
         get { return recDefaultSignalHeight; }
@@ -41,7 +41,7 @@ public sealed partial class RecDeviceSettings : ConfigurableItem
     }
 
     private bool reductionExtendPrefix;
-    [Setting(apan = "ReductionExtendPrefix")]
+    [Setting(Key = "ReductionExtendPrefix")]
     public bool ReductionExtendPrefix
     {
         get { return reductionExtendPrefix; }
@@ -49,7 +49,7 @@ public sealed partial class RecDeviceSettings : ConfigurableItem
     }
 
     private string recDistRedFormula = string.Empty;
-    [Setting(apan = "RecDistRedFormula")]
+    [Setting(Key = "RecDistRedFormula")]
     public string RecDistRedFormula
     {
         get { return recDistRedFormula; }
@@ -57,7 +57,7 @@ public sealed partial class RecDeviceSettings : ConfigurableItem
     }
 
     private AngleUnit angleUnits = AngleUnit.Gon;
-    [Setting(apan = "AngleUnits")]
+    [Setting(Key = "AngleUnits")]
     public AngleUnit AngleUnits
     {
         get { return angleUnits; }

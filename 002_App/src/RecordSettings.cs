@@ -1,12 +1,12 @@
 /// <summary>
 /// The last record chosen in Expl1 (ProjectSettings.GetRecordSettings), preselected when it opens again.
 /// </summary>
-[Setting(apal = "RecordSettings")]
+[Setting(Section = "RecordSettings")]
 public sealed class RecordSettings : ConfigurableItem
 {
     private string lastRecordId;
 
-    [Setting(apan = "LastRecordId")]
+    [Setting(Key = "LastRecordId")]
     public string LastRecordId
     {
         get { return lastRecordId; }

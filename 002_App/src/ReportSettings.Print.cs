@@ -6,7 +6,7 @@
 /// </summary>
 public sealed partial class ReportSettings
 {
-    [Setting(apal = "PrintOptions", apan = "PrinterName")]
+    [Setting(Section = "PrintOptions", Key = "PrinterName")]
     public string PrinterName
     {
         get { return AppHost.GetUserSettings().GetPrintOptions().PrinterName; }
@@ -38,7 +38,7 @@ public sealed partial class ReportSettings
     }
 
     private bool autoFit;
-    [Setting(apan = "AutoFit")]
+    [Setting(Key = "AutoFit")]
     public bool AutoFit
     {
         get { return autoFit; }

@@ -2,11 +2,11 @@
 /// The report options of the user settings (ProjectSettings.GetReportSettings); the Dim* flags are the
 /// report page of the settings dialog (ConnectedView, group 801).
 /// </summary>
-[Setting(apal = "ReportSettings")]
+[Setting(Section = "ReportSettings")]
 public sealed partial class ReportSettings : ConfigurableItem
 {
     private bool isEnabled;
-    [Setting(apan = "IsEnabled")]
+    [Setting(Key = "IsEnabled")]
     public bool IsEnabled
     {
         get { return isEnabled; }
@@ -14,7 +14,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool showLabels;
-    [Setting(apan = "ShowLabels")]
+    [Setting(Key = "ShowLabels")]
     public bool ShowLabels
     {
         get { return showLabels; }
@@ -22,7 +22,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool printInputPoints;
-    [Setting(apan = "PrintInputPoints")]
+    [Setting(Key = "PrintInputPoints")]
     public bool PrintInputPoints
     {
         get { return printInputPoints; }
@@ -30,7 +30,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool ignoreCadastrePointNumbers;
-    [Setting(apan = "IgnoreCadastrePointNumbers")]
+    [Setting(Key = "IgnoreCadastrePointNumbers")]
     public bool IgnoreCadastrePointNumbers
     {
         get { return ignoreCadastrePointNumbers; }
@@ -38,7 +38,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool ignoreNonMeasuredPointsInChartOutput;
-    [Setting(apan = "IgnoreNonMeasuredPointsInChartOutput")]
+    [Setting(Key = "IgnoreNonMeasuredPointsInChartOutput")]
     public bool IgnoreNonMeasuredPointsInChartOutput
     {
         get { return ignoreNonMeasuredPointsInChartOutput; }
@@ -46,7 +46,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool dimensionEq;
-    [Setting(apan = "DimensionEq")]
+    [Setting(Key = "DimensionEq")]
     public bool DimensionEq
     {
         get { return dimensionEq; }
@@ -54,7 +54,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool dimDist;
-    [Setting(apan = "DimDist")]
+    [Setting(Key = "DimDist")]
     public bool DimDist
     {
         get { return dimDist; }
@@ -62,7 +62,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool dimX;
-    [Setting(apan = "DimX")]
+    [Setting(Key = "DimX")]
     public bool DimX
     {
         get { return dimX; }
@@ -70,7 +70,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool dimY;
-    [Setting(apan = "DimY")]
+    [Setting(Key = "DimY")]
     public bool DimY
     {
         get { return dimY; }
@@ -78,7 +78,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool dimZ;
-    [Setting(apan = "DimZ")]
+    [Setting(Key = "DimZ")]
     public bool DimZ
     {
         get { return dimZ; }
@@ -86,7 +86,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool dimRelative;
-    [Setting(apan = "DimRelative")]
+    [Setting(Key = "DimRelative")]
     public bool DimRelative
     {
         get { return dimRelative; }
@@ -94,7 +94,7 @@ public sealed partial class ReportSettings : ConfigurableItem
     }
 
     private bool dimAbsolute;
-    [Setting(apan = "DimAbsolute")]
+    [Setting(Key = "DimAbsolute")]
     public bool DimAbsolute
     {
         get { return dimAbsolute; }

@@ -3,11 +3,11 @@
 /// search for a point number that names neither a complete nor an incomplete search looks up the
 /// complete number (prefix and number) or the number alone (GDataSource.Find).
 /// </summary>
-[Setting(apal = "SearchOptions")]
+[Setting(Section = "SearchOptions")]
 public sealed class SearchSettings : ConfigurableItem
 {
     private bool preferCompleteNumbers;
-    [Setting(apan = "PreferCompleteNumbers")]
+    [Setting(Key = "PreferCompleteNumbers")]
     public bool PreferCompleteNumbers
     {
         get { return preferCompleteNumbers; }
@@ -18,7 +18,7 @@ public sealed class SearchSettings : ConfigurableItem
     /// Whether the station search adds a single candidate at once (PointSearchDialog).
     /// </summary>
     private bool autoAddSingle;
-    [Setting(apan = "AutoAddSingle")]
+    [Setting(Key = "AutoAddSingle")]
     public bool AutoAddSingle
     {
         get { return autoAddSingle; }

@@ -2,20 +2,20 @@
 /// The stored label sets last chosen (ProjectSettings.GetStackSettings), read and written by
 /// ListSelectionPage: one for coordinates and one for data sets.
 /// </summary>
-[Setting(apal = "StackSettings")]
+[Setting(Section = "StackSettings")]
 public sealed class StackSettings : ConfigurableItem
 {
     private string coordsStackName;
     private string dataStackName;
 
-    [Setting(apan = "CoordsStackName")]
+    [Setting(Key = "CoordsStackName")]
     public string CoordsStackName
     {
         get { return coordsStackName; }
         set { coordsStackName = value; }
     }
 
-    [Setting(apan = "DataStackName")]
+    [Setting(Key = "DataStackName")]
     public string DataStackName
     {
         get { return dataStackName; }

@@ -2,20 +2,20 @@
 /// The start options of the user settings (ProjectSettings.GetStartupSettings): the start page and the
 /// update check at start (ProxySettings turns both off).
 /// </summary>
-[Setting(apal = "StartupSettings")]
+[Setting(Section = "StartupSettings")]
 public sealed class StartupSettings : ConfigurableItem
 {
     private bool showStartPage;
     private bool autoUpdate;
 
-    [Setting(apan = "ShowStartPage")]
+    [Setting(Key = "ShowStartPage")]
     public bool ShowStartPage
     {
         get { return showStartPage; }
         set { showStartPage = value; }
     }
 
-    [Setting(apan = "AutoUpdate")]
+    [Setting(Key = "AutoUpdate")]
     public bool AutoUpdate
     {
         get { return autoUpdate; }

@@ -5,28 +5,28 @@
 /// whether the surveyor has confirmed the settings before measurements are pushed to a data
 /// source (AdjustmentRunner2.PushMeasurementsToDataSource).
 /// </summary>
-[Setting(apal = "StationAdjustmentSettings")]
+[Setting(Section = "StationAdjustmentSettings")]
 public sealed class StationAdjustmentSettings : ConfigurableItem
 {
     private AdjustmentTool.AdjustmentMode transformMode;
     private bool compactReport;
     private bool settingConfirmed;
 
-    [Setting(apan = "TransformMode")]
+    [Setting(Key = "TransformMode")]
     public AdjustmentTool.AdjustmentMode TransformMode
     {
         get { return transformMode; }
         set { transformMode = value; }
     }
 
-    [Setting(apan = "CompactReport")]
+    [Setting(Key = "CompactReport")]
     public bool CompactReport
     {
         get { return compactReport; }
         set { compactReport = value; }
     }
 
-    [Setting(apan = "SettingConfirmed")]
+    [Setting(Key = "SettingConfirmed")]
     public bool SettingConfirmed
     {
         get { return settingConfirmed; }

@@ -6,7 +6,7 @@ using System.Globalization;
 /// TextStyle setting into its stored text and back (ConfigurableItem writes and reads TextStyle
 /// properties through FormatTextStyle/ParseTextStyle): font name, size and bold flag, separated by ';'.
 /// </summary>
-[Setting(apal = "SymbolOptions")]
+[Setting(Section = "SymbolOptions")]
 public sealed class SymbolOptions : ConfigurableItem
 {
     public static string FormatTextStyle(TextStyle style)

@@ -91,7 +91,7 @@ public sealed class SyncService
 		foreach (PropertyInfo property in item.GetConfigurableProperties())
 		{
 			SettingAttribute setting = property.GetCustomAttribute<SettingAttribute>();
-			store.TryFindFile(null, setting.apan ?? property.Name, setting.apal ?? section, item.FormatPropertyValue(property));
+			store.TryFindFile(null, setting.Key ?? property.Name, setting.Section ?? section, item.FormatPropertyValue(property));
 		}
 		item.SetModified(false);
 	}
@@ -106,8 +106,8 @@ public sealed class SyncService
 		foreach (PropertyInfo property in item.GetConfigurableProperties())
 		{
 			SettingAttribute setting = property.GetCustomAttribute<SettingAttribute>();
-			string value = store.ResolvePath(null, setting.apan ?? property.Name, setting.apal ?? section);
-			item.TrySetPropertyValue(property, string.IsNullOrEmpty(value) ? null : value, setting.apar);
+			string value = store.ResolvePath(null, setting.Key ?? property.Name, setting.Section ?? section);
+			item.TrySetPropertyValue(property, string.IsNullOrEmpty(value) ? null : value, setting.Default);
 		}
 		item.OnAfterLoad();
 	}

@@ -3,11 +3,11 @@
 /// at the start, whether angles are counted, and the default angle and distance modes; also the active
 /// instrument setup (GetTheodoliteConfig) and its name.
 /// </summary>
-[Setting(apal = "MeasureOptions")]
+[Setting(Section = "MeasureOptions")]
 public sealed class TheodoliteConfig : ConfigurableItem
 {
     private int skipLines;
-    [Setting(apan = "SkipLines")]
+    [Setting(Key = "SkipLines")]
     public int SkipLines
     {
         get { return skipLines; }
@@ -15,7 +15,7 @@ public sealed class TheodoliteConfig : ConfigurableItem
     }
 
     private bool countAngles;
-    [Setting(apan = "CountAngles")]
+    [Setting(Key = "CountAngles")]
     public bool CountAngles
     {
         get { return countAngles; }
@@ -23,7 +23,7 @@ public sealed class TheodoliteConfig : ConfigurableItem
     }
 
     private int angleMode;
-    [Setting(apan = "AngleMode")]
+    [Setting(Key = "AngleMode")]
     public int AngleMode
     {
         get { return angleMode; }
@@ -31,7 +31,7 @@ public sealed class TheodoliteConfig : ConfigurableItem
     }
 
     private int distanceMode;
-    [Setting(apan = "DistanceMode")]
+    [Setting(Key = "DistanceMode")]
     public int DistanceMode
     {
         get { return distanceMode; }
@@ -42,7 +42,7 @@ public sealed class TheodoliteConfig : ConfigurableItem
     /// The name of the active instrument setup (ProjectStore.LoadProject loads the setup by it).
     /// </summary>
     private string activeTheodolite;
-    [Setting(apan = "ActiveTheodolite")]
+    [Setting(Key = "ActiveTheodolite")]
     public string ActiveTheodolite
     {
         get { return activeTheodolite; }

@@ -3,20 +3,20 @@
 /// whether computations check their results against the tolerances (ValidationRules.IsValidationEnabled,
 /// DistanceCheck) and the name of the tolerance system that ToleranceFactory.Initialize makes active.
 /// </summary>
-[Setting(apal = "ToleranceCheckSettings")]
+[Setting(Section = "ToleranceCheckSettings")]
 public sealed class ToleranceCheckSettings : ConfigurableItem
 {
     private bool checkTolerances;
     private string systemName;
 
-    [Setting(apan = "CheckTolerances")]
+    [Setting(Key = "CheckTolerances")]
     public bool CheckTolerances
     {
         get { return checkTolerances; }
         set { checkTolerances = value; }
     }
 
-    [Setting(apan = "SystemName")]
+    [Setting(Key = "SystemName")]
     public string SystemName
     {
         get { return systemName; }

@@ -4,7 +4,7 @@ using System.Text;
 
 using Zalsatra.Core.BaseTypes;
 
-[SettingAttribute(apal = "Toolbar", apam = SettingAttribute.AttributeKind.Group)]
+[SettingAttribute(Section = "Toolbar", Kind = SettingAttribute.AttributeKind.Group)]
 public sealed class ToolbarCombos : ConfigurableItem
 {
     private string printerName;
@@ -37,14 +37,14 @@ public sealed class ToolbarCombos : ConfigurableItem
         m_PaperSizeCollection = value;
     }
 
-    [SettingAttribute(apan = "PrefixCombo")]
+    [SettingAttribute(Key = "PrefixCombo")]
     public string PrefixCombo
     {
         get { return printerName; }
         set { printerName = value; }
     }
 
-    [SettingAttribute(apan = "ScaleCombo")]
+    [SettingAttribute(Key = "ScaleCombo")]
     public string ScaleCombo
     {
         get { return paperSize; }

@@ -1,7 +1,7 @@
 /// <summary>
 /// A settings group of the user settings (ProjectSettings.GetTransformOptions); nothing reads a value of it yet.
 /// </summary>
-[Setting(apal = "TransformOptions")]
+[Setting(Section = "TransformOptions")]
 public sealed class TransformOptions : ConfigurableItem
 {
 }

@@ -3,20 +3,20 @@
 /// TransformEditorWindow reads and writes: the last transformation kind used and option 5.
 /// Internal, as TransformKind is.
 /// </summary>
-[Setting(apal = "TransformSettings")]
+[Setting(Section = "TransformSettings")]
 internal sealed class TransformSettings : ConfigurableItem
 {
     private TransformKind transformKind;
     private bool applyOption5;
 
-    [Setting(apan = "TransformKind")]
+    [Setting(Key = "TransformKind")]
     public TransformKind TransformKind
     {
         get { return transformKind; }
         set { transformKind = value; }
     }
 
-    [Setting(apan = "ApplyOption5")]
+    [Setting(Key = "ApplyOption5")]
     public bool ApplyOption5
     {
         get { return applyOption5; }

@@ -5,7 +5,7 @@ using Zalsatra.Core.BaseTypes;
 /// by PointInputPage into and out of its GraphOptions: segment test mode, precision, ratio, length, report
 /// order, the point categories, the surface drawing flags and the lists to write.
 /// </summary>
-[Setting(apal = "TraverseSettings")]
+[Setting(Section = "TraverseSettings")]
 public sealed class TraverseOptions : ConfigurableItem
 {
     private TestMode numSegmentsMethod;
@@ -32,161 +32,161 @@ public sealed class TraverseOptions : ConfigurableItem
     private bool crtListParallel;
     private bool crtListOrthogonal;
 
-    [Setting(apan = "NumSegmentsMethod")]
+    [Setting(Key = "NumSegmentsMethod")]
     public TestMode NumSegmentsMethod
     {
         get { return numSegmentsMethod; }
         set { numSegmentsMethod = value; }
     }
 
-    [Setting(apan = "Prec")]
+    [Setting(Key = "Prec")]
     public GPntPrec Prec
     {
         get { return prec; }
         set { prec = value; }
     }
 
-    [Setting(apan = "L")]
+    [Setting(Key = "L")]
     public double L
     {
         get { return l; }
         set { l = value; }
     }
 
-    [Setting(apan = "DistLengthX")]
+    [Setting(Key = "DistLengthX")]
     public double DistLengthX
     {
         get { return distLengthX; }
         set { distLengthX = value; }
     }
 
-    [Setting(apan = "Order")]
+    [Setting(Key = "Order")]
     public CoordsReportType Order
     {
         get { return order; }
         set { order = value; }
     }
 
-    [Setting(apan = "Proceed")]
+    [Setting(Key = "Proceed")]
     public bool Proceed
     {
         get { return proceed; }
         set { proceed = value; }
     }
 
-    [Setting(apan = "CalcPart")]
+    [Setting(Key = "CalcPart")]
     public bool CalcPart
     {
         get { return calcPart; }
         set { calcPart = value; }
     }
 
-    [Setting(apan = "CategoryAroundPoints")]
+    [Setting(Key = "CategoryAroundPoints")]
     public bool CategoryAroundPoints
     {
         get { return categoryAroundPoints; }
         set { categoryAroundPoints = value; }
     }
 
-    [Setting(apan = "CategoryPoints")]
+    [Setting(Key = "CategoryPoints")]
     public bool CategoryPoints
     {
         get { return categoryPoints; }
         set { categoryPoints = value; }
     }
 
-    [Setting(apan = "CategoryDistWithoutContour")]
+    [Setting(Key = "CategoryDistWithoutContour")]
     public bool CategoryDistWithoutContour
     {
         get { return categoryDistWithoutContour; }
         set { categoryDistWithoutContour = value; }
     }
 
-    [Setting(apan = "CategoryPointsWithoutContour")]
+    [Setting(Key = "CategoryPointsWithoutContour")]
     public bool CategoryPointsWithoutContour
     {
         get { return categoryPointsWithoutContour; }
         set { categoryPointsWithoutContour = value; }
     }
 
-    [Setting(apan = "CategoryWallPoints")]
+    [Setting(Key = "CategoryWallPoints")]
     public bool CategoryWallPoints
     {
         get { return categoryWallPoints; }
         set { categoryWallPoints = value; }
     }
 
-    [Setting(apan = "CategorySharpPoints")]
+    [Setting(Key = "CategorySharpPoints")]
     public bool CategorySharpPoints
     {
         get { return categorySharpPoints; }
         set { categorySharpPoints = value; }
     }
 
-    [Setting(apan = "ExtendDistWithoutContour")]
+    [Setting(Key = "ExtendDistWithoutContour")]
     public bool ExtendDistWithoutContour
     {
         get { return extendDistWithoutContour; }
         set { extendDistWithoutContour = value; }
     }
 
-    [Setting(apan = "JoinSurfaceWithoutContour")]
+    [Setting(Key = "JoinSurfaceWithoutContour")]
     public bool JoinSurfaceWithoutContour
     {
         get { return joinSurfaceWithoutContour; }
         set { joinSurfaceWithoutContour = value; }
     }
 
-    [Setting(apan = "DrawSurfaceIntoSurveyingModel")]
+    [Setting(Key = "DrawSurfaceIntoSurveyingModel")]
     public bool DrawSurfaceIntoSurveyingModel
     {
         get { return drawSurfaceIntoSurveyingModel; }
         set { drawSurfaceIntoSurveyingModel = value; }
     }
 
-    [Setting(apan = "DrawWireFrame")]
+    [Setting(Key = "DrawWireFrame")]
     public bool DrawWireFrame
     {
         get { return drawWireFrame; }
         set { drawWireFrame = value; }
     }
 
-    [Setting(apan = "WriteSurfBottom")]
+    [Setting(Key = "WriteSurfBottom")]
     public bool WriteSurfBottom
     {
         get { return writeSurfBottom; }
         set { writeSurfBottom = value; }
     }
 
-    [Setting(apan = "CrtListTrCm")]
+    [Setting(Key = "CrtListTrCm")]
     public bool CrtListTrCm
     {
         get { return crtListTrCm; }
         set { crtListTrCm = value; }
     }
 
-    [Setting(apan = "CrtListStake")]
+    [Setting(Key = "CrtListStake")]
     public bool CrtListStake
     {
         get { return crtListStake; }
         set { crtListStake = value; }
     }
 
-    [Setting(apan = "CrtListSpot")]
+    [Setting(Key = "CrtListSpot")]
     public bool CrtListSpot
     {
         get { return crtListSpot; }
         set { crtListSpot = value; }
     }
 
-    [Setting(apan = "CrtListParallel")]
+    [Setting(Key = "CrtListParallel")]
     public bool CrtListParallel
     {
         get { return crtListParallel; }
         set { crtListParallel = value; }
     }
 
-    [Setting(apan = "CrtListOrthogonal")]
+    [Setting(Key = "CrtListOrthogonal")]
     public bool CrtListOrthogonal
     {
         get { return crtListOrthogonal; }

@@ -3,20 +3,20 @@
 /// shows its update notices, and the ids of the notices the user dismissed (UpdateChecker keeps them
 /// wrapped in separators).
 /// </summary>
-[Setting(apal = "UpdateSettings")]
+[Setting(Section = "UpdateSettings")]
 public sealed class UpdateSettings : ConfigurableItem
 {
     private bool showNotices = true;
     private string dismissedIds;
 
-    [Setting(apan = "ShowNotices")]
+    [Setting(Key = "ShowNotices")]
     public bool ShowNotices
     {
         get { return showNotices; }
         set { showNotices = value; }
     }
 
-    [Setting(apan = "DismissedIds")]
+    [Setting(Key = "DismissedIds")]
     public string DismissedIds
     {
         get { return dismissedIds; }

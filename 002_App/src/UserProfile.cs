@@ -1,12 +1,12 @@
 /// <summary>
 /// The user profile of the user settings (ProjectSettings.GetProfile): the user name SystemInfoPage shows.
 /// </summary>
-[Setting(apal = "Profile")]
+[Setting(Section = "Profile")]
 public sealed class UserProfile : ConfigurableItem
 {
     private string userName;
 
-    [Setting(apan = "UserName")]
+    [Setting(Key = "UserName")]
     public string UserName
     {
         get { return userName; }

@@ -1,11 +1,11 @@
 /// <summary>
 /// The view options of the user settings (ProjectSettings.GetViewOptions).
 /// </summary>
-[Setting(apal = "ViewOptions")]
+[Setting(Section = "ViewOptions")]
 public sealed class ViewSettings : ConfigurableItem
 {
     private bool showLabels;
-    [Setting(apan = "ShowLabels")]
+    [Setting(Key = "ShowLabels")]
     public bool ShowLabels
     {
         get { return showLabels; }
@@ -13,7 +13,7 @@ public sealed class ViewSettings : ConfigurableItem
     }
 
     private bool highlightFirstSelected;
-    [Setting(apan = "HighlightFirstSelected")]
+    [Setting(Key = "HighlightFirstSelected")]
     public bool HighlightFirstSelected
     {
         get { return highlightFirstSelected; }
@@ -21,7 +21,7 @@ public sealed class ViewSettings : ConfigurableItem
     }
 
     private bool autoDeselectAtMouseSelects;
-    [Setting(apan = "AutoDeselectAtMouseSelects")]
+    [Setting(Key = "AutoDeselectAtMouseSelects")]
     public bool AutoDeselectAtMouseSelects
     {
         get { return autoDeselectAtMouseSelects; }

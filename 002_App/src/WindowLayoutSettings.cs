@@ -2,13 +2,13 @@
 /// The window layout of the user settings (ProjectSettings.GetLayoutSettings): the saved layout the
 /// main window applies when it is loaded and saves on closing (empty = the default layout).
 /// </summary>
-[Setting(apal = "LayoutSettings")]
+[Setting(Section = "LayoutSettings")]
 public sealed class WindowLayoutSettings : ConfigurableItem
 {
     private string layout;
     private bool reset;
 
-    [Setting(apan = "Layout")]
+    [Setting(Key = "Layout")]
     public string Layout
     {
         get { return layout; }

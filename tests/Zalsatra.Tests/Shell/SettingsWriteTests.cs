@@ -17,7 +17,7 @@ namespace Zalsatra.Tests.Shell
     [Collection("Logger")]
     public class SettingsWriteTests
     {
-        [Setting(apal = "SettingsWriteTests")]
+        [Setting(Section = "SettingsWriteTests")]
         private sealed class Item : ConfigurableItem
         {
             public bool Saved;
