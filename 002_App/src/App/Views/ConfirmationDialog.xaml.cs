@@ -3,7 +3,7 @@ namespace App.Views
     public sealed partial class ConfirmationDialog : SettingsDialogBase
     {
         // ReSharper disable once InconsistentNaming
-        private readonly string __id = CacheDecoder.LookupString(1405735675);
+        private readonly string windowKey = CacheDecoder.LookupString(1405735675);
         private bool _delTemp;
 
         public ConfirmationDialog()
@@ -20,7 +20,7 @@ namespace App.Views
 
         public override string GetWindowKey()
         {
-            return __id;
+            return windowKey;
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace App.Views
     public sealed partial class ProgressWindow : PageBase
     {
         // ReSharper disable once InconsistentNaming
-        private readonly string __id = string.Empty;
+        private readonly string windowKey = string.Empty;
         private BackgroundWorker _backgroundWorker;
         private bool _isDisplayed;
         private bool _asCanceled;
@@ -26,7 +26,7 @@ namespace App.Views
 
         public override string GetWindowKey()
         {
-            return __id;
+            return windowKey;
         }
 
         public BackgroundWorker GetWorker()
