@@ -27,7 +27,7 @@ public class ArchiveEntry : FieldDescriptor
 	/// handler type it names, if any, is a class that can be made (public parameterless
 	/// constructor).
 	/// </summary>
-	public bool plu()
+	public bool IsListable()
 	{
 		if (string.IsNullOrWhiteSpace(GetContent()) || GetSegments() == null || GetSegments().Length == 0)
 		{
@@ -35,11 +35,5 @@ public class ArchiveEntry : FieldDescriptor
 		}
 		Type type = GetValueType();
 		return type == null || (!type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null);
-	}
-
-	/// <summary>Names the handler type of the entry (the importer that lists it).</summary>
-	public void plt(Type type)
-	{
-		SetValueType(type);
 	}
 }

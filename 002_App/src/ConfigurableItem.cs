@@ -35,9 +35,9 @@ public class ConfigurableItem
         // Only the attribute on the concrete runtime type counts, so a derived class without its
         // own SettingAttribute gets no name here.
         SettingAttribute? e = Attribute.GetCustomAttribute(GetType(), typeof(SettingAttribute)) as SettingAttribute;
-        if (e != null && !string.IsNullOrEmpty(e.apal))
+        if (e != null && !string.IsNullOrEmpty(e.Section))
         {
-            return e.apal;
+            return e.Section;
         }
 
         // A missing or empty name is logged and an empty string is returned rather than an
@@ -55,14 +55,14 @@ public class ConfigurableItem
         SettingAttribute? e = Attribute.GetCustomAttribute(GetType(), typeof(SettingAttribute)) as SettingAttribute;
         if (e != null)
         {
-            if (!string.IsNullOrEmpty(e.apak))
+            if (!string.IsNullOrEmpty(e.FileName))
             {
-                prefix = e.apak;
+                prefix = e.FileName;
             }
 
-            if (!string.IsNullOrEmpty(e.apal))
+            if (!string.IsNullOrEmpty(e.Section))
             {
-                suffix = e.apal;
+                suffix = e.Section;
             }
         }
 
@@ -84,9 +84,9 @@ public class ConfigurableItem
         string? prefix = null;
 
         SettingAttribute? e = Attribute.GetCustomAttribute(GetType(), typeof(SettingAttribute)) as SettingAttribute;
-        if (e != null && !string.IsNullOrEmpty(e.apak))
+        if (e != null && !string.IsNullOrEmpty(e.FileName))
         {
-            prefix = e.apak;
+            prefix = e.FileName;
         }
 
         return prefix;
@@ -103,7 +103,7 @@ public class ConfigurableItem
             SettingAttribute? e = Attribute.GetCustomAttribute(GetType(), typeof(SettingAttribute)) as SettingAttribute;
             if (e != null)
             {
-                _baseOperation = e.apam;
+                _baseOperation = e.Kind;
             }
         }
 
@@ -179,7 +179,7 @@ public class ConfigurableItem
             // The number of decimals comes from the attribute on the property; a double property
             // without that attribute throws on the null attribute.
             SettingAttribute e = property.GetCustomAttribute<SettingAttribute>();
-            return ((double)property.GetValue(this, null)).ToString(CacheDecoder.LookupString(1405691682) + e.apaq);
+            return ((double)property.GetValue(this, null)).ToString(CacheDecoder.LookupString(1405691682) + e.Decimals);
         }
 
         // Enums are written as their underlying number, not their name, so renaming members keeps
@@ -235,13 +235,13 @@ public class ConfigurableItem
         if (property.PropertyType == typeof(GHeight))
         {
             var hgt = (GHeight)property.GetValue(this, null);
-            return GeometryFactory.xke().Format(hgt);
+            return GeometryFactory.GetFormatter().Format(hgt);
         }
 
         if (property.PropertyType == typeof(GDistance))
         {
             var dst = (GDistance)property.GetValue(this, null);
-            return GeometryFactory.xke().Format(dst);
+            return GeometryFactory.GetFormatter().Format(dst);
         }
 
         if (property.PropertyType == typeof(TextStyle))
@@ -392,7 +392,7 @@ public class ConfigurableItem
             if (!string.IsNullOrWhiteSpace(pom))
             {
                 // A value that does not parse is skipped silently and still returns true.
-                if (GeometryFactory.xke().TryParseNum(pom, out GNum result, ValueFormatter.ParseOptions.All))
+                if (GeometryFactory.GetFormatter().TryParseNum(pom, out GNum result, ValueFormatter.ParseOptions.All))
                 {
                     property.SetValue(this, result);
                 }
@@ -405,7 +405,7 @@ public class ConfigurableItem
         {
             if (!string.IsNullOrWhiteSpace(pom))
             {
-                if (GeometryFactory.xke().TryParsePrefix2(pom, out GNumPrefix result, ValueFormatter.ParseOptions.All))
+                if (GeometryFactory.GetFormatter().TryParsePrefix2(pom, out GNumPrefix result, ValueFormatter.ParseOptions.All))
                 {
                     property.SetValue(this, result);
                 }
@@ -501,7 +501,7 @@ public class ConfigurableItem
         {
             if (!string.IsNullOrWhiteSpace(pom))
             {
-                if (GeometryFactory.xke().TryParseDistance(pom, out GDistance result, ValueFormatter.ParseOptions.All))
+                if (GeometryFactory.GetFormatter().TryParseDistance(pom, out GDistance result, ValueFormatter.ParseOptions.All))
                 {
                     property.SetValue(this, result);
                 }
@@ -514,7 +514,7 @@ public class ConfigurableItem
         {
             if (!string.IsNullOrWhiteSpace(pom))
             {
-                if (GeometryFactory.xke().TryParseHeight(pom, out GHeight result, ValueFormatter.ParseOptions.All))
+                if (GeometryFactory.GetFormatter().TryParseHeight(pom, out GHeight result, ValueFormatter.ParseOptions.All))
                 {
                     property.SetValue(this, result);
                 }

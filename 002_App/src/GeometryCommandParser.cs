@@ -21,8 +21,8 @@ internal sealed class GeometryCommandParser : DrawingElement
 	private GPntId defaultHeight = new GPntId();
 	private KeyBinding2 currMemberSelection = new KeyBinding2();
 	private GPntPrec reductions = new GPntPrec(3);
-	private ValueFormatter inputFormatter = GeometryFactory.xkd().Clone();
-	private ValueFormatter outputFormatter = GeometryFactory.xko().Clone();
+	private ValueFormatter inputFormatter = GeometryFactory.GetFormatter().Clone();
+	private ValueFormatter outputFormatter = GeometryFactory.GetFormatter().Clone();
 
 	public GeometryCommandParser()
 		: base()
@@ -270,7 +270,7 @@ internal sealed class GeometryCommandParser : DrawingElement
 						// the precision class. The result is also written to the user settings and
 						// announced on the event bus.
 						reductions = (GPntPrec)name[0];
-						AppHost.GetUserSettings().sno().DefaultPrecision = reductions;
+						AppHost.GetUserSettings().GetReductionSettings().DefaultPrecision = reductions;
 						EventBus.Raise(NotificationKind.ReductionsChanged, this);
 						break;
 					}

@@ -3933,7 +3933,7 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return false;
     }
 
-    public virtual void __n59b5bcea6b0f68812d6cb72d(BuildNode l)
+    public virtual void RestartInput(BuildNode l)
     {
     }
 
@@ -3947,12 +3947,12 @@ public abstract partial class PageBase : ComponentBase, IBindingHost
         return false;
     }
 
-    public virtual string __na3339e1f2535ab41795c1fde()
+    public virtual string GetCaptionText()
     {
         return null;
     }
 
-    public virtual string __nc459aa0903cb1a7dedaddd76()
+    public virtual string GetDescriptionText()
     {
         return null;
     }

@@ -21,11 +21,11 @@ public static class PasteService
         FileHandle r = new FileHandle(PathUtil.GetTempFilePath());
         try
         {
-            if (!r.xgs(FileAccess.Write, FileMode.Open, default(FileHandle.LogWriterMode))) return false;
-            r.xhb(s);
+            if (!r.Open(FileAccess.Write, FileMode.Open, default(FileHandle.LogWriterMode))) return false;
+            r.Write(s);
             // The writer is closed before importing so the importer reads the whole text from the
             // file.
-            r.xgt();
+            r.Close();
 
             MeasurementImporter2 importer = new MeasurementImporter2(GDataSource.GetCoordinatesShortFormat().GetEntries().Find((FieldDescriptor f) => f.GetContent() == PointTextFormatter.GetTextContentName()) as ArchiveEntry);
 
@@ -33,7 +33,7 @@ public static class PasteService
             importer.SetDataSource(ds);
             // Import runs into ds without its own transaction; a failure part way leaves whatever
             // rows were already added.
-            importer.Import(r.xft(), t, (DataSourceManager.SourceFlags)1, (DataSourceManager.SourceOptions)3);
+            importer.Import(r.GetPathName(), t, (DataSourceManager.SourceFlags)1, (DataSourceManager.SourceOptions)3);
 
             EventBus.Raise(NotificationKind.DataSourceContentsChanged, ds);
 
@@ -47,7 +47,7 @@ public static class PasteService
         finally
         {
             // The temporary file is deleted on success, on early return and on exception alike.
-            PathUtil.DeleteFile(r.xft());
+            PathUtil.DeleteFile(r.GetPathName());
         }
     }
 
@@ -74,7 +74,7 @@ public static class PasteService
         }
 
         CoordinateContext u = new CoordinateContext();
-        u.gbt(true);
+        u.SetBatchMode(true);
 
         GDataSourceCursor c = new GDataSourceCursor(s, default(GDataSourceCursor.CursorTypes), null);
 
@@ -89,7 +89,7 @@ public static class PasteService
                 {
                     // Stops at the first object for which the context reports its state as
                     // enabled; objects already added stay added.
-                    if (u.gbo().IsEnabled()) break;
+                    if (u.GetBinding().IsEnabled()) break;
                 }
             }
 
@@ -112,7 +112,7 @@ public static class PasteService
 
         IScope m = ds.BeginTransaction(null);
         CoordinateContext t = new CoordinateContext();
-        t.gbt(true);
+        t.SetBatchMode(true);
 
         foreach (GPoint e in ps)
         {
@@ -120,7 +120,7 @@ public static class PasteService
             // and the method still returns true.
             if (!ds.AddObject(e, m, op | (GDataSource.SourceKind)32768 | (GDataSource.SourceKind)524288, t)) break;
 
-            if (t.gbo().IsEnabled()) break;
+            if (t.GetBinding().IsEnabled()) break;
         }
 
         m.Commit();

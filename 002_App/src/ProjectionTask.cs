@@ -86,7 +86,7 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 			return false;
 		}
 		CoordinateContext coordinateContext=new CoordinateContext(this,key);
-		coordinateContext.gbt(true);
+		coordinateContext.SetBatchMode(true);
 		SetContext(coordinateContext);
 		SetReference(new PointRecorder(this));
 		// Identity kind on the transformation, fitted from the two reference pairs added below.
@@ -109,7 +109,7 @@ internal sealed class ProjectionTask : ProjectionTaskBase
 		reference.Point().SetXValue(0.0);
 		reference.Point().SetYValue((double)((GDistance)1000.0-distance));
 		Calibration.points.InsertEntry(reference,-1);
-		fde();
+		RegisterReport();
 		WriteProjection();
 		if(!Calibration.Calculate(this))
 		{

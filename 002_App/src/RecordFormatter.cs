@@ -13,8 +13,8 @@ using ParseOptions = ValueFormatter.ParseOptions;
 /// </summary>
 public sealed partial class RecordFormatter
 {
-	private ValueFormatter tp;
-	private ResultCollection fc;
+	private ValueFormatter unitProvider;
+	private ResultCollection fieldValues;
 	private string header;
 	private bool pendingFlag;
 	private string formatBody;
@@ -84,14 +84,14 @@ public sealed partial class RecordFormatter
 	private static string separators = CacheDecoder.LookupString(1405716962);
 	private static FieldDescriptor3[] docCharArr() { return formCharArr; }
 
-	public ValueFormatter GetUnitProvider() { if (tp == null) tp = GeometryFactory.xko().Clone(); return tp; }
+	public ValueFormatter GetUnitProvider() { if (unitProvider == null) unitProvider = GeometryFactory.GetFormatter().Clone(); return unitProvider; }
 
-	public void SetUnitProvider(ValueFormatter l) { tp = l; }
+	public void SetUnitProvider(ValueFormatter l) { unitProvider = l; }
 
 	/// <summary>
 	/// objekt pro pripadny dotaz na souradnice v tiskove sestave
 	/// </summary>
-	public ResultCollection GetFields() { if (fc == null) fc = new ResultCollection(); return fc; }
+	public ResultCollection GetFields() { if (fieldValues == null) fieldValues = new ResultCollection(); return fieldValues; }
 
 	public string GetHeader() { return header; }
 
@@ -147,7 +147,7 @@ public sealed partial class RecordFormatter
 	/// <summary>
 	/// Obnova objektu
 	/// </summary>
-	public void ResetFields() { fc = null; }
+	public void ResetFields() { fieldValues = null; }
 
 	public void ResetRecordIndex() { SetRecordIndex(0); }
 	/// <summary>
@@ -280,7 +280,7 @@ public sealed partial class RecordFormatter
 		{
 			// Table names carry a one-character kind prefix that is skipped here, so a template
 			// names a field without its prefix, and the match ignores case.
-			if (wkzn.gel().Substring(1).ToLower() == label2.ToLower())
+			if (wkzn.GetMarkText().Substring(1).ToLower() == label2.ToLower())
 			{
 				fWarnErr.SetLabel(wkzn);
 				break;
@@ -288,7 +288,7 @@ public sealed partial class RecordFormatter
 		}
 		if (fWarnErr.GetLabel() == null) return FormatResult.fmUnknownLabel;
 		// priznaky tisku a dalsi parametry
-		switch (fWarnErr.GetLabel().gel()[0])
+		switch (fWarnErr.GetLabel().GetMarkText()[0])
 		{
 		// Point numbers are integers, so any precision given in the template is overridden with 0.
 		case 'n':        // cislo
@@ -314,7 +314,7 @@ public sealed partial class RecordFormatter
 				fWarnErr.SetDecimals(GetUnitProvider().GetDisplaySettings().GetDisplayPrecision(DataType.X));
 			}
 			fWarnErr.SetFlags(fWarnErr.GetFlags() | (FormatFlags.LF_NUMBER | FormatFlags.LF_COORD));
-			switch (fWarnErr.GetLabel().gel()[0])
+			switch (fWarnErr.GetLabel().GetMarkText()[0])
 			{
 			case 'x':
 				fWarnErr.SetFlags(fWarnErr.GetFlags() | FormatFlags.LF_COORD_X);
@@ -349,7 +349,7 @@ public sealed partial class RecordFormatter
 		case 'd':        // distance
 			if (fWarnErr.GetDecimals() < 0)
 			{
-				fWarnErr.SetDecimals(GeometryFactory.xkf().GetDisplaySettings().GetDisplayPrecision(DataType.Distance));
+				fWarnErr.SetDecimals(GeometryFactory.GetFormatter().GetDisplaySettings().GetDisplayPrecision(DataType.Distance));
 			}
 			fWarnErr.SetFlags(fWarnErr.GetFlags() | FormatFlags.LF_NUMBER);
 			break;
@@ -665,7 +665,7 @@ public sealed partial class RecordFormatter
 
 			// specialni znak
 			FormatSpec wAddLabel = formatWidth.GetItemAt(k);
-			FormFieldValue wCRD_FormItem = GetFields()[wAddLabel.GetLabel().gen()];
+			FormFieldValue wCRD_FormItem = GetFields()[wAddLabel.GetLabel().GetField()];
 
 			if (wCRD_FormItem == null)
 				wCRD_FormItem = new FormFieldValue();
@@ -684,7 +684,7 @@ public sealed partial class RecordFormatter
 					wGeoResultType = GCoordinate.CoordinateType.TypeY;
 				else if ((wAddLabel.GetFlags() & FormatFlags.LF_COORD_Z) != 0)
 					wGeoResultType = GCoordinate.CoordinateType.TypeZ;
-				GCoordinate wGeoZbrComp = AppHost.GetUserSettings().sno().ReduceCoordinate(new GCoordinate(wGeoResultType, wCRD_FormItem.GetNumeric()));
+				GCoordinate wGeoZbrComp = AppHost.GetUserSettings().GetReductionSettings().ReduceCoordinate(new GCoordinate(wGeoResultType, wCRD_FormItem.GetNumeric()));
 				wCRD_FormItem.SetNumeric((double)wGeoZbrComp);
 			}
 			// With the \0 switch a missing value is printed as zero rather than left blank.
@@ -920,10 +920,10 @@ public sealed partial class RecordFormatter
 			// specialni znak
 			System.Text.StringBuilder value = new System.Text.StringBuilder();
 			FormatSpec wAddLabel = formatWidth.GetItemAt(k);
-			FormFieldValue wCRD_FormItem = fields[wAddLabel.GetLabel().gen()];
+			FormFieldValue wCRD_FormItem = fields[wAddLabel.GetLabel().GetField()];
 			if (wCRD_FormItem == null)
 			{
-				Logger.Log(CacheDecoder.LookupString(1405716794), wAddLabel.GetLabel().gen(), null, LogOptions.None);
+				Logger.Log(CacheDecoder.LookupString(1405716794), wAddLabel.GetLabel().GetField(), null, LogOptions.None);
 				state.GetSettings().SetImportResult(ImportStatus.UnknownField);
 				return FormatResult.fmUndefinedLabel;
 			}
@@ -935,7 +935,7 @@ public sealed partial class RecordFormatter
 				while (pos < len && !separators.Contains(line[pos]))
 					value.Append(line[pos++]);
 			}
-			else if (label.gel()[0] == 'c' && wAddLabel.GetWidth() == 0)
+			else if (label.GetMarkText()[0] == 'c' && wAddLabel.GetWidth() == 0)
 			{
 				while (pos < len && !separators.Contains(line[pos]))
 					value.Append(line[pos++]);
@@ -958,7 +958,7 @@ public sealed partial class RecordFormatter
 			bool done = false;
 			// Point numbers are split into prefix and number parts, but only when the parsed id
 			// has no suffix.
-			if (label.gen() == FormCardField.FORMCRD_NUMBER || label.gen() == FormCardField.FORMCRD_NUM)
+			if (label.GetField() == FormCardField.FORMCRD_NUMBER || label.GetField() == FormCardField.FORMCRD_NUM)
 			{
 				GPntId pntId;
 				if (!GetUnitProvider().TryParsePointId(value.ToString(), out pntId, ParseOptions.Quiet))
@@ -982,17 +982,17 @@ public sealed partial class RecordFormatter
 				}
 				done = true;
 			}
-			if (label.gen() == FormCardField.FORMCRD_B || label.gen() == FormCardField.FORMCRD_L)
+			if (label.GetField() == FormCardField.FORMCRD_B || label.GetField() == FormCardField.FORMCRD_L)
 			{
 				string text = value.ToString();
 				// A blank latitude or longitude is skipped, and text that cannot be parsed leaves
 				// the field unset instead of failing the line.
 				if (!String.IsNullOrWhiteSpace(text))
 				{
-					GCoordinate.CoordinateType type = label.gen() == FormCardField.FORMCRD_B
+					GCoordinate.CoordinateType type = label.GetField() == FormCardField.FORMCRD_B
 						? GCoordinate.CoordinateType.TypeB
 						: GCoordinate.CoordinateType.TypeL;
-					GCoordinate coord = GeometryFactory.xkf().ParseBearing(text, type, ParseOptions.Quiet);
+					GCoordinate coord = GeometryFactory.GetFormatter().ParseBearing(text, type, ParseOptions.Quiet);
 					if (coord.HasValue())
 						wCRD_FormItem.SetNumeric(coord.RequireValue());
 				}
@@ -1000,7 +1000,7 @@ public sealed partial class RecordFormatter
 			}
 			if (!done)
 			{
-				char kind = label.gel()[0];
+				char kind = label.GetMarkText()[0];
 				if (kind == 'c' || kind == 't' || kind == 'p')
 					wCRD_FormItem.SetText(value.ToString());
 				else
@@ -1066,7 +1066,7 @@ public sealed partial class RecordFormatter
 		FormFieldValue prefix = fields[FormCardField.FORMCRD_NUMPREFIX];
 		// Lines that do not give a prefix take the default prefix from the user settings.
 		if (!prefix.IsSet())
-			prefix.SetNumeric(AppHost.GetUserSettings().sno().GetNumberPrefix().GetValue());
+			prefix.SetNumeric(AppHost.GetUserSettings().GetReductionSettings().GetNumberPrefix().GetValue());
 		return true;
 	}
 
@@ -1089,7 +1089,7 @@ public sealed partial class RecordFormatter
 			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(point.PntId().GetNumPrefix().GetValue());
 			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(point.PntId().GetNumber().GetValue());
 		}
-		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format(point.PntId(), ValueFormatter.FormatOptions.Full).Trim());
+		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.GetFormatter().Format(point.PntId(), ValueFormatter.FormatOptions.Full).Trim());
 		GetFields()[FormCardField.FORMCRD_FSU].SetNumeric((int)point.PntId().GetCadastreNo());
 		GetFields()[FormCardField.FORMCRD_ZPMZ].SetNumeric(point.PntId().GetZpmzNo().Value());
 		GetFields()[FormCardField.FORMCRD_FSU_MER].SetNumeric((int)point.GetCadastreNo());
@@ -1183,7 +1183,7 @@ public sealed partial class RecordFormatter
 			GetFields()[FormCardField.FORMCRD_NUMPREFIX].SetNumeric(meas.PntId().GetNumPrefix().GetValue());
 			GetFields()[FormCardField.FORMCRD_NUM].SetNumeric(meas.PntId().GetNumber().GetValue());
 		}
-		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.xkf().Format(meas.PntId(), ValueFormatter.FormatOptions.Full).Trim());
+		GetFields()[FormCardField.FORMCRD_NUMBER].SetText(GeometryFactory.GetFormatter().Format(meas.PntId(), ValueFormatter.FormatOptions.Full).Trim());
 		GetFields()[FormCardField.FORMMEAS_FSU].SetNumeric((int)meas.PntId().GetCadastreNo());
 		GetFields()[FormCardField.FORMMEAS_ZPMZ].SetNumeric(meas.PntId().GetZpmzNo().Value());
 		GetFields()[FormCardField.FORMCRD_CODE].SetText(meas.IsPntCodeValid() ? meas.GetCode().GetText() : string.Empty);
@@ -1218,7 +1218,7 @@ public sealed partial class RecordFormatter
 
 		public FormatSpec FindByField(FormCardField l)
 		{
-			return GetItems().Where(m => m.GetLabel().gen() == l).FirstOrDefault();
+			return GetItems().Where(m => m.GetLabel().GetField() == l).FirstOrDefault();
 		}
 	}
 	/// <summary>
@@ -1278,12 +1278,12 @@ public sealed partial class RecordFormatter
 
 		public bool IsAngleLabel()
 		{
-			return GetLabel().gen() == FormCardField.FORMCRD_B || GetLabel().gen() == FormCardField.FORMCRD_L;
+			return GetLabel().GetField() == FormCardField.FORMCRD_B || GetLabel().GetField() == FormCardField.FORMCRD_L;
 		}
 
 		public bool IsAngleMeasure()
 		{
-			return GetLabel().gen() == FormCardField.FORMMEAS_HZ || GetLabel().gen() == FormCardField.FORMMEAS_Z;
+			return GetLabel().GetField() == FormCardField.FORMMEAS_HZ || GetLabel().GetField() == FormCardField.FORMMEAS_Z;
 		}
 		/// <summary>
 		/// Maji se pouzit prirazene je jednotky nebo je nutno pouzit jednotky z configurace?
@@ -1346,7 +1346,7 @@ public sealed partial class RecordFormatter
 		/// </summary>
 		public string Describe()
 		{
-			return string.Format(CacheDecoder.LookupString(1405717310), GetLabel().gel(), GetFlags());
+			return string.Format(CacheDecoder.LookupString(1405717310), GetLabel().GetMarkText(), GetFlags());
 		}
 
 		private static int value(int l) { return l; }

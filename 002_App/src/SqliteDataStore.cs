@@ -60,7 +60,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
         /// </summary>
         public SqliteDataStore()
         {
-                formatter = GeometryFactory.xke().Clone();
+                formatter = GeometryFactory.GetFormatter().Clone();
                 ItemRegistry2 registry = new ItemRegistry2();
                 registry.GetItems().Add(new ValueHolder(default(Settings2)));
                 reader = registry;
@@ -960,19 +960,19 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
         }
 
         /// <summary>
-        /// A non-positive xgn() is rejected before any file is opened. A store already connected is
+        /// A non-positive GetLength() is rejected before any file is opened. A store already connected is
         /// not reopened.
         /// </summary>
         public bool TryQuery(FileHandle file, DataSourceContext context, IDataSourceAccess.Progress progress)
         {
-                if (file.xgn() <= 0L)
+                if (file.GetLength() <= 0L)
                 {
                         return false;
                 }
                 context.SetContentsType(GDataSource.DataContentsTypes.Unknown);
                 if (!IsConnected())
                 {
-                        SetDataPath(file.xft());
+                        SetDataPath(file.GetPathName());
                         if (!Open2(progress))
                         {
                                 return false;
@@ -2301,11 +2301,11 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                 }
                 // The target file is first created from a template. Only afterwards is it opened
                 // and its schema checked, because the template supplies the tables.
-                if (!TryExport(document.kyd(), source.GetContentsType(), source))
+                if (!TryExport(document.GetPath(), source.GetContentsType(), source))
                 {
                         return false;
                 }
-                OpenPath(document.kyd());
+                OpenPath(document.GetPath());
                 InitializeSchema();
                 // The cursor walks the filtered view. When the layout asks for selected items
                 // only, unselected items are skipped as well.
@@ -2353,7 +2353,7 @@ public sealed partial class SqliteDataStore : Conversion, IDataSourceAccess, Sys
                         scope.Commit();
                         // Settings, flags, cell positions, visibilities and info rows are written
                         // after the commit, each in its own transaction.
-                        TryApplyFilter(source, document?.kyh()?.GetContents(), source.GetGeometryNames());
+                        TryApplyFilter(source, document?.GetAccessor()?.GetContents(), source.GetGeometryNames());
                 }
                 return true;
         }

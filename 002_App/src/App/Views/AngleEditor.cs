@@ -8,12 +8,12 @@ namespace App.Views
         public AngleEditor()
         {
             this.InitializeComponent();
-            this.AngleBox.Style = StyleProvider.aaus(this, CacheDecoder.LookupString(1405759179));
+            this.AngleBox.Style = StyleProvider.FindStyle(this, CacheDecoder.LookupString(1405759179));
         }
 
         public void ShowAngle(Zalsatra.Core.BaseTypes.GAngle angle) {
             // The formatted text is passed on before SetAngle stores the angle itself.
-            this.ShowText(GeometryFactory.xkl().Format(angle));
+            this.ShowText(GeometryFactory.GetFormatter().Format(angle));
             this.SetAngle(angle);
         }
     }

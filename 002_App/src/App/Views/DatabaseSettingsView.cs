@@ -44,7 +44,7 @@ namespace App.Views
             return titleKey;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override string __nc459aa0903cb1a7dedaddd76()
+        public override string GetDescriptionText()
         {
             return viewName;
         }
@@ -263,7 +263,7 @@ namespace App.Views
             return columnHeaders;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override string __nc459aa0903cb1a7dedaddd76()
+        public override string GetDescriptionText()
         {
             return viewName;
         }
@@ -291,7 +291,7 @@ namespace App.Views
                         binding.SetSource(ListControlMap.PointListControl);
                         GridColumn column = grid.GetColumns()[4];
                         binding.Column = column;
-                        column.jua(ColumnDataType.Descending);
+                        column.SetSortOrder(ColumnDataType.Descending);
                         ApplySort(binding);
                     }
                     break;
@@ -417,14 +417,14 @@ namespace App.Views
             CompareOptions proSortArgs = CompareOptions.Default;
             GridColumn uiCol = binding?.Column;
             if (uiCol == null) return;
-            if (uiCol.jtz() == ColumnDataType.Descending)
+            if (uiCol.GetSortOrder() == ColumnDataType.Descending)
             {
                 proSortArgs = proSortArgs | CompareOptions.Descending;
             }
-            ColumnKind kind = binding.Column.jtx();
+            ColumnKind kind = binding.Column.GetKind();
             // A column with no sort direction falls back to sorting by start point id. Any
             // direction flags already set are kept.
-            if (uiCol.jtz() == ColumnDataType.None) kind = ColumnKind.PntId;
+            if (uiCol.GetSortOrder() == ColumnDataType.None) kind = ColumnKind.PntId;
             switch (kind)
             {
                 case ColumnKind.PntId:
@@ -470,7 +470,7 @@ namespace App.Views
             pointStore.Settings.SetUseDefaultPrecision(IsChecked(ListControlMap.GridControl));
             return true;
         }
-        public override void __n59b5bcea6b0f68812d6cb72d(BuildNode node)
+        public override void RestartInput(BuildNode node)
         {
             grid.SetFlagsAndIndex(0);
             SetDefaultState(true);

@@ -29,11 +29,11 @@ using Zalsatra.Core;
 				this.RegisterSource(Keys.SecondSource, Zalsatra.Core.Data.DataSource.GDataSource.DataContentsTypes.Coords, ExportSourceInfo.BindingMode.Default);
 			}
 
-	        private static readonly BindingSet bindings = new BindingSet(Array.Empty<CommandDescriptor>()).jvj(Keys.FirstSource, ResourceStrings6.vbj()).jvj(Keys.SecondSource, ResourceStrings6.vbk());
+	        private static readonly BindingSet bindings = new BindingSet(Array.Empty<CommandDescriptor>()).AddGroup(Keys.FirstSource, ResourceStrings6.vbj()).AddGroup(Keys.SecondSource, ResourceStrings6.vbk());
 		    [System.Runtime.CompilerServices.SpecialName]
-		    public override string __na3339e1f2535ab41795c1fde() { return captionText; }
+		    public override string GetCaptionText() { return captionText; }
 		    [System.Runtime.CompilerServices.SpecialName]
-		    public override string __nc459aa0903cb1a7dedaddd76() { return descriptionText; }
+		    public override string GetDescriptionText() { return descriptionText; }
         public override bool __naac4d8d659131de32eed2266(int l) {
 			AppHelpers.SetLayerPriorityForViews(this, AppHelpers.LayerPriority.Advance);
 			AppHelpers.TestPointById(this, 5001L, Keys.Latitude);
@@ -56,7 +56,7 @@ using Zalsatra.Core;
 			task.SetSecondSource(this.GetSources()[1]);
 			return task.GetFirstSource() != null && task.GetSecondSource() != null;
 		}
-		public override void __n59b5bcea6b0f68812d6cb72d(BuildNode l) {
+		public override void RestartInput(BuildNode l) {
 			this.ClearGroup(Keys.Latitude);
 			this.ClearGroup(Keys.Longitude);
 		}
