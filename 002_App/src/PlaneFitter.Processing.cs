@@ -362,8 +362,8 @@ internal sealed partial class PlaneFitter
             // alike.
             double denominator = count * sumXY - sumX * sumY;
             // Uncorrelated points lie along an axis: the normal is X when they spread along Y.
-            bool alongX = MathUtil.IsWithinTolerance(denominator, 0d, 1e-05);
-            if (alongX && count * sumXX - MathUtil.Square(sumX) > count * sumYY - MathUtil.Square(sumY))
+            bool uncorrelated = MathUtil.IsWithinTolerance(denominator, 0d, 1e-05);
+            if (uncorrelated && count * sumXX - MathUtil.Square(sumX) > count * sumYY - MathUtil.Square(sumY))
             {
                 return FitStatus.CalculationError;
             }
@@ -371,7 +371,7 @@ internal sealed partial class PlaneFitter
             // Setting the X component to 1 cannot describe a plane whose normal lies exactly along
             // Y; that case leads to the zero-denominator error.
             approximations[l].Plane.NormalX = 1d;
-            approximations[l].Plane.NormalY = alongX ? 0d : (MathUtil.Square(sumX) - count * (sumXX + roots[l])) / denominator;
+            approximations[l].Plane.NormalY = uncorrelated ? 0d : (MathUtil.Square(sumX) - count * (sumXX + roots[l])) / denominator;
             approximations[l].Plane.NormalZ = 0d;
 
             // Normalizing the normal to unit length makes the residual and the point distances
