@@ -19,9 +19,12 @@ namespace ConvCodePage
                 {
                     byte[] bytes = File.ReadAllBytes(args[0]);
                     // The output file is removed before conversion, so an unknown encoding name
-                    // leaves no output file; input is already read, so input and output may share
-                    // a path.
-                    File.Delete(args[1]);
+                    // leaves no output file; when input and output share a path the file is kept,
+                    // and a successful conversion overwrites it.
+                    if (!string.Equals(Path.GetFullPath(args[0]), Path.GetFullPath(args[1]), StringComparison.OrdinalIgnoreCase))
+                    {
+                        File.Delete(args[1]);
+                    }
 
                     byte[] newBytes = Encoding.Convert(Encoding.GetEncoding(args[2]), Encoding.GetEncoding(args[3]), bytes);
                     File.WriteAllBytes(args[1], newBytes);

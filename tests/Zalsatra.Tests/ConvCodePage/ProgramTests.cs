@@ -44,5 +44,15 @@ namespace Zalsatra.Tests.ConvCodePage
             Assert.Equal(2, Run(TempPath(".missing"), output, "windows-1250", "utf-8"));
             Assert.False(File.Exists(output));
         }
+
+        [Fact]
+        public void UnknownEncodingKeepsInputWhenOutputIsTheSamePath()
+        {
+            string path = TempPath(".txt");
+            File.WriteAllText(path, "abc");
+
+            Assert.Equal(2, Run(path, path, "no-such-encoding", "utf-8"));
+            Assert.Equal("abc", File.ReadAllText(path));
+        }
     }
 }
