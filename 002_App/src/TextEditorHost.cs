@@ -490,9 +490,9 @@ public sealed class TextEditorHost : MessageCatalog, IConfigStore
     /// </summary>
     public bool TryGetValue(string oldValue, string newValue, MessageCatalog.RewriteFlags flags)
     {
-        // Equal values would leave the text unchanged, so the method returns before touching the
-        // document or its undo stack.
-        if (oldValue == newValue)
+        // Equal values would leave the text unchanged, and an empty oldValue matches everywhere, so
+        // the method returns before touching the document or its undo stack.
+        if (oldValue == newValue || oldValue.Length == 0)
         {
             return true;
         }
