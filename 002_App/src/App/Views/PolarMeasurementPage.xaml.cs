@@ -10,7 +10,7 @@ namespace App.Views
 {
     public sealed partial class PolarMeasurementPage : DataTypeEditor
     {
-        private readonly string title;
+        private readonly string title = CacheDecoder.LookupString(1405805077);
         private static BindingSet columnSet;
         private readonly string pageKey = CacheDecoder.LookupString(1405805077);
 
