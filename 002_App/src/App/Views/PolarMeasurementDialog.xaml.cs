@@ -195,8 +195,8 @@ namespace App.Views
       internal override void UpdateControlStates(CommandArgs args)
       {
         // The checkbox states are the inverse of stored attributes. HorizontalDistance is checked
-        // when the item has no scale, and DistanceScale is checked when ScaleNotCorrected is
-        // absent. ValidateAndSave writes them back with the same inversion.
+        // when the distance is not marked slope, and DistanceScale is checked when ScaleNotCorrected
+        // is absent. ValidateAndSave writes them back with the same inversion.
         SetChecked(ControlNames.HorizontalDistanceBinding, !m_MeasuredItem.IsSlopeDistance());
         SetChecked(ControlNames.DistanceScaleBinding, !m_MeasuredItem.HasAttribute(DataObjectAttributes.ScaleNotCorrected));
 
