@@ -295,8 +295,8 @@ namespace App.Views
         // Checked means the entered distance is stored without the Slope attribute; unchecked
         // stores the same value marked as slope. Only the attribute changes, the number is kept as
         // entered.
-        if (IsChecked(ControlNames.HorizontalDistanceBinding)) GetMeasurement().SetDist(new GDistance(GetMeasurement().GetDistanceValue(), GDistance.DistAttributes.None));
-        else GetMeasurement().SetDist(new GDistance(GetMeasurement().GetDistanceValue(), GDistance.DistAttributes.Slope));
+        if (IsChecked(ControlNames.HorizontalDistanceBinding)) GetMeasurement().SetDist(new GDistance(GetMeasurement().GetDistance(), GDistance.DistAttributes.None));
+        else GetMeasurement().SetDist(new GDistance(GetMeasurement().GetDistance(), GDistance.DistAttributes.Slope));
 
         if (IsChecked(ControlNames.DistanceScaleBinding)) GetMeasurement().ClearAttribute(DataObjectAttributes.ScaleNotCorrected);
         else GetMeasurement().SetAttribute(DataObjectAttributes.ScaleNotCorrected, true);
