@@ -364,7 +364,7 @@ namespace App.Views
                     // The min index of the chosen geometry's range tells which geometry of the min
                     // point is paired with it for plane coordinates. A negative value means
                     // unassigned and keeps the geometry 0 defaults.
-                    int source = GetPointContext().GetRules().GetPoints()[index].GetMinIndex();
+                    int source = index >= 0 && index < GPoint.GeometryCount ? GetPointContext().GetRules().GetPoints()[index].GetMinIndex() : -1;
                     if (index >= 0 && index < GPoint.GeometryCount && source >= 0)
                     {
                         maxXy = GetPointContext().GetMaxPoint().GetGeometryAt(index);
@@ -380,7 +380,7 @@ namespace App.Views
                     int index = ReadIndex(secondaryTable, (int)nameColumn, secondaryRow);
                     // The secondary table pairs heights through the max index of the range, the
                     // counterpart of the min index used for plane coordinates above.
-                    int source = GetPointContext().GetRules().GetPoints()[index].GetMaxIndex();
+                    int source = index >= 0 && index < GPoint.GeometryCount ? GetPointContext().GetRules().GetPoints()[index].GetMaxIndex() : -1;
                     if (index >= 0 && index < GPoint.GeometryCount && source >= 0)
                     {
                         maxZ = GetPointContext().GetMaxPoint().GetGeometryAt(index);
