@@ -337,11 +337,11 @@ public sealed partial class PlotCanvas : System.Windows.Controls.Canvas {
             } else {
                 top += border; bottom -= border;
             }
-            area = new System.Windows.Rect (left, top, right, bottom);
+            area = new System.Windows.Rect (left, top, right-left, bottom-top);
             plotArea = area;
         }
 
-        area = new System.Windows.Rect (left, top, right, bottom);
+        area = new System.Windows.Rect (left, top, right-left, bottom-top);
         areaHeight = area.Bottom-area.Top; areaWidth = area.Right-area.Left;
 
         if (items == null) {
