@@ -258,7 +258,7 @@ namespace App.Views
                     if (!ReadNumber(l_extra, ControlKey.Edit1, out GNumericItem l_value, MeasureFlags.Default))
                         return false;
 
-                    if (l_value.IsEmpty())
+                    if (!l_value.IsEmpty())
                         _pt.GetPoints()[ctrl].SetExtendedInfoAt(i, (double)l_value);
                 }
             }
