@@ -348,7 +348,7 @@ namespace App.Views
             {
                 return -1;
             }
-            // A point without an angle value is refused and the Z field is marked as missing.
+            // A point without a Z coordinate is refused and the Z field is marked as missing.
             if (!point.HasCoordinateC())
             {
                 SetError(new ControlBinding(ControlStates.NormalState, ControlIds.Z), string.Empty);
