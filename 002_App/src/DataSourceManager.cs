@@ -1003,6 +1003,7 @@ public sealed partial class DataSourceManager
         // 200, 400, 800 and 1600 ms, about 3.1 seconds in all. It returns as soon as HasItems is
         // false. This blocks the calling thread, which is the UI thread when called from a
         // command.
+        bool stillOpen = false;
         try
         {
             int delay = 100;
@@ -1016,10 +1017,10 @@ public sealed partial class DataSourceManager
                 delay *= 2;
             }
             // If items are still pending after the last wait, the source is left open and in the
-            // list. The finally block still runs, so the close notification is published and the
-            // source is disposed even on this false return.
+            // list. The finally block then neither publishes the close notification nor disposes it.
             if (l.HasItems())
             {
+                stillOpen = true;
                 AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString106(), null, null, MessageOptions.None);
                 return false;
             }
@@ -1048,11 +1049,13 @@ public sealed partial class DataSourceManager
         }
         finally
         {
-            // Runs on success, on the early false return and after a caught exception. Subscribers
-            // therefore always receive the closed source, and it is disposed here. Callers must
-            // not use the source after this call, whatever it returns.
-            EventBus.Raise(NotificationKind.DataSourceClosed, l);
-            l.Dispose();
+            // Runs on success and after a caught exception: subscribers then receive the closed
+            // source, and it is disposed here. On the early false return the source stays open.
+            if (!stillOpen)
+            {
+                EventBus.Raise(NotificationKind.DataSourceClosed, l);
+                l.Dispose();
+            }
         }
         return true;
     }
