@@ -302,9 +302,11 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
             if (result == ConnectResult.Connected)
             {
                 // The too-new check runs before the state check. A catalog newer than the program
-                // is rejected before any upgrade script could run against it.
+                // is rejected, and the connection released, before any upgrade script could run
+                // against it.
                 if (IsCatalogTooNew())
                 {
+                    CanDisconnect();
                     return false;
                 }
                 if (!CheckCatalogState())
