@@ -118,7 +118,7 @@ public sealed class CoordinateFormHandler : FieldParserBase, IRepository
 			// The formatter is loaded lazily and compiled once; the compile result is kept in
 			// isCompiled and checked on each parse.
 			formatter = LabelStorage.LoadLabel(AppHost.GetUserSettings().GetLineOptions().KeyInName, RecordFormatter.FormatHost.key_in);
-			isCompiled = formatter.Compile();
+			isCompiled = formatter != null && formatter.Compile();
 		}
 
 		return formatter;
