@@ -172,7 +172,7 @@ public sealed class CoordinateExporter : ExporterBase, IPointValidator
                 {
                     return true;
                 }
-                // Points without an angle get Z set to 0 on the point object itself before
+                // Points without a Z value get Z set to 0 on the point object itself before
                 // formatting.
                 if (!point.HasCoordinateC())
                 {

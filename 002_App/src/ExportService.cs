@@ -96,7 +96,7 @@ public sealed class ExportService
                         pt.SetZValue(0d);
                         break;
                     case InstrumentSettings.MeasureMode.ZeroIfMissing:
-                        // ZeroIfMissing sets Z to 0 only for points that have no angle value.
+                        // ZeroIfMissing sets Z to 0 only for points that have no Z value.
                         if (!pt.HasCoordinateC())
                             pt.SetZValue(0d);
                         break;

@@ -89,7 +89,7 @@ public sealed class CoordsExportPlugin : ExporterBase, IPointValidator
     /// </summary>
     private string CreateTestingRuleString(ViewContext context, GPoint point)
     {
-        // A point without an angle gets its Z value set to 0 on the point object itself, so the
+        // A point without a Z value gets its Z value set to 0 on the point object itself, so the
         // caller sees that change after export.
         if (!point.HasCoordinateC())
         {

@@ -58,12 +58,12 @@ namespace App.Views
 			{
 				AppHelpers.TestPointById(this, 5001L, ElementIds.StationGroup);
 				AppHelpers.TestPointById(this, 5002L, ElementIds.OrientationGroup);
-				// The orientation reading is zeroed before the orientation is applied and then
-				// reset, so each new stage zero starts from a blank orientation.
+				// The orientation reading is zeroed before the orientation is applied, so each new
+				// stage zero starts from a blank reading.
 				SetMeasure(ElementIds.OrientationGroup, FieldKeys.HzAngle, new GAngle(0d));
 				OrientationHelper.TryApplyOrientation(this, task.context.pointList, ElementIds.OrientationGroup);
-				// The orientation is reset after being applied and then refreshed, so the display
-				// shows the cleared state.
+				// Reset clears only the point list's text, content and recorder; the orientation
+				// applied above stays, and the refresh shows it.
 				task.context.pointList.Reset();
 				OrientationHelper.RefreshOrientation(this, task.context.pointList);
 				AppHelpers.TestPointById(this, 1L, ElementIds.ResultGroup);
@@ -166,8 +166,8 @@ namespace App.Views
 			}
 			if (node.GetKey() == EventKind.ValueChanged)
 			{
-				// Changing the mode reapplies the inputs with no modifier and then discards the
-				// orientation, because the mode changes how the task interprets it.
+				// Changing the mode reapplies the inputs with no modifier and then clears the point
+				// list's text, content and recorder; the orientation itself is kept.
 				if (node.GetSource() == ElementIds.StandardModeOption || node.GetSource() == ElementIds.AlternativeModeOption || node.GetSource() == ElementIds.ManualModeOption)
 				{
 					BuildNode m = new BuildNode();

@@ -106,8 +106,7 @@ namespace App.Views
             profileName = GetSelectedItem(ControlIds.PageGroup1102Control1) as string;
             SetText(ControlIds.PageGroup1102Edit1, profileName);
             // The profile name comes from the current selection and may be null when nothing is
-            // selected; the loop below calls FindField on the returned profile without a null
-            // check.
+            // selected; ChangeToActualSystem still returns a profile with a binding per tolerance.
             ToleranceSystem profile = ToleranceFactory.ChangeToActualSystem(profileName);
             foreach (SettingPair pair in Entries)
             {
