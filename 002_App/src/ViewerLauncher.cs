@@ -1,7 +1,7 @@
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Io;
 using System.Text;
-using System.Text.RegularExpressions;
+using App.Views;
 
 public static partial class ViewerLauncher
 {
@@ -25,14 +25,14 @@ public static partial class ViewerLauncher
             StringBuilder arguments = new StringBuilder(CacheDecoder.LookupString(1405684520));
             // Each value is appended directly after its option text and then closed with a quote.
             // The value is escaped first, so a quote or backslash in it stays inside its argument.
-            arguments.Append(EscapeArgument(labels.GetPlaceholder())).Append('"');
-            arguments.Append(CacheDecoder.LookupString(1405684542)).Append(EscapeArgument(labels.GetCaption())).Append('"');
-            arguments.Append(CacheDecoder.LookupString(1405684492)).Append(EscapeArgument(labels.GetFooter())).Append('"');
-            arguments.Append(CacheDecoder.LookupString(1405684509)).Append(EscapeArgument(labels.GetLegend())).Append('"');
-            arguments.Append(CacheDecoder.LookupString(1405684498)).Append(EscapeArgument(labels.GetPrefix())).Append('"');
-            arguments.Append(CacheDecoder.LookupString(1405684579)).Append(EscapeArgument(labels.GetSource())).Append('"');
-            arguments.Append(CacheDecoder.LookupString(1405684555)).Append(EscapeArgument(labels.GetFormat().GetName())).Append('"');
-            arguments.Append(CacheDecoder.LookupString(1405684564)).Append(EscapeArgument((string)id)).Append('"');
+            arguments.Append(RecordEditor.EscapeArgument(labels.GetPlaceholder())).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684542)).Append(RecordEditor.EscapeArgument(labels.GetCaption())).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684492)).Append(RecordEditor.EscapeArgument(labels.GetFooter())).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684509)).Append(RecordEditor.EscapeArgument(labels.GetLegend())).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684498)).Append(RecordEditor.EscapeArgument(labels.GetPrefix())).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684579)).Append(RecordEditor.EscapeArgument(labels.GetSource())).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684555)).Append(RecordEditor.EscapeArgument(labels.GetFormat().GetName())).Append('"');
+            arguments.Append(CacheDecoder.LookupString(1405684564)).Append(RecordEditor.EscapeArgument((string)id)).Append('"');
             // Only one mode argument is added. File mode formats the text as a path argument
             // instead of wrapping it in quotes, and an unknown mode is logged and skipped.
             if (mode != ViewerMode.None)
@@ -40,25 +40,25 @@ public static partial class ViewerLauncher
                 switch (mode)
                 {
                     case ViewerMode.Owner:
-                        arguments.Append(CacheDecoder.LookupString(1405684390)).Append(EscapeArgument(text)).Append('"');
+                        arguments.Append(CacheDecoder.LookupString(1405684390)).Append(RecordEditor.EscapeArgument(text)).Append('"');
                         break;
                     case ViewerMode.Building:
-                        arguments.Append(CacheDecoder.LookupString(1405684403)).Append(EscapeArgument(text)).Append('"');
+                        arguments.Append(CacheDecoder.LookupString(1405684403)).Append(RecordEditor.EscapeArgument(text)).Append('"');
                         break;
                     case ViewerMode.Point:
-                        arguments.Append(CacheDecoder.LookupString(1405684376)).Append(EscapeArgument(text)).Append('"');
+                        arguments.Append(CacheDecoder.LookupString(1405684376)).Append(RecordEditor.EscapeArgument(text)).Append('"');
                         break;
                     case ViewerMode.Parcel:
-                        arguments.Append(CacheDecoder.LookupString(1405684449)).Append(EscapeArgument(text)).Append('"');
+                        arguments.Append(CacheDecoder.LookupString(1405684449)).Append(RecordEditor.EscapeArgument(text)).Append('"');
                         break;
                     case ViewerMode.Sheet:
-                        arguments.Append(CacheDecoder.LookupString(1405684426)).Append(EscapeArgument(text)).Append('"');
+                        arguments.Append(CacheDecoder.LookupString(1405684426)).Append(RecordEditor.EscapeArgument(text)).Append('"');
                         break;
                     case ViewerMode.Area:
-                        arguments.Append(CacheDecoder.LookupString(1405684435)).Append(EscapeArgument(text)).Append('"');
+                        arguments.Append(CacheDecoder.LookupString(1405684435)).Append(RecordEditor.EscapeArgument(text)).Append('"');
                         break;
                     case ViewerMode.Layer:
-                        arguments.Append(CacheDecoder.LookupString(1405684283)).Append(EscapeArgument(text)).Append('"');
+                        arguments.Append(CacheDecoder.LookupString(1405684283)).Append(RecordEditor.EscapeArgument(text)).Append('"');
                         break;
                     case ViewerMode.File:
                         arguments.Append(CacheDecoder.LookupString(1405684225)).Append("\"" + PathUtil.TrimSeparator(new PathName(text).ToString()) + "\"");
@@ -87,15 +87,5 @@ public static partial class ViewerLauncher
             }
             return ProcessLauncher.RunProcess(viewerPath, arguments.ToString(), LaunchFlags.WaitForExit) == 1;
         }
-    }
-
-    /// <summary>
-    /// Escapes a value for its place between quotes: each quote is escaped and the backslashes
-    /// before it or at the end are doubled, so the viewer reads the value as it was given.
-    /// </summary>
-    private static string EscapeArgument(string value)
-    {
-        string text = Regex.Replace(value ?? string.Empty, @"(\\*)""", @"$1$1\""");
-        return Regex.Replace(text, @"(\\+)$", "$1$1");
     }
 }

@@ -866,7 +866,7 @@ namespace App.Views
 			}
 		}
 
-		private static string EscapeArgument(object value)
+		internal static string EscapeArgument(object value)
 		{
 			var text = Convert.ToString(value) ?? string.Empty;
 			text = Regex.Replace(text, @"(\\*)""", @"$1$1\""");
