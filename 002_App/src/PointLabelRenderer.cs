@@ -85,7 +85,8 @@ public sealed class PointLabelRenderer : TextFormatBase, IPointValidator
         }
         if (!point.HasCoordinateC())
         {
-            // This changes the point itself, not a copy made for the export.
+            // A copy made for the export is given height 0, so the point itself keeps no height.
+            point = new GPoint(point);
             point.SetZValue(0.0);
         }
         string id = GetRule().Format(point.PntId(), ValueFormatter.FormatOptions.Plain);
