@@ -108,11 +108,11 @@ public sealed class TextLabel : MapElement
 
         if ((GetAlignment() & AlignmentFlags.Top) != 0)
         {
-            vertical = 0;
+            vertical = 3;
         }
         else if ((GetAlignment() & AlignmentFlags.Bottom) != 0)
         {
-            vertical = 3;
+            vertical = 0;
         }
         else
         {
