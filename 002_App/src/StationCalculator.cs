@@ -658,13 +658,13 @@ public sealed partial class StationCalculator : SourceSearchBase
             // In preview nothing is changed, and the record is reported as unchanged.
             if ((GetFlags() & CalcFlags.Preview) == 0)
             {
-                // A zenith up to π is treated as face 1 and the correction is added. Above π it is
-                // treated as face 2 and the correction is subtracted, so both faces move toward
-                // the same true zenith.
+                // A zenith up to π is treated as face 1, above π as face 2. The index error
+                // shifts both readings the same way (face 1 + face 2 = 2π - 2 × correction, as in
+                // the face merge), so the correction is added on both faces.
                 if ((double)meas.GetZAngle() <= Math.PI)
                     meas.SetZAngle((GAngle)((double)meas.GetZAngle() + (double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleStats().GetCorrection()));
                 else
-                    meas.SetZAngle((GAngle)((double)meas.GetZAngle() - (double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleStats().GetCorrection()));
+                    meas.SetZAngle((GAngle)((double)meas.GetZAngle() + (double)AppHost.GetUserSettings().GetTheodoliteConfig().GetSettings().AngleStats().GetCorrection()));
                 // Normalization keeps the corrected angle inside one turn after adding or
                 // subtracting near 0 or 2π.
                 meas.SetZAngle(meas.GetZAngle().Normalize());
