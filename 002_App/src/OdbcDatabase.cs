@@ -511,7 +511,7 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			sb.Append(Qualify(rightName, rightColumns, UiLabels.label10));
 		}
 
-		if (alias != null)
+		if (!string.IsNullOrWhiteSpace(alias))
 		{
 			sb.Append(CacheDecoder.LookupString(joinSecond ? 1405684959 : 1405684844));
 			sb.Append(fields);

@@ -1,0 +1,34 @@
+using Xunit;
+using Zalsatra.Core.BaseTypes;
+
+namespace Zalsatra.Tests.Data
+{
+    // The query's SQL words are hidden text: the test compares two built queries, not their words.
+    public class OdbcDatabaseTests
+    {
+        [Fact]
+        public void BlankAliasReadsTheMainTableAsNoAliasDoes()
+        {
+            Zalsatra.Tests.Core.QuietReporter.Install();
+            OdbcDatabase database = new OdbcDatabase();
+            ProjectManager manager = new ProjectManager(database);
+            ProjectReference project = new ProjectReference();
+            project.SetSource(new MeasurementSet());
+            manager.SetCurrentProject(project);
+            DateValue table = new DateValue();
+            table.SetTableName("PNTS");
+            foreach (string label in new[] { UiLabels.label01, UiLabels.label10 })
+            {
+                ConfigEntry field = new ConfigEntry(table);
+                field.SetName(label);
+                table.GetFields().Add(field);
+            }
+            string Sql(string alias)
+            {
+                IDataReader reader = database.OpenPointReader(manager, null, new GDbId("7"), table, table, alias, null);
+                return ((OdbcRecordReader)reader).GetSqlBuilder().ToString();
+            }
+            Assert.Equal(Sql(null), Sql(" "));
+        }
+    }
+}
