@@ -390,6 +390,7 @@ public sealed partial class RecordFormatter
 		int i = wFormName.GetLength();
 		FieldDescriptor3[] docChar = docCharArr();
 		FormFlags = 0;
+		formatWidth.GetItems().Clear();
 		j = 0;
 		// Leading backslash switches set whole-format options; the first backslash followed by any
 		// other character ends the switch block and is then read as an escape in the body.
@@ -491,8 +492,7 @@ public sealed partial class RecordFormatter
 				}
 			}
 		}
-		// The template is built from scratch on every call but the spec list is only ever added
-		// to, so compiling again keeps the old specs ahead of the new ones.
+		// The template and the spec list are both built from scratch on every call.
 		fade = s.ToString();
 		return FormatResult.Ok;
 	}
