@@ -208,9 +208,9 @@ public sealed class RecordTable<T0>
 		{
 			foreach (AttributeBinding pr in GetColumns())
 			{
-				// Header text comes from ColumnAttribute, so a property without that attribute
-				// throws a NullReferenceException here.
-				m.Write(FormatValue((pr.Property().GetCustomAttribute<ColumnAttribute>()).Name, pr, FormatFlags.Header));
+				// Header text comes from ColumnAttribute; a property without that attribute gets an
+				// empty header cell.
+				m.Write(FormatValue((pr.Property().GetCustomAttribute<ColumnAttribute>())?.Name, pr, FormatFlags.Header));
 			}
 			m.WriteLine();
 			foreach (T0 t in this.rows)
