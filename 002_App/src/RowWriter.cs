@@ -58,7 +58,7 @@ public sealed class RowWriter
 
     public bool AppendText(string fmt)
     {
-        _Format.SetValue(fmt);
+        _Format.Append(fmt);
         return true;
     }
 
