@@ -1574,9 +1574,9 @@ public sealed partial class ValueFormatter : IDisposable
 
         try
         {
-            // double.Parse uses the current culture. After the comma replacement only '.' is left
-            // as the decimal mark, so results depend on a culture whose decimal separator is '.'.
-            result = double.Parse(value);
+            // After the comma replacement only '.' is left as the decimal mark, so the text is read
+            // with the invariant culture, whatever the machine's decimal and group separators are.
+            result = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         }
         catch // double parse was not successful
         {
@@ -2464,7 +2464,7 @@ public sealed partial class ValueFormatter : IDisposable
                 if (IsValidNumber(str, ScanOptions.Decimal, flags) == false) { return false; }
                 // Missing fields stay 0. For example, "12 30" gives 12.5 degrees before conversion
                 // to radians.
-                if (double.TryParse(str, out aaa[i]) == false) { return false; }
+                if (double.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out aaa[i]) == false) { return false; }
             }
 
             result = (GAngle)((aaa[0] + aaa[1] / 60.0 + aaa[2] / 60.0 / 60.0) / 180.0 * System.Math.PI);
