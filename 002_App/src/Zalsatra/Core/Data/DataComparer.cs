@@ -346,8 +346,8 @@ namespace Zalsatra.Core.Data
         /// <summary>
         /// Null ordering: a null left comes after non-null ascending, with 0 when both are null.
         /// The descending flag is applied here to that case, and the caller applies it again, so
-        /// left-null ends up after in both directions. A null right gives -1, which the caller's
-        /// inversion flips.
+        /// left-null ends up after in both directions. A null right gives -1, treated the same way,
+        /// so it too ends up after in both directions.
         /// </summary>
         private bool IsComparingTextsAlreadyByPassedArguments(IKeyedItem leftOperand,
                                             IKeyedItem rightOperand,
@@ -363,6 +363,7 @@ namespace Zalsatra.Core.Data
             if (rightOperand == null)
             {
                 compared = leftOperand == null ? 0 : -1;
+                compared = mDescending ? -compared : compared;
                 return true;
             }
 
