@@ -110,7 +110,7 @@ public static class PasteService
         // it.
         if (ps.Count > 1) op = (GDataSource.SourceKind)4;
 
-        IScope m = ds.BeginTransaction(null);
+        using IScope m = ds.BeginTransaction(null);
         CoordinateContext t = new CoordinateContext();
         t.SetBatchMode(true);
 
