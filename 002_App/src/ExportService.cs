@@ -68,8 +68,8 @@ public sealed class ExportService
     }
 
     /// <summary>
-    /// Only GPoint entities in Standard column style are changed; the point is modified in place
-    /// before it is formatted.
+    /// Only GPoint entities in Standard column style are changed; the copy that ProcessObject
+    /// made is modified before it is formatted.
     /// </summary>
     private static void NormalizePoint(ViewContext _Context, GDataObject _Entity)
     {
@@ -187,11 +187,13 @@ public sealed class ExportService
     }
 
     /// <summary>
-    /// Normalizes and formats the entity in place, then asks the writer to render it; _Error
-    /// carries the rendered text.
+    /// Normalizes and formats the entity, a point through a copy made for the export, then asks
+    /// the writer to render it; _Error carries the rendered text.
     /// </summary>
     public bool ProcessObject(ViewContext _Context, GDataObject _Entity, out string _Error)
     {
+        if (_Entity is GPoint point)
+            _Entity = new GPoint(point);
         NormalizePoint(_Context, _Entity);
         if (_Context.GetData().GetFormat() != null)
         {

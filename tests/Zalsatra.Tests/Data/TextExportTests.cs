@@ -9,7 +9,7 @@ namespace Zalsatra.Tests.Data
     // of a point (PointTextFormatter.FormatText). The field separator, the line end, the header and
     // footer and the number pattern of a coordinate are hidden text: the expected lines take them
     // through the same calls the program makes (CacheDecoder's stand-in, the formatter); the tests
-    // check which fields are written, in which order, and what the export fills into the point.
+    // check which fields are written, in which order, and that the export leaves the point as it is.
     public class TextExportTests
     {
         private readonly ValueFormatter formatter;
@@ -77,15 +77,18 @@ namespace Zalsatra.Tests.Data
             Assert.Equal(string.Format(CacheDecoder.LookupString(1405722283), "LIST"), line);
 
             // A point without height and precision: the line carries Y, X, height 0 and precision 3,
-            // and the point itself is given them.
+            // and the point itself keeps neither, as the export writes a copy.
             GPoint point = Pt(7, 100.5, 200.25);
+            GPoint written = Pt(7, 100.5, 200.25);
+            written.SetZValue(0d);
+            written.SetPrecision((GPntPrec)'3');
             context.SetFormat(Format.Plain);
             context.SetPalette(CursorPhase.Item);
             Assert.True(export.ProcessObject(context, point, out line));
-            Assert.Equal(0.0, point.GetZValue());
-            Assert.Equal('3', (char)point.GetPrecision());
-            Assert.Equal(Line("7", formatter.Format(point.GetCoordinateB()), formatter.Format(point.GetCoordinateA()),
-                formatter.Format(point.GetCoordinateC()), formatter.Format(point.GetPrecision())), line);
+            Assert.False(point.HasCoordinateC());
+            Assert.False(point.GetPrecision().IsPrecisionDigit());
+            Assert.Equal(Line("7", formatter.Format(written.GetCoordinateB()), formatter.Format(written.GetCoordinateA()),
+                formatter.Format(written.GetCoordinateC()), formatter.Format(written.GetPrecision())), line);
 
             context.SetFormat(Format.Document);
             context.SetPalette(CursorPhase.End);
