@@ -77,22 +77,24 @@ public sealed class PointJitterTool : SourceSearchBase
             // 0.3, the offset is 2 × 0.015 − 0.05 = −0.02.
             double dx = (double)((GDistance)(2d * (jitter.Generator.NextDouble() * (double)jitter.MaxOffset)) - jitter.MaxOffset);
             double dy = (double)((GDistance)(2d * (jitter.Generator.NextDouble() * (double)jitter.MaxOffset)) - jitter.MaxOffset);
+            GetReference().SetValue(JitterColumn.OriginalX, point.GetCoordinateA());
+            GetReference().SetValue(JitterColumn.OriginalY, point.GetCoordinateB());
             point.SetXValue((double)point.GetCoordinateA() + dx);
             point.SetYValue((double)point.GetCoordinateB() + dy);
             GetReference().SetValue(JitterColumn.OffsetX, new GCoordinate(GCoordinate.CoordinateType.TypeX, dx));
             GetReference().SetValue(JitterColumn.OffsetY, new GCoordinate(GCoordinate.CoordinateType.TypeY, dy));
-            // This runs after the point has been moved, so the Original columns receive the
-            // shifted coordinates.
-            GetReference().SetValue(JitterColumn.OriginalX, point.GetCoordinateA());
-            GetReference().SetValue(JitterColumn.OriginalY, point.GetCoordinateB());
+            // The X and Y columns were filled before the move: they take the shifted coordinates.
+            GetReference().SetValue(JitterColumn.X, point.GetCoordinateA());
+            GetReference().SetValue(JitterColumn.Y, point.GetCoordinateB());
         }
         // Height offsets are applied only to free points.
         if (jitter.MaxHeightOffset.IsSignificant() && point.IsFree())
         {
             double dz = (double)((GHeight)(2d * (jitter.Generator.NextDouble() * (double)jitter.MaxHeightOffset)) - jitter.MaxHeightOffset);
+            GetReference().SetValue(JitterColumn.OriginalZ, point.GetCoordinateC());
             point.SetZValue((double)point.GetCoordinateC() + dz);
             GetReference().SetValue(JitterColumn.OffsetZ, new GCoordinate(GCoordinate.CoordinateType.TypeZ, dz));
-            GetReference().SetValue(JitterColumn.OriginalZ, point.GetCoordinateC());
+            GetReference().SetValue(JitterColumn.Z, point.GetCoordinateC());
         }
         GetReference().FlushRecords(null);
         return DataObjectResult.Continue;
