@@ -97,7 +97,8 @@ public sealed class PointJitterTool : SourceSearchBase
             GetReference().SetValue(JitterColumn.Z, point.GetCoordinateC());
         }
         GetReference().FlushRecords(null);
-        return DataObjectResult.Continue;
+        // The walk hands over a copy of each point: a status change has the moved copy stored.
+        return DataObjectResult.EntryStatusChange;
     }
 
     public sealed class JitterOptions : DataObjectContext
