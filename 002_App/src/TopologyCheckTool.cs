@@ -138,7 +138,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
         CursorRange range = CursorRange.CreateNumberRange(source, id, DataType.Unset);
         GDataSourceCursor cursor = range.CloneStartAndMoveFirst();
         cursor.SetSearchFlags(flags);
-        while (cursor.MoveNext())
+        while (cursor.SkipForward())
         {
             // The cursor is positioned by number, so leaving the range ends the scan.
             if (!range.IsWithinRange(cursor))
@@ -225,7 +225,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
         cursor.SetSearchFlags(flags | GDataSourceCursor.SearchFlags.SkipUsed);
         cursor.TrySetCursor(CursorIndex.Invalid);
         cursor.TrySetCursor(CursorIndex.Invalid);
-        while (cursor.MoveNext())
+        while (cursor.SkipForward())
         {
             record = cursor.GetCurrentRecord();
             if (this.HasNamePrefix(record.GetId(), prefix, this.GetNameSeparator()))
@@ -271,7 +271,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
                 search.SetTemporaryAttribute(DataObjectTemporaryAttributes.Used, true);
                 points.AddPoint(record);
             }
-        } while (search.MoveNext());
+        } while (search.SkipForward());
         return result;
     }
 
@@ -330,7 +330,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
         DataSourceIndex index = source.CreateIndex(DataType.CompleteNum);
         GDataSourceCursor cursor = new GDataSourceCursor(source, GDataSourceCursor.CursorTypes.SearchCursor, index);
         cursor.SetSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
-        while (cursor.MoveNext())
+        while (cursor.SkipForward())
         {
             IFullPointRecord record = cursor.GetCurrentRecord();
             cursor.SetTemporaryAttribute(DataObjectTemporaryAttributes.Used, true);
@@ -962,7 +962,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
             progress.SetCancellable(true);
             progress.SetCursor(cursor);
             progress.SetStatusKind(StatusTypes.StatusKind.Generic);
-            while (cursor.MoveNext())
+            while (cursor.SkipForward())
             {
                 progress.Step(cursor);
                 if (progress.IsCancelled())
@@ -995,7 +995,7 @@ public sealed partial class TopologyCheckTool : SourceSearchBase
             progress.SetCancellable(true);
             progress.SetCursor(cursor);
             progress.SetStatusKind(StatusTypes.StatusKind.Generic);
-            while (cursor.MoveNext())
+            while (cursor.SkipForward())
             {
                 progress.Step(cursor);
                 if (progress.IsCancelled())
