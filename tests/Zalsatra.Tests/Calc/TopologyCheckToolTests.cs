@@ -48,7 +48,7 @@ namespace Zalsatra.Tests.Calc
         }
 
         [Fact]
-        public void The_selected_points_group_holds_only_the_selected_points()
+        public void SelectedPointsGroupHoldsOnlyTheSelectedPoints()
         {
             CacheableSource source = Source(Pt(1, 100.0, 200.0), Pt(2, 100.02, 200.01), Pt(3, 500.0, 600.0));
             var selected = GDataObject.ElementSelectionStates.Selected;
