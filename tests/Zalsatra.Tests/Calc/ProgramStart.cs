@@ -2,6 +2,11 @@ using System;
 using System.Reflection;
 using Xunit;
 
+// The program's shared statics (the event bus a new data source subscribes to, the formatter's
+// and the logger's slots) serve one UI thread: the test classes run one after another, as the
+// program's commands do.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Zalsatra.Tests.Calc
 {
     /// <summary>

@@ -9,6 +9,7 @@ namespace Zalsatra.Tests.Data
         [Fact]
         public void BlankAliasReadsTheMainTableAsNoAliasDoes()
         {
+            Zalsatra.Tests.Calc.ProgramStart.Register();
             Zalsatra.Tests.Core.QuietReporter.Install();
             OdbcDatabase database = new OdbcDatabase();
             ProjectManager manager = new ProjectManager(database);
