@@ -64,8 +64,9 @@ public sealed class ToleranceConstraint : DimensionEntity
 	}
 
 	/// <summary>
-	/// This returns false only when the value is out of tolerance and there is no station or
-	/// recorder to write the warning to.
+	/// An out-of-tolerance value returns true at once (Run has dealt with it). A value within
+	/// tolerance gets the warning line, and false only when there is no active tolerance system or
+	/// recorder to write it to.
 	/// </summary>
 	public bool CheckCanApply(PointRecorder l)
 	{
