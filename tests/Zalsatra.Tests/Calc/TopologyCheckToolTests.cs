@@ -6,6 +6,7 @@ using Zalsatra.Core.Data;
 using Zalsatra.Core.Data.DataSource;
 using Zalsatra.Core.Data.Index;
 using Zalsatra.Core.Io;
+using Zalsatra.Tests.Core;
 
 namespace Zalsatra.Tests.Calc
 {
@@ -22,15 +23,6 @@ namespace Zalsatra.Tests.Calc
             ProgramStart.Register();
         }
 
-        private static GPoint Pt(long id, double x, double y)
-        {
-            var p = new GPoint(GDataObject.CreationOptions.None);
-            p.SetPntId(new GPntId(id));
-            p.SetXValue(x);
-            p.SetYValue(y);
-            return p;
-        }
-
         private static CacheableSource Source(params GPoint[] points)
         {
             string folder = Path.Combine(Path.GetTempPath(), "zal-topology-" + Path.GetRandomFileName());
@@ -39,18 +31,13 @@ namespace Zalsatra.Tests.Calc
             IDataSourceAccess engine = ContentFactory.CreateForContents(GDataSource.DataContentsTypes.Coords, GDataSource.StorageFormat.LowArrayVer1);
             Assert.True(engine.TryExport(path, GDataSource.DataContentsTypes.Coords, null));
             Assert.True(engine.TryWriteObjects(null, new List<GDataObject>(points), StorageIndex.End));
-            var file = new FileHandle(path);
-            var context = new DataSourceContext();
-            Assert.True(new DataSourceFileWriter().TryQuery(file, context, IDataSourceAccess.Progress.Silent));
-            var source = (CacheableSource)DataSourceManager.CreateDataSource(context);
-            Assert.True(source.GetEngine().TryImport(source, new DocumentState(), null, file, Conversion.ImportMode.Normal));
-            return source;
+            return PointSourceTests.Open(path);
         }
 
         [Fact]
         public void SelectedPointsGroupHoldsOnlyTheSelectedPoints()
         {
-            CacheableSource source = Source(Pt(1, 100.0, 200.0), Pt(2, 100.02, 200.01), Pt(3, 500.0, 600.0));
+            CacheableSource source = Source(PointSourceTests.Pt(1, 100.0, 200.0), PointSourceTests.Pt(2, 100.02, 200.01), PointSourceTests.Pt(3, 500.0, 600.0));
             var selected = GDataObject.ElementSelectionStates.Selected;
             source.ToggleSelection(new StorageIndex(0), selected, ObjectFlags.Quiet);
             source.ToggleSelection(new StorageIndex(1), selected, ObjectFlags.Quiet);

@@ -26,7 +26,7 @@ namespace Zalsatra.Tests.Core
             Zalsatra.Tests.Calc.ProgramStart.Register();
         }
 
-        private static GPoint Pt(long id, double x, double y)
+        internal static GPoint Pt(long id, double x, double y)
         {
             var p = new GPoint(GDataObject.CreationOptions.None);
             p.SetPntId(new GPntId(id));
@@ -47,7 +47,7 @@ namespace Zalsatra.Tests.Core
             return path;
         }
 
-        private static CacheableSource Open(GPathName path)
+        internal static CacheableSource Open(GPathName path)
         {
             var file = new FileHandle(path);
             var context = new DataSourceContext();
