@@ -247,20 +247,19 @@ namespace App.Views {
                 if (o != null) {
                     DialogElementType s = GetDialogDataType(o);
                     ControlGroup p = GetDialogGroup(o);
-                    if (p.HasValue())
-                        t = p;
+                    ControlGroup u = p.HasValue() ? p : t;
 
                     if (s == m) {
                         // The cast throws if an element of the requested type is not a
                         // FrameworkElement.
                         FrameworkElement q = (FrameworkElement)n;
-                        if (p == r || t == r)
+                        if (p == r || u == r)
                             return q;
                     }
 
                     // Recursion happens even when the type matched but the group did not, so
                     // nested matches are still found.
-                    FrameworkElement q2 = FindDialogElement(n, m, r, t);
+                    FrameworkElement q2 = FindDialogElement(n, m, r, u);
                     if (q2 != null)
                         return q2;
                 }
