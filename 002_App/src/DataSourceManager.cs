@@ -748,13 +748,16 @@ public sealed partial class DataSourceManager
         {
             FieldDescriptor descriptor = null;
             // A negative filter index leaves the descriptor null, and the importer is then built
-            // without a format.
+            // without a format; the remembered format is then kept.
             if (dialog.GetFilterIndex() >= 0)
             {
                 descriptor = group.GetEntries()[dialog.GetFilterIndex()];
             }
             ImportFiles(descriptor as ArchiveEntry, dialog.GetFileNames(), target);
-            AppHost.GetUserSettings().GetPaths().LastCoordinatesFormat = descriptor.GetContent();
+            if (descriptor != null)
+            {
+                AppHost.GetUserSettings().GetPaths().LastCoordinatesFormat = descriptor.GetContent();
+            }
             SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPaths(), null);
         }
     }
@@ -777,7 +780,10 @@ public sealed partial class DataSourceManager
                 descriptor = GDataSource.GetPolarFormat().GetEntries()[dialog.GetFilterIndex()];
             }
             ImportFiles(descriptor as ArchiveEntry, dialog.GetFileNames(), target);
-            AppHost.GetUserSettings().GetPaths().LastPolarFormat = descriptor.GetContent();
+            if (descriptor != null)
+            {
+                AppHost.GetUserSettings().GetPaths().LastPolarFormat = descriptor.GetContent();
+            }
             SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPaths(), null);
         }
     }
@@ -800,7 +806,10 @@ public sealed partial class DataSourceManager
                 descriptor = GDataSource.GetLevellingFormat().GetEntries()[dialog.GetFilterIndex()];
             }
             ImportFiles(descriptor as ArchiveEntry, dialog.GetFileNames(), target);
-            AppHost.GetUserSettings().GetPaths().LastLevellingFormat = descriptor.GetContent();
+            if (descriptor != null)
+            {
+                AppHost.GetUserSettings().GetPaths().LastLevellingFormat = descriptor.GetContent();
+            }
             SettingsManager.GetChangeTracker().NotifyChanged(AppHost.GetUserSettings().GetPaths(), null);
         }
     }
