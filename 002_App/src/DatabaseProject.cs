@@ -1331,7 +1331,7 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         {
             return databaseId;
         }
-        if (existing)
+        if (!existing)
         {
             DeleteDatabaseRecord(databaseId);
         }
