@@ -173,13 +173,16 @@ public sealed class TextLabel : MapElement
             double lineStep = -GetStyle().GetX() * 1.5;
             double startY;
             // Example: 3 lines, step -3, midpoint Y 10 gives startY 14.5 and lines at 14.5, 11.5,
-            // 8.5, centring the block on the midpoint.
+            // 8.5, centring the block on the midpoint. A top-aligned line hangs from its clone's
+            // end, one step below the clone's start, so the first line's end lies on the top edge;
+            // a bottom-aligned line sits on its clone's start, so the last line's start lies on
+            // the bottom edge.
             if ((GetAlignment() & AlignmentFlags.VerticalCenter) != 0)
                 startY = (GetStartPoint().GetCoordinateB() + GetEndPoint().GetCoordinateB()) / 2.0 - lines.Length/2.0 * lineStep;
             else if ((GetAlignment() & AlignmentFlags.Top) != 0)
-                startY = GetEndPoint().GetCoordinateB() - lines.Length * lineStep;
+                startY = GetEndPoint().GetCoordinateB() - lineStep;
             else
-                startY = GetStartPoint().GetCoordinateB();
+                startY = GetStartPoint().GetCoordinateB() - (lines.Length - 1) * lineStep;
 
             // Each line becomes its own clone with a fresh id, spanning exactly one step
             // vertically.
