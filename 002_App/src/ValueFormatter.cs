@@ -1056,14 +1056,13 @@ public sealed partial class ValueFormatter : IDisposable
 
     public string Format(double value, int format)
     {
-        // The number is spliced in after "0.", so a value of 3 gives "#,0.3". The 3 is a literal
-        // digit in the pattern, not a precision of three places.
-        return string.Format("{0:#,0." + format.ToString() + "}", value);
+        // The format is the number of decimal places: 3 gives "#,0.000".
+        return string.Format("{0:#,0." + new string('0', format) + "}", value);
     }
 
     public string Format(GNumericItem value, int format)
     {
-        return string.Format("{0:#,0." + format.ToString() + "}", value.GetValue());
+        return string.Format("{0:#,0." + new string('0', format) + "}", value.GetValue());
     }
     #endregion
 
