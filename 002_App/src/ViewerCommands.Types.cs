@@ -11,17 +11,12 @@ public static partial class ViewerCommands
         None,
         Point,
         Line,
-        Pipe,
-        Element,
         Arc,
         Circle,
         Ellipse,
         Vector,
         Text,
-        Special,
-        PLPoint,
         MinHorParam,
-        ProfParam,
     }
 
     /// <summary>

@@ -231,37 +231,37 @@ public static partial class ViewerCommands
         }
         else if (name == @"LINE")
         {
-            BuildRequest(arguments, ObjectKind.Line);
+            BuildRequest(arguments, ObjectKind.Point);
             return true;
         }
         else if (name == @"PIPE")
         {
-            BuildRequest(arguments, ObjectKind.Pipe);
+            BuildRequest(arguments, ObjectKind.Line);
             return true;
         }
         else if (name == @"TEXT")
         {
-            BuildRequest(arguments, ObjectKind.Element);
+            BuildRequest(arguments, ObjectKind.Ellipse);
             return true;
         }
         else if (name == @"SPECIAL")
         {
-            BuildRequest(arguments, ObjectKind.Text);
+            BuildRequest(arguments, ObjectKind.Arc);
             return true;
         }
         else if (name == @"ELEMENT")
         {
-            BuildRequest(arguments, ObjectKind.Special);
+            BuildRequest(arguments, ObjectKind.Circle);
             return true;
         }
         else if (name == @"PL_POINT")
         {
-            BuildRequest(arguments, ObjectKind.PLPoint);
+            BuildRequest(arguments, ObjectKind.Vector);
             return true;
         }
         else if (name == @"PROF_PARAM")
         {
-            BuildRequest(arguments, ObjectKind.ProfParam);
+            BuildRequest(arguments, ObjectKind.Text);
             return true;
         }
         else if (name == @"MIN_HOR_PARAM")
@@ -275,7 +275,7 @@ public static partial class ViewerCommands
     /// <summary>
     /// Parses '|'-separated fields into one drawing request and queues it. Returns false, without
     /// queuing anything, when there are no fields or too few fields for the kind, or when the arc
-    /// cannot be completed. Field 0 is read only for Line, where it is the point id. The other
+    /// cannot be completed. Field 0 is read only for Point, where it is the point id. The other
     /// kinds read their values from field 1 on. Up to two optional fields after the required ones
     /// give the label alignment and placement. Missing or unknown words fall back to NO_JUST and
     /// NO_VER_ALIGN.
@@ -300,7 +300,7 @@ public static partial class ViewerCommands
         record.SetCategory(kind);
         switch (kind)
         {
-            case ObjectKind.Line:
+            case ObjectKind.Point:
                 if (count < 3)
                     return false;
                 record.GetRecord().GetPoint().SetPntId(GeometryFactory.GetFormatter().ParsePointId(parser.GetField(0), ValueFormatter.ParseOptions.Default));
@@ -318,7 +318,7 @@ public static partial class ViewerCommands
                 record.SetCoordinateW(value = record.GetRecord().GetPoint().GetYValue());
                 record.SetCoordinateZ(value);
                 break;
-            case ObjectKind.Pipe:
+            case ObjectKind.Line:
                 if (count < 5)
                     return false;
                 record.GetRecord().SetGeometries(new GPntGeometry[2]);
@@ -337,7 +337,7 @@ public static partial class ViewerCommands
                 record.SetCoordinateZ(Math.Min((double)record.GetRecord().GetGeometries()[0].GetCoordinateB(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateB()));
                 record.SetCoordinateW(Math.Max((double)record.GetRecord().GetGeometries()[0].GetCoordinateB(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateB()));
                 break;
-            case ObjectKind.Text:
+            case ObjectKind.Arc:
                 if (count < 7)
                     return false;
                 record.GetRecord().SetTarget(new StationData());
@@ -361,7 +361,7 @@ public static partial class ViewerCommands
                 record.SetCoordinateZ(Math.Min(record.GetRecord().GetTarget().GetPoints()[0].GetYValue(), Math.Min(record.GetRecord().GetTarget().GetPoints()[1].GetYValue(), record.GetRecord().GetTarget().GetPoints()[2].GetYValue())));
                 record.SetCoordinateW(Math.Max(record.GetRecord().GetTarget().GetPoints()[0].GetYValue(), Math.Max(record.GetRecord().GetTarget().GetPoints()[1].GetYValue(), record.GetRecord().GetTarget().GetPoints()[2].GetYValue())));
                 break;
-            case ObjectKind.Special:
+            case ObjectKind.Circle:
                 if (count < 4)
                     return false;
                 record.GetRecord().SetReference(new PointSample());
@@ -379,7 +379,7 @@ public static partial class ViewerCommands
                 record.SetCoordinateZ((double)record.GetRecord().GetReference().GetPoint().GetCoordinateB() - record.GetRecord().GetReference().GetDistance());
                 record.SetCoordinateW((double)record.GetRecord().GetReference().GetPoint().GetCoordinateB() + record.GetRecord().GetReference().GetDistance());
                 break;
-            case ObjectKind.Element:
+            case ObjectKind.Ellipse:
                 if (count < 7)
                     return false;
                 record.GetRecord().SetSource(new GeometryPoint());
@@ -401,7 +401,7 @@ public static partial class ViewerCommands
                 record.SetCoordinateZ((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateB() - margin);
                 record.SetCoordinateW((double)record.GetRecord().GetSource().GetGeometry().GetCoordinateB() + margin);
                 break;
-            case ObjectKind.PLPoint:
+            case ObjectKind.Vector:
                 if (count < 5)
                     return false;
                 record.GetRecord().SetDescriptor(new PointRecord2());
@@ -420,7 +420,7 @@ public static partial class ViewerCommands
                 record.SetCoordinateZ(record.GetRecord().GetDescriptor().Point().GetYValue() - margin);
                 record.SetCoordinateW(record.GetRecord().GetDescriptor().Point().GetYValue() + margin);
                 break;
-            case ObjectKind.ProfParam:
+            case ObjectKind.Text:
                 if (count < 4)
                     return false;
                 record.GetRecord().SetAttributes(new TextGeometry());
@@ -434,9 +434,9 @@ public static partial class ViewerCommands
                 record.SetCoordinateW(record.GetRecord().GetAttributes().GetAnchor().GetYValue());
                 break;
             case ObjectKind.MinHorParam:
-                // Stored under the ProfParam category, with the MINHOR flag to tell it apart. Only
+                // Stored under the Text category, with the MINHOR flag to tell it apart. Only
                 // field 1, the text, is read, and no extent is set.
-                record.SetCategory(ObjectKind.ProfParam);
+                record.SetCategory(ObjectKind.Text);
                 record.GetRecord().GetAttributes().SetFlag(TextGeometry.ItemFlag.MINHOR);
                 record.GetRecord().GetAttributes().SetText(parser.GetField(1));
                 break;
@@ -511,7 +511,7 @@ public static partial class ViewerCommands
         if (string.IsNullOrEmpty(text))
             return false;
         SurveyRecord record = new SurveyRecord();
-        record.SetCategory(ObjectKind.ProfParam);
+        record.SetCategory(ObjectKind.Text);
         record.GetRecord().SetAttributes(new TextGeometry());
         record.GetRecord().GetAttributes().SetFlag(TextGeometry.ItemFlag.MINHOR);
         record.GetRecord().GetAttributes().SetText(text);
@@ -533,7 +533,7 @@ public static partial class ViewerCommands
         if (string.IsNullOrEmpty(text))
             return false;
         SurveyRecord record = new SurveyRecord();
-        record.SetCategory(ObjectKind.ProfParam);
+        record.SetCategory(ObjectKind.Text);
         record.GetRecord().GetAttributes().SetAnchor(point.GetTypedItem());
         record.SetCoordinateX(record.GetRecord().GetAttributes().GetAnchor().GetXValue());
         record.SetCoordinateY(record.GetRecord().GetAttributes().GetAnchor().GetXValue());
@@ -557,7 +557,7 @@ public static partial class ViewerCommands
         if (!point.IsFixed())
             return false;
         SurveyRecord record = new SurveyRecord();
-        record.SetCategory(ObjectKind.Line);
+        record.SetCategory(ObjectKind.Point);
         record.GetRecord().SetPoint(point.GetTypedItem());
         // A point without a ready id gets a newly generated one, so every queued point carries an
         // id.
@@ -589,7 +589,7 @@ public static partial class ViewerCommands
                 return false;
             }
             SurveyRecord record = new SurveyRecord();
-            record.SetCategory(ObjectKind.Line);
+            record.SetCategory(ObjectKind.Point);
             record.GetRecord().SetPoint(point.GetTypedItem());
             if (!record.GetRecord().GetPoint().PntId().IsReady())
                 record.GetRecord().GetPoint().SetPntId(new GPntId(GPntId.NewId()));
@@ -622,7 +622,7 @@ public static partial class ViewerCommands
             return false;
         }
         SurveyRecord record = new SurveyRecord();
-        record.SetCategory(ObjectKind.Pipe);
+        record.SetCategory(ObjectKind.Line);
         record.GetRecord().GetGeometries()[0] = start.GetGeometry();
         record.GetRecord().GetGeometries()[1] = end.GetGeometry();
         record.SetCoordinateX(Math.Min((double)record.GetRecord().GetGeometries()[0].GetCoordinateA(), (double)record.GetRecord().GetGeometries()[1].GetCoordinateA()));
@@ -703,7 +703,7 @@ public static partial class ViewerCommands
     public static bool AddTriangle(GPoint first, GPoint second, GPoint third, LabelAlignment alignment, LabelPlacement placement)
     {
         SurveyRecord record = new SurveyRecord();
-        record.SetCategory(ObjectKind.Text);
+        record.SetCategory(ObjectKind.Arc);
         record.GetRecord().SetTarget(new StationData());
         record.GetRecord().GetTarget().GetPoints()[0] = first.GetTypedItem();
         record.GetRecord().GetTarget().GetPoints()[1] = second.GetTypedItem();
@@ -726,7 +726,7 @@ public static partial class ViewerCommands
     {
         SurveyRecord record = new SurveyRecord();
         record.GetRecord().SetReference(new PointSample());
-        record.SetCategory(ObjectKind.Special);
+        record.SetCategory(ObjectKind.Circle);
         record.GetRecord().GetReference().SetPoint(center.GetTypedItem());
         record.GetRecord().GetReference().SetDistance((double)radius);
         record.SetCoordinateX((double)record.GetRecord().GetReference().GetPoint().GetCoordinateA() - record.GetRecord().GetReference().GetDistance());
@@ -745,7 +745,7 @@ public static partial class ViewerCommands
     {
         SurveyRecord record = new SurveyRecord();
         record.GetRecord().SetSource(new GeometryPoint());
-        record.SetCategory(ObjectKind.Element);
+        record.SetCategory(ObjectKind.Ellipse);
         record.GetRecord().GetSource().SetGeometry(center.GetTypedItem());
         record.GetRecord().GetSource().SetLatitude(latitude);
         record.GetRecord().GetSource().SetLongitude(longitude);
@@ -765,7 +765,7 @@ public static partial class ViewerCommands
     {
         SurveyRecord record = new SurveyRecord();
         record.GetRecord().SetDescriptor(new PointRecord2());
-        record.SetCategory(ObjectKind.PLPoint);
+        record.SetCategory(ObjectKind.Vector);
         record.GetRecord().GetDescriptor().SetPoint(point.GetTypedItem());
         record.GetRecord().GetDescriptor().SetEasting(easting.GetValue());
         record.GetRecord().GetDescriptor().SetNorthing(northing.GetValue());
