@@ -22,6 +22,8 @@ public static partial class ViewerCommands
     /// <summary>
     /// How the viewer draws an item: its text alignment (LEFT, CENTER, RIGHT, JUSTIFY, NO_JUST as the
     /// viewer's command text names them) and the drawing style or priority callers pick for it.
+    /// PlotCanvas takes the value as the item's layer, one of its five pen colours: the command
+    /// text's five words are the layers 0 to 4.
     /// </summary>
     public enum LabelAlignment
     {
@@ -54,11 +56,11 @@ public static partial class ViewerCommands
         DISPLAY_AFTER_NEW_LABEL,
         LINE_THROUGH_POINT,
         Highlighted,
-        LEFT,
-        CENTER,
-        RIGHT,
-        JUSTIFY,
-        NO_JUST,
+        LEFT = 0,
+        CENTER = 1,
+        RIGHT = 2,
+        JUSTIFY = 3,
+        NO_JUST = 4,
         ByUserRequest,
         HighPriority,
         SnappedPointLowPriority,
@@ -70,6 +72,8 @@ public static partial class ViewerCommands
     /// <summary>
     /// Where the viewer places an item's label and with which line style: the vertical alignment (TOP,
     /// CENTRAL, BOTTOM, NO_VER_ALIGN as the command text names them), automatic or manual placement, line styles.
+    /// PlotCanvas takes the value as the item's line style, one of four: the command text's four words
+    /// are the styles 0 to 3.
     /// </summary>
     public enum LabelPlacement
     {
@@ -85,10 +89,10 @@ public static partial class ViewerCommands
         Dashed,
         AUTOMATIC,
         MANUAL,
-        TOP,
-        CENTRAL,
-        BOTTOM,
-        NO_VER_ALIGN,
+        TOP = 0,
+        CENTRAL = 1,
+        BOTTOM = 2,
+        NO_VER_ALIGN = 3,
         Overshadowed,
         Solid,
     }
