@@ -1620,7 +1620,8 @@ public sealed partial class StationCalculator : SourceSearchBase
         links.SetSecondLink(null);
         links.Links().ClearEntries();
         GDataSourceCursor cursor = links.Cursor().Clone();
-        cursor.TrySetCursor(CursorIndex.Invalid);
+        // One step back, so that the search starts on the cursor's own record.
+        cursor.TrySetCursor(cursor.GetCursorIndex().Previous());
         while (cursor.MoveNext())
         {
             if (cursor.CurrentObject().Matches(AttributeFilter.Station))
