@@ -1745,7 +1745,7 @@ public sealed partial class StationCalculator : SourceSearchBase
             if (!FindStationPair(links))
             {
                 if (links.FirstLink() == null)
-                    return false;
+                    break;
             }
             else if (CollectAngleLinks(links))
             {
