@@ -434,8 +434,9 @@ public sealed partial class RecordFormatter
 				// specialni znak
 				j++;
 				// Only backslash, quote and 't' are known escapes; any other character after a
-				// backslash is dropped together with the backslash, and a backslash at the very
-				// end of the format indexes past the end.
+				// backslash is kept as ordinary text and the backslash dropped. A backslash at the
+				// very end of the format reads the space that the descriptor gives past its end, and
+				// is dropped.
 				switch (wFormName[j])
 				{
 				case '\\':
@@ -462,8 +463,8 @@ public sealed partial class RecordFormatter
 			{
 				// label?
 				j++;
-				// "<<" writes a literal '<'; a '<' at the very end of the format indexes past the
-				// end.
+				// "<<" writes a literal '<'; a '<' at the very end of the format reads the space
+				// that the descriptor gives past its end, and is an unterminated label.
 				if (wFormName[j] == '<')
 				{
 					s.Append(wFormName[j]);
