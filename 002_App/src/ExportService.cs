@@ -123,7 +123,8 @@ public sealed class ExportService
         {
             cursor.AddSearchFlags(GDataSourceCursor.SearchFlags.SkipUnselected);
         }
-        AttributeFilter section = AttributeFilter.None;
+        // Unknown stands for no open section: Detail has the value of None.
+        AttributeFilter section = AttributeFilter.Unknown;
         Logger.WriteLog(CacheDecoder.LookupString(1405716538) + _File.ToString(), null);
         while (cursor.Next())
         {
@@ -135,9 +136,10 @@ public sealed class ExportService
             {
                 // Every section change writes an End for the previous section, if there was one,
                 // before the Begin for the next.
-                if (!entity.MatchesFilter(section))
+                AttributeFilter group = entity.MatchesFilter(AttributeFilter.Station) ? AttributeFilter.Station : entity.MatchesFilter(AttributeFilter.Orientation) ? AttributeFilter.Orientation : AttributeFilter.Detail;
+                if (group != section)
                 {
-                    if (section != AttributeFilter.None)
+                    if (section != AttributeFilter.Unknown)
                     {
                         _Context.SetPalette(CursorPhase.End);
                         // Output from the section End and Begin calls is not written to the file
@@ -152,6 +154,7 @@ public sealed class ExportService
                         _Context.SetFormat(Format.Detail);
                     _Context.SetPalette(CursorPhase.Begin);
                     GetProcessor().TryValidate(_Context, null, out error);
+                    section = group;
                 }
             }
             else

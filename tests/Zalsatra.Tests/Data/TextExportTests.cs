@@ -1,6 +1,10 @@
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 using Zalsatra.Core.BaseTypes;
+using Zalsatra.Core.Data;
+using Zalsatra.Core.Data.DataSource;
+using Zalsatra.Core.Io;
 
 namespace Zalsatra.Tests.Data
 {
@@ -128,6 +132,43 @@ namespace Zalsatra.Tests.Data
             (ExportService other, ViewContext otherContext) = Export(typeof(CoordinateExporter), new UniqueId());
             otherContext.SetFormat(Format.Plain);
             Assert.False(other.ProcessObject(otherContext, Pt(8, 1.0, 2.0), out line));
+        }
+
+        // A writer that notes what the export asks of it: a section phase by format, a record by id.
+        public sealed class PhaseLog : IPointValidator
+        {
+            public readonly List<string> Calls = new List<string>();
+            public ValueFormatter GetRule() { return null; }
+            public FilterBuilder GetMessage() { return null; }
+            public bool IsValid(ViewContext l) { return true; }
+            public bool CanValidate(ViewContext l) { return true; }
+            public bool TryValidate(ViewContext l, IPointData m, out string n)
+            {
+                n = null;
+                Calls.Add(m == null ? l.GetFormat() + (l.GetPalette() == CursorPhase.Begin ? " Begin" : " End") : ((GMeasData)m).PntId().ToString());
+                return true;
+            }
+        }
+
+        [Fact]
+        public void FlatExportOfMeasurementsOpensAndClosesASectionAtEachChange()
+        {
+            var data = new DataSourceContext();
+            data.SetContentsType(GDataSource.DataContentsTypes.Polar);
+            data.SetFormat(GDataSource.StorageFormat.LowArrayVer1);
+            GDataSource source = DataSourceManager.CreateDataSource(data);
+            string path = Path.Combine(Path.GetTempPath(), "zal-flat-" + Path.GetRandomFileName());
+            Assert.True(source.GetEngine().TryExport(new GPathName(path), GDataSource.DataContentsTypes.Polar, source));
+            long[] ids = { 1, 11, 12, 2, 13 };
+            for (int i = 0; i < ids.Length; i++)
+                source.InsertObject(Zalsatra.Tests.Core.DataSourceTests.Meas(ids[i], ids[i] < 10), null, new StorageIndex(i), GDataSource.SourceKind.PointId);
+            (ExportService export, ViewContext context) = Export(typeof(PhaseLog));
+            context.GetLayout().SetDataSource(source);
+
+            Assert.True(export.WriteFlatRecords(context, new FileHandle(path + ".txt")));
+
+            Assert.Equal(new List<string> { "Station Begin", "1", "Station End", "Detail Begin", "11", "12", "Detail End",
+                "Station Begin", "2", "Station End", "Detail Begin", "13" }, ((PhaseLog)export.GetProcessor()).Calls);
         }
 
         [Fact]
