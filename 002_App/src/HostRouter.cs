@@ -206,7 +206,7 @@ public static partial class HostRouter
           }
           if (OriginField.IsEnabled)
           {
-            Window.SetPrecField(Group, Point.GetPrecision());
+            Window.SetOriginField(Group, Point.GetOrigin());
           }
         }
       }
