@@ -410,7 +410,12 @@ public sealed partial class LevelingCommand : DrawingElement
             }
         }
 
-        currentPoint = l.GetCurrentGroup().GetStation();
+        // A station point that ProcessStation looked up is kept; otherwise the group's own station
+        // is used.
+        if (currentPoint == null)
+        {
+            currentPoint = l.GetCurrentGroup().GetStation();
+        }
         // Observations under this station are processed only when its adjustment is computed.
         l.SetGroupOpen(l.GetCurrentGroup().GetIsComputed());
     }
