@@ -187,12 +187,13 @@ public sealed class LiveDataProvider : FieldParserBase, IRepository
 		// Line 1 is a header: it only sets the axis-order flag and never yields a point.
 		if (pArg.GetSettings().GetLineCount() == 1)
 		{
+			// Each file's header sets the flag anew, so it does not carry over from an earlier
+			// file this instance parsed.
+			m_blnUseSave = false;
 			m_font.SplitFields(pLine);
 			if (m_font.FieldCount() >= 2 &&
 				m_font.GetField(1).ToUpper() == CacheDecoder.Lookup(1405709862))
 			{
-				// The flag is never cleared, so once set it stays for every later file this
-				// instance parses.
 				m_blnUseSave = true;
 			}
 			return MeasurementImporter2.ImportStatus.Ok;
