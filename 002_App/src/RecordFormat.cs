@@ -367,7 +367,7 @@ public static class RecordFormat
             }
         }
 
-        if (rtn.PntId().IsNumberAssigned())
+        if (!rtn.PntId().IsNumberAssigned())
             return null;
 
         return rtn;
