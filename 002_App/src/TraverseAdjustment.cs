@@ -584,7 +584,7 @@ internal sealed class TraverseAdjustment : ProjectionTaskBase
             }
         }
         // Only rows with an id and a ready distance are accepted as points.
-        if (!point.Point().PntId().IsNumberAssigned())
+        if (point.Point().PntId().IsNumberAssigned())
         {
             if (point.GetDistance().IsReady())
             {
