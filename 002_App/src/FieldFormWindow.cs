@@ -609,7 +609,7 @@ public partial class FieldFormWindow : Window
             pointId = new GPntId(prefix, pointId.GetNum());
         }
 
-        return (flags & ValueFormatter.ParseOptions.AllowEmpty) != 0 || !pointId.IsNumberAssigned();
+        return (flags & ValueFormatter.ParseOptions.AllowEmpty) != 0 || pointId.IsNumberAssigned();
     }
 
     internal GPntId GetFullPointId(ControlGroup group, BuildNode node, ValueFormatter.ParseOptions flags)
