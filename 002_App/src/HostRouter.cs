@@ -133,7 +133,7 @@ public static partial class HostRouter
     // taken from the point. The running id then advances by one, numerically.
     if ((Flags & HostFlags.KeepPointId) == 0)
     {
-      if (Point.PntId().IsNumberAssigned())
+      if (!Point.PntId().IsNumberAssigned())
       {
         Point.SetPntId(sLastEntered.GetPointId());
       }
