@@ -1,9 +1,7 @@
-using System.IO;
 using System.Reflection;
 using Xunit;
 using Zalsatra.Core.BaseTypes;
 using Zalsatra.Core.Data.DataSource;
-using Zalsatra.Core.Io;
 
 namespace Zalsatra.Tests.Calc
 {
@@ -17,16 +15,8 @@ namespace Zalsatra.Tests.Calc
         public void StationPairIsSoughtFromTheCursorOn()
         {
             Zalsatra.Tests.Core.QuietReporter.Install();
-            var context = new DataSourceContext();
-            context.SetContentsType(GDataSource.DataContentsTypes.Polar);
-            context.SetFormat(GDataSource.StorageFormat.LowArrayVer1);
-            GDataSource source = DataSourceManager.CreateDataSource(context);
-            string file = Path.Combine(Path.GetTempPath(), "zal-stations-" + Path.GetRandomFileName());
-            Assert.True(source.GetEngine().TryExport(new GPathName(file), GDataSource.DataContentsTypes.Polar, source));
             // Station 1 once, station 2 twice, each with a target.
-            long[] ids = { 1, 11, 2, 12, 2, 13 };
-            for (int i = 0; i < ids.Length; i++)
-                source.InsertObject(Zalsatra.Tests.Core.DataSourceTests.Meas(ids[i], ids[i] < 10), null, new StorageIndex(i), GDataSource.SourceKind.PointId);
+            GDataSource source = Zalsatra.Tests.Core.MeasurementListTests.NewPolarList(Zalsatra.Tests.Core.MeasurementListTests.NewFile(), 1, 11, 2, 12, 2, 13);
 
             // The walk goes on after station 1, which has no partner.
             var links = new StationCalculator.LinkSet();

@@ -22,7 +22,7 @@ namespace Zalsatra.Tests.Core
         }
 
         // Stations are the ids below 10, each followed by its targets.
-        private static GDataSource NewPolarList(GPathName file, params long[] ids)
+        internal static GDataSource NewPolarList(GPathName file, params long[] ids)
         {
             var context = new DataSourceContext();
             context.SetContentsType(GDataSource.DataContentsTypes.Polar);
@@ -34,7 +34,7 @@ namespace Zalsatra.Tests.Core
             return source;
         }
 
-        private static GPathName NewFile()
+        internal static GPathName NewFile()
         {
             return new GPathName(Path.Combine(Path.GetTempPath(), "zal-meas-" + Path.GetRandomFileName()));
         }

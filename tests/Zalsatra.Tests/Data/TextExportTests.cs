@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using System.IO;
 using Xunit;
 using Zalsatra.Core.BaseTypes;
-using Zalsatra.Core.Data;
 using Zalsatra.Core.Data.DataSource;
 using Zalsatra.Core.Io;
 
@@ -153,19 +151,12 @@ namespace Zalsatra.Tests.Data
         [Fact]
         public void FlatExportOfMeasurementsOpensAndClosesASectionAtEachChange()
         {
-            var data = new DataSourceContext();
-            data.SetContentsType(GDataSource.DataContentsTypes.Polar);
-            data.SetFormat(GDataSource.StorageFormat.LowArrayVer1);
-            GDataSource source = DataSourceManager.CreateDataSource(data);
-            string path = Path.Combine(Path.GetTempPath(), "zal-flat-" + Path.GetRandomFileName());
-            Assert.True(source.GetEngine().TryExport(new GPathName(path), GDataSource.DataContentsTypes.Polar, source));
-            long[] ids = { 1, 11, 12, 2, 13 };
-            for (int i = 0; i < ids.Length; i++)
-                source.InsertObject(Zalsatra.Tests.Core.DataSourceTests.Meas(ids[i], ids[i] < 10), null, new StorageIndex(i), GDataSource.SourceKind.PointId);
+            GPathName path = Zalsatra.Tests.Core.MeasurementListTests.NewFile();
+            GDataSource source = Zalsatra.Tests.Core.MeasurementListTests.NewPolarList(path, 1, 11, 12, 2, 13);
             (ExportService export, ViewContext context) = Export(typeof(PhaseLog));
             context.GetLayout().SetDataSource(source);
 
-            Assert.True(export.WriteFlatRecords(context, new FileHandle(path + ".txt")));
+            Assert.True(export.WriteFlatRecords(context, new FileHandle(path.GetPath() + ".txt")));
 
             Assert.Equal(new List<string> { "Station Begin", "1", "Station End", "Detail Begin", "11", "12", "Detail End",
                 "Station Begin", "2", "Station End", "Detail Begin", "13" }, ((PhaseLog)export.GetProcessor()).Calls);
