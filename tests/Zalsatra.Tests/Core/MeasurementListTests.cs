@@ -126,6 +126,14 @@ namespace Zalsatra.Tests.Core
         }
 
         [Fact]
+        public void PointGroupTakesTheStationAboveTheGivenRecord()
+        {
+            var source = (GDataSource_MeasData)NewPolarList(NewFile(), 1, 11, 12, 2);
+            Assert.True(source.SelectPointGroup(new CursorIndex(1)));
+            Assert.Equal("1", At(source, 2).GetMeasData().GetReferenceId().ToString());
+        }
+
+        [Fact]
         public void StationsMeasuredTwiceAreListed()
         {
             var source = (GDataSource_MeasData)NewPolarList(NewFile(), 1, 11, 2, 12, 1, 13);

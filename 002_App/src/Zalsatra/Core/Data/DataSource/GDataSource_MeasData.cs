@@ -580,7 +580,7 @@ namespace Zalsatra.Core.Data.DataSource
 			{
 				// Scans back to the nearest hidden item, which is treated as the group head. The
 				// head becomes its own reference and is written in its own transaction.
-				while (gDataSourceCursor.MovePrevious())
+				while (gDataSourceCursor.SkipBackward())
 				{
 					if (gDataSourceCursor.GetItem().IsStationPoint())
 					{
