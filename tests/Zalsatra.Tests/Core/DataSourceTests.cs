@@ -81,6 +81,16 @@ namespace Zalsatra.Tests.Core
         }
 
         [Fact]
+        public void TheCursorMovedToAnotherRecordReadsThatRecord()
+        {
+            var cursor = new GDataSourceCursor(NewPolarList(), GDataSourceCursor.CursorTypes.FullCursor, null);
+            Assert.True(cursor.TrySetCursor(new StorageIndex(0)));
+            Assert.Equal(new GPntId(1), cursor.GetItem().GetId());
+            Assert.True(cursor.TrySetCursor(new StorageIndex(3)));
+            Assert.Equal(new GPntId(12), cursor.GetItem().GetId());
+        }
+
+        [Fact]
         public void ALockedRecordIsRemovedOnlyWhenTheLockIsIgnored()
         {
             GDataSource source = NewPolarList();

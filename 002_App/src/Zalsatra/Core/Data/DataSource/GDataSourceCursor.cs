@@ -103,6 +103,8 @@ namespace Zalsatra.Core.Data.DataSource
         public void SetCursorIndex(CursorIndex value)
         {
             _cursorIndex = value;
+            // The object loaded for the old position does not belong to the new one.
+            _currentObject = null;
         }
 
         /// <summary>
