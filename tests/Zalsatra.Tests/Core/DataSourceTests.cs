@@ -91,6 +91,14 @@ namespace Zalsatra.Tests.Core
         }
 
         [Fact]
+        public void AReadOnlyCursorWalksAListWithoutIndexInStorageOrder()
+        {
+            var cursor = new GDataSourceCursor(NewPolarList(), GDataSourceCursor.eOptions.eOptions_readOnly);
+            Assert.True(cursor.SkipForward());
+            Assert.Equal(new GPntId(1), cursor.GetItem().GetId());
+        }
+
+        [Fact]
         public void ALockedRecordIsRemovedOnlyWhenTheLockIsIgnored()
         {
             GDataSource source = NewPolarList();

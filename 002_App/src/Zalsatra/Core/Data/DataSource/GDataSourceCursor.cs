@@ -58,8 +58,8 @@ namespace Zalsatra.Core.Data.DataSource
             }
             if ((option & eOptions.eOptions_readOnly) != 0)
             {
-                // The read-only option swaps in the read-only view of the index.
-                SetDataSourceIndex(index.getReadOnlyIndex());
+                // The read-only option swaps in the read-only view of the index, when there is one.
+                SetDataSourceIndex(index?.getReadOnlyIndex());
             }
             else
             {
