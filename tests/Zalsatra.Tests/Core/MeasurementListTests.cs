@@ -134,6 +134,15 @@ namespace Zalsatra.Tests.Core
         }
 
         [Fact]
+        public void ListSavedUnderANewNameHoldsItsRecords()
+        {
+            var source = (GDataSource_MeasData)NewPolarList(NewFile(), 1, 11);
+            GPathName copy = NewFile();
+            Assert.True(source.ExportToPath(copy));
+            Assert.Equal("1 11", Walk(Open(copy)));
+        }
+
+        [Fact]
         public void StationsMeasuredTwiceAreListed()
         {
             var source = (GDataSource_MeasData)NewPolarList(NewFile(), 1, 11, 2, 12, 1, 13);

@@ -473,9 +473,9 @@ namespace Zalsatra.Core.Data.DataSource
 			GDataSourceCursor gDataSourceCursor = new GDataSourceCursor(this, GDataSourceCursor.CursorTypes.SearchCursor, null);
 			while (gDataSourceCursor.SkipForward())
 			{
-				GPoint gPoint = gDataSourceCursor.GetCoordsObject().GetTypedItem();
-				gPoint.SetStorageEngineId((GStorageEngineId)GStorageEngineId.InvalidStorageEngineId);
-				writer.TryWriteObject(gPoint, null, GDataSource.StoreOptions.None);
+				GMeasData gMeasData = gDataSourceCursor.GetMeasData();
+				gMeasData.SetStorageEngineId((GStorageEngineId)GStorageEngineId.InvalidStorageEngineId);
+				writer.TryWriteObject(gMeasData, null, GDataSource.StoreOptions.None);
 			}
 			this.SetEngine(writer);
 			this.SetPathName(l);
