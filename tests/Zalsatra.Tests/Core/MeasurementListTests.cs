@@ -143,6 +143,14 @@ namespace Zalsatra.Tests.Core
         }
 
         [Fact]
+        public void TemporaryFlagIsKeptOnTheStoredRecord()
+        {
+            GDataSource source = NewPolarList(NewFile(), 1, 11);
+            source.SetTemporaryAttributes(new StorageIndex(1), DataObjectTemporaryAttributes.Used, true);
+            Assert.True(source.HasTemporaryAttribute(new StorageIndex(1), DataObjectTemporaryAttributes.Used));
+        }
+
+        [Fact]
         public void StationsMeasuredTwiceAreListed()
         {
             var source = (GDataSource_MeasData)NewPolarList(NewFile(), 1, 11, 2, 12, 1, 13);

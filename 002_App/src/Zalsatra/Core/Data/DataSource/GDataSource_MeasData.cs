@@ -86,7 +86,7 @@ namespace Zalsatra.Core.Data.DataSource
 		}
 		public override void SetTemporaryAttributes(StorageIndex l, DataObjectTemporaryAttributes m, bool? r)
 		{
-			GMeasData gMeasData = this.GetMeasData(l);
+			GMeasData gMeasData = this.items[l.GetValue()];
 			bool? flag = r;
 			// A null flag changes nothing. True sets the bits in m and false clears them.
 			if ((flag.GetValueOrDefault() == true) & flag.HasValue)
