@@ -99,6 +99,12 @@ namespace Zalsatra.Tests.Core
         }
 
         [Fact]
+        public void ACursorOverRecordsIsNotEmpty()
+        {
+            Assert.False(new GDataSourceCursor(NewPolarList(), GDataSourceCursor.CursorTypes.FullCursor, null).IsEmpty());
+        }
+
+        [Fact]
         public void ALockedRecordIsRemovedOnlyWhenTheLockIsIgnored()
         {
             GDataSource source = NewPolarList();

@@ -178,7 +178,7 @@ namespace Zalsatra.Core.Data.DataSource
                 return GetDataSourceIndex().getLength() == 0;
             }
 
-            return GetDataSource().HasSortedComparer();
+            return GetDataSource().CountItems(DataScope.All) == 0;
 
         }
         public GDataSourceCursor Clone()
