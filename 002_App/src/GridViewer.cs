@@ -1104,6 +1104,17 @@ public sealed class GridViewer : IDisposable
 
     public void OnMouseUp(object sender, MouseButtonEventArgs e)
     {
+        // Ends auto-scroll and the drag on every release, also over the header and with no items.
+        // Stop, disable and Dispose run in that order, and the field is cleared so
+        // StartAutoScroll can create a new timer.
+        fMouseLastMove = default(Point);
+        if (fMouseMoveTimer != null)
+        {
+            fMouseMoveTimer.Stop();
+            fMouseMoveTimer.Enabled = false;
+            fMouseMoveTimer.Dispose();
+            fMouseMoveTimer = null;
+        }
         if (e.ChangedButton == MouseButton.Right) {
             // Point might be over our header:
             if (e.GetPosition(this.GetGridControl()).Y < this.GetGridControl().GetRenderer().RowBottom) {
@@ -1117,8 +1128,7 @@ public sealed class GridViewer : IDisposable
         }
         try {
             int lTotalCount = GetDataSource().CountItems(DataScope.All);
-            // Selection changes and timer teardown happen only when the source has items. With no
-            // items the timer keeps running.
+            // Selection changes happen only when the source has items.
             if (lTotalCount > 0)
             {
 
@@ -1139,16 +1149,6 @@ public sealed class GridViewer : IDisposable
                     if (MathUtil.IsBetween(GetStorageCursor().GetValue(), 0, lTotalCount - 1)) {
                         GetDataSource().ToggleSelection(GetStorageCursor(), GDataObject.ElementSelectionStates.Toggle, 0);
                     }
-                }
-                // Ends auto-scroll and the drag. Stop, disable and Dispose run in that order, and
-                // the field is cleared so StartAutoScroll can create a new timer.
-                fMouseLastMove = default(Point);
-                if (fMouseMoveTimer != null)
-                {
-                    fMouseMoveTimer.Stop();
-                    fMouseMoveTimer.Enabled = false;
-                    fMouseMoveTimer.Dispose();
-                    fMouseMoveTimer = null;
                 }
             }
 
