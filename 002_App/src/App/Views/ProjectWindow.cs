@@ -344,57 +344,65 @@ namespace App.Views
         private void OnActionButton4Clicked(CommandArgs i_pArgs)
         {
             // Actions 4 to 8 and the alt actions first refresh the writer from the controls and
-            // then run, whether or not the read succeeded.
-            ReadPointData(i_pArgs);
+            // run only when that read succeeded.
+            if (!ReadPointData(i_pArgs))
+                return;
             _pt.SetSelectionMode(PointAction.AttrDeactivated);
             _pt.Execute();
         }
 
         private void OnActionButton5Clicked(CommandArgs i_pArgs)
         {
-            ReadPointData(i_pArgs);
+            if (!ReadPointData(i_pArgs))
+                return;
             _pt.SetSelectionMode(PointAction.AttrHighlighted);
             _pt.Execute();
         }
 
         private void OnActionButton6Clicked(CommandArgs i_pArgs)
         {
-            ReadPointData(i_pArgs);
+            if (!ReadPointData(i_pArgs))
+                return;
             _pt.SetSelectionMode(PointAction.AttrLocked);
             _pt.Execute();
         }
 
         private void OnActionButton7Clicked(CommandArgs i_pArgs)
         {
-            ReadPointData(i_pArgs);
+            if (!ReadPointData(i_pArgs))
+                return;
             _pt.SetSelectionMode(PointAction.AttrOrientation);
             _pt.Execute();
         }
 
         private void OnActionButton8Clicked(CommandArgs i_pArgs)
         {
-            ReadPointData(i_pArgs);
+            if (!ReadPointData(i_pArgs))
+                return;
             _pt.SetSelectionMode(PointAction.AttrStation);
             _pt.Execute();
         }
 
         public void OnAltButton1Clicked(CommandArgs i_pArgs)
         {
-            ReadPointData(i_pArgs);
+            if (!ReadPointData(i_pArgs))
+                return;
             _pt.SetSelectionMode(PointAction.MatchFound);
             _pt.Execute();
         }
 
         public void OnAltButton2Clicked(CommandArgs i_pArgs)
         {
-            ReadPointData(i_pArgs);
+            if (!ReadPointData(i_pArgs))
+                return;
             _pt.SetSelectionMode(PointAction.MatchMissing);
             _pt.Execute();
         }
 
         public void OnAltButton3Clicked(CommandArgs i_pArgs)
         {
-            ReadPointData(i_pArgs);
+            if (!ReadPointData(i_pArgs))
+                return;
             _pt.SetSelectionMode(PointAction.MatchSelected);
             _pt.Execute();
         }
