@@ -183,8 +183,14 @@ public sealed partial class PointEditor : PageBase
         }
         GCoordinate coordinate;
         GPntPrec pointPrecision;
-        TryReadPrecision(PointEditor.Fields.PointRow, out pointPrecision, setupForm, ValueFormatter.ParseOptions.Precision);
-        currentPoint.GetPrimaryGeometry().SetPrecision(pointPrecision);
+        if (TryReadPrecision(PointEditor.Fields.PointRow, out pointPrecision, setupForm, ValueFormatter.ParseOptions.Precision))
+        {
+            currentPoint.GetPrimaryGeometry().SetPrecision(pointPrecision);
+        }
+        else
+        {
+            return false;
+        }
         if (!ReadControlFlags(PointEditor.Fields.ControlGroup, currentPoint, setupForm, ValueFormatter.ParseOptions.None))
         {
             return false;
