@@ -1055,18 +1055,21 @@ public sealed partial class DataSourceManager
         catch (Exception exception)
         {
             AppHost.ShowErrorMessage(LogLevel3.Error, LocalizedStrings.ResourceString130(), null, exception, MessageOptions.None);
+            // A source that the failure left in the list stays open, as on the early false return.
+            stillOpen = GetDataSources().Contains(l);
         }
         finally
         {
-            // Runs on success and after a caught exception: subscribers then receive the closed
-            // source, and it is disposed here. On the early false return the source stays open.
+            // Runs on success and after a caught exception once the source is out of the list:
+            // subscribers then receive the closed source, and it is disposed here. On the early
+            // false return, or a failure before removal, the source stays open.
             if (!stillOpen)
             {
                 EventBus.Raise(NotificationKind.DataSourceClosed, l);
                 l.Dispose();
             }
         }
-        return true;
+        return !stillOpen;
     }
 
     /// <summary>
