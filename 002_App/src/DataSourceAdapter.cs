@@ -14,10 +14,10 @@ public sealed class DataSourceAdapter: GDataSource
 {
     private Settings m_settings;
     /// <summary>
-    /// Static, so every instance shares it. The contents type and storageType from the first
-    /// CreateContext call are kept for all later calls.
+    /// Static, so every instance shares them: one loader per storageType, with the contents type
+    /// of the first CreateContext call for that storageType.
     /// </summary>
-    private static PluginLoader m_actions;
+    private static readonly Dictionary<PluginLoader.LoadMode, PluginLoader> m_actions = new Dictionary<PluginLoader.LoadMode, PluginLoader>();
     internal SyncService m_dbSettings = new SyncService();
     public sealed class DataItem
     {
@@ -66,11 +66,11 @@ public sealed class DataSourceAdapter: GDataSource
     }
     public override ContentDocument CreateContext(PluginLoader.LoadMode storageType)
     {
-        if (m_actions == null)
+        if (!m_actions.ContainsKey(storageType))
         {
-            m_actions = new PluginLoader(GetContentsType(), storageType);
+            m_actions[storageType] = new PluginLoader(GetContentsType(), storageType);
         }
-        return new ContentDocument(m_actions);
+        return new ContentDocument(m_actions[storageType]);
     }
     public void RaiseContentsChanged(string name)
     {
