@@ -1046,9 +1046,10 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
                     {
                         ErrorReporter.qtn(StringLookup.lih(-1417684088), project.yhk(), null, null, ErrorReporter.asb.None);
                     }
-                    // This call also runs when no schema was found, right after that error is
-                    // reported.
-                    project.yhm().hfn();
+                    else
+                    {
+                        project.yhm().hfn();
+                    }
                     GetProjects().Add(project);
                 }
             }
