@@ -1016,6 +1016,8 @@ public sealed class DatabaseProject : ProjectBase, IDatabaseProject
         try
         {
             root = XElement.Load(path.GetPath());
+            GetSchemas().Clear();
+            GetProjects().Clear();
             // Each schema collects its tables, and each table collects its links and columns, in
             // document order.
             foreach (XElement schemaElement in root.Elements(XName.Get(StringLookup.lih(-1417681871))).First().Elements(XName.Get(StringLookup.lih(-1417681826))))
