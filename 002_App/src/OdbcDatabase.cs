@@ -612,10 +612,6 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 					}
 				}
 			}
-			else if (pnt.IsPntCodeValid())
-			{
-				pnt.SetPntId(new GPntId(pnt.GetCode().GetCode()));
-			}
 
 			double? coord;
 			coord = reader.GetDouble(sequencePnts.PosDatum);
@@ -682,6 +678,10 @@ internal sealed class OdbcDatabase : IProjectSession, IDisposable
 			if (!string.IsNullOrWhiteSpace(chars))
 			{
 				pnt.SetPntCode((GPntCode)chars);
+			}
+			if (!pnt.PntId().GetNumber().IsAssigned() && pnt.IsPntCodeValid())
+			{
+				pnt.SetPntId(new GPntId(pnt.GetCode().GetCode()));
 			}
 			int? num = reader.GetInt(edgesMargins.ResObject);
 			pnt.SetCadastreNoFromInt(num == null ? 0 : (int)num);

@@ -31,5 +31,43 @@ namespace Zalsatra.Tests.Data
             }
             Assert.Equal(Sql(null), Sql(" "));
         }
+
+        private sealed class RowReader : IDataReader
+        {
+            public string[] Row;
+            public string GetString(int column) => column < 0 ? null : Row[column];
+            public int? GetInt(int column) => null;
+            public double? GetDouble(int column) => null;
+            public System.DateTime? GetDate(int column) => null;
+            public bool IsDirty() => false;
+            public bool IsActive() => true;
+            public bool MoveNext() => false;
+            public bool IsEof() => true;
+            public ElementSet GetElements(QueryOptions options) => null;
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void PointWithoutIdTakesItsIdFromItsCode()
+        {
+            Zalsatra.Tests.Calc.ProgramStart.Register();
+            Zalsatra.Tests.Core.QuietReporter.Install();
+            OdbcDatabase database = new OdbcDatabase();
+            ProjectManager manager = new ProjectManager(database);
+            ProjectReference project = new ProjectReference();
+            project.SetSource(new MeasurementSet());
+            manager.SetCurrentProject(project);
+            DateValue table = new DateValue();
+            table.SetTableName("PNTS");
+            foreach (string label in new[] { UiLabels.label01, UiLabels.label02, UiLabels.label14 })
+            {
+                ConfigEntry field = new ConfigEntry(table);
+                field.SetName(label);
+                table.GetFields().Add(field);
+            }
+            database.OpenPointReader(manager, null, new GDbId("7"), table, table, null, null);
+            GPoint point = database.ReadPoint(new RowReader { Row = new[] { "7", "", "K12" } });
+            Assert.Equal("K12", point.PntId().GetText());
+        }
     }
 }
