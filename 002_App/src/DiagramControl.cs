@@ -681,7 +681,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
         double height = view.GetTransform().GetMargins().GetTop();
         Item page = new Item();
         page.SetFirstRow(row);
-        for (; (int)row < copy.GetColumnCount(); row++)
+        for (; (int)row <= copy.GetColumnCount(); row++)
         {
             height += copy.GetScaledRowSize(row);
             // The row that overflows closes the current page at the row before it and opens the
@@ -704,7 +704,7 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
                 height += copy.GetScaledRowSize(row);
             }
         }
-        page.SetLastRow(row);
+        page.SetLastRow(row - 1);
         // The last page is added after the loop, even when it holds only the row carried over.
         copy.Format().GetItems().Add(page);
         return copy;
