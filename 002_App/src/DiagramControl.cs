@@ -376,6 +376,9 @@ public class DiagramControl : BaseParameterControl, EventArgsBase
     {
         GridCell cell = GetHoverGlyph();
         RowIndex row = ResolveIndex(cell.Row, selection);
+        // The further rows of count are inserted at the same place, as Paginate inserts its layout.
+        for (int i = 1; i < count; i++)
+            ResolveIndex(cell.Row, selection);
         // The event is raised before the control is locked.
         RaiseParameterChanged(new RowEventArgs(this, row, selection));
         SetLocked(true);
