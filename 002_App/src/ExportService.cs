@@ -142,9 +142,9 @@ public sealed class ExportService
                     if (section != AttributeFilter.Unknown)
                     {
                         _Context.SetPalette(CursorPhase.End);
-                        // Output from the section End and Begin calls is not written to the file
-                        // here.
                         GetProcessor().TryValidate(_Context, null, out error);
+                        if (error != null && !_File.Write(error))
+                            return false;
                     }
                     if (entity.MatchesFilter(AttributeFilter.Station))
                         _Context.SetFormat(Format.Station);
@@ -154,6 +154,8 @@ public sealed class ExportService
                         _Context.SetFormat(Format.Detail);
                     _Context.SetPalette(CursorPhase.Begin);
                     GetProcessor().TryValidate(_Context, null, out error);
+                    if (error != null && !_File.Write(error))
+                        return false;
                     section = group;
                 }
             }

@@ -132,7 +132,8 @@ namespace Zalsatra.Tests.Data
             Assert.False(other.ProcessObject(otherContext, Pt(8, 1.0, 2.0), out line));
         }
 
-        // A writer that notes what the export asks of it: a section phase by format, a record by id.
+        // A writer that notes what the export asks of it: a section phase by format, a record by id;
+        // each call's text is that note and a ';'.
         public sealed class PhaseLog : IPointValidator
         {
             public readonly List<string> Calls = new List<string>();
@@ -142,8 +143,8 @@ namespace Zalsatra.Tests.Data
             public bool CanValidate(ViewContext l) { return true; }
             public bool TryValidate(ViewContext l, IPointData m, out string n)
             {
-                n = null;
                 Calls.Add(m == null ? l.GetFormat() + (l.GetPalette() == CursorPhase.Begin ? " Begin" : " End") : ((GMeasData)m).PntId().ToString());
+                n = Calls[Calls.Count - 1] + ";";
                 return true;
             }
         }
@@ -160,6 +161,20 @@ namespace Zalsatra.Tests.Data
 
             Assert.Equal(new List<string> { "Station Begin", "1", "Station End", "Detail Begin", "11", "12", "Detail End",
                 "Station Begin", "2", "Station End", "Detail Begin", "13" }, ((PhaseLog)export.GetProcessor()).Calls);
+        }
+
+        [Fact]
+        public void FlatExportWritesTheSectionTextsToTheFile()
+        {
+            GPathName path = Zalsatra.Tests.Core.MeasurementListTests.NewFile();
+            GDataSource source = Zalsatra.Tests.Core.MeasurementListTests.NewPolarList(path, 1, 11, 2);
+            (ExportService export, ViewContext context) = Export(typeof(PhaseLog));
+            context.GetLayout().SetDataSource(source);
+
+            using (FileHandle file = new FileHandle(path.GetPath() + ".txt"))
+                Assert.True(export.WriteFlatRecords(context, file));
+
+            Assert.Equal("Station Begin;1;Station End;Detail Begin;11;Detail End;Station Begin;2;", System.IO.File.ReadAllText(path.GetPath() + ".txt"));
         }
 
         [Fact]
