@@ -328,7 +328,7 @@ public sealed partial class MeasurementSettings : IDataViewHost, System.IDisposa
     public void SetPreciseErrors(int places) {
         SetDataValue(Zalsatra.Core.BaseTypes.DataType.XPreciseError, new System.Nullable<int>(places));
         SetDataValue(Zalsatra.Core.BaseTypes.DataType.YPreciseError, new System.Nullable<int>(places));
-        SetDataValue(Zalsatra.Core.BaseTypes.DataType.XPreciseError, new System.Nullable<int>(places));
+        SetDataValue(Zalsatra.Core.BaseTypes.DataType.ZPreciseError, new System.Nullable<int>(places));
         UpdateFormatStrings();
     }
     public void SetHeightValues(System.Nullable<int> places) {
