@@ -679,7 +679,7 @@ public sealed partial class MeasurementImporter2 : ProgressWorker
                     point.SetYValue((double)point.GetCoordinateB() * importSettings.YScale);
                 }
 
-                // Z is scaled only when the point reports an angle, whatever its Z value.
+                // Z is scaled as X and Y are, when the point has a Z value (coordinate C).
                 if (point.HasCoordinateC() && !MathUtil.IsNearZero(importSettings.ZScale, 1e-08))
                 {
                     point.SetZValue((double)point.GetCoordinateC() * importSettings.ZScale);
