@@ -14,10 +14,10 @@ public sealed class DataSourceAdapter: GDataSource
 {
     private Settings m_settings;
     /// <summary>
-    /// Static, so every instance shares them: one loader per storageType, with the contents type
-    /// of the first CreateContext call for that storageType.
+    /// Static, so every instance shares it. It is built again when CreateContext asks for another
+    /// storageType.
     /// </summary>
-    private static readonly Dictionary<PluginLoader.LoadMode, PluginLoader> m_actions = new Dictionary<PluginLoader.LoadMode, PluginLoader>();
+    private static PluginLoader m_actions;
     internal SyncService m_dbSettings = new SyncService();
     public sealed class DataItem
     {
@@ -66,11 +66,11 @@ public sealed class DataSourceAdapter: GDataSource
     }
     public override ContentDocument CreateContext(PluginLoader.LoadMode storageType)
     {
-        if (!m_actions.ContainsKey(storageType))
+        if (m_actions == null || m_actions.GetMode() != storageType)
         {
-            m_actions[storageType] = new PluginLoader(GetContentsType(), storageType);
+            m_actions = new PluginLoader(GetContentsType(), storageType);
         }
-        return new ContentDocument(m_actions[storageType]);
+        return new ContentDocument(m_actions);
     }
     public void RaiseContentsChanged(string name)
     {
