@@ -1152,6 +1152,8 @@ public sealed class ProjectManager : BaseProjectController, IObjectFactory
         try
         {
             XElement root = XElement.Load(fileName.FullPath());
+            GetDbInfos().Clear();
+            GetProjects().Clear();
             foreach (XElement setElement in root.Elements(XName.Get(CacheDecoder.LookupString(1405682087))).First().Elements(XName.Get(CacheDecoder.LookupString(1405682096))))
             {
                 MeasurementSet set = MeasurementSet.FromXml(setElement);
