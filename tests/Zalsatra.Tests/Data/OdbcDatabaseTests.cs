@@ -6,8 +6,8 @@ namespace Zalsatra.Tests.Data
     // The query's SQL words are hidden text: the test compares two built queries, not their words.
     public class OdbcDatabaseTests
     {
-        [Fact]
-        public void BlankAliasReadsTheMainTableAsNoAliasDoes()
+        // A database with a current project and a point table of the given columns.
+        private static (OdbcDatabase, ProjectManager, DateValue) PointTable(params string[] labels)
         {
             Zalsatra.Tests.Calc.ProgramStart.Register();
             Zalsatra.Tests.Core.QuietReporter.Install();
@@ -18,12 +18,19 @@ namespace Zalsatra.Tests.Data
             manager.SetCurrentProject(project);
             DateValue table = new DateValue();
             table.SetTableName("PNTS");
-            foreach (string label in new[] { UiLabels.label01, UiLabels.label10 })
+            foreach (string label in labels)
             {
                 ConfigEntry field = new ConfigEntry(table);
                 field.SetName(label);
                 table.GetFields().Add(field);
             }
+            return (database, manager, table);
+        }
+
+        [Fact]
+        public void BlankAliasReadsTheMainTableAsNoAliasDoes()
+        {
+            (OdbcDatabase database, ProjectManager manager, DateValue table) = PointTable(UiLabels.label01, UiLabels.label10);
             string Sql(string alias)
             {
                 IDataReader reader = database.OpenPointReader(manager, null, new GDbId("7"), table, table, alias, null);
@@ -50,21 +57,7 @@ namespace Zalsatra.Tests.Data
         [Fact]
         public void PointWithoutIdTakesItsIdFromItsCode()
         {
-            Zalsatra.Tests.Calc.ProgramStart.Register();
-            Zalsatra.Tests.Core.QuietReporter.Install();
-            OdbcDatabase database = new OdbcDatabase();
-            ProjectManager manager = new ProjectManager(database);
-            ProjectReference project = new ProjectReference();
-            project.SetSource(new MeasurementSet());
-            manager.SetCurrentProject(project);
-            DateValue table = new DateValue();
-            table.SetTableName("PNTS");
-            foreach (string label in new[] { UiLabels.label01, UiLabels.label02, UiLabels.label14 })
-            {
-                ConfigEntry field = new ConfigEntry(table);
-                field.SetName(label);
-                table.GetFields().Add(field);
-            }
+            (OdbcDatabase database, ProjectManager manager, DateValue table) = PointTable(UiLabels.label01, UiLabels.label02, UiLabels.label14);
             database.OpenPointReader(manager, null, new GDbId("7"), table, table, null, null);
             GPoint point = database.ReadPoint(new RowReader { Row = new[] { "7", "", "K12" } });
             Assert.Equal("K12", point.PntId().GetText());
