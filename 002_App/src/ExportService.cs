@@ -143,7 +143,7 @@ public sealed class ExportService
                     {
                         _Context.SetPalette(CursorPhase.End);
                         GetProcessor().TryValidate(_Context, null, out error);
-                        if (error != null && !_File.Write(error))
+                        if (!WriteMessage(_File, error))
                             return false;
                     }
                     if (entity.MatchesFilter(AttributeFilter.Station))
@@ -154,7 +154,7 @@ public sealed class ExportService
                         _Context.SetFormat(Format.Detail);
                     _Context.SetPalette(CursorPhase.Begin);
                     GetProcessor().TryValidate(_Context, null, out error);
-                    if (error != null && !_File.Write(error))
+                    if (!WriteMessage(_File, error))
                         return false;
                     section = group;
                 }
